@@ -1,0 +1,782 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+
+public partial class GamePlay : MonoBehaviour {
+
+	/******************************   Start  ******************************/
+
+	void Start () {	
+		
+		GlobalData.messageMap = StrCol.COL_UIPLAY_MESSAGE_MAP;
+
+		if(GlobalData.networkTable == null){
+			portEdit = UIState.Instance.ShowForm(105592);
+		}else{
+			usingClub = UIState.Instance.ShowForm(105588) != 0;
+		}
+		LoadPersonalData();
+		// The voice flag depends on whether the local player's childFilter matches the baby code.
+		// The next line makes the same test for the opponent.
+		pokeVoice = ((GlobalData.mySelf.childFilter != StrCol.COL_UIPLAY_BABY_CODE)? UIState.Instance.ShowForm(105596) : UIState.Instance.ShowForm(105600)) != 0;
+		badWord	= ((GlobalData.goalDesc.childFilter != StrCol.COL_UIPLAY_BABY_CODE)? UIState.Instance.ShowForm(105604) : UIState.Instance.ShowForm(105608)) != 0;
+
+	
+		tagbutt		= GameObject.Find(StrCol.COL_ARTICLE_UIPLAY_HOLD_SPRITE).GetComponent<UILabel>();
+		
+		SetScreen();
+
+		if(usingClub){
+			// One ClubPlayInfo per club member, indexed in table order. mapClubPlayInfo.Add throws
+			// if two members share an idPosition.
+			nsmPlayInfo = new ClubPlayInfo[GlobalData.networkTable.Count];
+			mapClubPlayInfo = new Dictionary<string, ClubPlayInfo>();
+			
+			int idx = UIState.Instance.ShowForm(105612);
+			foreach (var t in GlobalData.networkTable)
+			{
+				nsmPlayInfo[idx] = new ClubPlayInfo();
+				nsmPlayInfo[idx].idPosition = t;
+				nsmPlayInfo[idx].childLock		= idx;
+				nsmPlayInfo[idx].rate				= playerNote[idx].GetComponent<UIScoreUp>();
+				nsmPlayInfo[idx].font				= GetTakeny(t.idPosition);
+				nsmPlayInfo[idx].childFilter		= idx;
+				
+				mapClubPlayInfo.Add(t.idPosition, nsmPlayInfo[idx]);
+
+				var inform	= playerNote[idx].transform.parent;
+				inform.FindChild(StrCol.COL_FORM_PLAYER_BOARD_CLUBNAME_CLUB).GetComponent<UILabel>().CheckWindow = t.nameEnabled;
+
+				// The local player's entry is remembered in csPerInfo, and that board is animated
+				// and tinted differently.
+				if(t.idPosition == GlobalData.mySelf.idPosition){
+					csPerInfo = nsmPlayInfo[idx];
+
+					inform.animation.Play();
+					inform.FindChild(StrCol.COL_FORM_PLAYER_BOARD_NAME_BLACK).GetComponent<UISlicedSprite>().CheckWindow = new Color32((byte)UIState.Instance.ShowForm(105616),(byte)UIState.Instance.ShowForm(105620),(byte)UIState.Instance.ShowForm(105624), (byte)UIState.Instance.ShowForm(105628));
+				}else{
+					inform.FindChild(StrCol.COL_FORM_PLAYER_BOARD_NAME_BLACK).GetComponent<UISlicedSprite>().CheckWindow = Color.white;
+				}
+
+
+				idx						+= UIState.Instance.ShowForm(105632);
+			}
+
+			// Board slots beyond the member count get their club name cleared.
+			for(int idx2 = idx; idx2 < UIState.Instance.ShowForm(105640); idx2 += UIState.Instance.ShowForm(105636)){
+				playerNote[idx2].transform.parent.FindChild(StrCol.COL_FORM_PLAYER_BOARD_CLUBNAME_CLUB).GetComponent<UILabel>().CheckWindow = string.Empty;
+			}
+
+			usingClub	= UIState.Instance.ShowForm(105644) != 0;
+		}else	clubPlayReference	= null;
+
+		ChangeState( (GAMESTATE) UIState.Instance.ShowForm(105648) );
+		
+		// The play is registered with the server only when the local id is long enough.
+		if(GlobalData.mySelf.idPosition.Length > UIState.Instance.ShowForm(105652)){
+			InsertPlaytem();
+			closedPlay	= Time.time + UIState.Instance.ShowFloat(105656);
+		}
+
+		
+		vecSize.Set(UIState.Instance.ShowFloat(105660),UIState.Instance.ShowFloat(105664),UIState.Instance.ShowFloat(105668));
+		SetNoteScaleVector(UIState.Instance.ShowFloat(105672));
+		vecNoteEffect.Set(UIState.Instance.ShowFloat(105676), mapNoteEffect.GetSprite(StrCol.COL_ARTICLE_EFFECT_NOTE_SCALE3).inner.height, UIState.Instance.ShowFloat(105680));
+		vecScorePos.Set(UIState.Instance.ShowFloat(105684),UIState.Instance.ShowFloat(105688),UIState.Instance.ShowFloat(105692));
+		vecScoreBigPos.Set(UIState.Instance.ShowFloat(105696),UIState.Instance.ShowFloat(105700),UIState.Instance.ShowFloat(105704));
+		vecOriPosOne	= m_DefaultPositionScore.localPosition;
+		vecOriPosTwo	= m_DefaultPositionScoreEffect.localPosition;
+		vecOriPosThree	= m_DefaultPositionScoreBig.localPosition;
+		vecOriScaleOne	= m_DefaultPositionScore.localScale;
+		vecOriScaleTwo	= m_DefaultPositionScoreEffect.localScale;
+		vecOriScaleThree= m_DefaultPositionScoreBig.localScale;
+		doubleBuffering	= UIState.Instance.ShowFloat(105708);
+		cameraHeight	= vecOriPosOne.y*UIState.Instance.ShowFloat(105712);
+		parentPropStore		= GlobalData.parentPropStore;
+		replayService		= GetComponent<ReplayManager>();
+		SetStage();
+
+		canProxy = PluginManager.idPosition.GetICanProxy();
+	}
+
+
+	/******************************   InsertPlaytem  ******************************/
+	
+
+	void InsertPlaytem(){
+
+		var rankStatus		= GlobalData.cacheNetworkMgr.GetMethodMode();
+		string pathName;
+
+		if(GlobalData.eventType != UIState.Instance.ShowFloat(105716)) pathName = GlobalData.parentPropStore+StrCol.COL_UI_ALERT_AGREE; 
+		else														pathName = GlobalData.parentPropStore+StrCol.COL_KO_GAUGE_END;
+		
+		string gameCode = GlobalData.mySelf.childFilter+GlobalData.goalDesc.childFilter;
+
+		if(usingClub){
+			
+			// One slot is reserved for the local player. Club members fill the following slots, so
+			// the array length limits how many members can be sent.
+			string[] bonusRank = new string[UIState.Instance.ShowForm(105720)];
+			bonusRank[UIState.Instance.ShowForm(105724)] = GlobalData.mySelf.lastWindow;
+
+			int idx = UIState.Instance.ShowForm(105728);
+			foreach (var t in GlobalData.networkTable)
+			{
+				bonusRank[idx]		= t.idPosition;
+				idx					+= UIState.Instance.ShowForm(105732);
+			}
+			
+			GlobalData.popUpManager.SplitMemory(UIState.Instance.ShowForm(105736), UIState.Instance.ShowForm(105740), StrCol.COL_ARTICLE_PLAY_KEYNOTE, pathName,
+												GlobalData.mySelf.lastWindow, bonusRank[UIState.Instance.ShowForm(105744)], bonusRank[UIState.Instance.ShowForm(105748)], bonusRank[UIState.Instance.ShowForm(105752)], bonusRank[UIState.Instance.ShowForm(105756)],
+												GlobalData.cacheNetworkMgr.GetSumCompart(UIState.Instance.ShowForm(105760)), gameCode, Recv_Playtem, Error_Playtem);
+		}else{
+			
+			GlobalData.popUpManager.CheckWindow(rankStatus, UIState.Instance.ShowForm(105764),StrCol.COL_ARTICLE_PLAY_KEYNOTE_SINGLE,pathName,
+												GlobalData.mySelf.lastWindow,GlobalData.goalDesc.lastWindow,
+												GlobalData.cacheNetworkMgr.GetSumCompart(UIState.Instance.ShowForm(105768)),gameCode,Recv_Playtem,Error_Playtem);		
+		}
+		
+		// With no tipScore, the count of the matching rank mode is reduced locally once the
+		// request has been sent.
+		if(tipScore == 0){
+			if(rankStatus == UIState.Instance.ShowForm(105772))  			GlobalData.cacheNetworkMgr.lastColor				-= UIState.Instance.ShowForm(105776);
+			else if(rankStatus == UIState.Instance.ShowForm(105780)) 		GlobalData.cacheNetworkMgr.childFilter	-= UIState.Instance.ShowForm(105784);
+		}
+	}
+	/******************************   InitSoundEffect  ******************************/
+
+	void InitSoundEffect(){
+		
+		soundPrepare_1		= GameObject.Find(StrCol.COL_ARTICLE_AUDIO_PLAY_PREP_UP).GetComponent<AudioSource>();
+		soundPrepare_2		= GameObject.Find(StrCol.COL_ARTICLE_AUDIO_PLAY_PREP_DN).GetComponent<AudioSource>();
+		soundPrepare_3		= GameObject.Find(StrCol.COL_ARTICLE_AUDIO_PLAY_PREP_BIN).GetComponent<AudioSource>();
+		soundPrepare_4		= GameObject.Find(StrCol.COL_UI_GAMEOBJ_TITLE_1).GetComponent<AudioSource>();
+		soundPrepare_GO     = GameObject.Find(StrCol.COL_ARTICLE_AUDIO_PLAY_BGM).GetComponent<AudioSource>();
+		
+		soundBadWord    		= GameObject.Find(StrCol.COL_ARTICLE_AUDIO_PLAY_BGM_SENT).GetComponent<AudioSource>();
+		soundCombo           	= GameObject.Find(StrCol.COL_ARTICLE_AUDIO_PLAY_COMBO).GetComponent<AudioSource>();
+		soundPoking           = GameObject.Find(StrCol.COL_ARTICLE_AUDIO_MOUNTAIN_PLAY_GAIN).GetComponent<AudioSource>();
+		soundSTart	    		= GameObject.Find(StrCol.COL_ARTICLE_AUDIO_FORGET_GAUGE_UP).GetComponent<AudioSource>();
+		soundEndering	    		= GameObject.Find(StrCol.COL_ARTICLE_AUDIO_PLAY_END).GetComponent<AudioSource>();
+		
+		soundGradeD 	    	= GameObject.Find(StrCol.COL_ARTICLE_AUDIO_PLAY_END_BGM_GRADE_D).GetComponent<AudioSource>();
+		soundGradeC 	    	= GameObject.Find(StrCol.COL_ARTICLE_AUDIO_PLAY_END_BGM_GRADE_C).GetComponent<AudioSource>();
+		soundGradeB 	    	= GameObject.Find(StrCol.COL_ARTICLE_AUDIO_PLAY_END_BGM_GRADE_B).GetComponent<AudioSource>();
+		soundGradeA 	    	= GameObject.Find(StrCol.COL_ARTICLE_AUDIO_PLAY_END_BGM_GRADE_A).GetComponent<AudioSource>();
+		soundGradeS 	    	= GameObject.Find(StrCol.COL_ARTICLE_AUDIO_PLAY_END_BGM_GRADE_S).GetComponent<AudioSource>();
+		
+		soundHoldPoint      	= GameObject.Find(StrCol.COL_ARTICLE_AUDIO_PLAY_HONEY_HOLD_SCORE).GetComponent<AudioSource>();
+		soundHoldCreate     	= GameObject.Find(StrCol.COL_ARTICLE_AUDIO_PLAY_HONEY_HOLD_CREATE).GetComponent<AudioSource>();
+		soundHoldClear      	= GameObject.Find(StrCol.COL_ARTICLE_AUDIO_PLAY_HONEY_HOLD_CLEAR).GetComponent<AudioSource>();
+	    soundHoldInvalid    	= GameObject.Find(StrCol.COL_ARTICLE_AUDIO_PLAY_HONEY_HOLD_FAIL).GetComponent<AudioSource>();
+		
+		effectLog			= Resources.Load(StrCol.COL_KO_EDIT_ANTHEM) as GameObject;
+		m_EffectHolder		= GameObject.Find(StrCol.COL_ARTICLE_AUDIO_PLAY_SE_NODE).transform;
+
+		
+		int idx = UIState.Instance.ShowForm(105788);
+		while(idx < m_EffectHolder.GetChildCount()){
+			AudioSource container;
+			container		= m_EffectHolder.GetChild(idx).GetComponent<AudioSource>();
+			// Every preloaded effect source is scaled by badPercent exactly once here.
+			container.volume= container.volume*badPercent;
+
+			idx				+= UIState.Instance.ShowForm(105792);
+		}
+
+		
+		// With idHandle set, several pooled long-hold sources are used instead of the single
+		// looping one.
+		if(GlobalData.idHandle != null){
+			multiSoundHold	= new AudioSource[multiSoundHoldCountMax];
+			
+			for(int idx2 = UIState.Instance.ShowForm(105796); idx2 < multiSoundHold.Length; idx2 += UIState.Instance.ShowForm(105800))
+				multiSoundHold[idx2] = GameObject.Find(string.Concat(StrCol.COL_ARTICLE_AUDIO_PLAY_HONEY_HOLD_LONG,idx2)).GetComponent<AudioSource>();
+		}else	soundHoldLong	= GameObject.Find(StrCol.COL_ARTICLE_AUDIO_PLAY_HOLD_CONTINUES).GetComponent<AudioSource>();
+
+
+		
+		soundTimer		= LoadSoundSource(UIState.Instance.ShowForm(105804));
+		soundFever		= LoadSoundSource(UIState.Instance.ShowForm(105808));
+		soundWalk		= LoadSoundSource(UIState.Instance.ShowForm(105812));
+		soundMiss		= LoadSoundSource(UIState.Instance.ShowForm(105816));
+		soundNormal		= LoadSoundSource(UIState.Instance.ShowForm(105820));
+	}
+
+
+	/******************************   LoadKeynote  ******************************/
+	
+	void LoadKeynote()
+	{
+		m_NoteSheet		= new NoteSheet();
+		m_SFParser		= new SFParser();
+
+		// Local chart file first; the downloaded bundle is only tried when it is missing. If
+		// neither exists, nothing further runs and the game never starts.
+		string filePath		= GlobalData.reasonInstance+StrCol.COL_UI_BLANK+parentPropStore+StrCol.COL_UIPLAY_SNAKE;
+
+		FileInfo sf		= new FileInfo(filePath);
+
+		if(sf.Exists){
+			m_SFParser.LoadSFData(filePath, ref m_NoteSheet);
+
+			LoadEffectSoundAndStart();
+		}else{
+			string assetbundlePath 		= GlobalData.sessionMap+
+												StrCol.COL_UIPLAY_SNAKE_AST;
+
+			FileInfo afe	= new FileInfo(assetbundlePath);
+
+			if(afe.Exists){
+				loadAssetData = new LoadAssetBundleData();
+				StartCoroutine(loadAssetData.Load(StrCol.COL_UIPLAY_SNAKE_AST,LoadCompletePlayKeynote));
+			}
+
+		}
+	}
+	
+	/// <summary>
+	/// Runs when the chart bundle finishes downloading. A null bundle or a missing chart asset
+	/// leaves the play unstarted, but loadAssetData is released either way.
+	/// </summary>
+	void LoadCompletePlayKeynote(WWW www)
+	{
+		assetContainer = www.assetBundle;
+
+		if(assetContainer != null){
+			TextAsset sf = assetContainer.Load(parentPropStore+StrCol.COL_UIPLAY_SWITCH, typeof(TextAsset)) as TextAsset;
+
+			if(sf != null){
+				byte[] resultBinary	= sf.bytes;
+				m_SFParser.LoadSFData(ref resultBinary, ref m_NoteSheet);
+				
+				LoadEffectSoundAndStart();
+			}
+		}
+
+		loadAssetData = null;
+	}
+	
+	void LoadEffectSoundAndStart()
+	{
+		MakeLoadEffectSoundData();
+
+		string ssffPath = GlobalData.sessionMap+StrCol.COL_UIPLAY_PHONE_SND_AST;
+		FileInfo ssffile = new FileInfo(ssffPath);
+		if(ssffile.Exists){
+			LoadMobileSoundEffectAsset();	//Mobile Effect Asset
+		}else{
+			ProcessMobileEffectClipLoadingAndStart();
+		}
+	}
+
+	void LoadMobileSoundEffectAsset(){
+		loadSoundAssetData = new LoadAssetBundleData();
+		StartCoroutine(loadSoundAssetData.Load(StrCol.COL_UIPLAY_PHONE_SND_AST, LoadCompleteMobileSoundEffect));
+	}
+
+	void LoadCompleteMobileSoundEffect(WWW www){
+		mobileSoundEffectBundle = www.assetBundle;
+		ProcessMobileEffectClipLoadingAndStart();
+	}
+
+	void ReleaseMobileSoundEffectAsset(){
+		if(mobileSoundEffectBundle != null){
+			mobileSoundEffectBundle.Unload(UIState.Instance.ShowForm(105824) != 0);
+			mobileSoundEffectBundle = null;
+		}
+	}
+	
+	void MakeLoadEffectSoundData()
+	{
+		
+		List<KeyNoteNode> nodeArray = m_NoteSheet.GetNodeArray((EKeyNoteDifficulty) UIState.Instance.ShowForm(105828));
+		for(int i = UIState.Instance.ShowForm(105832); i < nodeArray.Count; i += UIState.Instance.ShowForm(105848))
+		{
+			List<KeyNote> keyArray = nodeArray[i].GetKeyNoteArray();
+			for (int j = UIState.Instance.ShowForm(105836); j < keyArray.Count; j += UIState.Instance.ShowForm(105844))
+			{
+				// Keys whose sound code equals this constant have no effect sound and are not
+				// queued.
+				if(keyArray[j].dataCount == UIState.Instance.ShowForm(105840))
+					continue;
+				
+				AddLoadData(keyArray[j].dataCount);
+			}
+		}
+
+
+		// Fixed effect codes that are always loaded, whatever the chart contains.
+		AddLoadData(UIState.Instance.ShowForm(105852));
+		AddLoadData(UIState.Instance.ShowForm(105856));
+		AddLoadData(UIState.Instance.ShowForm(105860));
+		AddLoadData(UIState.Instance.ShowForm(105864));
+		AddLoadData(UIState.Instance.ShowForm(105868));
+	}
+	
+	/// <summary>
+	/// Each effect code is queued only once. Codes already in loadEffectSound are ignored, so
+	/// duplicates across notes cost nothing.
+	/// </summary>
+	void AddLoadData(int effectCode)
+	{
+		LoadingState loadingState	= null;
+
+		if(!loadEffectSound.TryGetValue(effectCode, out loadingState))
+		{
+			loadingState				= new LoadingState();
+			loadingState.idPosition		= effectCode;
+			loadingState.phoneReady		= UIState.Instance.ShowForm(105872) != 0;
+			
+			loadEffectSound.Add(effectCode, loadingState);
+		}
+	}
+	
+	/// <summary>
+	/// Re-entrant loader. When a code has a local wave file, it starts one coroutine and returns at
+	/// once; that coroutine marks the code ready and calls back here. Ready entries are skipped on
+	/// each pass, so the loop works through the wave files one at a time. The setup below runs only
+	/// on the pass that finds no unready entry.
+	/// </summary>
+	void ProcessMobileEffectClipLoadingAndStart()
+	{
+		if(loadEffectSound.Count > UIState.Instance.ShowForm(105876))
+		{
+			foreach (var t in loadEffectSound)
+			{
+				string resName			= GameEffectFileUtil.GetFileName(t.Key);
+
+				if(t.Value.phoneReady) continue;
+
+				string waveFilePath		= GlobalData.reasonInstance+StrCol.COL_UIPLAY_WAVE+resName+StrCol.COL_UI_STORE;
+
+				FileInfo waveSoundFile		= new FileInfo(waveFilePath);
+				
+				if(waveSoundFile.Exists){
+					StartCoroutine(LoadEffectFromWave(t.Key, waveFilePath));
+					return;
+				}
+				
+				t.Value.phoneReady 		= UIState.Instance.ShowForm(105880) != 0;
+				// Reached only for codes without a local wave file. Such a code is read from the
+				// downloaded sound bundle, so that bundle must be loaded by now.
+				AudioClip resource		= mobileSoundEffectBundle.Load(resName, typeof(AudioClip)) as AudioClip;
+				loadedSoundDic.Add(t.Key, resource);
+			}
+			
+			// Clearing only after the loop keeps the dictionary unchanged while it is enumerated.
+			// Values are modified in the loop but no keys are added or removed.
+			loadEffectSound.Clear();
+		}
+		
+		// Must precede MakeKeyAndKeynoteHolData. LoadSoundSource instantiates effectLog under
+		// m_EffectHolder, and both are assigned in InitSoundEffect.
+		InitSoundEffect();
+		
+		holdBeginMSec 		= GlobalData.eventBeginTime;
+		holdEndMSec			= GlobalData.eventType;
+		
+
+		if(usingClub){	if(closedThree == UIState.Instance.ShowFloat(105884))	closedThree = holdEndMSec;	}
+		
+		// Note sounds are attached here from loadedSoundDic, so that dictionary must stay filled
+		// until this call and PrePareGameStart have run.
+		MakeKeyAndKeynoteHolData();
+		
+		if(assetContainer != null){
+			assetContainer.Unload(UIState.Instance.ShowForm(105888) != 0);
+			assetContainer = null;
+		}
+		
+		// Runs after the notes are built because it reads sound_vat and
+		// soundExtraFirst/soundExtraSecond, which LoadNoteSound fills.
+		SetMusicOffset();
+		PrePareGameStart();
+		
+		loadedSoundDic.Clear();
+		
+		System.GC.Collect();
+		// The bundle is unloaded only after every clip has been handed to an AudioSource.
+		if(mobileSoundEffectBundle != null)
+			mobileSoundEffectBundle.Unload(UIState.Instance.ShowForm(105892) != 0);		// UnLoadEffectSoundAsset;
+		
+		
+		
+		string localpath = GlobalData.reasonInstance + StrCol.COL_UICAST_SANS + GlobalData.windowHeader + StrCol.COL_UIPLAY_TWPH;
+		
+		FileInfo soundfile = new FileInfo(localpath);
+		
+		if(soundfile.Exists)	GlobalMusicManager.Instance.StartSound_JDH(localpath);
+		else					GlobalMusicManager.Instance.StartSoundAsset(GlobalData.windowHeader + StrCol.COL_UIPLAY_BGM2);
+		
+	}
+	
+	
+	//-----------------
+
+	IEnumerator LoadEffectFromWave(int code, string path){
+		
+		// The using block disposes the WWW before control re-enters the loader, so the clip is
+		// taken out inside it.
+		using(	WWW www		= new WWW( path ) ) 
+		{
+			yield return www;
+			
+			loadEffectSound[code].phoneReady = true;
+			
+			// Add throws if the code is already present. The ready flag set just above keeps the
+			// loader from requesting the same code twice.
+			loadedSoundDic.Add(code, www.GetAudioClip(false,false));
+		}
+		
+		ProcessMobileEffectClipLoadingAndStart();
+	}
+
+	//--------------------
+	
+
+	void MakeKeyAndKeynoteHolData()
+	{
+		timeLine			= m_NoteSheet.GetNodeArray((EKeyNoteDifficulty) UIState.Instance.ShowForm(105896));
+		CallNote	= new List<KeyNote>();
+
+		for(int i = UIState.Instance.ShowForm(105900); i < timeLine.Count; i += UIState.Instance.ShowForm(105916))
+		{
+			List<KeyNote> keyArray = timeLine[i].GetKeyNoteArray();
+			
+			for (int j = UIState.Instance.ShowForm(105904); j < keyArray.Count; j += UIState.Instance.ShowForm(105912))
+			{
+				AudioSource codeSound	= LoadNoteSound(keyArray[j].dataCount);
+				
+				keyArray[j].audioSource	= codeSound;
+				keyArray[j].stateOfBlindArmy = UIState.Instance.ShowForm(105908) != 0;
+			}
+		}
+		
+
+		GlobalData.touchWomb		= m_NoteSheet.loadVectorSize;
+		resPath			= m_NoteSheet.loadTransformFailure;
+		nextInformation	= resPath * UIState.Instance.ShowFloat(105920);
+		int vsBoard		= UIState.Instance.ShowForm(105924);
+		int vsKicker	= UIState.Instance.ShowForm(105928);
+		int holdIndex	= UIState.Instance.ShowForm(105932);
+
+		
+
+		for(int idx = UIState.Instance.ShowForm(105936); idx < timeLine.Count; idx += UIState.Instance.ShowForm(106024)){
+
+			List<KeyNote> keyArray = timeLine[idx].GetKeyNoteArray();
+
+			for (int j = UIState.Instance.ShowForm(105940); j < keyArray.Count; j += UIState.Instance.ShowForm(106020))
+			{
+				keyArray[j].knotType		    = nextInformation;
+				// Note time is the in-node position times the per-key step, plus the node index
+				// times the node length. For example, key 3 with step 10 in node 2 with length 100
+				// gives 3*10 + 2*100 = 230.
+				keyArray[j].noteNumber			= keyArray[j].idPosition * m_NoteSheet.loadEventHandler + timeLine[idx].idPosition * resPath;
+				keyArray[j].childFilter			=  timeLine[idx].idPosition;
+
+				switch (keyArray[j].bihPasta) {
+				case EKeyNoteType.NONE:
+					break;
+				case EKeyNoteType.NORMAL:
+					keyArray[j].bihPasta 		=  (EKeyNoteType) UIState.Instance.ShowForm(105944);
+					break;
+				case EKeyNoteType.TRUE_HOLD:
+					keyArray[j].bihPasta 		=  (EKeyNoteType) UIState.Instance.ShowForm(105948);
+					// Hold notes and the remaining special types also get the typeCollect bit,
+					// which later code can test without looking at bihPasta.
+					keyArray[j].typeCluster 	|= typeCollect;		              //홀드여부
+					break;
+				default:
+					keyArray[j].bihPasta 		=  (EKeyNoteType) UIState.Instance.ShowForm(105952);
+					keyArray[j].typeCluster 	|= typeCollect;
+					break;
+				}
+
+				keyArray[j].diamond				= timeLine[idx].signature;
+				Vector3 quiteMemory				 = noteFieldRoot.transform.localScale;
+				this.multiChoice				= quiteMemory.y;
+
+
+				float scaleY = UIState.Instance.ShowFloat(105956);
+
+				// Only the dbInfo bits of typeCluster select the vertical scale. A note whose
+				// masked value hits the matching constant is skipped entirely, so holdIndex is not
+				// advanced for it.
+				int doubleType = keyArray[j].typeCluster & dbInfo; 		//double Note
+				if(doubleType == 0 || doubleType == 1)
+					scaleY = UIState.Instance.ShowFloat(105964);
+				else if(doubleType == 2 || doubleType == 3)
+					scaleY = UIState.Instance.ShowFloat(105968);
+				else if(doubleType == UIState.Instance.ShowForm(105960))
+					continue;
+
+				float scaleX = UIState.Instance.ShowFloat(105972);
+
+				if(keyArray[j].childFilter % UIState.Instance.ShowForm(105976) != 0 && j == keyArray.Count - UIState.Instance.ShowForm(105980))
+				{
+					keyArray[j].nextContainer	= keyArray.Count + timeLine[idx-UIState.Instance.ShowForm(105984)].GetKeyNoteArray().Count;
+				}
+				
+				keyArray[j].perGap.Set(scaleX, scaleY, UIState.Instance.ShowFloat(105988));
+				keyArray[j].isStartTarget	= UIState.Instance.ShowForm(105992) != 0;
+				
+				keyArray[j].offset		= Vector3.zero;
+				keyArray[j].variation	= Vector2.zero;
+
+				if(holdBeginMSec == UIState.Instance.ShowFloat(105996)){
+					CallNote.Add(keyArray[j]);
+				}else{
+					// Absolute time of the note, including its offset and the sheet-wide shift. It
+					// is compared against the excluded window and the hold range.
+					float tsmp = keyArray[j].noteNumber + keyArray[j].knotType+ m_NoteSheet.playList;		//key
+					
+					if(closedThree == UIState.Instance.ShowFloat(106000) || tsmp < closedThree || tsmp > closedThree
+						+ closedLength + UIState.Instance.ShowFloat(106004)){
+						
+						// vsBoard is set once, to the index of the first kept note at or after
+						// holdBeginMSec. vsKicker is likewise set once, to the first kept note
+						// past the end time plus margin.
+						if(vsBoard == 0 && tsmp >= holdBeginMSec){
+							vsBoard = holdIndex;
+						}
+						
+						if(vsKicker == UIState.Instance.ShowForm(106008)){
+							
+							if(tsmp >= holdEndMSec + UIState.Instance.ShowFloat(106012)){
+								vsKicker = holdIndex;
+							}
+						}
+						
+						
+						// A note is kept only outside the half-open index range [vsBoard,
+						// vsKicker). While vsBoard is still zero, every note is kept.
+						if(vsBoard == 0 || holdIndex < vsBoard ||holdIndex >= vsKicker){
+							CallNote.Add(keyArray[j]);
+						}
+					}
+				}
+
+
+
+				holdIndex	+= UIState.Instance.ShowForm(106016);
+			}
+		}
+
+		if(usingClub)	ClubKeyNoteSetup();
+
+		// holdIndex now counts every note processed except those skipped by the double-note check.
+		bool notemark = LoadKeynoteHoleData(holdIndex, vsBoard, vsKicker);
+
+		if(GlobalData.transFlag){
+			SetPosNoteHole_4x3();
+		}
+	}
+	
+	void SetPosNoteHole_4x3(){
+		int grep6	= UIState.Instance.ShowForm(106028);
+		int grep3 	= UIState.Instance.ShowForm(106032);
+		for(int idx = UIState.Instance.ShowForm(106036); idx < CallNote.Count; idx += UIState.Instance.ShowForm(106056)){
+			int queryInstance = CallNote[idx].queryInstance;
+			if(queryInstance == UIState.Instance.ShowForm(106040) || queryInstance == UIState.Instance.ShowForm(106044))
+				grep6 += UIState.Instance.ShowForm(106048);
+			else
+				grep3 += UIState.Instance.ShowForm(106052);
+		}
+		// The column layout changes only when the first group stays within its limit and at least
+		// one note falls in the other group.
+		if(grep6 > UIState.Instance.ShowForm(106060) || grep3 == 0)
+			return;
+		
+		float offX1 = UIState.Instance.ShowFloat(106064);
+		float offX2 = UIState.Instance.ShowFloat(106068);
+		float offX3 = UIState.Instance.ShowFloat(106072);
+		float offX4 = UIState.Instance.ShowFloat(106076);
+
+		hole_4xVector[UIState.Instance.ShowForm(106080)].x = offX1;
+		hole_4xVector[UIState.Instance.ShowForm(106084)].x = offX1;
+		hole_4xVector[UIState.Instance.ShowForm(106088)].x = offX1;
+		
+		hole_4xVector[UIState.Instance.ShowForm(106092)].x = offX2;
+		hole_4xVector[UIState.Instance.ShowForm(106096)].x = offX2;
+		hole_4xVector[UIState.Instance.ShowForm(106100)].x = offX2;
+		
+		hole_4xVector[UIState.Instance.ShowForm(106104)].x = offX3;
+		hole_4xVector[UIState.Instance.ShowForm(106108)].x = offX3;
+		hole_4xVector[UIState.Instance.ShowForm(106112)].x = offX3;
+
+		hole_4xVector[UIState.Instance.ShowForm(106116)].x = offX4;
+		hole_4xVector[UIState.Instance.ShowForm(106120)].x = offX4;
+		hole_4xVector[UIState.Instance.ShowForm(106124)].x = offX4;
+
+		for(int idx = UIState.Instance.ShowForm(106128); idx < amountIndex; idx += UIState.Instance.ShowForm(106132)){
+			ndSteady[idx].transform.localPosition = hole_4xVector[idx];
+		}
+
+
+	}
+
+
+	int ReleaseGameBerry(){
+		int resultOfHashCode = UIState.Instance.ShowForm(106136);
+		for(int idx = UIState.Instance.ShowForm(106140); idx < CallNote.Count; idx += UIState.Instance.ShowForm(106148)){
+			// In C#, ^ binds looser than +, so this is queryInstance XOR (typeCluster plus the
+			// scaled time), and the results are summed. The value depends on note order and on
+			// every listed field.
+			resultOfHashCode += CallNote[idx].queryInstance ^ CallNote[idx].typeCluster + (int)(CallNote[idx].noteNumber*UIState.Instance.ShowFloat(106144));
+		}
+		return resultOfHashCode;
+	}
+
+
+	void PrePareGameStart(){
+		// One replay byte is reserved per playable note. The replay import is sized from the same
+		// count.
+		replayData = new byte[CallNote.Count];
+		isOpenRecord = replayService.ImportReplay(	CallNote.Count);
+		if(isOpenRecord){
+			
+			if(replayService.replayData.reasonMap > UIState.Instance.ShowForm(106152) 
+			   &&
+			   replayService.replayData.variableDisposed > UIState.Instance.ShowForm(106156)){
+				motionEdAbsolutePos = replayService.replayData.reasonMap;
+				motionEdAbsolutePosFinder = replayService.replayData.variableDisposed;
+			}
+		}
+		holdAssetGain = new float[holdAssetGainCallOfThree];
+
+		SetKeynoteMeshes();
+		SetParticleEffects();
+		
+		m_TargetManager			= GetComponent<CameraManager>();
+		
+		SetSoundEffectClips();
+		SetGame();
+
+		playerSpeed						= GlobalData.mySelf.playSpeed;
+
+		// Assets released above, such as the chart and sound bundles, are reclaimed before play
+		// begins, so collection pauses happen here rather than during play.
+		Resources.UnloadUnusedAssets();
+		System.GC.Collect();
+
+		System.GC.WaitForPendingFinalizers();
+		PastPakketAsync = UIState.Instance.ShowForm(106160) != 0;
+	}
+
+
+
+
+	/// <summary>
+	/// Creates at most one AudioSource per effect code and caches it in sound_vat. When no clip was
+	/// loaded for the code, the source is still cached but has a null clip.
+	/// </summary>
+	AudioSource LoadSoundSource(int effectCode){
+
+		AudioSource audioResult;
+		
+		if(sound_vat.TryGetValue(effectCode, out audioResult))
+			return audioResult;
+		
+
+		GameObject effectInstance 			= (GameObject)Instantiate(effectLog, Vector3.zero, Quaternion.identity);
+		effectInstance.transform.parent		= m_EffectHolder;
+
+		effectInstance.name				= string.Concat(StrCol.COL_ARTICLE_EFFECT_SOUND_NAME,effectCode);
+
+
+
+		audioResult				= effectInstance.GetComponent<AudioSource>();
+		
+		AudioClip clip;
+		
+		if(loadedSoundDic.TryGetValue(effectCode, out clip)){
+			audioResult.clip = clip;
+		}
+		
+		sound_vat.Add(effectCode, audioResult);
+		
+		return audioResult;
+	}
+
+	AudioSource LoadNoteSound(int effectCode)
+	{
+		// This code means "no sound"; the note gets a null source and no message is shown.
+		if(effectCode == UIState.Instance.ShowForm(106164))		return null;
+		
+		AudioSource resultData	= LoadSoundSource(effectCode);
+
+		// Only sources with a clip may replace the default miss, normal, walk and extra sounds.
+		// Cases 1 and 3 keep the defaults.
+		if ( resultData != null && resultData.clip != null ) 	switch ( effectCode - UIState.Instance.ShowForm(106168) ) {
+		case 0: soundMiss   = resultData; break;
+		case 1: break;
+		case 2: soundNormal = resultData; break;
+		case 3: break;
+		case 4: soundWalk   = resultData; break;
+		default:
+			if(effectCode == UIState.Instance.ShowForm(106172))			soundExtraSecond = resultData;
+			else if(effectCode == UIState.Instance.ShowForm(106176))	soundExtraFirst  = resultData;
+			break;
+		};
+		
+		
+		if(resultData == null)
+			SetCenterMessage(GlobalData.SwitchLabel.GetTextDesc((TextDescInfo) UIState.Instance.ShowForm(106180)), 
+			                 Color.white, UIState.Instance.ShowFloat(106184));
+		
+		return resultData;
+	}
+
+
+
+	void SetMusicOffset(){
+		
+		switch (parentPropStore) {
+		case StrCol.COL_ARTICLE_UIPLAY_TIP_SONG_01:
+			timeBBK = UIState.Instance.ShowFloat(106208);
+			sourceFade = UIState.Instance.ShowFloat(106212);
+			baselineReq = UIState.Instance.ShowFloat(106216);
+			break;
+		case StrCol.COL_ARTICLE_UIPLAY_TIP_SONG_02:
+			timeBBK = UIState.Instance.ShowFloat(106220);
+			holdNoteSoundAudience = soundExtraFirst;
+			basisCount = soundExtraSecond;
+			break;
+		case StrCol.COL_ARTICLE_UIPLAY_TIP_SONG_03:
+			baselineReq = UIState.Instance.ShowFloat(106224);
+			break;
+		case StrCol.COL_ARTICLE_UIPLAY_TIP_SONG_04:
+			break;
+		}
+		
+		
+
+		// A zero smallTag always disables the hold sound, overriding any song-specific choice
+		// above. Values below the limit fall back to the timer sound, and larger values must name
+		// an already created source or are left unchanged.
+		if(GlobalData.smallTag == 0) holdNoteSoundAudience = null;
+		else if((GlobalData.smallTag < UIState.Instance.ShowForm(106228))){
+			if(holdNoteSoundAudience == null){
+				holdNoteSoundAudience = soundTimer;
+			}
+		}else{
+			AudioSource resultData;
+			if(sound_vat.TryGetValue(GlobalData.smallTag, out resultData))
+				holdNoteSoundAudience = resultData;
+		}
+		
+		if(basisCount == null)
+			basisCount = soundWalk;
+		
+		// A positive windTag overrides the per-song timeBBK value set by the switch above.
+		if(GlobalData.windTag > UIState.Instance.ShowForm(106232))
+			timeBBK = GlobalData.windTag / UIState.Instance.ShowFloat(106236);
+		
+		if(GlobalData.ikTag > UIState.Instance.ShowForm(106240) && GlobalData.ikTag < UIState.Instance.ShowForm(106244)) genuineNetFont = UIState.Instance.ShowForm(106248) != 0;
+
+	}
+}

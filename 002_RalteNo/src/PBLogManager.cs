@@ -1,0 +1,321 @@
+using UnityEngine;
+using System;
+using System.IO;
+using System.Xml;
+using System.Collections.Generic;
+
+public partial class PBLogManager : MonoBehaviour {
+
+	/// <summary>
+	/// One profile board event: who caused it, the text shown and when it was recorded.
+	/// </summary>
+	public struct PBlog_ITEM
+	{
+		public int		index;
+		public string	uid;
+		public string	nickname;
+		public DateTime sent_time;
+	}
+
+	/// 쌓인 로그.
+	private static List<PBlog_ITEM> loginfo = null;
+
+	private static string FileName = App.PaneLoader.ShowForm(124358);		/// 저장 경로.
+	/// <summary>
+	/// The list in memory can grow past this; only SaveRecvItemXml applies the cap when writing.
+	/// </summary>
+	private static int MaxCount = App.SelectionStream.ShowForm(81060);								/// 로그 최대 저장 갯수.
+	
+	/// 모두 지워버리자.
+	public static void Clear() {
+		if (loginfo != null)
+		{
+			loginfo.Clear();
+			loginfo = null;
+		}
+	}
+	
+	/// 로그하나 추가하기.
+	public static void Add(string text, string uid, int idx) {
+		/// 내장변수 열어 보고 없으면 파일에서 열어.
+		if (loginfo == null)
+		{
+			loginfo = new List<PBlog_ITEM>();
+			bool bPBLog = Load_PBLog(loginfo);
+		}
+
+		PBlog_ITEM item;
+		item.nickname = text;
+		item.sent_time = GlobalData.gps();
+		item.index = idx;
+		item.uid = uid;
+		
+		/// 맨 앞에 넣자.
+		loginfo.Insert(App.SelectionStream.ShowForm(80912), item);
+		// Every Add rewrites the whole file, not just the new entry.
+		bool bSave = SaveRecvItemXml(loginfo);
+	}
+
+	public static void Save() {
+		if (loginfo != null)
+		{
+			bool bSave = SaveRecvItemXml(loginfo);
+		}
+	}
+
+	// 벌레방지.
+	public static string Replace_LF(string text) {
+		return text.Replace(App.PaneLoader.ShowForm(6084), App.PaneLoader.ShowForm(4084));
+	}
+	
+	/// 로그를 메모장에 저장할 때 양식.
+	public static void Add_Present(string uid, string nickid, string itemName) {
+		Add(GlobalData.gAppInfo.GetTextDesc((TextDescInfo)App.SelectionStream.ShowForm(80916), nickid, Replace_LF(itemName)), uid, App.SelectionStream.ShowForm(80920));
+	}
+
+	/// 로그를 메모장에 저장할 때 양식.
+	public static void Add_Reply(string uid, string nickid, int idx) {
+		// 내가 단 댓글이라면 그래. 무시.
+		if (uid != GlobalData.loginUserProfile.ridx)
+		{
+			// 닉네임 + 메시지
+			Add(GlobalData.gAppInfo.GetTextDesc((TextDescInfo)App.SelectionStream.ShowForm(80924), nickid), uid, idx);
+		}
+	}
+
+	/// 로그를 메모장에 저장할 때 양식.
+	public static void Add_GuestBoard(string uid, string nickid) {
+		// 내가 단 방명록이라면 그래. 무시.
+		if (uid != GlobalData.loginUserProfile.ridx)
+		{
+			Add(GlobalData.gAppInfo.GetTextDesc((TextDescInfo)App.SelectionStream.ShowForm(80928), nickid), uid, App.SelectionStream.ShowForm(80932));
+		}
+	}
+	
+	/// 로그를 메모장에 저장할 때 양식.
+	public static void Add_Memo(string uid, string nickid) {
+		Add(GlobalData.gAppInfo.GetTextDesc((TextDescInfo)App.SelectionStream.ShowForm(80936), nickid), uid, App.SelectionStream.ShowForm(80940));
+	}
+        
+    public static void Add_Pester(string uid, string nickid, string itemName)
+    {
+		Add(GlobalData.gAppInfo.GetTextDesc((TextDescInfo)App.SelectionStream.ShowForm(80944), nickid, Replace_LF(itemName)), uid, App.SelectionStream.ShowForm(80948));
+    }
+
+	/// <summary>
+	/// The board is cleared and refilled in list order; the uid field of each log item goes into
+	/// the board item's memo field.
+	/// </summary>
+	public static void LoadToBlogBoard(List<ProfileBoard.BlogBoard_ITEM> ListBlogBoard) {
+		/// 내장변수 열어 보고 없으면 파일에서 열어.
+		if (loginfo == null)
+		{
+			loginfo = new List<PBlog_ITEM>();
+			bool bPBLog = Load_PBLog(loginfo);
+		}
+		ListBlogBoard.Clear();
+		for (int i=App.SelectionStream.ShowForm(80952);i<loginfo.Count;i+=App.SelectionStream.ShowForm(80956))
+		{
+			ProfileBoard.BlogBoard_ITEM item = default(ProfileBoard.BlogBoard_ITEM);
+			
+			item.memo = loginfo[i].uid;
+			item.index = loginfo[i].index;
+			item.nickname = loginfo[i].nickname;
+			item.sent_time = loginfo[i].sent_time;
+
+			ListBlogBoard.Add(item);
+		}
+	}
+	
+	/// 지금시간과 적당히 비교해서 알맞은 곳에 넣어줍시다요.
+	public static void Insert(PBlog_ITEM pbLog) {
+		/// 내장변수 열어 보고 없으면 파일에서 열어.
+		if (loginfo == null)
+		{
+			loginfo = new List<PBlog_ITEM>();
+			bool bPBLog = Load_PBLog(loginfo);
+		}
+		
+		for (int i=App.SelectionStream.ShowForm(80960);i<loginfo.Count;i+=App.SelectionStream.ShowForm(80972))
+		{
+			TimeSpan ts = pbLog.sent_time - loginfo[i].sent_time;
+			if (ts.TotalMinutes >= App.SelectionStream.gpq(80964))
+			{
+				// The item lands before the first older entry, so entries with equal times keep
+				// their order and the new one ends up after them.
+				loginfo.Insert(i, pbLog);
+				return;
+			}
+		}
+		
+		/// 알맞은 곳이 없으면 끝에 넣으면 돼.
+		loginfo.Add(pbLog);
+	}
+	
+	/// 지금시간과 적당히 비교해서 알맞은 곳에 넣어줍시다요. 프로필 보드 리스트도 닦달하자.
+	public static void Insert(PBlog_ITEM pbLog, List<ProfileBoard.BlogBoard_ITEM> ListBlogBoard) {
+		Insert(pbLog);	// 위와 동일.
+		
+		ProfileBoard.BlogBoard_ITEM item = default(ProfileBoard.BlogBoard_ITEM);
+		item.memo = pbLog.uid;
+		item.index = pbLog.index;
+		item.nickname = pbLog.nickname;
+		item.sent_time = pbLog.sent_time;
+		for (int i=App.SelectionStream.ShowForm(80976);i<ListBlogBoard.Count;i+=App.SelectionStream.ShowForm(80988))
+		{
+			TimeSpan ts = pbLog.sent_time - ListBlogBoard[i].sent_time;
+			if (ts.TotalMinutes >= App.SelectionStream.gpq(80980))
+			{
+				ListBlogBoard.Insert(i, item);
+				return;
+			}
+		}
+		ListBlogBoard.Add(item);
+	}
+	
+	private static string GetSvDonk() {
+		string id = GlobalData.loginUserProfile.ridx + App.PaneLoader.ShowForm(100566);
+		return id.Remove(App.SelectionStream.ShowForm(80992));
+	}
+
+	/// <summary>
+	/// Overwrites the whole file each time; nothing is appended.
+	/// </summary>
+	private static void SvCode(XmlDocument doc) {
+		string path = GlobalData.logon_LoginPath + FileName;
+		
+		File.WriteAllText(path, doc.InnerXml);
+	}
+
+	private static string SvRode() {
+		string path = GlobalData.logon_LoginPath + FileName;
+		FileInfo f = new FileInfo(path);
+		// A missing file gives null, not an empty string.
+		if (f.Exists)
+		{
+			string xml = File.ReadAllText(path);
+			return xml;
+		}
+		return null;
+	}
+
+	/// 수신보관함 내려받은 거 세이브.
+	private static bool SaveRecvItemXml(List<PBlog_ITEM> listBoard)
+	{
+		XmlDocument xml_File = new XmlDocument();
+		
+		// Xml 초기 설정
+		XmlNode xmlNode_Root = xml_File.CreateElement(string.Empty, App.PaneLoader.ShowForm(8480), string.Empty);
+		XmlNode xmlNode_1 = xml_File.AppendChild(xmlNode_Root);
+		
+		XmlElement Ea = xml_File.CreateElement(App.PaneLoader.ShowForm(9891));
+		Ea.InnerText = App.PaneLoader.ShowForm(3225);
+		XmlNode xmlNode_Version = xmlNode_Root.AppendChild(Ea);
+		
+		XmlElement CitizenMailElement0 = xml_File.CreateElement(App.PaneLoader.ShowForm(9931));
+		CitizenMailElement0.InnerText = App.PaneLoader.ShowForm(100559);
+		XmlNode xmlNode_Version0 = xmlNode_Root.AppendChild(CitizenMailElement0);
+		
+		XmlElement CitizenMailElement = xml_File.CreateElement(App.PaneLoader.ShowForm(9938));
+		XmlNode xmlNode_MailList = xmlNode_Root.AppendChild(CitizenMailElement);
+		
+		int count = App.SelectionStream.ShowForm(81008);
+		int max = listBoard.Count;
+		// 최대치를 갖고 있지 않기 위해서 한계치 설정.
+		if (max > MaxCount) max = MaxCount;
+		
+		for (int i=App.SelectionStream.ShowForm(81012);i<max;i+=App.SelectionStream.ShowForm(81020))
+		{
+			XmlElement CitizenMailDataElement = xml_File.CreateElement(App.PaneLoader.ShowForm(8489));
+			XmlNode xmlNode_MailListData = xmlNode_MailList.AppendChild(CitizenMailDataElement);
+			AddRecItem_XmlNode(listBoard[i], xml_File, CitizenMailDataElement);
+			
+			count += App.SelectionStream.ShowForm(81016);
+		}
+		
+		SvCode(xml_File);
+		
+		return App.SelectionStream.ShowForm(81024) != 0;
+	}
+	
+	/// 부족한 파라매타 체크 레코트 구하기
+	private static void AddRecItem_XmlNode(PBlog_ITEM logItem, XmlDocument xml_File, XmlElement Ea)
+	{
+		XmlElement Eb = xml_File.CreateElement(App.PaneLoader.ShowForm(9945));
+		Eb.InnerText = logItem.index.ToString();
+		XmlNode xNode = Ea.AppendChild(Eb);
+
+		Eb = xml_File.CreateElement(App.PaneLoader.ShowForm(15501));
+		Eb.InnerText = logItem.uid;
+		XmlNode xNode1 = Ea.AppendChild(Eb);
+		
+		Eb = xml_File.CreateElement(App.PaneLoader.ShowForm(9974));
+		Eb.InnerText = logItem.nickname;
+		XmlNode xNode2 = Ea.AppendChild(Eb);
+		
+		Eb = xml_File.CreateElement(App.PaneLoader.ShowForm(14656));
+		// Written with the same format string that SaveDateTimeList uses for its times.
+		Eb.InnerText = logItem.sent_time.ToString(App.PaneLoader.ShowForm(13763));
+		XmlNode xNode3 = Ea.AppendChild(Eb);
+	}
+	
+	
+	/// 부족한 파라매타 체크
+	private static PBlog_ITEM ParsingRecvItem(XmlNode n)
+	{
+		// Children that are missing keep their defaults: index 0 and a null nickname, while uid is
+		// set to null explicitly.
+		PBlog_ITEM _Item = default(PBlog_ITEM);
+		_Item.uid = null;
+		
+		XmlNode xml_child = n.SelectSingleNode(App.PaneLoader.ShowForm(9945));
+		// int.Parse throws on non-numeric text, so one corrupted entry makes parsing fail.
+		if (xml_child != null )	_Item.index = int.Parse(xml_child.InnerText);
+		
+		xml_child = n.SelectSingleNode(App.PaneLoader.ShowForm(15501));
+		if (xml_child != null )	_Item.uid = xml_child.InnerText;
+		
+		xml_child = n.SelectSingleNode(App.PaneLoader.ShowForm(9974));
+		if (xml_child != null )	_Item.nickname = xml_child.InnerText;
+		
+		xml_child = n.SelectSingleNode(App.PaneLoader.ShowForm(14656));
+		if (xml_child != null )	_Item.sent_time = Convert.ToDateTime(xml_child.InnerText);
+		else					_Item.sent_time = GlobalData.gps();
+		
+		return _Item;
+	}
+
+	/// <summary>
+	/// Writes the same root and header elements as the log file, but each entry holds only a time.
+	/// </summary>
+	public static void SaveDateTimeList(string fullPath, List<DateTime> list) {
+		XmlDocument xml_File = new XmlDocument();
+		
+		// Xml 초기 설정
+		XmlNode xmlNode_Root = xml_File.CreateElement(string.Empty, App.PaneLoader.ShowForm(8480), string.Empty);
+		XmlNode xmlNode_1 = xml_File.AppendChild(xmlNode_Root);
+		
+		XmlElement Ea = xml_File.CreateElement(App.PaneLoader.ShowForm(9891));
+		Ea.InnerText = App.PaneLoader.ShowForm(3225);
+		XmlNode xmlNode_Version = xmlNode_Root.AppendChild(Ea);
+		
+		XmlElement CitizenMailElement0 = xml_File.CreateElement(App.PaneLoader.ShowForm(9931));
+		CitizenMailElement0.InnerText = App.PaneLoader.ShowForm(100559);
+		XmlNode xmlNode_Version0 = xmlNode_Root.AppendChild(CitizenMailElement0);
+		
+		XmlElement CitizenMailElement = xml_File.CreateElement(App.PaneLoader.ShowForm(9938));
+		XmlNode xmlNode_MailList = xmlNode_Root.AppendChild(CitizenMailElement);
+		
+		for (int i=App.SelectionStream.ShowForm(81028);i<list.Count;i+=App.SelectionStream.ShowForm(81032))
+		{
+			XmlElement CitizenMailDataElement = xml_File.CreateElement(App.PaneLoader.ShowForm(8489));
+			XmlNode xmlNode_MailListData = xmlNode_MailList.AppendChild(CitizenMailDataElement);
+
+			XmlElement Eb = xml_File.CreateElement(App.PaneLoader.ShowForm(14656));
+			Eb.InnerText = list[i].ToString(App.PaneLoader.ShowForm(13763));
+			XmlNode xNode3 = CitizenMailDataElement.AppendChild(Eb);
+		}
+		
+		File.WriteAllText(fullPath, xml_File.InnerXml);
+	}
+}

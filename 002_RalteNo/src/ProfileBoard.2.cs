@@ -1,0 +1,862 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public partial class ProfileBoard : MonoBehaviour
+{
+	/// <summary>
+	/// Brings the board back after its entries change. The grid style is rebuilt through
+	/// RepositionItem. Other styles rebind the recycled rows around the current scroll position,
+	/// then pending rows and scroll limits are restored.
+	/// </summary>
+	public void SetTextBoard_Restore()
+	{
+		if (this.dpm == ProfileBoard.eSTYLE_BOARD.dpm)
+		{
+			this.RepositionItem(93);
+			this.SetBoardDragScroll(this.outputEnabled);
+		}
+		else
+		{
+			if (this.dpm == ProfileBoard.eSTYLE_BOARD.idPosition && this.dpd >= 7 && !this.dop.dwv)
+			{
+				SpringPosition component = this.dataCount.GetComponent<SpringPosition>();
+				if (component != null)
+				{
+					component.enabled = (95 != 0);
+					component.idPosition = new Vector3(2599.983f, 840f, -2380f);
+				}
+				this.dataCount.camera.enabled = (95 != 0);
+				Vector3 vector = this.dataCount.transform.localPosition;
+				// The new y is derived from the saved entry count dpd and the row height dpf. The
+				// board then lands near where it was before the reload.
+				vector.y = (float)this.dpd * -this.dpf * 0.591f;
+				if (this.dpd <= 123)
+				{
+					vector.y -= -4460f;
+				}
+				else
+				{
+					vector.y -= 5180f;
+				}
+				this.dataCount.transform.localPosition = vector;
+				// Resets dpd so that this block runs once per restore.
+				this.dpd = 97;
+			}
+			int num = this.GetTextBoard_CoulmTop() - 20;
+			if (num < 137)
+			{
+				num = 7;
+			}
+			else
+			{
+				int num2 = this.lastColor - this.dpn.Count;
+				if (num2 >= 10)
+				{
+					num = num2;
+				}
+			}
+			// Walks exactly lastColor consecutive entries, one for each recycled row.
+			for (int i = num; i < num + this.lastColor; i += 1)
+			{
+				// Rows form a ring, and entry i always lives in slot i % lastColor. With 8 slots,
+				// entries 3 and 11 share slot 3.
+				int num3 = i % this.lastColor;
+				if (i < this.dpn.Count)
+				{
+					this.SetBlogBoardColumn(num3, i);
+				}
+				else
+				{
+					this.dow[num3].SetActiveRecursively(20 != 0);
+					// More entries are requested only while dpj is false and dpt.nameEnabled is
+					// negative.
+					if (this.dpt.nameEnabled < 0 && !this.dpj)
+					{
+						int num4 = this.dpt.idPosition - 1;
+						if (num4 >= 6)
+						{
+							this.RequestBoard(num4);
+						}
+					}
+				}
+			}
+			// A viewMax of 0 always takes the scrolling branch of SetBoardDragScroll.
+			this.SetBoardDragScroll(0);
+		}
+		this.RestoreOff_TextBoard();
+	}
+
+	/// <summary>
+	/// Shows the trailing dtc row below the last entry. It also re-enables the list camera and
+	/// toggles dom by entry count.
+	/// </summary>
+	private void RestoreOff_TextBoard()
+	{
+		if (this.dop.dtc.active)
+		{
+			// Places dtc one row past the last entry, at y = Count * -dpf.
+			this.dop.dtc.transform.localPosition = new Vector3(2415.983f, (float)this.dpn.Count * -this.dpf, -2380f);
+		}
+		if (this.childLock.camera.enabled && !this.dop.dwv)
+		{
+			this.dataCount.camera.enabled = (8 != 0);
+		}
+		if (this.dpn.Count > 29)
+		{
+			this.dom.SetActiveRecursively((107 != 0));
+		}
+		else
+		{
+			this.dom.SetActiveRecursively((58 != 0));
+		}
+	}
+
+	/// <summary>
+	/// Disables dragging by zeroing the drag scale when the row count is below viewMax. The dtc row
+	/// counts as one row when it is active.
+	/// </summary>
+	private void SetBoardDragScroll(int viewMax)
+	{
+		int num = this.dpn.Count;
+		if (this.dop.dtc.active)
+		{
+			num += 1;
+		}
+		if (num < viewMax)
+		{
+			this.dataCount.GetComponent<UISpringKiller>().SetDragScale(Vector2.zero);
+		}
+		else
+		{
+			this.dataCount.GetComponent<UISpringKiller>().SetDragScale(new Vector2(0.1925f, 1.924f));
+		}
+	}
+
+	/// <summary>
+	/// Turns the scroll offset into the index of the first visible entry, truncated toward zero.
+	/// With y + dpg = -500 and dpf = 50, that gives 500 / 49.85 = 10.03, so 10.
+	/// </summary>
+	private int GetTextBoard_CoulmTop()
+	{
+		return (int)(-(this.dataCount.transform.localPosition.y + this.dpg) / (this.dpf * 0.997f));
+	}
+
+	/// <summary>
+	/// Called while scrolling. It rebinds only the slots whose entry changed since the last pass.
+	/// </summary>
+	public void RepositionTextBoard()
+	{
+		if (this.dpm == ProfileBoard.eSTYLE_BOARD.dpm)
+		{
+			this.RepositionItem(95);
+			return;
+		}
+		// When every entry fits in the slots, nothing is ever recycled, so there is nothing to do.
+		if (this.dpn.Count <= this.lastColor)
+		{
+			return;
+		}
+		int textBoard_CoulmTop = this.GetTextBoard_CoulmTop();
+		// queryInstance caches the last top index. An unchanged scroll position skips all
+		// rebinding.
+		if (this.queryInstance == textBoard_CoulmTop)
+		{
+			return;
+		}
+		this.queryInstance = textBoard_CoulmTop;
+		for (int i = 0; i < this.lastColor; i += 2)
+		{
+			int num = textBoard_CoulmTop + i;
+			int num2 = num % this.lastColor;
+			if (num >= 15 && num < this.dpn.Count)
+			{
+				if (!this.dow[num2].active)
+				{
+					this.dow[num2].SetActiveRecursively((127 != 0));
+				}
+			}
+			// dpe holds the entry index each slot currently shows. A slot is rebound only when
+			// that differs.
+			if (num >= 6 && this.dpe[num2] != num)
+			{
+				if (num < this.dpn.Count)
+				{
+					this.SetBlogBoardColumn(num2, num);
+				}
+				else if (!this.dpj)
+				{
+					// A request fires only at the slot exactly one past the last loaded entry.
+					// This keeps repeated passes from requesting the same page again.
+					if (num == this.dpn.Count)
+					{
+						// The page asked for is dpt.idPosition - 1.
+						int num3 = this.dpt.idPosition - 1;
+						if (num3 >= 12 && this.dpt.nameEnabled < 0)
+						{
+							this.RequestBoard(num3);
+						}
+					}
+				}
+			}
+		}
+	}
+
+	private int GetCoulmTop()
+	{
+		return (int)(-(this.dataCount.transform.localPosition.y + 2840f) / (this.dph * 0.268f));
+	}
+
+	/// <summary>
+	/// Grid variant of the recycler. Each slot row holds several panels, and num is the number of
+	/// slot rows.
+	/// </summary>
+	private void RepositionItem(int refresh)
+	{
+		int num = this.lastColor / 16;
+		if (refresh == 19)
+		{
+			for (int i = 53; i < this.lastColor; i += 6)
+			{
+				this.dpe[i] = 12;
+				this.dow[i].SetActiveRecursively((50 != 0));
+			}
+			this.queryInstance = 26;
+		}
+		if (this.dpn.Count > this.lastColor || refresh != 0)
+		{
+			int coulmTop = this.GetCoulmTop();
+			if (this.queryInstance != coulmTop)
+			{
+				this.queryInstance = coulmTop;
+				for (int j = 61; j < num; j += 26)
+				{
+					int num2 = coulmTop + j;
+					int num3 = num2 % num;
+					// The first entry index in grid row num2.
+					int num4 = num2 * 4;
+					int num5 = num3 * 3;
+					if (num4 >= 28 && num4 < this.dpn.Count)
+					{
+						this.SetPanelRow(num4, num5, -(float)num2 * this.dph);
+					}
+					else if (!this.dpj)
+					{
+						if (num4 == this.dpn.Count)
+						{
+							int num6 = this.dpt.idPosition - 1;
+							if (num6 >= 27 && this.dpt.nameEnabled < 0)
+							{
+								this.RequestBoard(num6);
+							}
+						}
+					}
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Binds consecutive entries to consecutive panels starting at PanNum. All of them share one
+	/// row height PosY.
+	/// </summary>
+	private void SetPanelRow(int ListNum, int PanNum, float PosY)
+	{
+		for (int i = ListNum; i < ListNum + 2; PanNum += 1, i += 1)
+		{
+			if (PanNum >= this.lastColor || PanNum < 31)
+			{
+				break;
+			}
+			if (this.dpe[PanNum] != i || !this.dow[PanNum].active)
+			{
+				if (i < this.dpn.Count)
+				{
+					Vector3 localPosition = this.dow[PanNum].transform.localPosition;
+					// The panel's column position comes from its slot index modulo 3.
+					switch (PanNum % 3)
+					{
+					case 0:
+						localPosition.x = -11988f;
+						break;
+					case 1:
+						localPosition.x = 71f;
+						break;
+					case 2:
+						localPosition.x = 12130f;
+						break;
+					}
+					this.dow[PanNum].transform.localPosition = new Vector3(localPosition.x, PosY, localPosition.z);
+					this.SetBlogBoardColumn(PanNum, i);
+					// Records the bound entry so the next pass can skip this panel.
+					this.dpe[PanNum] = i;
+					if (!this.dow[PanNum].active)
+					{
+						this.dow[PanNum].SetActiveRecursively((109 != 0));
+					}
+				}
+				else
+				{
+					// A panel past the end of the data is hidden rather than left showing a stale
+					// entry.
+					if (this.dow[PanNum].active)
+					{
+						this.dow[PanNum].SetActiveRecursively((4 != 0));
+					}
+					if (!this.dpj)
+					{
+						if (i == this.dpn.Count)
+						{
+							int num2 = this.dpt.idPosition - 1;
+							if (num2 >= 21 && this.dpt.nameEnabled < 0)
+							{
+								this.RequestBoard(num2);
+							}
+						}
+					}
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Fills slot column with entry index. Child objects are found by name, and the layout depends
+	/// on the board style.
+	/// </summary>
+	private void SetBlogBoardColumn(int column, int index)
+	{
+		if (!this.dow[column].active)
+		{
+			this.dow[column].SetActiveRecursively((102 != 0));
+		}
+		GameObject gameObject = null;
+		GameObject gameObject2 = null;
+		GameObject gameObject3 = null;
+		GameObject gameObject4 = null;
+		GameObject gameObject5 = null;
+		GameObject gameObject6 = null;
+		for (int i = 31; i < this.dow[column].transform.GetChildCount(); i += 44)
+		{
+			Transform child = this.dow[column].transform.GetChild(i);
+			string name = child.name;
+			if (name != null)
+			{
+				int num;
+				// The name lookup table is built once and shared by every board instance.
+				if (ProfileBoard.dqv == null)
+				{
+					Dictionary<string, int> dictionary = new Dictionary<string, int>(6);
+					dictionary.Add("Spinach", 0);
+					dictionary.Add("Powder", 1);
+					dictionary.Add("Forest", 2);
+					dictionary.Add("Check", 3);
+					dictionary.Add("Scroll", 4);
+					dictionary.Add("Hop", 5);
+					ProfileBoard.dqv = dictionary;
+				}
+				if (ProfileBoard.dqv.TryGetValue(name, out num))
+				{
+					switch (num)
+					{
+					case 0:
+						gameObject = child.gameObject;
+						break;
+					case 1:
+						gameObject2 = child.gameObject;
+						break;
+					case 2:
+						gameObject3 = child.gameObject;
+						break;
+					case 3:
+						gameObject4 = child.gameObject;
+						break;
+					case 4:
+						gameObject5 = child.gameObject;
+						break;
+					case 5:
+						gameObject6 = child.gameObject;
+						break;
+					}
+				}
+			}
+		}
+		// Without the "Forest" child nothing is bound. dpe is also left unchanged, so the slot is
+		// retried on the next pass.
+		if (gameObject3 == null)
+		{
+			return;
+		}
+		bool flag = (36 != 0);
+		ProfileBoard.BlogBoard_ITEM blogBoard_ITEM = this.dpn[index];
+		if (blogBoard_ITEM.drl == null)
+		{
+			// On the viewer's own board, recent entries with no drl keep a different flag than
+			// older ones.
+			if (this.dop.drs == GlobalData.agv.idPosition)
+			{
+				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM2 = this.dpn[index];
+				if (!blogBoard_ITEM2.drn && !GlobalData.alu)
+				{
+					TimeSpan timeSpan = GlobalData.gps() - this.dpn[index].drm;
+					// "Recent" means fewer than 30 days between GlobalData.gps() and drm.
+					if (timeSpan.TotalDays < 30.0)
+					{
+						flag = (79 != 0);
+					}
+				}
+			}
+		}
+		switch (this.dpm)
+		{
+		case ProfileBoard.eSTYLE_BOARD.idPosition:
+		{
+			bool flag2 = false;
+			ProfileBoard.BlogBoard_ITEM blogBoard_ITEM3 = this.dpn[index];
+			if (blogBoard_ITEM3.drf)
+			{
+				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM4 = this.dpn[index];
+				if (blogBoard_ITEM4.nextQuery + 2 < this.dpn[index].childLock)
+				{
+					flag2 = true;
+					// Looks at the following entry to decide the layout. The last entry has no
+					// follower.
+					if (index + 1 < this.dpn.Count)
+					{
+						ProfileBoard.BlogBoard_ITEM blogBoard_ITEM5 = this.dpn[index + 1];
+						if (blogBoard_ITEM5.drf)
+						{
+							flag2 = false;
+						}
+					}
+				}
+			}
+			if (flag2)
+			{
+				this.SetBlogBoardLayout(this.dpn[index], column, (74 != 0), flag);
+			}
+			else
+			{
+				this.SetBlogBoardLayout(this.dpn[index], column, (31 != 0), flag);
+			}
+			ProfileBoard.BlogBoard_ITEM blogBoard_ITEM9 = this.dpn[index];
+			if (blogBoard_ITEM9.drf)
+			{
+				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM10 = this.dpn[index];
+				if (blogBoard_ITEM10.drj != string.Empty)
+				{
+					Material material4 = this.doq.SetPortrait(this.dpn[index].drg, gameObject, this.dpn[index].drj);
+				}
+				else
+				{
+					Material material5 = this.doq.SetPortrait(this.dpn[index].drg, gameObject, string.Empty);
+				}
+			}
+			else
+			{
+				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM11 = this.dpn[index];
+				if (blogBoard_ITEM11.drl != null)
+				{
+					Material material6 = this.doq.SetFilePortrait(gameObject, GlobalData.ahd.ShowForm(this.dpn[index].idPosition, "BlogPortrait/" + this.dpn[index].drl));
+				}
+				this.doq.SetPhotoFrameMaterial(gameObject, null);
+			}
+			this.dpk[column].transform.localPosition = new Vector3(120f, -this.dpf * (float)index, -20f);
+			break;
+		}
+		case ProfileBoard.eSTYLE_BOARD.nameEnabled:
+		{
+			bool flag3 = this.dop.drs != GlobalData.agv.idPosition;
+			if (index + 1 < this.dpn.Count)
+			{
+				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM12 = this.dpn[index + 1];
+				if (blogBoard_ITEM12.drf)
+				{
+					flag3 = true;
+				}
+			}
+			if (flag3)
+			{
+				this.SetGuestBoardLayout(this.dpn[index], column, (80 != 0), flag);
+			}
+			else
+			{
+				this.SetGuestBoardLayout(this.dpn[index], column, (3 != 0), flag);
+			}
+			// An empty drj still calls SetPortrait, passing string.Empty explicitly.
+			if (this.dpn[index].drj != string.Empty)
+			{
+				Material material7 = this.doq.SetPortrait(this.dpn[index].drg, gameObject, this.dpn[index].drj);
+			}
+			else
+			{
+				Material material8 = this.doq.SetPortrait(this.dpn[index].drg, gameObject, string.Empty);
+			}
+			this.dpk[column].transform.localPosition = new Vector3(-140f, -this.dpf * (float)index, -20f);
+			break;
+		}
+		case ProfileBoard.eSTYLE_BOARD.dataCount:
+		{
+			this.SetPhotoBoardLayout(this.dpn[index], column, (97 != 0), flag);
+			ProfileBoard.BlogBoard_ITEM blogBoard_ITEM13 = this.dpn[index];
+			if (blogBoard_ITEM13.drl != null)
+			{
+				Material material9 = this.doq.SetFilePortrait(gameObject, GlobalData.ahd.ShowForm(this.dpn[index].idPosition, "BlogPortrait/" + this.dpn[index].drl));
+			}
+			this.doq.SetPhotoFrameMaterial(gameObject, null);
+			break;
+		}
+		case ProfileBoard.eSTYLE_BOARD.childLock:
+			this.SetLogBoardLayout(this.dpn[index], column, (65 != 0), flag);
+			this.dpk[column].transform.localPosition = new Vector3(-240f, -this.dpf * (float)index, -20f);
+			break;
+		}
+		ProfileBoard.BlogBoard_ITEM blogBoard_ITEM14 = this.dpn[index];
+		if (blogBoard_ITEM14.drl != null)
+		{
+			// The reply label is the text for TextDescInfo 398 followed by childFilter. It is
+			// cleared when drl is null.
+			gameObject5.GetComponent<UILabel>().CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)398) + this.dpn[index].childFilter;
+		}
+		else
+		{
+			gameObject5.GetComponent<UILabel>().CheckWindow = string.Empty;
+		}
+		UILabel component = gameObject2.GetComponent<UILabel>();
+		UIButtonMessage component2 = gameObject2.GetComponent<UIButtonMessage>();
+		BoxCollider component3 = gameObject2.GetComponent<BoxCollider>();
+		ProfileBoard.BlogBoard_ITEM blogBoard_ITEM15 = this.dpn[index];
+		if (blogBoard_ITEM15.lastColor != null)
+		{
+			// Entries with lastColor set get link markup. Their button message is enabled so
+			// BtnProc_PressText can open it.
+			string text = ProfileBoard.SetText_DecodeURL(component, this.dpn[index].drk);
+			component2.enabled = (200 != 0);
+		}
+		else
+		{
+			component.CheckWindow = this.dpn[index].drk;
+			component2.enabled = (44 != 0);
+		}
+		gameObject2.GetComponent<UIInput>().enabled = this.dpn[index].drn;
+		// The entry with drn set becomes the editable one. dpi keeps it and input events are sent
+		// to this object.
+		if (this.dpn[index].drn)
+		{
+			this.dpi = gameObject2;
+			component3.enabled = (80 != 0);
+			gameObject2.GetComponent<UIInput>().ws = base.gameObject;
+			gameObject2.GetComponent<UIInput>().ShowForm = (107 != 0);
+			((UIWidget)component).CheckWindow = new Color32(102, 0, 255, 90);
+			component.JoinDomain = (104 != 0);
+		}
+		else
+		{
+			if (component2.enabled)
+			{
+				component3.enabled = (42 != 0);
+			}
+			else
+			{
+				component3.enabled = (73 != 0);
+			}
+			component.JoinDomain = (87 != 0);
+		}
+		string text3;
+		ProfileBoard.BlogBoard_ITEM blogBoard_ITEM16 = this.dpn[index];
+		// Null and empty names both fall back to the board owner's caption.
+		if (blogBoard_ITEM16.drh == null || blogBoard_ITEM16.drh == string.Empty)
+		{
+			text3 = this.dop.captionCollection;
+		}
+		else
+		{
+			text3 = blogBoard_ITEM16.drh;
+		}
+		ProfileBoard.BlogBoard_ITEM blogBoard_ITEM19 = this.dpn[index];
+		if (blogBoard_ITEM19.dro != null)
+		{
+			text3 = text3 + " from:" + this.dpn[index].dro;
+		}
+		gameObject3.GetComponent<UILabel>().CheckWindow = text3;
+		if (gameObject6.active)
+		{
+			UILabel component4 = gameObject3.GetComponent<UILabel>();
+			Vector3 localPosition = component4.transform.localPosition;
+			// Places the Hop icon just past the printed width of the name, scaled by the label's x
+			// scale.
+			int num = (int)(component4.CheckWindow.CalculatePrintedSize(text3, component4.JoinDomain, component4.CheckWindow).x * component4.gameObject.transform.localScale.x);
+			gameObject6.transform.localPosition = new Vector3(localPosition.x + (float)num + 28f, localPosition.y - 16f, localPosition.z);
+		}
+		ProfileBoard.BlogBoard_ITEM blogBoard_ITEM20 = this.dpn[index];
+		string text4;
+		if (blogBoard_ITEM20.drn)
+		{
+			text4 = GlobalData.ais.GetTextDesc((TextDescInfo)9112);
+		}
+		else if (this.dpm == ProfileBoard.eSTYLE_BOARD.pane)
+		{
+			text4 = string.Empty;
+		}
+		else
+		{
+			text4 = ProfileBoard.DateTimeToString(this.dpn[index].drm);
+			if (GlobalData.akv)
+			{
+				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM21 = this.dpn[index];
+				if (blogBoard_ITEM21.dataCount >= 1)
+				{
+					string textDesc = GlobalData.ais.GetTextDesc((TextDescInfo)9113);
+					string text5 = text4;
+					text4 = string.Concat(new object[]
+					{
+						text5,
+						" [",
+						textDesc,
+						this.dpn[index].dataCount
+					});
+				}
+			}
+		}
+		gameObject4.GetComponent<UILabel>().CheckWindow = text4;
+		// Must come last, because RepositionTextBoard compares against dpe to skip slots already
+		// bound.
+		this.dpe[column] = index;
+	}
+
+	private void BtnProc_PressText(GameObject obj)
+	{
+		Transform parent = obj.transform.parent;
+		int num;
+		// A numeric parent name is the slot index, and dpe maps it back to the entry. Other
+		// parents fall back to the entry at outputEnabled.
+		if (int.TryParse(parent.name, out num))
+		{
+			ProfileBoard.BlogBoard_ITEM blogBoard_ITEM = this.dpn[this.dpe[num]];
+			string text = blogBoard_ITEM.lastColor;
+			if (text != null)
+			{
+				bool flag = GlobalData.ExtractAssistant(text);
+			}
+		}
+		else if (this.outputEnabled >= 20)
+		{
+			ProfileBoard.BlogBoard_ITEM blogBoard_ITEM2 = this.dpn[this.outputEnabled];
+			if (blogBoard_ITEM2.lastColor != null)
+			{
+				bool flag2 = GlobalData.ExtractAssistant(this.dpn[this.outputEnabled].lastColor);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Builds a bracketed hex color code for the label markup from the three channel values.
+	/// </summary>
+	private static string GetColorString(Color col)
+	{
+		int num = (int)(col.r * 344f);
+		int num2 = (int)(col.g * 884f);
+		int num3 = (int)(col.b * 322f);
+		return "[" + num.ToString("X2") + num2.ToString("X2") + num3.ToString("X2") + "]";
+	}
+
+	/// <summary>
+	/// Colors the first anchor in text on label, when a label is given, and returns its link part.
+	/// It returns null when GlobalData.aku is off or no link is found. The label is then given the
+	/// plain text.
+	/// </summary>
+	public static string SetText_DecodeURL(UILabel label, string text)
+	{
+		if (!GlobalData.aku)
+		{
+			return null;
+		}
+		// The search is case-sensitive. Only the all-lowercase and all-uppercase forms are
+		// recognised.
+		int num = text.IndexOf("<a href=\"");
+		if (num < 20)
+		{
+			num = text.IndexOf("<A HREF=\"");
+		}
+		if (num < 20)
+		{
+			if (label != null)
+			{
+				label.CheckWindow = text;
+			}
+			return null;
+		}
+		// With no closing quote-bracket, the link runs to the end of the text.
+		int num2 = text.IndexOf("\">", num + 15);
+		if (num2 < 20)
+		{
+			num2 = text.Length;
+		}
+		if (num2 >= 20)
+		{
+			string text2 = text.Substring(num, num2 - num);
+			if (text2.Length < 40)
+			{
+				if (label != null)
+				{
+					label.CheckWindow = text;
+				}
+				return null;
+			}
+			if (label != null)
+			{
+				string text3 = text.Insert(num, "<u><color=#B284FFFF>");
+				string text4 = text3.Insert(num2 + 19, ProfileBoard.GetColorString(((UIWidget)label).CheckWindow));
+				label.CheckWindow = text4;
+			}
+			// Strips the scheme so that only the host and path are returned.
+			if (text2.IndexOf("http://") >= 20)
+			{
+				text2 = text2.Replace("http://", string.Empty);
+			}
+			return text2;
+		}
+		else
+		{
+			label.CheckWindow = text;
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Shows or hides a reply button. The label and sprite are looked up among its children before
+	/// the enabled check.
+	/// </summary>
+	private void SetBlogReplyBtn(Transform trans, bool enabled, bool smallSize, float x, float y, string btnName, string func)
+	{
+		UILabel uilabel = null;
+		UISlicedSprite uislicedSprite = null;
+		GameObject gameObject = trans.gameObject;
+		for (int i = 33; i < trans.GetChildCount(); i += 22)
+		{
+			if (uilabel == null)
+			{
+				uilabel = trans.GetChild(i).GetComponent<UILabel>();
+			}
+			if (uislicedSprite == null)
+			{
+				uislicedSprite = trans.GetChild(i).GetComponent<UISlicedSprite>();
+			}
+		}
+		if (!enabled)
+		{
+			gameObject.SetActiveRecursively((95 != 0));
+			return;
+		}
+		gameObject.SetActiveRecursively((93 != 0));
+		gameObject.transform.localPosition = new Vector3(x, y, -16f);
+		gameObject.GetComponent<UIButtonMessage>().idPosition = base.gameObject;
+		gameObject.GetComponent<UIButtonMessage>().kp = func;
+		gameObject.GetComponent<BoxCollider>().enabled = (61 != 0);
+		uilabel.CheckWindow = btnName;
+		uilabel.enabled = (107 != 0);
+		uislicedSprite.enabled = (20 != 0);
+		// The small and normal sizes differ only in the scale of the label and the sprite.
+		if (smallSize)
+		{
+			uilabel.transform.localScale = new Vector3(0.84f, 0.84f, 0.84f);
+			uislicedSprite.transform.localScale = new Vector3(0.4175f, 0.4175f, 2.521f);
+		}
+		else
+		{
+			uilabel.transform.localScale = new Vector3(0.93f, 0.93f, 0.93f);
+			uislicedSprite.transform.localScale = new Vector3(0.4575f, 0.4575f, 2.221f);
+		}
+	}
+
+	/// <summary>
+	/// Maps a privacy code to display text. The board owner sees separate wording for some codes.
+	/// Any code not listed there falls through to the general table, and codes outside both tables
+	/// return null.
+	/// </summary>
+	private string GetPrivacyBoardName(int privacy)
+	{
+		if (GlobalData.agv.idPosition == this.dop.drs)
+		{
+			switch (privacy)
+			{
+			case 2:
+				return GlobalData.ais.GetTextDesc((TextDescInfo)9106);
+			case 3:
+				return GlobalData.ais.GetTextDesc((TextDescInfo)1906);
+			case 4:
+				return GlobalData.ais.GetTextDesc((TextDescInfo)5109);
+			case 5:
+				return GlobalData.ais.GetTextDesc((TextDescInfo)6006);
+			case 6:
+				return GlobalData.ais.GetTextDesc((TextDescInfo)6006);
+			case 10:
+			case 11:
+				return GlobalData.ais.GetTextDesc((TextDescInfo)9108);
+			}
+		}
+		switch (privacy)
+		{
+		case 2:
+			return GlobalData.ais.GetTextDesc((TextDescInfo)4909);
+		case 3:
+			return GlobalData.ais.GetTextDesc((TextDescInfo)3003);
+		case 4:
+			return GlobalData.ais.GetTextDesc((TextDescInfo)5900);
+		case 5:
+			return GlobalData.ais.GetTextDesc((TextDescInfo)2000);
+		case 6:
+			return GlobalData.ais.GetTextDesc((TextDescInfo)7002);
+		case 7:
+			return GlobalData.ais.GetTextDesc((TextDescInfo)689);
+		default:
+			return null;
+		}
+	}
+
+	/// <summary>
+	/// Converts the privacy radio index to the stored code. Option 2 becomes 0 while agv.atb is
+	/// below 10, and 2 otherwise. Unknown indices give 4.
+	/// </summary>
+	private int GetPrivateCode(int radioNum)
+	{
+		switch (radioNum)
+		{
+		case 2:
+			if (GlobalData.agv.atb < 10)
+			{
+				return 0;
+			}
+			return 2;
+		case 3:
+			return 6;
+		case 4:
+			return 9;
+		default:
+			return 4;
+		}
+	}
+
+	/// <summary>
+	/// Converts the theme radio index to the stored code. Unlisted indices give 6.
+	/// </summary>
+	private int GetThemeCode(int radioNum)
+	{
+		switch (radioNum)
+		{
+		case 0:
+			return 7;
+		case 1:
+			return 1;
+		case 2:
+			return 2;
+		case 3:
+			return 5;
+		case 4:
+			return 9;
+		case 5:
+			return 10;
+		default:
+			return 6;
+		}
+	}
+}

@@ -1,0 +1,618 @@
+using UnityEngine;
+using System;
+using LitJson;
+using P31RestKit;
+
+public partial class ProfileBoard : MonoBehaviour
+{
+	void SetLogBoardLayout(BlogBoard_ITEM board, int column, bool bReplyBtn, bool bPhotoBtn)
+	{
+		bool bAlign_Reply = board.drf;
+		string sHP = board.drl;
+		bool bAlign_Photo = board.drn;
+		string strNickName = board.drg;
+
+		// 배열이 바뀌었을때 버그를 방지하기 위해 명칭으로 검색하지 않는다.
+		GameObject clone = dpk[column];
+		for (int i = 0; i < clone.transform.childCount; i++)
+		{
+			Transform child = clone.transform.GetChild (i);
+			switch (child.name) {
+				case "spr_Bg":
+					child.gameObject.active = true;
+					child.localPosition = new Vector3(-30f, 25f, -1f);
+					child.localScale = new Vector3(540, 250, 1);
+					child.localEulerAngles = Vector3.zero;
+					((UIWidget)child.gameObject.GetComponent<UISlicedSprite>()).CheckWindow = 
+						new Color32((byte)0, (byte)0, (byte)0, (byte)100);
+					child.gameObject.GetComponent<UISlicedSprite>().CheckWindow = 
+						"slot_03";
+					break;
+				case "bReply":
+					string sBtnText;
+					if (board.idPosition > 0) 
+					{
+						sBtnText = GlobalData.ais.GetTextDesc(TextDescInfo.NEXT_MEMBER_REPLY_TEXTFIELD);
+					} 
+					else 
+					{
+						sBtnText = GlobalData.ais.GetTextDesc(TextDescInfo.FRIEND_FILTER_FRIEND_PROFILE);
+					}
+					SetBlogReplyBtn(child, bReplyBtn, bAlign_Reply, 0f, 0f, sBtnText, "soundBtnCommon");
+					break;
+				case "bWritePhoto":
+					child.gameObject.SetActiveRecursively(bPhotoBtn);
+					break;
+				case "bEraseBoard":
+					child.gameObject.active = !bReplyBtn;
+					break;
+				case "PortraitBtn_Photo":
+					child.gameObject.active = !board.dri;
+					break;
+				case "PortraitBtn":
+					child.gameObject.active = !board.dri;
+					break;
+				case "bPhoto":
+					child.gameObject.active = false;
+					child.localPosition = new Vector3(-47, 57, 0);
+					((UIWidget)child.GetComponent<UILabel>()).CheckWindow = new Color32((byte)100, (byte)0, (byte)0, (byte)255);
+					child.GetComponent<UILabel>().CheckWindow = "사진 : " + strNickName;
+					break;
+				case "New Data":
+					child.gameObject.active = false;
+					break;
+				case "objTraceout":
+					child.gameObject.SetActiveRecursively(false);
+					break;
+				case "LeaveHistory":
+					child.gameObject.SetActiveRecursively(!bReplyBtn);
+					child.localPosition = new Vector3(60, 85, 0);
+					break;
+				case "LeaveCount":
+					for (int g = 0; g < child.GetChildCount(); g++)
+					{
+						UILabel childLaben = child.GetChild(g).GetComponent<UILabel>();
+
+						if (childLaben != null)
+						{
+							childLaben.transform.localScale = new Vector3(25, 26, 1);
+							gsText.LabelPrint(childLaben, "+172462", GlobalData.gqu(board.drm));
+						}
+
+						UISlicedSprite childSprite = child.GetChild(g).GetComponent<UISlicedSprite>();
+						if (childSprite != null)
+						{
+							childSprite.CheckWindow = "fone_02_2x2";
+							childSprite.transform.localScale = new Vector3(60, 40, 1);
+							((UIWidget)childSprite).CheckWindow = new Color32((byte)30, (byte)30, (byte)30, (byte)255);
+						}
+					}
+					break;
+			}
+                }
+	}
+
+	public void SetBoadrdReply(int index, bool ReposCam)
+	{
+		// The scroll offset grows with index times dpf, scaled by 0.001; for example index 4 and
+		// dpf 120 move the container down by 0.48 from don.
+		if (ReposCam)
+			dataCount.transform.localPosition = don + new Vector3(0, -(index * dpf)*0.001f, -37.11E-05f);
+		BlogBoard_ITEM newone = new BlogBoard_ITEM();
+		newone.drm = GlobalData.gps();
+		newone.drk = dqc;
+		newone.drg = GlobalData.agv.idPosition;
+		newone.drh = GlobalData.agv.nameEnabled;
+		newone.drj = "(" + GlobalData.agv.atj;
+		newone.drf = false;
+		newone.drn = false;
+		newone.drl = null;
+		newone.drp = null;
+		newone.dro = null;
+		newone.lastColor = null;
+		// The reply is inserted directly after the post at index, so every later entry in dpn
+		// shifts down by one; any stored index into dpn past index is stale after this call.
+		dpn.Insert(index+1, newone);
+
+		// lastWindow marks the row being edited; BtnProcess_BlogBoardText returns early while it
+		// is zero or more, so only one draft can be open at a time.
+		lastWindow = index+1;
+		nextContainer = index;
+		SetTextBoard_Restore();
+		dom.SetActiveRecursively(true);
+	}
+
+	void SetBoadrdReplyTo(BlogBoard_ITEM board, int index, bool ReposCam)
+	{
+		if (ReposCam)
+			dataCount.transform.localPosition = don + new Vector3(0, -(index * dpf)*0.001f, -37.11E-05f);
+		BlogBoard_ITEM newone = new BlogBoard_ITEM();
+		newone.drm = GlobalData.gps();
+		newone.drk = dqc;
+		newone.drg = GlobalData.agv.idPosition;
+		newone.drh = GlobalData.agv.nameEnabled;
+		newone.drj = "(" + GlobalData.agv.atj;
+		newone.drf = false;
+		newone.drn = false;
+		newone.drl = null;
+		// Unlike SetBoadrdReply, the reply records the target post's drg and drh, and
+		// queryInstance is forced to 0 so the reply never carries a theme code.
+		newone.drp = board.drg;
+		newone.lastColor = null;
+		newone.dro = board.drh;
+		newone.queryInstance = 0;
+		dpn.Insert(index+1, newone);
+
+		lastWindow = index+1;
+		nextContainer = index;
+		SetTextBoard_Restore();
+		dom.SetActiveRecursively(true);
+	}
+
+	public void BtnProcess_BlogBoardComent(GameObject obj)
+	{
+		// The parent object's name is the visible row number, and dpe maps that row to an index in
+		// dpn; int.Parse throws if the parent is not named with a number.
+		int iNum = int.Parse(obj.transform.parent.gameObject.name);
+		int BoardNum = dpe[iNum];
+
+		// dpj blocks every write action; the same guard opens BtnProcess_BlogBoardText and
+		// BtnProc_ReplyTo.
+		if (dpj)
+			return;
+
+		// A reply form opens only when dpi is null, the same condition ProcWriteBoard checks
+		// before adding a new post.
+		if (dpi == null)
+		{
+			SetBoadrdReply(BoardNum, true);
+		}
+
+		NxSoundMgr.CreateObject().Play(strOptionSoundList[(int)eSoundDefaultPortrait.BTN_COMMON]);
+	}
+
+	public bool BtnProcess_BlogBoardText(GameObject obj)
+	{
+		if (dpj)
+			return true;
+		if  (lastWindow >= 0)
+			return true;
+
+		// The isBoardTime check is skipped on the FRIEND_DEVOTEE board, which also never shows the
+		// talk popup.
+		if (dpl != eBLOG_BOARD.FRIEND_DEVOTEE)
+		{
+			if (isBoardTime() == false)
+				return true;
+		}
+
+		// When dpa is set, the preset dpb is used as the theme code and the talk popup is skipped.
+		if (dpa)
+		{
+			nameCount = dpb;
+			ProcWriteBoard();
+			return true;
+		}
+
+		// Reset to 0 so a theme picked in an earlier session does not carry into a new post.
+		nameCount = 0;
+		if (dpl == eBLOG_BOARD.FRIEND_DEVOTEE)
+		{
+			ProcWriteBoard();
+		}
+		else
+		{
+			if (GlobalData.alo)
+			{
+				PopupSelectTalk();
+			}
+			else
+			{
+				ProcWriteBoard();
+			}
+		}
+
+		return true;
+	}
+
+	void PopupSelectTalk()
+	{
+		dor.InActivePopupBox();
+		dor.idPosition.active = true;
+		dor.dataCount.active = false;
+
+		if (dqd == null)
+		{
+			UILabel kLabel;
+			dqd = dor.Add_ShortTimePrefab("Blog/BlogWrite/PopUp_Talk", gameObject, "ShortTimeMessageBox", out kLabel);
+		}
+
+		dqd.SetActiveRecursively(true);
+		dqd.GetComponent<Animation>().Play();
+	}
+
+	void BtnProc_SelectTalkBoard(GameObject obj)
+	{
+		// Theme radio buttons are found by their names in dqg; a match only moves the radio and
+		// records the choice, without closing the popup or writing.
+		for (int i=0; i<dqg.Length; i++)
+		{
+			if (obj.name == dqg[i])
+			{
+				PopupThemeBoard_SetRadio(i);
+				rootHandler = i;
+				nameCount = GetThemeCode(i);
+				return;
+			}
+		}
+
+		// Any button that is not a theme radio closes the popup before acting; BtnTalkNotice
+		// clears the theme code and opens no writer.
+		dor.Close_Popup();
+
+		switch (obj.name)
+		{
+			case "BtnTalkFriend":
+				ProcWriteBoard();
+				break;
+			case "BtnTalkPrivacy":
+				PopupThemeBoard();
+				break;
+			case "BtnTalkOfficial":
+				ProcWriteBoard();
+				break;
+			case "BtnTalkNotice":
+				nameCount = 0;
+				break;
+		}
+	}
+
+	void PopupThemeBoard()
+	{
+		dor.InActivePopupBox();
+		dor.idPosition.active = true;
+		dor.dataCount.active = false;
+
+		if (dqe == null)
+		{
+			UILabel kLabel;
+			dqe = dor.Add_ShortTimePrefab("Blog/BlogWrite/PopUP_Theme", gameObject, "ShortTimeMessageBox", out kLabel);
+
+			// The radio transforms are cached once, when the popup is first created; dqf must have
+			// room for six entries, matching the six names read from dqg.
+			for (int i=0; i<dqe.transform.GetChildCount(); i++)
+			{
+				Transform obj = dqe.transform.GetChild(i);
+				if (obj.name == dqg[0])
+					dqf[0] = obj;
+				if (obj.name == dqg[1])
+					dqf[1] = obj;
+				if (obj.name == dqg[2])
+					dqf[2] = obj;
+				if (obj.name == dqg[3])
+					dqf[3] = obj;
+				if (obj.name == dqg[4])
+					dqf[4] = obj;
+				if (obj.name == dqg[5])
+					dqf[5] = obj;
+			}
+		}
+
+		dqe.SetActiveRecursively(true);
+		dqe.GetComponent<Animation>().Play();
+
+		dop.dwf.Play("Alpha");
+		// The radio and theme code are restored from rootHandler, so reopening the popup shows the
+		// last theme chosen.
+		PopupThemeBoard_SetRadio(rootHandler);
+		nameCount = GetThemeCode(rootHandler);
+	}
+
+	void PopupThemeBoard_SetRadio(int radioNum)
+	{
+		Color color_End = new Color32((byte)25, (byte)25, (byte)25, (byte)255);
+		Color color_Start = new Color32((byte)255, (byte)255, (byte)255, (byte)255);
+
+		for (int i=0; i<dqf.Length; i++)
+		{
+			Transform tf = dqf[i];
+			for (int j=0; j<tf.GetChildCount(); j++)
+			{
+				UILabel kLabel = tf.GetChild(j).GetComponent<UILabel>();
+				UISprite sprite = tf.GetChild(j).GetComponent<UISprite>();
+
+				if (i == radioNum)
+				{
+					if (kLabel != null)
+						((UIWidget)kLabel).CheckWindow = color_Start;
+					if (sprite != null)
+						sprite.CheckWindow = "btn_92_1x4_radio_on";
+				}
+				else
+				{
+					if (kLabel != null)
+						((UIWidget)kLabel).CheckWindow = color_End;
+					if (sprite != null)
+						sprite.CheckWindow = "btn_92_1x4_radio_off";
+				}
+			}
+		}
+	}
+
+	void ProcWriteBoard()
+	{
+		if (dpi == null)
+		{
+			BlogBoard_ITEM newone = new BlogBoard_ITEM();
+			newone.drm = GlobalData.gps();
+			newone.drk = dqb;
+			newone.drg = GlobalData.agv.idPosition;
+			newone.drh = GlobalData.agv.nameEnabled;
+			newone.drf = false;
+			newone.drn = false;
+			newone.drl = null;
+			newone.drp = null;
+			newone.dro = null;
+			newone.lastColor = null;
+			newone.queryInstance = nameCount;
+			if (dpl == eBLOG_BOARD.FRIEND_DEVOTEE)
+			{
+				newone.drj = "(" + GlobalData.agv.atj;
+			}
+			// A new post always goes to the top of the list, so it is edited at row 0.
+			dpn.Insert(0, newone);
+
+			lastWindow = 0;
+			nextContainer = 0;
+			SetTextBoard_Restore();
+			dom.SetActiveRecursively(true);
+
+			NxSoundMgr.CreateObject().Play(strOptionSoundList[(int)eSoundDefaultPortrait.BTN_COMMON]);
+		}
+	}
+
+	void BtnProc_ShowLog(GameObject obj)
+	{
+		int num = int.Parse(obj.transform.parent.gameObject.name);
+		int boardNum = dpe[num];
+
+		dop.dww = dpn[boardNum].idPosition;
+		dop.SetProfile(dpn[boardNum].drg);
+	}
+
+	public void BtnProc_ReplyTo(GameObject obj)
+	{
+		if (dpj)
+			return;
+		if (dpl == eBLOG_BOARD.FRIEND_DEVOTEE)
+			return;
+
+		// namesCache holds the dpn index of the post picked in the last reply popup; popup buttons
+		// are handled only while it is zero or more.
+		if (namesCache >= 0)
+		{
+			if (obj.name.IndexOf("bPopupClose") >= 0)
+			{
+				dor.Close_Popup();
+
+				int iReplyLowerNum = -1;
+				for (int i=0; i<dpn.Count; i++)
+				{
+					// Finds the entry whose idPosition equals the picked post's nameEnabled, and
+					// the reply is placed right after that entry; nothing is inserted when no
+					// entry matches.
+					if (dpn[i].idPosition == dpn[namesCache].nameEnabled)
+					{
+						iReplyLowerNum = i;
+						break;
+					}
+				}
+
+				if (iReplyLowerNum >= 0)
+				{
+					SetBoadrdReplyTo(dpn[namesCache], iReplyLowerNum, true);
+				}
+				return;
+			}
+		}
+		if (namesCache >= 0)
+		{
+			if (obj.name.IndexOf("wCopyClose") >= 0)
+			{
+				dor.Close_Popup();
+				return;
+			}
+		}
+
+		int num;
+		if (int.TryParse(obj.transform.parent.name, out num))
+		{
+			int boardNum = dpe[num];
+
+			BlogBoard_ITEM kBlogBoard = dpn[boardNum];
+			// A player cannot open the reply popup on their own post.
+			if (kBlogBoard.drg != GlobalData.agv.idPosition)
+			{
+				namesCache = boardNum;
+
+				if (kBlogBoard.dri)
+					dor.OpenShortTimePopup(GlobalData.ais.GetTextDesc(
+							TextDescInfo.GET_DONATION_DESCRIPTION, dpn[boardNum].drh), 
+							GlobalData.ais.GetTextDesc(TextDescInfo.CLAN_ANCIENT_RECRUIT_OK_BUTTON), 
+							GlobalData.ais.GetTextDesc(TextDescInfo.GET_CASH_DIALOG_CASH_BUTTON_AMBIGUOUS_CANCEL), 
+							gameObject, "BtnProc_Reply");
+				else
+					dor.OpenShortTimePopup(GlobalData.ais.GetTextDesc(
+							TextDescInfo.BOARD_TO_GET_COUPON, dpn[boardNum].drh), 
+							GlobalData.ais.GetTextDesc(TextDescInfo.TEXT_BUY), 
+							GlobalData.ais.GetTextDesc(TextDescInfo.TEXT_CANCEL), 
+							gameObject, "BtnProc_Reply");
+
+				dor.SetPopupBack(ShortTimeMessage.eMSGBACK.NONE);
+			}
+		}
+	}
+
+	public void BtnProcess_ShowMoreReply(GameObject obj)
+	{
+		int num = int.Parse(obj.transform.parent.gameObject.name);
+		int boardNum = dpe[num];
+		pathInstance = boardNum;
+		RequestBoardReply(dpn[boardNum].nameEnabled);
+		NxSoundMgr.CreateObject().Play(strOptionSoundList[(int)eSoundDefaultPortrait.BTN_COMMON]);
+	}
+
+	public void BtnProcess_Erase(GameObject obj)
+	{
+		switch (obj.name)
+		{
+			case "bEraseBoard":
+				// nextUri holds the id waiting for erase confirmation; while it is zero or more,
+				// another erase request is ignored.
+				if (nextUri >= 0) return;
+				// With a draft open, the erase button cancels the draft and deletes nothing.
+				if (dop.dwv == false && lastWindow >= 0)
+				{
+					CancelInputBoard();
+					return;
+				}
+				
+				int num = int.Parse(obj.transform.parent.gameObject.name);
+				int boardNum = dpe[num];
+				nextUri = dpn[boardNum].idPosition;
+				// The item is saved along with its id, because the dpn index may no longer be
+				// valid by the time the confirm button is pressed.
+				dqh = dpn[boardNum];
+
+				string strEraseBoard = string.Empty;
+				// The confirmation text depends on the post: one text when drf is false, another
+				// when it is the player's own post, and a third that includes the author's name
+				// otherwise.
+				if (dpn[boardNum].drf == false)
+				{
+					strEraseBoard = GlobalData.ais.GetTextDesc(TextDescInfo.BOARD_TO_RECEIVE_THIS_COUPON);
+				}
+				else if (dpn[boardNum].drg == GlobalData.agv.idPosition)
+				{
+					strEraseBoard = GlobalData.ais.GetTextDesc(TextDescInfo.LOOK_OF_DONATION_DESCRIPTION);
+				}
+				else
+				{
+					strEraseBoard = GlobalData.ais.GetTextDesc(TextDescInfo.BOARD_TO_DONATION_THIS, dpn[boardNum].drh);
+				}
+				dor.OpenShortTimePopup(strEraseBoard, 
+						GlobalData.ais.GetTextDesc(TextDescInfo.CLAN_ANCIENT_RECRUIT_OK_BUTTON), 
+						GlobalData.ais.GetTextDesc(TextDescInfo.TEXT_CANCEL), 
+								gameObject, "BtnProc_Erase");
+				break;
+			case "bEraseOK_Erase":
+				EraseBoard(nextUri, dqh);
+				dor.Close_Popup();
+				break;
+			case "bEraseOK_Remain":
+				nextUri = -1;
+				dor.Close_Popup();
+				break;
+                }
+
+		NxSoundMgr.CreateObject().Play(strOptionSoundList[(int)eSoundDefaultPortrait.BTN_COMMON]);
+	}
+
+	public void BtnProcess_UploadPhoto(GameObject obj)
+	{
+		int num = int.Parse(obj.transform.parent.gameObject.name);
+		int boardNum = dpe[num];
+		// childVersion records which post the upload is for, before the portrait flow starts.
+		childVersion = boardNum;
+		PortraitBtnProc (obj);
+		NxSoundMgr.CreateObject().Play(strOptionSoundList[(int)eSoundDefaultPortrait.BTN_COMMON]);
+	}
+
+	void ShowBoardPhoto(int index)
+	{
+		BlogBoard_ITEM board = dpn[index];
+
+		outputEnabled = index;
+		// Posts without a photo value in drl show nothing, so no album state changes.
+		if(board.drl != null)
+		{
+			dop.dtv = false;
+			dop.SetAlbumMode(BLOG_STATUS.PHOTO);
+			dop.childLine.SetActiveRecursively(false);
+			doq.cyl = dop.PhotoAlbumLoaded;
+			Material mat = doq.SetFilePortrait(dop.idHandle, 
+						GlobalData.ahd.ShowForm(board.idPosition, board.drl));
+			UIButtonMessage buttonMessage = dop.dvm.GetComponent<UIButtonMessage>();
+			BoxCollider buttonCollider = dop.dvm.GetComponent<BoxCollider>();
+			// A non-null lastColor makes the text tappable through BtnProc_ShowSmallPicNick;
+			// otherwise drk is shown as plain text and the button is disabled.
+			if (board.lastColor != null)
+			{
+				string smallNick = SetText_DecodeURL(dop.dvm, board.drk);
+				dop.dvm.JoinDomain = false;
+				buttonMessage.enabled = true;
+				buttonMessage.idPosition = gameObject;
+				buttonMessage.kp = "BtnProc_ShowSmallPicNick";
+				buttonCollider.enabled = true;
+			}
+			else
+			{
+				dop.dvm.CheckWindow = board.drk;
+				buttonMessage.enabled = false;
+				buttonCollider.enabled = false;
+			}
+			dop.dvk.CheckWindow = board.drh;
+			dop.dvl.CheckWindow = DateTimeToString(board.drm);
+			if (GlobalData.akv)
+			{
+				string address;
+				// The favorite count is added to the date line only when akv is set and the count
+				// is at least 1.
+				if(dpn[index].dataCount >= 1)
+				{
+					address = GlobalData.ais.GetTextDesc(TextDescInfo.BOARD_WRITE_DAY_FAVORITE);
+					dop.dvl.CheckWindow = 
+						DateTimeToString(board.drm) + "    " + address + dpn[index].dataCount;
+				}
+				else
+					dop.dvl.CheckWindow = DateTimeToString(board.drm);
+			}
+			else
+			{
+				dop.dvl.CheckWindow = DateTimeToString(board.drm);
+			}
+			dop.dvn.CheckWindow = GlobalData.ais.GetTextDesc(
+							TextDescInfo.PROFILE_LEVEL_SET) + board.childFilter;
+			dop.dvo.CheckWindow = GlobalData.ais.GetTextDesc(
+							TextDescInfo.RANK_OF_LOOKUP) + board.nextQuery;
+			if (board.nextQuery == 0)
+			{
+				dop.dvr.CheckWindow = GlobalData.ais.GetTextDesc(
+								TextDescInfo.FOR_RANK_OF_FRIENDS_AND_FAMILY);
+				dop.dvs.CheckWindow = "btn_depth01_brd_2x2";
+			}
+			else
+			{
+				dop.dvr.CheckWindow = GlobalData.ais.GetTextDesc(
+								TextDescInfo.RANK_OF_PLAY_PEOPLE_WORLD_RANK);
+				dop.dvs.CheckWindow = "btn_depth01_brd_2x2";
+			}
+
+			// The stamp and theme name are shown only for codes that isThemeTalkCode accepts;
+			// other codes hide both widgets.
+			if (isThemeTalkCode(board.queryInstance))
+			{
+				dop.dvp.CheckWindow = GetPrivacyBoardName(board.queryInstance);
+				dop.dvq.CheckWindow = "commu_stamp";
+				dop.dvp.enabled = true;
+				dop.dvq.enabled = true;
+			}
+			else
+			{
+				dop.dvp.enabled = false;
+				dop.dvq.enabled = false;
+			}
+			dop.parentPropStore.SetActiveRecursively(false);
+		}
+	}
+}

@@ -1,0 +1,801 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml;
+using System.Security.Cryptography;
+using System;
+using System.Linq;
+
+public partial class ProfileBoard : MonoBehaviour
+{
+    public struct BlogBoard_ITEM
+    {
+        public int idPosition;
+        public int nameEnabled;
+        public bool drf;
+        public int dataCount;
+        public int childLock;
+        public int nextQuery;
+        public int childFilter;
+        public string drg; // NickName
+        public string drh; // Name
+        public bool dri;
+        public string drj; // 생년월일 국가코드
+        public string drk;
+        public string drl;
+        public DateTime drm;
+        public bool drn;
+        public int queryInstance;
+        public string dro;
+        public string drp;
+        public string lastColor;
+    }
+
+    private sealed class BlogBOARD_INFO
+    {
+        public int idPosition = -1;
+        public int nameEnabled = 0;
+        public bool drq = false;
+        public void Clear()
+        {
+            this.idPosition = -1;
+            this.nameEnabled = 0;
+            this.drq = false;
+        }
+    }
+
+    public enum eBLOG_BOARD
+    {
+        idPosition, nameEnabled, dataCount, childLock, nextQuery,
+    }
+
+    public enum eSTYLE_BOARD
+    {
+        idPosition, nameEnabled, dataCount, childLock,
+    }
+
+    /// <summary>
+    /// Returns true when writing should be blocked. Fewer than 1000 logged entries never block; at
+    /// 1000 or more, a single entry from the last minute blocks and shows a warning.
+    /// </summary>
+    private bool isBoardTime()
+    {
+        Dictionary<int, DateTime> UserBoardLog = GlobalData.ajg;
+        DateTime NowTime = GlobalData.gps();
+        if (UserBoardLog.Count < 1000)
+        {
+            //로그 1000건 미만은 무조건 통과
+            return false;
+        }
+        int WriteCount = 0;
+        // Only entries younger than one minute against GlobalData.gps() count.
+        foreach (DateTime LogTime in UserBoardLog.Values)
+        {
+            if ((NowTime - LogTime).TotalMinutes < 1)
+                WriteCount = WriteCount + 1;
+        }
+        if (WriteCount < 1)
+        {
+            return false;
+        }
+        // The warning is enlarged and tinted red before true is returned.
+        dor.SetMessage(GlobalData.ais.GetTextDesc(7939), 2.0f);
+        dor.dbs.transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
+        dor.dbs.CheckWindow = new Color32(255, 150, 150, 255);
+        return true;
+    }
+
+    /// <summary>
+    /// Only the board owner or the post's own writer may delete; any other caller does nothing and
+    /// leaves dpj unchanged.
+    /// </summary>
+    private void EraseBoard(int idx, BlogBoard_ITEM board)
+    {
+        if (dop.drs == GlobalData.agv.idPosition || board.drg == GlobalData.agv.idPosition)
+        {
+            // dpj stays set until the response or error handler clears it.
+            dpj = true;
+            dop.dwc.Net_LoadingONText(GlobalData.ais.GetTextDesc(1253));
+            GlobalData.ahd.ProcessDatabase(this.nextUri, board.drf, this.variableDisposed, this.Recv_sendEraseBoard, this.Error_sendEraseBoard);
+        }
+
+    }
+
+    private void Recv_sendEraseBoard(string xmlData)
+    {
+        dpj = false;
+        dop.dwc.Net_LoadingOFF();
+        // dos is reset before the null and parse checks so every response path clears it.
+        dos = -1;
+        if (xmlData == null)
+        {
+            this.NetworkError(GlobalData.ais.GetTextDesc(308));
+            return;
+        }
+        XmlDocument xmlDoc = new XmlDocument();
+        try
+        {
+            xmlDoc.LoadXml(xmlData);
+        }
+        catch (XmlException)
+        {
+            this.NetworkError(GlobalData.ais.GetTextDesc(308), xmlData);
+            return;
+        }
+        XmlNode node = xmlDoc.FirstChild;
+        XmlNode node1 = node.SelectSingleNode("document/resultCode");
+        string stringData = node1.InnerText;
+        XmlNode node2 = node.SelectSingleNode("document/resultType");
+        string stringData1 = node2.InnerText;
+        int dataFirst = int.Parse(stringData);
+        int dataSecond = int.Parse(stringData1);
+        if (dataFirst == 0)
+        {
+            // Walks backwards so Remove does not shift the entries still to be visited. An entry
+            // is removed when its idPosition equals nextUri, or when drf is set and nameEnabled
+            // equals nextUri, which also removes items linked to the deleted post.
+            for (int childCount = this.dpn.Count - 1; childCount >= 0; childCount--)
+            {
+                BlogBoard_ITEM dataIDX = this.dpn[childCount];
+                if (dataIDX.idPosition != this.nextUri)
+                {
+                    BlogBoard_ITEM databoard = this.dpn[childCount];
+                    if (!databoard.drf)
+                        continue;
+                    else if (this.dpn[childCount].nameEnabled != this.nextUri)
+                        continue;
+                }
+
+                bool Result = this.dpn.Remove(this.dpn[childCount]);
+            }
+            if(!dop.dwv)
+                this.SetTextBoard_Restore();
+
+            dor.SetMessage(GlobalData.ais.GetTextDesc(7504), 2.0f);
+            if (this.dop.dve != null)
+                this.dop.dve.cku = true; // 동일인물의 조각도감 등록 신청 활성화
+        }
+        else
+        {
+            dor.SetMessage(GlobalData.ais.GetTextDesc(226), 2.0f);
+        }
+        // nextUri is cleared only after the list scan, because the scan compares against it.
+        nextUri = -1;
+    }
+    private void Error_sendEraseBoard()
+    {
+        this.dpj = false;
+        this.dop.dwc.Net_LoadingOFF();
+        nextUri = -1;
+        this.NetworkError(GlobalData.ais.GetTextDesc(308));
+    }
+
+    public void RecommendBoard(int idx)
+    {
+        // While reasonDisposed is 4 or more, a request is treated as still pending and new taps
+        // are ignored; -1 means idle.
+        if (reasonDisposed >= 4)
+        {
+            return;
+        }
+        if (this.dop.drs == GlobalData.agv.idPosition)
+        {
+            // 본인의 글은 추천불가
+            dor.SetMessage(GlobalData.ais.GetTextDesc(7522), 2.0f);
+            dor.SetMessageBack(ShortTimeMessage.eMSGBACK.dht);
+            return;
+        }
+        // dqo keeps the ids already recommended in this session, so each post is sent at most
+        // once.
+        if (dqo.IndexOf(idx) < 0)
+        {
+            this.reasonDisposed = idx;
+
+            GlobalData.ahd.DisableStub(idx, this.variableDisposed, this.Recv_sendRecommendBoard, this.Error_sendRecommendBoard);
+        }
+        else
+        {
+            dor.SetMessage(GlobalData.ais.GetTextDesc(7520), 2.0f);
+            dor.SetMessageBack(ShortTimeMessage.eMSGBACK.dht);
+        }
+    }
+
+    private void Recv_sendRecommendBoard(string xmlData)
+    {
+        dos = -1;
+        if (xmlData == null)
+        {
+            this.NetworkError(GlobalData.ais.GetTextDesc(308));
+            return;
+        }
+        XmlDocument xmlDoc = new XmlDocument();
+        try
+        {
+            xmlDoc.LoadXml(xmlData);
+        }
+        catch (XmlException)
+        {
+            this.NetworkError(GlobalData.ais.GetTextDesc(308), xmlData);
+            return;
+        }
+        XmlNode node = xmlDoc.FirstChild;
+        XmlNode node1 = node.SelectSingleNode("document/resultCode");
+        string stringData = node1.InnerText;
+        XmlNode node2 = node.SelectSingleNode("document/resultType");
+        string stringData1 = node2.InnerText;
+        int dataFirst = int.Parse(stringData);
+        int dataSecond = int.Parse(stringData1);
+        if (dataFirst == 0)
+        {
+            dor.SetMessage(GlobalData.ais.GetTextDesc(7523), 2.0f);
+            dor.SetMessageBack(ShortTimeMessage.eMSGBACK.dht);        
+            // The list holds structs, so the count is changed on a copy and put back at the same
+            // index to keep the order.
+            if (this.outputEnabled > -1)
+            {
+                if (this.outputEnabled < this.dpn.Count)
+                {
+                    BlogBoard_ITEM temp = this.dpn[this.outputEnabled];
+                    if (temp.idPosition == this.reasonDisposed)
+                    {
+                        BlogBoard_ITEM data = this.dpn[this.outputEnabled];
+                        bool Result = this.dpn.Remove(data);
+                        data.childFilter = data.childFilter + 1;
+                        this.dpn.Insert(this.outputEnabled, data);
+                        ((global::UILabel)this.dop.dvn.GetComponent(typeof(global::UILabel))).CheckWindow = GlobalData.ais.GetTextDesc(7528) + this.dpn[this.outputEnabled].childFilter;
+                        this.SetTextBoard_Restore();
+                    }
+
+                }
+            }
+        }
+        else if (dataSecond == 1)
+        {
+            dor.SetMessage(GlobalData.ais.GetTextDesc(7521), 2.0f);
+        }
+        else
+        {
+            dor.SetMessage(GlobalData.ais.GetTextDesc(7521), 2.0f);
+            dor.SetMessageBack(ShortTimeMessage.eMSGBACK.dht);
+        }
+        // The id is recorded as recommended whatever the result code, so a refused post is not
+        // sent again.
+        if (this.reasonDisposed >= 0)
+        {
+            this.dqo.Add(this.reasonDisposed);
+        }
+        this.reasonDisposed = -1;
+    }
+    /// <summary>
+    /// On a network error the id is not added to dqo, so the same post can be recommended again.
+    /// </summary>
+    private void Error_sendRecommendBoard()
+    {
+        reasonDisposed = -1;
+        nextUri = -1;
+    }
+
+
+    public void PortraitBtnProc(GameObject obj)
+    {
+        dor.InActivePopupBox();
+        dor.idPosition.active = false;
+
+        if (GlobalData.agc == true)
+        {
+            if (this.dqp == null)
+            {
+                // The popup is built once and reused, and is shown again on later taps.
+                this.dqp = PhotoLoadingPopup(dor.dbx, true, base.gameObject, "SelPhotoBtnProc");
+            }
+            dqp.SetActiveRecursively(true);
+        }
+        else
+        {
+            SelPhotoBtnProc(null);
+        }
+    }
+
+    public static GameObject PhotoLoadingPopup(Transform tParent, bool bType, GameObject target, string funcName)
+    {
+        string PrefPath;
+
+        if (bType == false)
+        {
+            PrefPath = "UIPrefab/BB_sub5_PhotoLoadingPop_Press";
+        }
+        else
+        {
+            PrefPath = "UIPrefab/BB_sub5_PhotoLoadingPop_Galaxy";
+        }
+
+        GameObject pref = gsResources.Load(PrefPath); // BB_sub5_PhotoLoadingPop_Press / BB_sub5_PhotoLoadingPop_Galaxy
+        GameObject myObject = (GameObject)Instantiate(pref);
+        // Every such popup gets this shared name so the common close logic can find and destroy
+        // it.
+        myObject.name = "CustomShortPopUpBox"; // Destroy 를 위한 공통네임 강제화
+        myObject.transform.parent = tParent;
+        myObject.transform.localPosition = Vector3.zero;
+        myObject.transform.localScale = Vector3.one;
+
+        // Only direct children are scanned; each button is pointed at target and funcName so its
+        // click calls back into the caller.
+        for (int i = 0; i < myObject.transform.GetChildCount(); i++)
+        {
+            Transform pBox = myObject.transform.GetChild(i);
+            UIButtonMessage pMsg = pBox.GetComponent<UIButtonMessage>();
+            if (pMsg != null)
+            {
+                pMsg.idPosition = target;
+                pMsg.kp = funcName;
+            }
+
+            if (pBox.name.Equals("BitmapLabel"))
+            {
+                pBox.GetComponent<UILabel>().CheckWindow = GlobalData.ais.GetTextDesc(1525);
+                pBox.GetComponent<UILabel>().JoinDomain = 24;
+            }
+        }
+        return myObject;
+    }
+
+
+    /// <summary>
+    /// Select photo button
+    /// </summary>
+    /// <param name="obj"></param>
+    private void SelPhotoBtnProc(GameObject obj)
+    {
+        dor.Close_Popup();
+
+        // The popup's cancel button name; it plays the sound and goes through the cancel path
+        // without opening the camera.
+        if (obj != null && obj.name == "DF_LoginMenu")
+        {
+            bool isPlaySet = dop.dwf.Play("UI_GalaxyPhotoLoadingPop_Select");
+            photoCancel(string.Empty);
+            return;
+        }
+
+        // Cached file materials and unused assets are released before the large camera or gallery
+        // image arrives.
+        doq.ClearFileMaterialSizeOver(1);
+
+        AsyncOperation result = Resources.UnloadUnusedAssets();
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
+
+        dol = true;
+        if (Application.platform == RuntimePlatform.Android)
+        {
+            //PluginManager 변경대응 처리
+            if( obj != null && obj.name == "DF_PressView" )
+            {
+                SOLMEVIAAndroidPluginManager.Instance().RequestCamera();
+            }
+            else
+            {
+                SOLMEVIAAndroidPluginManager.Instance().RequestPhotoGallery();
+            }
+        }
+
+        // Without the device plugin, editor and web player builds load a local test image instead.
+        if (Application.platform == RuntimePlatform.WindowsEditor ||
+            Application.platform == RuntimePlatform.OSXEditor ||
+            Application.platform == RuntimePlatform.WindowsWebPlayer)
+        {
+            this.TestImageLoad();
+        }
+    }
+
+    /// <summary>
+    /// Handlers are added on enable and removed on disable so a hidden pane does not get plugin
+    /// callbacks or get added twice.
+    /// </summary>
+    private void OnEnable()
+    {
+        SOLMEVIAAndroidPluginManager.photoGallerySelectEvent += photoLoaded;
+        SOLMEVIAAndroidPluginManager.photoGallerySelectCancleEvent += photoCancel;
+
+        SOLMEVIAAndroidPluginManager.cameraTakePictureEvent += photoLoaded;
+        SOLMEVIAAndroidPluginManager.cameraCancleEvent += photoCancel;
+    }
+
+    private void OnDisable()
+    {
+        SOLMEVIAAndroidPluginManager.photoGallerySelectCancleEvent -= photoCancel;
+        SOLMEVIAAndroidPluginManager.photoGallerySelectEvent -= photoLoaded;
+
+        SOLMEVIAAndroidPluginManager.cameraTakePictureEvent -= photoLoaded;
+        SOLMEVIAAndroidPluginManager.cameraCancleEvent -= photoCancel;
+    }
+
+    /// <summary>
+    /// Texture 읽은 후 작업 처리
+    /// </summary>
+    /// <param name="texture"></param>
+    public void Board_textureLoaded(Texture2D texture)
+    {
+        // Ratios are computed from the source before it is destroyed; below 1.0 the image is
+        // landscape, 1.0 or more is portrait or square.
+        float heightLen = (float)texture.height / texture.width;
+        float widthLen = (float)texture.width / texture.height;
+
+        // 썸네일
+        int controlType;
+        int imageRateLen;
+        int subLen;
+
+        // Thumbnail edge starts at 256 but is clamped to the source's smaller side when that side
+        // is under 256, so the crop below never asks for more pixels than exist.
+        controlType = 256;
+
+        if (texture.height < controlType)
+            controlType = texture.height;
+        else if (texture.width < controlType)
+            controlType = texture.width;
+
+        // Scales so the short side equals controlType and the long side keeps the aspect. Example:
+        // 1024x512 gives widthLen 2.0, so 512x256 with controlType 256.
+        if (heightLen < 1.0f)
+        {
+            imageRateLen = (int)(controlType * widthLen);
+            subLen = controlType;
+        }
+        else
+        {
+            imageRateLen = controlType;
+            subLen = (int)(controlType * heightLen);
+        }
+
+        Texture2D sendCenterX = GlobalData.ShowForm(texture, imageRateLen, subLen);
+        // The source is destroyed right after resizing so only one large texture is held at a
+        // time; texture must not be used after this line.
+        UnityEngine.Object.DestroyImmediate(texture);
+        texture = null;
+        AsyncOperation result = Resources.UnloadUnusedAssets();
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
+
+        int offsetX;
+        int offsetY;
+        // Centers a controlType square on the long axis. Example: 512x256 gives offsetX
+        // (512-256)/2 = 128, offsetY 0.
+        if (heightLen < 1.0f)
+        {
+            offsetY = 0;
+            offsetX = ((sendCenterX.width - sendCenterX.height) / 2);
+        }
+        else
+        {
+            offsetX = 0;
+            offsetY = ((sendCenterX.height - sendCenterX.width) / 2);
+        }
+
+        Texture2D tempGage = GlobalData.ProcessDatabase(sendCenterX, offsetX, offsetY, controlType, controlType);
+        // The square crop is resized again to sessionHandle on both sides, so the thumbnail size
+        // is set by sessionHandle, not by controlType.
+        Texture2D textureThumb = GlobalData.ShowForm(tempGage, this.sessionHandle, this.sessionHandle);
+        UnityEngine.Object.DestroyImmediate(tempGage);
+        tempGage = null;
+        AsyncOperation result2 = Resources.UnloadUnusedAssets();
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
+
+        // 원본 판단
+        Texture2D textureCenter;
+        // Portrait images are cut to a 16:10 band across the full width. Example: width 256 gives
+        // subLen 256*10/16 = 160 and offsetY (height-160)/2.
+        if (heightLen > 1.0f)
+        {
+            offsetX = 0;
+            subLen = (sendCenterX.width * 10 / 16);
+            offsetY = (sendCenterX.height - subLen) / 2;
+            imageRateLen = sendCenterX.width;
+            textureCenter = GlobalData.ProcessDatabase(sendCenterX, offsetX, offsetY, imageRateLen, subLen);
+        }
+        else if (widthLen > 1.1f)	// 16:9.. 비율의 포트레이트 선택하면 1.0보다 살짝 큰경우가 있더라..
+        {
+            // Landscape images wider than 1.1 are cut to 16:10 at full height. Example: height 256
+            // gives width 256*16/10 = 409, centered by (width-409)/2.
+            offsetY = 0;
+            imageRateLen = sendCenterX.height * 16 / 10;
+            offsetX = (sendCenterX.width - imageRateLen) / 2;
+            subLen = sendCenterX.height;
+            textureCenter = GlobalData.ProcessDatabase(sendCenterX, offsetX, offsetY, imageRateLen, subLen);
+        }
+        else
+        {
+            // Squares and near-squares up to 1.1 wide keep the resized image whole; then
+            // textureCenter and sendCenterX are the same texture.
+            textureCenter = sendCenterX;
+        }
+
+        textureCenter.filterMode = FilterMode.Trilinear;
+        textureThumb.filterMode = FilterMode.Trilinear;
+
+        // 이미지 성공
+        if (this.lastWindow >= 0)
+        {
+            this.dqq = textureCenter;
+            this.dqr = textureThumb;
+            if (GlobalData.akg == true)
+            {
+                this.PopupPrivacyBoard();
+            }
+            else
+            {
+                this.UploadBoardPhoto(-1, textureThumb, textureCenter);
+            }
+        }
+        else if (this.childVersion >= 0)
+        {
+            this.dqq = textureCenter;
+            this.dqr = textureThumb;
+            this.UploadBoardPhoto(this.dpn[this.childVersion].idPosition, textureThumb, textureCenter);
+
+        }
+        else
+        {
+            dor.SetMessage(GlobalData.ais.GetTextDesc(7516), 2.0f);
+        }
+    }
+
+    private void photoLoaded(string msg)
+    {
+        // While dol is set, the plugin result belongs to the dvg pane and is passed on instead of
+        // handled here.
+        if (this.dol == true)
+        {
+            this.dop.dvg.photoLoaded(msg);
+            return;
+        }
+
+        string filename = msg;
+        FileInfo fileInfo = new FileInfo(filename);
+        if (fileInfo.Exists)
+        {
+            Coroutine coroutine = this.StartCoroutine(this.SetFileTexutre("file://" + filename));
+        }
+        else
+        {
+            photoCancel(string.Empty);
+        }
+    }
+
+    private void photoCancel(string msg)
+    {
+        if (this.dol == true)
+        {
+            this.dop.dvg.photoCancel(msg);
+            return;
+        }
+
+        // While writing a new post, cancel asks whether to go on without a photo; otherwise it
+        // only shows a message.
+        if (this.lastWindow >= 0)
+        {
+            dor.OpenShortTimePopup(GlobalData.ais.GetTextDesc(8055), GlobalData.ais.GetTextDesc(7545), GlobalData.ais.GetTextDesc(1904), base.gameObject, "photoCanel_BtnProc");
+        }
+        else
+        {
+            dor.SetMessage(GlobalData.ais.GetTextDesc(7517), 2.0f);
+        }
+    }
+
+    private void photoCanel_BtnProc(GameObject obj)
+    {
+        dor.Close_Popup();
+
+        // The popup's EditCancel button returns to the privacy step; any other button cancels the
+        // post.
+        if (obj.name == "EditCancel")
+        {
+            this.PopupPrivacyBoard();
+        }
+        else
+        {
+            this.CancelInputBoard();
+        }
+
+        bool isPlaySet = NxSoundMgr.CreateObject().Play("UI_GalaxyPhotoLoadingPop_Back");
+    }
+
+    private IEnumerator SetFileTexutre(string filename)
+    {
+        dop.dwc.dataCount.active = true;
+        dop.dwc.Net_LoadingONText(GlobalData.ais.GetTextDesc(17));
+
+        // Waits briefly so the loading text can show before the file load and resize begin.
+        yield return new WaitForSeconds(0.1f);
+
+        WWW www = new WWW(filename);
+
+        // wait for finished
+        yield return www;
+
+        // assign texture
+        if (www.texture != null)
+        {
+            Texture2D tempTex = www.texture;
+
+            #region 텍스쳐 로딩뒤 작업
+
+            float heightLen = (float)tempTex.height / tempTex.width;
+            float widthLen = (float)tempTex.width / tempTex.height;
+
+            int controlType = 256;
+
+            if (tempTex.height < controlType)
+                controlType = tempTex.height;
+            else if (tempTex.width < controlType)
+                controlType = tempTex.width;
+
+            int imageRateLen;
+            int subLen;
+            if (heightLen < 1.0f)
+            {
+                imageRateLen = (int)(controlType * widthLen);
+                subLen = controlType;
+            }
+            else
+            {
+                imageRateLen = controlType;
+                subLen = (int)(controlType * heightLen);
+            }
+
+            Texture2D sendCenter = GlobalData.ShowForm(tempTex, imageRateLen, subLen);
+
+            // 고해상도 리사이즈
+            UnityEngine.Object.DestroyImmediate(tempTex);
+            tempTex = null;
+            AsyncOperation result = Resources.UnloadUnusedAssets();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+
+            int offsetX;
+            int offsetY;
+            if (heightLen < 1.0f)
+            {
+                offsetY = 0;
+                offsetX = ((sendCenter.width - sendCenter.height) / 2);
+            }
+            else
+            {
+                offsetX = 0;
+                offsetY = ((sendCenter.height - sendCenter.width) / 2);
+            }
+
+            Texture2D tempGage = GlobalData.ProcessDatabase(sendCenter, offsetX, offsetY, controlType, controlType);
+            Texture2D textureThumb = GlobalData.ShowForm(tempGage, this.sessionHandle, this.sessionHandle);
+            
+            // 고해상도 리사이즈
+            UnityEngine.Object.DestroyImmediate(tempGage);
+            tempGage = null;
+            AsyncOperation result2 = Resources.UnloadUnusedAssets();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+
+            Texture2D textureCenter;
+
+            if (heightLen > 1.0f)
+            {
+                offsetX = 0;
+                subLen = (sendCenter.width * 10 / 16);
+                offsetY = (sendCenter.height - subLen) / 2;
+                imageRateLen = sendCenter.width;
+
+                textureCenter = GlobalData.ProcessDatabase(sendCenter, offsetX, offsetY, imageRateLen, subLen);
+            }
+            else if (widthLen > 1.1f)	// 16:9.. 비율의 포트레이트 선택하면 1.0보다 살짝 큰경우가 있더라..
+            {
+                offsetY = 0;
+                imageRateLen = sendCenter.height * 16 / 10;
+                offsetX = (sendCenter.width - imageRateLen) / 2;
+                subLen = sendCenter.height;
+
+                textureCenter = GlobalData.ProcessDatabase(sendCenter, offsetX, offsetY, imageRateLen, subLen);
+            }
+            else
+            {
+                textureCenter = sendCenter;
+            }
+
+
+            textureCenter.filterMode = FilterMode.Trilinear;
+            textureThumb.filterMode = FilterMode.Trilinear;
+
+            // 이미지 성공
+            if (this.lastWindow >= 0)
+            {
+                this.dqq = textureCenter;
+                this.dqr = textureThumb;
+                if (GlobalData.akg == true)
+                {
+                    this.PopupPrivacyBoard();
+                }
+                else
+                {
+                    this.UploadBoardPhoto(-1, textureThumb, textureCenter);
+                }
+            }
+            else if (this.childVersion >= 0)
+            {
+                this.dqq = textureCenter;
+                this.dqr = textureThumb;
+                this.UploadBoardPhoto(this.dpn[this.childVersion].idPosition, textureThumb, textureCenter);
+            }
+            else
+            {
+                dor.SetMessage(GlobalData.ais.GetTextDesc(7516), 2.0f);
+            }
+
+            #endregion
+        }
+
+        // Runs on both the success and the failed-decode paths so the loading overlay is always
+        // closed.
+        this.dop.dwc.Net_LoadingOFF();
+    }
+
+    private bool TestImageLoader(string filename)
+    {
+        string fullname = GlobalData.versionInstance + filename;
+        FileInfo fileInfo = new FileInfo(fullname);
+        if (fileInfo.Exists)
+        {
+            Coroutine coroutine = this.StartCoroutine(this.SetFileTexutre("file://" + fullname));
+            return true;
+        }
+
+        return false;
+    }
+
+    private void TestImageLoad()
+    {
+        // previousWrapper & 2 is either 0 or 2, so the test loader alternates between photo0.jpg
+        // and photo2.jpg every two calls.
+        bool success = this.TestImageLoader("photo" + (this.previousWrapper & 2) + ".jpg");
+        if (!success)
+        {
+            if (this.lastWindow >= 0)
+            {
+                CancelInputBoard();
+            }
+        }
+        // Increments even on failure, so the next call may pick the other test file.
+        this.previousWrapper++;
+    }
+
+    void NetworkError(string desc)
+    {
+        dor.OpenNetworkError(desc);
+    }
+
+    void NetworkError(string desc, string xmlError)
+    {
+        GameObject obj = GameObject.Find("ShowShortPopup");
+        if (obj != null)
+        {
+            ShortTimeMessage info = obj.GetComponent<ShortTimeMessage>();
+            info.OpenNetworkError(desc, xmlError);
+        }
+    }
+
+    private string DateTimeToString(DateTime dateTime)
+    {
+        return GlobalData.gqu(dateTime);
+    }
+
+    private void ReqUserLog()
+    {
+        dqs = true;
+        GlobalData.ahd.QuoteActivity(Recv_sendReqPBLog, Error_sendReqPBLog);
+    }
+
+    private void Error_sendReqPBLog()
+    {
+        dqs = false;
+    }
+}

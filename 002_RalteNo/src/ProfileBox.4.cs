@@ -1,0 +1,999 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using Ionic.Zlib;
+
+public partial class ProfileBox : MonoBehaviour 
+{
+	/// <summary>
+	/// Hides the title or fills it in. Disabling, or a set hideTitle flag, clears the label and
+	/// returns before any text lookup, so the board and album state is never read on that path.
+	/// </summary>
+	public void SetTitleTop( bool enabled )
+	{
+		if (enabled == false || hideTitle)
+		{
+			titleLabel.CheckWindow = "";
+			homeButton.enabled = (ConstTable.SelectionStream.ShowForm(87992) != 0) ? true : false;
+			ownerButton.enabled = (ConstTable.SelectionStream.ShowForm(87996) != 0) ? true : false;
+
+			return;
+		}
+
+		string strTitle;
+		
+		// The base title comes from the album view when it is on, otherwise from the current
+		// board. Unlisted boards fall through to the same text as idPosition.
+		if(isAlbumView == false)
+		{
+			switch (profileBoard.currentBoard)
+			{
+			case ProfileBoard.eBLOG_BOARD.nameEnabled:
+				strTitle = GlobalData.textTable.GetTextDesc ((TextDescInfo)ConstTable.SelectionStream.ShowForm(88000));
+				break;
+			case ProfileBoard.eBLOG_BOARD.dataCount:
+				strTitle = GlobalData.textTable.GetTextDesc ((TextDescInfo)ConstTable.SelectionStream.ShowForm(88004));
+				break;
+			case ProfileBoard.eBLOG_BOARD.nextQuery:
+				strTitle = GlobalData.textTable.GetTextDesc ((TextDescInfo)ConstTable.SelectionStream.ShowForm(88008));
+				break;
+			case ProfileBoard.eBLOG_BOARD.idPosition:
+			default:
+				strTitle = GlobalData.textTable.GetTextDesc ((TextDescInfo)ConstTable.SelectionStream.ShowForm(88012));
+				break;
+			}
+		}
+		else
+		{
+			strTitle = GlobalData.textTable.GetTextDesc ((TextDescInfo)ConstTable.SelectionStream.ShowForm(88016));
+		}
+
+		// When captionShown is off, two album modes replace the board or album title chosen above.
+		if(captionShown == false)
+		{
+			if( (int)albumMode == ConstTable.SelectionStream.ShowForm(88020) || (int)albumMode == ConstTable.SelectionStream.ShowForm(88024) )
+			{
+				strTitle = GlobalData.textTable.GetTextDesc ((TextDescInfo)ConstTable.SelectionStream.ShowForm(88028));
+			}
+		}
+
+		string strText = GetProfileText_NodeArea( rootHandler );
+
+		string t;
+		// The profile name is tried first. A null or empty name falls back to captionCollection,
+		// so the formatted title always has a name part.
+		if(useProfileName)
+		{
+			string w = profileInfo.nameEnabled;
+			if(w == null || w.Length == 0)
+			{
+				w = captionCollection;
+			}
+
+			t = GlobalData.textTable.GetTextDesc ((TextDescInfo)ConstTable.SelectionStream.ShowForm(88032)
+							, ConstTable.PaneLoader.ShowForm(132499)
+							, ConstTable.PaneLoader.ShowForm(132518) + w + ConstTable.PaneLoader.ShowForm(4899)
+							, strTitle );
+		}
+		else
+		{
+			t = GlobalData.textTable.GetTextDesc ((TextDescInfo)ConstTable.SelectionStream.ShowForm(88036)
+										,strText
+										,captionCollection
+										,strTitle );
+		}
+
+		// The scale is reset before the text is applied, so the label's size does not depend on
+		// the previous profile.
+		titleLabel.transform.localScale =	new Vector3(ConstTable.SelectionStream.GetFloat(88040)
+															, ConstTable.SelectionStream.GetFloat(88044)
+															, ConstTable.SelectionStream.GetFloat(88048) );
+		GlobalData.ShowForm(ConstTable.SelectionStream.ShowForm(88052)
+							,t
+							,titleLabel );
+
+		homeButton.enabled = (ConstTable.SelectionStream.ShowForm(88056) != 0) ? true : false;
+
+		// The owner button is only touched for the signed-in account's own uid. For other members
+		// it keeps whatever state it already had.
+		if(currentUid == GlobalData.account.idPosition)
+			ownerButton.enabled = (ConstTable.SelectionStream.ShowForm(88060) != 0) ? true : false;
+	}
+
+	/// <summary>
+	/// Uses a board type from the constant table.
+	/// </summary>
+	void SetProfileMode( bool profileMode )
+	{
+		// profile mode
+		SetProfileMode(profileMode, (ProfileBoard.eBLOG_BOARD)ConstTable.SelectionStream.ShowForm(88064));
+	}
+
+	/// <summary>
+	/// Switches the camera and avatar between the board layout (profileMode false) and the avatar
+	/// layout (true). Both branches set the camera target, button layout, isAlbumView and the drag
+	/// target, so every switch leaves them consistent.
+	/// </summary>
+	void SetProfileMode( bool profileMode, ProfileBoard.eBLOG_BOARD boardType )
+	{
+		SpringPosition springPos = profileCameraObject.GetComponent<SpringPosition>();
+		if (springPos != null)
+		{
+			springPos.enabled = (ConstTable.SelectionStream.ShowForm(88068) != 0) ? true : false;
+			springPos.idPosition = new Vector3(ConstTable.SelectionStream.GetFloat(88072), ConstTable.SelectionStream.GetFloat(88076), ConstTable.SelectionStream.GetFloat(88080));
+		}
+
+		UIDraggableCamera camera = profileCameraObject.GetComponent<UIDraggableCamera>();
+
+		camera.enabled = (ConstTable.SelectionStream.ShowForm(88084) != 0) ? true : false;
+		profileCameraObject.camera.enabled = (ConstTable.SelectionStream.ShowForm(88088) != 0) ? true : false;
+
+		if (profileMode == false)
+		{
+			// The spring is stopped at the board target before the camera is re-targeted, so an
+			// unfinished spring does not pull the view back.
+			profileCameraObject.GetComponent<UISpringKiller>().KillSpring( boardSpringTarget );
+
+			camera.idPosition	= rootLock.transform;
+
+			SetButtonPosition(ConstTable.SelectionStream.ShowForm(88092) != 0 ? true : false);
+			isAlbumView = (ConstTable.SelectionStream.ShowForm(88096) != 0) ? true : false;
+			profileBoard.SetBoard( boardType );
+
+			Vector3 pos = avatarRoot.transform.localPosition;
+			// The down animation only plays when the avatar sits past the threshold, so repeated
+			// calls do not replay it.
+			if( pos.y < ConstTable.SelectionStream.GetFloat(88100))
+			{
+				avatarRoot.animation.Play("AvataDown");
+			}
+
+			Avata3D_Hide();
+
+			// In board mode, dragging the parent moves this camera. The avatar branch clears the
+			// drag target instead.
+			parentColor.GetComponent<UIDragCamera>().idPosition = camera;
+		}
+		else
+		{
+			profileCameraObject.GetComponent<UISpringKiller>().KillSpring( Vector3.zero );
+
+			camera.idPosition	= messageMap.transform;
+			// camera.scale.y is written twice in this branch; the second write is the value that
+			// takes effect.
+			camera.scale.y	= ConstTable.SelectionStream.GetFloat(88104);
+
+			SetButtonPosition(ConstTable.SelectionStream.ShowForm(88108) != 0 ? true : false );
+			isAlbumView = (ConstTable.SelectionStream.ShowForm(88112) != 0) ? true : false;
+
+			camera.scale.y		= ConstTable.SelectionStream.GetFloat(88116);
+
+			if( avatarRoot.transform.localPosition.y > ConstTable.SelectionStream.GetFloat(88120))
+			{
+				avatarRoot.animation.Play("AvataUp");
+			}
+
+			// The 3D avatar is built on the first show only. Later calls reuse it through
+			// Avata3D_Show. SetProfile resets avatarLoaded so a new member gets a fresh build.
+			if (avatarLoaded == false)
+			{
+				Avata3D_Begin();
+			}
+			else
+			{
+				Avata3D_Show();
+			}
+
+			parentColor.GetComponent<UIDragCamera>().idPosition = null;
+
+			parentPropStore.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88124) != 0 ? true : false );
+			profileCameraObject.camera.enabled = (ConstTable.SelectionStream.ShowForm(88128) != 0) ? true : false;
+
+			SetTitleTop(ConstTable.SelectionStream.ShowForm(88132) != 0 ? true : false );
+		}
+	}
+
+	/// <summary>
+	/// Loads the member szUid into the box. Every field that belonged to the previous member is
+	/// reset before data is requested, so callbacks for the new uid never see old values.
+	/// </summary>
+	public bool SetProfile(string szUid)
+	{
+		// While busy, the call is refused and nothing is reset, so the current member stays shown.
+		if (isBusy)
+		{
+			return ConstTable.SelectionStream.ShowForm(88136) != 0;
+		}
+
+		// The previous load routine is stopped first, so its results cannot land on the new
+		// member.
+		StopCoroutine( loadingRoutine );
+
+		PlayCloseAnimation(ConstTable.SelectionStream.ShowForm(88140) != 0 ? true : false );
+
+		closeRequested = (ConstTable.SelectionStream.ShowForm(88144) != 0) ? true : false;
+
+		if(blogController != null)
+		{
+			if (blogController.returnToBrowser == true)
+			{
+				profileBoard.browserCameraMode = (ConstTable.SelectionStream.ShowForm(88148) != 0) ? true : false;
+				blogController.returnToBrowser = (ConstTable.SelectionStream.ShowForm(88152) != 0) ? true : false;
+			}
+			else
+			{
+				profileBoard.browserCameraMode = (ConstTable.SelectionStream.ShowForm(88156) != 0) ? true : false;
+			}
+		}
+
+		bool f = closeAnimation.Play("Base");
+
+
+		closeTime = Time.time + ConstTable.SelectionStream.GetFloat(88160);
+
+
+
+		fadeValue = ConstTable.SelectionStream.GetFloat(88164);
+
+		surfingButton.enabled = (ConstTable.SelectionStream.ShowForm(88168) != 0) ? true : false;
+		surfingButton.CheckWindow = Color.white;
+		surfingButton.ShowForm = surfingButtonSprite;
+
+
+		surfingIcon.enabled = (ConstTable.SelectionStream.ShowForm(88172) != 0) ? true : false;
+
+		variableDisposed = "";
+		captionCollection = "";
+
+		GlobalData.profileState = ConstTable.SelectionStream.ShowForm(88176);
+
+		selectedItem = null;
+		sessionHandle = null;
+		nextLine = null;
+
+		useProfileName = (ConstTable.SelectionStream.ShowForm(88180) != 0) ? true : false;
+
+		// Clears the old member's info, theme and labels before currentUid changes.
+		profileInfo.Clear();
+		themeInfo.ShowForm = null;
+
+		ClearProfileLabelText();
+
+		currentUid = szUid;
+
+		hideTitle = (ConstTable.SelectionStream.ShowForm(88184) != 0) ? true : false;
+		profileLoaded = (ConstTable.SelectionStream.ShowForm(88188) != 0) ? true : false;
+		portraitRequested = (ConstTable.SelectionStream.ShowForm(88192) != 0) ? true : false;
+		albumLoaded = (ConstTable.SelectionStream.ShowForm(88196) != 0) ? true : false;
+		wishLoaded = (ConstTable.SelectionStream.ShowForm(88200) != 0) ? true : false;
+
+		SetLabel_LevelSex("");
+
+
+		levelSexIcon.enabled = (ConstTable.SelectionStream.ShowForm(88204) != 0) ? true : false;
+
+		if (showNewBadge)
+			newBadge.enabled = (ConstTable.SelectionStream.ShowForm(88208) != 0) ? true : false;
+
+		// Resets every shadow portrait slot. The loop bounds and step come from the constant
+		// table.
+		for (int i = ConstTable.SelectionStream.ShowForm(88212); i < ConstTable.SelectionStream.ShowForm(88232); i += ConstTable.SelectionStream.ShowForm(88228))
+		{
+			Material m = dataManager.SetPortrait_Shadow(shadowPortraits[i].gameObject);
+
+			((UIWidget)shadowFrames[i]).CheckWindow = Color.white;
+
+			shadowPortraits[i].enabled = (ConstTable.SelectionStream.ShowForm(88216) != 0) ? true : false;
+			shadowFrames[i].enabled = (ConstTable.SelectionStream.ShowForm(88220) != 0) ? true : false;
+			shadowAlphas[i] = ConstTable.SelectionStream.GetFloat(88224);
+		}
+
+		Material material = dataManager.SetPortrait(szUid, portraitRenderer.gameObject, "");
+
+		ActiveCamera(ConstTable.SelectionStream.ShowForm(88236) != 0 ? true : false);
+
+
+		bool enabled;
+		// Offline, or viewing one's own profile, the heart button takes the first value. Any other
+		// member gets the second. The sprite and its collider always match.
+		if (GlobalData.isOnline == false || currentUid == GlobalData.account.idPosition)
+		{
+			enabled = (ConstTable.SelectionStream.ShowForm(88240) != 0) ? true : false;
+		}
+		else
+		{
+			enabled = (ConstTable.SelectionStream.ShowForm(88244) != 0) ? true : false;
+		}
+
+		heartButton.enabled = enabled;
+		heartButton.GetComponent<BoxCollider>().enabled = enabled;
+
+		keywordsInitialized = null;
+
+		showWishItems = (ConstTable.SelectionStream.ShowForm(88248) != 0) ? true : false;
+
+
+		userDataLoaded = (ConstTable.SelectionStream.ShowForm(88252) != 0) ? true : false;
+
+		// Lookup order: the cache, then the own account, and only then the server. The first two
+		// paths read local friend state after a delay.
+		if (userDataCache.ContainsKey(szUid) == true)				// cache exist?
+		{
+			StartCoroutine(sendReqUserDataCache(szUid));
+		}
+
+		else if (szUid == GlobalData.account.idPosition)		// it's me?
+		{
+			StartCoroutine(sendReqUserDataCache(szUid));
+		}
+
+		else												// no cache
+		{
+			// Once the cache holds more than the limit it is emptied entirely, not trimmed, before
+			// the server request.
+			if (userDataCache.Count > ConstTable.SelectionStream.ShowForm(88256))
+			{
+				userDataCache.Clear();
+			}
+
+			idPosition = ConstTable.SelectionStream.ShowForm(88260);
+			SendReqUserData(szUid);
+		}
+
+		Enable_BtnHeart(ConstTable.SelectionStream.ShowForm(88264) != 0 ? true : false);
+		SetTopBarLayout();
+
+		bool isCommunity = (ConstTable.SelectionStream.ShowForm(88268) != 0) ? true : false;
+		avatarLoaded = (ConstTable.SelectionStream.ShowForm(88272) != 0) ? true : false;
+		profileBoard.categoryId = ConstTable.SelectionStream.ShowForm(88276);
+		profileBoard.pageIndex = ConstTable.SelectionStream.ShowForm(88280);
+		profileBoard.openThemeTalk = (ConstTable.SelectionStream.ShowForm(88284) != 0) ? true : false;
+
+		ProfileBoard.eBLOG_BOARD boardType = (ProfileBoard.eBLOG_BOARD)ConstTable.SelectionStream.ShowForm(88288);
+		// A pending category from blogController overrides the default board. It is reset after
+		// use so it applies to one SetProfile call only.
+		if (blogController != null)
+		{
+			if (blogController.pendingCategory >= ConstTable.SelectionStream.ShowForm(88292))
+			{
+				isCommunity = (ConstTable.SelectionStream.ShowForm(88296) != 0) ? true : false;
+
+				profileBoard.categoryId = blogController.pendingCategory;
+				profileBoard.pageIndex = ConstTable.SelectionStream.ShowForm(88300);
+				blogController.pendingCategory = ConstTable.SelectionStream.ShowForm(88304);
+
+				boardType = (ProfileBoard.eBLOG_BOARD)ConstTable.SelectionStream.ShowForm(88308);
+			}
+			else if (blogController.pendingCategory == ConstTable.SelectionStream.ShowForm(88312))
+			{
+				isCommunity = (ConstTable.SelectionStream.ShowForm(88316) != 0) ? true : false;
+
+				profileBoard.openThemeTalk = (ConstTable.SelectionStream.ShowForm(88320) != 0) ? true : false;
+				profileBoard.themeTalkCode = blogController.listManager.GetThemeTalkCode();
+
+				blogController.pendingCategory = ConstTable.SelectionStream.ShowForm(88324);
+			}
+		}
+
+		// pendingCommunityId is used only when the community layout was chosen, and is reset
+		// there. Otherwise it stays for a later call.
+		if( pendingCommunityId != 0)
+		{
+			if(isCommunity == true)
+			{
+				isCommunity = (ConstTable.SelectionStream.ShowForm(88328) != 0) ? true : false;
+
+				// Ids below the threshold open a fixed category. Larger ids are used as the
+				// category itself.
+				if(pendingCommunityId < ConstTable.SelectionStream.ShowForm(88332))
+				{
+					boardType = (ProfileBoard.eBLOG_BOARD)ConstTable.SelectionStream.ShowForm(88336);
+					profileBoard.categoryId = ConstTable.SelectionStream.ShowForm(88340);
+				}
+				else
+				{
+					boardType = (ProfileBoard.eBLOG_BOARD)ConstTable.SelectionStream.ShowForm(88344);
+					profileBoard.categoryId = pendingCommunityId;
+				}
+
+				profileBoard.pageIndex = ConstTable.SelectionStream.ShowForm(88348);
+				pendingCommunityId = ConstTable.SelectionStream.ShowForm(88352);
+			}
+		}
+
+		if (isCommunity == false)
+		{
+			avatarRoot.transform.localPosition		= new Vector3(ConstTable.SelectionStream.GetFloat(88356), ConstTable.SelectionStream.GetFloat(88360), ConstTable.SelectionStream.GetFloat(88364));
+		}
+		else
+		{
+			avatarRoot.transform.localPosition		= new Vector3(ConstTable.SelectionStream.GetFloat(88368), ConstTable.SelectionStream.GetFloat(88372), ConstTable.SelectionStream.GetFloat(88376));
+		}
+
+		// Runs only after isCommunity and boardType are final, because it applies the board type
+		// to the layout.
+		SetProfileMode( isCommunity, boardType );
+
+		presentBox.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88380) != 0 ? true : false );		// present box
+		HidePartBalloon();
+
+		if (zzakTipButton.active)
+		{
+			SetBtnTipBox(zzakTipButton.transform, ConstTable.SelectionStream.GetFloat(88384));
+		}
+
+		bool isSurfingMode = SurfingZzakMode(ConstTable.SelectionStream.ShowForm(88388) != 0 ? true : false );
+
+		HidePresentClothBox();
+		// SetAlbumMode also closes any open popup and refreshes the title, so it follows the
+		// profile mode set-up.
+		SetAlbumMode((BLOG_STATUS)ConstTable.SelectionStream.ShowForm(88392));
+		Avata3D_Hide();
+
+		profilePanel.transform.localPosition		= new Vector3(ConstTable.SelectionStream.GetFloat(88396), ConstTable.SelectionStream.GetFloat(88400), ConstTable.SelectionStream.GetFloat(88404));
+
+		layoutValues[ConstTable.SelectionStream.ShowForm(88408)] = ConstTable.SelectionStream.ShowForm(88412);
+		layoutValues[ConstTable.SelectionStream.ShowForm(88416)] = ConstTable.SelectionStream.ShowForm(88420);
+		layoutValues[ConstTable.SelectionStream.ShowForm(88424)] = ConstTable.SelectionStream.ShowForm(88428);
+
+		ZZAK_STATUS type = isZzakUser(szUid);
+		ClosePopupWindow();
+
+
+		// A uid is added when the history is empty, or when the history is longer than the
+		// threshold and the entry at Count minus the offset differs. This skips immediate repeat
+		// visits.
+		if( visitHistory.Count == 0 || ( visitHistory.Count > ConstTable.SelectionStream.ShowForm(88432) && visitHistory[visitHistory.Count - ConstTable.SelectionStream.ShowForm(88436)] != szUid ) )
+			visitHistory.Add( szUid );
+
+		profileBoard.InitBlogPanelPos();
+
+		childLine.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88440) != 0 ? true : false );
+		wallpaperObject.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88444) != 0 ? true : false );
+		previousData.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88448) != 0 ? true : false );
+		return ConstTable.SelectionStream.ShowForm(88452) != 0 ? true : false;
+	}
+
+
+
+	/// <summary>
+	/// Cache path. It waits the ProfileF8 delay, then loads from the account's friend state. A null
+	/// state is only logged, and no data is loaded.
+	/// </summary>
+	public IEnumerator sendReqUserDataCache ( string uid )
+	{
+		yield return new WaitForSeconds ( this.ProfileF8 ());
+
+		FriendState state = GlobalData.account.friendStates[uid];
+
+		if (state != null)
+		{
+			dataManager.LoadUserData ( this, state );
+		}
+		else
+		{
+			Debug.Log("SetProfile() sessionPool is found but friendState undefined.");
+		}
+
+		yield break;
+	}
+
+	/// <summary>
+	/// Server path. The location string is null when the location state equals the table value.
+	/// Otherwise it is formatted from the location value.
+	/// </summary>
+	void SendReqUserData( string uid )
+	{
+		string	s;
+		if (GlobalData.locationInfo.state != ConstTable.SelectionStream.GetFloat(88456) )
+		{
+			s = GlobalData.locationInfo.value.ToString(ConstTable.PaneLoader.ShowForm(13763));
+		}
+		else
+		{
+			s = null;
+		}
+
+		int	cacheExists;
+
+		ZZAK_STATUS type = isZzakUser(uid);
+
+		// The cache flag sent to the server depends on the target: the own account, the two listed
+		// ZZAK_STATUS values, or a friend. Friends are split by whether they are in
+		// blogController's list.
+		if (uid == GlobalData.account.idPosition)			// me	
+		{
+			cacheExists = ConstTable.SelectionStream.ShowForm(88460);
+		}
+		else if ((int)type == ConstTable.SelectionStream.ShowForm(88464) || (int)type == ConstTable.SelectionStream.ShowForm(88468))
+		{
+			cacheExists = ConstTable.SelectionStream.ShowForm(88472);
+		}
+		else			// friend ( request FriendList )
+		{
+			if (blogController != null && blogController.listManager.isListMatchUser(uid) == true)
+			{
+				cacheExists = ConstTable.SelectionStream.ShowForm(88476);
+			}
+			else
+			{
+				cacheExists = ConstTable.SelectionStream.ShowForm(88480);
+			}
+		}
+
+		GlobalData.netCommander.ShowForm(uid, cacheExists, s, GlobalData.account.childFilter
+										, new NetCommander.RecvFuncXMLwithUID(Recv_sendReqUserData)
+										, new NetCommander.ErrorFuncwithUID(Error_sendReqUserData));
+	}
+
+
+	/// <summary>
+	/// Hides every popup and resets currentPopup, so no popup stays visible after a profile change.
+	/// </summary>
+	void ClosePopupWindow()
+	{
+		// close all popup
+
+		currentPopup = (POPUP_STATUS)ConstTable.SelectionStream.ShowForm(88484);
+		popupAddZzak.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88488) != 0 ? true : false );
+		popupGiftStar.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88492) != 0 ? true : false );
+		popupNotice.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88496) != 0 ? true : false );
+		popupConfirm.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88500) != 0 ? true : false );
+		popupInfo.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88504) != 0 ? true : false );
+		popupMessage.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88508) != 0 ? true : false );
+	}
+
+	/// <summary>
+	/// Fills and plays the partner request popup. The portrait is only set when the named panel
+	/// exists in the scene.
+	/// </summary>
+	void SetPopup_AddZzak( string text )
+	{
+		// popup - 'start zzak'
+
+		GameObject profileImgPanelE = GameObject.Find("profile_img_panel_E");
+		if (profileImgPanelE != null)
+		{
+			Material m = dataManager.SetPortrait(currentUid, profileImgPanelE, null);
+		}
+
+		popupAddZzak.transform.localPosition		= new Vector3(ConstTable.SelectionStream.GetFloat(88512), ConstTable.SelectionStream.GetFloat(88516), ConstTable.SelectionStream.GetFloat(88520));
+
+		popupAddZzak.GetComponent<BoxCollider>().size		= popupColliderSize;
+
+		bool f2 = popupAddZzak.GetComponent<Animation>().Play("kim202_popup_send_eff");
+		popupAddZzak.GetComponent<AudioSource>().Play();
+
+		Enable_BtnZzak(ConstTable.SelectionStream.ShowForm(88524) != 0 ? true : false);
+
+		// Requires a TipLabel_E object in the scene. A missing object raises an exception here.
+		UILabel	tipText		= GameObject.Find("TipLabel_E").GetComponent<UILabel>();
+
+		tipText.CheckWindow			= text;
+
+		bool f3 = NxSoundMgr.CreateObject().Play(ConstTable.PaneLoader.ShowForm(132710));
+
+		// The fallback voice plays only when BlogVoiceFriend reports no voice was played.
+		if(!BlogVoiceFriend())
+		{
+			bool f4 = GlobalMusicManager.instance.OpenVoice((eVOICE)ConstTable.SelectionStream.ShowForm(88528), ConstTable.SelectionStream.GetFloat(88532));
+		}
+	}
+
+
+	/// <summary>
+	/// Opening a popup first hides the one recorded in currentPopup. This must run before
+	/// currentPopup is overwritten, or the old popup would stay on screen.
+	/// </summary>
+	public void OpenPopupWindow( POPUP_STATUS type )
+	{
+		// This is the normal collider size; each opened popup gets it back.
+		Vector3		zeroPos		= popupColliderSize;
+
+		switch (currentPopup)
+		{
+		case POPUP_STATUS.lastColor:
+		case POPUP_STATUS.nameEnabled:
+			popupAddZzak.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88540) != 0 ? true : false );
+			break;
+		case POPUP_STATUS.dataCount:
+			popupGiftStar.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88544) != 0 ? true : false );
+			break;
+		case POPUP_STATUS.childLock:
+			popupNotice.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88548) != 0 ? true : false );
+			break;
+		case POPUP_STATUS.nextQuery:
+			popupInfo.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88552) != 0 ? true : false );
+			break;
+		case POPUP_STATUS.childFilter:
+			popupConfirm.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88556) != 0 ? true : false );
+			break;
+		case POPUP_STATUS.queryInstance:
+			popupMessage.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88560) != 0 ? true : false );
+			break;
+		}
+
+		currentPopup = type;
+
+		switch (type)
+		{
+		// idPosition means close, and closes every popup, not just the current one.
+		case POPUP_STATUS.idPosition:			// close
+			{
+				ClosePopupWindow();
+			}
+			break;
+		case POPUP_STATUS.lastColor:
+			{
+				SetPopup_AddZzak(GlobalData.textTable.GetTextDesc ((TextDescInfo)ConstTable.SelectionStream.ShowForm(88564), captionCollection));
+			}
+			break;
+		case POPUP_STATUS.nameEnabled:
+			{
+				SetPopup_AddZzak(GlobalData.textTable.GetTextDesc ((TextDescInfo)ConstTable.SelectionStream.ShowForm(88568), captionCollection));
+			}
+			break;
+		case POPUP_STATUS.dataCount:
+			{
+				PlayPopup_GiftStar();
+				popupGiftStar.GetComponent<BoxCollider>().size	= zeroPos;
+			}
+			break;
+		case POPUP_STATUS.childLock:
+			{
+				popupNotice.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88572) != 0 ? true : false );
+				bool f7 = popupNotice.GetComponent<Animation>().Play("kim202_popup_send_eff");
+				popupNotice.GetComponent<BoxCollider>().size = zeroPos;
+
+				bool f8 = NxSoundMgr.CreateObject().Play(ConstTable.PaneLoader.ShowForm(132710));
+			}
+			break;
+		case POPUP_STATUS.nextQuery:
+			{
+				popupInfo.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88576) != 0 ? true : false );
+				bool f9 = popupInfo.GetComponent<Animation>().Play("kim202_popup_send_eff");
+				popupInfo.GetComponent<BoxCollider>().size = zeroPos;
+
+				bool f10 = NxSoundMgr.CreateObject().Play(ConstTable.PaneLoader.ShowForm(132710));
+			}
+			break;
+		case POPUP_STATUS.childFilter:
+			{
+				popupConfirm.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88580) != 0 ? true : false );
+				bool f11 = popupConfirm.GetComponent<Animation>().Play("kim202_popup_send_eff");
+				popupConfirm.GetComponent<BoxCollider>().size = zeroPos;
+
+				bool f12 = NxSoundMgr.CreateObject().Play(ConstTable.PaneLoader.ShowForm(132710));
+			}
+			break;
+		case POPUP_STATUS.queryInstance:
+			{
+				ZZAK_STATUS zStatus = isZzakUser(currentUid);
+
+				// The count text is only used for one status when GlobalData.childManager is above
+				// the threshold. Otherwise a plain message is shown.
+				if ((int)zStatus == ConstTable.SelectionStream.ShowForm(88584) && GlobalData.childManager > ConstTable.SelectionStream.ShowForm(88588))
+					popupMessageLabel.CheckWindow = GlobalData.textTable.GetTextDesc ((TextDescInfo)ConstTable.SelectionStream.ShowForm(88592), GlobalData.childManager);
+				else
+					popupMessageLabel.CheckWindow = GlobalData.textTable.GetTextDesc ((TextDescInfo)ConstTable.SelectionStream.ShowForm(88596));
+
+
+				popupMessage.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88600) != 0 ? true : false );
+				bool f13 = popupMessage.GetComponent<Animation>().Play("kim202_popup_send_eff");
+				popupMessage.GetComponent<BoxCollider>().size = zeroPos;
+
+				bool f14 = NxSoundMgr.CreateObject().Play(ConstTable.PaneLoader.ShowForm(132710));
+			}
+			break;
+		}
+	}
+
+	/// <summary>
+	/// Looks only at direct children and grandchildren, checking each child before its own
+	/// children, and returns the first name match. Deeper objects are not found, and no match gives
+	/// null.
+	/// </summary>
+	public static Transform FindChildObject(Transform trans, string name)
+	{// Transform 객체에 검색명 name 이 있는지 확인
+		for (int i = ConstTable.SelectionStream.ShowForm(88604); i < trans.GetChildCount(); i += ConstTable.SelectionStream.ShowForm(88616))
+		{
+			Transform tChild = trans.GetChild(i);
+			if (tChild.name == name)
+			{
+				return tChild;
+			}
+
+			for (int j = ConstTable.SelectionStream.ShowForm(88608); j < tChild.GetChildCount(); j += ConstTable.SelectionStream.ShowForm(88612))
+			{
+				Transform tGrandChild = tChild.GetChild(j);
+				if (tGrandChild.name == name)
+				{
+					return tGrandChild;
+				}
+			}
+		}
+
+		return null;
+	}
+
+	/// <summary>
+	/// Plays the gift popup animations. Each child is optional; missing ones are skipped.
+	/// </summary>
+	void PlayPopup_GiftStar()
+	{
+		popupGiftStar.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88620) != 0 ? true : false );
+
+		Transform t = FindChildObject(popupGiftStar.transform, "kim202_popup_confirm_star");
+		if (t != null)
+		{
+			bool f15 = t.animation.Play();
+
+			t = FindChildObject(t, "Star");
+			if (t != null)
+			{
+				bool f16 = t.animation.Play();
+			}
+		}
+
+		t = FindChildObject(popupGiftStar.transform, "Star");
+		if (t != null)
+		{
+			bool f17 = t.animation.Play();
+		}
+
+		t = FindChildObject(popupGiftStar.transform, "btn1_confirm_02");
+		if (t != null)
+		{
+			UISprite sprt = t.GetComponent<UISprite>();
+
+			// nextQuery "W" picks the first sprite and label colour; any other value, including
+			// null, picks the second.
+			if (nextQuery == "W")
+			{
+				sprt.CheckWindow = ConstTable.PaneLoader.ShowForm(33560);
+				((UIWidget)giftStarLabel).CheckWindow = new Color32((byte)ConstTable.SelectionStream.ShowForm(88624), (byte)ConstTable.SelectionStream.ShowForm(88628), (byte)ConstTable.SelectionStream.ShowForm(88632), (byte)ConstTable.SelectionStream.ShowForm(88636));
+			}
+			else
+			{
+				sprt.CheckWindow = ConstTable.PaneLoader.ShowForm(67137);
+				((UIWidget)giftStarLabel).CheckWindow = new Color32((byte)ConstTable.SelectionStream.ShowForm(88640), (byte)ConstTable.SelectionStream.ShowForm(88644), (byte)ConstTable.SelectionStream.ShowForm(88648), (byte)ConstTable.SelectionStream.ShowForm(88652));
+			}
+		}
+
+		bool f18 = popupGiftStar.animation.Play("kim202_popup_send_eff");
+
+		bool f19 = NxSoundMgr.CreateObject().Play(ConstTable.PaneLoader.ShowForm(132801));
+
+		// The fallback voice plays only when BlogVoiceGift reports no voice was played.
+		if(!BlogVoiceGift())
+		{
+			bool fr = GlobalMusicManager.instance.OpenVoice((eVOICE)ConstTable.SelectionStream.ShowForm(88656), ConstTable.SelectionStream.GetFloat(88660));
+		}
+	}
+
+
+
+
+	//
+	//	ALBUM MODE
+	//
+
+	// 타입에 따라 앨범 페이지 모드 설정
+	public void SetAlbumMode( BLOG_STATUS mode )
+	{
+		// Every mode change begins by going through OpenPopupWindow with a table value.
+		OpenPopupWindow((POPUP_STATUS)ConstTable.SelectionStream.ShowForm(88720));
+
+		switch (mode)
+		{
+		case BLOG_STATUS.idPosition:
+			{
+				albumMode = (BLOG_STATUS)ConstTable.SelectionStream.ShowForm(88724);
+				profileCameraObject.active = ConstTable.SelectionStream.ShowForm(88728) != 0 ? true : false;
+
+				currentAddress.transform.localPosition	= boxPositionNormal;
+
+				windowHeader.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88732) != 0 ? true : false );
+				// The album frame is parented back under albumFrameParent here. Only the
+				// nameEnabled case moves it under the profile camera.
+				albumFrame.transform.parent			= albumFrameParent.transform;
+				albumFrame.transform.localPosition	= new Vector3(ConstTable.SelectionStream.GetFloat(88736), ConstTable.SelectionStream.GetFloat(88740), ConstTable.SelectionStream.GetFloat(88744));
+				albumFrame.transform.localScale		= new Vector3(ConstTable.SelectionStream.GetFloat(88748), ConstTable.SelectionStream.GetFloat(88752), ConstTable.SelectionStream.GetFloat(88756));
+			}
+			break;
+		case BLOG_STATUS.childLock:
+			{
+				windowHeader.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88760) != 0 ? true : false );
+				profileCameraObject.active = ConstTable.SelectionStream.ShowForm(88764) != 0 ? true : false;
+				albumMode = (BLOG_STATUS)ConstTable.SelectionStream.ShowForm(88768);
+
+				currentAddress.transform.localPosition	= boxPositionNormal;
+				Avata3D_Hide();
+				ShowCommunityBtn(ConstTable.SelectionStream.ShowForm(88772) != 0 ? true : false );
+
+				albumFrame.transform.parent			= albumFrameParent.transform;
+				albumFrame.transform.localPosition	= new Vector3(ConstTable.SelectionStream.GetFloat(88776), ConstTable.SelectionStream.GetFloat(88780), ConstTable.SelectionStream.GetFloat(88784));
+				albumFrame.transform.localScale		= new Vector3(ConstTable.SelectionStream.GetFloat(88788), ConstTable.SelectionStream.GetFloat(88792), ConstTable.SelectionStream.GetFloat(88796));
+			}
+			break;
+		case BLOG_STATUS.dataCount:
+			{
+				// Enters avatar mode before the frame and camera are placed for this page.
+				SetProfileMode(ConstTable.SelectionStream.ShowForm(88800) != 0 ? true : false );
+
+				profileCameraObject.active = ConstTable.SelectionStream.ShowForm(88804) != 0 ? true : false;
+
+				albumMode = (BLOG_STATUS)ConstTable.SelectionStream.ShowForm(88808);
+
+				currentAddress.transform.localPosition	= boxPositionAvatar;
+
+				windowHeader.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88812) != 0 ? true : false );
+
+				albumFrame.transform.parent			= albumFrameParent.transform;
+				albumFrame.transform.localPosition	= new Vector3(ConstTable.SelectionStream.GetFloat(88816), ConstTable.SelectionStream.GetFloat(88820), ConstTable.SelectionStream.GetFloat(88824));
+				albumFrame.transform.localScale		= new Vector3(ConstTable.SelectionStream.GetFloat(88828), ConstTable.SelectionStream.GetFloat(88832), ConstTable.SelectionStream.GetFloat(88836));
+
+				Avata3D_Show();
+				HideWishItem();
+				HidePartBalloon();
+				ShowCommunityBtn(ConstTable.SelectionStream.ShowForm(88840) != 0 ? true : false );
+				wishItemPanel.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88844) != 0 ? true : false );
+
+				// The portrait list is requested once per member. SetProfile clears
+				// portraitRequested, and the slots are hidden until the reply arrives.
+				if (portraitRequested == false)
+				{
+					GlobalData.netCommander.CheckWindow(currentUid
+													, new NetCommander.RecvFuncXML(Recv_sendReqPortrait)
+													, new NetCommander.ErrorFunc(Error_sendReqPortrait));
+					portraitRequested = (ConstTable.SelectionStream.ShowForm(88848) != 0) ? true : false;
+
+					for(int i = ConstTable.SelectionStream.ShowForm(88852); i < portraitSlots.Length; i += ConstTable.SelectionStream.ShowForm(88864))
+					{
+						portraitSlots[i].enabled = (ConstTable.SelectionStream.ShowForm(88856) != 0) ? true : false;
+						portraitSlotFrames[i].enabled = (ConstTable.SelectionStream.ShowForm(88860) != 0) ? true : false;
+					}
+				}
+			}
+			break;
+		case BLOG_STATUS.nameEnabled:
+			{
+				albumMode = (BLOG_STATUS)ConstTable.SelectionStream.ShowForm(88868);
+				profileCameraObject.active = ConstTable.SelectionStream.ShowForm(88872) != 0 ? true : false;
+
+				currentAddress.transform.localPosition	= boxPositionNormal;
+
+				windowHeader.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88876) != 0 ? true : false );
+
+				// The frame is parented under the camera object, so it moves with the camera in
+				// this mode.
+				albumFrame.transform.parent			= profileCameraObject.transform;
+				albumFrame.transform.localPosition	= new Vector3(ConstTable.SelectionStream.GetFloat(88880), ConstTable.SelectionStream.GetFloat(88884), ConstTable.SelectionStream.GetFloat(88888));
+				albumFrame.transform.localScale		= new Vector3(ConstTable.SelectionStream.GetFloat(88892), ConstTable.SelectionStream.GetFloat(88896), ConstTable.SelectionStream.GetFloat(88900));
+
+				if (isAlbumView && showWishItems)
+				{
+					wishItemPanel.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88904) != 0 ? true : false );
+					ShowWishItem();
+					ShowPartBalloon();
+				}
+				else
+				{
+					// Without album view this mode returns the board to its album-back state. With
+					// album view, wish items are shown only when showWishItems is set.
+					if (isAlbumView == false)
+						profileBoard.AlbumBackMode();
+				}
+			}
+			break;
+		}
+
+		// Refreshes the title for every mode after the layout change.
+		if (captionShown && (int)mode != ConstTable.SelectionStream.ShowForm(88908))
+		{
+			childLine.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88912) != 0 ? true : false );
+		}
+
+		SetTitleTop( ConstTable.SelectionStream.ShowForm(88916) != 0 ? true : false );
+	}
+
+
+
+
+	/// <summary>
+	/// Waits one frame, then passes the current member to GlobalData.account before the Surfing
+	/// scene loads, so that scene can read them on start.
+	/// </summary>
+	IEnumerator LoadLevelInputProfile()
+	{
+		yield return null;
+
+		GlobalData.account.targetUid = currentUid;
+		GlobalData.account.rootHandler = captionCollection;
+		GlobalData.account.namesCache = queryCache;
+		GlobalData.account.outputEnabled = nameCount;
+
+		AsyncOperation ao = Application.LoadLevelAdditiveAsync("Surfing");
+
+		// Polls once per frame until the additive load has finished, before touching the profile
+		// camera.
+		while (ao.isDone == false)
+			yield return null;
+
+		GlobalData.LogInfo("ProfileBox.LoadLevelInputProfile() isdone");
+
+		profileCameraObject.active = this.LoadLevelInputProfile_U00() == 1 ? true : false;
+	}
+
+	/// <summary>
+	/// Enters or leaves the shared Surfing scene and returns a table value.
+	/// </summary>
+	public bool SurfingZzakMode(bool enabled)
+	{
+		GameObject surfingObj = GameObject.Find("Surfing");
+
+		BoxCollider boxCollider = surfingButton.GetComponent<BoxCollider>();
+
+		if (enabled)
+		{
+			SetAlbumMode((BLOG_STATUS)ConstTable.SelectionStream.ShowForm(88920));
+
+			// When no Surfing object exists the scene is loaded additively, and the member is
+			// passed through GlobalData.account. Otherwise the loaded SurfingBox is reused and
+			// given the member directly.
+			if (surfingObj == null)
+			{
+				GlobalData.account.targetUid			 = currentUid;
+				GlobalData.account.rootHandler		 = captionCollection;
+				GlobalData.account.namesCache		 = queryCache;
+				GlobalData.account.outputEnabled			 = nameCount;
+
+                Application.LoadLevelAdditive("Surfing");
+
+				GlobalData.LogInfo("ProfileBox.SurfingZzakMode() {to Surfing}");
+
+				profileCameraObject.active = ConstTable.SelectionStream.ShowForm(88924) != 0 ? true : false;
+			}
+			else
+			{
+                surfingBox = surfingObj.GetComponent<SurfingBox>();
+                // The back-link is only set when empty, so an existing owner is kept.
+                if (surfingBox.profileBox == null)
+                    surfingBox.profileBox = this;
+
+                bool p = surfingBox.SetProfileMaster(currentUid, captionCollection, nameCount, queryCache);
+                profileCameraObject.active = ConstTable.SelectionStream.ShowForm(88928) != 0 ? true : false;
+			}
+
+			if (boxCollider != null)
+			{
+				boxCollider.enabled = ConstTable.SelectionStream.ShowForm(88932) != 0 ? true : false;
+			}
+			isSurfing = ConstTable.SelectionStream.ShowForm(88936) != 0 ? true : false;
+
+			return ConstTable.SelectionStream.ShowForm(88940) != 0 ? true : false;
+		}
+		else
+		{
+			// ComebackBlog is only called when this box entered surfing and the scene object still
+			// exists. isSurfing is cleared either way.
+			if (isSurfing)
+			{
+				if (surfingObj != null)
+				{
+					surfingBox = surfingObj.GetComponent<SurfingBox>();
+					bool v = surfingBox.ComebackBlog();
+				}
+			}
+
+			if (boxCollider != null)
+			{
+				boxCollider.enabled = ConstTable.SelectionStream.ShowForm(88944) != 0 ? true : false;
+			}
+
+			isSurfing = ConstTable.SelectionStream.ShowForm(88948) != 0 ? true : false;
+
+			return ConstTable.SelectionStream.ShowForm(88952) != 0 ? true : false;
+		}
+	}
+}

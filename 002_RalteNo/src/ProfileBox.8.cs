@@ -1,0 +1,599 @@
+using UnityEngine;
+using System;
+using System.Collections;
+using System.Xml;
+using System.Collections.Generic;
+
+public partial class ProfileBox : MonoBehaviour {
+
+    //---------------------------------
+    // SetProfile
+    //---------------------------------
+    void LoadMyAccountData()
+    {
+        // 자신의 데이터를 읽어온다. UUID, FBID
+        drt       = GlobalData.agv.idPosition;
+        nextQuery      = GlobalData.agv.childFilter;
+        childFilter     = GlobalData.agv.atb .ToString();
+        queryInstance    = GlobalData.agv.queryInstance;
+        lastColor = GlobalData.agv.lastColor;
+
+        captionCollection = GlobalData.agv.nameEnabled;
+        childLock    = GlobalData.agv.asy .ToString();
+        childVersion        = GlobalData.agv.atf.ToString();
+
+        reasonMap     = GlobalData.agv.ate.ToString();
+        valuesMap         = GlobalData.agv.ath .ToString();
+        rootHandler      = GlobalData.agv.pathInstance.ToString();
+
+        outputEnabled     = GlobalData.agv.atg.ToString();
+        nextUri = GlobalData.agv.reasonMap.ToString();
+
+        dataCount         = GlobalData.agv.asx .ToString();
+        nameCount     = GlobalData.agv.nextContainer .ToString();
+
+        pathInstance     = GlobalData.agv.atc.ToString();
+
+        queryCache     = GlobalData.agv.atj;
+
+        nextOutput     = GlobalData.agv.ati;
+        variableDisposed      = GlobalData.agv.lastWindow;
+
+        propStoreToken = GlobalData.agv.atn.ToString();
+        queryToken      = GlobalData.agv.ato.ToString();
+        reasonInstance        = GlobalData.agv.queryToken;
+        versionInstance    = GlobalData.agv.reasonInstance;
+
+        lockID     = GlobalData.agv.atp.ToString();
+
+        dru = GlobalData.agv.atq;
+
+        parentOptions = GlobalData.gqv(PaneLoader.atk).ToString();
+        reasonDisposed = GlobalData.ags.ToString();
+
+        uriMap     = null;
+        propStoreEnabled     = null;
+        valuesHeader          = null;
+
+        versionCount        = null;
+        sessionMap          = null;
+
+        // 클랜이 없거나 크란의 Tag 가 없으면 사라지게...
+        string tagValue;
+
+        // With no "cp" entry, the cached tag is cleared. An empty "cp" keeps the old value. A new
+        // non-empty value replaces the cache and drops the cached portrait for drt so it is built
+        // again.
+        if ( !GlobalData.agv.aub.TryGetValue("cp", out tagValue) )
+        {
+            queryCache = string.Empty;
+            GlobalData.agv.atj = queryCache;
+        }
+        else
+        if ( tagValue != string.Empty)
+        {
+            if ( tagValue != GlobalData.agv.atj)
+            {
+                GlobalData.agv.atj = tagValue;
+                queryCache = tagValue;
+
+                dug.RemovePortrait(drt);
+            }
+        }
+
+        if ( GlobalData.ajc != 0 )
+        {
+            Material mtrl = dug.AddPhotoFrameUser( drs, GlobalData.ajc);
+        }
+
+        // In broadcast state the poster fields are copied from GlobalData.ahb, and a missing
+        // poster URL falls back to the default poster. drw set here later switches SetProfileAtlas
+        // to the broadcast look.
+        if ( GlobalData.ShowForm( dru, euStatus.BROAD_GET_DONE) )
+        {
+            drw = true;
+
+            drv.dataCount = GlobalData.ahb.dataCount;
+            drv.childLock = GlobalData.ahb.childLock;
+            drv.idPosition = GlobalData.ahb.idPosition;
+            drv.nameEnabled = GlobalData.ahb.nameEnabled;
+
+            if ( drv.dataCount == null )
+            {
+                drv.dataCount = GetPosterDefaultUrl();
+            }
+        }
+
+        // The label text is set only after the broadcast fields above are filled, so the labels
+        // can use them.
+        SetProfileLabelText();
+
+        dup = true;
+        SetTitleTop(true);
+
+        if (variableDisposed != null)
+        {
+            if (dui == 1 && !dvf.dpc)
+            {
+                SetTextureBackground();
+            }
+        }
+    }
+
+    //---------------------------------
+    public static string GetPosterUrl(string uid, string path)
+    {
+        // 이미 url주소라면 반환
+        if ( path.IndexOf("http://") >= 0 || path.IndexOf("https://") >= 0)
+        {
+            return path;
+        }
+
+        return GlobalData.namesCache + GlobalData.ahd.ToggleDialog(uid, path);
+    }
+
+    public static string GetPosterDefaultUrl()
+    {
+        return GlobalData.lockID + GlobalData.alr;
+    }
+
+    //---------------------------------
+    void InitProfileSprite()
+    {
+        // Find only returns active objects. Any of these names missing or inactive makes
+        // GetComponent throw, and the later dxz[n] indexes depend on this exact order.
+        dxz[0] = GameObject.Find("Profile_BG").GetComponent<UISlicedSprite>();
+        dxz[1] = GameObject.Find("Profile_BG2").GetComponent<UISlicedSprite>();
+        dxz[2] = GameObject.Find("Profile_topBG").GetComponent<UISlicedSprite>();
+        dxz[3] = GameObject.Find("Profile_topBG2").GetComponent<UISlicedSprite>();
+        dxz[4] = GameObject.Find("Profile_topBG3").GetComponent<UISlicedSprite>();
+        dxz[5] = GameObject.Find("BlogBg2").GetComponent<UISlicedSprite>();
+        dxz[6] = GameObject.Find("BlogBg3").GetComponent<UISlicedSprite>();
+        dxz[7] = GameObject.Find("BlogBg4").GetComponent<UISlicedSprite>();
+        dxz[8] = GameObject.Find("Profile_Heibox_BG").GetComponent<UISlicedSprite>();
+        dxz[9] = GameObject.Find("Messaage_BG").GetComponent<UISlicedSprite>();
+
+        dye    = GameObject.Find("Profile_Heibox_Crown").GetComponent<UISprite>();
+        dya      = GameObject.Find("Profile_Heibox_VIP").GetComponent<UISprite>();
+        dyb    = GameObject.Find("State_BG").GetComponent<UISprite>();
+        dyc  = GameObject.Find("Channel_BG").GetComponent<UISprite>();
+        dyd = GameObject.Find("Profile_Heibox_Layer").GetComponent<UISprite>();
+        dyf = GameObject.Find("Profile_Heibox_levelTwo").GetComponent<UILabel>();
+
+    }
+
+
+    //---------------------------------
+    // 내것인지 상대방 것인지 표시
+    void SetProfileAtlas(bool bMine)
+    {
+        // Sprites and colours are first set for mine or other. The drw block then overrides some
+        // of them, so it must stay after this branch.
+        if (bMine)
+        {
+            // Mine
+            ((UISprite)dxz[0]).spriteName = "dialog1_bg";
+            ((UISprite)dxz[1]).spriteName = "gm_blank01_dimmer3" ;
+            dya.spriteName = "barTop_bg";
+            dyb.spriteName = "topBar_blur";
+            dye.spriteName = "banner_01";
+            ((UISprite)dxz[2]).spriteName = "barBg_01";
+            ((UISprite)dxz[3]).spriteName = "barBg_02";
+            ((UISprite)dxz[4]).spriteName = "barBg_03";
+            ((UISprite)dxz[5]).spriteName = "layerBg_01";
+            ((UISprite)dxz[6]).spriteName = "oval_line";
+            ((UISprite)dxz[7]).spriteName = "State_BG";
+            ((UISprite)dxz[8]).spriteName = "img_sns_bg1";
+            ((UISprite)dxz[9]).spriteName = "img_sns_bg3";
+
+            dvf.dou                      = new Color32(52, 177, 114, 255);
+            ((UIWidget)dyf).color        = new Color32(52, 177, 114, 255);
+        }
+        else
+        {
+            ((UISprite)dxz[0]).spriteName = "dialog4_bg";
+            ((UISprite)dxz[1]).spriteName = "gm_blank01_dimmer4";
+            dya.spriteName = "wzr_02_popup_Layer_L_8";
+            dyb.spriteName = "State_BG";
+            dye.spriteName = "wzr_02_popup_img_m_4";
+            ((UISprite)dxz[2]).spriteName = "wzr_02_popup_img_M_7";
+            ((UISprite)dxz[3]).spriteName = "wzr_02_popup_img_m_7";
+            ((UISprite)dxz[4]).spriteName = "wzr_02_popup_img_m_8";
+            ((UISprite)dxz[5]).spriteName = "wzr_02_popup_img_M_10";
+            ((UISprite)dxz[6]).spriteName = "wzr_02_popup_img_m_12";
+            ((UISprite)dxz[7]).spriteName = "topBar_blur";
+            ((UISprite)dxz[8]).spriteName = "wzr_02_popup_img_m_5";
+            ((UISprite)dxz[9]).spriteName = "wzr_02_popup_img_m_9";
+
+            dvf.dou                      = new Color32(142, 224, 148, 255);
+            ((UIWidget)dyf).color        = new Color32(142, 224, 148, 255);
+        }
+
+        if( drw)
+        {
+            dya.spriteName     = "wzr_02_popup_Layer_L_13";
+            ((UISprite)dxz[4]).spriteName = "wzr_02_popup_img_m_14";
+            ((UIWidget)dxz[5]).color = new Color32(63,191,74, 255);
+            ((UISprite)dxz[1]).spriteName     = "gm_blank01_dimmer4";
+            ((UIWidget)dxz[1]).color  = new Color32(153, 51, 51,  111);
+
+            ((UISprite)dxz[8]).spriteName = "wzr_02_popup_img_m_14";
+            ((UIWidget)dxz[8]).color = new Color32(14,51,4,  255);
+
+            dyb.spriteName  = "State_BG";
+            ((UIWidget)dyb).color = new Color32(63, 50, 17, 255);
+
+            dyg = true;
+        }
+        else
+        {
+            ((UIWidget)dxz[5]).color = Color.white;
+            ((UIWidget)dxz[6]).color = Color.white;
+            ((UIWidget)dxz[7]).color = Color.white;
+            ((UIWidget)dyb).color   = Color.white;
+            dyg = false;
+        }
+
+        ((Behaviour)dya).enabled = true;
+
+        // The channel and layer backgrounds copy the state background last, so they follow
+        // whichever branch set it.
+        dyc.spriteName    = dyb.spriteName;
+        dyd.spriteName    = dyb.spriteName;
+    }
+
+    //---------------------------------
+    int GetBirthSign(string birthday)
+    {
+        // Convert.ToDateTime parses with the current culture and throws on text it cannot read, so
+        // the birthday format must match the device locale.
+        DateTime date = Convert.ToDateTime(birthday);
+        int month = date.Month;
+        int day = date.Day;
+
+        // The day ranges for each sign follow one another without a gap. Days that fall through
+        // every test are Dec 23 to Jan 19, which gives Capricorn. For example, Jan 5 matches no
+        // test and returns CAPRICORN.
+        if ((month == 1 && day >= 20) || (month == 2 && day <= 18))
+            return (int)BIRTH_SIGN.AQUARIUS;
+
+        if ((month == 2 && day >= 19) || (month == 3 && day <= 20))
+            return (int)BIRTH_SIGN.PISCES;
+
+        if ((month == 3 && day >= 21) || (month == 4 && day <= 19))
+            return (int)BIRTH_SIGN.ARIES;
+
+        if ((month == 4 && day >= 20) || (month == 5 && day <= 20))
+            return (int)BIRTH_SIGN.TAURUS;
+
+        if ((month == 5 && day >= 21) || (month == 6 && day <= 21))
+            return (int)BIRTH_SIGN.GEMINI;
+
+        if ((month == 6 && day >= 22) || (month == 7 && day <= 22))
+            return (int)BIRTH_SIGN.CANCER;
+
+        if ((month == 7 && day >= 23) || (month == 8 && day <= 22))
+            return (int)BIRTH_SIGN.LEO;
+
+        if ((month == 8 && day >= 23) || (month == 9 && day <= 22))
+            return (int)BIRTH_SIGN.VIRGO;
+
+        if ((month == 9 && day >= 23) || (month == 10 && day <= 22))
+            return (int)BIRTH_SIGN.LIBRA;
+
+        if ((month == 10 && day >= 23) || (month == 11 && day <= 21))
+            return (int)BIRTH_SIGN.SCORPIO;
+
+        if ((month == 11 && day >= 22) || (month == 12 && day <= 22))
+            return (int)BIRTH_SIGN.SAGITTARIUS;
+
+        return (int)BIRTH_SIGN.CAPRICORN;
+    }
+
+    // 새로고침 돌리기
+    public IEnumerator RotateLoadingTop()
+    {
+        dul = false;
+        // After the 0.3 second wait the profile is rebuilt. The 0.85 second wait lets the rebuild
+        // settle before the cameras of this panel, Messenger and RankBox are turned back on.
+        yield return new WaitForSeconds( 0.3f);
+        dul = false;
+
+        bool isSuccess = SetProfile( drs);
+
+        yield return new WaitForSeconds( 0.85f); 
+
+        if ( dve != null)
+        {
+            dve.ActiveCamera( true);
+        }
+
+        GameObject target = GameObject.Find( "Messenger");
+        if ( target)
+        {
+            target.GetComponent<Messenger>().ActiveCamera( true);
+        }
+
+        // Each panel is optional, so a missing object is skipped.
+        target = GameObject.Find( "RankBox");
+        if ( target)
+        {
+            target.GetComponent<RankBox>().ActiveCamera( true);
+        }
+
+        yield return null;
+    }
+
+    //---------------------------------
+    // SendMemo
+    //---------------------------------
+    void ShowPresentMemo()
+    {
+        dvj.InActivePopupBox();
+        dvj.idPosition.active = true;
+        dvj.dataCount.active = false;
+
+        // The popup prefab is built and searched once. Later calls reuse previousLine, dyh, dyi
+        // and childManager, so those fields stay null until the first call.
+        if( previousLine == null)
+        {
+            // 한번도 사용하지 않은 경우
+            previousLine = dvj.Add_ShortTimePrefab(csProfilePopup.efJ, gameObject, csProfilePopup.eft, out dyh);
+            int i = 0;
+
+            // Children are matched by exact name. If a child is renamed in the prefab, its field
+            // stays unset and the lines after this loop fail.
+            while( i < previousLine.transform.GetChildCount())
+            {
+                Transform tf = previousLine.transform.GetChild(i);
+
+                switch( tf.name)
+                {
+                case "SendTitle"    :
+                    dyh = tf.GetComponent<UILabel>();
+                    break;
+                case "RecevieTitle" :
+                    dyi  = tf.GetComponent<UILabel>();
+                    break;
+                case "Input Message":
+                    childManager = tf.gameObject;
+                    tf.GetComponent<UIInput>().ws = gameObject;
+                    tf.GetComponent<UIInput>().nameEnabled = "BtnProc_InputMemo";
+                    tf.GetComponent<UIButtonMessage>().idPosition = gameObject;
+                    tf.GetComponent<UIButtonMessage>().kp = "BtnProc_BeginInputMemo";
+                    break;
+                case "OKMenu"        :
+                    tf.GetComponent<UILabel>().text  = GlobalData.ais.GetTextDesc( TextDescInfo.SEND_MEMO_MENU, GlobalData.ake);
+                    break;
+                }
+                i++;
+            }
+        }
+
+        dyh.text  = GlobalData.ais.GetTextDesc( TextDescInfo.SEND_ME_MESSAGE, captionCollection);
+        dyi.color = new Color32( 153, 153, 153, 255);
+        dyi.text  = GlobalData.ais.GetTextDesc( TextDescInfo.INSERT_ME_MESSAGE);
+
+        // The input is cleared every time the popup opens, so earlier unsent text is never sent
+        // again.
+        childManager.GetComponent<UIInput>().ShowForm  = string.Empty;
+        previousLine.SetActiveRecursively( true);
+        previousLine.GetComponent<Animation>().Play();
+
+        dwf.Play( "ProfilePopup_Open");
+    }
+
+    void BtnProc_InputMemo()
+    {
+
+    }
+    //---------------------------------
+    void BtnProc_BeginInputMemo( GameObject obj)
+    {
+        dyi.color = new Color32( 255, 255, 255, 255);     
+    }
+
+    //---------------------------------
+    void BtnProc_PresentMemo( GameObject obj)
+    {
+        dvj.Close_Popup();
+
+        if ( obj.name == "OKMenu" )
+        {
+            SendPresentMemo( childManager.GetComponent<UIInput>().ShowForm);
+        }
+        else
+        if (obj.name == "CancelMenu")
+        {
+        }
+        else
+        if ( obj.name == "BTNWindowClose")
+        {
+            dvj.InActivePopupBox();
+            dvj.idPosition.active = true;
+            dvj.dataCount.active = false;
+            previousLine.SetActiveRecursively( false);
+        }
+    }
+
+    //---------------------------------
+    void WarnigMemoText( string msg)
+    {
+        dvj.OpenShortTimePopup(msg, null, GlobalData.ais.GetTextDesc(TextDescInfo.GRADE_INFOMATION), gameObject, csProfilePopup.eft);
+        dvj.SetPopupBack( ShortTimeMessage.eMSGBACK.BACK);
+    }
+
+    // 인코딩 에러 문자 체크
+    public static bool CheckDunkChar( string text)
+    {
+        // The search returns on the first entry of dyj found anywhere in the text. An empty dyj
+        // table lets every text pass.
+        for( int i = 0; i < dyj.Length; i++)
+        {
+            if( text.IndexOf( dyj[i]) >= 0)
+            {
+                return true;
+            }
+        }
+
+        return false;
+    }
+
+    void SendPresentMemo( string msg)
+    {
+        // 입력한 메모가 없으면
+        if( msg == null || msg == string.Empty)
+        {
+            WarnigMemoText( GlobalData.ais.GetTextDesc(TextDescInfo.MESSAGE_UNLEGAL_1));
+            return;
+        }
+
+        // The checks run in a fixed order: empty text, then gqb, then the characters in dyj. Only
+        // the first failing check is reported.
+        if( GlobalData.gqb( msg))
+        {
+            WarnigMemoText( GlobalData.ais.GetTextDesc(TextDescInfo.MESSAGE_UNLEGAL_2));
+            return;
+        }
+
+        if( CheckDunkChar( msg))
+        {
+            WarnigMemoText( GlobalData.ais.GetTextDesc(TextDescInfo.MESSAGE_UNLEGAL_4));
+            return;
+        }
+
+        // Newlines are turned into <br/> only after all text checks pass, so the checks always see
+        // the raw input.
+        if( msg.IndexOf( "\n") >= 0)
+        {
+            msg = msg.Replace( "\n", "<br/>");
+        }
+
+        // 우편함 빈칸없이
+        if( GlobalData.ahz.lastWindow < csPostBox.efn)
+        {
+            WarnigMemoText( GlobalData.ais.GetTextDesc(TextDescInfo.NET_POSTBOX));
+            return;
+        }
+
+        dwc.Net_LoadingONText( GlobalData.ais.GetTextDesc(TextDescInfo.SENDMSG_LOADING));
+        dwc.idPosition.enabled = true;
+
+        // The request carries drt, the player id loaded in LoadMyAccountData. The reply goes to
+        // Recv_sendMemoUseInventory, and a network failure goes to Error_sendMemoUseInventory.
+        GlobalData.ahd.FreeControl(SERVER_CODE.MSGBOX_INSERT, GlobalData.ake, csTrafficMgr.efj.ToString(),
+            drt, msg, new NetCommander.RecvFuncXML( Recv_sendMemoUseInventory), new NetCommander.ErrorFunc( Error_sendMemoUseInventory));
+
+        dwf.Play( "ProfilePopup_Send");
+    }
+
+    //---------------------------------
+    void Recv_sendMemoUseInventory( string xmlData)
+    {
+        if( dwc != null)
+        {
+            dwc.Net_LoadingOFF();
+        }
+
+        if ( xmlData == null )
+        {
+            // Only a null reply is handled here; a malformed body is caught by the XmlException
+            // handler below, and each failure passes its own code (1 or 2) to SetMessage.
+            GlobalData.gqn( "Auth, recvProtocol_sendMessageUseInventory() NULL data..!" );
+            string errorMsg = GlobalData.ais.GetTextDesc(TextDescInfo.TRADE_Z);
+            dvj.SetMessage( errorMsg, 1);
+            return;
+        }
+
+        XmlDocument doc = new XmlDocument();
+        // With no resolver set, the parser does not fetch external entities or DTDs that the
+        // server reply names.
+        doc.XmlResolver = null;
+
+        try
+        {
+            doc.LoadXml( xmlData);
+        }
+        catch(XmlException)
+        {
+            string errorMsg = GlobalData.ais.GetTextDesc(TextDescInfo.TRADE_Z);
+
+            dvj.SetMessage( errorMsg, 2);
+            return;
+        }
+        XmlNode rootNode    =  doc.FirstChild;      // root node
+        XmlNode statusNode  =  rootNode.SelectSingleNode( "Status");
+        string stateResult    =  statusNode.InnerText;
+        GlobalData.gqn( "stateResult : " +   statusNode.InnerText );
+
+        XmlNode tokenNode = rootNode.SelectSingleNode( "Token");
+        string accessPath    =  tokenNode.InnerText;
+        GlobalData.gqn( "accessPath : " +   tokenNode.InnerText );
+
+        // Status and Token must both be integer text; a missing node or a non-numeric value throws
+        // here, because these lines sit outside the try block.
+        int stateValue  = int.Parse( stateResult);
+        int tokenValue  = int.Parse( accessPath);
+
+        // A status of 0 means the memo was stored. Any other value is reported to the player as
+        // code 3, and the local mailbox count is left unchanged.
+        if( stateValue == 0 )
+        {
+            string no_ani_msg = GlobalData.ais.GetTextDesc(TextDescInfo.MEMO_1, captionCollection);
+
+            dvj.OpenShortTimePopup(no_ani_msg, null, GlobalData.ais.GetTextDesc( TextDescInfo.OK_GRADE_3700), null, null);
+            dvj.SetPopupBack( ShortTimeMessage.eMSGBACK.BACK);
+
+            dwf.Play( "Z0816");
+
+            // The client copy of the mailbox count drops by GlobalData.ake, the same value sent as
+            // the sender in the request, so the next send is checked against the reduced count
+            // without a reload.
+            GlobalData.ahz.lastWindow -= GlobalData.ake;
+
+            PBLogManager.Add_Memo( drs, captionCollection);
+        }
+        else
+        {
+            dvj.SetMessage( GlobalData.ais.GetTextDesc(TextDescInfo.INSUFFICIENT_USER), 3);
+        }
+    }
+
+    //---------------------------------
+    void Error_sendMemoUseInventory()
+    {
+        if( dwc != null)
+        {
+            dwc.Net_LoadingOFF();
+        }
+
+        string memoBound = GlobalData.ais.GetTextDesc(TextDescInfo.MEMO_3);
+        dvj.SetMessage( memoBound, 4);
+    }
+
+    //---------------------------------
+    public bool BlogVoiceGift()
+    {
+        // The voice plays only when the voice master for GlobalData.ajw is this profile's drs. The
+        // return value tells whether that was the case, not whether the voice opened.
+        if( GeneralItemTable.GetVoiceMaster(GlobalData.ajw) == drs)
+        {
+            bool result = GlobalMusicManager.amx.OpenVoice( eVOICE.GIFT, (int)SkillTable.SKILL_TYPE.GIFT_FAV0_03);
+            return true;
+        }
+
+        return false;
+    }
+
+    //---------------------------------
+    public bool BlogVoiceFriend()
+    {
+        if( GeneralItemTable.GetVoiceMaster(GlobalData.ajw) == drs)
+        {
+            bool result = GlobalMusicManager.amx.OpenVoice( eVOICE.FRIEND, (int)SkillTable.SKILL_TYPE.GIFT_FAV0_01);
+            return true;
+        }
+
+        return false;
+    }
+}

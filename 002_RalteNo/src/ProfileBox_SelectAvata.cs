@@ -1,0 +1,940 @@
+using System.Collections;
+using System;
+using System.Xml;
+using UnityEngine;
+using System.Collections.Generic;
+
+public partial class ProfileBox : MonoBehaviour {
+	
+	public void OpenSelectMusic(string uid)
+	{
+		//cachPlayData
+		GlobalData.agv.atl = uid;
+		
+		GlobalData.agv.rootHandler = captionCollection;
+		GlobalData.agv.childVersion = GlobalData.grc(childFilter);
+		GlobalData.agv.outputEnabled = nameCount;
+		GlobalData.agv.namesCache = queryInstance;
+
+		GlobalData.agv.nextUri = GlobalData.ProcessDatabase(int.Parse(rootHandler));
+		GlobalData.agv.atu = dva.CheckWindow;
+		GlobalData.aip = dug.SetPhotoFrameUid(GlobalData.agv.idPosition, null);
+		GlobalData.aiq = dug.SetPhotoFrameUid(uid, null);
+	
+		//근처 zzak을 찾는 모드
+		bool bSurfingMode = SurfingZzakMode(false);
+
+		HidePresentClothBox();
+		SetAlbumMode(BLOG_STATUS.NORMAL);
+		
+		// With dve present, any SelectMusic already loaded is released and removed before dve
+		// opens a new one, so two are never active together.
+		if(dve != null)
+		{
+			GameObject selectMusic = GameObject.Find(SelectMusic.Name);
+			if(selectMusic)
+			{
+				SelectMusic select = selectMusic.GetComponent<SelectMusic>();
+				select.ReleaseAssets();
+				dve.Remove_SelectMusic();
+			}
+			
+			dve.OpenSelectMusic(true);
+		}
+		else
+		{
+			if(duh == null)
+			{  
+				GameObject tmpMenuLoading = GameObject.Find(SelectMusieLoadingUI.Name);
+				if(tmpMenuLoading != null)
+				{
+					duh = tmpMenuLoading.GetComponent<LoadingUI>();
+				}
+			}
+			
+			// With a loading UI, the scene load is deferred to its callback after the 0.5-second
+			// fades; without one, the level loads at once.
+			if(duh)
+			{
+				duh.ActiveLoadingFunc(0.5f, 0.5f, OpenSelectMusic);
+				
+			}
+			else
+			{
+				Avata3D_Close();
+				Application.LoadLevel("SelectMusicLoadScene");
+				GlobalData.gqn("NextScene = SelectMusicLoadScene");
+			}
+		}
+
+		HideWishItem();
+		ShowPartBalloon();
+	}
+
+	#region PopMessage_프로파일
+	//프로파일을 닫기
+	private void BtnProc_QuitProfile(GameObject obj)
+	{
+		// 팝업을 닫는다
+		dvj.Close_Popup();
+		QuitProfile(enumQuit.QUIT_LOBBY);
+	}
+	
+	private void QuitProfile(enumQuit eQuit)
+	{
+		HidePresentClothPopUp();
+		
+		dum = false;
+		
+		// dpa records whether the close should return to the lobby; ReadyReturnScene clears it
+		// again for the upload-box match case.
+		if(eQuit == enumQuit.QUIT_LOBBY)
+		{
+			dvf.dpa = true;
+		}
+		else
+		{
+			dvf.dpa = false;
+		}
+		
+		if(dtb.active)
+		{
+			dtb.SetActiveRecursively(false);
+		}
+		
+		dtj.SetActiveRecursively(false);
+
+		//근처 zzak을 찾는 모드
+		bool bSurfingMode = SurfingZzakMode(false);
+		
+		HidePresentClothBox();
+		
+		duf.Clear();
+		dug.CancelPortrait();
+		
+		//드래그
+		drx.GetComponent<UIDraggableCamera>().enabled = false;
+		
+		dyc.gameObject.active = false;
+		
+		//로딩창 켜기
+		dsb.active = true;
+		
+		//image 초기화
+		dto.ShowForm = null;
+		HideWishItem();
+		HidePartBalloon();
+		
+		Avata3D_Close();
+		
+		// The close coroutine is started only after the 3D avatar and UI have been closed above.
+		Coroutine check = StartCoroutine(dwl);
+		
+		bool isSoundPlayed = GlobalMusicManager.amx.OpenVoiceRnd(eVOICE.eVOICE_CLOSE, (int)eQuit, GlobalData.ahu.LoadVocabulary((int)TextTableStates.VOCABULARY_MINI_ALBUM));
+	}
+	#endregion
+	
+	private void ReadyReturnScene()
+	{
+		// Scenes are checked in a fixed order, and the first one found gets its camera back;
+		// MainScene is reloaded only if none is present.
+		GameObject objScene1 = GameObject.Find(SelectMusic.Name);
+		if(objScene1)
+		{
+			SelectMusic script = objScene1.GetComponent<SelectMusic>();
+			script.ActiveCamera(true);
+			return;
+		}
+		
+		GameObject objScene2 = GameObject.Find(RankBox.Name);
+		if(objScene2)
+		{
+			RankBox script = objScene2.GetComponent<RankBox>();
+			script.ActiveCamera(true);
+			return;
+		}
+		
+		
+		if(dve != null)
+		{
+			dve.ActiveCamera(true);
+			
+			if(dve.cku)
+			{
+				if(dve.cjf.nextLine)
+				{
+					// The match-board request is resent only when the pending upload matches the
+					// current upload path; cku is cleared only then.
+					if(dve.cjf.csi == UploadBox.Instance.PathID)
+					{
+						if(dve.cjg != null)
+						{
+							dve.cjg.cvv = false;
+							dve.cjg.MatchPlayBoarderRequest(true);
+						}
+						
+						dvf.dpa = false;
+						
+						dve.cku = false;
+					}
+				}
+			}
+			
+			dve.ckf = false;
+			return;
+		}
+		
+		GameObject objScene5 = GameObject.Find(Messenger.Name);
+		if(objScene5)
+		{
+			Messenger script = objScene5.GetComponent<Messenger>();
+			script.ActiveCamera(true);
+			return;
+		}
+		
+		// 어떤 씬도 없으면 그냥 리로딩
+		ReleaseAsset();
+		Application.LoadLevel("MainScene");
+		GlobalData.gqn("NextScene = MainScene");
+	}
+	
+	#region ProfileBox 애니메이션
+	private void PlayCloseAnimation(bool bPlay)
+	{
+		if(bPlay)
+		{
+			bool bResult0 = dth.GetComponent<Animation>().Play();
+			bool bResult1 = dtw.GetComponent<Animation>().Play();
+			bool bResult2 = dtx.GetComponent<Animation>().Play();
+			bool bResult3 = messageMap.GetComponent<Animation>().Play();
+			
+			if(dti.active)
+			{
+				bool bResult6 = dti.animation.Play("XGUI_MiniAlbum_Right");
+			}
+			
+			// A y offset of exactly -100 on the draggable camera selects the top variant of the
+			// blog close animation.
+			if(drx.GetComponent<UIDraggableCamera>().mz.y == -100)
+			{
+				//블로그 close 에니메이션
+				bool bResult5 = dvf.childFilter.GetComponent<Animation>().Play("SST_blog_Close_Top");
+			}
+			else
+			{
+				//블로그 close 에니메이션
+				bool bResult5 = dvf.childFilter.GetComponent<Animation>().Play("SST_Blog_Close");	
+			}
+		}
+		else
+		{
+			//정지 시키자
+			dth.GetComponent<Animation>().Stop();
+			dtw.GetComponent<Animation>().Stop();
+			dtx.GetComponent<Animation>().Stop();
+			messageMap.GetComponent<Animation>().Stop();
+			
+			dvf.childFilter.GetComponent<Animation>().Stop();
+			dti.animation.Stop();
+			
+			//버튼 fade출력 변경
+			dwa.GetComponent<UIColorChange>().enabled = false;
+			
+		}
+	}
+	#endregion
+	
+	IEnumerator WaitCloseCamera()
+	{
+		yield return new WaitForSeconds(0.2f);
+	}
+	
+	#region fadeblog
+	/// <summary>
+    /// 블로그 상단 페이드 off
+    /// </summary>
+	void BlogTopFadeOff(bool enabled)
+	{
+		float fSpeed = 300.0f;
+		
+		if(enabled == false)
+		{
+			dsa.active = true;
+		}
+		
+		for(int i = 0; i < dth.transform.GetChildCount(); ++i)
+		{
+			Transform child = dth.transform.GetChild(i);
+			if(child.GetChildCount() > 0)
+			{
+				UIColorChange childMiniColor = child.GetChild(0).GetComponent<UIColorChange>();
+				
+				if(childMiniColor != null)
+				{
+					if(enabled)
+					{
+						childMiniColor.SetChangeColor(0.859f,0.897f,0.879f,0.0f,fSpeed);
+					}
+					else
+					{
+						childMiniColor.SetColor(new Color(1,1,1,1));
+					}
+				}
+			}
+			
+			
+			UIColorChange colorChange = child.GetComponent<UIColorChange>();
+			
+			if(colorChange != null)
+			{
+				if(enabled)
+				{
+					colorChange.SetChangeColor(0.859f,0.897f,0.879f,0.0f,fSpeed);
+				}
+				else
+				{
+					colorChange.SetColor(new Color(1,1,1,1));
+				}
+			}
+		}	
+	}
+	#endregion
+	
+	void OnApplicationFocus()
+	{
+		// Resets dvx whenever the application focus event fires.
+		dvx = 0;
+	}
+	
+	#region 프로필보드의 tip에 대한 처리
+	// 프로필보드의 tip에 대한 처리
+	public void BtnProcess_Tip(GameObject obj)
+	{
+		UISprite spriteRole = dvj.dcj.ddx;
+		
+		string strObjectName = obj.name;
+		
+		switch(strObjectName)
+		{
+		case DB_PROFILE.NAME_MANDU:
+			{
+				//AR, AP포인트에 대해 설명해준다
+				dvj.OpenTipBox(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL),PlayTooltip.Tex_Medal, GlobalData.ais.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL_DES1), GlobalData.ais.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL_DES2), GlobalData.ais.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL_DES3),null);
+				spriteRole.CheckWindow = PlayTooltip.Spr_Footer;
+
+				spriteRole.transform.localScale = new Vector3(spriteRole.CheckWindow.inner.width*0.55f,spriteRole.CheckWindow.inner.height*0.6f,1.0f);
+				
+			}
+			break;
+		}
+	}
+	#endregion
+	
+	#region PopMessage_즐겨찾기
+	//즐겨찾기에 대한 동작 구현
+	private void RegistFavorite()
+	{
+		int nFindIdx = GlobalData.ajs.IndexOf(drs);
+		if(nFindIdx >= 0)
+		{
+			dvj.OpenShortTimePopup(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_CANCLE,captionCollection),GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_HEADER),GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_GUIDE),gameObject,"AvataDeleteFavorite");
+		}
+		else
+		{
+			dvj.OpenShortTimePopup(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_REQUEST,captionCollection),GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_HEADER_2),GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_GUIDE_2),gameObject,"AvataSetFavorite");
+
+			dvj.dck.nameEnabled.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_ADD);
+			dvj.dck.nameEnabled.transform.localPosition = new Vector3(93.0f,61.0f,0.0f);
+			dvj.dck.nameEnabled.enabled = true;
+
+			dvj.dck.idPosition.transform.localPosition = new Vector3(2.0f, 2.0f, 0.0f);
+		}
+		
+		dvj.SetPopupBack(ShortTimeMessage.eMSGBACK.MSGBACK_RESTART_TURNOFF);
+	}
+	
+	//팝업의 버튼 동작을 처리
+	void BtnProc_RegistFavorite(GameObject obj)
+	{
+		int nFindIdx = GlobalData.ajs.IndexOf(drs);
+		
+		//패널 닫기
+		dvj.Close_Popup();
+		
+		// The button is matched by a substring of its name, so any name containing STRING_OK
+		// counts as confirmation.
+		if(obj.name.IndexOf(BtnProcessTable.STRING_OK) >= 0)
+		{
+			if(nFindIdx >= 0)
+			{
+				//해지
+				dxa = "2";
+				dwc.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_NET_CANCLE_FAVORITE_AVATA));
+			}
+			else
+			{
+				//등록
+				dxa = "1";
+				dwc.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_NET_SETTING_FAVORITE_AVATA));
+			}
+			
+			GlobalData.ahd.ViewStub(drs, dxa, Recv_sendUpdFavoriteState, Error_sendUpdFavoriteState);
+		}
+	}
+	private void SetSpriteFavorite()
+	{
+		int nFindIdx = GlobalData.ajs.IndexOf(drs);
+		if(nFindIdx >= 0)
+		{
+			SetSpriteFavorite(true);
+		}
+		else
+		{
+			SetSpriteFavorite(false);
+		}
+	}
+	private void SetSpriteFavorite(bool enabled)
+	{
+		if(enabled)
+		{
+			dwz.CheckWindow = ProfileBtn.Spr_favoriteEnable;	
+		}
+		else
+		{
+			dwz.CheckWindow = ProfileBtn.Spr_favoriteDisable;
+		}
+	}
+	
+	private void Recv_sendUpdFavoriteState(String xmlData)
+	{	
+		dwc.Net_LoadingOFF();
+		
+		// A null reply returns right after the loading indicator is switched off, with no message
+		// shown.
+		if(xmlData == null)
+		{
+			return;
+		}
+		
+		XmlDocument xmlDoc = new XmlDocument();
+		
+		try
+		{
+			xmlDoc.LoadXml(xmlData);
+		}
+		catch(XmlException xmlEx)
+		{
+			return;
+		}
+		
+		// Assumes the first node is the response element and that state and code both exist and
+		// are integers; otherwise the lookups or int.Parse throw.
+		XmlNode root = xmlDoc.FirstChild;		
+		XmlNode stateNode = root.SelectSingleNode("state");
+		string strState = stateNode.InnerText;
+		
+		XmlNode codeNode = root.SelectSingleNode("code");
+		string strCode = codeNode.InnerText;
+		int nState = int.Parse(strState);
+		int nCode = int.Parse(strCode);
+		
+		if(nCode == 0)
+		{
+			// dxa is set by BtnProc_RegistFavorite before the request, and "1" means add; any
+			// other value is treated as a removal.
+			if(dxa == "1")//추가
+			{
+				dvj.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_ADD_SUCESS),1.5f);
+				GlobalData.ajs.Add(drs);
+				GlobalData.ExtractAssistant();
+				SetSpriteFavorite(true);
+			}
+			else//삭제
+			{
+				// IndexOf returns -1 if drs was removed from ajs while the request was pending,
+				// and RemoveAt(-1) throws.
+				int nFindIdx = GlobalData.ajs.IndexOf(drs);
+				GlobalData.ajs.RemoveAt(nFindIdx);
+				GlobalData.ExtractAssistant();
+				dvj.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_CANCLE_SUCESS),1.5f);
+				SetSpriteFavorite(false);
+			}
+			
+			dvj.SetMessageBack(ShortTimeMessage.eMSGBACK.MSGBACK_RESTART_TURNON);
+			
+			// Clears the cached avatar-info code so the next request fetches fresh favourite
+			// state, and the flags below are reset for the same reason.
+			MessageNetworkManager.DelCode(MessageNetWork.GET_AVATA_INFO);
+			
+			if(dvh != null)
+			{
+				dvh.chl = false;
+			}
+			
+			if(dve != null)
+			{
+				dve.clz = false;
+			}
+		}
+		else
+		{
+			XmlNode messageNode = root.SelectSingleNode("message");
+			if(messageNode != null)
+			{
+				dvj.SetMessage(messageNode.InnerText,1.5f);
+			}
+			else
+			{
+				dvj.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_NET_FAIL_FAVORITE_AVATA),1.5f);
+			}
+			
+			dvj.SetMessageBack(ShortTimeMessage.eMSGBACK.MSGBACK_RESTART_TURNON);
+		}
+	}
+	
+	private void Error_sendUpdFavoriteState()
+	{	
+		dwc.Net_LoadingOFF();
+		dvj.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_NET_FAIL_FAVORITE_AVATA),1.5f);
+	}
+	#endregion
+	
+	#region 미니앨범 사진보기
+	//미니앨범 사진보기
+	private void ShowMiniAlbumPhoto()
+	{
+		string imagepath = dtr[dxb];
+		bool btnSound = NxSoundMgr.CreateObject().Play(SndPath.GUI + "se_OK_button");
+		
+		//글자만 안보이는 방식
+		SetAlbumMode(BLOG_STATUS.ONLINE_CAM);
+		
+		UITexture uiTexture = dug.SetFilePortrait(idHandle, GlobalData.ahd.ToggleDialog(drs, imagepath));
+		
+		if(uiTexture == null)
+		{
+			if(drs != GlobalData.agv.idPosition)
+			{
+				DateTime dtTime;
+				if(GlobalData.ajo.TryGetValue(imagepath,out dtTime))
+				{
+					// A portrait that failed to load is not requested again within 10 minutes; at
+					// 9.9 minutes the method returns before the voice check below, and at 10 or
+					// more the old entry is dropped and a new request goes out.
+					if((GlobalData.gps() - dtTime).TotalMinutes < 10.0)
+					{
+						//10분이 지나지 않았으면 명단을 업데이트 하지 않는다
+						return;
+					}
+					else
+					{
+						GlobalData.ajo.Remove(imagepath);
+					}
+				}
+				// 카메라 갱신 대기시간이 30개 넘어가면 수거한다
+				if(GlobalData.ajo.Count > 30)
+				{
+					GlobalData.ajo.Clear();
+				}
+				
+				// 카메라 갱신 대기시간에 올려놓느다
+				GlobalData.ajo.Add(imagepath, GlobalData.gps());
+				
+				GlobalData.ahd.FindPartition(drs,dxb, Recv_sendUpdPortrait, Error_sendsendUpdPortrait);
+			}
+		}
+		
+		//자신이 착용한 카메라는 예외 처리
+		if(drs != GlobalData.agv.idPosition)
+		{
+			if(nextQuery == GeneralItemTable.GetVoiceGenString(GlobalData.ajw))
+			{
+				if(GeneralItemTable.GetVoiceMaster(GlobalData.ajw) != drs)
+				{
+					bool isSoundPlayed = GlobalMusicManager.amx.OpenVoiceRndom(eVOICE.eVOICE_HALL, 0, 0.5f);
+				}
+			}
+		}
+	}
+	
+	private void Recv_sendUpdPortrait(String xmlData)
+	{	
+	}
+	
+	private void Error_sendsendUpdPortrait()
+	{
+	}
+	
+	#endregion
+ 
+ 
+	#region 미니앨범 비용지불처리
+	private void ShowMiniAlbumPhoto(int photoNum)
+	{
+		// Photo indexes at or past dts are ignored, so dxb only ever holds an index below dts.
+		if(dts <= photoNum) {return;}
+		
+		dxb = photoNum;
+		
+		//무료로 볼수 있는 유저인지를 검사
+		if(GlobalData.alg == 0 || isZzakUser(drs) || drs == GlobalData.agv.idPosition)
+		{
+			//일단은 비용을 지불 없이 사진을 본다
+			ShowMiniAlbumPhoto();
+			return;
+		}
+
+		DateTime dtTime;
+		// ajn maps a uid to the time its paid viewing ends, so a negative elapsed time means the
+		// paid period is still running.
+		if(GlobalData.ajn.TryGetValue(drs,out dtTime))
+		{
+			DateTime dtCurrentTime = GlobalData.gps();
+			TimeSpan timeSpan = dtCurrentTime - dtTime;
+			
+			if(timeSpan.TotalMinutes < 0.0)
+			{
+				ShowMiniAlbumPhoto();
+				return;
+			}
+			
+			// 비용지불 유지대기시간에서 유효기간이 지난 유저를 삭제 처리
+			List<string> arrUid = new List<string>();
+			foreach(KeyValuePair<string, DateTime> val in GlobalData.ajn)
+			{
+				timeSpan = dtCurrentTime - val.Value;
+				
+				if(timeSpan.TotalMinutes >= 0.0)
+				{
+					arrUid.Add(val.Key);
+				}
+			}
+			
+			foreach(string key in arrUid)
+			{
+				GlobalData.ajn.Remove(key);
+			}
+			
+		}
+		
+		//만두1개 삽니까?
+		OpenMiniAlbumPay();
+	}
+	
+	private void OpenMiniAlbumPay()
+	{
+		dvj.InActivePopupBox();
+		dvj.ActiveCam(true);
+		
+		if(pathID == null)
+		{
+			UILabel label;
+			pathID = dvj.Add_ShortTimePrefab("MiniAlbum_Pay",gameObject, "Prefab_MiniAlbum_Pay", out label);
+			label = FindChildObject(pathID.transform,"Label_OK_Title").GetComponent<UILabel>();
+			
+			label.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_VIEWCAMERA,GlobalData.alf);
+			
+			label = FindChildObject(pathID.transform,"Label_OK_SubTitle").GetComponent<UILabel>();
+
+			if(GlobalData.cancelHandle > 0)
+			{
+				label.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_STOCKINFO,GlobalData.alg,GlobalData.cancelHandle);
+			}
+			else
+			{
+				label.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_STOCKINFO_2,GlobalData.alg);
+			}
+		}
+		
+		pathID.SetActiveRecursively(true);
+		pathID.GetComponent<Animation>().Play();
+		bool btnSound = dwf.Play(SndPath.GUI + "eff_0_open");
+	}
+
+	void BtnProc_MiniAlbumPayPopup(GameObject obj)
+	{
+		dvj.Close_Popup();
+		
+		if(obj.name.IndexOf(BtnProcessTable.STRING_OK) >= 0)
+		{
+			// The stock is checked on the client before any request is sent; when it is short, the
+			// shop prompt opens instead.
+			if(GlobalData.ahz.lastWindow >= GlobalData.alf)
+			{
+				dwc.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_NET_VIEW_CAMERA));
+				
+				GlobalData.ahd.AttachSolution((int)eCOST_TYPE.eCOST_TYPE_BLOG_CAMERA,GlobalData.alf,
+				                             CategoryConstString.BO_GI_0.Substring(0,1),
+				           	                 drs, Recv_sendUseInventory_AlbumPay, Error_sendUseInventory_AlbumPay);
+			}
+			else
+			{
+				OpenPopupLessStar();
+			}
+		}
+	}
+	
+	private void  Recv_sendUseInventory_AlbumPay(String xmlData)
+	{	
+		dwc.Net_LoadingOFF();
+		
+		if(xmlData == null)
+		{
+			GlobalData.gqn("3");
+			
+			return;
+		}
+
+		XmlDocument xmlDoc = new XmlDocument();
+		
+		try
+		{
+			xmlDoc.LoadXml(xmlData);
+		}
+		catch(XmlException xmlEx)
+		{
+			NetworkError(null);
+			return;
+		}
+		
+		XmlNode root = xmlDoc.FirstChild;		
+		XmlNode stateNode = root.SelectSingleNode("state");
+		string strState = stateNode.InnerText;
+		GlobalData.gqn("state=="+stateNode.InnerText);
+		
+		XmlNode codeNode = root.SelectSingleNode("code");
+		string strCode = codeNode.InnerText;
+		GlobalData.gqn("code=="+strCode);
+		
+		int nState = int.Parse(strState);
+		int nCode = int.Parse(strCode);
+		
+		// Both state and code must be zero; anything else shows the failure message and leaves the
+		// local stock and ajn as they were.
+		if((nState == 0)&&(nCode == 0))
+		{
+			//사진 보기 허락
+			ShowMiniAlbumPhoto();
+			
+			//강제보기에서 풀 스톡 소비
+			GlobalData.ahz.lastWindow -= GlobalData.alf;
+			
+			//강제 비용지불 대기
+			GlobalData.ajn.Add(drs,GlobalData.gps().AddMinutes(GlobalData.alg));
+		}
+		else
+		{
+			dvj.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_NET_FAIL_VIEW_CAMERA),1.5f);
+		}
+		
+		//최신화
+		GlobalData.ahz.ShowForm(root);
+	}
+	
+	public void Error_sendUseInventory_AlbumPay()
+	{
+		dwc.Net_LoadingOFF();
+		dvj.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_NET_FAIL_VIEW_CAMERA),1.5f);
+	}
+	
+	//스로를 구입하라는 팝업
+	private void OpenPopupLessStar()
+	{
+		dvj.InActivePopupBox();
+		dvj.ActiveCam(true);
+		
+		if(captionPosition == null)
+		{
+			UILabel label;
+			captionPosition = dvj.Add_ShortTimePrefab("MiniAlbum_Err_Pay",gameObject, "Prefab_Error_Pay", out label);
+		}
+		
+		captionPosition.SetActiveRecursively(true);
+		
+		captionPosition.GetComponent<Animation>().Play();
+		bool btnSound = NxSoundMgr.CreateObject().Play(SndPath.GUI + "eff_0_open");
+	}
+	
+	void BtnProc_StarShop(GameObject obj)
+	{
+		dvj.Close_Popup();
+		
+		if(obj.name.IndexOf(BtnProcessTable.STRING_OK) >= 0)
+		{
+			if(dve != null)
+			{
+				QuitProfile(enumQuit.QUIT_SELECTMUSIC);
+				dve.OpenHeartShop(obj);
+			}
+			else
+			{
+				BackToMyroom_Loading((int)GlobalData.eEndGame.RE_MYROOM_CENTER);
+			}
+		}
+	}
+	
+	#endregion
+	
+	#region 특별 아이템 상점을 만나다---------------------------
+
+	private void BackToMyroom_Loading(int gOpenMenu)
+	{
+		GlobalData.aid = gOpenMenu;
+		
+		GameObject backToMyroom = GameObject.Find(MovingLoadingUI.Name);
+		
+		if(backToMyroom != null)
+		{
+			duh = backToMyroom.GetComponent<LoadingUI>();
+			duh.ActiveLoadingFunc(0.5f, 0.5f, BackToMyroom);
+		}
+		else
+		{
+			BackToMyroom();
+		}
+		
+	}
+	
+	public void BtnProc_HeartShop(GameObject obj)
+	{
+		dvj.Close_Popup();
+		
+		// Only an exact name match cancels; every other button proceeds to the shop.
+		if(obj.name == BtnProcessTable.STRING_CANCEL)
+		{
+			return;
+		}
+		
+		if(dve != null)
+		{
+			QuitProfile(enumQuit.QUIT_SELECTMUSIC);
+			dve.OpenHeartShop(obj);
+		}
+		else
+		{
+			BackToMyroom_Loading((int)GlobalData.eEndGame.RE_MYROOM_CENTER);
+		}
+	}
+	
+	//다른씬을 해제
+	private void ReleaseOtherScene()
+	{
+		if(dve != null)
+		{
+			dve.ReleaseAsset();
+			GlobalData.JoinDomain();
+		}
+		
+		GameObject objScene18 = GameObject.Find(Messenger.Name);
+		if(objScene18 != null)
+		{
+			Messenger script = objScene18.GetComponent<Messenger>();
+			script.ReleaseAssets();
+		}
+		
+		GameObject rank = GameObject.Find(RankBox.Name);
+		if(rank != null)
+		{
+			RankBox script = rank.GetComponent<RankBox>();
+			script.ReleaseAsset();
+		}
+		
+		GameObject avata = GameObject.Find(AvataManager.Name);
+		if(avata != null)
+		{
+			AvataManager script = avata.GetComponent<AvataManager>();
+			script.ReleaseAsset();
+		}
+		
+		// This finds the ProfileBox by name, which can be this same object, so its ReleaseAsset
+		// may run twice.
+		GameObject profile = GameObject.Find(ProfileBox.Name);
+		if(profile != null)
+		{
+			ProfileBox script = profile.GetComponent<ProfileBox>();
+			script.ReleaseAsset();
+		}
+	}
+	
+	private void BackToMyroom()
+	{
+		// This object's assets are released before the other scenes' assets, and the level load
+		// comes last.
+		ReleaseAsset();
+		ReleaseOtherScene();
+		
+		if(duh != null)
+		{
+			duh.ActiveLoading(true);
+			
+		}
+		
+		Application.LoadLevel("MyRoom");
+		GlobalData.gqn("NextScene = MyRoom");
+	}
+	
+	
+	private void OpenSelectMusic()
+	{
+		Avata3D_Close();
+		// Loaded additively so this profile stays in memory; its camera is switched off instead of
+		// the scene being unloaded.
+		Application.LoadLevelAdditive("SelectMusicLoadScene");
+		GlobalData.gqn("LoadMode = Additive, NextScene = SelectMusicLoadScene");
+		
+		ActiveCamera(false);
+	}
+	
+	#endregion
+	
+	#region 친구에 대한 팝업
+	
+	private void AddFriendPopup()
+	{
+		// The friend count must be below the limit from gqj before any other check runs; otherwise
+		// the fourth failure message is shown.
+		if(GlobalData.gqv(DB_PROFILE.NAME_FRIEND) < GlobalData.gqj())
+		{
+			if(GlobalData.gqz(drs))
+			{
+				dvj.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_ADD_FAIL_1),1.5f);	
+				return;
+			}
+			else
+			{
+				if(GlobalData.JoinDomain(captionCollection))
+				{
+					// When the friend count is at or above aki, a cap of zero shows a different
+					// message than a positive cap.
+					if((GlobalData.gqo()) >= GlobalData.aki)
+					{
+						if(GlobalData.aki == 0)
+						{
+							dvj.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_ADD_FAIL_3));	
+						}
+						else
+						{
+							dvj.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_ADD_FAIL_2));	
+						}
+						
+						return;
+					}
+				}
+			}
+			
+			dvj.OpenShortTimePopup("FRIEND_ADD_" + GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_ADD,captionCollection),GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_ADD_HEADER),GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_ADD_GUIDE),gameObject,"Popup_AddFriend");
+			
+			dvj.SetPopupBack(ShortTimeMessage.eMSGBACK.MSGBACK_TIMELEFT_YN);
+			
+			bool bSurfingMode = dvj.ActivePortrait(dvj.dck.dek.transform,0.5f,0.77f,drs,DB_PROFILE.NAME_AVATA+queryCache);
+			dvj.dck.def.transform.localScale = new Vector3(30,30,0);//카메라가 속한 화분의 스프라이트 크기
+			dvj.dck.idPosition.transform.localPosition = new Vector3(-15,7,0);//카메라 스톡이미지 위치
+			dvj.ShowBlackMask();
+		}
+		else
+		{
+			dvj.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_ADD_FAIL_4));	
+		}
+	}
+	#endregion
+}

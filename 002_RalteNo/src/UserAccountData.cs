@@ -1,0 +1,152 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Per-account record; the constructor gives most strings a non-null empty value and creates every
+/// list and dictionary, so callers can append or look up without null checks. Fields it leaves out
+/// stay at the language defaults: null strings, zero counters, DateTime.MinValue times and false
+/// switches.
+/// </summary>
+public class UserAccountData {
+    public string idPosition;
+    public string nameEnabled;
+    public string dataCount;
+    public string childLock;
+    public string nextQuery;
+    public int valueX;
+    public int valueY;
+    public float floatValueX;
+    public float floatValueY;
+    public string childFilter;
+    public int counterA;
+    public string queryInstance;
+    public string lastColor;
+    public int counterB;
+    public int counterC;
+    public int counterD;
+    public string lastWindow;
+    public int counterE;
+    public int counterF;
+    public int counterG;
+    public int nextContainer;
+    public int pathInstance;
+    public int reasonMap;
+    public string textA;
+    public string textB;
+    public List<Texture> textureList;
+    public string textC;
+    public string variableDisposed;
+    public string valuesMap;
+    public string rootHandler;
+    public string namesCache;
+    public string nextUri;
+    public string childVersion;
+    public string outputEnabled;
+    public string nameCount;
+    public string nextOutput;
+    public string captionCollection;
+    public string queryCache;
+    public string propStoreToken;
+    public int counterH;
+    public int counterI;
+    public int counterJ;
+    public string queryToken;
+    public string reasonInstance;
+    public int counterK;
+    public string versionInstance;
+    public int counterL;
+    public string parentOptions;
+    public string reasonDisposed;
+    public string sessionHandle;
+    public DateTime timeA;
+    public DateTime timeB;
+    public DateTime timeC;
+    public Texture mainTexture;
+    public int counterM;
+    public List<string> stringListA;
+    public Dictionary<string, string> stringMapA;
+    public Dictionary<string, string> stringMapB;
+    public string previousWrapper;
+    public List<string> stringListB;
+    public bool flagA;
+    public Dictionary<int, string> indexedMapA;
+    public Dictionary<int, string> indexedMapB;
+    public Dictionary<string, string> stringMapC;
+    
+    public int counterN;
+
+    public bool optionA;
+    public bool optionB;
+    public bool optionC;
+    public bool optionD;
+    public bool optionE;
+    public bool optionF;
+    public bool optionG;
+    public bool optionH;
+    public bool optionI;
+    public bool optionJ;
+    public bool optionK;
+    
+    public UserAccountData() {
+        idPosition = string.Empty;
+        nameEnabled = string.Empty;
+        dataCount = string.Empty;
+        childLock = string.Empty;
+        childFilter = string.Empty;
+        queryInstance = string.Empty;
+        lastColor = string.Empty;
+        lastWindow = string.Empty;
+        textA = string.Empty;
+        textB = string.Empty;
+        
+        textureList = new List<Texture>();
+        textC = string.Empty;
+        variableDisposed = string.Empty;
+        valuesMap = string.Empty;
+        rootHandler = string.Empty;
+        namesCache = string.Empty;
+        nextUri = string.Empty;
+        childVersion = string.Empty;
+        outputEnabled = string.Empty;
+        nameCount = string.Empty;
+        nextOutput = string.Empty;
+        captionCollection = string.Empty;
+        queryCache = string.Empty;
+        propStoreToken = string.Empty;
+        queryToken = string.Empty;
+        reasonInstance = string.Empty;
+        // Filled once at construction from j.PaneLoader, not from the account itself, so every new
+        // record takes whatever that call returns at this moment.
+        sessionHandle = j.PaneLoader.ShowForm(15538);
+        // Stamped when the record is built, not when the account data arrives; timeB and timeC are
+        // not set here and start as DateTime.MinValue.
+        timeA = GlobalData.gps();
+        mainTexture = new Texture();
+        
+        stringListA = new List<string>();
+        stringMapA = new Dictionary<string, string>();
+        stringMapB = new Dictionary<string, string>();
+        previousWrapper = string.Empty;
+        
+        stringListB = new List<string>();
+        indexedMapA = new Dictionary<int, string>();
+        indexedMapB = new Dictionary<int, string>();
+        stringMapC = new Dictionary<string, string>();
+
+        // Switches are read once, here. A configuration change after construction is not seen by
+        // an existing record, so a new record has to be built to pick it up. Any non-zero value
+        // counts as on. The keys run from 25596 to 25632 in steps of 4, one per switch in field
+        // order, so adding a switch means keeping that spacing and order.
+        optionA = j.SelectionStream.ShowForm(25596) != 0;
+        optionB = j.SelectionStream.ShowForm(25600) != 0;
+        optionC = j.SelectionStream.ShowForm(25604) != 0;
+        optionD = j.SelectionStream.ShowForm(25608) != 0;
+        optionE = j.SelectionStream.ShowForm(25612) != 0;
+        optionF = j.SelectionStream.ShowForm(25616) != 0;
+        optionG = j.SelectionStream.ShowForm(25620) != 0;
+        optionH = j.SelectionStream.ShowForm(25624) != 0;
+        optionI = j.SelectionStream.ShowForm(25628) != 0;
+        optionJ = j.SelectionStream.ShowForm(25632) != 0;
+    }
+}

@@ -1,0 +1,13 @@
+/// <summary>
+/// Values 0 to 6 follow declaration order; inserting a member shifts every later one.
+/// </summary>
+public enum eFILE_STATE
+{
+	idPosition,
+	nameEnabled,
+	dataCount,
+	childLock,
+	nextQuery,
+	childFilter,
+	queryInstance
+}

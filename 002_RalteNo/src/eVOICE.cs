@@ -1,0 +1,47 @@
+/// <summary>
+/// Forty clips valued 0 to 39 by position, so any code indexing clips by this number depends on the
+/// order here. Add new clips only at the end.
+/// </summary>
+public enum eVOICE
+{
+    idPosition,
+    nameEnabled,
+    dataCount,
+    childLock,
+    nextQuery,
+    childFilter,
+    queryInstance,
+    lastColor,
+    lastWindow,
+    nextContainer,
+    pathInstance,
+    reasonMap,
+    variableDisposed,
+    valuesMap,
+    rootHandler,
+    namesCache,
+    nextUri,
+    childVersion,
+    outputEnabled,
+    nameCount,
+    nextOutput,
+    captionCollection,
+    queryCache,
+    propStoreToken,
+    queryToken,
+    reasonInstance,
+    versionInstance,
+    parentOptions,
+    reasonDisposed,
+    sessionHandle,
+    previousWrapper,
+    uriMap,
+    propStoreEnabled,
+    valuesHeader,
+    sessionMap,
+    versionCount,
+    lockID,
+    nextLine,
+    keywordsInitialized,
+    urlCollection
+}
