@@ -39,6 +39,8 @@ public class SOLMEVIAAndroidPluginManager : MonoBehaviour
 	
 	private FacebookProxy facebookProxy;
 	private AfreecaProxy afreecaProxy;
+	private iCanProxy icanProxy;
+	private Ini3Proxy ini3Proxy;
 	
 	public static event System.Action<string> gcmMessageEvent;
 	public static event System.Action<string> gcmRegisterEvent;
@@ -117,6 +119,26 @@ public class SOLMEVIAAndroidPluginManager : MonoBehaviour
 	public static event System.Action<string> androidModelEvent;
 	public static event System.Action<string> androidTotalMemEvent;
 	
+	public static event System.Action<string> FacebookSessionLoginSuccessEvent;
+	public static event System.Action<string> FacebookSessionLoginFailedEvent;
+	public static event System.Action<string> FacebookUserLoginSuccessEvent;
+	public static event System.Action<string> FacebookUserLoginFailedEvent;
+	
+	public static event System.Action<string> afreecaSuccessAuthorizEvent;
+	public static event System.Action<string> afreecaFailedAuthorizeEvent;
+	public static event System.Action<string> afreecaSuccessUnAuthorizEvent;
+	public static event System.Action<AfreecaUserInfo> afreecaSuccessGetUserInfoEvent;
+	public static event System.Action<string> afreecaFailedGetUserInfoEvent;
+	public static event System.Action<string> afreecaSuccessSendGroupMessageEvent;
+	public static event System.Action<string> afreecaFailedSendGroupMessageEvent;
+	public static event System.Action<string> afreecaSuccessSendPlaymentInfoEvent;
+	public static event System.Action<string> afreecaFailedSendPlaymentInfoEvent;
+	
+	public static event System.Action<iCanAuthInfo> iCanSuccessAuthEvent;
+	public static event System.Action<string> iCanFailedAuthEvent;
+	public static event System.Action<string> iCanSuccessRegEvent;
+	public static event System.Action<string> iCanFailedRegEvent;
+	
 	public static SOLMEVIAAndroidPluginManager Instance()
 	{
 		return _instance;
@@ -153,6 +175,26 @@ public class SOLMEVIAAndroidPluginManager : MonoBehaviour
 		return _plugin;
 	}
 	
+	public FacebookProxy GetFacebookProxy()
+	{
+		return facebookProxy;
+	}
+	
+	public AfreecaProxy GetAfreecaProxy()
+	{
+		return afreecaProxy;
+	}
+	
+	public iCanProxy GetICanProxy()
+	{
+		return icanProxy;
+	}
+	
+	public Ini3Proxy GetIni3Proxy()
+	{
+		return ini3Proxy;
+	}
+	
 	void Awake()
 	{
 		// Only the first instance initialises the plugin. A later duplicate is not destroyed: it
@@ -165,6 +207,14 @@ public class SOLMEVIAAndroidPluginManager : MonoBehaviour
 			// class name before it is passed to setObjectName. Renaming the object after this
 			// point would make the callbacks miss.
 			gameObject.name = GetType().ToString();
+			
+			// The sign-in proxies exist on every platform, and the SDKs answer this object
+			// (PluginCallback) by the handler names below, as the activity does on a device.
+			facebookProxy = new FacebookProxy();
+			afreecaProxy = new AfreecaProxy();
+			icanProxy = new iCanProxy();
+			ini3Proxy = new Ini3Proxy();
+			PluginCallback.receiver = this;
 			
 			// In the editor and on other platforms the instance is registered but _plugin stays
 			// null; only the static getters and the callback handlers are usable there.
@@ -1003,5 +1053,145 @@ public class SOLMEVIAAndroidPluginManager : MonoBehaviour
 	
 	public void ADBrixBuy(string name) {
 		 _plugin.Call("ADBrixBuy", name);	
+	}
+	
+	/// <summary>
+	/// Answers of the sign-in SDKs (Facebook, Afreeca, iCAN), sent to this object by name like
+	/// the handlers above. The Afreeca user info and the iCAN account come as objects.
+	/// </summary>
+	public void FacebookSessionLoginSuccess(string msg)
+	{
+		if(FacebookSessionLoginSuccessEvent != null)
+		{
+			FacebookSessionLoginSuccessEvent(msg);
+		}
+	}
+	
+	public void FacebookSessionLoginFailed(string msg)
+	{
+		if(FacebookSessionLoginFailedEvent != null)
+		{
+			FacebookSessionLoginFailedEvent(msg);
+		}
+	}
+	
+	public void FacebookUserLoginSuccess(string msg)
+	{
+		if(FacebookUserLoginSuccessEvent != null)
+		{
+			FacebookUserLoginSuccessEvent(msg);
+		}
+	}
+	
+	public void FacebookUserLoginFailed(string msg)
+	{
+		if(FacebookUserLoginFailedEvent != null)
+		{
+			FacebookUserLoginFailedEvent(msg);
+		}
+	}
+	
+	public void afreecaSuccessAuthoriz(string msg)
+	{
+		if(afreecaSuccessAuthorizEvent != null)
+		{
+			afreecaSuccessAuthorizEvent(msg);
+		}
+	}
+	
+	public void afreecaFailedAuthorize(string msg)
+	{
+		if(afreecaFailedAuthorizeEvent != null)
+		{
+			afreecaFailedAuthorizeEvent(msg);
+		}
+	}
+	
+	public void afreecaSuccessUnAuthoriz(string msg)
+	{
+		if(afreecaSuccessUnAuthorizEvent != null)
+		{
+			afreecaSuccessUnAuthorizEvent(msg);
+		}
+	}
+	
+	public void afreecaSuccessGetUserInfo(AfreecaUserInfo msg)
+	{
+		if(afreecaSuccessGetUserInfoEvent != null)
+		{
+			afreecaSuccessGetUserInfoEvent(msg);
+		}
+	}
+	
+	public void afreecaFailedGetUserInfo(string msg)
+	{
+		if(afreecaFailedGetUserInfoEvent != null)
+		{
+			afreecaFailedGetUserInfoEvent(msg);
+		}
+	}
+	
+	public void afreecaSuccessSendGroupMessage(string msg)
+	{
+		if(afreecaSuccessSendGroupMessageEvent != null)
+		{
+			afreecaSuccessSendGroupMessageEvent(msg);
+		}
+	}
+	
+	public void afreecaFailedSendGroupMessage(string msg)
+	{
+		if(afreecaFailedSendGroupMessageEvent != null)
+		{
+			afreecaFailedSendGroupMessageEvent(msg);
+		}
+	}
+	
+	public void afreecaSuccessSendPlaymentInfo(string msg)
+	{
+		if(afreecaSuccessSendPlaymentInfoEvent != null)
+		{
+			afreecaSuccessSendPlaymentInfoEvent(msg);
+		}
+	}
+	
+	public void afreecaFailedSendPlaymentInfo(string msg)
+	{
+		if(afreecaFailedSendPlaymentInfoEvent != null)
+		{
+			afreecaFailedSendPlaymentInfoEvent(msg);
+		}
+	}
+	
+	public void iCanSuccessAuth(iCanAuthInfo msg)
+	{
+		if(iCanSuccessAuthEvent != null)
+		{
+			iCanSuccessAuthEvent(msg);
+		}
+	}
+	
+	public void iCanFailedAuth(string msg)
+	{
+		if(iCanFailedAuthEvent != null)
+		{
+			iCanFailedAuthEvent(msg);
+		}
+	}
+	
+	public void iCanSuccessReg(string msg)
+	{
+		if(iCanSuccessRegEvent != null)
+		{
+			iCanSuccessRegEvent(msg);
+		}
+	}
+	
+	public void iCanFailedReg(string msg)
+	{
+		if(iCanFailedRegEvent != null)
+		{
+			iCanFailedRegEvent(msg);
+		}
 	}
 }

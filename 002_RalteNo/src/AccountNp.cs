@@ -61,7 +61,7 @@ public class AccountNp : MonoBehaviour
 	private void OnApplicationFocus()
 	{
 		if(viewFlag) {
-			if(netLoad != null && netLoad.onLoad == true) netLoad.Net_LoadingOFF();
+			if(netLoad != null && netLoad.isLoading == true) netLoad.Net_LoadingOFF();
 		}
 	}
 
@@ -69,7 +69,7 @@ public class AccountNp : MonoBehaviour
 	{
 		// An overlay that is already open only gets new text instead of being opened again for
 		// each step.
-		if (netLoad.onLoad) netLoad.loadText.CheckWindow = text;
+		if (netLoad.isLoading) netLoad.messageLabel.text = text;
 		else netLoad.Net_LoadingONText(text);
 
 		viewFlag = j.SelectionStream.ShowForm(25956) != 0;
@@ -91,11 +91,11 @@ public class AccountNp : MonoBehaviour
 	{
 		// On any other platform the callback is answered at once, with no overlay or plugin call.
 		if ((int)Application.platform != j.SelectionStream.ShowForm(25964)) {
-			if (idPosition != null) idPosition(j.SelectionStream.ShowForm(25968) != 0, GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(25972)));
+			if (idPosition != null) idPosition(j.SelectionStream.ShowForm(25968) != 0, GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(25972)));
 			return j.SelectionStream.ShowForm(25976) != 0;
 		}
 
-		NetLoadOn(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(25980)));
+		NetLoadOn(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(25980)));
 		// The flow continues asynchronously in SetValidateSession.
 		SOLMEVIAAndroidPluginManager.Instance().GetValidSession();
 		return j.SelectionStream.ShowForm(25984) != 0;
@@ -109,19 +109,19 @@ public class AccountNp : MonoBehaviour
 		// straight to the local user lookup.
 		if (SOLMEVIAAndroidPluginManager.Instance().IsValidSession() == false)
 		{
-			NetLoadOn(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(25988)));
+			NetLoadOn(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(25988)));
 			SOLMEVIAAndroidPluginManager.Instance().NXPlayLogin();
 		}
 		else
 		{
-			NetLoadOn(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(25992)));
+			NetLoadOn(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(25992)));
 			SOLMEVIAAndroidPluginManager.Instance().NXLocalUser();
 		}
 	}
 
 	private void NXLoginSuccess(string JSonString)
 	{
-		NetLoadOn(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(25996)));
+		NetLoadOn(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(25996)));
 		SOLMEVIAAndroidPluginManager.Instance().NXLocalUser();
 	}
 
@@ -129,7 +129,7 @@ public class AccountNp : MonoBehaviour
 	{
 		NetLoadOff();
 
-		if (idPosition != null) idPosition(j.SelectionStream.ShowForm(26000) != 0, GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(26004)));
+		if (idPosition != null) idPosition(j.SelectionStream.ShowForm(26000) != 0, GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(26004)));
 	}
 
 
@@ -137,16 +137,16 @@ public class AccountNp : MonoBehaviour
 	{
 		if ((int)Application.platform == j.SelectionStream.ShowForm(26008))
 		{
-			NetLoadOn(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(26012)));
+			NetLoadOn(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(26012)));
 
 			// Stored before the request because the request reads dataCount, childLock and
 			// lastColor from it.
-			GlobalData.agt.SetLocalUser(JSonString);
+			GlobalData.personalInfo.SetLocalUser(JSonString);
 
-			GlobalData.ahd.ShowForm(
-				GlobalData.agt.dataCount,
-				GlobalData.agt.childLock,
-				GlobalData.agt.lastColor,
+			GlobalData.dataProtocol.ShowForm(
+				GlobalData.personalInfo.dataCount,
+				GlobalData.personalInfo.childLock,
+				GlobalData.personalInfo.lastColor,
 				j.PaneLoader.ShowForm(29461),
 				Recv_reqNexonService,
 				Error_NexonService
@@ -156,7 +156,7 @@ public class AccountNp : MonoBehaviour
 		{
 			NetLoadOff();
 
-			if (idPosition != null) idPosition(j.SelectionStream.ShowForm(26016) != 0, GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(26020)));
+			if (idPosition != null) idPosition(j.SelectionStream.ShowForm(26016) != 0, GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(26020)));
 		}
 	}
 
@@ -164,7 +164,7 @@ public class AccountNp : MonoBehaviour
 	{
 		NetLoadOff();
 
-		if (idPosition != null) idPosition(j.SelectionStream.ShowForm(26024) != 0, GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(26028)));
+		if (idPosition != null) idPosition(j.SelectionStream.ShowForm(26024) != 0, GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(26028)));
 	}
 
 
@@ -178,14 +178,14 @@ public class AccountNp : MonoBehaviour
 
 		if (xmlData == null) //정상통신이 안된다!
 		{
-			NetworkErrorNP(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(26036)));
+			NetworkErrorNP(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(26036)));
 			return; //실패의 경우 exp에 대한 키값이 온다고 약속되여있다
 		}
 
 		XmlDocument xmlDoc_Result = new XmlDocument();
 		xmlDoc_Result.XmlResolver = null;
 		try { xmlDoc_Result.LoadXml(xmlData); }
-		catch (XmlException) { NetworkErrorNP(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(26040))); return; }
+		catch (XmlException) { NetworkErrorNP(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(26040))); return; }
 
 		XmlNode selectResult = xmlDoc_Result.FirstChild;
 
@@ -207,17 +207,17 @@ public class AccountNp : MonoBehaviour
 			// match.
 			if (isNp == j.SelectionStream.ShowForm(26044))
 			{ // 바른 NP계정 로그인 체크
-				idPosition(j.SelectionStream.ShowForm(26048) != 0, GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(26052), GlobalData.agt.nextQuery));
-				GlobalData.ahz.are = (PlayHeartManager.LOGIN_TYPE)j.SelectionStream.ShowForm(26056);
-				GlobalData.ahz.EnableWindow();
+				idPosition(j.SelectionStream.ShowForm(26048) != 0, GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(26052), GlobalData.personalInfo.nextQuery));
+				GlobalData.PHM.loginType = (PlayHeartManager.LOGIN_TYPE)j.SelectionStream.ShowForm(26056);
+				GlobalData.PHM.SaveLoginType();
 			}
 			else if (isAdult == j.SelectionStream.ShowForm(26060))
 			{ // 성인인증 실패 체크
-				idPosition(j.SelectionStream.ShowForm(26064) != 0, GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(26068), GlobalData.agt.nextQuery));
+				idPosition(j.SelectionStream.ShowForm(26064) != 0, GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(26068), GlobalData.personalInfo.nextQuery));
 			}
 			else
 			{ // 성인인증 성공
-				idPosition(j.SelectionStream.ShowForm(26072) != 0, GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(26076)));
+				idPosition(j.SelectionStream.ShowForm(26072) != 0, GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(26076)));
 			}
 		}
 	}
@@ -229,10 +229,10 @@ public class AccountNp : MonoBehaviour
 		if (cntErrorNxServce < j.SelectionStream.ShowForm(26080))
 		{
 			cntErrorNxServce += j.SelectionStream.ShowForm(26084);
-			GlobalData.ahd.ShowForm(
-				GlobalData.agv.childLock,
-				GlobalData.agt.childLock,
-				GlobalData.agt.lastColor,
+			GlobalData.dataProtocol.ShowForm(
+				GlobalData.personalInfo.dataCount,
+				GlobalData.personalInfo.childLock,
+				GlobalData.personalInfo.lastColor,
 				j.PaneLoader.ShowForm(29461),
 				Recv_reqNexonService,
 				Error_NexonService
@@ -247,7 +247,7 @@ public class AccountNp : MonoBehaviour
 
 		// A null or empty message becomes the default text, so the callback always receives a
 		// message.
-		if (msg == null || msg == string.Empty) msg = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(26088));
+		if (msg == null || msg == string.Empty) msg = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(26088));
 
 		if (idPosition != null) idPosition(j.SelectionStream.ShowForm(26092) != 0, msg);
 	}

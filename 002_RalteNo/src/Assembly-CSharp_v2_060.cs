@@ -36,8 +36,8 @@ public partial class CountryBox : MonoBehaviour
 		GameObject gameObject = GameObject.Find(j.PaneLoader.ShowForm(55783));
 		// Routes this button's message to this box with the shared handler name, as the country
 		// buttons do below.
-		gameObject.GetComponent<UIButtonMessage>().idPosition = base.gameObject;
-		gameObject.GetComponent<UIButtonMessage>().kp = this.buttonFunctionName;
+		gameObject.GetComponent<UIButtonMessage>().target = base.gameObject;
+		gameObject.GetComponent<UIButtonMessage>().functionName = this.buttonFunctionName;
 		
 		float num = (float)Screen.width;
 		if ((float)Screen.width < (float)Screen.height)
@@ -76,10 +76,10 @@ public partial class CountryBox : MonoBehaviour
 			// The object name carries the country code that BtnProc_Country parses back out.
 			gameObject2.name = current.Key.ToString ();
 			
-			gameObject2.GetComponent<UIButtonMessage>().idPosition = base.gameObject;
-			gameObject2.GetComponent<UIButtonMessage>().kp = this.buttonFunctionName;
+			gameObject2.GetComponent<UIButtonMessage>().target = base.gameObject;
+			gameObject2.GetComponent<UIButtonMessage>().functionName = this.buttonFunctionName;
 			// Lets dragging on a country button scroll the list's draggable camera.
-			gameObject2.GetComponent<UIDragCamera>().idPosition = component;
+			gameObject2.GetComponent<UIDragCamera>().draggableCamera = component;
 
 			for (int i = j.SelectionStream.ShowForm(37079); i < gameObject2.transform.GetChildCount(); i += j.SelectionStream.ShowForm(37083))
 			{
@@ -89,15 +89,15 @@ public partial class CountryBox : MonoBehaviour
 				{
 					// Only the first child carrying a UILabel receives the name; the loop stops
 					// there.
-					component2.CheckWindow = current.Value;
+					component2.text = current.Value;
 					break;
 				}
 			}
 		}
 		UIGrid component3 = gridTransform.GetComponent<UIGrid>();
-		component3.nz = j.SelectionStream.ShowForm(37087);
-		component3.oa = j.SelectionStream.gpp(37091);
-		component3.nameEnabled = j.SelectionStream.gpp(37095);
+		component3.maxPerLine = j.SelectionStream.ShowForm(37087);
+		component3.cellWidth = j.SelectionStream.gpp(37091);
+		component3.cellHeight = j.SelectionStream.gpp(37095);
 		// Reposition must run after all buttons are parented and the grid settings are set, or the
 		// layout uses stale values.
 		component3.Reposition();
@@ -134,7 +134,7 @@ public partial class CountryBox : MonoBehaviour
 		if(spring != null) {
 			// The spring target is cleared so it does not pull the panel away from the position
 			// set below.
-			spring.idPosition = Vector3.zero;
+			spring.target = Vector3.zero;
 			spring.enabled = (j.SelectionStream.ShowForm(125139)) != 0;
 		}
 		

@@ -24,11 +24,11 @@ public partial class BilboardManager : MonoBehaviour
 		shopInventory = GameObject.Find( "ShopInventoryManager" ).GetComponent<Item>();
 		netLoad = GameObject.Find( "NetLoadPrefab" ).GetComponent<NetLoadScript>();
 		msgLabel = GameObject.Find( "MsgBoardWindowLabel" ).GetComponent<UILabel>();
-		textLength = msgLabel.CheckWindow.EnableWindow;
+		textLength = msgLabel.text.Length;
 		// The first request is sent before the label text is cleared and measured.
 		SendGetMsgList();
-		msgLabel.CheckWindow = string.Empty;
-		textSize = msgLabel.ToggleDialog;
+		msgLabel.text = string.Empty;
+		textSize = msgLabel.relativeSize;
 		textWidth = textSize.x * textLength;
 		// The label is recentred to startX once it passes minX. With textWidth 100, minX = -50 -
 		// 40 = -90 and startX = 50 + 50 = 100.
@@ -59,7 +59,7 @@ public void GetMsgList()
 }
 public void SendGetMsgList()
 {
-	GlobalData.ahd.UpdateDeployment( new NetCommander.RecvFuncXML( Recv_sendReqInventory5 ), new NetCommander.ErrorFunc( Error_sendReqInventory5 ) );
+	GlobalData.dataProtocol.UpdateDeployment( new NetCommander.RecvFuncXML( Recv_sendReqInventory5 ), new NetCommander.ErrorFunc( Error_sendReqInventory5 ) );
 }
 public void RefreshMsgBoardText()
 {
@@ -76,10 +76,10 @@ public void RefreshMsgBoardText()
 		if ( retryCount < maxRetryCount ) {
 			retryCount++;
 			netLoad.Net_LoadingON_White();
-			GlobalData.ahd.UpdateDeployment( new NetCommander.RecvFuncXML( Recv_sendReqInventory5 ), new NetCommander.ErrorFunc( Error_sendReqInventory5 ) );
+			GlobalData.dataProtocol.UpdateDeployment( new NetCommander.RecvFuncXML( Recv_sendReqInventory5 ), new NetCommander.ErrorFunc( Error_sendReqInventory5 ) );
 		}
 		else {
-			NetworkError( GlobalData.ais.GetTextDesc( TextDescInfo.STR_NETWORK_CONNECTFAILED_05 ) );
+			NetworkError( GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.STR_NETWORK_CONNECTFAILED_05 ) );
 		}
 	}
 	private void NetworkError( string desc )
@@ -93,7 +93,7 @@ public void RefreshMsgBoardText()
 	private void UpdateMsgFrame()
 	{
 		// Scrolling stops while the label is empty.
-		if ( msgLabel.CheckWindow.Length > 0 ) {
+		if ( msgLabel.text.Length > 0 ) {
 			msgLabel.transform.Translate( -scrollSpeed * Time.deltaTime, 0.0f, 0.0f );
 			if ( msgLabel.transform.localPosition.x < minX ) {
 				SetNextMsgText();
@@ -105,12 +105,12 @@ public void RefreshMsgBoardText()
 		msgLabel.transform.localPosition = new Vector3( startX, -75.0f, 0.0f );
 		// If the queue is empty the label stays blank. The previous width bounds are kept, and
 		// scrolling halts until text arrives.
-		msgLabel.CheckWindow = string.Empty;
+		msgLabel.text = string.Empty;
 		if ( GlobalData.ajp.Count > 0 ) {
-			msgLabel.CheckWindow = GlobalData.ajp.First.Value;
+			msgLabel.text = GlobalData.ajp.First.Value;
 			// Each message is shown once, because it is removed from the shared queue when taken.
 			GlobalData.ajp.RemoveFirst();
-			textSize = msgLabel.ToggleDialog;
+			textSize = msgLabel.relativeSize;
 			textWidth = textSize.x * textLength;
 			minX = leftEdge - textWidth / 2.5f;
 			startX = rightEdge + textWidth / 2f;

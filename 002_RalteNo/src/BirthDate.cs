@@ -143,7 +143,7 @@ public class BirthDate : MonoBehaviour {
 			if ( i>=1870 && i<=2030 )
 			{
 				hsText_YearInstance.name = i.ToString();
-				dayItem_yearTextY.text = GlobalData.ais.GetTextDesc( TextDescInfo.year );
+				dayItem_yearTextY.text = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.year );
 				
 				dayItem_hsTextY.text = i.ToString();
 			}
@@ -174,7 +174,7 @@ public class BirthDate : MonoBehaviour {
 			if ( i>=1 && i<=12 )
 			{
 				hsText_MonthInstance.name = i.ToString();
-				hsText_MonthM.text = GlobalData.ais.GetTextDesc( TextDescInfo.month );
+				hsText_MonthM.text = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.month );
 				hsText_hsTextM.text = i.ToString();
 			}
 			else
@@ -205,7 +205,7 @@ public class BirthDate : MonoBehaviour {
 			if ( i>=1 && i<=31 )
 			{
 				dayItem_Day.name = i.ToString();
-				dayItem_dayTextD.text = GlobalData.ais.GetTextDesc( TextDescInfo.day );
+				dayItem_dayTextD.text = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.day );
 				dayItem_hsTextD.text = i.ToString();
 			}
 			else

@@ -1386,8 +1386,8 @@ public partial class CashShop : MonoBehaviour
 		SOLMEVIAAndroidPluginManager.tstorePlaymentRequestSuccessEvent += FreeControl;
 		SOLMEVIAAndroidPluginManager.tstorePlaymentRequestErrorEvent += RegisterDialog;
 		
-		PluginManager.afreecaSuccessSendPlaymentInfoEvent += OnSuccessAfreecaSendPlaymentInfo;
-		PluginManager.afreecaFailedSendPlaymentInfoEvent += OnFailedAfreecaSendPlaymentInfo;
+		SOLMEVIAAndroidPluginManager.afreecaSuccessSendPlaymentInfoEvent += OnSuccessAfreecaSendPlaymentInfo;
+		SOLMEVIAAndroidPluginManager.afreecaFailedSendPlaymentInfoEvent += OnFailedAfreecaSendPlaymentInfo;
 	}
 	
 	/// <summary>
@@ -1413,8 +1413,8 @@ public partial class CashShop : MonoBehaviour
 		SOLMEVIAAndroidPluginManager.tstorePlaymentRequestSuccessEvent -= FreeControl;
 		SOLMEVIAAndroidPluginManager.tstorePlaymentRequestErrorEvent -= RegisterDialog;
 		
-		PluginManager.afreecaSuccessSendPlaymentInfoEvent -= OnSuccessAfreecaSendPlaymentInfo;
-		PluginManager.afreecaFailedSendPlaymentInfoEvent -= OnFailedAfreecaSendPlaymentInfo;
+		SOLMEVIAAndroidPluginManager.afreecaSuccessSendPlaymentInfoEvent -= OnSuccessAfreecaSendPlaymentInfo;
+		SOLMEVIAAndroidPluginManager.afreecaFailedSendPlaymentInfoEvent -= OnFailedAfreecaSendPlaymentInfo;
 	}
 	
 	public void CheckWindow( string idPosition )
@@ -1603,7 +1603,7 @@ public partial class CashShop : MonoBehaviour
 			{
 				if( Application.platform == RuntimePlatform.Android )
 				{					
-					PluginManager.idPosition.GetAfreecaProxy().SendPlaymentInfo(AfreecaMarketType.GooglePlay, cashPriceInfo.abr, AfreecaCurrency.KRW);
+					SOLMEVIAAndroidPluginManager.Instance().GetAfreecaProxy().SendPlaymentInfo(AfreecaMarketType.GooglePlay, cashPriceInfo.abr, AfreecaCurrency.KRW);
 				}
 			}
 		}

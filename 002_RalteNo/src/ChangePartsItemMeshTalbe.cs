@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Xml;
 
 public partial class ChangePartsItemMeshTalbe
 {
@@ -10,10 +11,38 @@ public partial class ChangePartsItemMeshTalbe
 	{
 		LoadSetItemMeshTables();
 	}
+
+	/// <summary>
+	/// Reads the sets from the text asset of this table's name, one element a set:
+	/// id (the set's own mesh index) and valueA, valueB, valueC (its hair, body and trousers).
+	/// </summary>
+	void LoadSetItemMeshTables()
+	{
+		TextAsset asset = Resources.Load(nameof(ChangePartsItemMeshTalbe), typeof(TextAsset)) as TextAsset;
+		if (asset == null || asset.text.Length == 0)
+		{
+			return;
+		}
+		XmlDocument doc = new XmlDocument();
+		doc.LoadXml(asset.text);
+		foreach (XmlNode row in doc.DocumentElement.ChildNodes)
+		{
+			if (row.Attributes == null)
+			{
+				continue;
+			}
+			SChangeSetData data = new SChangeSetData();
+			data.id = int.Parse(row.Attributes["id"].Value);
+			data.valueA = int.Parse(row.Attributes["valueA"].Value);
+			data.valueB = int.Parse(row.Attributes["valueB"].Value);
+			data.valueC = int.Parse(row.Attributes["valueC"].Value);
+			idPosition[data.id] = data;
+		}
+	}
 	
 	
 	/// <summary>
-	/// Scans every set and returns the childLock of the first match; 0 means no set matched.
+	/// Scans every set and returns the id of the first match; 0 means no set matched.
 	/// </summary>
 	public int GetChangePartsIndex(int hair, int body, int pant)
 	{
@@ -24,27 +53,27 @@ public partial class ChangePartsItemMeshTalbe
 			SChangeSetData data = i.Value;
 			// A set with all three parts set needs all three to match; otherwise hair+body or
 			// body+pant is enough. Dictionary order decides which match wins.
-			if (data.idPosition > 0 && data.nameEnabled > 0 && data.dataCount > 0)
+			if (data.valueA > 0 && data.valueB > 0 && data.valueC > 0)
 			{
-				if(data.idPosition == hair && data.nameEnabled == body && data.dataCount == pant)
+				if(data.valueA == hair && data.valueB == body && data.valueC == pant)
 				{
-					index = data.childLock;
+					index = data.id;
 					break;
 				}
 			}
-			else if (data.idPosition > 0 && data.nameEnabled > 0)
+			else if (data.valueA > 0 && data.valueB > 0)
 			{
-				if(data.idPosition == hair && data.nameEnabled == body)
+				if(data.valueA == hair && data.valueB == body)
 				{
-					index = data.childLock;
+					index = data.id;
 					break;
 				}
 			}
-			else if (data.nameEnabled > 0 && data.dataCount > 0)
+			else if (data.valueB > 0 && data.valueC > 0)
 			{
-				if(data.nameEnabled == body && data.dataCount == pant)
+				if(data.valueB == body && data.valueC == pant)
 				{
-					index = data.childLock;
+					index = data.id;
 					break;
 				}
 			}

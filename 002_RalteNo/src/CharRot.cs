@@ -78,9 +78,9 @@ public class CharRot : MonoBehaviour {
 			}
 			if(isTouchRotating){
 				if((int)touch.phase == j.SelectionStream.ShowForm(57416)){
-					// Rotation is skipped while avc.lastDay is still ahead of Time.time, so a drag
+					// Rotation is skipped while avc.nextMotionTime is still ahead of Time.time, so a drag
 					// during that window does not turn the model.
-					if(avc.lastDay < Time.time){
+					if(avc.nextMotionTime < Time.time){
 						Transform t = gameObject.transform;
 						t.localEulerAngles += new Vector3(j.SelectionStream.ShowFloat(57420), -touch.deltaPosition.x, j.SelectionStream.ShowFloat(57424));
 					}
@@ -111,7 +111,7 @@ public class CharRot : MonoBehaviour {
 				Vector3 dif = mousePosNow - mousePosPrev;
 				mousePosPrev = mousePosNow;
 				if(dif.x != j.SelectionStream.ShowFloat(57452)){
-					if(avc.lastDay < Time.time){
+					if(avc.nextMotionTime < Time.time){
 						Transform t = gameObject.transform;
 						t.localEulerAngles += new Vector3(j.SelectionStream.ShowFloat(57456), -dif.x / j.SelectionStream.ShowFloat(57460), j.SelectionStream.ShowFloat(57464));
 					}

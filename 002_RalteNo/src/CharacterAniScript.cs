@@ -158,6 +158,34 @@ public partial class CharacterAniScript : MonoBehaviour{
 		}
 	}
 	
+	/// <summary>
+	/// Copies the clips of the animation lists found in Awake into this character's Animation and
+	/// notes their names: the first list gives the basic clips, the second the dance clips (the
+	/// fifth instead while the second dance is on), the third the motion and the fourth the
+	/// sequence clips. The names are cleared first, so a second call adds nothing twice.
+	/// </summary>
+	public void AddClips(){
+		basicClips.Clear ();
+		danceClips.Clear ();
+		motionClips.Clear ();
+		sequenceClips.Clear ();
+		AddClips(firstList, basicClips);
+		AddClips((danceAnimation2Enabled && fifthList != null) ? fifthList : secondList, danceClips);
+		AddClips(thirdList, motionClips);
+		AddClips(fourthList, sequenceClips);
+		clipsAdded = true;
+	}
+
+	private void AddClips(AnimationList list, List<string> names){
+		if (list == null || list.animation == null){
+			return;
+		}
+		foreach (AnimationState state in list.animation){
+			animation.AddClip(state.clip, state.name);
+			names.Add(state.name);
+		}
+	}
+	
 	public void ResetAnimation(){
 		animation.playAutomatically = j.SelectionStream.ShowForm(11989) != 0;
 		clipIndex = j.SelectionStream.ShowForm(11993);
@@ -181,22 +209,22 @@ public void StartAnimation() {
     // throw.
     List < string > clips = null;
     switch (aniState) {
-    case EAniState.idPosition:
+    case EAniState.IDLE:
         clips = basicClips;
         break;
-    case EAniState.nameEnabled:
+    case EAniState.DANCE:
         clips = danceClips;
         break;
-    case EAniState.dataCount:
-    case EAniState.childLock:
-    case EAniState.queryInstance:
-    case EAniState.lastColor:
-    case EAniState.lastWindow:
-    case EAniState.nextContainer:
+    case EAniState.HIT_WIN:
+    case EAniState.HIT_LOSE:
+    case EAniState.ROULETTE:
+    case EAniState.RESULT:
+    case EAniState.MENU_READY:
+    case EAniState.AniDance_F_3:
         clips = motionClips;
         break;
-    case EAniState.nextQuery:
-    case EAniState.childFilter:
+    case EAniState.E_ANI_PLAY:
+    case EAniState.SUCCESS:
         clips = sequenceClips;
         break;
     }
@@ -343,18 +371,18 @@ public void ProvokeAnimation() {
 
         List < string > clips = null;
         switch (aniState) {
-        case EAniState.idPosition:
+        case EAniState.IDLE:
             clips = basicClips;
             break;
-        case EAniState.nameEnabled:
+        case EAniState.DANCE:
             clips = danceClips;
             break;
-        case EAniState.dataCount:
-        case EAniState.childLock:
+        case EAniState.HIT_WIN:
+        case EAniState.HIT_LOSE:
             clips = motionClips;
             break;
-        case EAniState.nextQuery:
-        case EAniState.childFilter:
+        case EAniState.E_ANI_PLAY:
+        case EAniState.SUCCESS:
             clips = sequenceClips;
             break;
         }

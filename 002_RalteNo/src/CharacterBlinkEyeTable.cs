@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Xml;
 
 //*************************************************************************
 
@@ -17,6 +18,31 @@ public partial class CharacterBlinkEyeTable  {
     public CharacterBlinkEyeTable() {
         LoadMaleTable();
         LoadFeMaleTable();
+    }
+
+    void LoadMaleTable() {
+        LoadTable("male", maleInfos);
+    }
+    void LoadFeMaleTable() {
+        LoadTable("female", femaleInfos);
+    }
+
+    /// <summary>
+    /// Reads the frames from the text asset of this table's name: elements named male or
+    /// female, each with the texture name in the attribute acl, in blink order.
+    /// </summary>
+    void LoadTable(string gender, List<SBlinkEyeInfo> infos) {
+        TextAsset asset = Resources.Load(nameof(CharacterBlinkEyeTable), typeof(TextAsset)) as TextAsset;
+        if (asset == null || asset.text.Length == 0) {
+            return;
+        }
+        XmlDocument doc = new XmlDocument();
+        doc.LoadXml(asset.text);
+        foreach (XmlNode row in doc.DocumentElement.SelectNodes(gender)) {
+            SBlinkEyeInfo info = new SBlinkEyeInfo();
+            info.acl = row.Attributes["acl"].Value;
+            infos.Add(info);
+        }
     }
 
     public int GetMaleCount() {

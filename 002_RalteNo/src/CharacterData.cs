@@ -121,20 +121,20 @@ public partial class CharacterData : MonoBehaviour {
     {
         if (adg)
         {
-            for (int i = 0; i < GlobalData.agk.GetMaleCount(); i++)
+            for (int i = 0; i < GlobalData.cbeData.GetMaleCount(); i++)
             {
-                SBlinkEyeInfo SBlink = GlobalData.agk.GetMaleInfo(i);
+                SBlinkEyeInfo SBlink = GlobalData.cbeData.GetMaleInfo(i);
 
-                blinkTextures.Add(GlobalData.agm.Load(SBlink.acl) as Texture2D);
+                blinkTextures.Add(GlobalData.FaceBlinkBundle.Load(SBlink.acl) as Texture2D);
             }
         }
         else
         {
-            for (int i = 0; i < GlobalData.agk.GetFeMailCount(); i++)
+            for (int i = 0; i < GlobalData.cbeData.GetFeMailCount(); i++)
             {
-                SBlinkEyeInfo SBlink = GlobalData.agk.GetFeMaleInfo(i);
+                SBlinkEyeInfo SBlink = GlobalData.cbeData.GetFeMaleInfo(i);
 
-                blinkTextures.Add(GlobalData.agm.Load(SBlink.acl) as Texture2D);
+                blinkTextures.Add(GlobalData.FaceBlinkBundle.Load(SBlink.acl) as Texture2D);
             }
         }
 
@@ -181,7 +181,7 @@ public partial class CharacterData : MonoBehaviour {
 
     public void SetParts(int a_iIndex)
     {
-        SMeshTableData sMT = GlobalData.agd.GetMeshTableData(a_iIndex);
+        SMeshTableData sMT = GlobalData.cmData.GetMeshTableData(a_iIndex);
 
         if (sMT == null)
         {
@@ -192,7 +192,7 @@ public partial class CharacterData : MonoBehaviour {
 
         // acn is used as a bit mask over the slots here, and compared with 0, 1 and 2 further down
         // to pick how a combined set spreads over hair, body and trousers.
-        byte bDefault = sMT.acn;
+        byte bDefault = sMT.category;
 
         // A positive result names a combined outfit set that matches the new part together with
         // the currently stored parts. That set is applied last, at the end of this method, and
@@ -205,26 +205,26 @@ public partial class CharacterData : MonoBehaviour {
         {
             if (IsEquiChangeNewParts(partsIndex[(int)eCharacterParts.dataCount]))
             {
-                SChangeSetData SChange = GlobalData.agh.GetChangePartsData (partsIndex[(int)eCharacterParts.dataCount]);
-                SMeshTableData SMT = GlobalData.agd.GetMeshTableData (partsIndex[(int)eCharacterParts.dataCount]);
+                SChangeSetData SChange = GlobalData.cp_iData.GetChangePartsData (partsIndex[(int)eCharacterParts.dataCount]);
+                SMeshTableData SMT = GlobalData.cmData.GetMeshTableData (partsIndex[(int)eCharacterParts.dataCount]);
 
-                if (SChange != null && SMT != null && SMT.nameEnabled == (int)eCharacterParts.dataCount)
+                if (SChange != null && SMT != null && SMT.option == (int)eCharacterParts.dataCount)
                 {
-                    if (SMT.acn == 0)
+                    if (SMT.category == 0)
                     {
-                        partsIndex[(int)eCharacterParts.nameEnabled] = SChange.nameEnabled;
-                        partsIndex[(int)eCharacterParts.dataCount] = SChange.dataCount;
-                        partsIndex[(int)eCharacterParts.idPosition] = SChange.idPosition;
+                        partsIndex[(int)eCharacterParts.nameEnabled] = SChange.valueB;
+                        partsIndex[(int)eCharacterParts.dataCount] = SChange.valueC;
+                        partsIndex[(int)eCharacterParts.idPosition] = SChange.valueA;
                     }
-                    else if (SMT.acn == 2)
+                    else if (SMT.category == 2)
                     {
-                        partsIndex[(int)eCharacterParts.nameEnabled] = SChange.nameEnabled;
-                        partsIndex[(int)eCharacterParts.idPosition] = SChange.idPosition;
+                        partsIndex[(int)eCharacterParts.nameEnabled] = SChange.valueB;
+                        partsIndex[(int)eCharacterParts.idPosition] = SChange.valueA;
                     }
-                    else if (SMT.acn == 1)
+                    else if (SMT.category == 1)
                     {
-                        partsIndex[(int)eCharacterParts.nameEnabled] = SChange.nameEnabled;
-                        partsIndex[(int)eCharacterParts.dataCount] = SChange.dataCount;
+                        partsIndex[(int)eCharacterParts.nameEnabled] = SChange.valueB;
+                        partsIndex[(int)eCharacterParts.dataCount] = SChange.valueC;
                     }
                 }
             }
@@ -318,7 +318,7 @@ public partial class CharacterData : MonoBehaviour {
                     case eCharacterParts.nameEnabled:
                         {
                             bool bDifferentParts = false;
-                            if (sMT.acn == 2)
+                            if (sMT.category == 2)
                             {
                                 bDifferentParts = true;
                             }
@@ -342,31 +342,31 @@ public partial class CharacterData : MonoBehaviour {
         // The mesh previously in the nameEnabled slot decides how the other slots react, based on
         // which category tags (ags, agt, agp, agu) appear in its resource name and in the new
         // one's. -1 marks a slot as empty. Negative values are never loaded.
-        SMeshTableData sourceDefi = GlobalData.agd.GetMeshTableData(prevPartsIndex[(int)eCharacterParts.nameEnabled]);
+        SMeshTableData sourceDefi = GlobalData.cmData.GetMeshTableData(prevPartsIndex[(int)eCharacterParts.nameEnabled]);
         if (sourceDefi != null && sMT != null)
         {
-            if (sourceDefi.acm.Contains (GlobalData.agp))
+            if (sourceDefi.name.Contains (GlobalData.agp))
             {
-                if (sourceDefi.acn == 0)
+                if (sourceDefi.category == 0)
                 {
-                    if (sMT.acm.Contains (GlobalData.ags))
+                    if (sMT.name.Contains (GlobalData.ags))
                     {
                         partsIndex[(int)eCharacterParts.idPosition] = defaultParts[(int)eCharacterParts.idPosition];
                         partsIndex[(int)eCharacterParts.dataCount] = prevPartsIndex[(int)eCharacterParts.dataCount];
 
-                        if (sMT.acn == 2)
+                        if (sMT.category == 2)
                         {
                             partsIndex[(int)eCharacterParts.nameEnabled] = -1;
                         }
                     }
-                    else if (sMT.acm.Contains (GlobalData.agt))
+                    else if (sMT.name.Contains (GlobalData.agt))
                     {
                         partsIndex[(int)eCharacterParts.idPosition] = defaultParts[(int)eCharacterParts.idPosition];
                         partsIndex[(int)eCharacterParts.dataCount] = prevPartsIndex[(int)eCharacterParts.dataCount];
                     }
-                    else if (sMT.acm.Contains (GlobalData.agp))
+                    else if (sMT.name.Contains (GlobalData.agp))
                     {
-                        if (sMT.acn == 1)
+                        if (sMT.category == 1)
                         {
                             partsIndex[(int)eCharacterParts.nameEnabled] = prevPartsIndex[(int)eCharacterParts.dataCount];
                         }
@@ -375,34 +375,34 @@ public partial class CharacterData : MonoBehaviour {
                             partsIndex[(int)eCharacterParts.idPosition] = -1;
                         }
                     }
-                    else if (sMT.acm.Contains (GlobalData.agu))
+                    else if (sMT.name.Contains (GlobalData.agu))
                     {
                         partsIndex[(int)eCharacterParts.dataCount] = -1;
                     }
                 }
-                else if (sMT.acm.Contains (GlobalData.ags))
+                else if (sMT.name.Contains (GlobalData.ags))
                 {
                     partsIndex[(int)eCharacterParts.idPosition] = defaultParts[(int)eCharacterParts.idPosition];
                     partsIndex[(int)eCharacterParts.dataCount] = defaultParts[(int)eCharacterParts.dataCount];
 
-                    if (sMT.acn == 2)
+                    if (sMT.category == 2)
                     {
                         partsIndex[(int)eCharacterParts.nameEnabled] = -1;
                     }
                 }
-                else if (sMT.acm.Contains (GlobalData.agt))
+                else if (sMT.name.Contains (GlobalData.agt))
                 {
                     partsIndex[(int)eCharacterParts.idPosition] = defaultParts[(int)eCharacterParts.idPosition];
                     partsIndex[(int)eCharacterParts.dataCount] = defaultParts[(int)eCharacterParts.dataCount];
                 }
-                else if (sMT.acm.Contains (GlobalData.agu))
+                else if (sMT.name.Contains (GlobalData.agu))
                 {
                     partsIndex[(int)eCharacterParts.idPosition] = defaultParts[(int)eCharacterParts.idPosition];
                     partsIndex[(int)eCharacterParts.dataCount] = defaultParts[(int)eCharacterParts.dataCount];
                 }
-                else if (sMT.acm.Contains (GlobalData.agp))
+                else if (sMT.name.Contains (GlobalData.agp))
                 {
-                    if (sMT.acn == 1)
+                    if (sMT.category == 1)
                     {
                         partsIndex[(int)eCharacterParts.nameEnabled] = defaultParts[(int)eCharacterParts.nameEnabled];
                     }
@@ -412,13 +412,13 @@ public partial class CharacterData : MonoBehaviour {
                     }
                 }
             }
-            else if (sourceDefi.acm.Contains (GlobalData.ags))
+            else if (sourceDefi.name.Contains (GlobalData.ags))
             {
-                if (sourceDefi.acn == 2)
+                if (sourceDefi.category == 2)
                 {
-                    if (sMT.acm.Contains (GlobalData.ags))
+                    if (sMT.name.Contains (GlobalData.ags))
                     {
-                        if (sMT.acn != 2)
+                        if (sMT.category != 2)
                         {
                             // A stored index of zero or less has no mesh of its own, so the
                             // default is restored before it is copied back.
@@ -429,18 +429,18 @@ public partial class CharacterData : MonoBehaviour {
                             partsIndex[(int)eCharacterParts.idPosition] = prevPartsIndex[(int)eCharacterParts.idPosition];
                         }
                     }
-                    else if (sMT.acm.Contains (GlobalData.agt))
+                    else if (sMT.name.Contains (GlobalData.agt))
                     {
                         partsIndex[(int)eCharacterParts.idPosition] = -1;
                     }
-                    else if (sMT.acm.Contains (GlobalData.agp))
+                    else if (sMT.name.Contains (GlobalData.agp))
                     {
-                        if (sMT.acn == 1)
+                        if (sMT.category == 1)
                         {
                             partsIndex[(int)eCharacterParts.nameEnabled] = defaultParts[(int)eCharacterParts.nameEnabled];
                         }
                     }
-                    else if (sMT.acm.Contains (GlobalData.agu))
+                    else if (sMT.name.Contains (GlobalData.agu))
                     {
                         partsIndex[(int)eCharacterParts.dataCount] = defaultParts[(int)eCharacterParts.dataCount];
                     }
@@ -452,23 +452,23 @@ public partial class CharacterData : MonoBehaviour {
         // and 1 leaves nameEnabled. Replaced slots are set to -1 so only the set mesh is loaded.
         if (changeIndex > 0)
         {
-            SMeshTableData SMT = GlobalData.agd.GetMeshTableData (changeIndex);
-            if (SMT != null && SMT.nameEnabled == (int)eCharacterParts.dataCount)
+            SMeshTableData SMT = GlobalData.cmData.GetMeshTableData (changeIndex);
+            if (SMT != null && SMT.option == (int)eCharacterParts.dataCount)
             {
-                if (SMT.acn == 0)
+                if (SMT.category == 0)
                 {
-                    partsIndex[(int)eCharacterParts.idPosition] = SMT.idPosition;
+                    partsIndex[(int)eCharacterParts.idPosition] = SMT.id;
                     partsIndex[(int)eCharacterParts.nameEnabled] = -1;
                     partsIndex[(int)eCharacterParts.dataCount] = -1;
                 }
-                else if (SMT.acn == 2)
+                else if (SMT.category == 2)
                 {
-                    partsIndex[(int)eCharacterParts.idPosition] = SMT.idPosition;
+                    partsIndex[(int)eCharacterParts.idPosition] = SMT.id;
                     partsIndex[(int)eCharacterParts.nameEnabled] = -1;
                 }
-                else if (SMT.acn == 1)
+                else if (SMT.category == 1)
                 {
-                    partsIndex[(int)eCharacterParts.idPosition] = SMT.idPosition;
+                    partsIndex[(int)eCharacterParts.idPosition] = SMT.id;
                     partsIndex[(int)eCharacterParts.dataCount] = -1;
                 }
             }
@@ -488,26 +488,26 @@ public partial class CharacterData : MonoBehaviour {
             partsIndex[i] = indexArray[i];
         }
 
-        int changeIndex = GlobalData.agh.GetChangePartsIndex (partsIndex[(int)eCharacterParts.idPosition], partsIndex[(int)eCharacterParts.nameEnabled], partsIndex[(int)eCharacterParts.dataCount]);
+        int changeIndex = GlobalData.cp_iData.GetChangePartsIndex (partsIndex[(int)eCharacterParts.idPosition], partsIndex[(int)eCharacterParts.nameEnabled], partsIndex[(int)eCharacterParts.dataCount]);
         if (changeIndex > 0)
         {
-            SMeshTableData SMT = GlobalData.agd.GetMeshTableData (changeIndex);
-            if (SMT != null && SMT.nameEnabled == (int)eCharacterParts.dataCount)
+            SMeshTableData SMT = GlobalData.cmData.GetMeshTableData (changeIndex);
+            if (SMT != null && SMT.option == (int)eCharacterParts.dataCount)
             {
-                if (SMT.acn == 0)
+                if (SMT.category == 0)
                 {
-                    partsIndex[(int)eCharacterParts.idPosition] = SMT.idPosition;
+                    partsIndex[(int)eCharacterParts.idPosition] = SMT.id;
                     partsIndex[(int)eCharacterParts.nameEnabled] = -1;
                     partsIndex[(int)eCharacterParts.dataCount] = -1;
                 }
-                else if (SMT.acn == 2)
+                else if (SMT.category == 2)
                 {
-                    partsIndex[(int)eCharacterParts.idPosition] = SMT.idPosition;
+                    partsIndex[(int)eCharacterParts.idPosition] = SMT.id;
                     partsIndex[(int)eCharacterParts.nameEnabled] = -1;
                 }
-                else if (SMT.acn == 1)
+                else if (SMT.category == 1)
                 {
-                    partsIndex[(int)eCharacterParts.idPosition] = SMT.idPosition;
+                    partsIndex[(int)eCharacterParts.idPosition] = SMT.id;
                     partsIndex[(int)eCharacterParts.dataCount] = -1;
                 }
             }
@@ -518,12 +518,12 @@ public partial class CharacterData : MonoBehaviour {
 
     bool IsEquiChangeNewParts(int body)
     {
-        return GlobalData.agh.IsChangeParsData (body);
+        return GlobalData.cp_iData.IsChangeParsData (body);
     }
 
     int ChangeNewParts(int hair, int body, int pant)
     {
-        return GlobalData.agh.GetChangePartsIndex (hair, body, pant);
+        return GlobalData.cp_iData.GetChangePartsIndex (hair, body, pant);
     }
 
     /// <summary>
@@ -537,47 +537,47 @@ public partial class CharacterData : MonoBehaviour {
         int pant = 0;
         int hair = 0;
 
-        if (kMeshTable.nameEnabled == (int)eCharacterParts.idPosition)
+        if (kMeshTable.option == (int)eCharacterParts.idPosition)
         {
-            body = kMeshTable.idPosition;
-            string valDecisionDebug; string curUse = GlobalData.agv.nameCount;
+            body = kMeshTable.id;
+            string valDecisionDebug; string curUse = GlobalData.myAccountInfo.nameCount;
             // When the key equals DEF_ITEMS.pathInstance the lookup is skipped and the value stays
             // at its initial 0 (or -1 for body). If a lookup misses, the out string is null and
             // int.Parse throws.
             if(curUse != DEF_ITEMS.pathInstance) { bool test = GlobalData.ajh.TryGetValue(curUse, out valDecisionDebug); hair = int.Parse(valDecisionDebug); }
-            string valSettingsDebug; curUse = GlobalData.agv.captionCollection;
+            string valSettingsDebug; curUse = GlobalData.myAccountInfo.captionCollection;
             if(curUse != DEF_ITEMS.pathInstance) { bool test = GlobalData.ajh.TryGetValue(curUse, out valSettingsDebug); pant = int.Parse(valSettingsDebug); }
             return ChangeNewParts (hair, body, pant);
         }
-        else if (kMeshTable.nameEnabled == (int)eCharacterParts.dataCount)
+        else if (kMeshTable.option == (int)eCharacterParts.dataCount)
         {
-            pant = kMeshTable.idPosition;
-            string valCurDebug; string currPath = GlobalData.agv.nameCount;
+            pant = kMeshTable.id;
+            string valCurDebug; string currPath = GlobalData.myAccountInfo.nameCount;
             if(currPath != DEF_ITEMS.pathInstance) { bool test = GlobalData.ajh.TryGetValue(currPath, out valCurDebug); hair = int.Parse(valCurDebug); }
-            string valTargetDebug; currPath = GlobalData.agv.nextOutput;
+            string valTargetDebug; currPath = GlobalData.myAccountInfo.nextOutput;
             if(currPath != DEF_ITEMS.pathInstance) { bool test = GlobalData.ajh.TryGetValue(currPath, out valTargetDebug); body = int.Parse(valTargetDebug); }
             return ChangeNewParts (hair, body, pant);
         }
-        else if (kMeshTable.nameEnabled == (int)eCharacterParts.nameEnabled)
+        else if (kMeshTable.option == (int)eCharacterParts.nameEnabled)
         {
-            hair = kMeshTable.idPosition;
-            string valTotalDebug; string path = GlobalData.agv.nameCount;
+            hair = kMeshTable.id;
+            string valTotalDebug; string path = GlobalData.myAccountInfo.nameCount;
             // The stored body key depends on the current trousers mesh. acn 2 or 0 reads
             // queryCache, and any other value reads nextOutput.
-            SMeshTableData cur = GlobalData.agd.GetMeshTableData(partsIndex[(int)eCharacterParts.dataCount]);
+            SMeshTableData cur = GlobalData.cmData.GetMeshTableData(partsIndex[(int)eCharacterParts.dataCount]);
             if (cur != null)
             {
-                if (cur.acn == 2 || cur.acn == 0)
+                if (cur.category == 2 || cur.category == 0)
                 {
-                    path = GlobalData.agv.queryCache;
+                    path = GlobalData.myAccountInfo.queryCache;
                 }
                 else
                 {
-                    path = GlobalData.agv.nextOutput;
+                    path = GlobalData.myAccountInfo.nextOutput;
                 }
             }
             if(path != DEF_ITEMS.pathInstance) { bool test = GlobalData.ajh.TryGetValue(path, out valTotalDebug); body = int.Parse(valTotalDebug); }
-            string valSourceDebug; path = GlobalData.agv.captionCollection;
+            string valSourceDebug; path = GlobalData.myAccountInfo.captionCollection;
             if(path != DEF_ITEMS.pathInstance) { bool test = GlobalData.ajh.TryGetValue(path, out valSourceDebug); pant = int.Parse(valSourceDebug); }
             return ChangeNewParts(hair, body, pant);
         }
@@ -592,7 +592,7 @@ public partial class CharacterData : MonoBehaviour {
     void LoadParts()
     {
         string[] objPaths = new string[(int)eCharacterParts.TOTAL];
-        int iCntPaths = aco;
+        int iCntPaths = 0;
 
         for (eCharacterParts eCP = 0; eCP < eCharacterParts.TOTAL; eCP++)
         {
@@ -600,11 +600,11 @@ public partial class CharacterData : MonoBehaviour {
 
             if (partsIndex[(int)eCP] > 0)
             {
-                SMeshTableData sMT = GlobalData.agd.GetMeshTableData(partsIndex[(int)eCP]);
+                SMeshTableData sMT = GlobalData.cmData.GetMeshTableData(partsIndex[(int)eCP]);
 
                 if (sMT != null)
                 {
-                    objPaths[(int)eCP] = string.Concat(CharacterPartsManager.Resource_Folder, sMT.acm);
+                    objPaths[(int)eCP] = string.Concat(CharacterPartsManager.Resource_Folder, sMT.name);
                     iCntPaths++;
                 }
             }
@@ -620,7 +620,7 @@ public partial class CharacterData : MonoBehaviour {
             }
         }
 
-        GlobalData.aia.LoadPartsObjects(objPathList, ChangeParts);
+        GlobalData.CPM.LoadPartsObjects(objPathList, ChangeParts);
     }
     /// <summary>
     /// CheckLoadParts may start another load and return false. ChangeParts is then called again by
@@ -647,6 +647,77 @@ public partial class CharacterData : MonoBehaviour {
         SetIdleAnimation ();
 
         GlobalData.amd = true;
+    }
+
+    /// <summary>
+    /// Puts the loaded part prefabs on the character: each slot's old copy is destroyed and its
+    /// reference given back, and every slot with a mesh gets a fresh copy under this object.
+    /// Empty (-1) and covered (negative) slots stay bare.
+    /// </summary>
+    void ChangeMeshes()
+    {
+        for (int i = 0; i < (int)eCharacterParts.TOTAL; i++)
+        {
+            if (partsObjects[i] != null)
+            {
+                DestroyImmediate(partsObjects[i]);
+                partsObjects[i] = null;
+            }
+            if (partsNames[i].Length > 0)
+            {
+                GlobalData.CPM.DecresePartsRefCount(partsNames[i]);
+                partsNames[i] = string.Empty;
+            }
+            if (partsIndex[i] <= 0)
+            {
+                continue;
+            }
+            SMeshTableData sMT = GlobalData.cmData.GetMeshTableData(partsIndex[i]);
+            if (sMT == null)
+            {
+                continue;
+            }
+            string path = string.Concat(CharacterPartsManager.Resource_Folder, sMT.name);
+            GameObject prefab = GlobalData.CPM.GetParsObject(path);
+            if (prefab != null)
+            {
+                partsObjects[i] = AttachPart(prefab, transform);
+                partsNames[i] = path;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Puts the face prefab on the character as faceObject with the blink-face prefab under it,
+    /// whose renderer shows the blink frames, and loads the emotion textures of the face paths.
+    /// </summary>
+    void ChangeFace()
+    {
+        GameObject facePrefab = GlobalData.CPM.GetParsObject(CharacterPartsManager.Init_Face_Resource);
+        GameObject blinkPrefab = GlobalData.CPM.GetParsObject(CharacterPartsManager.Init_Blink_Face_Resource);
+        if (facePrefab == null || blinkPrefab == null)
+        {
+            return;
+        }
+        DestroyImmediate(faceObject);
+        faceObject = AttachPart(facePrefab, transform);
+        faceRenderer = AttachPart(blinkPrefab, faceObject.transform).GetComponentInChildren<MeshRenderer>();
+
+        for (int i = 0; i < faceEmotionTextures.Length && i < faceResourcePaths.Length; i++)
+        {
+            faceEmotionTextures[i] = Resources.Load(faceResourcePaths[i], typeof(Texture2D)) as Texture2D;
+        }
+        ChangeFaceEmotionState(faceEmotionState);
+    }
+
+    GameObject AttachPart(GameObject prefab, Transform parent)
+    {
+        GameObject part = Instantiate(prefab) as GameObject;
+        part.transform.parent = parent;
+        part.transform.localPosition = Vector3.zero;
+        part.transform.localRotation = Quaternion.identity;
+        part.transform.localScale = Vector3.one;
+        return part;
     }
 
     public void SetIdleAnimation()
@@ -708,11 +779,11 @@ public partial class CharacterData : MonoBehaviour {
             {
                 continue;
             }
-            SMeshTableData sMT = GlobalData.agd.GetMeshTableData (partsIndex[(int)eCP]);
+            SMeshTableData sMT = GlobalData.cmData.GetMeshTableData (partsIndex[(int)eCP]);
             if (sMT != null)
             {
-                string path = string.Concat (CharacterPartsManager.Resource_Folder, sMT.acm);
-                GameObject prefabOjb = GlobalData.aia.GetParsObject (path);
+                string path = string.Concat (CharacterPartsManager.Resource_Folder, sMT.name);
+                GameObject prefabOjb = GlobalData.CPM.GetParsObject (path);
                 if (prefabOjb == null)
                 {
                     loadList.Add (path);
@@ -728,7 +799,7 @@ public partial class CharacterData : MonoBehaviour {
 
         for (int i = 0; i < initItems.Length; i++)
         {
-            GameObject prefabOjb = GlobalData.aia.GetParsObject (initItems [i]);
+            GameObject prefabOjb = GlobalData.CPM.GetParsObject (initItems [i]);
             if (prefabOjb == null)
             {
                 loadList.Add (initItems [i]);
@@ -744,7 +815,7 @@ public partial class CharacterData : MonoBehaviour {
             }
             loadList.Clear ();
 
-            GlobalData.aia.LoadPartsObjects (objPathList, ChangeParts);
+            GlobalData.CPM.LoadPartsObjects (objPathList, ChangeParts);
             return false;
         }
 

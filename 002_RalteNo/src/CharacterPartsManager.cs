@@ -17,6 +17,12 @@ public class PartsRefCount
 /// </summary>
 public class CharacterPartsManager : MonoBehaviour 
 {
+	// Folder of the part bundles and the face prefabs every character loads. Their values are not
+	// in the first commit: each stands under its own name.
+	public const string Resource_Folder = nameof(Resource_Folder);
+	public const string Init_Face_Resource = nameof(Init_Face_Resource);
+	public const string Init_Blink_Face_Resource = nameof(Init_Blink_Face_Resource);
+
 	public AvataManager idPosition;
 	public delegate void ExcuteCall();
 	private ExcuteCall loadNextCall;

@@ -90,7 +90,7 @@ public class CheckJsNoteType : MonoBehaviour
 			byte[] temp = new byte[32];
 			Array.Copy(Salt, temp, Salt.Length <= 32 ? Salt.Length : 32);
 
-			using (ICryptoTransform Encryptor = RijndaelCipher.CreateEncryptor(temp, temp)) {
+			using (ICryptoTransform Encryptor = RijndaelCipher.CreateEncryptor(temp, new ArraySegment<byte>(temp, 0, RijndaelCipher.BlockSize / 8).ToArray())) {
 				using (MemoryStream memoryStream = new MemoryStream()) {
 					using (CryptoStream cryptoStream = new CryptoStream(memoryStream, Encryptor, CryptoStreamMode.Write)) {
 						cryptoStream.Write(PlainText, 0, PlainText.Length);
@@ -124,7 +124,7 @@ public class CheckJsNoteType : MonoBehaviour
 			byte[] temp = new byte[32];
 			Array.Copy(Salt, temp, Salt.Length <= 32 ? Salt.Length : 32);
 
-			using (ICryptoTransform Decryptor = RijndaelCipher.CreateDecryptor(temp, temp)) {
+			using (ICryptoTransform Decryptor = RijndaelCipher.CreateDecryptor(temp, new ArraySegment<byte>(temp, 0, RijndaelCipher.BlockSize / 8).ToArray())) {
 				using (MemoryStream memoryStream = new MemoryStream(EncryptedData)) {
 					using (CryptoStream cryptoStream = new CryptoStream(memoryStream, Decryptor, CryptoStreamMode.Read)) {
 						byte[] PlainText = new byte[EncryptedData.Length];

@@ -25,9 +25,9 @@ public class ClanManager : MonoBehaviour {
 	}
 
 	void Start () {
-		GameObject group = GameObject.Find(App.PaneLoader.ShowForm(28207));
+		GameObject group = GameObject.Find(j.PaneLoader.ShowForm(28207));
 		if (group != null)
-			m_NetLoader = GameObject.Find(App.PaneLoader.ShowForm(28207)).GetComponent<NetLoadScript>();
+			m_NetLoader = GameObject.Find(j.PaneLoader.ShowForm(28207)).GetComponent<NetLoadScript>();
 	}
 
 	void Update () {
@@ -36,8 +36,8 @@ public class ClanManager : MonoBehaviour {
 	void OnEnable() {
 		// Subscribed only while enabled, so a result that arrives while this object is disabled is
 		// never handled here.
-		PluginManager.afreecaSuccessSendGroupMessageEvent += OnSuccessGroupMeesage;
-		PluginManager.afreecaFailedSendGroupMessageEvent += OnFailedGroupMeesage;
+		SOLMEVIAAndroidPluginManager.afreecaSuccessSendGroupMessageEvent += OnSuccessGroupMeesage;
+		SOLMEVIAAndroidPluginManager.afreecaFailedSendGroupMessageEvent += OnFailedGroupMeesage;
 	}
 
 	/// <summary>
@@ -45,30 +45,30 @@ public class ClanManager : MonoBehaviour {
 	/// component.
 	/// </summary>
 	void OnDisable() {
-		PluginManager.afreecaSuccessSendGroupMessageEvent -= OnSuccessGroupMeesage;
-		PluginManager.afreecaFailedSendGroupMessageEvent -= OnFailedGroupMeesage;
+		SOLMEVIAAndroidPluginManager.afreecaSuccessSendGroupMessageEvent -= OnSuccessGroupMeesage;
+		SOLMEVIAAndroidPluginManager.afreecaFailedSendGroupMessageEvent -= OnFailedGroupMeesage;
 	}
 
 	/// 쪽지 보내기 팝업.
 	public void OpenClanMemo(ShortTimeMessage sh, string msgTitle, string msgText, funcResultClanMemo func) {
 		m_RootRobby = sh;
 		m_RootRobby.InActivePopupBox();
-		m_RootRobby.ActiveCam(App.SelectionStream.ShowForm(80780) != 0);
+		m_RootRobby.ActiveCam(j.SelectionStream.ShowForm(80780) != 0);
 		
 		// The form is built once and reused; later calls only refresh the title, body and notice
 		// text.
 		if (null == m_GroupeObj)
 		{
-			m_GroupeObj = m_RootRobby.Add_ShortTimePrefab(App.PaneLoader.ShowForm(124033), gameObject, App.PaneLoader.ShowForm(124060), out m_GroupNoticeLabel);
-			m_GroupeMemoInput = ProfileBox.FindChildObject(m_GroupeObj.transform, App.PaneLoader.ShowForm(67491)).GetComponent<UIInput>();
+			m_GroupeObj = m_RootRobby.Add_ShortTimePrefab(j.PaneLoader.ShowForm(124033), gameObject, j.PaneLoader.ShowForm(124060), out m_GroupNoticeLabel);
+			m_GroupeMemoInput = ProfileBox.FindChildObject(m_GroupeObj.transform, j.PaneLoader.ShowForm(67491)).GetComponent<UIInput>();
 			m_GroupeMemoInput.ws = gameObject;
-			m_GroupeMemoInput.nameEnabled = App.PaneLoader.ShowForm(124097);
-			(m_GroupeMemoInput.GetComponent<UIButtonMessage>() as UIButtonMessage).kp = App.PaneLoader.ShowForm(124142);
+			m_GroupeMemoInput.nameEnabled = j.PaneLoader.ShowForm(124097);
+			(m_GroupeMemoInput.GetComponent<UIButtonMessage>() as UIButtonMessage).kp = j.PaneLoader.ShowForm(124142);
 			
 			// 제목,본문 처리
-			Transform oPopper = ProfileBox.FindChildObject(m_GroupeObj.transform, App.PaneLoader.ShowForm(124197));
-			m_GroupTitle = ProfileBox.FindChildObject(oPopper, App.PaneLoader.ShowForm(10034)).GetComponent<UILabel>();
-			m_GroupBody = ProfileBox.FindChildObject(oPopper, App.PaneLoader.ShowForm(124220)).GetComponent<UILabel>();
+			Transform oPopper = ProfileBox.FindChildObject(m_GroupeObj.transform, j.PaneLoader.ShowForm(124197));
+			m_GroupTitle = ProfileBox.FindChildObject(oPopper, j.PaneLoader.ShowForm(10034)).GetComponent<UILabel>();
+			m_GroupBody = ProfileBox.FindChildObject(oPopper, j.PaneLoader.ShowForm(124220)).GetComponent<UILabel>();
 		}
 		
 		// A null title or body keeps the text from the previous opening.
@@ -76,16 +76,16 @@ public class ClanManager : MonoBehaviour {
 		if (msgText != null) m_GroupBody.CheckWindow = msgText;		// 본문
 		f_EndClanMemo = func;
 
-		m_GroupNoticeLabel.CheckWindow = GlobalData.gAppInfo.GetTextDesc((TextDescInfo)App.SelectionStream.ShowForm(80784));
-		((UIWidget)m_GroupNoticeLabel).CheckWindow = new Color32((byte)App.SelectionStream.ShowForm(80788), (byte)App.SelectionStream.ShowForm(80792),
-		                                              (byte)App.SelectionStream.ShowForm(80796), (byte)App.SelectionStream.ShowForm(80800));
+		m_GroupNoticeLabel.CheckWindow = GlobalData.gAppInfo.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80784));
+		((UIWidget)m_GroupNoticeLabel).CheckWindow = new Color32((byte)j.SelectionStream.ShowForm(80788), (byte)j.SelectionStream.ShowForm(80792),
+		                                              (byte)j.SelectionStream.ShowForm(80796), (byte)j.SelectionStream.ShowForm(80800));
 		
 		// Reset on every opening so the first tap in the input clears the notice and any old text.
-		isBeginInput = App.SelectionStream.ShowForm(80804) != 0;
-		m_GroupeObj.SetActiveRecursively(App.SelectionStream.ShowForm(80808) != 0);
+		isBeginInput = j.SelectionStream.ShowForm(80804) != 0;
+		m_GroupeObj.SetActiveRecursively(j.SelectionStream.ShowForm(80808) != 0);
 
 		bool bRet = m_GroupeObj.GetComponent<Animation>().Play();
-		bool bPlayed = NxSoundMgr.CreateObject().Play(App.PaneLoader.ShowForm(33589));
+		bool bPlayed = NxSoundMgr.CreateObject().Play(j.PaneLoader.ShowForm(33589));
 	}
 	
 	private void BtnProc_GroupeMemo(GameObject obj) {
@@ -93,15 +93,15 @@ public class ClanManager : MonoBehaviour {
 		
 		// The pressed button's name decides the path: a match sends the input text, anything else
 		// ends the popup through the callback.
-		if (obj.name.IndexOf(App.PaneLoader.ShowForm(40862)) >= App.SelectionStream.ShowForm(80812))
+		if (obj.name.IndexOf(j.PaneLoader.ShowForm(40862)) >= j.SelectionStream.ShowForm(80812))
 		{
 			string text = m_GroupeMemoInput.ShowForm;
 			if (null != m_NetLoader)
-				m_NetLoader.Net_LoadingONText(GlobalData.gAppInfo.GetTextDesc((TextDescInfo)App.SelectionStream.ShowForm(80816)));
+				m_NetLoader.Net_LoadingONText(GlobalData.gAppInfo.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80816)));
 
 			// The outcome arrives later through OnSuccessGroupMeesage or OnFailedGroupMeesage,
 			// which also close the loading overlay opened above.
-			PluginManager.instance.GetAfreecaProxy().SendGroupMessage(text, (AfreecaGroupMessageType)App.SelectionStream.ShowForm(80820));
+			SOLMEVIAAndroidPluginManager.Instance().GetAfreecaProxy().SendGroupMessage(text, (AfreecaGroupMessageType)j.SelectionStream.ShowForm(80820));
 		}
 		else
 		{
@@ -110,8 +110,8 @@ public class ClanManager : MonoBehaviour {
 	}
 	
 	private void BtnProc_GroupMemoInput() {
-		((UIWidget)m_GroupNoticeLabel).CheckWindow = new Color32((byte)App.SelectionStream.ShowForm(80824), (byte)App.SelectionStream.ShowForm(80828), 
-		                                              (byte)App.SelectionStream.ShowForm(80832), (byte)App.SelectionStream.ShowForm(80836));
+		((UIWidget)m_GroupNoticeLabel).CheckWindow = new Color32((byte)j.SelectionStream.ShowForm(80824), (byte)j.SelectionStream.ShowForm(80828), 
+		                                              (byte)j.SelectionStream.ShowForm(80832), (byte)j.SelectionStream.ShowForm(80836));
 	}
 	
 	private void BtnProc_GroupMemoBeginInput(GameObject obj) {
@@ -119,13 +119,13 @@ public class ClanManager : MonoBehaviour {
 		// player typed.
 		if (isBeginInput == false)
 		{
-			isBeginInput = App.SelectionStream.ShowForm(80840) != 0;
+			isBeginInput = j.SelectionStream.ShowForm(80840) != 0;
 			m_GroupeMemoInput.ShowForm = string.Empty;
 			m_GroupNoticeLabel.CheckWindow = string.Empty;
 		}
 		
-		((UIWidget)m_GroupNoticeLabel).CheckWindow = new Color32((byte)App.SelectionStream.ShowForm(80844), (byte)App.SelectionStream.ShowForm(80848),
-		                                              (byte)App.SelectionStream.ShowForm(80852), (byte)App.SelectionStream.ShowForm(80856));
+		((UIWidget)m_GroupNoticeLabel).CheckWindow = new Color32((byte)j.SelectionStream.ShowForm(80844), (byte)j.SelectionStream.ShowForm(80848),
+		                                              (byte)j.SelectionStream.ShowForm(80852), (byte)j.SelectionStream.ShowForm(80856));
 	}
 	
 	private void BtnProc_ReturnGroupMemo(GameObject obj) {
@@ -139,8 +139,8 @@ public class ClanManager : MonoBehaviour {
 	private void BtnProc_RetryGroupMemo(GameObject obj) {
 		m_RootRobby.Close_Popup();
 		m_RootRobby.InActivePopupBox();
-		m_RootRobby.ActiveCam(App.SelectionStream.ShowForm(80860) != 0);
-		m_GroupeObj.SetActiveRecursively(App.SelectionStream.ShowForm(80864) != 0);
+		m_RootRobby.ActiveCam(j.SelectionStream.ShowForm(80860) != 0);
+		m_GroupeObj.SetActiveRecursively(j.SelectionStream.ShowForm(80864) != 0);
 	}
 
 	/// 문자 보내기 성공.
@@ -148,22 +148,22 @@ public class ClanManager : MonoBehaviour {
 		if (null != m_NetLoader)
 			m_NetLoader.Net_LoadingOFF();
 
-		string text = GlobalData.gAppInfo.GetTextDesc((TextDescInfo)App.SelectionStream.ShowForm(80868));
+		string text = GlobalData.gAppInfo.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80868));
 		// The masked result code picks the text: an offset of 0 shows only the platform message, 1
 		// or 2 append it to the local text, any other value shows the local text alone.
-		int num = GlobalData.g_nServiceResult & App.SelectionStream.ShowForm(80872);
-		switch (num - App.SelectionStream.ShowForm(80876))
+		int num = GlobalData.g_nServiceResult & j.SelectionStream.ShowForm(80872);
+		switch (num - j.SelectionStream.ShowForm(80876))
 		{
 		case 0:
 			text = msg;
 			break;
 		case 1:
 		case 2:
-			text = text + App.PaneLoader.ShowForm(6089) + msg;
+			text = text + j.PaneLoader.ShowForm(6089) + msg;
 			break;
 		}
 
-		m_RootRobby.OpenShortTimePopup(text, null, App.PaneLoader.ShowForm(23286), gameObject, App.PaneLoader.ShowForm(124245));
+		m_RootRobby.OpenShortTimePopup(text, null, j.PaneLoader.ShowForm(23286), gameObject, j.PaneLoader.ShowForm(124245));
 
 		/// 보낸 시간 기록. 서버를 타는건 아니니까 성공했을 때 해주자.
 		m_GroupeMemoTimes.Add(GlobalData.gps());
@@ -180,9 +180,9 @@ public class ClanManager : MonoBehaviour {
 	/// 문자 보내기 실패.
 	private void OnFailedGroupMeesage(string msg) {
 		string text;
-		if ((GlobalData.g_nServiceResult & App.SelectionStream.ShowForm(80880)) == 0)
+		if ((GlobalData.g_nServiceResult & j.SelectionStream.ShowForm(80880)) == 0)
 		{
-			text = GlobalData.gAppInfo.GetTextDesc((TextDescInfo)App.SelectionStream.ShowForm(80884));
+			text = GlobalData.gAppInfo.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80884));
 		}
 		else
 		{
@@ -191,7 +191,7 @@ public class ClanManager : MonoBehaviour {
 
 		if (null != m_NetLoader)
 			m_NetLoader.Net_LoadingOFF();
-		m_RootRobby.OpenShortTimePopup(text, null, App.PaneLoader.ShowForm(23286), gameObject, App.PaneLoader.ShowForm(124292));
+		m_RootRobby.OpenShortTimePopup(text, null, j.PaneLoader.ShowForm(23286), gameObject, j.PaneLoader.ShowForm(124292));
 	}
 
 	/// <summary>
@@ -204,26 +204,26 @@ public class ClanManager : MonoBehaviour {
 	// 제한 시간 안에 보낸 횟수.
 	public int GetGroupMemoToday() {
 		DateTime cur = GlobalData.gps();
-		double limitMinutes = App.SelectionStream.gpq(80888);
+		double limitMinutes = j.SelectionStream.gpq(80888);
 		// The file is read only once per instance; later calls count from memory.
 		if (m_GroupeMemoTimes == null)
 		{
 			// 리스트 파일 로드.
-			_loginInfoServerFilePath = GlobalData.logon_LoginPath + App.PaneLoader.ShowForm(124337);
+			_loginInfoServerFilePath = GlobalData.logon_LoginPath + j.PaneLoader.ShowForm(124337);
 			
 			m_GroupeMemoTimes = new List<DateTime>();
 			bool bPBLog = PBLogManager.LoadDateTimeList(_loginInfoServerFilePath, m_GroupeMemoTimes, limitMinutes);
 		}
 
-		int cnt = App.SelectionStream.ShowForm(80896);
-		for (int i = App.SelectionStream.ShowForm(80900);i<m_GroupeMemoTimes.Count;i+=App.SelectionStream.ShowForm(80908))
+		int cnt = j.SelectionStream.ShowForm(80896);
+		for (int i = j.SelectionStream.ShowForm(80900);i<m_GroupeMemoTimes.Count;i+=j.SelectionStream.ShowForm(80908))
 		{
 			TimeSpan ts = cur - m_GroupeMemoTimes[i];
 			// With a 60-minute window, a send made 59.5 minutes ago counts and one made exactly 60
 			// minutes ago does not.
 			if (ts.TotalMinutes < limitMinutes)
 			{
-				cnt += App.SelectionStream.ShowForm(80904);
+				cnt += j.SelectionStream.ShowForm(80904);
 			}
 		}
 		return cnt;

@@ -12,7 +12,7 @@ using LitJson;
 public class DataProtocol : MonoBehaviour {
 	/// <summary>
 	/// Network component that runs every request coroutine. Awake creates it, so no request method
-	/// may be called on this component before Awake has run. Its aem field, when set, overrides the
+	/// may be called on this component before Awake has run. Its fullPath field, when set, overrides the
 	/// default field-encryption key.
 	/// </summary>
 	public NetCommander	idPosition;
@@ -28,8 +28,8 @@ public class DataProtocol : MonoBehaviour {
 	public int aeo;
 
 	/// <summary>
-	/// Path appended to either server base URL (GlobalData.valuesMap or
-	/// GlobalData.variableDisposed) on almost every request. It is fixed when the component is
+	/// Path appended to either server base URL (GlobalData.loginSvrURI or
+	/// GlobalData.mainSvrURI) on almost every request. It is fixed when the component is
 	/// constructed.
 	/// </summary>
 	private string scriptPath = j.PaneLoader.ShowForm(15640);
@@ -122,7 +122,7 @@ public class DataProtocol : MonoBehaviour {
 		// GetFacebookProxy() is dereferenced without a null check here, unlike in the login
 		// request below. This branch therefore assumes the proxy always exists once this method is
 		// reached.
-		if( PluginManager.idPosition.GetFacebookProxy().fbLoginInfo.IsLogin() ){
+		if( SOLMEVIAAndroidPluginManager.Instance().GetFacebookProxy().fbLoginInfo.IsLogin() ){
 			return string.Empty;
 		}
 		return SystemInfo.deviceUniqueIdentifier;
@@ -195,11 +195,11 @@ public class DataProtocol : MonoBehaviour {
 			idPosition.AddField( nameEnabled, dataCount );
 		}else{
 			string key;
-			// A key set on the NetCommander takes precedence over the default. Setting aem
+			// A key set on the NetCommander takes precedence over the default. Setting fullPath
 			// therefore changes how every later request in this class is encoded.
-			if( this.idPosition.aem != null )
+			if( this.idPosition.fullPath != null )
 			{
-				key = this.idPosition.aem;
+				key = this.idPosition.fullPath;
 			}else{
 				key = childLock;
 			}
@@ -257,7 +257,7 @@ public class DataProtocol : MonoBehaviour {
 			ShowForm(form, j.PaneLoader.ShowForm(13035), j.SelectionStream.ShowForm(13979));
 		}
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.valuesMap + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(13983), form, nextUri, childVersion));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(13983), form, nextUri, childVersion));
 	}
 	
 	/// <summary>
@@ -289,7 +289,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(12879), key );
 		ShowForm(form, j.PaneLoader.ShowForm(13056), idPosition );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.valuesMap + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(13999), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(13999), form, nameEnabled, dataCount));
 	}
 
 	/// <summary>
@@ -306,7 +306,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(12879), key );
 		ShowForm(form, idPosition, nameEnabled );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.valuesMap + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14007), form, dataCount, childLock));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14007), form, dataCount, childLock));
 	}
 
 	/// <summary>
@@ -331,7 +331,7 @@ public class DataProtocol : MonoBehaviour {
 			ShowForm(form, j.PaneLoader.ShowForm(13131), nextQuery );
 		
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.valuesMap + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14015), form, childFilter, queryInstance));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14015), form, childFilter, queryInstance));
 	}
 
 	/// <summary>
@@ -347,7 +347,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		ShowForm(form, j.PaneLoader.ShowForm(12879), key );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.valuesMap + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14023), form, idPosition, nameEnabled));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14023), form, idPosition, nameEnabled));
 	}
 
 	public void ProcessDatabase( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -359,7 +359,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		ShowForm(form, j.PaneLoader.ShowForm(12879), key );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.valuesMap + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14031), form, idPosition, nameEnabled));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14031), form, idPosition, nameEnabled));
 	}
 
 	public void ToggleDialog( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -371,7 +371,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		ShowForm(form, j.PaneLoader.ShowForm(12879), key );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.valuesMap + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14039), form, idPosition, nameEnabled));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14039), form, idPosition, nameEnabled));
 	}
 
 	/// <summary>
@@ -391,14 +391,14 @@ public class DataProtocol : MonoBehaviour {
 		// The platform values come from the lookup table and are cast to RuntimePlatform, so the
 		// set of platforms depends on the table entries.
 		if (Application.platform == (RuntimePlatform)j.SelectionStream.ShowForm(14047) || Application.platform == (RuntimePlatform)j.SelectionStream.ShowForm(14051)) {
-			if(PluginManager.idPosition.GetFacebookProxy() != null) {
-				if(PluginManager.idPosition.GetFacebookProxy().fbLoginInfo.IsLogin()) {
-					// Both the user id and the access token are passed to GlobalData.gqn before
+			if(SOLMEVIAAndroidPluginManager.Instance().GetFacebookProxy() != null) {
+				if(SOLMEVIAAndroidPluginManager.Instance().GetFacebookProxy().fbLoginInfo.IsLogin()) {
+					// Both the user id and the access token are passed to GlobalData.Log before
 					// they are added to the form.
-					GlobalData.gqn(j.PaneLoader.ShowForm(13156) + PluginManager.idPosition.GetFacebookProxy().fbLoginInfo.userId );
-					GlobalData.gqn(j.PaneLoader.ShowForm(13169) + PluginManager.idPosition.GetFacebookProxy().fbLoginInfo.accesToken );
-					ShowForm(form, j.PaneLoader.ShowForm(13186), PluginManager.idPosition.GetFacebookProxy().fbLoginInfo.userId );
-					ShowForm(form, j.PaneLoader.ShowForm(13193), PluginManager.idPosition.GetFacebookProxy().fbLoginInfo.accesToken );
+					GlobalData.Log(j.PaneLoader.ShowForm(13156) + SOLMEVIAAndroidPluginManager.Instance().GetFacebookProxy().fbLoginInfo.userId );
+					GlobalData.Log(j.PaneLoader.ShowForm(13169) + SOLMEVIAAndroidPluginManager.Instance().GetFacebookProxy().fbLoginInfo.accesToken );
+					ShowForm(form, j.PaneLoader.ShowForm(13186), SOLMEVIAAndroidPluginManager.Instance().GetFacebookProxy().fbLoginInfo.userId );
+					ShowForm(form, j.PaneLoader.ShowForm(13193), SOLMEVIAAndroidPluginManager.Instance().GetFacebookProxy().fbLoginInfo.accesToken );
 				}
 			}
 		}
@@ -507,7 +507,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(idPosition, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
 		ShowForm(idPosition, j.PaneLoader.ShowForm(13632), j.PaneLoader.ShowForm(13647));
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.valuesMap + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14075), idPosition, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14075), idPosition, nameEnabled, dataCount));
 	}
 
 	public void FormatNode( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -519,7 +519,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		ShowForm(form, j.PaneLoader.ShowForm(12879), key );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.valuesMap + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14083), form, idPosition, nameEnabled));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14083), form, idPosition, nameEnabled));
 	}
 
 	/// <summary>
@@ -537,7 +537,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13065), idPosition );
 		ShowForm(form, j.PaneLoader.ShowForm(13078), nameEnabled );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.valuesMap + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14091), form, dataCount, childLock));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14091), form, dataCount, childLock));
 	}
 
 	/// <summary>
@@ -571,7 +571,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
 		ShowForm(form, j.PaneLoader.ShowForm(13632), j.PaneLoader.ShowForm(13647));
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.valuesMap + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14099), form, childFilter, queryInstance));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14099), form, childFilter, queryInstance));
 	}
 
 	/// <summary>
@@ -593,11 +593,11 @@ public class DataProtocol : MonoBehaviour {
 		if( childLock != null )
 			ShowForm(form, j.PaneLoader.ShowForm(13714), childLock );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.valuesMap + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14107), form, nextQuery, childFilter));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14107), form, nextQuery, childFilter));
 	}
 
 	/// <summary>
-	/// Sent to the web server base (GlobalData.variableDisposed) instead of the game server base.
+	/// Sent to the web server base (GlobalData.mainSvrURI) instead of the game server base.
 	/// </summary>
 	public void ProcessDatabase( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFuncParm dataCount ){
 		WWWForm form = new WWWForm();
@@ -617,7 +617,14 @@ public class DataProtocol : MonoBehaviour {
 		}
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14115), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14115), form, nameEnabled, dataCount));
+	}
+
+	/// <summary>
+	/// The same request for callers whose error handler takes no uid (the friend list requests).
+	/// </summary>
+	public void ProcessDatabase( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
+		ProcessDatabase(idPosition, nameEnabled, new NetCommander.ErrorFuncParm(delegate(string uid){ if( dataCount != null ) dataCount(); }) );
 	}
 
 	/// <summary>
@@ -635,7 +642,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13725), string.Empty );
 		ShowForm(form, j.PaneLoader.ShowForm(13056), idPosition );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14123), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14123), form, nameEnabled, dataCount));
 	}
 
 	/// <summary>
@@ -669,11 +676,11 @@ public class DataProtocol : MonoBehaviour {
 		if( nameEnabled != null )
 			ShowForm(form, j.PaneLoader.ShowForm(13734), nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14131), form, idPosition, dataCount, childLock ));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14131), form, idPosition, dataCount, childLock ));
 	}
 
 	/// <summary>
-	/// Sends a record with the current GlobalData.gps() value formatted with a fixed pattern. The
+	/// Sends a record with the current GlobalData.GetServerTime() value formatted with a fixed pattern. The
 	/// server therefore sees the client's reading at send time, not at the moment the record was
 	/// made.
 	/// </summary>
@@ -696,13 +703,13 @@ public class DataProtocol : MonoBehaviour {
 		if( dataCount != null )
 			ShowForm(form, j.PaneLoader.ShowForm(13741), dataCount);
 		
-		ShowForm(form, j.PaneLoader.ShowForm(13752), GlobalData.gps().ToString(j.PaneLoader.ShowForm(13763)));
+		ShowForm(form, j.PaneLoader.ShowForm(13752), GlobalData.GetServerTime().ToString(j.PaneLoader.ShowForm(13763)));
 		ShowForm(form, j.PaneLoader.ShowForm(13766), nameEnabled);
 
 		ShowForm(form, j.PaneLoader.ShowForm(12886), childLock);
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14139), form, idPosition, nextQuery, childFilter ));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14139), form, idPosition, nextQuery, childFilter ));
 	}
 
 	/// <summary>
@@ -720,11 +727,11 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13725), idPosition );
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14147), form, idPosition, nameEnabled, dataCount ));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14147), form, idPosition, nameEnabled, dataCount ));
 	}
 
 	/// <summary>
-	/// Parses the server settings reply and copies known values into GlobalData.agv. The
+	/// Parses the server settings reply and copies known values into GlobalData.myAccountInfo. The
 	/// XmlResolver is cleared so that external entities and DTDs in the reply are not fetched. The
 	/// reply's first node is taken as the root, so it must start with the element itself, not an
 	/// XML declaration or comment.
@@ -743,7 +750,7 @@ public class DataProtocol : MonoBehaviour {
 		string consolidateDevProtocol = temp.InnerText;
 
 		// A status of zero stops processing before any setting is applied, and all of
-		// GlobalData.agv keeps its previous values.
+		// GlobalData.myAccountInfo keeps its previous values.
 		if( int.Parse (temp.InnerText) == 0)
 			return ;
 		
@@ -756,14 +763,14 @@ public class DataProtocol : MonoBehaviour {
 			string num = temp.InnerText;
 			// float.Parse uses the current culture. A device culture with a comma decimal
 			// separator can therefore fail on or misread a dot-formatted value.
-			GlobalData.agv.asz = float.Parse(num);
+			GlobalData.myAccountInfo.asz = float.Parse(num);
 		}
 		
 		temp = root.SelectSingleNode ( j.PaneLoader.ShowForm(13792) );
 		if( (object)temp != null )
 		{
 			string num = temp.InnerText;
-			GlobalData.agv.ata = float.Parse(num);
+			GlobalData.myAccountInfo.ata = float.Parse(num);
 		}
 		
 		// The reply reuses the request field names from the long record request as node names.
@@ -772,91 +779,91 @@ public class DataProtocol : MonoBehaviour {
 		if( (object)temp != null )
 		{
 			string consolidateRunDetection = temp.InnerText;
-			GlobalData.agv.childFilter = consolidateRunDetection;
+			GlobalData.myAccountInfo.childFilter = consolidateRunDetection;
 		}
 		
 		temp = root.SelectSingleNode ( j.PaneLoader.ShowForm(12893) );
 		if( (object)temp != null )
 		{
 			string temDb = temp.InnerText;
-			GlobalData.agv.atb = int.Parse(temDb);
+			GlobalData.myAccountInfo.atb = int.Parse(temDb);
 		}
 		
 		temp = root.SelectSingleNode ( j.PaneLoader.ShowForm(12911) );
 		if( (object)temp != null )
 		{
 			string consolidateArch = temp.InnerText;
-			GlobalData.agv.queryInstance = consolidateArch;
+			GlobalData.myAccountInfo.queryInstance = consolidateArch;
 		}
 		
 		temp = root.SelectSingleNode ( j.PaneLoader.ShowForm(12942));
 		if( (object)temp != null )
 		{
 			string annotatePlugin = temp.InnerText;
-			GlobalData.agv.lastColor = annotatePlugin;
+			GlobalData.myAccountInfo.lastColor = annotatePlugin;
 		}
 		
 		temp = root.SelectSingleNode ( j.PaneLoader.ShowForm(12953) );
 		if( (object)temp != null )
 		{
 			string num = temp.InnerText ;
-			GlobalData.agv.atc = int.Parse(num);
+			GlobalData.myAccountInfo.atc = int.Parse(num);
 		}
 		
 		temp = root.SelectSingleNode ( j.PaneLoader.ShowForm(12929) );
 		if( (object)temp != null )
 		{
 			string num = temp.InnerText;
-			GlobalData.agv.ate = int.Parse(num);
+			GlobalData.myAccountInfo.ate = int.Parse(num);
 		}
 		
 		temp = root.SelectSingleNode ( j.PaneLoader.ShowForm(13008) );
 		if( (object)temp != null )
 		{
 			string activeVersion = temp.InnerText;
-			GlobalData.agv.lastWindow = activeVersion;
+			GlobalData.myAccountInfo.lastWindow = activeVersion;
 		}
 		
 		temp = root.SelectSingleNode ( j.PaneLoader.ShowForm(12980) );
 		if( (object)temp != null )
 		{
 			string num = temp.InnerText;
-			GlobalData.agv.atf = int.Parse(num);
+			GlobalData.myAccountInfo.atf = int.Parse(num);
 		}
 		
 		temp = root.SelectSingleNode ( j.PaneLoader.ShowForm(12969) );
 		if( (object)temp != null )
 		{
 			string num = temp.InnerText;
-			GlobalData.agv.atg = int.Parse(num);
+			GlobalData.myAccountInfo.atg = int.Parse(num);
 		}
 		
 		temp = root.SelectSingleNode ( j.PaneLoader.ShowForm(12962) );
 		if( (object)temp != null )
 		{
 			string num = temp.InnerText;
-			GlobalData.agv.ath = int.Parse(num);
+			GlobalData.myAccountInfo.ath = int.Parse(num);
 		}
 		
 		temp = root.SelectSingleNode ( j.PaneLoader.ShowForm(13811) );
 		if( (object)temp != null )
 		{
 			string num = temp.InnerText;
-			GlobalData.agv.asy = int.Parse(num);
+			GlobalData.myAccountInfo.asy = int.Parse(num);
 		}
 		
 		temp = root.SelectSingleNode ( j.PaneLoader.ShowForm(13818) );
 		if( (object)temp != null )
 		{
 			string num = temp.InnerText;
-			GlobalData.agv.asx = int.Parse(num);
+			GlobalData.myAccountInfo.asx = int.Parse(num);
 		}
 		
 		temp = root.SelectSingleNode ( j.PaneLoader.ShowForm(13829) );
 		if( (object)temp != null )
 		{
 			string num = temp.InnerText;
-			GlobalData.agv.nextContainer = int.Parse(num);
+			GlobalData.myAccountInfo.nextContainer = int.Parse(num);
 		}
 	}
 
@@ -872,7 +879,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), System.Convert.ToString( j.SelectionStream.ShowForm(14151) ) );
 		ShowForm(form, j.PaneLoader.ShowForm(13836), idPosition );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14155), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14155), form, nameEnabled, dataCount));
 	}
 	
 	public void CheckWindow( int idPosition, int nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -884,7 +891,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13847), idPosition );
 		ShowForm(form, j.PaneLoader.ShowForm(13868), nameEnabled );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14163), form, dataCount, childLock));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14163), form, dataCount, childLock));
 	}
 	
 	/// <summary>
@@ -919,7 +926,7 @@ public class DataProtocol : MonoBehaviour {
 		// throws FormatException here, after both images were already encoded.
 		ShowForm(form, j.PaneLoader.ShowForm(13836), int.Parse ( j.PaneLoader.ShowForm(14021) ));
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14171), form, dataCount, childLock));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14171), form, dataCount, childLock));
 	}
 	
 	/// <summary>
@@ -954,7 +961,7 @@ public class DataProtocol : MonoBehaviour {
 		form.AddBinaryData(j.PaneLoader.ShowForm(13975), fowardJpg, j.PaneLoader.ShowForm(14070), j.PaneLoader.ShowForm(14051));
 		ShowForm(form, j.PaneLoader.ShowForm(13836), int.Parse( j.PaneLoader.ShowForm(14021) ) );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14187), form, dataCount, childLock));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14187), form, dataCount, childLock));
 	}
 	
 	/// <summary>
@@ -972,7 +979,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), System.Convert.ToString( j.SelectionStream.ShowForm(14195) ) );
 		form.AddBinaryData(j.PaneLoader.ShowForm(13914), jpg, j.PaneLoader.ShowForm(14026), j.PaneLoader.ShowForm(14051));
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14199), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14199), form, nameEnabled, dataCount));
 	}
 	
 	public void EnableWindow( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -983,7 +990,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), System.Convert.ToString( j.SelectionStream.ShowForm(14203) ) );
 		ShowForm(form, j.PaneLoader.ShowForm(14097), idPosition );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14207), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14207), form, nameEnabled, dataCount));
 	}
 	
 	/// <summary>
@@ -1002,7 +1009,7 @@ public class DataProtocol : MonoBehaviour {
 		if( nameEnabled )
 			ShowForm(form, j.PaneLoader.ShowForm(14097), j.SelectionStream.ShowForm(14219));
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14223), form, dataCount, childLock));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14223), form, dataCount, childLock));
 	}
 	
 	/// <summary>
@@ -1019,7 +1026,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		ShowForm(form, j.PaneLoader.ShowForm(13725), userId );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14231), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14231), form, nameEnabled, dataCount));
 	}
 
 	/// <summary>
@@ -1037,7 +1044,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		ShowForm(form, j.PaneLoader.ShowForm(13725), userId );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14239), form, userId, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14239), form, userId, nameEnabled, dataCount));
 	}
 
 	/// <summary>
@@ -1046,20 +1053,20 @@ public class DataProtocol : MonoBehaviour {
 	/// path rules above therefore apply to nameEnabled here.
 	/// </summary>
 	public void ShowForm( string idPosition, string nameEnabled, NetCommander.RecvFuncImage dataCount, NetCommander.ErrorFunc childLock ){
-		Coroutine mhrun = StartCoroutine(this.idPosition.ProcessDatabase (GlobalData.namesCache, GlobalData.nextUri, ToggleDialog(nameEnabled, idPosition), nameEnabled, dataCount, childLock));
+		Coroutine mhrun = StartCoroutine(this.idPosition.ProcessDatabase (GlobalData.resourceSvrURI, GlobalData.subChatSvrURI, ToggleDialog(nameEnabled, idPosition), nameEnabled, dataCount, childLock));
 	}
 
 	/// <summary>
 	/// Same image fetch with the caller's own path in idPosition.
 	/// </summary>
 	public void ProcessDatabase( string idPosition, string nameEnabled, NetCommander.RecvFuncImage dataCount, NetCommander.ErrorFunc childLock ){
-		Coroutine surun = StartCoroutine(this.idPosition.ProcessDatabase(GlobalData.namesCache, GlobalData.nextUri, idPosition, nameEnabled, dataCount, childLock));
+		Coroutine surun = StartCoroutine(this.idPosition.ProcessDatabase(GlobalData.resourceSvrURI, GlobalData.subChatSvrURI, idPosition, nameEnabled, dataCount, childLock));
 	}
 
 	public void ToggleDialog( string idPosition, string nameEnabled, NetCommander.RecvFuncImage dataCount, NetCommander.ErrorFunc childLock ){
 		// Builds a full URL from the web server base, a fixed segment and idPosition. No separator
 		// is inserted, so idPosition must already be shaped to join the segment.
-		string url = GlobalData.variableDisposed + j.PaneLoader.ShowForm(14115) + idPosition;
+		string url = GlobalData.mainSvrURI + j.PaneLoader.ShowForm(14115) + idPosition;
 
 		Coroutine aunrun = StartCoroutine(this.idPosition.ShowForm(url, nameEnabled, dataCount, childLock));
 	}
@@ -1075,7 +1082,7 @@ public class DataProtocol : MonoBehaviour {
 	/// idPosition is appended to the web server base with no separator added.
 	/// </summary>
 	public void JoinDomain( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
-		string url = GlobalData.variableDisposed + idPosition;
+		string url = GlobalData.mainSvrURI + idPosition;
 		Coroutine crunrun = StartCoroutine(this.idPosition.ShowForm(url, nameEnabled, dataCount));
 	}
 
@@ -1088,7 +1095,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(12879), key );
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14247), form, idPosition, nameEnabled));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14247), form, idPosition, nameEnabled));
 	}
 
 	public void ProcessDatabase( int idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -1101,7 +1108,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		ShowForm(form, j.PaneLoader.ShowForm(14142), idPosition );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14255), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14255), form, nameEnabled, dataCount));
 	}
 	
 	public void ToggleDialog( int idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -1114,7 +1121,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		ShowForm(form, j.PaneLoader.ShowForm(14142), idPosition );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14263), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14263), form, nameEnabled, dataCount));
 	}
 
 	public void ExtractAssistant( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -1126,7 +1133,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(12879), key );
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14271), form, idPosition, nameEnabled));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14271), form, idPosition, nameEnabled));
 	}
 
 	public void FormatNode( int idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -1139,11 +1146,11 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		ShowForm(form, j.PaneLoader.ShowForm(2383), idPosition );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14279), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14279), form, nameEnabled, dataCount));
 	}
 
 	/// <summary>
-	/// This group goes back to the game server base (GlobalData.valuesMap).
+	/// This group goes back to the game server base (GlobalData.loginSvrURI).
 	/// </summary>
 	public void ViewStub( string idPosition, string nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
 		WWWForm form = new WWWForm();
@@ -1156,7 +1163,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13725), idPosition );
 		ShowForm(form, j.PaneLoader.ShowForm(14151), nameEnabled );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.valuesMap + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14287), form, dataCount, childLock));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14287), form, dataCount, childLock));
 	}
 	
 	public void ProcessMenuItem( string idPosition, string nameEnabled, string dataCount, NetCommander.RecvFuncXML childLock, NetCommander.ErrorFunc nextQuery ){
@@ -1171,7 +1178,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(2383), nameEnabled );
 		ShowForm(form, j.PaneLoader.ShowForm(14151), dataCount );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.valuesMap + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14295), form, childLock, nextQuery));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14295), form, childLock, nextQuery));
 	}
 
 	public void ToggleDialog( string idPosition, string nameEnabled, string dataCount, int childLock, NetCommander.RecvFuncXML nextQuery, NetCommander.ErrorFunc childFilter ){
@@ -1189,7 +1196,7 @@ public class DataProtocol : MonoBehaviour {
 		if( childLock != 0 )
 			ShowForm(form, j.PaneLoader.ShowForm(14168), childLock );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.valuesMap + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14303), form, nextQuery, childFilter));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14303), form, nextQuery, childFilter));
 	}
 
 	public void DeleteActivator( string idPosition, string nameEnabled, string dataCount, string childLock, NetCommander.RecvFuncXML nextQuery, NetCommander.ErrorFunc childFilter ){
@@ -1205,7 +1212,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(14151), dataCount );
 		ShowForm(form, j.PaneLoader.ShowForm(14179), childLock );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.valuesMap + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14311), form, nextQuery, childFilter));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14311), form, nextQuery, childFilter));
 	}
 
 	/// <summary>
@@ -1237,7 +1244,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(14186), idPosition );
 		ShowForm(form, j.PaneLoader.ShowForm(8489), nameEnabled);
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14319), form, dataCount, childLock));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14319), form, dataCount, childLock));
 	}
 
 	/// <summary>
@@ -1261,7 +1268,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(12886), value );
 		ShowForm(form, j.PaneLoader.ShowForm(8489), j.SelectionStream.ShowForm(14327) );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14331), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14331), form, nameEnabled, dataCount));
 	}
 
 	public void FormatNode( string idPosition, int nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -1282,7 +1289,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(12886), value);
 		ShowForm(form, j.PaneLoader.ShowForm(8489), nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14339), form, dataCount, childLock));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14339), form, dataCount, childLock));
 	}
 
 	public void EnableWindow( string idPosition, string nameEnabled, int dataCount, NetCommander.RecvFuncXML childLock, NetCommander.ErrorFunc nextQuery ){
@@ -1303,7 +1310,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(12886), value);
 		ShowForm(form, j.PaneLoader.ShowForm(8489), dataCount );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14347), form, childLock, nextQuery));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14347), form, childLock, nextQuery));
 	}
 
 	public void EnableWindow( string idPosition, int nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -1317,7 +1324,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13725), idPosition );
 		ShowForm(form, j.PaneLoader.ShowForm(14203), nameEnabled );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14355), form, dataCount, childLock));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14355), form, dataCount, childLock));
 	}
 
 	/// <summary>
@@ -1325,7 +1332,7 @@ public class DataProtocol : MonoBehaviour {
 	/// idPosition doubles as the path source and the tag passed to the callbacks.
 	/// </summary>
 	public void ShowForm( string idPosition, string nameEnabled, int dataCount, NetCommander.RecvFuncBin childLock, NetCommander.ErrorFunc nextQuery ){
-		Coroutine tarun = StartCoroutine(this.idPosition.ShowForm (GlobalData.namesCache, GlobalData.nextUri, ShowForm(idPosition, nameEnabled, dataCount), idPosition, childLock, nextQuery));
+		Coroutine tarun = StartCoroutine(this.idPosition.ShowForm (GlobalData.resourceSvrURI, GlobalData.subChatSvrURI, ShowForm(idPosition, nameEnabled, dataCount), idPosition, childLock, nextQuery));
 	}
 
 	/// <summary>
@@ -1345,7 +1352,7 @@ public class DataProtocol : MonoBehaviour {
 
 		form.AddBinaryData(j.PaneLoader.ShowForm(13914), dataCount, j.PaneLoader.ShowForm(14229), j.PaneLoader.ShowForm(14250));
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14363), form, childLock, nextQuery));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14363), form, childLock, nextQuery));
 	}
 
 	public void FindPartition( string idPosition, int nameEnabled, int dataCount, NetCommander.RecvFuncXML childLock, NetCommander.ErrorFunc nextQuery ){
@@ -1360,7 +1367,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(9945), nameEnabled );
 		ShowForm(form, j.PaneLoader.ShowForm(8489), dataCount );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14371), form, childLock, nextQuery));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14371), form, childLock, nextQuery));
 	}
 
 	/// <summary>
@@ -1380,7 +1387,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8489), dataCount );
 		ShowForm(form, j.PaneLoader.ShowForm(2383), childLock );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14379), form, nextQuery, childFilter));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14379), form, nextQuery, childFilter));
 	}
 
 	public void CheckWindow( string idPosition, int nameEnabled, int dataCount, string childLock, int nextQuery, NetCommander.RecvFuncXML childFilter, NetCommander.ErrorFunc queryInstance ){
@@ -1397,7 +1404,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(2383), childLock );
 		ShowForm(form, j.PaneLoader.ShowForm(14271), nextQuery );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14387), form, childFilter, queryInstance));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14387), form, childFilter, queryInstance));
 	}
 
 	public void JoinDomain( string idPosition, int nameEnabled, int dataCount, int childLock, int nextQuery, string childFilter, int queryInstance, NetCommander.RecvFuncXML lastColor, NetCommander.ErrorFunc lastWindow ){
@@ -1417,7 +1424,7 @@ public class DataProtocol : MonoBehaviour {
 		if( queryInstance != 0 )
 			ShowForm(form, j.PaneLoader.ShowForm(14294), queryInstance );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14395), form, lastColor, lastWindow));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14395), form, lastColor, lastWindow));
 	}
 
 	public void RegisterDialog( string idPosition, string nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -1435,7 +1442,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14403), form, dataCount, childLock));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14403), form, dataCount, childLock));
 	}
 
 	public void ShowForm( string idPosition, ulong nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -1459,7 +1466,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14419), form, dataCount, childLock));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14419), form, dataCount, childLock));
 	}
 
 	public void ProcessMenuItem( int idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -1475,7 +1482,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14427), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14427), form, nameEnabled, dataCount));
 	}
 
 	public void ExtractAssistant( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -1488,7 +1495,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		ShowForm(form, j.PaneLoader.ShowForm(13065), idPosition );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14435), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14435), form, nameEnabled, dataCount));
 	}
 
 	public void SaveAction( string idPosition, string nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -1505,7 +1512,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14443), form, dataCount, childLock));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14443), form, dataCount, childLock));
 	}
 	
 	public void ViewStub( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -1530,7 +1537,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(14422), idPosition );
 		ShowForm(form, j.PaneLoader.ShowForm(2383), platform);
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14459), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14459), form, nameEnabled, dataCount));
 	}
 
 	public void CloseServer( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -1545,7 +1552,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14467), form, idPosition, nameEnabled));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14467), form, idPosition, nameEnabled));
 	}
 
 	public void DeleteActivator( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -1561,7 +1568,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14475), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14475), form, nameEnabled, dataCount));
 	}
 
 	public void DeletePath( int idPosition, int nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -1578,7 +1585,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14483), form, dataCount, childLock));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14483), form, dataCount, childLock));
 	}
 
 	public void AttachSolution( int idPosition, int nameEnabled, string dataCount, string childLock, NetCommander.RecvFuncXML nextQuery, NetCommander.ErrorFunc childFilter ){
@@ -1596,7 +1603,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.valuesMap + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14491), form, nextQuery, childFilter));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14491), form, nextQuery, childFilter));
 	}
 
 	public void FreeControl( int idPosition, int nameEnabled, string dataCount, string childLock, string nextQuery, NetCommander.RecvFuncXML childFilter, NetCommander.ErrorFunc queryInstance ){
@@ -1617,7 +1624,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.valuesMap + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14499), form, childFilter, queryInstance));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14499), form, childFilter, queryInstance));
 	}
 
 	public void ShowForm( int idPosition, int nameEnabled, string dataCount, string childLock, string nextQuery, bool childFilter, string queryInstance, NetCommander.RecvFuncXML lastColor, NetCommander.ErrorFunc lastWindow ){
@@ -1643,7 +1650,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.valuesMap + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14507), form, lastColor, lastWindow));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14507), form, lastColor, lastWindow));
 	}
 
 	public void CheckWindow( int idPosition, int nameEnabled, string dataCount, string childLock, string nextQuery, string childFilter, int queryInstance, string lastColor, NetCommander.RecvFuncXML lastWindow, NetCommander.ErrorFunc nextContainer ){
@@ -1665,7 +1672,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.valuesMap + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14515), form, lastWindow, nextContainer));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14515), form, lastWindow, nextContainer));
 	}
 	
 	/// <summary>
@@ -1697,7 +1704,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.valuesMap + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14523), form, reasonMap, variableDisposed ));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14523), form, reasonMap, variableDisposed ));
 	}
 
 	public void DisconnectDirectory( int idPosition, int nameEnabled, string dataCount, string childLock, NetCommander.RecvFuncXML nextQuery, NetCommander.ErrorFunc childFilter ){
@@ -1715,7 +1722,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.valuesMap + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14531), form, nextQuery, childFilter));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14531), form, nextQuery, childFilter));
 	}
 
 	public void UpdateDeployment( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -1723,8 +1730,8 @@ public class DataProtocol : MonoBehaviour {
 		
 		string key = ProcessDatabase();
 		string consolidateDevProtocol = System.Convert.ToString( j.SelectionStream.ShowForm(14535) );
-		// The user field is read from GlobalData.agv.sessionHandle at call time, not passed in.
-		string userId = GlobalData.agv.sessionHandle;
+		// The user field is read from GlobalData.myAccountInfo.sessionHandle at call time, not passed in.
+		string userId = GlobalData.myAccountInfo.sessionHandle;
 		
 		ShowForm(form, j.PaneLoader.ShowForm(12879), key );
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
@@ -1732,7 +1739,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14539), form, idPosition, nameEnabled));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14539), form, idPosition, nameEnabled));
 	}
 
 	public void BatchBuildBitmap( string idPosition, string nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -1749,7 +1756,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14547), form, dataCount, childLock));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14547), form, dataCount, childLock));
 	}
 
 	/// <summary>
@@ -1773,7 +1780,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14555), form, dataCount, childLock));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14555), form, dataCount, childLock));
 	}
 
 	public void JoinDomain( string idPosition, int nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -1791,7 +1798,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14563), form, dataCount, childLock));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14563), form, dataCount, childLock));
 	}
 
 	public void SaveAction( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -1809,7 +1816,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14571), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14571), form, nameEnabled, dataCount));
 	}
 	
 	public void LoadAssistant( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -1821,7 +1828,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(12879), key );
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14579), form, idPosition, nameEnabled));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14579), form, idPosition, nameEnabled));
 	}
 	
 	public void CloseServer( string idPosition, string nameEnabled, string dataCount, NetCommander.RecvFuncXML childLock, NetCommander.ErrorFunc nextQuery ){
@@ -1836,7 +1843,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13065), nameEnabled );
 		ShowForm(form, j.PaneLoader.ShowForm(12911), dataCount);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14587), form, childLock, nextQuery));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14587), form, childLock, nextQuery));
 	}
 
 	public void ProcessDatabase( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFuncParm nameEnabled ){
@@ -1848,7 +1855,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		ShowForm(form, j.PaneLoader.ShowForm(12879), key );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14595), form, idPosition, nameEnabled));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14595), form, idPosition, nameEnabled));
 	}
 
 	public void ToggleDialog( string idPosition, int nameEnabled, int dataCount, string childLock, NetCommander.RecvFuncXML nextQuery, NetCommander.ErrorFuncParm childFilter ){
@@ -1865,7 +1872,7 @@ public class DataProtocol : MonoBehaviour {
 		if( childLock != null && childLock != string.Empty )
 			ShowForm(form, j.PaneLoader.ShowForm(14656), childLock );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14603), form, nextQuery, childFilter));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14603), form, nextQuery, childFilter));
 	}
 
 	/// <summary>
@@ -1913,7 +1920,7 @@ public class DataProtocol : MonoBehaviour {
 			if( queryToken.Length > (int) j.SelectionStream.ShowForm(14611) )
 				ShowForm(form, j.PaneLoader.ShowForm(14834), queryToken );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.valuesMap + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14615), form, reasonInstance, versionInstance));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14615), form, reasonInstance, versionInstance));
 	}
 
 	public void DeletePath( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -1927,7 +1934,7 @@ public class DataProtocol : MonoBehaviour {
 
 		ShowForm(form, j.PaneLoader.ShowForm(14843), idPosition );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14623), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14623), form, nameEnabled, dataCount));
 	}
 	
 	public void AttachSolution( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -1942,7 +1949,7 @@ public class DataProtocol : MonoBehaviour {
 		if( idPosition != null )
 			ShowForm(form, j.PaneLoader.ShowForm(13725), idPosition );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14631), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14631), form, nameEnabled, dataCount));
 	}
 	
 	public void FindPartition( int idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -1956,7 +1963,7 @@ public class DataProtocol : MonoBehaviour {
 
 		ShowForm(form, j.PaneLoader.ShowForm(14852), idPosition );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14639), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14639), form, nameEnabled, dataCount));
 	}
 
 	public void DisconnectDirectory( int idPosition, int nameEnabled, string dataCount, NetCommander.RecvFuncXML childLock, NetCommander.ErrorFunc nextQuery ){
@@ -1971,7 +1978,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(14218), nameEnabled );
 		ShowForm(form, j.PaneLoader.ShowForm(14863), dataCount );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14647), form, childLock, nextQuery));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14647), form, childLock, nextQuery));
 	}
 
 	public void UpdateDeployment( string idPosition, string nameEnabled, string dataCount, string childLock, string nextQuery, string childFilter, string queryInstance, NetCommander.RecvFuncXML lastColor, NetCommander.ErrorFunc lastWindow ){
@@ -1993,7 +2000,7 @@ public class DataProtocol : MonoBehaviour {
 		Debug.Log(j.PaneLoader.ShowForm(14930) + childLock);
 		Debug.Log(j.PaneLoader.ShowForm(15035) + dataCount);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.variableDisposed + scriptPath , (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14655), form, lastColor, lastWindow));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.mainSvrURI + scriptPath , (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14655), form, lastColor, lastWindow));
 	}
 
 	public void AllocateTreeNode( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -2008,7 +2015,7 @@ public class DataProtocol : MonoBehaviour {
 		// caller.
 		ShowForm(form, j.PaneLoader.ShowForm(14876), j.PaneLoader.ShowForm(15130) );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14663), form, idPosition, nameEnabled));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14663), form, idPosition, nameEnabled));
 	}
 
 	public void FormatResource( int idPosition, int nameEnabled, int dataCount, int childLock, NetCommander.RecvFuncXML nextQuery, NetCommander.ErrorFunc childFilter ){
@@ -2028,7 +2035,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14671), form, nextQuery, childFilter));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14671), form, nextQuery, childFilter));
 	}
 	
 	public void FreeEditor( int idPosition, int nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -2044,7 +2051,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(15190), idPosition );
 		ShowForm(form, j.PaneLoader.ShowForm(15201), nameEnabled );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14679), form, dataCount, childLock));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14679), form, dataCount, childLock));
 	}
 	
 	public void ProcessMenuItem( string idPosition, int nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -2058,7 +2065,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(15210), idPosition );
 		ShowForm(form, j.PaneLoader.ShowForm(15219), nameEnabled );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14687), form, dataCount, childLock));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14687), form, dataCount, childLock));
 	}
 	
 	public void ExtractAssistant( string idPosition, int nameEnabled, int dataCount, string childLock, int nextQuery, NetCommander.RecvFuncXML childFilter, NetCommander.ErrorFunc queryInstance ){
@@ -2092,7 +2099,7 @@ public class DataProtocol : MonoBehaviour {
 			ShowForm(form, j.PaneLoader.ShowForm(2383), nextQuery );
 		}
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14707), form, childFilter, queryInstance));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14707), form, childFilter, queryInstance));
 	}
 
 	public void ReplaceStream( string idPosition, int nameEnabled, int dataCount, int childLock, int nextQuery, string childFilter, int queryInstance, int lastColor, NetCommander.RecvFuncXML lastWindow, NetCommander.ErrorFunc nextContainer ){
@@ -2122,7 +2129,7 @@ public class DataProtocol : MonoBehaviour {
 			ShowForm(form, j.PaneLoader.ShowForm(15243), lastColor );
 		}
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14723), form, lastWindow, nextContainer));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14723), form, lastWindow, nextContainer));
 	}
 	
 	public void BatchBuildBitmap( string idPosition, string nameEnabled, int dataCount, int childLock, string nextQuery, int childFilter, int queryInstance, NetCommander.RecvFuncXML lastColor, NetCommander.ErrorFunc lastWindow ){
@@ -2145,7 +2152,7 @@ public class DataProtocol : MonoBehaviour {
 		if( queryInstance > (int) j.SelectionStream.ShowForm(14735) )
 			ShowForm(form, j.PaneLoader.ShowForm(15243), queryInstance );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14739), form, lastColor, lastWindow));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14739), form, lastColor, lastWindow));
 	}
 	
 	public void FormatView( string idPosition, int nameEnabled, int dataCount, NetCommander.RecvFuncXML childLock, NetCommander.ErrorFunc nextQuery ){
@@ -2161,7 +2168,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(15243), dataCount );
 		ShowForm(form, j.PaneLoader.ShowForm(15322), nameEnabled );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14747), form, childLock, nextQuery));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14747), form, childLock, nextQuery));
 	}
 
 	public void LoadAssistant( string idPosition, string nameEnabled, int dataCount, string childLock, string nextQuery, int childFilter, string queryInstance, int lastColor, int lastWindow, NetCommander.RecvFuncXML nextContainer, NetCommander.ErrorFunc pathInstance ){
@@ -2185,7 +2192,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(14919), childLock );
 		ShowForm(form, j.PaneLoader.ShowForm(15331), nextQuery );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14763), form, nextContainer, pathInstance));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14763), form, nextContainer, pathInstance));
 	}
 	
 	public void DisableStub( int idPosition, int nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -2200,7 +2207,7 @@ public class DataProtocol : MonoBehaviour {
 		if( nameEnabled > (int) j.SelectionStream.ShowForm(14771) )
 			ShowForm(form, j.PaneLoader.ShowForm(15243), nameEnabled );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14775), form, dataCount, childLock));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14775), form, dataCount, childLock));
 	}
 
 	/// <summary>
@@ -2239,7 +2246,7 @@ public class DataProtocol : MonoBehaviour {
 		form.AddBinaryData(j.PaneLoader.ShowForm(13914), backJpg, j.PaneLoader.ShowForm(14026), j.PaneLoader.ShowForm(14051));
 		form.AddBinaryData(j.PaneLoader.ShowForm(13975), fowardJpg, j.PaneLoader.ShowForm(14070), j.PaneLoader.ShowForm(14051));
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14799), form, nextContainer, pathInstance));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14799), form, nextContainer, pathInstance));
 	}
 	
 	public void ProcessDatabase( int idPosition, bool nameEnabled, int dataCount, NetCommander.RecvFuncXML childLock, NetCommander.ErrorFunc nextQuery ){
@@ -2260,7 +2267,7 @@ public class DataProtocol : MonoBehaviour {
 		if( dataCount > (int) j.SelectionStream.ShowForm(14807) )
 			ShowForm(form, j.PaneLoader.ShowForm(15243), dataCount );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14811), form, childLock, nextQuery));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14811), form, childLock, nextQuery));
 	}
 
 	public void ViewStub( int idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -2274,7 +2281,7 @@ public class DataProtocol : MonoBehaviour {
 		
 		ShowForm(form, j.PaneLoader.ShowForm(15348), idPosition );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14819), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14819), form, nameEnabled, dataCount));
 	}
 	
 	public void FormatResource( string idPosition, int nameEnabled, int dataCount, NetCommander.RecvFuncXML childLock, NetCommander.ErrorFunc nextQuery ){
@@ -2290,7 +2297,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(11085), nameEnabled );
 		ShowForm(form, j.PaneLoader.ShowForm(14218), dataCount );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14827), form, childLock, nextQuery));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14827), form, childLock, nextQuery));
 	}
 	
 	public void JoinDevice( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -2306,7 +2313,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14835), form, idPosition, nameEnabled));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14835), form, idPosition, nameEnabled));
 	}
 	
 	public void DeleteActivator( int idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -2323,7 +2330,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14843), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14843), form, nameEnabled, dataCount));
 	}
 	
 	public void FreeControl( int idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -2342,7 +2349,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14855), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14855), form, nameEnabled, dataCount));
 	}
 	
 	public void NavigateNode( string idPosition, string nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -2360,7 +2367,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14863), form, dataCount, childLock));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14863), form, dataCount, childLock));
 	}
 	
 	public void FreeEditor( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -2374,7 +2381,7 @@ public class DataProtocol : MonoBehaviour {
 		
 		ShowForm(form, j.PaneLoader.ShowForm(13217), idPosition );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14871), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14871), form, nameEnabled, dataCount));
 	}
 
 	public void ReplaceStream( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -2388,7 +2395,7 @@ public class DataProtocol : MonoBehaviour {
 		
 		ShowForm(form, j.PaneLoader.ShowForm(15383), idPosition );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14879), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14879), form, nameEnabled, dataCount));
 	}
 	
 	public void SplitMemory( string idPosition, string nameEnabled, int dataCount, string childLock, NetCommander.RecvFuncXML nextQuery, NetCommander.ErrorFunc childFilter ){
@@ -2405,7 +2412,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(15414), dataCount );
 		ShowForm(form, j.PaneLoader.ShowForm(15431), childLock );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14887), form, nextQuery, childFilter));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14887), form, nextQuery, childFilter));
 	}
 	
 	public void DisableStub( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -2419,7 +2426,7 @@ public class DataProtocol : MonoBehaviour {
 		
 		ShowForm(form, j.PaneLoader.ShowForm(14203), idPosition );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14895), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14895), form, nameEnabled, dataCount));
 	}
 	
 	public void JoinDevice( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -2435,7 +2442,7 @@ public class DataProtocol : MonoBehaviour {
 		
 		ShowForm(form, j.PaneLoader.ShowForm(14203), idPosition );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14903), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14903), form, nameEnabled, dataCount));
 	}
 	
 	public void RegisterDialog( int idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -2452,7 +2459,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14911), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14911), form, nameEnabled, dataCount));
 	}
 	
 	public void UpdateOutline( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -2468,7 +2475,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14919), form, idPosition, nameEnabled));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14919), form, idPosition, nameEnabled));
 	}
 	
 	public void SaveAction( int idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -2482,7 +2489,7 @@ public class DataProtocol : MonoBehaviour {
 		
 		ShowForm(form, j.PaneLoader.ShowForm(15490), idPosition );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14927), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14927), form, nameEnabled, dataCount));
 	}
 	
 	public void QuoteActivity( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -2494,7 +2501,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(12879), key );
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14935), form, idPosition, nameEnabled));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14935), form, idPosition, nameEnabled));
 	}
 	
 	public void CloseServer( int idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -2507,7 +2514,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		ShowForm(form, j.PaneLoader.ShowForm(11085), idPosition );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14943), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14943), form, nameEnabled, dataCount));
 	}
 	
 	public void FindPartition( string idPosition, int nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -2522,12 +2529,12 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13725), idPosition );
 		ShowForm(form, j.PaneLoader.ShowForm(13836), nameEnabled );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.variableDisposed + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14951), form, dataCount, childLock));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14951), form, dataCount, childLock));
 	}
 	
 	/// <summary>
 	/// Adds a field in plain text with no encryption, whatever the key fields hold. Every request
-	/// that sends to GlobalData.nextLine uses this helper instead of ShowForm, so those requests
+	/// that sends to GlobalData.chatSvrURI uses this helper instead of ShowForm, so those requests
 	/// never encrypt their fields.
 	/// </summary>
 	public void ProcessDatabase( WWWForm idPosition, string nameEnabled, string dataCount ){
@@ -2546,13 +2553,13 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12879), key );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 
-		// Every request to GlobalData.nextLine sends GlobalData.agv.idPosition as read at call
+		// Every request to GlobalData.chatSvrURI sends GlobalData.myAccountInfo.idPosition as read at call
 		// time. A null value there passes straight to AddField.
-		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.agv.idPosition );
+		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.myAccountInfo.idPosition );
 
-		// GlobalData.agv.childFilter is filled from the settings reply, so this field is only
+		// GlobalData.myAccountInfo.childFilter is filled from the settings reply, so this field is only
 		// meaningful after the settings reader has run.
-		ProcessDatabase(form, j.PaneLoader.ShowForm(12886), GlobalData.agv.childFilter );
+		ProcessDatabase(form, j.PaneLoader.ShowForm(12886), GlobalData.myAccountInfo.childFilter );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(14329), nameEnabled );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(13065), idPosition );
 		// childLock is only sent when dataCount is non-null. A childLock passed without dataCount
@@ -2563,7 +2570,7 @@ public class DataProtocol : MonoBehaviour {
 				ProcessDatabase(form, j.PaneLoader.ShowForm(15517), childLock );
 		}
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.nextLine,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14959), form, nextQuery, childFilter));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14959), form, nextQuery, childFilter));
 	}
 
 	public void NavigateNode( string idPosition, string nameEnabled, string dataCount, NetCommander.RecvFuncXML childLock, NetCommander.ErrorFunc nextQuery ){
@@ -2575,7 +2582,7 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12879), key );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		
-		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.agv.idPosition );
+		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.myAccountInfo.idPosition );
 		
 		ProcessDatabase(form, j.PaneLoader.ShowForm(14546), dataCount );
 		// nameEnabled is only sent when idPosition is non-null.
@@ -2585,7 +2592,7 @@ public class DataProtocol : MonoBehaviour {
 				ProcessDatabase(form, j.PaneLoader.ShowForm(15517), nameEnabled );
 		}
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.nextLine,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14967), form, childLock, nextQuery));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14967), form, childLock, nextQuery));
 	}
 
 	public void DeletePath( string idPosition, int nameEnabled, string dataCount, string childLock, string nextQuery, NetCommander.RecvFuncXML childFilter, NetCommander.ErrorFunc queryInstance ){
@@ -2597,7 +2604,7 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12879), key );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		
-		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.agv.idPosition );
+		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.myAccountInfo.idPosition );
 		
 		ProcessDatabase(form, j.PaneLoader.ShowForm(2361), idPosition );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(2383), nameEnabled );
@@ -2605,7 +2612,7 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12886), childLock );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15533), nextQuery );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.nextLine,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14975), form, childFilter, queryInstance));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14975), form, childFilter, queryInstance));
 	}
 	
 	public void ExtractAssistant( string idPosition, string nameEnabled, int dataCount, string childLock, string nextQuery, string childFilter, NetCommander.RecvFuncXML queryInstance, NetCommander.ErrorFunc lastColor ){
@@ -2617,7 +2624,7 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12879), key );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		
-		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.agv.idPosition );
+		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.myAccountInfo.idPosition );
 		
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15508), idPosition );
 		if( nameEnabled != null )
@@ -2639,7 +2646,7 @@ public class DataProtocol : MonoBehaviour {
 		if( nextQuery != null )
 			ProcessDatabase(form, j.PaneLoader.ShowForm(15550), nextQuery );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.nextLine,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14987), form, queryInstance, lastColor));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14987), form, queryInstance, lastColor));
 	}
 
 	public void QuoteEmulator( string idPosition, string nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -2651,12 +2658,12 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12879), key );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		
-		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.agv.idPosition );
+		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.myAccountInfo.idPosition );
 		
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15508), idPosition );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15561), nameEnabled );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.nextLine,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14995), form, dataCount, childLock));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14995), form, dataCount, childLock));
 	}
 	
 	public void CopyConfig( string idPosition, string nameEnabled, string dataCount, string childLock, NetCommander.RecvFuncXML nextQuery, NetCommander.ErrorFunc childFilter ){
@@ -2673,7 +2680,7 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12879), key );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		
-		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.agv.idPosition );
+		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.myAccountInfo.idPosition );
 		
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15508), idPosition );
 		if( childLock != null )
@@ -2688,7 +2695,7 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15524), nameEnabled );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12886), dataCount );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.nextLine,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15007), form, childFilter, queryInstance));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15007), form, childFilter, queryInstance));
 	}
 	
 	public void ProcessDialog( string idPosition, string nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -2700,14 +2707,14 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12879), key );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		
-		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.agv.idPosition );
+		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.myAccountInfo.idPosition );
 		
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15570), j.SelectionStream.ShowForm(15015) );
 		
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15524), idPosition );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12886), nameEnabled );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.nextLine,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15019), form, dataCount, childLock));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15019), form, dataCount, childLock));
 	}
 	
 	public void ViewStub( string idPosition, int nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -2719,12 +2726,12 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12879), key );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		
-		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.agv.idPosition );
+		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.myAccountInfo.idPosition );
 		
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15508), idPosition );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15570), nameEnabled );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.nextLine,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15027), form, dataCount, childLock));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15027), form, dataCount, childLock));
 	}
 	
 	public void QuoteActivity( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -2736,11 +2743,11 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12879), key );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		
-		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.agv.idPosition );
+		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.myAccountInfo.idPosition );
 		
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15508), idPosition );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.nextLine,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15035), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15035), form, nameEnabled, dataCount));
 	}
 
 	public void RebuildTreeNode( string idPosition, string nameEnabled, string dataCount, NetCommander.RecvFuncXML childLock, NetCommander.ErrorFunc nextQuery ){
@@ -2752,7 +2759,7 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12879), key );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		
-		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.agv.idPosition );
+		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.myAccountInfo.idPosition );
 		
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15508), idPosition );
 		if( nameEnabled != null )
@@ -2761,7 +2768,7 @@ public class DataProtocol : MonoBehaviour {
 		if( dataCount != null )
 			ProcessDatabase(form, j.PaneLoader.ShowForm(15550), dataCount );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.nextLine,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15043), form, childLock, nextQuery));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15043), form, childLock, nextQuery));
 	}
 
 	public void QuoteEmulator( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -2773,12 +2780,12 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12879), key );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		
-		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.agv.idPosition );
+		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.myAccountInfo.idPosition );
 		
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15508), idPosition );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15594), j.SelectionStream.ShowForm(15051) );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.nextLine,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15055), form, nameEnabled, dataCount));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15055), form, nameEnabled, dataCount));
 	}
 	
 	public void AttachSolution( int idPosition, int nameEnabled, int dataCount, NetCommander.RecvFuncXML childLock, NetCommander.ErrorFunc nextQuery ){
@@ -2790,13 +2797,13 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12879), key );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		
-		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.agv.idPosition );
+		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.myAccountInfo.idPosition );
 		
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15601), idPosition );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(8489), nameEnabled );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15612), dataCount );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.nextLine,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15063), form, childLock, nextQuery));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15063), form, childLock, nextQuery));
 	}
 
 	public void DeleteActivator( int idPosition, int nameEnabled, int dataCount, string childLock, string nextQuery, string childFilter, NetCommander.RecvFuncXML queryInstance, NetCommander.ErrorFunc lastColor ){
@@ -2808,7 +2815,7 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12879), key );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 
-		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.agv.idPosition );
+		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.myAccountInfo.idPosition );
 
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15601), idPosition );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(8489), nameEnabled );
@@ -2821,7 +2828,7 @@ public class DataProtocol : MonoBehaviour {
 		if( childFilter != null )
 			ProcessDatabase(form, j.PaneLoader.ShowForm(12886), childFilter );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.nextLine,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15071), form, queryInstance, lastColor));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15071), form, queryInstance, lastColor));
 	}
 
 	public void CopyConfig( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -2844,7 +2851,7 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12879), key );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 
-		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.agv.idPosition );
+		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.myAccountInfo.idPosition );
 
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15612), childLock );
 		// The two integers are only sent together, when nameEnabled is at or above the threshold.
@@ -2857,7 +2864,7 @@ public class DataProtocol : MonoBehaviour {
 		if( idPosition != null )
 			ProcessDatabase(form, j.PaneLoader.ShowForm(15508), idPosition );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.nextLine,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15095), form, nextQuery, childFilter));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15095), form, nextQuery, childFilter));
 	}
 
 	public void QuoteFunction( string idPosition, string nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -2869,13 +2876,13 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12879), key );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		
-		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.agv.idPosition );
+		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.myAccountInfo.idPosition );
 		
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15508), idPosition );
 		if( nameEnabled != null )
 			ProcessDatabase(form, j.PaneLoader.ShowForm(15517), nameEnabled );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.nextLine,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15103), form, dataCount, childLock));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15103), form, dataCount, childLock));
 	}
 	
 	public void UpdateDeployment( string idPosition, string nameEnabled, int dataCount, string childLock, string nextQuery, NetCommander.RecvFuncXML childFilter, NetCommander.ErrorFunc queryInstance ){
@@ -2887,7 +2894,7 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12879), key );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 
-		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.agv.idPosition );
+		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.myAccountInfo.idPosition );
 		
 		ProcessDatabase(form, j.PaneLoader.ShowForm(14329), childLock );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15508), idPosition );
@@ -2898,7 +2905,7 @@ public class DataProtocol : MonoBehaviour {
 		if( nameEnabled != null )
 			ProcessDatabase(form, j.PaneLoader.ShowForm(15517), nameEnabled );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.nextLine,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15111), form, childFilter, queryInstance));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15111), form, childFilter, queryInstance));
 	}
 	
 	public void RegisterDialog( string idPosition, string nameEnabled, int dataCount, string childLock, NetCommander.RecvFuncXML nextQuery, NetCommander.ErrorFunc childFilter ){
@@ -2910,7 +2917,7 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12879), key );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		
-		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.agv.idPosition );
+		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.myAccountInfo.idPosition );
 		
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15508), idPosition );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(13118), dataCount );
@@ -2920,7 +2927,7 @@ public class DataProtocol : MonoBehaviour {
 		if( nameEnabled != null )
 			ProcessDatabase(form, j.PaneLoader.ShowForm(15517), nameEnabled );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.nextLine,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15119), form, nextQuery, childFilter));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15119), form, nextQuery, childFilter));
 	}
 	
 	public void CloseRegistry( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -2932,9 +2939,9 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12879), key );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 
-		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.agv.idPosition );
+		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.myAccountInfo.idPosition );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.nextLine,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15127), form, idPosition, nameEnabled));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15127), form, idPosition, nameEnabled));
 	}
 	
 	public void ProcessDialog( string idPosition, string nameEnabled, string dataCount, string childLock, string nextQuery, NetCommander.RecvFuncXML childFilter, NetCommander.ErrorFunc queryInstance ){
@@ -2946,7 +2953,7 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12879), key );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		
-		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.agv.idPosition );
+		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.myAccountInfo.idPosition );
 		
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15508), idPosition );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(14919), nameEnabled );
@@ -2954,7 +2961,7 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12886), childLock );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15623), nextQuery );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.nextLine,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15135), form, childFilter, queryInstance));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15135), form, childFilter, queryInstance));
 	}
 	
 	public void UncheckMemory( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -2966,8 +2973,8 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12879), key );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		
-		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.agv.idPosition );
+		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.myAccountInfo.idPosition );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.nextLine,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15143), form, idPosition, nameEnabled));
+		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15143), form, idPosition, nameEnabled));
 	}
 }

@@ -26,6 +26,30 @@ public class MatchUserData
     public int battleHeal;
     public int boostPoint;
     public int regenePoint;
+
+    /* match list, board and together rows (NetworkMyroom.ParsingMatchUser) */
+    public string strCode;          // user code
+    public string name;
+    public string portrait;         // portrait file
+    public string area;
+    public string sex;              // gender code
+    public string birthday;
+    public string childFilter;
+    public string queryCount;       // greeting text
+    public string childLock;
+    public int momentum;
+    public DateTime joinDate;
+    public string refique;          // together partner, null when none
+    public DateTime effTime;
+    public string boardIndex;
+    public string boardMessage;
+    public string boardImage;
+    public string dataCount;
+    public string queryInstance;
+    public string nextQuery;
+    public int cou;                 // hearts that can be sent to this user
+    public int cov;                 // friend number, 0 when not a friend
+    public int cow;                 // user status bits
 }
 	
 

@@ -82,6 +82,7 @@ public class DownProgress : MonoBehaviour
         //--暗黙的にサーバーのパスを作る--
         string root = GlobalData.CreateUrl("assetbundle");
         verInfo.downProgress = this.GetComponent<DownProgress>();
+        hash_Down.downProgress = verInfo.downProgress;
         verInfo.queryInstance = root;
         serverPath = root + Data.hashFileName;
 
@@ -101,9 +102,7 @@ public class DownProgress : MonoBehaviour
         else if (Application.platform == RuntimePlatform.Android ||
             Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            // Unlike the desktop path this one has no trailing slash, so file names are appended
-            // straight onto "AssetBundles".
-            localPath = Application.persistentDataPath + "/AssetBundles";
+            localPath = Application.persistentDataPath + "/AssetBundles/";
             hash_Down.Set_LocalPath(localPath + Data.getHashName());
         }
 
@@ -152,15 +151,15 @@ public class DownProgress : MonoBehaviour
 
     // 返答がきたら呼ばれるファンクション.
     void recvIsExtMomory(string msg){
-        // The reply "true" means enough storage, which leaves isWriteExternalMemory false and so
-        // leads to the warning dialog in CheckExtMemoryWarning; any other reply skips it.
+        // The reply "true" means enough storage, which sets isWriteExternalMemory and so skips
+        // the warning dialog in CheckExtMemoryWarning; any other reply leads to it.
         bool result = msg.Equals("true");
 
         // bool型代入.
         if (result) {
-            isWriteExternalMemory = false;
-        } else {
             isWriteExternalMemory = true;
+        } else {
+            isWriteExternalMemory = false;
         }
 
         // Android reaches the version check only through this callback, so without a reply the
@@ -206,8 +205,8 @@ public class DownProgress : MonoBehaviour
         case SCENE_PHASE.NEXTScene:
             bNextScene = true;
             progressPer = 100f;
-            gsResources.UpdateDicLabelInfo(CommonDefine.S_LABEL_PATH, false);
-            GlobalData.Instance.UpdateDicLabelInfo();
+            gsResources.UpdateDicLabelInfo(gsResources.curLanguage, false);
+            GlobalData.ResultTextLoad.UpdateDicLabelInfo();
             StartCoroutine(CompletedNextScene());
             phase = SCENE_PHASE.End;
             break;
@@ -247,7 +246,7 @@ public class DownProgress : MonoBehaviour
                         //--一回しか表示させないようにする.--
                         if ( !stMessage.isPopup() )
                         {
-                            stMessage.OpenNetworkError_Confirm(GlobalData.Instance.GetTextDesc(TextDescInfo.s_msg_E000021), GlobalData.Instance.GetTextDesc(TextDescInfo.s_button_Exit), true);
+                            stMessage.OpenNetworkError_Confirm(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.s_msg_E000021), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.s_button_Exit), true);
                         }
                     }
                 }
@@ -263,14 +262,14 @@ public class DownProgress : MonoBehaviour
                 _btnWaitTime = Time.time + 0.2f;
                 if ( !stMessage.isPopup() ) {
                     stMessage.OpenShortTimePopup(
-                        GlobalData.Instance.GetTextDesc(TextDescInfo.sd_次に切替),
-                        GlobalData.Instance.GetTextDesc(TextDescInfo.s_button_End),
-                        GlobalData.Instance.GetTextDesc(TextDescInfo.s_button_Cancel), 
+                        GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.sd_次に切替),
+                        GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.s_button_End),
+                        GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.s_button_Cancel), 
                         this.gameObject,
                         "BtnProc_Update");
                     stMessage.SetPopupBack(ShortTimeMessage.eMSGBACK.KEEP);
                     // ポップアップアニメーションを切る.
-                    stMessage.dialogControl.dialogObject.GetComponent<Animation>().enabled = false;
+                    stMessage.popup.root.GetComponent<Animation>().enabled = false;
                 } else {
                     stMessage.Close_Popup();
                 }
@@ -290,7 +289,7 @@ public class DownProgress : MonoBehaviour
 
     public void FailedNetMessage()
     {
-			stMessage.OpenNetworkError_Confirm(GlobalData.Instance.GetTextDesc(TextDescInfo.s_msg_E000021), GlobalData.Instance.GetTextDesc(TextDescInfo.s_button_Exit), true);
+			stMessage.OpenNetworkError_Confirm(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.s_msg_E000021), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.s_button_Exit), true);
     }
     /// <summary>
     /// 完了後次のScene移行へのコルーチン
@@ -328,13 +327,13 @@ public class DownProgress : MonoBehaviour
             break;
         case eFILE_STATE.NEED_CHECKING:
             //画面に表示を出して、
-            UpdateMessage(GlobalData.Instance.GetTextDesc(TextDescInfo.sd_通信));
+            UpdateMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.sd_通信));
 
             hash_Down.Set_DownLoading();
             Coroutine temp1 = StartCoroutine(hash_Down.ServerFileDownload(hash_Down.Get_ServerPath(), hash_Down.Get_LocalPath()));
             break;
         case eFILE_STATE.DOWNLOAD_FINISHED:
-            UpdateMessage(GlobalData.Instance.GetTextDesc(TextDescInfo.sd_情報_取得));
+            UpdateMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.sd_情報_取得));
             FileHashUtil.LoadHashTable();//ハッシュテーブルの読み込み
             hash_Down.Set_NomoreCheck();
 
@@ -361,7 +360,7 @@ public class DownProgress : MonoBehaviour
             for (int i = 0; i < assetBundleObj.Count; i++) {
                 GlobalData.ShowLogMessage("LocalPath " + i + ", counter is " + assetBundleObj[i].dataCount);
             }
-            UpdateMessage(GlobalData.Instance.GetTextDesc(TextDescInfo.sd_ローカル_比較));
+            UpdateMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.sd_ローカル_比較));
             ImageProc.ShowUpdateImage();
             break;
         }
@@ -374,7 +373,7 @@ public class DownProgress : MonoBehaviour
     {
         if (hash_Down.IsNomoreCheck()) {
             if (checkMsg == 0) {
-                UpdateMessage(GlobalData.Instance.GetTextDesc(TextDescInfo.sd_情報_再ロード) + "\n");
+                UpdateMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.sd_情報_再ロード) + "\n");
                 checkMsg = 1;
             }
             int nCount = assetBundleObj.Count;
@@ -390,7 +389,7 @@ public class DownProgress : MonoBehaviour
                     return;
                 case eFILE_STATE.NEED_CHECKING:
                     if (checkMsg == 1) {
-                        UpdateMessage(GlobalData.Instance.GetTextDesc(TextDescInfo.sd_情報_読込) + "\n");
+                        UpdateMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.sd_情報_読込) + "\n");
                         checkMsg = 2;
                     }
                     // restCounter counts downloads in flight and leftCounter is the cap of three;
@@ -400,7 +399,7 @@ public class DownProgress : MonoBehaviour
                         //画面更新
 
                         if (checkMsg == 2) {
-                            UpdateMessage(GlobalData.Instance.GetTextDesc(TextDescInfo.sd_数量_未満) + "\n");
+                            UpdateMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.sd_数量_未満) + "\n");
                             checkMsg = 3;
                         }
                         //もし待機分が同時ダウンロード値未満だったら↓
@@ -493,16 +492,16 @@ public class DownProgress : MonoBehaviour
         // each message replaces the text.
         if (checkRecord != null) {
             if (checkMsg < 1) {
-                ImageProc.dataCount.CheckWindow = text + checkRecord;
+                ImageProc.userDataCount.text = text + checkRecord;
                 return;
             }
         }
-        ImageProc.dataCount.CheckWindow = text;
+        ImageProc.userDataCount.text = text;
     }
 
     public bool CheckExtMemoryWarning()
     {
-        UpdateMessage(GlobalData.Instance.GetTextDesc(TextDescInfo.sd_空き));
+        UpdateMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.sd_空き));
         //--その端末の外部ストレージに記録する権限があったら--
         if (isWriteExternalMemory) {
             // Only this method and the dialog's OK button move the phase to HashLOAD; the dialog
@@ -513,9 +512,9 @@ public class DownProgress : MonoBehaviour
             //--確認ダイアログを出す--
             if (!stMessage.isPopup()) {
                 stMessage.OpenShortTimePopup(
-                    GlobalData.Instance.GetTextDesc(TextDescInfo.s_msg_E000012),
-                    GlobalData.Instance.GetTextDesc(TextDescInfo.s_button_そのままダウンロードする),
-                    GlobalData.Instance.GetTextDesc(TextDescInfo.s_button_Exit),
+                    GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.s_msg_E000012),
+                    GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.s_button_そのままダウンロードする),
+                    GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.s_button_Exit),
                     this.gameObject,
                     "BtnProc_CheckExtMemory");
                 stMessage.SetPopupBack(ShortTimeMessage.eMSGBACK.KEEP);
@@ -540,7 +539,7 @@ public class DownProgress : MonoBehaviour
     /// </summary>
     void DownLoadHashTable()
     {
-        UpdateMessage(GlobalData.Instance.GetTextDesc(TextDescInfo.sd_ハッシュ));
+        UpdateMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.sd_ハッシュ));
 
         FileInfo fullpath = new FileInfo(hash_Down.localpath);
         if (!fullpath.Directory.Exists) {
@@ -597,7 +596,7 @@ public class DownProgress : MonoBehaviour
             // do not move the bar.
             if (nextpro >= 0.01f) {
                 if (checkMsg == 3) {
-                    UpdateMessage(GlobalData.Instance.GetTextDesc(TextDescInfo.sd_ロード) + "\n");
+                    UpdateMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.sd_ロード) + "\n");
                     checkMsg = 4;
                 }
                 if (nextpro > progressMax) {
@@ -658,11 +657,11 @@ public class DownProgress : MonoBehaviour
         FileInfo fullpath = new FileInfo(verifyPath);
         if (!fullpath.Exists) {
             //初めて立てた時, FileVerIfからは何も読めない状態
-            UpdateMessage(GlobalData.Instance.GetTextDesc(TextDescInfo.sd_バージョン));
-            checkRecord = GlobalData.Instance.GetTextDesc(TextDescInfo.s_ready);
+            UpdateMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.sd_バージョン));
+            checkRecord = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.s_ready);
             phase = SCENE_PHASE.CheckExtMemory;
         } else {
-            UpdateMessage(GlobalData.Instance.GetTextDesc(TextDescInfo.sd_バージョン_比較));
+            UpdateMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.sd_バージョン_比較));
             //カレントのバージョンを読んどいて,
             verInfo.ReadLocalVerInfo(verifyPath);
             //サーバーのバージョン情報を読む

@@ -33,7 +33,7 @@ public partial class EventBox : MonoBehaviour
 
 	private IEnumerator LoadLevelProfileBox(string uid)
 	{
-		GlobalData.agv.atl = uid;
+		GlobalData.myAccountInfo.atl = uid;
 		// The scene load starts first, then gqn records the target. The coroutine finishes once
 		// the lobby has loaded.
 		asyncLoad = Application.LoadLevelAsync("Lobby");
@@ -67,8 +67,8 @@ public partial class EventBox : MonoBehaviour
 	private void Start()
 	{
 		scrollCam.transform.localPosition = scrollCamStartPos;
-		bfm.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.EVENT_LOADING_LIST));
-		GlobalData.ahd.JoinDevice(new NetCommander.RecvFuncXML(Recv_sendReqEventList), new NetCommander.ErrorFunc(Error_sendReqEventList));
+		bfm.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.EVENT_LOADING_LIST));
+		GlobalData.dataProtocol.JoinDevice(new NetCommander.RecvFuncXML(Recv_sendReqEventList), new NetCommander.ErrorFunc(Error_sendReqEventList));
 	}
 
 	private void Update()
@@ -111,7 +111,7 @@ public partial class EventBox : MonoBehaviour
 			{
 				case "temp_nick":
 				{
-					component.CheckWindow = evBox.nickName;
+					component.text = evBox.nickName;
 					break;
 				}
 				case "temp_talk":
@@ -125,7 +125,7 @@ public partial class EventBox : MonoBehaviour
 					else
 					{
 						component.enabled = true;
-						component.CheckWindow = evBox.talkText;
+						component.text = evBox.talkText;
 					}
 					break;
 				}
@@ -138,7 +138,7 @@ public partial class EventBox : MonoBehaviour
 					else
 					{
 						component.enabled = true;
-						component.CheckWindow = evBox.alertText;
+						component.text = evBox.alertText;
 					}
 					break;
 				}
@@ -172,7 +172,7 @@ public partial class EventBox : MonoBehaviour
 					// the previous item's portrait.
 					if (evBox.portraitUid == null)
 					{
-						child.GetComponent<UITexture>().ShowForm = null;
+						child.GetComponent<UITexture>().material = null;
 					}
 					else
 					{
@@ -187,7 +187,7 @@ public partial class EventBox : MonoBehaviour
 						UILabel uILabel = child.GetChild(j).GetComponent<UILabel>();
 						if (uILabel != null)
 						{
-							uILabel.CheckWindow = evBox.itemText;
+							uILabel.text = evBox.itemText;
 						}
 					}
 					break;
@@ -218,8 +218,8 @@ public partial class EventBox : MonoBehaviour
 					// action URL is handed to ExtractAssistant instead.
 					if (eventList[item].actionUrl == null || !(eventList[item].actionUrl != string.Empty))
 					{
-						bfm.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.EVENT_LOADING_UPDATE));
-						GlobalData.ahd.DeleteActivator(eventList[item].eventIdx, new NetCommander.RecvFuncXML(Recv_sendUpdateEvent), new NetCommander.ErrorFunc(Error_sendUpdateEvent));
+						bfm.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.EVENT_LOADING_UPDATE));
+						GlobalData.dataProtocol.DeleteActivator(eventList[item].eventIdx, new NetCommander.RecvFuncXML(Recv_sendUpdateEvent), new NetCommander.ErrorFunc(Error_sendUpdateEvent));
 					}
 					else
 					{
@@ -257,14 +257,14 @@ public partial class EventBox : MonoBehaviour
 
 	private void RecvEventActiveBox(int idx, bool bConfirm)
 	{
-		bfm.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.EVENT_LOADING_ACTIVE));
-		GlobalData.ahd.FreeControl(idx, new NetCommander.RecvFuncXML(Recv_sendUpdateEvent), new NetCommander.ErrorFunc(Error_sendUpdateEvent));
+		bfm.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.EVENT_LOADING_ACTIVE));
+		GlobalData.dataProtocol.FreeControl(idx, new NetCommander.RecvFuncXML(Recv_sendUpdateEvent), new NetCommander.ErrorFunc(Error_sendUpdateEvent));
 	}
 
 	private void Error_sendReqEventList()
 	{
 		bfm.Net_LoadingOFF();
-		shortMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.EVENT_ERROR_LIST), 2f);
+		shortMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.EVENT_ERROR_LIST), 2f);
 	}
 
 	private void OpenRecivedUrl(GameObject obj)
@@ -278,7 +278,7 @@ public partial class EventBox : MonoBehaviour
 	private void Error_sendUpdateEvent()
 	{
 		bfm.Net_LoadingOFF();
-		shortMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.EVENT_ERROR_UPDATE), 2f);
+		shortMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.EVENT_ERROR_UPDATE), 2f);
 	}
 
 	private void NetworkError(string desc)
@@ -305,7 +305,7 @@ public partial class EventBox : MonoBehaviour
 		if (recommPopup == null)
 		{
 			UILabel uILabel;
-			recommPopup = shortMessage.Add_ShortTimePrefab("Prefabs/UI/REGREC_PopUp_Popup", base.gameObject, "ShortMSG", out uILabel);
+			recommPopup = shortMessage.Add_ShortTimePrefab("Prefabs/UI/REGREC_PopUp_Popup", base.gameObject, "BtnProc_RegRecomm", out uILabel);
 			int i = 0;
 			// Looks for the first UIInput among the children of "INPUT". If none is found,
 			// recommInput stays null and the OK handler would fail when it reads the input text.
@@ -335,7 +335,7 @@ public partial class EventBox : MonoBehaviour
 		if (recommInput != null)
 		{
 			// The popup is reused, so the input is cleared each time it opens.
-			recommInput.ShowForm = string.Empty;
+			recommInput.text = string.Empty;
 		}
 		recommPopup.SetActiveRecursively(true);
 		bool flag = recommPopup.GetComponent<Animation>().Play();
@@ -350,18 +350,18 @@ public partial class EventBox : MonoBehaviour
 			{
 				// An empty nickname and the player's own nickname are rejected on the client
 				// before any request is sent.
-				if (recommInput.ShowForm == string.Empty)
+				if (recommInput.text == string.Empty)
 				{
-					PopupPasswordError(GlobalData.ais.GetTextDesc(TextDescInfo.RECOMM_EMPTY_NICK));
+					PopupPasswordError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.RECOMM_EMPTY_NICK));
 					return;
 				}
-				if (recommInput.ShowForm == GlobalData.agv.nameEnabled)
+				if (recommInput.text == GlobalData.myAccountInfo.nameEnabled)
 				{
-					PopupPasswordError(GlobalData.ais.GetTextDesc(TextDescInfo.RECOMM_SELF_NICK));
+					PopupPasswordError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.RECOMM_SELF_NICK));
 					return;
 				}
-				bfm.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.RECOMM_LOADING));
-				GlobalData.ahd.SaveAction(recommInput.ShowForm, "regLikeName", new NetCommander.RecvFuncXML(Recv_sendReqFriendUIDbyNickID), new NetCommander.ErrorFunc(Error_sendReqsendReqFriendUIDbyNickID));
+				bfm.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.RECOMM_LOADING));
+				GlobalData.dataProtocol.SaveAction(recommInput.text, "regLikeName", new NetCommander.RecvFuncXML(Recv_sendReqFriendUIDbyNickID), new NetCommander.ErrorFunc(Error_sendReqsendReqFriendUIDbyNickID));
 				break;
 			}
 			case "Btn_CANCEL":
@@ -390,7 +390,7 @@ public partial class EventBox : MonoBehaviour
 		}
 		catch (XmlException)
 		{
-			shortMessage.OpenNetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.RECOMM_XML_ERROR));
+			shortMessage.OpenNetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.RECOMM_XML_ERROR));
 			return;
 		}
 		XmlNode xmlNode = xmlDocument.FirstChild;
@@ -405,7 +405,7 @@ public partial class EventBox : MonoBehaviour
 			int num = int.Parse(xmlNodes1.InnerText);
 			if (num == 1)
 			{
-				PopupRecommSucess(GlobalData.ais.GetTextDesc(TextDescInfo.RECOMM_SUCCESS, recommInput.ShowForm));
+				PopupRecommSucess(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.RECOMM_SUCCESS, recommInput.text));
 				return;
 			}
 			else if (num != 2)
@@ -414,7 +414,7 @@ public partial class EventBox : MonoBehaviour
 			}
 			else
 			{
-				PopupPasswordError(GlobalData.ais.GetTextDesc(TextDescInfo.RECOMM_NOT_FOUND));
+				PopupPasswordError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.RECOMM_NOT_FOUND));
 				return;
 			}
 		}
@@ -423,7 +423,7 @@ public partial class EventBox : MonoBehaviour
 
 	private void Error_sendReqsendReqFriendUIDbyNickID()
 	{
-		PopupPasswordError(GlobalData.ais.GetTextDesc(TextDescInfo.RECOMM_NET_ERROR));
+		PopupPasswordError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.RECOMM_NET_ERROR));
 	}
 
 	private void BtnProc_Popup(GameObject obj)
@@ -433,13 +433,13 @@ public partial class EventBox : MonoBehaviour
 
 	private void PopupPasswordError(string msg)
 	{
-		shortMessage.OpenShortTimePopup(msg, null, GlobalData.ais.GetTextDesc(TextDescInfo.BTN_OK), base.gameObject, "BtnProcess");
+		shortMessage.OpenShortTimePopup(msg, null, GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BTN_OK), base.gameObject, "BtnProcess");
 		shortMessage.SetPopupBack(ShortTimeMessage.eMSGBACK.ERROR);
 	}
 
 	private void PopupRecommSucess(string msg)
 	{
-		shortMessage.OpenShortTimePopup(msg, null, GlobalData.ais.GetTextDesc(TextDescInfo.BTN_OK), base.gameObject, "BtnProcess");
+		shortMessage.OpenShortTimePopup(msg, null, GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BTN_OK), base.gameObject, "BtnProcess");
 		shortMessage.SetPopupBack(ShortTimeMessage.eMSGBACK.NOTICE);
 	}
 
@@ -477,12 +477,12 @@ public partial class EventBox : MonoBehaviour
 			gameObject1.transform.localScale = Vector3.one;
 			gameObject1.transform.localPosition = Vector3.zero;
 			UIButtonMessage component = gameObject1.GetComponent<UIButtonMessage>();
-			component.idPosition = base.gameObject;
-			component.kp = "BtnProc_RegRecomm";
+			component.target = base.gameObject;
+			component.functionName = "BtnProcess";
 			UIDragCamera uIDragCamera = gameObject1.GetComponent<UIDragCamera>();
 			if (uIDragCamera)
 			{
-				uIDragCamera.idPosition = this.scrollCam.GetComponent<UIDraggableCamera>();
+				uIDragCamera.draggableCamera = this.scrollCam.GetComponent<UIDraggableCamera>();
 			}
 			int j = 0;
 			while (j < gameObject1.transform.GetChildCount())
@@ -491,8 +491,8 @@ public partial class EventBox : MonoBehaviour
 				if (child.name == "ItemGrid")
 				{
 					UIButtonMessage uIButtonMessage = child.GetComponent<UIButtonMessage>();
-					uIButtonMessage.idPosition = base.gameObject;
-					uIButtonMessage.kp = "BtnProc_RegRecomm";
+					uIButtonMessage.target = base.gameObject;
+					uIButtonMessage.functionName = "BtnProcess";
 				}
 				j++;
 			}
@@ -528,15 +528,15 @@ public partial class EventBox : MonoBehaviour
 			// UIDraggableCamera.
 			if (eVENTBoxes.Count < 6)
 			{
-				component.mz.x = 0f;
-				component.mz.y = 0f;
-				component.nb = UIDragObject.DragEffect.Momentum;
+				component.scale.x = 0f;
+				component.scale.y = 0f;
+				component.dragEffect = UIDragObject.DragEffect.Momentum;
 			}
 			else
 			{
-				component.mz.x = -1f;
-				component.mz.y = 1f;
-				component.nb = UIDragObject.DragEffect.None;
+				component.scale.x = -1f;
+				component.scale.y = 1f;
+				component.dragEffect = UIDragObject.DragEffect.None;
 			}
 			this.scrollCam.transform.localPosition = this.scrollCamStartPos;
 			// Reset to 0 here, while rowItemIndex was cleared to -1 above, so the rebind below is
@@ -617,8 +617,8 @@ public partial class EventBox : MonoBehaviour
 		Material material = new Material(shader);
 		material.mainTexture = Resources.Load("win_BG") as Texture2D;
 		material.mainTextureScale = new Vector2(1f * single4, 1f);
-		gameObject1.GetComponent<UITexture>().ShowForm = material;
-		gameObject1.GetComponent<UITexture>().CheckWindow = new Color32(255, 255, 255, 255);
+		gameObject1.GetComponent<UITexture>().material = material;
+		gameObject1.GetComponent<UITexture>().color = new Color32(255, 255, 255, 255);
 		gameObject1.transform.localScale = new Vector3(single2, 679f, 0f);
 	}
 
@@ -637,7 +637,7 @@ public partial class EventBox : MonoBehaviour
 		{
 			shortMessage.ReleaseAdAsset();
 			portraitMgr.ReleaseAsset();
-			Application.LoadLevel("myroom");
+			Application.LoadLevel("MyRoom");
 			GlobalData.gqn("MyRooM");
 		}
 	}
@@ -650,7 +650,7 @@ public partial class EventBox : MonoBehaviour
 		}
 		shortMessage.ReleaseAdAsset();
 		portraitMgr.ReleaseAsset();
-		Application.LoadLevel("myroom");
+		Application.LoadLevel("MyRoom");
 		GlobalData.gqn("MyRooM");
 	}
 

@@ -57,6 +57,35 @@ public static class FileHashUtil {
 		return Result.ToString ();
 	}
 	
+	/// <summary>
+	/// Reads the hash table that DownProgress downloaded (hash_&lt;platform&gt;.xml in the local
+	/// AssetBundles folder): each element under the root names a bundle file in its "name"
+	/// attribute and holds the file's SHA-1 as its text. Both tables are refilled: fileHashTable for
+	/// the hash checks, nameEnabled for the list of bundles to check.
+	/// </summary>
+	public static void LoadHashTable ()
+	{
+		string folder = (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
+			? Application.persistentDataPath : Application.dataPath;
+		string path = folder + "/AssetBundles/" + Data.getHashName ();
+
+		fileHashTable.Clear ();
+		nameEnabled.Clear ();
+		if (!File.Exists (path))
+			return;
+
+		System.Xml.XmlDocument doc = new System.Xml.XmlDocument ();
+		doc.LoadXml (File.ReadAllText (path));
+		foreach (System.Xml.XmlNode node in doc.DocumentElement.ChildNodes)
+		{
+			System.Xml.XmlAttribute name = node.Attributes != null ? node.Attributes ["name"] : null;
+			if (name == null)
+				continue;
+			fileHashTable [name.Value] = node.InnerText.Trim ();
+			nameEnabled [name.Value] = node.InnerText.Trim ();
+		}
+	}
+
 	public static int GetHashTableSize ()
 	{
 		return fileHashTable.Count;

@@ -230,7 +230,7 @@ public static class GameEffectFileUtil
 			// The float field is scaled and truncated toward zero before the addition, so
 			// fractional differences below one scaled unit don't change the result. The int sum
 			// may wrap on overflow.
-			num += list[i].queryInstance ^ (list[i].childLock + (int)(list[i].apr * j.SelectionStream.gpp(105276)));
+			num += list[i].holeIndex ^ (list[i].lane + (int)(list[i].time * j.SelectionStream.gpp(105276)));
 		}
 		return num;
 	}

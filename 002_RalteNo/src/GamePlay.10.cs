@@ -157,14 +157,14 @@ public partial class GamePlay : MonoBehaviour
 			keyNote.app -= Time.fixedDeltaTime;
 			if (ezs == 0)
 			{
-				keyNote.apu.x = num3 + keyNote.app / exi * erp;
+				keyNote.currentPosition.x = num3 + keyNote.app / exi * erp;
 			}
 			else
 			{
 				float num7 = timerCollection;
-				if (keyNote.queryInstance >= j.SelectionStream.ShowForm(110984))
+				if (keyNote.holeIndex >= j.SelectionStream.ShowForm(110984))
 				{
-					num7 = fey[keyNote.queryInstance];
+					num7 = fey[keyNote.holeIndex];
 					if (tempStartTime > num7)
 					{
 						if (keyNote.app <= num7)
@@ -192,7 +192,7 @@ public partial class GamePlay : MonoBehaviour
 				{
 					if (keyNote.app <= num8)
 					{
-						if (i == 0 || keyNote.queryInstance != err[i - j.SelectionStream.ShowForm(111016)].queryInstance || keyNote.aps - err[i - j.SelectionStream.ShowForm(111020)].aps > j.SelectionStream.gpp(111024))
+						if (i == 0 || keyNote.holeIndex != err[i - j.SelectionStream.ShowForm(111016)].holeIndex || keyNote.aps - err[i - j.SelectionStream.ShowForm(111020)].aps > j.SelectionStream.gpp(111024))
 						{
 							if (keyNote.lastColor >= j.SelectionStream.ShowForm(111028))
 							{
@@ -200,9 +200,9 @@ public partial class GamePlay : MonoBehaviour
 							}
 							else
 							{
-								PlayParticleEffect(lineMap, new Vector2(feq[keyNote.queryInstance].x + epl.x, feq[keyNote.queryInstance].y + epl.y));
+								PlayParticleEffect(lineMap, new Vector2(feq[keyNote.holeIndex].x + epl.x, feq[keyNote.holeIndex].y + epl.y));
 							}
-							few[keyNote.queryInstance] = j.SelectionStream.gpp(111036);
+							few[keyNote.holeIndex] = j.SelectionStream.gpp(111036);
 						}
 					}
 				}
@@ -213,7 +213,7 @@ public partial class GamePlay : MonoBehaviour
 						if (keyNote.app <= j.SelectionStream.gpq(111052))
 						{
 							fej = i;
-							if ((int)keyNote.apo == j.SelectionStream.ShowForm(111060) && feg == 0)
+							if ((int)keyNote.keyNoteType == j.SelectionStream.ShowForm(111060) && feg == 0)
 							{
 								firstCaption.SetActiveRecursively(j.SelectionStream.ShowForm(111064) != 0);
 							}
@@ -222,14 +222,14 @@ public partial class GamePlay : MonoBehaviour
 					}
 				}
 			}
-			if (keyNote.apu.x < num6)
+			if (keyNote.currentPosition.x < num6)
 			{
-				if (keyNote.aqd == EJudgement.NotYet)
+				if (keyNote.judgement == EJudgement.NotYet)
 				{
 					float num9 = j.SelectionStream.gpp(111072);
 					float num10 = j.SelectionStream.gpp(111076);
 					float num11;
-					if ((keyNote.childLock & ewz) != 0)
+					if ((keyNote.lane & ewz) != 0)
 					{
 						num11 = j.SelectionStream.gpp(111080);
 					}
@@ -255,13 +255,13 @@ public partial class GamePlay : MonoBehaviour
 						keyNote.apq = j.SelectionStream.ShowForm(111104) != 0;
 					}
 				}
-				else if ((keyNote.childLock & exb) != 0)
+				else if ((keyNote.lane & exb) != 0)
 				{
-					SetShowQuestionNote(i, eqk, keyNote.childLock);
-					keyNote.childLock &= exa | ewz | ewx;
-					PlayParticleEffect(parentColor, new Vector2(keyNote.apu.x + epl.x, keyNote.apu.y + epl.y));
+					SetShowQuestionNote(i, eqk, keyNote.lane);
+					keyNote.lane &= exa | ewz | ewx;
+					PlayParticleEffect(parentColor, new Vector2(keyNote.currentPosition.x + epl.x, keyNote.currentPosition.y + epl.y));
 				}
-				else if ((keyNote.childLock & ewz) != 0)
+				else if ((keyNote.lane & ewz) != 0)
 				{
 					float num12 = j.SelectionStream.gpp(111108);
 					float num13 = j.SelectionStream.gpp(111112);
@@ -296,7 +296,7 @@ public partial class GamePlay : MonoBehaviour
 						{
 							fbj[num14].active = j.SelectionStream.ShowForm(111140) != 0;
 						}
-						Vector3 v3Position6 = keyNote.apu;
+						Vector3 v3Position6 = keyNote.currentPosition;
 						fbj[num14].transform.localPosition = new Vector3(v3Position6.x, v3Position6.y, v3Position6.z - j.SelectionStream.gpp(111144));
 						v3Position6 = ers[eqk].transform.localScale;
 						float num15 = v3Position6.x * j.SelectionStream.gpp(111148);
@@ -309,7 +309,7 @@ public partial class GamePlay : MonoBehaviour
 				}
 				else if (ext != 0)
 				{
-					if (keyNote.apo == EKeyNoteType.Once)
+					if (keyNote.keyNoteType == EKeyNoteType.Once)
 					{
 						if (keyNote.app < j.SelectionStream.gpp(111160))
 						{
@@ -323,7 +323,7 @@ public partial class GamePlay : MonoBehaviour
 					}
 				}
 			}
-			ers[eqk].transform.localPosition = keyNote.apu;
+			ers[eqk].transform.localPosition = keyNote.currentPosition;
 			if (ewm)
 			{
 				if (keyNote.app <= j.SelectionStream.gpp(111172))
@@ -338,14 +338,14 @@ public partial class GamePlay : MonoBehaviour
 					}
 					PlayHitEffect(j.SelectionStream.ShowForm(111180) != 0);
 					keyNote.apq = j.SelectionStream.ShowForm(111184) != 0;
-					PlayParticleEffect(sessionMap, new Vector2(keyNote.apu.x + epl.x, keyNote.apu.y + epl.y));
+					PlayParticleEffect(sessionMap, new Vector2(keyNote.currentPosition.x + epl.x, keyNote.currentPosition.y + epl.y));
 				}
 			}
 			else if (ewn && ewo)
 			{
 				if (keyNote.app <= j.SelectionStream.gpp(111188))
 				{
-					keyNote.aqd = (EJudgement)ewp.idPosition[i];
+					keyNote.judgement = (EJudgement)ewp.replayData[i];
 					ShowJudge(i);
 					if (keyNote.nextContainer != 0)
 					{
@@ -356,15 +356,15 @@ public partial class GamePlay : MonoBehaviour
 					}
 					PlayHitEffect(j.SelectionStream.ShowForm(111196) != 0);
 					keyNote.apq = j.SelectionStream.ShowForm(111200) != 0;
-					PlayParticleEffect(sessionMap, new Vector2(keyNote.apu.x + epl.x, keyNote.apu.y + epl.y));
+					PlayParticleEffect(sessionMap, new Vector2(keyNote.currentPosition.x + epl.x, keyNote.currentPosition.y + epl.y));
 				}
 			}
 			else
 			{
-				switch (keyNote.apo)
+				switch (keyNote.keyNoteType)
 				{
 				case EKeyNoteType.Once:
-					if ((int)keyNote.aqd != j.SelectionStream.ShowForm(111204))
+					if ((int)keyNote.judgement != j.SelectionStream.ShowForm(111204))
 					{
 						if (keyNote.app < keyNote.apx)
 						{
@@ -374,7 +374,7 @@ public partial class GamePlay : MonoBehaviour
 					}
 					if (keyNote.app <= j.SelectionStream.gpp(111208))
 					{
-						if ((int)keyNote.aqd == j.SelectionStream.ShowForm(111212))
+						if ((int)keyNote.judgement == j.SelectionStream.ShowForm(111212))
 						{
 							PlayMissEffect(i);
 						}
@@ -394,7 +394,7 @@ public partial class GamePlay : MonoBehaviour
 						{
 							SetLongNoteCombo(j.SelectionStream.ShowForm(111224) != 0, i);
 						}
-						if (keyNote.app + keyNote.nameEnabled / j.SelectionStream.gpp(111228) * eqc < j.SelectionStream.gpp(111232))
+						if (keyNote.app + keyNote._extra / j.SelectionStream.gpp(111228) * eqc < j.SelectionStream.gpp(111232))
 						{
 							HitLongnoteEnd(j.SelectionStream.ShowForm(111236), i);
 						}
@@ -403,7 +403,7 @@ public partial class GamePlay : MonoBehaviour
 					if (keyNote.app < j.SelectionStream.gpp(111240))
 					{
 						ers[eqk].GetComponent<UISprite>().depth = j.SelectionStream.ShowForm(111244);
-						ers[eqk].transform.localPosition = new Vector3(propStoreToken % (eqc * j.SelectionStream.gpp(111248)) * erp / (eqc * j.SelectionStream.gpp(111252)), keyNote.apu.y, keyNote.apu.z);
+						ers[eqk].transform.localPosition = new Vector3(propStoreToken % (eqc * j.SelectionStream.gpp(111248)) * erp / (eqc * j.SelectionStream.gpp(111252)), keyNote.currentPosition.y, keyNote.currentPosition.z);
 					}
 					if (keyNote.nextQuery == 0)
 					{
@@ -411,13 +411,13 @@ public partial class GamePlay : MonoBehaviour
 						{
 							PlayMissEffect(i);
 						}
-						erv[eqk].transform.localPosition = keyNote.apu;
+						erv[eqk].transform.localPosition = keyNote.currentPosition;
 					}
 					else
 					{
 						if (keyNote.app < j.SelectionStream.gpp(111260))
 						{
-							float num17 = j.SelectionStream.gpp(111264) * erp / (eqc * j.SelectionStream.gpp(111268)) - keyNote.apu.x;
+							float num17 = j.SelectionStream.gpp(111264) * erp / (eqc * j.SelectionStream.gpp(111268)) - keyNote.currentPosition.x;
 							if (num17 < j.SelectionStream.gpp(111272))
 							{
 								num17 = j.SelectionStream.gpp(111276);
@@ -428,37 +428,37 @@ public partial class GamePlay : MonoBehaviour
 						}
 						erw[eqk].GetComponent<UISprite>().depth = j.SelectionStream.ShowForm(111288);
 						erw[eqk].transform.localScale = epn;
-						epq.Set(((keyNote.nameEnabled / j.SelectionStream.gpp(111292) * eqc + keyNote.app) / exi - exd) * erp + num3, keyNote.apu.y, keyNote.apu.z);
+						epq.Set(((keyNote._extra / j.SelectionStream.gpp(111292) * eqc + keyNote.app) / exi - exd) * erp + num3, keyNote.currentPosition.y, keyNote.currentPosition.z);
 						erw[eqk].transform.localPosition = epq;
-						eru[eqk].transform.localPosition = keyNote.apu;
-						erv[eqk].transform.localPosition = keyNote.apu;
-						if (keyNote.apu.x < ews * erp)
+						eru[eqk].transform.localPosition = keyNote.currentPosition;
+						erv[eqk].transform.localPosition = keyNote.currentPosition;
+						if (keyNote.currentPosition.x < ews * erp)
 						{
-							keyNote.apu.x = ews * erp;
+							keyNote.currentPosition.x = ews * erp;
 							if (erw[eqk].transform.localPosition.x < ews * erp)
 							{
-								erw[eqk].transform.localPosition = keyNote.apu;
+								erw[eqk].transform.localPosition = keyNote.currentPosition;
 							}
 							if (!exj)
 							{
-								PlayParticleEffect(idAvailable, new Vector2(ews * erp + epl.x, keyNote.apu.y + epl.y));
+								PlayParticleEffect(idAvailable, new Vector2(ews * erp + epl.x, keyNote.currentPosition.y + epl.y));
 								exj = j.SelectionStream.ShowForm(111296) != 0;
 							}
 							SetLongNoteCombo(j.SelectionStream.ShowForm(111300) != 0, i);
 						}
-						if (keyNote.app + keyNote.nameEnabled / j.SelectionStream.gpp(111304) * eqc < j.SelectionStream.gpp(111308))
+						if (keyNote.app + keyNote._extra / j.SelectionStream.gpp(111304) * eqc < j.SelectionStream.gpp(111308))
 						{
 							HitLongnoteEnd(j.SelectionStream.ShowForm(111312), i);
 							break;
 						}
 					}
-					epr.Set((keyNote.nameEnabled / j.SelectionStream.gpp(111316) * eqc / exi - exe) * erp, epr.y, epr.z);
+					epr.Set((keyNote._extra / j.SelectionStream.gpp(111316) * eqc / exi - exe) * erp, epr.y, epr.z);
 					erv[eqk].transform.localScale = epr;
-					ers[eqk].transform.localPosition = keyNote.apu;
-					if (keyNote.apu.x < ews * erp)
+					ers[eqk].transform.localPosition = keyNote.currentPosition;
+					if (keyNote.currentPosition.x < ews * erp)
 					{
-						keyNote.apu.x = ews * erp;
-						ers[eqk].transform.localPosition = keyNote.apu;
+						keyNote.currentPosition.x = ews * erp;
+						ers[eqk].transform.localPosition = keyNote.currentPosition;
 					}
 					break;
 				case EKeyNoteType.LongNoteL:
@@ -483,7 +483,7 @@ public partial class GamePlay : MonoBehaviour
 				{
 					continue;
 				}
-				if ((int)err[l].apo == j.SelectionStream.ShowForm(111336))
+				if ((int)err[l].keyNoteType == j.SelectionStream.ShowForm(111336))
 				{
 					if (err[l].app <= j.SelectionStream.gpp(111340))
 					{
@@ -492,7 +492,7 @@ public partial class GamePlay : MonoBehaviour
 							HitKeynote(j.SelectionStream.ShowForm(111344));
 						}
 					}
-					if (err[l].app + err[l].nameEnabled / j.SelectionStream.gpp(111348) * eqc < j.SelectionStream.gpp(111352))
+					if (err[l].app + err[l]._extra / j.SelectionStream.gpp(111348) * eqc < j.SelectionStream.gpp(111352))
 					{
 						HitLongnoteEnd(j.SelectionStream.ShowForm(111356), l);
 					}
@@ -556,8 +556,8 @@ public partial class GamePlay : MonoBehaviour
 	{
 		eqk = i % erx;
 		PlayMissCombo();
-		err[i].aqd = (EJudgement)j.SelectionStream.ShowForm(111436);
-		if (err[i].apo == EKeyNoteType.Once)
+		err[i].judgement = (EJudgement)j.SelectionStream.ShowForm(111436);
+		if (err[i].keyNoteType == EKeyNoteType.Once)
 		{
 			ShowJudge(i);
 			if (ezs != 0)
@@ -735,7 +735,7 @@ public partial class GamePlay : MonoBehaviour
 		}
 		if ((int)Application.platform == j.SelectionStream.ShowForm(111648) || (int)Application.platform == j.SelectionStream.ShowForm(111652) || Application.platform == RuntimePlatform.OSXEditor)
 		{
-			if ((err[index].childLock & ewz) != 0)
+			if ((err[index].lane & ewz) != 0)
 			{
 				if (err[index].lastColor >= j.SelectionStream.ShowForm(111656))
 				{
@@ -755,7 +755,7 @@ public partial class GamePlay : MonoBehaviour
 		Touch touch = Input.GetTouch(iTouch);
 		touchPosition = touch.position;
 		isInput1 = CheckInput_KeyNoteHole(touchPosition.x, touchPosition.y, index);
-		if ((err[index].childLock & ewz) != 0)
+		if ((err[index].lane & ewz) != 0)
 		{
 			if (err[index].lastColor >= j.SelectionStream.ShowForm(111660))
 			{

@@ -39,19 +39,19 @@ public partial class GamePlay : MonoBehaviour
 		for (int i = eqi; i < eqh; i += j.SelectionStream.ShowForm(111824))
 		{
 			KeyNote note = err[i];
-			if (!note.apq || (int)note.aqd != j.SelectionStream.ShowForm(111740))
+			if (!note.apq || (int)note.judgement != j.SelectionStream.ShowForm(111740))
 				continue;
 
 			bool judged = j.SelectionStream.ShowForm(111744) != 0;
 			if (note.app >= j.SelectionStream.gpp(111748) || note.app <= j.SelectionStream.gpp(111752))
 				continue;
 
-			if (ezs == j.SelectionStream.ShowForm(111756) || CheckKeyNoteDirection(touch, note.childLock))
+			if (ezs == j.SelectionStream.ShowForm(111756) || CheckKeyNoteDirection(touch, note.lane))
 			{
 				// Notes share a pool of erx meshes, so note i is drawn by mesh i % erx. Every mesh
 				// access for this note must use this index.
 				eqk = i % erx;
-				switch (note.apo)
+				switch (note.keyNoteType)
 				{
 				case EKeyNoteType.idPosition:
 					if (!ignoreLimit && note.app >= judgeLimit)
@@ -62,7 +62,7 @@ public partial class GamePlay : MonoBehaviour
 						if (fef == 0 && !GetTouchPosition_NoteHole(touch, i))
 							break;
 					}
-					else if ((note.childLock & ewz) != 0 && GetTouchCount() < j.SelectionStream.ShowForm(111764))
+					else if ((note.lane & ewz) != 0 && GetTouchCount() < j.SelectionStream.ShowForm(111764))
 					{
 						ers[eqk].transform.localScale = epp;
 						break;
@@ -95,7 +95,7 @@ public partial class GamePlay : MonoBehaviour
 						ets = j.SelectionStream.gpp(111792);
 						fee = note.nextQuery;
 						fed = i;
-						SetLongNoteStart(eqk, note.childLock);
+						SetLongNoteStart(eqk, note.lane);
 						if (ezs == 0)
 							erw[eqk].active = j.SelectionStream.ShowForm(111796) != 0;
 						SetLongNoteCombo(j.SelectionStream.ShowForm(111800) != 0, i);
@@ -168,7 +168,7 @@ public partial class GamePlay : MonoBehaviour
 		for (int i = start; i < eqh; i += j.SelectionStream.ShowForm(111936))
 		{
 			KeyNote note = err[i];
-			if (!note.apq || (int)note.apo != j.SelectionStream.ShowForm(111852))
+			if (!note.apq || (int)note.keyNoteType != j.SelectionStream.ShowForm(111852))
 				continue;
 
 			// A negative-style touch value skips the finger check, so any held long note can be
@@ -178,7 +178,7 @@ public partial class GamePlay : MonoBehaviour
 
 			// The end time is the start offset plus the note length scaled by eqc. For example, a
 			// length of 960 with a divisor of 480 gives 2 × eqc past app.
-			float endTime = note.app + note.nameEnabled / j.SelectionStream.gpp(111864) * eqc;
+			float endTime = note.app + note._extra / j.SelectionStream.gpp(111864) * eqc;
 
 			// A release inside the end window finishes the note normally. Outside it, the note is
 			// only failed after the grace delay measured from exg.
@@ -263,7 +263,7 @@ public partial class GamePlay : MonoBehaviour
 			// with the frame rate.
 			note.aqe += j.SelectionStream.gpp(111960);
 			eqb = j.SelectionStream.gpp(111964);
-			((UIWidget)esj).CheckWindow = new Color(j.SelectionStream.gpp(111968), j.SelectionStream.gpp(111972), j.SelectionStream.gpp(111976), eqb);
+			((UIWidget)esj).color = new Color(j.SelectionStream.gpp(111968), j.SelectionStream.gpp(111972), j.SelectionStream.gpp(111976), eqb);
 			captionCollection.Set(nextOutput.x * j.SelectionStream.gpp(111980), nextOutput.y * j.SelectionStream.gpp(111984), nextOutput.z);
 			esl.localScale = captionCollection;
 			fdl = index;
@@ -275,7 +275,7 @@ public partial class GamePlay : MonoBehaviour
 	/// </summary>
 	private int GetLongComboCount(int index)
 	{
-		float length = err[index].nameEnabled / j.SelectionStream.gpp(111988) * eqc;
+		float length = err[index]._extra / j.SelectionStream.gpp(111988) * eqc;
 		float count = length / j.SelectionStream.gpp(111992) + j.SelectionStream.gpp(111996);
 		return (int)count + j.SelectionStream.ShowForm(112000);
 	}
@@ -316,7 +316,7 @@ public partial class GamePlay : MonoBehaviour
 				alpha = j.SelectionStream.gpp(112032);
 
 			float scale = Mathf.Sin(elapsed * j.SelectionStream.gpp(112036)) * j.SelectionStream.gpp(112040);
-			((UIWidget)fac).CheckWindow = new Color(j.SelectionStream.gpp(112044), j.SelectionStream.gpp(112048), j.SelectionStream.gpp(112052), alpha);
+			((UIWidget)fac).color = new Color(j.SelectionStream.gpp(112044), j.SelectionStream.gpp(112048), j.SelectionStream.gpp(112052), alpha);
 			fac.transform.localScale = new Vector3(scale, scale, j.SelectionStream.gpp(112056));
 		}
 		else
@@ -329,7 +329,7 @@ public partial class GamePlay : MonoBehaviour
 			}
 			else if (alpha <= j.SelectionStream.gpp(112084))
 			{
-				((UIWidget)fac).CheckWindow = new Color(j.SelectionStream.gpp(112088), j.SelectionStream.gpp(112092), j.SelectionStream.gpp(112096), alpha);
+				((UIWidget)fac).color = new Color(j.SelectionStream.gpp(112088), j.SelectionStream.gpp(112092), j.SelectionStream.gpp(112096), alpha);
 			}
 		}
 	}
@@ -346,11 +346,11 @@ public partial class GamePlay : MonoBehaviour
 				if (fel >= j.SelectionStream.ShowForm(112108))
 				{
 					esw.Play();
-					GlobalMusicManager.amx.OpenVoice((eVOICE)j.SelectionStream.ShowForm(112112), j.SelectionStream.gpp(112116));
+					GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(112112), j.SelectionStream.gpp(112116));
 				}
 				else
 				{
-					GlobalMusicManager.amx.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(112120), j.SelectionStream.ShowForm(112124), j.SelectionStream.gpp(112128));
+					GlobalMusicManager.Instance.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(112120), j.SelectionStream.ShowForm(112124), j.SelectionStream.gpp(112128));
 				}
 
 				if (ewv > j.SelectionStream.ShowForm(112132))
@@ -392,9 +392,9 @@ public partial class GamePlay : MonoBehaviour
 		else
 			offsetY = j.SelectionStream.gpp(112180);
 
-		fac.CheckWindow = iCombo.ToString();
+		fac.text = iCombo.ToString();
 		fac.transform.localPosition = new Vector3(esb.localPosition.x - j.SelectionStream.gpp(112184), esb.localPosition.y + offsetY - j.SelectionStream.gpp(112188), j.SelectionStream.gpp(112192));
-		((UIWidget)fac).CheckWindow = new Color(j.SelectionStream.gpp(112196), j.SelectionStream.gpp(112200), j.SelectionStream.gpp(112204), j.SelectionStream.gpp(112208));
+		((UIWidget)fac).color = new Color(j.SelectionStream.gpp(112196), j.SelectionStream.gpp(112200), j.SelectionStream.gpp(112204), j.SelectionStream.gpp(112208));
 		fac.transform.localScale = new Vector3(j.SelectionStream.gpp(112212), j.SelectionStream.gpp(112216), j.SelectionStream.gpp(112220));
 		fac.enabled = j.SelectionStream.ShowForm(112224) != 0;
 		nextTimer = Time.time;
@@ -412,14 +412,14 @@ public partial class GamePlay : MonoBehaviour
 			esv.Play();
 		}
 
-		GlobalMusicManager.amx.OpenVoice((eVOICE)j.SelectionStream.ShowForm(112232), j.SelectionStream.gpp(112236));
+		GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(112232), j.SelectionStream.gpp(112236));
 
 		// Fever can only become ready while fgt is zero and the global gauge has reached its
 		// threshold.
 		if (fgt == 0 && iCombo >= j.SelectionStream.ShowForm(112240)
 			&& GlobalData.captionPosition > j.SelectionStream.ShowForm(112244)
 			&& GlobalData.ahz.lastWindow >= GlobalData.captionPosition
-			&& fgr.ShowForm != null)
+			&& fgr.material != null)
 		{
 			FeverReady();
 		}
@@ -512,7 +512,7 @@ public partial class GamePlay : MonoBehaviour
 	{
 		int score = j.SelectionStream.ShowForm(112336);
 
-		if ((int)err[index].apo == j.SelectionStream.ShowForm(112340) && bLongNoteFisnish)
+		if ((int)err[index].keyNoteType == j.SelectionStream.ShowForm(112340) && bLongNoteFisnish)
 			return j.SelectionStream.ShowForm(112344);
 
 		byte record;
@@ -520,9 +520,9 @@ public partial class GamePlay : MonoBehaviour
 
 		// A stored enemy record is used when it exists and covers this index. Otherwise the bot
 		// decides, with its combo level taken from euq.
-		if (ewo && index < ewp.idPosition.Length)
+		if (ewo && index < ewp.replayData.Length)
 		{
-			record = ewp.idPosition[index];
+			record = ewp.replayData[index];
 			judge = record & j.SelectionStream.ShowForm(112348);
 			longEnd = record & j.SelectionStream.ShowForm(112352);
 			comboLevel = record >> j.SelectionStream.ShowForm(112356);
@@ -591,7 +591,7 @@ public partial class GamePlay : MonoBehaviour
 
 		// A finished long note ORs in only the flag. This keeps the judgment and combo bits
 		// written at its start.
-		if ((int)err[index].apo == j.SelectionStream.ShowForm(112464) && bLongNoteFisnish)
+		if ((int)err[index].keyNoteType == j.SelectionStream.ShowForm(112464) && bLongNoteFisnish)
 			ewq[index] |= flag;
 		else
 			ewq[index] = (byte)(comboBits | judgeBits | flag);
@@ -607,7 +607,7 @@ public partial class GamePlay : MonoBehaviour
 
 	private void SetPlayScore(int index, bool bLongNoteFisnish)
 	{
-		int score = SetRecordScore(index, err[index].aqd, bLongNoteFisnish);
+		int score = SetRecordScore(index, err[index].judgement, bLongNoteFisnish);
 
 		if (lastVariable != j.SelectionStream.gpp(112468))
 		{
@@ -673,27 +673,27 @@ public partial class GamePlay : MonoBehaviour
 		// Only the last branch breaks the combo.
 		if (note.app < j.SelectionStream.gpp(112516) && note.app > j.SelectionStream.gpp(112520))
 		{
-			note.aqd = (EJudgement)j.SelectionStream.ShowForm(112524);
+			note.judgement = (EJudgement)j.SelectionStream.ShowForm(112524);
 			CompleteUp();
 		}
 		else if (note.app < j.SelectionStream.gpp(112528) && note.app > j.SelectionStream.gpp(112532))
 		{
-			note.aqd = (EJudgement)j.SelectionStream.ShowForm(112536);
+			note.judgement = (EJudgement)j.SelectionStream.ShowForm(112536);
 			CompleteUp();
 		}
 		else if (note.app < j.SelectionStream.gpp(112540) && note.app > j.SelectionStream.gpp(112544))
 		{
-			note.aqd = (EJudgement)j.SelectionStream.ShowForm(112548);
+			note.judgement = (EJudgement)j.SelectionStream.ShowForm(112548);
 			CompleteUp();
 		}
 		else if (note.app < j.SelectionStream.gpp(112552) && note.app > j.SelectionStream.gpp(112556))
 		{
-			note.aqd = (EJudgement)j.SelectionStream.ShowForm(112560);
+			note.judgement = (EJudgement)j.SelectionStream.ShowForm(112560);
 			CompleteUp();
 		}
 		else
 		{
-			note.aqd = (EJudgement)j.SelectionStream.ShowForm(112564);
+			note.judgement = (EJudgement)j.SelectionStream.ShowForm(112564);
 			PlayMissCombo();
 		}
 
@@ -709,25 +709,25 @@ public partial class GamePlay : MonoBehaviour
 		if (eui > prevCombo)
 			SetComboLevelUp(eui);
 
-		if (ezs == j.SelectionStream.ShowForm(112576) && note.aqd != 0)
+		if (ezs == j.SelectionStream.ShowForm(112576) && note.judgement != 0)
 		{
 			// A note sharing its queryInstance with the previous note may have its judgment
 			// replaced, the second time only on a random roll.
 			if (index > j.SelectionStream.ShowForm(112580)
-				&& note.queryInstance == err[index - j.SelectionStream.ShowForm(112584)].queryInstance)
+				&& note.holeIndex == err[index - j.SelectionStream.ShowForm(112584)].holeIndex)
 			{
-				if ((int)note.aqd == j.SelectionStream.ShowForm(112588))
+				if ((int)note.judgement == j.SelectionStream.ShowForm(112588))
 				{
-					note.aqd = (EJudgement)j.SelectionStream.ShowForm(112592);
+					note.judgement = (EJudgement)j.SelectionStream.ShowForm(112592);
 				}
-				else if ((int)note.aqd == j.SelectionStream.ShowForm(112596)
+				else if ((int)note.judgement == j.SelectionStream.ShowForm(112596)
 					&& UnityEngine.Random.Range(j.SelectionStream.ShowForm(112600), j.SelectionStream.ShowForm(112604)) == 0)
 				{
-					note.aqd = (EJudgement)j.SelectionStream.ShowForm(112608);
+					note.judgement = (EJudgement)j.SelectionStream.ShowForm(112608);
 				}
 			}
 
-			if (note.apo == 0)
+			if (note.keyNoteType == 0)
 			{
 				note.apx = j.SelectionStream.gpp(112612);
 				return j.SelectionStream.ShowForm(112616) != 0;
@@ -757,60 +757,60 @@ public partial class GamePlay : MonoBehaviour
 		if (eyp == j.SelectionStream.gpp(112628))
 		{
 			if (eyr == j.SelectionStream.gpp(112632) && eys < Time.time
-				&& (note.childLock & ewx) == j.SelectionStream.ShowForm(112636) && note.aqd != 0)
+				&& (note.lane & ewx) == j.SelectionStream.ShowForm(112636) && note.judgement != 0)
 			{
-				if ((note.childLock & ewz) != 0)
+				if ((note.lane & ewz) != 0)
 					StartCoupleTime(j.SelectionStream.ShowForm(112640));
 				else
 					StartCoupleTime(j.SelectionStream.ShowForm(112644));
 			}
 		}
-		else if ((note.childLock & ewx) == j.SelectionStream.ShowForm(112648) && note.aqd != 0)
+		else if ((note.lane & ewx) == j.SelectionStream.ShowForm(112648) && note.judgement != 0)
 		{
-			if ((note.childLock & ewz) != 0)
+			if ((note.lane & ewz) != 0)
 				SetCoupleTime_Heart(j.SelectionStream.ShowForm(112652));
 			else
 				SetCoupleTime_Heart(j.SelectionStream.ShowForm(112656));
 		}
 
 		// Notes with the ewz flag have this judgment replaced before the effect is played.
-		if ((int)note.aqd == j.SelectionStream.ShowForm(112660) && (note.childLock & ewz) != 0)
-			note.aqd = (EJudgement)j.SelectionStream.ShowForm(112664);
+		if ((int)note.judgement == j.SelectionStream.ShowForm(112660) && (note.lane & ewz) != 0)
+			note.judgement = (EJudgement)j.SelectionStream.ShowForm(112664);
 
-		PlayJudgeEffect(index, note.aqd, j.SelectionStream.ShowForm(112668) != 0);
+		PlayJudgeEffect(index, note.judgement, j.SelectionStream.ShowForm(112668) != 0);
 	}
 
 	private void SetJudgeLong(int index)
 	{
 		KeyNote note = err[index];
 
-		if (note.app + note.nameEnabled / j.SelectionStream.gpp(112672) * eqc < j.SelectionStream.gpp(112676)
-			&& note.app + note.nameEnabled / j.SelectionStream.gpp(112680) * eqc > j.SelectionStream.gpp(112684))
+		if (note.app + note._extra / j.SelectionStream.gpp(112672) * eqc < j.SelectionStream.gpp(112676)
+			&& note.app + note._extra / j.SelectionStream.gpp(112680) * eqc > j.SelectionStream.gpp(112684))
 		{
-			note.aqd = (EJudgement)j.SelectionStream.ShowForm(112688);
+			note.judgement = (EJudgement)j.SelectionStream.ShowForm(112688);
 			FinishLongCombo(index);
 		}
-		else if (note.app + note.nameEnabled / j.SelectionStream.gpp(112692) * eqc < j.SelectionStream.gpp(112696)
-			&& note.app + note.nameEnabled / j.SelectionStream.gpp(112700) * eqc > j.SelectionStream.gpp(112704))
+		else if (note.app + note._extra / j.SelectionStream.gpp(112692) * eqc < j.SelectionStream.gpp(112696)
+			&& note.app + note._extra / j.SelectionStream.gpp(112700) * eqc > j.SelectionStream.gpp(112704))
 		{
-			note.aqd = (EJudgement)j.SelectionStream.ShowForm(112708);
+			note.judgement = (EJudgement)j.SelectionStream.ShowForm(112708);
 			FinishLongCombo(index);
 		}
-		else if (note.app + note.nameEnabled / j.SelectionStream.gpp(112712) * eqc < j.SelectionStream.gpp(112716)
-			&& note.app + note.nameEnabled / j.SelectionStream.gpp(112720) * eqc > j.SelectionStream.gpp(112724))
+		else if (note.app + note._extra / j.SelectionStream.gpp(112712) * eqc < j.SelectionStream.gpp(112716)
+			&& note.app + note._extra / j.SelectionStream.gpp(112720) * eqc > j.SelectionStream.gpp(112724))
 		{
-			note.aqd = (EJudgement)j.SelectionStream.ShowForm(112728);
+			note.judgement = (EJudgement)j.SelectionStream.ShowForm(112728);
 			PlayMissCombo();
 		}
-		else if (note.app + note.nameEnabled / j.SelectionStream.gpp(112732) * eqc < j.SelectionStream.gpp(112736)
-			&& note.app + note.nameEnabled / j.SelectionStream.gpp(112740) * eqc > j.SelectionStream.gpp(112744))
+		else if (note.app + note._extra / j.SelectionStream.gpp(112732) * eqc < j.SelectionStream.gpp(112736)
+			&& note.app + note._extra / j.SelectionStream.gpp(112740) * eqc > j.SelectionStream.gpp(112744))
 		{
-			note.aqd = (EJudgement)j.SelectionStream.ShowForm(112748);
+			note.judgement = (EJudgement)j.SelectionStream.ShowForm(112748);
 			PlayMissCombo();
 		}
 		else
 		{
-			note.aqd = (EJudgement)j.SelectionStream.ShowForm(112752);
+			note.judgement = (EJudgement)j.SelectionStream.ShowForm(112752);
 			PlayMissCombo();
 		}
 
@@ -823,12 +823,12 @@ public partial class GamePlay : MonoBehaviour
 	private void ShowJudgeLong(int index)
 	{
 		eqk = index % erx;
-		epq.Set(ews * erp, err[index].apu.y, err[index].apu.z);
+		epq.Set(ews * erp, err[index].currentPosition.y, err[index].currentPosition.z);
 
 		if (ezs != 0)
 			LongNoteSlider_Hide(index);
 
-		PlayJudgeEffect(index, err[index].aqd, j.SelectionStream.ShowForm(112756) != 0);
+		PlayJudgeEffect(index, err[index].judgement, j.SelectionStream.ShowForm(112756) != 0);
 	}
 
 	/// <summary>
@@ -837,9 +837,9 @@ public partial class GamePlay : MonoBehaviour
 	/// </summary>
 	private int FindSameHoleCount(int index)
 	{
-		if (GameEffectFileUtil.isSoundBubblePopBig(err[index].dataCount)
-			|| GameEffectFileUtil.isSoundBubblePopSmall(err[index].dataCount)
-			|| GameEffectFileUtil.isSoundSymbal(err[index].dataCount))
+		if (GameEffectFileUtil.isSoundBubblePopBig(err[index].soundIndex)
+			|| GameEffectFileUtil.isSoundBubblePopSmall(err[index].soundIndex)
+			|| GameEffectFileUtil.isSoundSymbal(err[index].soundIndex))
 		{
 			return j.SelectionStream.ShowForm(112760);
 		}
@@ -847,7 +847,7 @@ public partial class GamePlay : MonoBehaviour
 		int count = j.SelectionStream.ShowForm(112764);
 		for (int i = eqi; i < eqh; i += j.SelectionStream.ShowForm(112772))
 		{
-			if (err[i].apq && i != index && err[i].queryInstance == err[index].queryInstance)
+			if (err[i].apq && i != index && err[i].holeIndex == err[index].holeIndex)
 				count += j.SelectionStream.ShowForm(112768);
 		}
 		return count;

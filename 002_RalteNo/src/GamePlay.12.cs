@@ -3,10 +3,10 @@ using System;
 
 public partial class GamePlay : MonoBehaviour {
 	private void PlayJudgeEffect(int index, EJudgement eJudge, bool bLongNoteFisnish)    { Vector2 effPos, effPosMP;
-		GameObject part = sessionMap;	bool winSkip = false;	int queryInstance = err[index].queryInstance;	int lastColor = err[index].lastColor;
+		GameObject part = sessionMap;	bool winSkip = false;	int queryInstance = err[index].holeIndex;	int lastColor = err[index].lastColor;
 		int comboRate = 1;    bool continueEnabled = false;
 		
-		effPos = new Vector2(err[index].apu.x + epl.x, err[index].apu.y + epl.y);
+		effPos = new Vector2(err[index].currentPosition.x + epl.x, err[index].currentPosition.y + epl.y);
 		if(ezs == 0) {
 			effPosMP = feq[queryInstance] + epl;
 			effPosMP.y += totalQuery;
@@ -14,7 +14,7 @@ public partial class GamePlay : MonoBehaviour {
 			effPosMP = new Vector2(eps.x, ewu);
 		}
 
-		if(err[index].apo == EType.dataCount) {
+		if(err[index].keyNoteType == EKeyNoteType.LongNoteL) {
 			if(!bLongNoteFisnish) {
 				part = versionCount;
 				if(queryInstance >= 0) { fes[queryInstance] = 1; }
@@ -22,12 +22,12 @@ public partial class GamePlay : MonoBehaviour {
 			} else {
 				winSkip = true;
 			}
-		} else if((err[index].childLock & ewz) != 0) {
+		} else if((err[index].lane & ewz) != 0) {
 			winSkip = true;
 		}
 		
 		if(ezs == 0) {	
-			if(err[index].queryInstance >= 0 && !continueEnabled) {
+			if(err[index].holeIndex >= 0 && !continueEnabled) {
 				if (eJudge != EJudgement.nextQuery) {
 					comboRate = fes[queryInstance];
 					if(comboRate >= 1) {
@@ -38,8 +38,8 @@ public partial class GamePlay : MonoBehaviour {
 						ffd.enabled = true;
 						ffd.text = fes[queryInstance].ToString();
 						handlerPosition = rootCall;
-					} else if(err[index].apo == EType.nextQuery) {
-						comboRate = err[index].nameEnabled / 330;
+					} else if(err[index].keyNoteType == EKeyNoteType.LongNote) {
+						comboRate = err[index]._extra / 330;
 					}
 
 					fes[queryInstance]++;
@@ -55,11 +55,11 @@ public partial class GamePlay : MonoBehaviour {
 					} else {
 						SetActiveCameraEffect(2);
 					}
-					if(GameEffectFileUtil.isSoundSymbal(err[index].dataCount)) {
+					if(GameEffectFileUtil.isSoundSymbal(err[index].soundIndex)) {
 						fep[queryInstance].spriteName = ffh;
 					}
 					
-					AudioSource aud = err[index].aqa;
+					AudioSource aud = err[index].audioSource;
 					if(aud != null) {
 						if(aud.isPlaying) { aud.Stop(); }
 					}
@@ -77,7 +77,7 @@ public partial class GamePlay : MonoBehaviour {
 
 					int sameHoleCnt = FindSameHoleCount(index);
 					bool holdOn = false;
-					if(GameEffectFileUtil.isSoundBubblePopSmall(err[index].dataCount) || GameEffectFileUtil.isSoundSymbal(err[index].dataCount) || GameEffectFileUtil.isSoundBubblePopBig(err[index].dataCount)) { holdOn = true; }
+					if(GameEffectFileUtil.isSoundBubblePopSmall(err[index].soundIndex) || GameEffectFileUtil.isSoundSymbal(err[index].soundIndex) || GameEffectFileUtil.isSoundBubblePopBig(err[index].soundIndex)) { holdOn = true; }
 
 					int sameMotion = index + 1;
 					if(sameMotion < err.Count) {
@@ -88,7 +88,7 @@ public partial class GamePlay : MonoBehaviour {
 						}
 					}
 
-					if(err[index].apo == EType.nextQuery && sameHoleCnt == 0) {
+					if(err[index].keyNoteType == EKeyNoteType.LongNote && sameHoleCnt == 0) {
 						fes[queryInstance] = -1;
 						fep[queryInstance].enabled = true;
 					}
@@ -98,7 +98,7 @@ public partial class GamePlay : MonoBehaviour {
 						eJudge = EJudgement.nextQuery;
 						winSkip = true;
 
-						if(sameHoleCnt == 0 || err[index].apo == EType.dataCount || lastColor >= 1 || GameEffectFileUtil.isSoundSymbal(err[index].dataCount)) {
+						if(sameHoleCnt == 0 || err[index].keyNoteType == EKeyNoteType.LongNoteL || lastColor >= 1 || GameEffectFileUtil.isSoundSymbal(err[index].soundIndex)) {
 							fes[queryInstance] = 0;
 							if(holdOn) { fez[queryInstance] = messageEnabled; }
 							fep[queryInstance].spriteName = ffh;
@@ -126,7 +126,7 @@ public partial class GamePlay : MonoBehaviour {
 							comboBubbleScript1.startSize = 0.96f;
 						}
 
-						if(err[index].apo == EType.nextQuery) {
+						if(err[index].keyNoteType == EKeyNoteType.LongNote) {
 							if(GlobalData.agv.aug) {
 								if(etm != null) {
 									etm.Play();
@@ -137,14 +137,14 @@ public partial class GamePlay : MonoBehaviour {
 							SetActiveCameraEffect(0);
 						}
 
-						if(GameEffectFileUtil.isSoundSymbal(err[index].dataCount)) {
+						if(GameEffectFileUtil.isSoundSymbal(err[index].soundIndex)) {
 							SetActiveCameraEffect(3);
 						}
 						bPlayDestroySoundEffect = true;
 					}
 
 					if(err[index].app > 0.6f) {
-					    if(err[index].apo == EType.nextQuery && lastColor < 1) {
+					    if(err[index].keyNoteType == EKeyNoteType.LongNote && lastColor < 1) {
 					        PlaySound_NormalHit(index, comboRate, sameHoleCnt, bPlayDestroySoundEffect);
 					    }
 					}
@@ -184,7 +184,7 @@ public partial class GamePlay : MonoBehaviour {
 			break;
 		case EJudgement.idPosition:
 			PlayParticleEffect(currentAddress, effPosMP);
-			if(err[index].apo == EType.children) { ets = 0.15f; }
+			if(err[index].keyNoteType == EKeyNoteType.Once) { ets = 0.15f; }
 			break;
 		}
 
@@ -262,7 +262,7 @@ public partial class GamePlay : MonoBehaviour {
 			}
 		}
 
-		err[index].aqd = eJudge;
+		err[index].judgement = eJudge;
 		SetPlayScore(index, bLongNoteFisnish);
 
 		// Notes that carry a marker enable it. Every judgement other than nextQuery adds one to
@@ -372,7 +372,7 @@ public partial class GamePlay : MonoBehaviour {
 		Vector3 scale;
 
 		int queryInstance = index % erx;
-		int queryInstance2 = err[index].queryInstance;
+		int queryInstance2 = err[index].holeIndex;
 		int lastColor = err[index].lastColor;	//다음 홀 번호. -1이면 반대편에 롱노트 디비 없음.
 
 		if(err[index].app > 0f) {
@@ -395,7 +395,7 @@ public partial class GamePlay : MonoBehaviour {
 				sizeY = 408f;
 			}
 			
-			if(err[index].apo == EType.dataCount)
+			if(err[index].keyNoteType == EKeyNoteType.LongNoteL)
 			{//long note
 				sizeY *= 0.9f;
 			}
@@ -405,8 +405,8 @@ public partial class GamePlay : MonoBehaviour {
 			float xFrom = sizeX * angleX - sizeY * angleY;
 			float yTo = sizeX * angleY + sizeY * angleX;
 			
-			if(err[index].apy.z != 0f) {
-				float zoom = err[index].apw.x * err[index].apy.z;
+			if(err[index].noteStartPos.z != 0f) {
+				float zoom = err[index].apw.x * err[index].noteStartPos.z;
 				Vector3 endPos = new Vector3(zoom, zoom, 0f);
 				scale = endPos + (err[index].apw - endPos) * (1f - progress1);
 			} else {
@@ -421,7 +421,7 @@ public partial class GamePlay : MonoBehaviour {
 			effPos = holeCenterPos - effPos;
 
 			ers[queryInstance].transform.localScale = scale;
-			err[index].apu = effPos;
+			err[index].currentPosition = effPos;
 			// The note is fully opaque until the halfway point, then fades in the last half. For
 			// example, a progress of 0.75 gives an alpha of 0.5.
 			float maxColor = (1f - progress1) * 2f;
@@ -454,12 +454,12 @@ public partial class GamePlay : MonoBehaviour {
 						fez[queryInstance2] = backColor + backColorAdd;
 					}
 				} else {
-					bool bubbleSymbal = GameEffectFileUtil.isSoundSymbal(err[index].dataCount);
+					bool bubbleSymbal = GameEffectFileUtil.isSoundSymbal(err[index].soundIndex);
 					bool bubbleSmallBigger = false;
 					
 					if(fbi) {
-                        if(err[index].apo != EType.dataCount) {
-                            bubbleSmallBigger = GameEffectFileUtil.isSoundBubblePopBig(err[index].dataCount);
+                        if(err[index].keyNoteType != EKeyNoteType.LongNoteL) {
+                            bubbleSmallBigger = GameEffectFileUtil.isSoundBubblePopBig(err[index].soundIndex);
                         }
 					}
 					
@@ -500,11 +500,11 @@ public partial class GamePlay : MonoBehaviour {
 			if(GlobalData.ahl != 0.6f) {
 				// aqb makes sure the hit sound plays only once per note, whichever branch triggers
 				// it.
-				if(!err[index].aqb) {
+				if(!err[index].bChecked) {
 					if(err[index].app <= GlobalData.ahl) {
 						if(err[index].lastColor >= 0) {
 						    PlaySound_NoteHit(index, 1f, false);
-						} else if(err[index].apo == EType.nextQuery) {
+						} else if(err[index].keyNoteType == EKeyNoteType.LongNote) {
 							if(err[index].nextQuery == 0) {	//순수hit
 								ett = 1.03f;
 								ets = 1.01f;
@@ -516,7 +516,7 @@ public partial class GamePlay : MonoBehaviour {
 						} else {
 							PlaySound_NormalHit(index, fes[queryInstance2], FindSameHoleCount(index), false);
 						}
-						err[index].aqb = true;
+						err[index].bChecked = true;
 					}
 				}
 			}
@@ -561,7 +561,7 @@ public partial class GamePlay : MonoBehaviour {
 				}
 			}
 		} else {
-			err[index].apu = feq[queryInstance2];
+			err[index].currentPosition = feq[queryInstance2];
 			if(lastLifeTime > 0f) {
 				if(err[index].app <= 0f) {
 					ers[queryInstance].transform.localScale = err[index].apw * 0.8f;
@@ -575,10 +575,10 @@ public partial class GamePlay : MonoBehaviour {
 					fex[queryInstance2] = 0.01f;
 
 					//hitsound timing
-					if(!err[index].aqb) {
+					if(!err[index].bChecked) {
 						if(err[index].lastColor >= 0) {
 						    PlaySound_NoteHit(index, 1f, false);
-						} else if(err[index].apo == EType.nextQuery) {
+						} else if(err[index].keyNoteType == EKeyNoteType.LongNote) {
 							if(err[index].nextQuery == 0) {	//순수hit
 								ett = 1.03f;
 								ets = 1.01f;
@@ -591,12 +591,12 @@ public partial class GamePlay : MonoBehaviour {
 						} else {
 							PlaySound_NormalHit(index, fes[queryInstance2], FindSameHoleCount(index), false);
 						}
-						err[index].aqb = true;
+						err[index].bChecked = true;
 					}
 				}
 			}
 
-			if(err[index].apo == EType.nextQuery)
+			if(err[index].keyNoteType == EKeyNoteType.LongNote)
 			{
 				if(err[index].nextQuery != 0)
 				{
@@ -627,8 +627,8 @@ public partial class GamePlay : MonoBehaviour {
 			}
 		}
 		
-		if(err[index].apo == EType.dataCount) {
-			if(err[index].lastWindow < 0) { LongNoteSlider_Set(index); }
+		if(err[index].keyNoteType == EKeyNoteType.LongNoteL) {
+			if(err[index].longerDegree < 0) { LongNoteSlider_Set(index); }
 			// A value of 1E+10 or more in app skips the slider update while still updating the
 			// star.
 			if(err[index].app < 1E+10f) { LongNoteSlider_Update(index); }
@@ -654,7 +654,7 @@ public partial class GamePlay : MonoBehaviour {
 	}
 
 	private bool CheckInput_KeyNoteHole(float fx, float fy, int index) {
-		int queryInstance = err[index].queryInstance;
+		int queryInstance = err[index].holeIndex;
 		// A note with no hole (negative queryInstance) is never hit.
 		if(queryInstance >= 0) {
 			Vector3 vec = feq[queryInstance] - GetInputPos_KeyNoteArea(fx, fy);

@@ -135,12 +135,12 @@
    {
     int subHole = 0;
     int mainHole;
-    if (this.err[index].queryInstance >= 0)
+    if (this.err[index].holeIndex >= 0)
     {
-     mainHole = this.err[index].queryInstance;
+     mainHole = this.err[index].holeIndex;
      // A preset paired note takes its partner from a fixed table, mostly three holes away. For
      // example main 2 gives 5 and main 12 gives 9, while 15, 16, 9 and 10 are special-cased.
-     if ((this.err[index].childLock & this.ewz) != 0)
+     if ((this.err[index].lane & this.ewz) != 0)
      {
       if (mainHole == 15)
       {
@@ -168,15 +168,15 @@
       }
      }
      this.err[index].lastColor = subHole;
-     this.err[index].queryInstance = mainHole;
+     this.err[index].holeIndex = mainHole;
      this.ffn = mainHole;
     }
-    else if ((this.err[index].childLock & this.ewz) != 0)
+    else if ((this.err[index].lane & this.ewz) != 0)
     {
      mainHole = 1;
      subHole = 3;
      this.err[index].lastColor = subHole;
-     this.err[index].queryInstance = mainHole;
+     this.err[index].holeIndex = mainHole;
      if (this.ffr < 0)
      {
       this.ffr = 1;
@@ -186,11 +186,11 @@
       this.ffr = -1;
      }
     }
-    else if ((int)this.err[index].apo == 1)
+    else if ((int)this.err[index].keyNoteType == 1)
     {
      // A type-1 note right after a type-0 note advances ffq by 5 and otherwise restarts it at 1 or
      // 2 by side. Only the low two bits are used, so the hole is always in 3..6.
-     if (index > 0 && (int)this.err[index - 1].apo == 0)
+     if (index > 0 && (int)this.err[index - 1].keyNoteType == 0)
      {
       this.ffq += 5;
      }
@@ -203,7 +203,7 @@
       this.ffq = 2;
      }
      mainHole = 3 + (this.ffq & 3);
-     this.err[index].queryInstance = mainHole;
+     this.err[index].holeIndex = mainHole;
      this.err[index].lastColor = subHole;
     }
     else
@@ -225,7 +225,7 @@
       this.ffe += this.ffr;
      }
      this.err[index].lastColor = subHole;
-     this.err[index].queryInstance = mainHole;
+     this.err[index].holeIndex = mainHole;
      this.ffn = mainHole;
     }
     // subHole is never negative on any path here, so the pair branch always runs. For unpaired
@@ -234,8 +234,8 @@
     {
      this.fes[mainHole] = 0;
      this.fes[subHole] = 0;
-     this.fep[mainHole].CheckWindow = this.ffh;
-     this.fep[subHole].CheckWindow = this.ffh;
+     this.fep[mainHole].spriteName = this.ffh;
+     this.fep[subHole].spriteName = this.ffh;
      this.fep[mainHole].transform.localEulerAngles = Vector3.zero;
      this.fep[subHole].transform.localEulerAngles = Vector3.zero;
      // Fresh holes get new sizes (1.5 times and 1.05 times nextData). If only one hole is already
@@ -259,9 +259,9 @@
      this.fez[mainHole] = this.messageEnabled;
     }
     Vector3 bubbleStar_StartPosition = this.GetBubbleStar_StartPosition(index, sameHole);
-    this.err[index].lastWindow = 8;
+    this.err[index].longerDegree = 8;
     this.err[index].apv = bubbleStar_StartPosition;
-    this.err[index].apu = bubbleStar_StartPosition;
+    this.err[index].currentPosition = bubbleStar_StartPosition;
     if (this.ffb[0] == 1.7f)
     {
      this.ffb[1] = this.idInstance;
@@ -270,16 +270,16 @@
    }
    private Vector3 GetBubbleStar_StartPosition(int index, bool sameHole)
    {
-    int hole = this.err[index].queryInstance;
+    int hole = this.err[index].holeIndex;
     Vector3 result;
     // A stored start position is reused at z -1000 and resets the depth counter, so a replayed
     // note lands at the same spot.
-    if (this.err[index].apy != Vector3.zero)
+    if (this.err[index].noteStartPos != Vector3.zero)
     {
-     result = this.err[index].apy;
+     result = this.err[index].noteStartPos;
      result.z = -1000f;
      this.ffp = result;
-     this.ers[this.eqk].GetComponent<UISprite>().CheckWindow = this.GetNoteDepth(true);
+     this.ers[this.eqk].GetComponent<UISprite>().depth = this.GetNoteDepth(true);
      return result;
     }
     if (!sameHole)
@@ -299,14 +299,14 @@
       result.y += 0.1f;
      }
      this.ffp = result;
-     this.ers[this.eqk].GetComponent<UISprite>().CheckWindow = this.GetNoteDepth(false);
+     this.ers[this.eqk].GetComponent<UISprite>().depth = this.GetNoteDepth(false);
     }
     else
     {
-     this.ers[this.eqk].GetComponent<UISprite>().CheckWindow = this.GetNoteDepth(true);
+     this.ers[this.eqk].GetComponent<UISprite>().depth = this.GetNoteDepth(true);
      result = this.ffp;
     }
-    this.err[index].apy = result;
+    this.err[index].noteStartPos = result;
     return result;
    }
    private void UpdateKeyNoteHole()
@@ -322,9 +322,9 @@
     {
      if (this.err[i].apq)
      {
-      if (this.err[i].queryInstance >= 0)
+      if (this.err[i].holeIndex >= 0)
       {
-       noteCounts[this.err[i].queryInstance]++;
+       noteCounts[this.err[i].holeIndex]++;
       }
       if (this.err[i].lastColor >= 0)
       {
@@ -345,7 +345,7 @@
        this.fer[j] = 0f;
        this.fep[j].enabled = false;
        this.fes[j] = 6;
-       this.fep[j].CheckWindow = this.ffh;
+       this.fep[j].spriteName = this.ffh;
        this.few[j] = 0f;
        this.fex[j] = 0f;
       }
@@ -368,7 +368,7 @@
         // firstMessage-0.2 to at or below firstMessage-0.5.
         if (this.fez[j] > this.firstMessage - 0.2f && holeSize <= this.firstMessage - 0.5f)
         {
-         this.fep[j].CheckWindow = this.ffh;
+         this.fep[j].spriteName = this.ffh;
         }
         if (holeSize < minSize)
         {
@@ -470,7 +470,7 @@
    private float GetNoteScaleBPM()
    {
     float beatsPerSecond = GlobalData.ahf / 60f;
-    float elapsed = GlobalMusicManager.amz.flq.time - this.eso.aqk;
+    float elapsed = GlobalMusicManager.sensor.flq.time - this.eso.offset;
     float phase = (elapsed * beatsPerSecond - 0.6f) % 0.8f;
     float pulse = (0.8f - phase) * 5.75f;
     if (pulse < 1f)
@@ -519,31 +519,31 @@
     // Slider slots are reused round-robin, so more than fft long notes at once overwrite the
     // oldest slot.
     int slot = this.ffu % this.fft;
-    int hole = this.err[index].queryInstance;
-    if (this.err[index].apz == Vector2.zero)
+    int hole = this.err[index].holeIndex;
+    if (this.err[index].v2StarPos == Vector2.zero)
     {
-     this.ffs[slot].SetSlider(this.err[index].nameEnabled, this.feq[hole].x, this.feq[hole].y);
+     this.ffs[slot].SetSlider(this.err[index]._extra, this.feq[hole].x, this.feq[hole].y);
     }
     else
     {
-     this.ffs[slot].SetSlider2(this.err[index].nameEnabled, this.feq[hole].x, this.feq[hole].y, this.err[index].apz.x, this.err[index].apz.y);
+     this.ffs[slot].SetSlider2(this.err[index]._extra, this.feq[hole].x, this.feq[hole].y, this.err[index].v2StarPos.x, this.err[index].v2StarPos.y);
     }
     this.ffu++;
-    this.err[index].lastWindow = slot;
+    this.err[index].longerDegree = slot;
    }
    private void LongNoteSlider_Update(int index)
    {
-    int slot = this.err[index].lastWindow;
+    int slot = this.err[index].longerDegree;
     if (slot >= 0)
     {
      if (this.err[index].nextQuery != 0)
      {
       this.ffs[slot].UpdateSlider(this.err[index].app, this.eqc);
-      if (this.KeyNoteSide_Check2(this.err[index].queryInstance) < 2)
+      if (this.KeyNoteSide_Check2(this.err[index].holeIndex) < 2)
       {
        this.SetActiveCameraEffect(1);
       }
-      else if (this.KeyNoteSide_Check2(this.err[index].queryInstance) > 2)
+      else if (this.KeyNoteSide_Check2(this.err[index].holeIndex) > 2)
       {
        this.SetActiveCameraEffect(0);
       }
@@ -552,17 +552,17 @@
    }
    private void LongNoteSlider_UpdateStar(int index)
    {
-    int slot = this.err[index].lastWindow;
+    int slot = this.err[index].longerDegree;
     if (slot >= 0)
     {
-     this.ffs[slot].UpdateStar(this.err[index].app, this.feq[this.err[index].queryInstance], this.eqc, this.err[index].nextQuery);
+     this.ffs[slot].UpdateStar(this.err[index].app, this.feq[this.err[index].holeIndex], this.eqc, this.err[index].nextQuery);
     }
    }
    private void LongNoteSlider_Hide(int index)
    {
-    if (this.err[index].lastWindow >= 0)
+    if (this.err[index].longerDegree >= 0)
     {
-     this.ffs[this.err[index].lastWindow].HideSlider();
+     this.ffs[this.err[index].longerDegree].HideSlider();
     }
    }
    private void ResizingParticleEffect(GameObject particleSet, float size)
@@ -653,7 +653,7 @@
     {
      return false;
     }
-    if (this.lastVariable == 1.7f && this.fbh && ((this.err[noteIndex].childLock & this.ewz) != 0 && this.fdn != 0))
+    if (this.lastVariable == 1.7f && this.fbh && ((this.err[noteIndex].lane & this.ewz) != 0 && this.fdn != 0))
     {
      int ratio = this.fdm * 100 / this.fdn;
      int remaining = this.fdn - this.fdm;
@@ -680,14 +680,14 @@
      {
       // 1024 is a flag bit, and subtracting it clears only that bit because the test has just
       // confirmed it is set.
-      if ((this.err[i].childLock & this.ewx) == 1024)
+      if ((this.err[i].lane & this.ewx) == 1024)
       {
        int slot = i % this.erx;
-       if (this.ert[slot].CheckWindow == "T_play_bad_01" || this.ert[slot].CheckWindow == "T_play_good_01")
+       if (this.ert[slot].spriteName == "T_play_bad_01" || this.ert[slot].spriteName == "T_play_good_01")
        {
-        this.ert[slot].CheckWindow = "T_play_ob_blue";
+        this.ert[slot].spriteName = "T_play_ob_blue";
        }
-       this.err[i].childLock -= 1024;
+       this.err[i].lane -= 1024;
       }
      }
     }
@@ -695,7 +695,7 @@
    private string GetColorNote_SpriteName(int code, int index)
    {
     bool flag;
-    if ((this.err[index].childLock & this.ewz) != 0)
+    if ((this.err[index].lane & this.ewz) != 0)
     {
      flag = true;
     }
@@ -725,7 +725,7 @@
      {
       return "T_play_ob_blue";
      }
-     if (GameEffectFileUtil.isSoundSymbal(this.err[index].dataCount))
+     if (GameEffectFileUtil.isSoundSymbal(this.err[index].soundIndex))
      {
       return "T_play_heart_red";
      }

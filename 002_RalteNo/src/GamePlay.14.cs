@@ -8,12 +8,12 @@ public partial class GamePlay : MonoBehaviour {
 	{
 		// A note whose apr is below activeSyncObject takes its lane from note fec instead of the
 		// current fgb mode; later steps test this flag again for height.
-		bool fib = err[i].apr < activeSyncObject;
+		bool fib = err[i].time < activeSyncObject;
 		
 		// Gaps to the previous and next note; 0 at either end of the list, so the first note
 		// always counts as closer than diffBorder on that side.
-		float diff1 = (i > 0) ? err[i].apr - err[i-1].apr : 0.0f;
-		float diff2 = (i < err.Count-1) ? err[i+1].apr - err[i].apr : 0.0f;
+		float diff1 = (i > 0) ? err[i].time - err[i-1].time : 0.0f;
+		float diff2 = (i < err.Count-1) ? err[i+1].time - err[i].time : 0.0f;
 		
 		float diffBorder = 0.39f;
 		
@@ -22,7 +22,7 @@ public partial class GamePlay : MonoBehaviour {
 		eqk = i % erx;
 		ers[eqk].active = true;
 		
-		switch(err[i].apo)
+		switch(err[i].keyNoteType)
 		{
 			case EKeyNoteType.hit:
 				if(ezi != ezj)
@@ -34,14 +34,14 @@ public partial class GamePlay : MonoBehaviour {
 							ers[eqk].GetComponent<UISprite>().spriteName = GetHearNoteSprite();
 							// Keeps the bits outside ewy and sets the lane value to 4, which later
 							// branches read as the heart-note lane.
-							err[i].childLock = (err[i].childLock & ewy) + 4;
+							err[i].lane = (err[i].lane & ewy) + 4;
 							if(eyp != 0.0f)
 							{
 								eys = Time.time + 1.0f;
 							}
 							fbh = true;
 							
-							if((err[i].childLock & ewz) != 0)
+							if((err[i].lane & ewz) != 0)
 								fga = 12;
 							else
 								fga = 15;
@@ -53,15 +53,15 @@ public partial class GamePlay : MonoBehaviour {
 					}
 					else if(eyu < 18)
 					{
-						if(GetNoteHeartRange(err[i].childLock))
+						if(GetNoteHeartRange(err[i].lane))
 						{
 							ers[eqk].GetComponent<UISprite>().spriteName = GetHearNoteSprite();
-							err[i].childLock = (err[i].childLock & ewy) + 4;
+							err[i].lane = (err[i].lane & ewy) + 4;
 							if(eyp != 0.0f)
 							{
 								eys = Time.time + 1.0f;
 							}
-							if((err[i].childLock & ewz) != 0)
+							if((err[i].lane & ewz) != 0)
 								fga += 1;
 							else
 								fga += 2;
@@ -75,19 +75,19 @@ public partial class GamePlay : MonoBehaviour {
 					KeyNote note = err[i];
 					// Lane 1 or 2 on note fec becomes lane 2 here, lane 0 or 3 becomes lane 1;
 					// other lane values leave the note unchanged.
-					switch(err[fec].childLock & ewx)
+					switch(err[fec].lane & ewx)
 					{
 						case 1:
 						case 2:
 							// The update goes through the local note, so it reaches err[i] only if
 							// KeyNote is a reference type.
-							note.childLock &= ewy;
-							note.childLock = note.childLock + 2;
+							note.lane &= ewy;
+							note.lane = note.lane + 2;
 							break;
 						case 0:
 						case 3:
-							note.childLock &= ewy;
-							note.childLock = note.childLock + 1;
+							note.lane &= ewy;
+							note.lane = note.lane + 1;
 							break;
 					}
 				}
@@ -100,11 +100,11 @@ public partial class GamePlay : MonoBehaviour {
 
 				if(fgb == 0)
 				{
-					if((err[i].childLock & ewx) == 4)
+					if((err[i].lane & ewx) == 4)
 					{
 						ers[eqk].GetComponent<UISprite>().spriteName = GetHearNoteSprite();
 					}
-					else if((err[i].childLock & ewz) != 0)
+					else if((err[i].lane & ewz) != 0)
 					{
 						// A colour index bump happens when the note starts a new group, i.e.
 						// follows a gap of at least diffBorder; ffy records that a group was
@@ -144,9 +144,9 @@ public partial class GamePlay : MonoBehaviour {
 				}
 				else if(fgb == 2)
 				{
-					if((err[i].childLock & ewz) == 0)
+					if((err[i].lane & ewz) == 0)
 					{
-						switch(err[i].childLock & ewx)
+						switch(err[i].lane & ewx)
 						{
 							case 1:
 							case 2:
@@ -159,12 +159,12 @@ public partial class GamePlay : MonoBehaviour {
 						}
 						// The exa bit marks a hole-style note; SetShowQuestionNote reads it to
 						// choose hole2 sprites.
-						err[i].childLock = err[i].childLock | exa;
+						err[i].lane = err[i].lane | exa;
 						ers[eqk].transform.localScale = epn;
 					}
 					else
 					{
-						switch(err[i].childLock & ewx)
+						switch(err[i].lane & ewx)
 						{
 							case 1:
 							case 2:
@@ -186,7 +186,7 @@ public partial class GamePlay : MonoBehaviour {
 				{
 					ers[eqk].GetComponent<UISprite>().spriteName = "hole1";
 					// The exc bit marks a note drawn as "hole1".
-					err[i].childLock = err[i].childLock | exc;
+					err[i].lane = err[i].lane | exc;
 					ers[eqk].transform.localScale = epn;
 				}
 				break;
@@ -203,17 +203,17 @@ public partial class GamePlay : MonoBehaviour {
 				if(fib)
 				{
 					KeyNote note = err[i];
-					switch(err[fec].childLock & ewx)
+					switch(err[fec].lane & ewx)
 					{
 						case 1:
 						case 2:
-							note.childLock &= ewy;
-							note.childLock = note.childLock + 2;
+							note.lane &= ewy;
+							note.lane = note.lane + 2;
 							break;
 						case 0:
 						case 3:
-							note.childLock &= ewy;
-							note.childLock = note.childLock + 1;
+							note.lane &= ewy;
+							note.lane = note.lane + 1;
 							break;
 					}
 				}
@@ -236,7 +236,7 @@ public partial class GamePlay : MonoBehaviour {
 				}
 				else if(fgb == 2)
 				{
-					switch(err[i].childLock & ewx)
+					switch(err[i].lane & ewx)
 					{
 						case 1:
 						case 2:
@@ -254,7 +254,7 @@ public partial class GamePlay : MonoBehaviour {
 							break;
 					}
 					
-					err[i].childLock = err[i].childLock | exa;
+					err[i].lane = err[i].lane | exa;
 				}
 				else
 				{
@@ -262,7 +262,7 @@ public partial class GamePlay : MonoBehaviour {
 					eru[eqk].GetComponent<UISprite>().spriteName = "Key_Rippled";
 					erv[eqk].GetComponent<UISprite>().spriteName = "Heng_2";
 					erw[eqk].GetComponent<UISprite>().spriteName = "Key_NotNet";
-					err[i].childLock = err[i].childLock | exc;
+					err[i].lane = err[i].lane | exc;
 				}
 
 				ers[eqk].transform.localScale = epn;
@@ -274,12 +274,12 @@ public partial class GamePlay : MonoBehaviour {
 					// Width 15 is written into the shared epr, so later users of epr see it too.
 					epr.Set(15.0f, epr.y, epr.z);
 					eru[eqk].transform.localScale = epr;
-					eru[eqk].transform.localPosition = err[i].apu;
+					eru[eqk].transform.localPosition = err[i].currentPosition;
 
 					erv[eqk].GetComponent<UISprite>().depth = 2;
 					erv[eqk].GetComponent<UISprite>().pivot = UIWidget.Pivot.BottomRight;
 					erv[eqk].transform.localScale = epr;
-					erv[eqk].transform.localPosition = err[i].apu;
+					erv[eqk].transform.localPosition = err[i].currentPosition;
 				}
 				break;
 				
@@ -287,7 +287,7 @@ public partial class GamePlay : MonoBehaviour {
 				break;
 		}
 		
-		if((err[i].childLock & ewz) != 0)
+		if((err[i].lane & ewz) != 0)
 		{
 			// ffw alternates per note, so consecutive notes sit on alternate depths and overlap in
 			// a fixed order; heart-flagged notes use 2 or 3, others 0 or 1.
@@ -323,11 +323,11 @@ public partial class GamePlay : MonoBehaviour {
 			if(factor < 0.15f)
 			{
 				offset = 0.25f + (0.15f - factor) * 3.3333313f;
-				if((err[i].childLock & ewz) != 0)
+				if((err[i].lane & ewz) != 0)
 				{
 					offset += 0.25f;
 				}
-				if((err[i-1].childLock & ewz) != 0)
+				if((err[i-1].lane & ewz) != 0)
 				{
 					offset += 0.25f;
 				}
@@ -338,38 +338,38 @@ public partial class GamePlay : MonoBehaviour {
 		// of it.
 		float posyFactor = (ezo - epn.y) / 60.0f;		
 		// apu.y of 0 goes to the 59.6 row, any other value to the 56.5 row.
-		if(err[i].apu.y == 0.0f)
+		if(err[i].currentPosition.y == 0.0f)
 		{
-			err[i].apu.y = posyFactor * 59.6f;
+			err[i].currentPosition.y = posyFactor * 59.6f;
 		}
 		else
 		{
-			err[i].apu.y = posyFactor * 56.5f;
+			err[i].currentPosition.y = posyFactor * 56.5f;
 		}
 
 		if(fib)
 		{
 			// A flagged note takes the row opposite to note fec's.
-			if(err[fec].apu.y < (posyFactor * 56.5f))
+			if(err[fec].currentPosition.y < (posyFactor * 56.5f))
 			{
-				err[i].apu.y = (posyFactor * 59.6f);
+				err[i].currentPosition.y = (posyFactor * 59.6f);
 			}
 			else
 			{
-				err[i].apu.y = posyFactor * 56.5f;
+				err[i].currentPosition.y = posyFactor * 56.5f;
 			}
 		}
 		else if(offset > 0.0f)
 		{
 			// Offset notes step away from the previous note: up if it is below 1.9 units,
 			// otherwise down.
-			if(err[i-1].apu.y < (posyFactor * 1.9f))
+			if(err[i-1].currentPosition.y < (posyFactor * 1.9f))
 			{
-				err[i].apu.y = err[i-1].apu.y + offset * posyFactor;
+				err[i].currentPosition.y = err[i-1].currentPosition.y + offset * posyFactor;
 			}
 			else
 			{
-				err[i].apu.y = err[i-1].apu.y - offset * posyFactor;
+				err[i].currentPosition.y = err[i-1].currentPosition.y - offset * posyFactor;
 			}
 		}
 		
@@ -384,7 +384,7 @@ public partial class GamePlay : MonoBehaviour {
 			{
 				if(i > 0)
 				{
-					if((err[i-1].apo != EKeyNoteType.end) && (err[i].apo != EKeyNoteType.start))
+					if((err[i-1].keyNoteType != EKeyNoteType.end) && (err[i].keyNoteType != EKeyNoteType.start))
 					{
 						isScaleTransform = false;
 					}
@@ -403,8 +403,8 @@ public partial class GamePlay : MonoBehaviour {
 				// Bubbles are taken in a ring of fbk; variableDisposed holds the bubble index, and
 				// SetShowQuestionNote reads a non-negative value as having a bubble.
 				int bid = fbl % fbk;
-				err[i].variableDisposed = (float)bid;
-				Vector3 epv = feo[err[i].queryInstance].transform.localPosition;
+				err[i].variableDisposed = bid;
+				Vector3 epv = feo[err[i].holeIndex].transform.localPosition;
 				fbj[bid].transform.localPosition = new Vector3(epv.x, epv.y, epv.z - 1.0f);
 				fbj[bid].GetComponent<UITexture>().color = new Color(1.0f, 1.0f, 1.0f, 0.6f);
 				fbl = fbl + 1;
@@ -412,16 +412,16 @@ public partial class GamePlay : MonoBehaviour {
 		}
 		else if(fbm < fbo)
 		{
-			if((err[i].childLock & ewz) != 0)
+			if((err[i].lane & ewz) != 0)
 			{
-				if((err[i].childLock & ewx) != 4)
+				if((err[i].lane & ewx) != 4)
 				{
 					// With Random.Range(1, fbp) on ints, the draw passes only on 1, so about one
 					// heart note in fbp - 1 gets a bubble.
 					if(UnityEngine.Random.Range(1, fbp) <= 1)
 					{
 						int bid = fbl % fbk;
-						err[i].variableDisposed = (float)bid;
+						err[i].variableDisposed = bid;
 						fbj[bid].GetComponent<UITexture>().color = Color.white;
 						fbl = fbl + 1;
 					}
@@ -439,7 +439,7 @@ public partial class GamePlay : MonoBehaviour {
 	{
 		if(fbm < fbo)
 		{
-			if(err[i].apo != EKeyNoteType.hit)
+			if(err[i].keyNoteType != EKeyNoteType.hit)
 			{
 				if(err[i].lastColor < 1)
 				{
@@ -449,7 +449,7 @@ public partial class GamePlay : MonoBehaviour {
 						{
 							return false;
 						}
-						else if(GameEffectFileUtil.isSoundBubblePopBig(err[i].dataCount))
+						else if(GameEffectFileUtil.isSoundBubblePopBig(err[i].soundIndex))
 						{
 							return false;
 						}
@@ -589,11 +589,11 @@ public partial class GamePlay : MonoBehaviour {
 	{
 		// All playback state is set only when flm is set on the music manager; otherwise this call
 		// does nothing.
-		if (GlobalMusicManager.amz.flm)
+		if (GlobalMusicManager.sensor.flm)
 	    {
 			eqf = variableDisposed;
-			GlobalMusicManager.amz.timeSetAndPlay(startTime, vol);
-            GlobalMusicManager.amz.flq.loop = true;
+			GlobalMusicManager.sensor.timeSetAndPlay(startTime, vol);
+            GlobalMusicManager.sensor.flq.loop = true;
             eqm = true;
             fbx = GlobalData.gps();
 		    SetCharacters_AnimationState(EAniState.E_ANI_PLAY);

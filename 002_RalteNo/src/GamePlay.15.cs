@@ -15,161 +15,161 @@ public partial class GamePlay : MonoBehaviour
         this.sessionMap.transform.parent = this.particleRoot;
         this.sessionMap.transform.localScale = Vector3.one;
         this.sessionMap.transform.localPosition = this.particleLocalPosition;
-        this.sessionMap.name = Path.PaneLoader.ShowForm(175898);
+        this.sessionMap.name = j.PaneLoader.ShowForm(175898);
         this.idHandle = UnityEngine.Object.Instantiate((Object) this.particleEffect2, Vector3.zero, Quaternion.identity) as GameObject;
         this.idHandle.transform.parent = this.particleRoot;
         this.idHandle.transform.localScale = Vector3.one;
         this.idHandle.transform.localPosition = this.particleLocalPosition;
-        this.idHandle.name = Path.PaneLoader.ShowForm(175929);
+        this.idHandle.name = j.PaneLoader.ShowForm(175929);
         this.versionCount = UnityEngine.Object.Instantiate((Object) this.particleEffect3, Vector3.zero, Quaternion.identity) as GameObject;
         this.versionCount.transform.parent = this.particleRoot;
         this.versionCount.transform.localScale = Vector3.one;
         this.versionCount.transform.localPosition = this.particleLocalPosition;
-        this.versionCount.name = Path.PaneLoader.ShowForm(175962);
+        this.versionCount.name = j.PaneLoader.ShowForm(175962);
         this.lockID = UnityEngine.Object.Instantiate((Object) this.particleEffect4, Vector3.zero, Quaternion.identity) as GameObject;
         this.lockID.transform.parent = this.particleRoot;
         this.lockID.transform.localScale = Vector3.one;
         this.lockID.transform.localPosition = this.particleLocalPosition;
-        this.lockID.name = Path.PaneLoader.ShowForm(176011);
+        this.lockID.name = j.PaneLoader.ShowForm(176011);
         this.previousData = UnityEngine.Object.Instantiate((Object) this.particleEffect4, Vector3.zero, Quaternion.identity) as GameObject;
         this.previousData.transform.parent = this.particleRoot;
         this.previousData.transform.localScale = Vector3.one;
         this.previousData.transform.localPosition = this.particleLocalPosition;
-        this.previousData.name = Path.PaneLoader.ShowForm(176056);
+        this.previousData.name = j.PaneLoader.ShowForm(176056);
         this.nextLine = UnityEngine.Object.Instantiate((Object) this.particleEffect5, Vector3.zero, Quaternion.identity) as GameObject;
         this.nextLine.transform.parent = this.particleRoot;
         this.nextLine.transform.localScale = Vector3.one;
         this.nextLine.transform.localPosition = this.particleLocalPosition;
-        this.nextLine.name = Path.PaneLoader.ShowForm(176103);
+        this.nextLine.name = j.PaneLoader.ShowForm(176103);
         this.messageMap = UnityEngine.Object.Instantiate((Object) this.particleEffect5, Vector3.zero, Quaternion.identity) as GameObject;
         this.messageMap.transform.parent = this.particleRoot;
         this.messageMap.transform.localScale = Vector3.one;
         this.messageMap.transform.localPosition = this.particleLocalPosition;
-        this.messageMap.name = Path.PaneLoader.ShowForm(176132);
+        this.messageMap.name = j.PaneLoader.ShowForm(176132);
         this.keywordsInitialized = UnityEngine.Object.Instantiate((Object) this.particleEffect6, Vector3.zero, Quaternion.identity) as GameObject;
         this.keywordsInitialized.transform.parent = this.particleRoot;
         this.keywordsInitialized.transform.localScale = Vector3.one;
         this.keywordsInitialized.transform.localPosition = this.particleLocalPosition;
-        this.keywordsInitialized.name = Path.PaneLoader.ShowForm(176163);
+        this.keywordsInitialized.name = j.PaneLoader.ShowForm(176163);
         this.urlCollection = UnityEngine.Object.Instantiate((Object) this.particleEffect7, Vector3.zero, Quaternion.identity) as GameObject;
         this.urlCollection.transform.parent = this.particleRoot;
         this.urlCollection.transform.localScale = Vector3.one;
         this.urlCollection.transform.localPosition = this.particleLocalPosition;
-        this.urlCollection.name = Path.PaneLoader.ShowForm(176194);
+        this.urlCollection.name = j.PaneLoader.ShowForm(176194);
         this.dataInstance = UnityEngine.Object.Instantiate((Object) this.particleEffect7, Vector3.zero, Quaternion.identity) as GameObject;
         this.dataInstance.transform.parent = this.particleRoot;
         this.dataInstance.transform.localScale = Vector3.one;
         this.dataInstance.transform.localPosition = this.particleLocalPosition;
-        this.dataInstance.name = Path.PaneLoader.ShowForm(176231);
+        this.dataInstance.name = j.PaneLoader.ShowForm(176231);
         this.parentPropStore = UnityEngine.Object.Instantiate((Object) this.particleEffect8, Vector3.zero, Quaternion.identity) as GameObject;
         this.parentPropStore.transform.parent = this.particleRoot;
         this.parentPropStore.transform.localScale = Vector3.one;
         this.parentPropStore.transform.localPosition = this.particleLocalPosition;
-        this.parentPropStore.name = Path.PaneLoader.ShowForm(176270);
+        this.parentPropStore.name = j.PaneLoader.ShowForm(176270);
         this.childTimer = UnityEngine.Object.Instantiate((Object) this.particleEffect8, Vector3.zero, Quaternion.identity) as GameObject;
         this.childTimer.transform.parent = this.particleRoot;
         this.childTimer.transform.localScale = Vector3.one;
         this.childTimer.transform.localPosition = this.particleLocalPosition;
-        this.childTimer.name = Path.PaneLoader.ShowForm(176301);
+        this.childTimer.name = j.PaneLoader.ShowForm(176301);
         this.windowHeader = UnityEngine.Object.Instantiate((Object) this.particleEffect9, Vector3.zero, Quaternion.identity) as GameObject;
         this.windowHeader.transform.parent = this.particleRoot;
         this.windowHeader.transform.localScale = Vector3.one;
         this.windowHeader.transform.localPosition = this.particleLocalPosition;
-        this.windowHeader.name = Path.PaneLoader.ShowForm(176334);
+        this.windowHeader.name = j.PaneLoader.ShowForm(176334);
         this.currentAddress = UnityEngine.Object.Instantiate((Object) this.particleEffect10, Vector3.zero, Quaternion.identity) as GameObject;
         this.currentAddress.transform.parent = this.particleRoot;
         this.currentAddress.transform.localScale = Vector3.one;
         this.currentAddress.transform.localPosition = this.particleLocalPosition;
-        this.currentAddress.name = Path.PaneLoader.ShowForm(176365);
+        this.currentAddress.name = j.PaneLoader.ShowForm(176365);
         this.rootLock = UnityEngine.Object.Instantiate((Object) this.particleEffect10, Vector3.zero, Quaternion.identity) as GameObject;
         this.rootLock.transform.parent = this.particleRoot;
         this.rootLock.transform.localScale = Vector3.one;
         this.rootLock.transform.localPosition = this.particleLocalPosition;
-        this.rootLock.name = Path.PaneLoader.ShowForm(176396);
+        this.rootLock.name = j.PaneLoader.ShowForm(176396);
         this.propStoreEnabled = UnityEngine.Object.Instantiate((Object) this.particleEffect, Vector3.zero, Quaternion.identity) as GameObject;
         this.propStoreEnabled.transform.parent = this.particleRoot;
         this.propStoreEnabled.transform.localScale = Vector3.one;
         this.propStoreEnabled.transform.localPosition = this.particleLocalPosition;
-        this.propStoreEnabled.name = Path.PaneLoader.ShowForm(176429);
+        this.propStoreEnabled.name = j.PaneLoader.ShowForm(176429);
         this.valuesHeader = UnityEngine.Object.Instantiate((Object) this.particleEffect, Vector3.zero, Quaternion.identity) as GameObject;
         this.valuesHeader.transform.parent = this.particleRoot;
         this.valuesHeader.transform.localScale = Vector3.one;
         this.valuesHeader.transform.localPosition = this.particleLocalPosition;
-        this.valuesHeader.name = Path.PaneLoader.ShowForm(176468);
+        this.valuesHeader.name = j.PaneLoader.ShowForm(176468);
         this.childLine = UnityEngine.Object.Instantiate((Object) this.particleEffect, Vector3.zero, Quaternion.identity) as GameObject;
         this.childLine.transform.parent = this.particleRoot;
         this.childLine.transform.localScale = Vector3.one;
         this.childLine.transform.localPosition = this.particleLocalPosition;
-        this.childLine.name = Path.PaneLoader.ShowForm(176468);
+        this.childLine.name = j.PaneLoader.ShowForm(176468);
         this.parentColor = UnityEngine.Object.Instantiate((Object) this.particleEffect11, Vector3.zero, Quaternion.identity) as GameObject;
         this.parentColor.transform.parent = this.particleRoot;
         this.parentColor.transform.localScale = Vector3.one;
         this.parentColor.transform.localPosition = this.particleLocalPosition;
-        this.parentColor.name = Path.PaneLoader.ShowForm(176507);
+        this.parentColor.name = j.PaneLoader.ShowForm(176507);
         this.cancelHandle = UnityEngine.Object.Instantiate((Object) this.particleEffect12, Vector3.zero, Quaternion.identity) as GameObject;
         this.cancelHandle.transform.parent = this.particleRoot;
         this.cancelHandle.transform.localScale = Vector3.one;
         this.cancelHandle.transform.localPosition = this.particleLocalPosition;
-        this.cancelHandle.name = Path.PaneLoader.ShowForm(176538);
+        this.cancelHandle.name = j.PaneLoader.ShowForm(176538);
         this.pathID = UnityEngine.Object.Instantiate((Object) this.particleEffect13, Vector3.zero, Quaternion.identity) as GameObject;
         this.pathID.transform.parent = this.particleRoot;
         this.pathID.transform.localScale = Vector3.one;
         this.pathID.transform.localPosition = this.particleLocalPosition;
-        this.pathID.name = Path.PaneLoader.ShowForm(176575);
+        this.pathID.name = j.PaneLoader.ShowForm(176575);
         this.captionPosition = UnityEngine.Object.Instantiate((Object) this.particleEffect14, Vector3.zero, Quaternion.identity) as GameObject;
         this.captionPosition.transform.parent = this.particleRoot;
         this.captionPosition.transform.localScale = Vector3.one;
         this.captionPosition.transform.localPosition = this.particleLocalPosition;
-        this.captionPosition.name = Path.PaneLoader.ShowForm(176614);
+        this.captionPosition.name = j.PaneLoader.ShowForm(176614);
         this.propStoreCache = UnityEngine.Object.Instantiate((Object) this.particleEffect15, Vector3.zero, Quaternion.identity) as GameObject;
         this.propStoreCache.transform.parent = this.particleRoot;
         this.propStoreCache.transform.localScale = Vector3.one;
         this.propStoreCache.transform.localPosition = this.particleLocalPosition;
-        this.propStoreCache.name = Path.PaneLoader.ShowForm(176653);
+        this.propStoreCache.name = j.PaneLoader.ShowForm(176653);
         this.valuesToken = UnityEngine.Object.Instantiate((Object) this.particleEffect16, Vector3.zero, Quaternion.identity) as GameObject;
         this.valuesToken.transform.parent = this.particleRoot;
         this.valuesToken.transform.localScale = Vector3.one;
         this.valuesToken.transform.localPosition = this.particleLocalPosition;
-        this.valuesToken.name = Path.PaneLoader.ShowForm(176692);
+        this.valuesToken.name = j.PaneLoader.ShowForm(176692);
         this.previousColor = UnityEngine.Object.Instantiate((Object) this.particleEffect17, Vector3.zero, Quaternion.identity) as GameObject;
         this.previousColor.transform.parent = this.particleRoot;
         this.previousColor.transform.localScale = Vector3.one;
         this.previousColor.transform.localPosition = this.particleLocalPosition;
-        this.previousColor.name = Path.PaneLoader.ShowForm(176731);
+        this.previousColor.name = j.PaneLoader.ShowForm(176731);
         this.idAvailable = UnityEngine.Object.Instantiate((Object) this.reasonInstance, Vector3.zero, Quaternion.identity) as GameObject;
         this.idAvailable.transform.parent = this.particleRoot;
         this.idAvailable.transform.localScale = Vector3.one;
         this.idAvailable.transform.localPosition = this.particleLocalPosition;
-        this.idAvailable.name = Path.PaneLoader.ShowForm(176770);
+        this.idAvailable.name = j.PaneLoader.ShowForm(176770);
         this.generatorAvailable = UnityEngine.Object.Instantiate((Object) this.versionInstance, Vector3.zero, Quaternion.identity) as GameObject;
         this.generatorAvailable.transform.parent = this.particleRoot;
         this.generatorAvailable.transform.localScale = Vector3.one;
         this.generatorAvailable.transform.localPosition = this.particleLocalPosition;
-        this.generatorAvailable.name = Path.PaneLoader.ShowForm(176803);
+        this.generatorAvailable.name = j.PaneLoader.ShowForm(176803);
         this.lineMap = UnityEngine.Object.Instantiate((Object) this.parentOptions, Vector3.zero, Quaternion.identity) as GameObject;
         this.lineMap.transform.parent = this.particleRoot;
         this.lineMap.transform.localScale = Vector3.one;
         this.lineMap.transform.localPosition = this.particleLocalPosition;
-        this.lineMap.name = Path.PaneLoader.ShowForm(176842);
+        this.lineMap.name = j.PaneLoader.ShowForm(176842);
         // Effects are resized only in this play mode. In other modes they keep the prefab scale.
-        if (this.playMode == Path.SelectionStream.ShowForm(115396))
+        if (this.playMode == j.SelectionStream.ShowForm(115396))
         {
-            this.ResizingParticleEffect(this.urlCollection, Path.SelectionStream.gpp(115400));
-            this.ResizingParticleEffect(this.dataInstance, Path.SelectionStream.gpp(115404));
-            this.ResizingParticleEffect(this.lockID, Path.SelectionStream.gpp(115408));
-            this.ResizingParticleEffect(this.previousData, Path.SelectionStream.gpp(115412));
-            this.ResizingParticleEffect(this.versionCount, Path.SelectionStream.gpp(115416));
-            this.ResizingParticleEffect(this.keywordsInitialized, Path.SelectionStream.gpp(115420));
-            this.ResizingParticleEffect(this.windowHeader, Path.SelectionStream.gpp(115424));
-            this.ResizingParticleEffect(this.parentPropStore, Path.SelectionStream.gpp(115428));
-            this.ResizingParticleEffect(this.nextLine, Path.SelectionStream.gpp(115432));
-            this.ResizingParticleEffect(this.currentAddress, Path.SelectionStream.gpp(115436));
-            this.ResizingParticleEffect(this.childTimer, Path.SelectionStream.gpp(115440));
-            this.ResizingParticleEffect(this.messageMap, Path.SelectionStream.gpp(115444));
-            this.ResizingParticleEffect(this.rootLock, Path.SelectionStream.gpp(115448));
-            this.ResizingParticleEffect(this.sessionMap, Path.SelectionStream.gpp(115452));
-            this.ResizingParticleEffect(this.idHandle, Path.SelectionStream.gpp(115456));
-            this.ResizingParticleEffect(this.lineMap, Path.SelectionStream.gpp(115460));
+            this.ResizingParticleEffect(this.urlCollection, j.SelectionStream.gpp(115400));
+            this.ResizingParticleEffect(this.dataInstance, j.SelectionStream.gpp(115404));
+            this.ResizingParticleEffect(this.lockID, j.SelectionStream.gpp(115408));
+            this.ResizingParticleEffect(this.previousData, j.SelectionStream.gpp(115412));
+            this.ResizingParticleEffect(this.versionCount, j.SelectionStream.gpp(115416));
+            this.ResizingParticleEffect(this.keywordsInitialized, j.SelectionStream.gpp(115420));
+            this.ResizingParticleEffect(this.windowHeader, j.SelectionStream.gpp(115424));
+            this.ResizingParticleEffect(this.parentPropStore, j.SelectionStream.gpp(115428));
+            this.ResizingParticleEffect(this.nextLine, j.SelectionStream.gpp(115432));
+            this.ResizingParticleEffect(this.currentAddress, j.SelectionStream.gpp(115436));
+            this.ResizingParticleEffect(this.childTimer, j.SelectionStream.gpp(115440));
+            this.ResizingParticleEffect(this.messageMap, j.SelectionStream.gpp(115444));
+            this.ResizingParticleEffect(this.rootLock, j.SelectionStream.gpp(115448));
+            this.ResizingParticleEffect(this.sessionMap, j.SelectionStream.gpp(115452));
+            this.ResizingParticleEffect(this.idHandle, j.SelectionStream.gpp(115456));
+            this.ResizingParticleEffect(this.lineMap, j.SelectionStream.gpp(115460));
         }
         // Once copies exist, the prefab fields are cleared so a second call cannot create
         // duplicates from them. particleEffect3, particleEffect4 and parentOptions are not cleared
@@ -199,17 +199,17 @@ public partial class GamePlay : MonoBehaviour
     /// </summary>
     private void GameClosing(EXIT_TARGET target)
     {
-        // The target is stored in proxyLink so a later "close with the stored target" button on
+        // The target is stored in currentGoState so a later "close with the stored target" button on
         // the result screen can reuse it.
-        this.proxyLink = target;
-        this.fadeTransform.localPosition = new Vector3(Path.SelectionStream.gpp(115464), Path.SelectionStream.gpp(115468), Path.SelectionStream.gpp(115472));
-        this.fadeSprite.CheckWindow = new Color(Path.SelectionStream.gpp(115476), Path.SelectionStream.gpp(115480), Path.SelectionStream.gpp(115484), Path.SelectionStream.gpp(115488));
-        this.fadeSprite.enabled = Path.SelectionStream.ShowForm(115492) != 0;
-        this.mainCaption = Path.SelectionStream.gpp(115496);
+        this.currentGoState = target;
+        this.fadeTransform.localPosition = new Vector3(j.SelectionStream.gpp(115464), j.SelectionStream.gpp(115468), j.SelectionStream.gpp(115472));
+        this.fadeSprite.CheckWindow = new Color(j.SelectionStream.gpp(115476), j.SelectionStream.gpp(115480), j.SelectionStream.gpp(115484), j.SelectionStream.gpp(115488));
+        this.fadeSprite.enabled = j.SelectionStream.ShowForm(115492) != 0;
+        this.MuscicPlayLimitTime_count = j.SelectionStream.gpp(115496);
         // Time.timeScale is global in Unity. Every scaled-time update, animation and coroutine
         // wait in the scene runs at this rate from here on, not only this component. Anything that
         // must keep moving during the fade needs unscaled time.
-        Time.timeScale = Path.SelectionStream.gpp(115500);
+        Time.timeScale = j.SelectionStream.gpp(115500);
         // The sound assets are released after the fade and time scale are set. Nothing later in
         // this method may play those effects or result sounds.
         this.ReleaseMobileSoundEffectAsset();
@@ -235,21 +235,21 @@ public partial class GamePlay : MonoBehaviour
                 // The capacity argument only presizes the dictionary. Duplicate keys in this
                 // initializer would throw ArgumentException on the first click, so each button
                 // name must be unique.
-                dictionary = new Dictionary<string, int>(Path.SelectionStream.ShowForm(115504)) {
-                    { Path.PaneLoader.ShowForm(176881), Path.SelectionStream.ShowForm(115508) },
-                    { Path.PaneLoader.ShowForm(176898), Path.SelectionStream.ShowForm(115512) },
-                    { Path.PaneLoader.ShowForm(176915), Path.SelectionStream.ShowForm(115516) },
-                    { Path.PaneLoader.ShowForm(32950), Path.SelectionStream.ShowForm(115520) },
-                    { Path.PaneLoader.ShowForm(176932), Path.SelectionStream.ShowForm(115524) },
-                    { Path.PaneLoader.ShowForm(176951), Path.SelectionStream.ShowForm(115528) },
-                    { Path.PaneLoader.ShowForm(176980), Path.SelectionStream.ShowForm(115532) },
-                    { Path.PaneLoader.ShowForm(177013), Path.SelectionStream.ShowForm(115536) },
-                    { Path.PaneLoader.ShowForm(177038), Path.SelectionStream.ShowForm(115540) },
-                    { Path.PaneLoader.ShowForm(177067), Path.SelectionStream.ShowForm(115544) },
-                    { Path.PaneLoader.ShowForm(177104), Path.SelectionStream.ShowForm(115548) },
-                    { Path.PaneLoader.ShowForm(177141), Path.SelectionStream.ShowForm(115552) },
-                    { Path.PaneLoader.ShowForm(177182), Path.SelectionStream.ShowForm(115556) },
-                    { Path.PaneLoader.ShowForm(164099), Path.SelectionStream.ShowForm(115560) }
+                dictionary = new Dictionary<string, int>(j.SelectionStream.ShowForm(115504)) {
+                    { j.PaneLoader.ShowForm(176881), j.SelectionStream.ShowForm(115508) },
+                    { j.PaneLoader.ShowForm(176898), j.SelectionStream.ShowForm(115512) },
+                    { j.PaneLoader.ShowForm(176915), j.SelectionStream.ShowForm(115516) },
+                    { j.PaneLoader.ShowForm(32950), j.SelectionStream.ShowForm(115520) },
+                    { j.PaneLoader.ShowForm(176932), j.SelectionStream.ShowForm(115524) },
+                    { j.PaneLoader.ShowForm(176951), j.SelectionStream.ShowForm(115528) },
+                    { j.PaneLoader.ShowForm(176980), j.SelectionStream.ShowForm(115532) },
+                    { j.PaneLoader.ShowForm(177013), j.SelectionStream.ShowForm(115536) },
+                    { j.PaneLoader.ShowForm(177038), j.SelectionStream.ShowForm(115540) },
+                    { j.PaneLoader.ShowForm(177067), j.SelectionStream.ShowForm(115544) },
+                    { j.PaneLoader.ShowForm(177104), j.SelectionStream.ShowForm(115548) },
+                    { j.PaneLoader.ShowForm(177141), j.SelectionStream.ShowForm(115552) },
+                    { j.PaneLoader.ShowForm(177182), j.SelectionStream.ShowForm(115556) },
+                    { j.PaneLoader.ShowForm(164099), j.SelectionStream.ShowForm(115560) }
                 };
                 jumpButtonIndex = dictionary;
             }
@@ -265,66 +265,66 @@ public partial class GamePlay : MonoBehaviour
                     case 0:
                         // The editor is entered only in one play mode and only while GetLoopVer
                         // holds. Otherwise the other branch below may apply.
-                        if ((this.playMode == Path.SelectionStream.ShowForm(115564)) && this.GetLoopVer())
+                        if ((this.playMode == j.SelectionStream.ShowForm(115564)) && this.GetLoopVer())
                         {
                             if (this.frameProxyMap == 0)
                             {
-                                this.Edit_Pause(Path.SelectionStream.ShowForm(115568) != 0);
-                                this.frameProxyMap = Path.SelectionStream.ShowForm(115572);
-                                this.frameData = Path.SelectionStream.ShowForm(115576);
-                                this.dataAvailable.SetActiveRecursively(Path.SelectionStream.ShowForm(115580) != 0);
+                                this.Edit_Pause(j.SelectionStream.ShowForm(115568) != 0);
+                                this.frameProxyMap = j.SelectionStream.ShowForm(115572);
+                                this.frameData = j.SelectionStream.ShowForm(115576);
+                                this.dataAvailable.SetActiveRecursively(j.SelectionStream.ShowForm(115580) != 0);
                                 // The text is assigned first and the colour second, through the
                                 // UIWidget cast. Both go through a member named CheckWindow, so
                                 // the cast picks which one is set.
-                                this.messageVersion.CheckWindow = Path.PaneLoader.ShowForm(177199);
-                                ((UIWidget) this.messageVersion).CheckWindow = new Color(Path.SelectionStream.gpp(115584), Path.SelectionStream.gpp(115588), Path.SelectionStream.gpp(115592), Path.SelectionStream.gpp(115596));
-                                this.trySolution[Path.SelectionStream.ShowForm(115600)].SetActiveRecursively(Path.SelectionStream.ShowForm(115604) != 0);
-                                this.trySolution[Path.SelectionStream.ShowForm(115608)].SetActiveRecursively(Path.SelectionStream.ShowForm(115612) != 0);
-                                this.trySolution[Path.SelectionStream.ShowForm(115616)].SetActiveRecursively(Path.SelectionStream.ShowForm(115620) != 0);
-                                this.trySolution[Path.SelectionStream.ShowForm(115624)].SetActiveRecursively(Path.SelectionStream.ShowForm(115628) != 0);
-                                this.trySolution[Path.SelectionStream.ShowForm(115632)].SetActiveRecursively(Path.SelectionStream.ShowForm(115636) != 0);
-                                this.object2Disposed.enabled = Path.SelectionStream.ShowForm(115640) != 0;
+                                this.messageVersion.CheckWindow = j.PaneLoader.ShowForm(177199);
+                                ((UIWidget) this.messageVersion).CheckWindow = new Color(j.SelectionStream.gpp(115584), j.SelectionStream.gpp(115588), j.SelectionStream.gpp(115592), j.SelectionStream.gpp(115596));
+                                this.trySolution[j.SelectionStream.ShowForm(115600)].SetActiveRecursively(j.SelectionStream.ShowForm(115604) != 0);
+                                this.trySolution[j.SelectionStream.ShowForm(115608)].SetActiveRecursively(j.SelectionStream.ShowForm(115612) != 0);
+                                this.trySolution[j.SelectionStream.ShowForm(115616)].SetActiveRecursively(j.SelectionStream.ShowForm(115620) != 0);
+                                this.trySolution[j.SelectionStream.ShowForm(115624)].SetActiveRecursively(j.SelectionStream.ShowForm(115628) != 0);
+                                this.trySolution[j.SelectionStream.ShowForm(115632)].SetActiveRecursively(j.SelectionStream.ShowForm(115636) != 0);
+                                this.object2Disposed.enabled = j.SelectionStream.ShowForm(115640) != 0;
                                 // The editor's BoxCollider is toggled together with the panel, so
                                 // taps reach goEditor only while the panel state allows it.
-                                this.goEditor.GetComponent<BoxCollider>().enabled = Path.SelectionStream.ShowForm(115644) != 0;
+                                this.goEditor.GetComponent<BoxCollider>().enabled = j.SelectionStream.ShowForm(115644) != 0;
                             }
                             else if (this.frameData == 0)
                             {
-                                this.Edit_Pause(Path.SelectionStream.ShowForm(115648) != 0);
-                                this.frameData = Path.SelectionStream.ShowForm(115652);
-                                this.messageVersion.CheckWindow = Path.PaneLoader.ShowForm(177208);
-                                ((UIWidget) this.messageVersion).CheckWindow = new Color(Path.SelectionStream.gpp(115656), Path.SelectionStream.gpp(115660), Path.SelectionStream.gpp(115664), Path.SelectionStream.gpp(115668));
-                                this.dataAvailable.SetActiveRecursively(Path.SelectionStream.ShowForm(115672) != 0);
-                                this.nextSession.active = Path.SelectionStream.ShowForm(115676) != 0;
-                                this.lastKeywords.active = Path.SelectionStream.ShowForm(115680) != 0;
-                                this.cancel.active = Path.SelectionStream.ShowForm(115684) != 0;
+                                this.Edit_Pause(j.SelectionStream.ShowForm(115648) != 0);
+                                this.frameData = j.SelectionStream.ShowForm(115652);
+                                this.messageVersion.CheckWindow = j.PaneLoader.ShowForm(177208);
+                                ((UIWidget) this.messageVersion).CheckWindow = new Color(j.SelectionStream.gpp(115656), j.SelectionStream.gpp(115660), j.SelectionStream.gpp(115664), j.SelectionStream.gpp(115668));
+                                this.dataAvailable.SetActiveRecursively(j.SelectionStream.ShowForm(115672) != 0);
+                                this.nextSession.active = j.SelectionStream.ShowForm(115676) != 0;
+                                this.lastKeywords.active = j.SelectionStream.ShowForm(115680) != 0;
+                                this.cancel.active = j.SelectionStream.ShowForm(115684) != 0;
                                 // The label is rebuilt from routeCount here so the page shows the
                                 // current value as soon as it opens. Cases 9 and 10 rebuild it the
                                 // same way.
-                                this.inputEditor.CheckWindow = Path.PaneLoader.ShowForm(177225) + this.routeCount + Path.PaneLoader.ShowForm(177236);
+                                this.inputEditor.CheckWindow = j.PaneLoader.ShowForm(177225) + this.routeCount + j.PaneLoader.ShowForm(177236);
                             }
                             else
                             {
-                                this.Edit_Pause(Path.SelectionStream.ShowForm(115688) != 0);
-                                this.frameProxyMap = Path.SelectionStream.ShowForm(115692);
-                                this.trySolution[Path.SelectionStream.ShowForm(115696)].SetActiveRecursively(Path.SelectionStream.ShowForm(115700) != 0);
-                                this.trySolution[Path.SelectionStream.ShowForm(115704)].SetActiveRecursively(Path.SelectionStream.ShowForm(115708) != 0);
-                                this.trySolution[Path.SelectionStream.ShowForm(115712)].SetActiveRecursively(Path.SelectionStream.ShowForm(115716) != 0);
-                                this.trySolution[Path.SelectionStream.ShowForm(115720)].SetActiveRecursively(Path.SelectionStream.ShowForm(115724) != 0);
-                                this.trySolution[Path.SelectionStream.ShowForm(115728)].SetActiveRecursively(Path.SelectionStream.ShowForm(115732) != 0);
-                                this.userDataInitialized.active = Path.SelectionStream.ShowForm(115736) != 0;
-                                this.nextSession.active = Path.SelectionStream.ShowForm(115740) != 0;
-                                this.lastKeywords.active = Path.SelectionStream.ShowForm(115744) != 0;
-                                this.cancel.active = Path.SelectionStream.ShowForm(115748) != 0;
-                                this.dataAvailable.SetActiveRecursively(Path.SelectionStream.ShowForm(115752) != 0);
-                                this.object2Disposed.enabled = Path.SelectionStream.ShowForm(115756) != 0;
-                                this.goEditor.GetComponent<BoxCollider>().enabled = Path.SelectionStream.ShowForm(115760) != 0;
+                                this.Edit_Pause(j.SelectionStream.ShowForm(115688) != 0);
+                                this.frameProxyMap = j.SelectionStream.ShowForm(115692);
+                                this.trySolution[j.SelectionStream.ShowForm(115696)].SetActiveRecursively(j.SelectionStream.ShowForm(115700) != 0);
+                                this.trySolution[j.SelectionStream.ShowForm(115704)].SetActiveRecursively(j.SelectionStream.ShowForm(115708) != 0);
+                                this.trySolution[j.SelectionStream.ShowForm(115712)].SetActiveRecursively(j.SelectionStream.ShowForm(115716) != 0);
+                                this.trySolution[j.SelectionStream.ShowForm(115720)].SetActiveRecursively(j.SelectionStream.ShowForm(115724) != 0);
+                                this.trySolution[j.SelectionStream.ShowForm(115728)].SetActiveRecursively(j.SelectionStream.ShowForm(115732) != 0);
+                                this.userDataInitialized.active = j.SelectionStream.ShowForm(115736) != 0;
+                                this.nextSession.active = j.SelectionStream.ShowForm(115740) != 0;
+                                this.lastKeywords.active = j.SelectionStream.ShowForm(115744) != 0;
+                                this.cancel.active = j.SelectionStream.ShowForm(115748) != 0;
+                                this.dataAvailable.SetActiveRecursively(j.SelectionStream.ShowForm(115752) != 0);
+                                this.object2Disposed.enabled = j.SelectionStream.ShowForm(115756) != 0;
+                                this.goEditor.GetComponent<BoxCollider>().enabled = j.SelectionStream.ShowForm(115760) != 0;
                             }
                         }
                         else if ((this.playMode == 0) && this.GetLoopYou())
                         {
-                            this.frameProxyMap = Path.SelectionStream.ShowForm(115764);
-                            this.frameTemplate = Path.SelectionStream.ShowForm(115768);
+                            this.frameProxyMap = j.SelectionStream.ShowForm(115764);
+                            this.frameTemplate = j.SelectionStream.ShowForm(115768);
                         }
                         break;
 
@@ -333,24 +333,24 @@ public partial class GamePlay : MonoBehaviour
                         // so stray clicks during normal play do nothing.
                         if (this.frameProxyMap != 0)
                         {
-                            this.Edit_Pause(Path.SelectionStream.ShowForm(115772) != 0);
-                            this.frameProxyMap = Path.SelectionStream.ShowForm(115776);
-                            this.userDataInitialized.active = Path.SelectionStream.ShowForm(115780) != 0;
+                            this.Edit_Pause(j.SelectionStream.ShowForm(115772) != 0);
+                            this.frameProxyMap = j.SelectionStream.ShowForm(115776);
+                            this.userDataInitialized.active = j.SelectionStream.ShowForm(115780) != 0;
                             // The second-page widgets are hidden only if that page is the one
                             // showing.
-                            if (this.frameData == Path.SelectionStream.ShowForm(115784))
+                            if (this.frameData == j.SelectionStream.ShowForm(115784))
                             {
-                                this.dataAvailable.SetActiveRecursively(Path.SelectionStream.ShowForm(115788) != 0);
-                                this.nextSession.active = Path.SelectionStream.ShowForm(115792) != 0;
-                                this.lastKeywords.active = Path.SelectionStream.ShowForm(115796) != 0;
-                                this.cancel.active = Path.SelectionStream.ShowForm(115800) != 0;
-                                this.nextSession.active = Path.SelectionStream.ShowForm(115804) != 0;
+                                this.dataAvailable.SetActiveRecursively(j.SelectionStream.ShowForm(115788) != 0);
+                                this.nextSession.active = j.SelectionStream.ShowForm(115792) != 0;
+                                this.lastKeywords.active = j.SelectionStream.ShowForm(115796) != 0;
+                                this.cancel.active = j.SelectionStream.ShowForm(115800) != 0;
+                                this.nextSession.active = j.SelectionStream.ShowForm(115804) != 0;
                             }
                             // framePositionMs is a float compared with != against a fixed value.
                             // Only an exact match suppresses the centre message.
-                            if (this.framePositionMs != Path.SelectionStream.gpp(115808))
+                            if (this.framePositionMs != j.SelectionStream.gpp(115808))
                             {
-                                this.SetCenterMessage(GlobalData.textDescTable.GetTextDesc((TextDescInfo) Path.SelectionStream.ShowForm(115812)), Color.white, Path.SelectionStream.gpp(115816));
+                                this.SetCenterMessage(GlobalData.textDescTable.GetTextDesc((TextDescInfo) j.SelectionStream.ShowForm(115812)), Color.white, j.SelectionStream.gpp(115816));
                             }
                         }
                         break;
@@ -358,15 +358,15 @@ public partial class GamePlay : MonoBehaviour
                     case 2:
                         if (this.frameProxyMap != 0)
                         {
-                            this.Edit_Pause(Path.SelectionStream.ShowForm(115820) != 0);
-                            this.frameProxyMap = Path.SelectionStream.ShowForm(115824);
-                            this.userDataInitialized.active = Path.SelectionStream.ShowForm(115828) != 0;
-                            if (this.frameData == Path.SelectionStream.ShowForm(115832))
+                            this.Edit_Pause(j.SelectionStream.ShowForm(115820) != 0);
+                            this.frameProxyMap = j.SelectionStream.ShowForm(115824);
+                            this.userDataInitialized.active = j.SelectionStream.ShowForm(115828) != 0;
+                            if (this.frameData == j.SelectionStream.ShowForm(115832))
                             {
-                                this.dataAvailable.SetActiveRecursively(Path.SelectionStream.ShowForm(115836) != 0);
-                                this.nextSession.active = Path.SelectionStream.ShowForm(115840) != 0;
-                                this.lastKeywords.active = Path.SelectionStream.ShowForm(115844) != 0;
-                                this.cancel.active = Path.SelectionStream.ShowForm(115848) != 0;
+                                this.dataAvailable.SetActiveRecursively(j.SelectionStream.ShowForm(115836) != 0);
+                                this.nextSession.active = j.SelectionStream.ShowForm(115840) != 0;
+                                this.lastKeywords.active = j.SelectionStream.ShowForm(115844) != 0;
+                                this.cancel.active = j.SelectionStream.ShowForm(115848) != 0;
                             }
                         }
                         break;
@@ -376,62 +376,62 @@ public partial class GamePlay : MonoBehaviour
                     case 3:
                         if (this.frameProxyMap != 0)
                         {
-                            this.Edit_SkipPlayAudio(Path.SelectionStream.gpp(115852));
-                            this.Edit_Pause(Path.SelectionStream.ShowForm(115856) != 0);
+                            this.Edit_SkipPlayAudio(j.SelectionStream.gpp(115852));
+                            this.Edit_Pause(j.SelectionStream.ShowForm(115856) != 0);
                         }
                         break;
 
                     case 4:
                         if (this.frameProxyMap != 0)
                         {
-                            this.Edit_SkipPlayAudio(Path.SelectionStream.gpp(115860));
-                            this.Edit_Pause(Path.SelectionStream.ShowForm(115864) != 0);
+                            this.Edit_SkipPlayAudio(j.SelectionStream.gpp(115860));
+                            this.Edit_Pause(j.SelectionStream.ShowForm(115864) != 0);
                         }
                         break;
 
                     // Cases 5 to 8 differ only in the value passed to Edit_LongNoteStarBar.
                     case 5:
-                        this.Edit_LongNoteStarBar(Path.SelectionStream.ShowForm(115868));
+                        this.Edit_LongNoteStarBar(j.SelectionStream.ShowForm(115868));
                         break;
 
                     case 6:
-                        this.Edit_LongNoteStarBar(Path.SelectionStream.ShowForm(115872));
+                        this.Edit_LongNoteStarBar(j.SelectionStream.ShowForm(115872));
                         break;
 
                     case 7:
-                        this.Edit_LongNoteStarBar(Path.SelectionStream.ShowForm(115876));
+                        this.Edit_LongNoteStarBar(j.SelectionStream.ShowForm(115876));
                         break;
 
                     case 8:
-                        this.Edit_LongNoteStarBar(Path.SelectionStream.ShowForm(115880));
+                        this.Edit_LongNoteStarBar(j.SelectionStream.ShowForm(115880));
                         break;
 
                     // routeCount steps up and wraps back to a fixed value once past the upper
                     // bound. The label is refreshed after the wrap, so it never shows an
                     // out-of-range count.
                     case 9:
-                        this.routeCount += Path.SelectionStream.ShowForm(115884);
-                        if (this.routeCount > Path.SelectionStream.ShowForm(115888))
+                        this.routeCount += j.SelectionStream.ShowForm(115884);
+                        if (this.routeCount > j.SelectionStream.ShowForm(115888))
                         {
-                            this.routeCount = Path.SelectionStream.ShowForm(115892);
+                            this.routeCount = j.SelectionStream.ShowForm(115892);
                         }
-                        this.inputEditor.CheckWindow = Path.PaneLoader.ShowForm(177225) + this.routeCount + Path.PaneLoader.ShowForm(177236);
+                        this.inputEditor.CheckWindow = j.PaneLoader.ShowForm(177225) + this.routeCount + j.PaneLoader.ShowForm(177236);
                         break;
 
                     // The mirror of case 9: it steps down and resets once below the lower bound.
                     case 10:
-                        this.routeCount -= Path.SelectionStream.ShowForm(115896);
-                        if (this.routeCount < Path.SelectionStream.ShowForm(115900))
+                        this.routeCount -= j.SelectionStream.ShowForm(115896);
+                        if (this.routeCount < j.SelectionStream.ShowForm(115900))
                         {
-                            this.routeCount = Path.SelectionStream.ShowForm(115904);
+                            this.routeCount = j.SelectionStream.ShowForm(115904);
                         }
-                        this.inputEditor.CheckWindow = Path.PaneLoader.ShowForm(177225) + this.routeCount + Path.PaneLoader.ShowForm(177236);
+                        this.inputEditor.CheckWindow = j.PaneLoader.ShowForm(177225) + this.routeCount + j.PaneLoader.ShowForm(177236);
                         break;
 
                     case 11:
                         // chartsProxy is used as an index into threadActorMap. Below the threshold
                         // it means nothing is selected, and the button does nothing.
-                        if (this.chartsProxy >= Path.SelectionStream.ShowForm(115908))
+                        if (this.chartsProxy >= j.SelectionStream.ShowForm(115908))
                         {
                             // Vector3 is a struct, so startPosition receives a copy. Changing z
                             // afterwards affects only the end position. Start and end share x and
@@ -440,10 +440,10 @@ public partial class GamePlay : MonoBehaviour
                             this.threadActorMap[this.chartsProxy].startPosition = localPosition;
                             // routeCount is an int, but dividing by a float promotes it. The
                             // fractional part is kept, not truncated.
-                            localPosition.z = this.routeCount / Path.SelectionStream.gpp(115912);
+                            localPosition.z = this.routeCount / j.SelectionStream.gpp(115912);
                             this.threadActorMap[this.chartsProxy].endPosition = localPosition;
-                            this.frameVersion = Path.SelectionStream.ShowForm(115916) != 0;
-                            this.Edit_Pause(Path.SelectionStream.ShowForm(115920) != 0);
+                            this.frameVersion = j.SelectionStream.ShowForm(115916) != 0;
+                            this.Edit_Pause(j.SelectionStream.ShowForm(115920) != 0);
                         }
                         break;
 
@@ -455,16 +455,16 @@ public partial class GamePlay : MonoBehaviour
                         {
                             if (this.framePosition)
                             {
-                                this.Edit_Pause(Path.SelectionStream.ShowForm(115924) != 0);
+                                this.Edit_Pause(j.SelectionStream.ShowForm(115924) != 0);
                             }
-                            this.ChangeState((GAMESTATE) Path.SelectionStream.ShowForm(115928));
+                            this.ChangeState((GAMESTATE) j.SelectionStream.ShowForm(115928));
                         }
                         break;
 
                     case 13:
                         if (this.GetLoopVer())
                         {
-                            this.messageOptions = Path.SelectionStream.ShowForm(115932);
+                            this.messageOptions = j.SelectionStream.ShowForm(115932);
                         }
                         break;
 
@@ -485,16 +485,16 @@ public partial class GamePlay : MonoBehaviour
         int num;
         if (this.playMode == 0)
         {
-            num = Path.SelectionStream.ShowForm(115936);
+            num = j.SelectionStream.ShowForm(115936);
         }
         else
         {
-            num = Path.SelectionStream.ShowForm(115940);
+            num = j.SelectionStream.ShowForm(115940);
         }
         // A float compared with !=. Only an exactly equal playSpeed skips the offset.
-        if (GlobalData.playSpeed != Path.SelectionStream.gpp(115944))
+        if (GlobalData.playSpeed != j.SelectionStream.gpp(115944))
         {
-            num += Path.SelectionStream.ShowForm(115948);
+            num += j.SelectionStream.ShowForm(115948);
         }
         return num;
     }
@@ -516,17 +516,17 @@ public partial class GamePlay : MonoBehaviour
             {
                 // Duplicate names here would throw on the first click. The case numbers below must
                 // match these values.
-                dictionary = new Dictionary<string, int>(Path.SelectionStream.ShowForm(115952)) {
-                    { Path.PaneLoader.ShowForm(177255), Path.SelectionStream.ShowForm(115956) },
-                    { Path.PaneLoader.ShowForm(177298), Path.SelectionStream.ShowForm(115960) },
-                    { Path.PaneLoader.ShowForm(177329), Path.SelectionStream.ShowForm(115964) },
-                    { Path.PaneLoader.ShowForm(177362), Path.SelectionStream.ShowForm(115968) },
-                    { Path.PaneLoader.ShowForm(177391), Path.SelectionStream.ShowForm(115972) },
-                    { Path.PaneLoader.ShowForm(177426), Path.SelectionStream.ShowForm(115976) },
-                    { Path.PaneLoader.ShowForm(177457), Path.SelectionStream.ShowForm(115980) },
-                    { Path.PaneLoader.ShowForm(40912), Path.SelectionStream.ShowForm(115984) },
-                    { Path.PaneLoader.ShowForm(169390), Path.SelectionStream.ShowForm(115988) },
-                    { Path.PaneLoader.ShowForm(177488), Path.SelectionStream.ShowForm(115992) }
+                dictionary = new Dictionary<string, int>(j.SelectionStream.ShowForm(115952)) {
+                    { j.PaneLoader.ShowForm(177255), j.SelectionStream.ShowForm(115956) },
+                    { j.PaneLoader.ShowForm(177298), j.SelectionStream.ShowForm(115960) },
+                    { j.PaneLoader.ShowForm(177329), j.SelectionStream.ShowForm(115964) },
+                    { j.PaneLoader.ShowForm(177362), j.SelectionStream.ShowForm(115968) },
+                    { j.PaneLoader.ShowForm(177391), j.SelectionStream.ShowForm(115972) },
+                    { j.PaneLoader.ShowForm(177426), j.SelectionStream.ShowForm(115976) },
+                    { j.PaneLoader.ShowForm(177457), j.SelectionStream.ShowForm(115980) },
+                    { j.PaneLoader.ShowForm(40912), j.SelectionStream.ShowForm(115984) },
+                    { j.PaneLoader.ShowForm(169390), j.SelectionStream.ShowForm(115988) },
+                    { j.PaneLoader.ShowForm(177488), j.SelectionStream.ShowForm(115992) }
                 };
                 resultButtonIndex = dictionary;
             }
@@ -540,13 +540,13 @@ public partial class GamePlay : MonoBehaviour
                         // screen opened. This guards against a tap that was meant for the gameplay
                         // screen landing on it.
                         num = this.variableDisposed - this.resultOpenTime;
-                        if (num >= Path.SelectionStream.gpp(115996))
+                        if (num >= j.SelectionStream.gpp(115996))
                         {
                             // The pauseId and viewTime comparison decides between leaving at once
                             // and first offering the add-friend popup.
                             if (this.pauseId <= this.viewTime)
                             {
-                                this.GameClosing((EXIT_TARGET) Path.SelectionStream.ShowForm(116000));
+                                this.GameClosing((EXIT_TARGET) j.SelectionStream.ShowForm(116000));
                             }
                             else
                             {
@@ -559,13 +559,13 @@ public partial class GamePlay : MonoBehaviour
                         // The popup is moved to its stored position before it is activated, so it
                         // never appears for a frame at an old position.
                         this.handlerCount.transform.localPosition = this.popupPosition;
-                        this.handlerCount.SetActiveRecursively(Path.SelectionStream.ShowForm(116004) != 0);
+                        this.handlerCount.SetActiveRecursively(j.SelectionStream.ShowForm(116004) != 0);
                         break;
 
                     case 2:
                         // Leaves toward the target set earlier, by case 7 or 8 or by the last
                         // GameClosing call. If neither ran, the field keeps its default value.
-                        this.GameClosing(this.proxyLink);
+                        this.GameClosing(this.currentGoState);
                         break;
 
                     // Matched but intentionally does nothing, so this name is consumed without any
@@ -574,31 +574,31 @@ public partial class GamePlay : MonoBehaviour
                         break;
 
                     case 4:
-                        this.GameClosing((EXIT_TARGET) Path.SelectionStream.ShowForm(116008));
+                        this.GameClosing((EXIT_TARGET) j.SelectionStream.ShowForm(116008));
                         break;
 
                     case 5:
-                        this.GameClosing((EXIT_TARGET) Path.SelectionStream.ShowForm(116012));
+                        this.GameClosing((EXIT_TARGET) j.SelectionStream.ShowForm(116012));
                         break;
 
                     case 6:
-                        this.GameClosing((EXIT_TARGET) Path.SelectionStream.ShowForm(116016));
+                        this.GameClosing((EXIT_TARGET) j.SelectionStream.ShowForm(116016));
                         break;
 
                     // Cases 7 and 8 only record the exit target and show the popup with its
                     // animation. The actual exit comes from a later press that calls GameClosing
-                    // with proxyLink.
+                    // with currentGoState.
                     case 7:
-                        this.proxyLink = (EXIT_TARGET) Path.SelectionStream.ShowForm(116020);
-                        this.handlerCount.SetActiveRecursively(Path.SelectionStream.ShowForm(116024) != 0);
-                        this.handlerCount.transform.localPosition = new Vector3(Path.SelectionStream.gpp(116028), Path.SelectionStream.gpp(116032), Path.SelectionStream.gpp(116036));
+                        this.currentGoState = (EXIT_TARGET) j.SelectionStream.ShowForm(116020);
+                        this.handlerCount.SetActiveRecursively(j.SelectionStream.ShowForm(116024) != 0);
+                        this.handlerCount.transform.localPosition = new Vector3(j.SelectionStream.gpp(116028), j.SelectionStream.gpp(116032), j.SelectionStream.gpp(116036));
                         this.handlerCount.GetComponent<Animation>().Play();
                         break;
 
                     case 8:
-                        this.proxyLink = (EXIT_TARGET) Path.SelectionStream.ShowForm(116040);
-                        this.handlerCount.SetActiveRecursively(Path.SelectionStream.ShowForm(116044) != 0);
-                        this.handlerCount.transform.localPosition = new Vector3(Path.SelectionStream.gpp(116048), Path.SelectionStream.gpp(116052), Path.SelectionStream.gpp(116056));
+                        this.currentGoState = (EXIT_TARGET) j.SelectionStream.ShowForm(116040);
+                        this.handlerCount.SetActiveRecursively(j.SelectionStream.ShowForm(116044) != 0);
+                        this.handlerCount.transform.localPosition = new Vector3(j.SelectionStream.gpp(116048), j.SelectionStream.gpp(116052), j.SelectionStream.gpp(116056));
                         this.handlerCount.GetComponent<Animation>().Play();
                         break;
 
@@ -607,14 +607,14 @@ public partial class GamePlay : MonoBehaviour
                         // request, so repeated taps cannot send it twice.
                         if (this.isTextHandler)
                         {
-                            this.Enable_BtnZzak(Path.SelectionStream.ShowForm(116060) != 0);
+                            this.Enable_BtnZzak(j.SelectionStream.ShowForm(116060) != 0);
                             this.rhythmSpeedUp.Play();
                             // Requires an active GameObject with this name that has an AddFriend
                             // component. GameObject.Find returns null when none is active, and the
                             // GetComponent call would then throw. The lookup runs on every press.
-                            friend = GameObject.Find(Path.PaneLoader.ShowForm(27489)).GetComponent<AddFriend>();
+                            friend = GameObject.Find(j.PaneLoader.ShowForm(27489)).GetComponent<AddFriend>();
                             friend.CallAddFriend();
-                            GlobalMusicManager.instance.OpenVoice((eVOICE) Path.SelectionStream.ShowForm(116064), Path.SelectionStream.gpp(116068));
+                            GlobalMusicManager.instance.OpenVoice((eVOICE) j.SelectionStream.ShowForm(116064), j.SelectionStream.gpp(116068));
                         }
                         break;
                 }

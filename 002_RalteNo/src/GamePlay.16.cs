@@ -287,12 +287,12 @@ public partial class GamePlay : MonoBehaviour
             }
         }
 
-        esn.mainCamera.camera.clearFlags = CameraClearFlags.Skybox;
+        esn.cmrParty.camera.clearFlags = CameraClearFlags.Skybox;
 
         ewh.localPosition = new Vector3(8f, 0f, 0f);
 		lockLength.transform.localPosition = new Vector3(35.0f, 132.0f, 0.0f);
 
-		bool isPlay = GlobalMusicManager.sInstance.OpenVoice(eVOICE.JOKE3, 1.0f);
+		bool isPlay = GlobalMusicManager.Instance.OpenVoice(eVOICE.JOKE3, 1.0f);
             
 		// 파파라치 캐릭터 등장			
 		if (GlobalData.g_UserAccountData.isLoveLove)
@@ -352,7 +352,7 @@ public partial class GamePlay : MonoBehaviour
 				
 				eze += 1;
 
-				bool isPlay = GlobalMusicManager.sInstance.OpenVoice(eVOICE.JOKE1, 1.0f);
+				bool isPlay = GlobalMusicManager.Instance.OpenVoice(eVOICE.JOKE1, 1.0f);
 			}
 
             etg.Play();
@@ -371,7 +371,7 @@ public partial class GamePlay : MonoBehaviour
 
         Finished_HeartNoteMesh();
 
-		esn.mainCamera.camera.clearFlags = CameraClearFlags.Skybox;
+		esn.cmrParty.camera.clearFlags = CameraClearFlags.Skybox;
 		
 		if (GlobalData.g_UserAccountData.isLoveLove)
 		{
@@ -585,7 +585,7 @@ public partial class GamePlay : MonoBehaviour
             }
         }
 
-		esn.mainCamera.camera.clearFlags = CameraClearFlags.Skybox;
+		esn.cmrParty.camera.clearFlags = CameraClearFlags.Skybox;
 			
         lastFont.SetActiveRecursively(true);
 		
@@ -607,7 +607,7 @@ public partial class GamePlay : MonoBehaviour
 
 		Finished_HeartNoteMesh();
 			
-		bool bSpecial = GlobalMusicManager.sInstance.OpenVoice(eVOICE.JOKE2, 1.0f);
+		bool bSpecial = GlobalMusicManager.Instance.OpenVoice(eVOICE.JOKE2, 1.0f);
 		
 		// 파파라치 캐릭터 등장			
 		if (GlobalData.g_UserAccountData.isLoveLove)
@@ -636,7 +636,7 @@ public partial class GamePlay : MonoBehaviour
             ffb[1] = GameBalanceInfomation.LEVEL_INIT_HEART_0;
         }
         
-		esn.mainCamera.camera.clearFlags = CameraClearFlags.Skybox;
+		esn.cmrParty.camera.clearFlags = CameraClearFlags.Skybox;
 		
         ewh.localPosition = new Vector3(0f, 0f, 0f);
 		lastFont.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);

@@ -130,6 +130,30 @@ public partial class GamePlay : MonoBehaviour
         return chara;               
     }
 
+    /// <summary>
+    /// Dresses a loaded dancer in the account's worn items: hair (nameCount), body (the set item in
+    /// queryCache when one is worn, otherwise nextOutput) and trousers (captionCollection). Each item key
+    /// becomes a mesh index through GlobalData.prohibitionWordsTable, as GlobalData.IsSetItem reads it;
+    /// a slot with no item keeps the model's default part.
+    /// </summary>
+    private void Load_ModelParts(GameObject model, UserAccountData accData)
+    {
+        CharacterData chara = model.GetComponent<CharacterData>();
+        int[] parts = (int[])chara.GetParts().Clone();
+        string body = (accData.queryCache != DEF_ITEMS.pathInstance && accData.queryCache != string.Empty) ? accData.queryCache : accData.nextOutput;
+        string[] keys = { accData.nameCount, body, accData.captionCollection };
+        for (int i = 0; i < keys.Length; i++)
+        {
+            string meshIndex;
+            int index;
+            if (keys[i] != null && GlobalData.prohibitionWordsTable.TryGetValue(keys[i], out meshIndex) && int.TryParse(meshIndex, out index))
+            {
+                parts[i] = index;
+            }
+        }
+        chara.SetParts(parts);
+    }
+
     /// <summary>ロングノーツ時にループするかどうか</summary>
     private bool GetLoopVer()
     {
@@ -625,7 +649,7 @@ public partial class GamePlay : MonoBehaviour
         float cc = j.SelectionStream.ShowForm(117628) / fhn;
         // The rank table covers the song length split into fhn-sized buckets, plus extra slots.
         // This is the table ClubSetTimeRankScore indexes.
-        int lenCc = (int)(eso.aqp * j.SelectionStream.gpp(117632) / fhn);
+        int lenCc = (int)(eso.duration * j.SelectionStream.gpp(117632) / fhn);
 
         fhk = new ClubRankTimeScore[lenCc + j.SelectionStream.ShowForm(117636)];
     }
@@ -698,7 +722,7 @@ public partial class GamePlay : MonoBehaviour
             yield return null;
         }
 
-        StartCoroutine(CoProc_SendClubPlay());
+        StartCoroutine(CoProcClubPlay());
     }
 
     /// <summary>
@@ -895,6 +919,46 @@ public partial class GamePlay : MonoBehaviour
     }
 
     /// <summary>
+    /// Reply to ClubReqGameData and ClubSendGameData. RECV001 is the result code and RECV002 the other
+    /// players' messages, each ended by the separator (SplashClubMsg) and handed to ProcClubString.
+    /// A failed or unreadable reply waits like Error_sendReqGameData before the next request.
+    /// </summary>
+    public void Recv_sendUpdateGameData(string xmlData)
+    {
+        if (xmlData == null)
+        {
+            Error_sendReqGameData();
+            return;
+        }
+
+        System.Xml.XmlDocument m_XmlDoc = new System.Xml.XmlDocument();
+        try
+        {
+            m_XmlDoc.LoadXml(xmlData);
+        }
+        catch (System.Xml.XmlException)
+        {
+            Error_sendReqGameData();
+            return;
+        }
+
+        System.Xml.XmlNode m_resultNode = m_XmlDoc.FirstChild;
+        int result = int.Parse(m_resultNode.SelectSingleNode("RECV001").InnerText);
+        if (result != (int)NetCommander.RESULT.CALL_BACK_ERR_NONE)
+        {
+            Error_sendReqGameData();
+            return;
+        }
+
+        string restMsg = m_resultNode.SelectSingleNode("RECV002").InnerText;
+        string emsg;
+        while ((emsg = SplashClubMsg(restMsg, out restMsg)) != null)
+        {
+            ProcClubString(emsg);
+        }
+    }
+
+    /// <summary>
     /// With a uid, that player's dancer moves to a fixed featured slot. The others fill the next
     /// slots of the layout that matches the team size, in fbt order. With null, every dancer
     /// returns to its default place and resumes dancing.
@@ -1012,7 +1076,7 @@ public partial class GamePlay : MonoBehaviour
         {
             fhs = new Color32((byte)j.SelectionStream.ShowForm(117972), (byte)j.SelectionStream.ShowForm(117976), (byte)j.SelectionStream.ShowForm(117980), (byte)j.SelectionStream.ShowForm(117984));
         }
-        temp.CheckWindow = fhs;
+        temp.color = fhs;
 
         //mask in color
         etk.Play();
@@ -1028,16 +1092,16 @@ public partial class GamePlay : MonoBehaviour
             }
         }
 
-        esn.fkv.camera.clearFlags = (CameraClearFlags)j.SelectionStream.ShowForm(118020);
+        esn.cmrField.camera.clearFlags = (CameraClearFlags)j.SelectionStream.ShowForm(118020);
 
         // A material reference is cached before its texture scale is changed.
-        fgq = fgr.ShowForm;
+        fgq = fgr.material;
 
         fgq.mainTextureScale = new Vector2(generatorCount, j.SelectionStream.gpp(118024));
         Finished_HeartNoteMesh();
         // ボイス再生開始
-        bool fx = GlobalMusicManager.amx.OpenVoice((eVOICE)j.SelectionStream.ShowForm(118028), j.SelectionStream.gpp(118032));
-        esn.fkv.ActiveCam(j.SelectionStream.ShowForm(118036), eqc * j.SelectionStream.gpp(118040));
+        bool fx = GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(118028), j.SelectionStream.gpp(118032));
+        esn.cmrField.ActiveCam(j.SelectionStream.ShowForm(118036), eqc * j.SelectionStream.gpp(118040));
         if (ezs == 0)
         {
             evo.localPosition = evz;
@@ -1071,7 +1135,7 @@ public partial class GamePlay : MonoBehaviour
                 ffb[j.SelectionStream.ShowForm(118072)] = j.SelectionStream.gpp(118076);
             }
         }
-        esn.fkv.camera.clearFlags = (CameraClearFlags)j.SelectionStream.ShowForm(118080);
+        esn.cmrField.camera.clearFlags = (CameraClearFlags)j.SelectionStream.ShowForm(118080);
         GamePlay.ClubPlayInfo tp = SetBreakerPosition(null);
         etg.Play();
         if (ezs == 0)

@@ -22,7 +22,7 @@ public partial class GamePlay : MonoBehaviour
             {
                 int num3 = fbt[num2].childLock;
                 fbt[num2].childLock = num;
-                esh[num2].CheckWindow = fht[num];
+                esh[num2].spriteName = fht[num];
                 // The parent animation plays only when this member's slot differs from the
                 // previous call, so a member whose rank did not change is not animated again.
                 if (num != num3)
@@ -138,8 +138,8 @@ public partial class GamePlay : MonoBehaviour
         gameObject.transform.localPosition = Vector3.zero;
         gameObject.transform.localScale = Vector3.one;
         gameObject.transform.localRotation = Quaternion.identity;
-        // The billboard is given esn.fkv's camera to face.
-        attachBillboard.idPosition = esn.fkv.camera;
+        // The billboard is given esn.cmrField's camera to face.
+        attachBillboard.cameras = esn.cmrField.camera;
         Vector3 localScale = new Vector3(0.04f, 0.04f, 0.04f);
         Vector3 localPosition = new Vector3(0f, 0.125f, 0f);
         // The two labels are stacked text. The second label sits 0.005 higher and 0.002 to the
@@ -151,20 +151,20 @@ public partial class GamePlay : MonoBehaviour
         GameObject gameObject2 = new GameObject("bg");
         gameObject2.transform.parent = gameObject.transform;
         UILabel uILabel = gameObject2.AddComponent<UILabel>();
-        uILabel.CheckWindow = fbz;
-        uILabel.CheckWindow = text;
-        uILabel.CheckWindow = col;
-        uILabel.CheckWindow = 80;
+        uILabel.font = fbz;
+        uILabel.text = text;
+        uILabel.color = col;
+        uILabel.depth = 80;
         uILabel.transform.localScale = localScale;
         uILabel.transform.localPosition = localPosition;
         uILabel.transform.localEulerAngles = vector;
         gameObject2 = new GameObject("top");
         gameObject2.transform.parent = gameObject.transform;
         uILabel = gameObject2.AddComponent<UILabel>();
-        uILabel.CheckWindow = fbz;
-        uILabel.CheckWindow = text;
-        uILabel.CheckWindow = 64;
-        uILabel.CheckWindow = new Color(0f, 0f, 0f, 1f);
+        uILabel.font = fbz;
+        uILabel.text = text;
+        uILabel.depth = 64;
+        uILabel.color = new Color(0f, 0f, 0f, 1f);
         uILabel.transform.localScale = localScale;
         uILabel.transform.localPosition = localPosition2;
         uILabel.transform.localEulerAngles = vector;
@@ -184,7 +184,7 @@ public partial class GamePlay : MonoBehaviour
         LoadingState loadingState = null;
         if (fci.TryGetValue(n, out loadingState))
         {
-            loadingState.eov = true;
+            loadingState.ExistCheck = true;
             // The pending entry is removed before the clip is added to fcj. fcj.Add throws if key
             // n is already present.
             bool result = fci.Remove(n);
@@ -227,7 +227,7 @@ public partial class GamePlay : MonoBehaviour
             // One material is shared by every fbj texture widget.
             for (int i = 0; i < fbj.Length; i++)
             {
-                fbj[i].GetComponent<UITexture>().ShowForm = material;
+                fbj[i].GetComponent<UITexture>().material = material;
             }
         }
     }
@@ -279,24 +279,24 @@ public partial class GamePlay : MonoBehaviour
             gameObject = GameObject.Find(sliderObject.name + "/SliderBarLine");
             sliderBarLine = gameObject.GetComponent<UISprite>();
             starUp = GameObject.Find("NoteSliderStarUp" + count).GetComponent<UISprite>();
-            starUp.CheckWindow = "NoteSlider_Up01";
+            starUp.spriteName = "NoteSlider_Up01";
             starUp.enabled = false;
             starHole = GameObject.Find("NoteSliderStarHole" + count).GetComponent<UISprite>();
             starHole.enabled = false;
             baseLine = GameObject.Find("NoteSliderBase_Line02_" + count).GetComponent<UISprite>();
             baseLine.enabled = false;
-            baseLine.CheckWindow = "NoteSlider_Line02_04";
-            baseLine.CheckWindow = new Color(255f / 255f, 204f / 255f, 102f / 255f, 255f / 255f);
+            baseLine.spriteName = "NoteSlider_Line02_04";
+            baseLine.color = new Color(255f / 255f, 204f / 255f, 102f / 255f, 255f / 255f);
             baseFlash = GameObject.Find("NoteSliderBaseFlash" + count).GetComponent<UISprite>();
             baseFlash.enabled = false;
-            baseFlash.CheckWindow = "NoteSlider_End_flash";
-            baseFlash.CheckWindow = Color.white;
+            baseFlash.spriteName = "NoteSlider_End_flash";
+            baseFlash.color = Color.white;
             baseFlash.transform.localScale = new Vector3(1.1f, 1.1f, 1f);
             // Sets depth order: line 0, bar 1, hole 2, star 3, so the star draws above its hole.
-            sliderBar.CheckWindow = 1;
-            sliderBarLine.CheckWindow = 0;
-            starUp.CheckWindow = 3;
-            starHole.CheckWindow = 2;
+            sliderBar.depth = 1;
+            sliderBarLine.depth = 0;
+            starUp.depth = 3;
+            starHole.depth = 2;
             // The slider starts hidden and is shown by SetSlider.
             sliderObject.SetActiveRecursively(false);
         }
@@ -314,7 +314,7 @@ public partial class GamePlay : MonoBehaviour
             float num5 = num3 * num2 - num4 * num;
             float num6 = num3 * num + num4 * num2;
             starTarget = new Vector3(x + num5, y + num6, -0.5f);
-            starHole.CheckWindow = UIWidget.Pivot.Center;
+            starHole.pivot = UIWidget.Pivot.Center;
             fis = barSize;
             if (editView)
             {
@@ -416,7 +416,7 @@ public partial class GamePlay : MonoBehaviour
                 {
                     a2 = 1f;
                 }
-                starUp.CheckWindow = new Color(1f, 1f, 1f, a2);
+                starUp.color = new Color(1f, 1f, 1f, a2);
                 starUp.enabled = true;
                 starHole.transform.localScale = new Vector3(fis * (1.2f - num) + 0.8f, 0.2f, 0f);
                 starHole.transform.localPosition = vecHole;
@@ -432,7 +432,7 @@ public partial class GamePlay : MonoBehaviour
                 {
                     a2 = 0f;
                 }
-                starHole.CheckWindow = new Color(1f, 1f, 1f, a2);
+                starHole.color = new Color(1f, 1f, 1f, a2);
             }
             else if (lifeTime < 0.05f)
             {
@@ -457,7 +457,7 @@ public partial class GamePlay : MonoBehaviour
                 starUp.transform.localScale = new Vector3(1f, 1f, 1f);
                 starHole.transform.localPosition = vecHole;
                 starHole.transform.localScale = new Vector3((0.7f - num) * fis + 0.6f, 0.1f, 0f);
-                starUp.CheckWindow = 3;
+                starUp.depth = 3;
                 // The base line and flash are shown only when startSwitch is non-zero. They are
                 // not re-hidden here, but by HideSlider.
                 if (startSwitch != 0)
@@ -476,8 +476,8 @@ public partial class GamePlay : MonoBehaviour
                 starUp.transform.localPosition = b;
                 starUp.transform.localScale = vector4;
                 starUp.transform.localRotation = Quaternion.Euler(Vector3.zero);
-                starUp.CheckWindow = new Color(1f, 1f, 1f, 0f);
-                starUp.CheckWindow = 3;
+                starUp.color = new Color(1f, 1f, 1f, 0f);
+                starUp.depth = 3;
             }
         }
         public void HideSlider()

@@ -68,7 +68,7 @@ public partial class GamePlay : MonoBehaviour
 				UITexture uitexture = this.addressDisposed.AddComponent<UITexture>();
 				Material material2 = new Material(shader);
 				material2.mainTexture = www2.texture;
-				uitexture.ShowForm = material2;
+				uitexture.material = material2;
 			}
 		}
 	}
@@ -99,7 +99,7 @@ public partial class GamePlay : MonoBehaviour
 		{
 			Material material = new Material(shader);
 			material.mainTexture = www.texture;
-			texture.ShowForm = material;
+			texture.material = material;
 		}
 	}
 
@@ -123,7 +123,7 @@ public partial class GamePlay : MonoBehaviour
 					this.epg.GetComponent<CharacterData>().SetAnimationState(EAniState.MENU_READY);
 				}
 			}
-			bool flag = GlobalMusicManager.amx.OpenVoice(eVOICE.GRUDGE, 1.5f);
+			bool flag = GlobalMusicManager.Instance.OpenVoice(eVOICE.GRUDGE, 1.5f);
 		}
 		yield return new WaitForSeconds(0.75f);
 		// gameObject comes from the lookup above. If "playCamera_parts" was not found, this branch
@@ -141,9 +141,9 @@ public partial class GamePlay : MonoBehaviour
 					label.enabled = true;
 					if (label.name == "LabelNumber")
 					{
-						label.CheckWindow = this.eze.ToString();
+						label.text = this.eze.ToString();
 					}
-					((UIWidget)label).CheckWindow = startColor;
+					((UIWidget)label).color = startColor;
 					label.GetComponent<UIColorChange>().SetChangeColor(endColor, 0.5f);
 				}
 			}
@@ -199,9 +199,9 @@ public partial class GamePlay : MonoBehaviour
 		}
 		// The materials are destroyed before their owning textures. Once a texture is destroyed,
 		// its ShowForm can no longer be read.
-		UnityEngine.Object.DestroyImmediate(this.evg.ShowForm, true);
-		UnityEngine.Object.DestroyImmediate(this.evh.ShowForm, true);
-		UnityEngine.Object.DestroyImmediate(this.evi.ShowForm, true);
+		UnityEngine.Object.DestroyImmediate(this.evg.material, true);
+		UnityEngine.Object.DestroyImmediate(this.evh.material, true);
+		UnityEngine.Object.DestroyImmediate(this.evi.material, true);
 		UnityEngine.Object.DestroyImmediate(this.evj, true);
 		UnityEngine.Object.DestroyImmediate(this.evg, true);
 		UnityEngine.Object.DestroyImmediate(this.evh, true);
@@ -319,7 +319,7 @@ public partial class GamePlay : MonoBehaviour
 		this.currentLog = null;
 		this.etr.Clear();
 		this.etr = null;
-		this.fgr.ShowForm = null;
+		this.fgr.material = null;
 		this.fgq = null;
 		// The fields are cleared first so that UnloadUnusedAssets and the GC can reclaim what they
 		// held. The one-frame wait (1/30 s) comes before GlobalData.ShowForm(true).
@@ -336,7 +336,7 @@ public partial class GamePlay : MonoBehaviour
 	/// </summary>
 	private IEnumerator _CheckDevicePropertiesRunnable()
 	{
-		if (this.queryToken >= this.eso.aqp)
+		if (this.queryToken >= this.eso.duration)
 		{
 			this.queryToken = 0f;
 			if (this.eue >= this.eug || !this.ewo)
@@ -345,9 +345,9 @@ public partial class GamePlay : MonoBehaviour
 				// short, so values outside ±32767 wrap.
 				this.ewp.ExportReplayToServer(int.Parse(this.ewr), this.GetRecord_PlayParam(), this.eue + this.fap, this.euj, this.euo, this.eum, this.eul, this.euk, this.eun, this.ewq, (short)this.fgi, (short)this.fgj, this.fgg, this.fgh);
 			}
-			// Polls every 50 ms until ewp.fix is set. This also waits when no export was started
-			// in this call, so nothing ends the loop unless fix is set elsewhere.
-			while (!this.ewp.fix)
+			// Polls every 50 ms until ewp.exportDone is set. This also waits when no export was started
+			// in this call, so nothing ends the loop unless exportDone is set elsewhere.
+			while (!this.ewp.exportDone)
 			{
 				yield return new WaitForSeconds(0.05f);
 			}

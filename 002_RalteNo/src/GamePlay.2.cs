@@ -18,7 +18,7 @@ public partial class GamePlay : MonoBehaviour
 		m_RankLabels = new UILabel[8];
 		m_RankSprites = new UISprite[8];
 		m_SoundChannelCount = 4;
-		m_AudioSources = new Dictionary<int, AudioSource>();
+		etr = new Dictionary<int, AudioSource>();
 		m_NoteSpeed = 0.0f;
 		m_NoteSpeedStep = 0.0f;
 		m_NoteStartY = 0.0f;
@@ -33,9 +33,9 @@ public partial class GamePlay : MonoBehaviour
 		m_ComboText = string.Empty;
 		m_MessageTime = 0.0f;
 		m_MessageDelay = 0.0f;
-		m_Score = 0;
+		eue = 0;
 		m_ScoreTarget = 0;
-		m_Combo = 0;
+		eui = 0;
 		m_MaxCombo = 0;
 		m_PerfectCount = 0;
 		m_MissCount = 0;
@@ -75,8 +75,8 @@ public partial class GamePlay : MonoBehaviour
 		m_RankObjects = new GameObject[5];
 		m_RankObjectCount = 5;
 		m_LoadCount = 0;
-		m_LoadingStates = new Dictionary<int, LoadingState>();
-		m_AudioClips = new Dictionary<int, AudioClip>();
+		fci = new Dictionary<int, LoadingState>();
+		fcj = new Dictionary<int, AudioClip>();
 		m_LoadTimer = 0.0f;
 		m_ResultTime = 0.0f;
 		m_ResultStep = 0;

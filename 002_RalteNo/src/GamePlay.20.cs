@@ -11,6 +11,12 @@ public partial class GamePlay : MonoBehaviour
 		READY,
 		PLAY,
 		SONG_END,
+		// The states the play loop of GamePlay.9 (ChangeState) also walks through.
+		INIT,
+		STAGEVIEW,
+		COUNT,
+		CLEAR,
+		END,
 	}
 	enum GAMEMODE
 	{
@@ -30,6 +36,10 @@ public partial class GamePlay : MonoBehaviour
 		SONG_SELECT,
 		LOBBY,
 		TITLE,
+		// Where the fade of GamePlay.7 goes: "EndingScene", "ResultScene", "ModeScene".
+		EXIT_TO_MAIN,
+		EXIT_TO_RESULT,
+		EXIT_TO_MODE,
 	}
 
 	/// <summary>
@@ -60,7 +70,7 @@ public partial class GamePlay : MonoBehaviour
 		ClubSendGameDataHigh(0);
 
 		// 다른 유저 대기 중. /////////////////////////////////////////////////////////////
-		while (!((GlobalMusicManager.amz.flm) &&
+		while (!((GlobalMusicManager.sensor.flm) &&
 				 (epc) &&
 				 (fcf) &&
 				 (epd)))
@@ -193,7 +203,7 @@ public partial class GamePlay : MonoBehaviour
 			yield return new WaitForSeconds(0.04f);
 
 			// 캐릭터 animation 이 짜여진 곡의 길이에 도달하면 다음 스텝으로 넘어감.
-			if (eqg >= eso.aqp)
+			if (eqg >= eso.duration)
 				break;
 
 			// fhj ends the coroutine early, so the ranking below is never built.

@@ -12,15 +12,15 @@ public partial class GamePlay : MonoBehaviour {
 		GlobalData.messageMap = StrCol.COL_UIPLAY_MESSAGE_MAP;
 
 		if(GlobalData.networkTable == null){
-			portEdit = UIState.Instance.ShowForm(105592);
+			portEdit = j.SelectionStream.ShowForm(105592);
 		}else{
-			usingClub = UIState.Instance.ShowForm(105588) != 0;
+			usingClub = j.SelectionStream.ShowForm(105588) != 0;
 		}
 		LoadPersonalData();
 		// The voice flag depends on whether the local player's childFilter matches the baby code.
 		// The next line makes the same test for the opponent.
-		pokeVoice = ((GlobalData.mySelf.childFilter != StrCol.COL_UIPLAY_BABY_CODE)? UIState.Instance.ShowForm(105596) : UIState.Instance.ShowForm(105600)) != 0;
-		badWord	= ((GlobalData.goalDesc.childFilter != StrCol.COL_UIPLAY_BABY_CODE)? UIState.Instance.ShowForm(105604) : UIState.Instance.ShowForm(105608)) != 0;
+		pokeVoice = ((GlobalData.mySelf.childFilter != StrCol.COL_UIPLAY_BABY_CODE)? j.SelectionStream.ShowForm(105596) : j.SelectionStream.ShowForm(105600)) != 0;
+		badWord	= ((GlobalData.goalDesc.childFilter != StrCol.COL_UIPLAY_BABY_CODE)? j.SelectionStream.ShowForm(105604) : j.SelectionStream.ShowForm(105608)) != 0;
 
 	
 		tagbutt		= GameObject.Find(StrCol.COL_ARTICLE_UIPLAY_HOLD_SPRITE).GetComponent<UILabel>();
@@ -30,20 +30,20 @@ public partial class GamePlay : MonoBehaviour {
 		if(usingClub){
 			// One ClubPlayInfo per club member, indexed in table order. mapClubPlayInfo.Add throws
 			// if two members share an idPosition.
-			nsmPlayInfo = new ClubPlayInfo[GlobalData.networkTable.Count];
-			mapClubPlayInfo = new Dictionary<string, ClubPlayInfo>();
+			fbt = new ClubPlayInfo[GlobalData.networkTable.Count];
+			fbw = new Dictionary<string, ClubPlayInfo>();
 			
-			int idx = UIState.Instance.ShowForm(105612);
+			int idx = j.SelectionStream.ShowForm(105612);
 			foreach (var t in GlobalData.networkTable)
 			{
-				nsmPlayInfo[idx] = new ClubPlayInfo();
-				nsmPlayInfo[idx].idPosition = t;
-				nsmPlayInfo[idx].childLock		= idx;
-				nsmPlayInfo[idx].rate				= playerNote[idx].GetComponent<UIScoreUp>();
-				nsmPlayInfo[idx].font				= GetTakeny(t.idPosition);
-				nsmPlayInfo[idx].childFilter		= idx;
+				fbt[idx] = new ClubPlayInfo();
+				fbt[idx].idPosition = t;
+				fbt[idx].childLock		= idx;
+				fbt[idx].fih				= playerNote[idx].GetComponent<UIScoreUp>();
+				fbt[idx].fii				= GetTakeny(t.idPosition);
+				fbt[idx].childFilter		= idx;
 				
-				mapClubPlayInfo.Add(t.idPosition, nsmPlayInfo[idx]);
+				fbw.Add(t.idPosition, fbt[idx]);
 
 				var inform	= playerNote[idx].transform.parent;
 				inform.FindChild(StrCol.COL_FORM_PLAYER_BOARD_CLUBNAME_CLUB).GetComponent<UILabel>().CheckWindow = t.nameEnabled;
@@ -51,53 +51,53 @@ public partial class GamePlay : MonoBehaviour {
 				// The local player's entry is remembered in csPerInfo, and that board is animated
 				// and tinted differently.
 				if(t.idPosition == GlobalData.mySelf.idPosition){
-					csPerInfo = nsmPlayInfo[idx];
+					fbu = fbt[idx];
 
 					inform.animation.Play();
-					inform.FindChild(StrCol.COL_FORM_PLAYER_BOARD_NAME_BLACK).GetComponent<UISlicedSprite>().CheckWindow = new Color32((byte)UIState.Instance.ShowForm(105616),(byte)UIState.Instance.ShowForm(105620),(byte)UIState.Instance.ShowForm(105624), (byte)UIState.Instance.ShowForm(105628));
+					inform.FindChild(StrCol.COL_FORM_PLAYER_BOARD_NAME_BLACK).GetComponent<UISlicedSprite>().CheckWindow = new Color32((byte)j.SelectionStream.ShowForm(105616),(byte)j.SelectionStream.ShowForm(105620),(byte)j.SelectionStream.ShowForm(105624), (byte)j.SelectionStream.ShowForm(105628));
 				}else{
 					inform.FindChild(StrCol.COL_FORM_PLAYER_BOARD_NAME_BLACK).GetComponent<UISlicedSprite>().CheckWindow = Color.white;
 				}
 
 
-				idx						+= UIState.Instance.ShowForm(105632);
+				idx						+= j.SelectionStream.ShowForm(105632);
 			}
 
 			// Board slots beyond the member count get their club name cleared.
-			for(int idx2 = idx; idx2 < UIState.Instance.ShowForm(105640); idx2 += UIState.Instance.ShowForm(105636)){
+			for(int idx2 = idx; idx2 < j.SelectionStream.ShowForm(105640); idx2 += j.SelectionStream.ShowForm(105636)){
 				playerNote[idx2].transform.parent.FindChild(StrCol.COL_FORM_PLAYER_BOARD_CLUBNAME_CLUB).GetComponent<UILabel>().CheckWindow = string.Empty;
 			}
 
-			usingClub	= UIState.Instance.ShowForm(105644) != 0;
+			usingClub	= j.SelectionStream.ShowForm(105644) != 0;
 		}else	clubPlayReference	= null;
 
-		ChangeState( (GAMESTATE) UIState.Instance.ShowForm(105648) );
+		ChangeState( (GAMESTATE) j.SelectionStream.ShowForm(105648) );
 		
 		// The play is registered with the server only when the local id is long enough.
-		if(GlobalData.mySelf.idPosition.Length > UIState.Instance.ShowForm(105652)){
+		if(GlobalData.mySelf.idPosition.Length > j.SelectionStream.ShowForm(105652)){
 			InsertPlaytem();
-			closedPlay	= Time.time + UIState.Instance.ShowFloat(105656);
+			closedPlay	= Time.time + j.SelectionStream.ShowFloat(105656);
 		}
 
 		
-		vecSize.Set(UIState.Instance.ShowFloat(105660),UIState.Instance.ShowFloat(105664),UIState.Instance.ShowFloat(105668));
-		SetNoteScaleVector(UIState.Instance.ShowFloat(105672));
-		vecNoteEffect.Set(UIState.Instance.ShowFloat(105676), mapNoteEffect.GetSprite(StrCol.COL_ARTICLE_EFFECT_NOTE_SCALE3).inner.height, UIState.Instance.ShowFloat(105680));
-		vecScorePos.Set(UIState.Instance.ShowFloat(105684),UIState.Instance.ShowFloat(105688),UIState.Instance.ShowFloat(105692));
-		vecScoreBigPos.Set(UIState.Instance.ShowFloat(105696),UIState.Instance.ShowFloat(105700),UIState.Instance.ShowFloat(105704));
+		vecSize.Set(j.SelectionStream.ShowFloat(105660),j.SelectionStream.ShowFloat(105664),j.SelectionStream.ShowFloat(105668));
+		SetNoteScaleVector(j.SelectionStream.ShowFloat(105672));
+		vecNoteEffect.Set(j.SelectionStream.ShowFloat(105676), mapNoteEffect.GetSprite(StrCol.COL_ARTICLE_EFFECT_NOTE_SCALE3).inner.height, j.SelectionStream.ShowFloat(105680));
+		vecScorePos.Set(j.SelectionStream.ShowFloat(105684),j.SelectionStream.ShowFloat(105688),j.SelectionStream.ShowFloat(105692));
+		vecScoreBigPos.Set(j.SelectionStream.ShowFloat(105696),j.SelectionStream.ShowFloat(105700),j.SelectionStream.ShowFloat(105704));
 		vecOriPosOne	= m_DefaultPositionScore.localPosition;
 		vecOriPosTwo	= m_DefaultPositionScoreEffect.localPosition;
 		vecOriPosThree	= m_DefaultPositionScoreBig.localPosition;
 		vecOriScaleOne	= m_DefaultPositionScore.localScale;
 		vecOriScaleTwo	= m_DefaultPositionScoreEffect.localScale;
 		vecOriScaleThree= m_DefaultPositionScoreBig.localScale;
-		doubleBuffering	= UIState.Instance.ShowFloat(105708);
-		cameraHeight	= vecOriPosOne.y*UIState.Instance.ShowFloat(105712);
-		parentPropStore		= GlobalData.parentPropStore;
-		replayService		= GetComponent<ReplayManager>();
+		doubleBuffering	= j.SelectionStream.ShowFloat(105708);
+		cameraHeight	= vecOriPosOne.y*j.SelectionStream.ShowFloat(105712);
+		ewr		= GlobalData.parentPropStore;
+		ewp		= GetComponent<ReplayManager>();
 		SetStage();
 
-		canProxy = PluginManager.idPosition.GetICanProxy();
+		canProxy = SOLMEVIAAndroidPluginManager.Instance().GetICanProxy();
 	}
 
 
@@ -109,7 +109,7 @@ public partial class GamePlay : MonoBehaviour {
 		var rankStatus		= GlobalData.cacheNetworkMgr.GetMethodMode();
 		string pathName;
 
-		if(GlobalData.eventType != UIState.Instance.ShowFloat(105716)) pathName = GlobalData.parentPropStore+StrCol.COL_UI_ALERT_AGREE; 
+		if(GlobalData.eventType != j.SelectionStream.ShowFloat(105716)) pathName = GlobalData.parentPropStore+StrCol.COL_UI_ALERT_AGREE; 
 		else														pathName = GlobalData.parentPropStore+StrCol.COL_KO_GAUGE_END;
 		
 		string gameCode = GlobalData.mySelf.childFilter+GlobalData.goalDesc.childFilter;
@@ -118,31 +118,31 @@ public partial class GamePlay : MonoBehaviour {
 			
 			// One slot is reserved for the local player. Club members fill the following slots, so
 			// the array length limits how many members can be sent.
-			string[] bonusRank = new string[UIState.Instance.ShowForm(105720)];
-			bonusRank[UIState.Instance.ShowForm(105724)] = GlobalData.mySelf.lastWindow;
+			string[] bonusRank = new string[j.SelectionStream.ShowForm(105720)];
+			bonusRank[j.SelectionStream.ShowForm(105724)] = GlobalData.mySelf.lastWindow;
 
-			int idx = UIState.Instance.ShowForm(105728);
+			int idx = j.SelectionStream.ShowForm(105728);
 			foreach (var t in GlobalData.networkTable)
 			{
 				bonusRank[idx]		= t.idPosition;
-				idx					+= UIState.Instance.ShowForm(105732);
+				idx					+= j.SelectionStream.ShowForm(105732);
 			}
 			
-			GlobalData.popUpManager.SplitMemory(UIState.Instance.ShowForm(105736), UIState.Instance.ShowForm(105740), StrCol.COL_ARTICLE_PLAY_KEYNOTE, pathName,
-												GlobalData.mySelf.lastWindow, bonusRank[UIState.Instance.ShowForm(105744)], bonusRank[UIState.Instance.ShowForm(105748)], bonusRank[UIState.Instance.ShowForm(105752)], bonusRank[UIState.Instance.ShowForm(105756)],
-												GlobalData.cacheNetworkMgr.GetSumCompart(UIState.Instance.ShowForm(105760)), gameCode, Recv_Playtem, Error_Playtem);
+			GlobalData.popUpManager.SplitMemory(j.SelectionStream.ShowForm(105736), j.SelectionStream.ShowForm(105740), StrCol.COL_ARTICLE_PLAY_KEYNOTE, pathName,
+												GlobalData.mySelf.lastWindow, bonusRank[j.SelectionStream.ShowForm(105744)], bonusRank[j.SelectionStream.ShowForm(105748)], bonusRank[j.SelectionStream.ShowForm(105752)], bonusRank[j.SelectionStream.ShowForm(105756)],
+												GlobalData.cacheNetworkMgr.GetSumCompart(j.SelectionStream.ShowForm(105760)), gameCode, Recv_Playtem, Error_Playtem);
 		}else{
 			
-			GlobalData.popUpManager.CheckWindow(rankStatus, UIState.Instance.ShowForm(105764),StrCol.COL_ARTICLE_PLAY_KEYNOTE_SINGLE,pathName,
+			GlobalData.popUpManager.CheckWindow(rankStatus, j.SelectionStream.ShowForm(105764),StrCol.COL_ARTICLE_PLAY_KEYNOTE_SINGLE,pathName,
 												GlobalData.mySelf.lastWindow,GlobalData.goalDesc.lastWindow,
-												GlobalData.cacheNetworkMgr.GetSumCompart(UIState.Instance.ShowForm(105768)),gameCode,Recv_Playtem,Error_Playtem);		
+												GlobalData.cacheNetworkMgr.GetSumCompart(j.SelectionStream.ShowForm(105768)),gameCode,Recv_Playtem,Error_Playtem);		
 		}
 		
 		// With no tipScore, the count of the matching rank mode is reduced locally once the
 		// request has been sent.
 		if(tipScore == 0){
-			if(rankStatus == UIState.Instance.ShowForm(105772))  			GlobalData.cacheNetworkMgr.lastColor				-= UIState.Instance.ShowForm(105776);
-			else if(rankStatus == UIState.Instance.ShowForm(105780)) 		GlobalData.cacheNetworkMgr.childFilter	-= UIState.Instance.ShowForm(105784);
+			if(rankStatus == j.SelectionStream.ShowForm(105772))  			GlobalData.cacheNetworkMgr.lastColor				-= j.SelectionStream.ShowForm(105776);
+			else if(rankStatus == j.SelectionStream.ShowForm(105780)) 		GlobalData.cacheNetworkMgr.childFilter	-= j.SelectionStream.ShowForm(105784);
 		}
 	}
 	/******************************   InitSoundEffect  ******************************/
@@ -176,33 +176,33 @@ public partial class GamePlay : MonoBehaviour {
 		m_EffectHolder		= GameObject.Find(StrCol.COL_ARTICLE_AUDIO_PLAY_SE_NODE).transform;
 
 		
-		int idx = UIState.Instance.ShowForm(105788);
+		int idx = j.SelectionStream.ShowForm(105788);
 		while(idx < m_EffectHolder.GetChildCount()){
 			AudioSource container;
 			container		= m_EffectHolder.GetChild(idx).GetComponent<AudioSource>();
 			// Every preloaded effect source is scaled by badPercent exactly once here.
 			container.volume= container.volume*badPercent;
 
-			idx				+= UIState.Instance.ShowForm(105792);
+			idx				+= j.SelectionStream.ShowForm(105792);
 		}
 
 		
 		// With idHandle set, several pooled long-hold sources are used instead of the single
 		// looping one.
 		if(GlobalData.idHandle != null){
-			multiSoundHold	= new AudioSource[multiSoundHoldCountMax];
+			eto	= new AudioSource[multiSoundHoldCountMax];
 			
-			for(int idx2 = UIState.Instance.ShowForm(105796); idx2 < multiSoundHold.Length; idx2 += UIState.Instance.ShowForm(105800))
-				multiSoundHold[idx2] = GameObject.Find(string.Concat(StrCol.COL_ARTICLE_AUDIO_PLAY_HONEY_HOLD_LONG,idx2)).GetComponent<AudioSource>();
-		}else	soundHoldLong	= GameObject.Find(StrCol.COL_ARTICLE_AUDIO_PLAY_HOLD_CONTINUES).GetComponent<AudioSource>();
+			for(int idx2 = j.SelectionStream.ShowForm(105796); idx2 < eto.Length; idx2 += j.SelectionStream.ShowForm(105800))
+				eto[idx2] = GameObject.Find(string.Concat(StrCol.COL_ARTICLE_AUDIO_PLAY_HONEY_HOLD_LONG,idx2)).GetComponent<AudioSource>();
+		}else	esv	= GameObject.Find(StrCol.COL_ARTICLE_AUDIO_PLAY_HOLD_CONTINUES).GetComponent<AudioSource>();
 
 
 		
-		soundTimer		= LoadSoundSource(UIState.Instance.ShowForm(105804));
-		soundFever		= LoadSoundSource(UIState.Instance.ShowForm(105808));
-		soundWalk		= LoadSoundSource(UIState.Instance.ShowForm(105812));
-		soundMiss		= LoadSoundSource(UIState.Instance.ShowForm(105816));
-		soundNormal		= LoadSoundSource(UIState.Instance.ShowForm(105820));
+		soundTimer		= LoadSoundSource(j.SelectionStream.ShowForm(105804));
+		soundFever		= LoadSoundSource(j.SelectionStream.ShowForm(105808));
+		soundWalk		= LoadSoundSource(j.SelectionStream.ShowForm(105812));
+		soundMiss		= LoadSoundSource(j.SelectionStream.ShowForm(105816));
+		soundNormal		= LoadSoundSource(j.SelectionStream.ShowForm(105820));
 	}
 
 
@@ -210,17 +210,17 @@ public partial class GamePlay : MonoBehaviour {
 	
 	void LoadKeynote()
 	{
-		m_NoteSheet		= new NoteSheet();
-		m_SFParser		= new SFParser();
+		eso		= new NoteSheet();
+		esp		= new SFParser();
 
 		// Local chart file first; the downloaded bundle is only tried when it is missing. If
 		// neither exists, nothing further runs and the game never starts.
-		string filePath		= GlobalData.reasonInstance+StrCol.COL_UI_BLANK+parentPropStore+StrCol.COL_UIPLAY_SNAKE;
+		string filePath		= GlobalData.reasonInstance+StrCol.COL_UI_BLANK+ewr+StrCol.COL_UIPLAY_SNAKE;
 
 		FileInfo sf		= new FileInfo(filePath);
 
 		if(sf.Exists){
-			m_SFParser.LoadSFData(filePath, ref m_NoteSheet);
+			esp.LoadSFData(filePath, ref eso);
 
 			LoadEffectSoundAndStart();
 		}else{
@@ -230,8 +230,8 @@ public partial class GamePlay : MonoBehaviour {
 			FileInfo afe	= new FileInfo(assetbundlePath);
 
 			if(afe.Exists){
-				loadAssetData = new LoadAssetBundleData();
-				StartCoroutine(loadAssetData.Load(StrCol.COL_UIPLAY_SNAKE_AST,LoadCompletePlayKeynote));
+				fcd = new LoadAssetBundleData();
+				StartCoroutine(fcd.Load(StrCol.COL_UIPLAY_SNAKE_AST,LoadCompletePlayKeynote));
 			}
 
 		}
@@ -243,20 +243,20 @@ public partial class GamePlay : MonoBehaviour {
 	/// </summary>
 	void LoadCompletePlayKeynote(WWW www)
 	{
-		assetContainer = www.assetBundle;
+		fce = www.assetBundle;
 
-		if(assetContainer != null){
-			TextAsset sf = assetContainer.Load(parentPropStore+StrCol.COL_UIPLAY_SWITCH, typeof(TextAsset)) as TextAsset;
+		if(fce != null){
+			TextAsset sf = fce.Load(ewr+StrCol.COL_UIPLAY_SWITCH, typeof(TextAsset)) as TextAsset;
 
 			if(sf != null){
 				byte[] resultBinary	= sf.bytes;
-				m_SFParser.LoadSFData(ref resultBinary, ref m_NoteSheet);
+				esp.LoadSFData(ref resultBinary, ref eso);
 				
 				LoadEffectSoundAndStart();
 			}
 		}
 
-		loadAssetData = null;
+		fcd = null;
 	}
 	
 	void LoadEffectSoundAndStart()
@@ -273,47 +273,47 @@ public partial class GamePlay : MonoBehaviour {
 	}
 
 	void LoadMobileSoundEffectAsset(){
-		loadSoundAssetData = new LoadAssetBundleData();
-		StartCoroutine(loadSoundAssetData.Load(StrCol.COL_UIPLAY_PHONE_SND_AST, LoadCompleteMobileSoundEffect));
+		fcg = new LoadAssetBundleData();
+		StartCoroutine(fcg.Load(StrCol.COL_UIPLAY_PHONE_SND_AST, LoadCompleteMobileSoundEffect));
 	}
 
 	void LoadCompleteMobileSoundEffect(WWW www){
-		mobileSoundEffectBundle = www.assetBundle;
+		fch = www.assetBundle;
 		ProcessMobileEffectClipLoadingAndStart();
 	}
 
 	void ReleaseMobileSoundEffectAsset(){
-		if(mobileSoundEffectBundle != null){
-			mobileSoundEffectBundle.Unload(UIState.Instance.ShowForm(105824) != 0);
-			mobileSoundEffectBundle = null;
+		if(fch != null){
+			fch.Unload(j.SelectionStream.ShowForm(105824) != 0);
+			fch = null;
 		}
 	}
 	
 	void MakeLoadEffectSoundData()
 	{
 		
-		List<KeyNoteNode> nodeArray = m_NoteSheet.GetNodeArray((EKeyNoteDifficulty) UIState.Instance.ShowForm(105828));
-		for(int i = UIState.Instance.ShowForm(105832); i < nodeArray.Count; i += UIState.Instance.ShowForm(105848))
+		List<KeyNoteNode> nodeArray = eso.GetNodeArray((EKeyNoteDifficulty) j.SelectionStream.ShowForm(105828));
+		for(int i = j.SelectionStream.ShowForm(105832); i < nodeArray.Count; i += j.SelectionStream.ShowForm(105848))
 		{
 			List<KeyNote> keyArray = nodeArray[i].GetKeyNoteArray();
-			for (int j = UIState.Instance.ShowForm(105836); j < keyArray.Count; j += UIState.Instance.ShowForm(105844))
+			for (int j = global::j.SelectionStream.ShowForm(105836); j < keyArray.Count; j += global::j.SelectionStream.ShowForm(105844))
 			{
 				// Keys whose sound code equals this constant have no effect sound and are not
 				// queued.
-				if(keyArray[j].dataCount == UIState.Instance.ShowForm(105840))
+				if(keyArray[j].soundIndex == global::j.SelectionStream.ShowForm(105840))
 					continue;
 				
-				AddLoadData(keyArray[j].dataCount);
+				AddLoadData(keyArray[j].soundIndex);
 			}
 		}
 
 
 		// Fixed effect codes that are always loaded, whatever the chart contains.
-		AddLoadData(UIState.Instance.ShowForm(105852));
-		AddLoadData(UIState.Instance.ShowForm(105856));
-		AddLoadData(UIState.Instance.ShowForm(105860));
-		AddLoadData(UIState.Instance.ShowForm(105864));
-		AddLoadData(UIState.Instance.ShowForm(105868));
+		AddLoadData(j.SelectionStream.ShowForm(105852));
+		AddLoadData(j.SelectionStream.ShowForm(105856));
+		AddLoadData(j.SelectionStream.ShowForm(105860));
+		AddLoadData(j.SelectionStream.ShowForm(105864));
+		AddLoadData(j.SelectionStream.ShowForm(105868));
 	}
 	
 	/// <summary>
@@ -324,13 +324,13 @@ public partial class GamePlay : MonoBehaviour {
 	{
 		LoadingState loadingState	= null;
 
-		if(!loadEffectSound.TryGetValue(effectCode, out loadingState))
+		if(!fci.TryGetValue(effectCode, out loadingState))
 		{
 			loadingState				= new LoadingState();
-			loadingState.idPosition		= effectCode;
-			loadingState.phoneReady		= UIState.Instance.ShowForm(105872) != 0;
+			loadingState.BarAge		= effectCode;
+			loadingState.ExistCheck		= j.SelectionStream.ShowForm(105872) != 0;
 			
-			loadEffectSound.Add(effectCode, loadingState);
+			fci.Add(effectCode, loadingState);
 		}
 	}
 	
@@ -342,13 +342,13 @@ public partial class GamePlay : MonoBehaviour {
 	/// </summary>
 	void ProcessMobileEffectClipLoadingAndStart()
 	{
-		if(loadEffectSound.Count > UIState.Instance.ShowForm(105876))
+		if(fci.Count > j.SelectionStream.ShowForm(105876))
 		{
-			foreach (var t in loadEffectSound)
+			foreach (var t in fci)
 			{
 				string resName			= GameEffectFileUtil.GetFileName(t.Key);
 
-				if(t.Value.phoneReady) continue;
+				if(t.Value.ExistCheck) continue;
 
 				string waveFilePath		= GlobalData.reasonInstance+StrCol.COL_UIPLAY_WAVE+resName+StrCol.COL_UI_STORE;
 
@@ -359,16 +359,16 @@ public partial class GamePlay : MonoBehaviour {
 					return;
 				}
 				
-				t.Value.phoneReady 		= UIState.Instance.ShowForm(105880) != 0;
+				t.Value.ExistCheck 		= j.SelectionStream.ShowForm(105880) != 0;
 				// Reached only for codes without a local wave file. Such a code is read from the
 				// downloaded sound bundle, so that bundle must be loaded by now.
-				AudioClip resource		= mobileSoundEffectBundle.Load(resName, typeof(AudioClip)) as AudioClip;
-				loadedSoundDic.Add(t.Key, resource);
+				AudioClip resource		= fch.Load(resName, typeof(AudioClip)) as AudioClip;
+				fcj.Add(t.Key, resource);
 			}
 			
 			// Clearing only after the loop keeps the dictionary unchanged while it is enumerated.
 			// Values are modified in the loop but no keys are added or removed.
-			loadEffectSound.Clear();
+			fci.Clear();
 		}
 		
 		// Must precede MakeKeyAndKeynoteHolData. LoadSoundSource instantiates effectLog under
@@ -379,15 +379,15 @@ public partial class GamePlay : MonoBehaviour {
 		holdEndMSec			= GlobalData.eventType;
 		
 
-		if(usingClub){	if(closedThree == UIState.Instance.ShowFloat(105884))	closedThree = holdEndMSec;	}
+		if(usingClub){	if(closedThree == j.SelectionStream.ShowFloat(105884))	closedThree = holdEndMSec;	}
 		
 		// Note sounds are attached here from loadedSoundDic, so that dictionary must stay filled
 		// until this call and PrePareGameStart have run.
 		MakeKeyAndKeynoteHolData();
 		
-		if(assetContainer != null){
-			assetContainer.Unload(UIState.Instance.ShowForm(105888) != 0);
-			assetContainer = null;
+		if(fce != null){
+			fce.Unload(j.SelectionStream.ShowForm(105888) != 0);
+			fce = null;
 		}
 		
 		// Runs after the notes are built because it reads sound_vat and
@@ -395,12 +395,12 @@ public partial class GamePlay : MonoBehaviour {
 		SetMusicOffset();
 		PrePareGameStart();
 		
-		loadedSoundDic.Clear();
+		fcj.Clear();
 		
 		System.GC.Collect();
 		// The bundle is unloaded only after every clip has been handed to an AudioSource.
-		if(mobileSoundEffectBundle != null)
-			mobileSoundEffectBundle.Unload(UIState.Instance.ShowForm(105892) != 0);		// UnLoadEffectSoundAsset;
+		if(fch != null)
+			fch.Unload(j.SelectionStream.ShowForm(105892) != 0);		// UnLoadEffectSoundAsset;
 		
 		
 		
@@ -424,11 +424,11 @@ public partial class GamePlay : MonoBehaviour {
 		{
 			yield return www;
 			
-			loadEffectSound[code].phoneReady = true;
+			fci[code].ExistCheck = true;
 			
 			// Add throws if the code is already present. The ready flag set just above keeps the
 			// loader from requesting the same code twice.
-			loadedSoundDic.Add(code, www.GetAudioClip(false,false));
+			fcj.Add(code, www.GetAudioClip(false,false));
 		}
 		
 		ProcessMobileEffectClipLoadingAndStart();
@@ -439,103 +439,103 @@ public partial class GamePlay : MonoBehaviour {
 
 	void MakeKeyAndKeynoteHolData()
 	{
-		timeLine			= m_NoteSheet.GetNodeArray((EKeyNoteDifficulty) UIState.Instance.ShowForm(105896));
-		CallNote	= new List<KeyNote>();
+		erq			= eso.GetNodeArray((EKeyNoteDifficulty) j.SelectionStream.ShowForm(105896));
+		err	= new List<KeyNote>();
 
-		for(int i = UIState.Instance.ShowForm(105900); i < timeLine.Count; i += UIState.Instance.ShowForm(105916))
+		for(int i = j.SelectionStream.ShowForm(105900); i < erq.Count; i += j.SelectionStream.ShowForm(105916))
 		{
-			List<KeyNote> keyArray = timeLine[i].GetKeyNoteArray();
+			List<KeyNote> keyArray = erq[i].GetKeyNoteArray();
 			
-			for (int j = UIState.Instance.ShowForm(105904); j < keyArray.Count; j += UIState.Instance.ShowForm(105912))
+			for (int j = global::j.SelectionStream.ShowForm(105904); j < keyArray.Count; j += global::j.SelectionStream.ShowForm(105912))
 			{
-				AudioSource codeSound	= LoadNoteSound(keyArray[j].dataCount);
+				AudioSource codeSound	= LoadNoteSound(keyArray[j].soundIndex);
 				
 				keyArray[j].audioSource	= codeSound;
-				keyArray[j].stateOfBlindArmy = UIState.Instance.ShowForm(105908) != 0;
+				keyArray[j].stateOfBlindArmy = global::j.SelectionStream.ShowForm(105908) != 0;
 			}
 		}
 		
 
-		GlobalData.touchWomb		= m_NoteSheet.loadVectorSize;
-		resPath			= m_NoteSheet.loadTransformFailure;
-		nextInformation	= resPath * UIState.Instance.ShowFloat(105920);
-		int vsBoard		= UIState.Instance.ShowForm(105924);
-		int vsKicker	= UIState.Instance.ShowForm(105928);
-		int holdIndex	= UIState.Instance.ShowForm(105932);
+		GlobalData.touchWomb		= eso._screenSize;
+		resPath			= eso._beatTime;
+		nextInformation	= resPath * j.SelectionStream.ShowFloat(105920);
+		int vsBoard		= j.SelectionStream.ShowForm(105924);
+		int vsKicker	= j.SelectionStream.ShowForm(105928);
+		int holdIndex	= j.SelectionStream.ShowForm(105932);
 
 		
 
-		for(int idx = UIState.Instance.ShowForm(105936); idx < timeLine.Count; idx += UIState.Instance.ShowForm(106024)){
+		for(int idx = j.SelectionStream.ShowForm(105936); idx < erq.Count; idx += j.SelectionStream.ShowForm(106024)){
 
-			List<KeyNote> keyArray = timeLine[idx].GetKeyNoteArray();
+			List<KeyNote> keyArray = erq[idx].GetKeyNoteArray();
 
-			for (int j = UIState.Instance.ShowForm(105940); j < keyArray.Count; j += UIState.Instance.ShowForm(106020))
+			for (int j = global::j.SelectionStream.ShowForm(105940); j < keyArray.Count; j += global::j.SelectionStream.ShowForm(106020))
 			{
 				keyArray[j].knotType		    = nextInformation;
 				// Note time is the in-node position times the per-key step, plus the node index
 				// times the node length. For example, key 3 with step 10 in node 2 with length 100
 				// gives 3*10 + 2*100 = 230.
-				keyArray[j].noteNumber			= keyArray[j].idPosition * m_NoteSheet.loadEventHandler + timeLine[idx].idPosition * resPath;
-				keyArray[j].childFilter			=  timeLine[idx].idPosition;
+				keyArray[j].time			= keyArray[j].tick * eso.loadEventHandler + erq[idx].beat * resPath;
+				keyArray[j].nodeIndex			=  erq[idx].beat;
 
-				switch (keyArray[j].bihPasta) {
+				switch (keyArray[j].keyNoteType) {
 				case EKeyNoteType.NONE:
 					break;
 				case EKeyNoteType.NORMAL:
-					keyArray[j].bihPasta 		=  (EKeyNoteType) UIState.Instance.ShowForm(105944);
+					keyArray[j].keyNoteType 		=  (EKeyNoteType) global::j.SelectionStream.ShowForm(105944);
 					break;
 				case EKeyNoteType.TRUE_HOLD:
-					keyArray[j].bihPasta 		=  (EKeyNoteType) UIState.Instance.ShowForm(105948);
+					keyArray[j].keyNoteType 		=  (EKeyNoteType) global::j.SelectionStream.ShowForm(105948);
 					// Hold notes and the remaining special types also get the typeCollect bit,
 					// which later code can test without looking at bihPasta.
-					keyArray[j].typeCluster 	|= typeCollect;		              //홀드여부
+					keyArray[j].lane 	|= typeCollect;		              //홀드여부
 					break;
 				default:
-					keyArray[j].bihPasta 		=  (EKeyNoteType) UIState.Instance.ShowForm(105952);
-					keyArray[j].typeCluster 	|= typeCollect;
+					keyArray[j].keyNoteType 		=  (EKeyNoteType) global::j.SelectionStream.ShowForm(105952);
+					keyArray[j].lane 	|= typeCollect;
 					break;
 				}
 
-				keyArray[j].diamond				= timeLine[idx].signature;
+				keyArray[j].signature				= erq[idx].signature;
 				Vector3 quiteMemory				 = noteFieldRoot.transform.localScale;
 				this.multiChoice				= quiteMemory.y;
 
 
-				float scaleY = UIState.Instance.ShowFloat(105956);
+				float scaleY = global::j.SelectionStream.ShowFloat(105956);
 
 				// Only the dbInfo bits of typeCluster select the vertical scale. A note whose
 				// masked value hits the matching constant is skipped entirely, so holdIndex is not
 				// advanced for it.
-				int doubleType = keyArray[j].typeCluster & dbInfo; 		//double Note
+				int doubleType = keyArray[j].lane & dbInfo; 		//double Note
 				if(doubleType == 0 || doubleType == 1)
-					scaleY = UIState.Instance.ShowFloat(105964);
+					scaleY = global::j.SelectionStream.ShowFloat(105964);
 				else if(doubleType == 2 || doubleType == 3)
-					scaleY = UIState.Instance.ShowFloat(105968);
-				else if(doubleType == UIState.Instance.ShowForm(105960))
+					scaleY = global::j.SelectionStream.ShowFloat(105968);
+				else if(doubleType == global::j.SelectionStream.ShowForm(105960))
 					continue;
 
-				float scaleX = UIState.Instance.ShowFloat(105972);
+				float scaleX = global::j.SelectionStream.ShowFloat(105972);
 
-				if(keyArray[j].childFilter % UIState.Instance.ShowForm(105976) != 0 && j == keyArray.Count - UIState.Instance.ShowForm(105980))
+				if(keyArray[j].nodeIndex % global::j.SelectionStream.ShowForm(105976) != 0 && j == keyArray.Count - global::j.SelectionStream.ShowForm(105980))
 				{
-					keyArray[j].nextContainer	= keyArray.Count + timeLine[idx-UIState.Instance.ShowForm(105984)].GetKeyNoteArray().Count;
+					keyArray[j].nextContainer	= keyArray.Count + erq[idx-global::j.SelectionStream.ShowForm(105984)].GetKeyNoteArray().Count;
 				}
 				
-				keyArray[j].perGap.Set(scaleX, scaleY, UIState.Instance.ShowFloat(105988));
-				keyArray[j].isStartTarget	= UIState.Instance.ShowForm(105992) != 0;
+				keyArray[j].perGap.Set(scaleX, scaleY, global::j.SelectionStream.ShowFloat(105988));
+				keyArray[j].isStartTarget	= global::j.SelectionStream.ShowForm(105992) != 0;
 				
-				keyArray[j].offset		= Vector3.zero;
-				keyArray[j].variation	= Vector2.zero;
+				keyArray[j].noteStartPos		= Vector3.zero;
+				keyArray[j].v2StarPos	= Vector2.zero;
 
-				if(holdBeginMSec == UIState.Instance.ShowFloat(105996)){
-					CallNote.Add(keyArray[j]);
+				if(holdBeginMSec == global::j.SelectionStream.ShowFloat(105996)){
+					err.Add(keyArray[j]);
 				}else{
 					// Absolute time of the note, including its offset and the sheet-wide shift. It
 					// is compared against the excluded window and the hold range.
-					float tsmp = keyArray[j].noteNumber + keyArray[j].knotType+ m_NoteSheet.playList;		//key
+					float tsmp = keyArray[j].time + keyArray[j].knotType+ eso.offset;		//key
 					
-					if(closedThree == UIState.Instance.ShowFloat(106000) || tsmp < closedThree || tsmp > closedThree
-						+ closedLength + UIState.Instance.ShowFloat(106004)){
+					if(closedThree == global::j.SelectionStream.ShowFloat(106000) || tsmp < closedThree || tsmp > closedThree
+						+ closedLength + global::j.SelectionStream.ShowFloat(106004)){
 						
 						// vsBoard is set once, to the index of the first kept note at or after
 						// holdBeginMSec. vsKicker is likewise set once, to the first kept note
@@ -544,9 +544,9 @@ public partial class GamePlay : MonoBehaviour {
 							vsBoard = holdIndex;
 						}
 						
-						if(vsKicker == UIState.Instance.ShowForm(106008)){
+						if(vsKicker == global::j.SelectionStream.ShowForm(106008)){
 							
-							if(tsmp >= holdEndMSec + UIState.Instance.ShowFloat(106012)){
+							if(tsmp >= holdEndMSec + global::j.SelectionStream.ShowFloat(106012)){
 								vsKicker = holdIndex;
 							}
 						}
@@ -555,14 +555,14 @@ public partial class GamePlay : MonoBehaviour {
 						// A note is kept only outside the half-open index range [vsBoard,
 						// vsKicker). While vsBoard is still zero, every note is kept.
 						if(vsBoard == 0 || holdIndex < vsBoard ||holdIndex >= vsKicker){
-							CallNote.Add(keyArray[j]);
+							err.Add(keyArray[j]);
 						}
 					}
 				}
 
 
 
-				holdIndex	+= UIState.Instance.ShowForm(106016);
+				holdIndex	+= global::j.SelectionStream.ShowForm(106016);
 			}
 		}
 
@@ -577,42 +577,42 @@ public partial class GamePlay : MonoBehaviour {
 	}
 	
 	void SetPosNoteHole_4x3(){
-		int grep6	= UIState.Instance.ShowForm(106028);
-		int grep3 	= UIState.Instance.ShowForm(106032);
-		for(int idx = UIState.Instance.ShowForm(106036); idx < CallNote.Count; idx += UIState.Instance.ShowForm(106056)){
-			int queryInstance = CallNote[idx].queryInstance;
-			if(queryInstance == UIState.Instance.ShowForm(106040) || queryInstance == UIState.Instance.ShowForm(106044))
-				grep6 += UIState.Instance.ShowForm(106048);
+		int grep6	= j.SelectionStream.ShowForm(106028);
+		int grep3 	= j.SelectionStream.ShowForm(106032);
+		for(int idx = j.SelectionStream.ShowForm(106036); idx < err.Count; idx += j.SelectionStream.ShowForm(106056)){
+			int queryInstance = err[idx].holeIndex;
+			if(queryInstance == j.SelectionStream.ShowForm(106040) || queryInstance == j.SelectionStream.ShowForm(106044))
+				grep6 += j.SelectionStream.ShowForm(106048);
 			else
-				grep3 += UIState.Instance.ShowForm(106052);
+				grep3 += j.SelectionStream.ShowForm(106052);
 		}
 		// The column layout changes only when the first group stays within its limit and at least
 		// one note falls in the other group.
-		if(grep6 > UIState.Instance.ShowForm(106060) || grep3 == 0)
+		if(grep6 > j.SelectionStream.ShowForm(106060) || grep3 == 0)
 			return;
 		
-		float offX1 = UIState.Instance.ShowFloat(106064);
-		float offX2 = UIState.Instance.ShowFloat(106068);
-		float offX3 = UIState.Instance.ShowFloat(106072);
-		float offX4 = UIState.Instance.ShowFloat(106076);
+		float offX1 = j.SelectionStream.ShowFloat(106064);
+		float offX2 = j.SelectionStream.ShowFloat(106068);
+		float offX3 = j.SelectionStream.ShowFloat(106072);
+		float offX4 = j.SelectionStream.ShowFloat(106076);
 
-		hole_4xVector[UIState.Instance.ShowForm(106080)].x = offX1;
-		hole_4xVector[UIState.Instance.ShowForm(106084)].x = offX1;
-		hole_4xVector[UIState.Instance.ShowForm(106088)].x = offX1;
+		hole_4xVector[j.SelectionStream.ShowForm(106080)].x = offX1;
+		hole_4xVector[j.SelectionStream.ShowForm(106084)].x = offX1;
+		hole_4xVector[j.SelectionStream.ShowForm(106088)].x = offX1;
 		
-		hole_4xVector[UIState.Instance.ShowForm(106092)].x = offX2;
-		hole_4xVector[UIState.Instance.ShowForm(106096)].x = offX2;
-		hole_4xVector[UIState.Instance.ShowForm(106100)].x = offX2;
+		hole_4xVector[j.SelectionStream.ShowForm(106092)].x = offX2;
+		hole_4xVector[j.SelectionStream.ShowForm(106096)].x = offX2;
+		hole_4xVector[j.SelectionStream.ShowForm(106100)].x = offX2;
 		
-		hole_4xVector[UIState.Instance.ShowForm(106104)].x = offX3;
-		hole_4xVector[UIState.Instance.ShowForm(106108)].x = offX3;
-		hole_4xVector[UIState.Instance.ShowForm(106112)].x = offX3;
+		hole_4xVector[j.SelectionStream.ShowForm(106104)].x = offX3;
+		hole_4xVector[j.SelectionStream.ShowForm(106108)].x = offX3;
+		hole_4xVector[j.SelectionStream.ShowForm(106112)].x = offX3;
 
-		hole_4xVector[UIState.Instance.ShowForm(106116)].x = offX4;
-		hole_4xVector[UIState.Instance.ShowForm(106120)].x = offX4;
-		hole_4xVector[UIState.Instance.ShowForm(106124)].x = offX4;
+		hole_4xVector[j.SelectionStream.ShowForm(106116)].x = offX4;
+		hole_4xVector[j.SelectionStream.ShowForm(106120)].x = offX4;
+		hole_4xVector[j.SelectionStream.ShowForm(106124)].x = offX4;
 
-		for(int idx = UIState.Instance.ShowForm(106128); idx < amountIndex; idx += UIState.Instance.ShowForm(106132)){
+		for(int idx = j.SelectionStream.ShowForm(106128); idx < amountIndex; idx += j.SelectionStream.ShowForm(106132)){
 			ndSteady[idx].transform.localPosition = hole_4xVector[idx];
 		}
 
@@ -621,12 +621,12 @@ public partial class GamePlay : MonoBehaviour {
 
 
 	int ReleaseGameBerry(){
-		int resultOfHashCode = UIState.Instance.ShowForm(106136);
-		for(int idx = UIState.Instance.ShowForm(106140); idx < CallNote.Count; idx += UIState.Instance.ShowForm(106148)){
+		int resultOfHashCode = j.SelectionStream.ShowForm(106136);
+		for(int idx = j.SelectionStream.ShowForm(106140); idx < err.Count; idx += j.SelectionStream.ShowForm(106148)){
 			// In C#, ^ binds looser than +, so this is queryInstance XOR (typeCluster plus the
 			// scaled time), and the results are summed. The value depends on note order and on
 			// every listed field.
-			resultOfHashCode += CallNote[idx].queryInstance ^ CallNote[idx].typeCluster + (int)(CallNote[idx].noteNumber*UIState.Instance.ShowFloat(106144));
+			resultOfHashCode += err[idx].holeIndex ^ err[idx].lane + (int)(err[idx].time*j.SelectionStream.ShowFloat(106144));
 		}
 		return resultOfHashCode;
 	}
@@ -635,15 +635,15 @@ public partial class GamePlay : MonoBehaviour {
 	void PrePareGameStart(){
 		// One replay byte is reserved per playable note. The replay import is sized from the same
 		// count.
-		replayData = new byte[CallNote.Count];
-		isOpenRecord = replayService.ImportReplay(	CallNote.Count);
-		if(isOpenRecord){
+		ewq = new byte[err.Count];
+		ewo = ewp.ImportReplay(	err.Count);
+		if(ewo){
 			
-			if(replayService.replayData.reasonMap > UIState.Instance.ShowForm(106152) 
+			if(ewp.replayStatus.feverStart > j.SelectionStream.ShowForm(106152) 
 			   &&
-			   replayService.replayData.variableDisposed > UIState.Instance.ShowForm(106156)){
-				motionEdAbsolutePos = replayService.replayData.reasonMap;
-				motionEdAbsolutePosFinder = replayService.replayData.variableDisposed;
+			   ewp.replayStatus.feverEnd > j.SelectionStream.ShowForm(106156)){
+				motionEdAbsolutePos = ewp.replayStatus.feverStart;
+				motionEdAbsolutePosFinder = ewp.replayStatus.feverEnd;
 			}
 		}
 		holdAssetGain = new float[holdAssetGainCallOfThree];
@@ -651,7 +651,7 @@ public partial class GamePlay : MonoBehaviour {
 		SetKeynoteMeshes();
 		SetParticleEffects();
 		
-		m_TargetManager			= GetComponent<CameraManager>();
+		esn			= GetComponent<CameraManager>();
 		
 		SetSoundEffectClips();
 		SetGame();
@@ -664,7 +664,7 @@ public partial class GamePlay : MonoBehaviour {
 		System.GC.Collect();
 
 		System.GC.WaitForPendingFinalizers();
-		PastPakketAsync = UIState.Instance.ShowForm(106160) != 0;
+		PastPakketAsync = j.SelectionStream.ShowForm(106160) != 0;
 	}
 
 
@@ -678,7 +678,7 @@ public partial class GamePlay : MonoBehaviour {
 
 		AudioSource audioResult;
 		
-		if(sound_vat.TryGetValue(effectCode, out audioResult))
+		if(etr.TryGetValue(effectCode, out audioResult))
 			return audioResult;
 		
 
@@ -693,11 +693,11 @@ public partial class GamePlay : MonoBehaviour {
 		
 		AudioClip clip;
 		
-		if(loadedSoundDic.TryGetValue(effectCode, out clip)){
+		if(fcj.TryGetValue(effectCode, out clip)){
 			audioResult.clip = clip;
 		}
 		
-		sound_vat.Add(effectCode, audioResult);
+		etr.Add(effectCode, audioResult);
 		
 		return audioResult;
 	}
@@ -705,28 +705,28 @@ public partial class GamePlay : MonoBehaviour {
 	AudioSource LoadNoteSound(int effectCode)
 	{
 		// This code means "no sound"; the note gets a null source and no message is shown.
-		if(effectCode == UIState.Instance.ShowForm(106164))		return null;
+		if(effectCode == j.SelectionStream.ShowForm(106164))		return null;
 		
 		AudioSource resultData	= LoadSoundSource(effectCode);
 
 		// Only sources with a clip may replace the default miss, normal, walk and extra sounds.
 		// Cases 1 and 3 keep the defaults.
-		if ( resultData != null && resultData.clip != null ) 	switch ( effectCode - UIState.Instance.ShowForm(106168) ) {
+		if ( resultData != null && resultData.clip != null ) 	switch ( effectCode - j.SelectionStream.ShowForm(106168) ) {
 		case 0: soundMiss   = resultData; break;
 		case 1: break;
 		case 2: soundNormal = resultData; break;
 		case 3: break;
 		case 4: soundWalk   = resultData; break;
 		default:
-			if(effectCode == UIState.Instance.ShowForm(106172))			soundExtraSecond = resultData;
-			else if(effectCode == UIState.Instance.ShowForm(106176))	soundExtraFirst  = resultData;
+			if(effectCode == j.SelectionStream.ShowForm(106172))			soundExtraSecond = resultData;
+			else if(effectCode == j.SelectionStream.ShowForm(106176))	soundExtraFirst  = resultData;
 			break;
 		};
 		
 		
 		if(resultData == null)
-			SetCenterMessage(GlobalData.SwitchLabel.GetTextDesc((TextDescInfo) UIState.Instance.ShowForm(106180)), 
-			                 Color.white, UIState.Instance.ShowFloat(106184));
+			SetCenterMessage(GlobalData.SwitchLabel.GetTextDesc((TextDescInfo) j.SelectionStream.ShowForm(106180)), 
+			                 Color.white, j.SelectionStream.ShowFloat(106184));
 		
 		return resultData;
 	}
@@ -735,19 +735,19 @@ public partial class GamePlay : MonoBehaviour {
 
 	void SetMusicOffset(){
 		
-		switch (parentPropStore) {
+		switch (ewr) {
 		case StrCol.COL_ARTICLE_UIPLAY_TIP_SONG_01:
-			timeBBK = UIState.Instance.ShowFloat(106208);
-			sourceFade = UIState.Instance.ShowFloat(106212);
-			baselineReq = UIState.Instance.ShowFloat(106216);
+			timeBBK = j.SelectionStream.ShowFloat(106208);
+			sourceFade = j.SelectionStream.ShowFloat(106212);
+			baselineReq = j.SelectionStream.ShowFloat(106216);
 			break;
 		case StrCol.COL_ARTICLE_UIPLAY_TIP_SONG_02:
-			timeBBK = UIState.Instance.ShowFloat(106220);
+			timeBBK = j.SelectionStream.ShowFloat(106220);
 			holdNoteSoundAudience = soundExtraFirst;
 			basisCount = soundExtraSecond;
 			break;
 		case StrCol.COL_ARTICLE_UIPLAY_TIP_SONG_03:
-			baselineReq = UIState.Instance.ShowFloat(106224);
+			baselineReq = j.SelectionStream.ShowFloat(106224);
 			break;
 		case StrCol.COL_ARTICLE_UIPLAY_TIP_SONG_04:
 			break;
@@ -759,13 +759,13 @@ public partial class GamePlay : MonoBehaviour {
 		// above. Values below the limit fall back to the timer sound, and larger values must name
 		// an already created source or are left unchanged.
 		if(GlobalData.smallTag == 0) holdNoteSoundAudience = null;
-		else if((GlobalData.smallTag < UIState.Instance.ShowForm(106228))){
+		else if((GlobalData.smallTag < j.SelectionStream.ShowForm(106228))){
 			if(holdNoteSoundAudience == null){
 				holdNoteSoundAudience = soundTimer;
 			}
 		}else{
 			AudioSource resultData;
-			if(sound_vat.TryGetValue(GlobalData.smallTag, out resultData))
+			if(etr.TryGetValue(GlobalData.smallTag, out resultData))
 				holdNoteSoundAudience = resultData;
 		}
 		
@@ -773,10 +773,10 @@ public partial class GamePlay : MonoBehaviour {
 			basisCount = soundWalk;
 		
 		// A positive windTag overrides the per-song timeBBK value set by the switch above.
-		if(GlobalData.windTag > UIState.Instance.ShowForm(106232))
-			timeBBK = GlobalData.windTag / UIState.Instance.ShowFloat(106236);
+		if(GlobalData.windTag > j.SelectionStream.ShowForm(106232))
+			timeBBK = GlobalData.windTag / j.SelectionStream.ShowFloat(106236);
 		
-		if(GlobalData.ikTag > UIState.Instance.ShowForm(106240) && GlobalData.ikTag < UIState.Instance.ShowForm(106244)) genuineNetFont = UIState.Instance.ShowForm(106248) != 0;
+		if(GlobalData.ikTag > j.SelectionStream.ShowForm(106240) && GlobalData.ikTag < j.SelectionStream.ShowForm(106244)) genuineNetFont = j.SelectionStream.ShowForm(106248) != 0;
 
 	}
 }

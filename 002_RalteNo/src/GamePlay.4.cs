@@ -7,7 +7,7 @@ public partial class GamePlay : MonoBehaviour
 	{
 		if(fcs != 18.85f)
 		{
-			if(GlobalMusicManager.amz.flq.time > fcs)
+			if(GlobalMusicManager.sensor.flq.time > fcs)
 			{
 				if(ewr == "PLAY_OnePlayer" || ewr == "PLAY_MixAutoPlayer" || ewr == "PLAY_SyncPlayer")
 				{
@@ -21,19 +21,19 @@ public partial class GamePlay : MonoBehaviour
 		
 		if(fct != 31.41f)
 		{
-			if(GlobalMusicManager.amz.flq.time > fct)
+			if(GlobalMusicManager.sensor.flq.time > fct)
 			{
 				// How far playback ran past the fct threshold is carried over, so the jump to fcu
 				// keeps that overshoot and no time is lost.
-				float overshoot = (GlobalMusicManager.amz.flq.time - fct);
+				float overshoot = (GlobalMusicManager.sensor.flq.time - fct);
 				
 				fcv = (fcu + overshoot);
 				
-				GlobalMusicManager.amz.flq.time = fcv;
+				GlobalMusicManager.sensor.flq.time = fcv;
 				
 				// Setting queryCache to Time.time minus eqg and then propStoreToken to Time.time
 				// minus queryCache leaves propStoreToken equal to eqg, that is fcu plus eso.aqk.
-				eqg = (fcu + eso.aqk);
+				eqg = (fcu + eso.offset);
 				
 				queryCache = (Time.time - eqg);
 				
@@ -62,7 +62,7 @@ public partial class GamePlay : MonoBehaviour
 				{
 					fep[spriteIndex].enabled = 1 != 0;
 					
-					fep[spriteIndex].CheckWindow = ffh;
+					fep[spriteIndex].spriteName = ffh;
 					
 					fer[spriteIndex] = 0.53F;
 					
@@ -86,7 +86,7 @@ public partial class GamePlay : MonoBehaviour
 				
 				for(int listIndex = 0; listIndex < err.Count; listIndex += 1)
 				{
-					if(err[listIndex].apr > propStoreToken)
+					if(err[listIndex].time > propStoreToken)
 					{
 						eqi = listIndex;
 						
@@ -116,7 +116,7 @@ public partial class GamePlay : MonoBehaviour
 			{
 				// If playback is still before fcv, the seek did not take. It is retried once (fcx
 				// starts at 0), then a centre message is shown and the check stops.
-				if(GlobalMusicManager.amz.flq.time < fcv)
+				if(GlobalMusicManager.sensor.flq.time < fcv)
 				{
 					if(fcx >= 1)
 					{
@@ -132,7 +132,7 @@ public partial class GamePlay : MonoBehaviour
 					{
 						fcx += 1;
 						
-						GlobalMusicManager.amz.flq.time = fcv;
+						GlobalMusicManager.sensor.flq.time = fcv;
 						
 						// This adds Time.time to the old fcw instead of assigning it, so the next
 						// check lands far later than 0.024 seconds from now.
@@ -327,7 +327,7 @@ public partial class GamePlay : MonoBehaviour
 			{
 				fbs = textureNode.InnerText;
 				
-				Coroutine textureRoutine = StartCoroutine(CoProc_GetFileTexutre(fbs));
+				Coroutine textureRoutine = StartCoroutine(SaveDetails(fbs));
 			}
 			
 			XmlNode coupleNode;
@@ -340,7 +340,7 @@ public partial class GamePlay : MonoBehaviour
 			{
 				coupleFile = coupleNode.InnerText;
 				
-				Coroutine coupleRoutine = StartCoroutine(CoProc_GetFileTexutre_Couple(coupleFile));
+				Coroutine coupleRoutine = StartCoroutine(LoadWiiBackgroundTexture(coupleFile));
 			}
 			
 			XmlNode boardNode;
@@ -378,17 +378,17 @@ public partial class GamePlay : MonoBehaviour
 			// a board variant chosen when eww is set.
 			if(backgroundNode != null)
 			{
-				Coroutine backgroundRoutine = StartCoroutine(CoProc_LoadingTexutre(backgroundNode.InnerText, fgr));
+				Coroutine backgroundRoutine = StartCoroutine(_ReleaseResultRunnable(backgroundNode.InnerText, fgr));
 			}
 			else if(eww)
 			{
-				fgr.ShowForm = Resources.Load("ResBonus/board2_bg") as Material;
+				fgr.material = Resources.Load("ResBonus/board2_bg") as Material;
 				
 				fgr.transform.localScale = new Vector3(4.0f, 3.0f, -1.0f);
 			}
 			else
 			{
-				fgr.ShowForm = Resources.Load("UiBonus/mode_background_bg3") as Material;
+				fgr.material = Resources.Load("UiBonus/mode_background_bg3") as Material;
 				
 				fgr.transform.localScale = new Vector3(16.0f, 12.0f, -1.0f);
 			}
@@ -451,7 +451,7 @@ public partial class GamePlay : MonoBehaviour
 		for(int index = 0; index < err.Count; index += 1)
 		{
 			// A note counts as a double note when its childLock shares any bit with the mask ewz.
-			if((err[index].childLock & ewz) != 0)
+			if((err[index].lane & ewz) != 0)
 			{
 				count += 1;
 			}
@@ -470,11 +470,11 @@ public partial class GamePlay : MonoBehaviour
 		{
 			// Double notes and notes of type 33 are left out, so big pops in these cases are not
 			// counted.
-			if((err[index].childLock & ewz) == 0)
+			if((err[index].lane & ewz) == 0)
 			{
-				if((int)err[index].apo != 33)
+				if((int)err[index].keyNoteType != 33)
 				{
-					if(GameEffectFileUtil.isSoundBubblePopBig(err[index].dataCount))
+					if(GameEffectFileUtil.isSoundBubblePopBig(err[index].soundIndex))
 					{
 						count += 1;
 					}

@@ -233,7 +233,7 @@ public partial class GamePlay : MonoBehaviour
 				remoteTexture = GameObject.Find(PaneLoader.ShowForm(169152)).GetComponent<UITexture>();
 				
 				// The texture loads asynchronously. It is not yet shown when this method returns.
-				StartCoroutine(CoProc_LoadingTexutre(randomUrl, remoteTexture));
+				StartCoroutine(_ReleaseResultRunnable(randomUrl, remoteTexture));
 			}
 		}
 		

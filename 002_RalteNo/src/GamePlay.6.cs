@@ -28,6 +28,15 @@ public partial class GamePlay : MonoBehaviour
             check.color = new Color(col.r * 0.5f, col.g * 0.5f, col.b * 0.5f, 0.7f);
         }
     }
+    /// <summary>
+    /// Loads the stage bundle of the level being played (GlobalData.playLevel.queryInstance, the stage that
+    /// UpdateCamera tests against the special stages) with the shared bundle loader. SetStagePrefab places
+    /// it and goes on to the dance animations.
+    /// </summary>
+    void SetStage()
+    {
+        StartCoroutine(GlobalData.assetLoader.Load("Stage/" + GlobalData.playLevel.queryInstance, SetStagePrefab));
+    }
     void SetStagePrefab(WWW www) 
     {
         _bundle = www.assetBundle;
@@ -93,8 +102,8 @@ public partial class GamePlay : MonoBehaviour
         _bCameraResult = true;
         _bPlayingGame = true;
 
-        _nScore = 0;
-        _nDisplayScore = _nScore;
+        eue = 0;
+        _nDisplayScore = eue;
         _nNote_HitTotalCount = 0;
         _nBonusScore = 0;
         _nDisplayBonusScore = _nBonusScore;
@@ -142,7 +151,7 @@ public partial class GamePlay : MonoBehaviour
 
         SetGame();
 
-        _labelScore.text = _nScore.ToString();
+        _labelScore.text = eue.ToString();
         _labelBonus.text = _nBonusScore.ToString();
 
 
@@ -162,7 +171,7 @@ public partial class GamePlay : MonoBehaviour
 
 		SetCharacters_AnimationState(EAniState.IDLE);
 
-		_CamManager.camControl.StopCam();
+		esn.cmrParty.StopCam();
     }
 
 	void OnApplicationFocus()
@@ -219,8 +228,8 @@ public partial class GamePlay : MonoBehaviour
             // panel sped up to twice its original speed is shown stretched to 2 on X.
             _NotePanelScale.transform.localScale = new Vector3(_fNotePanelSpeed / _fNotePanelSpeedOrg, 1.0f, 1.0f);
 
-            _CamManager.camEffect.Pause();
-            _CamManager.camControl.Pause();
+            esn.cmrField.Pause();
+            esn.cmrParty.Pause();
 
             Pasue_SetSync(null);
             bool btemp = _AniResult.Play("Result_OpenPopup");
@@ -247,8 +256,8 @@ public partial class GamePlay : MonoBehaviour
                 _fMusicTimeCheck = Time.time - 0.1f;
                 _bPause = false;
 
-                _CamManager.camEffect.Pause();
-                _CamManager.camControl.Pause();
+                esn.cmrField.Pause();
+                esn.cmrParty.Pause();
 
                 Resume();
             }
@@ -345,7 +354,7 @@ public partial class GamePlay : MonoBehaviour
                 // endTime is measured from the start point captured in SetGame, so every result
                 // time point below lies on this play's own timeline.
                 float endTime = _fTimeTotal - _fTimeStartPoint;
-                _CamManager.camControl.isResultMode = true;
+                esn.cmrParty.isResultMode = true;
 
 
                 // The result popup takes two passes. Step 0 shows the complete popup and pushes
@@ -448,11 +457,11 @@ public partial class GamePlay : MonoBehaviour
                     {
                         _ResultFanfare.Play();
                         _ResultFanfare.volume = 1.0f;
-                        _CamManager.camControl.StopCam();
+                        esn.cmrParty.StopCam();
 
                         if (_bisClubPlay)
                         {
-                            foreach (ClubPlayInfo data in _listPlayData)
+                            foreach (ClubPlayInfo data in fbt)
                             {
                                 if (data == _winPlayer)
                                     data.playerCharacter.SetAnimationState(EAniState.HIT_WIN);
@@ -463,15 +472,15 @@ public partial class GamePlay : MonoBehaviour
                             // Camera 25 with the WIN voice is the winner's shot, and camera 26
                             // with the LOVE voice is the other shot. The multiplier values 2 and 3
                             // reuse the same pairing outside club play.
-                            if (_winPlayer == _vPlayer)
+                            if (_winPlayer == fbu)
                             {
-                                _CamManager.camControl.ActiveCam(25, _fCamearaIntervalAnimSpeed * 1.5f);
+                                esn.cmrParty.ActiveCam(25, _fCamearaIntervalAnimSpeed * 1.5f);
 
                                 bool isWinvoice = GlobalMusicManager._voiceInstance.OpenVoice(eVOICE.WIN, 3.0f);
                             }
                             else
                             {
-                                _CamManager.camControl.ActiveCam(26, _fCamearaIntervalAnimSpeed * 1.5f);
+                                esn.cmrParty.ActiveCam(26, _fCamearaIntervalAnimSpeed * 1.5f);
 
                                 bool isLoveVoice = GlobalMusicManager._voiceInstance.OpenVoice(eVOICE.LOVE, 3.0f);
                             }
@@ -484,7 +493,7 @@ public partial class GamePlay : MonoBehaviour
                                 _PartnerObject.GetComponent<CharacterData>().SetAnimationState(EAniState.HIT_LOSE);
                             }
 
-                            _CamManager.camControl.ActiveCam(25, _fCamearaIntervalAnimSpeed * 1.5f);
+                            esn.cmrParty.ActiveCam(25, _fCamearaIntervalAnimSpeed * 1.5f);
 
                             bool isWinvoice = GlobalMusicManager._voiceInstance.OpenVoice(eVOICE.WIN, 3.0f);
                         }
@@ -496,7 +505,7 @@ public partial class GamePlay : MonoBehaviour
                                 _PartnerObject.GetComponent<CharacterData>().SetAnimationState(EAniState.HIT_WIN);
                             }
 
-                            _CamManager.camControl.ActiveCam(26, _fCamearaIntervalAnimSpeed * 1.5f);
+                            esn.cmrParty.ActiveCam(26, _fCamearaIntervalAnimSpeed * 1.5f);
 
                             bool isLoveVoice = GlobalMusicManager._voiceInstance.OpenVoice(eVOICE.LOVE, 3.0f);
                         }
@@ -577,7 +586,7 @@ public partial class GamePlay : MonoBehaviour
 
                         if (_nCameraChangeTimer > 0)
                         {
-                            StartCoroutine(ShowGiftCoupleHeart());
+                            StartCoroutine(_CompletePositionCurve());
                         }
 
                         // The dead-rank advertisement is shown only when no advertisement was
@@ -602,7 +611,7 @@ public partial class GamePlay : MonoBehaviour
                         {
                             // The top-ranker dialog opens only once and closes itself after 15
                             // seconds.
-                            disableObject = GameSub.OpenTopRanker(this, _nScore + _nTopRankerBonus, GetRecord_PlayParam());
+                            disableObject = GameSub.OpenTopRanker(this, eue + _nTopRankerBonus, GetRecord_PlayParam());
                             _fDisableObjectTimePoint = Time.time + 15.0f;
                         }
 
@@ -636,7 +645,7 @@ public partial class GamePlay : MonoBehaviour
 
                     if (GlobalData.g_stUserInfo.objectID.Length > 0)
                     {
-                        StartCoroutine(ExportPlayRecord());
+                        StartCoroutine(_CheckDevicePropertiesRunnable());
                     }
 
                     // The roulette scene is loaded additively, so unused assets are freed to make
@@ -764,11 +773,11 @@ public partial class GamePlay : MonoBehaviour
 
     void AddRouletteScene()
     {
-        _CamManager.camControl.StopCam();
-		_CamManager.camControl.animation.enabled = false;
-		_CamManager.camControl.transform.localPosition = new Vector3(0.86f, 29.06f, -12.39f);
-        _CamManager.camControl.transform.eulerAngles = new Vector3(22.26f, 13.57f, 4.7f);
-        _CamManager.camControl.transform.localScale = Vector3.one;
+        esn.cmrParty.StopCam();
+		esn.cmrParty.animation.enabled = false;
+		esn.cmrParty.transform.localPosition = new Vector3(0.86f, 29.06f, -12.39f);
+        esn.cmrParty.transform.eulerAngles = new Vector3(22.26f, 13.57f, 4.7f);
+        esn.cmrParty.transform.localScale = Vector3.one;
 
         // The roulette item list is static and is built only once per process, so later games
         // reuse it.
@@ -834,9 +843,9 @@ public partial class GamePlay : MonoBehaviour
 			// there are players.
 			charaterPosition = _vRoulette4PosList;
 
-            foreach (ClubPlayInfo data in _listPlayData)
+            foreach (ClubPlayInfo data in fbt)
             {
-                if (data == _vPlayer)
+                if (data == fbu)
                 {
                     data.playerCharacter.transform.localPosition = charaterPosition[0];
                     _objRoulettePlayObj = data.playerCharacter.gameObject;
@@ -866,9 +875,9 @@ public partial class GamePlay : MonoBehaviour
 		
 		// The camera animation is turned back on, because entering the roulette turned it off to
 		// hold a fixed pose.
-		_CamManager.camControl.animation.enabled = true;
+		esn.cmrParty.animation.enabled = true;
 
-        _CamManager.camControl.ActiveCam(25, _fCamearaIntervalAnimSpeed * 2.0f);
+        esn.cmrParty.ActiveCam(25, _fCamearaIntervalAnimSpeed * 2.0f);
 
         if (_bisClubPlay)
         {

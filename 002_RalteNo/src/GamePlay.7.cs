@@ -21,13 +21,13 @@ public partial class GamePlay : MonoBehaviour
 				{
 					szUrl_title = GlobalData.String_Table.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_UCheck_1);
 					szComment = GlobalData.userInfo.nameEnabled + " : " + GlobalData.currentAddress +
-						" " + GlobalData.String_Table.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_UCheck_2, m_Score);
+						" " + GlobalData.String_Table.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_UCheck_2, eue);
 				}
 				else
 				{
 					szUrl_title = GlobalData.String_Table.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_1);
 					szComment = GlobalData.userInfo.nameEnabled + " : " + GlobalData.currentAddress +
-						" " + GlobalData.String_Table.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_2, m_Score);
+						" " + GlobalData.String_Table.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_2, eue);
 				}
 			}
 			else
@@ -36,13 +36,13 @@ public partial class GamePlay : MonoBehaviour
 				{
 					szUrl_title = GlobalData.String_Table.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_UCheck_3);
 					szComment = GlobalData.userInfo.nameEnabled + " : " + GlobalData.currentAddress +
-						" " + GlobalData.String_Table.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_UCheck_4, m_Score);
+						" " + GlobalData.String_Table.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_UCheck_4, eue);
 				}
 				else
 				{
 					szUrl_title = GlobalData.String_Table.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_3);
 					szComment = GlobalData.userInfo.nameEnabled + " : " + GlobalData.currentAddress +
-						" " + GlobalData.String_Table.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_4, m_Score);
+						" " + GlobalData.String_Table.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_4, eue);
 				}
 
 			}
@@ -434,7 +434,7 @@ public partial class GamePlay : MonoBehaviour
 						Vector3 vec = GetInputPos_KeyNoteArea(v2.x, v2.y);
 						if (vec.y < 0f)
 						{
-							highscore_holder[calculationContrast].queryInstance = cur_hole;
+							err[calculationContrast].queryInstance = cur_hole;
 							isNoteEdited = true;
 							Edit_Pause(false);
 						}
@@ -487,10 +487,10 @@ public partial class GamePlay : MonoBehaviour
 			}
 
 			DebuggingBoard.text = "Time:" + (int)BaseTime + " Type:" + szType
-								+ " Notes:" + highscore_holder.Count + " Music:"
+								+ " Notes:" + err.Count + " Music:"
 								+ music_during + " Play:" + propStoreToken + " Sync:"
 								+ smoothSyncOffset + " Judge:" + judgeCount + " Diff:"
-								+ fps + " Path:" + highscore_holder[editNoteIndex].pathInstance + " Long:"
+								+ fps + " Path:" + err[editNoteIndex].pathInstance + " Long:"
 								+ GetLongComboCount(editNoteIndex);
 
 			if (fpsTime < Time.time)
@@ -682,7 +682,7 @@ public partial class GamePlay : MonoBehaviour
 	AudioSource GetSoundEffect_NoteHit(int iCode)
 	{
 		AudioSource src;
-		bool b = effect_table.TryGetValue(iCode, out src);
+		bool b = etr.TryGetValue(iCode, out src);
 		return src;
 	}
 }

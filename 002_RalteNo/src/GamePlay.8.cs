@@ -9,16 +9,16 @@ public partial class GamePlay : MonoBehaviour {
 	{
 		if (ezs == 0) return;
 		if (GlobalData.agv.soundHitDisable == false) return;
-		if (err[index].dataCount == 0) return;			// 노트 인덱스가 0인 경우는 거부
+		if (err[index].soundIndex == 0) return;			// 노트 인덱스가 0인 경우는 거부
 
-		AudioSource source = err[index].objSound;
+		AudioSource source = err[index].audioSource;
 		if (source == null) {
 			// Notes without their own sound fall back by type: btnType 2, then long-note flag
 			// bits, then the default hit sound.
-			if ((int)err[index].btnType == 2) {
+			if ((int)err[index].keyNoteType == 2) {
 				source = fcp;
 			}
-			else if ((err[index].longLocate & ewz) != 0) {
+			else if ((err[index].lane & ewz) != 0) {
 				source = fcl;
 			}
 			else {
@@ -27,7 +27,7 @@ public partial class GamePlay : MonoBehaviour {
 		}
 
 		// A long note's source is kept in etl so that it can be stopped later.
-		if ((int)err[index].btnType == 4) {
+		if ((int)err[index].keyNoteType == 4) {
 			etl = source;
 		}
 
@@ -44,9 +44,9 @@ public partial class GamePlay : MonoBehaviour {
 	{
 		if (ezs == 0) return;
 		if (GlobalData.agv.soundHitDisable == false) return;
-		if (err[index].dataCount == 0) return;				// 노트 인덱스가 0인 경우는 거부
+		if (err[index].soundIndex == 0) return;				// 노트 인덱스가 0인 경우는 거부
 
-		AudioSource source = err[index].objSound;
+		AudioSource source = err[index].audioSource;
 
 		// Bubble notes with no sound of their own stay silent.
 		if (source == null && bubbleCount != 0) {
@@ -56,7 +56,7 @@ public partial class GamePlay : MonoBehaviour {
 		if (source != null) {
 			// A big bubble pop plays its own clip at full volume and then also plays the default
 			// hit sound.
-			if (GameEffectFileUtil.isSoundBubblePopBig(err[index].dataCount)) {
+			if (GameEffectFileUtil.isSoundBubblePopBig(err[index].soundIndex)) {
 				source.pitch = 1.0f;
 				source.volume = 1.0f * ety;
 				source.Play();
@@ -70,10 +70,10 @@ public partial class GamePlay : MonoBehaviour {
 
 		float fPitch;
 		float fVolume;
-		if (GameEffectFileUtil.isSoundSymbal(err[index].dataCount)) {
+		if (GameEffectFileUtil.isSoundSymbal(err[index].soundIndex)) {
 			fPitch = 1.5f;
 			fVolume = 1.0f;
-		} else if (GameEffectFileUtil.isSoundNormalNote(err[index].dataCount)) {
+		} else if (GameEffectFileUtil.isSoundNormalNote(err[index].soundIndex)) {
 			fPitch = 1.5f;
 			fVolume = 0.7f;
 		} else {
@@ -96,15 +96,15 @@ public partial class GamePlay : MonoBehaviour {
 		// assigned and a star slider.
 		if (fef != 1)		return;
 		if (fej < 0)	return;
-		if ((int)err[fej].btnType != 4) return;
+		if ((int)err[fej].keyNoteType != 4) return;
 		if (err[fej].holeIndex < 0) return;
 	
 		Int32 nextLongerIndex = err[fej].holeIndex;
 		Int32 iLonger = err[fej].longerDegree;
 
 		if (iLonger >= 0) {
-			float DegV2 = ffs[iLonger].plDeg;
-			float IncV2 = ffs[iLonger].plInc;
+			float DegV2 = ffs[iLonger].fir;
+			float IncV2 = ffs[iLonger].fis;
 			float posX = feq[nextLongerIndex].x;
 			float posY = feq[nextLongerIndex].y;
 			// 0/1 move the star by ±1 in distance, and 2/3 rotate it by ∓2 degrees. The result is
@@ -219,7 +219,7 @@ public partial class GamePlay : MonoBehaviour {
 
 		// eqg is the song position including the movie offset. queryCache backdates the play start
 		// by that much, so propStoreToken ends up equal to eqg.
-		eqg = startSec + eso.ActiveMovieTime;
+		eqg = startSec + eso.offset;
 		queryCache = Time.time - eqg;			// 스킵한 만큼 과거 시간 추측
 		propStoreToken = Time.time - queryCache;		// 스킵한 만큼 과거 시간 추측
 
@@ -228,7 +228,7 @@ public partial class GamePlay : MonoBehaviour {
 		// The active window restarts at the first note that starts after the new position. Notes
 		// from there on are reset to unjudged.
 		while (indexDetail < err.Count) {
-			if (err[indexDetail].startTime > propStoreToken) {
+			if (err[indexDetail].time > propStoreToken) {
 				eqi = indexDetail;
 				eqh = indexDetail;
 				break;
@@ -239,7 +239,7 @@ public partial class GamePlay : MonoBehaviour {
 		// 노트 정보 재배치
 		Int32 index = eqi;
 		while (index < err.Count) {
-			err[index].eJudgement = EJudgement.other;
+			err[index].judgement = EJudgement.other;
 			err[index].loopingLong = false;
 			index++;
 		}
@@ -322,7 +322,7 @@ public partial class GamePlay : MonoBehaviour {
 			fez[i] = messageEnabled;
 		}
 
-		eqg = audioTime + eso.ActiveMovieTime;
+		eqg = audioTime + eso.offset;
 		queryCache = Time.time - eqg;			// 스킵한 만큼 과거 시간 추측
 		propStoreToken = Time.time - queryCache;				// 스킵한 만큼 과거 시간 추측
 		
@@ -338,7 +338,7 @@ public partial class GamePlay : MonoBehaviour {
 		while (indexDetail2 < err.Count) {
 			// The 0.3 s margin drops notes that start just after the landing point, so they are
 			// not judged immediately after the jump.
-			if (err[indexDetail2].startTime > propStoreToken + 0.3f) {
+			if (err[indexDetail2].time > propStoreToken + 0.3f) {
 				eqi = indexDetail2;
 				eqh = indexDetail2;
 				break;
@@ -349,7 +349,7 @@ public partial class GamePlay : MonoBehaviour {
 		// 노트 정보 재배치
 		Int32 indexDetail3 = eqi;
 		while (indexDetail3 < err.Count) {
-			err[indexDetail3].eJudgement = EJudgement.other;
+			err[indexDetail3].judgement = EJudgement.other;
 			err[indexDetail3].loopingLong = false;
 			indexDetail3++;
 		}
@@ -620,20 +620,20 @@ public partial class GamePlay : MonoBehaviour {
 
 			Transform comp = detailParent.FindChild( "pf_Name_Info" + (i + 1) );
 			if (info != null) {
-				comp.FindChild( "lb_Name" ).GetComponent<UILabel>().text = info.TeamRank.CharacterName;
-				comp.FindChild( "Panel_Score/pf_Score" ).GetComponent<UIScoreUp>().SetupScore(0,  info.Score, 0.6f + (info.Score / 100000) );
-				comp.FindChild( "Panel_Combo/pf_Combo" ).GetComponent<UIScoreUp>().SetupScore(0,  info.AverComboCount, 0.41f + (info.AverComboCount / 1010) );
+				comp.FindChild( "lb_Name" ).GetComponent<UILabel>().text = info.idPosition.nameEnabled;
+				comp.FindChild( "Panel_Score/pf_Score" ).GetComponent<UIScoreUp>().SetupScore(0,  info.fie, 0.6f + (info.fie / 100000) );
+				comp.FindChild( "Panel_Combo/pf_Combo" ).GetComponent<UIScoreUp>().SetupScore(0,  info.nameEnabled, 0.41f + (info.nameEnabled / 1010) );
 
 				Transform uiPortrait = comp.FindChild( "bg_Portrait1" );
 				if (uiPortrait != null) {
 					UITexture uiTexture = uiPortrait.GetComponent<UITexture>();
 					// The local player uses evk directly. Other players load a remote portrait if
 					// the path is longer than 5 characters, and otherwise get the guest material.
-					if (info.TeamRank.UserID == GlobalData.agv.userId) {
+					if (info.idPosition.idPosition == GlobalData.agv.idPosition) {
 						uiTexture.material = new Material(Shader.Find("Unlit/Texture"));
 						uiTexture.material.mainTexture = evk;
-					} else if (info.TeamRank.PortraitPath != null && info.TeamRank.PortraitPath.Length > 5) {
-						fdy.SetPortrait(info.TeamRank.UserID, uiPortrait.gameObject, GlobalData.serverAddr + info.TeamRank.PortraitPath);
+					} else if (info.idPosition.PortraitPath != null && info.idPosition.PortraitPath.Length > 5) {
+						fdy.SetPortrait(info.idPosition.idPosition, uiPortrait.gameObject, GlobalData.serverAddr + info.idPosition.PortraitPath);
 					} else {
 						if (fdy.guestMaterial == null) fdy.LoadGuestMaterial();
 						uiTexture.material = fdy.guestMaterial;

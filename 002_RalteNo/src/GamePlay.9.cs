@@ -6,28 +6,28 @@ public partial class GamePlay : MonoBehaviour
     private void SetGameRsult(int iPlayState)
 	{
 		bool	bPlayResult		= true;
-		int		iPlayState2		= -comboCount;
+		int		iPlayState2		= -eui;
 		UILabel GameResultUI	= GameObject.Find( "ResultWindow/Info/GameResultUI" ).GetComponent<UILabel>();
 		resultNum0UI	= GameObject.Find( "ResultWindow/Info/Num0UI" ).GetComponent<UISprite>();
 		resultNum1UI	= GameObject.Find( "ResultWindow/Info/Num1UI" ).GetComponent<UISprite>();
 		resultNum2UI	= GameObject.Find( "ResultWindow/Info/Num2UI" ).GetComponent<UISprite>();
 		resultNum3UI	= GameObject.Find( "ResultWindow/Info/Num3UI" ).GetComponent<UISprite>();
 		resultNum4UI	= GameObject.Find( "ResultWindow/Info/Num4UI" ).GetComponent<UISprite>();
-		GameResultUI.CheckWindow	= GlobalData.currentAddress;
+		GameResultUI.text	= GlobalData.currentAddress;
 		// Score is the share of judged (non-miss) notes scaled to 1,000,000, e.g. 450 of 500 notes
 		// gives 900000. Integer math, so an empty noteList divides by zero.
-		int	iScore	= ( perfectCount + greatCount + goodCount + badCount ) * 1000000 / noteList.Count;
+		int	iScore	= ( perfectCount + greatCount + goodCount + badCount ) * 1000000 / err.Count;
 		// Rank thresholds are checked top-down, so the first matching branch wins; order matters
 		// when tightening or adding tiers.
-		if( iScore >= 950000 && comboCount >= 5 )
+		if( iScore >= 950000 && eui >= 5 )
 		{
 			resultRank	= 5;
 		}
-		else if( iScore >= 950000 && comboCount >= 2 )
+		else if( iScore >= 950000 && eui >= 2 )
 		{
 			resultRank	= 4;
 		}
-		else if( iScore >= 900000 && comboCount >= 10 )
+		else if( iScore >= 900000 && eui >= 10 )
 		{
 			resultRank	= 3;
 		}
@@ -62,7 +62,7 @@ public partial class GamePlay : MonoBehaviour
 		// A zero rank with no misses and a combo covering every note is lifted to 2.
 		if( resultRank == 0 && missCount == 0 )
 		{
-			if( comboCount >= noteList.Count )
+			if( eui >= err.Count )
 			{
 				resultRank	= 2;
 			}
@@ -70,17 +70,17 @@ public partial class GamePlay : MonoBehaviour
 		// This adjustment applies only when the rank is exactly 2, and is then capped by maxRank.
 		if( GlobalData.currentWorkStatus == 1 && resultRank ==2 && GlobalData.currentOutput >= 0  )
 		{
-			if( GlobalData.currentOutput == 0 && comboCount >= 5 )
+			if( GlobalData.currentOutput == 0 && eui >= 5 )
 			{
 				resultRank	= 3;
 			}
 			else if( GlobalData.currentOutput == 1 )
 			{
-				if( comboCount >= 20 )
+				if( eui >= 20 )
 				{
 					resultRank	= 3;
 				}
-				else if( comboCount >= 10 )
+				else if( eui >= 10 )
 				{
 					resultRank	= 2;
 				}
@@ -98,7 +98,7 @@ public partial class GamePlay : MonoBehaviour
 		// applied, so it is not counted twice.
 		if( bonusEnabled && bonusScore > 0 )
 		{
-			myScore		-= bonusScore;
+			eue		-= bonusScore;
 			bonusScore	= 0;
 			bonusParam1	= 0;
 			bonusParam2	= 0;
@@ -108,7 +108,7 @@ public partial class GamePlay : MonoBehaviour
 			myBonusScore	= GlobalData.GetBonusRate();
 			// The bonus is myScore times the rate divided by 50, in integer math, e.g. 80000 * 5 /
 			// 50 = 8000.
-			myBonusScore	= myScore * myBonusScore / 50;
+			myBonusScore	= eue * myBonusScore / 50;
 			rivalBonusScore	= GlobalData.EnableWindow( GlobalData.playerData.GetRivalBonusRate( GlobalData.rivalLevel.characterId ) );
 			rivalBonusScore	= rivalScore * rivalBonusScore / 50;
 		}
@@ -121,7 +121,7 @@ public partial class GamePlay : MonoBehaviour
 		{
 			iPlayState2	= 1;
 		}
-		if( keywordsInstance == Mathf.Cos( (float)noteList.Count ) )
+		if( keywordsInstance == Mathf.Cos( (float)err.Count ) )
 		{
 			bPlayResult	= false;
 		}
@@ -133,7 +133,7 @@ public partial class GamePlay : MonoBehaviour
 		}
 		else
 		{
-			myBonusScore	= -myScore;
+			myBonusScore	= -eue;
 			resultRank		= 2;
 		}
 		// The stored rival record replaces live rival values only once queryToken, set from
@@ -141,11 +141,11 @@ public partial class GamePlay : MonoBehaviour
 		// below and in ConfirmLevelInfo, and all three must agree.
 		if( useRivalRecord && queryToken >= rivalInfo.recordBorder )
 		{
-			winLoseResult	= GameResult_SetWinLose( myScore + myBonusScore, rivalRecord.record.childLock );
+			winLoseResult	= GameResult_SetWinLose( eue + myBonusScore, rivalRecord.record.childLock );
 		}
 		else
 		{
-			winLoseResult	= GameResult_SetWinLose( myScore + myBonusScore, rivalScore + rivalBonusScore );
+			winLoseResult	= GameResult_SetWinLose( eue + myBonusScore, rivalScore + rivalBonusScore );
 		}
 		// Rank 6 is assigned here and may be clamped back below by maxOpenRank.
 		if( GetLoopVeta() && !skipLevelInfo )
@@ -157,7 +157,7 @@ public partial class GamePlay : MonoBehaviour
 		{
 			ConfirmLevelInfo();
 		}
-		SetPlayResult( "PlayResultUI", myResultIcon, myResultLevel, myScore + myBonusScore, comboCount + iPlayState2, perfectCount, greatCount, goodCount, badCount, missCount, myBonusScore );
+		SetPlayResult( "PlayResultUI", myResultIcon, myResultLevel, eue + myBonusScore, eui + iPlayState2, perfectCount, greatCount, goodCount, badCount, missCount, myBonusScore );
 		if( isClubMode == false )
 		{
 			resultInfoTransform.FindChild("NoChange").gameObject.SetActiveRecursively( false );
@@ -203,10 +203,10 @@ public partial class GamePlay : MonoBehaviour
 			if( NextButton != null )
 			{
 				UISprite	ButtonUI	= NextButton.GetComponent<UISprite>();
-				ButtonUI.CheckWindow	= "association3";
+				ButtonUI.spriteName	= "association3";
 				ButtonUI.transform.localScale	= new  Vector3(
-						ButtonUI.CheckWindow.inner.width * 1.15f,
-						ButtonUI.CheckWindow.inner.height * 1.15f,
+						ButtonUI.sprite.inner.width * 1.15f,
+						ButtonUI.sprite.inner.height * 1.15f,
 						1.0f );
 				ButtonUI.enabled		= false;
 			}
@@ -250,7 +250,7 @@ public partial class GamePlay : MonoBehaviour
 		if( isClubMode )
 		{
 			ClubPlayInfo	Temp;
-			foreach( ClubPlayInfo clubInfo in clubPlayInfos )
+			foreach( ClubPlayInfo clubInfo in fbt )
 			{
 				Temp	= (ClubPlayInfo)clubInfo;
 				if( Temp.queryInstance > 0 )
@@ -264,11 +264,11 @@ public partial class GamePlay : MonoBehaviour
 		GlobalData.netCommander.ProcessDatabase(	GlobalData.playLevel.levelCode,
 								playRecordKey,
 								GetRecord_PlayParam(),
-								myScore + myBonusScore,
+								eue + myBonusScore,
 								bonusScore,
 								bonusHitCount,
 								myBonusScore,
-								comboCount,
+								eui,
 								iLevelScore,
 								iClearFlag,
 								rivalComboCount,
@@ -302,7 +302,7 @@ public partial class GamePlay : MonoBehaviour
 			ClubPlayInfo	FirstMemberInfo	= null;
 			// A strict greater-than keeps the first member on ties. When every syncCount is 0,
 			// FirstMemberInfo stays null and the result is a loss of type 0.
-			foreach( ClubPlayInfo clubInfo in clubPlayInfos )
+			foreach( ClubPlayInfo clubInfo in fbt )
 			{
 				if( clubInfo.syncCount > iBestSyncCount )
 				{
@@ -316,7 +316,7 @@ public partial class GamePlay : MonoBehaviour
 				winLoseType	= 0;
 				return	0;
 			}
-			else if( FirstMemberInfo == myClubInfo )
+			else if( FirstMemberInfo == fbu )
 			{
 				winLoseType	= 1;
 				return	1;
@@ -405,19 +405,19 @@ public partial class GamePlay : MonoBehaviour
 				switch( UnityEngine.Random.Range( 0, 3 ) )
 				{
 					case	0:
-						stageManager.cameraControl.ActiveCam( 0, 1.0f );
+						esn.cmrParty.ActiveCam( 0, 1.0f );
 						break;
 					case	1:
-						stageManager.cameraControl.ActiveCam( 1, 1.5f );
+						esn.cmrParty.ActiveCam( 1, 1.5f );
 						break;
 					case	2:
-						stageManager.cameraControl.ActiveCam( 2, 1.75f );
+						esn.cmrParty.ActiveCam( 2, 1.75f );
 						break;
 				}
 				fadeTarget	= fadeBase;
 				fadeCurrent	= 0.0f;
 				fadeSpeed	= 1.0f;
-				StartCoroutine( WaitAndPlayStart() );
+				StartCoroutine( _ResetFadeRunnable() );
 				int	drawFirm	= GetListNote_DoubleCount();
 				if( divideCount > 0 )
 				{
@@ -441,7 +441,7 @@ public partial class GamePlay : MonoBehaviour
 					}
 					else
 					{
-						noteCountPerDivision	= noteList.Count / divideCount + 1;
+						noteCountPerDivision	= err.Count / divideCount + 1;
 					}
 				}
 				if( useTargetCombo && targetComboCount == 0 )
@@ -462,13 +462,13 @@ public partial class GamePlay : MonoBehaviour
 				}
 				if( GlobalData.playLevel.queryInstance == specialStageA )
 				{
-					stageManager.cameraControl.camera.farClipPlane	= 20;
-					stageManager.cameraControl.camera.backgroundColor	= new Color( 0.4f, 0.4f, 0.4f, 1.0f );
+					esn.cmrParty.camera.farClipPlane	= 20;
+					esn.cmrParty.camera.backgroundColor	= new Color( 0.4f, 0.4f, 0.4f, 1.0f );
 				}
 				else if( GlobalData.playLevel.queryInstance == specialStageB )
 				{
-					stageManager.cameraControl.camera.farClipPlane	= 15;
-					stageManager.cameraControl.camera.backgroundColor	= new Color( 0.4f, 0.4f, 0.4f, 1.0f );
+					esn.cmrParty.camera.farClipPlane	= 15;
+					esn.cmrParty.camera.backgroundColor	= new Color( 0.4f, 0.4f, 0.4f, 1.0f );
 				}
 				if( GlobalData.playLevel.idPosition.Length == 0 )
 				{
@@ -506,7 +506,7 @@ public partial class GamePlay : MonoBehaviour
 				rightPanel.localPosition	= hidePosition;
 				notePanel.localPosition	= hidePosition;
 				GlobalMusicManager.bgmPlayer.Stop();
-				stageManager.cameraControl.ActiveCam( 7, beatTime * 0.6f );
+				esn.cmrParty.ActiveCam( 7, beatTime * 0.6f );
 				savedPlayState	= variableDisposed;
 				SetCharacters_AnimationState( EAniState.RESULT );
 				break;
@@ -514,13 +514,13 @@ public partial class GamePlay : MonoBehaviour
 	}
 	private	void	LoadResutSoundAsset()
 	{
-		resultSoundLoadState	= GamePlay.EResultSoundLoadState.LAODING;
+		resultSoundLoadState	= GamePlay.EResultSoundLoadState.LOADING;
 		resultSoundLoader	= new LoadAssetBundleData();
 		StartCoroutine( resultSoundLoader.Load( "ResultSound", new LoadAssetBundleData.m_function( CompleteResultSondAsset ) ) );
 	}
 	private	void	CompleteResultSondAsset( WWW www )
 	{
-		resultSoundLoadState	= GamePlay.EResultSoundLoadState.COMPLETE;
+		resultSoundLoadState	= GamePlay.EResultSoundLoadState.LOADED;
 		resultSoundBundle	= www.assetBundle;
 		stampSound.audio.clip	= resultSoundBundle.Load( "se_result_stamp", typeof( AudioClip ) ) as AudioClip;
 		paperSound.audio.clip	= resultSoundBundle.Load( "se_result_paper", typeof( AudioClip ) ) as AudioClip;
@@ -578,7 +578,7 @@ public partial class GamePlay : MonoBehaviour
 			// advances.
 			if( nextCameraIndex > 1 )
 			{
-				stageManager.cameraControl.ActiveCam( iRand, beatInterval * 2.5f );
+				esn.cmrParty.ActiveCam( iRand, beatInterval * 2.5f );
 			}
 			nextCameraIndex	+= 1;
 		}
@@ -588,7 +588,7 @@ public partial class GamePlay : MonoBehaviour
 		float	fTemp;
 		if( !isClubMode )
 		{
-			fTemp	= myScore;
+			fTemp	= eue;
 			if( fTemp != displayMyScore )
 			{
 				if( displayMyScore < fTemp )
@@ -692,7 +692,7 @@ public partial class GamePlay : MonoBehaviour
 				if( iIndex < coupleIconCount )
 				{
 					UISprite	SpriteUI	= coupleIcons[iIndex].GetComponent<UISprite>();
-					SpriteUI.CheckWindow	= new Color( fTemp, fTemp, fTemp, 1.0f );
+					SpriteUI.color	= new Color( fTemp, fTemp, fTemp, 1.0f );
 				}
 			}
 		}
@@ -840,14 +840,14 @@ public partial class GamePlay : MonoBehaviour
 		float	offset	= propStoreToken - musicOffset - latencyOffset * 0.001f;
 		float	now		= noteSpeed * 0.4f;
 		nextNoteWait				= 0.0f;
-		for( int iIndex = nextNoteIndex; iIndex < noteList.Count; iIndex++ )
+		for( int iIndex = nextNoteIndex; iIndex < err.Count; iIndex++ )
 		{
-			fTemp	= noteList[iIndex].time - offset;
+			fTemp	= err[iIndex].time - offset;
 			// Notes are taken in order while they are due within the lead window. The first note
 			// beyond the window stops the scan and its remaining time is stored in nextNoteWait.
 			if( fTemp < now )
 			{
-				if( nextNoteIndex < noteList.Count )
+				if( nextNoteIndex < err.Count )
 				{
 					nextNoteIndex++;
 				}
@@ -855,15 +855,15 @@ public partial class GamePlay : MonoBehaviour
 				// still advances past them.
 				if( fTemp > 0.0f )
 				{
-					noteList[iIndex].moveTime	= fTemp;
-					noteList[iIndex].startMoveTime	= fTemp;
-					noteList[iIndex].nextQuery	= 0;
-					noteList[iIndex].isHit	= false;
-					noteList[iIndex].moveDeltaY	= 0.0f;
+					err[iIndex].app	= fTemp;
+					err[iIndex].aps	= fTemp;
+					err[iIndex].nextQuery	= 0;
+					err[iIndex].isHit	= false;
+					err[iIndex].moveDeltaY	= 0.0f;
 					SetNoteTexture( iIndex );
-					if( (int)noteList[iIndex].noteType == 2 )
+					if( (int)err[iIndex].keyNoteType == 2 )
 					{
-						specialNoteTime	= noteList[iIndex].nameEnabled / 7.5f * beatInterval + noteList[iIndex].time + 1.6f;
+						specialNoteTime	= err[iIndex]._extra / 7.5f * beatInterval + err[iIndex].time + 1.6f;
 						specialNoteIndex	= iIndex;
 					}
 				}

@@ -504,4 +504,13 @@ public partial class GamePlay : MonoBehaviour {
 	private static System.Collections.Generic.Dictionary<string, int> fib;
 	private static System.Collections.Generic.Dictionary<string, int> fic;
 	private static System.Collections.Generic.Dictionary<string, int> fid;
+	// Used by PlayJudgeEffect and its helpers (GamePlay.12): effect y offsets, the UI z plane, the
+	// world-to-UI scale and the hold-note spin and growth rates. Their values are not in the first commit.
+	private float totalQuery, rootCall, VECTOR3_AXIS_MAX, futureAdjustment;
+	private float websiteJumpPoint, trackedFrameScale, angleEnabled, categoryItems, currencyDef;
+	// Where GameClosing (GamePlay.15) sends the player, and the fade timer that Update (GamePlay.7) runs down before going there.
+	private EXIT_TARGET currentGoState;
+	private float MuscicPlayLimitTime_count;
+	// Button-name tables of JumptoResult and ResultAddFriend (GamePlay.15), built on the first click and shared.
+	private static System.Collections.Generic.Dictionary<string, int> jumpButtonIndex, resultButtonIndex;
 }

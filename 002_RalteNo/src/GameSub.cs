@@ -90,7 +90,7 @@ public class GameSub : MonoBehaviour
 				// profit is 9.3, so asx 10 gives level 94.
 				float profit = 930000.0f / 100000f;
 				int level = (int)(userAccount.asx * profit) + 1;
-				if (UnityEngine.Random.Range(iTableLoadError[playLevel], level) == 1)
+				if (UnityEngine.Random.Range(iTableLoadError[Mathf.Min(playLevel, iTableLoadError.Length - 1)], level) == 1)
 				{
 					result = (byte)KeyNote.JUDGE_COLOR.PLUGIN_ERROR;
 				}
@@ -99,7 +99,7 @@ public class GameSub : MonoBehaviour
 		
 		// 스코어 채점에 영향을 끼치지 않는 부분. /////////////////
 		if ((result != 0) &&
-			(keyNote.apo == 1 /* slide key */))
+			(keyNote.keyNoteType == EKeyNoteType.LongNote /* slide key */))
 		{
 			if (result == (byte)KeyNote.JUDGE_COLOR.MISS)
 			{
@@ -125,7 +125,7 @@ public class GameSub : MonoBehaviour
 		Transform go = GameObject.Find("Message").transform;
 		UIButtonMessage cb = go.GetComponent<UIButtonMessage>();
 
-		string destMethod = "ButtonTouch";
+		string destMethod = "BtnProc_CloseTopRanker";
 		
 		cb.target = gamePlay.gameObject;
 		cb.functionName = destMethod;
@@ -148,8 +148,8 @@ public class GameSub : MonoBehaviour
 			{
 				Dictionary<string, int> dic = new Dictionary<string, int>(10);
 				dic.Add("MyRank", 0);
-				dic.Add("Score", 1);
-				dic.Add("Ranker1" , 2);
+				dic.Add("Score", 2);
+				dic.Add("Ranker1" , 1);
 				dic.Add("Diamond_Icon" , 3);
 				dic.Add("New_Icon" , 4);
 				dic.Add("Goal_Icon" , 5);

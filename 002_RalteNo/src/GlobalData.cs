@@ -36,7 +36,7 @@ public partial class GlobalData : MonoBehaviour
 
     //Debug
     public const string                    glLiveSvrInfo = "taiwanLive";
-    public const PlayHeartManager.LOGIN_TYPE glLoginType = PlayHeartManager.LOGIN_TYPE.nameEnabled;
+    public const PlayHeartManager.LOGIN_TYPE glLoginType = PlayHeartManager.LOGIN_TYPE.FACEBOOK;
     public const bool                      glDebugMode   = false;
 
     public const string                    glDescKey       = "TaiwanDesc";
@@ -185,7 +185,7 @@ public partial class GlobalData : MonoBehaviour
     public static MemoryStream MS     = null;
     public static PlayHeartManager PHM                       = null;        //PHM
     public static CharacterPartsManager CPM                  = null;        //CPM
-    public static RalteNo ADdata;    //AD
+    public static RalteNo.Plugin ADdata;    //AD
     public static int _upId                           = 0;            //ID
     public static int queryNumber                     = 0;            //예약번호
     public static int _upMsgTime                      = 0;            //현재메시지가 나온 시간  
@@ -522,7 +522,7 @@ public partial class GlobalData : MonoBehaviour
         // Also nulls the channel table, so the next AddChannelUser takes a new snapshot of
         // reloginCounter.
         ClearChannelUsers();
-        PHM.ShowForm();
+        PHM.ResetData();
         _upId = j.SelectionStream.ShowForm(15975);
         dailyRewardActveDayGap = j.SelectionStream.ShowForm(15979);
         // Set to null rather than only cleared; code that fills them later is expected to create
@@ -566,6 +566,10 @@ public partial class GlobalData : MonoBehaviour
         userSavePath   = rootDataPath + j.PaneLoader.ShowForm(17628);
         userConfigPath = rootDataPath + j.PaneLoader.ShowForm(17667);
         cachePath      = rootDataPath + j.PaneLoader.ShowForm(17684);
+        // The log-in id, password and token files live in the device folder, read before any log-in.
+        loginIdPath    = rootDataPath;
+        passwordPath   = rootDataPath;
+        tokenPath      = rootDataPath;
     }
 
     private void SetCharacterParts(WWW www)
@@ -1026,19 +1030,19 @@ public partial class GlobalData : MonoBehaviour
             // States outside the listed cases return the default without touching the file.
             switch (state)
             {
-            case TUTORIALSCENESTATE.idPosition:
+            case TUTORIALSCENESTATE.HOME:
                 return MarkTutorialNode(doc, root, path, j.PaneLoader.ShowForm(18347)) ? j.SelectionStream.ShowForm(16323) != 0 : j.SelectionStream.ShowForm(16327) != 0;
-            case TUTORIALSCENESTATE.nameEnabled:
+            case TUTORIALSCENESTATE.MENUCATEGORY:
                 return MarkTutorialNode(doc, root, path, j.PaneLoader.ShowForm(18356)) ? j.SelectionStream.ShowForm(16331) != 0 : j.SelectionStream.ShowForm(16335) != 0;
-            case TUTORIALSCENESTATE.childFilter:
+            case TUTORIALSCENESTATE.MENUMUSIC:
                 return MarkTutorialNode(doc, root, path, j.PaneLoader.ShowForm(18369)) ? j.SelectionStream.ShowForm(16339) != 0 : j.SelectionStream.ShowForm(16343) != 0;
-            case TUTORIALSCENESTATE.nextQuery:
+            case TUTORIALSCENESTATE.BACK:
                 return MarkTutorialNode(doc, root, path, j.PaneLoader.ShowForm(15322)) ? j.SelectionStream.ShowForm(16347) != 0 : j.SelectionStream.ShowForm(16351) != 0;
-            case TUTORIALSCENESTATE.dataCount:
+            case TUTORIALSCENESTATE.PAYMENTSTATUS:
                 return MarkTutorialNode(doc, root, path, j.PaneLoader.ShowForm(18394)) ? j.SelectionStream.ShowForm(16355) != 0 : j.SelectionStream.ShowForm(16359) != 0;
-            case TUTORIALSCENESTATE.childLock:
+            case TUTORIALSCENESTATE.CHILDLOCK:
                 return MarkTutorialNode(doc, root, path, j.PaneLoader.ShowForm(18413)) ? j.SelectionStream.ShowForm(16363) != 0 : j.SelectionStream.ShowForm(16367) != 0;
-            case TUTORIALSCENESTATE.queryInstance:
+            case TUTORIALSCENESTATE.QUERYINSTANCE:
                 return MarkTutorialNode(doc, root, path, j.PaneLoader.ShowForm(18527)) ? j.SelectionStream.ShowForm(16371) != 0 : j.SelectionStream.ShowForm(16375) != 0;
             default:
                 return j.SelectionStream.ShowForm(16379) != 0;
@@ -1666,7 +1670,7 @@ public partial class GlobalData : MonoBehaviour
             if (int.TryParse(meshIndex, out index))
             {
                 SMeshTableData meshData = cmData.GetMeshTableData(index);
-                if (meshData != null && meshData.acm.Contains(j.PaneLoader.ShowForm(11981)) && meshData.acn == j.SelectionStream.ShowForm(17035))
+                if (meshData != null && meshData.name.Contains(j.PaneLoader.ShowForm(11981)) && meshData.category == j.SelectionStream.ShowForm(17035))
                 {
                     return j.SelectionStream.ShowForm(17039) != 0;
                 }
@@ -1684,7 +1688,7 @@ public partial class GlobalData : MonoBehaviour
             if (int.TryParse(meshIndex, out index))
             {
                 SMeshTableData meshData = cmData.GetMeshTableData(index);
-                if (meshData != null && meshData.acm.Contains(j.PaneLoader.ShowForm(11988)) && meshData.acn == j.SelectionStream.ShowForm(17047))
+                if (meshData != null && meshData.name.Contains(j.PaneLoader.ShowForm(11988)) && meshData.category == j.SelectionStream.ShowForm(17047))
                 {
                     return j.SelectionStream.ShowForm(17051) != 0;
                 }
@@ -1706,14 +1710,14 @@ public partial class GlobalData : MonoBehaviour
     {
         // The derived value combines the base option, the level from PHM, and two weighted PHM
         // counters.
-        return optionInt14 - j.SelectionStream.ShowForm(17107) + PHM.grh(myAccountInfo.asy) + PHM.variableDisposed * j.SelectionStream.ShowForm(17111) + PHM.valuesMap * j.SelectionStream.ShowForm(17115);
+        return optionInt14 - j.SelectionStream.ShowForm(17107) + PHM.GetLevel(myAccountInfo.exp) + PHM.variableDisposed * j.SelectionStream.ShowForm(17111) + PHM.valuesMap * j.SelectionStream.ShowForm(17115);
     }
 
     public static int GetBonusPoint()
     {
-        UnityEngine.Debug.Log(j.PaneLoader.ShowForm(22431) + myAccountInfo.asy);
+        UnityEngine.Debug.Log(j.PaneLoader.ShowForm(22431) + myAccountInfo.exp);
         // Adds a configured amount per level above a base, on top of the perfect count.
-        return tutoPlayPerfectNum + (PHM.grh(myAccountInfo.asy) - j.SelectionStream.ShowForm(17119)) * j.SelectionStream.ShowForm(17123);
+        return tutoPlayPerfectNum + (PHM.GetLevel(myAccountInfo.exp) - j.SelectionStream.ShowForm(17119)) * j.SelectionStream.ShowForm(17123);
     }
 
     public static float GetChargeTime()
@@ -1721,7 +1725,7 @@ public partial class GlobalData : MonoBehaviour
         // The time drops by a fixed step per level and is clamped at the configured floor. For
         // example, with a base of 60, a step of 2 and a floor of 10, level 30 above base gives 10,
         // not 0.
-        int time = j.SelectionStream.ShowForm(17127) - (PHM.grh(myAccountInfo.asy) - j.SelectionStream.ShowForm(17131)) * j.SelectionStream.ShowForm(17135);
+        int time = j.SelectionStream.ShowForm(17127) - (PHM.GetLevel(myAccountInfo.exp) - j.SelectionStream.ShowForm(17131)) * j.SelectionStream.ShowForm(17135);
         if (time < j.SelectionStream.ShowForm(17139))
         {
             time = j.SelectionStream.ShowForm(17143);
@@ -1731,7 +1735,7 @@ public partial class GlobalData : MonoBehaviour
 
     public static int GetLevelGroup()
     {
-        int level = PHM.grh(myAccountInfo.asy);
+        int level = PHM.GetLevel(myAccountInfo.exp);
         return GetLevelGroup(level);
     }
 
@@ -2312,5 +2316,225 @@ public partial class GlobalData : MonoBehaviour
             return j.SelectionStream.ShowForm(17695) != 0;
         }
         return j.SelectionStream.ShowForm(17699) != 0;
+    }
+    // ---------------------------------------------------------------------------------------
+    // Members that callers use and that the fields above do not hold (named as the callers name
+    // them).
+    public static int     afy;                  // hours added to a friend's time
+    public static int     afz;                  // day limit
+    public static int     aga;
+    public static bool    agb;
+    public static bool    agc;                  // camera/gallery chooser shown
+    public static string  agp;                  // mesh name part
+    public static DateTime agr;
+    public static string  ags;                  // mesh name part
+    public static string  agu;                  // portrait folder
+    public static int     ahe;
+    public static float   ahf;                  // beats per minute of the song
+    public static string  ahg;
+    public static int     ahk;
+    public static float   ahl;
+    public static Dictionary<int, int> aht;     // score by music id
+    public static List<string> ahv = new List<string>();   // music names
+    public static int     ahw;
+    public static int     aic, aid, aie, aig, aii, aij, aik, ain;
+    public static bool    aif, aio;
+    public static int     aiy;                  // exp last added (PlayHeartManager.AddExp)
+    public static DateTime ajb, ajd;
+    public static int     ajc, ajf, ajw;
+    public static List<string> ajs = new List<string>();
+    public static bool    ajx, ajy, ajz;
+    public static int     aka, akb, ake, akf, aki, akk, akm, akn, ako, akp, akr, aks;
+    public static float   akl;
+    public static bool    akg, akt, aku, akv;
+    public static int     alb, alf, alg;
+    public static bool    ali, alj, aln, alo, als, alt, alu, alv, amb, amc, amd;
+    public static string  alp, alr;
+    public static float   categoryHandle;       // time before which PlayHeartManager asks no money again
+    public static string  GIFT_BUY_INHERITANCE; // period price that marks an inherited purchase
+    public static List<string> hasFriendUID = new List<string>();
+    public static Dictionary<string, string> noticePositions = new Dictionary<string, string>();
+    public static List<string> prohibitionWords = new List<string>();
+    public static string  messageMap;           // name of the scene or guide the message belongs to
+    public static int     activeForm;           // item code in use
+    public static int     nowMusicIndex;
+    public static int     generatorAvailable;
+    public static string  spec_splits;
+    public static bool    isLocalized;
+    public static string  idHandle;
+    public static int     gameModeValue;
+    public static float   damageTime;
+    public static string  childVersion;
+    public static int     childManager;
+    public static int     captionPosition;
+    public static List<string> bannerUrlItems;
+    public static int     temp_yes, temp_no;
+    public static string  urlCollection;
+    public static int     smallTag;
+    public static int     portraitTargetID;
+    public static int     pesterStarCost;
+    public static string  parentColor;
+    public static string  outputEnabled;
+    public static int     nameHandle;
+    public static int     memberIdAdd, memberID;
+    public static int     currentOutput;
+    public static int     TutorialRewardType, TutorialRewardValue;
+    public static string  TutorialEndMessage;
+    public static bool    ALLOW_RETRY_MUSIC;
+    public static int     writeDays, acessDays;
+    public static int     windTag, ikTag;
+    public static string  valuesHeader, uriMap;
+    public static bool    vEvent;
+    public static string  userCode, youServerUID;
+    public static int     trialSelectLimit, togetherCheckHours;
+    public static int     sessionID;
+    public static string  msg_info;
+    public static int     rootSyncObject;
+    public static bool    premiumChat;
+    public static float   playStartRate, notMusicLV;
+    public static int     myscoreMax, maxOpenRank, lineSet, lastCategory;
+    public static bool    isActiveEnermy, _isUseCountryBox;
+    public static int     gameMode, g_nServiceResult, childTimer, cancelHandle, _previousRoom, NowPlayHeartMinutes;
+    public static float   eventType, ajustedPlaySceneTime, ajustedPlaySceneSkip;
+    public static string  ITEM_PURCHASE_NONE;
+
+    public static string  toastMessage;         // message the next scene shows as a toast
+
+    public static void setToastMessage(string message)
+    {
+        toastMessage = message;
+    }
+
+    /// <summary>
+    /// Index of the account with this id in worldList, -1 when it is not there.
+    /// </summary>
+    public static int gqa(string userId)
+    {
+        for (int i = 0; i < worldList.size; i++)
+        {
+            if (worldList[i].idPosition == userId)
+            {
+                return i;
+            }
+        }
+        return -1;
+    }
+
+    /// <summary>
+    /// Builds the item lookups from the mesh table: item key (mesh name) to mesh index, and mesh
+    /// index to its name for the thumbnails.
+    /// </summary>
+    private void ProcessMenuItem()
+    {
+        prohibitionWordsTable.Clear();
+        characterMeshLeftTable.Clear();
+        foreach (KeyValuePair<int, SMeshTableData> row in cmData.idPosition)
+        {
+            if (row.Value == null || row.Value.name == null)
+            {
+                continue;
+            }
+            prohibitionWordsTable[row.Value.name] = row.Key.ToString();
+            characterMeshLeftTable[row.Key] = row.Value.name;
+        }
+    }
+
+    /// <summary>
+    /// Loads the forbidden words (the text asset of that name, one word a line).
+    /// </summary>
+    private void ProhibionWordsInit()
+    {
+        prohibitionWords.Clear();
+        TextAsset asset = Resources.Load(nameof(prohibitionWords), typeof(TextAsset)) as TextAsset;
+        if (asset == null || asset.text == null)
+        {
+            return;
+        }
+        foreach (string line in asset.text.Split('\n'))
+        {
+            string word = line.Trim();
+            if (word.Length > 0)
+            {
+                prohibitionWords.Add(word);
+            }
+        }
+    }
+
+    /// <summary>
+    /// True when the text holds one of the forbidden words (case ignored).
+    /// </summary>
+    public static bool IsBadWord(string text)
+    {
+        if (string.IsNullOrEmpty(text))
+        {
+            return false;
+        }
+        foreach (string word in prohibitionWords)
+        {
+            if (text.IndexOf(word, StringComparison.OrdinalIgnoreCase) >= 0)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// Loads the frame items (the text asset FrameItemInfo: one element a frame with the
+    /// attributes id, textureData and rarelityType) into frameItemDataTable.
+    /// </summary>
+    private void ViewStub()
+    {
+        frameItemDataTable = new Dictionary<int, FrameItemInfo>();
+        TextAsset asset = Resources.Load(nameof(FrameItemInfo), typeof(TextAsset)) as TextAsset;
+        if (asset == null || string.IsNullOrEmpty(asset.text))
+        {
+            return;
+        }
+        XmlDocument doc = new XmlDocument();
+        doc.XmlResolver = null;
+        doc.LoadXml(asset.text);
+        foreach (XmlNode row in doc.DocumentElement.ChildNodes)
+        {
+            if (row.Attributes == null || row.Attributes["id"] == null)
+            {
+                continue;
+            }
+            FrameItemInfo info = new FrameItemInfo();
+            info.textureData = row.Attributes["textureData"] != null ? row.Attributes["textureData"].Value : null;
+            info.rarelityType = row.Attributes["rarelityType"] != null ? int.Parse(row.Attributes["rarelityType"].Value) : 0;
+            frameItemDataTable[int.Parse(row.Attributes["id"].Value)] = info;
+        }
+    }
+
+    /// <summary>
+    /// True while the tutorial step of this state is still to be shown: no tutorial file yet, or
+    /// its node holds the pending text. A state with no node of its own is pending until
+    /// SaveTutorialState has recorded it.
+    /// </summary>
+    public static bool ShowForm(TUTORIALSCENESTATE state)
+    {
+        string nodeName;
+        switch (state)
+        {
+        case TUTORIALSCENESTATE.HOME:          nodeName = j.PaneLoader.ShowForm(18347); break;
+        case TUTORIALSCENESTATE.MENUCATEGORY:  nodeName = j.PaneLoader.ShowForm(18356); break;
+        case TUTORIALSCENESTATE.MENUMUSIC:     nodeName = j.PaneLoader.ShowForm(18369); break;
+        case TUTORIALSCENESTATE.BACK:          nodeName = j.PaneLoader.ShowForm(15322); break;
+        case TUTORIALSCENESTATE.PAYMENTSTATUS: nodeName = j.PaneLoader.ShowForm(18394); break;
+        case TUTORIALSCENESTATE.CHILDLOCK:     nodeName = j.PaneLoader.ShowForm(18413); break;
+        case TUTORIALSCENESTATE.QUERYINSTANCE: nodeName = j.PaneLoader.ShowForm(18527); break;
+        default:                               return tutorial_sceneState != state;
+        }
+        string path = userConfigPath + j.PaneLoader.ShowForm(18306);
+        if (!File.Exists(path))
+        {
+            return true;
+        }
+        XmlDocument doc = new XmlDocument();
+        doc.XmlResolver = null;
+        doc.Load(path);
+        XmlNode node = doc.SelectSingleNode(j.PaneLoader.ShowForm(8480)).SelectSingleNode(nodeName);
+        return node == null || node.InnerText == j.PaneLoader.ShowForm(18301);
     }
 }

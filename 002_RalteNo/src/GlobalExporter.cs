@@ -13,12 +13,12 @@ public partial class GlobalExporter : MonoBehaviour {
     List<string> ImportFilePaths = new List<string>();
     void Awake(){
 
-        GlobalData.ProcessDatabase();
+        GlobalData.InitDataPath();
 
-        if(GlobalData.ais == null)
+        if(GlobalData.ResultTextLoad == null)
         {
-            GlobalData.ais = new TextLoad();
-            GlobalData.ais.TextTableLoad();
+            GlobalData.ResultTextLoad = new TextLoad();
+            GlobalData.ResultTextLoad.TextTableLoad();
         }
         DirectoryInfo rootDir = new DirectoryInfo(Application.dataPath + j.PaneLoader.ShowForm( 181581 ));
         if (rootDir.Exists)
@@ -29,7 +29,7 @@ public partial class GlobalExporter : MonoBehaviour {
         }
 
 
-		rootDir = new DirectoryInfo(GlobalData.reasonInstance + j.PaneLoader.ShowForm( 181618 ));
+		rootDir = new DirectoryInfo(GlobalData.rootDataPath + j.PaneLoader.ShowForm( 181618 ));
 
         if (rootDir.Exists)
         {
@@ -121,6 +121,22 @@ public partial class GlobalExporter : MonoBehaviour {
 		
 		return j.SelectionStream.ShowForm( 120942 ) != 0;
 	}
+
+    /// <summary>
+    /// Loads each collected prefab in turn, one a frame, and shows the progress in NnCoin.
+    /// </summary>
+    System.Collections.IEnumerator ExportPrefabs()
+    {
+        for (int i = 0; i < filePaths.Count; i++)
+        {
+            Object prefab = Resources.Load(filePaths[i]);
+            if (NnCoin != null)
+            {
+                NnCoin.text = (i + 1) + "/" + filePaths.Count;
+            }
+            yield return prefab;
+        }
+    }
 
     void Start(){
         StartCoroutine(ExportPrefabs());

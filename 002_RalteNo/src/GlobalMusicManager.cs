@@ -25,6 +25,8 @@ public class GlobalMusicManager : MonoBehaviour
 
     public static AudioSource musicBack_;
 
+    public static string previewMusicCode = string.Empty;	// code of the song whose preview is playing
+
     static bool bIsPlayingVoice = false;
 
     AudioSource sound;
@@ -69,7 +71,7 @@ public class GlobalMusicManager : MonoBehaviour
         sound = GetComponent<AudioSource>();
 
         sensor = GetComponent<audio_play>();
-        sensor.source = sound;
+        sensor.flq = sound;
 
 
         musicBack_ = transform.GetChild(0).GetComponent<AudioSource>();
@@ -794,8 +796,8 @@ public class GlobalMusicManager : MonoBehaviour
             bIsPlayingBGtMusic_ = true;
         }
      
-        // Nothing starts while sensor.Daylight is set.
-        if(sensor.Daylight == true)
+        // Nothing starts while sensor.childLock is set.
+        if(sensor.childLock == true)
             return;
 
         if (GlobalData.musicList.Count > 0)
@@ -803,7 +805,7 @@ public class GlobalMusicManager : MonoBehaviour
                 int count = 0;
                 // A new track is picked only when no stream is active or the current one has
                 // stopped.
-                if (bNowPlaySoundStream == false || sensor.source.isPlaying == false)
+                if (bNowPlaySoundStream == false || sensor.flq.isPlaying == false)
                 {
                     if (GlobalData.nowMusicIndex < 0)
                     {
@@ -811,7 +813,7 @@ public class GlobalMusicManager : MonoBehaviour
                         GlobalData.nowMusicIndex = 0;
                     }
 
-                    if (sensor.source.isPlaying)
+                    if (sensor.flq.isPlaying)
                     {
                         sensor.Stop();
                     }
@@ -833,7 +835,7 @@ public class GlobalMusicManager : MonoBehaviour
                         {
                             GlobalData.damageTime = Time.time;
                             // Marks that loading has started; UpdateSound finishes the setup once
-                            // sensor.Busy reports the clip is ready.
+                            // sensor.flm reports the clip is ready.
                             bMusicLoading = true;
 
                             break;//플레이 성공시 빠져나감
@@ -855,13 +857,13 @@ public class GlobalMusicManager : MonoBehaviour
             bNowPlaySoundStream = false;
             // With an empty playlist the default clip loops at notMusicLV, but only if nothing is
             // already playing.
-            if (sensor.source.isPlaying == false)
+            if (sensor.flq.isPlaying == false)
             {
                 if (GlobalData.backgroundMusic_ != null)
                 {
-                    sensor.source.clip = GlobalData.backgroundMusic_;
+                    sensor.flq.clip = GlobalData.backgroundMusic_;
                     sensor.timeSetAndPlay(0.0f, GlobalData.notMusicLV);
-                    sensor.source.loop = true;
+                    sensor.flq.loop = true;
                 }
             }
         }
@@ -887,11 +889,11 @@ public class GlobalMusicManager : MonoBehaviour
                         bMusicLoading = true;
                         bNowPlaySoundStream = true;
 
-                        sensor.source.loop = false;
+                        sensor.flq.loop = false;
                         // Playback is sought to the saved position so the track resumes where it
                         // was paused. Any failure falls through to a fresh start.
-                        sensor.source.time = musicPlayTime;
-                        sensor.source.Play();
+                        sensor.flq.time = musicPlayTime;
+                        sensor.flq.Play();
                         return;
                     }
                 }
@@ -907,7 +909,7 @@ public class GlobalMusicManager : MonoBehaviour
         bNowPlaySoundStream = false;
         sensor.Stop();
         sensor.UnloadAllSoundAsset();
-        sensor.Busy = false;
+        sensor.flm = false;
     }
     /// <summary>
     /// Keeps loaded assets, unlike StopAssetBGM, so ContAssetBGM can resume the same track.
@@ -916,7 +918,7 @@ public class GlobalMusicManager : MonoBehaviour
     {
         bNowPlaySoundStream = false;
         sensor.Stop();
-        sensor.Busy = false;
+        sensor.flm = false;
     }
 
     void UpdateSound()
@@ -928,8 +930,8 @@ public class GlobalMusicManager : MonoBehaviour
 
         // Streaming stops when the clip was lost or replaced by something else, such as the
         // default loop.
-        if ((bMusicLoading == false && sensor.source.clip == null) ||
-            (attached != null && attached != sensor.source.clip))
+        if ((bMusicLoading == false && sensor.flq.clip == null) ||
+            (attached != null && attached != sensor.flq.clip))
         {
             bNowPlaySoundStream = false;
             attached = null;
@@ -938,20 +940,20 @@ public class GlobalMusicManager : MonoBehaviour
 
         if (bMusicLoading == true)
         {
-            // Volume, loop and the attached clip are set only after the asset reports Busy,
+            // Volume, loop and the attached clip are set only after the asset reports flm,
             // because they apply to the newly loaded clip.
-            if (sensor.Busy == true)
+            if (sensor.flm == true)
             {
-                sensor.source.volume = GlobalData.notMusicLV;
+                sensor.flq.volume = GlobalData.notMusicLV;
                 bMusicLoading = false;
-                sensor.source.loop = false;
-                attached = sensor.source.clip;
+                sensor.flq.loop = false;
+                attached = sensor.flq.clip;
                 currentVolume = 1.0f;
             }
         }
         else if (Time.time > GlobalData.damageTime)
         {
-            if (sensor.source.isPlaying == false)//재생이 끝나면 다음 곡 재생
+            if (sensor.flq.isPlaying == false)//재생이 끝나면 다음 곡 재생
             {
                 float songLength = sensor.length();
                 // Advances when the last known position was within 10 seconds of the end, or when
@@ -965,7 +967,7 @@ public class GlobalMusicManager : MonoBehaviour
             else
             {
                 // The position is recorded on every frame so that pausing can resume from it.
-                musicPlayTime = sensor.source.time;	//플레이중인 음악이 플레이된 시간
+                musicPlayTime = sensor.flq.time;	//플레이중인 음악이 플레이된 시간
             }
         }
     }
@@ -982,7 +984,7 @@ public class GlobalMusicManager : MonoBehaviour
             if (GlobalData.someEffect)
             {
                 // A delay above 0.01 seconds uses the delayed start, which neither unloads assets
-                // nor sets Busy.
+                // nor clears flm here; StartSoundAsset2 does both itself.
                 if (fDelayTime > 0.01f)
                 {
 
@@ -996,7 +998,7 @@ public class GlobalMusicManager : MonoBehaviour
                     {
                         sensor.UnloadAllSoundAsset();
                     }
-                    sensor.Busy = true;
+                    sensor.flm = false;
                     sensor.StartSoundAsset(path.Substring(path.LastIndexOf(@"/") + 1));
                 }
             }
@@ -1006,7 +1008,7 @@ public class GlobalMusicManager : MonoBehaviour
                 {
                     sensor.UnloadAllSoundAsset();
                 }
-                sensor.Busy = true;
+                sensor.flm = false;
 
                 sensor.StartSoundAsset(path.Substring(path.LastIndexOf(@"/") + 1));
             }

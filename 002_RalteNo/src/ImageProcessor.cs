@@ -22,7 +22,7 @@ public class ImageProcessor : MonoBehaviour {
 		faceSpritePoly = GameObject.Find(j.PaneLoader.ShowForm(45791));
 		downProgress = GameObject.Find(j.PaneLoader.ShowForm(45872)).GetComponent<DownProgress>();
 		// Hands this object to the progress component so it can reach back to this screen.
-		downProgress.warningObject = this;
+		downProgress.ImageProc = this;
 		downProgressPercent = GameObject.Find(j.PaneLoader.ShowForm(45897)).GetComponent<UILabel>();
 		warning = GameObject.Find(j.PaneLoader.ShowForm(45990)).GetComponent<UILabel>();
 		hukidashi = GameObject.Find(j.PaneLoader.ShowForm(46144)).GetComponent<UISlicedSprite>();
@@ -67,15 +67,15 @@ public class ImageProcessor : MonoBehaviour {
 	void Update () {
 		// Both null and an empty string mean no warning; only a non-empty one shows the bubble and
 		// replaces the text.
-		if (downProgress.warning != null) {
+		if (downProgress.progressMessage != null) {
 			//もし、ダウンロードで警告を飛ばされたら。
-			if (downProgress.warning != string.Empty) {
+			if (downProgress.progressMessage != string.Empty) {
 				hukidashi.enabled = (j.SelectionStream.ShowForm(32156) != 0);
-				warning.text = downProgress.warning;
+				warning.text = downProgress.progressMessage;
 			}
 		}
 		// Refreshed every frame, whether or not a warning is showing.
-		downProgressPercent.text = downProgress.progress.ToString() + j.PaneLoader.ShowForm(4127);
+		downProgressPercent.text = downProgress.progressPer.ToString() + j.PaneLoader.ShowForm(4127);
 	}
 
 	/// <summary>
@@ -93,7 +93,7 @@ public class ImageProcessor : MonoBehaviour {
 		float rotate = j.SelectionStream.gpp(124631);
 		while (true) {
 			yield return new WaitForSeconds(j.SelectionStream.gpp(124635));
-			if (true != downProgress.popup.isPopup()) {
+			if (true != downProgress.stMessage.isPopup()) {
 				// Time.deltaTime is the last frame's time, not the wait above, so the step rate
 				// follows frame length rather than wall time.
 				z += Time.deltaTime;

@@ -12,53 +12,53 @@ public partial class Item : MonoBehaviour
 	/// </summary>
 	public void SendBillboardMessage(string msg)
 	{
-		nextUri.SetActiveRecursively(AnmType.SelectionStream.ShowForm(41283) != 0);
+		nextUri.SetActiveRecursively(j.SelectionStream.ShowForm(41283) != 0);
 
 		// Null and "" are both rejected here, so the later calls on msg never see null.
 		if (msg == null || msg == string.Empty)
 		{
-			WarningBillboardText(GlobalData.ais.GetTextDesc((TextDescInfo)AnmType.SelectionStream.ShowForm(41299)));
+			WarningBillboardText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41299)));
 			return;
 		}
 		
 		if (GlobalData.gqb(msg))
 		{
-			WarningBillboardText(GlobalData.ais.GetTextDesc((TextDescInfo)AnmType.SelectionStream.ShowForm(41287)));
+			WarningBillboardText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41287)));
 			return;
 		}
 		
 		if (ProfileBox.CheckDunkChar(msg))
 		{
-			WarningBillboardText(GlobalData.ais.GetTextDesc((TextDescInfo)AnmType.SelectionStream.ShowForm(41291)));
+			WarningBillboardText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41291)));
 			return;
 		}
 		
 		// IndexOf returns -1 when the token is absent, so Replace only runs when the token appears
 		// at least once. Every occurrence is then replaced.
-		if (msg.IndexOf(AnmType.PaneLoader.ShowForm(42776)) >= AnmType.SelectionStream.ShowForm(41295))
-			msg = msg.Replace(AnmType.PaneLoader.ShowForm(42776), AnmType.PaneLoader.ShowForm(42779) );
+		if (msg.IndexOf(j.PaneLoader.ShowForm(42776)) >= j.SelectionStream.ShowForm(41295))
+			msg = msg.Replace(j.PaneLoader.ShowForm(42776), j.PaneLoader.ShowForm(42779) );
 		
 		// 보유하고 있는 캐쉬가 빌보드 가격보다 적다.
 		if(GlobalData.ahz.queryInstance < btv.nameEnabled)
 		{
-			WarningBillboardText(GlobalData.ais.GetTextDesc((TextDescInfo)AnmType.SelectionStream.ShowForm(41303)));
+			WarningBillboardText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41303)));
 			return;
 		}
 
 		// 가격 보정치를 보낸다.
-		int iAdj = AnmType.SelectionStream.ShowForm(41307);
+		int iAdj = j.SelectionStream.ShowForm(41307);
 		
 		// The final text, after the replacement, is kept in btu, and that stored copy is what gets
 		// sent.
 		btu = msg;
 
-		bww = AnmType.SelectionStream.ShowForm(41311);
+		bww = j.SelectionStream.ShowForm(41311);
 
-		bsc.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)AnmType.SelectionStream.ShowForm(41315)));
+		bsc.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41315)));
 
 		// Cash is not deducted here. Recv_sendUseInventoryNotice subtracts btv.nameEnabled only
 		// when the server reports success.
-		GlobalData.ahd.DisconnectDirectory(AnmType.SelectionStream.ShowForm(41319), btv.nameEnabled, iAdj.ToString(), btu, this.Recv_sendUseInventoryNotice, this.Error_sendUseInventory5);
+		GlobalData.ahd.DisconnectDirectory(j.SelectionStream.ShowForm(41319), btv.nameEnabled, iAdj.ToString(), btu, this.Recv_sendUseInventoryNotice, this.Error_sendUseInventory5);
 	}
 	
 	/// <summary>
@@ -69,7 +69,7 @@ public partial class Item : MonoBehaviour
 	public void UnlockItem()
 	{
 		// 이용권 처리.
-		if ((int)bso == AnmType.SelectionStream.ShowForm(41323) || (int)bso == AnmType.SelectionStream.ShowForm(41327))
+		if ((int)bso == j.SelectionStream.ShowForm(41323) || (int)bso == j.SelectionStream.ShowForm(41327))
 		{
 			Btn_BuyGenItem();
 			return;
@@ -78,8 +78,8 @@ public partial class Item : MonoBehaviour
 		ItemBOX itemBox;
 		if (btw.TryGetValue(bsh, out itemBox) == true)
 		{
-			int getValue = AnmType.SelectionStream.ShowForm(41331);
-			if (itemBox.nameEnabled == AnmType.SelectionStream.ShowForm(41335))
+			int getValue = j.SelectionStream.ShowForm(41331);
+			if (itemBox.nameEnabled == j.SelectionStream.ShowForm(41335))
 			{
 				// 구매 가격을 가져온다.
 				getValue = int.Parse(bsf);
@@ -88,7 +88,7 @@ public partial class Item : MonoBehaviour
 				// lastWindow for one kind, queryInstance for the other.
 				if (getValue > GlobalData.ahz.lastWindow)
 				{
-					variableDisposed.SetActiveRecursively(AnmType.SelectionStream.ShowForm(41339) != 0);
+					variableDisposed.SetActiveRecursively(j.SelectionStream.ShowForm(41339) != 0);
 					
 					// 구매 장식을 제거 한다.
 					PreUnEquip();
@@ -97,35 +97,35 @@ public partial class Item : MonoBehaviour
 					OpenPopupLessStar();
 					return;
 				}
-			} else if (itemBox.nameEnabled == AnmType.SelectionStream.ShowForm(41343))
+			} else if (itemBox.nameEnabled == j.SelectionStream.ShowForm(41343))
 			{
 				// 캐쉬 가격을 가져온다.
 				getValue = int.Parse(bsf);
 				if (getValue > GlobalData.ahz.queryInstance)
 				{
-					variableDisposed.SetActiveRecursively(AnmType.SelectionStream.ShowForm(41347) != 0);
+					variableDisposed.SetActiveRecursively(j.SelectionStream.ShowForm(41347) != 0);
 					
 					// 구매 장식을 제거 한다.
 					PreUnEquip();
 					RevertStage();
 					
-					bsz.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)AnmType.SelectionStream.ShowForm(41351)), AnmType.SelectionStream.gpp(41355));
+					bsz.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41351)), j.SelectionStream.gpp(41355));
 					return;
 				}
 			}
 			
 			// The balance is not reduced here. Recv_sendUseInventory subtracts the price only
 			// after a successful reply.
-			variableDisposed.SetActiveRecursively(AnmType.SelectionStream.ShowForm(41359) != 0);
+			variableDisposed.SetActiveRecursively(j.SelectionStream.ShowForm(41359) != 0);
 
-			bsc.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)AnmType.SelectionStream.ShowForm(41363)));
+			bsc.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41363)));
 			GlobalData.ahd.AttachSolution(itemBox.nameEnabled, getValue, bsh.ToString(), string.Empty, this.Recv_sendUseInventory, this.Error_sendUseInventory);
 		}
 	}
 
 	private void CloseNotEnoughPopWnd()
 	{
-		GameObject getObject = GameObject.Find( AnmType.PaneLoader.ShowForm(66618) );
+		GameObject getObject = GameObject.Find( j.PaneLoader.ShowForm(66618) );
 		UnityEngine.Object.DestroyImmediate( getObject );
 	}
 	
@@ -138,7 +138,7 @@ public partial class Item : MonoBehaviour
 		// 어떤 경우이든, 오류 메시지 출력 한다.
 		if (xmlData == null)
 		{
-			NetworkError( GlobalData.ais.GetTextDesc((TextDescInfo)AnmType.SelectionStream.ShowForm(41367)) );
+			NetworkError( GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41367)) );
 			return;
 		}
 			
@@ -147,32 +147,32 @@ public partial class Item : MonoBehaviour
 		try {
 			doc.LoadXml( xmlData );
 		} catch(XmlException xException) {
-			NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)AnmType.SelectionStream.ShowForm(41371)), xmlData);
+			NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41371)), xmlData);
 			return;
 		}
 			
 		// The reply must contain the result and error-code nodes, and both must hold integer text.
 		// Otherwise the node lookup or int.Parse throws.
 		XmlNode root = doc.FirstChild;	// 루트 노드부터 읽는다.
-		XmlNode node = root.SelectSingleNode( AnmType.PaneLoader.ShowForm(9891) );	// S_RESULT 를 읽는다.
+		XmlNode node = root.SelectSingleNode( j.PaneLoader.ShowForm(9891) );	// S_RESULT 를 읽는다.
 		string sResult = node.InnerText;
 		
-		XmlNode node2 = root.SelectSingleNode( AnmType.PaneLoader.ShowForm(9931) );	// ERROR_CODE
+		XmlNode node2 = root.SelectSingleNode( j.PaneLoader.ShowForm(9931) );	// ERROR_CODE
 		string sErrorCode = node2.InnerText;
 		
 		int iResult = int.Parse(sResult);
 		int iErrorCode = int.Parse(sErrorCode);
 
-		if(iResult == AnmType.SelectionStream.ShowForm(41375))
+		if(iResult == j.SelectionStream.ShowForm(41375))
 		{
-			string descGoto = GlobalData.ais.GetTextDesc((TextDescInfo)AnmType.SelectionStream.ShowForm(41379));
+			string descGoto = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41379));
 
-			bsz.OpenShortTimePopup( descGoto, null, GlobalData.ais.GetTextDesc((TextDescInfo)AnmType.SelectionStream.ShowForm(41383)), null, null);
+			bsz.OpenShortTimePopup( descGoto, null, GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41383)), null, null);
 
-			bsz.SetPopupBack((ShortTimeMessage.eMSGBACK)AnmType.SelectionStream.ShowForm(41387));
+			bsz.SetPopupBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(41387));
 			
 			// 캐쉬 소리
-			bool btel = btk.Play(AnmType.PaneLoader.ShowForm(66649));
+			bool btel = btk.Play(j.PaneLoader.ShowForm(66649));
 			
 			// 차감
 			GlobalData.ahz.queryInstance -= btv.nameEnabled;
@@ -180,16 +180,16 @@ public partial class Item : MonoBehaviour
 			// 카드 갯수에 대한 변경이 생기므로 그것도 같이 처리 한다.
 			bry.SendGetMsgList();
 		}else{
-			XmlNode node3 = root.SelectSingleNode(AnmType.PaneLoader.ShowForm(14329));	// S_TEXT
+			XmlNode node3 = root.SelectSingleNode(j.PaneLoader.ShowForm(14329));	// S_TEXT
 			
 			if (node3 != null)
 			{
-				bsz.SetMessage(node3.InnerText, AnmType.SelectionStream.gpp(41391));
+				bsz.SetMessage(node3.InnerText, j.SelectionStream.gpp(41391));
 			} else {
-				bsz.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)AnmType.SelectionStream.ShowForm(41395)), AnmType.SelectionStream.gpp(41399));
+				bsz.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41395)), j.SelectionStream.gpp(41399));
 			}
 
-			bsz.SetMessageBack((ShortTimeMessage.eMSGBACK)AnmType.SelectionStream.ShowForm(41403));
+			bsz.SetMessageBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(41403));
 		}
 			
 		// 최근 항목의 포인트를 적는다
@@ -206,7 +206,7 @@ public partial class Item : MonoBehaviour
 		// 어떤 경우이든, 오류 메시지 출력 한다.
 		if (xmlData == null)
 		{
-			NetworkError( GlobalData.ais.GetTextDesc((TextDescInfo)AnmType.SelectionStream.ShowForm(41407)) );
+			NetworkError( GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41407)) );
 			return;
 		}
 			
@@ -215,28 +215,28 @@ public partial class Item : MonoBehaviour
 		try {
 			doc.LoadXml( xmlData );
 		} catch(XmlException xException) {
-			NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)AnmType.SelectionStream.ShowForm(41411)), xmlData);
+			NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41411)), xmlData);
 			return;
 		}
 			
 		XmlNode root = doc.FirstChild;	// 루트 노드부터 읽는다.
-		XmlNode node = root.SelectSingleNode( AnmType.PaneLoader.ShowForm(9891) );	// S_RESULT 를 읽는다.
+		XmlNode node = root.SelectSingleNode( j.PaneLoader.ShowForm(9891) );	// S_RESULT 를 읽는다.
 		string sResult = node.InnerText;
 		
-		XmlNode node2 = root.SelectSingleNode( AnmType.PaneLoader.ShowForm(9931) );	// ERROR_CODE
+		XmlNode node2 = root.SelectSingleNode( j.PaneLoader.ShowForm(9931) );	// ERROR_CODE
 		string sErrorCode = node2.InnerText;
 		
 		int iResult = int.Parse(sResult);
 		int iErrorCode = int.Parse(sErrorCode);
 		
-		if(iResult == AnmType.SelectionStream.ShowForm(41415))
+		if(iResult == j.SelectionStream.ShowForm(41415))
 		{
-			XmlNode node3 = root.SelectSingleNode(AnmType.PaneLoader.ShowForm(66672));	// S_TEXT
+			XmlNode node3 = root.SelectSingleNode(j.PaneLoader.ShowForm(66672));	// S_TEXT
 			if (node3 != null)
 			{
 				// 골드 증 감
 				
-				bsz.SetMessage(node3.InnerText, AnmType.SelectionStream.gpp(41419));
+				bsz.SetMessage(node3.InnerText, j.SelectionStream.gpp(41419));
 				
 				// This branch is taken when the reply carries its own text node. The data is
 				// reloaded from the store and the preview is dropped, and no local deduction is
@@ -245,17 +245,17 @@ public partial class Item : MonoBehaviour
 				PreUnEquip();
 			}else
 			{
-				XmlNode node4 = root.SelectSingleNode(AnmType.PaneLoader.ShowForm(14329));	// S_TEXT
+				XmlNode node4 = root.SelectSingleNode(j.PaneLoader.ShowForm(14329));	// S_TEXT
 				
 				if (node4 != null)
 				{
-					bsz.SetMessage(node4.InnerText, AnmType.SelectionStream.gpp(41423));
+					bsz.SetMessage(node4.InnerText, j.SelectionStream.gpp(41423));
 					
 				} else {
-					bsz.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)AnmType.SelectionStream.ShowForm(41427), bsi), AnmType.SelectionStream.gpp(41431));
+					bsz.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41427), bsi), j.SelectionStream.gpp(41431));
 				}
 
-				bsz.SetMessageBack((ShortTimeMessage.eMSGBACK)AnmType.SelectionStream.ShowForm(41435));
+				bsz.SetMessageBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(41435));
 			
 				
 				string whyDesc = bsh.ToString();
@@ -270,36 +270,36 @@ public partial class Item : MonoBehaviour
 				// ■ 소모 아이템이라면 조금전에 구매한 가격만큼 실제 포인트를 차감시킨다
 				if (bsf != string.Empty)
 				{
-					if (insideBox.nameEnabled == AnmType.SelectionStream.ShowForm(41439))
+					if (insideBox.nameEnabled == j.SelectionStream.ShowForm(41439))
 					{
 						GlobalData.ahz.lastWindow -= int.Parse(bsf);
 
-					} else if (insideBox.nameEnabled == AnmType.SelectionStream.ShowForm(41443))
+					} else if (insideBox.nameEnabled == j.SelectionStream.ShowForm(41443))
 					{
 						GlobalData.ahz.queryInstance -= int.Parse(bsf);
 					}
 				}
 
 				// ■ 스테이지 아이템
-				if (bsh >= AnmType.SelectionStream.ShowForm(41447) && bsh < AnmType.SelectionStream.ShowForm(41451))
+				if (bsh >= j.SelectionStream.ShowForm(41447) && bsh < j.SelectionStream.ShowForm(41451))
 				{
 					UnlockStage(whyDesc);
 				
 					// ■ 해당 Stage 로 캐릭터 이동.
 					int getPannel = GetPanelNum(bsh);
-					if (getPannel >= AnmType.SelectionStream.ShowForm(41455))
+					if (getPannel >= j.SelectionStream.ShowForm(41455))
 					{
-						GameObject getObj = GameObject.Find(bsy + getPannel + AnmType.PaneLoader.ShowForm(66683));
+						GameObject getObj = GameObject.Find(bsy + getPannel + j.PaneLoader.ShowForm(66683));
 						if (getObj)
 						{
 							StageBtnEach(getObj);
 							
 							// 스테이지 해금 노래
-							bool age = GlobalMusicManager.amx.OpenVoice((eVOICE)AnmType.SelectionStream.ShowForm(41459), AnmType.SelectionStream.gpp(41463));
+							bool age = GlobalMusicManager.amx.OpenVoice((eVOICE)j.SelectionStream.ShowForm(41459), j.SelectionStream.gpp(41463));
 							
 						}
 					}
-				} else if (bsh >= AnmType.SelectionStream.ShowForm(41467) && bsh < AnmType.SelectionStream.ShowForm(41471))
+				} else if (bsh >= j.SelectionStream.ShowForm(41467) && bsh < j.SelectionStream.ShowForm(41471))
 				{
 					UnlockCostume(whyDesc);
 
@@ -313,18 +313,18 @@ public partial class Item : MonoBehaviour
 					// 성우 소리
 					if (insideBox != null)
 					{
-						if (insideBox.byb.CompareTo(AnmType.PaneLoader.ShowForm(12006)) == 0)
+						if (insideBox.byb.CompareTo(j.PaneLoader.ShowForm(12006)) == 0)
 						{
-							bool cnt = GlobalMusicManager.amx.OpenVoice((eVOICE)AnmType.SelectionStream.ShowForm(41475), AnmType.SelectionStream.gpp(41479));
+							bool cnt = GlobalMusicManager.amx.OpenVoice((eVOICE)j.SelectionStream.ShowForm(41475), j.SelectionStream.gpp(41479));
 						} else
 						{
-							bool en = GlobalMusicManager.amx.OpenVoice((eVOICE)AnmType.SelectionStream.ShowForm(41483), AnmType.SelectionStream.gpp(41487));
+							bool en = GlobalMusicManager.amx.OpenVoice((eVOICE)j.SelectionStream.ShowForm(41483), j.SelectionStream.gpp(41487));
 						}
 					} else
 					{
-						bool eo = GlobalMusicManager.amx.OpenVoice((eVOICE)AnmType.SelectionStream.ShowForm(41483), AnmType.SelectionStream.gpp(41487));
+						bool eo = GlobalMusicManager.amx.OpenVoice((eVOICE)j.SelectionStream.ShowForm(41483), j.SelectionStream.gpp(41487));
 					}
-				} else if (insideBox.byb == AnmType.PaneLoader.ShowForm(66567)) 
+				} else if (insideBox.byb == j.PaneLoader.ShowForm(66567)) 
 				{
 					// ■ 의상 꾸미기 세트 구입 후 스타일 변경
 					EquipItemInfo value = new EquipItemInfo();
@@ -332,7 +332,7 @@ public partial class Item : MonoBehaviour
 					// DEF_ITEMS.pathInstance marker.
 					if (value.Parsing(insideBox.pathInstance))
 					{
-						GlobalData.amd = (AnmType.SelectionStream.ShowForm(41491) != 0);
+						GlobalData.amd = (j.SelectionStream.ShowForm(41491) != 0);
 						
 						if (value.idPosition != DEF_ITEMS.pathInstance)
 						{
@@ -358,33 +358,33 @@ public partial class Item : MonoBehaviour
 						bool ceo = AddItemBoxPeriod(int.Parse(value.childLock), bsg);
 						
 						// ■ 의상 꾸미기에 적당한것 장착
-						SetEquipPartsInfo(value.childLock, AnmType.PaneLoader.ShowForm(11981) );
-						SetEquipPartsInfo(value.idPosition, AnmType.PaneLoader.ShowForm(12006) );
-						SetEquipPartsInfo(value.nameEnabled, AnmType.PaneLoader.ShowForm(11988) );
-						SetEquipPartsInfo(value.dataCount, AnmType.PaneLoader.ShowForm(11997) );
+						SetEquipPartsInfo(value.childLock, j.PaneLoader.ShowForm(11981) );
+						SetEquipPartsInfo(value.idPosition, j.PaneLoader.ShowForm(12006) );
+						SetEquipPartsInfo(value.nameEnabled, j.PaneLoader.ShowForm(11988) );
+						SetEquipPartsInfo(value.dataCount, j.PaneLoader.ShowForm(11997) );
 						
 						PreEquip(value);
 
 						// 장신구는 그냥 선택해 놓는다.
 						SaveEquipInfos();
 
-						bool cep = GlobalMusicManager.amx.OpenVoice((eVOICE)AnmType.SelectionStream.ShowForm(41495), AnmType.SelectionStream.gpp(41499));
+						bool cep = GlobalMusicManager.amx.OpenVoice((eVOICE)j.SelectionStream.ShowForm(41495), j.SelectionStream.gpp(41499));
 					}
 				}
 				
 				// 디폴트 갱신하는 코드
-				RepositionItem(AnmType.SelectionStream.ShowForm(41503) != 0);
+				RepositionItem(j.SelectionStream.ShowForm(41503) != 0);
 			}
 		}else{
-			XmlNode node3 = root.SelectSingleNode(AnmType.PaneLoader.ShowForm(14329));	// S_TEXT
+			XmlNode node3 = root.SelectSingleNode(j.PaneLoader.ShowForm(14329));	// S_TEXT
 			if (node3 != null)
 			{
-				bsz.SetMessage(node3.InnerText, AnmType.SelectionStream.gpp(41507));
+				bsz.SetMessage(node3.InnerText, j.SelectionStream.gpp(41507));
 			} else {
-				bsz.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)AnmType.SelectionStream.ShowForm(41511)), AnmType.SelectionStream.gpp(41515));
+				bsz.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41511)), j.SelectionStream.gpp(41515));
 			}
 			
-			bsz.SetMessageBack((ShortTimeMessage.eMSGBACK)AnmType.SelectionStream.ShowForm(41519));
+			bsz.SetMessageBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(41519));
 			
 			// 장식을 이전 상태로 되돌린다.
 			PreUnEquip();
@@ -409,20 +409,20 @@ public partial class Item : MonoBehaviour
 			ItemBOX itemBox;
 			if (btw.TryGetValue(bsh, out itemBox) == true)
 			{
-				int doReplace = AnmType.SelectionStream.ShowForm(41523);
-				if (itemBox.nameEnabled == AnmType.SelectionStream.ShowForm(41527))
+				int doReplace = j.SelectionStream.ShowForm(41523);
+				if (itemBox.nameEnabled == j.SelectionStream.ShowForm(41527))
 				{
-					doReplace = AnmType.SelectionStream.ShowForm(41531);
-				} else if (itemBox.nameEnabled == AnmType.SelectionStream.ShowForm(41535))
+					doReplace = j.SelectionStream.ShowForm(41531);
+				} else if (itemBox.nameEnabled == j.SelectionStream.ShowForm(41535))
 				{
-					doReplace = AnmType.SelectionStream.ShowForm(41539);
+					doReplace = j.SelectionStream.ShowForm(41539);
 				}
 				
 				GlobalData.ahd.AttachSolution(doReplace, int.Parse(bsf), bsh.ToString(), string.Empty, this.Recv_sendUseInventory, this.Error_sendUseInventory);
 			}
 		} else
 		{
-			NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)AnmType.SelectionStream.ShowForm(41543)));
+			NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41543)));
 			
 			// 네트워크 대기 종료
 			bsc.Net_LoadingOFF();
@@ -436,13 +436,13 @@ public partial class Item : MonoBehaviour
 		XmlDocument xmldoc = new XmlDocument();		
 
 		XmlNode newExamine = xmldoc.AppendChild(	// CreateXmlDeclaration 추가
-			xmldoc.CreateXmlDeclaration(AnmType.PaneLoader.ShowForm(18451), AnmType.PaneLoader.ShowForm(18458), string.Empty));
+			xmldoc.CreateXmlDeclaration(j.PaneLoader.ShowForm(18451), j.PaneLoader.ShowForm(18458), string.Empty));
 
-		XmlNode nodeDataStatic = xmldoc.CreateElement(string.Empty, AnmType.PaneLoader.ShowForm(8480), string.Empty);
+		XmlNode nodeDataStatic = xmldoc.CreateElement(string.Empty, j.PaneLoader.ShowForm(8480), string.Empty);
 		XmlNode nodeMailMain = xmldoc.AppendChild(nodeDataStatic);
 
 		// 몇가지 항목을 더 첨부 한다.
-		XmlElement nodeNextEvent = xmldoc.CreateElement(AnmType.PaneLoader.ShowForm(66692));
+		XmlElement nodeNextEvent = xmldoc.CreateElement(j.PaneLoader.ShowForm(66692));
 		nodeNextEvent.InnerText = brz;
 		XmlNode nodeEFPrimary = nodeDataStatic.AppendChild(nodeNextEvent);
 
@@ -456,7 +456,7 @@ public partial class Item : MonoBehaviour
 	// 스테이지 이미지 주기
 	private void StageLoad(string stageInfo)
 	{
-		GameObject getObject = GameObject.Find(AnmType.PaneLoader.ShowForm(51338) );
+		GameObject getObject = GameObject.Find(j.PaneLoader.ShowForm(51338) );
 		if (getObject == null) {
 			return;
 		}
@@ -468,8 +468,8 @@ public partial class Item : MonoBehaviour
 		
 		// The loaded Material is a shared asset, so changing its texture affects everything else
 		// that uses it.
-		Material adjWindow = Resources.Load(AnmType.PaneLoader.ShowForm(66717) ) as Material;
-		adjWindow.mainTexture = gb.ShowForm(AnmType.PaneLoader.ShowForm(51399) + stageInfo);
+		Material adjWindow = Resources.Load(j.PaneLoader.ShowForm(66717) ) as Material;
+		adjWindow.mainTexture = gb.ShowForm(j.PaneLoader.ShowForm(51399) + stageInfo);
 	}
 	
 	//--------------------------------------------------------------------
@@ -481,14 +481,14 @@ public partial class Item : MonoBehaviour
 		if (bun)	return;
 		
 		// 네트워크 대기화면 가장 상층에서 그리기.
-		bsc.Net_LoadingPosition(AnmType.SelectionStream.gpp(41583), AnmType.SelectionStream.gpp(41587));
+		bsc.Net_LoadingPosition(j.SelectionStream.gpp(41583), j.SelectionStream.gpp(41587));
 
 		// default update
 		bsc.Net_LoadingON_White();
 		
-		bww = AnmType.SelectionStream.ShowForm(41591);
+		bww = j.SelectionStream.ShowForm(41591);
 		
-		bun = (AnmType.SelectionStream.ShowForm(41595) != 0);
+		bun = (j.SelectionStream.ShowForm(41595) != 0);
 		
 		GlobalData.ahd.CloseServer(this.Recv_sendReqInventory, this.Error_sendReqInventory);
 	}
@@ -496,10 +496,10 @@ public partial class Item : MonoBehaviour
 	// 시간계산: dicInvenDateTime 에 추가
 	public static double DicInvenDateTime_Add(Dictionary<int, DateTime> dicInvenDateTime, int itemId, XmlNode _EA, DateTime dateSvrTime)
 	{
-		double lines = AnmType.SelectionStream.gpq(41607);
+		double lines = j.SelectionStream.gpq(41607);
 		TimeSpan remainingTime = new TimeSpan();
 		
-		XmlNode elem_ET = _EA.SelectSingleNode(AnmType.PaneLoader.ShowForm(66770) );	// 만료일
+		XmlNode elem_ET = _EA.SelectSingleNode(j.PaneLoader.ShowForm(66770) );	// 만료일
 		if(elem_ET != null)
 		{
 			if( elem_ET.InnerText != string.Empty )
@@ -511,7 +511,7 @@ public partial class Item : MonoBehaviour
 				lines = remainingTime.TotalSeconds;
 				
 				// 유효 기간이 남아 있다면 추가
-				if (lines > AnmType.SelectionStream.gpq(41599))
+				if (lines > j.SelectionStream.gpq(41599))
 				{
 					if (dicInvenDateTime.ContainsKey(itemId) == false)
 					{
@@ -521,7 +521,7 @@ public partial class Item : MonoBehaviour
 				
 			} else
 			{
-				lines = AnmType.SelectionStream.gpq(41607);
+				lines = j.SelectionStream.gpq(41607);
 			}
 		}
 		
@@ -533,16 +533,16 @@ public partial class Item : MonoBehaviour
 		if (bsd < bse)
 		{
 			// The same retry counter bsd and limit bse are shared with the purchase retries.
-			bsd += AnmType.SelectionStream.ShowForm(41691);
+			bsd += j.SelectionStream.ShowForm(41691);
 			GlobalData.ahd.CloseServer(this.Recv_sendReqInventory, this.Error_sendReqInventory);
 		} else
 		{
 			// 네트워크 대기 종료
 			bsc.Net_LoadingOFF();
 			
-			bun = (AnmType.SelectionStream.ShowForm(41695) != 0);
+			bun = (j.SelectionStream.ShowForm(41695) != 0);
 			
-			NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)AnmType.SelectionStream.ShowForm(41699)));
+			NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41699)));
 		}
 	}
 	
@@ -553,7 +553,7 @@ public partial class Item : MonoBehaviour
 		// ■ 네트워크 대기 종료
 		bsc.Net_LoadingOFF();
 		
-		GameObject magicalNull = GameObject.Find(AnmType.PaneLoader.ShowForm(27508) );
+		GameObject magicalNull = GameObject.Find(j.PaneLoader.ShowForm(27508) );
 		if (magicalNull)
 		{
 			ShortTimeMessage rdm = magicalNull.GetComponent<ShortTimeMessage> ();
@@ -566,7 +566,7 @@ public partial class Item : MonoBehaviour
 		// ■ 네트워크 대기 종료
 		bsc.Net_LoadingOFF();
 		
-		GameObject popBillUp = GameObject.Find(AnmType.PaneLoader.ShowForm(27508) );
+		GameObject popBillUp = GameObject.Find(j.PaneLoader.ShowForm(27508) );
 		
 		if (popBillUp != null)
 		{
@@ -578,24 +578,24 @@ public partial class Item : MonoBehaviour
 	// 해당하는 코드가 있는지 검색한다.
 	private bool CheckCostumeList(int icode)
 	{
-		for(int i= AnmType.SelectionStream.ShowForm(41703); i < bul.Count; i += AnmType.SelectionStream.ShowForm(41711))
+		for(int i= j.SelectionStream.ShowForm(41703); i < bul.Count; i += j.SelectionStream.ShowForm(41711))
 		{
 			if (bul[i] == icode)
-				return AnmType.SelectionStream.ShowForm(41707) != 0;	
+				return j.SelectionStream.ShowForm(41707) != 0;	
 		}
 		
-		return AnmType.SelectionStream.ShowForm(41715) != 0;	
+		return j.SelectionStream.ShowForm(41715) != 0;	
 	}
 	
 	private bool CheckStageList(int icode)
 	{
-		for(int i= AnmType.SelectionStream.ShowForm(41719); i < bum.Count; i += AnmType.SelectionStream.ShowForm(41727))
+		for(int i= j.SelectionStream.ShowForm(41719); i < bum.Count; i += j.SelectionStream.ShowForm(41727))
 		{
 			if (bum[i] == icode)
-				return AnmType.SelectionStream.ShowForm(41723) != 0;	
+				return j.SelectionStream.ShowForm(41723) != 0;	
 		}
 		
-		return AnmType.SelectionStream.ShowForm(41731) != 0;	
+		return j.SelectionStream.ShowForm(41731) != 0;	
 	}
 	
 	// 샘플 화면을 보여 주세요.
@@ -604,7 +604,7 @@ public partial class Item : MonoBehaviour
 		bur = itemBox;
 		bus = null;
 		
-		bsc.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)AnmType.SelectionStream.ShowForm(41735)));
+		bsc.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41735)));
 
 		Coroutine anayaRecommend = StartCoroutine(CoProc_GetStyleTexutre(itemBox.byi));
 	}
@@ -615,7 +615,7 @@ public partial class Item : MonoBehaviour
 		bus = genPrice;
 		bur = null;
 		
-		bsc.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)AnmType.SelectionStream.ShowForm(41739)));
+		bsc.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41739)));
 		
 		// 이미지 로딩
 		Coroutine heimEnjoyed = StartCoroutine(CoProc_GetStyleTexutre(genPrice.awk.brp) );
@@ -626,16 +626,16 @@ public partial class Item : MonoBehaviour
 	{
 		bsz.InActivePopupBox();
 		
-		bsz.ActiveCam(AnmType.SelectionStream.ShowForm(41743) != 0);
+		bsz.ActiveCam(j.SelectionStream.ShowForm(41743) != 0);
 		
 		// The popup is built once and cached. The child references (buv, buw, buu, but, bux, buy)
 		// are filled only at that time and reused afterwards.
 		if (propStoreToken == null)
 		{
 			UILabel prefabLabel;
-			propStoreToken = bsz.Add_ShortTimePrefab(AnmType.PaneLoader.ShowForm(66790), gameObject, AnmType.PaneLoader.ShowForm(66819), out prefabLabel);
+			propStoreToken = bsz.Add_ShortTimePrefab(j.PaneLoader.ShowForm(66790), gameObject, j.PaneLoader.ShowForm(66819), out prefabLabel);
 			
-			for(int i= AnmType.SelectionStream.ShowForm(41747); i < propStoreToken.transform.GetChildCount(); i += AnmType.SelectionStream.ShowForm(41779))
+			for(int i= j.SelectionStream.ShowForm(41747); i < propStoreToken.transform.GetChildCount(); i += j.SelectionStream.ShowForm(41779))
 			{
 				Transform getChild = propStoreToken.transform.GetChild(i);
 				string childName = getChild.name;
@@ -643,22 +643,22 @@ public partial class Item : MonoBehaviour
 				if (childName == null)
 					continue;
 				
-				if (childName == AnmType.PaneLoader.ShowForm(66854))
+				if (childName == j.PaneLoader.ShowForm(66854))
 				{
-					buv = ProfileBox.FindChildObject(getChild, AnmType.PaneLoader.ShowForm(50958) ).GetComponent<UITexture>();
-				} else if (childName == AnmType.PaneLoader.ShowForm(10057))
+					buv = ProfileBox.FindChildObject(getChild, j.PaneLoader.ShowForm(50958) ).GetComponent<UITexture>();
+				} else if (childName == j.PaneLoader.ShowForm(10057))
 				{
 					buw = getChild.GetComponent<UITexture>();
-				} else if (childName == AnmType.PaneLoader.ShowForm(66879))
+				} else if (childName == j.PaneLoader.ShowForm(66879))
 				{
 					buu = getChild.GetComponent<UILabel>();
-				} else if (childName == AnmType.PaneLoader.ShowForm(10034))
+				} else if (childName == j.PaneLoader.ShowForm(10034))
 				{
 					but = getChild.GetComponent<UILabel>();
-				} else if (childName == AnmType.PaneLoader.ShowForm(66900))
+				} else if (childName == j.PaneLoader.ShowForm(66900))
 				{
 					bux = GlobalData.ShowForm(getChild);
-				} else if (childName == AnmType.PaneLoader.ShowForm(32967))
+				} else if (childName == j.PaneLoader.ShowForm(32967))
 				{
 					buy = GlobalData.ShowForm(getChild).GetComponent<UILabel>();
 				}
@@ -667,18 +667,18 @@ public partial class Item : MonoBehaviour
 		
 		// Chooses the popup position from btq.x. The collider center is set to the negated x
 		// offset, so the clickable area stays in place on screen.
-		if (btq.x < AnmType.SelectionStream.gpp(41783))	{
+		if (btq.x < j.SelectionStream.gpp(41783))	{
 			propStoreToken.transform.localPosition = Vector3.zero;
 			propStoreToken.GetComponent<BoxCollider>().center = Vector3.zero;
 		} else
 		{
 			float fXRecord = nameCount.transform.localPosition.x;
 			
-			propStoreToken.transform.localPosition = new Vector3(fXRecord, AnmType.SelectionStream.gpp(41787), AnmType.SelectionStream.gpp(41791));
-			propStoreToken.GetComponent<BoxCollider>().center = new Vector3(-fXRecord, AnmType.SelectionStream.gpp(41795), AnmType.SelectionStream.gpp(41799));
+			propStoreToken.transform.localPosition = new Vector3(fXRecord, j.SelectionStream.gpp(41787), j.SelectionStream.gpp(41791));
+			propStoreToken.GetComponent<BoxCollider>().center = new Vector3(-fXRecord, j.SelectionStream.gpp(41795), j.SelectionStream.gpp(41799));
 		}
 		
-		for(int i= AnmType.SelectionStream.ShowForm(41803); i < propStoreToken.transform.GetChildCount(); i += AnmType.SelectionStream.ShowForm(41807))
+		for(int i= j.SelectionStream.ShowForm(41803); i < propStoreToken.transform.GetChildCount(); i += j.SelectionStream.ShowForm(41807))
 		{
 			Transform getChild = propStoreToken.transform.GetChild(i);
 			
@@ -691,7 +691,7 @@ public partial class Item : MonoBehaviour
 		}
 		
 		// ■ 가격 매치 OR Style Card Max
-		int checkItemCode = AnmType.SelectionStream.ShowForm(41811);
+		int checkItemCode = j.SelectionStream.ShowForm(41811);
 		string returnName = null;
 		if (bur != null)
 		{
@@ -711,7 +711,7 @@ public partial class Item : MonoBehaviour
 			{
 				SaveEquipInfos();
 				PreEquip(bur);
-			} else if (bur.byb == AnmType.PaneLoader.ShowForm(66567))
+			} else if (bur.byb == j.PaneLoader.ShowForm(66567))
 			{
 				// ■ 팩일 경우 세트 정보를 파싱하여 장착한다.
 				SaveEquipInfos();
@@ -723,7 +723,7 @@ public partial class Item : MonoBehaviour
 				}
 				
 				// 팩 기능
-				bool setMode = btc.SetMode((AvataControl.eAvataMODE)AnmType.SelectionStream.ShowForm(41815));
+				bool setMode = btc.SetMode((AvataControl.eAvataMODE)j.SelectionStream.ShowForm(41815));
 			}
 			
 		} else if (bus != null)
@@ -750,25 +750,25 @@ public partial class Item : MonoBehaviour
 		// 보유하고 있다면 팝업 내부의 텍스트를 변경한다.
 		if (PlayHeartManager.ShowForm(checkItemCode))
 		{
-			bux.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)AnmType.SelectionStream.ShowForm(41819));
+			bux.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41819));
 		} else
 		{
-			bux.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)AnmType.SelectionStream.ShowForm(41823));
+			bux.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41823));
 		}
 		
 		buw.ShowForm = mat;
 		
-		propStoreToken.SetActiveRecursively(AnmType.SelectionStream.ShowForm(41827) != 0);
+		propStoreToken.SetActiveRecursively(j.SelectionStream.ShowForm(41827) != 0);
 		bool cep = propStoreToken.animation.Play();
 			
-		bool bgchtel = btk.Play(AnmType.PaneLoader.ShowForm(33589));
+		bool bgchtel = btk.Play(j.PaneLoader.ShowForm(33589));
 		
 		// 전용 보이스가 존재하면 그것을 재생하고, 없으면 기본 설명 소리.
 		if (returnName != null)
 		{
 			if (GeneralItemTable.GetVoiceMaster(GlobalData.ajw) == returnName)
 			{
-				bool voiceBegin = GlobalMusicManager.amx.OpenVoiceRnd((eVOICE)AnmType.SelectionStream.ShowForm(41831), AnmType.SelectionStream.ShowForm(41835), AnmType.SelectionStream.gpp(41839));
+				bool voiceBegin = GlobalMusicManager.amx.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(41831), j.SelectionStream.ShowForm(41835), j.SelectionStream.gpp(41839));
 				
 				return;
 			}
@@ -776,7 +776,7 @@ public partial class Item : MonoBehaviour
 		
 		if (bur != null)
 		{
-			bool voiceDefault = GlobalMusicManager.amx.OpenVoiceRnd((eVOICE)AnmType.SelectionStream.ShowForm(41843), AnmType.SelectionStream.ShowForm(41847), AnmType.SelectionStream.gpp(41851));
+			bool voiceDefault = GlobalMusicManager.amx.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(41843), j.SelectionStream.ShowForm(41847), j.SelectionStream.gpp(41851));
 		}
 	}
 	
@@ -785,7 +785,7 @@ public partial class Item : MonoBehaviour
 	{
 		// Buttons are told apart by a substring of their name. Buy opens the purchase for
 		// whichever of bur or bus is set.
-		if (obj.name.IndexOf(AnmType.PaneLoader.ShowForm(40862) ) >= AnmType.SelectionStream.ShowForm(41855))
+		if (obj.name.IndexOf(j.PaneLoader.ShowForm(40862) ) >= j.SelectionStream.ShowForm(41855))
 		{
 			bsz.Close_Popup();
 			
@@ -798,7 +798,7 @@ public partial class Item : MonoBehaviour
 			{
 				BuyGenItemBox(bus);
 			}
-		} else if (obj.name.IndexOf(AnmType.PaneLoader.ShowForm(66917) ) >= AnmType.SelectionStream.ShowForm(41859))
+		} else if (obj.name.IndexOf(j.PaneLoader.ShowForm(66917) ) >= j.SelectionStream.ShowForm(41859))
 		{
 			PreUnEquip();
 			
@@ -816,7 +816,7 @@ public partial class Item : MonoBehaviour
 			}
 						
 			// 확장자가 있나?
-			if (goingForward.IndexOf( AnmType.PaneLoader.ShowForm(66926) ) >= AnmType.SelectionStream.ShowForm(41863))
+			if (goingForward.IndexOf( j.PaneLoader.ShowForm(66926) ) >= j.SelectionStream.ShowForm(41863))
 			{
 				bool fourm = GlobalData.ExtractAssistant(goingForward);
 				
@@ -829,14 +829,14 @@ public partial class Item : MonoBehaviour
 					switch (feelState)
 					{
 					case 0:
-						bux.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)AnmType.SelectionStream.ShowForm(41867) );
+						bux.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41867) );
 						break;
 						
 					default:
 						
-						if (feelState > AnmType.SelectionStream.ShowForm(41871))
+						if (feelState > j.SelectionStream.ShowForm(41871))
 						{
-							bux.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)AnmType.SelectionStream.ShowForm(41875) ) + AnmType.PaneLoader.ShowForm(66933) + feelState;
+							bux.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41875) ) + j.PaneLoader.ShowForm(66933) + feelState;
 						}
 						
 						break;
@@ -862,7 +862,7 @@ public partial class Item : MonoBehaviour
 	// ■ 아이템 박스 구입하기
 	private void OpenUnlockCash(ItemBOX itemBox)
 	{
-		bsc.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)AnmType.SelectionStream.ShowForm(41879)));
+		bsc.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41879)));
 		
 		// buz is stored so that BtnProc_OpenInvenCash can open the unlock window for the same box
 		// after the confirm popup.
@@ -877,7 +877,7 @@ public partial class Item : MonoBehaviour
 		
 		if (xmlData == null)
 		{
-			NetworkError(AnmType.PaneLoader.ShowForm(66966) );
+			NetworkError(j.PaneLoader.ShowForm(66966) );
 			return;
 		}
 			
@@ -886,35 +886,35 @@ public partial class Item : MonoBehaviour
 		try {
 			doc.LoadXml( xmlData );
 		} catch(XmlException xException) {
-			NetworkError(AnmType.PaneLoader.ShowForm(67015), xmlData);
+			NetworkError(j.PaneLoader.ShowForm(67015), xmlData);
 			return;
 		}
 			
 		XmlNode root = doc.FirstChild;	// 루트 노드부터 읽는다.
-		XmlNode node = root.SelectSingleNode( AnmType.PaneLoader.ShowForm(9891) );	// S_RESULT 를 읽는다.
+		XmlNode node = root.SelectSingleNode( j.PaneLoader.ShowForm(9891) );	// S_RESULT 를 읽는다.
 		string sResult = node.InnerText;
 		
-		XmlNode node2 = root.SelectSingleNode( AnmType.PaneLoader.ShowForm(9931) );	// ERROR_CODE
+		XmlNode node2 = root.SelectSingleNode( j.PaneLoader.ShowForm(9931) );	// ERROR_CODE
 		string sErrorCode = node2.InnerText;
 		
 		int iResult = int.Parse(sResult);
 		int iErrorCode = int.Parse(sErrorCode);
 
-		if(iResult == AnmType.SelectionStream.ShowForm(41883))
+		if(iResult == j.SelectionStream.ShowForm(41883))
 		{
-			XmlNode node3 = root.SelectSingleNode( AnmType.PaneLoader.ShowForm(14329) );	// S_TEXT
+			XmlNode node3 = root.SelectSingleNode( j.PaneLoader.ShowForm(14329) );	// S_TEXT
 			if (node3 != null)
 			{
-				bsz.ShortTimePopup_Layout(AnmType.PaneLoader.ShowForm(67072), AnmType.SelectionStream.ShowForm(41887), node3.InnerText, gameObject, AnmType.PaneLoader.ShowForm(67091));
+				bsz.ShortTimePopup_Layout(j.PaneLoader.ShowForm(67072), j.SelectionStream.ShowForm(41887), node3.InnerText, gameObject, j.PaneLoader.ShowForm(67091));
 			}
 		}else{
-			XmlNode node3 = root.SelectSingleNode(AnmType.PaneLoader.ShowForm(14329) );	// S_TEXT
+			XmlNode node3 = root.SelectSingleNode(j.PaneLoader.ShowForm(14329) );	// S_TEXT
 			
 			if (node3 != null)
 			{
-				bsz.OpenShortTimePopup( node3.InnerText, null, GlobalData.ais.GetTextDesc((TextDescInfo)AnmType.SelectionStream.ShowForm(41891)), null, null);
+				bsz.OpenShortTimePopup( node3.InnerText, null, GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41891)), null, null);
 				
-				bsz.SetPopupBack((ShortTimeMessage.eMSGBACK)AnmType.SelectionStream.ShowForm(41895));
+				bsz.SetPopupBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(41895));
 			}
 		}
 	}

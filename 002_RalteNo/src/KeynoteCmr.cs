@@ -4,12 +4,24 @@ using System.Collections.Generic;
 public class KeynoteCmr : MonoBehaviour {
 	public bool isPuase;
 	public bool isSetting;
+	public bool isResultMode;
 	private float endTime;
 	private int path;
 	private float velo;
 	private Animation camAnim;
 	private Camera_Paths path1;
 	private List<AnimationState> anims = new List<AnimationState>();
+
+	void Awake () {
+		// The paths are the clips of the Camera_Paths beside this camera, added to its animation in order.
+		camAnim = animation;
+		path1 = GetComponent<Camera_Paths>();
+		foreach (AnimationClip clip in path1.moved)
+		{
+			camAnim.AddClip(clip, clip.name);
+			anims.Add(camAnim[clip.name]);
+		}
+	}
 
 	void FixedUpdate () {
 		// Counts down only while set and not paused; when time runs out or the camera is not set,

@@ -16,11 +16,11 @@ public class LoadAssetBundleData
 		if(pageMap.isDone&&pageMap.error==null)
 		{
 			func(pageMap);
-			GlobalData.gqn(j.PaneLoader.ShowForm(184209)+name);
+			GlobalData.Log(j.PaneLoader.ShowForm(184209)+name);
 			idPosition=pageMap.isDone;
 		}
 		if(pageMap.error!=null)
-			GlobalData.gqn(pageMap.error);
+			GlobalData.Log(pageMap.error);
 					
 		// Disposed on success and failure alike, so the callback must finish with the WWW before
 		// it returns.

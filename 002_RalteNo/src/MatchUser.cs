@@ -73,12 +73,12 @@ public partial class MatchUser : MonoBehaviour
 	private bool[] cqu = new bool[ 4 ] { true, true, false, false };
 	private bool[] cqv = new bool[ 4 ] { true, true, true, false };
 	private float[] cqw = new float[ 3 ] { 213f, 276f, 330f };
-	private string[] cqx = new string[ 1 ] { GlobalData.ais.GetTextDesc( TextDescInfo.UI_NULL ) };
+	private string[] cqx = new string[ 1 ] { GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.UI_NULL ) };
 	private string[] cqy = new string[ 3 ]
 	{
-		GlobalData.ais.GetTextDesc( TextDescInfo.LIAN_TITLE_TRADE_USER ),
-		GlobalData.ais.GetTextDesc( TextDescInfo.LIAN_TITLE_CLICK_USER ),
-		GlobalData.ais.GetTextDesc( TextDescInfo.LIAN_TITLE_NEWFACE )
+		GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.LIAN_TITLE_TRADE_USER ),
+		GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.LIAN_TITLE_CLICK_USER ),
+		GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.LIAN_TITLE_NEWFACE )
 	};
 	private static string[] cqz = new string[ 2 ] { "btn_star_off", "btn_star_on" };
 	private static string[] cra = new string[ 2 ] { "btn_star_on", "btn_star_off" };
@@ -162,7 +162,7 @@ public partial class MatchUser : MonoBehaviour
 	public int csx = 0;
 	public static void SetSpriteGender( MatchUserData mu, UISprite us )
 	{
-		SetSpriteGender( mu.lastColor, mu.cow, us, 1f );
+		SetSpriteGender( mu.sex, mu.cow, us, 1f );
 	}
 	public static void SetSpriteGender( string gender, int uStatus, UISprite us )
 	{
@@ -182,9 +182,9 @@ public partial class MatchUser : MonoBehaviour
 			num = 1f;
 		}
 		if ( gender == "M" )
-			us.CheckWindow = textArr[ 0 ];
+			us.spriteName = textArr[ 0 ];
 		else
-			us.CheckWindow = textArr[ 1 ];
+			us.spriteName = textArr[ 1 ];
 		gsImage.Resize( us, num * scale );
 	}
 	/// <summary>
@@ -469,9 +469,9 @@ public partial class MatchUser : MonoBehaviour
 		crc = GameObject.Find( "HilightHelpText" ).GetComponent<UILabel>();
 		lockID.GetComponent<UISpringKiller>().asn = GameObject.Find( "Dragable_CameraController" ).GetComponent<UIDragCamera>();
 		cqj = GameObject.Find( "HartCountText" ).GetComponent<UILabel>();
-		cqj.CheckWindow = new Color( 1f, 0.7647059f, 0.02352941f, 1f );
+		cqj.color = new Color( 1f, 0.7647059f, 0.02352941f, 1f );
 		cql = GameObject.Find( "HartCountText2" ).GetComponent<UILabel>();
-		cql.CheckWindow = new Color( 1f, 0.7647059f, 0.02352941f, 1f );
+		cql.color = new Color( 1f, 0.7647059f, 0.02352941f, 1f );
 		cps = GameObject.Find( "PopupCategory" ).GetComponent<CategoryLogic>();
 		lastColor = GameObject.Find( "Camera_Menu_Sub" );
 		namesCache = GameObject.Find( "LianJoin_Friend" );
@@ -528,14 +528,14 @@ public partial class MatchUser : MonoBehaviour
 			yield return new WaitForSeconds( 0.5f );
 			// The counter is wrapped here as well, because it can grow between visible swaps.
 			this.crb %= this.cre.Count;
-			this.crc.CheckWindow = this.cre[ this.crb ];
+			this.crc.text = this.cre[ this.crb ];
 			this.crc.GetComponent<UIColorChange>().SetChangeColor( new Color32( 255, 255, 255, 255 ), 0.5f );
 		}
 	}
 	private void Update()
 	{
 		Update_DateProfileTime();
-		if ( !this.lastWindow.active || !this.nextLine.active || this.cps.cjf == null )
+		if ( !this.lastWindow.active || !this.nextLine.active || this.cps.m_MatchUser == null )
 		{
 			return;
 		}
@@ -563,7 +563,7 @@ public partial class MatchUser : MonoBehaviour
 							this.InitHelpBoxText();
 						}
 						string checkWindow = this.cre[ this.crb % this.cre.Count ];
-						this.crc.CheckWindow = checkWindow;
+						this.crc.text = checkWindow;
 						// Longer help lines get a smaller scale so they fit the box; 56 characters
 						// is where the size changes.
 						if ( checkWindow.Length < 56 )
@@ -577,8 +577,8 @@ public partial class MatchUser : MonoBehaviour
 						UIColorChange component = this.crc.GetComponent<UIColorChange>();
 						component.SetColor( new Color32( 255, 255, 255, 0 ) );
 						component.arx = 0.5f;
-						this.cps.ckp.gameObject.SetActiveRecursively( false );
-						this.cps.ckp.Play( "Hilight_helptext_appear" );
+						this.cps.m_bottomTipAnimation.gameObject.SetActiveRecursively( false );
+						this.cps.m_bottomTipAnimation.Play( "Hilight_helptext_appear" );
 						base.StartCoroutine( "ShowHelpBoxText" );
 					}
 					else
@@ -594,12 +594,12 @@ public partial class MatchUser : MonoBehaviour
 							{
 								if ( component2.gameObject == this.cpt.gameObject )
 								{
-									this.cpt.CheckWindow = new Color( 255f, 255f, 255f, 255f );
+									this.cpt.color = new Color( 255f, 255f, 255f, 255f );
 									component2.SetChangeColor( 255f, 180f, 180f, 255f, 1f );
 								}
 								else if ( component3 != null )
 								{
-									component3.CheckWindow = new Color32( 88, 85, 85, 255 );
+									component3.color = new Color32( 88, 85, 85, 255 );
 									component2.SetChangeColor( 88f, 80f, 80f, 255f, 1f );
 								}
 							}
@@ -609,7 +609,7 @@ public partial class MatchUser : MonoBehaviour
 				}
 			}
 		}
-		else if ( this.lockID.active && Input.GetKeyDown( KeyCode.Escape ) && !this.cps.cja.isPopup() && this.cps.cjb == null && this.cpr.apb == 0f )
+		else if ( this.lockID.active && Input.GetKeyDown( KeyCode.Escape ) && !this.cps.m_ShortTimeMessage.isPopup() && this.cps.cjb == null && this.cpr.apb == 0f )
 		{
 			this.Close_Match_UI();
 		}
@@ -628,11 +628,11 @@ public partial class MatchUser : MonoBehaviour
 			{
 				num3 = 0.8f;
 			}
-			this.cqj.CheckWindow = new Color( 1f, 0.7647059f, 0.02352941f, num3 );
+			this.cqj.color = new Color( 1f, 0.7647059f, 0.02352941f, num3 );
 		}
 		else
 		{
-			this.cqj.CheckWindow = new Color( 1f, 0.7647059f, 0.02352941f, 0f );
+			this.cqj.color = new Color( 1f, 0.7647059f, 0.02352941f, 0f );
 		}
 		// Mirror of the hint above for dragging the other way on the MATCH_TOGE list, past cqm. It
 		// needs more than one page and an enabled camera.
@@ -644,11 +644,11 @@ public partial class MatchUser : MonoBehaviour
 			{
 				num4 = 0.8f;
 			}
-			this.cql.CheckWindow = new Color( 1f, 0.7647059f, 0.02352941f, num4 );
+			this.cql.color = new Color( 1f, 0.7647059f, 0.02352941f, num4 );
 		}
 		else
 		{
-			this.cql.CheckWindow = new Color( 1f, 0.7647059f, 0.02352941f, 0f );
+			this.cql.color = new Color( 1f, 0.7647059f, 0.02352941f, 0f );
 		}
 		this.RepositionMatchUser( false );
 	}
@@ -659,7 +659,7 @@ public partial class MatchUser : MonoBehaviour
 	/// </summary>
 	public void Update_DateProfileTime()
 	{
-		float num = GlobalData.ahz.ard - Time.time;
+		float num = GlobalData.PHM.ard - Time.time;
 		if ( num < 0f )
 		{
 			num = 0f;
@@ -683,7 +683,7 @@ public partial class MatchUser : MonoBehaviour
 				{
 					this.cqf = num4;
 				}
-				this.cpz.CheckWindow = string.Concat( new object[]
+				this.cpz.text = string.Concat( new object[]
 				{
 					minutes,
 					":",
@@ -691,7 +691,7 @@ public partial class MatchUser : MonoBehaviour
 				} );
 				return;
 			}
-			this.cpz.CheckWindow = string.Empty;
+			this.cpz.text = string.Empty;
 			this.cqf = 0;
 			this.cqa.gameObject.SetActiveRecursively( false );
 		}
@@ -703,7 +703,7 @@ public partial class MatchUser : MonoBehaviour
 	/// </summary>
 	private void Update_DateMatchTime()
 	{
-		int num = ( int )( GlobalData.ahz.arc - Time.time );
+		int num = ( int )( GlobalData.PHM.arc - Time.time );
 		if ( num < 0 )
 		{
 			num = 0;
@@ -717,11 +717,11 @@ public partial class MatchUser : MonoBehaviour
 				// turning on.
 				if ( !GlobalData.aln && ( !this.pathInstance.active || this.pathInstance.transform.localScale == Vector3.zero ) )
 				{
-					this.cpt.CheckWindow = string.Empty;
+					this.cpt.text = string.Empty;
 					this.pathInstance.SetActiveRecursively( true );
 					this.pathInstance.transform.localScale = Vector3.one;
-					this.cpw.CheckWindow = "make_match_red_Label";
-					this.cpw.transform.localScale = new Vector3( this.cpw.CheckWindow.inner.width, this.cpw.CheckWindow.inner.height, 0f );
+					this.cpw.spriteName = "make_match_red_Label";
+					this.cpw.transform.localScale = new Vector3( this.cpw.sprite.inner.width, this.cpw.sprite.inner.height, 0f );
 					if ( num < 300 )
 					{
 						this.cpx.Play( "Hilight_helptext_appear" );
@@ -742,11 +742,11 @@ public partial class MatchUser : MonoBehaviour
 					this.cqg = num;
 					if ( this.cqg == 0 )
 					{
-						this.cpv.CheckWindow = string.Empty;
+						this.cpv.text = string.Empty;
 					}
 					else if ( num2 == 0 )
 					{
-						this.cpv.CheckWindow = string.Concat( new object[]
+						this.cpv.text = string.Concat( new object[]
 						{
 							num4,
 							":",
@@ -755,7 +755,7 @@ public partial class MatchUser : MonoBehaviour
 					}
 					else
 					{
-						this.cpv.CheckWindow = string.Concat( new object[]
+						this.cpv.text = string.Concat( new object[]
 						{
 							num2,
 							":",
@@ -767,10 +767,10 @@ public partial class MatchUser : MonoBehaviour
 				}
 				else
 				{
-					this.cpv.CheckWindow = string.Empty;
+					this.cpv.text = string.Empty;
 					this.cqg = 0;
 				}
-				this.cqb.CheckWindow = this.cpv.CheckWindow;
+				this.cqb.text = this.cpv.text;
 			}
 		}
 	}
@@ -787,12 +787,12 @@ public partial class MatchUser : MonoBehaviour
 	{
 		// Closing is refused while either network wait or the camera timer is running, so a list
 		// is not torn down in the middle of a load.
-		if ( this.cpq.cwt == 0f && this.csj == 0f )
+		if ( this.cpq.m_useSecondTouchTime == 0f && this.csj == 0f )
 		{
 			base.StopCoroutine( "ShowHelpBoxText" );
 			this.cps.InActive_Match_UI();
 			if ( this.cpr.aoz )
-				this.cpr.Net_LoadingSetText( GlobalData.ais.GetTextDesc( TextDescInfo.DESC_CONFIRM_ERROR ) );
+				this.cpr.Net_LoadingSetText( GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.DESC_CONFIRM_ERROR ) );
 		}
 	}
 	/// <summary>
@@ -855,7 +855,7 @@ public partial class MatchUser : MonoBehaviour
 	{
 		for( int i = 0; i < this.crn.Count; i++ )
 		{
-			if ( this.crn[ i ].idPosition == uid )
+			if ( this.crn[ i ].strCode == uid )
 			{
 				return true;
 			}
@@ -916,23 +916,23 @@ public partial class MatchUser : MonoBehaviour
 			}
 		}
 		UIButtonMessage component = gameObject.GetComponent<UIButtonMessage>();
-		gameObject.GetComponent<UIDragCamera>().idPosition = this.lockID.GetComponent<UIDraggableCamera>();
-		uIButtonMessage.idPosition = this.cps.gameObject;
-		component.idPosition = uIButtonMessage.idPosition;
+		gameObject.GetComponent<UIDragCamera>().draggableCamera = this.lockID.GetComponent<UIDraggableCamera>();
+		uIButtonMessage.target = this.cps.gameObject;
+		component.target = uIButtonMessage.target;
 		UIDragCamera component2 = rMatchUser.GetComponent<UIDragCamera>();
-		component2.idPosition = this.lockID.GetComponent<UIDraggableCamera>();
+		component2.draggableCamera = this.lockID.GetComponent<UIDraggableCamera>();
 		// A thumbnail name of 3 characters or fewer is treated as no photo, and the guest portrait
 		// is shown.
-		if ( mu.lastWindow != null && mu.lastWindow.Length > 3 )
+		if ( mu.portrait != null && mu.portrait.Length > 3 )
 		{
-			Material material = this.cpp.SetPortrait( mu.idPosition, uITexture.gameObject, "Download/PROFILE/Thumb/" + mu.lastWindow, false );
+			Material material = this.cpp.SetPortrait( mu.strCode, uITexture.gameObject, "Download/PROFILE/Thumb/" + mu.portrait, false );
 		}
 		else
 		{
-			this.cpp.SetPortraitGuest( mu.idPosition, uITexture.gameObject );
+			this.cpp.SetPortraitGuest( mu.strCode, uITexture.gameObject );
 		}
 		MatchUser.SetSpriteGender( mu, uISprite );
-		bool flag = GlobalData.JoinDomain( mu.nameEnabled );
+		bool flag = GlobalData.JoinDomain( mu.name );
 		for( int j = 0; j < uIButtonMessage.transform.GetChildCount(); j++ )
 		{
 			Transform child2 = uIButtonMessage.transform.GetChild( j );
@@ -943,26 +943,26 @@ public partial class MatchUser : MonoBehaviour
 				// shown.
 				if ( mu.cou == 0 || flag || this.cqe == 0 )
 				{
-					if ( flag && !GlobalData.CheckWindow( mu.nameEnabled ) )
+					if ( flag && !GlobalData.CheckWindow( mu.name ) )
 					{
-						child2.GetComponent<UILabel>().CheckWindow = GlobalData.ais.GetTextDesc( TextDescInfo.USER_FIRE_ACTIVEFALSE_USER );
+						child2.GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.USER_FIRE_ACTIVEFALSE_USER );
 					}
 					else if ( this.csi != eSORT_TYPE.MATCH_USER_CHAT )
 					{
-						child2.GetComponent<UILabel>().CheckWindow = GlobalData.ais.GetTextDesc( TextDescInfo.USER_MATCH_USER );
+						child2.GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.USER_MATCH_USER );
 					}
 					else
 					{
-						child2.GetComponent<UILabel>().CheckWindow = GlobalData.ais.GetTextDesc( TextDescInfo.USER_MATCH_ACTIVE_USER );
+						child2.GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.USER_MATCH_ACTIVE_USER );
 					}
-					child2.GetComponent<UILabel>().CheckWindow = new Color32( 255, 255, 255, 255 );
+					child2.GetComponent<UILabel>().color = new Color32( 255, 255, 255, 255 );
 					child2.localPosition = Vector3.zero;
 					child2.localScale = new Vector3( 0.48f, 0.48f, 0.48f );
 				}
 				else
 				{
-					child2.GetComponent<UILabel>().CheckWindow = GlobalData.ais.GetTextDesc( TextDescInfo.USER_MATCH_PROFACCEPT );
-					child2.GetComponent<UILabel>().CheckWindow = new Color32( 103, 60, 0, 255 );
+					child2.GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.USER_MATCH_PROFACCEPT );
+					child2.GetComponent<UILabel>().color = new Color32( 103, 60, 0, 255 );
 					child2.localPosition = new Vector3( -2f, 16f, 0f );
 					child2.localScale = new Vector3( 0.92f, 1.16f, 0.96f );
 				}
@@ -979,31 +979,31 @@ public partial class MatchUser : MonoBehaviour
 				}
 			}
 		}
-		GlobalData.ShowForm( 62824813, mu.nameEnabled, uILabel );
-		uILabel3.CheckWindow = mu.childLock;
+		GlobalData.ShowForm( 62824813, mu.name, uILabel );
+		uILabel3.text = mu.childLock;
 		if ( mu.dataCount == string.Empty )
 		{
-			uILabel4.CheckWindow = GlobalData.ais.GetTextDesc( TextDescInfo.BTN_UNKNOWN_AGE );
+			uILabel4.text = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.BTN_UNKNOWN_AGE );
 		}
 		else
 		{
-			uILabel4.CheckWindow = GlobalData.grc( mu.dataCount );
+			uILabel4.text = GlobalData.grc( mu.dataCount );
 		}
 		int num2;
 		// A non-numeric value leaves the label blank instead of throwing.
 		if ( !Int32.TryParse( mu.childFilter, out num2 ) )
 		{
-			uILabel2.CheckWindow = string.Empty;
+			uILabel2.text = string.Empty;
 		}
 		else
 		{
-			uILabel2.CheckWindow = GlobalData.ProcessDatabase( num2 );
+			uILabel2.text = GlobalData.ProcessDatabase( num2 );
 		}
-		uILabel5.CheckWindow = mu.nextQuery;
+		uILabel5.text = mu.nextQuery;
 		int num3;
 		if ( !Int32.TryParse( mu.queryInstance, out num3 ) )
 		{
-			uILabel6.CheckWindow = string.Empty;
+			uILabel6.text = string.Empty;
 		}
 		else
 		{
@@ -1012,7 +1012,7 @@ public partial class MatchUser : MonoBehaviour
 			// numeric but dataCount is empty or not a number.
 			gsText.LabelPrint( uILabel6, "x{0}", GlobalData.ShowForm( num3, Int32.Parse( mu.dataCount ) ) );
 		}
-		TimeSpan timeSpan = GlobalData.gps() - mu.cot;
+		TimeSpan timeSpan = GlobalData.gps() - mu.joinDate;
 		// The icon animates only for users seen within the last 30 minutes.
 		if ( timeSpan.TotalMinutes < 30.0 )
 		{
@@ -1091,12 +1091,12 @@ public partial class MatchUser : MonoBehaviour
 			}
 		}
 		UIButtonMessage component = gameObject.GetComponent<UIButtonMessage>();
-		gameObject.GetComponent<UIDragCamera>().idPosition = this.lockID.GetComponent<UIDraggableCamera>();
-		uIButtonMessage.idPosition = this.cps.gameObject;
-		component.idPosition = uIButtonMessage.idPosition;
+		gameObject.GetComponent<UIDragCamera>().draggableCamera = this.lockID.GetComponent<UIDraggableCamera>();
+		uIButtonMessage.target = this.cps.gameObject;
+		component.target = uIButtonMessage.target;
 		UIDragCamera component2 = rMatchUser.GetComponent<UIDragCamera>();
-		component2.idPosition = this.lockID.GetComponent<UIDraggableCamera>();
-		Material material = this.cpp.SetPortrait( mu.idPosition, uITexture.gameObject, "Download/PROFILE/Thumb/" + mu.lastWindow, false );
+		component2.draggableCamera = this.lockID.GetComponent<UIDraggableCamera>();
+		Material material = this.cpp.SetPortrait( mu.strCode, uITexture.gameObject, "Download/PROFILE/Thumb/" + mu.portrait, false );
 		MatchUser.SetSpriteGender( mu, uISprite );
 		if ( GlobalData.aio )
 		{
@@ -1105,15 +1105,15 @@ public partial class MatchUser : MonoBehaviour
 				Transform child2 = uIButtonMessage.transform.GetChild( j );
 				if ( child2.name == "MatchUserState" )
 				{
-					child2.GetComponent<UILabel>().CheckWindow = GlobalData.ais.GetTextDesc( TextDescInfo.USER_FIRE_ACTIVEFALSE_USER );
-					child2.GetComponent<UILabel>().CheckWindow = new Color32( 103, 60, 0, 255 );
+					child2.GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.USER_FIRE_ACTIVEFALSE_USER );
+					child2.GetComponent<UILabel>().color = new Color32( 103, 60, 0, 255 );
 					break;
 				}
 			}
 		}
 		// pathInstance must parse as an integer. Only the first 5 of the 7 sprites are driven by
 		// it, and values above 5 light all five.
-		int num2 = int.Parse( mu.pathInstance );
+		int num2 = int.Parse( mu.boardIndex );
 		for( int k = 0; k < 5; k++ )
 		{
 			if ( k < num2 )
@@ -1126,12 +1126,12 @@ public partial class MatchUser : MonoBehaviour
 			}
 		}
 		uILabel2.transform.localScale = new Vector3( 0.31f, 0.31f, 0.31f );
-		GlobalData.ShowForm( 62824813, mu.nameEnabled, uILabel );
+		GlobalData.ShowForm( 62824813, mu.name, uILabel );
 		GlobalData.ShowForm( 62824813, mu.childLock, uILabel2 );
-		uILabel3.CheckWindow = mu.nextQuery;
-		string checkWindow = GlobalData.gqu( mu.cot );
-		uILabel4.CheckWindow = checkWindow;
-		TimeSpan timeSpan = GlobalData.gps() - mu.cot;
+		uILabel3.text = mu.nextQuery;
+		string checkWindow = GlobalData.gqu( mu.joinDate );
+		uILabel4.text = checkWindow;
+		TimeSpan timeSpan = GlobalData.gps() - mu.joinDate;
 		// The recent marker shows for entries newer than 4 hours.
 		if ( timeSpan.TotalHours < 4.0 )
 		{
@@ -1149,7 +1149,7 @@ public partial class MatchUser : MonoBehaviour
 		GlobalData.ahc.Clear();
 		for( int i = 0; i < this.crn.Count; i++ )
 		{
-			GlobalData.ahc.Add( this.crn[ i ].idPosition );
+			GlobalData.ahc.Add( this.crn[ i ].strCode );
 		}
 		for( int j = 0; j < this.csc; j++ )
 		{
@@ -1166,11 +1166,11 @@ public partial class MatchUser : MonoBehaviour
 			}
 		}
 		this.Reset_MatchCameraPos( eSORT_TYPE.MATCH_TABLE );
-		this.cps.idPosition = false;
+		this.cps.m_bMatchLocked = false;
 		this.cpr.Net_LoadingOFF();
-		this.cpq.childLock = false;
+		this.cpq.isRoomUsersMessageBox = false;
 		this.FixedCamera( eFixedDragCam.idPosition, this.crn.Count );
-		this.cpq.dataCount = false;
+		this.cpq.m_bMatchBoxOpened = false;
 	}
 	public void FinishMatchNpc()
 	{
@@ -1189,11 +1189,11 @@ public partial class MatchUser : MonoBehaviour
 			}
 		}
 		this.Reset_MatchCameraPos( eSORT_TYPE.MATCH_USER_CHAT );
-		this.cps.idPosition = false;
+		this.cps.m_bMatchLocked = false;
 		this.cpr.Net_LoadingOFF();
-		this.cpq.childLock = false;
+		this.cpq.isRoomUsersMessageBox = false;
 		this.FixedCamera( eFixedDragCam.idPosition, this.cro.Count );
-		this.cpq.dataCount = false;
+		this.cpq.m_bMatchBoxOpened = false;
 	}
 	public void FinishMatchZzak()
 	{
@@ -1212,11 +1212,11 @@ public partial class MatchUser : MonoBehaviour
 			}
 		}
 		this.Reset_MatchCameraPos( eSORT_TYPE.MATCH_LIST );
-		this.cps.idPosition = false;
+		this.cps.m_bMatchLocked = false;
 		this.cpr.Net_LoadingOFF();
-		this.cpq.childLock = false;
+		this.cpq.isRoomUsersMessageBox = false;
 		this.FixedCamera( eFixedDragCam.idPosition, this.crr.Count );
-		this.cpq.dataCount = false;
+		this.cpq.m_bMatchBoxOpened = false;
 	}
 	public void FinishInterZzak()
 	{
@@ -1235,11 +1235,11 @@ public partial class MatchUser : MonoBehaviour
 			}
 		}
 		this.Reset_MatchCameraPos( eSORT_TYPE.MATCH_INTER );
-		this.cps.idPosition = false;
+		this.cps.m_bMatchLocked = false;
 		this.cpr.Net_LoadingOFF();
-		this.cpq.childLock = false;
+		this.cpq.isRoomUsersMessageBox = false;
 		this.FixedCamera( eFixedDragCam.idPosition, this.crs.Count );
-		this.cpq.dataCount = false;
+		this.cpq.m_bMatchBoxOpened = false;
 	}
 	public void FinishMatchToge()
 	{
@@ -1266,11 +1266,11 @@ public partial class MatchUser : MonoBehaviour
 		{
 			this.WarningIconText( this.cpy, 1 );
 		}
-		this.cps.idPosition = false;
+		this.cps.m_bMatchLocked = false;
 		this.cpr.Net_LoadingOFF();
-		this.cpq.childLock = false;
+		this.cpq.isRoomUsersMessageBox = false;
 		this.FixedCamera( eFixedDragCam.nameEnabled, this.crw.Count );
-		this.cpq.dataCount = false;
+		this.cpq.m_bMatchBoxOpened = false;
 	}
 	public void FinishMatchZBoard()
 	{
@@ -1291,11 +1291,11 @@ public partial class MatchUser : MonoBehaviour
 			}
 		}
 		this.Reset_MatchCameraPos( eSORT_TYPE.PROFILE_ZB );
-		this.cps.idPosition = false;
+		this.cps.m_bMatchLocked = false;
 		this.cpr.Net_LoadingOFF();
-		this.cpq.childLock = false;
+		this.cpq.isRoomUsersMessageBox = false;
 		this.FixedCamera( eFixedDragCam.dataCount, this.cry.Count );
-		this.cpq.dataCount = false;
+		this.cpq.m_bMatchBoxOpened = false;
 	}
 	/// <summary>
 	/// Resets the screen for the current sort type. The friend list is fetched again when the
@@ -1330,8 +1330,8 @@ public partial class MatchUser : MonoBehaviour
 		this.SetSectionButton_Recom( true );
 		if ( this.csi == eSORT_TYPE.MATCH_BOARD )
 		{
-			this.cps.cko.Play( "Hilight_helptext_disappear" );
-			this.cps.ckn.Play( "Match_TitleLogo_strip" );
+			this.cps.m_bottomTipAnimation.Play( "Hilight_helptext_disappear" );
+			this.cps.m_blindDateAnimation.Play( "Match_TitleLogo_strip" );
 			this.ChangeSkinLayout( true );
 		}
 		else
@@ -1559,27 +1559,27 @@ public partial class MatchUser : MonoBehaviour
 			}
 		}
 		UIDraggableCamera component = this.lockID.GetComponent<UIDraggableCamera>();
-		gameObject.GetComponent<UIDragCamera>().idPosition = component;
-		gameObject.GetComponent<UIButtonMessage>().idPosition = this.cps.gameObject;
-		uISlicedSprite.GetComponent<UIDragCamera>().idPosition = component;
-		uISlicedSprite.GetComponent<UIButtonMessage>().idPosition = this.cps.gameObject;
-		gameObject2.GetComponent<UIDragCamera>().idPosition = component;
-		gameObject2.GetComponent<UIButtonMessage>().idPosition = this.cps.gameObject;
+		gameObject.GetComponent<UIDragCamera>().draggableCamera = component;
+		gameObject.GetComponent<UIButtonMessage>().target = this.cps.gameObject;
+		uISlicedSprite.GetComponent<UIDragCamera>().draggableCamera = component;
+		uISlicedSprite.GetComponent<UIButtonMessage>().target = this.cps.gameObject;
+		gameObject2.GetComponent<UIDragCamera>().draggableCamera = component;
+		gameObject2.GetComponent<UIButtonMessage>().target = this.cps.gameObject;
 		UIDragCamera component2 = rMatchUser.GetComponent<UIDragCamera>();
-		component2.idPosition = this.lockID.GetComponent<UIDraggableCamera>();
-		Material material = this.cpp.SetPortrait( mu.idPosition, uITexture.gameObject, "Download/PROFILE/Thumb/" + mu.lastWindow, false );
+		component2.draggableCamera = this.lockID.GetComponent<UIDraggableCamera>();
+		Material material = this.cpp.SetPortrait( mu.strCode, uITexture.gameObject, "Download/PROFILE/Thumb/" + mu.portrait, false );
 		MatchUser.SetSpriteGender( mu, uISprite );
-		if ( mu.variableDisposed != null )
+		if ( mu.boardImage != null )
 		{
 			// The attachment thumbnail path goes through ahd keyed by the parsed pathInstance, so
 			// pathInstance must be numeric whenever variableDisposed is set.
-			Material material2 = this.cpp.SetFilePortrait( uITexture2.gameObject, GlobalData.ahd.ShowForm( int.Parse( mu.pathInstance ), "Download/PROFILE/Thumb/" + mu.variableDisposed ) );
+			Material material2 = this.cpp.SetFilePortrait( uITexture2.gameObject, GlobalData.dataProtocol.ShowForm( int.Parse( mu.boardIndex ), "Download/PROFILE/Thumb/" + mu.boardImage ) );
 			uISlicedSprite.enabled = true;
 			uISlicedSprite.GetComponent<BoxCollider>().enabled = true;
 			uITexture2.enabled = true;
 			uILabel3.transform.localPosition = new Vector3( 110f, 225f, 0f );
 			uILabel4.transform.localPosition = new Vector3( 134f, 228f, 0f );
-			uILabel2.CheckWindow = 14;
+			uILabel2.text = 14;
 		}
 		else
 		{
@@ -1588,13 +1588,13 @@ public partial class MatchUser : MonoBehaviour
 			uITexture2.enabled = false;
 			uILabel3.transform.localPosition = new Vector3( 110f, 225f, 0f );
 			uILabel4.transform.localPosition = new Vector3( 134f, 228f, 0f );
-			uILabel2.CheckWindow = 14;
+			uILabel2.text = 14;
 		}
-		GlobalData.ShowForm( 62824813, mu.nameEnabled, uILabel );
-		uILabel2.CheckWindow = mu.childLock;
-		uILabel3.CheckWindow = GlobalData.gqu( mu.cot );
-		uILabel4.CheckWindow = mu.reasonMap;
-		uILabel5.CheckWindow = mu.pathInstance;
+		GlobalData.ShowForm( 62824813, mu.name, uILabel );
+		uILabel2.text = mu.childLock;
+		uILabel3.text = GlobalData.gqu( mu.joinDate );
+		uILabel4.text = mu.boardMessage;
+		uILabel5.text = mu.boardIndex;
 	}
 	/// <summary>
 	/// Fills board row boardItemNum, which must be below 100. There are three layouts: with an
@@ -1658,62 +1658,62 @@ public partial class MatchUser : MonoBehaviour
 		}
 		GameObject gameObject2 = uISlicedSprite.gameObject;
 		UIButtonMessage component2 = gameObject2.GetComponent<UIButtonMessage>();
-		gameObject2.GetComponent<UIDragCamera>().idPosition = component;
-		component2.idPosition = this.cps.gameObject;
+		gameObject2.GetComponent<UIDragCamera>().draggableCamera = component;
+		component2.target = this.cps.gameObject;
 		UIDragCamera component3 = gameObject.GetComponent<UIDragCamera>();
-		component3.idPosition = component;
+		component3.draggableCamera = component;
 		gameObject2 = uISlicedSprite2.gameObject;
 		component2 = gameObject2.GetComponent<UIButtonMessage>();
-		gameObject2.GetComponent<UIDragCamera>().idPosition = component;
-		component2.idPosition = this.cps.gameObject;
+		gameObject2.GetComponent<UIDragCamera>().draggableCamera = component;
+		component2.target = this.cps.gameObject;
 		gameObject2 = uISlicedSprite3.gameObject;
 		component2 = gameObject2.GetComponent<UIButtonMessage>();
-		gameObject2.GetComponent<UIDragCamera>().idPosition = component;
-		component2.idPosition = this.cps.gameObject;
-		Material material = this.cpp.SetPortrait( mu.idPosition, uITexture.gameObject, "Download/PROFILE/Thumb/" + mu.lastWindow );
+		gameObject2.GetComponent<UIDragCamera>().draggableCamera = component;
+		component2.target = this.cps.gameObject;
+		Material material = this.cpp.SetPortrait( mu.strCode, uITexture.gameObject, "Download/PROFILE/Thumb/" + mu.portrait );
 		MatchUser.SetSpriteGender( mu, uISprite );
-		if ( mu.variableDisposed != null )
+		if ( mu.boardImage != null )
 		{
-			Material material2 = this.cpp.SetFilePortrait( uITexture2.gameObject, GlobalData.ahd.ShowForm( int.Parse( mu.pathInstance ), "Download/PROFILE/Thumb/" + mu.variableDisposed ) );
+			Material material2 = this.cpp.SetFilePortrait( uITexture2.gameObject, GlobalData.dataProtocol.ShowForm( int.Parse( mu.boardIndex ), "Download/PROFILE/Thumb/" + mu.boardImage ) );
 			uISlicedSprite2.enabled = true;
 			uISlicedSprite2.GetComponent<BoxCollider>().enabled = true;
 			uITexture2.enabled = true;
 			uILabel3.transform.localPosition = new Vector3( 45f, 8f, 0f );
 			uILabel4.transform.localPosition = new Vector3( 102f, -30f, 0f );
-			uILabel4.CheckWindow = UIWidget.Pivot.Left;
-			uILabel2.CheckWindow = 14;
+			uILabel4.text = UIWidget.Pivot.Left;
+			uILabel2.text = 14;
 			uITexture2.transform.localPosition = new Vector3( -122f, -52f, 0f );
 			uISlicedSprite2.transform.localPosition = new Vector3( -48f, -52f, 0f );
 			uITexture2.transform.localScale = new Vector3( 0.6f, 0.6f, 0.6f );
 			uISlicedSprite2.transform.localScale = new Vector3( 0.43f, 0.44f, 1f );
-			uISlicedSprite2.CheckWindow = "gameover_W_sub";
-			uILabel4.CheckWindow = mu.reasonMap;
+			uISlicedSprite2.spriteName = "gameover_W_sub";
+			uILabel4.text = mu.boardMessage;
 			uILabel2.JoinDomain = 1;
 			uILabel2.transform.localPosition = new Vector3( 12f, 19f, 0f );
 		}
 		else if ( mu.cov > 0 )
 		{
-			uITexture2.ShowForm = GlobalData.gqx( mu.cov );
+			uITexture2.material = GlobalData.gqx( mu.cov );
 			uISlicedSprite2.enabled = false;
 			uISlicedSprite2.GetComponent<BoxCollider>().enabled = false;
 			uITexture2.enabled = false;
 			uILabel3.transform.localPosition = new Vector3( 86f, 8f, 0f );
-			uILabel2.CheckWindow = -107;
+			uILabel2.text = -107;
 			uITexture2.transform.localPosition = new Vector3( -122f, -52f, 0f );
 			uISlicedSprite2.transform.localPosition = new Vector3( -48f, -52f, 0f );
 			uITexture2.transform.localScale = new Vector3( 0.6f, 0.6f, 0.6f );
 			uISlicedSprite2.transform.localScale = new Vector3( 0.43f, 0.33f, 1f );
-			uISlicedSprite2.CheckWindow = "Default_W_Minigame";
+			uISlicedSprite2.spriteName = "Default_W_Minigame";
 			uILabel4.transform.localPosition = new Vector3( 71f, -28f, 0f );
-			uILabel4.CheckWindow = UIWidget.Pivot.Left;
+			uILabel4.text = UIWidget.Pivot.Left;
 			string text = GlobalData.FindPartition( mu.cov );
 			if ( text != null )
 			{
-				uILabel4.CheckWindow = string.Concat( "       ", text );
+				uILabel4.text = string.Concat( "       ", text );
 			}
 			else
 			{
-				uILabel4.CheckWindow = string.Empty;
+				uILabel4.text = string.Empty;
 			}
 			uILabel2.JoinDomain = 1;
 			uILabel2.transform.localPosition = new Vector3( 13f, 19f, 0f );
@@ -1725,20 +1725,20 @@ public partial class MatchUser : MonoBehaviour
 			uITexture2.enabled = false;
 			uILabel3.transform.localPosition = new Vector3( 100f, 8f, 0f );
 			uILabel4.transform.localPosition = new Vector3( 102f, -30f, 0f );
-			uILabel4.CheckWindow = UIWidget.Pivot.Left;
-			uILabel2.CheckWindow = 14;
-			uILabel4.CheckWindow = mu.reasonMap;
+			uILabel4.text = UIWidget.Pivot.Left;
+			uILabel2.text = 14;
+			uILabel4.text = mu.boardMessage;
 			uILabel2.JoinDomain = 1;
 			uILabel2.transform.localPosition = new Vector3( 12f, 19f, 0f );
 		}
-		GlobalData.ShowForm( 62824813, mu.nameEnabled, uILabel );
-		uILabel2.CheckWindow = mu.childLock;
-		uILabel3.CheckWindow = GlobalData.gqu( mu.cot );
-		uILabel5.CheckWindow = mu.pathInstance;
+		GlobalData.ShowForm( 62824813, mu.name, uILabel );
+		uILabel2.text = mu.childLock;
+		uILabel3.text = GlobalData.gqu( mu.joinDate );
+		uILabel5.text = mu.boardIndex;
 		// The current player's own post also reports its value and time to GlobalData.
-		if ( GlobalData.agv.idPosition == mu.idPosition )
+		if ( GlobalData.myAccountInfo.idPosition == mu.strCode )
 		{
-			GlobalData.ShowForm( int.Parse( mu.pathInstance ), mu.cot );
+			GlobalData.ShowForm( int.Parse( mu.boardIndex ), mu.joinDate );
 		}
 		// Counts the board rows built since the last FinishMatchBlog. Update waits for this to
 		// return to zero before re-enabling the camera after a board load.
@@ -1751,16 +1751,16 @@ public partial class MatchUser : MonoBehaviour
 		{
 			this.csb[ i ].SetActiveRecursively( false );
 		}
-		this.cps.idPosition = false;
+		this.cps.m_bMatchLocked = false;
 		this.cpr.Net_LoadingOFF();
 		this.childLock.GetComponent<UITable_Expand>().Reposition( "Board_Grax_L" );
-		this.cpq.childLock = false;
+		this.cpq.isRoomUsersMessageBox = false;
 		// Keeps the list camera off for 2 seconds so the table can settle after Reposition; Update
 		// turns it back on once this timer runs out.
 		this.SetMatchCam_OnAirTime( 2f );
 		this.Reset_MatchCameraPos( eSORT_TYPE.MATCH_BOARD, false );
 		this.coz = 0;
-		this.cpq.dataCount = false;
+		this.cpq.m_bMatchBoxOpened = false;
 	}
 	private void Reset_MatchCameraPos( eSORT_TYPE sortType )
 	{
@@ -1781,64 +1781,64 @@ public partial class MatchUser : MonoBehaviour
 		{
 			this.lockID.GetComponent<UISpringKiller>().KillSpring( this.cpg );
 			UIDraggableCamera component = this.lockID.GetComponent<UIDraggableCamera>();
-			component.idPosition = this.coy.transform;
+			component.rootForBounds = this.coy.transform;
 			this.coy.transform.localPosition = this.cpd;
-			this.cqj.CheckWindow = string.Empty;
+			this.cqj.text = string.Empty;
 			this.FixedCamera( eFixedDragCam.idPosition, this.crn.Count );
 		}
 		else if ( sortType == eSORT_TYPE.MATCH_USER_CHAT )
 		{
 			this.lockID.GetComponent<UISpringKiller>().KillSpring( this.cpg );
 			UIDraggableCamera component2 = this.lockID.GetComponent<UIDraggableCamera>();
-			component2.idPosition = this.coy.transform;
+			component2.rootForBounds = this.coy.transform;
 			this.coy.transform.localPosition = this.cpd;
-			this.cqj.CheckWindow = string.Empty;
+			this.cqj.text = string.Empty;
 			this.FixedCamera( eFixedDragCam.idPosition, this.cro.Count );
 		}
 		else if ( sortType == eSORT_TYPE.MATCH_INTER )
 		{
 			this.lockID.GetComponent<UISpringKiller>().KillSpring( this.cpg );
 			UIDraggableCamera component3 = this.lockID.GetComponent<UIDraggableCamera>();
-			component3.idPosition = this.coy.transform;
+			component3.rootForBounds = this.coy.transform;
 			this.coy.transform.localPosition = this.cpd;
-			this.cqj.CheckWindow = string.Empty;
+			this.cqj.text = string.Empty;
 			this.FixedCamera( eFixedDragCam.idPosition, this.crp.Count );
 		}
 		else if ( sortType == eSORT_TYPE.MATCH_LIST )
 		{
 			this.lockID.GetComponent<UISpringKiller>().KillSpring( this.cpg );
 			UIDraggableCamera component4 = this.lockID.GetComponent<UIDraggableCamera>();
-			component4.idPosition = this.coy.transform;
+			component4.rootForBounds = this.coy.transform;
 			this.coy.transform.localPosition = this.cpd;
-			this.cqj.CheckWindow = string.Empty;
+			this.cqj.text = string.Empty;
 			this.FixedCamera( eFixedDragCam.idPosition, this.crr.Count );
 		}
 		else if ( sortType == eSORT_TYPE.MATCH_TOGE )
 		{
 			this.lockID.GetComponent<UISpringKiller>().KillSpring( this.cph );
 			UIDraggableCamera component5 = this.lockID.GetComponent<UIDraggableCamera>();
-			component5.idPosition = this.nameEnabled.transform;
+			component5.rootForBounds = this.nameEnabled.transform;
 			this.coy.transform.localPosition = this.cpe;
-			this.cqj.CheckWindow = string.Empty;
+			this.cqj.text = string.Empty;
 			this.FixedCamera( eFixedDragCam.nameEnabled, this.crw.Count );
 		}
 		else if ( sortType == eSORT_TYPE.PROFILE_ZB )
 		{
 			this.lockID.GetComponent<UISpringKiller>().KillSpring( this.cpi );
 			UIDraggableCamera component6 = this.lockID.GetComponent<UIDraggableCamera>();
-			component6.idPosition = this.dataCount.transform;
+			component6.rootForBounds = this.dataCount.transform;
 			this.dataCount.transform.localPosition = this.cpf;
-			this.cqj.CheckWindow = string.Empty;
+			this.cqj.text = string.Empty;
 			this.FixedCamera( eFixedDragCam.dataCount, this.cry.Count );
 		}
 		else if ( sortType == eSORT_TYPE.MATCH_BOARD )
 		{
 			this.lockID.GetComponent<UISpringKiller>().KillSpring( this.cpj );
 			UIDraggableCamera component7 = this.lockID.GetComponent<UIDraggableCamera>();
-			component7.idPosition = this.childLock.transform;
+			component7.rootForBounds = this.childLock.transform;
 			this.childLock.transform.localPosition = this.cpc;
-			gsText.LabelPrint( this.cqj, "BLOG_CHAERISU_BLOG_DOWMLOAD", GlobalData.ais.GetTextDesc( TextDescInfo.UI_LOADING ) );
-			gsText.LabelPrint( this.cql, "DESC_REQ_LOADING01", GlobalData.ais.GetTextDesc( TextDescInfo.UI_LOADING ) );
+			gsText.LabelPrint( this.cqj, "BLOG_CHAERISU_BLOG_DOWMLOAD", GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.UI_LOADING ) );
+			gsText.LabelPrint( this.cql, "DESC_REQ_LOADING01", GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.UI_LOADING ) );
 			// A board with a single, partly full page locks dragging to its item count; otherwise
 			// 1000 is passed, which the nameEnabled mode ignores.
 			if ( this.cqh == 0 && this.csa != null && this.csa.Count < 100 )
@@ -1869,21 +1869,21 @@ public partial class MatchUser : MonoBehaviour
 			if ( param < 6 )
 			{
 				component2.SetDragScale( Vector2.zero );
-				component.nb = UIDragObject.DragEffect.None;
+				component.dragEffect = UIDragObject.DragEffect.None;
 			}
 			else
 			{
 				component2.SetDragScale( new Vector2( 500f, 1000f ) );
-				component.nb = UIDragObject.DragEffect.MomentumAndSpring;
+				component.dragEffect = UIDragObject.DragEffect.MomentumAndSpring;
 			}
 			break;
 		case eFixedDragCam.nameEnabled:
 			component2.SetDragScale( Vector2.zero );
-			component.nb = UIDragObject.DragEffect.None;
+			component.dragEffect = UIDragObject.DragEffect.None;
 			break;
 		case eFixedDragCam.dataCount:
 			component2.SetDragScale( new Vector2( 500f, 1000f ) );
-			component.nb = UIDragObject.DragEffect.MomentumAndSpring;
+			component.dragEffect = UIDragObject.DragEffect.MomentumAndSpring;
 			break;
 		}
 	}
@@ -1895,7 +1895,7 @@ public partial class MatchUser : MonoBehaviour
 		this.lockID = GameObject.Find( this.cpo );
 		this.nextLine = GameObject.Find( "MatchUserSortBtn" );
 		this.coy.transform.localPosition = this.cpd;
-		this.lockID.GetComponent<UIDraggableCamera>().idPosition = this.coy.transform;
+		this.lockID.GetComponent<UIDraggableCamera>().rootForBounds = this.coy.transform;
 		this.lockID.transform.localPosition = this.coy.transform.localPosition + this.cpg;
 	}
 	private void InitSort()
@@ -2096,13 +2096,13 @@ public partial class MatchUser : MonoBehaviour
 			{
 				if ( enabled )
 				{
-					component.CheckWindow = textureName;
-					component.CheckWindow = Color.white;
+					component.spriteName = textureName;
+					component.color = Color.white;
 				}
 				else
 				{
-					component.CheckWindow = textureName2;
-					component.CheckWindow = new Color( 1f, 1f, 1f, 0.4f );
+					component.spriteName = textureName2;
+					component.color = new Color( 1f, 1f, 1f, 0.4f );
 				}
 			}
 		}
@@ -2125,17 +2125,17 @@ public partial class MatchUser : MonoBehaviour
 		switch( num )
 		{
 		case 0:
-			return GlobalData.ais.GetTextDesc( TextDescInfo.USER_CHAT_TYPE_RECOMMEND );
+			return GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.USER_CHAT_TYPE_RECOMMEND );
 		case 1:
-			return GlobalData.ais.GetTextDesc( TextDescInfo.USER_CHAT_TYPE_CHAT );
+			return GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.USER_CHAT_TYPE_CHAT );
 		case 2:
-			return GlobalData.ais.GetTextDesc( TextDescInfo.USER_CHAT_TYPE_VISIT );
+			return GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.USER_CHAT_TYPE_VISIT );
 		case 3:
-			return GlobalData.ais.GetTextDesc( TextDescInfo.USER_CHAT_TYPE_VISITING );
+			return GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.USER_CHAT_TYPE_VISITING );
 		case 4:
-			return GlobalData.ais.GetTextDesc( TextDescInfo.USER_CHAT_TYPE_FRIEND );
+			return GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.USER_CHAT_TYPE_FRIEND );
 		case 5:
-			return GlobalData.ais.GetTextDesc( TextDescInfo.USER_CHAT_TYPE_FRIENDING );
+			return GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.USER_CHAT_TYPE_FRIENDING );
 		default:
 			return null;
 		}
@@ -2360,7 +2360,7 @@ public partial class MatchUser : MonoBehaviour
 	}
 	public void Refesh_Favorite()
 	{
-		this.cpq.cxj = false;
+		this.cpq.m_bReqRecommendedFlag = false;
 		if ( this.lockID.active && this.csi == eSORT_TYPE.MATCH_LIST && this.csv != 0 )
 		{
 			int section = this.csv;
@@ -2589,9 +2589,9 @@ public partial class MatchUser : MonoBehaviour
 		}
 		if ( this.cqh >= 2 || this.nextContainer.active )
 		{
-			this.cpt.CheckWindow = string.Concat( new object[]
+			this.cpt.text = string.Concat( new object[]
 			{
-				GlobalData.ais.GetTextDesc( TextDescInfo.NEWPAGE_NOW_PAGE ),
+				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.NEWPAGE_NOW_PAGE ),
 				this.cqh + 1
 			} );
 			if ( !this.nextContainer.active )
@@ -2638,7 +2638,7 @@ public partial class MatchUser : MonoBehaviour
 		this.cqe = GlobalData.gpv();
 		if ( this.cqd != null )
 		{
-			this.cqd.CheckWindow = this.cqe.ToString();
+			this.cqd.text = this.cqe.ToString();
 		}
 		if ( refresh && this.csi == eSORT_TYPE.MATCH_TABLE )
 		{
@@ -2689,17 +2689,17 @@ public partial class MatchUser : MonoBehaviour
 		{
 			int num4 = this.csg[ num ];
 			matchUserData = this.cry[ num4 ];
-			boardFocus = int.Parse( this.cry[ num4 ].pathInstance );
+			boardFocus = int.Parse( this.cry[ num4 ].boardIndex );
 		}
 		else if ( parent.parent == this.childLock.transform )
 		{
 			// Board rows are not recycled, so the row name is the list index itself.
 			matchUserData = this.csa[ num ];
-			boardFocus = int.Parse( this.csa[ num ].pathInstance );
+			boardFocus = int.Parse( this.csa[ num ].boardIndex );
 		}
 		// Throws when the row's container matches none of the four lists, because matchUserData
 		// stays null.
-		text = matchUserData.idPosition;
+		text = matchUserData.strCode;
 		return text;
 	}
 	/// <summary>
@@ -2737,7 +2737,7 @@ public partial class MatchUser : MonoBehaviour
 				}
 				if ( this.crh )
 				{
-					if ( GlobalData.agv.childFilter == "0" )
+					if ( GlobalData.myAccountInfo.childFilter == "0" )
 					{
 						this.propStoreToken.SetActiveRecursively( false );
 						this.queryToken.SetActiveRecursively( false );
@@ -2755,7 +2755,7 @@ public partial class MatchUser : MonoBehaviour
 				}
 				if ( this.cri )
 				{
-					if ( GlobalData.agv.atb < 1 )
+					if ( GlobalData.myAccountInfo.atb < 1 )
 					{
 						this.reasonInstance.SetActiveRecursively( false );
 						this.versionInstance.SetActiveRecursively( false );
@@ -2807,18 +2807,18 @@ public partial class MatchUser : MonoBehaviour
 			switch( child.name )
 			{
 			case "Mask":
-				child.GetComponent<UISlicedSprite>().CheckWindow = text;
+				child.GetComponent<UISlicedSprite>().spriteName = text;
 				break;
 			case "TALK_RHYTHM_TITLE":
-				child.GetComponent<UISlicedSprite>().CheckWindow = text2;
+				child.GetComponent<UISlicedSprite>().spriteName = text2;
 				break;
 			case "TALK_THEME_TITLE":
 				uISprite = child.GetComponent<UISprite>();
-				uISprite.CheckWindow = text3;
-				uISprite.transform.localScale = new Vector3( uISprite.CheckWindow.inner.width, uISprite.CheckWindow.inner.height, 0f );
+				uISprite.spriteName = text3;
+				uISprite.transform.localScale = new Vector3( uISprite.sprite.inner.width, uISprite.sprite.inner.height, 0f );
 				break;
 			case "labelWarningSub_GuShan":
-				child.GetChild( 0 ).GetComponent<UISprite>().CheckWindow = text4;
+				child.GetChild( 0 ).GetComponent<UISprite>().spriteName = text4;
 				break;
 			}
 		}
@@ -2829,7 +2829,7 @@ public partial class MatchUser : MonoBehaviour
 		this.SelectedTap( this.captionCollection, false, true );
 		this.SelectedTalkTab( null );
 		this.cpu.enabled = false;
-		this.cpu.CheckWindow = string.Empty;
+		this.cpu.text = string.Empty;
 	}
 	private void ActiveRhytmTab( bool enabled )
 	{
@@ -2861,25 +2861,25 @@ public partial class MatchUser : MonoBehaviour
 			switch( section )
 			{
 			case 0:
-				title = GlobalData.ais.GetTextDesc( TextDescInfo.LIAN_SUBTITLE_TRADE_USER );
-				return GlobalData.ais.GetTextDesc( TextDescInfo.LIAN_TITLE_TRADE_USER );
+				title = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.LIAN_SUBTITLE_TRADE_USER );
+				return GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.LIAN_TITLE_TRADE_USER );
 			case 1:
-				title = GlobalData.ais.GetTextDesc( TextDescInfo.LIAN_SUBTITLE_CLICK_USER );
-				return GlobalData.ais.GetTextDesc( TextDescInfo.LIAN_TITLE_CLICK_USER );
+				title = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.LIAN_SUBTITLE_CLICK_USER );
+				return GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.LIAN_TITLE_CLICK_USER );
 			case 2:
-				title = GlobalData.ais.GetTextDesc( TextDescInfo.LIAN_SUBTITLE_NEWFACE );
-				return GlobalData.ais.GetTextDesc( TextDescInfo.LIAN_TITLE_NEWFACE );
+				title = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.LIAN_SUBTITLE_NEWFACE );
+				return GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.LIAN_TITLE_NEWFACE );
 			case 3:
-				title = GlobalData.ais.GetTextDesc( TextDescInfo.LIAN_SUBTITLE_FRIEND );
-				return GlobalData.ais.GetTextDesc( TextDescInfo.LIAN_TITLE_FRIEND );
+				title = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.LIAN_SUBTITLE_FRIEND );
+				return GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.LIAN_TITLE_FRIEND );
 			}
 		}
 		else if ( st == eSORT_TYPE.MATCH_BOARD )
 		{
-			title = GlobalData.ais.GetTextDesc( TextDescInfo.BLOG_SUBTITLE );
-			return GlobalData.ais.GetTextDesc( TextDescInfo.BLOG_TITLE );
+			title = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.BLOG_SUBTITLE );
+			return GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.BLOG_TITLE );
 		}
-		title = GlobalData.ais.GetTextDesc( TextDescInfo.UI_NULL );
+		title = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.UI_NULL );
 		return string.Empty;
 	}
 	private void WarningIconText( Transform trans, int type )
@@ -2903,7 +2903,7 @@ public partial class MatchUser : MonoBehaviour
 				}
 				else
 				{
-					component.CheckWindow = title;
+					component.text = title;
 					component.enabled = false;
 				}
 				break;
@@ -2917,7 +2917,7 @@ public partial class MatchUser : MonoBehaviour
 				}
 				else
 				{
-					component.CheckWindow = guideText;
+					component.text = guideText;
 					component.enabled = false;
 				}
 				break;
@@ -2931,8 +2931,8 @@ public partial class MatchUser : MonoBehaviour
 				}
 				else
 				{
-					float width = component2.CheckWindow.outer.width;
-					float height = component2.CheckWindow.outer.height;
+					float width = component2.sprite.outer.width;
+					float height = component2.sprite.outer.height;
 					component2.transform.localScale = new Vector3( width, height, 0f );
 					num2 = width;
 					transform2 = component2.transform;
@@ -2949,9 +2949,9 @@ public partial class MatchUser : MonoBehaviour
 				}
 				else
 				{
-					component2.CheckWindow = "Banner_label_White";
-					float width2 = component2.CheckWindow.outer.width;
-					float height2 = component2.CheckWindow.outer.height;
+					component2.spriteName = "Banner_label_White";
+					float width2 = component2.sprite.outer.width;
+					float height2 = component2.sprite.outer.height;
 					component2.transform.localScale = new Vector3( width2, height2, 0f );
 					num = width2;
 					transform = component2.transform;

@@ -51,6 +51,25 @@ public class MusicItem : MonoBehaviour
 
     public string thumbnailPath;
 
+    // Read by SelectMusic when the song is chosen; copied from the song's MusicInfo.
+    public float playTime;
+
+    public float introStartTime;
+
+    public float introEndTime;
+
+    public string infoText;
+
+    public string category;
+
+    public string token;
+
+    public string lastWindow;
+
+    public int queryInstance;
+
+    public int nextContainer;
+
     public MusicLoadManager.MusicInfo musicInfo;
 
     public bool isJacketReady;
@@ -102,6 +121,15 @@ public class MusicItem : MonoBehaviour
         coverPath = musicInfo.coverPath;
         thumbnailPath = musicInfo.thumbnailPath;
         proteusPic = musicInfo.proteusPic;
+        playTime = musicInfo.playTime;
+        introStartTime = musicInfo.introStartTime;
+        introEndTime = musicInfo.introEndTime;
+        infoText = musicInfo.infoText;
+        category = musicInfo.category;
+        token = musicInfo.token;
+        lastWindow = musicInfo.lastWindow;
+        queryInstance = musicInfo.queryInstance;
+        nextContainer = musicInfo.optionFlag;
         this.musicInfo = musicInfo;
 
     }
@@ -473,11 +501,11 @@ public class MusicItem : MonoBehaviour
     {
         if (selectMusic.lowResourceDevice)
         {
-            if (selectMusic.mListMusicPlayer != null)
+            if (selectMusic.holdMusicKeys != null)
             {
-                for (int i = 0; i < selectMusic.mListMusicPlayer.Count; i++)
+                for (int i = 0; i < selectMusic.holdMusicKeys.Count; i++)
                 {
-                    if (selectMusic.mListMusicPlayer[i] == musicIndex)
+                    if (selectMusic.holdMusicKeys[i] == musicIndex)
                     {
                         return true;
                     }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Xml;
 
 /// <summary>
 /// Musicファイルのロードやパスを管理するクラス
@@ -62,6 +63,34 @@ public class MusicLoadManager {
         public int optionFlag;
 
         public string musicInformation;
+
+        // Read under these names by SelectMusic and ClubPlay; no other name of them exists.
+        public string eel;              // category ("kpop", "popular", "jam", "taiwan")
+        public int queryInstance;       // new/hot mark
+        public int variableDisposed;    // trial order
+        public float eea;               // beats per minute
+        public string eed;
+        public string eef;
+        public string eeg;
+        public string eei;
+        public string childFilter;
+        public float eee;
+        public int pathInstance;
+        public int reasonMap;
+        public float playTime;          // song length in seconds
+        public float introStartTime;
+        public float introEndTime;
+        public string infoText;
+        public string category;
+        public string token;
+        public string lastWindow;
+        public string musicData;
+        public string messageData;
+    }
+
+    /// <summary>Song sets by id: ids below NORMAL are not listed songs.</summary>
+    public enum eMUSIC_SET {
+        NORMAL = 890
     }
 
     public int size;
@@ -70,6 +99,39 @@ public class MusicLoadManager {
 
 	public System.Collections.Generic.List<MusicInfo> mMusics;
 
+
+	/// <summary>
+	/// Fills mMusics from the text asset of this class's name: one element a song, each attribute
+	/// named as a MusicInfo field. Attributes that are missing keep the field's default.
+	/// </summary>
+	public void LoadSoundXML()
+	{
+		mMusics = new System.Collections.Generic.List<MusicInfo>();
+		TextAsset asset = Resources.Load(nameof(MusicLoadManager), typeof(TextAsset)) as TextAsset;
+		if (asset != null && asset.text.Length > 0)
+		{
+			XmlDocument doc = new XmlDocument();
+			doc.LoadXml(asset.text);
+			foreach (XmlNode row in doc.DocumentElement.ChildNodes)
+			{
+				if (row.Attributes == null)
+				{
+					continue;
+				}
+				object info = new MusicInfo();
+				foreach (System.Reflection.FieldInfo field in typeof(MusicInfo).GetFields())
+				{
+					XmlAttribute attr = row.Attributes[field.Name];
+					if (attr != null)
+					{
+						field.SetValue(info, System.Convert.ChangeType(attr.Value, field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+					}
+				}
+				mMusics.Add((MusicInfo)info);
+			}
+		}
+		size = mMusics.Count;
+	}
 
 	public void Release()
 	{

@@ -31,18 +31,18 @@ public class NGUIFPS : MonoBehaviour{
 		{
 			float f = fpsSum / frameCount;
 			fpsText = string.Format(j.PaneLoader.ShowForm(25842),f);
-			fpsLabel.CheckWindow = string.Empty;
+			fpsLabel.text = string.Empty;
 			if (f<j.SelectionStream.gpp(23672))
 			{
-				fpsLabel.ShowForm.color = Color.yellow;
+				fpsLabel.material.color = Color.yellow;
 			}
 			else if(f<j.SelectionStream.gpp(23676))
 			{
-				fpsLabel.ShowForm.color = Color.red;
+				fpsLabel.material.color = Color.red;
 			}
 			else
 			{
-				fpsLabel.ShowForm.color = Color.green;
+				fpsLabel.material.color = Color.green;
 			}
 			// Restart the interval and counters so the next readout averages only frames from the
 			// new interval.
@@ -50,6 +50,6 @@ public class NGUIFPS : MonoBehaviour{
 			fpsSum = j.SelectionStream.gpp(23680);
 			frameCount = j.SelectionStream.ShowForm(23684);
 		}
-		fpsLabel.CheckWindow = fpsText;
+		fpsLabel.text = fpsText;
 	}
 }

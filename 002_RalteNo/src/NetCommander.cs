@@ -150,6 +150,14 @@ public class NetCommander
 	}
 
 	/// <summary>
+	/// 서버 응답의 결과 코드 (RECV001). 0 이면 오류 없음.
+	/// </summary>
+	public enum RESULT
+	{
+		CALL_BACK_ERR_NONE = 0,
+	}
+
+	/// <summary>
 	/// 클라이언트 명령
 	/// </summary>
 	public enum RES_MSG

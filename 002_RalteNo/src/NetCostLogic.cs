@@ -15,17 +15,17 @@ public class NetCostLogic : MonoBehaviour
 		
 	private void Awake()
 	{		
-		GlobalData.PlaySound(ResourceLoader.ShowForm(98423));
+		GlobalData.PlaySound(j.PaneLoader.ShowForm(98423));
 		
-		if( GlobalData.m_Text == null )
+		if( GlobalData.ResultTextLoad == null )
 		{
-			GlobalData.m_Text = new TextLoad();
-			GlobalData.m_Text.TextTableLoad();
+			GlobalData.ResultTextLoad = new TextLoad();
+			GlobalData.ResultTextLoad.TextTableLoad();
 		}
 
-		m_BgTextureWidget = GameObject.Find(ResourceLoader.ShowForm(98460)).GetComponent<UITexture>();
+		m_BgTextureWidget = GameObject.Find(j.PaneLoader.ShowForm(98460)).GetComponent<UITexture>();
 		
-		bgTextureObj = GameObject.Find(ResourceLoader.ShowForm(93962));
+		bgTextureObj = GameObject.Find(j.PaneLoader.ShowForm(93962));
 		LogoFade.SetLogo(bgTextureObj, m_BgTextureWidget);
 	}
 	
@@ -34,7 +34,7 @@ public class NetCostLogic : MonoBehaviour
 	{
 		GlobalData.ProcessDatabase();
 		
-		gsResources.Init(ResourceLoader.ShowForm(16038), ValueLoader.ShowForm(65920) != 0);
+		gsResources.Init(j.PaneLoader.ShowForm(16038), j.SelectionStream.ShowForm(65920) != 0);
 				
 		ADBrix.StartUp();
 				
@@ -45,30 +45,30 @@ public class NetCostLogic : MonoBehaviour
 			// this object, whose BtnProcExit quits.
 			if( SOLMEVIAAndroidPluginManager.Instance().IsFindIllegalityPackage() == true )
 			{
-				GameObject lOriginObj = gsResources.Load(ResourceLoader.ShowForm(98531));
+				GameObject lOriginObj = gsResources.Load(j.PaneLoader.ShowForm(98531));
 				GameObject newObj = Instantiate(lOriginObj) as GameObject;
-				UIButtonMessage m_exitPopupBtnConfirm = GameObject.Find(newObj.name + ResourceLoader.ShowForm(98594)).GetComponent<UIButtonMessage>();
+				UIButtonMessage m_exitPopupBtnConfirm = GameObject.Find(newObj.name + j.PaneLoader.ShowForm(98594)).GetComponent<UIButtonMessage>();
 				m_exitPopupBtnConfirm.target = gameObject;
 
 				SetBackTexture();
 				return;
 			}
 			else
-				GlobalData.PlaySound(ResourceLoader.ShowForm(98647));
+				GlobalData.PlaySound(j.PaneLoader.ShowForm(98647));
 		}
 
 		// When the warning option is on, the popup's buttons target the popup object, and
 		// OpenServerInfo is not called from this method.
 		if( IsTrueNetCostOption() == true )
 		{	
-			GameObject lOriginObj = gsResources.Load(ResourceLoader.ShowForm(98696));			
+			GameObject lOriginObj = gsResources.Load(j.PaneLoader.ShowForm(98696));			
 			GameObject applyOption = Instantiate(lOriginObj) as GameObject;
 			
-			GameObject l_MsgBox = GameObject.Find(applyOption.name+ResourceLoader.ShowForm(98759));
+			GameObject l_MsgBox = GameObject.Find(applyOption.name+j.PaneLoader.ShowForm(98759));
 			UIButtonMessage m_okPopupBtnConfirm = l_MsgBox.GetComponent<UIButtonMessage>();
 			m_okPopupBtnConfirm.target = GameObject.Find(applyOption.name);
 			
-			l_MsgBox = GameObject.Find(applyOption.name+ResourceLoader.ShowForm(98594));
+			l_MsgBox = GameObject.Find(applyOption.name+j.PaneLoader.ShowForm(98594));
 			UIButtonMessage m_exitPopupBtnConfirm = l_MsgBox.GetComponent<UIButtonMessage>();
 			m_exitPopupBtnConfirm.target = m_okPopupBtnConfirm.target;			
 
@@ -82,7 +82,7 @@ public class NetCostLogic : MonoBehaviour
 	
 	void SetBackTexture()
 	{
-		m_BgTextureWidget.material = Resources.Load(ResourceLoader.ShowForm(98812)) as Material ;
+		m_BgTextureWidget.material = Resources.Load(j.PaneLoader.ShowForm(98812)) as Material ;
 		
 		if(bgTextureObj.GetComponent<FitToScreen>() == null)
 		{
@@ -125,20 +125,20 @@ public class NetCostLogic : MonoBehaviour
 		// before the root element would be used here instead of the root.
 		XmlNode pRootNode = lXmlDoc.FirstChild;
 		
-		XmlNode node = pRootNode.SelectSingleNode(ResourceLoader.ShowForm(98863));
+		XmlNode node = pRootNode.SelectSingleNode(j.PaneLoader.ShowForm(98863));
 		if( null != node )
 		{
 			bool result = GlobalData.ExtractAssistant( node.InnerText );
 		}
 		
-		node = pRootNode.SelectSingleNode( ResourceLoader.ShowForm(13619) );
+		node = pRootNode.SelectSingleNode( j.PaneLoader.ShowForm(13619) );
 		if( null != node )
 		{
 			nameEnabled = node.InnerText;
 		}
 		
-		XmlNode node1 = pRootNode.SelectSingleNode( ResourceLoader.ShowForm(18670) );
-		XmlNode node2 = pRootNode.SelectSingleNode( ResourceLoader.ShowForm(15739) );
+		XmlNode node1 = pRootNode.SelectSingleNode( j.PaneLoader.ShowForm(18670) );
+		XmlNode node2 = pRootNode.SelectSingleNode( j.PaneLoader.ShowForm(15739) );
 		
 		// Stays null on platforms that are not listed; FileInfo then throws on the null path
 		// before the save guard below is reached.
@@ -148,12 +148,12 @@ public class NetCostLogic : MonoBehaviour
 		    (Application.platform == RuntimePlatform.WindowsEditor) || (Application.platform == RuntimePlatform.OSXDashboardPlayer) )
 		{
 			//when deploy on the desktop, save at data folder
-			l_strSaveFilePath = Application.dataPath + ResourceLoader.ShowForm(8403);
+			l_strSaveFilePath = Application.dataPath + j.PaneLoader.ShowForm(8403);
 		}
 		else if(Application.platform == RuntimePlatform.Android  || Application.platform == RuntimePlatform.IPhonePlayer )
 		{
 			//when deploy on the device, save at temperory folder
-			l_strSaveFilePath = Application.persistentDataPath + ResourceLoader.ShowForm(8434);
+			l_strSaveFilePath = Application.persistentDataPath + j.PaneLoader.ShowForm(8434);
 		}
 		
 		//2. check directory is exist
@@ -164,36 +164,36 @@ public class NetCostLogic : MonoBehaviour
 		}		
 		
 		//3. save xml file..
-		if( null != l_strSaveFilePath )	lXmlDoc.Save( l_strSaveFilePath + ResourceLoader.ShowForm(18643) );
+		if( null != l_strSaveFilePath )	lXmlDoc.Save( l_strSaveFilePath + j.PaneLoader.ShowForm(18643) );
 		
 		// This lookup is the same as the one above; when it matches, the update popup opens and
 		// scene loading is skipped, so its callback has to move the flow on.
-		node = pRootNode.SelectSingleNode( ResourceLoader.ShowForm(13619) );
+		node = pRootNode.SelectSingleNode( j.PaneLoader.ShowForm(13619) );
 		if( null != node )
 		{
 			nameEnabled = node.InnerText;
 
-			m_ServerMsgPopup.OpenShortTimePopup( GlobalData.m_Text.GetTextDesc(TextDescInfo.Network_Connect_title),  GlobalData.m_Text.GetTextDesc( TextDescInfo.Network_Connect_Best ), GlobalData.m_Text.GetTextDesc(TextDescInfo.Network_Connect_Desc1), 
-				                gameObject, ResourceLoader.ShowForm(98882) );
+			m_ServerMsgPopup.OpenShortTimePopup( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Network_Connect_title),  GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.Network_Connect_Best ), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Network_Connect_Desc1), 
+				                gameObject, j.PaneLoader.ShowForm(98882) );
 			m_ServerMsgPopup.SetPopupBack( ShortTimeMessage.eMSGBACK.MSG_BACK_FADE05 );
 			
-			gsText.ResizeLabel(m_ServerMsgPopup.m_MsgLabel.dataCount, TextAnchor.MiddleLeft);
+			gsText.ResizeLabel(m_ServerMsgPopup.popup.infoLabel, TextAnchor.MiddleLeft);
 			
 			return true;
 		}
 		
 		// Checked only when the first node is absent, so the first branch takes precedence when a
 		// reply carries both.
-		node = pRootNode.SelectSingleNode( ResourceLoader.ShowForm(98911) );
+		node = pRootNode.SelectSingleNode( j.PaneLoader.ShowForm(98911) );
 		if( null != node )
 		{
 			nameEnabled = node.InnerText;
 
-			m_ServerMsgPopup.OpenShortTimePopup( GlobalData.m_Text.GetTextDesc(TextDescInfo.Network_Connect_title),  GlobalData.m_Text.GetTextDesc(TextDescInfo.Network_Connect_DifferentVersion),
-									   null, gameObject, ResourceLoader.ShowForm(98882) );
+			m_ServerMsgPopup.OpenShortTimePopup( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Network_Connect_title),  GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Network_Connect_DifferentVersion),
+									   null, gameObject, j.PaneLoader.ShowForm(98882) );
 			m_ServerMsgPopup.SetPopupBack( ShortTimeMessage.eMSGBACK.MSG_BACK_FADE05 );
 			
-			gsText.ResizeLabel(m_ServerMsgPopup.m_MsgLabel.dataCount, TextAnchor.MiddleLeft);
+			gsText.ResizeLabel(m_ServerMsgPopup.popup.infoLabel, TextAnchor.MiddleLeft);
 			
 			return true;
 		} 	
@@ -202,8 +202,8 @@ public class NetCostLogic : MonoBehaviour
 		// quits the app and still returns true, so no retry follows.
 		if( (null != node1) && (null != node2) )
 		{	
-			Application.LoadLevel( ResourceLoader.ShowForm(98924) );
-			GlobalData.PlaySound(ResourceLoader.ShowForm(98949));	
+			Application.LoadLevel( j.PaneLoader.ShowForm(98924) );
+			GlobalData.PlaySound(j.PaneLoader.ShowForm(98949));	
 		}
 		else
 		{
@@ -223,7 +223,7 @@ public class NetCostLogic : MonoBehaviour
 	{
 		m_ServerMsgPopup.Close_Popup();
 
-		if(obj.name == ResourceLoader.ShowForm(16113) )
+		if(obj.name == j.PaneLoader.ShowForm(16113) )
 		{
 			// nameEnabled is set only from a server reply, so without one the update button does
 			// nothing.
@@ -231,15 +231,15 @@ public class NetCostLogic : MonoBehaviour
 
 			// A value that matches neither store string leaves the popup closed and the flow
 			// stopped on this screen.
-			if( nameEnabled == ResourceLoader.ShowForm(9456) )
+			if( nameEnabled == j.PaneLoader.ShowForm(9456) )
 				SOLMEVIAAndroidPluginManager.Instance().GoogleMaketLink();
-			else if( nameEnabled == ResourceLoader.ShowForm(9544) )
+			else if( nameEnabled == j.PaneLoader.ShowForm(9544) )
 				SOLMEVIAAndroidPluginManager.Instance().TStoreMaketLink();
 		}
 		else
 		{
-			Application.LoadLevel( ResourceLoader.ShowForm(98924) );
-			GlobalData.PlaySound(ResourceLoader.ShowForm(98949));
+			Application.LoadLevel( j.PaneLoader.ShowForm(98924) );
+			GlobalData.PlaySound(j.PaneLoader.ShowForm(98949));
 		}
 	}
 	#endregion
@@ -247,7 +247,7 @@ public class NetCostLogic : MonoBehaviour
 	#region RECV_SERVER_INFO
 	private void ErrorServerInfo()
 	{
-		m_ServerMsgPopup.OpenNetworkError_Confirm(ss_serverConnectErrorString, GlobalData.m_Text.GetTextDesc(TextDescInfo.Network_Connect_300), true );
+		m_ServerMsgPopup.OpenNetworkError_Confirm(ss_serverConnectErrorString, GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Network_Connect_300), true );
 	}
 	
 	
@@ -257,10 +257,10 @@ public class NetCostLogic : MonoBehaviour
 		// is the only signal that decides whether the retry runs.
 		bool IsReconnect = false;
 		
-		string strIAPItemDB = IapItemDb.Instance().state.ToString();
+		string strIAPItemDB = IapItemDb.Instance().iapMarket.ToString();
 
-		WWW www = new WWW(ResourceLoader.ShowForm(184718) + ValueLoader.ShowForm(126259) +
-							ResourceLoader.ShowForm(184850) + strIAPItemDB );
+		WWW www = new WWW(j.PaneLoader.ShowForm(184718) + j.SelectionStream.ShowForm(126259) +
+							j.PaneLoader.ShowForm(184850) + strIAPItemDB );
 		yield return www;
 
 		// Both an undone request and a transport error leave IsReconnect false, so they fall
@@ -284,8 +284,8 @@ public class NetCostLogic : MonoBehaviour
 			
 			// The retry uses the same URL layout with a different ValueLoader value in the second
 			// slot, so only that part of the address changes.
-			WWW wwwRe = new WWW(ResourceLoader.ShowForm(184718) + ValueLoader.ShowForm(126287) +
-			                    ResourceLoader.ShowForm(184850) + strIAPItemDB );
+			WWW wwwRe = new WWW(j.PaneLoader.ShowForm(184718) + j.SelectionStream.ShowForm(126287) +
+			                    j.PaneLoader.ShowForm(184850) + strIAPItemDB );
 			yield return wwwRe;
 
 			if( wwwRe.isDone )
@@ -301,7 +301,7 @@ public class NetCostLogic : MonoBehaviour
 					{	
 						// 두번 돌아도 버전 체크를 못하면 접속실패.
 						m_ServerMsgPopup.OpenNetworkError_Confirm(ss_serverConnectErrorString, 
-					                                               GlobalData.m_Text.GetTextDesc(TextDescInfo.Network_Connect_207), true);
+					                                               GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Network_Connect_207), true);
 					}
 				}
 			}
@@ -332,15 +332,15 @@ public class NetCostLogic : MonoBehaviour
 		   (Application.platform == RuntimePlatform.WindowsEditor) || (Application.platform == RuntimePlatform.OSXDashboardPlayer) )
 		{
 			//when deploy on the desktop, save at data folder
-			l_StrFilePath = Application.dataPath + ResourceLoader.ShowForm(8403);
+			l_StrFilePath = Application.dataPath + j.PaneLoader.ShowForm(8403);
 		}
 		else if(Application.platform == RuntimePlatform.Android  || Application.platform == RuntimePlatform.IPhonePlayer )
 		{
 			//when deploy on the device, save at temperory folder
-			l_StrFilePath = Application.persistentDataPath + ResourceLoader.ShowForm(8434);
+			l_StrFilePath = Application.persistentDataPath + j.PaneLoader.ShowForm(8434);
 		}
 		
-		string l_strFilePath = l_StrFilePath + ResourceLoader.ShowForm(84466);
+		string l_strFilePath = l_StrFilePath + j.PaneLoader.ShowForm(84466);
 				
 		FileInfo l_info = new FileInfo( l_strFilePath );
 		if(l_info.Exists)
@@ -349,19 +349,19 @@ public class NetCostLogic : MonoBehaviour
 			var doc = new XmlDocument();
 			doc.LoadXml(reader.ReadToEnd());
 
-			XmlNode goRoot = doc.SelectSingleNode(ResourceLoader.ShowForm(8480));
-			XmlNode goUserData = goRoot.SelectSingleNode(ResourceLoader.ShowForm(84495));
+			XmlNode goRoot = doc.SelectSingleNode(j.PaneLoader.ShowForm(8480));
+			XmlNode goUserData = goRoot.SelectSingleNode(j.PaneLoader.ShowForm(84495));
 		
-			XmlNode goOption = goUserData.SelectSingleNode(ResourceLoader.ShowForm(41152));
+			XmlNode goOption = goUserData.SelectSingleNode(j.PaneLoader.ShowForm(41152));
 
-			XmlNode node1 = goOption.SelectSingleNode(ResourceLoader.ShowForm(84683));
+			XmlNode node1 = goOption.SelectSingleNode(j.PaneLoader.ShowForm(84683));
 			string onOff = node1.InnerText;
 			
 			// The reader is closed only after the parse, so a parse exception leaves the file
 			// handle open.
 			reader.Close();
 					
-			if( onOff == ResourceLoader.ShowForm(84525) )
+			if( onOff == j.PaneLoader.ShowForm(84525) )
 				return true;
 			else 
 				return false;			
@@ -386,15 +386,15 @@ public class NetCostLogic : MonoBehaviour
 		   (Application.platform == RuntimePlatform.WindowsEditor) || (Application.platform == RuntimePlatform.OSXDashboardPlayer) )
 		{
 			//when deploy on the desktop, save at data folder
-			l_StrFilePath = Application.dataPath + ResourceLoader.ShowForm(8403);
+			l_StrFilePath = Application.dataPath + j.PaneLoader.ShowForm(8403);
 		}
 		else if(Application.platform == RuntimePlatform.Android  || Application.platform == RuntimePlatform.IPhonePlayer )
 		{
 			//when deploy on the device, save at temperory folder
-			l_StrFilePath = Application.persistentDataPath + ResourceLoader.ShowForm(8434);
+			l_StrFilePath = Application.persistentDataPath + j.PaneLoader.ShowForm(8434);
 		}
 		
-		string l_strFilePath = l_StrFilePath + ResourceLoader.ShowForm(84466);
+		string l_strFilePath = l_StrFilePath + j.PaneLoader.ShowForm(84466);
 		
 		FileInfo l_info = new FileInfo( l_strFilePath );
 		if(l_info.Exists)
@@ -405,18 +405,18 @@ public class NetCostLogic : MonoBehaviour
 			
 			reader.Close();
 			
-			XmlNode goRoot = doc.SelectSingleNode(ResourceLoader.ShowForm(8480));
-			XmlNode goUserData = goRoot.SelectSingleNode(ResourceLoader.ShowForm(84495));
+			XmlNode goRoot = doc.SelectSingleNode(j.PaneLoader.ShowForm(8480));
+			XmlNode goUserData = goRoot.SelectSingleNode(j.PaneLoader.ShowForm(84495));
 			
-			XmlNode goOption = goUserData.SelectSingleNode(ResourceLoader.ShowForm(41152));		
+			XmlNode goOption = goUserData.SelectSingleNode(j.PaneLoader.ShowForm(41152));		
 
-			XmlNode node1 = goOption.SelectSingleNode(ResourceLoader.ShowForm(84683));
+			XmlNode node1 = goOption.SelectSingleNode(j.PaneLoader.ShowForm(84683));
 			// Removing the old node and appending a new one moves the node to the end of the
 			// option element.
 			XmlNode removeNode = goOption.RemoveChild(node1);
 
-			node1 = doc.CreateElement(ResourceLoader.ShowForm(84683));
-			node1.InnerText = ResourceLoader.ShowForm(84581);
+			node1 = doc.CreateElement(j.PaneLoader.ShowForm(84683));
+			node1.InnerText = j.PaneLoader.ShowForm(84581);
 			XmlNode newNode = goOption.AppendChild(node1);
 
 			doc.Save(l_strFilePath);	

@@ -59,7 +59,7 @@ public class NetLoadScript : MonoBehaviour
 			if (this.downloadWWW != null)
 			{
 				int percent = (int)(this.downloadWWW.progress * j.SelectionStream.gpp(124007));
-				this.messageLabel.CheckWindow = this.downloadMessage.Replace(j.PaneLoader.ShowForm(23145), percent.ToString() + j.PaneLoader.ShowForm(4127));
+				this.messageLabel.text = this.downloadMessage.Replace(j.PaneLoader.ShowForm(23145), percent.ToString() + j.PaneLoader.ShowForm(4127));
 			}
 			int angle = (int)(Time.time * j.SelectionStream.gpp(124011));
 			angle *= System.Convert.ToInt32(j.SelectionStream.ShowForm(124015));
@@ -92,7 +92,7 @@ public class NetLoadScript : MonoBehaviour
 		this.loadingSprite.enabled = (System.Convert.ToInt32(j.SelectionStream.ShowForm(23760)) != 0);
 		this.inputBlocker.active = (System.Convert.ToInt32(j.SelectionStream.ShowForm(23764)) != 0);
 		this.loadingPanel.transform.localPosition = new Vector3(j.SelectionStream.gpp(23768), j.SelectionStream.gpp(23772), j.SelectionStream.gpp(23776));
-		this.messageLabel.CheckWindow = msg;
+		this.messageLabel.text = msg;
 		this.textBackground.enabled = (System.Convert.ToInt32(j.SelectionStream.ShowForm(23780)) != 0);
 		this.messageLabel.enabled = (System.Convert.ToInt32(j.SelectionStream.ShowForm(23784)) != 0);
 		this.isLoading = (System.Convert.ToInt32(j.SelectionStream.ShowForm(23788)) != 0);
@@ -105,7 +105,7 @@ public class NetLoadScript : MonoBehaviour
 		if (this.isLoading)
 		{
 			this.loadingPanel.transform.localPosition = new Vector3(j.SelectionStream.gpp(23796), j.SelectionStream.gpp(23800), j.SelectionStream.gpp(23804));
-			this.messageLabel.CheckWindow = msg;
+			this.messageLabel.text = msg;
 			this.textBackground.enabled = (System.Convert.ToInt32(j.SelectionStream.ShowForm(23808)) != 0);
 			this.messageLabel.enabled = (System.Convert.ToInt32(j.SelectionStream.ShowForm(23812)) != 0);
 		}

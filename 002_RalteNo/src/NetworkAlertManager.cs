@@ -57,7 +57,7 @@ public class NetworkAlertManager : MonoBehaviour
 		}
 		catch (XmlException ex)
 		{
-			GlobalData.gqn(ex.Message);
+			GlobalData.Log(ex.Message);
 			XmlNode result = null;
 			return result;
 		}
@@ -170,7 +170,7 @@ public class NetworkAlertManager : MonoBehaviour
 		this.StopLoading();
 		this.errorPanel.localPosition = this.shownPosition;
 		this.errorPanel.gameObject.GetComponent<Animation>().Play(j.PaneLoader.ShowForm(27489));
-		this.errorLabel.CheckWindow = desc;
+		this.errorLabel.text = desc;
 	}
 	
 	public void NetworkError(string desc, string xmlError)

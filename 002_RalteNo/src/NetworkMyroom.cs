@@ -45,7 +45,7 @@ public partial class NetworkMyroom : MonoBehaviour
     public float m_useSecondTouchTime;
     public eSORT_TYPE m_menuTab = eSORT_TYPE.MY_ROOM;
     private NetLoadScript g_networkScript;
-    private bool m_bReqRecommendedFlag;
+    public bool m_bReqRecommendedFlag;
     private string m_strBoardListFile = GlobalData.MYROOM_BOARD_LIST;
     private string m_strNpcListFile = GlobalData.NPC_LIST;
     private PortraitMgr _uiPortraitMgr;
@@ -209,9 +209,9 @@ public partial class NetworkMyroom : MonoBehaviour
 		
 		// unreceived Letters
 		
-		if( RequestFriendList.unreadCnt != m_nValueTextLetter)
+		if( RequestFriendList.dataCount != m_nValueTextLetter)
 		{
-			m_nValueTextLetter = RequestFriendList.unreadCnt;
+			m_nValueTextLetter = RequestFriendList.dataCount;
 			
 			ui_TxtNewLetter.transform.localScale = new Vector3(GlobalData.EVENT_MESSAGE_WIDTH, GlobalData.EVENT_MESSAGE_HEIGHT, 0);
 			if(m_nValueTextLetter > GlobalData.temp_no)
@@ -315,13 +315,13 @@ public partial class NetworkMyroom : MonoBehaviour
 		}
 		MatchUser matchUser= m_scriptMatchUser;
 		#region Myroom Board Request
-		if( matchUser.m_reqType == GlobalData.UMRT_BOARDER)
-		if( matchUser.m_listBoardUser != null){
+		if( matchUser.csi == eSORT_TYPE.MATCH_BOARD)
+		if( matchUser.csa != null){
 			// Paging is considered only when a full board page is shown and the spring is settling
 			// after a drag.
-			if( matchUser.m_listBoardUser.Count >= GlobalData.MAXCNT_BOARD_USER)
+			if( matchUser.csa.Count >= GlobalData.MAXCNT_BOARD_USER)
 			if( m_uiMyroomTopUser.GetComponent<SpringPosition>().enabled){
-				if( matchUser.m_reqType == GlobalData.UMRT_BOARDER_ME);
+				if( matchUser.csi == eSORT_TYPE.MY_BOARD);
 				else if( isRoomUsersMessageBox == false ){
 					Vector3 pos_y= m_uiMyroomTopUser.transform.localPosition; 
 					// A drag below -260 asks for the next page, but only while the last page is
@@ -375,7 +375,7 @@ public partial class NetworkMyroom : MonoBehaviour
     {
         // While m_bNextQueryActivator is set, no gift list request is sent.
         if( !m_bNextQueryActivator){
-            GlobalData.netCommand.FormatNode("", 0UL, 20, "resources/goodnode", Recv_sendReqPack, Error_sendReqPack);
+            GlobalData.dataProtocol.FormatNode("", 0UL, 20, "resources/goodnode", Recv_sendReqPack, Error_sendReqPack);
         }
     }
 
@@ -702,11 +702,11 @@ public partial class NetworkMyroom : MonoBehaviour
         if( m_nNetCounter < m_nRepeatNetLimit)
         {
 			m_nNetCounter += 1;
-            GlobalData.netCommand.FormatNode("", 0UL, 20, "resources/goodnode", Recv_sendReqPack, Error_sendReqPack);
+            GlobalData.dataProtocol.FormatNode("", 0UL, 20, "resources/goodnode", Recv_sendReqPack, Error_sendReqPack);
         }
         else
         {
-            string strDesc = GlobalData.messageTables.GetTextDesc(TextDescInfo.SEND_STAR_LIST);
+            string strDesc = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SEND_STAR_LIST);
             NetworkError(strDesc);
         }
     }
@@ -727,7 +727,7 @@ public partial class NetworkMyroom : MonoBehaviour
         case ( int)EPIcon_ITEM_Code.IGM:
             g_BreakCP = Resources.Load("Prefab/Particle/BreakCP_IGamern") as GameObject;
 			// IGM plays the fever bonus effect instead of the break sound.
-			bool isOK= categoryLogic.FeverBonusEffect.Play( "feverGetd");
+			bool isOK= categoryLogic.m_effectAnimation.Play( "feverGetd");
 			break;
         case ( int)EPIcon_ITEM_Code.LTR:
             g_BreakCP = Resources.Load("Prefab/Particle/BreakCP_message") as GameObject;
@@ -958,7 +958,7 @@ public partial class NetworkMyroom : MonoBehaviour
 				StartCoroutine( RequstMatchUser( path));
 				m_bRecommendQuery = true;
 			}else{
-				m_scriptMatchUser.m_listMatchUser.Clear();
+				m_scriptMatchUser.crn.Clear();
 					
 				m_scriptMatchUser.FinishMatchUser();
 				retBool = false;
@@ -973,14 +973,14 @@ public partial class NetworkMyroom : MonoBehaviour
 	{
 		m_bGuideClick = false;
 		m_last_cnt= count;
-		GlobalData.netCommand.EnableWindow(GlobalData.my_info.childFilter, "resources/recommend_user", count, Recv_sendReqRecommended, Error_sendReqRecommended);
+		GlobalData.dataProtocol.EnableWindow(GlobalData.my_info.childFilter, "resources/recommend_user", count, Recv_sendReqRecommended, Error_sendReqRecommended);
 	}
  
 	public void MatchUserRequest( int count)
 	{
 		m_bGuideClick = false;
 		m_last_cnt = count;
-		GlobalData.netCommand.FormatNode(GlobalData.my_info.childFilter, count, Recv_sendReqRecommended, Error_sendReqRecommended);
+		GlobalData.dataProtocol.FormatNode(GlobalData.my_info.childFilter, count, Recv_sendReqRecommended, Error_sendReqRecommended);
 	}
 	
     /// <summary>
@@ -1277,9 +1277,9 @@ public partial class NetworkMyroom : MonoBehaviour
 			// The message names one user and counts the rest. For example, count 4 shows the name
 			// plus 3 others.
 			if( count > 1)
-				shortMsg.SetMessage( GlobalData.messageTables.GetTextDesc(TextDescInfo.NEW_MATCH_USERS, name, count - 1), 3.0f, uid, GlobalData.PREFIX_TEX_PORTRAIT + portrait);
+				shortMsg.SetMessage( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NEW_MATCH_USERS, name, count - 1), 3.0f, uid, GlobalData.PREFIX_TEX_PORTRAIT + portrait);
 			else
-				shortMsg.SetMessage( GlobalData.messageTables.GetTextDesc(TextDescInfo.NEW_MATCH_USER, name), 3.0f, uid, GlobalData.PREFIX_TEX_PORTRAIT + portrait);
+				shortMsg.SetMessage( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NEW_MATCH_USER, name), 3.0f, uid, GlobalData.PREFIX_TEX_PORTRAIT + portrait);
 		}
     }
 
@@ -1291,13 +1291,13 @@ public partial class NetworkMyroom : MonoBehaviour
         {
 			m_nNetCounter += 1;
 			g_networkScript.Net_LoadingON_White();
-			ui_TxtNetMessage.text = GlobalData.messageTables.GetTextDesc(TextDescInfo.RETRY_RECOMMEND_LIST);
+			ui_TxtNetMessage.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.RETRY_RECOMMEND_LIST);
 			// The retry asks for the same count as the last request.
-			GlobalData.netCommand.FreeControl(0, m_last_cnt, Recv_sendReqRecommended, Error_sendReqRecommended);
+			GlobalData.dataProtocol.FreeControl(0, m_last_cnt, Recv_sendReqRecommended, Error_sendReqRecommended);
         }
         else
         {
-            NetworkError(GlobalData.messageTables.GetTextDesc(TextDescInfo.RECOMMEND_LIST));
+            NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.RECOMMEND_LIST));
         }
     }
     #endregion
@@ -1318,7 +1318,7 @@ public partial class NetworkMyroom : MonoBehaviour
 				m_nInterestTab = 0;
 			}
 		}
-		m_scriptMatchUser.m_listInterest[ index].Clear();
+		m_scriptMatchUser.crv[ index].Clear();
 		m_nNetCounter = 0;
 		m_bReqRecommendedFlag = true;
 
@@ -1341,13 +1341,13 @@ public partial class NetworkMyroom : MonoBehaviour
     {
 		switch( m_nInterestIndex){
 		case 0:
-			GlobalData.netCommand.ToggleDialog(20, Recv_sendReqInterestZzack, Error_sendReqInterestZzack);
+			GlobalData.dataProtocol.ToggleDialog(20, Recv_sendReqInterestZzack, Error_sendReqInterestZzack);
 			break;
 		case 1:
-			GlobalData.netCommand.FormatNode(1, Recv_sendReqInterestZzack, Error_sendReqInterestZzack);
+			GlobalData.dataProtocol.FormatNode(1, Recv_sendReqInterestZzack, Error_sendReqInterestZzack);
 			break;
 		case 2:
-			GlobalData.netCommand.FormatNode(2, Recv_sendReqInterestZzack, Error_sendReqInterestZzack);
+			GlobalData.dataProtocol.FormatNode(2, Recv_sendReqInterestZzack, Error_sendReqInterestZzack);
 			break;
 		}
     }
@@ -1372,13 +1372,13 @@ public partial class NetworkMyroom : MonoBehaviour
         }
         else
         {
-            NetworkError(GlobalData.messageTables.GetTextDesc(TextDescInfo.INTEREST_LIST));
+            NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.INTEREST_LIST));
         }
     }
 
     public void RequestFavoriteList()
     {
-		GlobalData.netCommand.FormatNode(0, Recv_sendReqFavoriteList, Error_sendReqFavoriteList);
+		GlobalData.dataProtocol.FormatNode(0, Recv_sendReqFavoriteList, Error_sendReqFavoriteList);
     }
 
     private void Error_sendReqFavoriteList()
@@ -1392,7 +1392,7 @@ public partial class NetworkMyroom : MonoBehaviour
     {
 		if( m_bReqRecommendedFlag) return;
 
-		m_scriptMatchUser.m_listMatchBj.Clear();
+		m_scriptMatchUser.cro.Clear();
 		m_nNetCounter = 0;
 		m_bReqRecommendedFlag = true;
 
@@ -1410,7 +1410,7 @@ public partial class NetworkMyroom : MonoBehaviour
 
     private void ReuestMatchBj()
     {
-		GlobalData.netCommand.ExtractAssistant(Recv_sendReqMatchBj, Error_sendReqMatchBj);
+		GlobalData.dataProtocol.ExtractAssistant(Recv_sendReqMatchBj, Error_sendReqMatchBj);
     }
 
     private IEnumerator CoProc_CacheMatchBj(string xmlData)
@@ -1431,7 +1431,7 @@ public partial class NetworkMyroom : MonoBehaviour
         }
         else
         {
-            NetworkError(GlobalData.messageTables.GetTextDesc(TextDescInfo.MATCH_BJ_LIST));
+            NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MATCH_BJ_LIST));
         }
     }
     #endregion
@@ -1452,7 +1452,7 @@ public partial class NetworkMyroom : MonoBehaviour
 			MatchUser matchUser = m_scriptMatchUser;
 			categoryLogic.isProfileOpened = false;
 			m_bMatchBoxOpened = true;
-			m_scriptMatchUser.m_objBoardCam.camera.enabled = true;
+			m_scriptMatchUser.lockID.camera.enabled = true;
 
 			for( int i = 0; i < g_objFeverZone.transform.GetChildCount(); i += 1)
 			{
@@ -1472,12 +1472,12 @@ public partial class NetworkMyroom : MonoBehaviour
 			if( reqDirection < 0)
 			{   // Preview page
 				if( !m_DicIndexOfUserName.TryGetValue( m_nMyroomUserPageNo - 1, out cacheXml))
-					GlobalData.netCommand.ExtractAssistant("resources/myroom_board", m_nBoardPrevIdx, -m_nBoardPageSize, "board", m_scriptMatchUser.m_nBoardOwner, Recv_sendReqBoarder, Error_sendReqBoarder);
+					GlobalData.dataProtocol.ExtractAssistant("resources/myroom_board", m_nBoardPrevIdx, -m_nBoardPageSize, "board", m_scriptMatchUser.m_nBoardOwner, Recv_sendReqBoarder, Error_sendReqBoarder);
 			}
 			else if( reqDirection > 0)
 			{   // Next page
 				if( !m_DicIndexOfUserName.TryGetValue( m_nMyroomUserPageNo + 1, out cacheXml))
-					GlobalData.netCommand.ExtractAssistant("resources/myroom_board", m_nBoardNextIdx, m_nBoardPageSize, "board", m_scriptMatchUser.m_nBoardOwner, Recv_sendReqBoarder, Error_sendReqBoarder);
+					GlobalData.dataProtocol.ExtractAssistant("resources/myroom_board", m_nBoardNextIdx, m_nBoardPageSize, "board", m_scriptMatchUser.m_nBoardOwner, Recv_sendReqBoarder, Error_sendReqBoarder);
 			}
 			else
 			{   // First page
@@ -1486,7 +1486,7 @@ public partial class NetworkMyroom : MonoBehaviour
 				int slot = m_scriptMatchUser.m_nBoardOwner % m_arrBoardCache.Length;
 				if( m_arrBoardCacheTime[ slot] < Time.time - 60.0f)
 				{
-					GlobalData.netCommand.ExtractAssistant("resources/myroom_board", 0, m_nBoardPageSize, "board", m_scriptMatchUser.m_nBoardOwner, Recv_sendReqBoarder, Error_sendReqBoarder);
+					GlobalData.dataProtocol.ExtractAssistant("resources/myroom_board", 0, m_nBoardPageSize, "board", m_scriptMatchUser.m_nBoardOwner, Recv_sendReqBoarder, Error_sendReqBoarder);
 					m_nMyroomUserPageNo = 0;
 					m_nTargetUserPage = 999;
 					// Setting 0 tells SucessReqBoard to store the reply in this slot.
@@ -1521,7 +1521,7 @@ public partial class NetworkMyroom : MonoBehaviour
 		}
 		categoryLogic.isProfileOpened = false;
 		m_bMatchBoxOpened = true;
-		m_scriptMatchUser.m_objBoardCam.camera.enabled = true;
+		m_scriptMatchUser.lockID.camera.enabled = true;
 		m_bZBoard = true;
 
 		// The ZBoard reply is reused for 60 s after it is stored.
@@ -1532,7 +1532,7 @@ public partial class NetworkMyroom : MonoBehaviour
 			return;
 		}
 		m_fZBoardCacheTime = 0.0f;
-		GlobalData.netCommand.ExtractAssistant("resources/myroom_board", 0, 20, "board", m_scriptMatchUser.m_nZBoardOwner, Recv_sendReqBoarder, Error_sendReqBoarder);
+		GlobalData.dataProtocol.ExtractAssistant("resources/myroom_board", 0, 20, "board", m_scriptMatchUser.m_nZBoardOwner, Recv_sendReqBoarder, Error_sendReqBoarder);
     }
 
     private void ClosedMatchBox(bool bBoard)
@@ -1552,17 +1552,17 @@ public partial class NetworkMyroom : MonoBehaviour
 			g_networkScript.Net_LoadingON_White();
 			// A retry repeats the request for the same direction that failed.
 			if( m_bZBoard)
-				GlobalData.netCommand.ExtractAssistant("resources/myroom_board", 0, 20, "board", m_scriptMatchUser.m_nZBoardOwner, Recv_sendReqBoarder, Error_sendReqBoarder);
+				GlobalData.dataProtocol.ExtractAssistant("resources/myroom_board", 0, 20, "board", m_scriptMatchUser.m_nZBoardOwner, Recv_sendReqBoarder, Error_sendReqBoarder);
 			else if( m_nBoardDirection < 0)
-				GlobalData.netCommand.ExtractAssistant("resources/myroom_board", m_nBoardPrevIdx, -m_nBoardPageSize, "board", m_scriptMatchUser.m_nBoardOwner, Recv_sendReqBoarder, Error_sendReqBoarder);
+				GlobalData.dataProtocol.ExtractAssistant("resources/myroom_board", m_nBoardPrevIdx, -m_nBoardPageSize, "board", m_scriptMatchUser.m_nBoardOwner, Recv_sendReqBoarder, Error_sendReqBoarder);
 			else if( m_nBoardDirection > 0)
-				GlobalData.netCommand.ExtractAssistant("resources/myroom_board", m_nBoardNextIdx, m_nBoardPageSize, "board", m_scriptMatchUser.m_nBoardOwner, Recv_sendReqBoarder, Error_sendReqBoarder);
+				GlobalData.dataProtocol.ExtractAssistant("resources/myroom_board", m_nBoardNextIdx, m_nBoardPageSize, "board", m_scriptMatchUser.m_nBoardOwner, Recv_sendReqBoarder, Error_sendReqBoarder);
 			else
-				GlobalData.netCommand.ExtractAssistant("resources/myroom_board", 0, m_nBoardPageSize, "board", m_scriptMatchUser.m_nBoardOwner, Recv_sendReqBoarder, Error_sendReqBoarder);
+				GlobalData.dataProtocol.ExtractAssistant("resources/myroom_board", 0, m_nBoardPageSize, "board", m_scriptMatchUser.m_nBoardOwner, Recv_sendReqBoarder, Error_sendReqBoarder);
         }
         else
         {
-            NetworkError(GlobalData.messageTables.GetTextDesc(TextDescInfo.BOARD_LIST));
+            NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BOARD_LIST));
         }
     }
 
@@ -1577,10 +1577,10 @@ public partial class NetworkMyroom : MonoBehaviour
 			if( listMu.Count < m_nBoardPageSize)
 			{   // Not enough for a page: reload the first page
 				m_nBoardDirection = 0;
-				matchUser.m_nBoardPageNo = m_nMyroomUserPageNo = 0;
-				GlobalData.netCommand.ExtractAssistant("resources/myroom_board", 0, m_nBoardPageSize, "board", m_scriptMatchUser.m_nBoardOwner, Recv_sendReqBoarder, Error_sendReqBoarder);
+				matchUser.cqh = m_nMyroomUserPageNo = 0;
+				GlobalData.dataProtocol.ExtractAssistant("resources/myroom_board", 0, m_nBoardPageSize, "board", m_scriptMatchUser.m_nBoardOwner, Recv_sendReqBoarder, Error_sendReqBoarder);
 				listMu.Clear();
-				matchUser.m_nBoardPageMax = m_nTargetUserPage = 999;
+				matchUser.cqi = m_nTargetUserPage = 999;
 				return;
 			}
 			// Backward replies arrive newest-last and are laid out in reverse. The edge indexes
@@ -1609,10 +1609,10 @@ public partial class NetworkMyroom : MonoBehaviour
 			if( listMu.Count < m_nBoardPageSize && m_nBoardDirection > 0)
 			{   // Last page: fill it backwards from the last item
 				m_nBoardDirection = -1;
-				matchUser.m_nBoardPageMax = m_nTargetUserPage = m_nMyroomUserPageNo + 1;
+				matchUser.cqi = m_nTargetUserPage = m_nMyroomUserPageNo + 1;
 				m_nMyroomUserPageNo += 2;
-				matchUser.m_nBoardPageNo = m_nMyroomUserPageNo;
-				GlobalData.netCommand.ExtractAssistant("resources/myroom_board", int.Parse( listMu[ listMu.Count - 1].boardIndex), -m_nBoardPageSize, "board", m_scriptMatchUser.m_nBoardOwner, Recv_sendReqBoarder, Error_sendReqBoarder);
+				matchUser.cqh = m_nMyroomUserPageNo;
+				GlobalData.dataProtocol.ExtractAssistant("resources/myroom_board", int.Parse( listMu[ listMu.Count - 1].boardIndex), -m_nBoardPageSize, "board", m_scriptMatchUser.m_nBoardOwner, Recv_sendReqBoarder, Error_sendReqBoarder);
 				listMu.Clear();
 				return;
 			}
@@ -1637,12 +1637,12 @@ public partial class NetworkMyroom : MonoBehaviour
 		}
 
 		bool bPageChanged;
-		if( matchUser.m_nBoardPageNo != m_nMyroomUserPageNo)
+		if( matchUser.cqh != m_nMyroomUserPageNo)
 			bPageChanged = true;
 		else
 			bPageChanged = false;
-		matchUser.m_nBoardPageNo = m_nMyroomUserPageNo;
-		matchUser.m_listBoardUser = listMu;
+		matchUser.cqh = m_nMyroomUserPageNo;
+		matchUser.csa = listMu;
 		matchUser.DispBoardPage( bPageChanged);
 		matchUser.FinishMatchBlog();
 
@@ -1671,7 +1671,7 @@ public partial class NetworkMyroom : MonoBehaviour
 		}
 		categoryLogic.isProfileOpened = false;
 		m_bMatchBoxOpened = true;
-		m_scriptMatchUser.m_objBoardCam.camera.enabled = true;
+		m_scriptMatchUser.lockID.camera.enabled = true;
 		m_bCacheTogether = true;
 
 		// The together reply is reused for 60 s.
@@ -1682,7 +1682,7 @@ public partial class NetworkMyroom : MonoBehaviour
 			return true;
 		}
 		m_fTogetherCacheTime = 0.0f;
-		GlobalData.netCommand.FindPartition(20, Recv_sendReqScoreTogether, Error_sendReqScoreTogether);
+		GlobalData.dataProtocol.FindPartition(20, Recv_sendReqScoreTogether, Error_sendReqScoreTogether);
 		return true;
     }
 
@@ -1698,12 +1698,12 @@ public partial class NetworkMyroom : MonoBehaviour
 		m_nNetCounter = 0;
 		m_fTogetherCacheTime = 0.0f;
 		m_bCacheTogether = false;
-		GlobalData.netCommand.FindPartition(20, Recv_sendReqScoreTogether, Error_sendReqScoreTogether);
+		GlobalData.dataProtocol.FindPartition(20, Recv_sendReqScoreTogether, Error_sendReqScoreTogether);
     }
 
     private void CacheLoadTogetherFinish()
     {
-		if( m_scriptMatchUser.m_listTogether.Count <= 0)
+		if( m_scriptMatchUser.crw.Count <= 0)
 			return;
 
 		DateTime lastCheck;
@@ -1723,23 +1723,23 @@ public partial class NetworkMyroom : MonoBehaviour
 
 		int count = 0;
 		MatchUserData target = null;
-		for( int i = 0; i < m_scriptMatchUser.m_listTogether.Count; i += 1)
+		for( int i = 0; i < m_scriptMatchUser.crw.Count; i += 1)
 		{
-			TimeSpan tsJoin = m_scriptMatchUser.m_listTogether[ i].joinDate - lastCheck;
+			TimeSpan tsJoin = m_scriptMatchUser.crw[ i].joinDate - lastCheck;
 			if( tsJoin.TotalMinutes >= 0)
 			{
 				// The first new entry with a non-empty childLock is preferred as the shown user.
 				// Otherwise the first list entry is used.
 				if( target == null)
-				if( m_scriptMatchUser.m_listTogether[ i].childLock != null)
-				if( m_scriptMatchUser.m_listTogether[ i].childLock.Length > 0)
-					target = m_scriptMatchUser.m_listTogether[ i];
+				if( m_scriptMatchUser.crw[ i].childLock != null)
+				if( m_scriptMatchUser.crw[ i].childLock.Length > 0)
+					target = m_scriptMatchUser.crw[ i];
 				count += 1;
 			}
 		}
 
 		if( count > 0 && target == null)
-			target = m_scriptMatchUser.m_listTogether[ 0];
+			target = m_scriptMatchUser.crw[ 0];
 
 		if( target != null)
 		{
@@ -1751,7 +1751,7 @@ public partial class NetworkMyroom : MonoBehaviour
 			else
 			{
 				m_nTogetherCount = count;
-				categoryLogic.togetherUser = target;
+				categoryLogic.m_lastMatchUser = target;
 			}
 		}
 		// The check time is saved even when no user qualified.
@@ -1781,11 +1781,11 @@ public partial class NetworkMyroom : MonoBehaviour
         if( m_nNetCounter < m_nRepeatNetLimit)
         {
 			m_nNetCounter += 1;
-			GlobalData.netCommand.FindPartition(20, Recv_sendReqScoreTogether, Error_sendReqScoreTogether);
+			GlobalData.dataProtocol.FindPartition(20, Recv_sendReqScoreTogether, Error_sendReqScoreTogether);
         }
         else
         {
-            NetworkError(GlobalData.messageTables.GetTextDesc(TextDescInfo.TOGETHER_LIST));
+            NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.TOGETHER_LIST));
         }
     }
     #endregion
@@ -1817,7 +1817,7 @@ public partial class NetworkMyroom : MonoBehaviour
 		npc.boardMessage = string.Empty;
 		npc.boardMessage = string.Empty;
 		npc.boardImage = null;
-		npc.queryCount = GlobalData.messageTables.GetTextDesc(TextDescInfo.GUIDE_NPC_MESSAGE);
+		npc.queryCount = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.GUIDE_NPC_MESSAGE);
 		return npc;
     }
 
@@ -1871,23 +1871,23 @@ public partial class NetworkMyroom : MonoBehaviour
 		int nAreaCode = int.Parse( strCode);
 		switch( nAreaCode - 11)
 		{
-		case 0:		return GlobalData.messageTables.GetTextDesc(TextDescInfo.AREA_01);
-		case 1:		return GlobalData.messageTables.GetTextDesc(TextDescInfo.AREA_02);
-		case 2:		return GlobalData.messageTables.GetTextDesc(TextDescInfo.AREA_03);
-		case 3:		return GlobalData.messageTables.GetTextDesc(TextDescInfo.AREA_04);
-		case 4:		return GlobalData.messageTables.GetTextDesc(TextDescInfo.AREA_05);
-		case 5:		return GlobalData.messageTables.GetTextDesc(TextDescInfo.AREA_06);
-		case 6:		return GlobalData.messageTables.GetTextDesc(TextDescInfo.AREA_07);
-		case 7:		return GlobalData.messageTables.GetTextDesc(TextDescInfo.AREA_08);
-		case 8:		return GlobalData.messageTables.GetTextDesc(TextDescInfo.AREA_09);
-		case 9:		return GlobalData.messageTables.GetTextDesc(TextDescInfo.AREA_10);
-		case 10:	return GlobalData.messageTables.GetTextDesc(TextDescInfo.AREA_11);
-		case 11:	return GlobalData.messageTables.GetTextDesc(TextDescInfo.AREA_12);
-		case 12:	return GlobalData.messageTables.GetTextDesc(TextDescInfo.AREA_13);
-		case 13:	return GlobalData.messageTables.GetTextDesc(TextDescInfo.AREA_14);
-		case 14:	return GlobalData.messageTables.GetTextDesc(TextDescInfo.AREA_15);
-		case 15:	return GlobalData.messageTables.GetTextDesc(TextDescInfo.AREA_16);
-		case 16:	return GlobalData.messageTables.GetTextDesc(TextDescInfo.AREA_17);
+		case 0:		return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.AREA_01);
+		case 1:		return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.AREA_02);
+		case 2:		return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.AREA_03);
+		case 3:		return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.AREA_04);
+		case 4:		return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.AREA_05);
+		case 5:		return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.AREA_06);
+		case 6:		return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.AREA_07);
+		case 7:		return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.AREA_08);
+		case 8:		return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.AREA_09);
+		case 9:		return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.AREA_10);
+		case 10:	return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.AREA_11);
+		case 11:	return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.AREA_12);
+		case 12:	return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.AREA_13);
+		case 13:	return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.AREA_14);
+		case 14:	return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.AREA_15);
+		case 15:	return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.AREA_16);
+		case 16:	return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.AREA_17);
 		}
 		if( nAreaCode == 99)
 			return "Other";
@@ -1905,17 +1905,17 @@ public partial class NetworkMyroom : MonoBehaviour
 
     public void GoToMessenger()
     {
-		g_networkScript.Net_LoadingONText( GlobalData.messageTables.GetTextDesc(TextDescInfo.LOADING_MESSENGER));
+		g_networkScript.Net_LoadingONText( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.LOADING_MESSENGER));
 		StartCoroutine( LoadLevelMessenger());
     }
 
     private IEnumerator LoadLevelMessenger()
     {
 		// wait for the tutorial to be released
-		if( categoryLogic.tutorialObj != null)
+		if( categoryLogic.m_holidayHeart != null)
 		{
 			// The scene change waits in 0.5 s steps until the tutorial reports released.
-			while( !categoryLogic.tutorialObj.GetComponent<Tutorial>().isRelease())
+			while( !categoryLogic.m_holidayHeart.GetComponent<Tutorial>().isRelease())
 				yield return new WaitForSeconds(0.5f);
 		}
         m_mainAsync = Application.LoadLevelAsync("m03.MessengerScene");
@@ -1925,16 +1925,16 @@ public partial class NetworkMyroom : MonoBehaviour
 
     public void GoToRank()
     {
-		g_networkScript.Net_LoadingONText( GlobalData.messageTables.GetTextDesc(TextDescInfo.LOADING_RANK));
+		g_networkScript.Net_LoadingONText( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.LOADING_RANK));
 		StartCoroutine( LoadLevelRank());
     }
 
     private IEnumerator LoadLevelRank()
     {
 		// wait for the tutorial to be released
-		if( categoryLogic.tutorialObj != null)
+		if( categoryLogic.m_holidayHeart != null)
 		{
-			while( !categoryLogic.tutorialObj.GetComponent<Tutorial>().isRelease())
+			while( !categoryLogic.m_holidayHeart.GetComponent<Tutorial>().isRelease())
 				yield return new WaitForSeconds(0.5f);
 		}
         m_mainAsync = Application.LoadLevelAsync("m04.RankScene");

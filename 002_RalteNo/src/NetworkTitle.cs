@@ -108,22 +108,22 @@ public partial class NetworkTitle : MonoBehaviour
 		SOLMEVIAAndroidPluginManager.nxGetLocalUserFailedEvent += SetLocalUserFailed;
 		SOLMEVIAAndroidPluginManager.nxSetValidSessionEvent += SetValidateSession;
 		SOLMEVIAAndroidPluginManager.nxGameServiceQuitEvent += ErrorNxGameServiceQuit;
-		PluginManager.FacebookSessionLoginSuccessEvent += FacebookSessionLoginSuccess;
-		PluginManager.FacebookSessionLoginFailedEvent += FacebookSessionLoginFailed;
-		PluginManager.FacebookUserLoginSuccessEvent += FacebookUserLoginSuccess;
-		PluginManager.FacebookUserLoginFailedEvent += FacebookUserLoginFailed;
+		SOLMEVIAAndroidPluginManager.FacebookSessionLoginSuccessEvent += FacebookSessionLoginSuccess;
+		SOLMEVIAAndroidPluginManager.FacebookSessionLoginFailedEvent += FacebookSessionLoginFailed;
+		SOLMEVIAAndroidPluginManager.FacebookUserLoginSuccessEvent += FacebookUserLoginSuccess;
+		SOLMEVIAAndroidPluginManager.FacebookUserLoginFailedEvent += FacebookUserLoginFailed;
 		
-		PluginManager.afreecaSuccessAuthorizEvent += OnSuccessAuthorize;
-		PluginManager.afreecaFailedAuthorizeEvent += OnFailedAuthorize;
-		PluginManager.afreecaSuccessUnAuthorizEvent += OnSuccessUnAuthorize;
-		PluginManager.afreecaSuccessUnAuthorizEvent += OnSuccessUnAuthorize;
-		PluginManager.afreecaSuccessGetUserInfoEvent += OnSuccessGetUserInfo;
-		PluginManager.afreecaFailedGetUserInfoEvent += OnFailedGetUserInfo;
+		SOLMEVIAAndroidPluginManager.afreecaSuccessAuthorizEvent += OnSuccessAuthorize;
+		SOLMEVIAAndroidPluginManager.afreecaFailedAuthorizeEvent += OnFailedAuthorize;
+		SOLMEVIAAndroidPluginManager.afreecaSuccessUnAuthorizEvent += OnSuccessUnAuthorize;
+		SOLMEVIAAndroidPluginManager.afreecaSuccessUnAuthorizEvent += OnSuccessUnAuthorize;
+		SOLMEVIAAndroidPluginManager.afreecaSuccessGetUserInfoEvent += OnSuccessGetUserInfo;
+		SOLMEVIAAndroidPluginManager.afreecaFailedGetUserInfoEvent += OnFailedGetUserInfo;
 		
-		PluginManager.iCanSuccessAuthEvent += OnSuccessICanAuth;
-		PluginManager.iCanFailedAuthEvent += OnFailedICanAuth;
-		PluginManager.iCanSuccessRegEvent += OnSuccessICanReg;
-		PluginManager.iCanFailedRegEvent += OnFailedICanReg;
+		SOLMEVIAAndroidPluginManager.iCanSuccessAuthEvent += OnSuccessICanAuth;
+		SOLMEVIAAndroidPluginManager.iCanFailedAuthEvent += OnFailedICanAuth;
+		SOLMEVIAAndroidPluginManager.iCanSuccessRegEvent += OnSuccessICanReg;
+		SOLMEVIAAndroidPluginManager.iCanFailedRegEvent += OnFailedICanReg;
 	}
 
 	private void OnDisable()
@@ -134,22 +134,22 @@ public partial class NetworkTitle : MonoBehaviour
 		SOLMEVIAAndroidPluginManager.nxGetLocalUserFailedEvent -= SetLocalUserFailed;
 		SOLMEVIAAndroidPluginManager.nxSetValidSessionEvent -= SetValidateSession;
 		SOLMEVIAAndroidPluginManager.nxGameServiceQuitEvent -= ErrorNxGameServiceQuit;
-		PluginManager.FacebookSessionLoginSuccessEvent -= FacebookSessionLoginSuccess;
-		PluginManager.FacebookSessionLoginFailedEvent -= FacebookSessionLoginFailed;
-		PluginManager.FacebookUserLoginSuccessEvent -= FacebookUserLoginSuccess;
-		PluginManager.FacebookUserLoginFailedEvent -= FacebookUserLoginFailed;
+		SOLMEVIAAndroidPluginManager.FacebookSessionLoginSuccessEvent -= FacebookSessionLoginSuccess;
+		SOLMEVIAAndroidPluginManager.FacebookSessionLoginFailedEvent -= FacebookSessionLoginFailed;
+		SOLMEVIAAndroidPluginManager.FacebookUserLoginSuccessEvent -= FacebookUserLoginSuccess;
+		SOLMEVIAAndroidPluginManager.FacebookUserLoginFailedEvent -= FacebookUserLoginFailed;
 		
-		PluginManager.afreecaSuccessAuthorizEvent -= OnSuccessAuthorize;
-		PluginManager.afreecaFailedAuthorizeEvent -= OnFailedAuthorize;
-		PluginManager.afreecaSuccessUnAuthorizEvent -= OnSuccessUnAuthorize;
-		PluginManager.afreecaSuccessUnAuthorizEvent -= OnSuccessUnAuthorize;
-		PluginManager.afreecaSuccessGetUserInfoEvent -= OnSuccessGetUserInfo;
-		PluginManager.afreecaFailedGetUserInfoEvent -= OnFailedGetUserInfo;
+		SOLMEVIAAndroidPluginManager.afreecaSuccessAuthorizEvent -= OnSuccessAuthorize;
+		SOLMEVIAAndroidPluginManager.afreecaFailedAuthorizeEvent -= OnFailedAuthorize;
+		SOLMEVIAAndroidPluginManager.afreecaSuccessUnAuthorizEvent -= OnSuccessUnAuthorize;
+		SOLMEVIAAndroidPluginManager.afreecaSuccessUnAuthorizEvent -= OnSuccessUnAuthorize;
+		SOLMEVIAAndroidPluginManager.afreecaSuccessGetUserInfoEvent -= OnSuccessGetUserInfo;
+		SOLMEVIAAndroidPluginManager.afreecaFailedGetUserInfoEvent -= OnFailedGetUserInfo;
 		
-		PluginManager.iCanSuccessAuthEvent -= OnSuccessICanAuth;
-		PluginManager.iCanFailedAuthEvent -= OnFailedICanAuth;
-		PluginManager.iCanSuccessRegEvent -= OnSuccessICanReg;
-		PluginManager.iCanFailedRegEvent -= OnFailedICanReg;
+		SOLMEVIAAndroidPluginManager.iCanSuccessAuthEvent -= OnSuccessICanAuth;
+		SOLMEVIAAndroidPluginManager.iCanFailedAuthEvent -= OnFailedICanAuth;
+		SOLMEVIAAndroidPluginManager.iCanSuccessRegEvent -= OnSuccessICanReg;
+		SOLMEVIAAndroidPluginManager.iCanFailedRegEvent -= OnFailedICanReg;
 	}
 
 	/// <summary>
@@ -163,7 +163,7 @@ public partial class NetworkTitle : MonoBehaviour
 		{
 			// Korean builds reuse the registration box. Mobile players get the intro animation and
 			// other players get the plain show animation.
-			if( ePLATFORM_TYPE.PLATFORM_KOR == GlobalData.afx)
+			if( ePLATFORM_TYPE.PLATFORM_KOR == GlobalData.plType)
 			{
 				if(Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
 				{
@@ -204,7 +204,7 @@ public partial class NetworkTitle : MonoBehaviour
 		m_LoadingObj.SetActiveRecursively (false);
 
 		UILabel buildLabel = GameObject.Find ("Version").GetComponent<UILabel>();
-		buildLabel.text = GlobalData.ahd.nameEnabled + " " + GlobalData.ahd.aeo.ToString("D5");
+		buildLabel.text = GlobalData.dataProtocol.nameEnabled + " " + GlobalData.dataProtocol.aeo.ToString("D5");
 
 		captionObj = GameObject.Find ("ResourceVersion");
 		captionObj.SetActiveRecursively (false);
@@ -292,17 +292,17 @@ public partial class NetworkTitle : MonoBehaviour
 
 		// Starts the title BGM only if nothing is playing, so music carried over from a previous
 		// scene is not restarted.
-		if(!GlobalMusicManager.amz.flq.isPlaying)
+		if(!GlobalMusicManager.Instance.flq.isPlaying)
 		{
-			GlobalMusicManager.amz.flq.clip = Resources.Load("Sound/NPC/BGM/mainmainmain", typeof(AudioClip)) as AudioClip;
-			GlobalMusicManager.amz.flq.Play();
-			GlobalMusicManager.amz.flq.loop = true;
-			GlobalMusicManager.amz.flq.volume = 1.0f;
+			GlobalMusicManager.Instance.flq.clip = Resources.Load("Sound/NPC/BGM/mainmainmain", typeof(AudioClip)) as AudioClip;
+			GlobalMusicManager.Instance.flq.Play();
+			GlobalMusicManager.Instance.flq.loop = true;
+			GlobalMusicManager.Instance.flq.volume = 1.0f;
 		}
 		
 		GlobalMusicManager.InitVoice();
-		GlobalData.ahz.grm();
-		GlobalData.ahz.grp();
+		GlobalData.PHM.grm();
+		GlobalData.PHM.grp();
 
 		updateApkMaterial = Resources.Load("Image/UpdateApk") as Material;
 		disableAPKMaterial = Resources.Load("Image/DisableAPK") as Material;
@@ -319,7 +319,7 @@ public partial class NetworkTitle : MonoBehaviour
 		}
 
 		Material new_tex;
-		ePLATFORM_TYPE platform = GlobalData.afx;
+		ePLATFORM_TYPE platform = GlobalData.plType;
 		// Android builds swap in a 480x160 low-resolution logo placed 120 units above centre.
 		if( ePLATFORM_TYPE.PLATFORM_ANDROID == platform)
 		{
@@ -353,13 +353,13 @@ public partial class NetworkTitle : MonoBehaviour
 
 		// Korean builds that are not already in the NEXON login type first show the policy box and
 		// wait until it is accepted. After that, the later delay is shortened to 0.5 s.
-		if (ePLATFORM_TYPE.PLATFORM_KOR == GlobalData.afx && PlayHeartManager.LOGIN_TYPE.NEXON != GlobalData.ahz.are)
+		if (ePLATFORM_TYPE.PLATFORM_KOR == GlobalData.plType && PlayHeartManager.LOGIN_TYPE.NEXON != GlobalData.PHM.loginType)
 		{
 			PolicyBox.Create();
 			yield return new WaitForSeconds(0.5f);
 			delay = 0.5f;
 
-			while (!PolicyBox.eng)
+			while (PolicyBox.isActive)
 				yield return new WaitForSeconds(0.1f);
 		}
 
@@ -510,7 +510,7 @@ public partial class NetworkTitle : MonoBehaviour
 	void Show_nlsText (string text)
 	{
 		netLoadScript.Net_LoadingONText(text);
-		netLoadScript.nameEnabled.transform.localPosition = new Vector3( 0, -200, 0 );
+		netLoadScript.messageLabel.transform.localPosition = new Vector3( 0, -200, 0 );
 
 		if( m_AskActiveDeviceObj.active )
 			m_AskActiveDeviceObj.SetActiveRecursively( false );
@@ -533,7 +533,7 @@ public partial class NetworkTitle : MonoBehaviour
 
 	public void Loading_InputProfile () 
 	{
-		Show_nlsText( GlobalData.ais.GetTextDesc(TextDescInfo.Login_Delivering) );
+		Show_nlsText( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Login_Delivering) );
 	}
 
 	private void Update()
@@ -541,8 +541,8 @@ public partial class NetworkTitle : MonoBehaviour
 		// BGM watchdog. Once per second it restarts the music if it has stopped.
 		if (m_NextBgmCheckTime < Time.time)
 		{
-			if (!GlobalMusicManager.amz.isPlay())
-				GlobalMusicManager.amz.flq.Play();
+			if (!GlobalMusicManager.Instance.isPlay())
+				GlobalMusicManager.Instance.flq.Play();
 
 			m_NextBgmCheckTime = Time.time + 1.0f;
 		}
@@ -668,7 +668,7 @@ public partial class NetworkTitle : MonoBehaviour
 			if (!GetNPAccount())
 			{
 				RegRule.spriteName = "Btn_NPLogin";
-				scriptMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.E_OrtherDevice), 2.0f);
+				scriptMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_OrtherDevice), 2.0f);
 				m_AskActiveDeviceObj.SetActiveRecursively(true);
 				if (isTestServer)
 					m_ConPassObjList.SetActiveRecursively(true);
@@ -684,13 +684,13 @@ public partial class NetworkTitle : MonoBehaviour
 	{
 		if (null != inputText)
 		{
-			GlobalData.ahz.are = PlayHeartManager.LOGIN_TYPE.GUEST;
-			GlobalData.ahd.ProcessDatabase( GlobalData.ahz.namesCache, inputText, new NetCommander.RecvFuncXML(Recv_sendLogin), new NetCommander.ErrorFunc(Error_sendLogin) );
+			GlobalData.PHM.loginType = PlayHeartManager.LOGIN_TYPE.GUEST;
+			GlobalData.dataProtocol.ProcessDatabase( GlobalData.PHM.namesCache, inputText, new NetCommander.RecvFuncXML(Recv_sendLogin), new NetCommander.ErrorFunc(Error_sendLogin) );
 			// 0.4392157 is 112/255, which dims the auto-login button while the request is in
 			// flight.
 			m_BtnAutoLogin.color = new Color(1f, 1f, 1f, 0.4392157f);
 			m_AttentionSprite.enabled = true;
-			Show_nlsText( GlobalData.ais.GetTextDesc(TextDescInfo.Login_Connecting) );
+			Show_nlsText( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Login_Connecting) );
 		}
 		else
 		{
@@ -704,7 +704,7 @@ public partial class NetworkTitle : MonoBehaviour
             
 		if(gobj.name.IndexOf("left") >= 0)
 		{
-			scriptMessage.OpenInputPassword(GlobalData.ais.GetTextDesc(TextDescInfo.Login_EnterYourPassword), new ShortTimeMessage.funcPopupText(InputPassLogin));
+			scriptMessage.OpenInputPassword(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Login_EnterYourPassword), new ShortTimeMessage.funcPopupText(InputPassLogin));
 		}
 		else
 		{
@@ -745,8 +745,8 @@ public partial class NetworkTitle : MonoBehaviour
 			StartCoroutine(LoadLevelInputProfile());
 			break;
 		case "Btn_FacebookLogin":
-			PluginManager.idPosition.GetFacebookProxy().OpenSession();
-			Show_nlsText(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_27));
+			SOLMEVIAAndroidPluginManager.Instance().GetFacebookProxy().OpenSession();
+			Show_nlsText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_27));
 			break;
 		case "Btn_NexonLogin":
 			// Set before the delayed WaitTryLogin so a second tap cannot start another login.
@@ -943,7 +943,7 @@ public partial class NetworkTitle : MonoBehaviour
 		// Moving the panel to x = 2000 hides it off screen and leaves it active, so its animations
 		// and children keep their state.
 		m_NoFindIdObj.transform.localPosition = new Vector3(2000f, 0f, 0f);
-		m_LogintNickLabel.text = GlobalData.ais.GetTextDesc(TextDescInfo.MSG_GuestWaitShow, guestId);
+		m_LogintNickLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_GuestWaitShow, guestId);
 		m_LoginNickText.animation.Play("BTN_Login_Area_03");
 
 		Scene_Phase = eScene_Phase.LoginMsgShow;
@@ -973,11 +973,11 @@ public partial class NetworkTitle : MonoBehaviour
 	
 	private bool GetNPAccount ()
 	{
-		GlobalData.ahz.are = PlayHeartManager.LOGIN_TYPE.NEXON;
+		GlobalData.PHM.loginType = PlayHeartManager.LOGIN_TYPE.NEXON;
 
 		if(Application.platform != RuntimePlatform.Android)
 		{
-			scriptMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.E_OrtherDevice), 2.0f);
+			scriptMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_OrtherDevice), 2.0f);
 			return false;
 		}
 		// Set before calling the plugin so that returning to the app after the outside login
@@ -997,7 +997,7 @@ public partial class NetworkTitle : MonoBehaviour
 
 		if (null == xmlData)
 		{
-			NetworkErrorNP(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_03));
+			NetworkErrorNP(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_03));
 			return;
 		}
 
@@ -1010,7 +1010,7 @@ public partial class NetworkTitle : MonoBehaviour
 		}
 		catch (System.Xml.XmlException)
 		{
-			NetworkErrorNP(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_04));
+			NetworkErrorNP(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_04));
 			return;
 		}
 		// Assumes the root element is the first node. A leading XML declaration would make
@@ -1034,19 +1034,19 @@ public partial class NetworkTitle : MonoBehaviour
 		}
 		else if (minor == 1)
 		{
-			GlobalData.ahz.are = PlayHeartManager.LOGIN_TYPE.NEXON;
-			GlobalData.ahz.EnableWindow();
+			GlobalData.PHM.loginType = PlayHeartManager.LOGIN_TYPE.NEXON;
+			GlobalData.PHM.SaveLoginType();
 			GoNextScene(true);
 		}
 		else if (minor == 0)
 		{
-			GlobalData.ahd.FormatNode(new NetCommander.RecvFuncXML(RecvReqAccountData), new NetCommander.ErrorFunc(Error_sendReqAccountData));
-			GlobalData.ahz.are = PlayHeartManager.LOGIN_TYPE.GUEST;
-			GlobalData.ahz.EnableWindow();
+			GlobalData.dataProtocol.FormatNode(new NetCommander.RecvFuncXML(RecvReqAccountData), new NetCommander.ErrorFunc(Error_sendReqAccountData));
+			GlobalData.PHM.loginType = PlayHeartManager.LOGIN_TYPE.GUEST;
+			GlobalData.PHM.SaveLoginType();
 		}
 		else
 		{
-			NetworkErrorNP(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_05, resultMajor, resultMinor));
+			NetworkErrorNP(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_05, resultMajor, resultMinor));
 		}
 	}
 
@@ -1061,7 +1061,7 @@ public partial class NetworkTitle : MonoBehaviour
 			Count_Err_Net += 1;
 			isBusy = true;
 
-			GlobalData.ahd.ProcessDatabase(new NetCommander.RecvFuncXML(Recv_resultDeviceID), new NetCommander.ErrorFunc(Error_resultDeviceID));
+			GlobalData.dataProtocol.ProcessDatabase(new NetCommander.RecvFuncXML(Recv_resultDeviceID), new NetCommander.ErrorFunc(Error_resultDeviceID));
 		}
 		else
 		{
@@ -1075,7 +1075,7 @@ public partial class NetworkTitle : MonoBehaviour
 		netLoadScript.Net_LoadingON();
 		isBusy = true;
 
-		GlobalData.ahd.FormatNode(new NetCommander.RecvFuncXML(RecvReqAccountData), new NetCommander.ErrorFunc(Error_sendReqAccountData));
+		GlobalData.dataProtocol.FormatNode(new NetCommander.RecvFuncXML(RecvReqAccountData), new NetCommander.ErrorFunc(Error_sendReqAccountData));
 	}
 
 	// GuestLogin 패킷에 대한 응답 
@@ -1086,7 +1086,7 @@ public partial class NetworkTitle : MonoBehaviour
 
 		if (null == xmlData)
 		{
-			NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_07)); 
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_07)); 
 			return;
 		}
 
@@ -1098,7 +1098,7 @@ public partial class NetworkTitle : MonoBehaviour
 		}
 		catch (System.Xml.XmlException)
 		{
-			NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_08)); 
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_08)); 
 			return;
 		}
 		System.Xml.XmlNode root = xmldoc.FirstChild;
@@ -1129,7 +1129,7 @@ public partial class NetworkTitle : MonoBehaviour
 			{
 				return;
 			}
-			GlobalData.agv.idPosition = ns;
+			GlobalData.myAccountInfo.idPosition = ns;
 		}
 
 		tmp = root.SelectSingleNode("ui");
@@ -1138,7 +1138,7 @@ public partial class NetworkTitle : MonoBehaviour
 			string ui = tmp.InnerText;
 			if (ui.CompareTo("null") != 0)
 			{
-				GlobalData.agv.nameEnabled = ui;
+				GlobalData.myAccountInfo.nameEnabled = ui;
 			}
 		}
 
@@ -1148,17 +1148,17 @@ public partial class NetworkTitle : MonoBehaviour
 			string si = tmp.InnerText; //from server
 			if (si.CompareTo("null") != 0)
 			{
-				GlobalData.agv.childLock = si;
+				GlobalData.myAccountInfo.childLock = si;
 			}
 		}
 
 		isBusy = false;
 		// Both ns and ui must be filled to load the user's data. Otherwise the player has no
 		// profile yet and goes to InputProfile.
-		if (GlobalData.agv.idPosition != string.Empty && GlobalData.agv.nameEnabled != string.Empty)
+		if (GlobalData.myAccountInfo.idPosition != string.Empty && GlobalData.myAccountInfo.nameEnabled != string.Empty)
 		{
 			isBusy = true;
-			GlobalData.ahd.ProcessDatabase(string.Empty, new NetCommander.RecvFuncXML(Recv_sendReqUserData), new NetCommander.ErrorFuncParm(Error_sendReqUserData));
+			GlobalData.dataProtocol.ProcessDatabase(string.Empty, new NetCommander.RecvFuncXML(Recv_sendReqUserData), new NetCommander.ErrorFuncParm(Error_sendReqUserData));
 		}
 		else
 		{
@@ -1175,7 +1175,7 @@ public partial class NetworkTitle : MonoBehaviour
 
 		if(null == xmlData)
 		{
-			NetworkErrorNP(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_11)); 
+			NetworkErrorNP(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_11)); 
 			return;
 		}
 
@@ -1187,7 +1187,7 @@ public partial class NetworkTitle : MonoBehaviour
 		}
 		catch (System.Xml.XmlException)
 		{
-			NetworkErrorNP(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_12)); 
+			NetworkErrorNP(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_12)); 
 			return;
 		}
 		System.Xml.XmlNode root = xmldoc.FirstChild;
@@ -1202,11 +1202,11 @@ public partial class NetworkTitle : MonoBehaviour
 		// present. appver and KeyChangeType throw if they are not numeric.
 		tmp = root.SelectSingleNode("nx_id");
 		if( null != tmp )
-			GlobalData.ahd.idPosition.aem = tmp.InnerText;
+			GlobalData.dataProtocol.idPosition.aem = tmp.InnerText;
 
 		tmp = root.SelectSingleNode("appver");
 		if( null != tmp )
-			GlobalData.ahd.idPosition.idPosition = float.Parse(tmp.InnerText);
+			GlobalData.dataProtocol.idPosition.idPosition = float.Parse(tmp.InnerText);
 
 		tmp = root.SelectSingleNode("adminact");
 		if( null != tmp )
@@ -1225,7 +1225,7 @@ public partial class NetworkTitle : MonoBehaviour
 
 		if (minor == 1)
 		{
-			GlobalData.ahz.are = PlayHeartManager.LOGIN_TYPE.NEXON;
+			GlobalData.PHM.loginType = PlayHeartManager.LOGIN_TYPE.NEXON;
 			Loading_InputProfile();
 			StartCoroutine(LoadLevelInputProfile());
 			return;
@@ -1234,13 +1234,13 @@ public partial class NetworkTitle : MonoBehaviour
 		// NEXON service reply: 1 goes to profile input, 0 means the device is unknown and is
 		// registered, negative codes open error popups, and 2 or 3 show a server notice.
 		if( minor == 0 ) {	//디바이스 아이디가 서버에 없음 => registerID 서버에 전송
-			GlobalData.ahd.ProcessDatabase( new NetCommander.RecvFuncXML(Recv_resultDeviceID), new NetCommander.ErrorFunc(Error_resultDeviceID) );
+			GlobalData.dataProtocol.ProcessDatabase( new NetCommander.RecvFuncXML(Recv_resultDeviceID), new NetCommander.ErrorFunc(Error_resultDeviceID) );
 		} else if( minor == -1 ) {// 인증 과정 중 문제가 있어 처리 불가 		
-			scriptMessage.OpenNetworkError_Confirm( GlobalData.ais.GetTextDesc(TextDescInfo.E_Network1), GlobalData.ais.GetTextDesc(TextDescInfo.E_Network2), true );
+			scriptMessage.OpenNetworkError_Confirm( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Network1), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Network2), true );
 		} else if( minor == -11 ) {
-			scriptMessage.OpenNetworkError_Confirm( GlobalData.ais.GetTextDesc(TextDescInfo.E_Network3), GlobalData.ais.GetTextDesc(TextDescInfo.E_Network4), true );
+			scriptMessage.OpenNetworkError_Confirm( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Network3), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Network4), true );
 		} else if( minor == -111 ) { // 디바이스 ID 값의 오류  
-			scriptMessage.OpenNetworkError_Confirm( GlobalData.ais.GetTextDesc(TextDescInfo.E_Network5), GlobalData.ais.GetTextDesc(TextDescInfo.E_Network6), true );
+			scriptMessage.OpenNetworkError_Confirm( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Network5), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Network6), true );
 		} else if ( minor == 2 || minor == 3 ) {
 			XmlNode uiNode = root.SelectSingleNode("ui");
 			string popupText = string.Empty;
@@ -1255,18 +1255,18 @@ public partial class NetworkTitle : MonoBehaviour
 			else
 				callbackName = string.Empty;
 
-			scriptMessage.OpenShortTimePopup(GlobalData.ais.GetTextDesc(TextDescInfo.E_sty_31, popupText), GlobalData.ais.GetTextDesc(TextDescInfo.MSG_Notice_33), GlobalData.ais.GetTextDesc(TextDescInfo.MSG_Dressed_EquipExplanation_Button_OK), gameObject, callbackName );
+			scriptMessage.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_sty_31, popupText), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_Notice_33), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_Dressed_EquipExplanation_Button_OK), gameObject, callbackName );
 			captionObj.SetActiveRecursively(true);
 			captionObj.GetComponent< Animation >().Play("Login_Notice_ON");
 		} else if( minor == -227 ) {// account num error
-			scriptMessage.OpenShortTimePopup( GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_14), GlobalData.ais.GetTextDesc(TextDescInfo.MSG_Notice_33), null, gameObject, "BtnProc_ServerRank_RestartSystem" );
+			scriptMessage.OpenShortTimePopup( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_14), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_Notice_33), null, gameObject, "BtnProc_ServerRank_RestartSystem" );
 			// IGNORE_BLOCK keeps the restart popup from closing when the backdrop is tapped.
 			scriptMessage.SetPopupBack( ShortTimeMessage.eMSGBACK.IGNORE_BLOCK );
 		} else {
 			XmlNode local_result_text_node = root.SelectSingleNode("result_text");
 			if(null == local_result_text_node)
 			{
-				NetworkErrorNP(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_13, resultMajor, resultMinor));
+				NetworkErrorNP(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_13, resultMajor, resultMinor));
 			}
 			else
 			{
@@ -1288,7 +1288,7 @@ public partial class NetworkTitle : MonoBehaviour
 			Count_Err_Net += 1;
 			isBusy = true;
 
-			GlobalData.ahd.ShowForm( GlobalData.agt.dataCount, GlobalData.agt.childLock, GlobalData.agt.lastColor, m_NexonLinkMode, m_NexonPassword, new NetCommander.RecvFuncXML(Recv_reqNexonService), new NetCommander.ErrorFuncParm(Error_NexonService) );
+			GlobalData.dataProtocol.ShowForm( GlobalData.personalInfo.dataCount, GlobalData.personalInfo.childLock, GlobalData.personalInfo.lastColor, m_NexonLinkMode, m_NexonPassword, new NetCommander.RecvFuncXML(Recv_reqNexonService), new NetCommander.ErrorFuncParm(Error_NexonService) );
 		} 
 		else 
 		{
@@ -1313,7 +1313,7 @@ public partial class NetworkTitle : MonoBehaviour
 		}
 
 		m_NexonPassword = null;
-		GlobalData.ahd.ShowForm( GlobalData.agt.dataCount, GlobalData.agt.childLock, GlobalData.agt.lastColor, m_NexonLinkMode, null, new NetCommander.RecvFuncXML(Recv_reqNexonService), new NetCommander.ErrorFuncParm(Error_NexonService) );
+		GlobalData.dataProtocol.ShowForm( GlobalData.personalInfo.dataCount, GlobalData.personalInfo.childLock, GlobalData.personalInfo.lastColor, m_NexonLinkMode, null, new NetCommander.RecvFuncXML(Recv_reqNexonService), new NetCommander.ErrorFuncParm(Error_NexonService) );
 		captionObj.GetComponent<Animation>().Play("Login_Notice_OFF");
 	}
 	
@@ -1322,7 +1322,7 @@ public partial class NetworkTitle : MonoBehaviour
 		switch (gobj.name)
 		{
 		case "Btn_Left":
-			scriptMessage.OpenInputPassword(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_Connect_Blocked), new ShortTimeMessage.funcPopupText(InputPassNPLogin));
+			scriptMessage.OpenInputPassword(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_Connect_Blocked), new ShortTimeMessage.funcPopupText(InputPassNPLogin));
 			break;
 		case "Btn_Right":
 			BtnProcess_RegistNexonGuest(gobj);
@@ -1348,7 +1348,7 @@ public partial class NetworkTitle : MonoBehaviour
 
 		m_NexonPassword = text;
 
-		GlobalData.ahd.ShowForm( GlobalData.agt.dataCount, GlobalData.agt.childLock, GlobalData.agt.lastColor, "Y", m_NexonPassword, new NetCommander.RecvFuncXML(Recv_reqNexonService), new NetCommander.ErrorFuncParm(Error_NexonService) );
+		GlobalData.dataProtocol.ShowForm( GlobalData.personalInfo.dataCount, GlobalData.personalInfo.childLock, GlobalData.personalInfo.lastColor, "Y", m_NexonPassword, new NetCommander.RecvFuncXML(Recv_reqNexonService), new NetCommander.ErrorFuncParm(Error_NexonService) );
 	}
 
 	private void Recv_sendReqUserData(string xmlData)
@@ -1359,7 +1359,7 @@ public partial class NetworkTitle : MonoBehaviour
 
 		if (null == xmlData)
 		{
-			NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_19)); 
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_19)); 
 			return;
 		}
 
@@ -1371,7 +1371,7 @@ public partial class NetworkTitle : MonoBehaviour
 		}
 		catch (System.Xml.XmlException)
 		{
-			NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_20)); 
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_20)); 
 			return;
 		}
 		System.Xml.XmlNode root = xmldoc.FirstChild;
@@ -1393,7 +1393,7 @@ public partial class NetworkTitle : MonoBehaviour
 		}
 		else
 		{
-			NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_21, major, minor));
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_21, major, minor));
 		}
 	}
 
@@ -1404,11 +1404,11 @@ public partial class NetworkTitle : MonoBehaviour
 			Count_Err_Net += 1;
 			isBusy = true;
 
-			GlobalData.ahd.ProcessDatabase( GlobalData.agv.idPosition, new NetCommander.RecvFuncXML(Recv_sendReqUserData), new NetCommander.ErrorFuncParm(Error_sendReqUserData) );
+			GlobalData.dataProtocol.ProcessDatabase( GlobalData.myAccountInfo.idPosition, new NetCommander.RecvFuncXML(Recv_sendReqUserData), new NetCommander.ErrorFuncParm(Error_sendReqUserData) );
 		} 
 		else 
 		{
-			NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_22));
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_22));
 		}
 	}
 
@@ -1419,11 +1419,11 @@ public partial class NetworkTitle : MonoBehaviour
 			Count_Err_Net += 1;
 			isBusy = true;
 
-			GlobalData.ahd.FormatNode(new NetCommander.RecvFuncXML(RecvReqAccountData), new NetCommander.ErrorFunc(Error_sendReqAccountData));
+			GlobalData.dataProtocol.FormatNode(new NetCommander.RecvFuncXML(RecvReqAccountData), new NetCommander.ErrorFunc(Error_sendReqAccountData));
 		} 
 		else 
 		{
-			NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_44));
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_44));
 		}
 	}
 
@@ -1433,19 +1433,19 @@ public partial class NetworkTitle : MonoBehaviour
 	private static void CustumizingDataParsing()
 	{
 		// "default" or empty means there is no packed customizing string, so defaults are built.
-		if (GlobalData.agv.lastWindow == "default" || GlobalData.agv.lastWindow == string.Empty)
+		if (GlobalData.myAccountInfo.lastWindow == "default" || GlobalData.myAccountInfo.lastWindow == string.Empty)
 		{
-			GlobalData.ProcessDatabase(GlobalData.agv, GlobalData.gqm(GlobalData.agv.childFilter));
+			GlobalData.ProcessDatabase(GlobalData.myAccountInfo, GlobalData.gqm(GlobalData.myAccountInfo.childFilter));
 		}
 		else
 		{
 			// lastWindow packs five 128-character fields at offsets 0, 128, 256, 384 and 512, so
 			// it must be at least 640 characters. Substring throws if it is shorter.
-			GlobalData.agv.nameCount = GlobalData.agv.lastWindow.Substring(0, 128);
-			GlobalData.agv.nextOutput = GlobalData.agv.lastWindow.Substring(128, 128);
-			GlobalData.agv.captionCollection = GlobalData.agv.lastWindow.Substring(256, 128);
-			GlobalData.agv.queryCache = GlobalData.agv.lastWindow.Substring(384, 128);
-			GlobalData.agv.propStoreToken = GlobalData.agv.lastWindow.Substring(512, 128);
+			GlobalData.myAccountInfo.nameCount = GlobalData.myAccountInfo.lastWindow.Substring(0, 128);
+			GlobalData.myAccountInfo.nextOutput = GlobalData.myAccountInfo.lastWindow.Substring(128, 128);
+			GlobalData.myAccountInfo.captionCollection = GlobalData.myAccountInfo.lastWindow.Substring(256, 128);
+			GlobalData.myAccountInfo.queryCache = GlobalData.myAccountInfo.lastWindow.Substring(384, 128);
+			GlobalData.myAccountInfo.propStoreToken = GlobalData.myAccountInfo.lastWindow.Substring(512, 128);
 			CustumizingDataReform();
 		}
 	}
@@ -1454,25 +1454,25 @@ public partial class NetworkTitle : MonoBehaviour
 	{
 		// A matching queryCache resets everything. Otherwise nameCount may be swapped, and the
 		// middle two fields are always set to pathInstance.
-		if (GlobalData.agv.queryCache == DEF_ITEMS.pathInstance) 
+		if (GlobalData.myAccountInfo.queryCache == DEF_ITEMS.pathInstance) 
 		{
-			GlobalData.ToggleDialog(GlobalData.agv, GlobalData.gqm(GlobalData.agv.childFilter));
+			GlobalData.ToggleDialog(GlobalData.myAccountInfo, GlobalData.gqm(GlobalData.myAccountInfo.childFilter));
 		}
 		else
 		{
-			if (GlobalData.gqs(GlobalData.agv.queryCache)) 
+			if (GlobalData.gqs(GlobalData.myAccountInfo.queryCache)) 
 			{
-				if (GlobalData.agv.nameCount == DEF_ITEMS.pathInstance)
+				if (GlobalData.myAccountInfo.nameCount == DEF_ITEMS.pathInstance)
 				{
-					if (GlobalData.gqm(GlobalData.agv.childFilter))
-						GlobalData.agv.nameCount = DEF_ITEMS.idPosition;
+					if (GlobalData.gqm(GlobalData.myAccountInfo.childFilter))
+						GlobalData.myAccountInfo.nameCount = DEF_ITEMS.idPosition;
 					else
-						GlobalData.agv.nameCount = DEF_ITEMS.nextQuery;
+						GlobalData.myAccountInfo.nameCount = DEF_ITEMS.nextQuery;
 				}
 			}
 			
-			GlobalData.agv.nextOutput = DEF_ITEMS.pathInstance;
-			GlobalData.agv.captionCollection = DEF_ITEMS.pathInstance;
+			GlobalData.myAccountInfo.nextOutput = DEF_ITEMS.pathInstance;
+			GlobalData.myAccountInfo.captionCollection = DEF_ITEMS.pathInstance;
 		}
 	}
 
@@ -1486,7 +1486,7 @@ public partial class NetworkTitle : MonoBehaviour
 
 		if (null == xmlData)
 		{
-			NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_23)); 
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_23)); 
 			return;
 		}
 		
@@ -1498,7 +1498,7 @@ public partial class NetworkTitle : MonoBehaviour
 		}
 		catch (System.Xml.XmlException)
 		{
-			NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_24)); 
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_24)); 
 			return;
 		}
 		System.Xml.XmlNode root = xmldoc.FirstChild;
@@ -1520,11 +1520,11 @@ public partial class NetworkTitle : MonoBehaviour
 
 		tmp = root.SelectSingleNode("nx_id");
 		if(null!=tmp)
-			GlobalData.ahd.idPosition.aem = tmp.InnerText;
+			GlobalData.dataProtocol.idPosition.aem = tmp.InnerText;
 
 		tmp = root.SelectSingleNode("appver");
 		if(null!=tmp)
-			GlobalData.ahd.idPosition.idPosition = float.Parse(tmp.InnerText);
+			GlobalData.dataProtocol.idPosition.idPosition = float.Parse(tmp.InnerText);
 
 		tmp = root.SelectSingleNode("adminact");
 		if(null!=tmp)
@@ -1553,8 +1553,8 @@ public partial class NetworkTitle : MonoBehaviour
 		tmp = root.SelectSingleNode("choice");
 		if (null != tmp)
 		{
-			GlobalData.ahz.namesCache = int.Parse(tmp.InnerText);
-			GlobalData.ahz.CheckWindow();
+			GlobalData.PHM.namesCache = int.Parse(tmp.InnerText);
+			GlobalData.PHM.CheckWindow();
 		}
 
 		// Login reply: 1 goes to MyRoom, 2 loads account data, 6 asks for a password, 8 offers a
@@ -1562,35 +1562,35 @@ public partial class NetworkTitle : MonoBehaviour
 		switch(minor)
 		{
 			case 1://로그인 성공
-				GlobalData.ahz.EnableWindow();
+				GlobalData.PHM.SaveLoginType();
 				GoNextScene(true);
 				break;
 			case 2:
-				GlobalData.ahz.EnableWindow();
-				GlobalData.ahd.FormatNode(new NetCommander.RecvFuncXML(RecvReqAccountData), new NetCommander.ErrorFunc(Error_sendReqAccountData));
+				GlobalData.PHM.SaveLoginType();
+				GlobalData.dataProtocol.FormatNode(new NetCommander.RecvFuncXML(RecvReqAccountData), new NetCommander.ErrorFunc(Error_sendReqAccountData));
 				break;
 			case 4:
-				scriptMessage.OpenNetworkError_Confirm(GlobalData.ais.GetTextDesc(TextDescInfo.E_Network1), GlobalData.ais.GetTextDesc(TextDescInfo.E_Network2), true);
+				scriptMessage.OpenNetworkError_Confirm(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Network1), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Network2), true);
 				break;
 			case 5:
-				scriptMessage.OpenNetworkError_Confirm(GlobalData.ais.GetTextDesc(TextDescInfo.E_Network3), GlobalData.ais.GetTextDesc(TextDescInfo.E_Network4), true);
+				scriptMessage.OpenNetworkError_Confirm(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Network3), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Network4), true);
 				break;
 			case -1:
-				scriptMessage.OpenNetworkError_Confirm(GlobalData.ais.GetTextDesc(TextDescInfo.E_Network5), GlobalData.ais.GetTextDesc(TextDescInfo.E_Network6), true);
+				scriptMessage.OpenNetworkError_Confirm(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Network5), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Network6), true);
 				break;
 			case 6:
-				scriptMessage.OpenInputPassword(GlobalData.ais.GetTextDesc(TextDescInfo.Login_EnterYourPassword), new ShortTimeMessage.funcPopupText(InputPassLogin));
+				scriptMessage.OpenInputPassword(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Login_EnterYourPassword), new ShortTimeMessage.funcPopupText(InputPassLogin));
 				break;
 			case 8:
 				// The retry offer is shown three times (counts 0 to 2). From the fourth on, the
 				// final error is shown. The counter is never reset on this screen.
 				if (m_LoginRetryCount >= 3)
 				{
-					scriptMessage.OpenNetworkError_Confirm(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_16), GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_45), true);
+					scriptMessage.OpenNetworkError_Confirm(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_16), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_45), true);
 				}
 				else
 				{
-					scriptMessage.OpenShortTimePopup(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_49), GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_47), GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_48), gameObject, "BtnProc_ProceedLogin");
+					scriptMessage.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_49), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_47), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_48), gameObject, "BtnProc_ProceedLogin");
 					scriptMessage.SetPopupBack(ShortTimeMessage.eMSGBACK.IGNORE_BLOCK);
 				}
 				m_LoginRetryCount += 1;
@@ -1605,7 +1605,7 @@ public partial class NetworkTitle : MonoBehaviour
 				XmlNode resultTextNode = root.SelectSingleNode("result_text");
 				if (null == resultTextNode)
 				{
-					NetworkErrorLogin(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_16, resultMajor, resultMinor));
+					NetworkErrorLogin(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_16, resultMajor, resultMinor));
 				}
 				else
 				{
@@ -1641,28 +1641,28 @@ public partial class NetworkTitle : MonoBehaviour
 	
 	private void Error_sendLogin() 
 	{
-		NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_28));
+		NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_28));
 	}
 
 	private void EmptyPassInputFailWindow() 
 	{
 		isBusy = false;
 		m_LoginMsgObj.transform.localPosition = new Vector3(0f, -100f, 0f);
-		OtherError( GlobalData.ais.GetTextDesc(TextDescInfo.MSG_Empty_Password) );
+		OtherError( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_Empty_Password) );
 	}
 	
 	private void EmptyNickInputFailWindow() 
 	{
 		isBusy = false;
 		m_LoginMsgObj.transform.localPosition = new Vector3(0f, -100f, 0f);
-		OtherError( GlobalData.ais.GetTextDesc(TextDescInfo.MSG_Empty_Nickname) );
+		OtherError( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_Empty_Nickname) );
 	}
 	
 	public void TryRecvProfileImage()
 	{
 		isBusy = true;
 
-		GlobalData.ahd.CheckWindow(string.Empty, new NetCommander.RecvFuncXML(recvResultRequirePortrait), new NetCommander.ErrorFunc(Error_TryRecvProfileImage));
+		GlobalData.dataProtocol.CheckWindow(string.Empty, new NetCommander.RecvFuncXML(recvResultRequirePortrait), new NetCommander.ErrorFunc(Error_TryRecvProfileImage));
 	}
 
 	public void Error_TryRecvProfileImage()
@@ -1673,11 +1673,11 @@ public partial class NetworkTitle : MonoBehaviour
 			isBusy = true;
 
 			// Retries send "ImgListChk", while the first request sends an empty string.
-			GlobalData.ahd.CheckWindow( "ImgListChk", new NetCommander.RecvFuncXML( recvResultRequirePortrait ), new NetCommander.ErrorFunc( Error_TryRecvProfileImage ) );
+			GlobalData.dataProtocol.CheckWindow( "ImgListChk", new NetCommander.RecvFuncXML( recvResultRequirePortrait ), new NetCommander.ErrorFunc( Error_TryRecvProfileImage ) );
 		} 
 		else 
 		{
-			NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.E_Net_Ims_DownLoad_Fail));
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Net_Ims_DownLoad_Fail));
 		}
 	}	
 
@@ -1689,12 +1689,12 @@ public partial class NetworkTitle : MonoBehaviour
 		if (null != tex)
 		{
 			m_UserTex.material.mainTexture = tex;
-			GlobalData.agv.atk.Add(tex);
+			GlobalData.myAccountInfo.atk.Add(tex);
 		}
 
 		isBusy = false;
 
-		RegisterLogin_Popup(GlobalData.agv.nameEnabled);
+		RegisterLogin_Popup(GlobalData.myAccountInfo.nameEnabled);
 	}
 
 	public void error_recvImageFile ()
@@ -1704,12 +1704,12 @@ public partial class NetworkTitle : MonoBehaviour
 			string RootPath = null ;
 			// Key 4 of aub holds the profile image path. If it is missing, RootPath stays null and
 			// the request becomes "profile/".
-			GlobalData.agv.aub.TryGetValue( 4, out RootPath );
+			GlobalData.myAccountInfo.aub.TryGetValue( 4, out RootPath );
 
 			Count_Err_Net += 1;
 			isBusy = true;
 
-			GlobalData.ahd.ShowForm( "profile/" + RootPath, GlobalData.agv.idPosition, 
+			GlobalData.dataProtocol.ShowForm( "profile/" + RootPath, GlobalData.myAccountInfo.idPosition, 
 			                        new NetCommander.RecvFuncImage(recvImageFile), 
 			                        new NetCommander.ErrorFunc(error_recvImageFile) );
 		} 
@@ -1717,7 +1717,7 @@ public partial class NetworkTitle : MonoBehaviour
 		{
 			// After the retries run out, login goes on without the image.
 			isBusy = false;
-			RegisterLogin_Popup( GlobalData.agv.nameEnabled );
+			RegisterLogin_Popup( GlobalData.myAccountInfo.nameEnabled );
 		}
 	}
 	
@@ -1729,7 +1729,7 @@ public partial class NetworkTitle : MonoBehaviour
 		DownTex4.enabled = false;
 
 		m_NoFindIdObj.transform.localPosition = new Vector3(2000f, 0f, 0f);
-		m_LogintNickLabel.text = GlobalData.ais.GetTextDesc(TextDescInfo.MSG_GateWaitShow, nickName);
+		m_LogintNickLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_GateWaitShow, nickName);
 		m_LoginNickText.animation.Play("BTN_Login_Area_03");
 		
 		Scene_Phase = eScene_Phase.LoginMsgShow;
@@ -1743,7 +1743,7 @@ public partial class NetworkTitle : MonoBehaviour
 		DownTex4.enabled = false;
 		
 		m_LoginMsgObj.transform.localPosition = new Vector3(0f, -100f, 0f);
-		OtherError( GlobalData.ais.GetTextDesc(TextDescInfo.MSG_InValid_DeviceID) );
+		OtherError( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_InValid_DeviceID) );
 		
 		Scene_Phase = eScene_Phase.NetworkErrorNP;
 	}
@@ -1796,7 +1796,7 @@ public partial class NetworkTitle : MonoBehaviour
 		netLoadScript.Net_LoadingON();
 		isBusy = true;
 
-		GlobalData.ahd.ShowForm( new NetCommander.RecvFuncXML(RecvActiveDevice), new NetCommander.ErrorFunc(ErrorActiveDevice) );
+		GlobalData.dataProtocol.ShowForm( new NetCommander.RecvFuncXML(RecvActiveDevice), new NetCommander.ErrorFunc(ErrorActiveDevice) );
 	}
 	
 	public void RecvActiveDevice(string xmlData)
@@ -1806,7 +1806,7 @@ public partial class NetworkTitle : MonoBehaviour
 
 		if (null == xmlData)
 		{
-			NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_35)); 
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_35)); 
 			return;
 		}
 
@@ -1818,7 +1818,7 @@ public partial class NetworkTitle : MonoBehaviour
 		}
 		catch (System.Xml.XmlException)
 		{
-			NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_36)); 
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_36)); 
 			return;
 		}
 		System.Xml.XmlNode root = xmldoc.FirstChild;
@@ -1832,7 +1832,7 @@ public partial class NetworkTitle : MonoBehaviour
 		// Only a 1/1 reply continues to account data. Any other reply leaves the screen as it is.
 		if (int.Parse(resultMajor) == 1 && int.Parse(resultMinor) == 1)
 		{
-			GlobalData.ahd.FormatNode(new NetCommander.RecvFuncXML(RecvReqAccountData), new NetCommander.ErrorFunc(Error_sendReqAccountData));
+			GlobalData.dataProtocol.FormatNode(new NetCommander.RecvFuncXML(RecvReqAccountData), new NetCommander.ErrorFunc(Error_sendReqAccountData));
 		}
 	}
 
@@ -1843,11 +1843,11 @@ public partial class NetworkTitle : MonoBehaviour
 			Count_Err_Net += 1;
 			isBusy = true;
 
-			GlobalData.ahd.ShowForm( new NetCommander.RecvFuncXML(RecvActiveDevice), new NetCommander.ErrorFunc(ErrorActiveDevice) );
+			GlobalData.dataProtocol.ShowForm( new NetCommander.RecvFuncXML(RecvActiveDevice), new NetCommander.ErrorFunc(ErrorActiveDevice) );
 		} 
 		else 
 		{
-			NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_37));
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_37));
 		}
 	}
 	
@@ -1882,9 +1882,9 @@ public partial class NetworkTitle : MonoBehaviour
 		DownTex4.enabled = false;
 		// Resets the login type to NONE before showing the error, so a later attempt starts
 		// without a chosen provider.
-		GlobalData.ahz.are = PlayHeartManager.LOGIN_TYPE.NONE;
-		GlobalData.ahz.EnableWindow();
-		scriptMessage.OpenNetworkError_Confirm(GlobalData.ais.GetTextDesc(TextDescInfo.E_Network1), desc, true);
+		GlobalData.PHM.loginType = PlayHeartManager.LOGIN_TYPE.NONE;
+		GlobalData.PHM.SaveLoginType();
+		scriptMessage.OpenNetworkError_Confirm(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Network1), desc, true);
 		_isAppFocusFinished = true;
 	}	
 
@@ -1893,9 +1893,9 @@ public partial class NetworkTitle : MonoBehaviour
 		Scene_Phase = eScene_Phase.NetworkErrorLogin;
 		netLoadScript.Net_LoadingOFF();
 		DownTex4.enabled = false;
-		GlobalData.ahz.are = PlayHeartManager.LOGIN_TYPE.NONE;
-		GlobalData.ahz.EnableWindow();
-		scriptMessage.OpenNetworkError_Confirm(GlobalData.ais.GetTextDesc(TextDescInfo.E_Network1), desc, true);
+		GlobalData.PHM.loginType = PlayHeartManager.LOGIN_TYPE.NONE;
+		GlobalData.PHM.SaveLoginType();
+		scriptMessage.OpenNetworkError_Confirm(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Network1), desc, true);
 		_isAppFocusFinished = true;
 	}
 
@@ -1944,7 +1944,7 @@ public partial class NetworkTitle : MonoBehaviour
 		m_AttentionSprite.enabled = true;
 		netLoadScript.Net_LoadingON();
 
-		GlobalData.ahd.ProcessMenuItem(0, new NetCommander.RecvFuncXML(Recv_sendReqNotice), new NetCommander.ErrorFunc(Error_sendReqNotice));
+		GlobalData.dataProtocol.ProcessMenuItem(0, new NetCommander.RecvFuncXML(Recv_sendReqNotice), new NetCommander.ErrorFunc(Error_sendReqNotice));
 	}
 
 	private void Error_sendReqNotice()
@@ -1961,7 +1961,7 @@ public partial class NetworkTitle : MonoBehaviour
 		// last reply to arrive is shown.
 		foreach (string path in NetworkPath)
 		{
-			GlobalData.ahd.JoinDomain(path, new NetCommander.RecvFuncXML(Recv_downTextDataPath), new NetCommander.ErrorFunc(Error_downTextDataPath));
+			GlobalData.dataProtocol.JoinDomain(path, new NetCommander.RecvFuncXML(Recv_downTextDataPath), new NetCommander.ErrorFunc(Error_downTextDataPath));
 		}
 	}
 
@@ -2013,7 +2013,7 @@ public partial class NetworkTitle : MonoBehaviour
 			// registerID stays empty off Android, so registration is skipped there.
 			if (registerID.Length > 0)
 			{
-				GlobalData.ahd.ViewStub( registerID, new NetCommander.RecvFuncXML(RecvResultGCMRegistered), null);
+				GlobalData.dataProtocol.ViewStub( registerID, new NetCommander.RecvFuncXML(RecvResultGCMRegistered), null);
 				GlobalData.gqn("GCM registerID : " + registerID);
 			}
 			else
@@ -2063,7 +2063,7 @@ public partial class NetworkTitle : MonoBehaviour
 	/// </summary>
 	private void NXLoginSuccess(string JSonString)
 	{
-		Show_nlsText(GlobalData.ais.GetTextDesc(TextDescInfo.Login_AccLogin));
+		Show_nlsText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Login_AccLogin));
 
 		SOLMEVIAAndroidPluginManager.Instance().NxSetPlayPoint(string.Empty);
 		SOLMEVIAAndroidPluginManager.Instance().NXLocalUser();
@@ -2076,7 +2076,7 @@ public partial class NetworkTitle : MonoBehaviour
 
 	private void NXLoginFailed(string JSonString)
 	{
-		NetworkErrorNP(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_38));
+		NetworkErrorNP(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_38));
 		m_NoFindIdObj.SetActiveRecursively (false); 
 		_isAppFocusFinished = true;
 	}
@@ -2087,14 +2087,14 @@ public partial class NetworkTitle : MonoBehaviour
 		// based on whether a nickname is cached.
 		if( Application.platform == RuntimePlatform.Android )
 		{
-			GlobalData.agt.SetLocalUser(JSonString);
+			GlobalData.personalInfo.SetLocalUser(JSonString);
 			m_AttentionSprite.enabled = true;
 
-			Show_nlsText(GlobalData.ais.GetTextDesc(TextDescInfo.E_Net_Ims_DownLoad_Player_Info));
+			Show_nlsText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Net_Ims_DownLoad_Player_Info));
 			isBusy = true;
 			SendRequestNexonService();
 		}
-		else if (GlobalData.agv.nameEnabled == string.Empty)
+		else if (GlobalData.myAccountInfo.nameEnabled == string.Empty)
 		{
 			GoNextScene(false);
 		}
@@ -2106,7 +2106,7 @@ public partial class NetworkTitle : MonoBehaviour
 
 	private void SetLocalUserFailed (string JSonString)
 	{
-		NetworkErrorNP(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_39));
+		NetworkErrorNP(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_39));
 		
 		SOLMEVIAAndroidPluginManager.Instance().NxPlayLogout();
 	}
@@ -2120,21 +2120,21 @@ public partial class NetworkTitle : MonoBehaviour
 		}
 		else
 		{
-			Show_nlsText( GlobalData.ais.GetTextDesc(TextDescInfo.Login_AccLogin) );
+			Show_nlsText( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Login_AccLogin) );
 			SOLMEVIAAndroidPluginManager.Instance().NXLocalUser();
 		}
 	}
 	
 	private void ErrorNxGameServiceQuit(string JsonString)
 	{
-		NetworkErrorNP(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_39));
+		NetworkErrorNP(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_39));
 		
 		SOLMEVIAAndroidPluginManager.Instance().NxPlayLogout();
 	}
 	
 	private void SendRequestNexonService()
 	{
-		GlobalData.ahd.ShowForm( GlobalData.agt.dataCount, GlobalData.agt.childLock, GlobalData.agt.lastColor, null, null, new NetCommander.RecvFuncXML(Recv_reqNexonService), new NetCommander.ErrorFuncParm(Error_NexonService) );
+		GlobalData.dataProtocol.ShowForm( GlobalData.personalInfo.dataCount, GlobalData.personalInfo.childLock, GlobalData.personalInfo.lastColor, null, null, new NetCommander.RecvFuncXML(Recv_reqNexonService), new NetCommander.ErrorFuncParm(Error_NexonService) );
 	}
 	#endregion
 
@@ -2142,30 +2142,30 @@ public partial class NetworkTitle : MonoBehaviour
 	private void FacebookSessionLoginSuccess(string accessToken)
 	{
 		GlobalData.gqn("FacebookSessionLoginSuccess");
-		PluginManager.idPosition.GetFacebookProxy().fbLoginInfo.accesToken = accessToken;
+		SOLMEVIAAndroidPluginManager.Instance().GetFacebookProxy().fbLoginInfo.accesToken = accessToken;
 		
 		// Hides the login buttons only when the user request was sent. Otherwise the session is
 		// closed and an error is shown.
-		if(PluginManager.idPosition.GetFacebookProxy().RequestFacebookLoginUser())
+		if(SOLMEVIAAndroidPluginManager.Instance().GetFacebookProxy().RequestFacebookLoginUser())
 		{
 			RegSend.SetActiveRecursively(false);
 			m_RegCommunity.SetActiveRecursively(false);
-			Show_nlsText( GlobalData.ais.GetTextDesc(TextDescInfo.Login_Connecting) );
+			Show_nlsText( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Login_Connecting) );
 		}
 		else
 		{
-			PluginManager.idPosition.GetFacebookProxy().CloseSession();
-			NetworkErrorNP(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_40));
+			SOLMEVIAAndroidPluginManager.Instance().GetFacebookProxy().CloseSession();
+			NetworkErrorNP(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_40));
 		}
 	}
 
 	private void FacebookSessionLoginFailed(string msg)
 	{
 		GlobalData.gqn("FacebookSessionLoginFailed : " + msg);
-		PluginManager.idPosition.GetFacebookProxy().fbLoginInfo.Clear();
-		PluginManager.idPosition.GetFacebookProxy().CloseSession();
+		SOLMEVIAAndroidPluginManager.Instance().GetFacebookProxy().fbLoginInfo.Clear();
+		SOLMEVIAAndroidPluginManager.Instance().GetFacebookProxy().CloseSession();
 		
-		scriptMessage.SetMessage("\n" + GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_40), 0.0f);	
+		scriptMessage.SetMessage("\n" + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_40), 0.0f);	
 		
 		dv_label.text = string.Empty;
 		isBusy = false;
@@ -2177,18 +2177,18 @@ public partial class NetworkTitle : MonoBehaviour
 	private void FacebookUserLoginSuccess(string userID)
 	{
 		GlobalData.gqn("FacebookUserLoginSuccess : " + userID);
-		PluginManager.idPosition.GetFacebookProxy().fbLoginInfo.userId = userID;
-		Show_nlsText(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_41));
+		SOLMEVIAAndroidPluginManager.Instance().GetFacebookProxy().fbLoginInfo.userId = userID;
+		Show_nlsText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_41));
 		
-		if(!PluginManager.idPosition.GetFacebookProxy().fbLoginInfo.IsLogin())
+		if(!SOLMEVIAAndroidPluginManager.Instance().GetFacebookProxy().fbLoginInfo.IsLogin())
 		{
-			PluginManager.idPosition.GetFacebookProxy().CloseSession();
-			NetworkErrorNP(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_43));
+			SOLMEVIAAndroidPluginManager.Instance().GetFacebookProxy().CloseSession();
+			NetworkErrorNP(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_43));
 			
 			return ;
 		}
 		
-		Ini3Proxy ini3Proxy = PluginManager.idPosition.GetIni3Proxy();
+		Ini3Proxy ini3Proxy = SOLMEVIAAndroidPluginManager.Instance().GetIni3Proxy();
 		if( null != ini3Proxy)
 		{
 			ini3Proxy.Ini3Auth(userID, "Nexon");
@@ -2199,10 +2199,10 @@ public partial class NetworkTitle : MonoBehaviour
 	private void FacebookUserLoginFailed(string msg)
 	{
 		GlobalData.gqn("FacebookUserLoginFailed : " + msg);
-		PluginManager.idPosition.GetFacebookProxy().fbLoginInfo.Clear();
-		PluginManager.idPosition.GetFacebookProxy().CloseSession();
+		SOLMEVIAAndroidPluginManager.Instance().GetFacebookProxy().fbLoginInfo.Clear();
+		SOLMEVIAAndroidPluginManager.Instance().GetFacebookProxy().CloseSession();
 		
-		NetworkErrorNP(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_43));
+		NetworkErrorNP(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_43));
 	}
 	#endregion
 
@@ -2228,11 +2228,11 @@ public partial class NetworkTitle : MonoBehaviour
 		
 		if(IsAfreecaAuthorized())
 		{
-			PluginManager.idPosition.GetAfreecaProxy().GetUserInfo();
+			SOLMEVIAAndroidPluginManager.Instance().GetAfreecaProxy().GetUserInfo();
 		}
 		else
 		{
-			PluginManager.idPosition.GetAfreecaProxy().Authorize();
+			SOLMEVIAAndroidPluginManager.Instance().GetAfreecaProxy().Authorize();
 		}
 	}
 	
@@ -2241,41 +2241,41 @@ public partial class NetworkTitle : MonoBehaviour
 		GlobalData.gqn("IsAfreecaAuthorized");
 		// Authorization is checked only on Android. Other platforms always go through Authorize.
 		if(Application.platform == RuntimePlatform.Android)
-			return PluginManager.idPosition.GetAfreecaProxy().IsAuthorized();
+			return SOLMEVIAAndroidPluginManager.Instance().GetAfreecaProxy().IsAuthorized();
 
 		return false ;
 	}
 	
 	private void OnSuccessAuthorize( string empity )
 	{
-		PluginManager.idPosition.GetAfreecaProxy().GetUserInfo();
+		SOLMEVIAAndroidPluginManager.Instance().GetAfreecaProxy().GetUserInfo();
 	}
 	
 	private void OnFailedAuthorize( string empiry )
 	{
-		int err = PluginManager.idPosition.GetAfreecaProxy().GetErrorCode();
+		int err = SOLMEVIAAndroidPluginManager.Instance().GetAfreecaProxy().GetErrorCode();
 		AfreecaErrorCode errCode = (AfreecaErrorCode)err;
 		switch (errCode) 
 		{
 		case AfreecaErrorCode.Error_Authorize_Invalid_ClientId: 
-			NetworkErrorLogin(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_42));		
+			NetworkErrorLogin(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_42));		
 			break;
 		// Recoverable failures show a message, restore the registration box and mark focus-return
 		// handling. Other codes are final login errors.
 		case AfreecaErrorCode.Error_Authorize_FaceBook_Connect_Failed:
-			scriptMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.E_server_store_16), 0.0f);
+			scriptMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_server_store_16), 0.0f);
 			_isAppFocusFinished = true;
 			netLoadScript.Net_LoadingOFF();
 			m_RegObject.SetActiveRecursively(true);
 			break;
 		case AfreecaErrorCode.Error_Authorize_Not_Have_Naver_Application:
-			scriptMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.E_server_store_17), 0.0f);
+			scriptMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_server_store_17), 0.0f);
 			_isAppFocusFinished = true;
 			netLoadScript.Net_LoadingOFF();
 			m_RegObject.SetActiveRecursively(true);
 			break;
 		case AfreecaErrorCode.Error_Authorize_User_Cancel:
-			scriptMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.E_server_store_18), 0.0f);
+			scriptMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_server_store_18), 0.0f);
 			_isAppFocusFinished = true;
 			netLoadScript.Net_LoadingOFF();
 			m_RegObject.SetActiveRecursively(true);
@@ -2296,30 +2296,30 @@ public partial class NetworkTitle : MonoBehaviour
 	
 	private void OnSuccessGetUserInfo(AfreecaUserInfo afreecaUserInfo)
 	{
-		Show_nlsText(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_41));
-		GlobalData.ahz.are = PlayHeartManager.LOGIN_TYPE.AFREECA;
-		GlobalData.ahd.ShowForm(afreecaUserInfo, new NetCommander.RecvFuncXML(Recv_sendLogin), new NetCommander.ErrorFunc(Error_sendLogin) );
+		Show_nlsText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_41));
+		GlobalData.PHM.loginType = PlayHeartManager.LOGIN_TYPE.AFREECA;
+		GlobalData.dataProtocol.ShowForm(afreecaUserInfo, new NetCommander.RecvFuncXML(Recv_sendLogin), new NetCommander.ErrorFunc(Error_sendLogin) );
 		RegisterMember.bnx = afreecaUserInfo.clanMaster ;
 	}
 	
 	private void OnFailedGetUserInfo(string errormsg)
 	{
-		int errCode = PluginManager.idPosition.GetAfreecaProxy().GetErrorCode();
+		int errCode = SOLMEVIAAndroidPluginManager.Instance().GetAfreecaProxy().GetErrorCode();
 		// An expired access code or refresh code leads to a new authorization. Other codes end the
 		// login.
 		if( errCode == (int)AfreecaErrorCode.Error_GetUserInfo_Invalid_Access_Code)
 		{
-			Show_nlsText(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_41));
-			PluginManager.idPosition.GetAfreecaProxy().Authorize();
+			Show_nlsText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_41));
+			SOLMEVIAAndroidPluginManager.Instance().GetAfreecaProxy().Authorize();
 		}
 		else if( errCode == (int)AfreecaErrorCode.Error_GetUserInfo_Invalid_Refresh_Code)
 		{
-			Show_nlsText(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_41));
-			PluginManager.idPosition.GetAfreecaProxy().Authorize();
+			Show_nlsText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_41));
+			SOLMEVIAAndroidPluginManager.Instance().GetAfreecaProxy().Authorize();
 		}
 		else
 		{
-			NetworkErrorLogin(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_42));
+			NetworkErrorLogin(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_42));
 		}
 	}
 	#endregion
@@ -2339,12 +2339,12 @@ public partial class NetworkTitle : MonoBehaviour
 
 	private void LoginINI3Facebook()
 	{
-		Ini3Proxy ini3Proxy = PluginManager.idPosition.GetIni3Proxy();
+		Ini3Proxy ini3Proxy = SOLMEVIAAndroidPluginManager.Instance().GetIni3Proxy();
 		if( null != ini3Proxy)
 		{
-			Show_nlsText(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_29));
+			Show_nlsText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_29));
 			isBusy = true;
-			PluginManager.idPosition.GetFacebookProxy().OpenSession();
+			SOLMEVIAAndroidPluginManager.Instance().GetFacebookProxy().OpenSession();
 			ini3Proxy.Ini3AuthFacebook();
 		}
 	}
@@ -2369,7 +2369,7 @@ public partial class NetworkTitle : MonoBehaviour
 			return ;
 		}
 		
-		Ini3Proxy ini3Proxy = PluginManager.idPosition.GetIni3Proxy();
+		Ini3Proxy ini3Proxy = SOLMEVIAAndroidPluginManager.Instance().GetIni3Proxy();
 		if( null != ini3Proxy)
 		{
 			isBusy = true;
@@ -2382,12 +2382,12 @@ public partial class NetworkTitle : MonoBehaviour
 	{
 		GlobalData.gqn("OnSuccessIni3Auth userid : " + ini3AuthInfo.userid);
 		GlobalData.gqn("OnSuccessIni3Auth userName : " + ini3AuthInfo.userName);
-		GlobalData.ahz.are = PlayHeartManager.LOGIN_TYPE.INI3;
+		GlobalData.PHM.loginType = PlayHeartManager.LOGIN_TYPE.INI3;
 		
 		RegSend.SetActiveRecursively(false);
 		m_RegCommunity.SetActiveRecursively(false);
 		
-		GlobalData.ahd.ShowForm(ini3AuthInfo, new NetCommander.RecvFuncXML(Recv_sendLogin), new NetCommander.ErrorFunc(Error_sendLogin) );
+		GlobalData.dataProtocol.ShowForm(ini3AuthInfo, new NetCommander.RecvFuncXML(Recv_sendLogin), new NetCommander.ErrorFunc(Error_sendLogin) );
 		
 		Show_nlsText("서버 접속중 입니다.");
 	}
@@ -2400,7 +2400,7 @@ public partial class NetworkTitle : MonoBehaviour
 		RegSend.SetActiveRecursively(true);
 		m_RegCommunity.SetActiveRecursively(true);
 
-		scriptMessage.SetMessage("\n" + GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_30), 0.0f);
+		scriptMessage.SetMessage("\n" + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_30), 0.0f);
 		SOLMEVIAAndroidPluginManager.Instance().CloseFacebookSession();
 	}
 	#endregion
@@ -2421,7 +2421,7 @@ public partial class NetworkTitle : MonoBehaviour
 	
 	private void LoginICANFacebook()
 	{
-		iCanProxy proxy = PluginManager.idPosition.GetICanProxy();
+		iCanProxy proxy = SOLMEVIAAndroidPluginManager.Instance().GetICanProxy();
 		if( null != proxy)
 		{
 			proxy.AuthFacebook();
@@ -2455,7 +2455,7 @@ public partial class NetworkTitle : MonoBehaviour
 			return ;
 		}
 		
-		iCanProxy proxy = PluginManager.idPosition.GetICanProxy();
+		iCanProxy proxy = SOLMEVIAAndroidPluginManager.Instance().GetICanProxy();
 		if( null != proxy)
 		{
 			isBusy = true;
@@ -2467,16 +2467,16 @@ public partial class NetworkTitle : MonoBehaviour
 	public void OnSuccessICanAuth(iCanAuthInfo icanAuthInfo)
 	{
 		GlobalData.gqn("OnSuccessICanAuth : " + icanAuthInfo.GetUserAccount());
-		GlobalData.ahz.are = PlayHeartManager.LOGIN_TYPE.ICAN;
-		iCanProxy proxy = PluginManager.idPosition.GetICanProxy();
+		GlobalData.PHM.loginType = PlayHeartManager.LOGIN_TYPE.ICAN;
+		iCanProxy proxy = SOLMEVIAAndroidPluginManager.Instance().GetICanProxy();
 		// proxy is used without a null check, unlike the login call above.
 		proxy.CallAdMobMarketingReporter();
 		RegSend.SetActiveRecursively(false);
 		m_RegCommunity.SetActiveRecursively(false);
 		
-		GlobalData.ahd.ShowForm(icanAuthInfo, new NetCommander.RecvFuncXML(Recv_sendLogin), new NetCommander.ErrorFunc(Error_sendLogin) );
+		GlobalData.dataProtocol.ShowForm(icanAuthInfo, new NetCommander.RecvFuncXML(Recv_sendLogin), new NetCommander.ErrorFunc(Error_sendLogin) );
 		
-		Show_nlsText(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_41));
+		Show_nlsText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_41));
 	}
 	
 	public void OnFailedICanAuth(string empity)
@@ -2487,7 +2487,7 @@ public partial class NetworkTitle : MonoBehaviour
 		RegSend.SetActiveRecursively(true);
 		m_RegCommunity.SetActiveRecursively(true);
 
-		scriptMessage.SetMessage("\n" + GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_30), 0.0f);
+		scriptMessage.SetMessage("\n" + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_30), 0.0f);
 		SOLMEVIAAndroidPluginManager.Instance().CloseFacebookSession();
 	}
 	
@@ -2498,7 +2498,7 @@ public partial class NetworkTitle : MonoBehaviour
 			return ;
 		}
 		
-		iCanProxy proxy = PluginManager.idPosition.GetICanProxy();
+		iCanProxy proxy = SOLMEVIAAndroidPluginManager.Instance().GetICanProxy();
 		if( null != proxy)
 		{
 			isBusy = true;
@@ -2511,7 +2511,7 @@ public partial class NetworkTitle : MonoBehaviour
 	{
 		isBusy = false;
 		netLoadScript.Net_LoadingOFF();
-		scriptMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_32), 0.0f);
+		scriptMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_32), 0.0f);
 	}
 	
 	public void OnFailedICanReg(string errorCode)
@@ -2525,16 +2525,16 @@ public partial class NetworkTitle : MonoBehaviour
 		switch(err)
 		{
 		case 1:
-			scriptMessage.SetMessage("\n" + GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_33), 0.0f);
+			scriptMessage.SetMessage("\n" + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_33), 0.0f);
 			break;
 		case 2:
-			scriptMessage.SetMessage("\n" + GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_34), 0.0f);
+			scriptMessage.SetMessage("\n" + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_34), 0.0f);
 			break;
 		case 3:
-			scriptMessage.SetMessage("\n" + GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_35), 0.0f);
+			scriptMessage.SetMessage("\n" + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_35), 0.0f);
 			break;
 		default:
-			scriptMessage.SetMessage("\n" + GlobalData.ais.GetTextDesc(TextDescInfo.E_Netsys_Error_36), 0.0f);
+			scriptMessage.SetMessage("\n" + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_36), 0.0f);
 			break;			
 		}
 	}

@@ -3,6 +3,21 @@ using System.Collections.Generic;
 
 public class KeyNote
 {
+	/// <summary>
+	/// Judgement byte of a bot or replay note (GameSub.GetAutoBotNote). The low values are the judge that
+	/// GamePlay.GetRecordScoreEnemy scores: 0 counts a miss, 1 to 3 score; the rest are marks of their own.
+	/// </summary>
+	public enum JUDGE_COLOR : byte
+	{
+		MISS,
+		PERFECT,
+		COOL,
+		GOOD,
+		BAD,
+		MODELER_ERROR,
+		PLUGIN_ERROR
+	}
+
 	public int id;
 	public EKeyNoteType keyNoteType;
 	public int lane;
@@ -33,6 +48,39 @@ public class KeyNote
 	public float judgeTime;
 	public EJudgement judgement = (EJudgement)j.SelectionStream.ShowForm(24024);
 	public int score = j.SelectionStream.ShowForm(24028);
+
+	// Read from the chart by SFParser: the long-note length, and the node's signature copied by LoadKeynote.
+	public int _extra;
+	public int signature;
+	// Set while playing (GamePlay): hole the note flies to and the paired hole (-1 none), slider slot,
+	// editor-saved start and star positions (the _OT file), the finger that holds a long note.
+	public int holeIndex;
+	public int lastColor;
+	public int longerDegree;
+	public Vector3 noteStartPos;
+	public Vector2 v2StarPos;
+	public int nextQuery;
+	// Play state: time left to the hit line and its last value, hit-window and long-combo timers,
+	// mesh offset and scale, combo counters and the marker slot of the note.
+	public float app;
+	public float aps;
+	public float apx;
+	public float aqe;
+	public bool apq;
+	public bool isHit;
+	public float moveDeltaY;
+	public bool bChecked;
+	public bool loopingLong;
+	public bool isStartTarget;
+	public bool stateOfBlindArmy;
+	public Vector3 apv;
+	public Vector3 apw;
+	public Vector3 perGap;
+	public float knotType;
+	public int nextContainer;
+	public int pathInstance;
+	public int reasonMap;
+	public int variableDisposed;
 }
 public class KeyNoteNode
 {
@@ -40,6 +88,7 @@ public class KeyNoteNode
 	public int beat;
 	public EType type;
 	public EKeyNoteDifficulty difficulty;
+	public int signature;
 	private List<KeyNote> easyNotes = new List<KeyNote>();
 	private List<KeyNote> normalNotes = new List<KeyNote>();
 	private List<KeyNote> hardNotes = new List<KeyNote>();
@@ -98,6 +147,12 @@ public class NoteSheet
 	public float endTime;
 	public int noteCount;
 	public float duration;
+	// Chart header as SFParser reads it: screen size, the stored beat value, beat time and beat count.
+	public float _screenSize;
+	public float _BPS;
+	public float _beatTime;
+	public int _totalBeat;
+	public float loadEventHandler;
 	public List<KeyNoteNode> easyNodes = new List<KeyNoteNode>();
 	public List<KeyNoteNode> normalNodes = new List<KeyNoteNode>();
 	public List<KeyNoteNode> hardNodes = new List<KeyNoteNode>();

@@ -103,7 +103,7 @@ public partial class Notice : MonoBehaviour
 		alphaCutiong = GameObject.Find(j.PaneLoader.ShowForm(120135));
 
 		Material mat = (Resources.Load(j.PaneLoader.ShowForm(66717)) as Material);
-		mat.mainTexture = GlobalData.serverData.ShowForm(j.PaneLoader.ShowForm(51399) + GlobalData.myAccountData.propStoreToken);
+		mat.mainTexture = GlobalData.serverData.ShowForm(j.PaneLoader.ShowForm(51399) + GlobalData.myAccountInfo.propStoreToken);
 	}
 
 	private void OnEnable()
@@ -187,7 +187,7 @@ public partial class Notice : MonoBehaviour
 
 	private void Error_sendReqNotice()
 	{
-		string textDesc = GlobalData.multiLanguageData.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(78120));
+		string textDesc = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(78120));
 		NetworkError(textDesc);
 	}
 
@@ -237,7 +237,7 @@ public partial class Notice : MonoBehaviour
 		if (downloadCount >= images.Count)
 		{
 			retryCount = j.SelectionStream.ShowForm(78172);
-			versionData.CheckWindow = string.Empty;
+			versionData.text = string.Empty;
 			isLoading = (j.SelectionStream.ShowForm(78176) != 0);
 			StopCoroutine(loadingRoutineName);
 			loadingImage.enabled = (j.SelectionStream.ShowForm(78180) != 0);
@@ -250,7 +250,7 @@ public partial class Notice : MonoBehaviour
 		{
 			// Downloads are chained one after another: each callback requests the next URL, so
 			// there is never more than one request in flight.
-			GlobalData.queryCommander.ProcessDatabase(images[downloadCount], string.Empty, recvImageFile, error_recvImageFile);
+			GlobalData.dataProtocol.ProcessDatabase(images[downloadCount], string.Empty, recvImageFile, error_recvImageFile);
 		}
 	}
 
@@ -264,11 +264,11 @@ public partial class Notice : MonoBehaviour
 		{
 			retryCount += j.SelectionStream.ShowForm(78188);
 			isLoading = (j.SelectionStream.ShowForm(78192) != 0);
-			GlobalData.queryCommander.ProcessMenuItem(noticeReqType, Recv_sendReqNotice, Error_sendReqNotice);
+			GlobalData.dataProtocol.ProcessMenuItem(noticeReqType, Recv_sendReqNotice, Error_sendReqNotice);
 		}
 		else
 		{
-			string textDesc = GlobalData.multiLanguageData.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(78196));
+			string textDesc = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(78196));
 			NetworkError(textDesc);
 		}
 	}
@@ -382,7 +382,7 @@ public partial class Notice : MonoBehaviour
 		isLoading = (j.SelectionStream.ShowForm(78232) != 0);
 		loadingImage.enabled = (j.SelectionStream.ShowForm(78236) != 0);
 		Coroutine coroutine = StartCoroutine(loadingRoutineName);
-		GlobalData.queryCommander.ProcessDatabase(images[downloadCount], string.Empty, recvImageFile, error_recvImageFile);
+		GlobalData.dataProtocol.ProcessDatabase(images[downloadCount], string.Empty, recvImageFile, error_recvImageFile);
 	}
 
 	private void HideNoticeCamera()
@@ -543,7 +543,7 @@ public partial class Notice : MonoBehaviour
 	{
 		if ((int)Application.platform == j.SelectionStream.ShowForm(78356) || (int)Application.platform == j.SelectionStream.ShowForm(78360) || (int)Application.platform == j.SelectionStream.ShowForm(78364) || Application.platform == RuntimePlatform.OSXEditor || j.SelectionStream.ShowForm(78368) != 0 || !GlobalData.isAppInstalled)
 		{
-			GlobalData.queryCommander.ProcessMenuItem(noticeReqType, Recv_sendReqNotice, Error_sendReqNotice);
+			GlobalData.dataProtocol.ProcessMenuItem(noticeReqType, Recv_sendReqNotice, Error_sendReqNotice);
 		}
 		else if ((int)Application.platform == j.SelectionStream.ShowForm(78372))
 		{
@@ -551,7 +551,7 @@ public partial class Notice : MonoBehaviour
 		}
 		else if ((int)Application.platform == j.SelectionStream.ShowForm(78376))
 		{
-			GlobalData.queryCommander.ProcessMenuItem(noticeReqType, Recv_sendReqNotice, Error_sendReqNotice);
+			GlobalData.dataProtocol.ProcessMenuItem(noticeReqType, Recv_sendReqNotice, Error_sendReqNotice);
 		}
 	}
 
@@ -571,12 +571,12 @@ public partial class Notice : MonoBehaviour
 			xmLData = Encoding.UTF8.GetString(bytes);
 			binaryReader.Close();
 			fileStream.Close();
-			GlobalData.queryCommander.ReplaceStream(xmLData, Recv_sendUploadInstFriend, Error_sendUploadInstFriend);
+			GlobalData.dataProtocol.ReplaceStream(xmLData, Recv_sendUploadInstFriend, Error_sendUploadInstFriend);
 			fileInfo.Delete();
 		}
 		else
 		{
-			GlobalData.queryCommander.ProcessMenuItem(noticeReqType, Recv_sendReqNotice, Error_sendReqNotice);
+			GlobalData.dataProtocol.ProcessMenuItem(noticeReqType, Recv_sendReqNotice, Error_sendReqNotice);
 		}
 	}
 
@@ -606,11 +606,11 @@ public partial class Notice : MonoBehaviour
 		string innerText2 = xmlNode3.InnerText;
 		int num = int.Parse(innerText);
 		int num2 = int.Parse(innerText2);
-		GlobalData.queryCommander.ProcessMenuItem(noticeReqType, Recv_sendReqNotice, Error_sendReqNotice);
+		GlobalData.dataProtocol.ProcessMenuItem(noticeReqType, Recv_sendReqNotice, Error_sendReqNotice);
 	}
 
 	private void Error_sendUploadInstFriend()
 	{
-		GlobalData.queryCommander.ProcessMenuItem(noticeReqType, Recv_sendReqNotice, Error_sendReqNotice);
+		GlobalData.dataProtocol.ProcessMenuItem(noticeReqType, Recv_sendReqNotice, Error_sendReqNotice);
 	}
 }

@@ -6,6 +6,8 @@ public class NxSoundMgr : MonoBehaviour {
   private Transform idPosition;
   private GameObject sfxPrefab;
   public AudioSource aqs;
+  // The source of the last effect that Play(string) started, kept so a caller can stop that track.
+  public AudioSource ReservationSoundTrack;
   private Dictionary<string, AudioSource> sources = new Dictionary<string, AudioSource>();
   private void Awake () {
     idPosition = GetComponent<Transform>();
@@ -54,6 +56,7 @@ public class NxSoundMgr : MonoBehaviour {
     AudioSource source = GetSoundSource(sound);
     if (source != null) {
       source.Play();
+      ReservationSoundTrack = source;
       return true;
     }
     return false;

@@ -1138,7 +1138,7 @@ public partial class Option : MonoBehaviour
 
             if (GlobalData.ahz.are == PlayHeartManager.LOGIN_TYPE.AFREECA)
             {
-                PluginManager.idPosition.GetAfreecaProxy().UnAuthorize();
+                SOLMEVIAAndroidPluginManager.Instance().GetAfreecaProxy().UnAuthorize();
             }
             
             SOLMEVIAAndroidPluginManager.Instance().CloseFacebookSession();
@@ -2458,7 +2458,7 @@ public partial class Option : MonoBehaviour
         {
             string title = string.Empty;
             StringBuilder domain = new StringBuilder();
-            iCanProxy proxy = PluginManager.idPosition.GetICanProxy();
+            iCanProxy proxy = SOLMEVIAAndroidPluginManager.Instance().GetICanProxy();
             title = proxy.UserSupportURL(GlobalData.urlCollection);
             GlobalData.ExtractAssistant(title);
         }

@@ -20,11 +20,11 @@ public partial class PBLogManager : MonoBehaviour {
 	/// 쌓인 로그.
 	private static List<PBlog_ITEM> loginfo = null;
 
-	private static string FileName = App.PaneLoader.ShowForm(124358);		/// 저장 경로.
+	private static string FileName = j.PaneLoader.ShowForm(124358);		/// 저장 경로.
 	/// <summary>
 	/// The list in memory can grow past this; only SaveRecvItemXml applies the cap when writing.
 	/// </summary>
-	private static int MaxCount = App.SelectionStream.ShowForm(81060);								/// 로그 최대 저장 갯수.
+	private static int MaxCount = j.SelectionStream.ShowForm(81060);								/// 로그 최대 저장 갯수.
 	
 	/// 모두 지워버리자.
 	public static void Clear() {
@@ -46,12 +46,12 @@ public partial class PBLogManager : MonoBehaviour {
 
 		PBlog_ITEM item;
 		item.nickname = text;
-		item.sent_time = GlobalData.gps();
+		item.sent_time = GlobalData.GetServerTime();
 		item.index = idx;
 		item.uid = uid;
 		
 		/// 맨 앞에 넣자.
-		loginfo.Insert(App.SelectionStream.ShowForm(80912), item);
+		loginfo.Insert(j.SelectionStream.ShowForm(80912), item);
 		// Every Add rewrites the whole file, not just the new entry.
 		bool bSave = SaveRecvItemXml(loginfo);
 	}
@@ -65,41 +65,41 @@ public partial class PBLogManager : MonoBehaviour {
 
 	// 벌레방지.
 	public static string Replace_LF(string text) {
-		return text.Replace(App.PaneLoader.ShowForm(6084), App.PaneLoader.ShowForm(4084));
+		return text.Replace(j.PaneLoader.ShowForm(6084), j.PaneLoader.ShowForm(4084));
 	}
 	
 	/// 로그를 메모장에 저장할 때 양식.
 	public static void Add_Present(string uid, string nickid, string itemName) {
-		Add(GlobalData.gAppInfo.GetTextDesc((TextDescInfo)App.SelectionStream.ShowForm(80916), nickid, Replace_LF(itemName)), uid, App.SelectionStream.ShowForm(80920));
+		Add(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80916), nickid, Replace_LF(itemName)), uid, j.SelectionStream.ShowForm(80920));
 	}
 
 	/// 로그를 메모장에 저장할 때 양식.
 	public static void Add_Reply(string uid, string nickid, int idx) {
 		// 내가 단 댓글이라면 그래. 무시.
-		if (uid != GlobalData.loginUserProfile.ridx)
+		if (uid != GlobalData.myAccountInfo.ridx)
 		{
 			// 닉네임 + 메시지
-			Add(GlobalData.gAppInfo.GetTextDesc((TextDescInfo)App.SelectionStream.ShowForm(80924), nickid), uid, idx);
+			Add(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80924), nickid), uid, idx);
 		}
 	}
 
 	/// 로그를 메모장에 저장할 때 양식.
 	public static void Add_GuestBoard(string uid, string nickid) {
 		// 내가 단 방명록이라면 그래. 무시.
-		if (uid != GlobalData.loginUserProfile.ridx)
+		if (uid != GlobalData.myAccountInfo.ridx)
 		{
-			Add(GlobalData.gAppInfo.GetTextDesc((TextDescInfo)App.SelectionStream.ShowForm(80928), nickid), uid, App.SelectionStream.ShowForm(80932));
+			Add(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80928), nickid), uid, j.SelectionStream.ShowForm(80932));
 		}
 	}
 	
 	/// 로그를 메모장에 저장할 때 양식.
 	public static void Add_Memo(string uid, string nickid) {
-		Add(GlobalData.gAppInfo.GetTextDesc((TextDescInfo)App.SelectionStream.ShowForm(80936), nickid), uid, App.SelectionStream.ShowForm(80940));
+		Add(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80936), nickid), uid, j.SelectionStream.ShowForm(80940));
 	}
         
     public static void Add_Pester(string uid, string nickid, string itemName)
     {
-		Add(GlobalData.gAppInfo.GetTextDesc((TextDescInfo)App.SelectionStream.ShowForm(80944), nickid, Replace_LF(itemName)), uid, App.SelectionStream.ShowForm(80948));
+		Add(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80944), nickid, Replace_LF(itemName)), uid, j.SelectionStream.ShowForm(80948));
     }
 
 	/// <summary>
@@ -114,7 +114,7 @@ public partial class PBLogManager : MonoBehaviour {
 			bool bPBLog = Load_PBLog(loginfo);
 		}
 		ListBlogBoard.Clear();
-		for (int i=App.SelectionStream.ShowForm(80952);i<loginfo.Count;i+=App.SelectionStream.ShowForm(80956))
+		for (int i=j.SelectionStream.ShowForm(80952);i<loginfo.Count;i+=j.SelectionStream.ShowForm(80956))
 		{
 			ProfileBoard.BlogBoard_ITEM item = default(ProfileBoard.BlogBoard_ITEM);
 			
@@ -136,10 +136,10 @@ public partial class PBLogManager : MonoBehaviour {
 			bool bPBLog = Load_PBLog(loginfo);
 		}
 		
-		for (int i=App.SelectionStream.ShowForm(80960);i<loginfo.Count;i+=App.SelectionStream.ShowForm(80972))
+		for (int i=j.SelectionStream.ShowForm(80960);i<loginfo.Count;i+=j.SelectionStream.ShowForm(80972))
 		{
 			TimeSpan ts = pbLog.sent_time - loginfo[i].sent_time;
-			if (ts.TotalMinutes >= App.SelectionStream.gpq(80964))
+			if (ts.TotalMinutes >= j.SelectionStream.gpq(80964))
 			{
 				// The item lands before the first older entry, so entries with equal times keep
 				// their order and the new one ends up after them.
@@ -161,10 +161,10 @@ public partial class PBLogManager : MonoBehaviour {
 		item.index = pbLog.index;
 		item.nickname = pbLog.nickname;
 		item.sent_time = pbLog.sent_time;
-		for (int i=App.SelectionStream.ShowForm(80976);i<ListBlogBoard.Count;i+=App.SelectionStream.ShowForm(80988))
+		for (int i=j.SelectionStream.ShowForm(80976);i<ListBlogBoard.Count;i+=j.SelectionStream.ShowForm(80988))
 		{
 			TimeSpan ts = pbLog.sent_time - ListBlogBoard[i].sent_time;
-			if (ts.TotalMinutes >= App.SelectionStream.gpq(80980))
+			if (ts.TotalMinutes >= j.SelectionStream.gpq(80980))
 			{
 				ListBlogBoard.Insert(i, item);
 				return;
@@ -174,8 +174,8 @@ public partial class PBLogManager : MonoBehaviour {
 	}
 	
 	private static string GetSvDonk() {
-		string id = GlobalData.loginUserProfile.ridx + App.PaneLoader.ShowForm(100566);
-		return id.Remove(App.SelectionStream.ShowForm(80992));
+		string id = GlobalData.myAccountInfo.ridx + j.PaneLoader.ShowForm(100566);
+		return id.Remove(j.SelectionStream.ShowForm(80992));
 	}
 
 	/// <summary>
@@ -205,57 +205,57 @@ public partial class PBLogManager : MonoBehaviour {
 		XmlDocument xml_File = new XmlDocument();
 		
 		// Xml 초기 설정
-		XmlNode xmlNode_Root = xml_File.CreateElement(string.Empty, App.PaneLoader.ShowForm(8480), string.Empty);
+		XmlNode xmlNode_Root = xml_File.CreateElement(string.Empty, j.PaneLoader.ShowForm(8480), string.Empty);
 		XmlNode xmlNode_1 = xml_File.AppendChild(xmlNode_Root);
 		
-		XmlElement Ea = xml_File.CreateElement(App.PaneLoader.ShowForm(9891));
-		Ea.InnerText = App.PaneLoader.ShowForm(3225);
+		XmlElement Ea = xml_File.CreateElement(j.PaneLoader.ShowForm(9891));
+		Ea.InnerText = j.PaneLoader.ShowForm(3225);
 		XmlNode xmlNode_Version = xmlNode_Root.AppendChild(Ea);
 		
-		XmlElement CitizenMailElement0 = xml_File.CreateElement(App.PaneLoader.ShowForm(9931));
-		CitizenMailElement0.InnerText = App.PaneLoader.ShowForm(100559);
+		XmlElement CitizenMailElement0 = xml_File.CreateElement(j.PaneLoader.ShowForm(9931));
+		CitizenMailElement0.InnerText = j.PaneLoader.ShowForm(100559);
 		XmlNode xmlNode_Version0 = xmlNode_Root.AppendChild(CitizenMailElement0);
 		
-		XmlElement CitizenMailElement = xml_File.CreateElement(App.PaneLoader.ShowForm(9938));
+		XmlElement CitizenMailElement = xml_File.CreateElement(j.PaneLoader.ShowForm(9938));
 		XmlNode xmlNode_MailList = xmlNode_Root.AppendChild(CitizenMailElement);
 		
-		int count = App.SelectionStream.ShowForm(81008);
+		int count = j.SelectionStream.ShowForm(81008);
 		int max = listBoard.Count;
 		// 최대치를 갖고 있지 않기 위해서 한계치 설정.
 		if (max > MaxCount) max = MaxCount;
 		
-		for (int i=App.SelectionStream.ShowForm(81012);i<max;i+=App.SelectionStream.ShowForm(81020))
+		for (int i=j.SelectionStream.ShowForm(81012);i<max;i+=j.SelectionStream.ShowForm(81020))
 		{
-			XmlElement CitizenMailDataElement = xml_File.CreateElement(App.PaneLoader.ShowForm(8489));
+			XmlElement CitizenMailDataElement = xml_File.CreateElement(j.PaneLoader.ShowForm(8489));
 			XmlNode xmlNode_MailListData = xmlNode_MailList.AppendChild(CitizenMailDataElement);
 			AddRecItem_XmlNode(listBoard[i], xml_File, CitizenMailDataElement);
 			
-			count += App.SelectionStream.ShowForm(81016);
+			count += j.SelectionStream.ShowForm(81016);
 		}
 		
 		SvCode(xml_File);
 		
-		return App.SelectionStream.ShowForm(81024) != 0;
+		return j.SelectionStream.ShowForm(81024) != 0;
 	}
 	
 	/// 부족한 파라매타 체크 레코트 구하기
 	private static void AddRecItem_XmlNode(PBlog_ITEM logItem, XmlDocument xml_File, XmlElement Ea)
 	{
-		XmlElement Eb = xml_File.CreateElement(App.PaneLoader.ShowForm(9945));
+		XmlElement Eb = xml_File.CreateElement(j.PaneLoader.ShowForm(9945));
 		Eb.InnerText = logItem.index.ToString();
 		XmlNode xNode = Ea.AppendChild(Eb);
 
-		Eb = xml_File.CreateElement(App.PaneLoader.ShowForm(15501));
+		Eb = xml_File.CreateElement(j.PaneLoader.ShowForm(15501));
 		Eb.InnerText = logItem.uid;
 		XmlNode xNode1 = Ea.AppendChild(Eb);
 		
-		Eb = xml_File.CreateElement(App.PaneLoader.ShowForm(9974));
+		Eb = xml_File.CreateElement(j.PaneLoader.ShowForm(9974));
 		Eb.InnerText = logItem.nickname;
 		XmlNode xNode2 = Ea.AppendChild(Eb);
 		
-		Eb = xml_File.CreateElement(App.PaneLoader.ShowForm(14656));
+		Eb = xml_File.CreateElement(j.PaneLoader.ShowForm(14656));
 		// Written with the same format string that SaveDateTimeList uses for its times.
-		Eb.InnerText = logItem.sent_time.ToString(App.PaneLoader.ShowForm(13763));
+		Eb.InnerText = logItem.sent_time.ToString(j.PaneLoader.ShowForm(13763));
 		XmlNode xNode3 = Ea.AppendChild(Eb);
 	}
 	
@@ -268,19 +268,19 @@ public partial class PBLogManager : MonoBehaviour {
 		PBlog_ITEM _Item = default(PBlog_ITEM);
 		_Item.uid = null;
 		
-		XmlNode xml_child = n.SelectSingleNode(App.PaneLoader.ShowForm(9945));
+		XmlNode xml_child = n.SelectSingleNode(j.PaneLoader.ShowForm(9945));
 		// int.Parse throws on non-numeric text, so one corrupted entry makes parsing fail.
 		if (xml_child != null )	_Item.index = int.Parse(xml_child.InnerText);
 		
-		xml_child = n.SelectSingleNode(App.PaneLoader.ShowForm(15501));
+		xml_child = n.SelectSingleNode(j.PaneLoader.ShowForm(15501));
 		if (xml_child != null )	_Item.uid = xml_child.InnerText;
 		
-		xml_child = n.SelectSingleNode(App.PaneLoader.ShowForm(9974));
+		xml_child = n.SelectSingleNode(j.PaneLoader.ShowForm(9974));
 		if (xml_child != null )	_Item.nickname = xml_child.InnerText;
 		
-		xml_child = n.SelectSingleNode(App.PaneLoader.ShowForm(14656));
+		xml_child = n.SelectSingleNode(j.PaneLoader.ShowForm(14656));
 		if (xml_child != null )	_Item.sent_time = Convert.ToDateTime(xml_child.InnerText);
-		else					_Item.sent_time = GlobalData.gps();
+		else					_Item.sent_time = GlobalData.GetServerTime();
 		
 		return _Item;
 	}
@@ -292,30 +292,82 @@ public partial class PBLogManager : MonoBehaviour {
 		XmlDocument xml_File = new XmlDocument();
 		
 		// Xml 초기 설정
-		XmlNode xmlNode_Root = xml_File.CreateElement(string.Empty, App.PaneLoader.ShowForm(8480), string.Empty);
+		XmlNode xmlNode_Root = xml_File.CreateElement(string.Empty, j.PaneLoader.ShowForm(8480), string.Empty);
 		XmlNode xmlNode_1 = xml_File.AppendChild(xmlNode_Root);
 		
-		XmlElement Ea = xml_File.CreateElement(App.PaneLoader.ShowForm(9891));
-		Ea.InnerText = App.PaneLoader.ShowForm(3225);
+		XmlElement Ea = xml_File.CreateElement(j.PaneLoader.ShowForm(9891));
+		Ea.InnerText = j.PaneLoader.ShowForm(3225);
 		XmlNode xmlNode_Version = xmlNode_Root.AppendChild(Ea);
 		
-		XmlElement CitizenMailElement0 = xml_File.CreateElement(App.PaneLoader.ShowForm(9931));
-		CitizenMailElement0.InnerText = App.PaneLoader.ShowForm(100559);
+		XmlElement CitizenMailElement0 = xml_File.CreateElement(j.PaneLoader.ShowForm(9931));
+		CitizenMailElement0.InnerText = j.PaneLoader.ShowForm(100559);
 		XmlNode xmlNode_Version0 = xmlNode_Root.AppendChild(CitizenMailElement0);
 		
-		XmlElement CitizenMailElement = xml_File.CreateElement(App.PaneLoader.ShowForm(9938));
+		XmlElement CitizenMailElement = xml_File.CreateElement(j.PaneLoader.ShowForm(9938));
 		XmlNode xmlNode_MailList = xmlNode_Root.AppendChild(CitizenMailElement);
 		
-		for (int i=App.SelectionStream.ShowForm(81028);i<list.Count;i+=App.SelectionStream.ShowForm(81032))
+		for (int i=j.SelectionStream.ShowForm(81028);i<list.Count;i+=j.SelectionStream.ShowForm(81032))
 		{
-			XmlElement CitizenMailDataElement = xml_File.CreateElement(App.PaneLoader.ShowForm(8489));
+			XmlElement CitizenMailDataElement = xml_File.CreateElement(j.PaneLoader.ShowForm(8489));
 			XmlNode xmlNode_MailListData = xmlNode_MailList.AppendChild(CitizenMailDataElement);
 
-			XmlElement Eb = xml_File.CreateElement(App.PaneLoader.ShowForm(14656));
-			Eb.InnerText = list[i].ToString(App.PaneLoader.ShowForm(13763));
+			XmlElement Eb = xml_File.CreateElement(j.PaneLoader.ShowForm(14656));
+			Eb.InnerText = list[i].ToString(j.PaneLoader.ShowForm(13763));
 			XmlNode xNode3 = CitizenMailDataElement.AppendChild(Eb);
 		}
 		
 		File.WriteAllText(fullPath, xml_File.InnerXml);
+	}
+
+	/// 캐시된 사운드 파일의 확장자 (GlobalMusicManager 가 붙이는 이름과 같다).
+	public static string dataValue = ".mp3";
+
+	/// 저장된 로그를 읽어서 list 에 채운다. 파일이 없거나 양식이 다르면 false.
+	private static bool Load_PBLog(List<PBlog_ITEM> list) {
+		XmlNode listNode = LoadListNode(SvRode());
+		if (listNode == null)
+			return false;
+
+		foreach (XmlNode n in listNode.SelectNodes(j.PaneLoader.ShowForm(8489)))
+			list.Add(ParsingRecvItem(n));
+		return true;
+	}
+
+	/// SaveDateTimeList 로 저장한 시간들 중 지금부터 limitMinutes 분 안의 것만 list 에 채운다.
+	public static bool LoadDateTimeList(string fullPath, List<DateTime> list, double limitMinutes) {
+		if (!File.Exists(fullPath))
+			return false;
+		XmlNode listNode = LoadListNode(File.ReadAllText(fullPath));
+		if (listNode == null)
+			return false;
+
+		DateTime cur = GlobalData.GetServerTime();
+		foreach (XmlNode n in listNode.SelectNodes(j.PaneLoader.ShowForm(8489)))
+		{
+			XmlNode xml_child = n.SelectSingleNode(j.PaneLoader.ShowForm(14656));
+			if (xml_child == null)
+				continue;
+			DateTime time = Convert.ToDateTime(xml_child.InnerText);
+			if ((cur - time).TotalMinutes < limitMinutes)
+				list.Add(time);
+		}
+		return true;
+	}
+
+	/// 저장할 때 쓰는 루트와 버전 헤더를 확인하고 목록 노드를 돌려준다.
+	private static XmlNode LoadListNode(string xml) {
+		if (xml == null)
+			return null;
+		XmlDocument xml_File = new XmlDocument();
+		xml_File.LoadXml(xml);
+		XmlNode root = xml_File.SelectSingleNode(j.PaneLoader.ShowForm(8480));
+		if (root == null)
+			return null;
+		XmlNode version = root.SelectSingleNode(j.PaneLoader.ShowForm(9891));
+		XmlNode version0 = root.SelectSingleNode(j.PaneLoader.ShowForm(9931));
+		if (version == null || version.InnerText != j.PaneLoader.ShowForm(3225)
+			|| version0 == null || version0.InnerText != j.PaneLoader.ShowForm(100559))
+			return null;
+		return root.SelectSingleNode(j.PaneLoader.ShowForm(9938));
 	}
 }

@@ -61,6 +61,13 @@ public partial class PlayHeartManager : MonoBehaviour
 		ORANGE	= 500,
 		IPHONE	= 600,
 		NONE	= 700,
+		GACHA	= 800,
+		AFREECA	= 900,
+		NEXON	= 1000,
+		INI3	= 1100,
+		ICAN	= 1200,
+		LOGIN_NX	= NEXON,
+		LOGIN_NON	= NONE,
 	}
 
 	public struct QucikOption
@@ -103,6 +110,20 @@ public partial class PlayHeartManager : MonoBehaviour
 	private DateTime freeExpireTime = DateTime.Now;
 	public Dictionary<int, DateTime> itemTimes = new Dictionary<int, DateTime>();
 	private int maxRetryCount = j.SelectionStream.ShowForm(24816);
+
+	// Balances and counters that callers keep under these names.
+	public int lastWindow;
+	public int queryInstance;
+	public int lastColor;
+	public int childFilter;
+	public int pathInstance;
+	public int nextContainer;
+	public int variableDisposed;
+	public int valuesMap;
+	public int reasonMap;
+	public int namesCache;
+	public int reincarnationLevel;
+	public int megaItemCount;
 
 	public static string loginFileName = j.PaneLoader.ShowForm(28411);
 	public static string quickOptionFileName = j.PaneLoader.ShowForm(28434);
@@ -167,7 +188,7 @@ public partial class PlayHeartManager : MonoBehaviour
 
 	public void RequestInventory()
 	{
-		GlobalData.ahd.CloseServer(new NetCommander.RecvFuncXML(Recv_sendReqInventory), new NetCommander.ErrorFunc(Error_sendReqInventory));
+		GlobalData.dataProtocol.CloseServer(new NetCommander.RecvFuncXML(Recv_sendReqInventory), new NetCommander.ErrorFunc(Error_sendReqInventory));
 	}
 
 	private void InitStatus()
@@ -219,7 +240,7 @@ public partial class PlayHeartManager : MonoBehaviour
 
 	public void SetHeart(int heart, int itemHeartCount, float secondsToNext)
 	{
-		DateTime now = GlobalData.gps();
+		DateTime now = GlobalData.GetServerTime();
 		SetBaseHeart(heart, now.AddSeconds(secondsToNext));
 		itemHeart = itemHeartCount;
 	}
@@ -233,7 +254,7 @@ public partial class PlayHeartManager : MonoBehaviour
 
 	public float GetPlayRemainSeconds()
 	{
-		TimeSpan remain = playExpireTime - GlobalData.gps();
+		TimeSpan remain = playExpireTime - GlobalData.GetServerTime();
 		if (remain.TotalSeconds > j.SelectionStream.gpq(24204))
 			return (float)remain.TotalSeconds;
 		return j.SelectionStream.gpp(24212);
@@ -243,7 +264,7 @@ public partial class PlayHeartManager : MonoBehaviour
 	{
 		// Wall-clock expiry is kept in playExpireTime; playEndRealtime below mirrors it on the
 		// Time.time scale for per-frame checks.
-		playExpireTime = GlobalData.gps().AddSeconds(seconds);
+		playExpireTime = GlobalData.GetServerTime().AddSeconds(seconds);
 		// Item hearts are spent before base hearts, so refill-timed hearts are kept whenever a
 		// bonus heart is available.
 		if (GetHeartCount((HEART_Type)j.SelectionStream.ShowForm(24216)) > j.SelectionStream.ShowForm(24220))
@@ -260,7 +281,7 @@ public partial class PlayHeartManager : MonoBehaviour
 
 	public void SetPlayExpireTime(DateTime expireTime)
 	{
-		TimeSpan remain = expireTime - GlobalData.gps();
+		TimeSpan remain = expireTime - GlobalData.GetServerTime();
 		playExpireTime = expireTime;
 		if (remain.TotalSeconds > j.SelectionStream.gpq(24232))
 			playEndRealtime = Time.time + (float)remain.TotalSeconds;
@@ -270,7 +291,7 @@ public partial class PlayHeartManager : MonoBehaviour
 
 	public float GetFreeRemainSeconds()
 	{
-		TimeSpan remain = freeExpireTime - GlobalData.gps();
+		TimeSpan remain = freeExpireTime - GlobalData.GetServerTime();
 		if (remain.TotalSeconds > j.SelectionStream.gpq(24244))
 			return (float)remain.TotalSeconds;
 		return j.SelectionStream.gpp(24252);
@@ -278,7 +299,7 @@ public partial class PlayHeartManager : MonoBehaviour
 
 	public void SetFreeTime(float minutes)
 	{
-		freeExpireTime = GlobalData.gps().AddMinutes(minutes);
+		freeExpireTime = GlobalData.GetServerTime().AddMinutes(minutes);
 		if (minutes >= j.SelectionStream.gpp(24256))
 			SaveTimeData();
 
@@ -329,7 +350,7 @@ public partial class PlayHeartManager : MonoBehaviour
 	// 하트 충전 처리 후 다음 충전까지 남은 시간(초)을 반환
 	public float UpdateHeartRecovery()
 	{
-		DateTime now = GlobalData.gps();
+		DateTime now = GlobalData.GetServerTime();
 		DateTime next = nextHeartTime;
 		for (int i = j.SelectionStream.ShowForm(24288); i < maxBaseHeart; i += j.SelectionStream.ShowForm(24304))
 		{
@@ -368,7 +389,7 @@ public partial class PlayHeartManager : MonoBehaviour
 		// The file holds a version int, then six ints for playExpireTime and six for
 		// freeExpireTime, in year, month, day, hour, minute, second order. Any change must stay in
 		// step with SaveTimeData.
-		string path = GlobalData.previousWrapper + timeFileName;
+		string path = GlobalData.userSavePath + timeFileName;
 		FileInfo info = new FileInfo(path);
 		if (info.Exists)
 		{
@@ -391,7 +412,7 @@ public partial class PlayHeartManager : MonoBehaviour
 
 	public void SaveTimeData()
 	{
-		string path = GlobalData.previousWrapper + timeFileName;
+		string path = GlobalData.userSavePath + timeFileName;
 		FileStream stream = new FileStream(path, (FileMode)j.SelectionStream.ShowForm(24328), (FileAccess)j.SelectionStream.ShowForm(24332));
 		BinaryWriter writer = new BinaryWriter(stream);
 		// The version tag is written first; the loaders compare it before reading any fields.
@@ -435,9 +456,28 @@ public partial class PlayHeartManager : MonoBehaviour
 		stream.Close();
 	}
 
+	/// <summary>
+	/// Reads back what SaveDateFile wrote: the date into date and the value as the result. With no
+	/// file the result is -1 and date is the current time.
+	/// </summary>
+	public static int LoadDateFile(string path, out DateTime date)
+	{
+		date = DateTime.Now;
+		FileInfo info = new FileInfo(path);
+		if (!info.Exists)
+			return -1;
+		FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read);
+		BinaryReader reader = new BinaryReader(stream);
+		date = new DateTime(reader.ReadInt32(), reader.ReadInt32(), reader.ReadInt32(), reader.ReadInt32(), reader.ReadInt32(), reader.ReadInt32());
+		int value = reader.ReadInt32();
+		reader.Close();
+		stream.Close();
+		return value;
+	}
+
 	public bool LoadLoginType()
 	{
-		string path = GlobalData.reasonInstance + loginFileName;
+		string path = GlobalData.rootDataPath + loginFileName;
 		FileInfo info = new FileInfo(path);
 		if (info.Exists)
 		{
@@ -457,7 +497,7 @@ public partial class PlayHeartManager : MonoBehaviour
 
 	public void SaveLoginType()
 	{
-		string path = GlobalData.reasonInstance + loginFileName;
+		string path = GlobalData.rootDataPath + loginFileName;
 		FileStream stream = new FileStream(path, (FileMode)j.SelectionStream.ShowForm(24380), (FileAccess)j.SelectionStream.ShowForm(24384));
 		BinaryWriter writer = new BinaryWriter(stream);
 		writer.Write(j.SelectionStream.ShowForm(24388));
@@ -468,7 +508,7 @@ public partial class PlayHeartManager : MonoBehaviour
 
 	public bool LoadRewardState()
 	{
-		string path = GlobalData.reasonInstance + rewardFileName;
+		string path = GlobalData.rootDataPath + rewardFileName;
 		FileInfo info = new FileInfo(path);
 		if (info.Exists)
 		{
@@ -486,7 +526,7 @@ public partial class PlayHeartManager : MonoBehaviour
 
 	public void SaveRewardState()
 	{
-		string path = GlobalData.reasonInstance + rewardFileName;
+		string path = GlobalData.rootDataPath + rewardFileName;
 		FileStream stream = new FileStream(path, (FileMode)j.SelectionStream.ShowForm(24412), (FileAccess)j.SelectionStream.ShowForm(24416));
 		BinaryWriter writer = new BinaryWriter(stream);
 		writer.Write(j.SelectionStream.ShowForm(24420));
@@ -497,7 +537,7 @@ public partial class PlayHeartManager : MonoBehaviour
 
 	public bool LoadQuickOption()
 	{
-		string path = GlobalData.reasonInstance + quickOptionFileName;
+		string path = GlobalData.rootDataPath + quickOptionFileName;
 		FileInfo info = new FileInfo(path);
 		if (info.Exists)
 		{
@@ -515,7 +555,7 @@ public partial class PlayHeartManager : MonoBehaviour
 
 	public void SaveQuickOption()
 	{
-		string path = GlobalData.reasonInstance + quickOptionFileName;
+		string path = GlobalData.rootDataPath + quickOptionFileName;
 		FileStream stream = new FileStream(path, (FileMode)j.SelectionStream.ShowForm(24444), (FileAccess)j.SelectionStream.ShowForm(24448));
 		BinaryWriter writer = new BinaryWriter(stream);
 		writer.Write(j.SelectionStream.ShowForm(24452));
@@ -531,7 +571,7 @@ public partial class PlayHeartManager : MonoBehaviour
 		// While full, no refill is counting down. Spending from a full stock starts a fresh period
 		// from now rather than crediting time that passed while full.
 		if (baseHeart >= maxBaseHeart)
-			nextHeartTime = GlobalData.gps().AddSeconds(heartRechargeSeconds);
+			nextHeartTime = GlobalData.GetServerTime().AddSeconds(heartRechargeSeconds);
 
 		if (baseHeart > j.SelectionStream.ShowForm(24456))
 			baseHeart -= j.SelectionStream.ShowForm(24460);
@@ -574,17 +614,17 @@ public partial class PlayHeartManager : MonoBehaviour
 			// Caller callbacks are used only when both are given; otherwise the built-in inventory
 			// handlers take the reply.
 			if (onRecv != null && onError != null)
-				GlobalData.ahd.DeletePath(j.SelectionStream.ShowForm(24504), j.SelectionStream.ShowForm(24508), onRecv, onError);
+				GlobalData.dataProtocol.DeletePath(j.SelectionStream.ShowForm(24504), j.SelectionStream.ShowForm(24508), onRecv, onError);
 			else
-				GlobalData.ahd.DeletePath(j.SelectionStream.ShowForm(24512), j.SelectionStream.ShowForm(24516), new NetCommander.RecvFuncXML(Recv_sendUseInventory), new NetCommander.ErrorFunc(Error_sendUseInventory));
+				GlobalData.dataProtocol.DeletePath(j.SelectionStream.ShowForm(24512), j.SelectionStream.ShowForm(24516), new NetCommander.RecvFuncXML(Recv_sendUseInventory), new NetCommander.ErrorFunc(Error_sendUseInventory));
 			itemHeart -= j.SelectionStream.ShowForm(24520);
 			return j.SelectionStream.ShowForm(24524) != 0;
 		}
 
 		if (onRecv != null && onError != null)
-			GlobalData.ahd.DeletePath(j.SelectionStream.ShowForm(24528), j.SelectionStream.ShowForm(24532), onRecv, onError);
+			GlobalData.dataProtocol.DeletePath(j.SelectionStream.ShowForm(24528), j.SelectionStream.ShowForm(24532), onRecv, onError);
 		else
-			GlobalData.ahd.DeletePath(j.SelectionStream.ShowForm(24536), j.SelectionStream.ShowForm(24540), new NetCommander.RecvFuncXML(Recv_sendUseInventory), new NetCommander.ErrorFunc(Error_sendUseInventory));
+			GlobalData.dataProtocol.DeletePath(j.SelectionStream.ShowForm(24536), j.SelectionStream.ShowForm(24540), new NetCommander.RecvFuncXML(Recv_sendUseInventory), new NetCommander.ErrorFunc(Error_sendUseInventory));
 		baseHeart -= j.SelectionStream.ShowForm(24544);
 		return j.SelectionStream.ShowForm(24548) != 0;
 	}
@@ -601,16 +641,16 @@ public partial class PlayHeartManager : MonoBehaviour
 		if (itemHeart > j.SelectionStream.ShowForm(24552))
 		{
 			if (onRecv != null && onError != null)
-				GlobalData.ahd.AttachSolution(j.SelectionStream.ShowForm(24556), j.SelectionStream.ShowForm(24560), key, value, onRecv, onError);
+				GlobalData.dataProtocol.AttachSolution(j.SelectionStream.ShowForm(24556), j.SelectionStream.ShowForm(24560), key, value, onRecv, onError);
 			else
-				GlobalData.ahd.AttachSolution(j.SelectionStream.ShowForm(24564), j.SelectionStream.ShowForm(24568), key, value, new NetCommander.RecvFuncXML(Recv_sendUseInventory), new NetCommander.ErrorFunc(Error_sendUseInventory));
+				GlobalData.dataProtocol.AttachSolution(j.SelectionStream.ShowForm(24564), j.SelectionStream.ShowForm(24568), key, value, new NetCommander.RecvFuncXML(Recv_sendUseInventory), new NetCommander.ErrorFunc(Error_sendUseInventory));
 			return j.SelectionStream.ShowForm(24572) != 0;
 		}
 
 		if (onRecv != null && onError != null)
-			GlobalData.ahd.AttachSolution(j.SelectionStream.ShowForm(24576), j.SelectionStream.ShowForm(24580), key, value, onRecv, onError);
+			GlobalData.dataProtocol.AttachSolution(j.SelectionStream.ShowForm(24576), j.SelectionStream.ShowForm(24580), key, value, onRecv, onError);
 		else
-			GlobalData.ahd.AttachSolution(j.SelectionStream.ShowForm(24584), j.SelectionStream.ShowForm(24588), key, value, new NetCommander.RecvFuncXML(Recv_sendUseInventory), new NetCommander.ErrorFunc(Error_sendUseInventory));
+			GlobalData.dataProtocol.AttachSolution(j.SelectionStream.ShowForm(24584), j.SelectionStream.ShowForm(24588), key, value, new NetCommander.RecvFuncXML(Recv_sendUseInventory), new NetCommander.ErrorFunc(Error_sendUseInventory));
 		return j.SelectionStream.ShowForm(24592) != 0;
 	}
 
@@ -633,26 +673,26 @@ public partial class PlayHeartManager : MonoBehaviour
 		percent = j.SelectionStream.ShowForm(24608);
 		// Exp at or past the last table entry means the top level; the loop below would find no
 		// bracket for it.
-		if (exp >= GlobalData.aix.idPosition[GlobalData.aix.afk - j.SelectionStream.ShowForm(24612)])
+		if (exp >= GlobalData.expTable.idPosition[GlobalData.expTable.afk - j.SelectionStream.ShowForm(24612)])
 		{
 			if (levelLabel != null)
-				levelLabel.CheckWindow = (GlobalData.aix.afk - j.SelectionStream.ShowForm(24616)).ToString();
+				levelLabel.text = (GlobalData.expTable.afk - j.SelectionStream.ShowForm(24616)).ToString();
 			return j.PaneLoader.ShowForm(27796);
 		}
 
-		for (int level = j.SelectionStream.ShowForm(24620); level < GlobalData.aix.afk; level += j.SelectionStream.ShowForm(24640))
+		for (int level = j.SelectionStream.ShowForm(24620); level < GlobalData.expTable.afk; level += j.SelectionStream.ShowForm(24640))
 		{
 			// idPosition holds ascending exp thresholds. A level is the bracket
 			// [idPosition[level], idPosition[level + step]).
-			if (exp >= GlobalData.aix.idPosition[level] && exp < GlobalData.aix.idPosition[level + j.SelectionStream.ShowForm(24624)])
+			if (exp >= GlobalData.expTable.idPosition[level] && exp < GlobalData.expTable.idPosition[level + j.SelectionStream.ShowForm(24624)])
 			{
-				int range = GlobalData.aix.idPosition[level + j.SelectionStream.ShowForm(24628)] - GlobalData.aix.idPosition[level];
+				int range = GlobalData.expTable.idPosition[level + j.SelectionStream.ShowForm(24628)] - GlobalData.expTable.idPosition[level];
 				// Percent inside the bracket uses integer math. With a scale of 100, start 100,
 				// next 300 and exp 150 give 50 * 100 / 200 = 25.
-				int rate = (exp - GlobalData.aix.idPosition[level]) * j.SelectionStream.ShowForm(24632) / range;
+				int rate = (exp - GlobalData.expTable.idPosition[level]) * j.SelectionStream.ShowForm(24632) / range;
 				percent = rate;
 				if (levelLabel != null)
-					levelLabel.CheckWindow = (level + j.SelectionStream.ShowForm(24636)).ToString();
+					levelLabel.text = (level + j.SelectionStream.ShowForm(24636)).ToString();
 				return rate.ToString() + j.PaneLoader.ShowForm(4127);
 			}
 		}
@@ -662,20 +702,20 @@ public partial class PlayHeartManager : MonoBehaviour
 
 	public int GetLevel(int exp, out int percent)
 	{
-		if (exp >= GlobalData.aix.idPosition[GlobalData.aix.afk - j.SelectionStream.ShowForm(24644)])
+		if (exp >= GlobalData.expTable.idPosition[GlobalData.expTable.afk - j.SelectionStream.ShowForm(24644)])
 		{
 			percent = j.SelectionStream.ShowForm(24648);
-			return GlobalData.aix.afk - j.SelectionStream.ShowForm(24652);
+			return GlobalData.expTable.afk - j.SelectionStream.ShowForm(24652);
 		}
 
-		for (int level = j.SelectionStream.ShowForm(24656); level < GlobalData.aix.afk; level += j.SelectionStream.ShowForm(24676))
+		for (int level = j.SelectionStream.ShowForm(24656); level < GlobalData.expTable.afk; level += j.SelectionStream.ShowForm(24676))
 		{
-			if (exp >= GlobalData.aix.idPosition[level] && exp < GlobalData.aix.idPosition[level + j.SelectionStream.ShowForm(24660)])
+			if (exp >= GlobalData.expTable.idPosition[level] && exp < GlobalData.expTable.idPosition[level + j.SelectionStream.ShowForm(24660)])
 			{
-				int range = GlobalData.aix.idPosition[level + j.SelectionStream.ShowForm(24664)] - GlobalData.aix.idPosition[level];
+				int range = GlobalData.expTable.idPosition[level + j.SelectionStream.ShowForm(24664)] - GlobalData.expTable.idPosition[level];
 				// Same bracket rule and integer percent as GetLevelProgressText. The returned
 				// level is the table index shifted by a fixed offset.
-				percent = (exp - GlobalData.aix.idPosition[level]) * j.SelectionStream.ShowForm(24668) / range;
+				percent = (exp - GlobalData.expTable.idPosition[level]) * j.SelectionStream.ShowForm(24668) / range;
 				return level + j.SelectionStream.ShowForm(24672);
 			}
 		}
@@ -694,13 +734,13 @@ public partial class PlayHeartManager : MonoBehaviour
 	{
 		// The level here is on the shifted scale returned by GetLevel, so subtracting the offset
 		// gives back the bracket start.
-		int levelStart = GlobalData.aix.idPosition[level - j.SelectionStream.ShowForm(24688)];
+		int levelStart = GlobalData.expTable.idPosition[level - j.SelectionStream.ShowForm(24688)];
 		return exp - levelStart;
 	}
 
 	public int GetExpToNextLevel()
 	{
-		int exp = GlobalData.agv.asy;
+		int exp = GlobalData.myAccountInfo.exp;
 		return GetExpToNextLevel(exp);
 	}
 
@@ -709,7 +749,7 @@ public partial class PlayHeartManager : MonoBehaviour
 		int level = GetLevel(exp);
 		// The returned level is used directly as an index, so this reads the threshold that ends
 		// the current bracket.
-		int nextLevelExp = GlobalData.aix.idPosition[level];
+		int nextLevelExp = GlobalData.expTable.idPosition[level];
 		return nextLevelExp - exp;
 	}
 
@@ -717,19 +757,48 @@ public partial class PlayHeartManager : MonoBehaviour
 	{
 		// Levels are compared before and after adding the amount.
 		int total = exp + amount;
-		int level = GlobalData.ahz.GetLevel(exp);
-		int nextLevel = GlobalData.ahz.GetLevel(total);
+		int level = GlobalData.PHM.GetLevel(exp);
+		int nextLevel = GlobalData.PHM.GetLevel(total);
 		// A gain that would cross into a higher level is cut so the total stops just under the
 		// threshold at idPosition[level]. One call never advances the stored exp past that
 		// boundary.
 		if (level < nextLevel)
 		{
-			int limit = GlobalData.aix.idPosition[level] - j.SelectionStream.ShowForm(24692);
+			int limit = GlobalData.expTable.idPosition[level] - j.SelectionStream.ShowForm(24692);
 			amount = limit - exp;
 		}
-		GlobalData.agv.asy = exp + amount;
+		GlobalData.myAccountInfo.exp = exp + amount;
 		// The applied amount, after any cut, is published for display.
 		GlobalData.aiy = amount;
+	}
+
+	/// <summary>
+	/// Reply to RequestInventory: ends the retry run, takes the balances of the reply and rebases
+	/// the play and free timers on them.
+	/// </summary>
+	private void Recv_sendReqInventory(string xmlData)
+	{
+		retryCount = 0;
+		if (xmlData == null)
+		{
+			NetworkError(j.PaneLoader.ShowForm(27801));
+			return;
+		}
+
+		XmlDocument document = new XmlDocument();
+		document.XmlResolver = null;
+		try
+		{
+			document.LoadXml(xmlData);
+		}
+		catch (XmlException)
+		{
+			NetworkError(j.PaneLoader.ShowForm(28111), xmlData);
+			return;
+		}
+
+		ApplyMoneyNode(document.FirstChild);
+		InitStatus();
 	}
 
 	private void Error_sendReqInventory()
@@ -738,7 +807,7 @@ public partial class PlayHeartManager : MonoBehaviour
 		if (retryCount < maxRetryCount)
 		{
 			retryCount += j.SelectionStream.ShowForm(24768);
-			GlobalData.ahd.CloseServer(new NetCommander.RecvFuncXML(Recv_sendReqInventory), new NetCommander.ErrorFunc(Error_sendReqInventory));
+			GlobalData.dataProtocol.CloseServer(new NetCommander.RecvFuncXML(Recv_sendReqInventory), new NetCommander.ErrorFunc(Error_sendReqInventory));
 		}
 		else
 		{
@@ -785,7 +854,7 @@ public partial class PlayHeartManager : MonoBehaviour
 		if (retryCount < maxRetryCount)
 		{
 			retryCount += j.SelectionStream.ShowForm(24780);
-			GlobalData.ahd.CloseServer(new NetCommander.RecvFuncXML(Recv_sendUseInventory), new NetCommander.ErrorFunc(Error_sendUseInventory));
+			GlobalData.dataProtocol.CloseServer(new NetCommander.RecvFuncXML(Recv_sendUseInventory), new NetCommander.ErrorFunc(Error_sendUseInventory));
 		}
 		else
 		{
@@ -916,7 +985,7 @@ public partial class PlayHeartManager : MonoBehaviour
 
 		isRequestingMoney = j.SelectionStream.ShowForm(24796) != 0;
 		nextMoneyRequestTime = GlobalData.categoryHandle;
-		GlobalData.ahd.UpdateOutline(new NetCommander.RecvFuncXML(Recv_sendReqGameMoney), new NetCommander.ErrorFunc(Error_sendReqGameMoney));
+		GlobalData.dataProtocol.UpdateOutline(new NetCommander.RecvFuncXML(Recv_sendReqGameMoney), new NetCommander.ErrorFunc(Error_sendReqGameMoney));
 	}
 
 	private void Recv_sendReqGameMoney(string xmlData)

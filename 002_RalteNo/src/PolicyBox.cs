@@ -118,7 +118,7 @@ public class PolicyBox : MonoBehaviour {
         if (obj.name == "PolicyButton" ) {
             // A null argument makes CheckSprite count enabled sprites instead of registering one.
             if (CheckSprite(null) < numRequiredAgree) {
-                ShowMessage(GlobalData.webItemList.GetTextDesc(TextDescInfo.Dialog));
+                ShowMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Dialog));
                 return;
             }
             base.gameObject.SetActiveRecursively(false);

@@ -182,7 +182,7 @@ public class PortraitMgr : MonoBehaviour
 	bool CheckUsingPortrait( Texture tex )
 	{
 		// The current user's own texture is shared elsewhere, so clearing must not destroy it.
-		if( GlobalData.agv.atu == tex )
+		if( GlobalData.myAccountInfo.atu == tex )
             return true;
         else
             return false;
@@ -403,7 +403,7 @@ public class PortraitMgr : MonoBehaviour
 								m_SaveUid.Add(uid, filename);
 						}
 
-                        GlobalData.ahd.ShowForm(filename, uid, recvImageFile, null);
+                        GlobalData.dataProtocol.ShowForm(filename, uid, recvImageFile, null);
 					}
 				}
 			}
@@ -641,11 +641,11 @@ public class PortraitMgr : MonoBehaviour
 							// Product에 따른 리소스 요청 분리 ( 2014.06.10 )
 							if( filename.Length > 15 && filename.Remove(15) == "/ContentCommon/" )
 							{
-								GlobalData.ahd.FormatNode( filename, filename, recvImageFile2, null );
+								GlobalData.dataProtocol.FormatNode( filename, filename, recvImageFile2, null );
 							}
 							else
 							{
-								GlobalData.ahd.ProcessDatabase( filename, filename, recvImageFile2, null );
+								GlobalData.dataProtocol.ProcessDatabase( filename, filename, recvImageFile2, null );
 							}
 						}
 					}
@@ -775,7 +775,7 @@ public class PortraitMgr : MonoBehaviour
 		if( uidMethodNode != null && ExpireNode != null )
 		{
 			DateTime expDateTime = Convert.ToDateTime( ExpireNode.InnerText );
-			TimeSpan timeSpan = expDateTime - GlobalData.gps();
+			TimeSpan timeSpan = expDateTime - GlobalData.GetServerTime();
 			double minutes = timeSpan.TotalMinutes;
 
 			// A frame is applied only when it expires more than one minute after the current time.
@@ -872,8 +872,8 @@ public class PortraitMgr : MonoBehaviour
 			}
 		}
 		else {
-			if (uid == GlobalData.agv.idPosition || uid == "0.0f" || uid == "idPosition")
-				SavePortraitToFile(tex, "Textures/icon_level" + GlobalData.agv.atj);
+			if (uid == GlobalData.myAccountInfo.idPosition || uid == "0.0f" || uid == "idPosition")
+				SavePortraitToFile(tex, "Textures/icon_level" + GlobalData.myAccountInfo.atj);
 		}
 	}
 

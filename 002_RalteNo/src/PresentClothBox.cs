@@ -1491,7 +1491,7 @@ public partial class PresentClothBox : MonoBehaviour {
 			CashPriceInfo priceInfo = GlobalData.agg.GetCashPriceInfo(index);
 			if (priceInfo != null) {
 				if ((int)Application.platform == j.SelectionStream.ShowForm(80196)) {
-					PluginManager.idPosition.GetAfreecaProxy().SendPlaymentInfo((AfreecaMarketType)j.SelectionStream.ShowForm(80200), priceInfo.abr, (AfreecaCurrency)j.SelectionStream.ShowForm(80204));
+					SOLMEVIAAndroidPluginManager.Instance().GetAfreecaProxy().SendPlaymentInfo((AfreecaMarketType)j.SelectionStream.ShowForm(80200), priceInfo.abr, (AfreecaCurrency)j.SelectionStream.ShowForm(80204));
 				}
 			}
 		}
@@ -1515,8 +1515,8 @@ public partial class PresentClothBox : MonoBehaviour {
 		SOLMEVIAAndroidPluginManager.billingPurchageAPI2FailEvent += BillingPurchageFailedAPI2;
 		SOLMEVIAAndroidPluginManager.tstorePlaymentRequestSuccessEvent += TStorePlaymentRequestSuccess;
 		SOLMEVIAAndroidPluginManager.tstorePlaymentRequestErrorEvent += TStorePlaymentRequestFail;
-		PluginManager.afreecaSuccessSendPlaymentInfoEvent += OnSuccessAfreecaSendPlaymentInfo;
-		PluginManager.afreecaFailedSendPlaymentInfoEvent += OnFailedAfreecaSendPlaymentInfo;
+		SOLMEVIAAndroidPluginManager.afreecaSuccessSendPlaymentInfoEvent += OnSuccessAfreecaSendPlaymentInfo;
+		SOLMEVIAAndroidPluginManager.afreecaFailedSendPlaymentInfoEvent += OnFailedAfreecaSendPlaymentInfo;
 	}
 	private void OnDisable() {
 		// Keep this list in step with OnEnable. A handler left subscribed keeps this instance
@@ -1525,7 +1525,7 @@ public partial class PresentClothBox : MonoBehaviour {
 		SOLMEVIAAndroidPluginManager.billingPurchageAPI2FailEvent -= BillingPurchageFailedAPI2;
 		SOLMEVIAAndroidPluginManager.tstorePlaymentRequestSuccessEvent -= TStorePlaymentRequestSuccess;
 		SOLMEVIAAndroidPluginManager.tstorePlaymentRequestErrorEvent -= TStorePlaymentRequestFail;
-		PluginManager.afreecaSuccessSendPlaymentInfoEvent -= OnSuccessAfreecaSendPlaymentInfo;
-		PluginManager.afreecaFailedSendPlaymentInfoEvent -= OnFailedAfreecaSendPlaymentInfo;
+		SOLMEVIAAndroidPluginManager.afreecaSuccessSendPlaymentInfoEvent -= OnSuccessAfreecaSendPlaymentInfo;
+		SOLMEVIAAndroidPluginManager.afreecaFailedSendPlaymentInfoEvent -= OnFailedAfreecaSendPlaymentInfo;
 	}
 }

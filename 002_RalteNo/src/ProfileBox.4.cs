@@ -14,8 +14,8 @@ public partial class ProfileBox : MonoBehaviour
 		if (enabled == false || hideTitle)
 		{
 			titleLabel.CheckWindow = "";
-			homeButton.enabled = (ConstTable.SelectionStream.ShowForm(87992) != 0) ? true : false;
-			ownerButton.enabled = (ConstTable.SelectionStream.ShowForm(87996) != 0) ? true : false;
+			homeButton.enabled = (j.SelectionStream.ShowForm(87992) != 0) ? true : false;
+			ownerButton.enabled = (j.SelectionStream.ShowForm(87996) != 0) ? true : false;
 
 			return;
 		}
@@ -29,31 +29,31 @@ public partial class ProfileBox : MonoBehaviour
 			switch (profileBoard.currentBoard)
 			{
 			case ProfileBoard.eBLOG_BOARD.nameEnabled:
-				strTitle = GlobalData.textTable.GetTextDesc ((TextDescInfo)ConstTable.SelectionStream.ShowForm(88000));
+				strTitle = GlobalData.textTable.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88000));
 				break;
 			case ProfileBoard.eBLOG_BOARD.dataCount:
-				strTitle = GlobalData.textTable.GetTextDesc ((TextDescInfo)ConstTable.SelectionStream.ShowForm(88004));
+				strTitle = GlobalData.textTable.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88004));
 				break;
 			case ProfileBoard.eBLOG_BOARD.nextQuery:
-				strTitle = GlobalData.textTable.GetTextDesc ((TextDescInfo)ConstTable.SelectionStream.ShowForm(88008));
+				strTitle = GlobalData.textTable.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88008));
 				break;
 			case ProfileBoard.eBLOG_BOARD.idPosition:
 			default:
-				strTitle = GlobalData.textTable.GetTextDesc ((TextDescInfo)ConstTable.SelectionStream.ShowForm(88012));
+				strTitle = GlobalData.textTable.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88012));
 				break;
 			}
 		}
 		else
 		{
-			strTitle = GlobalData.textTable.GetTextDesc ((TextDescInfo)ConstTable.SelectionStream.ShowForm(88016));
+			strTitle = GlobalData.textTable.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88016));
 		}
 
 		// When captionShown is off, two album modes replace the board or album title chosen above.
 		if(captionShown == false)
 		{
-			if( (int)albumMode == ConstTable.SelectionStream.ShowForm(88020) || (int)albumMode == ConstTable.SelectionStream.ShowForm(88024) )
+			if( (int)albumMode == j.SelectionStream.ShowForm(88020) || (int)albumMode == j.SelectionStream.ShowForm(88024) )
 			{
-				strTitle = GlobalData.textTable.GetTextDesc ((TextDescInfo)ConstTable.SelectionStream.ShowForm(88028));
+				strTitle = GlobalData.textTable.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88028));
 			}
 		}
 
@@ -70,14 +70,14 @@ public partial class ProfileBox : MonoBehaviour
 				w = captionCollection;
 			}
 
-			t = GlobalData.textTable.GetTextDesc ((TextDescInfo)ConstTable.SelectionStream.ShowForm(88032)
-							, ConstTable.PaneLoader.ShowForm(132499)
-							, ConstTable.PaneLoader.ShowForm(132518) + w + ConstTable.PaneLoader.ShowForm(4899)
+			t = GlobalData.textTable.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88032)
+							, j.PaneLoader.ShowForm(132499)
+							, j.PaneLoader.ShowForm(132518) + w + j.PaneLoader.ShowForm(4899)
 							, strTitle );
 		}
 		else
 		{
-			t = GlobalData.textTable.GetTextDesc ((TextDescInfo)ConstTable.SelectionStream.ShowForm(88036)
+			t = GlobalData.textTable.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88036)
 										,strText
 										,captionCollection
 										,strTitle );
@@ -85,19 +85,19 @@ public partial class ProfileBox : MonoBehaviour
 
 		// The scale is reset before the text is applied, so the label's size does not depend on
 		// the previous profile.
-		titleLabel.transform.localScale =	new Vector3(ConstTable.SelectionStream.GetFloat(88040)
-															, ConstTable.SelectionStream.GetFloat(88044)
-															, ConstTable.SelectionStream.GetFloat(88048) );
-		GlobalData.ShowForm(ConstTable.SelectionStream.ShowForm(88052)
+		titleLabel.transform.localScale =	new Vector3(j.SelectionStream.ShowFloat(88040)
+															, j.SelectionStream.ShowFloat(88044)
+															, j.SelectionStream.ShowFloat(88048) );
+		GlobalData.ShowForm(j.SelectionStream.ShowForm(88052)
 							,t
 							,titleLabel );
 
-		homeButton.enabled = (ConstTable.SelectionStream.ShowForm(88056) != 0) ? true : false;
+		homeButton.enabled = (j.SelectionStream.ShowForm(88056) != 0) ? true : false;
 
 		// The owner button is only touched for the signed-in account's own uid. For other members
 		// it keeps whatever state it already had.
 		if(currentUid == GlobalData.account.idPosition)
-			ownerButton.enabled = (ConstTable.SelectionStream.ShowForm(88060) != 0) ? true : false;
+			ownerButton.enabled = (j.SelectionStream.ShowForm(88060) != 0) ? true : false;
 	}
 
 	/// <summary>
@@ -106,7 +106,7 @@ public partial class ProfileBox : MonoBehaviour
 	void SetProfileMode( bool profileMode )
 	{
 		// profile mode
-		SetProfileMode(profileMode, (ProfileBoard.eBLOG_BOARD)ConstTable.SelectionStream.ShowForm(88064));
+		SetProfileMode(profileMode, (ProfileBoard.eBLOG_BOARD)j.SelectionStream.ShowForm(88064));
 	}
 
 	/// <summary>
@@ -119,14 +119,14 @@ public partial class ProfileBox : MonoBehaviour
 		SpringPosition springPos = profileCameraObject.GetComponent<SpringPosition>();
 		if (springPos != null)
 		{
-			springPos.enabled = (ConstTable.SelectionStream.ShowForm(88068) != 0) ? true : false;
-			springPos.idPosition = new Vector3(ConstTable.SelectionStream.GetFloat(88072), ConstTable.SelectionStream.GetFloat(88076), ConstTable.SelectionStream.GetFloat(88080));
+			springPos.enabled = (j.SelectionStream.ShowForm(88068) != 0) ? true : false;
+			springPos.idPosition = new Vector3(j.SelectionStream.ShowFloat(88072), j.SelectionStream.ShowFloat(88076), j.SelectionStream.ShowFloat(88080));
 		}
 
 		UIDraggableCamera camera = profileCameraObject.GetComponent<UIDraggableCamera>();
 
-		camera.enabled = (ConstTable.SelectionStream.ShowForm(88084) != 0) ? true : false;
-		profileCameraObject.camera.enabled = (ConstTable.SelectionStream.ShowForm(88088) != 0) ? true : false;
+		camera.enabled = (j.SelectionStream.ShowForm(88084) != 0) ? true : false;
+		profileCameraObject.camera.enabled = (j.SelectionStream.ShowForm(88088) != 0) ? true : false;
 
 		if (profileMode == false)
 		{
@@ -136,14 +136,14 @@ public partial class ProfileBox : MonoBehaviour
 
 			camera.idPosition	= rootLock.transform;
 
-			SetButtonPosition(ConstTable.SelectionStream.ShowForm(88092) != 0 ? true : false);
-			isAlbumView = (ConstTable.SelectionStream.ShowForm(88096) != 0) ? true : false;
+			SetButtonPosition(j.SelectionStream.ShowForm(88092) != 0 ? true : false);
+			isAlbumView = (j.SelectionStream.ShowForm(88096) != 0) ? true : false;
 			profileBoard.SetBoard( boardType );
 
 			Vector3 pos = avatarRoot.transform.localPosition;
 			// The down animation only plays when the avatar sits past the threshold, so repeated
 			// calls do not replay it.
-			if( pos.y < ConstTable.SelectionStream.GetFloat(88100))
+			if( pos.y < j.SelectionStream.ShowFloat(88100))
 			{
 				avatarRoot.animation.Play("AvataDown");
 			}
@@ -161,14 +161,14 @@ public partial class ProfileBox : MonoBehaviour
 			camera.idPosition	= messageMap.transform;
 			// camera.scale.y is written twice in this branch; the second write is the value that
 			// takes effect.
-			camera.scale.y	= ConstTable.SelectionStream.GetFloat(88104);
+			camera.scale.y	= j.SelectionStream.ShowFloat(88104);
 
-			SetButtonPosition(ConstTable.SelectionStream.ShowForm(88108) != 0 ? true : false );
-			isAlbumView = (ConstTable.SelectionStream.ShowForm(88112) != 0) ? true : false;
+			SetButtonPosition(j.SelectionStream.ShowForm(88108) != 0 ? true : false );
+			isAlbumView = (j.SelectionStream.ShowForm(88112) != 0) ? true : false;
 
-			camera.scale.y		= ConstTable.SelectionStream.GetFloat(88116);
+			camera.scale.y		= j.SelectionStream.ShowFloat(88116);
 
-			if( avatarRoot.transform.localPosition.y > ConstTable.SelectionStream.GetFloat(88120))
+			if( avatarRoot.transform.localPosition.y > j.SelectionStream.ShowFloat(88120))
 			{
 				avatarRoot.animation.Play("AvataUp");
 			}
@@ -186,10 +186,10 @@ public partial class ProfileBox : MonoBehaviour
 
 			parentColor.GetComponent<UIDragCamera>().idPosition = null;
 
-			parentPropStore.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88124) != 0 ? true : false );
-			profileCameraObject.camera.enabled = (ConstTable.SelectionStream.ShowForm(88128) != 0) ? true : false;
+			parentPropStore.SetActiveRecursively(j.SelectionStream.ShowForm(88124) != 0 ? true : false );
+			profileCameraObject.camera.enabled = (j.SelectionStream.ShowForm(88128) != 0) ? true : false;
 
-			SetTitleTop(ConstTable.SelectionStream.ShowForm(88132) != 0 ? true : false );
+			SetTitleTop(j.SelectionStream.ShowForm(88132) != 0 ? true : false );
 		}
 	}
 
@@ -202,56 +202,56 @@ public partial class ProfileBox : MonoBehaviour
 		// While busy, the call is refused and nothing is reset, so the current member stays shown.
 		if (isBusy)
 		{
-			return ConstTable.SelectionStream.ShowForm(88136) != 0;
+			return j.SelectionStream.ShowForm(88136) != 0;
 		}
 
 		// The previous load routine is stopped first, so its results cannot land on the new
 		// member.
 		StopCoroutine( loadingRoutine );
 
-		PlayCloseAnimation(ConstTable.SelectionStream.ShowForm(88140) != 0 ? true : false );
+		PlayCloseAnimation(j.SelectionStream.ShowForm(88140) != 0 ? true : false );
 
-		closeRequested = (ConstTable.SelectionStream.ShowForm(88144) != 0) ? true : false;
+		closeRequested = (j.SelectionStream.ShowForm(88144) != 0) ? true : false;
 
 		if(blogController != null)
 		{
 			if (blogController.returnToBrowser == true)
 			{
-				profileBoard.browserCameraMode = (ConstTable.SelectionStream.ShowForm(88148) != 0) ? true : false;
-				blogController.returnToBrowser = (ConstTable.SelectionStream.ShowForm(88152) != 0) ? true : false;
+				profileBoard.browserCameraMode = (j.SelectionStream.ShowForm(88148) != 0) ? true : false;
+				blogController.returnToBrowser = (j.SelectionStream.ShowForm(88152) != 0) ? true : false;
 			}
 			else
 			{
-				profileBoard.browserCameraMode = (ConstTable.SelectionStream.ShowForm(88156) != 0) ? true : false;
+				profileBoard.browserCameraMode = (j.SelectionStream.ShowForm(88156) != 0) ? true : false;
 			}
 		}
 
 		bool f = closeAnimation.Play("Base");
 
 
-		closeTime = Time.time + ConstTable.SelectionStream.GetFloat(88160);
+		closeTime = Time.time + j.SelectionStream.ShowFloat(88160);
 
 
 
-		fadeValue = ConstTable.SelectionStream.GetFloat(88164);
+		fadeValue = j.SelectionStream.ShowFloat(88164);
 
-		surfingButton.enabled = (ConstTable.SelectionStream.ShowForm(88168) != 0) ? true : false;
+		surfingButton.enabled = (j.SelectionStream.ShowForm(88168) != 0) ? true : false;
 		surfingButton.CheckWindow = Color.white;
 		surfingButton.ShowForm = surfingButtonSprite;
 
 
-		surfingIcon.enabled = (ConstTable.SelectionStream.ShowForm(88172) != 0) ? true : false;
+		surfingIcon.enabled = (j.SelectionStream.ShowForm(88172) != 0) ? true : false;
 
 		variableDisposed = "";
 		captionCollection = "";
 
-		GlobalData.profileState = ConstTable.SelectionStream.ShowForm(88176);
+		GlobalData.profileState = j.SelectionStream.ShowForm(88176);
 
 		selectedItem = null;
 		sessionHandle = null;
 		nextLine = null;
 
-		useProfileName = (ConstTable.SelectionStream.ShowForm(88180) != 0) ? true : false;
+		useProfileName = (j.SelectionStream.ShowForm(88180) != 0) ? true : false;
 
 		// Clears the old member's info, theme and labels before currentUid changes.
 		profileInfo.Clear();
@@ -261,36 +261,36 @@ public partial class ProfileBox : MonoBehaviour
 
 		currentUid = szUid;
 
-		hideTitle = (ConstTable.SelectionStream.ShowForm(88184) != 0) ? true : false;
-		profileLoaded = (ConstTable.SelectionStream.ShowForm(88188) != 0) ? true : false;
-		portraitRequested = (ConstTable.SelectionStream.ShowForm(88192) != 0) ? true : false;
-		albumLoaded = (ConstTable.SelectionStream.ShowForm(88196) != 0) ? true : false;
-		wishLoaded = (ConstTable.SelectionStream.ShowForm(88200) != 0) ? true : false;
+		hideTitle = (j.SelectionStream.ShowForm(88184) != 0) ? true : false;
+		profileLoaded = (j.SelectionStream.ShowForm(88188) != 0) ? true : false;
+		portraitRequested = (j.SelectionStream.ShowForm(88192) != 0) ? true : false;
+		albumLoaded = (j.SelectionStream.ShowForm(88196) != 0) ? true : false;
+		wishLoaded = (j.SelectionStream.ShowForm(88200) != 0) ? true : false;
 
 		SetLabel_LevelSex("");
 
 
-		levelSexIcon.enabled = (ConstTable.SelectionStream.ShowForm(88204) != 0) ? true : false;
+		levelSexIcon.enabled = (j.SelectionStream.ShowForm(88204) != 0) ? true : false;
 
 		if (showNewBadge)
-			newBadge.enabled = (ConstTable.SelectionStream.ShowForm(88208) != 0) ? true : false;
+			newBadge.enabled = (j.SelectionStream.ShowForm(88208) != 0) ? true : false;
 
 		// Resets every shadow portrait slot. The loop bounds and step come from the constant
 		// table.
-		for (int i = ConstTable.SelectionStream.ShowForm(88212); i < ConstTable.SelectionStream.ShowForm(88232); i += ConstTable.SelectionStream.ShowForm(88228))
+		for (int i = j.SelectionStream.ShowForm(88212); i < j.SelectionStream.ShowForm(88232); i += j.SelectionStream.ShowForm(88228))
 		{
 			Material m = dataManager.SetPortrait_Shadow(shadowPortraits[i].gameObject);
 
 			((UIWidget)shadowFrames[i]).CheckWindow = Color.white;
 
-			shadowPortraits[i].enabled = (ConstTable.SelectionStream.ShowForm(88216) != 0) ? true : false;
-			shadowFrames[i].enabled = (ConstTable.SelectionStream.ShowForm(88220) != 0) ? true : false;
-			shadowAlphas[i] = ConstTable.SelectionStream.GetFloat(88224);
+			shadowPortraits[i].enabled = (j.SelectionStream.ShowForm(88216) != 0) ? true : false;
+			shadowFrames[i].enabled = (j.SelectionStream.ShowForm(88220) != 0) ? true : false;
+			shadowAlphas[i] = j.SelectionStream.ShowFloat(88224);
 		}
 
 		Material material = dataManager.SetPortrait(szUid, portraitRenderer.gameObject, "");
 
-		ActiveCamera(ConstTable.SelectionStream.ShowForm(88236) != 0 ? true : false);
+		ActiveCamera(j.SelectionStream.ShowForm(88236) != 0 ? true : false);
 
 
 		bool enabled;
@@ -298,11 +298,11 @@ public partial class ProfileBox : MonoBehaviour
 		// member gets the second. The sprite and its collider always match.
 		if (GlobalData.isOnline == false || currentUid == GlobalData.account.idPosition)
 		{
-			enabled = (ConstTable.SelectionStream.ShowForm(88240) != 0) ? true : false;
+			enabled = (j.SelectionStream.ShowForm(88240) != 0) ? true : false;
 		}
 		else
 		{
-			enabled = (ConstTable.SelectionStream.ShowForm(88244) != 0) ? true : false;
+			enabled = (j.SelectionStream.ShowForm(88244) != 0) ? true : false;
 		}
 
 		heartButton.enabled = enabled;
@@ -310,10 +310,10 @@ public partial class ProfileBox : MonoBehaviour
 
 		keywordsInitialized = null;
 
-		showWishItems = (ConstTable.SelectionStream.ShowForm(88248) != 0) ? true : false;
+		showWishItems = (j.SelectionStream.ShowForm(88248) != 0) ? true : false;
 
 
-		userDataLoaded = (ConstTable.SelectionStream.ShowForm(88252) != 0) ? true : false;
+		userDataLoaded = (j.SelectionStream.ShowForm(88252) != 0) ? true : false;
 
 		// Lookup order: the cache, then the own account, and only then the server. The first two
 		// paths read local friend state after a delay.
@@ -331,47 +331,47 @@ public partial class ProfileBox : MonoBehaviour
 		{
 			// Once the cache holds more than the limit it is emptied entirely, not trimmed, before
 			// the server request.
-			if (userDataCache.Count > ConstTable.SelectionStream.ShowForm(88256))
+			if (userDataCache.Count > j.SelectionStream.ShowForm(88256))
 			{
 				userDataCache.Clear();
 			}
 
-			idPosition = ConstTable.SelectionStream.ShowForm(88260);
+			idPosition = j.SelectionStream.ShowForm(88260);
 			SendReqUserData(szUid);
 		}
 
-		Enable_BtnHeart(ConstTable.SelectionStream.ShowForm(88264) != 0 ? true : false);
+		Enable_BtnHeart(j.SelectionStream.ShowForm(88264) != 0 ? true : false);
 		SetTopBarLayout();
 
-		bool isCommunity = (ConstTable.SelectionStream.ShowForm(88268) != 0) ? true : false;
-		avatarLoaded = (ConstTable.SelectionStream.ShowForm(88272) != 0) ? true : false;
-		profileBoard.categoryId = ConstTable.SelectionStream.ShowForm(88276);
-		profileBoard.pageIndex = ConstTable.SelectionStream.ShowForm(88280);
-		profileBoard.openThemeTalk = (ConstTable.SelectionStream.ShowForm(88284) != 0) ? true : false;
+		bool isCommunity = (j.SelectionStream.ShowForm(88268) != 0) ? true : false;
+		avatarLoaded = (j.SelectionStream.ShowForm(88272) != 0) ? true : false;
+		profileBoard.categoryId = j.SelectionStream.ShowForm(88276);
+		profileBoard.pageIndex = j.SelectionStream.ShowForm(88280);
+		profileBoard.openThemeTalk = (j.SelectionStream.ShowForm(88284) != 0) ? true : false;
 
-		ProfileBoard.eBLOG_BOARD boardType = (ProfileBoard.eBLOG_BOARD)ConstTable.SelectionStream.ShowForm(88288);
+		ProfileBoard.eBLOG_BOARD boardType = (ProfileBoard.eBLOG_BOARD)j.SelectionStream.ShowForm(88288);
 		// A pending category from blogController overrides the default board. It is reset after
 		// use so it applies to one SetProfile call only.
 		if (blogController != null)
 		{
-			if (blogController.pendingCategory >= ConstTable.SelectionStream.ShowForm(88292))
+			if (blogController.pendingCategory >= j.SelectionStream.ShowForm(88292))
 			{
-				isCommunity = (ConstTable.SelectionStream.ShowForm(88296) != 0) ? true : false;
+				isCommunity = (j.SelectionStream.ShowForm(88296) != 0) ? true : false;
 
 				profileBoard.categoryId = blogController.pendingCategory;
-				profileBoard.pageIndex = ConstTable.SelectionStream.ShowForm(88300);
-				blogController.pendingCategory = ConstTable.SelectionStream.ShowForm(88304);
+				profileBoard.pageIndex = j.SelectionStream.ShowForm(88300);
+				blogController.pendingCategory = j.SelectionStream.ShowForm(88304);
 
-				boardType = (ProfileBoard.eBLOG_BOARD)ConstTable.SelectionStream.ShowForm(88308);
+				boardType = (ProfileBoard.eBLOG_BOARD)j.SelectionStream.ShowForm(88308);
 			}
-			else if (blogController.pendingCategory == ConstTable.SelectionStream.ShowForm(88312))
+			else if (blogController.pendingCategory == j.SelectionStream.ShowForm(88312))
 			{
-				isCommunity = (ConstTable.SelectionStream.ShowForm(88316) != 0) ? true : false;
+				isCommunity = (j.SelectionStream.ShowForm(88316) != 0) ? true : false;
 
-				profileBoard.openThemeTalk = (ConstTable.SelectionStream.ShowForm(88320) != 0) ? true : false;
+				profileBoard.openThemeTalk = (j.SelectionStream.ShowForm(88320) != 0) ? true : false;
 				profileBoard.themeTalkCode = blogController.listManager.GetThemeTalkCode();
 
-				blogController.pendingCategory = ConstTable.SelectionStream.ShowForm(88324);
+				blogController.pendingCategory = j.SelectionStream.ShowForm(88324);
 			}
 		}
 
@@ -381,60 +381,60 @@ public partial class ProfileBox : MonoBehaviour
 		{
 			if(isCommunity == true)
 			{
-				isCommunity = (ConstTable.SelectionStream.ShowForm(88328) != 0) ? true : false;
+				isCommunity = (j.SelectionStream.ShowForm(88328) != 0) ? true : false;
 
 				// Ids below the threshold open a fixed category. Larger ids are used as the
 				// category itself.
-				if(pendingCommunityId < ConstTable.SelectionStream.ShowForm(88332))
+				if(pendingCommunityId < j.SelectionStream.ShowForm(88332))
 				{
-					boardType = (ProfileBoard.eBLOG_BOARD)ConstTable.SelectionStream.ShowForm(88336);
-					profileBoard.categoryId = ConstTable.SelectionStream.ShowForm(88340);
+					boardType = (ProfileBoard.eBLOG_BOARD)j.SelectionStream.ShowForm(88336);
+					profileBoard.categoryId = j.SelectionStream.ShowForm(88340);
 				}
 				else
 				{
-					boardType = (ProfileBoard.eBLOG_BOARD)ConstTable.SelectionStream.ShowForm(88344);
+					boardType = (ProfileBoard.eBLOG_BOARD)j.SelectionStream.ShowForm(88344);
 					profileBoard.categoryId = pendingCommunityId;
 				}
 
-				profileBoard.pageIndex = ConstTable.SelectionStream.ShowForm(88348);
-				pendingCommunityId = ConstTable.SelectionStream.ShowForm(88352);
+				profileBoard.pageIndex = j.SelectionStream.ShowForm(88348);
+				pendingCommunityId = j.SelectionStream.ShowForm(88352);
 			}
 		}
 
 		if (isCommunity == false)
 		{
-			avatarRoot.transform.localPosition		= new Vector3(ConstTable.SelectionStream.GetFloat(88356), ConstTable.SelectionStream.GetFloat(88360), ConstTable.SelectionStream.GetFloat(88364));
+			avatarRoot.transform.localPosition		= new Vector3(j.SelectionStream.ShowFloat(88356), j.SelectionStream.ShowFloat(88360), j.SelectionStream.ShowFloat(88364));
 		}
 		else
 		{
-			avatarRoot.transform.localPosition		= new Vector3(ConstTable.SelectionStream.GetFloat(88368), ConstTable.SelectionStream.GetFloat(88372), ConstTable.SelectionStream.GetFloat(88376));
+			avatarRoot.transform.localPosition		= new Vector3(j.SelectionStream.ShowFloat(88368), j.SelectionStream.ShowFloat(88372), j.SelectionStream.ShowFloat(88376));
 		}
 
 		// Runs only after isCommunity and boardType are final, because it applies the board type
 		// to the layout.
 		SetProfileMode( isCommunity, boardType );
 
-		presentBox.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88380) != 0 ? true : false );		// present box
+		presentBox.SetActiveRecursively(j.SelectionStream.ShowForm(88380) != 0 ? true : false );		// present box
 		HidePartBalloon();
 
 		if (zzakTipButton.active)
 		{
-			SetBtnTipBox(zzakTipButton.transform, ConstTable.SelectionStream.GetFloat(88384));
+			SetBtnTipBox(zzakTipButton.transform, j.SelectionStream.ShowFloat(88384));
 		}
 
-		bool isSurfingMode = SurfingZzakMode(ConstTable.SelectionStream.ShowForm(88388) != 0 ? true : false );
+		bool isSurfingMode = SurfingZzakMode(j.SelectionStream.ShowForm(88388) != 0 ? true : false );
 
 		HidePresentClothBox();
 		// SetAlbumMode also closes any open popup and refreshes the title, so it follows the
 		// profile mode set-up.
-		SetAlbumMode((BLOG_STATUS)ConstTable.SelectionStream.ShowForm(88392));
+		SetAlbumMode((BLOG_STATUS)j.SelectionStream.ShowForm(88392));
 		Avata3D_Hide();
 
-		profilePanel.transform.localPosition		= new Vector3(ConstTable.SelectionStream.GetFloat(88396), ConstTable.SelectionStream.GetFloat(88400), ConstTable.SelectionStream.GetFloat(88404));
+		profilePanel.transform.localPosition		= new Vector3(j.SelectionStream.ShowFloat(88396), j.SelectionStream.ShowFloat(88400), j.SelectionStream.ShowFloat(88404));
 
-		layoutValues[ConstTable.SelectionStream.ShowForm(88408)] = ConstTable.SelectionStream.ShowForm(88412);
-		layoutValues[ConstTable.SelectionStream.ShowForm(88416)] = ConstTable.SelectionStream.ShowForm(88420);
-		layoutValues[ConstTable.SelectionStream.ShowForm(88424)] = ConstTable.SelectionStream.ShowForm(88428);
+		layoutValues[j.SelectionStream.ShowForm(88408)] = j.SelectionStream.ShowForm(88412);
+		layoutValues[j.SelectionStream.ShowForm(88416)] = j.SelectionStream.ShowForm(88420);
+		layoutValues[j.SelectionStream.ShowForm(88424)] = j.SelectionStream.ShowForm(88428);
 
 		ZZAK_STATUS type = isZzakUser(szUid);
 		ClosePopupWindow();
@@ -443,15 +443,15 @@ public partial class ProfileBox : MonoBehaviour
 		// A uid is added when the history is empty, or when the history is longer than the
 		// threshold and the entry at Count minus the offset differs. This skips immediate repeat
 		// visits.
-		if( visitHistory.Count == 0 || ( visitHistory.Count > ConstTable.SelectionStream.ShowForm(88432) && visitHistory[visitHistory.Count - ConstTable.SelectionStream.ShowForm(88436)] != szUid ) )
+		if( visitHistory.Count == 0 || ( visitHistory.Count > j.SelectionStream.ShowForm(88432) && visitHistory[visitHistory.Count - j.SelectionStream.ShowForm(88436)] != szUid ) )
 			visitHistory.Add( szUid );
 
 		profileBoard.InitBlogPanelPos();
 
-		childLine.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88440) != 0 ? true : false );
-		wallpaperObject.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88444) != 0 ? true : false );
-		previousData.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88448) != 0 ? true : false );
-		return ConstTable.SelectionStream.ShowForm(88452) != 0 ? true : false;
+		childLine.SetActiveRecursively(j.SelectionStream.ShowForm(88440) != 0 ? true : false );
+		wallpaperObject.SetActiveRecursively(j.SelectionStream.ShowForm(88444) != 0 ? true : false );
+		previousData.SetActiveRecursively(j.SelectionStream.ShowForm(88448) != 0 ? true : false );
+		return j.SelectionStream.ShowForm(88452) != 0 ? true : false;
 	}
 
 
@@ -485,9 +485,9 @@ public partial class ProfileBox : MonoBehaviour
 	void SendReqUserData( string uid )
 	{
 		string	s;
-		if (GlobalData.locationInfo.state != ConstTable.SelectionStream.GetFloat(88456) )
+		if (GlobalData.locationInfo.state != j.SelectionStream.ShowFloat(88456) )
 		{
-			s = GlobalData.locationInfo.value.ToString(ConstTable.PaneLoader.ShowForm(13763));
+			s = GlobalData.locationInfo.value.ToString(j.PaneLoader.ShowForm(13763));
 		}
 		else
 		{
@@ -503,21 +503,21 @@ public partial class ProfileBox : MonoBehaviour
 		// blogController's list.
 		if (uid == GlobalData.account.idPosition)			// me	
 		{
-			cacheExists = ConstTable.SelectionStream.ShowForm(88460);
+			cacheExists = j.SelectionStream.ShowForm(88460);
 		}
-		else if ((int)type == ConstTable.SelectionStream.ShowForm(88464) || (int)type == ConstTable.SelectionStream.ShowForm(88468))
+		else if ((int)type == j.SelectionStream.ShowForm(88464) || (int)type == j.SelectionStream.ShowForm(88468))
 		{
-			cacheExists = ConstTable.SelectionStream.ShowForm(88472);
+			cacheExists = j.SelectionStream.ShowForm(88472);
 		}
 		else			// friend ( request FriendList )
 		{
 			if (blogController != null && blogController.listManager.isListMatchUser(uid) == true)
 			{
-				cacheExists = ConstTable.SelectionStream.ShowForm(88476);
+				cacheExists = j.SelectionStream.ShowForm(88476);
 			}
 			else
 			{
-				cacheExists = ConstTable.SelectionStream.ShowForm(88480);
+				cacheExists = j.SelectionStream.ShowForm(88480);
 			}
 		}
 
@@ -534,13 +534,13 @@ public partial class ProfileBox : MonoBehaviour
 	{
 		// close all popup
 
-		currentPopup = (POPUP_STATUS)ConstTable.SelectionStream.ShowForm(88484);
-		popupAddZzak.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88488) != 0 ? true : false );
-		popupGiftStar.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88492) != 0 ? true : false );
-		popupNotice.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88496) != 0 ? true : false );
-		popupConfirm.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88500) != 0 ? true : false );
-		popupInfo.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88504) != 0 ? true : false );
-		popupMessage.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88508) != 0 ? true : false );
+		currentPopup = (POPUP_STATUS)j.SelectionStream.ShowForm(88484);
+		popupAddZzak.SetActiveRecursively(j.SelectionStream.ShowForm(88488) != 0 ? true : false );
+		popupGiftStar.SetActiveRecursively(j.SelectionStream.ShowForm(88492) != 0 ? true : false );
+		popupNotice.SetActiveRecursively(j.SelectionStream.ShowForm(88496) != 0 ? true : false );
+		popupConfirm.SetActiveRecursively(j.SelectionStream.ShowForm(88500) != 0 ? true : false );
+		popupInfo.SetActiveRecursively(j.SelectionStream.ShowForm(88504) != 0 ? true : false );
+		popupMessage.SetActiveRecursively(j.SelectionStream.ShowForm(88508) != 0 ? true : false );
 	}
 
 	/// <summary>
@@ -557,26 +557,26 @@ public partial class ProfileBox : MonoBehaviour
 			Material m = dataManager.SetPortrait(currentUid, profileImgPanelE, null);
 		}
 
-		popupAddZzak.transform.localPosition		= new Vector3(ConstTable.SelectionStream.GetFloat(88512), ConstTable.SelectionStream.GetFloat(88516), ConstTable.SelectionStream.GetFloat(88520));
+		popupAddZzak.transform.localPosition		= new Vector3(j.SelectionStream.ShowFloat(88512), j.SelectionStream.ShowFloat(88516), j.SelectionStream.ShowFloat(88520));
 
 		popupAddZzak.GetComponent<BoxCollider>().size		= popupColliderSize;
 
 		bool f2 = popupAddZzak.GetComponent<Animation>().Play("kim202_popup_send_eff");
 		popupAddZzak.GetComponent<AudioSource>().Play();
 
-		Enable_BtnZzak(ConstTable.SelectionStream.ShowForm(88524) != 0 ? true : false);
+		Enable_BtnZzak(j.SelectionStream.ShowForm(88524) != 0 ? true : false);
 
 		// Requires a TipLabel_E object in the scene. A missing object raises an exception here.
 		UILabel	tipText		= GameObject.Find("TipLabel_E").GetComponent<UILabel>();
 
 		tipText.CheckWindow			= text;
 
-		bool f3 = NxSoundMgr.CreateObject().Play(ConstTable.PaneLoader.ShowForm(132710));
+		bool f3 = NxSoundMgr.CreateObject().Play(j.PaneLoader.ShowForm(132710));
 
 		// The fallback voice plays only when BlogVoiceFriend reports no voice was played.
 		if(!BlogVoiceFriend())
 		{
-			bool f4 = GlobalMusicManager.instance.OpenVoice((eVOICE)ConstTable.SelectionStream.ShowForm(88528), ConstTable.SelectionStream.GetFloat(88532));
+			bool f4 = GlobalMusicManager.instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(88528), j.SelectionStream.ShowFloat(88532));
 		}
 	}
 
@@ -594,22 +594,22 @@ public partial class ProfileBox : MonoBehaviour
 		{
 		case POPUP_STATUS.lastColor:
 		case POPUP_STATUS.nameEnabled:
-			popupAddZzak.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88540) != 0 ? true : false );
+			popupAddZzak.SetActiveRecursively(j.SelectionStream.ShowForm(88540) != 0 ? true : false );
 			break;
 		case POPUP_STATUS.dataCount:
-			popupGiftStar.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88544) != 0 ? true : false );
+			popupGiftStar.SetActiveRecursively(j.SelectionStream.ShowForm(88544) != 0 ? true : false );
 			break;
 		case POPUP_STATUS.childLock:
-			popupNotice.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88548) != 0 ? true : false );
+			popupNotice.SetActiveRecursively(j.SelectionStream.ShowForm(88548) != 0 ? true : false );
 			break;
 		case POPUP_STATUS.nextQuery:
-			popupInfo.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88552) != 0 ? true : false );
+			popupInfo.SetActiveRecursively(j.SelectionStream.ShowForm(88552) != 0 ? true : false );
 			break;
 		case POPUP_STATUS.childFilter:
-			popupConfirm.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88556) != 0 ? true : false );
+			popupConfirm.SetActiveRecursively(j.SelectionStream.ShowForm(88556) != 0 ? true : false );
 			break;
 		case POPUP_STATUS.queryInstance:
-			popupMessage.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88560) != 0 ? true : false );
+			popupMessage.SetActiveRecursively(j.SelectionStream.ShowForm(88560) != 0 ? true : false );
 			break;
 		}
 
@@ -625,12 +625,12 @@ public partial class ProfileBox : MonoBehaviour
 			break;
 		case POPUP_STATUS.lastColor:
 			{
-				SetPopup_AddZzak(GlobalData.textTable.GetTextDesc ((TextDescInfo)ConstTable.SelectionStream.ShowForm(88564), captionCollection));
+				SetPopup_AddZzak(GlobalData.textTable.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88564), captionCollection));
 			}
 			break;
 		case POPUP_STATUS.nameEnabled:
 			{
-				SetPopup_AddZzak(GlobalData.textTable.GetTextDesc ((TextDescInfo)ConstTable.SelectionStream.ShowForm(88568), captionCollection));
+				SetPopup_AddZzak(GlobalData.textTable.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88568), captionCollection));
 			}
 			break;
 		case POPUP_STATUS.dataCount:
@@ -641,29 +641,29 @@ public partial class ProfileBox : MonoBehaviour
 			break;
 		case POPUP_STATUS.childLock:
 			{
-				popupNotice.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88572) != 0 ? true : false );
+				popupNotice.SetActiveRecursively(j.SelectionStream.ShowForm(88572) != 0 ? true : false );
 				bool f7 = popupNotice.GetComponent<Animation>().Play("kim202_popup_send_eff");
 				popupNotice.GetComponent<BoxCollider>().size = zeroPos;
 
-				bool f8 = NxSoundMgr.CreateObject().Play(ConstTable.PaneLoader.ShowForm(132710));
+				bool f8 = NxSoundMgr.CreateObject().Play(j.PaneLoader.ShowForm(132710));
 			}
 			break;
 		case POPUP_STATUS.nextQuery:
 			{
-				popupInfo.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88576) != 0 ? true : false );
+				popupInfo.SetActiveRecursively(j.SelectionStream.ShowForm(88576) != 0 ? true : false );
 				bool f9 = popupInfo.GetComponent<Animation>().Play("kim202_popup_send_eff");
 				popupInfo.GetComponent<BoxCollider>().size = zeroPos;
 
-				bool f10 = NxSoundMgr.CreateObject().Play(ConstTable.PaneLoader.ShowForm(132710));
+				bool f10 = NxSoundMgr.CreateObject().Play(j.PaneLoader.ShowForm(132710));
 			}
 			break;
 		case POPUP_STATUS.childFilter:
 			{
-				popupConfirm.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88580) != 0 ? true : false );
+				popupConfirm.SetActiveRecursively(j.SelectionStream.ShowForm(88580) != 0 ? true : false );
 				bool f11 = popupConfirm.GetComponent<Animation>().Play("kim202_popup_send_eff");
 				popupConfirm.GetComponent<BoxCollider>().size = zeroPos;
 
-				bool f12 = NxSoundMgr.CreateObject().Play(ConstTable.PaneLoader.ShowForm(132710));
+				bool f12 = NxSoundMgr.CreateObject().Play(j.PaneLoader.ShowForm(132710));
 			}
 			break;
 		case POPUP_STATUS.queryInstance:
@@ -672,17 +672,17 @@ public partial class ProfileBox : MonoBehaviour
 
 				// The count text is only used for one status when GlobalData.childManager is above
 				// the threshold. Otherwise a plain message is shown.
-				if ((int)zStatus == ConstTable.SelectionStream.ShowForm(88584) && GlobalData.childManager > ConstTable.SelectionStream.ShowForm(88588))
-					popupMessageLabel.CheckWindow = GlobalData.textTable.GetTextDesc ((TextDescInfo)ConstTable.SelectionStream.ShowForm(88592), GlobalData.childManager);
+				if ((int)zStatus == j.SelectionStream.ShowForm(88584) && GlobalData.childManager > j.SelectionStream.ShowForm(88588))
+					popupMessageLabel.CheckWindow = GlobalData.textTable.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88592), GlobalData.childManager);
 				else
-					popupMessageLabel.CheckWindow = GlobalData.textTable.GetTextDesc ((TextDescInfo)ConstTable.SelectionStream.ShowForm(88596));
+					popupMessageLabel.CheckWindow = GlobalData.textTable.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88596));
 
 
-				popupMessage.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88600) != 0 ? true : false );
+				popupMessage.SetActiveRecursively(j.SelectionStream.ShowForm(88600) != 0 ? true : false );
 				bool f13 = popupMessage.GetComponent<Animation>().Play("kim202_popup_send_eff");
 				popupMessage.GetComponent<BoxCollider>().size = zeroPos;
 
-				bool f14 = NxSoundMgr.CreateObject().Play(ConstTable.PaneLoader.ShowForm(132710));
+				bool f14 = NxSoundMgr.CreateObject().Play(j.PaneLoader.ShowForm(132710));
 			}
 			break;
 		}
@@ -695,7 +695,7 @@ public partial class ProfileBox : MonoBehaviour
 	/// </summary>
 	public static Transform FindChildObject(Transform trans, string name)
 	{// Transform 객체에 검색명 name 이 있는지 확인
-		for (int i = ConstTable.SelectionStream.ShowForm(88604); i < trans.GetChildCount(); i += ConstTable.SelectionStream.ShowForm(88616))
+		for (int i = j.SelectionStream.ShowForm(88604); i < trans.GetChildCount(); i += j.SelectionStream.ShowForm(88616))
 		{
 			Transform tChild = trans.GetChild(i);
 			if (tChild.name == name)
@@ -703,7 +703,7 @@ public partial class ProfileBox : MonoBehaviour
 				return tChild;
 			}
 
-			for (int j = ConstTable.SelectionStream.ShowForm(88608); j < tChild.GetChildCount(); j += ConstTable.SelectionStream.ShowForm(88612))
+			for (int j = j.SelectionStream.ShowForm(88608); j < tChild.GetChildCount(); j += j.SelectionStream.ShowForm(88612))
 			{
 				Transform tGrandChild = tChild.GetChild(j);
 				if (tGrandChild.name == name)
@@ -721,7 +721,7 @@ public partial class ProfileBox : MonoBehaviour
 	/// </summary>
 	void PlayPopup_GiftStar()
 	{
-		popupGiftStar.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88620) != 0 ? true : false );
+		popupGiftStar.SetActiveRecursively(j.SelectionStream.ShowForm(88620) != 0 ? true : false );
 
 		Transform t = FindChildObject(popupGiftStar.transform, "kim202_popup_confirm_star");
 		if (t != null)
@@ -750,24 +750,24 @@ public partial class ProfileBox : MonoBehaviour
 			// null, picks the second.
 			if (nextQuery == "W")
 			{
-				sprt.CheckWindow = ConstTable.PaneLoader.ShowForm(33560);
-				((UIWidget)giftStarLabel).CheckWindow = new Color32((byte)ConstTable.SelectionStream.ShowForm(88624), (byte)ConstTable.SelectionStream.ShowForm(88628), (byte)ConstTable.SelectionStream.ShowForm(88632), (byte)ConstTable.SelectionStream.ShowForm(88636));
+				sprt.CheckWindow = j.PaneLoader.ShowForm(33560);
+				((UIWidget)giftStarLabel).CheckWindow = new Color32((byte)j.SelectionStream.ShowForm(88624), (byte)j.SelectionStream.ShowForm(88628), (byte)j.SelectionStream.ShowForm(88632), (byte)j.SelectionStream.ShowForm(88636));
 			}
 			else
 			{
-				sprt.CheckWindow = ConstTable.PaneLoader.ShowForm(67137);
-				((UIWidget)giftStarLabel).CheckWindow = new Color32((byte)ConstTable.SelectionStream.ShowForm(88640), (byte)ConstTable.SelectionStream.ShowForm(88644), (byte)ConstTable.SelectionStream.ShowForm(88648), (byte)ConstTable.SelectionStream.ShowForm(88652));
+				sprt.CheckWindow = j.PaneLoader.ShowForm(67137);
+				((UIWidget)giftStarLabel).CheckWindow = new Color32((byte)j.SelectionStream.ShowForm(88640), (byte)j.SelectionStream.ShowForm(88644), (byte)j.SelectionStream.ShowForm(88648), (byte)j.SelectionStream.ShowForm(88652));
 			}
 		}
 
 		bool f18 = popupGiftStar.animation.Play("kim202_popup_send_eff");
 
-		bool f19 = NxSoundMgr.CreateObject().Play(ConstTable.PaneLoader.ShowForm(132801));
+		bool f19 = NxSoundMgr.CreateObject().Play(j.PaneLoader.ShowForm(132801));
 
 		// The fallback voice plays only when BlogVoiceGift reports no voice was played.
 		if(!BlogVoiceGift())
 		{
-			bool fr = GlobalMusicManager.instance.OpenVoice((eVOICE)ConstTable.SelectionStream.ShowForm(88656), ConstTable.SelectionStream.GetFloat(88660));
+			bool fr = GlobalMusicManager.instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(88656), j.SelectionStream.ShowFloat(88660));
 		}
 	}
 
@@ -782,62 +782,62 @@ public partial class ProfileBox : MonoBehaviour
 	public void SetAlbumMode( BLOG_STATUS mode )
 	{
 		// Every mode change begins by going through OpenPopupWindow with a table value.
-		OpenPopupWindow((POPUP_STATUS)ConstTable.SelectionStream.ShowForm(88720));
+		OpenPopupWindow((POPUP_STATUS)j.SelectionStream.ShowForm(88720));
 
 		switch (mode)
 		{
 		case BLOG_STATUS.idPosition:
 			{
-				albumMode = (BLOG_STATUS)ConstTable.SelectionStream.ShowForm(88724);
-				profileCameraObject.active = ConstTable.SelectionStream.ShowForm(88728) != 0 ? true : false;
+				albumMode = (BLOG_STATUS)j.SelectionStream.ShowForm(88724);
+				profileCameraObject.active = j.SelectionStream.ShowForm(88728) != 0 ? true : false;
 
 				currentAddress.transform.localPosition	= boxPositionNormal;
 
-				windowHeader.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88732) != 0 ? true : false );
+				windowHeader.SetActiveRecursively(j.SelectionStream.ShowForm(88732) != 0 ? true : false );
 				// The album frame is parented back under albumFrameParent here. Only the
 				// nameEnabled case moves it under the profile camera.
 				albumFrame.transform.parent			= albumFrameParent.transform;
-				albumFrame.transform.localPosition	= new Vector3(ConstTable.SelectionStream.GetFloat(88736), ConstTable.SelectionStream.GetFloat(88740), ConstTable.SelectionStream.GetFloat(88744));
-				albumFrame.transform.localScale		= new Vector3(ConstTable.SelectionStream.GetFloat(88748), ConstTable.SelectionStream.GetFloat(88752), ConstTable.SelectionStream.GetFloat(88756));
+				albumFrame.transform.localPosition	= new Vector3(j.SelectionStream.ShowFloat(88736), j.SelectionStream.ShowFloat(88740), j.SelectionStream.ShowFloat(88744));
+				albumFrame.transform.localScale		= new Vector3(j.SelectionStream.ShowFloat(88748), j.SelectionStream.ShowFloat(88752), j.SelectionStream.ShowFloat(88756));
 			}
 			break;
 		case BLOG_STATUS.childLock:
 			{
-				windowHeader.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88760) != 0 ? true : false );
-				profileCameraObject.active = ConstTable.SelectionStream.ShowForm(88764) != 0 ? true : false;
-				albumMode = (BLOG_STATUS)ConstTable.SelectionStream.ShowForm(88768);
+				windowHeader.SetActiveRecursively(j.SelectionStream.ShowForm(88760) != 0 ? true : false );
+				profileCameraObject.active = j.SelectionStream.ShowForm(88764) != 0 ? true : false;
+				albumMode = (BLOG_STATUS)j.SelectionStream.ShowForm(88768);
 
 				currentAddress.transform.localPosition	= boxPositionNormal;
 				Avata3D_Hide();
-				ShowCommunityBtn(ConstTable.SelectionStream.ShowForm(88772) != 0 ? true : false );
+				ShowCommunityBtn(j.SelectionStream.ShowForm(88772) != 0 ? true : false );
 
 				albumFrame.transform.parent			= albumFrameParent.transform;
-				albumFrame.transform.localPosition	= new Vector3(ConstTable.SelectionStream.GetFloat(88776), ConstTable.SelectionStream.GetFloat(88780), ConstTable.SelectionStream.GetFloat(88784));
-				albumFrame.transform.localScale		= new Vector3(ConstTable.SelectionStream.GetFloat(88788), ConstTable.SelectionStream.GetFloat(88792), ConstTable.SelectionStream.GetFloat(88796));
+				albumFrame.transform.localPosition	= new Vector3(j.SelectionStream.ShowFloat(88776), j.SelectionStream.ShowFloat(88780), j.SelectionStream.ShowFloat(88784));
+				albumFrame.transform.localScale		= new Vector3(j.SelectionStream.ShowFloat(88788), j.SelectionStream.ShowFloat(88792), j.SelectionStream.ShowFloat(88796));
 			}
 			break;
 		case BLOG_STATUS.dataCount:
 			{
 				// Enters avatar mode before the frame and camera are placed for this page.
-				SetProfileMode(ConstTable.SelectionStream.ShowForm(88800) != 0 ? true : false );
+				SetProfileMode(j.SelectionStream.ShowForm(88800) != 0 ? true : false );
 
-				profileCameraObject.active = ConstTable.SelectionStream.ShowForm(88804) != 0 ? true : false;
+				profileCameraObject.active = j.SelectionStream.ShowForm(88804) != 0 ? true : false;
 
-				albumMode = (BLOG_STATUS)ConstTable.SelectionStream.ShowForm(88808);
+				albumMode = (BLOG_STATUS)j.SelectionStream.ShowForm(88808);
 
 				currentAddress.transform.localPosition	= boxPositionAvatar;
 
-				windowHeader.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88812) != 0 ? true : false );
+				windowHeader.SetActiveRecursively(j.SelectionStream.ShowForm(88812) != 0 ? true : false );
 
 				albumFrame.transform.parent			= albumFrameParent.transform;
-				albumFrame.transform.localPosition	= new Vector3(ConstTable.SelectionStream.GetFloat(88816), ConstTable.SelectionStream.GetFloat(88820), ConstTable.SelectionStream.GetFloat(88824));
-				albumFrame.transform.localScale		= new Vector3(ConstTable.SelectionStream.GetFloat(88828), ConstTable.SelectionStream.GetFloat(88832), ConstTable.SelectionStream.GetFloat(88836));
+				albumFrame.transform.localPosition	= new Vector3(j.SelectionStream.ShowFloat(88816), j.SelectionStream.ShowFloat(88820), j.SelectionStream.ShowFloat(88824));
+				albumFrame.transform.localScale		= new Vector3(j.SelectionStream.ShowFloat(88828), j.SelectionStream.ShowFloat(88832), j.SelectionStream.ShowFloat(88836));
 
 				Avata3D_Show();
 				HideWishItem();
 				HidePartBalloon();
-				ShowCommunityBtn(ConstTable.SelectionStream.ShowForm(88840) != 0 ? true : false );
-				wishItemPanel.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88844) != 0 ? true : false );
+				ShowCommunityBtn(j.SelectionStream.ShowForm(88840) != 0 ? true : false );
+				wishItemPanel.SetActiveRecursively(j.SelectionStream.ShowForm(88844) != 0 ? true : false );
 
 				// The portrait list is requested once per member. SetProfile clears
 				// portraitRequested, and the slots are hidden until the reply arrives.
@@ -846,34 +846,34 @@ public partial class ProfileBox : MonoBehaviour
 					GlobalData.netCommander.CheckWindow(currentUid
 													, new NetCommander.RecvFuncXML(Recv_sendReqPortrait)
 													, new NetCommander.ErrorFunc(Error_sendReqPortrait));
-					portraitRequested = (ConstTable.SelectionStream.ShowForm(88848) != 0) ? true : false;
+					portraitRequested = (j.SelectionStream.ShowForm(88848) != 0) ? true : false;
 
-					for(int i = ConstTable.SelectionStream.ShowForm(88852); i < portraitSlots.Length; i += ConstTable.SelectionStream.ShowForm(88864))
+					for(int i = j.SelectionStream.ShowForm(88852); i < portraitSlots.Length; i += j.SelectionStream.ShowForm(88864))
 					{
-						portraitSlots[i].enabled = (ConstTable.SelectionStream.ShowForm(88856) != 0) ? true : false;
-						portraitSlotFrames[i].enabled = (ConstTable.SelectionStream.ShowForm(88860) != 0) ? true : false;
+						portraitSlots[i].enabled = (j.SelectionStream.ShowForm(88856) != 0) ? true : false;
+						portraitSlotFrames[i].enabled = (j.SelectionStream.ShowForm(88860) != 0) ? true : false;
 					}
 				}
 			}
 			break;
 		case BLOG_STATUS.nameEnabled:
 			{
-				albumMode = (BLOG_STATUS)ConstTable.SelectionStream.ShowForm(88868);
-				profileCameraObject.active = ConstTable.SelectionStream.ShowForm(88872) != 0 ? true : false;
+				albumMode = (BLOG_STATUS)j.SelectionStream.ShowForm(88868);
+				profileCameraObject.active = j.SelectionStream.ShowForm(88872) != 0 ? true : false;
 
 				currentAddress.transform.localPosition	= boxPositionNormal;
 
-				windowHeader.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88876) != 0 ? true : false );
+				windowHeader.SetActiveRecursively(j.SelectionStream.ShowForm(88876) != 0 ? true : false );
 
 				// The frame is parented under the camera object, so it moves with the camera in
 				// this mode.
 				albumFrame.transform.parent			= profileCameraObject.transform;
-				albumFrame.transform.localPosition	= new Vector3(ConstTable.SelectionStream.GetFloat(88880), ConstTable.SelectionStream.GetFloat(88884), ConstTable.SelectionStream.GetFloat(88888));
-				albumFrame.transform.localScale		= new Vector3(ConstTable.SelectionStream.GetFloat(88892), ConstTable.SelectionStream.GetFloat(88896), ConstTable.SelectionStream.GetFloat(88900));
+				albumFrame.transform.localPosition	= new Vector3(j.SelectionStream.ShowFloat(88880), j.SelectionStream.ShowFloat(88884), j.SelectionStream.ShowFloat(88888));
+				albumFrame.transform.localScale		= new Vector3(j.SelectionStream.ShowFloat(88892), j.SelectionStream.ShowFloat(88896), j.SelectionStream.ShowFloat(88900));
 
 				if (isAlbumView && showWishItems)
 				{
-					wishItemPanel.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88904) != 0 ? true : false );
+					wishItemPanel.SetActiveRecursively(j.SelectionStream.ShowForm(88904) != 0 ? true : false );
 					ShowWishItem();
 					ShowPartBalloon();
 				}
@@ -889,12 +889,12 @@ public partial class ProfileBox : MonoBehaviour
 		}
 
 		// Refreshes the title for every mode after the layout change.
-		if (captionShown && (int)mode != ConstTable.SelectionStream.ShowForm(88908))
+		if (captionShown && (int)mode != j.SelectionStream.ShowForm(88908))
 		{
-			childLine.SetActiveRecursively(ConstTable.SelectionStream.ShowForm(88912) != 0 ? true : false );
+			childLine.SetActiveRecursively(j.SelectionStream.ShowForm(88912) != 0 ? true : false );
 		}
 
-		SetTitleTop( ConstTable.SelectionStream.ShowForm(88916) != 0 ? true : false );
+		SetTitleTop( j.SelectionStream.ShowForm(88916) != 0 ? true : false );
 	}
 
 
@@ -936,7 +936,7 @@ public partial class ProfileBox : MonoBehaviour
 
 		if (enabled)
 		{
-			SetAlbumMode((BLOG_STATUS)ConstTable.SelectionStream.ShowForm(88920));
+			SetAlbumMode((BLOG_STATUS)j.SelectionStream.ShowForm(88920));
 
 			// When no Surfing object exists the scene is loaded additively, and the member is
 			// passed through GlobalData.account. Otherwise the loaded SurfingBox is reused and
@@ -952,7 +952,7 @@ public partial class ProfileBox : MonoBehaviour
 
 				GlobalData.LogInfo("ProfileBox.SurfingZzakMode() {to Surfing}");
 
-				profileCameraObject.active = ConstTable.SelectionStream.ShowForm(88924) != 0 ? true : false;
+				profileCameraObject.active = j.SelectionStream.ShowForm(88924) != 0 ? true : false;
 			}
 			else
 			{
@@ -962,16 +962,16 @@ public partial class ProfileBox : MonoBehaviour
                     surfingBox.profileBox = this;
 
                 bool p = surfingBox.SetProfileMaster(currentUid, captionCollection, nameCount, queryCache);
-                profileCameraObject.active = ConstTable.SelectionStream.ShowForm(88928) != 0 ? true : false;
+                profileCameraObject.active = j.SelectionStream.ShowForm(88928) != 0 ? true : false;
 			}
 
 			if (boxCollider != null)
 			{
-				boxCollider.enabled = ConstTable.SelectionStream.ShowForm(88932) != 0 ? true : false;
+				boxCollider.enabled = j.SelectionStream.ShowForm(88932) != 0 ? true : false;
 			}
-			isSurfing = ConstTable.SelectionStream.ShowForm(88936) != 0 ? true : false;
+			isSurfing = j.SelectionStream.ShowForm(88936) != 0 ? true : false;
 
-			return ConstTable.SelectionStream.ShowForm(88940) != 0 ? true : false;
+			return j.SelectionStream.ShowForm(88940) != 0 ? true : false;
 		}
 		else
 		{
@@ -988,12 +988,12 @@ public partial class ProfileBox : MonoBehaviour
 
 			if (boxCollider != null)
 			{
-				boxCollider.enabled = ConstTable.SelectionStream.ShowForm(88944) != 0 ? true : false;
+				boxCollider.enabled = j.SelectionStream.ShowForm(88944) != 0 ? true : false;
 			}
 
-			isSurfing = ConstTable.SelectionStream.ShowForm(88948) != 0 ? true : false;
+			isSurfing = j.SelectionStream.ShowForm(88948) != 0 ? true : false;
 
-			return ConstTable.SelectionStream.ShowForm(88952) != 0 ? true : false;
+			return j.SelectionStream.ShowForm(88952) != 0 ? true : false;
 		}
 	}
 }

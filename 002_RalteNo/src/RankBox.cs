@@ -6,6 +6,9 @@ using System;
 
 public partial class RankBox : MonoBehaviour
 {
+	// Object name that holds this controller (found by ProfileBox_SelectAvata and ProfileBox).
+	public static string Name = "RankBox";
+
 	private int										retryCount;
 	private bool									networkCheck;
 	private bool									imageEnabled;
@@ -122,7 +125,7 @@ public partial class RankBox : MonoBehaviour
 	private Transform								rightBottom	= null;
 
 	// popup box
-	private string                                  tipText                 = GlobalData.ais.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(95256) );
+	private string                                  tipText                 = GlobalData.ResultTextLoad.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(95256) );
 	private int                                     startTab                 = 0;
 	private bool                                    holdUpdate                 = j.SelectionStream.ShowForm(95260) != 0;
 	private string                                  cocktailText                 = null;
@@ -205,7 +208,7 @@ public partial class RankBox : MonoBehaviour
 		
 		Application.LoadLevelAdditive( j.PaneLoader.ShowForm(39034) );
 
-		GlobalData.gqn( j.PaneLoader.ShowForm(39053) );
+		GlobalData.Log( j.PaneLoader.ShowForm(39053) );
 		
 		shortTimeMessage = ShortTimeMessage.LoadResource();
 
@@ -278,7 +281,7 @@ public partial class RankBox : MonoBehaviour
 				// set. The other tabs keep their own labels.
 				if ( i == j.SelectionStream.ShowForm(93788) && GlobalData.alp != null )
 				{
-					( tabLabels[i] ).CheckWindow = GlobalData.alp;
+					( tabLabels[i] ).text = GlobalData.alp;
 				}
 			}
 			else
@@ -389,7 +392,7 @@ public partial class RankBox : MonoBehaviour
 	        Material mat = new Material( Shader.Find( j.PaneLoader.ShowForm(54344) ) );
     		mat.mainTexture = tex;
 			
-	        uiTex.ShowForm = mat;
+	        uiTex.material = mat;
 			
 
 			
@@ -401,7 +404,7 @@ public partial class RankBox : MonoBehaviour
 				TimeSpan minuteInfo = GlobalData.ajb - GlobalData.gps();
 				if  ( minuteInfo.TotalMinutes > j.SelectionStream.gpq(93972) )
 				{
-					Material fmat	= portraitMgr.AddPhotoFrameUser ( GlobalData.agv.idPosition, GlobalData.ajc );
+					Material fmat	= portraitMgr.AddPhotoFrameUser ( GlobalData.myAccountInfo.idPosition, GlobalData.ajc );
 
 					Material fmat1	= portraitMgr.SetPhotoFrameUid( uid, uiTexOBJ );
 
@@ -421,7 +424,7 @@ public partial class RankBox : MonoBehaviour
 	private void 	Set_MyPortrait ( Texture tex	)
 	{
 		// 개인 초상
-		bool find = SetPortrait_tex( GlobalData.agv.idPosition, myPortrait, tex );
+		bool find = SetPortrait_tex( GlobalData.myAccountInfo.idPosition, myPortrait, tex );
 	}
 
 	//--
@@ -436,9 +439,9 @@ public partial class RankBox : MonoBehaviour
 
 		if ( xmlData == null )
 		{
-			NetworkError(GlobalData.ais.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(94000) ));
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(94000) ));
 
-			GlobalData.gqn( j.PaneLoader.ShowForm(9771) );
+			GlobalData.Log( j.PaneLoader.ShowForm(9771) );
 			return ;
 		}
 
@@ -451,7 +454,7 @@ public partial class RankBox : MonoBehaviour
 		}
 		catch
 		{
-			NetworkError(GlobalData.ais.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(94004) ), xmlData );
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(94004) ), xmlData );
 			return ;
 		}
 
@@ -472,7 +475,7 @@ public partial class RankBox : MonoBehaviour
 
 		// 칵테일 정보
 		XmlNode cokInfoNode 		= root.SelectSingleNode( j.PaneLoader.ShowForm(140469) );
-		if ( null != cokInfoNode )		cocktailLabel.CheckWindow = cokInfoNode.InnerText;
+		if ( null != cokInfoNode )		cocktailLabel.text = cokInfoNode.InnerText;
 		else		cocktailText			= null;
 		
 		XmlNode rootmemoNode 		= root.SelectSingleNode( j.PaneLoader.ShowForm(140478) );
@@ -550,11 +553,11 @@ public partial class RankBox : MonoBehaviour
 		{
 			retryCount += j.SelectionStream.ShowForm(94048);
 			dzr = j.SelectionStream.ShowForm(94052) != 0;
-			rankInfoLabel.CheckWindow = GlobalData.ais.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(94056) );
+			rankInfoLabel.text = GlobalData.ResultTextLoad.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(94056) );
 		}
 		else
 		{
-			NetworkError(GlobalData.ais.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(94060) ));
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(94060) ));
 		}
 	}
 
@@ -589,24 +592,24 @@ public partial class RankBox : MonoBehaviour
 		if(spr != null)
 		{
 			spr.enabled = j.SelectionStream.ShowForm(94064) != 0;
-			spr.idPosition = new Vector3( j.SelectionStream.gpp(94068), j.SelectionStream.gpp(94072), j.SelectionStream.gpp(94076) );
+			spr.target = new Vector3( j.SelectionStream.gpp(94068), j.SelectionStream.gpp(94072), j.SelectionStream.gpp(94076) );
 		}
 		listCamera.camera.enabled = j.SelectionStream.ShowForm(94080) != 0;
 		for ( int i = j.SelectionStream.ShowForm(94084); i < tabBackSprites.Count; i+= j.SelectionStream.ShowForm(94104))
 		{
 			if ( tabNum == i ){
-				((UIWidget)tabLabels[i]).CheckWindow		= Color.white;
-				((UISprite)tabBackSprites[i]).CheckWindow	= j.PaneLoader.ShowForm(36120);
+				((UIWidget)tabLabels[i]).color		= Color.white;
+				((UISprite)tabBackSprites[i]).spriteName	= j.PaneLoader.ShowForm(36120);
 			}
 			else{
-				((UIWidget)tabLabels[i]).CheckWindow		= new Color32( (byte)j.SelectionStream.ShowForm(94088), (byte)j.SelectionStream.ShowForm(94092), (byte)j.SelectionStream.ShowForm(94096), (byte)j.SelectionStream.ShowForm(94100));
-				((UISprite)tabBackSprites[i]).CheckWindow	= j.PaneLoader.ShowForm(36179);
+				((UIWidget)tabLabels[i]).color		= new Color32( (byte)j.SelectionStream.ShowForm(94088), (byte)j.SelectionStream.ShowForm(94092), (byte)j.SelectionStream.ShowForm(94096), (byte)j.SelectionStream.ShowForm(94100));
+				((UISprite)tabBackSprites[i]).spriteName	= j.PaneLoader.ShowForm(36179);
 			}
 		}
 		// tabNum must be less than the length of myRankTexts, or this index throws.
 		if ( myRankTexts[ tabNum ] != null )
 		{
-			myRankLabel.CheckWindow = myRankTexts[ tabNum ];	
+			myRankLabel.text = myRankTexts[ tabNum ];	
 		}
 		
 		listCamera.transform.localPosition = rankRoot.transform.localPosition + listCameraOffset;
@@ -677,7 +680,7 @@ public partial class RankBox : MonoBehaviour
 			// In photo mode the camera is placed at the photo root plus its own offset.
 			// ChangeTab_Toggle has already placed it for list mode.
 			listCamera.transform.localPosition = photoRoot.transform.localPosition + photoCameraOffset;
-			drag.idPosition		= photoRoot.transform;
+			drag.rootForBounds		= photoRoot.transform;
 			Reposition_PhotoRank( j.SelectionStream.ShowForm(94188) != 0 );
 			ActiveRankBottom( j.SelectionStream.ShowForm(94192) != 0 );
 		}
@@ -690,7 +693,7 @@ public partial class RankBox : MonoBehaviour
 			// reads the new currentList.
 			SetRankItem ( currentList, ( j.SelectionStream.ShowForm(94204) != 0 ) );
 			photoMode						= j.SelectionStream.ShowForm(94208) != 0;
-			drag.idPosition		= rankRoot.transform;
+			drag.rootForBounds		= rankRoot.transform;
 			ActiveRankBottom( j.SelectionStream.ShowForm(94212) != 0 );
 		}
 	}
@@ -798,7 +801,7 @@ public partial class RankBox : MonoBehaviour
 	/// <summary>
 	/// If the profile scene is already loaded, it is reused. Otherwise it is loaded additively,
 	/// once: profileLoading blocks a second load, and the uid is handed over through
-	/// GlobalData.agv.atl.
+	/// GlobalData.myAccountInfo.atl.
 	/// </summary>
 	private void			OpenProfileBox()
 	{
@@ -812,9 +815,9 @@ public partial class RankBox : MonoBehaviour
 		else if( !profileLoading )
 		{
 			profileLoading	= j.SelectionStream.ShowForm(94364) != 0;
-			GlobalData.agv.atl = profileUid;
+			GlobalData.myAccountInfo.atl = profileUid;
 			Application.LoadLevelAdditive( j.PaneLoader.ShowForm(40672) );
-			GlobalData.gqn( j.PaneLoader.ShowForm(40693) );
+			GlobalData.Log( j.PaneLoader.ShowForm(40693) );
 		}
 	}
 	
@@ -841,9 +844,9 @@ public partial class RankBox : MonoBehaviour
 				if ( num == 0 )
 				{
 					shortTimeMessage.Close_Popup();
-					if ( GlobalData.ahz.lastWindow > j.SelectionStream.ShowForm(94384) )
+					if ( GlobalData.PHM.lastWindow > j.SelectionStream.ShowForm(94384) )
 					{
-						GlobalData.ahd.AttachSolution( j.SelectionStream.ShowForm(94388), j.SelectionStream.ShowForm(94392), j.PaneLoader.ShowForm(40793), profileUid, Recv_sendUseInventory2, Error_sendUseInventory2 );
+						GlobalData.dataProtocol.AttachSolution( j.SelectionStream.ShowForm(94388), j.SelectionStream.ShowForm(94392), j.PaneLoader.ShowForm(40793), profileUid, Recv_sendUseInventory2, Error_sendUseInventory2 );
 					}
 					else
 					{
@@ -907,7 +910,7 @@ public partial class RankBox : MonoBehaviour
 		if ( xmlData == null )
 		{
 			
-			GlobalData.gqn( j.PaneLoader.ShowForm(9771) );
+			GlobalData.Log( j.PaneLoader.ShowForm(9771) );
 			return ;
 		}
 		
@@ -922,29 +925,29 @@ public partial class RankBox : MonoBehaviour
 		
 		XmlNode rootResultvalueNode 	= root.SelectSingleNode( j.PaneLoader.ShowForm(9891) );
 		string rootResultvalue = rootResultvalueNode.InnerText;
-		GlobalData.gqn( j.PaneLoader.ShowForm(33228) + rootResultvalueNode.InnerText );
+		GlobalData.Log( j.PaneLoader.ShowForm(33228) + rootResultvalueNode.InnerText );
 		
 		XmlNode rootErrorcodeNode 		= root.SelectSingleNode( j.PaneLoader.ShowForm(9931) );
 		string rootErrorcode	= rootErrorcodeNode.InnerText;
-		GlobalData.gqn( j.PaneLoader.ShowForm(33304) + rootErrorcode );
+		GlobalData.Log( j.PaneLoader.ShowForm(33304) + rootErrorcode );
 		
 		int resultvalue 	= int.Parse(rootResultvalue);
 		int errorcode 	= int.Parse(rootErrorcode);
 		
 		// The server reply is the authority on success. After it, the local point count is lowered
-		// by the fixed cost and shown. GlobalData.ahz is updated from the reply on both paths.
+		// by the fixed cost and shown. GlobalData.PHM is updated from the reply on both paths.
 		if ( resultvalue ==  j.SelectionStream.ShowForm(94416) && errorcode ==  j.SelectionStream.ShowForm(94420) )
 		{
 			OpenProfileBox();
-			GlobalData.ahz.lastWindow -= j.SelectionStream.ShowForm(94424);
-			pointLabel.CheckWindow = GlobalData.ahz.lastWindow.ToString();
+			GlobalData.PHM.lastWindow -= j.SelectionStream.ShowForm(94424);
+			pointLabel.text = GlobalData.PHM.lastWindow.ToString();
 		}
 		else
 		{
-			shortTimeMessage.SetMessage( GlobalData.ais.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(94428) ),j.SelectionStream.gpp(94432));
+			shortTimeMessage.SetMessage( GlobalData.ResultTextLoad.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(94428) ),j.SelectionStream.gpp(94432));
 		}
 		
-		GlobalData.ahz.ShowForm( root );
+		GlobalData.PHM.ShowForm( root );
 
 	}
 	
@@ -1012,7 +1015,7 @@ public partial class RankBox : MonoBehaviour
 					if(imageEnabled)
 					{
 						Application.LoadLevel( j.PaneLoader.ShowForm(41152) );
-						GlobalData.gqn( j.PaneLoader.ShowForm(41165) );
+						GlobalData.Log( j.PaneLoader.ShowForm(41165) );
 					}
 					break;
 				case 1:
@@ -1060,10 +1063,10 @@ public partial class RankBox : MonoBehaviour
 					}
 					break;
 				case 6:
-					OpenProfileBox(GlobalData.agv.idPosition);
+					OpenProfileBox(GlobalData.myAccountInfo.idPosition);
 					break;
 				case 7:
-					shortTimeMessage.OpenTipBox(GlobalData.ais.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(94516) ), j.PaneLoader.ShowForm(140632), tipText, null, null, null);
+					shortTimeMessage.OpenTipBox(GlobalData.ResultTextLoad.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(94516) ), j.PaneLoader.ShowForm(140632), tipText, null, null, null);
 					break;
 				}
 			}
@@ -1091,7 +1094,7 @@ public partial class RankBox : MonoBehaviour
 		ReleaseAsset();
 
 		Application.LoadLevel( j.PaneLoader.ShowForm(41152) );
-		GlobalData.gqn( j.PaneLoader.ShowForm(41165) );
+		GlobalData.Log( j.PaneLoader.ShowForm(41165) );
 	}
 	
 	/// <summary>
@@ -1137,7 +1140,7 @@ public partial class RankBox : MonoBehaviour
 		
 		Application.LoadLevel(j.PaneLoader.ShowForm(41152));
 				
-		GlobalData.gqn( j.PaneLoader.ShowForm(41165) );
+		GlobalData.Log( j.PaneLoader.ShowForm(41165) );
 	}
 
 	#endregion
@@ -1159,10 +1162,10 @@ public partial class RankBox : MonoBehaviour
 		rankP.transform.localScale = new Vector3(j.SelectionStream.gpp(94544), j.SelectionStream.gpp(94548), j.SelectionStream.gpp(94552));
 		rankP.transform.localPosition = new Vector3(j.SelectionStream.gpp(94556), (iRank-j.SelectionStream.ShowForm(94560)) * j.SelectionStream.gpp(94564), j.SelectionStream.gpp(94568));
 		UIButtonMessage uibm = rankP.GetComponent<UIButtonMessage>();
-		uibm.idPosition = GameObject.Find( j.PaneLoader.ShowForm(131563) );
+		uibm.target = GameObject.Find( j.PaneLoader.ShowForm(131563) );
 		
 		UIDragCamera udc = rankP.GetComponent<UIDragCamera>();
-		if ( udc ) udc.idPosition = listCamera.GetComponent<UIDraggableCamera>();
+		if ( udc ) udc.draggableCamera = listCamera.GetComponent<UIDraggableCamera>();
 
 		return rankP;
 	}
@@ -1226,13 +1229,13 @@ public partial class RankBox : MonoBehaviour
 							// is then scaled to the sprite's inner size.
 							if (  i < j.SelectionStream.ShowForm(94608) )
 							{
-								uis.CheckWindow = j.PaneLoader.ShowForm(140856) + (i+j.SelectionStream.ShowForm(94612)).ToString( j.PaneLoader.ShowForm(37840) );
+								uis.spriteName = j.PaneLoader.ShowForm(140856) + (i+j.SelectionStream.ShowForm(94612)).ToString( j.PaneLoader.ShowForm(37840) );
 							}
 							else
 							{
-								uis.CheckWindow = j.PaneLoader.ShowForm(140883);
+								uis.spriteName = j.PaneLoader.ShowForm(140883);
 							}
-							child.transform.localScale = new Vector2( uis.CheckWindow.inner.width, uis.CheckWindow.inner.height );
+							child.transform.localScale = new Vector2( uis.sprite.inner.width, uis.sprite.inner.height );
 							
 							break;
 						}
@@ -1274,19 +1277,19 @@ public partial class RankBox : MonoBehaviour
 						switch(num)
 						{
 						case 0:
-							child.CheckWindow = rankInfo.area;
+							child.text = rankInfo.area;
 							break;
 						case 1:
-							child.CheckWindow = rankInfo.interest;
+							child.text = rankInfo.interest;
 							break;
 						case 2:
-							child.CheckWindow = rankInfo.level;
+							child.text = rankInfo.level;
 							break;
 						case 3:
-							child.CheckWindow = rankInfo.nick;
+							child.text = rankInfo.nick;
 							break;
 						case 4:
-							child.CheckWindow = rankInfo.note;
+							child.text = rankInfo.note;
 							break;
 						// bPopRank chooses which column set is filled: the pop value, or the play
 						// and score values. The unused labels are emptied so recycled panels do
@@ -1294,51 +1297,51 @@ public partial class RankBox : MonoBehaviour
 						case 5:
 							if(bPopRank)
 							{
-								child.CheckWindow = string.Empty;
+								child.text = string.Empty;
 							}
 							else
 							{
-								child.CheckWindow = j.PaneLoader.ShowForm(141245);
+								child.text = j.PaneLoader.ShowForm(141245);
 							}
 							break;
 						case 6:
 							if(bPopRank)
 							{
-								child.CheckWindow = string.Empty;
+								child.text = string.Empty;
 							}
 							else
 							{
-								child.CheckWindow = j.PaneLoader.ShowForm(141254);
+								child.text = j.PaneLoader.ShowForm(141254);
 							}
 							break;
 						case 7:
 							if(bPopRank)
 							{
-								child.CheckWindow = rankInfo.pop;
+								child.text = rankInfo.pop;
 							}
 							else
 							{
-								child.CheckWindow = string.Empty;
+								child.text = string.Empty;
 							}
 							break;
 						case 8:
 							if(bPopRank)
 							{
-								child.CheckWindow = string.Empty;
+								child.text = string.Empty;
 							}
 							else
 							{
-								child.CheckWindow = rankInfo.play;
+								child.text = rankInfo.play;
 							}
 							break;
 						case 9:
 							if(bPopRank)
 							{
-								child.CheckWindow = string.Empty;
+								child.text = string.Empty;
 							}
 							else
 							{
-								child.CheckWindow = rankInfo.score;
+								child.text = rankInfo.score;
 							}
 							break;
 						// Top ranks show only their sprite. Lower ranks show the rank number, with
@@ -1348,7 +1351,7 @@ public partial class RankBox : MonoBehaviour
 							else
 							{
 								child.enabled = j.SelectionStream.ShowForm(94680) != 0;
-								child.CheckWindow	= ( i + j.SelectionStream.ShowForm(94684) ).ToString();
+								child.text	= ( i + j.SelectionStream.ShowForm(94684) ).ToString();
 								if (i < j.SelectionStream.ShowForm(94688)) child.transform.localScale = new Vector3(j.SelectionStream.gpp(94692),j.SelectionStream.gpp(94696),j.SelectionStream.gpp(94700));
 								else if (i < j.SelectionStream.ShowForm(94704)) child.transform.localScale = new Vector3(j.SelectionStream.gpp(94708),j.SelectionStream.gpp(94712),j.SelectionStream.gpp(94716));
 								else child.transform.localScale = new Vector3(j.SelectionStream.gpp(94720),j.SelectionStream.gpp(94724),j.SelectionStream.gpp(94728));
@@ -1372,15 +1375,15 @@ public partial class RankBox : MonoBehaviour
 
 		if( list.Count < j.SelectionStream.ShowForm(94740) )
 		{
-			eakDrag.mz.x = j.SelectionStream.gpp(94744);
-			eakDrag.mz.y = j.SelectionStream.gpp(94748);
-			eakDrag.nb = (UIDragObject.DragEffect)j.SelectionStream.ShowForm(94752);
+			eakDrag.scale.x = j.SelectionStream.gpp(94744);
+			eakDrag.scale.y = j.SelectionStream.gpp(94748);
+			eakDrag.dragEffect = (UIDragObject.DragEffect)j.SelectionStream.ShowForm(94752);
 		}
 		else
 		{
-			eakDrag.mz.x = j.SelectionStream.gpp(94756);
-			eakDrag.mz.y = j.SelectionStream.gpp(94760);
-			eakDrag.nb = (UIDragObject.DragEffect)j.SelectionStream.ShowForm(94764);
+			eakDrag.scale.x = j.SelectionStream.gpp(94756);
+			eakDrag.scale.y = j.SelectionStream.gpp(94760);
+			eakDrag.dragEffect = (UIDragObject.DragEffect)j.SelectionStream.ShowForm(94764);
 		}
 
 	}
@@ -1436,8 +1439,8 @@ public partial class RankBox : MonoBehaviour
 		Material tMat = new Material(shader);
 		tMat.mainTexture = (Texture)(Resources.Load(j.PaneLoader.ShowForm(47934)) as Texture2D);
 		tMat.mainTextureScale = new Vector2( tilecount * j.SelectionStream.gpp(94896), j.SelectionStream.gpp(94900) );
-		light.GetComponent<UITexture>().ShowForm = tMat;
-		light.GetComponent<UITexture>().CheckWindow = new Color32( (byte)j.SelectionStream.ShowForm(94904), (byte)j.SelectionStream.ShowForm(94908), (byte)j.SelectionStream.ShowForm(94912), (byte)j.SelectionStream.ShowForm(94916) );
+		light.GetComponent<UITexture>().material = tMat;
+		light.GetComponent<UITexture>().color = new Color32( (byte)j.SelectionStream.ShowForm(94904), (byte)j.SelectionStream.ShowForm(94908), (byte)j.SelectionStream.ShowForm(94912), (byte)j.SelectionStream.ShowForm(94916) );
 
 		light.transform.localScale	= new Vector3( iPw, j.SelectionStream.gpp(94920), j.SelectionStream.gpp(94924) );
 
@@ -1461,9 +1464,9 @@ public partial class RankBox : MonoBehaviour
 			rankP.transform.localPosition = Vector3.zero;
 
 			UIButtonMessage uibm = rankP.GetComponent<UIButtonMessage>();
-			uibm.idPosition = gameObject;
+			uibm.target = gameObject;
 			UIDragCamera udc = rankP.GetComponent<UIDragCamera>();
-			if ( udc ) udc.idPosition = listCamera.GetComponent<UIDraggableCamera>();
+			if ( udc ) udc.draggableCamera = listCamera.GetComponent<UIDraggableCamera>();
 
 			rollPanels[i] = rankP;
 			rollPanelIndex[i] = j.SelectionStream.ShowForm(94940);
@@ -1623,9 +1626,9 @@ public partial class RankBox : MonoBehaviour
 			pgi.transform.localPosition = Vector3.zero;
 
 			UIButtonMessage uibm = pgi.GetComponent<UIButtonMessage>();
-			uibm.idPosition = gameObject;
+			uibm.target = gameObject;
 			UIDragCamera udc = pgi.GetComponent<UIDragCamera>();
-			if ( udc ) udc.idPosition = listCamera.GetComponent<UIDraggableCamera>();
+			if ( udc ) udc.draggableCamera = listCamera.GetComponent<UIDraggableCamera>();
 			photoPanels[num] = pgi;
 		}
 		else
@@ -1742,15 +1745,15 @@ public partial class RankBox : MonoBehaviour
 						// known values.
 						if(rankInfo.sex == null || rankInfo.sex == string.Empty)
 						{
-							child.CheckWindow = j.PaneLoader.ShowForm(141711);
+							child.spriteName = j.PaneLoader.ShowForm(141711);
 						}
 						else if( rankInfo.sex == j.PaneLoader.ShowForm(10993) )
 						{
-							child.CheckWindow = j.PaneLoader.ShowForm(141748);
+							child.spriteName = j.PaneLoader.ShowForm(141748);
 						}
 						else
 						{
-							child.CheckWindow = j.PaneLoader.ShowForm(141793);
+							child.spriteName = j.PaneLoader.ShowForm(141793);
 						}
 						break;
 					case 4:
@@ -1788,7 +1791,7 @@ public partial class RankBox : MonoBehaviour
 			}
 		}
 
-		lab.CheckWindow = rankInfo.nick;
+		lab.text = rankInfo.nick;
 		
 		MatchUser.SetSpriteGender( rankInfo.sex, rankInfo.ustatus, spr, j.SelectionStream.gpp(95132) );
 		
@@ -1827,13 +1830,13 @@ public partial class RankBox : MonoBehaviour
 			UIDraggableCamera eakDrag = listCamera.GetComponent<UIDraggableCamera>();
 			if( photoList.Count < j.SelectionStream.ShowForm(95180) )
 			{
-				eakDrag.mz = Vector2.zero;
-				eakDrag.nb = (UIDragObject.DragEffect)j.SelectionStream.ShowForm(95184);
+				eakDrag.scale = Vector2.zero;
+				eakDrag.dragEffect = (UIDragObject.DragEffect)j.SelectionStream.ShowForm(95184);
 			}
 			else
 			{
-				eakDrag.mz = new Vector2( j.SelectionStream.gpp(95188), j.SelectionStream.gpp(95192) );
-				eakDrag.nb = (UIDragObject.DragEffect)j.SelectionStream.ShowForm(95196);
+				eakDrag.scale = new Vector2( j.SelectionStream.gpp(95188), j.SelectionStream.gpp(95192) );
+				eakDrag.dragEffect = (UIDragObject.DragEffect)j.SelectionStream.ShowForm(95196);
 			}
 		}
 
@@ -1858,6 +1861,77 @@ public partial class RankBox : MonoBehaviour
 				}
 			}
 		}
+	}
+
+	/// <summary>
+	/// Finds the screen's own objects (by the names of the fields that hold them, as no other name
+	/// of them is in the first commit), lays the screen out, shows the cached ranking and asks the
+	/// server for a fresh one.
+	/// </summary>
+	void Start()
+	{
+		listCamera = GameObject.Find( nameof(listCamera) );
+		rankCamera = GameObject.Find( nameof(rankCamera) );
+		rankRoot = GameObject.Find( nameof(rankRoot) );
+		rankInfoLabel = GameObject.Find( nameof(rankInfoLabel) ).GetComponent<UILabel>();
+		rankPanelPrefab = Resources.Load( nameof(rankPanelPrefab), typeof(GameObject) ) as GameObject;
+
+		ScreenSet();
+		CreateRollPanel();
+		InitPhotoRank();
+
+		// The cached reply is drawn at once; the reply to the request then replaces it.
+		string cached = SvRode();
+		if ( cached != null )
+		{
+			Recv_sendReqRankList( cached );
+		}
+		SendReqRankList();
+	}
+
+	private void SendReqRankList()
+	{
+		GlobalData.dataProtocol.ProcessDatabase( new NetCommander.RecvFuncXML(Recv_sendReqRankList), new NetCommander.ErrorFuncParm(Error_sendReqRankList) );
+	}
+
+	/// <summary>
+	/// Reads one ranking group: every child element is one entry, its values in child elements
+	/// named as RANK_INFO's fields. The portrait is read only for a group whose entries show one
+	/// (withPortrait).
+	/// </summary>
+	private void RankParseNode( XmlNode group, List<RANK_INFO> list, bool withPortrait )
+	{
+		foreach ( XmlNode entry in group.ChildNodes )
+		{
+			if ( entry.NodeType != XmlNodeType.Element )
+			{
+				continue;
+			}
+			RANK_INFO info = new RANK_INFO();
+			int ustatus;
+			int.TryParse( RankText( entry, "ustatus" ), out ustatus );
+			info.SetInfo( RankText( entry, "uid" ), RankText( entry, "nick" ), RankText( entry, "level" ), RankText( entry, "note" ),
+				RankText( entry, "pop" ), RankText( entry, "score" ), RankText( entry, "play" ), RankText( entry, "area" ),
+				RankText( entry, "interest" ), RankText( entry, "sex" ), ustatus );
+			if ( withPortrait )
+			{
+				info.portrait = RankText( entry, "portrait" );
+			}
+			list.Add( info );
+		}
+	}
+
+	private static string RankText( XmlNode entry, string name )
+	{
+		XmlNode node = entry.SelectSingleNode( name );
+		return ( node == null ) ? string.Empty : node.InnerText;
+	}
+
+	/// <summary>Opens the profile of the given user, as OpenProfileBox() opens profileUid's.</summary>
+	private void OpenProfileBox( string uid )
+	{
+		profileUid = uid;
+		OpenProfileBox();
 	}
 
 	#endregion

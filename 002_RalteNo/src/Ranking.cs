@@ -86,7 +86,7 @@ public class Ranking : MonoBehaviour
                     // Assets are released before the scene load so the ranking screen's resources
                     // are not held into the title scene.
                     ReleaseAssets();
-                    Application.LoadLevel("title");
+                    Application.LoadLevel(NxLevelDefinition.SceneName_Title);
                     GlobalData.setToastMessage("");
                     break;
                 }

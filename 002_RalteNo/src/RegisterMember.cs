@@ -4,7 +4,7 @@ using UnityEngine;
 using System.IO;
 using System.Collections.Generic;
 
-public class RegisterMember : MonoBehaviour
+public partial class RegisterMember : MonoBehaviour
 {
 	public enum eScene_Phase
 	{
@@ -122,6 +122,8 @@ public class RegisterMember : MonoBehaviour
 	}
 
 	public static bool isFirstEntryMyroom;
+	// Set at an Afreeca log-in: whether the player is a clan master.
+	public static bool bnx;
 	public eScene_Phase _phase;
 	public GameObject _finishingBgPopup;
 
@@ -374,6 +376,7 @@ public class RegisterMember : MonoBehaviour
 		MessageWndInit();
 		NetErrorWindowInit();
 		TabooInit();
+		ClausesInit();
 		ProfilePanleInit();
 
 		InitReInputWnd();
@@ -462,6 +465,7 @@ public class RegisterMember : MonoBehaviour
 			}
 			_BGMDelayClick = Time.time + 2.0f;
 		}
+		ClausesUpdate();
 
 		switch (_phase) {
 		case eScene_Phase.Type_COMPLETED_MEMBER:
@@ -490,7 +494,7 @@ public class RegisterMember : MonoBehaviour
 			if (_DownObject.active) {
 				EmptyWindowTouch();
 			} else {
-				if(_birthDateObj != null && _birthDateObj.GetComponent<BirthDate>()._calendarBackground.active) {
+				if(_birthDateObj != null && _birthDateObj.GetComponent<BirthDate>().nextQuery.active) {
 					_birthDateObj.GetComponent<BirthDate>().BirthBtnX();
 				} else if(_recommWindow != null) {
 					RecommCompleted();
@@ -540,7 +544,7 @@ public class RegisterMember : MonoBehaviour
 		_age = BirthDate.GetHiddenAge(age);
 		_sign = sign;
 
-		_label_BirthAndAge.text = string.Concat(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGISTER_YEARS, age), GetBirthSignName(sign));
+		_label_BirthAndAge.text = string.Concat(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGISTER_YEARS, age), GetBirthSignName(sign));
 		
 		_birthday = _year.ToString() + "-" + BirthDate.GetHiddenMonth(sign, month).ToString("00") + "-15";
 		GlobalData._localPlayerData._age = _age;
@@ -592,29 +596,29 @@ public class RegisterMember : MonoBehaviour
 	{
 		switch(sign-1) {
 		case 0:
-			return GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_RAT);
+			return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_RAT);
 		case 1:
-			return GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_OX);
+			return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_OX);
 		case 2:
-			return GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_TIGER);
+			return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_TIGER);
 		case 3:
-			return GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_RABBIT);
+			return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_RABBIT);
 		case 4:
-			return GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_DRAGON);
+			return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_DRAGON);
 		case 5:
-			return GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_SNAKE);
+			return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_SNAKE);
 		case 6:
-			return GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_HORSE);
+			return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_HORSE);
 		case 7:
-			return GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_SHEEP);
+			return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_SHEEP);
 		case 8:
-			return GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_MONKEY);
+			return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_MONKEY);
 		case 9:
-			return GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_CHICKEN);
+			return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_CHICKEN);
 		case 10:
-			return GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_DOG);
+			return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_DOG);
 		case 11:
-			return GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_PIG);
+			return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_PIG);
 		}
 		return string.Empty;
 	}
@@ -696,13 +700,13 @@ public class RegisterMember : MonoBehaviour
 
 		switch(viewNum) {
 		case 0:
-			_clausesTitle.text = GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_THE_RULES);
+			_clausesTitle.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_THE_RULES);
 			break;
 		case 1:
-			_clausesTitle.text = GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_POLICY_1);
+			_clausesTitle.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_POLICY_1);
 			break;
 		case 2:
-			_clausesTitle.text = GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_POLICY_2);
+			_clausesTitle.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_POLICY_2);
 			break;
 		}
 
@@ -880,87 +884,87 @@ public class RegisterMember : MonoBehaviour
 		switch(strRegion) {
 		case "regionSelect_Region1":
 			_region_value =(int)eREGION_CODE.KR;
-			_label_Region.text = GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_KR);
+			_label_Region.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_KR);
 			RegionInActive();
 			break;
 		case "regionSelect_Region2":
 			_region_value =(int)eREGION_CODE.US;
-			_label_Region.text = GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_US);
+			_label_Region.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_US);
 			RegionInActive();
 			break;
 		case "regionSelect_Region3":
 			_region_value =(int)eREGION_CODE.JP;
-			_label_Region.text = GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_JP);
+			_label_Region.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_JP);
 			RegionInActive();
 			break;
 		case "regionSelect_Region4":
 			_region_value =(int)eREGION_CODE.CH;
-			_label_Region.text = GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_CH);
+			_label_Region.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_CH);
 			RegionInActive();
 			break;
 		case "regionSelect_Region5":
 			_region_value =(int)eREGION_CODE.TW;
-			_label_Region.text = GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_TW);
+			_label_Region.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_TW);
 			RegionInActive();
 			break;
 		case "regionSelect_Region6":
 			_region_value =(int)eREGION_CODE.TH;
-			_label_Region.text = GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_TH);
+			_label_Region.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_TH);
 			RegionInActive();
 			break;
 		case "regionSelect_Region7":
 			_region_value =(int)eREGION_CODE.PH;
-			_label_Region.text = GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_PH);
+			_label_Region.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_PH);
 			RegionInActive();
 			break;
 		case "regionSelect_Region8":
 			_region_value =(int)eREGION_CODE.MY;
-			_label_Region.text = GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_MY);
+			_label_Region.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_MY);
 			RegionInActive();
 			break;
 		case "regionSelect_Region9":
 			_region_value =(int)eREGION_CODE.SG;
-			_label_Region.text = GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_SG);
+			_label_Region.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_SG);
 			RegionInActive();
 			break;
 		case "regionSelect_Region10":
 			_region_value =(int)eREGION_CODE.ID;
-			_label_Region.text = GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_ID);
+			_label_Region.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_ID);
 			RegionInActive();
 			break;
 		case "regionSelect_Region11":
 			_region_value =(int)eREGION_CODE.VI;
-			_label_Region.text = GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_VI);
+			_label_Region.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_VI);
 			RegionInActive();
 			break;
 		case "regionSelect_Region12":
 			_region_value =(int)eREGION_CODE.CA;
-			_label_Region.text = GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_CA);
+			_label_Region.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_CA);
 			RegionInActive();
 			break;
 		case "regionSelect_Region13":
 			_region_value =(int)eREGION_CODE.BR;
-			_label_Region.text = GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_BR);
+			_label_Region.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_BR);
 			RegionInActive();
 			break;
 		case "regionSelect_Region14":
 			_region_value =(int)eREGION_CODE.RU;
-			_label_Region.text = GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_RU);
+			_label_Region.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_RU);
 			RegionInActive();
 			break;
 		case "regionSelect_Region15":
 			_region_value =(int)eREGION_CODE.IN;
-			_label_Region.text = GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_IN);
+			_label_Region.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_IN);
 			RegionInActive();
 			break;
 		case "regionSelect_Region16":
 			_region_value =(int)eREGION_CODE.AU;
-			_label_Region.text = GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_AU);
+			_label_Region.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_AU);
 			RegionInActive();
 			break;
 		case "regionSelect_Region17":
 			_region_value =(int)eREGION_CODE.ETC;
-			_label_Region.text = GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_ETC);
+			_label_Region.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGION_ETC);
 			RegionInActive();
 			break;
 		}
@@ -1074,7 +1078,7 @@ public class RegisterMember : MonoBehaviour
 			_label_Blood.text = "O";
 			break;
 		case "":
-			_label_Blood.text = GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_BLOOD_UNKNOWE);
+			_label_Blood.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_BLOOD_UNKNOWE);
 			break;
 		}
 
@@ -1575,7 +1579,7 @@ public class RegisterMember : MonoBehaviour
 		_delayClick = Time.time + GlobalData.MY_ROOM_TOUCH_DELAY;
 
 		if (_label_Confirm.text == string.Empty){
-			MessageWndActive(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_RECORRECT_NICKNAME));
+			MessageWndActive(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_RECORRECT_NICKNAME));
 			_DownObject.SetActiveRecursively(false);
 			return;
 		}
@@ -1586,7 +1590,7 @@ public class RegisterMember : MonoBehaviour
 
 		if (_label_Message.text != string.Empty) {
 			if (GlobalData.IsBadWord(_label_Message.text)) {
-				MessageWndActive(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_RECORRECT_CARACHTER));
+				MessageWndActive(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_RECORRECT_CARACHTER));
 				_DownObject.SetActiveRecursively(false);
 				SetInputBoxColor(_messageBG, false);
 				return;
@@ -1594,7 +1598,7 @@ public class RegisterMember : MonoBehaviour
 		}
 
 		if (_gender == GENDER.NONE) {
-			MessageWndActive(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_CHOOSE_GENDER));
+			MessageWndActive(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_CHOOSE_GENDER));
 			_DownObject.SetActiveRecursively(false);
 			return;
 		}
@@ -1613,21 +1617,21 @@ public class RegisterMember : MonoBehaviour
 		// only when _isUsingDescription is set.
 		string agetext;
 		if(GlobalData._isUsingDescription) {
-			agetext = GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_YEARS);
+			agetext = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_YEARS);
 			if(_label_BirthAndAge.text.IndexOf(agetext) >= 0) {
-				MessageWndActive(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_CHOOSE_AGE));
+				MessageWndActive(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_CHOOSE_AGE));
 				_DownObject.SetActiveRecursively(false);
 				return;
 			}
 
 			if(_label_Region.text.IndexOf(agetext) >= 0) {
-				MessageWndActive(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_CHOOSE_REGION));
+				MessageWndActive(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_CHOOSE_REGION));
 				_DownObject.SetActiveRecursively(false);
 				return;
 			}
 
 			if(_label_Interest.text.IndexOf(agetext) >= 0) {
-				MessageWndActive(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_CHOOSE_INTEREST_AREA));
+				MessageWndActive(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_CHOOSE_INTEREST_AREA));
 				_DownObject.SetActiveRecursively(false);
 				return;
 			}
@@ -1675,13 +1679,14 @@ public class RegisterMember : MonoBehaviour
 		_middleBackground.enabled = true;
 
 		StartCoroutine(_loadingText);
+		GameObject.Find("NetTimeChecker").GetComponent<NetTimeChecker>().StartTimeCheck();
 
-		_netLoadScript.Net_LoadingONText(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_MODIFICATION));
+		_netLoadScript.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_MODIFICATION));
 		if((int)GlobalData._loginServerResultClass._registerType == (int)eRequestType.Type_PRIVATE) {
-			GlobalData._networkCommander.sendUpdateAccountData(_label_Confirm.text, _strNickName, _strLoginCode,
+			GlobalData.dataProtocol.sendUpdateAccountData(_label_Confirm.text, _strNickName, _strLoginCode,
 				GlobalData._loginUserData._accountID, GlobalData._loginUserData._accountPassword, Recv_sendUpdateAccountData, Error_sendUpdateAccountData);
 		} else {
-			GlobalData._networkCommander.sendUpdateAccountData(_label_Confirm.text, _strNickName, _strLoginCode,
+			GlobalData.dataProtocol.sendUpdateAccountData(_label_Confirm.text, _strNickName, _strLoginCode,
 				null, null, Recv_sendUpdateAccountData, Error_sendUpdateAccountData);
 		}
 	}
@@ -1695,7 +1700,7 @@ public class RegisterMember : MonoBehaviour
 	{
 		_netLoadScript.Net_LoadingOFF();
 		if (xmlData == null) {
-			NetError(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_CLAUSE_FAIL));
+			NetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_CLAUSE_FAIL));
 			return;
 		}
 
@@ -1703,7 +1708,7 @@ public class RegisterMember : MonoBehaviour
 		try {
 			xmlDoc.LoadXml(xmlData);
 		} catch (XmlException) {
-			NetError(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_CLAUSE_FAIL));
+			NetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_CLAUSE_FAIL));
 			return;
 		}
 
@@ -1740,21 +1745,21 @@ public class RegisterMember : MonoBehaviour
 			if (!_isLabelEdit) {
 				RecvRegisterMember();
 			} else {
-				ReInputProfile(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_WRONG_NICKMANE));
+				ReInputProfile(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_WRONG_NICKMANE));
 			}
 		} else if(nsuccessCode == (int)eGAME_RESULT.ACCOUNT_UPDATE_ERR_EXIST_NICKNAME) {
-			ReInputProfile(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_WRONG_NICKNAME_OVERLAP));
+			ReInputProfile(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_WRONG_NICKNAME_OVERLAP));
 		} else {
 			_netLoadScript.Net_LoadingOFF();
-			NetError(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_CLAUSE_FAIL_) + "command : " + ncmdCode
-				+ "example : " + nsuccessCode + GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_CLAUSE_FALL_TWO));
+			NetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_CLAUSE_FAIL_) + "command : " + ncmdCode
+				+ "example : " + nsuccessCode + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_CLAUSE_FALL_TWO));
 		}
 	}
 
 	void Error_sendUpdateAccountData()
 	{
 		_netLoadScript.Net_LoadingOFF();
-		NetError(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_CLAUSE_FAIL));
+		NetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_CLAUSE_FAIL));
 	}
 
 	/// <summary>
@@ -1801,7 +1806,7 @@ public class RegisterMember : MonoBehaviour
 
 		GlobalData._localPlayerData._defaultItem = defaultItem;
 
-		GlobalData._networkCommander.sendUpdateUserData(personneType, age, birthday, region, giveMessage, height, bloodType, style,
+		GlobalData.dataProtocol.sendUpdateUserData(personneType, age, birthday, region, giveMessage, height, bloodType, style,
 			jobState, purpose, comeArea, aboutMe, defaultItem, string.Empty, string.Empty, false, Recv_sendUpdateUserData, Error_sendUpdateUserData);
 	}
 
@@ -1811,7 +1816,7 @@ public class RegisterMember : MonoBehaviour
 
 		_photoCount = 0;
 		if (xmlData == null) {
-			NetError(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_USER_FAIL));
+			NetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_USER_FAIL));
 			return;
 		}
 
@@ -1819,7 +1824,7 @@ public class RegisterMember : MonoBehaviour
 		try {
 			xmlDoc.LoadXml(xmlData);
 		} catch (XmlException) {
-			NetError(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_USER_FAIL));
+			NetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_USER_FAIL));
 			return;
 		}
 
@@ -1840,15 +1845,15 @@ public class RegisterMember : MonoBehaviour
 			RemoveServerPhoto();
 		} else {
 			_netLoadScript.Net_LoadingOFF();
-			NetError(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_USER_FAIL_) + "command : " + ncmdCode
-				+ "example : " + nsuccessCode + GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_CLAUSE_FALL_TWO));
+			NetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_USER_FAIL_) + "command : " + ncmdCode
+				+ "example : " + nsuccessCode + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_CLAUSE_FALL_TWO));
 		}
 	}
 
 	void RemoveServerPhoto()
 	{
 		_upLoadPhase = eUPLOAD_PHASE.RemoveServerPhoto;
-		GlobalData._networkCommander.sendRemovePortrait("TOP_Modify", Recv_sendRemovePortrait, Error_sendRemovePortrait);
+		GlobalData.dataProtocol.sendRemovePortrait("TOP_Modify", Recv_sendRemovePortrait, Error_sendRemovePortrait);
 	}
 
 	/// <summary>
@@ -1867,7 +1872,7 @@ public class RegisterMember : MonoBehaviour
 		try {
 			xmlDoc.LoadXml(xmlString);
 		} catch (XmlException) {
-			NetError(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_CLAUSE_FAIL));
+			NetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_CLAUSE_FAIL));
 			return;
 		}
 
@@ -1898,7 +1903,7 @@ public class RegisterMember : MonoBehaviour
 			isUploading = false;
 			RemoveServerPhoto();
 		} else {
-			NetError(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_CLAUSE_FAIL));
+			NetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_CLAUSE_FAIL));
 		}
 	}
 
@@ -1913,7 +1918,7 @@ public class RegisterMember : MonoBehaviour
 			isUploading = false;
 			RecvRegisterMember();
 		} else {
-			NetError(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_UPLOAD_FAIL));
+			NetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_UPLOAD_FAIL));
 		}
 	}
 
@@ -1930,7 +1935,7 @@ public class RegisterMember : MonoBehaviour
 		}
 		_upLoadPhase = eUPLOAD_PHASE.Uploading;
 
-		GlobalData._networkCommander.sendAddPortrait(_uploadPhotos[_uploadPhotosIndex], _uploadLocalPhotos[_uploadPhotosIndex], recvResultAddPortrait, Error_sendAddPortrait);
+		GlobalData.dataProtocol.sendAddPortrait(_uploadPhotos[_uploadPhotosIndex], _uploadLocalPhotos[_uploadPhotosIndex], recvResultAddPortrait, Error_sendAddPortrait);
 	}
 
 	/// <summary>
@@ -1944,7 +1949,7 @@ public class RegisterMember : MonoBehaviour
 			isUploading = false;
 			RecvRegisterMember();
 		} else {
-			NetError(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_UPLOAD_FAIL));
+			NetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_UPLOAD_FAIL));
 		}
 	}
 
@@ -1965,7 +1970,7 @@ public class RegisterMember : MonoBehaviour
 		try {
 			xmlDoc.LoadXml(xmlString);
 		} catch (XmlException) {
-			NetError(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_UPLOAD_FAIL));
+			NetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_UPLOAD_FAIL));
 			return;
 		}
 
@@ -2016,10 +2021,10 @@ public class RegisterMember : MonoBehaviour
 		if(_recommID != null) {
 			OpenPopupRegistRecomm();
 		} else if(isFirstEntryMyroom && (int)GlobalData._loginServerResultClass._registerType == (int)eRequestType.Type_FACEBOOK) {
-			gameObject.GetComponent<ClanManager>().OpenClanMemo(_shortTimeMessage, GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_INVITATION_MEMO), GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_INVITATION_BTN), RealFinishRegisterMember);
+			gameObject.GetComponent<ClanManager>().OpenClanMemo(_shortTimeMessage, GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_INVITATION_MEMO), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_INVITATION_BTN), RealFinishRegisterMember);
 			isFirstEntryMyroom = false;
 		} else {
-			MessageWndActive(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_MODIFICATION_SUCCESSFUL));
+			MessageWndActive(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_MODIFICATION_SUCCESSFUL));
 			CompletedRegistUser();
 		}
 	}
@@ -2036,7 +2041,7 @@ public class RegisterMember : MonoBehaviour
 
 		if (_recommWindow == null) {
 			UILabel tempLabel;
-			_recommWindow = _shortTimeMessage.Add_ShortTimePrefab("RecommInput", gameObject, "OnlyTextInout", out tempLabel);
+			_recommWindow = _shortTimeMessage.Add_ShortTimePrefab("RecommInput", gameObject, "BtnProc_RegRecomm", out tempLabel);
 
 			for (int i = 0; i < _recommWindow.transform.GetChildCount(); ++i) {
 				Transform buttonGroup = _recommWindow.transform.GetChild(i);
@@ -2070,12 +2075,12 @@ public class RegisterMember : MonoBehaviour
 		switch(strName) {
 		case "Recom_OK":
 			if (_recommInput.text == string.Empty || _recommInput.text.Length < CONSTRAINT.MINCOUNT_PASSWD) {
-				PopupPasswordError(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_INVITATION_PERMISSION));
+				PopupPasswordError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_INVITATION_PERMISSION));
 				return;
 			}
 
-			_netLoadScript.Net_LoadingONText(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_INVITATION_CHECK));
-			GlobalData._networkCommander.sendReqFriendUIDbyNickID(_recommInput.text, "recommend", Recv_sendReqFriendUIDbyNickID, Error_sendReqsendReqFriendUIDbyNickID);
+			_netLoadScript.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_INVITATION_CHECK));
+			GlobalData.dataProtocol.sendReqFriendUIDbyNickID(_recommInput.text, "recommend", Recv_sendReqFriendUIDbyNickID, Error_sendReqsendReqFriendUIDbyNickID);
 
 			break;
 		case "Recom_Cancel":
@@ -2093,7 +2098,7 @@ public class RegisterMember : MonoBehaviour
 		_phase = eScene_Phase.Type_LOADING_NEXT;
 		GlobalData._previousRoom = (int)SceneState.eSceneType_Myroom;
 		GotoMyRoom();
-		_netLoadScript.Net_LoadingONText(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_ASYNC_HANDLING));
+		_netLoadScript.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_ASYNC_HANDLING));
 	}
 
 	void Recv_sendReqFriendUIDbyNickID(string xmlData)
@@ -2114,9 +2119,9 @@ public class RegisterMember : MonoBehaviour
 			XmlNode errorCodeNode = provider.SelectSingleNode(kNET_KEY.RESULT_CODE);
 			int errorCode = int.Parse(errorCodeNode.InnerText);
 			if(errorCode == (int)eGAME_RESULT.SUCCESS) {
-				PopupRecommSucess(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_INVITATION_CHECKED, _recommInput.text));
+				PopupRecommSucess(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_INVITATION_CHECKED, _recommInput.text));
 			}else if(errorCode == (int)eGAME_RESULT.CANNOT_FIND_USER) {
-				PopupPasswordError(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_INVITATION_MISMATCH));
+				PopupPasswordError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_INVITATION_MISMATCH));
 			}
 		}
 	}
@@ -2128,13 +2133,13 @@ public class RegisterMember : MonoBehaviour
 
 	private void PopupPasswordError(string msg)
 	{
-		_shortTimeMessage.OpenShortTimePopup(msg, null, GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_CONFIRM), gameObject, "OnlyConfirm");
+		_shortTimeMessage.OpenShortTimePopup(msg, null, GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_CONFIRM), gameObject, "BtnProc_RegRecomm");
 		_shortTimeMessage.SetPopupBack(ShortTimeMessage.eMSGBACK.BG);
 	}
 
 	private void PopupRecommSucess(string msg)
 	{
-		_shortTimeMessage.OpenShortTimePopup(msg, null, GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_CONFIRM), gameObject, "OnlyConfirm1");
+		_shortTimeMessage.OpenShortTimePopup(msg, null, GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_CONFIRM), gameObject, "RecommCompleted");
 		_shortTimeMessage.SetPopupBack(ShortTimeMessage.eMSGBACK.BG);
 	}
 
@@ -2204,7 +2209,7 @@ public class RegisterMember : MonoBehaviour
 	IEnumerator LoadLevelMyRoom()
 	{
 		yield return new WaitForSeconds(1.0f);
-		mVideoStreamAsync = Application.LoadLevelAsync("Myroom");
+		mVideoStreamAsync = Application.LoadLevelAsync("MyRoom");
 		GlobalData.SetLoadingScene("Myroom_Loading");
 		yield return mVideoStreamAsync;
 	}
@@ -2266,7 +2271,7 @@ public class RegisterMember : MonoBehaviour
 		FileInfo progreessFI = new FileInfo(filenName);
 		
 		if (progreessFI.Exists) {
-			_netLoadScript.Net_LoadingONText(GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_LOADING_IMAGE));
+			_netLoadScript.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_LOADING_IMAGE));
 			StartCoroutine(SetFileTexutre(GlobalData.PATH + filenName));
 		} else {
 			photoCancel(string.Empty);
@@ -2452,13 +2457,13 @@ public class RegisterMember : MonoBehaviour
 		}
 		
 		if(strCnt < CONSTRAINT.MIN_COUNT_NICK) {
-			return GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NICKNAME_SMALL);
+			return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NICKNAME_SMALL);
 		} else if(strCnt > CONSTRAINT.MAX_COUNT_NICK) {
-			return GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NICKNAME_LARGE);
+			return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NICKNAME_LARGE);
 		} else if(GlobalData.IsBadWord(nickname)) {
-			return GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_BAD);
+			return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_BAD);
 		} else if(!CheckJsNoteType.CheckCharType(nickname, (int)CheckJsNoteType.jsValidateType.noCharSpace)){
-			return GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NICKNAME_BAD);
+			return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NICKNAME_BAD);
 		}
 		else
 			return null;
@@ -2522,7 +2527,7 @@ public class RegisterMember : MonoBehaviour
 		_phase = eScene_Phase.Type_COMPLETED_MEMBER;
 		GameObject netWorkErrorDesc = GameObject.Find("netWorkerrorDesc");
 
-		netWorkErrorDesc.GetComponent<UILabel>().text = GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_ERROR) + desc;
+		netWorkErrorDesc.GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_ERROR) + desc;
 
 		_netWorkError_Window.transform.localPosition = new Vector3(0.0f, 0.0f, -20.0f);
 	}
@@ -2540,7 +2545,7 @@ public class RegisterMember : MonoBehaviour
 	void ProfilePanleInit()
 	{
 		Transform topPanel = GameObject.Find("Top_panel").transform;
-		profilePanel = ProfileBoard.PhotoLoadingPopup(topPanel, true, gameObject, GlobalData._languageTable.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGISTER));
+		profilePanel = ProfileBoard.PhotoLoadingPopup(topPanel, true, gameObject, GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_REGISTER));
 		profilePanel.SetActiveRecursively(false);
 	}
 
@@ -2657,7 +2662,7 @@ public class RegisterMember : MonoBehaviour
 		}
 		transOffset.GetComponent<UIGrid>().Reposition();
 		camera.localPosition = viewCamPos;
-		camera.GetComponent<UIDraggableCamera>().momentum = Vector2.zero;
+		camera.GetComponent<UIDraggableCamera>().currentMomentum = Vector2.zero;
 
 		SetCameraRatio(transOffset, camera);
 	}

@@ -132,7 +132,7 @@ public class ReplayManager : MonoBehaviour
 		aw.Close();
 		outStream.Close();
 
-		GlobalData.ahd.ShowForm(songID, param, outStream.GetBuffer(), new NetCommander.RecvFuncXML(Recv_sendAddReplayData), new NetCommander.ErrorFunc(Error_sendAddReplayData));
+		GlobalData.dataProtocol.ShowForm(songID, param, outStream.ToArray(), new NetCommander.RecvFuncXML(Recv_sendAddReplayData), new NetCommander.ErrorFunc(Error_sendAddReplayData));
 	}
 
 	// 리플레이 XML 받았을 때. //////////////////////////////////////////////////////////
@@ -219,14 +219,14 @@ public class ReplayManager : MonoBehaviour
 	public bool ImportReplay(int KeyNoteCount)
 	{
 		// 레퍼런스 파일이 존재하는가?
-		if (GlobalData.ahy == null)
+		if (GlobalData.MS == null)
 		{
 			return false;
 		}
 		
 		ReplayStatus status = new ReplayStatus();
 
-		MemoryStream inputStream = GlobalData.ahy;
+		MemoryStream inputStream = GlobalData.MS;
 		
 		long readPos = inputStream.Seek(0, SeekOrigin.Begin);
 		status.version = ReadInt32(inputStream);
@@ -247,7 +247,7 @@ public class ReplayManager : MonoBehaviour
 		if (KeyNoteCount != numList)
 		{
 			inputStream.Close();
-			GlobalData.ahy = null;
+			GlobalData.MS = null;
 			return false;
 		}
 		
@@ -275,7 +275,7 @@ public class ReplayManager : MonoBehaviour
 
 		// The stream is cleared whether the checks pass or fail, so each replay can be imported
 		// only once.
-		GlobalData.ahy = null;
+		GlobalData.MS = null;
 		if ((checksum & 0xFFFF) != status.iCheckSum)
 		{
 			return false;

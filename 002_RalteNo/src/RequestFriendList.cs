@@ -51,7 +51,7 @@ public partial class RequestFriendList : MonoBehaviour {
 		// Uses a strict greater-than, so there are networkNRetryCount retries before the error
 		// shows. With a limit of 3, failures 1 to 3 each resend, and the 4th shows the alert.
 		if (friendFailCount > GlobalData.networkNRetryCount) {
-			alert.NetworkError(GlobalData.localization.GetTextDesc(TextDescInfo.NetError_ReqFriendList));
+			alert.NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NetError_ReqFriendList));
 		}
 		else
 			GlobalData.network.ProcessDatabase(GlobalData.youServerUID, new NetCommander.RecvFuncXML(Recv_sendReqFriendList), new NetCommander.ErrorFunc(Error_sendReqFriendList));
@@ -75,7 +75,7 @@ public partial class RequestFriendList : MonoBehaviour {
 		// count toward the same limit until a Get...FromServer call resets it.
 		friendFailCount += 1;
 		if (friendFailCount > GlobalData.networkNRetryCount) {
-			alert.NetworkError(uid + GlobalData.localization.GetTextDesc(TextDescInfo.NetError_ReqFriendInfo));
+			alert.NetworkError(uid + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NetError_ReqFriendInfo));
 		}
 		else
 			GlobalData.network.ProcessDatabase(uid, new NetCommander.RecvFuncXMLwithUID(Recv_sendReqFriendInfo), new NetCommander.ErrorFuncwithUID(Error_sendsendReqFriendInfo));
@@ -357,7 +357,7 @@ public partial class RequestFriendList : MonoBehaviour {
 									if (GlobalData.CommunityMention==true) {
 										break;
 									}
-									text = GlobalData.localization.GetTextDesc(TextDescInfo.NoticeVoteExpired, name.InnerText);
+									text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NoticeVoteExpired, name.InnerText);
 								}
 								// Periods of 1, 3, 7 or 14 days are shown only when
 								// ignoreNoticeExpiredLikeGood is true, and then they use the plain
@@ -371,7 +371,7 @@ public partial class RequestFriendList : MonoBehaviour {
 							}
 						}
 						if (text == null) {
-							text = GlobalData.localization.GetTextDesc(TextDescInfo.NoticeVote, name.InnerText);
+							text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NoticeVote, name.InnerText);
 						}
 						sender.SetMessage(text, 3f, consent.InnerText);
 						sender.txtCommnet.transform.localPosition = messagePosition;
@@ -397,7 +397,7 @@ public partial class RequestFriendList : MonoBehaviour {
 				case "FOLLOW" :
 					// Unlike VOTE and COMMENT, this does not check sender for null.
 					if (GlobalData.globalMe.forceNoticeStart) {
-						sender.SetMessage(GlobalData.localization.GetTextDesc(TextDescInfo.NoticeFollow, name.InnerText), 3f, consent.InnerText);
+						sender.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NoticeFollow, name.InnerText), 3f, consent.InnerText);
 						sender.txtCommnet.transform.localPosition = messagePosition;
 					}
 					break;

@@ -75,16 +75,16 @@ public class SFParser
 		noteSheet._BPS = rBPS;
 		// BPM is derived as 60 / BPS * 1000, so a stored 500.0 gives 120 BPM; a stored 0 yields
 		// infinity rather than an exception.
-		noteSheet._BPM = 60.0f / rBPS * 1000.0f;
-		GlobalData.Notice(noteSheet._BPM + " BPM Loaded");
+		noteSheet.bpm = 60.0f / rBPS * 1000.0f;
+		GlobalData.Notice(noteSheet.bpm + " BPM Loaded");
 
 		/* === 1 Beat Time === */
-		noteSheet._beatTime = ( noteSheet._BPM / 60000.0f );
+		noteSheet._beatTime = ( noteSheet.bpm / 60000.0f );
 
 		/* === Total Beat === */
 		noteSheet._totalBeat = br.ReadInt32();
 		// Total time is total beats multiplied by BPM, e.g. 64 beats at 120 BPM gives 7680.
-		noteSheet._totalSec = noteSheet._totalBeat * noteSheet._BPM;
+		noteSheet.duration = noteSheet._totalBeat * noteSheet.bpm;
 
 		/* === Read Nodes === */
 		for ( int difficulty = 0; difficulty < (int)EKeyNoteDifficulty.Max; ++difficulty )
@@ -94,10 +94,10 @@ public class SFParser
 			for ( int nHitSec = 0; nHitSec < noteSheet._totalBeat; ++nHitSec )
 			{
 				KeyNoteNode keyNoteNode = new KeyNoteNode();
-				keyNoteNode._position = nHitSec;
+				keyNoteNode.beat = nHitSec;
 
-				keyNoteNode.nodeType = (EType)br.ReadByte();
-				keyNoteNode._flag = br.ReadByte();
+				keyNoteNode.type = (EType)br.ReadByte();
+				keyNoteNode.signature = br.ReadByte();
 				// Each node record is type byte, flag byte and a short note count; a zero or
 				// negative count reads no notes.
 				short nMaxNoteCount = br.ReadInt16();
@@ -105,10 +105,10 @@ public class SFParser
 				for (int nNoteCount = 0; nNoteCount < nMaxNoteCount; ++nNoteCount)
 				{
 					KeyNote keynote = new KeyNote();
-					keynote._position = (int)br.ReadByte();
-					keynote._type = (EKeyNoteType)br.ReadByte();
-					keynote._flag = br.ReadByte();
-					keynote._value = br.ReadInt32();
+					keynote.tick = (int)br.ReadByte();
+					keynote.keyNoteType = (EKeyNoteType)br.ReadByte();
+					keynote.lane = br.ReadByte();
+					keynote.soundIndex = br.ReadInt32();
 
 					// This value is read only to keep the stream aligned; each note record is 15
 					// bytes in all.
@@ -119,9 +119,9 @@ public class SFParser
 				}
 				// The difficulty is assigned after the notes are added and before the node is
 				// handed to the sheet, which keys it by this value.
-				keyNoteNode._difficulty = (EKeyNoteDifficulty)difficulty;
+				keyNoteNode.difficulty = (EKeyNoteDifficulty)difficulty;
 
-				bool bNodeAdd = noteSheet.AddNode(keyNoteNode._difficulty, keyNoteNode);
+				bool bNodeAdd = noteSheet.AddNode(keyNoteNode.difficulty, keyNoteNode);
 			}
 		}
 

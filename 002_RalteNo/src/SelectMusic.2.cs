@@ -31,9 +31,9 @@ public partial class SelectMusic : MonoBehaviour
         playerloader.text = GlobalData.ROOM_OWNER_INFO.nameEnabled;
         eex.material = GlobalData.PLAYER_MATERIAL;
 
-        if (egm)
+        if (isGuestMode)
         {
-            Material mat_l = ehz.SetPortrait(GlobalData.TARGET_FRIEND_INFO.userId, eew.gameObject, SoundConstants.MYROOM_INFO_DIR + GlobalData.ROOM_OWNER_INFO.iconName);
+            Material mat_l = portraitMgr.SetPortrait(GlobalData.TARGET_FRIEND_INFO.userId, eew.gameObject, SoundConstants.MYROOM_INFO_DIR + GlobalData.ROOM_OWNER_INFO.iconName);
         }
 
         var PrefabHandle = GameObject.Find(SoundConstants.GONAME_SEL_KABE_ICON_LABEL);
@@ -71,7 +71,7 @@ public partial class SelectMusic : MonoBehaviour
         var loadFriendMusicLabel = GameObject.Find(SoundConstants.GONAME_SEL_KABE_DATE);
         loadFriendMusicLabel.GetComponent<UILabel>().text = SoundConstants.STR_DATE + GlobalData.ROOM_OWNER_INFO.loginDate.ToString();
 
-        if(!egm)
+        if(!isGuestMode)
         {
             UILabel message = GameObject.Find(SoundConstants.GONAME_SEL_KABE_MESSAGE).GetComponent<UILabel>();
             message.text = GlobalData.ROOM_OWNER_INFO.nextContainer.ToString();
@@ -83,11 +83,11 @@ public partial class SelectMusic : MonoBehaviour
         // When several entries have idPosition "0", the last one wins. int.Parse throws if any
         // idPosition in ehl is not a number, which ends this method before the top score label is
         // written.
-        for (int j = SoundConstants.FRIENDS_INDEX_0; j < ehl.Count; j++ )
+        for (int j = SoundConstants.FRIENDS_INDEX_0; j < scoreList.Count; j++ )
         {
-            if(int.Parse(ehl[j].idPosition) == 0)
+            if(int.Parse(scoreList[j].idPosition) == 0)
             {
-                tempScore = ehl[j].score;
+                tempScore = scoreList[j].nameEnabled;
             }
         }
 
@@ -129,9 +129,9 @@ public partial class SelectMusic : MonoBehaviour
         eev = GlobalData.TARGET_FRIEND_INFO.wallTexture;
         Coroutine resourceBundleMgr = StartCoroutine(egg);
 
-        if (!egm)
+        if (!isGuestMode)
         {
-           GlobalData.NET_COMMANDER.EnableWindow(GlobalData.TARGET_FRIEND_INFO.userId, SoundConstants.MODEL_NUM_INDEX, new NetCommander.RecvFuncXML(Recv_sendReqReplayData), new NetCommander.ErrorFunc(Error_sendReqReplayData));
+           GlobalData.dataProtocol.EnableWindow(GlobalData.TARGET_FRIEND_INFO.userId, SoundConstants.MODEL_NUM_INDEX, new NetCommander.RecvFuncXML(Recv_sendReqReplayData), new NetCommander.ErrorFunc(Error_sendReqReplayData));
         }
         
         // Both materials use the same shader found by name; Shader.Find returns null when that
@@ -178,7 +178,7 @@ public partial class SelectMusic : MonoBehaviour
 
         ees = GameObject.Find(SoundConstants.GONAME_SEL_BTN_BACK);
         eet = GameObject.Find(SoundConstants.GONAME_SEL_FADE_PARTS);
-        eeu = GameObject.Find(SoundConstants.GONAME_SEL_FADE_BACK);
+        albumCamera = GameObject.Find(SoundConstants.GONAME_SEL_FADE_BACK);
         childLock = GameObject.Find(SoundConstants.GONAME_SEL_COLLISION_CAUTION);
         lastColor = GameObject.Find(SoundConstants.GONAME_SEL_MUSIC_FILTER_LABEL);
         lastWindow = GameObject.Find(SoundConstants.GONAME_SEL_INFO_PARTS_1);
@@ -215,7 +215,7 @@ public partial class SelectMusic : MonoBehaviour
 
         //SELコリジョン用
         ehw = new Vector3(ehw.x + (ratio - standardH) * SoundConstants.SEL_MENU_POS_34, ehw.y, ehw.z);
-        eeu.transform.localPosition = ehw;
+        albumCamera.transform.localPosition = ehw;
 
         // The caution collision is raised only when the marked list holds more than
         // SEL_MENU_MUSIC_STATUS_INDEX_33 songs.
@@ -257,30 +257,30 @@ public partial class SelectMusic : MonoBehaviour
             scaleY = SoundConstants.SEL_MENU_POS_36;
             posZ = SoundConstants.SEL_MENU_POS_37;
 
-            descString = GlobalData.LOCALIZE_TABLE.GetTextDesc(TextDescInfo.SEL_INFO_DESC_1);
-            if (egl && egk != null)
+            descString = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SEL_INFO_DESC_1);
+            if (egl && holdMusicKeys != null)
             {
-                if (egk.Count > SoundConstants.SEL_MENU_POS_38)
+                if (holdMusicKeys.Count > SoundConstants.SEL_MENU_POS_38)
                 {
-                    string num = GlobalData.LOCALIZE_TABLE.GetTextDesc(TextDescInfo.SEL_INFO_SELECTED_COUNT_START);
-                    num = num.Replace(SoundConstants.STR_COLUMN_NUM, string.Empty + egk.Count);
+                    string num = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SEL_INFO_SELECTED_COUNT_START);
+                    num = num.Replace(SoundConstants.STR_COLUMN_NUM, string.Empty + holdMusicKeys.Count);
                     stat = num;
                 }
                 else
                 {
-                    stat = GlobalData.LOCALIZE_TABLE.GetTextDesc(TextDescInfo.SELECT_INFO_FAIL_FRIEND_MUSIC);
+                    stat = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SELECT_INFO_FAIL_FRIEND_MUSIC);
                 }
             }
             else
             {
-                stat = GlobalData.LOCALIZE_TABLE.GetTextDesc(TextDescInfo.SELECT_TITLE_MUSIC);
+                stat = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SELECT_TITLE_MUSIC);
             }
         }
         else
         {
             scaleY = SoundConstants.SEL_MENU_POS_39;
             posZ = SoundConstants.SEL_MENU_POS_40;
-            descString = GlobalData.LOCALIZE_TABLE.GetTextDesc(TextDescInfo.TEXT_TENTATION);
+            descString = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.TEXT_TENTATION);
 
             // One random draw picks the hint; the friend song line is only possible when a psInfo
             // is given and the draw equals SEL_INFO_RANDOM_FRIEND.
@@ -289,15 +289,15 @@ public partial class SelectMusic : MonoBehaviour
             {
                 if (hintIndex == 0)
                 {
-                    stat = GlobalData.LOCALIZE_TABLE.GetTextDesc(TextDescInfo.SEL_INFO_RANDOM_HINT_1);
+                    stat = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SEL_INFO_RANDOM_HINT_1);
                 }
                 else if (hintIndex == SoundConstants.SEL_INFO_RANDOM_HINT_2)
                 {
-                    stat = GlobalData.LOCALIZE_TABLE.GetTextDesc(TextDescInfo.SEL_INFO_RANDOM_HINT_2);
+                    stat = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SEL_INFO_RANDOM_HINT_2);
                 }
                 else
                 {
-                    stat = GlobalData.LOCALIZE_TABLE.GetTextDesc(TextDescInfo.SEL_INFO_RANDOM_HINT_3);
+                    stat = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SEL_INFO_RANDOM_HINT_3);
                 }
             }
             else if (!GlobalData.isGameLocked(GlobalData.ROOM_OWNER_INFO.rootHandler))
@@ -306,11 +306,11 @@ public partial class SelectMusic : MonoBehaviour
                 {
                     string music_mark = null;
                     // When several entries match, the last one's name is used.
-                    for (int j = SoundConstants.FRIENDS_INDEX_0; j < egi.Count; j++)
+                    for (int j = SoundConstants.FRIENDS_INDEX_0; j < musicList.Count; j++)
                     {
-                        if (egi[j].dataCount == psInfo.idPosition)
+                        if (musicList[j].displayOrder == psInfo.idPosition)
                         {
-                            music_mark = egi[j].musicName;
+                            music_mark = musicList[j].themeName;
                         }
                     }
 
@@ -321,9 +321,9 @@ public partial class SelectMusic : MonoBehaviour
                         return; 
                     }
 
-                    string artist = GlobalData.LOCALIZE_TABLE.GetTextDesc(TextDescInfo.SELECT_FRIEND_MUSIC);
-                    string music = GlobalData.LOCALIZE_TABLE.GetTextDesc(TextDescInfo.FOR_TEXT_CS);
-                    stat = GlobalData.TARGET_FRIEND_INFO.rootHandler + artist + music_mark + "\n" + GlobalData.GetComment(psInfo.compData) + music;
+                    string artist = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SELECT_FRIEND_MUSIC);
+                    string music = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.FOR_TEXT_CS);
+                    stat = GlobalData.TARGET_FRIEND_INFO.rootHandler + artist + music_mark + "\n" + GlobalData.GetComment(psInfo.eja) + music;
                 }
             }
         }
@@ -357,9 +357,9 @@ public partial class SelectMusic : MonoBehaviour
                             // ego is set again on each match and holds the last text label
                             // visited.
                             ego = child.GetComponent<UILabel>();
-                            if (egm)
+                            if (isGuestMode)
                             {
-                                ego.text = GlobalData.LOCALIZE_TABLE.GetTextDesc(TextDescInfo.SEL_INFO_DESC_2);
+                                ego.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SEL_INFO_DESC_2);
                             }
                             else
                             {
@@ -383,8 +383,8 @@ public partial class SelectMusic : MonoBehaviour
     public void ReleaseAssets()
     {
         //ロードしたアセットバンドルを解放する。
-        eff.Unload(SoundConstants.MYROOM_VERSION_DIC != 0);
-        eff = null;
+        albumBundle.Unload(SoundConstants.MYROOM_VERSION_DIC != 0);
+        albumBundle = null;
 
         //読み込んだテクスチャを破棄する。
         UnityEngine.Object.DestroyImmediate(eew.material, SoundConstants.CLUBPLAY_DIR_RETRY != 0);
@@ -398,16 +398,16 @@ public partial class SelectMusic : MonoBehaviour
         UnityEngine.Object.DestroyImmediate(efc, SoundConstants.CLUBPLAY_FRIST_RETRY != 0);
 
         //キャッシュした画像を削除する。
-        foreach (KeyValuePair<string, Material> e in efg)
+        foreach (KeyValuePair<string, Material> e in albumMaterials)
         {
             UnityEngine.Object.DestroyImmediate(e.Value);
         }
 
         //楽曲アイテムを削除する。
-        for (int j = SoundConstants.CLUBPLAY_VERSION; j < efa.Count; j++)
+        for (int j = SoundConstants.CLUBPLAY_VERSION; j < albumItems.Count; j++)
         {
-            efa[j].GetComponent<MusicItem>().RemoveMaterial();
-            UnityEngine.Object.DestroyImmediate(efa[j]);
+            albumItems[j].GetComponent<MusicItem>().RemoveMaterial();
+            UnityEngine.Object.DestroyImmediate(albumItems[j]);
         }
 
         if(keywordsInitialized != null)
@@ -421,19 +421,19 @@ public partial class SelectMusic : MonoBehaviour
         {
             // The tutorial is released and the reference cleared only for egm; otherwise
             // reasonInstance keeps its value.
-            if(egm)
+            if(isGuestMode)
             {
                 reasonInstance.GetComponent<Tutorial>().ReleaseTurorial();
                 reasonInstance = null;
             }
         }
-        efg.Clear();
-        efg = null;
-        efa.Clear();
-        efa = null;
+        albumMaterials.Clear();
+        albumMaterials = null;
+        albumItems.Clear();
+        albumItems = null;
 
         UnityEngine.Object.DestroyImmediate(childFilter, SoundConstants.CLUBPLAY_BASE_RETRY_VALUE != 0); 
-        efd.Release();
+        musicLoadManager.Release();
         efe = null;
 
         ReleasePlayRecords();
@@ -448,7 +448,7 @@ public partial class SelectMusic : MonoBehaviour
     //楽曲選択
     private void SelectMusicIcon(GameObject gameObject)
     {
-        if (eff == null)
+        if (albumBundle == null)
         {
             return;
         }
@@ -459,14 +459,14 @@ public partial class SelectMusic : MonoBehaviour
     {
         // With egn set, a tap only records the song, plays a sound and starts loading the return
         // to the room; none of the detail display below runs.
-        if (egn)
+        if (clubPlay)
         {
-            egn.selectedMusic = musicItem.musicInfo;
+            clubPlay.musicInfo = musicItem.musicInfo;
 
-            bool will = egh.Play(SoundConstants.MUSIC_SE_STOMP);
-            if (efn != null)
+            bool will = soundMgr.Play(SoundConstants.MUSIC_SE_STOMP);
+            if (loadingUI != null)
             {
-                efn.ActiveLoadingFunc(SoundConstants.MYROOM_COUNT_15, SoundConstants.MYROOM_COUNT_14, ReturnMyroom);
+                loadingUI.ActiveLoadingFunc(SoundConstants.MYROOM_COUNT_15, SoundConstants.MYROOM_COUNT_14, ReturnMyroom);
             }
             return;
         }
@@ -484,33 +484,33 @@ public partial class SelectMusic : MonoBehaviour
         // For low idPosition items a random unlocked song (nextContainer 0) is tried first; if the
         // shown item is still locked, the list is scanned in order for an unlocked one. Both pick
         // through keywordsInitialized, so it must not be null here.
-        if(musicItem.idPosition < SoundConstants.SEL_MENU_TEXTURE_FILTER)
+        if(musicItem.id < SoundConstants.SEL_MENU_TEXTURE_FILTER)
         {
-            for (int i = SoundConstants.SEL_MENU_COUNT_1; i < eik; i+= SoundConstants.SEL_MENU_COUNT_3)
+            for (int i = SoundConstants.SEL_MENU_COUNT_1; i < visibleMusicCount; i+= SoundConstants.SEL_MENU_COUNT_3)
             {
                 // Random.Range with int arguments leaves out the upper bound, so the index stays
                 // below eik.
-                int randomIndex = UnityEngine.Random.Range(SoundConstants.SEL_MENU_COUNT_2, eik);
+                int randomIndex = UnityEngine.Random.Range(SoundConstants.SEL_MENU_COUNT_2, visibleMusicCount);
 
-                MusicLoadManager.MusicInfo musicInfo = egi[randomIndex];
-                if (musicInfo.nextContainer == 0)
+                MusicLoadManager.MusicInfo musicInfo = musicList[randomIndex];
+                if (musicInfo.saveHighScore == 0)
                 {
                     musicItem = keywordsInitialized.GetComponent<MusicItem>();
-                    musicItem.Set(egi[randomIndex]);
+                    musicItem.Set(musicList[randomIndex]);
                     SetAlbumImage(musicItem, randomIndex);
 
                     break;
                 }
             }
 
-            if(musicItem.pathInstance != 0)
+            if(musicItem.saveHighScore != 0)
             {
-                for (int i = SoundConstants.SEL_MENU_COUNT_5; i < eik; i+= SoundConstants.SEL_MENU_COUNT_6)
+                for (int i = SoundConstants.SEL_MENU_COUNT_5; i < visibleMusicCount; i+= SoundConstants.SEL_MENU_COUNT_6)
                 {
-                    if (egi[i].nextContainer == 0)
+                    if (musicList[i].saveHighScore == 0)
                     {
                         musicItem = keywordsInitialized.GetComponent<MusicItem>();
-                        musicItem.Set(egi[i]);
+                        musicItem.Set(musicList[i]);
                         SetAlbumImage(musicItem, i);
                         break;
                     }
@@ -518,30 +518,30 @@ public partial class SelectMusic : MonoBehaviour
             }
         }
 
-        efh = musicItem;
+        selectedItem = musicItem;
                          
         // Locked songs show the lock popup and return before any GlobalData field is written, so
         // the previous selection stays in place.
-        if(efh.pathInstance != 0)
+        if(selectedItem.saveHighScore != 0)
         {
-            MusicLockPopup(efh);
+            MusicLockPopup(selectedItem);
             return;
         }
 
-        GlobalData.parentPropStore = efh.childLock;
-        GlobalData.windowHeader = efh.dataCount;
-        GlobalData.difficult = efh.level;
-        GlobalData.currentAddress = efh.title;
-        GlobalData.id_cash = efh.queryInstance;
-        GlobalData.category = efh.category;
-        GlobalData.token = efh.token;
-        GlobalData.lastWindow = efh.lastWindow;
-        GlobalData.idHandle = efh.musicInfo.childFilter;
-        GlobalData.path = efh.musicInfo.musicData;
-        GlobalData.difName = efh.musicInfo.messageData;
-        GlobalData.arch = efh.musicInfo.pathInstance;
-        GlobalData.methodHandle = efh.musicInfo.reasonMap;
-        if (efh.nextContainer > SoundConstants.MYROOM_COUNT_1 && !GlobalData.tutorialComponent)
+        GlobalData.parentPropStore = selectedItem.displayOrder;
+        GlobalData.windowHeader = selectedItem.musicIndex;
+        GlobalData.difficult = selectedItem.levelNum;
+        GlobalData.currentAddress = selectedItem.themeName;
+        GlobalData.id_cash = selectedItem.queryInstance;
+        GlobalData.category = selectedItem.category;
+        GlobalData.token = selectedItem.token;
+        GlobalData.lastWindow = selectedItem.lastWindow;
+        GlobalData.idHandle = selectedItem.musicInfo.childFilter;
+        GlobalData.path = selectedItem.musicInfo.musicData;
+        GlobalData.difName = selectedItem.musicInfo.messageData;
+        GlobalData.arch = selectedItem.musicInfo.pathInstance;
+        GlobalData.methodHandle = selectedItem.musicInfo.reasonMap;
+        if (selectedItem.nextContainer > SoundConstants.MYROOM_COUNT_1 && !GlobalData.tutorialComponent)
         {
             GlobalData.vEvent = SoundConstants.MYROOM_COUNT_8 != 0;
         }
@@ -552,24 +552,24 @@ public partial class SelectMusic : MonoBehaviour
 
         variableDisposed.transform.localPosition = -eeo;
 
-        if(efh.albumTexture != null)
+        if(selectedItem.jacketTexture != null)
         {
-            eey.material = efh.albumTexture.material;
+            eey.material = selectedItem.jacketTexture.material;
         }
 
         efw.transform.localScale = new Vector3(SoundConstants.SEL_MENU_COUNT_9, SoundConstants.SEL_MENU_COUNT_10, SoundConstants.SEL_MENU_COUNT_11);
-        GlobalData.DRAW_FONT(SoundConstants.SEL_MENU_MUSIC_SCORE_ART_THRESHOLD, efh.title, efw);
+        GlobalData.DRAW_FONT(SoundConstants.SEL_MENU_MUSIC_SCORE_ART_THRESHOLD, selectedItem.themeName, efw);
 
-        egp.text = efh.nameEnabled;
+        egp.text = selectedItem.compositerName;
 
-        egq.text = efh.level.ToString() + SoundConstants.SEL_MENU_LV_STR;
+        egq.text = selectedItem.levelNum.ToString() + SoundConstants.SEL_MENU_LV_STR;
          
         // playTime is cut to whole units before the split. With a divisor of 60, 125 shows as 2,
         // then the separator, then "05".
-        int TexturePixelData = (int)efh.playTime;
+        int TexturePixelData = (int)selectedItem.playTime;
 
         egr.text = (TexturePixelData / SoundConstants.SEL_MENU_MUSIC_DEAD_THRESHOLD) + SoundConstants.SEL_MENU_NOTES_STR + (TexturePixelData % SoundConstants.SEL_MENU_MUSIC_DEAD_THRESHOLD).ToString(SoundConstants.INT_FORMAT_2);
-        efv.text = efh.infoText;
+        efv.text = selectedItem.infoText;
 
         // Icons with an index below childFilter get EASY_LEV_2 and the rest EASY_LEV_1; icons that
         // are not found are skipped.
@@ -578,7 +578,7 @@ public partial class SelectMusic : MonoBehaviour
             GameObject levelIcon = GameObject.Find(SoundConstants.GONAME_SEL_MUSIC_LEV + j);
             if (levelIcon)
             {
-                if (j < efh.childFilter)
+                if (j < selectedItem.levelNum)
                 {
                     levelIcon.GetComponent<UISprite>().enabled = SoundConstants.EASY_LEV_2 != 0;
                 }
@@ -593,16 +593,16 @@ public partial class SelectMusic : MonoBehaviour
         string difficultySprite = null;
         // A non-empty difficultyImage from the song info takes priority; the enum is only used as
         // a fallback, and an enum value outside the four cases hides the sprite.
-        if (efh.musicInfo.difficultyImage != null)
+        if (selectedItem.musicInfo.musicInformation != null)
         {
-            if (efh.musicInfo.difficultyImage.Length > 0)
+            if (selectedItem.musicInfo.musicInformation.Length > 0)
             {
-                difficultySprite = SoundConstants.STR_DIFFICULTY_IMAGE + efh.musicInfo.difficultyImage;
+                difficultySprite = SoundConstants.STR_DIFFICULTY_IMAGE + selectedItem.musicInfo.musicInformation;
             }
         }
         if (difficultySprite == null)
         {
-            switch (efh.lastColor)
+            switch (selectedItem.playType)
             {
                 case GlobalData.DIFFICULTY.EASY:
                     difficultySprite = SoundConstants.STR_DIF_LABEL_MASK_EASY;
@@ -631,8 +631,8 @@ public partial class SelectMusic : MonoBehaviour
             filter.enabled = SoundConstants.MYROOM_VERSION_HASH_MAP != 0;
         }
 
-        int scoreRank = SetCompInfo(efh.childLock);
-        SetAlbumRecord(efh.childLock, GlobalData.TARGET_FRIEND_RECORD, GlobalData.TARGET_FRIEND_INFO);
+        int scoreRank = SetCompInfo(selectedItem.displayOrder);
+        SetAlbumRecord(selectedItem.displayOrder, GlobalData.TARGET_FRIEND_RECORD, GlobalData.TARGET_FRIEND_INFO);
         SetMusicPopUpBtnLabel();
 
         //安全地帯。
@@ -655,10 +655,10 @@ public partial class SelectMusic : MonoBehaviour
         // Rankers are fetched only for numeric song ids. Cached rankers are shown at once;
         // otherwise a request is sent only when ehq is 0, and ehq keeps the song being fetched so
         // the same request is not sent twice.
-        if (Int32.TryParse(efh.childLock, out musicNumber))
+        if (Int32.TryParse(selectedItem.displayOrder, out musicNumber))
         {
             List<Week_RANKER> rankers = null;
-            if (ehp.TryGetValue(musicNumber, out rankers))
+            if (cachedMyScoreList.TryGetValue(musicNumber, out rankers))
             {
                 SetWeelkyRank(rankers, SoundConstants.EASY_LEV_1 != 0);
                 if (nextUri.active)
@@ -666,41 +666,41 @@ public partial class SelectMusic : MonoBehaviour
                     bool rankPlayed = nextUri.animation.Play(SoundConstants.MUSIC_X_RAMER_RANK);
                 }
             }
-            else if(ehq == 0)
+            else if(rankerMusicIndex == 0)
             {
-                ehq = musicNumber;
+                rankerMusicIndex = musicNumber;
 
-                if (egm)
+                if (isGuestMode)
                 {        
-                    GlobalData.NET_COMMANDER.JoinDevice(efh.childLock, new NetCommander.RecvFuncXML(Recv_sendReqTopScore), new NetCommander.ErrorFunc(Error_sendReqTopScore));
+                    GlobalData.dataProtocol.JoinDevice(selectedItem.displayOrder, new NetCommander.RecvFuncXML(Recv_sendReqTopScore), new NetCommander.ErrorFunc(Error_sendReqTopScore));
                 }
                 else
                 {
-                    GlobalData.NET_COMMANDER.DisableStub(efh.childLock, new NetCommander.RecvFuncXML(Recv_sendReqTopScore), new NetCommander.ErrorFunc(Error_sendReqTopScore));
+                    GlobalData.dataProtocol.DisableStub(selectedItem.displayOrder, new NetCommander.RecvFuncXML(Recv_sendReqTopScore), new NetCommander.ErrorFunc(Error_sendReqTopScore));
                 }
             }
         }
 
-        bool listPlayed = egh.Play(SoundConstants.MUSIC_LIST);
+        bool listPlayed = soundMgr.Play(SoundConstants.MUSIC_LIST);
     }
     //レコードの適用
     private void SetAlbumRecord(string songNum, List<PlayScoreInfo> psList, UserAccountData ua)
     {
-        egx = ua;
-        Material m_icon = ehz.SetPortrait(ua.idPosition, versionInstance, SoundConstants.MYROOM_INFO_DIR + ua.iconName);
+        accountData = ua;
+        Material m_icon = portraitMgr.SetPortrait(ua.idPosition, versionInstance, SoundConstants.MYROOM_INFO_DIR + ua.iconName);
 
         // This compares references: only the same object as TARGET_FRIEND_INFO takes the player
         // labels, not just equal contents.
         if(ua == GlobalData.TARGET_FRIEND_INFO)
         {
-            egt.text = GlobalData.LOCALIZE_TABLE.GetTextDesc(TextDescInfo.SEL_M_STATUS_WRITE_PLAYER);
-            egy.text = GlobalData.LOCALIZE_TABLE.GetTextDesc(TextDescInfo.SEL_M_STATUS_WRITE_REQUEST);
+            egt.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SEL_M_STATUS_WRITE_PLAYER);
+            egy.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SEL_M_STATUS_WRITE_REQUEST);
             egz.color = new Color32(SoundConstants.MUSIC_CONTINUE_DETAIL, SoundConstants.MUSIC_CONTINUE_DETAIL, SoundConstants.MUSIC_CONTINUE_DETAIL, SoundConstants.MUSIC_CONTINUE_DETAIL);
         }
         else
         {
-            egt.text = GlobalData.LOCALIZE_TABLE.GetTextDesc(TextDescInfo.SEL_M_STATUS_WRITE_FRIEND, ua.nameEnabled);
-            egy.text = GlobalData.LOCALIZE_TABLE.GetTextDesc(TextDescInfo.SEL_M_STATUS_WRITE_REQUEST_FRIEND);
+            egt.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SEL_M_STATUS_WRITE_FRIEND, ua.nameEnabled);
+            egy.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SEL_M_STATUS_WRITE_REQUEST_FRIEND);
             egz.color = new Color32(SoundConstants.MUSIC_CONTINUE_DETAIL_2, SoundConstants.MUSIC_CONTINUE_LIMIT, SoundConstants.MUSIC_CONTINUE_LIMIT, SoundConstants.MUSIC_CONTINUE_DETAIL);
         }
 
@@ -716,8 +716,8 @@ public partial class SelectMusic : MonoBehaviour
         }
 
         // egw is the fallback when no record matches songNum or when psList is null.
-        PlayScoreInfo result = egw;
-        string d_message = GlobalData.LOCALIZE_TABLE.GetTextDesc(TextDescInfo.SEL_M_STATUS_WRITE_NO_RECORD);
+        PlayScoreInfo result = myScoreInfo;
+        string d_message = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SEL_M_STATUS_WRITE_NO_RECORD);
 
         if (psList != null)
         {
@@ -729,9 +729,9 @@ public partial class SelectMusic : MonoBehaviour
 
                     // A comment is shown only when the completion time is below SEL_MENU_COUNT_16;
                     // otherwise the no-record text stays.
-                    if(GetMusicCompTime(result.compData) < SoundConstants.SEL_MENU_COUNT_16)
+                    if(GetMusicCompTime(result.eja) < SoundConstants.SEL_MENU_COUNT_16)
                     {
-                        d_message = GlobalData.GetComment(result.compData);
+                        d_message = GlobalData.GetComment(result.eja);
                     }
 
                     break;
@@ -762,7 +762,7 @@ public partial class SelectMusic : MonoBehaviour
             Transform child = egv.GetChild(i);
             if (child.name == SoundConstants.COLISION_EASY_PARE)
             {
-                SetPlayRecord(child, result.nameEnabled, result.score);
+                SetPlayRecord(child, result.nameEnabled, result.nameEnabled);
             } 
             else
             {

@@ -19,7 +19,7 @@ public partial class SelectMusic : MonoBehaviour {
             case "Label_NomalScore" :
                 label.enabled = (comp != 0 || score != 0) ? true : false; break;
             case "Label_HardScore" :
-                label.CheckWindow = score.ToString();
+                label.text = score.ToString();
                 label.enabled = (score > 0) ? true : false; break;
             case "Sprite_Nomal" :
                 sprite.enabled = (comp > PlayCompAverage.NONE) ? true : false; break;
@@ -46,28 +46,28 @@ public partial class SelectMusic : MonoBehaviour {
         UILabel label = queryInstance.GetComponent<UILabel>();
         // needDownload is refreshed here and read later by Excute_Btn_Start, so this should run
         // before the start button is handled.
-        needDownload = IsNeedDownLoadSound(selectedMusic.dataCount);
+        needDownload = IsNeedDownLoadSound(selectedItem.musicIndex);
         if(needDownload) {
-            startButtonSprite.CheckWindow = "Common_Button_Loadable";
+            startButtonSprite.spriteName = "Common_Button_Loadable";
             if(GlobalData.selectInfo.currentId == GlobalData.selectInfo.idPosition)
-                label.CheckWindow = GlobalData.textDesc.GetTextDesc(TextDescInfo.KIND_SELECT_LOAD);
+                label.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_SELECT_LOAD);
             else
-                label.CheckWindow = GlobalData.textDesc.GetTextDesc(TextDescInfo.KIND_SELECT_LOAD_NEXT);
+                label.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_SELECT_LOAD_NEXT);
         }
         else {
-            startButtonSprite.CheckWindow = "Common_Button_Playable";
+            startButtonSprite.spriteName = "Common_Button_Playable";
             if(GlobalData.selectInfo.currentId == GlobalData.selectInfo.idPosition) {
                 // The label shows Stop only while this song's preview is the one playing, matching
                 // the toggle in Excute_Btn_Start.
                 if(GlobalMusicManager.previewMusicCode == GlobalData.parentPropStore) {
-                    label.CheckWindow = GlobalData.textDesc.GetTextDesc(TextDescInfo.KIND_SELECT_STOP);
+                    label.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_SELECT_STOP);
                 }
                 else {
-                    label.CheckWindow = GlobalData.textDesc.GetTextDesc(TextDescInfo.KIND_SELECT_PREVIEW);
+                    label.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_SELECT_PREVIEW);
                 }
             }
             else {
-                label.CheckWindow = GlobalData.textDesc.GetTextDesc(TextDescInfo.KIND_SELECT);
+                label.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_SELECT);
             }
         }
     }
@@ -82,7 +82,7 @@ public partial class SelectMusic : MonoBehaviour {
         if( existFile.Exists ) {
             return false;
         }
-        string soundFile = GlobalData.sessionMap + selectedMusic.soundFile;
+        string soundFile = GlobalData.sessionMap + selectedItem.musicIndex;
         FileInfo SoundFile = new FileInfo(soundFile);
         if(SoundFile.Exists) {
             return false;
@@ -94,7 +94,7 @@ public partial class SelectMusic : MonoBehaviour {
     /// Checks only the bundled sound file of the given item, not the cached download.
     /// </summary>
     public bool IsNeedDownLoadSound(MusicItem mi) {
-        string soundFile = GlobalData.sessionMap + mi.soundFile;
+        string soundFile = GlobalData.sessionMap + mi.musicIndex;
         FileInfo SoundFile = new FileInfo(soundFile);
         if(SoundFile.Exists) {
             return false;
@@ -103,9 +103,9 @@ public partial class SelectMusic : MonoBehaviour {
     }
 
     void ReqReplayData(int param) {
-        string path = GlobalData.netCommander.ShowForm(GlobalData.selectInfo.currentId, GlobalData.parentPropStore, param) + reasonCode;
+        string path = GlobalData.dataProtocol.ShowForm(GlobalData.selectInfo.currentId, GlobalData.parentPropStore, param) + reasonCode;
         var co = StartCoroutine(replayRoutine);
-        GlobalData.netCommander.ShowForm(GlobalData.selectInfo.currentId, GlobalData.parentPropStore, param, new NetCommander.RecvFuncBin(Recv_downReplayData), new NetCommander.ErrorFunc(Error_downReplayData));
+        GlobalData.dataProtocol.ShowForm(GlobalData.selectInfo.currentId, GlobalData.parentPropStore, param, new NetCommander.RecvFuncBin(Recv_downReplayData), new NetCommander.ErrorFunc(Error_downReplayData));
     }
 
     public void ControlMenu(GameObject gameObject) {
@@ -125,10 +125,10 @@ public partial class SelectMusic : MonoBehaviour {
         switch (gameObject.name) {
         case "Button_Start" :
             Excute_Btn_Start();
-            bool isPlay = sePlayer.Play("Common_Button"); break;
+            bool isPlay = soundMgr.Play("Common_Button"); break;
         case "Button_AutoPlay" :
             // Auto-play is refused when the song's nextContainer equals playerState.
-            if(selectedMusic.nextContainer == GlobalData.playerState)
+            if(selectedItem.nextContainer == GlobalData.playerState)
                 return;
             GlobalData.nextGameState = GlobalData.STATE_GAME;
 
@@ -136,11 +136,11 @@ public partial class SelectMusic : MonoBehaviour {
             if(GlobalData.ShowForm(TUTORIALSCENESTATE.TS_AUTOPLAY)) {
                 // A run needs at least one normal heart, except in the trial version, which is
                 // never blocked here.
-                if(GlobalData.heartManager.ShowForm(PlayHeartManager.HEART_Type.NORMAL) <= 0 && !isTrialVersion) {
-                    if(shortTimeMessage == null) {
-                        shortTimeMessage = ShortTimeMessage.LoadResource();
+                if(GlobalData.PHM.ShowForm(PlayHeartManager.HEART_Type.NORMAL) <= 0 && !isGuestMode) {
+                    if(messagePopup == null) {
+                        messagePopup = ShortTimeMessage.LoadResource();
                     }
-                    shortTimeMessage.OpenLessHeart(base.gameObject, "SelectMusic");
+                    messagePopup.OpenLessHeart(base.gameObject, "SelectMusic");
                     return;
                 }
 
@@ -160,7 +160,7 @@ public partial class SelectMusic : MonoBehaviour {
                 int autoplaytype = isIntroMode ? NetCommander.TYPE_GAME_PLAY_AUTO_LEVEL_0 : NetCommander.TYPE_GAME_PLAY_AUTO_LEVEL_1;
                 ReqReplayData(autoplaytype);
 
-                bool isPlayDecision = sePlayer.Play("Decision");
+                bool isPlayDecision = soundMgr.Play("Decision");
             }
             else if(reasonInstance != null) {
                 bool isInit = reasonInstance.GetComponent<Tutorial>().Init(TUTORIALSCENESTATE.TS_AUTOPLAY);
@@ -170,11 +170,11 @@ public partial class SelectMusic : MonoBehaviour {
             GlobalData.nextGameState = GlobalData.STATE_TIME_RANKING;
 
             if(GlobalData.ShowForm(TUTORIALSCENESTATE.TS_TIMERANKING)) {
-                if(GlobalData.heartManager.ShowForm(PlayHeartManager.HEART_Type.NORMAL) <= 0 && !isTrialVersion) {
-                    if(shortTimeMessage == null) {
-                        shortTimeMessage = ShortTimeMessage.LoadResource();
+                if(GlobalData.PHM.ShowForm(PlayHeartManager.HEART_Type.NORMAL) <= 0 && !isGuestMode) {
+                    if(messagePopup == null) {
+                        messagePopup = ShortTimeMessage.LoadResource();
                     }
-                    shortTimeMessage.OpenLessHeart(base.gameObject, "SelectMusic");
+                    messagePopup.OpenLessHeart(base.gameObject, "SelectMusic");
                     return;
                 }
 
@@ -191,38 +191,38 @@ public partial class SelectMusic : MonoBehaviour {
                 int rankingtype = isIntroMode ? NetCommander.TYPE_GAME_PLAY_RANK_TIME_LEVEL_0 : NetCommander.TYPE_GAME_PLAY_RANK_TIME_LEVEL_1;
                 ReqReplayData(rankingtype);
 
-                bool isPlayDecision = sePlayer.Play("Decision");
+                bool isPlayDecision = soundMgr.Play("Decision");
             }
             else if(reasonInstance != null) {
                 bool isInit = reasonInstance.GetComponent<Tutorial>().Init(TUTORIALSCENESTATE.TS_TIMERANKING);
             }
             break;
         case "Popup_Off" :
-            if(isTrialVersion) {
+            if(isGuestMode) {
                 MoveSceneTitle();
-                iCanProxy pmanager = PluginManager.idPosition.GetICanProxy();
+                iCanProxy pmanager = SOLMEVIAAndroidPluginManager.Instance().GetICanProxy();
                 pmanager.BindingUser();
             }
             break;
         case "Popup_Next" :
             // In the trial version the title scene is opened first, and the play-list and return
             // steps below still run.
-            if (isTrialVersion) {
+            if (isGuestMode) {
                 MoveSceneTitle();
             }
 
             if(isPlayListMode) {
                 if(hasNextAlbum) {
-                    shortTimeMessage.OpenShortTimePopup(GlobalData.textDesc.GetTextDesc(TextDescInfo.KIND_ALBUM_NEXT), GlobalData.textDesc.GetTextDesc(TextDescInfo.KIND_ALBUM_NEXT_YES), GlobalData.textDesc.GetTextDesc(TextDescInfo.KIND_ALBUM_NEXT_NO), base.gameObject, "TrialCompletePopup");
-                    shortTimeMessage.SetPopupBack(ShortTimeMessage.eMSGBACK.POPUP_BACK_IS_NONE);
-                    shortTimeMessage.dataCount.active = true;
+                    messagePopup.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_ALBUM_NEXT), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_ALBUM_NEXT_YES), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_ALBUM_NEXT_NO), base.gameObject, "TrialCompletePopup");
+                    messagePopup.SetPopupBack(ShortTimeMessage.eMSGBACK.POPUP_BACK_IS_NONE);
+                    messagePopup.dataCount.active = true;
                 }
                 else {
                     ListMusicPlayEnd();
                 }
             }
             else {
-                bool isPlayFinish = sePlayer.Play("Result_Finish");
+                bool isPlayFinish = soundMgr.Play("Result_Finish");
                 if(loadingUI != null) {
                     loadingUI.ActiveLoadingFunc(0.25f, 0.625f, ReturnMyroom);
                 }
@@ -233,15 +233,15 @@ public partial class SelectMusic : MonoBehaviour {
             GlobalData.parentPropStore = string.Empty;
             musicInfoPanel.SetActiveRecursively(false);
             musicListPanel.SetActiveRecursively(true);
-            bool isPlay2 = sePlayer.Play("Result_Finish");
+            bool isPlay2 = soundMgr.Play("Result_Finish");
             break;
         case "Popup_PlayTime":
             CheckPlayTimeBox(true);
-            bool isPlay3 = sePlayer.Play("Common_Button_Help");
+            bool isPlay3 = soundMgr.Play("Common_Button_Help");
             break;
         case "Popup_WeekRanker":
             SetWeekRankerToggle();
-            bool isPlay4 = sePlayer.Play("Common_Button_Help");
+            bool isPlay4 = soundMgr.Play("Common_Button_Help");
             break;
         case "Button_Retry" :
         case "Background":
@@ -249,12 +249,12 @@ public partial class SelectMusic : MonoBehaviour {
             // only when recordSelectInfo is the current selection.
             if(GlobalData.selectInfo.currentId != GlobalData.selectInfo.idPosition) {
                 if(recordSelectInfo == GlobalData.selectInfo) {
-                    SetAlbumRecord(selectedMusic.childLock, recordIndex, GlobalData.prevSelectInfo);
+                    SetAlbumRecord(selectedItem.displayOrder, recordIndex, GlobalData.prevSelectInfo);
                 }
                 else {
-                    SetAlbumRecord(selectedMusic.childLock, GlobalData.albumRecordIndex, GlobalData.selectInfo);
+                    SetAlbumRecord(selectedItem.displayOrder, GlobalData.albumRecordIndex, GlobalData.selectInfo);
                 }
-                bool isPlayBtn = sePlayer.Play("Common_Button_Help");
+                bool isPlayBtn = soundMgr.Play("Common_Button_Help");
             }
             break;
         default :
@@ -263,12 +263,12 @@ public partial class SelectMusic : MonoBehaviour {
     }
 
     void OpenQuitGameBox() {
-        shortTimeMessage.OpenShortTimePopup(GlobalData.textDesc.GetTextDesc(TextDescInfo.KIND_GAMEEND), GlobalData.textDesc.GetTextDesc(TextDescInfo.KIND_GAMEEND_YES), GlobalData.textDesc.GetTextDesc(TextDescInfo.KIND_GAMEEND_NO), base.gameObject, "QuitGamePopup");
-        shortTimeMessage.SetPopupBack(ShortTimeMessage.eMSGBACK.POPUP_BACK_IS_NONE);
-        shortTimeMessage.popupParts.checkSprite.CheckWindow = "Common_Check";
-        shortTimeMessage.popupParts.checkSprite.enabled = false;
-        shortTimeMessage.dataCount.active = true;
-        shortTimeMessage.popupParts.idPosition.transform.localPosition = new Vector3(0.0f, -20.0f, 0.0f);
+        messagePopup.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_GAMEEND), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_GAMEEND_YES), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_GAMEEND_NO), base.gameObject, "QuitGamePopup");
+        messagePopup.SetPopupBack(ShortTimeMessage.eMSGBACK.POPUP_BACK_IS_NONE);
+        messagePopup.popupParts.checkSprite.CheckWindow = "Common_Check";
+        messagePopup.popupParts.checkSprite.enabled = false;
+        messagePopup.dataCount.active = true;
+        messagePopup.popupParts.idPosition.transform.localPosition = new Vector3(0.0f, -20.0f, 0.0f);
     }
 
     /// <summary>
@@ -276,7 +276,7 @@ public partial class SelectMusic : MonoBehaviour {
     /// </summary>
     private bool CheckTrialStart() {
         // Only the trial version is limited; the full version always returns true.
-        if (isTrialVersion) {
+        if (isGuestMode) {
             // The check is >=, so with a limit of 3 the picks at counts 0, 1 and 2 go through and
             // the fourth opens the trial-complete popup.
             if (todayTrialCount >= GlobalData.trialSelectLimit) {
@@ -293,33 +293,33 @@ public partial class SelectMusic : MonoBehaviour {
     void OpenTrialCompletePopup() {
         // The shared popup box and its parts are hidden first so the trial popup is the only one
         // shown.
-        shortTimeMessage.InActivePopupBox();
-        shortTimeMessage.idPosition.active = false;
-        shortTimeMessage.dataCount.active = false;
+        messagePopup.InActivePopupBox();
+        messagePopup.idPosition.active = false;
+        messagePopup.dataCount.active = false;
         // The popup prefab is built once and cached in parentOptions; later calls only reactivate
         // and replay it, so the label text is set on first build only.
         if (parentOptions == null) {
             UILabel outLabel = null;
             // 体験版のPopup窓を開く
-            parentOptions = shortTimeMessage.Add_ShortTimePrefab(
+            parentOptions = messagePopup.Add_ShortTimePrefab(
                     cooperContainer
-                    , shortTimeMessage.gameObject
+                    , messagePopup.gameObject
                     , "Common_Trial_1_Popup"
                     , out outLabel);
             if(outLabel != null) {
-                outLabel.CheckWindow = GetTrialCountPopupText();
+                outLabel.text = GetTrialCountPopupText();
             }
         }
         parentOptions.SetActiveRecursively(true);
         bool isPlay = parentOptions.GetComponent<Animation>().Play();
-        bool isPlaySE = sePlayer.Play("Common_Button");
+        bool isPlaySE = soundMgr.Play("Common_Button");
     }
 
     /**
      * 終了を促すポップアップでの選択受け付け
      */
     void BtnProc_QuitGame(GameObject obj) {
-        shortTimeMessage.Close_Popup();
+        messagePopup.Close_Popup();
         // Any button whose name contains "Yes" quits; every other choice just closes the popup.
         if(obj.name.IndexOf("Yes") >= 0) {
             Application.Quit();
@@ -327,7 +327,7 @@ public partial class SelectMusic : MonoBehaviour {
     }
 
     public static string GetTrialCountPopupText() {
-        return GlobalData.textDesc.GetTextDesc(TextDescInfo.KIND_TRIAL_COUNT_POPUP_TEXT, GlobalData.trialSelectLimit);
+        return GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_TRIAL_COUNT_POPUP_TEXT, GlobalData.trialSelectLimit);
     }
     /// <summary>
     /// 現在の体験版 - 当日選択回数取得
@@ -373,7 +373,7 @@ public partial class SelectMusic : MonoBehaviour {
     }
 
     void BtnProc_PlayListQuit(GameObject obj) {
-        shortTimeMessage.Close_Popup();
+        messagePopup.Close_Popup();
         if(obj.name.IndexOf("Yes") >= 0) {
             BtnLatelyProcess(null);
         }
@@ -408,9 +408,9 @@ public partial class SelectMusic : MonoBehaviour {
         // song is playing, else play it.
         if(GlobalData.selectInfo.currentId == GlobalData.selectInfo.idPosition) {
             if(GlobalMusicManager.previewMusicCode == GlobalData.parentPropStore) {
-                GlobalMusicManager.soundPlayer.Stop();
+                GlobalMusicManager.sensor.Stop();
                 GlobalMusicManager.previewMusicCode = "";
-                queryInstance.GetComponent<UILabel>().CheckWindow = GlobalData.textDesc.GetTextDesc(TextDescInfo.KIND_SELECT_PREVIEW);
+                queryInstance.GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_SELECT_PREVIEW);
             }
             else {
                 // The cached file under the data path is tried first; the bundled asset is only
@@ -418,25 +418,25 @@ public partial class SelectMusic : MonoBehaviour {
                 string filePath = GlobalData.reasonInstance + valuesPriority + GlobalData.parentPropStore + PBLogManager.dataValue;
                 FileInfo existFile = new FileInfo(filePath);
                 if( existFile.Exists ) {
-                    GlobalMusicManager.soundPlayer.isLoopMusic = true;
-                    GlobalMusicManager.soundPlayer.StartSound_JDH(filePath);
+                    GlobalMusicManager.sensor.flq.loop = true;
+                    GlobalMusicManager.sensor.StartSound_JDH(filePath);
                     GlobalMusicManager.previewMusicCode = GlobalData.parentPropStore;
-                    GlobalMusicManager.nameEnabled = selectedMusic.soundId;
+                    GlobalMusicManager.nameEnabled = selectedItem.musicIndex;
                     isPreviewPlaying = true;
-                    queryInstance.GetComponent<UILabel>().CheckWindow = GlobalData.textDesc.GetTextDesc(TextDescInfo.KIND_SELECT_STOP);
+                    queryInstance.GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_SELECT_STOP);
                 }
                 else {
-                    string soundFile = GlobalData.sessionMap + selectedMusic.soundFile;
+                    string soundFile = GlobalData.sessionMap + selectedItem.musicIndex;
                     FileInfo SoundFile = new FileInfo(soundFile);
                     if(SoundFile.Exists) {
-                        GlobalMusicManager.soundPlayer.isLoopMusic = true;
+                        GlobalMusicManager.sensor.flq.loop = true;
                         // The asset name is the part after the last slash, e.g. "a/b/song01" gives
                         // "song01"; with no slash the whole string is used.
-                        GlobalMusicManager.soundPlayer.StartSoundAsset(selectedMusic.soundFile.Substring(selectedMusic.soundFile.LastIndexOf('/')+1)); // アセット名を指定
+                        GlobalMusicManager.sensor.StartSoundAsset(selectedItem.musicIndex.Substring(selectedItem.musicIndex.LastIndexOf('/')+1)); // アセット名を指定
                         GlobalMusicManager.previewMusicCode = GlobalData.parentPropStore;
-                        GlobalMusicManager.nameEnabled = selectedMusic.soundId;
+                        GlobalMusicManager.nameEnabled = selectedItem.musicIndex;
                         isPreviewPlaying = true;
-                        queryInstance.GetComponent<UILabel>().CheckWindow = GlobalData.textDesc.GetTextDesc(TextDescInfo.KIND_SELECT_STOP);
+                        queryInstance.GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_SELECT_STOP);
                     }
                 }
             }
@@ -450,10 +450,10 @@ public partial class SelectMusic : MonoBehaviour {
             if(GlobalData.playStartRate != GlobalData.flags) {
                 CheckPlayTimeBox(false);
                 bool isPlayInfo = variableDisposed.GetComponent<Animation>().Play();
-                bool isPlay = sePlayer.Play("Common_Button");
+                bool isPlay = soundMgr.Play("Common_Button");
             }
 
-            if(selectedMusic.nextContainer == GlobalData.playerState){
+            if(selectedItem.nextContainer == GlobalData.playerState){
                 reasonMap.SetActiveRecursively(true);
             }
             else {
@@ -504,39 +504,39 @@ public partial class SelectMusic : MonoBehaviour {
         if(isIntroMode) {
             bool isPlayTurn = childVersion.GetComponent<Animation>().Play();
             introIcon.enabled = true;
-            introLabel.CheckWindow = GlobalData.textDesc.GetTextDesc(TextDescInfo.KIND_SELECT_INTRODUCTION);
-            ((UIWidget)introLabel).CheckWindow = new Color32(244, 133, 158, 255);
-            if(selectedMusic != null) {
+            introLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_SELECT_INTRODUCTION);
+            ((UIWidget)introLabel).color = new Color32(244, 133, 158, 255);
+            if(selectedItem != null) {
                 // Whole song length split into minutes and seconds, e.g. 125 seconds shows 2, the
                 // separator, then "05".
-                int allsec = (int)selectedMusic.playTime;
+                int allsec = (int)selectedItem.playTime;
                 int sec = allsec % 60;
                 allsec /= 60;
-                playTimeLabel.CheckWindow = allsec + GlobalUnit.GetCommonTempTscFromTo(GlobalUnit.eTEMP_TSC_ID.T6) + sec.ToString("00");
+                playTimeLabel.text = allsec + GlobalUnit.GetCommonTempTscFromTo(GlobalUnit.eTEMP_TSC_ID.T6) + sec.ToString("00");
             }
-            introStateLabel.CheckWindow = GlobalData.textDesc.GetTextDesc(TextDescInfo.KIND_SELECT_INTRODUCTION_ST);
+            introStateLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_SELECT_INTRODUCTION_ST);
         }
         else {
             introIcon.enabled = false;
-            introLabel.CheckWindow = GlobalData.textDesc.GetTextDesc(TextDescInfo.KIND_SELECT_INTRODUCTION);
-            ((UIWidget)introLabel).CheckWindow = Color.white;
-            if(selectedMusic != null) {
+            introLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_SELECT_INTRODUCTION);
+            ((UIWidget)introLabel).color = Color.white;
+            if(selectedItem != null) {
                 // Outside intro mode the intro span is subtracted, e.g. 125 s with intro 10 to 40
                 // shows 95 s, i.e. 1 and "35".
-                int allsec = (int)(selectedMusic.playTime - (selectedMusic.introEndTime - selectedMusic.introStartTime));
+                int allsec = (int)(selectedItem.playTime - (selectedItem.introEndTime - selectedItem.introStartTime));
                 int sec = allsec % 60;
                 allsec /= 60;
-                playTimeLabel.CheckWindow = allsec + GlobalUnit.GetCommonTempTscFromTo(GlobalUnit.eTEMP_TSC_ID.T6) + sec.ToString("00");
+                playTimeLabel.text = allsec + GlobalUnit.GetCommonTempTscFromTo(GlobalUnit.eTEMP_TSC_ID.T6) + sec.ToString("00");
             }
-            introStateLabel.CheckWindow = GlobalData.textDesc.GetTextDesc(TextDescInfo.KIND_SELECT_INTRODUCTION_ED);
+            introStateLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_SELECT_INTRODUCTION_ED);
         }
     }
 
     void OpenGamePlay() {
         // The trial version copies the jacket texture into the select info before assets are
         // released below.
-        if(isTrialVersion) {
-            Material btex = jacketLoader.ShowForm;
+        if(isGuestMode) {
+            Material btex = jacketLoader.material;
             if(btex != null) {
                 GlobalData.selectInfo.jacketTexture = btex.mainTexture;
             }
@@ -555,19 +555,19 @@ public partial class SelectMusic : MonoBehaviour {
         // 保持しているログデータを空にする
         PBLogManager.Clear();
 
-        bool isPlay = GlobalMusicManager.voicePlayer.OpenVoice(eVOICE.LIGHT_BUTTON_2, 0.25f);
+        bool isPlay = GlobalMusicManager.Instance.OpenVoice(eVOICE.LIGHT_BUTTON_2, 0.25f);
         // Intro mode forces the start rate to 0.5 and the scroll speed to 4.0 for the run.
         if(isIntroMode) {
             GlobalData.playStartRate = 0.5f;
             GlobalData.playScrollSpeed = 4.0f;
         }
-        var co = StartCoroutine("ToGamePlay");
+        var co = StartCoroutine("LoadLevelGamePlay");
     }
 
     void ReleaseOtherScene() {
         // メッセージ
-        if (messageManager != null) {
-            messageManager.ReleaseAsset();
+        if (categoryLogic != null) {
+            categoryLogic.ReleaseAsset();
             GlobalData.JoinDomain();
         }
         GameObject goMessageWait = GameObject.Find("MessageWaitUI");
@@ -591,26 +591,26 @@ public partial class SelectMusic : MonoBehaviour {
     void ReturnMyroom() {
         // When another scene opened this screen, control goes back to it and nothing is released
         // here.
-        if(callerScene != null) {
-            callerScene.Return_SelectMusic();
+        if(clubPlay != null) {
+            clubPlay.Return_SelectMusic();
             return;
         }
         ReleaseAssets();
 
         // The message manager only handles the return when loginType is 0; otherwise assets are
         // released and the my-room scene is loaded.
-        if ( messageManager != null && GlobalData.loginType == 0) {
-            messageManager.Return_SelectMusic(savedSelectId);
+        if ( categoryLogic != null && GlobalData.loginType == 0) {
+            categoryLogic.Return_SelectMusic(savedSelectId);
         }
         else {
             if (loadingUI != null) {
                 loadingUI.ActiveLoading(true);
             }
-            if(messageManager != null) {
-                messageManager.ReleaseAsset();
+            if(categoryLogic != null) {
+                categoryLogic.ReleaseAsset();
             }
             ReleaseOtherScene();
-            var co = StartCoroutine("ToMyroom");
+            var co = StartCoroutine("LoadLevelMyRoom");
         }
     }
 
@@ -631,8 +631,8 @@ public partial class SelectMusic : MonoBehaviour {
         // The parent object's name must be a list index; a non-numeric name makes int.Parse throw,
         // and indexes past the list are ignored.
         int sec = int.Parse(obj.transform.parent.name);
-        if (sec < playUserList.Count) {
-            OpenProfileBox( playUserList[sec].idPosition );
+        if (sec < lastPlayerList.Count) {
+            OpenProfileBox( lastPlayerList[sec].id );
         }
     }
 

@@ -13,17 +13,17 @@ public partial class SelectMusic : MonoBehaviour {
 		switch(obj.name){
 		case "Button_1":
 			// Cancel
-			efy.Close_Popup();
+			messagePopup.Close_Popup();
 			break;
 		case "Button_2":
 			// Yes
-			efy.Close_Popup();
+			messagePopup.Close_Popup();
 			// The row is reset before leaving, so MyRoom opens on row 1.
 			GlobalData.originalRow = 1;
-			if( efn != null ){
+			if( loadingUI != null ){
 				// When efn exists, the scene change goes through its loading transition; otherwise
 				// MyRoom is loaded directly.
-				efn.ActiveLoadingFunc( 0.5f, 0.5f, ReturnMyroom );
+				loadingUI.ActiveLoadingFunc( 0.5f, 0.5f, ReturnMyroom );
 			}
 			else {
 				Application.LoadLevel("MyRoom");
@@ -61,8 +61,8 @@ public partial class SelectMusic : MonoBehaviour {
 
 	IEnumerator LoadLevelTitle()
 	{
-		Application.LoadLevel( "myTitle" );
-		GlobalData.SetLoadingSceneName( "myTitle" );
+		Application.LoadLevel( NxLevelDefinition.SceneName_Title );
+		GlobalData.SetLoadingSceneName( NxLevelDefinition.SceneName_Title );
 		yield break ;
 	}
 	
@@ -107,7 +107,7 @@ public partial class SelectMusic : MonoBehaviour {
 		StopCoroutine( egg );
 
 		int i = 0;
-		while( i < efk.Count )
+		while( i < replayList.Count )
 		{
 			i += 1;
 		}
@@ -140,20 +140,20 @@ public partial class SelectMusic : MonoBehaviour {
 		if( block != null ){
 			block.transform.localScale = new Vector3( 20.0f, 20.0f, 20.0f );
 		}
-		ehl = new List<PlayScoreInfo>();
+		scoreList = new List<PlayScoreInfo>();
 		
-		if( egm == true ){
+		if( isGuestMode == true ){
 			InitPlayRecords();
 		}else{
 			// 自分のスコア取得
 			if( 15105 > GlobalData.commonCount || GlobalData.myScoreInfo == null ){
 				if( GlobalData.showMusicInfo.itemID != GlobalData.showMusicInfo.idPosition ){
-					GlobalData.commonCaller.AttachSolution( GlobalData.showMusicInfo.idPosition, new NetCommander.RecvFuncXML(Recv_sendReqMyScore), new NetCommander.ErrorFunc(Error_sendReqScore));
+					GlobalData.dataProtocol.AttachSolution( GlobalData.showMusicInfo.idPosition, new NetCommander.RecvFuncXML(Recv_sendReqMyScore), new NetCommander.ErrorFunc(Error_sendReqScore));
 				}
 			}
 			
 			// 全体のスコア取得
-			GlobalData.commonCaller.AttachSolution( GlobalData.showMusicInfo.itemID, new NetCommander.RecvFuncXML(Recv_sendReqScore), new NetCommander.ErrorFunc(Error_sendReqScore));
+			GlobalData.dataProtocol.AttachSolution( GlobalData.showMusicInfo.itemID, new NetCommander.RecvFuncXML(Recv_sendReqScore), new NetCommander.ErrorFunc(Error_sendReqScore));
 
 		}
 	}
@@ -181,11 +181,11 @@ public partial class SelectMusic : MonoBehaviour {
 		// 楽曲データ内の検索
 		ehj = 0.0f;
 
-		for( int i = 0; i < ehl.Count ; i += 1)
+		for( int i = 0; i < scoreList.Count ; i += 1)
 		{
-			if( ehl[ i ].idPosition == musicNum )
+			if( scoreList[ i ].idPosition == musicNum )
 			{
-				PlayScoreInfo ps = ehl[ i ];
+				PlayScoreInfo ps = scoreList[ i ];
 
 				// 自己最高記録
 				c_star = ps.nameEnabled;
@@ -228,10 +228,10 @@ public partial class SelectMusic : MonoBehaviour {
 				}
 				
 				// 48時間以内なら経過時間を表示
-				if( GetMusicCompTime(ehl[ i ].playedTime) < 48 ){
-					elapsedText = GlobalData.GetElapssedTime( ps.playedTime );
+				if( GetMusicCompTime(scoreList[ i ].eja) < 48 ){
+					elapsedText = GlobalData.GetElapssedTime( ps.eja );
 				}
-				sessionHandle.GetComponent<UILabel>().text = ps.deviceID.ToString();
+				sessionHandle.GetComponent<UILabel>().text = ps.eiz.ToString();
 				
 				break;
 			}
@@ -246,7 +246,7 @@ public partial class SelectMusic : MonoBehaviour {
 			tempLabel.text = elapsedText;
 			tempLabel.enabled = true;
 		}else if( c_star == 0 ){
-			tempLabel.text = GlobalData.wordInfo.GetTextDesc(TextDescInfo.TD_NotDataPlay);
+			tempLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.TD_NotDataPlay);
 
 			tempLabel.enabled = true;
 			ehn.enabled = false;
@@ -275,13 +275,13 @@ public partial class SelectMusic : MonoBehaviour {
 		// 該当の楽曲のﾋｯﾄ
 		UISprite tempSprite = baseObj.GetComponent<UISprite>();
 		int it = 0;
-		while( it < ehl.Count )
+		while( it < scoreList.Count )
 		{
 			// A song counts as played when its childLock matches a record's idPosition. The sprite
 			// is enabled on the first match, and the star value worked out here is not used.
-			if( egi[ musicNum ].childLock == ehl[ it ].idPosition )
+			if( musicList[ musicNum ].musicIndex == scoreList[ it ].idPosition )
 			{
-				PlayScoreInfo ps = ehl[ it ];
+				PlayScoreInfo ps = scoreList[ it ];
 
 				// 記録を更新しているかチェックした後、Active設定
 				int tempCompStar;
@@ -304,7 +304,7 @@ public partial class SelectMusic : MonoBehaviour {
 	{
 		// 全てのｱﾙﾊﾞﾑの達成度を設定
 		int i = 0;
-		while( i < egi.Count )
+		while( i < musicList.Count )
 		{
             bool bHitMusic = SetAlbumComp( i, 0 );
 			i += 1;
@@ -330,9 +330,9 @@ public partial class SelectMusic : MonoBehaviour {
 		
 		node = n.SelectSingleNode("uid");
 		if(node == null){
-			ps.deviceID = 1;
+			ps.eiz = 1;
 		}else{
-			ps.deviceID = Int32.Parse(node.InnerText);
+			ps.eiz = Int32.Parse(node.InnerText);
 		}
 		
 		node = n.SelectSingleNode("cc");
@@ -389,7 +389,7 @@ public partial class SelectMusic : MonoBehaviour {
 		{
 			// Convert.ToDateTime parses using the current culture, so the server's date format
 			// must match it.
-			ps.playedTime = Convert.ToDateTime(pdc.InnerText);
+			ps.eja = Convert.ToDateTime(pdc.InnerText);
 		}
 		
 		return ps;
@@ -448,19 +448,19 @@ public partial class SelectMusic : MonoBehaviour {
 
 		// The list and mode are saved so SetWeekRankerToggle can redraw the same list with the
 		// mode flipped.
-		ehr = list;
+		rankerList = list;
 		ehs = bFullPlay;
 	}
 
 	void SetWeekRankerToggle()
 	{
-		if( ehr == null )
+		if( rankerList == null )
 		{
 			return;
 		}
 		// The saved mode is flipped, so each call switches between the full-play view and the
 		// random-play view.
-		SetWeelkyRank(ehr,(ehs==true)?false:true);
+		SetWeelkyRank(rankerList,(ehs==true)?false:true);
 	}
 	
 	private void SetWeekRankUser( Week_RANKER wr, Transform transWR )
@@ -480,13 +480,13 @@ public partial class SelectMusic : MonoBehaviour {
 			case "NumberCountImage":
 				
 				// ユーザーのキャラクターを設定する
-				Material portrait = ehz.SetPortrait( wr.idPosition, tran1.gameObject, "NumberCountImage"+wr.dataCount );						
+				Material portrait = portraitMgr.SetPortrait( wr.idPosition, tran1.gameObject, "NumberCountImage"+wr.dataCount );						
 				break;
 			case "MyNameLabel":
 				label1.text = wr.nameEnabled;
 				break;
 			case "TimeLabel":
-				label1.text = wr.updateDate.ToString();
+				label1.text = wr.ejb.ToString();
 				break;
 			case "BlockSprite":
 				summationSprite = tran1.GetComponent<UISprite>();
@@ -520,7 +520,7 @@ public partial class SelectMusic : MonoBehaviour {
 
 	private void Error_sendReqTopScore()
 	{
-		ehq = 0;
+		rankerMusicIndex = 0;
 		NetworkError();
 	}
 	
@@ -536,14 +536,14 @@ public partial class SelectMusic : MonoBehaviour {
 		propStoreEnabled.GetComponent<UIButtonMessage>().functionName = "Btn_BreakIn";
 		
 		// マイスコア情報の表示
-		if( GlobalData.showMusicInfo.itemID == GlobalData.showMusicInfo.idPosition && (false == (bool)egn) ){
+		if( GlobalData.showMusicInfo.itemID == GlobalData.showMusicInfo.idPosition && (false == (bool)clubPlay) ){
 				
 			GameObject.Find( "TEXT_PlayMydataStart" ).GetComponent<UILabel>().enabled = true;
 			GameObject.Find( "TEXT_MyStart" ).GetComponent<UILabel>().enabled = true;
 			GameObject.Find( "BaseSprite" ).GetComponent<UISlicedSprite>().enabled = true;
 		
 			// まだプレイをしていません
-			eht.text = GlobalData.wordInfo.GetTextDesc(TextDescInfo.TD_NotDataMyName);
+			eht.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.TD_NotDataMyName);
 		}else{
 			// プレイ情報がありません
 			eht.text = "NO DATA.";
@@ -554,7 +554,7 @@ public partial class SelectMusic : MonoBehaviour {
 	void ReleasePlayRecords()
 	{
 		int it = 0;
-		while( it < ehy.Count )
+		while( it < lastPlayerList.Count )
 		{
 			// Rows are looked up by the name M_ScoreGrid_<index>. SetRecordPlayerList names its
 			// rows just by index, so rows made there are not matched by this path.
@@ -567,7 +567,7 @@ public partial class SelectMusic : MonoBehaviour {
 			it = it + 1;
 		}
 		
-		ehy.Clear();
+		lastPlayerList.Clear();
 	}
 
 	void SetRecordPlayerList( List<Lately_PLAYER> list )
@@ -589,31 +589,31 @@ public partial class SelectMusic : MonoBehaviour {
 			
 			// The Find calls use the row name, which is only its index, so an object elsewhere in
 			// the scene with the same name could be matched instead.
-			GameObject.Find( tempObj.name+"/Rank"  ).GetComponent<UILabel>().text = list[it].nameEnabled;						// ﾕｰｻﾞ情報
-			GameObject.Find( tempObj.name+"/AverageData"  ).GetComponent<UILabel>().text = list[it].nextQuery.ToString();			// 最近
-			GameObject.Find( tempObj.name+"/Ranking"    ).GetComponent<UILabel>().text = GlobalData.GetElapssedTime( list[it].playedTime );		// いつ
-			Material material = ehz.SetPortrait( list[it].idPosition, GameObject.Find( tempObj.name+"/Obj_PortraitPos" ), "NumberCountImage"+list[it].dataCount );							// ｱｲｺﾝ
+			GameObject.Find( tempObj.name+"/Rank"  ).GetComponent<UILabel>().text = list[it].name;						// ﾕｰｻﾞ情報
+			GameObject.Find( tempObj.name+"/AverageData"  ).GetComponent<UILabel>().text = list[it].strIntroduction.ToString();			// 最近
+			GameObject.Find( tempObj.name+"/Ranking"    ).GetComponent<UILabel>().text = GlobalData.GetElapssedTime( list[it].dateTime );		// いつ
+			Material material = portraitMgr.SetPortrait( list[it].id, GameObject.Find( tempObj.name+"/Obj_PortraitPos" ), "NumberCountImage"+list[it].code );							// ｱｲｺﾝ
 
 						
 			GameObject.Find( tempObj.name+"/Rank"  ).GetComponent<UIButtonMessage>().target =  this.gameObject;
 
 			// Ratings below 5 show the green marker. Each lower threshold (4, 3, 2, 1) then hides
 			// one more sprite.
-			if( list[it].musicRating < 5.0 ){
+			if( list[it].rating < 5.0 ){
 				GameObject.Find( tempObj.name+"/NextGreen"   ).GetComponent<UISprite>().enabled  = true;				
 			}
 
-			if( list[it].musicRating < 4.0 ){
+			if( list[it].rating < 4.0 ){
 				GameObject.Find( tempObj.name+"/NextLight"    ).GetComponent<UISprite>().enabled  = false;
 			}	
-			if( list[it].musicRating < 3.0 ){
+			if( list[it].rating < 3.0 ){
 				GameObject.Find( tempObj.name+"/NextLightTop"  ).GetComponent<UISprite>().enabled  = false;
 			}	
-			if( list[it].musicRating < 2.0 ){
+			if( list[it].rating < 2.0 ){
 				
 				GameObject.Find( tempObj.name+"/NextLightBottom"  ).GetComponent<UISprite>().enabled  = false;
 			}	
-			if( list[it].musicRating < 1.0 ){
+			if( list[it].rating < 1.0 ){
 				
 				GameObject.Find( tempObj.name+"/BlockSprite"   ).GetComponent<UISprite>().enabled  = false;
 			}
@@ -625,22 +625,22 @@ public partial class SelectMusic : MonoBehaviour {
 
 	private bool SelectListMusicPlayer( MusicItem item )
 	{
-		if( null == egk )
+		if( null == holdMusicKeys )
 			return false;
 		
 		eia = true;
 		
 		int index = 0;
 		
-		while( index < egk.Count )
+		while( index < holdMusicKeys.Count )
 		{
 			
 			// Tapping a song that is already selected removes it, and tapping one that is not adds
 			// it, so the list never holds the same dataCount twice.
-			if( egk[index] == item.dataCount )
+			if( holdMusicKeys[index] == item.musicIndex )
 			{
 				// リストから削除
-				egk.RemoveAt( index );
+				holdMusicKeys.RemoveAt( index );
 				
 				// 関数終了
 				return true;
@@ -649,16 +649,16 @@ public partial class SelectMusic : MonoBehaviour {
 		}
 		
 		// 新規選択情報追加
-		egk.Add( item.dataCount );
+		holdMusicKeys.Add( item.musicIndex );
 		return true;
 	}
 
 	void ListMusicPlayEnd()
 	{
-		eht.text = GlobalData.wordInfo.GetTextDesc( TextDescInfo.TD_NotDataPlay );
+		eht.text = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TD_NotDataPlay );
 		egl = false;
-		egi = efd.musicInfoList;
-		RefreshMusicItems( egi.Count );
+		musicList = musicLoadManager.mMusics;
+		RefreshMusicItems( musicList.Count );
 		BtnProc_MusicCategory( null );
 	}
 }

@@ -6,19 +6,19 @@ public partial class SelectMusic : MonoBehaviour {
 
 	void BtnLatelyProcess (GameObject obj){
 		// Any other position opens the sort popup instead of handling the play list.
-		if(GlobalData.agv.idPosition != GlobalData.agv.atl){
+		if(GlobalData.myAccountInfo.idPosition != GlobalData.myAccountInfo.atl){
 			OpenMusicSortPopup();
 			return;
 		}
 		
 		// When auf is false only a short message popup is shown and the play list is left
 		// untouched.
-		if( false == GlobalData.agv.auf ){
-			string messageText = GlobalData.ais.GetTextDesc((TextDescInfo)class_id.SelectionStream.ShowForm(98394));
-			string subTittle = GlobalData.ais.GetTextDesc((TextDescInfo)class_id.SelectionStream.ShowForm(98398));
-			efy.OpenShortTimePopup( messageText, null, subTittle, null,null);
-			efy.SetPopupBack((ShortTimeMessage.eMSGBACK)class_id.SelectionStream.ShowForm(98402));
-			efy.dataCount.active = class_id.SelectionStream.ShowForm(98406) != 0;
+		if( false == GlobalData.myAccountInfo.auf ){
+			string messageText = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(98394));
+			string subTittle = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(98398));
+			messagePopup.OpenShortTimePopup( messageText, null, subTittle, null,null);
+			messagePopup.SetPopupBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(98402));
+			messagePopup.dataCount.active = j.SelectionStream.ShowForm(98406) != 0;
 			return;
 		}
 		
@@ -30,98 +30,98 @@ public partial class SelectMusic : MonoBehaviour {
 			// The saved list is rebuilt from egk in order, so songs removed while editing are
 			// dropped.
 			GlobalData.ahv.Clear();
-			for(int i=class_id.SelectionStream.ShowForm(98410);i<egk.Count;i+=class_id.SelectionStream.ShowForm(98414)){
-				string musicName = egk[i];
+			for(int i=j.SelectionStream.ShowForm(98410);i<holdMusicKeys.Count;i+=j.SelectionStream.ShowForm(98414)){
+				string musicName = holdMusicKeys[i];
 				GlobalData.ahv.Add(musicName);
 			}
-			if( GlobalData.ahv.Count > class_id.SelectionStream.ShowForm(98418) ){
-				string tittle = GlobalData.ais.GetTextDesc((TextDescInfo)class_id.SelectionStream.ShowForm(98422));
-				string messageText = GlobalData.ais.GetTextDesc((TextDescInfo)class_id.SelectionStream.ShowForm(98426));
-				string subTittle = GlobalData.ais.GetTextDesc((TextDescInfo)class_id.SelectionStream.ShowForm(98430));
-				efy.SetMessage( tittle + class_id.PaneLoader.ShowForm(4084) + GlobalData.ahv.Count + messageText + class_id.PaneLoader.ShowForm(148588) + subTittle, class_id.SelectionStream.gpp(98462));
+			if( GlobalData.ahv.Count > j.SelectionStream.ShowForm(98418) ){
+				string tittle = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(98422));
+				string messageText = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(98426));
+				string subTittle = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(98430));
+				messagePopup.SetMessage( tittle + j.PaneLoader.ShowForm(4084) + GlobalData.ahv.Count + messageText + j.PaneLoader.ShowForm(148588) + subTittle, j.SelectionStream.gpp(98462));
 			}else{
-				string tittle = GlobalData.ais.GetTextDesc((TextDescInfo)class_id.SelectionStream.ShowForm(98466));
-				efy.SetMessage( tittle, class_id.SelectionStream.gpp(98470));
+				string tittle = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(98466));
+				messagePopup.SetMessage( tittle, j.SelectionStream.gpp(98470));
 			}
 			
-			efy.SetMessageBack((ShortTimeMessage.eMSGBACK)class_id.SelectionStream.ShowForm(98474));
-			efy.nameEnabled.GetComponent<BoxCollider>().enabled = class_id.SelectionStream.ShowForm(98478) != 0;
-			efy.dataCount.active = class_id.SelectionStream.ShowForm(98482) != 0;
+			messagePopup.SetMessageBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(98474));
+			messagePopup.nameEnabled.GetComponent<BoxCollider>().enabled = j.SelectionStream.ShowForm(98478) != 0;
+			messagePopup.dataCount.active = j.SelectionStream.ShowForm(98482) != 0;
 			
 			// Save only after ahv has been refilled so the stored list matches what was shown.
 			GlobalMusicManager.SaveMusicPlayList();
-			GlobalData.ahw = class_id.SelectionStream.ShowForm(98486);
+			GlobalData.ahw = j.SelectionStream.ShowForm(98486);
 			GlobalMusicManager.StopAssetBGM ();
-			GlobalMusicManager.InitAssetBGM (class_id.SelectionStream.gpp(98490));
+			GlobalMusicManager.InitAssetBGM (j.SelectionStream.gpp(98490));
 		}else{
-			eht.text = GlobalData.ais.GetTextDesc((TextDescInfo)class_id.SelectionStream.ShowForm(98494));
-			egl = class_id.SelectionStream.ShowForm(98498) != 0;
-			egi = egj;
-			eia = class_id.SelectionStream.ShowForm(98502) != 0;
+			eht.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(98494));
+			egl = j.SelectionStream.ShowForm(98498) != 0;
+			musicList = holdMusicList;
+			eia = j.SelectionStream.ShowForm(98502) != 0;
 			RefreshCategoryBtn(null);
 			// egk is refilled only with play-list entries that still match a song in egi, so names
 			// with no song are left out.
-			egk.Clear();
-			for(int listIndex=class_id.SelectionStream.ShowForm(98506);listIndex<GlobalData.ahv.Count;listIndex+=class_id.SelectionStream.ShowForm(98518)){
+			holdMusicKeys.Clear();
+			for(int listIndex=j.SelectionStream.ShowForm(98506);listIndex<GlobalData.ahv.Count;listIndex+=j.SelectionStream.ShowForm(98518)){
 				string musicName = GlobalData.ahv[listIndex];
-				for(int k=class_id.SelectionStream.ShowForm(98510);k<egi.Count;k+=class_id.SelectionStream.ShowForm(98514)){
+				for(int k=j.SelectionStream.ShowForm(98510);k<musicList.Count;k+=j.SelectionStream.ShowForm(98514)){
 					// break keeps one entry per list name even if several songs share the same
 					// childLock.
-					if(egi[k].childLock == musicName){
-						egk.Add(musicName);
+					if(musicList[k].musicIndex == musicName){
+						holdMusicKeys.Add(musicName);
 						break;
 					}
 				}
 			}
-			RefreshMusicItems( egi.Count );
+			RefreshMusicItems( musicList.Count );
 			
-			string messageText = GlobalData.ais.GetTextDesc((TextDescInfo)class_id.SelectionStream.ShowForm(98522));
-			string subTittle = GlobalData.ais.GetTextDesc((TextDescInfo)class_id.SelectionStream.ShowForm(98526));
-			efy.OpenShortTimePopup( messageText, subTittle, null,null,null);
-			efy.SetPopupBack((ShortTimeMessage.eMSGBACK)class_id.SelectionStream.ShowForm(98530));
-			efy.dataCount.active = class_id.SelectionStream.ShowForm(98534) != 0;
+			string messageText = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(98522));
+			string subTittle = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(98526));
+			messagePopup.OpenShortTimePopup( messageText, subTittle, null,null,null);
+			messagePopup.SetPopupBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(98530));
+			messagePopup.dataCount.active = j.SelectionStream.ShowForm(98534) != 0;
 		}
 		SetPlayInfoBox(null);
 	}
 	
 	void OpenMusicSortPopup (){
-		efy.InActivePopupBox();
-		efy.idPosition.active = class_id.SelectionStream.ShowForm(98538) != 0;
-		efy.dataCount.active = class_id.SelectionStream.ShowForm(98542) != 0;
+		messagePopup.InActivePopupBox();
+		messagePopup.idPosition.active = j.SelectionStream.ShowForm(98538) != 0;
+		messagePopup.dataCount.active = j.SelectionStream.ShowForm(98542) != 0;
 	
 		//Prefabチェック
 		if( null == lockID ){
 			UILabel titleText;
-			lockID = efy.Add_ShortTimePrefab(class_id.PaneLoader.ShowForm(148605),this.gameObject,class_id.PaneLoader.ShowForm(148634), out titleText);
+			lockID = messagePopup.Add_ShortTimePrefab(j.PaneLoader.ShowForm(148605),this.gameObject,j.PaneLoader.ShowForm(148634), out titleText);
 			
-			for(int i = class_id.SelectionStream.ShowForm(98546); i < lockID.transform.GetChildCount();i += class_id.SelectionStream.ShowForm(98598)){
+			for(int i = j.SelectionStream.ShowForm(98546); i < lockID.transform.GetChildCount();i += j.SelectionStream.ShowForm(98598)){
 				Transform child = lockID.transform.GetChild(i);
-				if(child.name == eic[class_id.SelectionStream.ShowForm(98550)]){
-					eib[class_id.SelectionStream.ShowForm(98554)] = child;
+				if(child.name == eic[j.SelectionStream.ShowForm(98550)]){
+					eib[j.SelectionStream.ShowForm(98554)] = child;
 				}
-				if(child.name == eic[class_id.SelectionStream.ShowForm(98558)]){
-					eib[class_id.SelectionStream.ShowForm(98562)] = child;
+				if(child.name == eic[j.SelectionStream.ShowForm(98558)]){
+					eib[j.SelectionStream.ShowForm(98562)] = child;
 				}
-				if(child.name == eic[class_id.SelectionStream.ShowForm(98566)]){
-					eib[class_id.SelectionStream.ShowForm(98570)] = child;
+				if(child.name == eic[j.SelectionStream.ShowForm(98566)]){
+					eib[j.SelectionStream.ShowForm(98570)] = child;
 				}
-				if(child.name == eic[class_id.SelectionStream.ShowForm(98574)]){
-					eib[class_id.SelectionStream.ShowForm(98578)] = child;
+				if(child.name == eic[j.SelectionStream.ShowForm(98574)]){
+					eib[j.SelectionStream.ShowForm(98578)] = child;
 				}
-				if(child.name == eic[class_id.SelectionStream.ShowForm(98582)]){
-					eib[class_id.SelectionStream.ShowForm(98586)] = child;
+				if(child.name == eic[j.SelectionStream.ShowForm(98582)]){
+					eib[j.SelectionStream.ShowForm(98586)] = child;
 				}
-				if(child.name == eic[class_id.SelectionStream.ShowForm(98590)]){
-					eib[class_id.SelectionStream.ShowForm(98594)] = child;
+				if(child.name == eic[j.SelectionStream.ShowForm(98590)]){
+					eib[j.SelectionStream.ShowForm(98594)] = child;
 				}
 			}
 		}
 		
 		//アクティブ化
-		lockID.SetActiveRecursively(class_id.SelectionStream.ShowForm(98602) != 0);
+		lockID.SetActiveRecursively(j.SelectionStream.ShowForm(98602) != 0);
 		bool resultPlay = lockID.GetComponent<Animation>().Play();
 		
-		bool resultTrigger = egh.Play(class_id.PaneLoader.ShowForm(33589));
+		bool resultTrigger = soundMgr.Play(j.PaneLoader.ShowForm(33589));
 		
 		//必要なパラメータの設定
 		PopupMusicSort_SetRadio( GlobalData.nameHandle );
@@ -133,12 +133,12 @@ public partial class SelectMusic : MonoBehaviour {
 	/// style.
 	/// </summary>
 	private void PopupMusicSort_SetRadio(int radioNum){
-		Color	black	= new Color32( (byte)class_id.SelectionStream.ShowForm(98606), (byte)class_id.SelectionStream.ShowForm(98610), (byte)class_id.SelectionStream.ShowForm(98614), (byte)class_id.SelectionStream.ShowForm(98618) );
-		Color	white	= new Color32( (byte)class_id.SelectionStream.ShowForm(98622), (byte)class_id.SelectionStream.ShowForm(98626), (byte)class_id.SelectionStream.ShowForm(98630), (byte)class_id.SelectionStream.ShowForm(98634) );
+		Color	black	= new Color32( (byte)j.SelectionStream.ShowForm(98606), (byte)j.SelectionStream.ShowForm(98610), (byte)j.SelectionStream.ShowForm(98614), (byte)j.SelectionStream.ShowForm(98618) );
+		Color	white	= new Color32( (byte)j.SelectionStream.ShowForm(98622), (byte)j.SelectionStream.ShowForm(98626), (byte)j.SelectionStream.ShowForm(98630), (byte)j.SelectionStream.ShowForm(98634) );
 		
-		for(int col = class_id.SelectionStream.ShowForm(98638); col < eib.Length; col+= class_id.SelectionStream.ShowForm(98650)){
+		for(int col = j.SelectionStream.ShowForm(98638); col < eib.Length; col+= j.SelectionStream.ShowForm(98650)){
 			Transform	radioGroup	= eib[col];
-			for(int k = class_id.SelectionStream.ShowForm(98642); k < radioGroup.GetChildCount(); k += class_id.SelectionStream.ShowForm(98646)){
+			for(int k = j.SelectionStream.ShowForm(98642); k < radioGroup.GetChildCount(); k += j.SelectionStream.ShowForm(98646)){
 				UILabel		label	= radioGroup.GetChild(k).GetComponent<UILabel>();
 				UISprite	sprite		= radioGroup.GetChild(k).GetComponent<UISprite>();
 				// radioNum is compared with the index into eib, so eib and eic must keep the same
@@ -148,14 +148,14 @@ public partial class SelectMusic : MonoBehaviour {
 						label.color = white;
 					}
 					if(sprite != null){
-						sprite.spriteName = class_id.PaneLoader.ShowForm(126374);
+						sprite.spriteName = j.PaneLoader.ShowForm(126374);
 					}
 				}else{
 					if(label != null){
 						label.color = black;
 					}
 					if(sprite != null){
-						sprite.spriteName = class_id.PaneLoader.ShowForm(126425);
+						sprite.spriteName = j.PaneLoader.ShowForm(126425);
 					}
 				}
 			}
@@ -166,19 +166,19 @@ public partial class SelectMusic : MonoBehaviour {
 	void BtnProc_MusicSort(GameObject obj){
 		//並び替えボタンが押された場合
 		
-		if(obj.name == class_id.PaneLoader.ShowForm(32967)){
+		if(obj.name == j.PaneLoader.ShowForm(32967)){
 			SortMusicList();
-			efy.Close_Popup();
-			RefreshMusicItems(egi.Count);
+			messagePopup.Close_Popup();
+			RefreshMusicItems(musicList.Count);
 			return;
 		}
-		if(obj.name == class_id.PaneLoader.ShowForm(33851)){
-			efy.Close_Popup();
+		if(obj.name == j.PaneLoader.ShowForm(33851)){
+			messagePopup.Close_Popup();
 			return;
 		}
 		
 		// A button whose name matches no entry in eic changes nothing.
-		for(int i = class_id.SelectionStream.ShowForm(98654); i < eic.Length; i += class_id.SelectionStream.ShowForm(98658)){
+		for(int i = j.SelectionStream.ShowForm(98654); i < eic.Length; i += j.SelectionStream.ShowForm(98658)){
 			if(obj.name == eic[i]){
 				PopupMusicSort_SetRadio(i);
 				// The chosen order is stored but applied only when the sort button is pressed.
@@ -191,28 +191,28 @@ public partial class SelectMusic : MonoBehaviour {
 		// Values outside 0 to 5 leave the list order unchanged.
 		switch(GlobalData.nameHandle){
 			case 0:
-				egi.Sort(new MusicSortIndex());
+				musicList.Sort(new MusicSortIndex());
 			break;
 			case 1:
-				egi.Sort(new MusicSortEasy());
+				musicList.Sort(new MusicSortEasy());
 			break;
 			case 2:
-				egi.Sort(new MusicSortNormal());
+				musicList.Sort(new MusicSortNormal());
 			break;
 			case 3:
-				egi.Sort(new MusicSortHard());
+				musicList.Sort(new MusicSortHard());
 			break;
 			case 4:
-				egi.Sort(new MusicSortExtream());
+				musicList.Sort(new MusicSortExtream());
 			break;
 			case 5:
-				egi.Sort(new MusicSort5k());
+				musicList.Sort(new MusicSort5k());
 			break;
 		}
 	}
 	
 	void RequestTogether(int range){
-		GlobalData.ahd.FindPartition(class_id.SelectionStream.ShowForm(98662), Recv_sendReqScoreTogether, Error_sendReqScoreTogether);
+		GlobalData.dataProtocol.FindPartition(j.SelectionStream.ShowForm(98662), Recv_sendReqScoreTogether, Error_sendReqScoreTogether);
 	}
 	
 	void Error_sendReqScoreTogether(){
@@ -221,21 +221,21 @@ public partial class SelectMusic : MonoBehaviour {
 	void IsWriteExternalMP3(string msg){
 		// Download starts only when the platform reply equals the expected text; any other reply
 		// shows a message.
-		bool canMessage = msg.Equals(class_id.PaneLoader.ShowForm(3225));
+		bool canMessage = msg.Equals(j.PaneLoader.ShowForm(3225));
 		
 		//Write許可された
 		if(canMessage){
 			DoDownLoadMP3();
 		}else{
-			efy.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)class_id.SelectionStream.ShowForm(98678)), class_id.SelectionStream.gpp(98682));
+			messagePopup.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(98678)), j.SelectionStream.gpp(98682));
 		}
 		
-		eid = class_id.SelectionStream.ShowForm(98686) != 0;
+		eid = j.SelectionStream.ShowForm(98686) != 0;
 	}
 	
 	void DoDownLoadMP3(){
-		string url = GlobalData.versionCount + efh.edm;
-		string path = GlobalData.sessionMap + efh.edm;
+		string url = GlobalData.versionCount + selectedItem.musicInfo.soundPath;
+		string path = GlobalData.sessionMap + selectedItem.musicInfo.soundPath;
 		DownLoadSound(url,path);
 	}
 	
@@ -253,15 +253,15 @@ public partial class SelectMusic : MonoBehaviour {
 	*/
 	void SetAlbums(){
 		// Fill at most as many tiles as exist, even when more songs are shown.
-		int pageLength = eik;
+		int pageLength = visibleMusicCount;
 		if(pageLength > eii){
 			pageLength = eii;
 		}
-		GlobalData.gqn(class_id.PaneLoader.ShowForm(148676) + pageLength);
-		for(int index = class_id.SelectionStream.ShowForm(98690); index < pageLength; index += class_id.SelectionStream.ShowForm(98702)){
-			efa[index].GetComponent<MusicItem>().Set(egi[index], class_id.SelectionStream.ShowForm(98694) != 0, index, class_id.SelectionStream.ShowForm(98698) * index, this);
-			if(eff != null){
-				SetAlbumImage(efa[index].GetComponent<MusicItem>(),index);
+		GlobalData.Log(j.PaneLoader.ShowForm(148676) + pageLength);
+		for(int index = j.SelectionStream.ShowForm(98690); index < pageLength; index += j.SelectionStream.ShowForm(98702)){
+			albumItems[index].GetComponent<MusicItem>().Set(musicList[index], j.SelectionStream.ShowForm(98694) != 0, index, j.SelectionStream.ShowForm(98698) * index, this);
+			if(albumBundle != null){
+				SetAlbumImage(albumItems[index].GetComponent<MusicItem>(),index);
 			}
 			// Remember that panel index holds song index, matching the initial layout.
 			eij[index] = index;
@@ -274,25 +274,25 @@ public partial class SelectMusic : MonoBehaviour {
 	void UpdateMusicLock(){
 		// Items are replaced via RemoveAt and Insert at the same index, which keeps the list
 		// length and order during the loop.
-		for(int index = class_id.SelectionStream.ShowForm(98706); index < egi.Count; index += class_id.SelectionStream.ShowForm(98722)){
-			MusicLoadManager.MusicInfo info = egi[index];
+		for(int index = j.SelectionStream.ShowForm(98706); index < musicList.Count; index += j.SelectionStream.ShowForm(98722)){
+			MusicLoadManager.MusicInfo info = musicList[index];
 			
 			// In egm mode every lock is reset from variableDisposed; otherwise a lock is cleared
 			// only when no qualifying song is left unplayed.
-			if(egm){
+			if(isGuestMode){
 				if(info.variableDisposed == 0){
-					info.nextContainer = class_id.SelectionStream.ShowForm(98710);
+					info.saveHighScore = j.SelectionStream.ShowForm(98710);
 				}else{
-					info.nextContainer = class_id.SelectionStream.ShowForm(98714);
+					info.saveHighScore = j.SelectionStream.ShowForm(98714);
 				}
 				
-				egi.RemoveAt(index);
-				egi.Insert(index, info);
-			}else if(info.nextContainer != 0){
-				if(GetPlayYetCount(info.childLock, info.nextContainer) == 0){
-					info.nextContainer = class_id.SelectionStream.ShowForm(98718);
-					egi.RemoveAt(index);
-					egi.Insert(index, info);
+				musicList.RemoveAt(index);
+				musicList.Insert(index, info);
+			}else if(info.saveHighScore != 0){
+				if(GetPlayYetCount(info.musicIndex, info.saveHighScore) == 0){
+					info.saveHighScore = j.SelectionStream.ShowForm(98718);
+					musicList.RemoveAt(index);
+					musicList.Insert(index, info);
 				}	
 			}
 		}
@@ -307,42 +307,42 @@ public partial class SelectMusic : MonoBehaviour {
 	*/
 	int GetPlayYetCount(string strPath, int lockLevel){
 		// While egn is set the count comes from a fixed value and eie is not refreshed.
-		if(null !=egn)
+		if(null !=clubPlay)
 		{
-			return class_id.SelectionStream.ShowForm(98726);
+			return j.SelectionStream.ShowForm(98726);
 		}
 		
-		int notPlayedCount = class_id.SelectionStream.ShowForm(98730);
-		int playedCount = class_id.SelectionStream.ShowForm(98734);
+		int notPlayedCount = j.SelectionStream.ShowForm(98730);
+		int playedCount = j.SelectionStream.ShowForm(98734);
 		// Clear the per-level flags before counting so flags from an earlier song do not remain.
-		eie[class_id.SelectionStream.ShowForm(98738)] = eie[class_id.SelectionStream.ShowForm(98742)] = eie[class_id.SelectionStream.ShowForm(98746)] = eie[class_id.SelectionStream.ShowForm(98750)] =  eie[class_id.SelectionStream.ShowForm(98754)] = class_id.SelectionStream.ShowForm(98758) != 0;
+		eie[j.SelectionStream.ShowForm(98738)] = eie[j.SelectionStream.ShowForm(98742)] = eie[j.SelectionStream.ShowForm(98746)] = eie[j.SelectionStream.ShowForm(98750)] =  eie[j.SelectionStream.ShowForm(98754)] = j.SelectionStream.ShowForm(98758) != 0;
 		
-		for(int index = class_id.SelectionStream.ShowForm(98762); index  < egi.Count; index += class_id.SelectionStream.ShowForm(98802)){
-			MusicLoadManager.MusicInfo info = egi[index];
+		for(int index = j.SelectionStream.ShowForm(98762); index  < musicList.Count; index += j.SelectionStream.ShowForm(98802)){
+			MusicLoadManager.MusicInfo info = musicList[index];
 
-			if( (info.eec > class_id.SelectionStream.ShowForm(98766))  && (info.nextContainer != lockLevel) ){
+			if( (info.levelNum > j.SelectionStream.ShowForm(98766))  && (info.saveHighScore != lockLevel) ){
 
 				// Only songs at the same path with a level up to lockLevel count toward unlocking.
-				if( info.childLock == strPath && info.eec <= lockLevel){
+				if( info.musicIndex == strPath && info.levelNum <= lockLevel){
 					int musicId;
 					int score;
 					int needScore;
-					if(int.TryParse(info.dataCount,out musicId) && GlobalData.aht!=null){
+					if(int.TryParse(info.displayOrder,out musicId) && GlobalData.aht!=null){
 						// ハイスコア
 						if(GlobalData.aht.TryGetValue(musicId,out score)){
 							
 							// Low levels and higher levels have different score thresholds.
-							if(info.eec<=class_id.SelectionStream.ShowForm(98770)){
-								needScore=class_id.SelectionStream.ShowForm(98774);
+							if(info.levelNum<=j.SelectionStream.ShowForm(98770)){
+								needScore=j.SelectionStream.ShowForm(98774);
 							}else{
-								needScore=class_id.SelectionStream.ShowForm(98778);
+								needScore=j.SelectionStream.ShowForm(98778);
 							}
 							
 							if(score>=needScore){
-								playedCount+=class_id.SelectionStream.ShowForm(98782);
+								playedCount+=j.SelectionStream.ShowForm(98782);
 							}else{
-								eie[info.eec] = class_id.SelectionStream.ShowForm(98786) != 0;
-								notPlayedCount+=class_id.SelectionStream.ShowForm(98790);
+								eie[info.levelNum] = j.SelectionStream.ShowForm(98786) != 0;
+								notPlayedCount+=j.SelectionStream.ShowForm(98790);
 							}
 							// A song with a stored high score has already been counted, so the
 							// not-played step below is skipped.
@@ -351,8 +351,8 @@ public partial class SelectMusic : MonoBehaviour {
 					}
 					// Reached when the id cannot be parsed or no score exists; such a song counts
 					// as not played.
-					eie[info.eec] = class_id.SelectionStream.ShowForm(98794) != 0;
-					notPlayedCount+=class_id.SelectionStream.ShowForm(98798);
+					eie[info.levelNum] = j.SelectionStream.ShowForm(98794) != 0;
+					notPlayedCount+=j.SelectionStream.ShowForm(98798);
 				}
 			}		
 		}
@@ -363,101 +363,101 @@ public partial class SelectMusic : MonoBehaviour {
 	private void MusicLockPopup(MusicItem musicItem)
 	{
 		// Must run before the icons below, since it fills eie which decides which icons are shown.
-		int notPlayedCount = GetPlayYetCount(musicItem.dataCount, musicItem.pathInstance);
+		int notPlayedCount = GetPlayYetCount(musicItem.musicIndex, musicItem.saveHighScore);
 		
-		efy.InActivePopupBox();
+		messagePopup.InActivePopupBox();
 		
-		efy.idPosition.active = class_id.SelectionStream.ShowForm(98806) != 0;
-		efy.dataCount.active = class_id.SelectionStream.ShowForm(98810) != 0;
+		messagePopup.idPosition.active = j.SelectionStream.ShowForm(98806) != 0;
+		messagePopup.dataCount.active = j.SelectionStream.ShowForm(98810) != 0;
 		
 		//Prefabチェック
 		if( nextLine == null ){
-			nextLine = efy.Add_ShortTimePrefab(class_id.PaneLoader.ShowForm(148713),efy.gameObject,class_id.PaneLoader.ShowForm(50921),out eif);
+			nextLine = messagePopup.Add_ShortTimePrefab(j.PaneLoader.ShowForm(148713),messagePopup.gameObject,j.PaneLoader.ShowForm(50921),out eif);
 		}
 
 		
-		UISprite[] boxElements = new UISprite[class_id.SelectionStream.ShowForm(98814)];
-		for(int i = class_id.SelectionStream.ShowForm(98818); i < nextLine.transform.GetChildCount(); i += class_id.SelectionStream.ShowForm(98850)){
+		UISprite[] boxElements = new UISprite[j.SelectionStream.ShowForm(98814)];
+		for(int i = j.SelectionStream.ShowForm(98818); i < nextLine.transform.GetChildCount(); i += j.SelectionStream.ShowForm(98850)){
 			Transform child = nextLine.transform.GetChild(i);
 			string childName = child.name;
-			if(childName == class_id.PaneLoader.ShowForm(148742)){
-				boxElements[class_id.SelectionStream.ShowForm(98838)] = child.GetComponent<UISprite>();
-			}else if(childName == class_id.PaneLoader.ShowForm(148769)){
-				boxElements[class_id.SelectionStream.ShowForm(98842)] = child.GetComponent<UISprite>();
-			}else if(childName == class_id.PaneLoader.ShowForm(148796)){
-				boxElements[class_id.SelectionStream.ShowForm(98846)] = child.GetComponent<UISprite>();
+			if(childName == j.PaneLoader.ShowForm(148742)){
+				boxElements[j.SelectionStream.ShowForm(98838)] = child.GetComponent<UISprite>();
+			}else if(childName == j.PaneLoader.ShowForm(148769)){
+				boxElements[j.SelectionStream.ShowForm(98842)] = child.GetComponent<UISprite>();
+			}else if(childName == j.PaneLoader.ShowForm(148796)){
+				boxElements[j.SelectionStream.ShowForm(98846)] = child.GetComponent<UISprite>();
 			}
 		}
 		// spriteCount packs the icons for unmet levels to the front of boxElements, in level
 		// order.
-		int spriteCount = class_id.SelectionStream.ShowForm(98854);
-		if( false ==  eie[class_id.SelectionStream.ShowForm(98858)] ){
-			boxElements[spriteCount].spriteName = class_id.PaneLoader.ShowForm(142602);
-			spriteCount += class_id.SelectionStream.ShowForm(98862);
+		int spriteCount = j.SelectionStream.ShowForm(98854);
+		if( false ==  eie[j.SelectionStream.ShowForm(98858)] ){
+			boxElements[spriteCount].spriteName = j.PaneLoader.ShowForm(142602);
+			spriteCount += j.SelectionStream.ShowForm(98862);
 		}
-		if( false ==  eie[class_id.SelectionStream.ShowForm(98866)] ){
-			boxElements[spriteCount].spriteName = class_id.PaneLoader.ShowForm(142657);
-			spriteCount += class_id.SelectionStream.ShowForm(98870);
+		if( false ==  eie[j.SelectionStream.ShowForm(98866)] ){
+			boxElements[spriteCount].spriteName = j.PaneLoader.ShowForm(142657);
+			spriteCount += j.SelectionStream.ShowForm(98870);
 		}
-		if( false ==  eie[class_id.SelectionStream.ShowForm(98874)] ){
-			boxElements[spriteCount].spriteName = class_id.PaneLoader.ShowForm(142716);
-			spriteCount += class_id.SelectionStream.ShowForm(98878);
+		if( false ==  eie[j.SelectionStream.ShowForm(98874)] ){
+			boxElements[spriteCount].spriteName = j.PaneLoader.ShowForm(142716);
+			spriteCount += j.SelectionStream.ShowForm(98878);
 		}
 		
 		//表示メッセージ作成
-		if(egm)
+		if(isGuestMode)
 		{
 			if(eif!=null)
 			{
-				eif.text = GlobalData.ais.GetTextDesc((TextDescInfo)class_id.SelectionStream.ShowForm(98882));
-				eif.transform.localPosition=new Vector3(class_id.SelectionStream.gpp(98886),class_id.SelectionStream.gpp(98890),class_id.SelectionStream.gpp(98894));
-				eif.transform.localScale=new Vector3(class_id.SelectionStream.gpp(98898),class_id.SelectionStream.gpp(98902),class_id.SelectionStream.gpp(98906));
-				eif.lineWidth = class_id.SelectionStream.ShowForm(98910);
+				eif.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(98882));
+				eif.transform.localPosition=new Vector3(j.SelectionStream.gpp(98886),j.SelectionStream.gpp(98890),j.SelectionStream.gpp(98894));
+				eif.transform.localScale=new Vector3(j.SelectionStream.gpp(98898),j.SelectionStream.gpp(98902),j.SelectionStream.gpp(98906));
+				eif.lineWidth = j.SelectionStream.ShowForm(98910);
 			}
 			
-			for(int i = class_id.SelectionStream.ShowForm(98914); i < class_id.SelectionStream.ShowForm(98926); i += class_id.SelectionStream.ShowForm(98922)){
-				boxElements[i].enabled = class_id.SelectionStream.ShowForm(98918) != 0;
+			for(int i = j.SelectionStream.ShowForm(98914); i < j.SelectionStream.ShowForm(98926); i += j.SelectionStream.ShowForm(98922)){
+				boxElements[i].enabled = j.SelectionStream.ShowForm(98918) != 0;
 			}			
 		}else{
 			//位置調整
-			float x = class_id.SelectionStream.gpp(98930)* (notPlayedCount-class_id.SelectionStream.ShowForm(98934)) +  class_id.SelectionStream.gpp(98938);
-			string message = GlobalData.ais.GetTextDesc((TextDescInfo)class_id.SelectionStream.ShowForm(98942));
-			if(!eie[class_id.SelectionStream.ShowForm(98946)]){
-				message += GlobalData.ais.GetTextDesc((TextDescInfo)class_id.SelectionStream.ShowForm(98950));
-			}else if(!eie[class_id.SelectionStream.ShowForm(98954)]){
-				message += GlobalData.ais.GetTextDesc((TextDescInfo)class_id.SelectionStream.ShowForm(98958));
-			}else if(!eie[class_id.SelectionStream.ShowForm(98962)]){
-				message += GlobalData.ais.GetTextDesc((TextDescInfo)class_id.SelectionStream.ShowForm(98966));
+			float x = j.SelectionStream.gpp(98930)* (notPlayedCount-j.SelectionStream.ShowForm(98934)) +  j.SelectionStream.gpp(98938);
+			string message = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(98942));
+			if(!eie[j.SelectionStream.ShowForm(98946)]){
+				message += GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(98950));
+			}else if(!eie[j.SelectionStream.ShowForm(98954)]){
+				message += GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(98958));
+			}else if(!eie[j.SelectionStream.ShowForm(98962)]){
+				message += GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(98966));
 			}
 			if( eif != null ){
 				eif.text = message;
 			}
 
-			for(int i=class_id.SelectionStream.ShowForm(98970);i<spriteCount;i+=class_id.SelectionStream.ShowForm(99002)){
-				boxElements[i].enabled = class_id.SelectionStream.ShowForm(98974) != 0;
-				boxElements[i].transform.localScale = new Vector3(boxElements[i].sprite.inner.width * class_id.SelectionStream.gpp(98978), boxElements[i].sprite.inner.height * class_id.SelectionStream.gpp(98982), class_id.SelectionStream.gpp(98986));
-				boxElements[i].transform.localPosition = new Vector3(x, class_id.SelectionStream.gpp(98990), class_id.SelectionStream.gpp(98994));
-				x+= class_id.SelectionStream.gpp(98998);
+			for(int i=j.SelectionStream.ShowForm(98970);i<spriteCount;i+=j.SelectionStream.ShowForm(99002)){
+				boxElements[i].enabled = j.SelectionStream.ShowForm(98974) != 0;
+				boxElements[i].transform.localScale = new Vector3(boxElements[i].sprite.inner.width * j.SelectionStream.gpp(98978), boxElements[i].sprite.inner.height * j.SelectionStream.gpp(98982), j.SelectionStream.gpp(98986));
+				boxElements[i].transform.localPosition = new Vector3(x, j.SelectionStream.gpp(98990), j.SelectionStream.gpp(98994));
+				x+= j.SelectionStream.gpp(98998);
 			}
 			
 			//必要な分以外OFF
-			for(int i=spriteCount;i<class_id.SelectionStream.ShowForm(99014);i+=class_id.SelectionStream.ShowForm(99010)){
-				boxElements[i].enabled = class_id.SelectionStream.ShowForm(99006) != 0;
+			for(int i=spriteCount;i<j.SelectionStream.ShowForm(99014);i+=j.SelectionStream.ShowForm(99010)){
+				boxElements[i].enabled = j.SelectionStream.ShowForm(99006) != 0;
 			}
 		}
 		
 		//アクティブ化
-		nextLine.SetActiveRecursively(class_id.SelectionStream.ShowForm(99018) != 0);
+		nextLine.SetActiveRecursively(j.SelectionStream.ShowForm(99018) != 0);
 		bool resultPlay = nextLine.GetComponent<Animation>().Play();
-		bool resultTrigger = egh.Play(class_id.PaneLoader.ShowForm(33589));
+		bool resultTrigger = soundMgr.Play(j.PaneLoader.ShowForm(33589));
 	}
 	
 	/*
 		画像のボタンを生成する処理
 	*/
 	void CreateAlbumItem(){
-		efa = new List<GameObject>();
-		childFilter = GameObject.Find(class_id.PaneLoader.ShowForm(148823));
+		albumItems = new List<GameObject>();
+		childFilter = GameObject.Find(j.PaneLoader.ShowForm(148823));
 		
 		// Clamp the tile count to the number of songs available so fewer tiles are built than
 		// there are songs.
@@ -466,61 +466,61 @@ public partial class SelectMusic : MonoBehaviour {
 		}
 		// Loop runs to eii inclusive, making one extra tile; that last tile is split off below as
 		// the standalone item and removed from the grid list.
-		for(int i = class_id.SelectionStream.ShowForm(99022); i <= eii; i += class_id.SelectionStream.ShowForm(99038)){
+		for(int i = j.SelectionStream.ShowForm(99022); i <= eii; i += j.SelectionStream.ShowForm(99038)){
 			GameObject item = Instantiate(nextQuery, Vector3.zero, Quaternion.identity) as GameObject;
 			item.transform.parent = childFilter.GetComponent<Transform>();
 			item.transform.localScale = Vector3.one;
 			// Tiles are laid out column-major: i divided by the row count gives the column (times
 			// eig), i modulo the row count gives the row (times eih, downward).
-			item.transform.localPosition = new Vector3(i / class_id.SelectionStream.ShowForm(99026) * eig, -(i % class_id.SelectionStream.ShowForm(99030)) * eih, class_id.SelectionStream.gpp(99034));
+			item.transform.localPosition = new Vector3(i / j.SelectionStream.ShowForm(99026) * eig, -(i % j.SelectionStream.ShowForm(99030)) * eih, j.SelectionStream.gpp(99034));
 			item.name = i.ToString();
-			efa.Add(item);
+			albumItems.Add(item);
 		}
 		// Take the extra tile before RemoveAt so efa keeps exactly eii grid tiles afterwards.
-		keywordsInitialized = efa[eii];
+		keywordsInitialized = albumItems[eii];
 		// Reparent the extra tile one level up so it is no longer part of the scrolling grid.
 		keywordsInitialized.transform.parent = keywordsInitialized.transform.parent.parent;
-		keywordsInitialized.transform.localPosition = new Vector3(class_id.SelectionStream.gpp(99042), class_id.SelectionStream.gpp(99046), class_id.SelectionStream.gpp(99050));
-		efa.RemoveAt(eii);
+		keywordsInitialized.transform.localPosition = new Vector3(j.SelectionStream.gpp(99042), j.SelectionStream.gpp(99046), j.SelectionStream.gpp(99050));
+		albumItems.RemoveAt(eii);
 	}
 	
 	/*
 		画像のロード終了時の処理
 	*/
 	void LoadAlbumImages(WWW www){
-		eff = www.assetBundle;
+		albumBundle = www.assetBundle;
 		// Panels whose recorded song index is below the threshold hold no song and get no
 		// material.
-		for(int panel = class_id.SelectionStream.ShowForm(99054); panel < eii; panel += class_id.SelectionStream.ShowForm(99062)){
+		for(int panel = j.SelectionStream.ShowForm(99054); panel < eii; panel += j.SelectionStream.ShowForm(99062)){
 			int index = eij[panel];
-			if(index >= class_id.SelectionStream.ShowForm(99058)){
+			if(index >= j.SelectionStream.ShowForm(99058)){
 				 UnityEngine.Material material;
 				// Materials are cached by texture name in efg, so each album texture is loaded and
 				// wrapped only once.
-				if(!efg.TryGetValue(egi[index].nextQuery, out material)){
-			    	material = new UnityEngine.Material(Shader.Find(class_id.PaneLoader.ShowForm(22929)));
-			    	material.mainTexture = eff.Load(egi[index].nextQuery) as Texture;
-			    	efg.Add(egi[index].nextQuery, material);
+				if(!albumMaterials.TryGetValue(musicList[index].albumPath, out material)){
+			    	material = new UnityEngine.Material(Shader.Find(j.PaneLoader.ShowForm(22929)));
+			    	material.mainTexture = albumBundle.Load(musicList[index].albumPath) as Texture;
+			    	albumMaterials.Add(musicList[index].albumPath, material);
 				}
-				efa[panel].GetComponent<MusicItem>().SetMaterial(ref material);
+				albumItems[panel].GetComponent<MusicItem>().SetMaterial(ref material);
 			}
 		}
 
-		GameObject profileObject = GameObject.Find(class_id.PaneLoader.ShowForm(40672));
+		GameObject profileObject = GameObject.Find(j.PaneLoader.ShowForm(40672));
 		if(profileObject != null){
 			ProfileBox profileBox = profileObject.GetComponent<ProfileBox>();
 			if(profileBox.dxn != null){
-				for(int i = class_id.SelectionStream.ShowForm(99066); i < egi.Count; i += class_id.SelectionStream.ShowForm(99070)){
-					MusicLoadManager.MusicInfo info = egi[i];
-					if(info.dataCount==profileBox.dxn){
+				for(int i = j.SelectionStream.ShowForm(99066); i < musicList.Count; i += j.SelectionStream.ShowForm(99070)){
+					MusicLoadManager.MusicInfo info = musicList[i];
+					if(info.displayOrder==profileBox.dxn){
 						MusicItem	musicItem = keywordsInitialized.GetComponent<MusicItem>();
-						musicItem.Set(egi[i]);
+						musicItem.Set(musicList[i]);
 						
 						UnityEngine.Material	material;
-						if(!efg.TryGetValue(egi[i].nextQuery, out material)){
-					    	material = new UnityEngine.Material(Shader.Find(class_id.PaneLoader.ShowForm(22929)));
-					    	material.mainTexture = eff.Load(egi[i].nextQuery) as Texture;
-					    	efg.Add(egi[i].nextQuery, material);
+						if(!albumMaterials.TryGetValue(musicList[i].albumPath, out material)){
+					    	material = new UnityEngine.Material(Shader.Find(j.PaneLoader.ShowForm(22929)));
+					    	material.mainTexture = albumBundle.Load(musicList[i].albumPath) as Texture;
+					    	albumMaterials.Add(musicList[i].albumPath, material);
 						}
 						musicItem.SetMaterial(ref material);
 						
@@ -535,12 +535,12 @@ public partial class SelectMusic : MonoBehaviour {
 	}
 	
 	void SetAlbumImage(MusicItem mItem, int MusicIndex){
-		if(eff != null){
+		if(albumBundle != null){
 			 UnityEngine.Material material;
-			if(!efg.TryGetValue(egi[MusicIndex].nextQuery, out material)){
-		    	material = new UnityEngine.Material(Shader.Find(class_id.PaneLoader.ShowForm(22929)));
-		    	material.mainTexture = eff.Load(egi[MusicIndex].nextQuery) as Texture;
-		    	efg.Add(egi[MusicIndex].nextQuery, material);
+			if(!albumMaterials.TryGetValue(musicList[MusicIndex].albumPath, out material)){
+		    	material = new UnityEngine.Material(Shader.Find(j.PaneLoader.ShowForm(22929)));
+		    	material.mainTexture = albumBundle.Load(musicList[MusicIndex].albumPath) as Texture;
+		    	albumMaterials.Add(musicList[MusicIndex].albumPath, material);
 			}
         	mItem.GetComponent<MusicItem>().SetMaterial(ref material);
 		}
@@ -553,11 +553,11 @@ public partial class SelectMusic : MonoBehaviour {
 	{
 		// Walks one column: list index i and panel index PanNum advance together, so each panel in
 		// the column is matched to the song at the same row.
-		for( int i = ListNum; i < ListNum+class_id.SelectionStream.ShowForm(99106); PanNum+=class_id.SelectionStream.ShowForm(99098), i+=class_id.SelectionStream.ShowForm(99102) ){
+		for( int i = ListNum; i < ListNum+j.SelectionStream.ShowForm(99106); PanNum+=j.SelectionStream.ShowForm(99098), i+=j.SelectionStream.ShowForm(99102) ){
 			
 			// Stop once the panel index leaves the tile pool, so a column near the end of efa is
 			// cut short instead of indexing past it.
-			if((PanNum >= eii) || (PanNum < class_id.SelectionStream.ShowForm(99074)))
+			if((PanNum >= eii) || (PanNum < j.SelectionStream.ShowForm(99074)))
 			{
 				break;
 			}
@@ -565,36 +565,36 @@ public partial class SelectMusic : MonoBehaviour {
 			// avoids reloading its material on every scroll step.
 			if(eij[PanNum] == i)
 			{
-				if(efa[PanNum].active)
+				if(albumItems[PanNum].active)
 				{
 					continue;
 				}
 			}
 			// Only indices below the shown count get a song; panels beyond it are hidden so a
 			// partly filled last column shows no stale tiles.
-			if(i<eik){
-				Vector3 listInfo = efa[PanNum].transform.localPosition;																			// 座標などセット
-				efa[PanNum].transform.localPosition = new Vector3(PosX, listInfo.y, listInfo.z);
-				if(!efa[PanNum].active){
-					efa[PanNum].SetActiveRecursively(class_id.SelectionStream.ShowForm(99078) != 0);
+			if(i<visibleMusicCount){
+				Vector3 listInfo = albumItems[PanNum].transform.localPosition;																			// 座標などセット
+				albumItems[PanNum].transform.localPosition = new Vector3(PosX, listInfo.y, listInfo.z);
+				if(!albumItems[PanNum].active){
+					albumItems[PanNum].SetActiveRecursively(j.SelectionStream.ShowForm(99078) != 0);
 				}
-				if(i>=class_id.SelectionStream.ShowForm(99082))
+				if(i>=j.SelectionStream.ShowForm(99082))
 				{
-					efa[PanNum].GetComponent<MusicItem>().Set(egi[i], class_id.SelectionStream.ShowForm(99086) != 0, i, i*class_id.SelectionStream.ShowForm(99090), this);
-					SetAlbumImage(efa[PanNum].GetComponent<MusicItem>(),i);
+					albumItems[PanNum].GetComponent<MusicItem>().Set(musicList[i], j.SelectionStream.ShowForm(99086) != 0, i, i*j.SelectionStream.ShowForm(99090), this);
+					SetAlbumImage(albumItems[PanNum].GetComponent<MusicItem>(),i);
 				}
 				// Record which song this panel now shows; eij is what the skip check above and
 				// LoadAlbumImages read.
 				eij[PanNum] = i;
-			}else if(efa[PanNum].active){
-				efa[PanNum].SetActiveRecursively(class_id.SelectionStream.ShowForm(99094) != 0);
+			}else if(albumItems[PanNum].active){
+				albumItems[PanNum].SetActiveRecursively(j.SelectionStream.ShowForm(99094) != 0);
 			}
 		}
 	}
 	
 	private int GetCoulmTopLeft(){
 		// Converts the camera's x offset into a column number by dividing by the column width eig.
-		return (int)((eeu.transform.localPosition.x - class_id.SelectionStream.gpp(99110)) / eig);
+		return (int)((albumCamera.transform.localPosition.x - j.SelectionStream.gpp(99110)) / eig);
 	}
 	
 	/*
@@ -605,7 +605,7 @@ public partial class SelectMusic : MonoBehaviour {
 	{
 		// Number of tile columns in the pool; columns are recycled modulo this count as the view
 		// scrolls.
-		int count = eii / class_id.SelectionStream.ShowForm(99114);
+		int count = eii / j.SelectionStream.ShowForm(99114);
 		int range = GetCoulmTopLeft();
 		
 		// Rebuild only when the leftmost visible column changes, so small drags within a column
@@ -613,14 +613,14 @@ public partial class SelectMusic : MonoBehaviour {
 		if(eil != range)
 		{
 			eil = range;
-			for(int i = class_id.SelectionStream.ShowForm(99118); i < count; i+= class_id.SelectionStream.ShowForm(99130))
+			for(int i = j.SelectionStream.ShowForm(99118); i < count; i+= j.SelectionStream.ShowForm(99130))
 			{
 				int col = range + i;
 				// The same physical column of panels is reused for every column that is congruent
 				// modulo count.
 				int num = col % count;
-				int num2 = col * class_id.SelectionStream.ShowForm(99122);					// List
-				int num3 = num * class_id.SelectionStream.ShowForm(99126);					// Pan
+				int num2 = col * j.SelectionStream.ShowForm(99122);					// List
+				int num3 = num * j.SelectionStream.ShowForm(99126);					// Pan
 				SetPanelRow(num2, num3, col * eig);
 			}
 		}
@@ -629,55 +629,55 @@ public partial class SelectMusic : MonoBehaviour {
 	private void RefreshMusicItems(int showCount){
 		// Remember how many songs are shown; SetAlbums and SetPanelRow limit themselves to this
 		// count.
-		eik = showCount;
+		visibleMusicCount = showCount;
 		
 		// Camera is disabled while the grid is rebuilt and enabled again at the end, so the moves
 		// in between are not drawn half done.
-		eeu.camera.enabled = class_id.SelectionStream.ShowForm(99134) != 0;
+		albumCamera.camera.enabled = j.SelectionStream.ShowForm(99134) != 0;
 
-		SpringPosition	springPosition = eeu.GetComponent<SpringPosition>();
+		SpringPosition	springPosition = albumCamera.GetComponent<SpringPosition>();
 		if(springPosition != null){
-			springPosition.enabled = class_id.SelectionStream.ShowForm(99138) != 0;
-			springPosition.idPosition = new Vector3(class_id.SelectionStream.gpp(99142), class_id.SelectionStream.gpp(99146), class_id.SelectionStream.gpp(99150));
+			springPosition.enabled = j.SelectionStream.ShowForm(99138) != 0;
+			springPosition.target = new Vector3(j.SelectionStream.gpp(99142), j.SelectionStream.gpp(99146), j.SelectionStream.gpp(99150));
 		}
 		// Reset the scroll position to the stored start before the tiles are filled.
-		eeu.transform.localPosition = ehw;
+		albumCamera.transform.localPosition = ehw;
 		
 		SetAlbums();
 		// Reset the cached column so RepositionItems below always rebuilds instead of seeing an
 		// unchanged column.
-		eil = class_id.SelectionStream.ShowForm(99154);
+		eil = j.SelectionStream.ShowForm(99154);
 		
-		for(int i=class_id.SelectionStream.ShowForm(99158); i<efa.Count;i+=class_id.SelectionStream.ShowForm(99166)){
+		for(int i=j.SelectionStream.ShowForm(99158); i<albumItems.Count;i+=j.SelectionStream.ShowForm(99166)){
 			// Mark every panel as showing no song so the skip check in SetPanelRow cannot keep an
 			// old tile after a new song list.
-			eij[i] = class_id.SelectionStream.ShowForm(99162);
+			eij[i] = j.SelectionStream.ShowForm(99162);
 		}
 		
-		UIDraggableCamera drag = eeu.GetComponent<UIDraggableCamera>();
+		UIDraggableCamera drag = albumCamera.GetComponent<UIDraggableCamera>();
 		// With few songs dragging is turned off on the camera, every tile and eeq; otherwise
 		// dragging is re-enabled with a drag limit.
-		if(eik <= class_id.SelectionStream.ShowForm(99170)){
-			drag.mz = Vector2.zero;
+		if(visibleMusicCount <= j.SelectionStream.ShowForm(99170)){
+			drag.scale = Vector2.zero;
 			
-			for(int i=class_id.SelectionStream.ShowForm(99174);i<efa.Count;i+=class_id.SelectionStream.ShowForm(99182)){
-				efa[i].GetComponent<UIDragCamera>().enabled = class_id.SelectionStream.ShowForm(99178) != 0;
+			for(int i=j.SelectionStream.ShowForm(99174);i<albumItems.Count;i+=j.SelectionStream.ShowForm(99182)){
+				albumItems[i].GetComponent<UIDragCamera>().enabled = j.SelectionStream.ShowForm(99178) != 0;
 			}
 			
-			eeq.GetComponent<UIDragCamera>().enabled = class_id.SelectionStream.ShowForm(99186) != 0;
+			eeq.GetComponent<UIDragCamera>().enabled = j.SelectionStream.ShowForm(99186) != 0;
 		
 		}else{
-			drag.mz = new Vector2(class_id.SelectionStream.gpp(99190), class_id.SelectionStream.gpp(99194));
+			drag.scale = new Vector2(j.SelectionStream.gpp(99190), j.SelectionStream.gpp(99194));
 			
-			for(int i=class_id.SelectionStream.ShowForm(99198);i<efa.Count;i+=class_id.SelectionStream.ShowForm(99206)){
-				efa[i].GetComponent<UIDragCamera>().enabled = class_id.SelectionStream.ShowForm(99202) != 0;
+			for(int i=j.SelectionStream.ShowForm(99198);i<albumItems.Count;i+=j.SelectionStream.ShowForm(99206)){
+				albumItems[i].GetComponent<UIDragCamera>().enabled = j.SelectionStream.ShowForm(99202) != 0;
 			}
-			eeq.GetComponent<UIDragCamera>().enabled = class_id.SelectionStream.ShowForm(99210) != 0;
+			eeq.GetComponent<UIDragCamera>().enabled = j.SelectionStream.ShowForm(99210) != 0;
 		}
 		// Must run after eil and eij are reset, otherwise stale panels would be kept.
 		RepositionItems();
 		
-		eeu.camera.enabled = class_id.SelectionStream.ShowForm(99214) != 0;
+		albumCamera.camera.enabled = j.SelectionStream.ShowForm(99214) != 0;
 	}
 	
 	void BtnProc_MusicCategory(GameObject obj){
@@ -696,7 +696,7 @@ public partial class SelectMusic : MonoBehaviour {
 			RefreshMusicItems(showCount);
 			RefreshCategoryBtn(obj);
 			urlCollection = obj;
-			bool resultPlay = egh.Play(class_id.PaneLoader.ShowForm(37535));
+			bool resultPlay = soundMgr.Play(j.PaneLoader.ShowForm(37535));
 		}
 		
 	}

@@ -37,59 +37,59 @@ public partial class SelectMusic : MonoBehaviour
 				switch (categoryIndex) {
 				case 0:
 					SetInfoBoxText(eim[5]);
-					if (egm) {
-						egi.Sort(new MusicSortTrial());
+					if (isGuestMode) {
+						musicList.Sort(new MusicSortTrial());
 					}
 					else {
-						egi.Sort(new MusicSortIndex());
+						musicList.Sort(new MusicSortIndex());
 					}
-					return egi.Count;
+					return musicList.Count;
 				case 1:
 					SetInfoBoxText(eim[6]);
-					egi.Sort(new MusicSortEasy());
+					musicList.Sort(new MusicSortEasy());
 					return GetSortListCount(9);
 				case 2:
 					SetInfoBoxText(eim[7]);
-					egi.Sort(new MusicSortNormal());
+					musicList.Sort(new MusicSortNormal());
 					return GetSortListCount(7);
 				case 3:
 					SetInfoBoxText(eim[8]);
-					egi.Sort(new MusicSortHard());
+					musicList.Sort(new MusicSortHard());
 					return GetSortListCount(9);
 				case 4:
 					SetInfoBoxText(eim[9]);
-					egi.Sort(new MusicSortExtream());
+					musicList.Sort(new MusicSortExtream());
 					return GetSortListCount(9);
 				case 5:
 					SetInfoBoxText(eim[10]);
-					egi.Sort(new MusicSort5k());
+					musicList.Sort(new MusicSort5k());
 					return GetSortListCount(9, 10);
 				case 6:
 					SetInfoBoxText(eim[11]);
-					egi.Sort(new MusicSortKpop());
+					musicList.Sort(new MusicSortKpop());
 					return GetSortListCategory("kpop");
 				case 7:
 					SetInfoBoxText(eim[12]);
-					egi.Sort(new MusicSortPop());
+					musicList.Sort(new MusicSortPop());
 					return GetSortListCategory("popular");
 				case 8:
 					SetInfoBoxText(eim[13]);
-					egi.Sort(new MusicSortJam());
+					musicList.Sort(new MusicSortJam());
 					return GetSortListCategory("jam");
 				case 9:
 					SetInfoBoxText(eim[14]);
-					egi.Sort(new MusicSortTaiwanPop());
+					musicList.Sort(new MusicSortTaiwanPop());
 					return GetSortListCategory("taiwan");
 				case 10:
 					SetInfoBoxText(eim[15]);
-					egi.Sort(new MusicSortHot());
+					musicList.Sort(new MusicSortHot());
 					return GetSortListMark_NewHot();
 				case 11:
 					// With no event text (ein null), case 11 breaks and the method returns 0
 					// without sorting.
 					if (ein != null) {
 						SetInfoBoxText(ein);
-						egi.Sort(new MusicSortEvent());
+						musicList.Sort(new MusicSortEvent());
 						return GetSortListMark(eio);
 					}
 					break;
@@ -105,9 +105,9 @@ public partial class SelectMusic : MonoBehaviour
 		if (ego != null)
 		{
 			// The info box text is left unchanged while atl equals idPosition.
-			if (GlobalData.agv.atl != GlobalData.agv.idPosition)
+			if (GlobalData.myAccountInfo.atl != GlobalData.myAccountInfo.idPosition)
 			{
-				ego.CheckWindow = strText;
+				ego.text = strText;
 			}
 		}
 	}
@@ -119,14 +119,14 @@ public partial class SelectMusic : MonoBehaviour
 	/// </summary>
 	private int GetSortListCount(int level)
 	{ 
-		for (int i = 0; i < egi.Count; i++)
+		for (int i = 0; i < musicList.Count; i++)
 		{
-			MusicLoadManager.MusicInfo item = egi[i];
-			if (item.idPosition < 890)
+			MusicLoadManager.MusicInfo item = musicList[i];
+			if (item.id < 890)
 			{
 				continue;
 			}
-			if (egi[i].eec != level)
+			if (musicList[i].levelNum != level)
 			{
 				return i;
 			}
@@ -136,14 +136,14 @@ public partial class SelectMusic : MonoBehaviour
 
 	private int GetSortListCount(int level, int level2)
 	{
-		for (int i = 0; i < egi.Count; i++)
+		for (int i = 0; i < musicList.Count; i++)
 		{
-			MusicLoadManager.MusicInfo item = egi[i];
-			if (item.idPosition < 890)
+			MusicLoadManager.MusicInfo item = musicList[i];
+			if (item.id < 890)
 			{
 				continue;
 			}
-			if (egi[i].eec != level && egi[i].eec != level2)
+			if (musicList[i].levelNum != level && musicList[i].levelNum != level2)
 			{
 				return i;
 			}
@@ -153,14 +153,14 @@ public partial class SelectMusic : MonoBehaviour
 
 	private int GetSortListMark()
 	{
-		for (int i = 0; i < egi.Count; i++)
+		for (int i = 0; i < musicList.Count; i++)
 		{
-			MusicLoadManager.MusicInfo item = egi[i];
-			if (item.idPosition < 890)
+			MusicLoadManager.MusicInfo item = musicList[i];
+			if (item.id < 890)
 			{
 				continue;
 			}
-			if (egi[i].queryInstance == 0)
+			if (musicList[i].queryInstance == 0)
 			{
 				return i;
 			}
@@ -174,14 +174,14 @@ public partial class SelectMusic : MonoBehaviour
 	/// </summary>
 	private int GetSortListMark_NewHot()
 	{
-		for (int i = 0; i < egi.Count; i++)
+		for (int i = 0; i < musicList.Count; i++)
 		{
-			MusicLoadManager.MusicInfo item = egi[i];
-			if (item.idPosition < 890)
+			MusicLoadManager.MusicInfo item = musicList[i];
+			if (item.id < 890)
 			{
 				continue;
 			}
-			if (egi[i].queryInstance != 1 && egi[i].queryInstance != 2)
+			if (musicList[i].queryInstance != 1 && musicList[i].queryInstance != 2)
 			{
 				return i;
 			}
@@ -191,14 +191,14 @@ public partial class SelectMusic : MonoBehaviour
 
 	private int GetSortListMark(int mark)
 	{
-		for (int i = 0; i < egi.Count; i++)
+		for (int i = 0; i < musicList.Count; i++)
 		{
-			MusicLoadManager.MusicInfo item = egi[i];
-			if (item.idPosition < 890)
+			MusicLoadManager.MusicInfo item = musicList[i];
+			if (item.id < 890)
 			{
 				continue;
 			}
-			if (egi[i].queryInstance != mark)
+			if (musicList[i].queryInstance != mark)
 			{
 				return i;
 			}
@@ -213,14 +213,14 @@ public partial class SelectMusic : MonoBehaviour
 	private int GetSortListCategory(string cate)
 	{
 		int count = 0;
-		for (int i = 0; i < egi.Count; i++)
+		for (int i = 0; i < musicList.Count; i++)
 		{
-			MusicLoadManager.MusicInfo item = egi[i];
-			if (item.idPosition < 890)
+			MusicLoadManager.MusicInfo item = musicList[i];
+			if (item.id < 890)
 			{
 				continue;
 			}
-			if (egi[i].eel == cate)
+			if (musicList[i].eel == cate)
 			{
 				count++;
 			}
@@ -235,9 +235,9 @@ public partial class SelectMusic : MonoBehaviour
 	private int GetListMusicCount_Level(int level)
 	{
 		int count = 0;
-		for (int i = 0; i < egi.Count; i++)
+		for (int i = 0; i < musicList.Count; i++)
 		{
-			if (egi[i].eec == level)
+			if (musicList[i].levelNum == level)
 			{
 				count++;
 			}
@@ -251,9 +251,9 @@ public partial class SelectMusic : MonoBehaviour
 	private int GetListMusicCount_Hot()
 	{
 		int count = 0;
-		for (int i = 0; i < egi.Count; i++)
+		for (int i = 0; i < musicList.Count; i++)
 		{
-			if (egi[i].queryInstance > 0)
+			if (musicList[i].queryInstance > 0)
 			{
 				count++;
 			}
@@ -264,9 +264,9 @@ public partial class SelectMusic : MonoBehaviour
 	private int GetListMusicCount_Mark(int mark)
 	{
 		int count = 0;
-		for (int i = 0; i < egi.Count; i++)
+		for (int i = 0; i < musicList.Count; i++)
 		{
-			if (egi[i].queryInstance == mark)
+			if (musicList[i].queryInstance == mark)
 			{
 				count++;
 			}
@@ -277,9 +277,9 @@ public partial class SelectMusic : MonoBehaviour
 	private int GetListMusicCount_Category(string cate)
 	{
 		int count = 0;
-		for (int i = 0; i < egi.Count; i++)
+		for (int i = 0; i < musicList.Count; i++)
 		{
-			if (egi[i].eel == cate)
+			if (musicList[i].eel == cate)
 			{
 				count++;
 			}
@@ -317,7 +317,7 @@ public partial class SelectMusic : MonoBehaviour
 				if (eiy.TryGetValue(cap, out categoryIndex)) {
 					switch (categoryIndex) {
 					case 0:
-						SetCategoryBtn_Label(child, egi.Count);
+						SetCategoryBtn_Label(child, musicList.Count);
 						break;
 					case 1:
 						SetCategoryBtn_Label(child, GetListMusicCount_Level(9));
@@ -411,36 +411,36 @@ public partial class SelectMusic : MonoBehaviour
 			UISprite sprite = child.GetComponent<UISprite>();
 			if (label != null)
 			{
-				Color color = ((UIWidget)label).CheckWindow;
+				Color color = ((UIWidget)label).color;
 				if (enabled)
 				{
-					((UIWidget)label).CheckWindow = new Color(color.r, color.g, color.b, 1f);
+					((UIWidget)label).color = new Color(color.r, color.g, color.b, 1f);
 				}
 				else
 				{
-					((UIWidget)label).CheckWindow = new Color(color.r, color.g, color.b, 0.6f);
+					((UIWidget)label).color = new Color(color.r, color.g, color.b, 0.6f);
 				}
 			}
 			else if (slicedSprite != null)
 			{
 				if (enabled)
 				{
-					slicedSprite.CheckWindow = Color.white;
+					slicedSprite.color = Color.white;
 				}
 				else
 				{
-					slicedSprite.CheckWindow = new Color(1f, 1f, 1f, 0.5f);
+					slicedSprite.color = new Color(1f, 1f, 1f, 0.5f);
 				}
 			}
 			else if (sprite != null)
 			{
 				if (enabled)
 				{
-					sprite.CheckWindow = Color.white;
+					sprite.color = Color.white;
 				}
 				else
 				{
-					sprite.CheckWindow = new Color(1f, 1f, 1f, 0.5f);
+					sprite.color = new Color(1f, 1f, 1f, 0.5f);
 				}
 			}
 		}
@@ -470,7 +470,7 @@ public partial class SelectMusic : MonoBehaviour
 			UILabel label = child.GetComponent<UILabel>();
 			if (label != null)
 			{
-				label.CheckWindow = count.ToString();
+				label.text = count.ToString();
 				break;
 			}
 		}
@@ -501,9 +501,9 @@ public partial class SelectMusic : MonoBehaviour
 		eet.SetActiveRecursively(true);
 		GameObject categroy = GameObject.Find(j.PaneLoader.ShowForm(145240));
 		BtnProc_MusicCategory(categroy);
-		if (efn != null)
+		if (loadingUI != null)
 		{
-			efn.ActiveLoadingTimer(0.1f, 5f);
+			loadingUI.ActiveLoadingTimer(0.1f, 5f);
 		}
 	}
 
@@ -527,15 +527,15 @@ public partial class SelectMusic : MonoBehaviour
 	{
 		public int Compare(MusicLoadManager.MusicInfo x, MusicLoadManager.MusicInfo y)
 		{
-			if (x.idPosition < 890)
+			if (x.id < 890)
 			{
 				return -1;
 			}
-			if (x.idPosition < y.idPosition)
+			if (x.id < y.id)
 			{
 				return 1;
 			}
-			if (x.idPosition > y.idPosition)
+			if (x.id > y.id)
 			{
 				return -1;
 			}
@@ -563,15 +563,15 @@ public partial class SelectMusic : MonoBehaviour
 
 		public int Compare(MusicLoadManager.MusicInfo x, MusicLoadManager.MusicInfo y)
 		{
-			if (x.idPosition < 890)
+			if (x.id < 890)
 			{
 				return -1;
 			}
 			// The rank table is indexed by eec, so eec must lie in 0..11 or this throws. Here eec
 			// 9 ranks 1, the same as eec 0. Eec 10 and 11 rank 10, so they sort after eec 8 (rank
 			// 9).
-			int rankX = idPosition[x.eec];
-			int rankY = idPosition[y.eec];
+			int rankX = idPosition[x.levelNum];
+			int rankY = idPosition[y.levelNum];
 			if (rankX > rankY)
 			{
 				return 1;
@@ -582,11 +582,11 @@ public partial class SelectMusic : MonoBehaviour
 			}
 			// Equal ranks fall back to idPosition descending, which is the same order
 			// MusicSortIndex gives.
-			if (x.idPosition < y.idPosition)
+			if (x.id < y.id)
 			{
 				return 1;
 			}
-			if (x.idPosition > y.idPosition)
+			if (x.id > y.id)
 			{
 				return -1;
 			}
@@ -614,14 +614,14 @@ public partial class SelectMusic : MonoBehaviour
 
 		public int Compare(MusicLoadManager.MusicInfo x, MusicLoadManager.MusicInfo y)
 		{
-			if (x.idPosition < 890)
+			if (x.id < 890)
 			{
 				return -1;
 			}
 			// Eec 5 ranks 0, so it sorts ahead of every other level. Eec 1 ranks 3 and eec 2 ranks
 			// 2, so those two swap places.
-			int rankX = idPosition[x.eec];
-			int rankY = idPosition[y.eec];
+			int rankX = idPosition[x.levelNum];
+			int rankY = idPosition[y.levelNum];
 			if (rankX > rankY)
 			{
 				return 1;
@@ -630,11 +630,11 @@ public partial class SelectMusic : MonoBehaviour
 			{
 				return -1;
 			}
-			if (x.idPosition < y.idPosition)
+			if (x.id < y.id)
 			{
 				return 1;
 			}
-			if (x.idPosition > y.idPosition)
+			if (x.id > y.id)
 			{
 				return -1;
 			}
@@ -662,12 +662,12 @@ public partial class SelectMusic : MonoBehaviour
 
 		public int Compare(MusicLoadManager.MusicInfo x, MusicLoadManager.MusicInfo y)
 		{
-			if (x.idPosition < 890)
+			if (x.id < 890)
 			{
 				return -1;
 			}
-			int rankX = idPosition[x.eec];
-			int rankY = idPosition[y.eec];
+			int rankX = idPosition[x.levelNum];
+			int rankY = idPosition[y.levelNum];
 			if (rankX > rankY)
 			{
 				return 1;
@@ -676,11 +676,11 @@ public partial class SelectMusic : MonoBehaviour
 			{
 				return -1;
 			}
-			if (x.idPosition < y.idPosition)
+			if (x.id < y.id)
 			{
 				return 1;
 			}
-			if (x.idPosition > y.idPosition)
+			if (x.id > y.id)
 			{
 				return -1;
 			}
@@ -708,14 +708,14 @@ public partial class SelectMusic : MonoBehaviour
 
 		public int Compare(MusicLoadManager.MusicInfo x, MusicLoadManager.MusicInfo y)
 		{
-			if (x.idPosition < 890)
+			if (x.id < 890)
 			{
 				return -1;
 			}
 			// Unlike Hard, eec 9 ranks 10 here. It therefore sorts after eec 10 and 11 (rank 9)
 			// instead of near the front.
-			int rankX = idPosition[x.eec];
-			int rankY = idPosition[y.eec];
+			int rankX = idPosition[x.levelNum];
+			int rankY = idPosition[y.levelNum];
 			if (rankX > rankY)
 			{
 				return 1;
@@ -724,11 +724,11 @@ public partial class SelectMusic : MonoBehaviour
 			{
 				return -1;
 			}
-			if (x.idPosition < y.idPosition)
+			if (x.id < y.id)
 			{
 				return 1;
 			}
-			if (x.idPosition > y.idPosition)
+			if (x.id > y.id)
 			{
 				return -1;
 			}
@@ -756,12 +756,12 @@ public partial class SelectMusic : MonoBehaviour
 
 		public int Compare(MusicLoadManager.MusicInfo x, MusicLoadManager.MusicInfo y)
 		{
-			if (x.idPosition < 890)
+			if (x.id < 890)
 			{
 				return -1;
 			}
-			int rankX = idPosition[x.eec];
-			int rankY = idPosition[y.eec];
+			int rankX = idPosition[x.levelNum];
+			int rankY = idPosition[y.levelNum];
 			if (rankX > rankY)
 			{
 				return 1;
@@ -770,11 +770,11 @@ public partial class SelectMusic : MonoBehaviour
 			{
 				return -1;
 			}
-			if (x.idPosition < y.idPosition)
+			if (x.id < y.id)
 			{
 				return 1;
 			}
-			if (x.idPosition > y.idPosition)
+			if (x.id > y.id)
 			{
 				return -1;
 			}
@@ -786,7 +786,7 @@ public partial class SelectMusic : MonoBehaviour
 	{
 		public int Compare(MusicLoadManager.MusicInfo x, MusicLoadManager.MusicInfo y)
 		{
-			if (x.idPosition < 890)
+			if (x.id < 890)
 			{
 				return -1;
 			}
@@ -814,11 +814,11 @@ public partial class SelectMusic : MonoBehaviour
 			{
 				return -1;
 			}
-			if (x.idPosition < y.idPosition)
+			if (x.id < y.id)
 			{
 				return 1;
 			}
-			if (x.idPosition > y.idPosition)
+			if (x.id > y.id)
 			{
 				return -1;
 			}
@@ -832,7 +832,7 @@ public partial class SelectMusic : MonoBehaviour
 
 		public int Compare(MusicLoadManager.MusicInfo x, MusicLoadManager.MusicInfo y)
 		{
-			if (x.idPosition < 890)
+			if (x.id < 890)
 			{
 				return -1;
 			}
@@ -851,11 +851,11 @@ public partial class SelectMusic : MonoBehaviour
 					return 1;
 				}
 			}
-			if (x.idPosition < y.idPosition)
+			if (x.id < y.id)
 			{
 				return 1;
 			}
-			if (x.idPosition > y.idPosition)
+			if (x.id > y.id)
 			{
 				return -1;
 			}
@@ -869,7 +869,7 @@ public partial class SelectMusic : MonoBehaviour
 
 		public int Compare(MusicLoadManager.MusicInfo x, MusicLoadManager.MusicInfo y)
 		{
-			if (x.idPosition < 890)
+			if (x.id < 890)
 			{
 				return -1;
 			}
@@ -886,11 +886,11 @@ public partial class SelectMusic : MonoBehaviour
 					return 1;
 				}
 			}
-			if (x.idPosition < y.idPosition)
+			if (x.id < y.id)
 			{
 				return 1;
 			}
-			if (x.idPosition > y.idPosition)
+			if (x.id > y.id)
 			{
 				return -1;
 			}
@@ -904,7 +904,7 @@ public partial class SelectMusic : MonoBehaviour
 
 		public int Compare(MusicLoadManager.MusicInfo x, MusicLoadManager.MusicInfo y)
 		{
-			if (x.idPosition < 890)
+			if (x.id < 890)
 			{
 				return -1;
 			}
@@ -921,11 +921,11 @@ public partial class SelectMusic : MonoBehaviour
 					return 1;
 				}
 			}
-			if (x.idPosition < y.idPosition)
+			if (x.id < y.id)
 			{
 				return 1;
 			}
-			if (x.idPosition > y.idPosition)
+			if (x.id > y.id)
 			{
 				return -1;
 			}
@@ -939,7 +939,7 @@ public partial class SelectMusic : MonoBehaviour
 
 		public int Compare(MusicLoadManager.MusicInfo x, MusicLoadManager.MusicInfo y)
 		{
-			if (x.idPosition < 890)
+			if (x.id < 890)
 			{
 				return -1;
 			}
@@ -956,11 +956,11 @@ public partial class SelectMusic : MonoBehaviour
 					return 1;
 				}
 			}
-			if (x.idPosition < y.idPosition)
+			if (x.id < y.id)
 			{
 				return 1;
 			}
-			if (x.idPosition > y.idPosition)
+			if (x.id > y.id)
 			{
 				return -1;
 			}
@@ -972,7 +972,7 @@ public partial class SelectMusic : MonoBehaviour
 	{
 		public int Compare(MusicLoadManager.MusicInfo x, MusicLoadManager.MusicInfo y)
 		{
-			if (x.idPosition < 890)
+			if (x.id < 890)
 			{
 				return -1;
 			}
@@ -987,11 +987,11 @@ public partial class SelectMusic : MonoBehaviour
 			{
 				return 1;
 			}
-			if (x.idPosition < y.idPosition)
+			if (x.id < y.id)
 			{
 				return 1;
 			}
-			if (x.idPosition > y.idPosition)
+			if (x.id > y.id)
 			{
 				return -1;
 			}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -149,6 +150,104 @@ public partial class SelectMusic : MonoBehaviour
 		private string[] rabiLineString;
 		public static string selectedMusicKey;
 
+		// Object name that holds this controller (found by ProfileBox_SelectAvata and ClubPlay).
+		public static string Name = "SelectMusic";
+		// The mark of a song with no rating, as GetSortListMark reads an unmarked song.
+		public const int RATE_NONE = 0;
+		public bool lowResourceDevice;
+		public bool mIsPlaying;
+
+		// Fields that the other pieces read and write.
+		private Vector3 een;
+		private Vector3 eeo;
+		private Transform eeq;
+		private Transform eer;
+		private GameObject ees;
+		private GameObject eet;
+		private Texture eev;
+		private UITexture eew;
+		private UITexture eex;
+		private UITexture eey;
+		private int eez;
+		private GameObject efc;
+		private GameObject efe;
+		private int efi;
+		private UILabel efv;
+		private UILabel efw;
+		private Transform ega;
+		private IEnumerator egg;
+		private bool egl;
+		private UILabel ego;
+		private UILabel egp;
+		private UILabel egq;
+		private UILabel egr;
+		private UISprite egs;
+		private UILabel egt;
+		private Transform egu;
+		private Transform egv;
+		private UILabel egy;
+		private UISprite egz;
+		private float ehj;
+		private UISprite ehm;
+		private UISprite ehn;
+		private UISprite eho;
+		private bool ehs;
+		private UILabel eht;
+		private Vector3 ehw;
+		private string ehx;
+		private bool eia;
+		private Transform[] eib;
+		private string[] eic;
+		private bool eid;
+		private bool[] eie;
+		private UILabel eif;
+		private float eig;
+		private float eih;
+		private int eii;
+		private int[] eij;
+		private int eil;
+		private string[] eim;
+		private string ein;
+		private int eio;
+		private Dictionary<string, int> eip;
+		private Dictionary<string, int> eiq;
+		private Dictionary<string, int> eix;
+		private Dictionary<string, int> eiy;
+		private GameObject BGCamera;
+		private float cameraResumeTime;
+		private bool isCameraActive;
+		private string cooperContainer;
+		private string cxProps;
+		private bool downloadDone;
+		private string downloadLocalPath;
+		private string downloadServerPath;
+		private IEnumerator downloadRoutine;
+		private IEnumerator replayRoutine;
+		private bool hasNextAlbum;
+		private bool isPlayListMode;
+		private bool isIntroMode;
+		private bool isPreviewPlaying;
+		private bool needDownload;
+		private bool waitingStoragePermission;
+		private UISprite introIcon;
+		private UILabel introLabel;
+		private UILabel introStateLabel;
+		private UILabel playTimeLabel;
+		private UISprite startButtonSprite;
+		private UITexture jacketLoader;
+		private Vector3 loadingAreaPosition;
+		private GameObject musicInfoPanel;
+		private GameObject musicListPanel;
+		private float nextInputTime;
+		private string reasonCode;
+		private List<PlayScoreInfo> recordIndex;
+		private UserAccountData recordSelectInfo;
+		private string savedSelectId;
+		private string valuesPriority;
+		private static int todayTrialCount;
+		private static DateTime trialCountDate;
+		private static string trialCountFileName;
+
 		/// <summary>
 		/// Sets up the per-screen state. Most of its values come from j.PaneLoader and
 		/// j.SelectionStream lookups. rabiLatelyConditionObjPathFormat has six fixed entries and
@@ -181,17 +280,17 @@ public partial class SelectMusic : MonoBehaviour
 				nCaseRabiCount = j.SelectionStream.ShowForm (99774);
 				rabiLineIndex = new int[j.SelectionStream.ShowForm (99778)];
 				rabiLineString = new string[] {
-						GlobalData.ais.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (99790)),
-						GlobalData.ais.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (99798)),
-						GlobalData.ais.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (99806)),
-						GlobalData.ais.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (99814)),
-						GlobalData.ais.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (99822)),
-						GlobalData.ais.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (99830)),
-						GlobalData.ais.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (99838)),
-						GlobalData.ais.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (99846)),
-						GlobalData.ais.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (99854)),
-						GlobalData.ais.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (99862)),
-						GlobalData.ais.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (99870)),
+						GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (99790)),
+						GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (99798)),
+						GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (99806)),
+						GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (99814)),
+						GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (99822)),
+						GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (99830)),
+						GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (99838)),
+						GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (99846)),
+						GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (99854)),
+						GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (99862)),
+						GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (99870)),
 				};
 		}
 
@@ -214,7 +313,7 @@ public partial class SelectMusic : MonoBehaviour
 						loadingUI = q.GetComponent<LoadingUI> ();
 				} else {
 						Application.LoadLevelAdditive (j.PaneLoader.ShowForm (39034));
-						GlobalData.gqn (j.PaneLoader.ShowForm (39053));
+						GlobalData.Log (j.PaneLoader.ShowForm (39053));
 				}
 
 				// Reuses an existing popup object if one is found by name, and only loads a fresh
@@ -276,9 +375,9 @@ public partial class SelectMusic : MonoBehaviour
 				previewTexture = GameObject.Find (j.PaneLoader.ShowForm (145163)).GetComponent<UITexture> ();
 				backTexture = GameObject.Find (j.PaneLoader.ShowForm (145192)).GetComponent<UITexture> ();
 				// This block only runs while idPosition is empty. It chooses one of two preset
-				// sets for GlobalData.agv by a random value, and it sets isGuestMode. Once
+				// sets for GlobalData.myAccountInfo by a random value, and it sets isGuestMode. Once
 				// idPosition is filled, later visits skip all of it.
-				if (GlobalData.agv.idPosition.Length == 0) {
+				if (GlobalData.myAccountInfo.idPosition.Length == 0) {
 						GameObject Version_obj = GameObject.Find (j.PaneLoader.ShowForm (28207));
 						NetLoadScript netLoad;
 						// If no object with this name exists, a prefab is loaded and given that
@@ -307,28 +406,28 @@ public partial class SelectMusic : MonoBehaviour
 						// runs only when the result is 0.
 						int randomvalue = UnityEngine.Random.Range (j.SelectionStream.ShowForm (96194), j.SelectionStream.ShowForm (96198));
 						if (randomvalue == 0) {
-								GlobalData.agv.atl = j.PaneLoader.ShowForm (22505);
-								GlobalData.agv.rootHandler = j.PaneLoader.ShowForm (100655);
-								GlobalData.agv.outputEnabled = j.PaneLoader.ShowForm (100681);
-								GlobalData.agv.lastWindow = DEF_ITEMS.childLock;
-								GlobalData.agv.nameCount = DEF_ITEMS.idPosition;
-								GlobalData.agv.nextOutput = DEF_ITEMS.nameEnabled;
-								GlobalData.agv.captionCollection = DEF_ITEMS.dataCount;
-								GlobalData.agv.queryCache = DEF_ITEMS.pathInstance;
-								GlobalData.agv.childFilter = j.PaneLoader.ShowForm (11799);
+								GlobalData.myAccountInfo.atl = j.PaneLoader.ShowForm (22505);
+								GlobalData.myAccountInfo.rootHandler = j.PaneLoader.ShowForm (100655);
+								GlobalData.myAccountInfo.outputEnabled = j.PaneLoader.ShowForm (100681);
+								GlobalData.myAccountInfo.lastWindow = DEF_ITEMS.childLock;
+								GlobalData.myAccountInfo.nameCount = DEF_ITEMS.idPosition;
+								GlobalData.myAccountInfo.nextOutput = DEF_ITEMS.nameEnabled;
+								GlobalData.myAccountInfo.captionCollection = DEF_ITEMS.dataCount;
+								GlobalData.myAccountInfo.queryCache = DEF_ITEMS.pathInstance;
+								GlobalData.myAccountInfo.childFilter = j.PaneLoader.ShowForm (11799);
 						} else {
-								GlobalData.agv.atl = j.PaneLoader.ShowForm (22472);
-								GlobalData.agv.rootHandler = j.PaneLoader.ShowForm (100636);
-								GlobalData.agv.outputEnabled = j.PaneLoader.ShowForm (100681);
-								GlobalData.agv.lastWindow = DEF_ITEMS.lastColor;
-								GlobalData.agv.nameCount = DEF_ITEMS.nextQuery;
-								GlobalData.agv.nextOutput = DEF_ITEMS.childFilter;
-								GlobalData.agv.captionCollection = DEF_ITEMS.queryInstance;
-								GlobalData.agv.queryCache = DEF_ITEMS.pathInstance;
-								GlobalData.agv.childFilter = j.PaneLoader.ShowForm (10993);
+								GlobalData.myAccountInfo.atl = j.PaneLoader.ShowForm (22472);
+								GlobalData.myAccountInfo.rootHandler = j.PaneLoader.ShowForm (100636);
+								GlobalData.myAccountInfo.outputEnabled = j.PaneLoader.ShowForm (100681);
+								GlobalData.myAccountInfo.lastWindow = DEF_ITEMS.lastColor;
+								GlobalData.myAccountInfo.nameCount = DEF_ITEMS.nextQuery;
+								GlobalData.myAccountInfo.nextOutput = DEF_ITEMS.childFilter;
+								GlobalData.myAccountInfo.captionCollection = DEF_ITEMS.queryInstance;
+								GlobalData.myAccountInfo.queryCache = DEF_ITEMS.pathInstance;
+								GlobalData.myAccountInfo.childFilter = j.PaneLoader.ShowForm (10993);
 						}
 
-						GlobalData.agv.nameEnabled = j.PaneLoader.ShowForm (145229);
+						GlobalData.myAccountInfo.nameEnabled = j.PaneLoader.ShowForm (145229);
 						isGuestMode = (j.SelectionStream.ShowForm (96202) != 0);
 				}
 
@@ -359,9 +458,9 @@ public partial class SelectMusic : MonoBehaviour
 				// screen through bcg. Otherwise a fresh manager loads its sound XML. Both fallback
 				// branches do the same thing.
 				if (clubPlay != null) {
-						if (clubPlay.bcf != null) {
-								musicLoadManager = clubPlay.bcf;
-								clubPlay.bcg = this;
+						if (clubPlay.musicLoadMgr != null) {
+								musicLoadManager = clubPlay.musicLoadMgr;
+								clubPlay.selectMusic = this;
 						} else {
 								musicLoadManager = new MusicLoadManager ();
 								musicLoadManager.LoadSoundXML ();
@@ -376,7 +475,7 @@ public partial class SelectMusic : MonoBehaviour
 				// out of the call.
 				if (GlobalData.parentColor != null) {
 						if (GlobalData.parentColor.Length > j.SelectionStream.ShowForm (96206)) {
-								if (GlobalData.agv.atl != GlobalData.agv.idPosition) {
+								if (GlobalData.myAccountInfo.atl != GlobalData.myAccountInfo.idPosition) {
 										musicLoadManager.InsertRandomMusic (GlobalData.parentColor);
 								}
 						}
@@ -384,12 +483,12 @@ public partial class SelectMusic : MonoBehaviour
 
 				// Both fields are read after any random insertion, so the count and list include
 				// inserted entries.
-				loadedMusicCount = musicLoadManager.edy.Count;
-				musicList = musicLoadManager.edy;
+				loadedMusicCount = musicLoadManager.mMusics.Count;
+				musicList = musicLoadManager.mMusics;
 
 				// holdMusicList and holdMusicKeys are only created when atl equals idPosition, so
 				// code that reads them must allow for null in the other case.
-				if (GlobalData.agv.atl == GlobalData.agv.idPosition) {
+				if (GlobalData.myAccountInfo.atl == GlobalData.myAccountInfo.idPosition) {
 						holdMusicList = new List<MusicLoadManager.MusicInfo> ();
 						holdMusicKeys = new List<string> ();
 
@@ -398,7 +497,7 @@ public partial class SelectMusic : MonoBehaviour
 						// eec equals that value go into holdMusicList. holdMusicKeys is created
 						// empty here.
 						for (kindData = j.SelectionStream.ShowForm (96210); kindData < musicList.Count; kindData += j.SelectionStream.ShowForm (96218)) {
-								if (musicList [kindData].eec == j.SelectionStream.ShowForm (96214)) {
+								if (musicList [kindData].levelNum == j.SelectionStream.ShowForm (96214)) {
 										holdMusicList.Add (musicList [kindData]);
 								}
 						}
@@ -418,7 +517,7 @@ public partial class SelectMusic : MonoBehaviour
 				// Added at runtime, so the network manager only exists once Start has run.
 				networkManager = gameObject.AddComponent<SelectMusicNetworkManager> ();
 
-				networkManager.GetMatchUserDataFromServer (GlobalData.agv.atl);
+				networkManager.GetMatchUserDataFromServer (GlobalData.myAccountInfo.atl);
 				LoadFriendData ();
 
 				// Album items are created before SetAlbums and SetScreen run.
@@ -440,9 +539,9 @@ public partial class SelectMusic : MonoBehaviour
 				UIDraggableCamera drag = albumCamera.GetComponent<UIDraggableCamera> ();
 				// Short lists get a different drag limit on the album camera from long lists.
 				if (musicList.Count < j.SelectionStream.ShowForm (96226)) {
-						drag.mz.x = j.SelectionStream.gpp (96230);
+						drag.scale.x = j.SelectionStream.gpp (96230);
 				} else {
-						drag.mz.x = j.SelectionStream.gpp (96234);
+						drag.scale.x = j.SelectionStream.gpp (96234);
 				}
 
 				scrollLocked = (j.SelectionStream.ShowForm (96238) != 0);
@@ -452,7 +551,7 @@ public partial class SelectMusic : MonoBehaviour
 				// waits in a coroutine, and only when atl differs from idPosition.
 				if (categoryLogic == null) {
 						InitSound ();
-				} else if (GlobalData.agv.atl != GlobalData.agv.idPosition) {
+				} else if (GlobalData.myAccountInfo.atl != GlobalData.myAccountInfo.idPosition) {
 						coroutine = StartCoroutine (WaitForPlayVoice ());
 				}
 
@@ -465,7 +564,7 @@ public partial class SelectMusic : MonoBehaviour
 						outputEnabled.SetActiveRecursively (j.SelectionStream.ShowForm (96258) != 0);
 						outputEnabled.transform.localScale = Vector3.one;
 
-						noticeLabel.CheckWindow = GlobalData.ais.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (96262));
+						noticeLabel.text = GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (96262));
 				}
 		}
 
@@ -496,7 +595,7 @@ public partial class SelectMusic : MonoBehaviour
 										// ReturnMyroom.
 										if (!messagePopup.isPopup ()) {
 												if (isDownloading == true) {
-														messagePopup.OpenShortTimePopup (GlobalData.ais.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (96278)), GlobalData.ais.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (96282)), GlobalData.ais.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (96286)), gameObject, j.PaneLoader.ShowForm (145312));
+														messagePopup.OpenShortTimePopup (GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (96278)), GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (96282)), GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (96286)), gameObject, j.PaneLoader.ShowForm (145312));
 
 														messagePopup.SetPopupBack ((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm (96290));
 														// Places the confirmation popup at queryCache's
@@ -526,8 +625,8 @@ public partial class SelectMusic : MonoBehaviour
 						// The progress fraction is scaled by a looked-up factor and truncated
 						// toward zero. For example, 0.456 times 100 gives 45.
 						int i4ProgRate = (int)((GetDownloadProgress () * j.SelectionStream.gpp (96310)));
-						string strProgRate = string.Concat (GlobalData.ais.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (96314)), i4ProgRate.ToString (), j.PaneLoader.ShowForm (4127));
-						queryInstance.GetComponent<UILabel> ().CheckWindow = strProgRate;
+						string strProgRate = string.Concat (GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (96314)), i4ProgRate.ToString (), j.PaneLoader.ShowForm (4127));
+						queryInstance.GetComponent<UILabel> ().text = strProgRate;
 
 						return;
 				}
@@ -549,15 +648,15 @@ public partial class SelectMusic : MonoBehaviour
 
 				// The preview waits until the music manager reports ready through flm. It is then
 				// played once and the pending flag is cleared.
-				if (playMusicPending == true && GlobalMusicManager.amz.flm == true) {
-						GlobalMusicManager.amz.timeSetAndPlay (j.SelectionStream.gpp (96338), GlobalData.ahr);
+				if (playMusicPending == true && GlobalMusicManager.sensor.flm == true) {
+						GlobalMusicManager.sensor.timeSetAndPlay (j.SelectionStream.gpp (96338), GlobalData.ahr);
 						playMusicPending = (j.SelectionStream.ShowForm (96342) != 0);
 
 						// The play label is only updated when the loaded track matches the
 						// currently selected key.
-						if (GlobalMusicManager.amy == GlobalData.parentPropStore) {
+						if (GlobalMusicManager.previewMusicCode == GlobalData.parentPropStore) {
 								UILabel labelPlay = queryInstance.GetComponent<UILabel> ();
-								labelPlay.CheckWindow = GlobalData.ais.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (96346));
+								labelPlay.text = GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (96346));
 						}
 				}
 
@@ -573,7 +672,7 @@ public partial class SelectMusic : MonoBehaviour
 				messagePopup.Close_Popup ();
 
 				if (obj.name == j.PaneLoader.ShowForm (16113)) {
-						queryInstance.GetComponent<UILabel> ().CheckWindow = GlobalData.ais.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (96350));
+						queryInstance.GetComponent<UILabel> ().text = GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (96350));
 
 						if (isDownloading == true) {
 								// Stops the coroutine by its string name, which only works if the
@@ -587,7 +686,7 @@ public partial class SelectMusic : MonoBehaviour
 										downloadRequest = null;
 								}
 
-								messagePopup.SetMessage (GlobalData.ais.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (96358)), j.SelectionStream.gpp (96362));
+								messagePopup.SetMessage (GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (96358)), j.SelectionStream.gpp (96362));
 								messagePopup.SetMessageBack ((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm (96366));
 
 								return;
@@ -596,10 +695,10 @@ public partial class SelectMusic : MonoBehaviour
 						// Without an active download, the message shown depends on whether a
 						// download had already finished.
 						if (downloadFinished == false) {
-								messagePopup.SetMessage (GlobalData.ais.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (96370)), j.SelectionStream.gpp (96374));
+								messagePopup.SetMessage (GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (96370)), j.SelectionStream.gpp (96374));
 								messagePopup.SetMessageBack ((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm (96378));
 						} else {
-								messagePopup.SetMessage (GlobalData.ais.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (96382)), j.SelectionStream.gpp (96386));
+								messagePopup.SetMessage (GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (96382)), j.SelectionStream.gpp (96386));
 								messagePopup.SetMessageBack ((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm (96390));
 						}
 				}
@@ -609,17 +708,17 @@ public partial class SelectMusic : MonoBehaviour
 		{
 				// When auf is off, lobby music is stopped. When it is on, music only starts if
 				// nothing is playing and GlobalData.amr holds a clip.
-				if (GlobalData.agv.auf) {
-						if (!GlobalMusicManager.amz.flq.isPlaying) {
+				if (GlobalData.myAccountInfo.auf) {
+						if (!GlobalMusicManager.sensor.flq.isPlaying) {
 								if (GlobalData.amr != null) {
-										GlobalMusicManager.amz.flq.clip = GlobalData.amr;
-										GlobalMusicManager.amz.timeSetAndPlay (j.SelectionStream.gpp (96394), GlobalData.ahr);
+										GlobalMusicManager.sensor.flq.clip = GlobalData.amr;
+										GlobalMusicManager.sensor.timeSetAndPlay (j.SelectionStream.gpp (96394), GlobalData.ahr);
 										// Looping is set after playback has started.
-										GlobalMusicManager.amz.flq.loop = j.SelectionStream.ShowForm (96398) != 0;
+										GlobalMusicManager.sensor.flq.loop = j.SelectionStream.ShowForm (96398) != 0;
 								}
 						}
 				} else {
-						GlobalMusicManager.amz.Stop ();
+						GlobalMusicManager.sensor.Stop ();
 				}
 		}
 }

@@ -188,12 +188,12 @@ public partial class ShortTimeMessage : MonoBehaviour
         {
             if (infoLabel != null)
             {
-                ((UIWidget)infoLabel).CheckWindow = new Color32(255, 255, 255, 255);
+                ((UIWidget)infoLabel).color = new Color32(255, 255, 255, 255);
                 infoLabel.transform.localScale = new Vector3(17, 17, 0);
                 infoLabel.transform.localPosition = Vector3.zero;
-                infoLabel.CheckWindow = "";
-                infoLabel.JoinDomain = 80;
-                ((UIWidget)infoLabel).CheckWindow = UIWidget.Pivot.Left;
+                infoLabel.text = "";
+                infoLabel.maxLineCount = 80;
+                ((UIWidget)infoLabel).pivot = UIWidget.Pivot.Left;
             }
             if (titleLabel != null)
                 titleLabel.enabled = false;
@@ -209,12 +209,12 @@ public partial class ShortTimeMessage : MonoBehaviour
             if (button1Sprite != null)
             {
                 button1Sprite.transform.localScale = actionSkill;
-                ((UISprite)button1Sprite).CheckWindow = "skw_common_bt2_y";
+                ((UISprite)button1Sprite).spriteName = "skw_common_bt2_y";
             }
             if (button2Sprite != null)
             {
                 button2Sprite.transform.localScale = actionSkill;
-                ((UISprite)button2Sprite).CheckWindow = "skw_common_bt2_p";
+                ((UISprite)button2Sprite).spriteName = "skw_common_bt2_p";
             }
             if (iconSprite != null)
             {
@@ -223,15 +223,15 @@ public partial class ShortTimeMessage : MonoBehaviour
             }
             if (frameSprite != null)
             {
-                ((UISprite)frameSprite).CheckWindow = "skw_mini_bt_gry";
+                ((UISprite)frameSprite).spriteName = "skw_mini_bt_gry";
                 frameSprite.transform.localScale = new Vector3(0.7f, 0.7f, 0);
                 frameSprite.transform.localPosition = new Vector3(0, -30f, 0);
             }
         }
         public void InvertButtonColor()
         {
-            ((UISprite)button1Sprite).CheckWindow = "skw_common_bt2_p";
-            ((UISprite)button2Sprite).CheckWindow = "skw_common_bt2_y";
+            ((UISprite)button1Sprite).spriteName = "skw_common_bt2_p";
+            ((UISprite)button2Sprite).spriteName = "skw_common_bt2_y";
         }
         public void SetActiveRecursively(bool enabled)
         {
@@ -239,12 +239,12 @@ public partial class ShortTimeMessage : MonoBehaviour
         }
         public void SetIcon(string spriteName, Vector3 vPos, Vector3 vScale)
         {
-            iconSprite.CheckWindow = spriteName;
+            iconSprite.spriteName = spriteName;
             iconSprite.transform.localPosition = vPos;
             if (vScale != Vector3.zero)
                 iconSprite.transform.localScale = vScale;
             else
-                iconSprite.transform.localScale = new Vector3(iconSprite.CheckWindow.inner.width, iconSprite.CheckWindow.inner.height, 1);
+                iconSprite.transform.localScale = new Vector3(iconSprite.sprite.inner.width, iconSprite.sprite.inner.height, 1);
             iconSprite.enabled = true;
         }
     };
@@ -271,12 +271,15 @@ public partial class ShortTimeMessage : MonoBehaviour
     private UILabel freeBlogLabel;
     public delegate void funcRecvPopupReult(int result);
     public funcRecvPopupReult recvPopupResult;
+    //! 무료충전 팝업 결과: -1 하트 부족(아니오), 0 취소, 1 하트 사용(예).
+    public const int SELECT_NO = -1;
+    public const int SELECT_YES = 1;
     private Dictionary<string, GameObject> prefabCache = new Dictionary<string, GameObject>();
     private static string resourceName = "IlhCOw==";
     private NetLoadScript netLoad;
     private bool showServerErrorMsg = false;
-    private string defaultErrorMsg = GlobalData.ais.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";4"));
-    private string defaultErrorComment = GlobalData.ais.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";8"));
+    private string defaultErrorMsg = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";4"));
+    private string defaultErrorComment = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";8"));
     private bool networkErrorBusy = false;
     private bool confirmToQuit = false;
     private AsyncOperation loadLevelOp;
@@ -409,8 +412,18 @@ public partial class ShortTimeMessage : MonoBehaviour
         Update,
         Board,
         HeartZero,
+        // 화면마다 쓰는 종류: 위 네 가지 외에는 배경을 바꾸지 않는다.
+        NONE, BACK_NON, POPUP_BACK_IS_NONE, nothing, KEEP, Custom, BACK, BG, CLOSE, ERROR, NOTICE,
+        GOTO_CLUB_MENU, GOTO_LOBBY, INVITE_POPUP, IGNORE_BLOCK, CASHSHOP_COMPLETESHOP, MSG_BACK_FADE05,
+        MSG12, MSG14, DEPTH_SMALL, DEPTH_NORMAL, MSGBACK_RESTART_TURNON, MSGBACK_RESTART_TURNOFF,
+        MSGBACK_TIMELEFT_YN, eMSGBACK_COMMAND1, eMSGBACK_COMMAND2, eMSGBACK_COMMAND3,
+        eMSGBACK_ACCOUNTOUT, eMSGBACK_YELLOW, eMSGBACK_RED, dht,
     }
 
+    public void SetMessage(string msgText)
+    {
+        SetMessage(msgText, 2.0f);
+    }
     public void SetMessage(string msgText, float time)
     {
         SetMessage(msgText, time, null, null);
@@ -436,9 +449,9 @@ public partial class ShortTimeMessage : MonoBehaviour
         {
             if (messageIcon != null)
                 messageIcon.enabled = 0 != (int)gsResources.SoSakPrice("ZACIAEw=");
-            messageIcon.CheckWindow = "skw_pocket_icon_arow_green_u";
+            messageIcon.spriteName = "skw_pocket_icon_arow_green_u";
             messageLabel.gameObject.transform.localPosition = new Vector3((float)gsResources.SoSakPrice("ZACIAIA="), messageLabel.gameObject.transform.localPosition.y, messageLabel.gameObject.transform.localPosition.z);
-            messageLabel.CheckWindow = msgText.Replace("ICc=", "");
+            messageLabel.text = msgText.Replace("ICc=", "");
             UISound_Negative();
             SetMessageBack((eMSGBACK)(int)gsResources.SoSakPrice("ZACIAIQ="));
         }
@@ -446,9 +459,9 @@ public partial class ShortTimeMessage : MonoBehaviour
         {
             if (messageIcon != null)
                 messageIcon.enabled = 0 != (int)gsResources.SoSakPrice("ZACIAJA=");
-            messageIcon.CheckWindow = "skw_pocket_icon_arow_green_d";
+            messageIcon.spriteName = "skw_pocket_icon_arow_green_d";
             messageLabel.gameObject.transform.localPosition = new Vector3((float)gsResources.SoSakPrice("ZACIAJQ="), messageLabel.gameObject.transform.localPosition.y, messageLabel.gameObject.transform.localPosition.z);
-            messageLabel.CheckWindow = msgText.Replace("IkU=", "");
+            messageLabel.text = msgText.Replace("IkU=", "");
             UISound_Positive();
             SetMessageBack((eMSGBACK)(int)gsResources.SoSakPrice("ZACIAJg="));
         }
@@ -456,14 +469,14 @@ public partial class ShortTimeMessage : MonoBehaviour
         {
             if (messageIcon != null)
                 messageIcon.enabled = 0 != (int)gsResources.SoSakPrice("ZACIAKA=");
-            messageBackground.CheckWindow = "skw_mini_bt_gry";
+            messageBackground.spriteName = "skw_mini_bt_gry";
             messageLabel.gameObject.transform.localPosition = new Vector3((float)gsResources.SoSakPrice("ZACIAKQ="), messageLabel.gameObject.transform.localPosition.y, messageLabel.gameObject.transform.localPosition.z);
-            messageLabel.CheckWindow = msgText;
+            messageLabel.text = msgText;
             UISound_Positive();
             SetMessageBack((eMSGBACK)(int)gsResources.SoSakPrice("ZACIAKg="));
         }
         messageLabel.transform.localScale = new Vector3((float)gsResources.SoSakPrice("ZACIALA="), (float)gsResources.SoSakPrice("ZACIALQ="), (float)gsResources.SoSakPrice("ZACIALg="));
-        Vector2 tempSize = messageLabel.CheckWindow.CalculatePrintedSize(msgText, 0 != (int)gsResources.SoSakPrice("ZACIAMw=="), messageLabel.CheckWindow);
+        Vector2 tempSize = messageLabel.font.CalculatePrintedSize(msgText, 0 != (int)gsResources.SoSakPrice("ZACIAMw=="), messageLabel.symbolStyle);
         float bgSizeX = tempSize.x * messageLabel.transform.localScale.x + (float)gsResources.SoSakPrice("ZACIAMQ==");
         if (portrait_uid != null || messageIcon.enabled)
             bgSizeX += (float)gsResources.SoSakPrice("ZACIAMg==");
@@ -488,7 +501,7 @@ public partial class ShortTimeMessage : MonoBehaviour
             }
         }
         if (messageIcon.enabled)
-            messageIcon.transform.localScale = new Vector3(messageIcon.CheckWindow.inner.width, messageIcon.CheckWindow.inner.height, (float)gsResources.SoSakPrice("ZACIAQQ=="));
+            messageIcon.transform.localScale = new Vector3(messageIcon.sprite.inner.width, messageIcon.sprite.inner.height, (float)gsResources.SoSakPrice("ZACIAQQ=="));
 
         messageBox.GetComponent<BoxCollider>().enabled = 0 != (int)gsResources.SoSakPrice("ZACIAQg==");
 
@@ -503,20 +516,20 @@ public partial class ShortTimeMessage : MonoBehaviour
         switch (type)
         {
             case eMSGBACK.Basic: // basic
-                messageBackground.CheckWindow = "skw_mini_bt_gry";
-                ((UIWidget)messageLabel).CheckWindow = new Color32((byte)(int)gsResources.SoSakPrice("ZACITQ=="), (byte)(int)gsResources.SoSakPrice("ZACITg=="), (byte)(int)gsResources.SoSakPrice("ZACIUA=="), (byte)(int)gsResources.SoSakPrice("ZACIUQ=="));
+                messageBackground.spriteName = "skw_mini_bt_gry";
+                ((UIWidget)messageLabel).color = new Color32((byte)(int)gsResources.SoSakPrice("ZACITQ=="), (byte)(int)gsResources.SoSakPrice("ZACITg=="), (byte)(int)gsResources.SoSakPrice("ZACIUA=="), (byte)(int)gsResources.SoSakPrice("ZACIUQ=="));
                 break;
             case eMSGBACK.Update: // update
-                messageBackground.CheckWindow = "skw_mini_bt_gry_up";
-                ((UIWidget)messageLabel).CheckWindow = new Color32((byte)(int)gsResources.SoSakPrice("ZACIUg=="), (byte)(int)gsResources.SoSakPrice("ZACIVA=="), (byte)(int)gsResources.SoSakPrice("ZACIVQ=="), (byte)(int)gsResources.SoSakPrice("ZACIVg=="));
+                messageBackground.spriteName = "skw_mini_bt_gry_up";
+                ((UIWidget)messageLabel).color = new Color32((byte)(int)gsResources.SoSakPrice("ZACIUg=="), (byte)(int)gsResources.SoSakPrice("ZACIVA=="), (byte)(int)gsResources.SoSakPrice("ZACIVQ=="), (byte)(int)gsResources.SoSakPrice("ZACIVg=="));
                 break;
             case eMSGBACK.HeartZero: // hart zero
-                messageBackground.CheckWindow = "skw_mini_bt_red";
-                ((UIWidget)messageLabel).CheckWindow = new Color32((byte)(int)gsResources.SoSakPrice("ZACIWA=="), (byte)(int)gsResources.SoSakPrice("ZACIWQ=="), (byte)(int)gsResources.SoSakPrice("ZACIWg=="), (byte)(int)gsResources.SoSakPrice("ZACIXA=="));
+                messageBackground.spriteName = "skw_mini_bt_red";
+                ((UIWidget)messageLabel).color = new Color32((byte)(int)gsResources.SoSakPrice("ZACIWA=="), (byte)(int)gsResources.SoSakPrice("ZACIWQ=="), (byte)(int)gsResources.SoSakPrice("ZACIWg=="), (byte)(int)gsResources.SoSakPrice("ZACIXA=="));
                 break;
             case eMSGBACK.Board: // askq board
-                messageBackground.CheckWindow = "skw_mini_bt_blu";
-                ((UIWidget)messageLabel).CheckWindow = new Color32((byte)(int)gsResources.SoSakPrice("ZACIXQ=="), (byte)(int)gsResources.SoSakPrice("ZACIXg=="), (byte)(int)gsResources.SoSakPrice("ZACIYA=="), (byte)(int)gsResources.SoSakPrice("ZACIYQ=="));
+                messageBackground.spriteName = "skw_mini_bt_blu";
+                ((UIWidget)messageLabel).color = new Color32((byte)(int)gsResources.SoSakPrice("ZACIXQ=="), (byte)(int)gsResources.SoSakPrice("ZACIXg=="), (byte)(int)gsResources.SoSakPrice("ZACIYA=="), (byte)(int)gsResources.SoSakPrice("ZACIYQ=="));
                 break;
         }
     }
@@ -525,20 +538,20 @@ public partial class ShortTimeMessage : MonoBehaviour
         switch (type)
         {
             case eMSGBACK.Basic: // basic
-                ((UISprite)popup.frameSprite).CheckWindow = "skw_mini_bt_gry";
-                ((UIWidget)popup.infoLabel).CheckWindow = new Color32((byte)(int)gsResources.SoSakPrice("ZACIYg=="), (byte)(int)gsResources.SoSakPrice("ZACIZA=="), (byte)(int)gsResources.SoSakPrice("ZACIZQ=="), (byte)(int)gsResources.SoSakPrice("ZACIZg=="));
+                ((UISprite)popup.frameSprite).spriteName = "skw_mini_bt_gry";
+                ((UIWidget)popup.infoLabel).color = new Color32((byte)(int)gsResources.SoSakPrice("ZACIYg=="), (byte)(int)gsResources.SoSakPrice("ZACIZA=="), (byte)(int)gsResources.SoSakPrice("ZACIZQ=="), (byte)(int)gsResources.SoSakPrice("ZACIZg=="));
                 break;
             case eMSGBACK.Update: // update
-                ((UISprite)popup.frameSprite).CheckWindow = "skw_mini_bt_gry_up";
-                ((UIWidget)popup.infoLabel).CheckWindow = new Color32((byte)(int)gsResources.SoSakPrice("ZACIaA=="), (byte)(int)gsResources.SoSakPrice("ZACIaQ=="), (byte)(int)gsResources.SoSakPrice("ZACIag=="), (byte)(int)gsResources.SoSakPrice("ZACIbA=="));
+                ((UISprite)popup.frameSprite).spriteName = "skw_mini_bt_gry_up";
+                ((UIWidget)popup.infoLabel).color = new Color32((byte)(int)gsResources.SoSakPrice("ZACIaA=="), (byte)(int)gsResources.SoSakPrice("ZACIaQ=="), (byte)(int)gsResources.SoSakPrice("ZACIag=="), (byte)(int)gsResources.SoSakPrice("ZACIbA=="));
                 break;
             case eMSGBACK.HeartZero: // hart zero
-                ((UISprite)popup.frameSprite).CheckWindow = "skw_mini_bt_red";
-                ((UIWidget)popup.infoLabel).CheckWindow = new Color32((byte)(int)gsResources.SoSakPrice("ZACIbQ=="), (byte)(int)gsResources.SoSakPrice("ZACIbg=="), (byte)(int)gsResources.SoSakPrice("ZACIcA=="), (byte)(int)gsResources.SoSakPrice("ZACIcQ=="));
+                ((UISprite)popup.frameSprite).spriteName = "skw_mini_bt_red";
+                ((UIWidget)popup.infoLabel).color = new Color32((byte)(int)gsResources.SoSakPrice("ZACIbQ=="), (byte)(int)gsResources.SoSakPrice("ZACIbg=="), (byte)(int)gsResources.SoSakPrice("ZACIcA=="), (byte)(int)gsResources.SoSakPrice("ZACIcQ=="));
                 break;
             case eMSGBACK.Board: // askq board
-                ((UISprite)popup.frameSprite).CheckWindow = "skw_mini_bt_blu";
-                ((UIWidget)popup.infoLabel).CheckWindow = new Color32((byte)(int)gsResources.SoSakPrice("ZACIcg=="), (byte)(int)gsResources.SoSakPrice("ZACIdA=="), (byte)(int)gsResources.SoSakPrice("ZACIdQ=="), (byte)(int)gsResources.SoSakPrice("ZACIdg=="));
+                ((UISprite)popup.frameSprite).spriteName = "skw_mini_bt_blu";
+                ((UIWidget)popup.infoLabel).color = new Color32((byte)(int)gsResources.SoSakPrice("ZACIcg=="), (byte)(int)gsResources.SoSakPrice("ZACIdA=="), (byte)(int)gsResources.SoSakPrice("ZACIdQ=="), (byte)(int)gsResources.SoSakPrice("ZACIdg=="));
                 break;
         }
     }
@@ -549,6 +562,18 @@ public partial class ShortTimeMessage : MonoBehaviour
 
         portraitSlot.transform.parent = popupRoot;
         portraitSlot.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACIeA=="));
+    }
+    //! 초상화 자리를 parent 의 (x, y) 에 붙이고 uid 의 초상화를 건다. 초상화 관리자가 없으면 false.
+    public bool ActivePortrait(Transform parent, float x, float y, string uid, string portraitFile)
+    {
+        if (portraitSlot == null || portraitMgr == null)
+            return false;
+
+        portraitSlot.transform.parent = parent;
+        portraitSlot.transform.localPosition = new Vector3(x, y, portraitSlot.transform.localPosition.z);
+        portraitSlot.SetActiveRecursively(true);
+        portraitMgr.SetPortrait(uid, portraitHolder, portraitFile);
+        return true;
     }
     public void Popup_LessHeart()
     {
@@ -571,14 +596,14 @@ public partial class ShortTimeMessage : MonoBehaviour
         GameObject obj = GameObject.Find("IkQjFw=="); //buyButton
         if (obj)
         {
-            obj.GetComponent<UIButtonMessage>().idPosition = recvObject;
-            obj.GetComponent<UIButtonMessage>().kp = funcName;
+            obj.GetComponent<UIButtonMessage>().target = recvObject;
+            obj.GetComponent<UIButtonMessage>().functionName = funcName;
         }
         obj = GameObject.Find("IkQjKw=="); //ADMobBtn
         if (obj)
         {
-            obj.GetComponent<UIButtonMessage>().idPosition = recvObject;
-            obj.GetComponent<UIButtonMessage>().kp = funcName;
+            obj.GetComponent<UIButtonMessage>().target = recvObject;
+            obj.GetComponent<UIButtonMessage>().functionName = funcName;
         }
     }
     public void OpenShortTimeNotice(string noticeMsg)
@@ -586,7 +611,7 @@ public partial class ShortTimeMessage : MonoBehaviour
         noticeBoard.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACIgQ=="));
         var play = noticeBoard.animation.Play();
         ActiveCam();
-        noticeLabel.CheckWindow = noticeMsg;
+        noticeLabel.text = noticeMsg;
         closeTime = Time.time + (float)gsResources.SoSakPrice("ZACIgg==");
     }
     public void OpenShortTimePopup(string sMessage, string btn_Conform, string btn_Cancel, GameObject recvObject, string funcName)
@@ -599,7 +624,7 @@ public partial class ShortTimeMessage : MonoBehaviour
         popup.root.transform.localPosition = Vector3.zero;
         popup.root.GetComponent<BoxCollider>().size = colliderSize;
         popup.SetDefault();
-        popup.infoLabel.CheckWindow = sMessage;
+        popup.infoLabel.text = sMessage;
         popup.infoLabel.transform.localPosition = Vector3.zero;
         SetPopupBack((eMSGBACK)(int)gsResources.SoSakPrice("ZACIhg=="));
         if (recvObject == null)
@@ -609,26 +634,26 @@ public partial class ShortTimeMessage : MonoBehaviour
         }
         if (btn_Conform != null)
         {
-            popup.button1Label.CheckWindow = btn_Conform;
+            popup.button1Label.text = btn_Conform;
             GameObject myBtn = popup.button1;
             if (null != myBtn)
             {
                 UIButtonMessage uiBtnMsg = myBtn.GetComponent<UIButtonMessage>();
-                uiBtnMsg.idPosition = recvObject;
-                uiBtnMsg.kp = funcName;
+                uiBtnMsg.target = recvObject;
+                uiBtnMsg.functionName = funcName;
             }
         }
         else popup.button1.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACIiA=="));
 
         if (btn_Cancel != null)
         {
-            popup.button2Label.CheckWindow = btn_Cancel;
+            popup.button2Label.text = btn_Cancel;
             GameObject myBtn = popup.button2;
             if (null != myBtn)
             {
                 UIButtonMessage uiBtnMsg = myBtn.GetComponent<UIButtonMessage>();
-                uiBtnMsg.idPosition = recvObject;
-                uiBtnMsg.kp = funcName;
+                uiBtnMsg.target = recvObject;
+                uiBtnMsg.functionName = funcName;
             }
         }
         else popup.button2.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACIiQ=="));
@@ -666,7 +691,7 @@ public partial class ShortTimeMessage : MonoBehaviour
         {
             regCyletixPopup = Add_ShortTimePrefab("IksjFw==", gameObject, "IxSaGat6rbQqbEX2ftl/", out regCyletixLabel);
         }
-        regCyletixLabel.CheckWindow = sMessage;
+        regCyletixLabel.text = sMessage;
         regCyletixPopup.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACIpA=="));
         var play = regCyletixPopup.GetComponent<Animation>().Play();
         var sound = soundMgr.Play("MC8wLzk=");
@@ -681,7 +706,7 @@ public partial class ShortTimeMessage : MonoBehaviour
         {
             regCyletix2Popup = Add_ShortTimePrefab("IksmJQ==", gameObject, "IxSaGat6rbQqbEX2ftl/", out regCyletix2Label);
         }
-        regCyletix2Label.CheckWindow = sMessage;
+        regCyletix2Label.text = sMessage;
         regCyletix2Popup.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACIqA=="));
         var play = regCyletix2Popup.GetComponent<Animation>().Play();
         var sound = soundMgr.Play("MC8wLzk=");
@@ -752,7 +777,7 @@ public partial class ShortTimeMessage : MonoBehaviour
         }
         if (popupTextLabel != null)
         {
-            popupTextLabel.CheckWindow = text;
+            popupTextLabel.text = text;
         }
         inputPasswordPopup.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACIrA=="));
         var play = inputPasswordPopup.GetComponent<Animation>().Play();
@@ -769,7 +794,7 @@ public partial class ShortTimeMessage : MonoBehaviour
                     {
                         if (null == account)
                             account = gameObject.AddComponent<AccountNp>();
-                        account.RegistCyletixPlay(RecvRegCyletix);
+                        account.RegistNexonPlay(RecvRegCyletix);
                         break;
                     }
                 case "IkYpGjwzFDU0Oz8j":
@@ -783,48 +808,48 @@ public partial class ShortTimeMessage : MonoBehaviour
                     }
                 case "IkUnAys9PzUzLDA4LwYpHS4xOw==":
                     {
-                        if (passwordInput.ShowForm.Length < (int)gsResources.SoSakPrice("ZACIsA=="))
+                        if (passwordInput.text.Length < (int)gsResources.SoSakPrice("ZACIsA=="))
                         {
-                            PopupPasswordError(GlobalData.ais.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";0")));
+                            PopupPasswordError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";0")));
                         }
-                        else if (passwordInput.ShowForm != passwordConfirmInput.ShowForm)
+                        else if (passwordInput.text != passwordConfirmInput.text)
                         {
-                            PopupPasswordError(GlobalData.ais.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";2")));
+                            PopupPasswordError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";2")));
                         }
-                        else if (!CheckJsNoteType.CheckCharType(passwordInput.ShowForm, (int)CheckJsNoteType.TypeStatic.ALLKR))
+                        else if (!CheckJsNoteType.CheckCharType(passwordInput.text, (int)CheckJsNoteType.TypeStatic.ALLKR))
                         {
-                            PopupPasswordError(GlobalData.ais.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";4")));
+                            PopupPasswordError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";4")));
                         }
                         else
                         {
                             GameObject obNetLoad = GameObject.Find("IkUFDyM=");
                             if (obNetLoad)
-                                obNetLoad.GetComponent<NetLoadScript>().Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";6")));
-                            GlobalData.ahd.FreeEditor(FileHashUtil.Md5Sum(passwordInput.ShowForm), new NetCommander.RecvFuncXML(GlobalData.ahz.ShowForm), new NetCommander.ErrorFunc(GlobalData.ahz.SplitMemory));
+                                obNetLoad.GetComponent<NetLoadScript>().Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";6")));
+                            GlobalData.dataProtocol.FreeEditor(FileHashUtil.Md5Sum(passwordInput.text), new NetCommander.RecvFuncXML(GlobalData.PHM.ShowForm), new NetCommander.ErrorFunc(GlobalData.PHM.SplitMemory));
                         }
                         break;
                     }
                 case "IkYpNBs6JzsrKysveiovGjw6Jw==":
                     {
-                        passwordInput.ShowForm = string.Empty;
-                        passwordConfirmInput.ShowForm = string.Empty;
+                        passwordInput.text = string.Empty;
+                        passwordConfirmInput.text = string.Empty;
                         break;
                     }
                 case "IkYpNBo6GSowGQ==":
                     {
-                        popupText(FileHashUtil.Md5Sum(inputPasswordInput.ShowForm));
+                        popupText(FileHashUtil.Md5Sum(inputPasswordInput.text));
                         break;
                     }
                 case "IkYpNBo6PTgxFBo6GQ==":
                     {
-                        inputPasswordInput.ShowForm = string.Empty;
+                        inputPasswordInput.text = string.Empty;
                         popupText(null);
                         break;
                     }
                 case "IkU8ICEzPzUwNA==":
                     {
                         Close_Popup();
-                        GlobalData.ahz.queryInstance += (int)gsResources.SoSakPrice("ZACItA==");
+                        GlobalData.PHM.queryInstance += (int)gsResources.SoSakPrice("ZACItA==");
                         break;
                     }
                 default: { break; }
@@ -834,7 +859,7 @@ public partial class ShortTimeMessage : MonoBehaviour
     }
     public void PopupPasswordError(string msg)
     {
-        OpenShortTimePopup(msg, GlobalData.ais.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";4")), null, gameObject, "IxSaGat6rbQqbEX2ftl/");
+        OpenShortTimePopup(msg, GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";4")), null, gameObject, "IxSaGat6rbQqbEX2ftl/");
         SetPopupBack((eMSGBACK)(int)gsResources.SoSakPrice("ZACItQ=="));
     }
     //! 회원가입 계정 등록. 2013.12.2
@@ -850,7 +875,7 @@ public partial class ShortTimeMessage : MonoBehaviour
                 regCyletixResultPopup = Add_ShortTimePrefab("IkYpMQs3KR4qKBUVKD8hLQgmLyAsODs="
             , gameObject, "IxSaGat6rbQqbEX2ftl/", out regCyletixResultLabel);
             }
-            regCyletixResultLabel.CheckWindow = msg;
+            regCyletixResultLabel.text = msg;
             regCyletixResultPopup.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACIvA=="));
             var play = regCyletixResultPopup.GetComponent<Animation>().Play();
             var sound = soundMgr.Play("MC8wLzk=");
@@ -859,18 +884,18 @@ public partial class ShortTimeMessage : MonoBehaviour
         {
             OpenShortTimePopup((msg)
     , null
-    , GlobalData.ais.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";8"))
+    , GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";8"))
     , gameObject, "IxSaGat6rbQqbEX2ftl/");
             UILabel Lmsg = popup.infoLabel;
             Lmsg.transform.localScale = new Vector3((float)gsResources.SoSakPrice("ZACJAA=="), (float)gsResources.SoSakPrice("ZACJAQ=="), (float)gsResources.SoSakPrice("ZACJAg=="));
             Lmsg.transform.localPosition = new Vector3((float)gsResources.SoSakPrice("ZACJBA=="), (float)gsResources.SoSakPrice("ZACJBQ=="), (float)gsResources.SoSakPrice("ZACJBg=="));
-            Lmsg.JoinDomain = (int)gsResources.SoSakPrice("ZACJCA==");
+            Lmsg.maxLineCount = (int)gsResources.SoSakPrice("ZACJCA==");
             popup.SetIcon("IksyKg=="
                 , new Vector3((float)gsResources.SoSakPrice("ZACJCQ=="), (float)gsResources.SoSakPrice("ZACJCg=="), (float)gsResources.SoSakPrice("ZACJDA=="))
                  , Vector3.zero);
             popup.frameSprite.transform.localScale = new Vector3((float)gsResources.SoSakPrice("ZACJDQ=="), (float)gsResources.SoSakPrice("ZACJDg=="), (float)gsResources.SoSakPrice("ZACJEA=="));
             popup.button1Label.transform.localScale = new Vector3((float)gsResources.SoSakPrice("ZACJEQ=="), (float)gsResources.SoSakPrice("ZACJEg=="), (float)gsResources.SoSakPrice("ZACJFA=="));
-            ((UISprite)popup.frameSprite).CheckWindow = "skw_mini_bt_gry_up";
+            ((UISprite)popup.frameSprite).spriteName = "skw_mini_bt_gry_up";
             blackMask.active = 0 != (int)gsResources.SoSakPrice("ZACJFQ==");
         }
     }
@@ -924,8 +949,8 @@ public partial class ShortTimeMessage : MonoBehaviour
             UIButtonMessage uiBtnMsg = uiBottom.GetComponent<UIButtonMessage>();
             if (uiBtnMsg != null)
             {
-                uiBtnMsg.idPosition = target;
-                uiBtnMsg.kp = funcName;
+                uiBtnMsg.target = target;
+                uiBtnMsg.functionName = funcName;
             }
             if (uiText == null)
                 uiText = uiBottom.GetComponent<UILabel>();
@@ -950,29 +975,29 @@ public partial class ShortTimeMessage : MonoBehaviour
             return;
 
         InActivePopupBox();
-        tipBox.infoLabel.CheckWindow = text;
+        tipBox.infoLabel.text = text;
         UISprite tipUiSprite = tipBox.iconSprite;
-        tipUiSprite.CheckWindow = sprIcon;
-        tipUiSprite.transform.localScale = new Vector3(tipUiSprite.CheckWindow.inner.width, tipUiSprite.CheckWindow.inner.height, (float)gsResources.SoSakPrice("ZACJGA=="));
+        tipUiSprite.spriteName = sprIcon;
+        tipUiSprite.transform.localScale = new Vector3(tipUiSprite.sprite.inner.width, tipUiSprite.sprite.inner.height, (float)gsResources.SoSakPrice("ZACJGA=="));
         tipBox.titleSprite.enabled = 0 != (int)gsResources.SoSakPrice("ZACJGQ==");
         if (title != null)
         {
-            tipBox.titleLabel.CheckWindow = title;
+            tipBox.titleLabel.text = title;
             tipBox.titleLabel.enabled = 0 != (int)gsResources.SoSakPrice("ZACJGg==");
         }
         else tipBox.titleLabel.enabled = 0 != (int)gsResources.SoSakPrice("ZACJHA==");
         var uiBtnMsg = tipBox.confirmButton.GetComponent<UIButtonMessage>();
         if (recvObject == null)
         {
-            uiBtnMsg.idPosition = gameObject;
-            uiBtnMsg.kp = "IxSaGat6rbQqbEX2ftl/";
+            uiBtnMsg.target = gameObject;
+            uiBtnMsg.functionName = "IxSaGat6rbQqbEX2ftl/";
         }
         else
         {
-            uiBtnMsg.idPosition = recvObject;
-            uiBtnMsg.kp = recvFunc;
+            uiBtnMsg.target = recvObject;
+            uiBtnMsg.functionName = recvFunc;
         }
-        tipBox.buttonLabel.CheckWindow = buttonName != null ? buttonName : GlobalData.ais.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";A"));
+        tipBox.buttonLabel.text = buttonName != null ? buttonName : GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";A"));
         ActiveCam();
         blackMask.active = 0 != (int)gsResources.SoSakPrice("ZACJHQ==");
         tipBox.root.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACJHg=="));
@@ -993,7 +1018,7 @@ public partial class ShortTimeMessage : MonoBehaviour
     //! 무료충전소. 2013.12.2
     public bool CheckFreeBlogPopup(funcRecvPopupReult recvFunc)
     {
-        float remainHeart = GlobalData.ahz.grj();
+        float remainHeart = GlobalData.PHM.grj();
 
         if (remainHeart == (float)gsResources.SoSakPrice("ZACJIw=="))
         {
@@ -1012,8 +1037,8 @@ public partial class ShortTimeMessage : MonoBehaviour
             second %= (int)gsResources.SoSakPrice("ZACJJg==");
             m = second;
             if (0 == second)
-                freeBlogLabel.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";E"), h);
-            else freeBlogLabel.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";J"), h, m); // 몇시간 몇분 뒤에 충전됩니다.
+                freeBlogLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";E"), h);
+            else freeBlogLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";J"), h, m); // 몇시간 몇분 뒤에 충전됩니다.
             freeBlogPopup.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACJJw=="));
             var play = freeBlogPopup.GetComponent<Animation>().Play();
             var sound = soundMgr.Play("MC8wLzk=");
@@ -1028,7 +1053,7 @@ public partial class ShortTimeMessage : MonoBehaviour
         Close_Popup();
         if (obj.name == "IkM4Kz8uNCo8MSkXMSI=")
         {
-            if (GlobalData.ahz.ShowForm(((PlayHeartManager.HEART_Type)(int)gsResources.SoSakPrice("ZACJKA==")))
+            if (GlobalData.PHM.ShowForm(((PlayHeartManager.HEART_Type)(int)gsResources.SoSakPrice("ZACJKA==")))
                         == 0)
             {
                 recvPopupResult((int)gsResources.SoSakPrice("ZACJKg=="));
@@ -1042,13 +1067,13 @@ public partial class ShortTimeMessage : MonoBehaviour
                 second %= (int)gsResources.SoSakPrice("ZACJLQ==");
                 m = second;
                 if (0 == second) // 블로그 방문한 후[n]시간 뒤에 충전합니다.
-                    SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";O"), h), 5.0f);
+                    SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";O"), h), 5.0f);
                 else
-                    SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";T"), h, m), 7.0f);
+                    SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";T"), h, m), 7.0f);
                 messageLabel.transform.localScale = new Vector3(0.34f, 0.38f, 0);
-                ((UIWidget)messageLabel).CheckWindow = new Color32((byte)(int)gsResources.SoSakPrice("ZACJLg=="), (byte)(int)gsResources.SoSakPrice("ZACJMA=="), (byte)(int)gsResources.SoSakPrice("ZACJMQ=="), (byte)(int)gsResources.SoSakPrice("ZACJMg=="));
+                ((UIWidget)messageLabel).color = new Color32((byte)(int)gsResources.SoSakPrice("ZACJLg=="), (byte)(int)gsResources.SoSakPrice("ZACJMA=="), (byte)(int)gsResources.SoSakPrice("ZACJMQ=="), (byte)(int)gsResources.SoSakPrice("ZACJMg=="));
                 messageBackground.transform.localScale = new Vector3(45.3f, 26.6f, 0);
-                messageBackground.CheckWindow = "skw_mini_bt_blu";
+                messageBackground.spriteName = "skw_mini_bt_blu";
                 messageBox.transform.localPosition = new Vector3(-573.3f, 60f, 0);
                 messageBox.GetComponent<BoxCollider>().enabled = false;
                 var sound = NxSoundMgr.CreateObject().Play("MC8wLzc=");
@@ -1150,19 +1175,19 @@ public partial class ShortTimeMessage : MonoBehaviour
         if (false != showServerErrorMsg)
         {
             if (msg != null && msg != string.Empty)
-                errorLabel.CheckWindow = msg;
-            else errorLabel.CheckWindow = defaultErrorMsg;
+                errorLabel.text = msg;
+            else errorLabel.text = defaultErrorMsg;
         }
         else
         {
-            errorLabel.CheckWindow = defaultErrorMsg;
+            errorLabel.text = defaultErrorMsg;
         }
         networkErrorBusy = 0 != (int)gsResources.SoSakPrice("ZACJUA==");
     }
     //! 네트워크 에러.
     public void OpenNetworkError(string msg, string xmlError)
     {
-        GlobalData.gqn("IkMgChAgNh4CHSlTOzY0ER8IOzEeEg4UNiE=" + xmlError);
+        GlobalData.Log("IkMgChAgNh4CHSlTOzY0ER8IOzEeEg4UNiE=" + xmlError);
         SetNetworkError();
         errorConfirmPanel.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACJUQ=="));
 
@@ -1170,19 +1195,19 @@ public partial class ShortTimeMessage : MonoBehaviour
         if (testIds >= (int)gsResources.SoSakPrice("ZACJUg=="))
         {
             msg = xmlError.Substring(testIds + (int)gsResources.SoSakPrice("ZACJVA=="));
-            errorLabel.CheckWindow = msg;
+            errorLabel.text = msg;
         }
         else
         {
             if (false != showServerErrorMsg)
             {
                 if (msg != null && msg != string.Empty)
-                    errorLabel.CheckWindow = msg;
-                else errorLabel.CheckWindow = defaultErrorMsg;
+                    errorLabel.text = msg;
+                else errorLabel.text = defaultErrorMsg;
             }
             else
             {
-                errorLabel.CheckWindow = defaultErrorMsg;
+                errorLabel.text = defaultErrorMsg;
             }
         }
         networkErrorBusy = 0 != (int)gsResources.SoSakPrice("ZACJVQ==");
@@ -1194,11 +1219,11 @@ public partial class ShortTimeMessage : MonoBehaviour
         errorQuestionPanel.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACJVg=="));
         errorOkButton.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACJVw=="));
         if (errorMsg != null && errorMsg != string.Empty)
-            errorCommentLabel.CheckWindow = errorMsg;
-        else errorCommentLabel.CheckWindow = defaultErrorComment;
+            errorCommentLabel.text = errorMsg;
+        else errorCommentLabel.text = defaultErrorComment;
         if (WarningMsg != null && WarningMsg != string.Empty)
-            errorLabel.CheckWindow = WarningMsg;
-        else errorLabel.CheckWindow = WarningMsg;
+            errorLabel.text = WarningMsg;
+        else errorLabel.text = WarningMsg;
         confirmToQuit = bConfirmToQuit;
         networkErrorBusy = 0 != (int)gsResources.SoSakPrice("ZACJWA==");
     }
@@ -1219,13 +1244,13 @@ public partial class ShortTimeMessage : MonoBehaviour
                 childObj.localPosition = new Vector3((float)gsResources.SoSakPrice("ZACJZQ=="), (float)gsResources.SoSakPrice("ZACJZg=="), (float)gsResources.SoSakPrice("ZACJaA=="));
         };
         blackMask.active = 0 != (int)gsResources.SoSakPrice("ZACJaQ==");
-        errorCommentLabel.CheckWindow = (int)gsResources.SoSakPrice("ZACJag==");
+        errorCommentLabel.lineWidth = (int)gsResources.SoSakPrice("ZACJag==");
         if (errorMsg != null && errorMsg != string.Empty)
-            errorCommentLabel.CheckWindow = errorMsg;
-        else errorCommentLabel.CheckWindow = defaultErrorComment;
+            errorCommentLabel.text = errorMsg;
+        else errorCommentLabel.text = defaultErrorComment;
         if (WarningMsg != null && WarningMsg != string.Empty)
-            errorLabel.CheckWindow = WarningMsg;
-        else errorLabel.CheckWindow = WarningMsg;
+            errorLabel.text = WarningMsg;
+        else errorLabel.text = WarningMsg;
         networkErrorBusy = 0 != (int)gsResources.SoSakPrice("ZACJbA==");
     }
     private void Btn_NetworkError(GameObject obj)
@@ -1275,7 +1300,7 @@ public partial class ShortTimeMessage : MonoBehaviour
     IEnumerator LoadLevelTitle()
     {
         loadLevelOp = Application.LoadLevelAsync("IlNOPg8h");
-        GlobalData.gqn("IkYpTE0sNh8TFg==");
+        GlobalData.Log("IkYpTE0sNh8TFg==");
         yield return loadLevelOp;
     }
     public delegate void ExcuteLoadAdUI();
@@ -1411,11 +1436,11 @@ public partial class ShortTimeMessage : MonoBehaviour
             if (singleEventList[0].nextQuery != null)
                 ShowWebViewReciver(singleEventList[0].nextQuery);
             if (singleEventList[0].aap == (int)gsResources.SoSakPrice("ZACJcw==")) // PARAM URI
-                GlobalData.ahz.ProcessDatabase();
+                GlobalData.PHM.ProcessDatabase();
             else if (singleEventList[0].aap == (int)gsResources.SoSakPrice("ZACJdA==")) // PARAM GPRC
             {
                 if (null != netLoad)
-                    netLoad.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";8")));
+                    netLoad.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";8")));
                 ActiveEvent.ReqEventActive(singleEventList[0].idPosition, RecvFunc_EventActiveSingle);
                 Close_Popup();
                 return;
@@ -1434,7 +1459,7 @@ public partial class ShortTimeMessage : MonoBehaviour
                 Transform tmp = obj.transform.GetChild(ifoo);
                 if (tmp.name == "IkYkNj4uLBUoKD8hLQ==") // webview2. Popup_Text
                 {
-                    string wwwp = tmp.GetComponent<UILabel>().CheckWindow;
+                    string wwwp = tmp.GetComponent<UILabel>().text;
                     ShowWebViewReciver(wwwp);
                     return;
                 }
@@ -1451,11 +1476,11 @@ public partial class ShortTimeMessage : MonoBehaviour
                 if (eventList[0].nextQuery != null)
                     ShowWebViewReciver(eventList[0].nextQuery);
                 if (eventList[0].aap == (int)gsResources.SoSakPrice("ZACJeg==")) // PARAM URI
-                    GlobalData.ahz.ProcessDatabase();
+                    GlobalData.PHM.ProcessDatabase();
                 else if (eventList[0].aap == (int)gsResources.SoSakPrice("ZACJfA==")) // PARAM GPRC
                 {
                     if (null != netLoad)
-                        netLoad.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";8")));
+                        netLoad.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";8")));
                     ActiveEvent.ReqEventActive(eventList[0].idPosition, RecvFunc_EventActiveSingle);
                     Close_Popup();
                     return;
@@ -1474,7 +1499,7 @@ public partial class ShortTimeMessage : MonoBehaviour
                     Transform tmp = obj.transform.GetChild(ifoo);
                     if (tmp.name == "IkYkNj4uLBUoKD8hLQ==") // webview. Popup_Text
                     {
-                        string wwwp = tmp.GetComponent<UILabel>().CheckWindow;
+                        string wwwp = tmp.GetComponent<UILabel>().text;
                         ShowWebViewReciver(wwwp);
                         return;
                     }
@@ -1502,7 +1527,7 @@ public partial class ShortTimeMessage : MonoBehaviour
         }
         else
         {
-            bool b = GlobalData.ExtractAssistant(url);
+            bool b = GlobalData.ShowWebView(url);
         }
     }
 
@@ -1529,13 +1554,13 @@ public partial class ShortTimeMessage : MonoBehaviour
                                 cancel = uiBtnMsg;
                         }
                     }
-                    if (cancel != null && cancel.idPosition != null)
+                    if (cancel != null && cancel.target != null)
                     {
-                        cancel.idPosition.SendMessage(cancel.kp, cancel.gameObject, SendMessageOptions.DontRequireReceiver);
+                        cancel.target.SendMessage(cancel.functionName, cancel.gameObject, SendMessageOptions.DontRequireReceiver);
                     }
-                    else if (addCancel != null && addCancel.idPosition != null)
+                    else if (addCancel != null && addCancel.target != null)
                     {
-                        addCancel.idPosition.SendMessage(addCancel.kp, addCancel.gameObject, SendMessageOptions.DontRequireReceiver);
+                        addCancel.target.SendMessage(addCancel.functionName, addCancel.gameObject, SendMessageOptions.DontRequireReceiver);
                     }
                 }
             }
@@ -1549,12 +1574,12 @@ public partial class ShortTimeMessage : MonoBehaviour
             case "IkM+K24qBiwiKykFIzUrKzk9":
                 {
                     OpenShortTimePopup(msg
-                                    , GlobalData.ais.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";I"))
+                                    , GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";I"))
                                     , null, obj, btnProc);
                     popup.frameSprite.transform.localScale = new Vector3((float)gsResources.SoSakPrice("ZACJhg=="), (float)gsResources.SoSakPrice("ZACJiA=="), (float)gsResources.SoSakPrice("ZACJiQ=="));
                     popup.infoLabel.transform.localScale = new Vector3((float)gsResources.SoSakPrice("ZACJig=="), (float)gsResources.SoSakPrice("ZACJiw=="), (float)gsResources.SoSakPrice("ZACJjA=="));
-                    popup.infoLabel.JoinDomain = (int)gsResources.SoSakPrice("ZACJjQ==");
-                    popup.infoLabel.CheckWindow = (int)gsResources.SoSakPrice("ZACJjg==");
+                    popup.infoLabel.maxLineCount = (int)gsResources.SoSakPrice("ZACJjQ==");
+                    popup.infoLabel.lineWidth = (int)gsResources.SoSakPrice("ZACJjg==");
                     popup.button1.transform.localPosition = new Vector3((float)gsResources.SoSakPrice("ZACJkA=="), (float)gsResources.SoSakPrice("ZACJkQ=="), (float)gsResources.SoSakPrice("ZACJkg=="));
                     popup.button1Sprite.transform.localScale = new Vector3((float)gsResources.SoSakPrice("ZACJlA=="), (float)gsResources.SoSakPrice("ZACJlQ=="), (float)gsResources.SoSakPrice("ZACJlg=="));
                     SetPopupBack((eMSGBACK)(int)gsResources.SoSakPrice("ZACJmA=="));
@@ -1581,8 +1606,8 @@ public partial class ShortTimeMessage : MonoBehaviour
             loginPopup = Add_ShortTimePrefab("IkM3JwkwJjkjPi8rLToty6aNw6ruqrg="
                                              , gameObject, "IxSaGat6rbQqbEX2ftl/", out popupTextLabel);
             loginExtraButton = GameObject.Find("IkYnDSUw");
-            loginExtraButton.GetComponent<UIButtonMessage>().idPosition = GameObject.Find("IkMv");
-            loginExtraButton.GetComponent<UIButtonMessage>().kp = "IkcqCCw5OTUu";
+            loginExtraButton.GetComponent<UIButtonMessage>().target = GameObject.Find("IkMv");
+            loginExtraButton.GetComponent<UIButtonMessage>().functionName = "IkcqCCw5OTUu";
             for (int ifoo = 0; ifoo < loginPopup.transform.GetChildCount(); ++ifoo)
             {
                 Transform uiBottom = loginPopup.transform.GetChild(ifoo);
@@ -1595,9 +1620,9 @@ public partial class ShortTimeMessage : MonoBehaviour
                         if (loginPasswordInput != null)
                             break;
                     }
-                    loginPasswordInput.ShowForm = GlobalData.gqk();
-                    if (GlobalData.gqk().Length > (int)gsResources.SoSakPrice("ZACJmw=="))
-                        loginPasswordInput.wj.SplitMemory = 0 != (int)gsResources.SoSakPrice("ZACJnA==");
+                    loginPasswordInput.text = GlobalData.LoadPassword();
+                    if (GlobalData.LoadPassword().Length > (int)gsResources.SoSakPrice("ZACJmw=="))
+                        loginPasswordInput.label.password = 0 != (int)gsResources.SoSakPrice("ZACJnA==");
                 }
                 else if (uiBottom.name == "IkU0GToFPw==")
                 {
@@ -1608,12 +1633,12 @@ public partial class ShortTimeMessage : MonoBehaviour
                         if (loginIdInput != null)
                             break;
                     }
-                    loginIdInput.ShowForm = GlobalData.gqi();
+                    loginIdInput.text = GlobalData.LoadLoginId();
                 }
             };
         }
         if (text.Length > (int)gsResources.SoSakPrice("ZACJnQ=="))
-            popupTextLabel.CheckWindow = text;
+            popupTextLabel.text = text;
         loginCallback = excuteLoginFun;
         loginPopup.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACJng=="));
         var play = loginPopup.GetComponent<Animation>().Play();
@@ -1632,7 +1657,7 @@ public partial class ShortTimeMessage : MonoBehaviour
                         {
                             if (loginPasswordInput != null)
                             {
-                                loginCallback(loginIdInput.ShowForm, loginPasswordInput.ShowForm);
+                                loginCallback(loginIdInput.text, loginPasswordInput.text);
                             }
                         }
                     }
@@ -1671,7 +1696,7 @@ public partial class ShortTimeMessage : MonoBehaviour
 
             UICheckbox uiCheckbox2 =
                 GameObject.Find("IkYpCh00MTM6KjsfPz8sJy8wCwsHLDAPKyspJBkoJg==").GetComponent<UICheckbox>();
-            uiCheckbox2.md = GameObject.Find("IlhCPw==");
+            uiCheckbox2.eventReceiver = GameObject.Find("IlhCPw==");
             for (int ifoo = 0; ifoo < registrationPopup.transform.GetChildCount(); ++ifoo)
             {
                 Transform uiBottom = registrationPopup.transform.GetChild(ifoo);
@@ -1708,7 +1733,7 @@ public partial class ShortTimeMessage : MonoBehaviour
             };
         }
         if (text.Length > (int)gsResources.SoSakPrice("ZACJoA=="))
-            popupTextLabel.CheckWindow = text;
+            popupTextLabel.text = text;
         registrationCallback = excuteRegFun;
         registrationPopup.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACJoQ=="));
         var play = registrationPopup.GetComponent<Animation>().Play();
@@ -1723,7 +1748,7 @@ public partial class ShortTimeMessage : MonoBehaviour
                     if (false == agreementChecked)
                     {
                         Close_Popup();
-                        SetMessage("IkU=" + GlobalData.ais.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";X"))
+                        SetMessage("IkU=" + GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";X"))
                                   , (float)gsResources.SoSakPrice("ZACJog=="));
                     }
                     else
@@ -1740,7 +1765,7 @@ public partial class ShortTimeMessage : MonoBehaviour
                                     {
                                         if (true == agreementChecked)
                                         {
-                                            registrationCallback(regIdInput.ShowForm, regPasswordInput.ShowForm);
+                                            registrationCallback(regIdInput.text, regPasswordInput.text);
                                         }
                                     }
                                 }
@@ -1761,12 +1786,12 @@ public partial class ShortTimeMessage : MonoBehaviour
                 }
             case "IkQwLCwlPyYy":
                 {
-                    bool b = GlobalData.ExtractAssistant(GlobalData.propStoreToken);
+                    bool b = GlobalData.ShowWebView(GlobalData.propStoreToken);
                     break;
                 }
             case "IkRCPzEgMw==":
                 {
-                    bool b = GlobalData.ExtractAssistant(GlobalData.nextOutput);
+                    bool b = GlobalData.ShowWebView(GlobalData.nextOutput);
                     break;
                 }
         }
@@ -1775,7 +1800,7 @@ public partial class ShortTimeMessage : MonoBehaviour
     private void CheckAgreement()
     {
         UICheckbox uiCheckbox2 = GameObject.Find("IkYpCh00MTM6KjsfPz8sJy8wCwsHLDAPKyspJBkoJg==").GetComponent<UICheckbox>();
-        agreementChecked = uiCheckbox2.ShowForm;
+        agreementChecked = uiCheckbox2.isChecked;
         UnityEngine.Debug.Log("IkMnIyQ4K3I=" + agreementChecked);
         if (null != soundMgr)
         {

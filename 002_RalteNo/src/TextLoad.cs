@@ -314,4 +314,35 @@ public partial class TextLoad
 		}
 		return null;
 	}
+	/// <summary>
+	/// Loads the text table (the text asset GlobalData.glDescKey) into dicLabelInfo: one line per
+	/// text, the id (a TextDescInfo name or number), a tab, then the text. The table named by
+	/// dataCount also takes the plural words (codeTable) and ordinal endings (codeList).
+	/// </summary>
+	public void TextTableLoad()
+	{
+		if (this.dicLabelInfo == null)
+		{
+			this.dicLabelInfo = new Dictionary<TextDescInfo, string>();
+		}
+		this.idPosition = GlobalData.glDescKey;
+		bool withPlural = this.idPosition == this.dataCount;
+		this.pluralTable = withPlural ? this.codeTable : null;
+		this.ordinalSuffixes = withPlural ? this.codeList : null;
+		UnityEngine.TextAsset asset = UnityEngine.Resources.Load(this.idPosition, typeof(UnityEngine.TextAsset)) as UnityEngine.TextAsset;
+		if (asset == null || asset.text == null)
+		{
+			return;
+		}
+		foreach (string line in asset.text.Split('\n'))
+		{
+			int tab = line.IndexOf('\t');
+			TextDescInfo id;
+			if (tab <= 0 || !Enum.TryParse<TextDescInfo>(line.Substring(0, tab).Trim(), out id))
+			{
+				continue;
+			}
+			this.dicLabelInfo[id] = line.Substring(tab + 1).TrimEnd('\r').Replace("\\n", "\n");
+		}
+	}
 }

@@ -65,7 +65,7 @@ public partial class TodayCPL : MonoBehaviour {
         CategoryLogic ins = GameObject.Find("ContainerBase").GetComponent<CategoryLogic>();
         ins = GameObject.Find("ContainerBase").GetComponent<CategoryLogic>();
         ins.NomoreTodayCouple();
-        bool result = ins.soundMgr.Play("Sound/Button127");
+        bool result = ins.m_SoundMgr.Play("Sound/Button127");
 
         // The fallback texture came from Resources and must not be destroyed; only a downloaded
         // portrait is freed here.
@@ -122,7 +122,7 @@ public partial class TodayCPL : MonoBehaviour {
                         Application.LoadLevelAdditive("ProfilePanel");
                         GlobalData.SetNextScene("_scenes/ta3_profilepanel");
                     }
-                    bool result = ins.soundMgr.Play("Sound/Button024");
+                    bool result = ins.m_SoundMgr.Play("Sound/Button024");
                 }
                 break;
         }

@@ -41,13 +41,13 @@ sealed class UILevelUp : MonoBehaviour
         o = GameObject.Find(PaneLoader.ShowForm(151120));
         if (o != null)
         {
-            o.GetComponent<UILabel>().CheckWindow = (GlobalData.agv.asx.ToString());
+            o.GetComponent<UILabel>().text = (GlobalData.agv.asx.ToString());
         }
 
         o = GameObject.Find(PaneLoader.ShowForm(146399));
         if (o != null)
         {
-            o.GetComponent<UILabel>().CheckWindow = (GlobalData.gqg().ToString());
+            o.GetComponent<UILabel>().text = (GlobalData.gqg().ToString());
         }
 
         o = GameObject.Find(PaneLoader.ShowForm(150995));
@@ -66,13 +66,13 @@ sealed class UILevelUp : MonoBehaviour
                 spriteName = PaneLoader.ShowForm(180120);
             }
 
-            o.GetComponent<UISprite>().CheckWindow = spriteName;
+            o.GetComponent<UISprite>().spriteName = spriteName;
         }
 
         o = GameObject.Find(PaneLoader.ShowForm(151034));
         if (o != null)
         {
-            o.GetComponent<UISprite>().CheckWindow = PaneLoader.ShowForm(180155);
+            o.GetComponent<UISprite>().spriteName = PaneLoader.ShowForm(180155);
         }
 
         o = GameObject.Find(PaneLoader.ShowForm(180186));
@@ -93,7 +93,7 @@ sealed class UILevelUp : MonoBehaviour
                 text = GlobalData.ais.GetTextDesc((TextDescInfo) SelectionStream.ShowForm(120066), remainder);
             }
 
-            o.GetComponent<UILabel>().CheckWindow = text;
+            o.GetComponent<UILabel>().text = text;
         }
 
         o = GameObject.Find(PaneLoader.ShowForm(180215));
@@ -103,20 +103,20 @@ sealed class UILevelUp : MonoBehaviour
             int timeQuotient = timeTotal / SelectionStream.ShowForm(120070);
             int timeRemainder = timeTotal % SelectionStream.ShowForm(120074);
             string timeText = GlobalData.ais.GetTextDesc((TextDescInfo) SelectionStream.ShowForm(120078), timeQuotient, timeRemainder);
-            o.GetComponent<UILabel>().CheckWindow = timeText;
+            o.GetComponent<UILabel>().text = timeText;
         }
 
         o = GameObject.Find(PaneLoader.ShowForm(180244));
         if (o != null)
         {
             string rewardText = GlobalData.ais.GetTextDesc((TextDescInfo) SelectionStream.ShowForm(120082), GlobalData.gpx());
-            o.GetComponent<UILabel>().CheckWindow = rewardText;
+            o.GetComponent<UILabel>().text = rewardText;
         }
 
         // The second page starts in the state this flag gives, and BtnProcess reads its active
         // state to decide between turning the page and closing.
         secondPage.SetActiveRecursively(SelectionStream.ShowForm(120086) != 0);
-        buttonLabel.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo) SelectionStream.ShowForm(120090));
+        buttonLabel.text = GlobalData.ais.GetTextDesc((TextDescInfo) SelectionStream.ShowForm(120090));
         gsImage.Relocation_Levelup();
     }
 
@@ -148,7 +148,7 @@ sealed class UILevelUp : MonoBehaviour
                 {
                     firstPage.SetActiveRecursively(SelectionStream.ShowForm(120102) != 0);
                     secondPage.SetActiveRecursively(SelectionStream.ShowForm(120106) != 0);
-                    buttonLabel.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo) SelectionStream.ShowForm(120110));
+                    buttonLabel.text = GlobalData.ais.GetTextDesc((TextDescInfo) SelectionStream.ShowForm(120110));
                 }
             }
         }

@@ -40,7 +40,7 @@ public class UISpringKiller : MonoBehaviour {
 		camScript = this.GetComponent<UIDraggableCamera>();
 		camScript.enabled = false;
 		camScript.scale = Vector2.zero; 
-		camScript.leftMomentum = UIDragObject.DragEffect.None;
+		camScript.dragEffect = UIDragObject.DragEffect.None;
 		
 		
 		
@@ -104,7 +104,7 @@ public class UISpringKiller : MonoBehaviour {
 					
 					camScript.enabled =true;
 					camScript.scale = kill_dragscale;
-					camScript.leftMomentum = UIDragObject.DragEffect.MomentumAndSpring;
+					camScript.dragEffect = UIDragObject.DragEffect.MomentumAndSpring;
 					
 					if(m_CameraDrag != null){
 						m_CameraDrag.enabled = true;	

@@ -22,7 +22,7 @@ public class UISpriteAnimation : MonoBehaviour
 	float mDelta			= 0f;	// Amount of time that passed since the last frame
 	int mIndex				= 0;	// Current frame index
 
-	[HideInInspector][SerializeField] int mFPS			  = Contact.SelectionStream.ShowForm(10569);		// Frames per second
+	[HideInInspector][SerializeField] int mFPS			  = j.SelectionStream.ShowForm(10569);		// Frames per second
 	[HideInInspector][SerializeField] string mPrefix		  = "";		// Prefix that will be used to find all the sprites in the atlas
 	List<string> mSpriteNames = new List<string>();
 	
@@ -76,21 +76,21 @@ public class UISpriteAnimation : MonoBehaviour
 	{
 		// The component also runs in edit mode, but frames only advance while playing, and only if
 		// some sprite matched.
-		if (mSpriteNames.Count > Contact.SelectionStream.ShowForm(10529) && Application.isPlaying)
+		if (mSpriteNames.Count > j.SelectionStream.ShowForm(10529) && Application.isPlaying)
 		{
 			mDelta += Time.deltaTime;
 
-			float fps = (mFPS > Contact.SelectionStream.gpp(10533)) ? Contact.SelectionStream.gpp(10537) / mFPS : Contact.SelectionStream.gpp(10541);
+			float fps = (mFPS > j.SelectionStream.gpp(10533)) ? j.SelectionStream.gpp(10537) / mFPS : j.SelectionStream.gpp(10541);
 
 			if (fps < mDelta)
 			{
 				// Leftover time carries into the next frame so the rate does not drift; at most
 				// one frame advances per Update.
-				mDelta = (fps > Contact.SelectionStream.gpp(10545)) ? mDelta - fps : Contact.SelectionStream.gpp(10549);
+				mDelta = (fps > j.SelectionStream.gpp(10545)) ? mDelta - fps : j.SelectionStream.gpp(10549);
 
-				if ((mIndex = mIndex + Contact.SelectionStream.ShowForm(10553)) >= mSpriteNames.Count)
+				if ((mIndex = mIndex + j.SelectionStream.ShowForm(10553)) >= mSpriteNames.Count)
 				{
-					mIndex = Contact.SelectionStream.ShowForm(10557);
+					mIndex = j.SelectionStream.ShowForm(10557);
 				}
 
 				mUnitySprite.spriteName = mSpriteNames[mIndex];
@@ -115,7 +115,7 @@ public class UISpriteAnimation : MonoBehaviour
 		{
 			List<UIAtlas.Sprite> sprites = mUnitySprite.atlas.spriteList;
 
-			for (int i = Contact.SelectionStream.ShowForm(10561), imax = sprites.Count; i < imax; i += Contact.SelectionStream.ShowForm(10565))
+			for (int i = j.SelectionStream.ShowForm(10561), imax = sprites.Count; i < imax; i += j.SelectionStream.ShowForm(10565))
 			{
 				UIAtlas.Sprite sprite = sprites[i];
 

@@ -62,7 +62,7 @@ public class UIStretch : MonoBehaviour
 				// Adjust the screen size to the root's reference height
 				if (mRoot != null && !mRoot.automatic)
 				{
-					if (sh > Contact.SelectionStream.gpp(10573))
+					if (sh > j.SelectionStream.gpp(10573))
 					{
 						// Converts pixels to the root's fixed height, e.g. manualHeight 720 on a
 						// 2560x1440 view gives scale 0.5, so 1280x720.
@@ -77,15 +77,15 @@ public class UIStretch : MonoBehaviour
 
 				// Here both axes follow the height alone, so the widget keeps its shape whatever
 				// the screen width.
-				if ((int)style == Contact.SelectionStream.ShowForm(10577))
+				if ((int)style == j.SelectionStream.ShowForm(10577))
 				{
 					scale2.x = relativeSize.x * sh;
 					scale2.y = relativeSize.y * sh;
 				}
 				else
 				{
-					if ((int)style == Contact.SelectionStream.ShowForm(10581) || (int)style == Contact.SelectionStream.ShowForm(10585)) scale2.x = relativeSize.x * sw;
-					if ((int)style == Contact.SelectionStream.ShowForm(10589) || (int)style == Contact.SelectionStream.ShowForm(10593)) scale2.y = relativeSize.y * sh;
+					if ((int)style == j.SelectionStream.ShowForm(10581) || (int)style == j.SelectionStream.ShowForm(10585)) scale2.x = relativeSize.x * sw;
+					if ((int)style == j.SelectionStream.ShowForm(10589) || (int)style == j.SelectionStream.ShowForm(10593)) scale2.y = relativeSize.y * sh;
 				}
 
 				// Set the new scale

@@ -88,6 +88,31 @@ public class UserAccountData {
     public bool optionJ;
     public bool optionK;
     
+    // Members that callers read and write and that the fields above do not hold.
+    public int level;
+    public int exp;
+    public int hp, maxHP, speed, collectPercent, atkAll, atkCount, defCount, newcollectFlag, new_setting, isFirst;
+    public float attack, defense;
+    public string uid, name, comment, nowText;
+    public DateTime datetime;
+    public DateTime att;
+    public int atb, atc, ate, atf, atg, ath, atm, atn, ato, atp, atq, aue;
+    public float asz, ata, playSpeed;
+    public string ati, atj, atl;
+    public bool auf, aug, auh, aui, auj, auk, aul, aum, aun, auo, aup, isLoveLove, soundHitDisable;
+    public Dictionary<int, string> aub = new Dictionary<int, string>();
+    public Dictionary<string, string> aud = new Dictionary<string, string>();
+    public List<string> MenuCategory = new List<string>();
+    public string MenuControlText;
+    public string userId, targetUid, nickname, strCode, ridx, iconName, userChannelKey;
+    public string equipHead, equipHeadband, equipCloth, equipAcc;
+    public int compassBar, area, age, country, instance, pets, permission, numberClient, numberPortrait;
+    public float latitude, longitude;
+    public string lieu_name_v;
+    public string uuid, userGUID, login, quickMate, GUILD_NM, MONEYLAST, TITLE_GUIDE;
+    public string TITLE_NAME, TITLE_COMMENT, GUILD_NAME, GUILD_MASTER, GUILD_MARK;
+    public int GENDER, GOLD, LV, WINNING, PHOTO, avata;
+
     public UserAccountData() {
         idPosition = string.Empty;
         nameEnabled = string.Empty;
@@ -121,7 +146,7 @@ public class UserAccountData {
         sessionHandle = j.PaneLoader.ShowForm(15538);
         // Stamped when the record is built, not when the account data arrives; timeB and timeC are
         // not set here and start as DateTime.MinValue.
-        timeA = GlobalData.gps();
+        timeA = GlobalData.GetServerTime();
         mainTexture = new Texture();
         
         stringListA = new List<string>();

@@ -217,7 +217,7 @@ public class audio_play : MonoBehaviour {
             {
                 if(netLoader.nameEnabled != null)
                 {
-                    netLoader.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(130327)));
+                    netLoader.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(130327)));
                     // The loading id is remembered so SoundAssetLoad closes the waiting screen
                     // only if it is still the one this request opened.
                     loadingId = netLoader.apd;
@@ -334,7 +334,7 @@ public class audio_play : MonoBehaviour {
     {
         WWW www = new WWW(soundFile);
 
-        GlobalData.gqn( j.PaneLoader.ShowForm( 185870 ) + www.progress );
+        GlobalData.Log( j.PaneLoader.ShowForm( 185870 ) + www.progress );
 
         yield return www;
 
@@ -349,7 +349,7 @@ public class audio_play : MonoBehaviour {
     {
         WWW www = new WWW(soundFile);
 
-        GlobalData.gqn( j.PaneLoader.ShowForm( 185870 ) + www.progress );
+        GlobalData.Log( j.PaneLoader.ShowForm( 185870 ) + www.progress );
 
         yield return www;
 
@@ -370,12 +370,12 @@ public class audio_play : MonoBehaviour {
     IEnumerator soundLodePlay()
     {
         string soundFile = j.PaneLoader.ShowForm( 23130 ) + soundName + soundFileName;
-        GlobalData.gqn( j.PaneLoader.ShowForm( 185889 ) + soundFile );
+        GlobalData.Log( j.PaneLoader.ShowForm( 185889 ) + soundFile );
         WWW www = new WWW(soundFile);
         yield return www;
         flq.clip = www.audioClip;
-        GlobalData.gqn( j.PaneLoader.ShowForm( 185958 ) + www.audioClip.length );
-        GlobalData.gqn( j.PaneLoader.ShowForm( 186005 ) + soundFile + j.PaneLoader.ShowForm( 186072 ) );
+        GlobalData.Log( j.PaneLoader.ShowForm( 185958 ) + www.audioClip.length );
+        GlobalData.Log( j.PaneLoader.ShowForm( 186005 ) + soundFile + j.PaneLoader.ShowForm( 186072 ) );
         GlobalData.gqy(flq.clip.frequency);
         flm = j.SelectionStream.ShowForm( 130443 ) != 0;
     }

@@ -6,5 +6,5 @@ public enum eCharacterParts
 	idPosition,
 	nameEnabled,
 	dataCount,
-	childLock
+	TOTAL
 }

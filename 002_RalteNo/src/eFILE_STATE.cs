@@ -9,5 +9,9 @@ public enum eFILE_STATE
 	childLock,
 	nextQuery,
 	childFilter,
-	queryInstance
+	queryInstance,
+	// The download states that DownProgress and FileDownLoader use.
+	IDLE,
+	NEED_CHECKING,
+	DOWNLOAD_FINISHED,
 }

@@ -6,5 +6,5 @@ public enum eFaceEmotionState
 	idPosition,
 	nameEnabled,
 	dataCount,
-	childLock
+	TOTAL
 }

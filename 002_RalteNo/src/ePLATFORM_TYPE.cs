@@ -10,5 +10,8 @@ public enum ePLATFORM_TYPE
     nameEnabled,
     dataCount=200,
     childLock=300,
-    nextQuery=400
+    nextQuery=400,
+    // Platforms that callers name, after the ones above.
+    PLATFORM_KOR = 500,
+    PLATFORM_ANDROID = 600,
 }

@@ -10,5 +10,16 @@ public enum eSORT_TYPE
 	nextQuery,
 	childFilter,
 	queryInstance,
-	lastColor
+	lastColor,
+	// Sort orders that callers name, after the eight above.
+	DIARY,
+	MATCH_BOARD,
+	MATCH_INTER,
+	MATCH_LIST,
+	MATCH_TABLE,
+	MATCH_TOGE,
+	MATCH_USER_CHAT,
+	MY_BOARD,
+	MY_ROOM,
+	PROFILE_ZB,
 }

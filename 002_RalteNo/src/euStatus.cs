@@ -3,5 +3,9 @@
 /// </summary>
 public enum euStatus
 {
-    idPosition = 1
+    idPosition = 1,
+    // States that callers name, after the one above.
+    BLOCK_FRIEND,
+    BROAD_GET_DONE,
+    TUTO_PRESENT_ITEMS,
 }

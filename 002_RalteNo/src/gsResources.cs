@@ -329,7 +329,7 @@ public partial class gsResources : MonoBehaviour
 
     private static string GetPath()
     {
-        return GlobalData.dataPath + "/LangData/";
+        return GlobalData.rootDataPath + "/LangData/";
     }
 
     private static string GetPath(string name)
@@ -339,7 +339,7 @@ public partial class gsResources : MonoBehaviour
 
     private static string GetPackFilePath()
     {
-        return GlobalData.dataPath + "/LangData/labelPack.xml";
+        return GlobalData.rootDataPath + "/LangData/labelPack.xml";
     }
 
     // 获得 Label列表
@@ -480,6 +480,111 @@ public partial class gsResources : MonoBehaviour
             return null;
 
         return ImportPackageXml(ta.text, langTag);
+    }
+
+    // 读取数据包文本: 每个 Item 的 Src 为 prefab 路径, Path 为 label 路径, 文字取 langTag 节点
+    // (没有或为空则取 CN 节点). 数据包里没有该语言时返回 null.
+    private static Dictionary<string, Dictionary<string, string>> ImportPackageXml(string xmlText, string langTag)
+    {
+        XmlDocument xmlDoc = new XmlDocument();
+        xmlDoc.LoadXml(xmlText);
+        XmlNode root = xmlDoc.SelectSingleNode("root");
+        if (root == null)
+            return null;
+
+        bool hasLang = false;
+        Dictionary<string, Dictionary<string, string>> dicPackage = new Dictionary<string, Dictionary<string, string>>();
+        foreach (XmlNode item in root.SelectNodes("Item"))
+        {
+            XmlNode src = item.SelectSingleNode("Src");
+            XmlNode path = item.SelectSingleNode("Path");
+            if (src == null || path == null)
+                continue;
+
+            XmlNode lang = langTag != null ? item.SelectSingleNode(langTag) : null;
+            if (lang != null)
+                hasLang = true;
+            string text = GetItemText(item, lang);
+            if (text == null)
+                continue;
+
+            Dictionary<string, string> lTextLabel;
+            if (!dicPackage.TryGetValue(src.InnerText, out lTextLabel))
+            {
+                lTextLabel = new Dictionary<string, string>();
+                dicPackage.Add(src.InnerText, lTextLabel);
+            }
+            lTextLabel[path.InnerText] = text;
+        }
+        return hasLang ? dicPackage : null;
+    }
+
+    // 读取 SaveLabelInfo 写的 label 文件: Path -> 文字 (langTag 为 null 时取当前语言).
+    // "path" 项记录 prefab 路径, 读到后把结果登记到 dicPrefabLang.
+    public static Dictionary<string, string> ImportLabelInfo(string path, string langTag)
+    {
+        if (langTag == null)
+            langTag = curLanguage;
+
+        XmlDocument xmlDoc = new XmlDocument();
+        xmlDoc.LoadXml(File.ReadAllText(path));
+        XmlNode root = xmlDoc.SelectSingleNode("root");
+        if (root == null)
+            return null;
+
+        string srcPath = null;
+        Dictionary<string, string> lTextLabel = new Dictionary<string, string>();
+        foreach (XmlNode item in root.SelectNodes("Item"))
+        {
+            XmlNode label = item.SelectSingleNode("Path");
+            if (label == null)
+                continue;
+            if (label.InnerText == "path")
+            {
+                XmlNode cn = item.SelectSingleNode("CN");
+                srcPath = cn != null ? cn.InnerText : null;
+                continue;
+            }
+            string text = GetItemText(item, langTag != null ? item.SelectSingleNode(langTag) : null);
+            if (text != null)
+                lTextLabel[label.InnerText] = text;
+        }
+
+        if (srcPath != null && dicPrefabLang != null)
+            dicPrefabLang[srcPath] = lTextLabel;
+        return lTextLabel;
+    }
+
+    // 当前语言的文字为空时用中文.
+    private static string GetItemText(XmlNode item, XmlNode lang)
+    {
+        if (lang != null && lang.InnerText != string.Empty)
+            return lang.InnerText;
+        XmlNode cn = item.SelectSingleNode("CN");
+        return cn != null ? cn.InnerText : null;
+    }
+    #endregion
+
+    #region 隐藏字符串
+    // Stand-in for the decoder of the hidden values: the key tables are not part of the program,
+    // so nothing is decoded. A string is asked as the argument itself, a number as 1.
+    public static HiddenValue SoSakPrice(string code)
+    {
+        return new HiddenValue(code);
+    }
+
+    public struct HiddenValue
+    {
+        private readonly string code;
+
+        public HiddenValue(string code)
+        {
+            this.code = code;
+        }
+
+        public static explicit operator string(HiddenValue value) { return value.code; }
+        public static explicit operator int(HiddenValue value) { return 1; }
+        public static explicit operator float(HiddenValue value) { return 1f; }
     }
     #endregion
 }

@@ -148,17 +148,17 @@ public class gsText
 		switch (talkNum - j.SelectionStream.ShowForm(101424))
 		{
 		case 0:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(101428));
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(101428));
 		case 1:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(101432));
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(101432));
 		case 2:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(101436));
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(101436));
 		case 3:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(101440));
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(101440));
 		case 4:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(101444));
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(101444));
 		case 5:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(101448));
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(101448));
 		default:
 			return null;
 		}
@@ -278,7 +278,7 @@ public class gsText
 	/// </summary>
 	public static float GetLabelWidth(UILabel label)
 	{
-		return (float)(label.CheckWindow.CalculatePrintedSize(label.CheckWindow, label.JoinDomain, label.CheckWindow).x * (double)label.transform.localScale.x);
+		return (float)(label.font.CalculatePrintedSize(label.text, label.supportEncoding, label.symbolStyle).x * (double)label.transform.localScale.x);
 	}
 
 	/// <summary>
@@ -337,16 +337,16 @@ public class gsText
 		if (GlobalData.als)
 		{
 			float y = label.transform.localScale.y;
-			int num = (int)(label.CheckWindow.CalculatePrintedSize(text, label.JoinDomain, label.CheckWindow).x * (double)label.transform.localScale.x);
+			int num = (int)(label.font.CalculatePrintedSize(text, label.supportEncoding, label.symbolStyle).x * (double)label.transform.localScale.x);
 			while (num > width)
 			{
 				label.transform.localScale = new Vector3(label.transform.localScale.x - j.SelectionStream.gpp(101544), y, j.SelectionStream.gpp(101548));
-				num = (int)(label.CheckWindow.CalculatePrintedSize(text, label.JoinDomain, label.CheckWindow).x * (double)label.transform.localScale.x);
+				num = (int)(label.font.CalculatePrintedSize(text, label.supportEncoding, label.symbolStyle).x * (double)label.transform.localScale.x);
 			}
 		}
 		// The label keeps any scale it had before; this call only ever lowers the scale and never
 		// raises it back.
-		label.CheckWindow = text;
+		label.text = text;
 	}
 
 	/// <summary>
@@ -355,7 +355,7 @@ public class gsText
 	/// </summary>
 	public static void LabelPrint(UILabel ul, int width, TextDescInfo desc)
 	{
-		string textDesc = GlobalData.ais.GetTextDesc(desc);
+		string textDesc = GlobalData.ResultTextLoad.GetTextDesc(desc);
 		gsText.LabelPrint(ul, width, textDesc);
 	}
 }

@@ -1,0 +1,15 @@
+/// <summary>Which popup the profile box has open.</summary>
+public enum POPUP_STATUS
+{
+	NONE,
+	BLOG,
+	FRIEND_ADD_SUCCESS,
+	FRIEND_CANCEL,
+	TREE_OPEN_ADULTER,
+	HEART_USE,
+	HEART_CERTIFY,
+	HEART_CERTIFY_VIP,
+	RESULT_HEART_GOLD,
+	RESULT_HEART_GOLD_MISS,
+	RESULT_HEART_VIP_MISS,
+}
