@@ -128,7 +128,7 @@ public class CheckJsNoteType : MonoBehaviour
 				using (MemoryStream memoryStream = new MemoryStream(EncryptedData)) {
 					using (CryptoStream cryptoStream = new CryptoStream(memoryStream, Decryptor, CryptoStreamMode.Read)) {
 						byte[] PlainText = new byte[EncryptedData.Length];
-						int DecryptedCount = cryptoStream.Read(PlainText, 0, PlainText.Length);
+						int DecryptedCount = cryptoStream.ReadAtLeast(PlainText, PlainText.Length, false);
 
 						memoryStream.Close();
 						cryptoStream.Close();
