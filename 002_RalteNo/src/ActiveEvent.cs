@@ -80,7 +80,6 @@ public class ActiveEvent
 	{
 		stm.ActiveShortTimePrefab(true);
 		stm.SetUiBtnMsg(adPrefab.transform, target, funcName);
-		adPrefab.name = design.aan;
 		stm.ShowShortTimePrefab(adPrefab);
 	}
 }

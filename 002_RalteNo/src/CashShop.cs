@@ -142,22 +142,22 @@ public partial class CashShop : MonoBehaviour
 		
 		StarPrice newStarDesc;
 		newStarDesc = new StarPrice( 1, 50, ICONLEVEL.ZERO, 
-			GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_ROOM_HEARTDATE ) );
+			GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_ROOM_HEARTDATE ) );
 		_starDesc.Add( newStarDesc );
 		newStarDesc = new StarPrice( 1, 15, ICONLEVEL.ONE,
-			GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_ROOM__RECOVERY1 ) );
+			GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_ROOM__RECOVERY1 ) );
 		_starDesc.Add( newStarDesc );	
 		newStarDesc = new StarPrice( 2, 28, ICONLEVEL.TWO,
-			GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_ROOM__RECOVERY2 ) );
+			GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_ROOM__RECOVERY2 ) );
 		_starDesc.Add( newStarDesc );
 		newStarDesc = new StarPrice( 3, 57, ICONLEVEL.THREE,
-			GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_ROOM__RECOVERY3 ) );
+			GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_ROOM__RECOVERY3 ) );
 		_starDesc.Add( newStarDesc );
 		newStarDesc = new StarPrice( 4, 130, ICONLEVEL.FOUR,
-			GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_ROOM__RECOVERY4 ) );
+			GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_ROOM__RECOVERY4 ) );
 		_starDesc.Add( newStarDesc );
 		newStarDesc = new StarPrice( 5, 215, ICONLEVEL.FIVE,
-			GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_ROOM__RECOVERY5 ) );
+			GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_ROOM__RECOVERY5 ) );
 		_starDesc.Add( newStarDesc );
 		
 		
@@ -175,7 +175,7 @@ public partial class CashShop : MonoBehaviour
 		_myRoom = UnityEngine.GameObject.Find( "Preview_UI_Texture" );
 		if( _myRoom )
 		{
-			portraitMat = _myRoom.GetComponent<UITexture>().ShowForm;
+			portraitMat = _myRoom.GetComponent<UITexture>().material;
 		}
 		
 		GeneralPrice newGenPriceDesc;
@@ -187,7 +187,7 @@ public partial class CashShop : MonoBehaviour
 			1,
 			28, 2, 1,
 			ICONLEVEL.ZERO,
-			GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_ROOM_ACCESSDESC2 ) );
+			GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_ROOM_ACCESSDESC2 ) );
 		// Without a portrait manager in the scene, the item is listed with no preview image.
 		if( portraitMgr != null )
 		{
@@ -200,7 +200,7 @@ public partial class CashShop : MonoBehaviour
 			2,
 			88, 2, 7,
 			ICONLEVEL.ONE,
-			GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_ROOM_ACCESSDESC7 ) );
+			GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_ROOM_ACCESSDESC7 ) );
 		if( portraitMgr != null )
 		{
 			newGenPriceDesc.SetItemImage( portraitMat, new Vector3( 0.0674f, 0.0943f, 0.087f ),
@@ -212,7 +212,7 @@ public partial class CashShop : MonoBehaviour
 			3,
 			108, 2, 3,
 			ICONLEVEL.ZERO,
-			GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_ROOM_ACCESSDESC4 ) );
+			GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_ROOM_ACCESSDESC4 ) );
 		if( portraitMgr != null )
 		{
 			newGenPriceDesc.SetItemImage( portraitMat, new Vector3( 0.0674f, 0.0943f, 0.087f ),
@@ -224,7 +224,7 @@ public partial class CashShop : MonoBehaviour
 			4,
 			568, 2, 30,
 			ICONLEVEL.ONE,
-			GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_ROOM_ACCESSDESC30 ) );
+			GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_ROOM_ACCESSDESC30 ) );
 		if( portraitMgr != null )
 		{
 			newGenPriceDesc.SetItemImage( portraitMat, new Vector3( 0.0674f, 0.0943f, 0.087f ),
@@ -250,8 +250,8 @@ public partial class CashShop : MonoBehaviour
 		awm = UnityEngine.GameObject.Find("AuraRoot");
 		
 		_gridBox = UnityEngine.GameObject.Find("NewShopGrid").GetComponent<Transform>();
-		float _returnedCameraWidth = _gridBox.gameObject.GetComponent<UIGrid>().oa;
-		float _returnedCameraHeight = _gridBox.gameObject.GetComponent<UIGrid>().nameEnabled;
+		float _returnedCameraWidth = _gridBox.gameObject.GetComponent<UIGrid>().cellWidth;
+		float _returnedCameraHeight = _gridBox.gameObject.GetComponent<UIGrid>().cellHeight;
 		// The grid sits two grid widths left of the camera offset and 40% of the grid height up.
 		// It reads the grid settings, so the UIGrid values must be in place before Start.
 		_gridBox.localPosition = new Vector3( -_shopOffsetX - (_returnedCameraWidth * 2), 
@@ -362,7 +362,7 @@ public partial class CashShop : MonoBehaviour
 		if( springPosi != null )
 		{
 			springPosi.enabled = true;
-			springPosi.idPosition = Vector3.zero;
+			springPosi.target = Vector3.zero;
 		}
 		
 		// With no items, the drag range is -200 to 200. Otherwise the camera shifts by (35, 55)
@@ -421,11 +421,11 @@ public partial class CashShop : MonoBehaviour
 			bool ret5 = _effectSound.Play( "UI_SIDE" );
 			break;
 		case "sideBtnCS":
-			GlobalData.gqn( "ControlMenu - sideBtnCS" );
+			GlobalData.Log( "ControlMenu - sideBtnCS" );
 			_ShortTimeMessage.OpenShortTimePopup(
-				GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_COOKIE_TRANS_TITLE ),
-				GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_COOKIE_TRANS_DESC ),
-				GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_COOKIE_TRANS_OK ),
+				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_COOKIE_TRANS_TITLE ),
+				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_COOKIE_TRANS_DESC ),
+				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_COOKIE_TRANS_OK ),
 				this.gameObject,
 				"Btn_CookieTransOK" );
 			break;
@@ -436,19 +436,19 @@ public partial class CashShop : MonoBehaviour
 	{
 		_ShortTimeMessage.Close_Popup();
 		
-		GlobalData.gqn( "Btn_OK_CookieTrans Clicked " + obj.name );
+		GlobalData.Log( "Btn_OK_CookieTrans Clicked " + obj.name );
 		
 		// Only "Yes" sends the request. Input stays blocked until a result or error callback turns
 		// it back on.
 		if( obj.name == "Yes" ) 
 		{
 			_ShortTimeMessage.SetMessage( 
-				GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_COME_ON ),
+				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_COME_ON ),
 				0.5f );
 			_ShortTimeMessage.
 				nameEnabled.GetComponent<BoxCollider>().enabled = false;
 			
-			GlobalData.ahd.AllocateTreeNode( 
+			GlobalData.dataProtocol.AllocateTreeNode( 
 				recv_PurchaseResultSuccessForCookie, 
 				error_PurchaseResultFailedForCookie );
 		}
@@ -457,7 +457,7 @@ public partial class CashShop : MonoBehaviour
 	
 	void recv_PurchaseResultSuccessForCookie( string xmlString )
 	{
-		GlobalData.gqn( "recv_PurchaseResultSuccessForCookie 1"+ xmlString);
+		GlobalData.Log( "recv_PurchaseResultSuccessForCookie 1"+ xmlString);
 		XmlDocument xdoc = new XmlDocument();
 		try
 		{
@@ -472,11 +472,11 @@ public partial class CashShop : MonoBehaviour
 		XmlNode _subItem = _root.SelectSingleNode( "Status" );
 		String _statusNum = _subItem.InnerText;
 		
-		GlobalData.gqn( "recv_PurchaseResultSuccess 2"+ _subItem.InnerText);
+		GlobalData.Log( "recv_PurchaseResultSuccess 2"+ _subItem.InnerText);
 		
 		if( int.Parse(_subItem.InnerText) != 0 )
 		{
-			GlobalData.gqn("printRecvFuncA statue");
+			GlobalData.Log("printRecvFuncA statue");
 			
 			_ShortTimeMessage.Close_Popup();
 			
@@ -487,7 +487,7 @@ public partial class CashShop : MonoBehaviour
 		_subItem = _root.SelectSingleNode( "ErrorCode" );
 		_statusNum = _subItem.InnerText;
 		
-		GlobalData.gqn( "recv_PurchaseResultSuccess 3"+ _subItem.InnerText);
+		GlobalData.Log( "recv_PurchaseResultSuccess 3"+ _subItem.InnerText);
 		
 		// Only codes 200 and 201 show a message. Any non-zero code returns before the balance is
 		// changed.
@@ -500,12 +500,12 @@ public partial class CashShop : MonoBehaviour
 				_ShortTimeMessage.
 					nameEnabled.GetComponent<BoxCollider>().enabled = true;
 				_ShortTimeMessage.SetMessage( 
-					GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_ERROR_MESSAGE_DESC3 ),
+					GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_ERROR_MESSAGE_DESC3 ),
 					0.5f );
 			}
 			else if( int.Parse(_subItem.InnerText) == 201 )
 			{
-				GlobalData.gqn("printRecvFuncA _ruby_number");
+				GlobalData.Log("printRecvFuncA _ruby_number");
 				
 				_ShortTimeMessage.Close_Popup();
 				
@@ -528,16 +528,16 @@ public partial class CashShop : MonoBehaviour
 			
 			// be used popup message
 			_ShortTimeMessage.SetMessage( 
-				GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_EVENT_CLEAR_PURCHASE_MSG2, cashNum.ToString() ),
+				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_EVENT_CLEAR_PURCHASE_MSG2, cashNum.ToString() ),
 				0.5f );
 			
 			_ShortTimeMessage.
 				nameEnabled.GetComponent<BoxCollider>().enabled = true;
 			
-			GlobalData.ahz.
+			GlobalData.PHM.
 				queryInstance += cashNum;
 			
-			GlobalData.gqn("recv_Point 6 finish5");
+			GlobalData.Log("recv_Point 6 finish5");
 			
 		}
 		
@@ -548,7 +548,7 @@ public partial class CashShop : MonoBehaviour
 	{
 		// error popup message
 		_ShortTimeMessage.SetMessage(
-			GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_ERROR ),
+			GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_ERROR ),
 			0.5f );
 		_ShortTimeMessage.
 			nameEnabled.GetComponent<BoxCollider>().enabled = true;
@@ -566,8 +566,8 @@ public partial class CashShop : MonoBehaviour
 			if( cashshopManager )
 			{
 				cashshopManager.GetComponent<CashShopManager>().
-					idPosition.active = true;
-				cashshopManager.GetComponent<CashShopManager>().ayg.
+					gameLink.active = true;
+				cashshopManager.GetComponent<CashShopManager>().cam.
 					enabled = true;
 			}
 			
@@ -579,11 +579,11 @@ public partial class CashShop : MonoBehaviour
 	public void CheckWindow( string idPosition, string nameEnabled )
 	{
 		_noticeLabel.transform.localPosition = new Vector3( 0.0f, 0f, 0.0f);
-		_noticeLabel.CheckWindow = idPosition + GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_SUCCESS_BUY_HEAD ) ;
+		_noticeLabel.text = idPosition + GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_SUCCESS_BUY_HEAD ) ;
 		
-		_noticeIcon.CheckWindow = nameEnabled;
-		float util = _noticeIcon.CheckWindow.inner.width;
-		float _ret2 = _noticeIcon.CheckWindow.inner.height;
+		_noticeIcon.spriteName = nameEnabled;
+		float util = _noticeIcon.sprite.inner.width;
+		float _ret2 = _noticeIcon.sprite.inner.height;
 		_noticeIcon.transform.localScale = new Vector3( util, _ret2 , 0.0f );
 		
 		_noticeButton.gameObject.active = false;
@@ -601,11 +601,11 @@ public partial class CashShop : MonoBehaviour
 		if( dataCount == true )
 		{
 			//db load 실패
-			_noticeLabel.CheckWindow = GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_NET_ERROR );
+			_noticeLabel.text = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_NET_ERROR );
 		}
 		else
 		{
-			_noticeLabel.CheckWindow = GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_SUCCESS_BUY_RELO );
+			_noticeLabel.text = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_SUCCESS_BUY_RELO );
 		}
 		
 		_noticeIcon.gameObject.active = false;
@@ -626,7 +626,7 @@ public partial class CashShop : MonoBehaviour
 	
 	/// <summary>
 	/// The arguments are saved first so Error_sendUseInventory can resend them. The price is
-	/// checked against the GlobalData.ahz.queryInstance balance.
+	/// checked against the GlobalData.PHM.queryInstance balance.
 	/// </summary>
 	public void JoinDomain( int idPosition, int nameEnabled, 
 		string dataCount, string childLock )
@@ -638,10 +638,10 @@ public partial class CashShop : MonoBehaviour
 		_backUpIDNamePath = childLock;
 		
 		
-		if( idPosition > GlobalData.ahz.queryInstance )
+		if( idPosition > GlobalData.PHM.queryInstance )
 		{
 			_ShortTimeMessage.SetMessage( 
-				GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_GOTO_LICENSE_DESC ),
+				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_GOTO_LICENSE_DESC ),
 				0.5f );
 		}
 		else
@@ -657,41 +657,41 @@ public partial class CashShop : MonoBehaviour
 			
 			
 			_unlockWnd.ShowPester( true );
-			_unlockWnd.byr.CheckWindow =
+			_unlockWnd.m_nxLabel_RubyCost_Flush.text =
 				idPosition.ToString();
 			
-			_unlockWnd.byo.CheckWindow =
-				GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_NEED_LICENSE_DESC, nameEnabled );
+			_unlockWnd.m_nxLabel_GoldBuy_Flush.text =
+				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_NEED_LICENSE_DESC, nameEnabled );
 			
 			//license 가격표시
-			UILabel temp = _unlockWnd.byp;
-			UISprite involve = _unlockWnd.byt;
+			UILabel temp = _unlockWnd.m_nxLabel_GoldCost_Flush;
+			UISprite involve = _unlockWnd.m_nxSprite_RubyIcon_Big;
 			if( axa == SHOPSTATE.EQUIP )
 			{
-				involve.CheckWindow = "Get_Cash";
+				involve.spriteName = "Get_Cash";
 			}
 			else
-				involve.CheckWindow = "Get_Cash";
+				involve.spriteName = "Get_Cash";
 			
 			involve.
 				enabled = true;
 			
-			involve = _unlockWnd.bys;
-			involve.CheckWindow = "Char_Cash_Big";
+			involve = _unlockWnd.m_nxSprite_GoldIcon_Big;
+			involve.spriteName = "Char_Cash_Big";
 			involve.transform.localScale =
-				new Vector2(involve.CheckWindow.inner.width, involve.CheckWindow.inner.height);
-			((UIWidget)_unlockWnd.byu).
-				CheckWindow = new Color32(63,60,42,255);
+				new Vector2(involve.sprite.inner.width, involve.sprite.inner.height);
+			((UIWidget)_unlockWnd.m_nxSpriteGoldBtn).
+				color = new Color32(63,60,42,255);
 			
-			_unlockWnd.byv.
-				CheckWindow = "Get_Cash";
+			_unlockWnd.m_nxSpriteRubyBtn.
+				spriteName = "Get_Cash";
 			
-			UILabel temp2 = _unlockWnd.byq;
-			UILabel temp3 = _unlockWnd.byn;
-			temp2.CheckWindow = GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_NEED_LICENSE_INFO );
-			temp3.CheckWindow = GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_NEED_LICENSE_INFO2 );
-			temp.CheckWindow = 
-				GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_NEED_LICENSE_INFO3 );
+			UILabel temp2 = _unlockWnd.m_nxLabel_RubyBuy_Flush;
+			UILabel temp3 = _unlockWnd.m_nxLabel_Restart_Flush;
+			temp2.text = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_NEED_LICENSE_INFO );
+			temp3.text = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_NEED_LICENSE_INFO2 );
+			temp.text = 
+				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_NEED_LICENSE_INFO3 );
 			
 			//이펙트
 			bool ret = _effectSound.Play( "UI_BTN" );
@@ -708,12 +708,12 @@ public partial class CashShop : MonoBehaviour
 		
 		// 기존에 가지고 있다면
 		if( _portraitMgr.cyj.ContainsKey( 
-				GlobalData.agv.idPosition)) 
+				GlobalData.myAccountInfo.idPosition)) 
 		{
 			_ShortTimeMessage.OpenShortTimePopup(
-				GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_ERROR2 ),
-				GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_HAVE_CARD_DESC ),
-				GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_COME_ON ),
+				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_ERROR2 ),
+				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_HAVE_CARD_DESC ),
+				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_COME_ON ),
 				this.gameObject,
 				"Btn_Process_GenBuyPopup" );
 			
@@ -745,18 +745,18 @@ public partial class CashShop : MonoBehaviour
 		switch( genPrice.dataCount )
 		{
 		case 1:
-			ownCash = GlobalData.ahz.lastWindow;
+			ownCash = GlobalData.PHM.lastWindow;
 			
-			_dbMsg = GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_ROOM_CHILDSLOT );
+			_dbMsg = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_ROOM_CHILDSLOT );
 			getImagePath = "Get_Cash_Big";
 			break;
 			
 		case 2:
 		{
-			ownCash = GlobalData.ahz.queryInstance;
+			ownCash = GlobalData.PHM.queryInstance;
 			
 			getImagePath = "Char_Cash_Big";
-			_dbMsg = GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_ROOM_HEARTPOINT );
+			_dbMsg = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_ROOM_HEARTPOINT );
 		}
 			break;
 		}
@@ -767,7 +767,7 @@ public partial class CashShop : MonoBehaviour
 		if( genPrice.nameEnabled > ownCash )
 		{
 			_ShortTimeMessage.SetMessage( 
-				GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_LICENSE_NOT_ENIOUGH, _dbMsg),
+				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_LICENSE_NOT_ENIOUGH, _dbMsg),
 				0.5f );
 			
 			return;
@@ -776,32 +776,32 @@ public partial class CashShop : MonoBehaviour
 		_unlockBox.SetActiveRecursively( true );
 		
 		_unlockWnd.ShowPester( true );
-		_unlockWnd.byr.CheckWindow =
+		_unlockWnd.m_nxLabel_RubyCost_Flush.text =
 			genPrice.nameEnabled.ToString();
 		
-		_unlockWnd.byo.CheckWindow =
+		_unlockWnd.m_nxLabel_GoldBuy_Flush.text =
 			"" + genPrice.awd;
 		
-		UILabel temp = _unlockWnd.byp;
-		UISprite involve = _unlockWnd.byt;
+		UILabel temp = _unlockWnd.m_nxLabel_GoldCost_Flush;
+		UISprite involve = _unlockWnd.m_nxSprite_RubyIcon_Big;
 		involve.
 			enabled = true;
 		
-		involve = _unlockWnd.bys;
-		involve.CheckWindow = getImagePath;
+		involve = _unlockWnd.m_nxSprite_GoldIcon_Big;
+		involve.spriteName = getImagePath;
 		involve.transform.localScale =
-			new Vector2(involve.CheckWindow.inner.width, involve.CheckWindow.inner.height);
-		((UIWidget)_unlockWnd.byu).
-			CheckWindow = new Color32(63,60,42,255);
+			new Vector2(involve.sprite.inner.width, involve.sprite.inner.height);
+		((UIWidget)_unlockWnd.m_nxSpriteGoldBtn).
+			color = new Color32(63,60,42,255);
 		
-		_unlockWnd.byv.
-			CheckWindow = "Get_Cash";
+		_unlockWnd.m_nxSpriteRubyBtn.
+			spriteName = "Get_Cash";
 		
-		UILabel temp2 = _unlockWnd.byq;
-		UILabel temp3 = _unlockWnd.byn;
-		temp2.CheckWindow = GlobalData.ais.GetTextPlural( TextDescInfo.TEXT_COME_ON_CLICK_DESC2, genPrice.childLock );
-		temp3.CheckWindow = GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_ARE_YOU_SURE );
-		temp.CheckWindow = GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_NEED_LICENSE_INFO3 );
+		UILabel temp2 = _unlockWnd.m_nxLabel_RubyBuy_Flush;
+		UILabel temp3 = _unlockWnd.m_nxLabel_Restart_Flush;
+		temp2.text = GlobalData.ResultTextLoad.GetTextPlural( TextDescInfo.TEXT_COME_ON_CLICK_DESC2, genPrice.childLock );
+		temp3.text = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_ARE_YOU_SURE );
+		temp.text = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_NEED_LICENSE_INFO3 );
 		
 		//이펙트
 		bool ret = _effectSound.Play( "UI_BTN" );
@@ -818,7 +818,7 @@ public partial class CashShop : MonoBehaviour
 		{
 			if( axa == SHOPSTATE.LICENSE )
 			{
-				GlobalData.ahd.DeletePath( 
+				GlobalData.dataProtocol.DeletePath( 
 					CommanderOption.NETWORK_WEAR_TYPE, 
 					_buyPrice, 
 					Recv_sendUseInventory, 
@@ -827,7 +827,7 @@ public partial class CashShop : MonoBehaviour
 			}
 			else if( axa == SHOPSTATE.NORMAL )
 			{
-				GlobalData.ahd.AttachSolution(
+				GlobalData.dataProtocol.AttachSolution(
 					CommanderOption.NETWORK_USE_ITEM_TYPE,
 					_buyPrice,
 					((int)ITEMCHANNEL.ONE).ToString(),
@@ -838,7 +838,7 @@ public partial class CashShop : MonoBehaviour
 		}
 		else
 		{
-			GlobalData.ahd.AttachSolution(
+			GlobalData.dataProtocol.AttachSolution(
 				_price.dataCount,
 				_price.nameEnabled, _price.idPosition.ToString(),
 				string.Empty,
@@ -851,29 +851,29 @@ public partial class CashShop : MonoBehaviour
 	{
 		XmlNode itemSet =
 			_networkAlertManager.CheckResponse( xmlData );
-		GlobalData.gqn( xmlData );				
+		GlobalData.Log( xmlData );				
 		if( itemSet != null )
 		{
 			// 구매 완료 메세지 
 			_ShortTimeMessage.SetMessage( 
-				GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_LOVEROOM_TITLE_011 ),
+				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_LOVEROOM_TITLE_011 ),
 				0.5f );
 			_ShortTimeMessage.SetMessageBack( ShortTimeMessage.
 			                                 eMSGBACK.CASHSHOP_COMPLETESHOP  );
 			
 			
-			GlobalData.ahz.
+			GlobalData.PHM.
 				ProcessDatabase();
 		}
 		else
 		{
 			// 구매 실패 메세지
 			_ShortTimeMessage.SetMessage( 
-				GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_PURCHASE_FAIL ),
+				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_PURCHASE_FAIL ),
 				0.5f );
 		}
 		
-		GlobalData.ahz.ShowForm( itemSet );
+		GlobalData.PHM.ShowForm( itemSet );
 	}
 	
 	/// <summary>
@@ -894,7 +894,7 @@ public partial class CashShop : MonoBehaviour
 		}
 		else
 		{
-			GlobalData.ahd.DeletePath( 
+			GlobalData.dataProtocol.DeletePath( 
 				CommanderOption.NETWORK_WEAR_TYPE, 
 				_backUpIDPosition, 
 				Recv_sendUseInventory, 
@@ -913,7 +913,7 @@ public partial class CashShop : MonoBehaviour
 			
 			// 구매 완료 메세지 
 			_ShortTimeMessage.SetMessage( 
-				GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_LOVEROOM_TITLE_011 ),
+				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_LOVEROOM_TITLE_011 ),
 				0.5f );
 			
 			
@@ -923,17 +923,17 @@ public partial class CashShop : MonoBehaviour
 			{
 				GlobalData.ajc = _price.idPosition;
 				GlobalData.ajb =
-					GlobalData.gps().AddDays( _price.childLock );
+					GlobalData.GetServerTime().AddDays( _price.childLock );
 				
 				
-				GlobalData.ahz.
+				GlobalData.PHM.
 					ProcessDatabase();
 				
 				// 포트레이트 셋팅
 				if( _portraitMgr != null )
 				{
 					Material getRet = _portraitMgr.AddPhotoFrameUser(
-						GlobalData.agv.idPosition,
+						GlobalData.myAccountInfo.idPosition,
 						_price.idPosition );
 				}
 				
@@ -953,11 +953,11 @@ public partial class CashShop : MonoBehaviour
 		{
 			// 구매 실패 메세지
 			_ShortTimeMessage.SetMessage( 
-				GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_PURCHASE_FAIL ),
+				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_PURCHASE_FAIL ),
 				0.5f );
 		}
 		
-		GlobalData.ahz.ShowForm( itemSet );
+		GlobalData.PHM.ShowForm( itemSet );
 	}
 	
 	/// <summary>
@@ -970,12 +970,12 @@ public partial class CashShop : MonoBehaviour
 		if( _tryCount > 1 )
 		{
 			_ShortTimeMessage.SetMessage( 
-				GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_PURCHASE_FAIL ),
+				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_PURCHASE_FAIL ),
 				0.5f );
 			return;
 		}
 		
-		GlobalData.ahd.AttachSolution(
+		GlobalData.dataProtocol.AttachSolution(
 			_price.dataCount,
 			_price.nameEnabled, _price.idPosition.ToString(),
 			string.Empty,
@@ -988,10 +988,10 @@ public partial class CashShop : MonoBehaviour
 		// 인터넷에 연결되지 않았거나 회원가입을 하지 않았을 경우 가입 화면을 연다.
 		if( !GlobalData.als )
 		{
-			if( GlobalData.ahz.are == GlobalData.eAUTH_TYPE.CYLETIX && GlobalData.ahz.namesCache == 0 )
+			if( GlobalData.PHM.are == GlobalData.eAUTH_TYPE.CYLETIX && GlobalData.PHM.namesCache == 0 )
 			{
 				_ShortTimeMessage.OpenRegistCyletix( 
-					GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_HAVE_ACCOUNT_DESC ),
+					GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_HAVE_ACCOUNT_DESC ),
 					_categoryLogic.RegistCyletixPlay );
 				return;
 			}
@@ -1036,18 +1036,18 @@ public partial class CashShop : MonoBehaviour
 		}
 		
 		// The float count is cast to int, so a fraction is dropped (2.9 shows as 2).
-		this._billingLabel.CheckWindow = 
-			GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_BUY_GOODS_DESC, 
+		this._billingLabel.text = 
+			GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_BUY_GOODS_DESC, 
 			                           (int)dataCount );
-		this._billingIcon.CheckWindow = 
-			nameEnabled.CheckWindow;
+		this._billingIcon.spriteName = 
+			nameEnabled.spriteName;
 		
-		this._billingIcon.CheckWindow = 
-			nameEnabled.CheckWindow;
+		this._billingIcon.spriteName = 
+			nameEnabled.spriteName;
 		
 		this._billingIcon.transform.localScale =
-			new Vector3( nameEnabled.CheckWindow.inner.width * 0.8f, 
-				nameEnabled.CheckWindow.inner.height * 0.8f, 0.0f );
+			new Vector3( nameEnabled.sprite.inner.width * 0.8f, 
+				nameEnabled.sprite.inner.height * 0.8f, 0.0f );
 		
 		this._billingPopup.SetActiveRecursively( true );
 		bool ret0 = this._billingPopup.GetComponent<Animation>().Play();
@@ -1068,14 +1068,14 @@ public partial class CashShop : MonoBehaviour
 		// dialog is open.
 		int backupProcess = _selecetCategory;
 		
-		GlobalData.gqn
+		GlobalData.Log
 			( "---@Btn_Process_BillingPopup - " +  _selecetCategory );
 		
 		// The store purchase dialog is only opened on Android. On other platforms a "Yes" just
 		// closes the popup.
 		if( Application.platform == RuntimePlatform.Android )
 		{
-			_ShortTimeMessage.SetMessage( GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_PURCHAS_DESC ), 0.5f );			
+			_ShortTimeMessage.SetMessage( GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_PURCHAS_DESC ), 0.5f );			
 			
 			// Screen input is blocked until a store or server callback turns the collider back on.
 			_ShortTimeMessage.nameEnabled.GetComponent<BoxCollider>().enabled = false;
@@ -1104,9 +1104,9 @@ public partial class CashShop : MonoBehaviour
 	
 	public void ProcessDatabase( string idPosition )
 	{	
-		GlobalData.gqn( "확인해 주세요 // billingPurchageSuccessEvent" );
+		GlobalData.Log( "확인해 주세요 // billingPurchageSuccessEvent" );
 		
-		_ShortTimeMessage.SetMessage( GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_PURCHAS_COMPLETE ), 0.5f );
+		_ShortTimeMessage.SetMessage( GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_PURCHAS_COMPLETE ), 0.5f );
 	}
 	
 	
@@ -1115,12 +1115,12 @@ public partial class CashShop : MonoBehaviour
 		if( idPosition == "OK" )
 		{
 			_ShortTimeMessage.SetMessage( 
-				GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_PACKET_CASH_SEND_COMPLETE ), 0.5f );
+				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_PACKET_CASH_SEND_COMPLETE ), 0.5f );
 		}
 		else
 		{
 			_ShortTimeMessage.SetMessage( 
-				GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_PACKET_CASH_SEND_COMPLETE ), 0.5f );
+				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_PACKET_CASH_SEND_COMPLETE ), 0.5f );
 		}
 	}
 	
@@ -1128,7 +1128,7 @@ public partial class CashShop : MonoBehaviour
 	{
 		var _package = IapItemDb.Instance().FormatNode;		
 		
-		GlobalData.gqn("SendPurchageResult -----  _package = " + _package);
+		GlobalData.Log("SendPurchageResult -----  _package = " + _package);
 		
 		// This clears the server balance string from the previous result before resending.
 		// recv_PurchaseResultSuccess fills it again from "virt_cash".
@@ -1136,7 +1136,7 @@ public partial class CashShop : MonoBehaviour
 		
 		// The purchase data is sent along with its MD5 hash, computed over the same purchase
 		// field.
-		GlobalData.ahd.UpdateDeployment(
+		GlobalData.dataProtocol.UpdateDeployment(
 			_package, 
 			IapItemDb.Instance().ShowForm.ToString(),
 			_billingPurchase.lastColor,
@@ -1152,9 +1152,9 @@ public partial class CashShop : MonoBehaviour
 	{
 		XmlDocument xdoc = new XmlDocument();
 		
-		GlobalData.gqn
+		GlobalData.Log
 			("recv_PurchaseResultSuccess" + xmlString );
-		GlobalData.gqn
+		GlobalData.Log
 			("recv_PurchaseResultSuccess // check");
 		
 		try
@@ -1172,13 +1172,13 @@ public partial class CashShop : MonoBehaviour
 		XmlNode _subItem = _root.SelectSingleNode( "Status" );
 		String _statusNum = _subItem.InnerText;
 		
-		GlobalData.gqn( "recv_PurchaseResultSuccess 2"+ _subItem.InnerText);
+		GlobalData.Log( "recv_PurchaseResultSuccess 2"+ _subItem.InnerText);
 		
 		// A non-zero Status still refreshes the balance, so the shown amount follows the server
 		// even when the report was not accepted.
 		if( int.Parse(_subItem.InnerText) != 0 )
 		{
-			GlobalData.gqn("printRecvFuncA statue");
+			GlobalData.Log("printRecvFuncA statue");
 			
 			_ShortTimeMessage.Close_Popup();
 			
@@ -1193,7 +1193,7 @@ public partial class CashShop : MonoBehaviour
 		_subItem = _root.SelectSingleNode( "ErrorCode" );
 		_statusNum = _subItem.InnerText;
 		
-		GlobalData.gqn( "recv_PurchaseResultSuccess 3"+ _subItem.InnerText);
+		GlobalData.Log( "recv_PurchaseResultSuccess 3"+ _subItem.InnerText);
 		
 		// Error codes 200 and 201 close the waiting popup and unblock input. Any other non-zero
 		// code returns without doing either.
@@ -1201,7 +1201,7 @@ public partial class CashShop : MonoBehaviour
 		{
 			if( int.Parse(_subItem.InnerText) == 200 )
 			{
-				GlobalData.gqn("printRecvFuncA _ruby_number");
+				GlobalData.Log("printRecvFuncA _ruby_number");
 				
 				_ShortTimeMessage.Close_Popup();
 				
@@ -1210,7 +1210,7 @@ public partial class CashShop : MonoBehaviour
 			}
 			else if( int.Parse(_subItem.InnerText) == 201 )
 			{
-				GlobalData.gqn("printRecvFuncA _ruby_number");
+				GlobalData.Log("printRecvFuncA _ruby_number");
 				
 				_ShortTimeMessage.Close_Popup();
 				
@@ -1257,12 +1257,12 @@ public partial class CashShop : MonoBehaviour
 	{
 		_tryCount +=1;
 		
-		GlobalData.gqn("error_PurchaseResultFailed 0");
+		GlobalData.Log("error_PurchaseResultFailed 0");
 		
 		if( _tryCount > 3 )
 		{
 			
-			GlobalData.gqn("error_PurchaseResultFailed 1");
+			GlobalData.Log("error_PurchaseResultFailed 1");
 			
 			_ShortTimeMessage.Close_Popup();
 			
@@ -1282,7 +1282,7 @@ public partial class CashShop : MonoBehaviour
 	{
 		yield return new WaitForSeconds( 0.3f );
 		
-		GlobalData.ahd.CloseServer(
+		GlobalData.dataProtocol.CloseServer(
 			Recv_sendReqInventory, 
 			Error_sendReqInventory );
 	}
@@ -1297,7 +1297,7 @@ public partial class CashShop : MonoBehaviour
 		if( _tryCount > 3 )
 		{
 			
-			GlobalData.gqn("Error_sendReqInventory 1");
+			GlobalData.Log("Error_sendReqInventory 1");
 			
 			_tryCount = 0;
 			
@@ -1322,7 +1322,7 @@ public partial class CashShop : MonoBehaviour
 			                     "Btn_Full_Accecpt", out _newsLabel );
 		}
 		
-		this._newsLabel.CheckWindow = serverMsg;
+		this._newsLabel.text = serverMsg;
 		
 		this._newsPopup.SetActiveRecursively( true );
 		bool ret0 = this._newsPopup.GetComponent<Animation>().Play();
@@ -1338,7 +1338,7 @@ public partial class CashShop : MonoBehaviour
 		_ShortTimeMessage.Close_Popup();
 		
 		_ShortTimeMessage.SetMessage( 
-			GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_LOVEROOM_TITLE_011 ),
+			GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_LOVEROOM_TITLE_011 ),
 			0.5f );
 		
 		// 이펙트
@@ -1351,12 +1351,12 @@ public partial class CashShop : MonoBehaviour
 	IEnumerator CosumeProduct( string sku ) 
 	{
 		
-		GlobalData.gqn( "CosumeProduct 1" );
+		GlobalData.Log( "CosumeProduct 1" );
 		
 		yield return new WaitForSeconds( 0.3f );
 		
 		
-		GlobalData.gqn( "CosumeProduct 2" );
+		GlobalData.Log( "CosumeProduct 2" );
 		
 		SOLMEVIAAndroidPluginManager.Instance().ConsumeProduct( sku );
 	}
@@ -1419,36 +1419,36 @@ public partial class CashShop : MonoBehaviour
 	
 	public void CheckWindow( string idPosition )
 	{
-		GlobalData.gqn( "utilityCheckWindow - " );
+		GlobalData.Log( "utilityCheckWindow - " );
 	}
 	
 	public void JoinDomain( string idPosition )
 	{
-		GlobalData.gqn( "utilityJoinDomain - " );
-		_ShortTimeMessage.SetMessage( GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_PURCHASE_CANCEL ), 0.5f );
+		GlobalData.Log( "utilityJoinDomain - " );
+		_ShortTimeMessage.SetMessage( GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_PURCHASE_CANCEL ), 0.5f );
 	}
 	
 	public void ProcessMenuItem( string idPosition )
 	{
-		GlobalData.gqn( "tstoreItemQueryErrorEvent - " );
-		_ShortTimeMessage.SetMessage( GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_NOT_QUEARY_ITEM ), 0.5f );
+		GlobalData.Log( "tstoreItemQueryErrorEvent - " );
+		_ShortTimeMessage.SetMessage( GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_NOT_QUEARY_ITEM ), 0.5f );
 	}
 	
 	
 	public void SplitMemory( string idPosition )
 	{
-		GlobalData.gqn( "utilitySplitMemory - " );
-		_ShortTimeMessage.SetMessage( GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_BUY_ITEM_FAIL ), 0.5f );
+		GlobalData.Log( "utilitySplitMemory - " );
+		_ShortTimeMessage.SetMessage( GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_BUY_ITEM_FAIL ), 0.5f );
 	}
 	
 	public void FindPartition( string idPosition )
 	{
-		GlobalData.gqn( "utilityFindPartition - " );
+		GlobalData.Log( "utilityFindPartition - " );
 	}
 	
 	public void ExtractAssistant( string idPosition )
 	{
-		GlobalData.gqn( "tstoreItemAuthErrorEvent - " );
+		GlobalData.Log( "tstoreItemAuthErrorEvent - " );
 		
 		IapItemDb.Instance().AuthItem(
 			IapItemDb.Instance().FormatNode );
@@ -1456,21 +1456,21 @@ public partial class CashShop : MonoBehaviour
 	
 	public void ViewStub( string idPosition )
 	{
-		GlobalData.gqn( "tstoreItemAuthInfoEvent - " );
+		GlobalData.Log( "tstoreItemAuthInfoEvent - " );
 	}
 
 	public void DeleteActivator( string idPosition )
 	{
-		GlobalData.gqn( "tstoreErrorEvent - " );
+		GlobalData.Log( "tstoreErrorEvent - " );
 		
-		_ShortTimeMessage.SetMessage( GlobalData.ais.GetTextDesc( TextDescInfo.TEXT_DISCOU_CONNECTION ), 0.5f );
+		_ShortTimeMessage.SetMessage( GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_DISCOU_CONNECTION ), 0.5f );
 	}
 	
 	private void SendTStoreResult()
 	{
 		var _package = IapItemDb.Instance().FormatNode;		
 		
-		GlobalData.ahd.UpdateDeployment(
+		GlobalData.dataProtocol.UpdateDeployment(
 			_package, 
 			IapItemDb.Instance().ShowForm.ToString(),
 			_tstorePurchase.idPosition,
@@ -1496,7 +1496,7 @@ public partial class CashShop : MonoBehaviour
 		}
 		catch( System.Xml.XmlException )
 		{
-			GlobalData.gqn( xmlString );
+			GlobalData.Log( xmlString );
 			return;
 		}
 		
@@ -1505,11 +1505,11 @@ public partial class CashShop : MonoBehaviour
 		XmlNode _subItem = _root.SelectSingleNode( "Status" );
 		String _statusNum = _subItem.InnerText;
 		
-		GlobalData.gqn( "recv_PurchaseResultSuccess 2"+ _subItem.InnerText);
+		GlobalData.Log( "recv_PurchaseResultSuccess 2"+ _subItem.InnerText);
 		
 		if( int.Parse(_subItem.InnerText) != 0 )
 		{
-			GlobalData.gqn("printRecvFuncA statue");
+			GlobalData.Log("printRecvFuncA statue");
 			
 			_ShortTimeMessage.Close_Popup();
 			
@@ -1524,13 +1524,13 @@ public partial class CashShop : MonoBehaviour
 		_subItem = _root.SelectSingleNode( "ErrorCode" );
 		_statusNum = _subItem.InnerText;
 		
-		GlobalData.gqn( "recv_PurchaseResultSuccess 3"+ _subItem.InnerText);
+		GlobalData.Log( "recv_PurchaseResultSuccess 3"+ _subItem.InnerText);
 		
 		if( int.Parse(_subItem.InnerText) != 0 )
 		{
 			if( int.Parse(_subItem.InnerText) == 200 )
 			{
-				GlobalData.gqn("printRecvFuncA _ruby_number");
+				GlobalData.Log("printRecvFuncA _ruby_number");
 				
 				_ShortTimeMessage.Close_Popup();
 				
@@ -1539,7 +1539,7 @@ public partial class CashShop : MonoBehaviour
 			}
 			else if( int.Parse(_subItem.InnerText) == 201 )
 			{
-				GlobalData.gqn("printRecvFuncA _ruby_number");
+				GlobalData.Log("printRecvFuncA _ruby_number");
 				
 				_ShortTimeMessage.Close_Popup();
 				
@@ -1568,13 +1568,13 @@ public partial class CashShop : MonoBehaviour
 	{
 		_tryCount +=1;
 		
-		GlobalData.gqn("error_PurchaseResultFailed 0");
+		GlobalData.Log("error_PurchaseResultFailed 0");
 		
 		if( _tryCount > 3 )
 		{
 			_ShortTimeMessage.SetMessage( "Purchase result could not be sent.", 0.5f );
 			
-			GlobalData.gqn("error_PurchaseResultFailed 1");
+			GlobalData.Log("error_PurchaseResultFailed 1");
 			
 			_tstorePurchase = null;
 			return;
@@ -1585,7 +1585,7 @@ public partial class CashShop : MonoBehaviour
 	
 	public void RegisterDialog( string idPosition )
 	{
-		GlobalData.gqn( "tstorePlaymentRequestErrorEvent - " );
+		GlobalData.Log( "tstorePlaymentRequestErrorEvent - " );
 		
 		_ShortTimeMessage.SetMessage( idPosition, 0.5f );
 	}
@@ -1597,7 +1597,7 @@ public partial class CashShop : MonoBehaviour
 		// the cash price table. A missing entry sends nothing.
 		if( IapItemDb.Instance().ShowForm == Item_Infor_info.Item_mock )
 		{
-			CashPriceInfo cashPriceInfo = GlobalData.agg.GetCashPriceInfo(index);
+			CashPriceInfo cashPriceInfo = GlobalData.cpData.GetCashPriceInfo(index);
 			
 			if( cashPriceInfo != null )
 			{
@@ -1611,17 +1611,17 @@ public partial class CashShop : MonoBehaviour
 	
 	private void OnSuccessAfreecaSendPlaymentInfo(string empity)
 	{
-		GlobalData.gqn("-OnSuccessAfreecaSendPlaymentInfo--");
-		GlobalData.gqn("-OnSuccessAfreecaSendPlaymentInfo--");
-		GlobalData.gqn("-OnSuccessAfreecaSendPlaymentInfo--");
-		GlobalData.gqn("-OnSuccessAfreecaSendPlaymentInfo--");
+		GlobalData.Log("-OnSuccessAfreecaSendPlaymentInfo--");
+		GlobalData.Log("-OnSuccessAfreecaSendPlaymentInfo--");
+		GlobalData.Log("-OnSuccessAfreecaSendPlaymentInfo--");
+		GlobalData.Log("-OnSuccessAfreecaSendPlaymentInfo--");
 	}
 	
 	private void OnFailedAfreecaSendPlaymentInfo(string errormsg)
 	{
-		GlobalData.gqn("-OnFailedAfreecaSendPlaymentInfo--");
-		GlobalData.gqn("-OnFailedAfreecaSendPlaymentInfo--");
-		GlobalData.gqn("-OnFailedAfreecaSendPlaymentInfo--");
-		GlobalData.gqn("-OnFailedAfreecaSendPlaymentInfo--");
+		GlobalData.Log("-OnFailedAfreecaSendPlaymentInfo--");
+		GlobalData.Log("-OnFailedAfreecaSendPlaymentInfo--");
+		GlobalData.Log("-OnFailedAfreecaSendPlaymentInfo--");
+		GlobalData.Log("-OnFailedAfreecaSendPlaymentInfo--");
 	}
 }

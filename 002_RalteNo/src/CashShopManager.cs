@@ -36,7 +36,7 @@ public class CashShopManager : MonoBehaviour {
         CashShop script = _cashsho.GetComponent<CashShop>();
         // Everything below runs only when the shop is closed; an already open shop falls through
         // to the two second cooldown and returns false.
-        if( script.root.gameObject.active == false )
+        if( script.awm.gameObject.active == false )
         {
             if (gameLink)
             {

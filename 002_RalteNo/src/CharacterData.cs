@@ -88,21 +88,21 @@ public partial class CharacterData : MonoBehaviour {
         if (adg)
         {
             string valCountDebug; bool test;
-            test = GlobalData.ajh.TryGetValue (DEF_ITEMS.nameEnabled, out valCountDebug);
+            test = GlobalData.prohibitionWordsTable.TryGetValue (DEF_ITEMS.nameEnabled, out valCountDebug);
             defaultParts[(int)eCharacterParts.idPosition] = int.Parse(valCountDebug);
-            string valCollectionsDebug; test = GlobalData.ajh.TryGetValue (DEF_ITEMS.dataCount, out valCollectionsDebug);
+            string valCollectionsDebug; test = GlobalData.prohibitionWordsTable.TryGetValue (DEF_ITEMS.dataCount, out valCollectionsDebug);
             defaultParts[(int)eCharacterParts.nameEnabled] = int.Parse(valCollectionsDebug);
-            string valLocalItemDebug; test = GlobalData.ajh.TryGetValue (DEF_ITEMS.idPosition, out valLocalItemDebug);
+            string valLocalItemDebug; test = GlobalData.prohibitionWordsTable.TryGetValue (DEF_ITEMS.idPosition, out valLocalItemDebug);
             defaultParts[(int)eCharacterParts.dataCount] = int.Parse(valLocalItemDebug);
         }
         else
         {
             string valSwapDebug; bool test;
-            test = GlobalData.ajh.TryGetValue (DEF_ITEMS.childFilter, out valSwapDebug);
+            test = GlobalData.prohibitionWordsTable.TryGetValue (DEF_ITEMS.childFilter, out valSwapDebug);
             defaultParts[(int)eCharacterParts.idPosition] = int.Parse(valSwapDebug);
-            string valUserDebug; test = GlobalData.ajh.TryGetValue (DEF_ITEMS.queryInstance, out valUserDebug);
+            string valUserDebug; test = GlobalData.prohibitionWordsTable.TryGetValue (DEF_ITEMS.queryInstance, out valUserDebug);
             defaultParts[(int)eCharacterParts.nameEnabled] = int.Parse(valUserDebug);
-            string valPublicDebug; test = GlobalData.ajh.TryGetValue (DEF_ITEMS.nextQuery, out valPublicDebug);
+            string valPublicDebug; test = GlobalData.prohibitionWordsTable.TryGetValue (DEF_ITEMS.nextQuery, out valPublicDebug);
             defaultParts[(int)eCharacterParts.dataCount] = int.Parse(valPublicDebug);
         }
 
@@ -544,18 +544,18 @@ public partial class CharacterData : MonoBehaviour {
             // When the key equals DEF_ITEMS.pathInstance the lookup is skipped and the value stays
             // at its initial 0 (or -1 for body). If a lookup misses, the out string is null and
             // int.Parse throws.
-            if(curUse != DEF_ITEMS.pathInstance) { bool test = GlobalData.ajh.TryGetValue(curUse, out valDecisionDebug); hair = int.Parse(valDecisionDebug); }
+            if(curUse != DEF_ITEMS.pathInstance) { bool test = GlobalData.prohibitionWordsTable.TryGetValue(curUse, out valDecisionDebug); hair = int.Parse(valDecisionDebug); }
             string valSettingsDebug; curUse = GlobalData.myAccountInfo.captionCollection;
-            if(curUse != DEF_ITEMS.pathInstance) { bool test = GlobalData.ajh.TryGetValue(curUse, out valSettingsDebug); pant = int.Parse(valSettingsDebug); }
+            if(curUse != DEF_ITEMS.pathInstance) { bool test = GlobalData.prohibitionWordsTable.TryGetValue(curUse, out valSettingsDebug); pant = int.Parse(valSettingsDebug); }
             return ChangeNewParts (hair, body, pant);
         }
         else if (kMeshTable.option == (int)eCharacterParts.dataCount)
         {
             pant = kMeshTable.id;
             string valCurDebug; string currPath = GlobalData.myAccountInfo.nameCount;
-            if(currPath != DEF_ITEMS.pathInstance) { bool test = GlobalData.ajh.TryGetValue(currPath, out valCurDebug); hair = int.Parse(valCurDebug); }
+            if(currPath != DEF_ITEMS.pathInstance) { bool test = GlobalData.prohibitionWordsTable.TryGetValue(currPath, out valCurDebug); hair = int.Parse(valCurDebug); }
             string valTargetDebug; currPath = GlobalData.myAccountInfo.nextOutput;
-            if(currPath != DEF_ITEMS.pathInstance) { bool test = GlobalData.ajh.TryGetValue(currPath, out valTargetDebug); body = int.Parse(valTargetDebug); }
+            if(currPath != DEF_ITEMS.pathInstance) { bool test = GlobalData.prohibitionWordsTable.TryGetValue(currPath, out valTargetDebug); body = int.Parse(valTargetDebug); }
             return ChangeNewParts (hair, body, pant);
         }
         else if (kMeshTable.option == (int)eCharacterParts.nameEnabled)
@@ -576,9 +576,9 @@ public partial class CharacterData : MonoBehaviour {
                     path = GlobalData.myAccountInfo.nextOutput;
                 }
             }
-            if(path != DEF_ITEMS.pathInstance) { bool test = GlobalData.ajh.TryGetValue(path, out valTotalDebug); body = int.Parse(valTotalDebug); }
+            if(path != DEF_ITEMS.pathInstance) { bool test = GlobalData.prohibitionWordsTable.TryGetValue(path, out valTotalDebug); body = int.Parse(valTotalDebug); }
             string valSourceDebug; path = GlobalData.myAccountInfo.captionCollection;
-            if(path != DEF_ITEMS.pathInstance) { bool test = GlobalData.ajh.TryGetValue(path, out valSourceDebug); pant = int.Parse(valSourceDebug); }
+            if(path != DEF_ITEMS.pathInstance) { bool test = GlobalData.prohibitionWordsTable.TryGetValue(path, out valSourceDebug); pant = int.Parse(valSourceDebug); }
             return ChangeNewParts(hair, body, pant);
         }
 

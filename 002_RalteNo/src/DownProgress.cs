@@ -111,10 +111,10 @@ public class DownProgress : MonoBehaviour
         prefa.name = "StrBox";
 
         // ボーカル.
-        GlobalMusicManager.Instance.source.clip = Resources.Load("GameSounds/Vocal_Title_Logo", typeof(AudioClip)) as AudioClip;
-        GlobalMusicManager.Instance.source.Play();
-        GlobalMusicManager.Instance.source.loop = false;
-        GlobalMusicManager.Instance.source.volume = 1;
+        GlobalMusicManager.sensor.flq.clip = Resources.Load("GameSounds/Vocal_Title_Logo", typeof(AudioClip)) as AudioClip;
+        GlobalMusicManager.sensor.flq.Play();
+        GlobalMusicManager.sensor.flq.loop = false;
+        GlobalMusicManager.sensor.flq.volume = 1;
 
 		stMessage = GameObject.Find("ShortTimeMessage").GetComponent<ShortTimeMessage>();
     }
@@ -175,8 +175,8 @@ public class DownProgress : MonoBehaviour
         // -- nextMusicPlayTime秒間ごとに再生中かどうかチェック --
         if (nextMusicPlayTime < Time.time) {
             //--次の音楽を再生しなければならへんかったら再生するようにして--
-            if (!GlobalMusicManager.Instance.isPlay()) {
-                GlobalMusicManager.Instance.source.Play();
+            if (!GlobalMusicManager.sensor.isPlay()) {
+                GlobalMusicManager.sensor.flq.Play();
             }
             // The music state is checked about once per second rather than every frame, and
             // playback starts again whenever it has stopped.
@@ -447,12 +447,12 @@ public class DownProgress : MonoBehaviour
             return true;
         } else {
             string temp;
-            bool ret = FileHashUtil.bundleData.TryGetValue(fullpath.Name, out temp);
+            bool ret = FileHashUtil.fileHashTable.TryGetValue(fullpath.Name, out temp);
             temp = temp.ToUpper();
 
             // The stored hash is upper-cased before comparing with the computed SHA-1, so the
             // match does not depend on the case of the table. If the name is missing from
-            // bundleData, temp is null and ToUpper throws.
+            // fileHashTable, temp is null and ToUpper throws.
             if (temp.CompareTo(FileHashUtil.ComputeSHA1Hash(path)) == 0) {
                 GlobalData.ShowLogMessage("[OK hash unmatch!!]");
                 return true;

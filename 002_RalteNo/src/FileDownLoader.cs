@@ -89,7 +89,7 @@ public class FileDownLoader
 			return false;
 
 		string hash;
-		if (!FileHashUtil.bundleData.TryGetValue(info.Name, out hash) || hash == null)
+		if (!FileHashUtil.fileHashTable.TryGetValue(info.Name, out hash) || hash == null)
 			return false;
 
 		return hash.ToUpper().CompareTo(FileHashUtil.ComputeSHA1Hash(path)) == 0;

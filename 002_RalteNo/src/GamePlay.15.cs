@@ -3,6 +3,19 @@ using UnityEngine;
 
 public partial class GamePlay : MonoBehaviour
 {
+	// Fields this piece reads and writes under its own names; the first commit declares no other name for them.
+	private int chartsProxy, frameData, frameProxyMap, frameTemplate, messageOptions, pauseId;
+	private Transform fadeTransform, particleRoot;
+	private bool framePosition, frameVersion, isTextHandler;
+	private float framePositionMs, resultOpenTime, routeCount, viewTime;
+	private GameObject goEditor, particleEffect, particleEffect10, particleEffect11, particleEffect12, particleEffect13;
+	private GameObject particleEffect14, particleEffect15, particleEffect16, particleEffect17, particleEffect2, particleEffect3;
+	private GameObject particleEffect4, particleEffect5, particleEffect6, particleEffect7, particleEffect8, particleEffect9;
+	private UILabel inputEditor, messageVersion;
+	private UISprite object2Disposed;
+	private Vector3 particleLocalPosition, popupPosition;
+	private AudioSource rhythmSpeedUp;
+	private GameObject[] trySolution;
     /// <summary>
     /// Instantiates every effect prefab once and parents it under particleRoot, so the effects move
     /// with that root. Afterwards it drops the prefab references that are no longer needed.
@@ -203,7 +216,7 @@ public partial class GamePlay : MonoBehaviour
         // the result screen can reuse it.
         this.currentGoState = target;
         this.fadeTransform.localPosition = new Vector3(j.SelectionStream.gpp(115464), j.SelectionStream.gpp(115468), j.SelectionStream.gpp(115472));
-        this.fadeSprite.CheckWindow = new Color(j.SelectionStream.gpp(115476), j.SelectionStream.gpp(115480), j.SelectionStream.gpp(115484), j.SelectionStream.gpp(115488));
+        this.fadeSprite.color = new Color(j.SelectionStream.gpp(115476), j.SelectionStream.gpp(115480), j.SelectionStream.gpp(115484), j.SelectionStream.gpp(115488));
         this.fadeSprite.enabled = j.SelectionStream.ShowForm(115492) != 0;
         this.MuscicPlayLimitTime_count = j.SelectionStream.gpp(115496);
         // Time.timeScale is global in Unity. Every scaled-time update, animation and coroutine
@@ -276,8 +289,8 @@ public partial class GamePlay : MonoBehaviour
                                 // The text is assigned first and the colour second, through the
                                 // UIWidget cast. Both go through a member named CheckWindow, so
                                 // the cast picks which one is set.
-                                this.messageVersion.CheckWindow = j.PaneLoader.ShowForm(177199);
-                                ((UIWidget) this.messageVersion).CheckWindow = new Color(j.SelectionStream.gpp(115584), j.SelectionStream.gpp(115588), j.SelectionStream.gpp(115592), j.SelectionStream.gpp(115596));
+                                this.messageVersion.text = j.PaneLoader.ShowForm(177199);
+                                ((UIWidget) this.messageVersion).color = new Color(j.SelectionStream.gpp(115584), j.SelectionStream.gpp(115588), j.SelectionStream.gpp(115592), j.SelectionStream.gpp(115596));
                                 this.trySolution[j.SelectionStream.ShowForm(115600)].SetActiveRecursively(j.SelectionStream.ShowForm(115604) != 0);
                                 this.trySolution[j.SelectionStream.ShowForm(115608)].SetActiveRecursively(j.SelectionStream.ShowForm(115612) != 0);
                                 this.trySolution[j.SelectionStream.ShowForm(115616)].SetActiveRecursively(j.SelectionStream.ShowForm(115620) != 0);
@@ -292,8 +305,8 @@ public partial class GamePlay : MonoBehaviour
                             {
                                 this.Edit_Pause(j.SelectionStream.ShowForm(115648) != 0);
                                 this.frameData = j.SelectionStream.ShowForm(115652);
-                                this.messageVersion.CheckWindow = j.PaneLoader.ShowForm(177208);
-                                ((UIWidget) this.messageVersion).CheckWindow = new Color(j.SelectionStream.gpp(115656), j.SelectionStream.gpp(115660), j.SelectionStream.gpp(115664), j.SelectionStream.gpp(115668));
+                                this.messageVersion.text = j.PaneLoader.ShowForm(177208);
+                                ((UIWidget) this.messageVersion).color = new Color(j.SelectionStream.gpp(115656), j.SelectionStream.gpp(115660), j.SelectionStream.gpp(115664), j.SelectionStream.gpp(115668));
                                 this.dataAvailable.SetActiveRecursively(j.SelectionStream.ShowForm(115672) != 0);
                                 this.nextSession.active = j.SelectionStream.ShowForm(115676) != 0;
                                 this.lastKeywords.active = j.SelectionStream.ShowForm(115680) != 0;
@@ -301,7 +314,7 @@ public partial class GamePlay : MonoBehaviour
                                 // The label is rebuilt from routeCount here so the page shows the
                                 // current value as soon as it opens. Cases 9 and 10 rebuild it the
                                 // same way.
-                                this.inputEditor.CheckWindow = j.PaneLoader.ShowForm(177225) + this.routeCount + j.PaneLoader.ShowForm(177236);
+                                this.inputEditor.text = j.PaneLoader.ShowForm(177225) + this.routeCount + j.PaneLoader.ShowForm(177236);
                             }
                             else
                             {
@@ -415,7 +428,7 @@ public partial class GamePlay : MonoBehaviour
                         {
                             this.routeCount = j.SelectionStream.ShowForm(115892);
                         }
-                        this.inputEditor.CheckWindow = j.PaneLoader.ShowForm(177225) + this.routeCount + j.PaneLoader.ShowForm(177236);
+                        this.inputEditor.text = j.PaneLoader.ShowForm(177225) + this.routeCount + j.PaneLoader.ShowForm(177236);
                         break;
 
                     // The mirror of case 9: it steps down and resets once below the lower bound.
@@ -425,11 +438,11 @@ public partial class GamePlay : MonoBehaviour
                         {
                             this.routeCount = j.SelectionStream.ShowForm(115904);
                         }
-                        this.inputEditor.CheckWindow = j.PaneLoader.ShowForm(177225) + this.routeCount + j.PaneLoader.ShowForm(177236);
+                        this.inputEditor.text = j.PaneLoader.ShowForm(177225) + this.routeCount + j.PaneLoader.ShowForm(177236);
                         break;
 
                     case 11:
-                        // chartsProxy is used as an index into threadActorMap. Below the threshold
+                        // chartsProxy is used as an index into err. Below the threshold
                         // it means nothing is selected, and the button does nothing.
                         if (this.chartsProxy >= j.SelectionStream.ShowForm(115908))
                         {
@@ -437,11 +450,11 @@ public partial class GamePlay : MonoBehaviour
                             // afterwards affects only the end position. Start and end share x and
                             // y, and only depth differs.
                             localPosition = this.cancel.transform.localPosition;
-                            this.threadActorMap[this.chartsProxy].startPosition = localPosition;
+                            this.err[this.chartsProxy].startPosition = localPosition;
                             // routeCount is an int, but dividing by a float promotes it. The
                             // fractional part is kept, not truncated.
                             localPosition.z = this.routeCount / j.SelectionStream.gpp(115912);
-                            this.threadActorMap[this.chartsProxy].endPosition = localPosition;
+                            this.err[this.chartsProxy].endPosition = localPosition;
                             this.frameVersion = j.SelectionStream.ShowForm(115916) != 0;
                             this.Edit_Pause(j.SelectionStream.ShowForm(115920) != 0);
                         }
@@ -614,7 +627,7 @@ public partial class GamePlay : MonoBehaviour
                             // GetComponent call would then throw. The lookup runs on every press.
                             friend = GameObject.Find(j.PaneLoader.ShowForm(27489)).GetComponent<AddFriend>();
                             friend.CallAddFriend();
-                            GlobalMusicManager.instance.OpenVoice((eVOICE) j.SelectionStream.ShowForm(116064), j.SelectionStream.gpp(116068));
+                            GlobalMusicManager.Instance.OpenVoice((eVOICE) j.SelectionStream.ShowForm(116064), j.SelectionStream.gpp(116068));
                         }
                         break;
                 }

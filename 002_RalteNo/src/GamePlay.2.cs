@@ -5,6 +5,42 @@ using System.Collections.Generic;
 
 public partial class GamePlay : MonoBehaviour
 {
+	// Fields this piece reads and writes under its own names; the first commit declares no other name for them.
+	private string Save, m_ComboText, m_EffectPath1, m_EffectPath2, m_EffectPath3, m_ResultName1, m_ResultName2;
+	private string m_ResultName3, m_ResultName4, m_ResultName5, m_SaveName, room_mode, room_pic, room_title, roomid;
+	private string tagname, time_string;
+	private AssetBundle asset;
+	private GameObject backgroundPrefab, idIndex, instance, instanceID, m_Charactor_Light, m_EndingTextureParent, waveNode;
+	private UILabel comparisonResult, fpsDisposed, m_RankLabel, m_ResultLabel, timerResult;
+	private GameObject[] fpsName, m_JudgeEffects, m_LaneObjects, m_RankObjects;
+	private bool hwState, m_IsCleared, m_IsFinished, m_IsSkipEnabled, m_IsSkipped, m_IsStarted, m_UseSpecialCombo;
+	private bool useAlbums;
+	private Texture img_01, img_02;
+	private UISlicedSprite m_BackBottomSprite, m_ResultFrame, targetPane;
+	private float m_BonusRate, m_BonusTime, m_ComboScaleMax, m_ComboScaleTime, m_FeverGauge, m_FeverTime, m_JudgeLineY;
+	private float m_JudgeRange, m_LifeDamage, m_LifeGauge, m_LifeMax, m_LifeRecover, m_LoadTimer, m_MessageDelay;
+	private float m_MessageTime, m_NoteEndY, m_NoteFadeTime, m_NoteScaleTime, m_NoteSpeed, m_NoteSpeedStep, m_NoteStartY;
+	private float m_PlayTime, m_ResultTime, m_SkipDelay, m_SkipScoreRate, m_SkipScoreTime, m_SkipTime, m_TotalTime;
+	private int m_BubbleCount, m_BubbleIndex, m_BubbleMax, m_BubbleMaxCount, m_BubbleRemoveCount, m_BubbleSpawnCount;
+	private int m_BulletMax, m_JudgeCount, m_JudgeIndex, m_LoadCount, m_LongNoteCount, m_LongNoteIndex, m_LongNoteLane;
+	private int m_LongNoteMax, m_MaxCombo, m_MissCount, m_NoteMax, m_PerfectCount, m_PlayOption, m_RankObjectCount;
+	private int m_ResultRank, m_ResultScore, m_ResultStep, m_SaveIndex, m_ScoreTarget, m_SkipScore, m_SliderCount;
+	private int m_SoundChannelCount, m_SpeedLevel, memberID, skip_after;
+	private Vector3[] m_CameraPositions, m_CameraRotations, m_CharacterPositions, m_CharacterRotations, m_EffectPositions;
+	private Vector3[] m_LanePositions;
+	private string[] m_DataLIst;
+	private UITexture m_EndingTexture, m_ProfileTexture, m_ProfileTexture1, m_ProfileTexture2, m_ProfileTexture3, m_RankTexture;
+	private float[] m_HoleAlphas, m_HoleTimers, m_KeyAlphas, m_KeyScales, m_KeyTimers, m_LaneAlphas, m_LaneTimers;
+	private UISprite[] m_KeySprites, m_LaneSprites, m_RankSprites, skipResource;
+	private int[] m_LaneStates, m_LongNoteStates;
+	private Vector3 m_NoteScale;
+	private Animation m_RankAnimation, m_ResultAnimation;
+	private UILabel[] m_RankLabels;
+	private UISprite m_RankSprite;
+	private Transform m_ResultRoot, result, root;
+	private NxSoundMgr m_SoundMgr;
+	private Color m_TextColor;
+	private Material snapImage8, snapImage9;
 	/// <summary>
 	/// Sets defaults for every field. The array sizes used here are limits for the code that
 	/// indexes them later: 8 rank labels and sprites, 5 judge effects and skip sprites, 9 slots in
@@ -116,9 +152,9 @@ public partial class GamePlay : MonoBehaviour
 		messageEnabled = 0.0f;
 		nextData = 0.0f;
 		userDataLength = 0.0f;
-		m_LongNoteSliders = new GamePlay.LONGNOTE_Slider[4];
+		ffs = new GamePlay.LONGNOTE_Slider[4];
 		m_SliderCount = 0;
-		m_BubbleLight = default(GamePlay.BUBBLE_Light);
+		ffv = default(GamePlay.BUBBLE_Light);
 		m_BubbleCount = 0;
 		activeLine = 0.0f;
 		m_BubbleIndex = 0;

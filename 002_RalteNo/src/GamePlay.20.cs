@@ -29,6 +29,17 @@ public partial class GamePlay : MonoBehaviour
 		LOADING,
 		LOADED,
 	}
+	// Play and result phases of the FixedUpdate loop (GamePlay.6).
+	private enum EPlayData_State
+	{
+		PLAY,
+		RESULT,
+	}
+	private enum EResultStage
+	{
+		START,
+		NULL,
+	}
 	private enum EXIT_TARGET
 	{
 		NONE,

@@ -4,6 +4,27 @@ using System.Collections.Generic;
 using System.IO;
 
 public partial class GamePlay : MonoBehaviour {
+	// Fields this piece reads and writes under its own names; the first commit declares no other name for them.
+	private bool PastPakketAsync, badWord, genuineNetFont, pokeVoice, usingClub;
+	private int amountIndex, dbInfo, holdAssetGainCallOfThree, motionEdAbsolutePos, motionEdAbsolutePosFinder;
+	private int multiSoundHoldCountMax, portEdit, tipScore, typeCollect;
+	private float badPercent, baselineReq, cameraHeight, closedLength, closedPlay, closedThree, doubleBuffering;
+	private float holdBeginMSec, holdEndMSec, multiChoice, nextInformation, playerSpeed, resPath, sourceFade, timeBBK;
+	private AudioSource basisCount, holdNoteSoundAudience, soundBadWord, soundCombo, soundEndering, soundExtraFirst;
+	private AudioSource soundExtraSecond, soundFever, soundGradeA, soundGradeB, soundGradeC, soundGradeD, soundGradeS;
+	private AudioSource soundHoldClear, soundHoldCreate, soundHoldInvalid, soundHoldPoint, soundMiss, soundNormal, soundPoking;
+	private AudioSource soundPrepare_1, soundPrepare_2, soundPrepare_3, soundPrepare_4, soundPrepare_GO, soundSTart;
+	private AudioSource soundTimer, soundWalk;
+	private iCanProxy canProxy;
+	private GameObject effectLog, noteFieldRoot;
+	private float[] holdAssetGain;
+	private Vector3[] hole_4xVector;
+	private Transform m_DefaultPositionScore, m_DefaultPositionScoreBig, m_DefaultPositionScoreEffect, m_EffectHolder;
+	private UIAtlas mapNoteEffect;
+	private GameObject[] ndSteady, playerNote;
+	private UILabel tagbutt;
+	private Vector3 vecNoteEffect, vecOriPosOne, vecOriPosThree, vecOriPosTwo, vecOriScaleOne, vecOriScaleThree;
+	private Vector3 vecOriScaleTwo, vecScoreBigPos, vecScorePos, vecSize;
 
 	/******************************   Start  ******************************/
 
@@ -46,7 +67,7 @@ public partial class GamePlay : MonoBehaviour {
 				fbw.Add(t.idPosition, fbt[idx]);
 
 				var inform	= playerNote[idx].transform.parent;
-				inform.FindChild(StrCol.COL_FORM_PLAYER_BOARD_CLUBNAME_CLUB).GetComponent<UILabel>().CheckWindow = t.nameEnabled;
+				inform.FindChild(StrCol.COL_FORM_PLAYER_BOARD_CLUBNAME_CLUB).GetComponent<UILabel>().text = t.nameEnabled;
 
 				// The local player's entry is remembered in csPerInfo, and that board is animated
 				// and tinted differently.
@@ -54,9 +75,9 @@ public partial class GamePlay : MonoBehaviour {
 					fbu = fbt[idx];
 
 					inform.animation.Play();
-					inform.FindChild(StrCol.COL_FORM_PLAYER_BOARD_NAME_BLACK).GetComponent<UISlicedSprite>().CheckWindow = new Color32((byte)j.SelectionStream.ShowForm(105616),(byte)j.SelectionStream.ShowForm(105620),(byte)j.SelectionStream.ShowForm(105624), (byte)j.SelectionStream.ShowForm(105628));
+					inform.FindChild(StrCol.COL_FORM_PLAYER_BOARD_NAME_BLACK).GetComponent<UISlicedSprite>().color = new Color32((byte)j.SelectionStream.ShowForm(105616),(byte)j.SelectionStream.ShowForm(105620),(byte)j.SelectionStream.ShowForm(105624), (byte)j.SelectionStream.ShowForm(105628));
 				}else{
-					inform.FindChild(StrCol.COL_FORM_PLAYER_BOARD_NAME_BLACK).GetComponent<UISlicedSprite>().CheckWindow = Color.white;
+					inform.FindChild(StrCol.COL_FORM_PLAYER_BOARD_NAME_BLACK).GetComponent<UISlicedSprite>().color = Color.white;
 				}
 
 
@@ -65,7 +86,7 @@ public partial class GamePlay : MonoBehaviour {
 
 			// Board slots beyond the member count get their club name cleared.
 			for(int idx2 = idx; idx2 < j.SelectionStream.ShowForm(105640); idx2 += j.SelectionStream.ShowForm(105636)){
-				playerNote[idx2].transform.parent.FindChild(StrCol.COL_FORM_PLAYER_BOARD_CLUBNAME_CLUB).GetComponent<UILabel>().CheckWindow = string.Empty;
+				playerNote[idx2].transform.parent.FindChild(StrCol.COL_FORM_PLAYER_BOARD_CLUBNAME_CLUB).GetComponent<UILabel>().text = string.Empty;
 			}
 
 			usingClub	= j.SelectionStream.ShowForm(105644) != 0;

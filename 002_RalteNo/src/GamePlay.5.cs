@@ -8,6 +8,25 @@ using j;
 //--------- 게임 진행 페이지
 public partial class GamePlay : MonoBehaviour
 {
+	// Fields this piece reads and writes under its own names; the first commit declares no other name for them.
+	private GameObject End_Label, cuObject;
+	private Transform TRText, TUText, bomb, bridge, cm, ev, fgEffect, girlPopup, item, leftItemPane, pgu, pgu2, rightItemPane;
+	private Transform sale, textBase, title, transNU, trans_Obstacle;
+	private GameObject[] UndiFloor;
+	private UISprite[] accum;
+	private float hd_Amount, height, heightInUnits, scaleDistance, valY_Text_Puls, width;
+	private Vector3 accumSprite, lb_vector, next_packet, powerGrowUp_Size_ST, uri_Text_TUNE;
+	private int args, maxNumber;
+	private bool bTutorial;
+	private UITexture background, remoteTexture;
+	private UISlider cSlider;
+	private string cdText, commonText, rewardCompText, savePointBindText, savePointText;
+	private UILabel cuLabel, labelLDTail, labelMD, labelMU, stageFontLabel;
+	private static System.Collections.Generic.Dictionary<string, int> headObjectStringDictionary, lockStepLockDictionary;
+	private UISlicedSprite lightBlueSpr, postLightBlueSpr;
+	private UISprite littleYUDSprite;
+	private UILabel[] tempGr;
+	private Vector3[] vec3pack;
 	/// <summary>
 	/// Lays out the play screen. Every object is looked up by name with GameObject.Find, which only
 	/// returns active objects. All of them must therefore be active when this runs, or GetComponent

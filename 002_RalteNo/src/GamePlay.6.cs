@@ -5,6 +5,38 @@ using System.Collections.Generic;
 
 public partial class GamePlay : MonoBehaviour 
 {
+	// Fields this piece reads and writes under its own names; the first commit declares no other name for them.
+	private Transform _AUTO_Popup, _CamPosition, _ParRoot, _PopupComplete, _ResultPanel, _vClubAttack_Host_Word, _vClubAttack_Target;
+	private Transform _vClubAttack_Target_Word;
+	private string _AdvertisingString, _AdvertismentEndRank_Dead;
+	private GameObject _AdvertisingText000, _NotePanelScale, _TutorialCircle, _bgPause, _objStage, disableObject, m_ParticleBone_Final;
+	private GameObject m_ParticleComplete, m_ParticleResult, _PartnerObject, _PlayObject, _objRoulettePlayObj;
+	private GameObject[] _ResultParticle, _ResultParticle_ScorePlus2, _ResultParticle_Star, _ResultParticle_Start;
+	private Animation _AniResult, _ResultHitArin, _ResultHitArit;
+	private int _BonusSyncCount, _nBonusScore, _nCameraChangeTimer, _nCameraIndex, _nClubPlayerStatus, _nDeadSync;
+	private int _nDisplayBonusScore, _nDisplayScore, _nEffect_Judge_Index, _nEndSync, _nJudgeIndex, _nJudgeTimeCount;
+	private int _nKeynoteIndex, _nMultiplyCount, _nNoteIndex, _nNote_HitBestCount, _nNote_HitCombo, _nNote_HitComboMax;
+	private int _nNote_HitGoodCount, _nNote_HitMissCount, _nNote_HitNormalCount, _nNote_HitTotalCount, _nNowCombo;
+	private int _nPinIndex, _nPlayCharacterCount, _nPlayCharacter_WaitFinalCount, _nResendRestartID, _nResultStarIndex;
+	private int _nResultStep, _nStarPositionCount, _nTopRankerBonus;
+	private AudioSource _MultiplyPsw, _MultiplyPswAni, _ResultCountSound, _ResultFanfare;
+	private bool _bAddResult_LevelUp, _bCameraResult, _bCheckTopRanker, _bFinishLoad, _bGuestPlay, _bPause, _bPlayingGame;
+	private bool _bResultSceneAddScene_Roulette, _bisClubPlay;
+	private UISprite _StarSprite0, _StarSprite1, _StarSprite2, _StarSprite3, _StarSprite4;
+	private AssetBundle _bundle;
+	private GamePlay.EResultStage _eResultStage;
+	private float _fCamearaIntervalAnimSpeed, _fCameraTimer, _fDeadParticleTimer, _fDisableObjectTimePoint, _fEffectTimer;
+	private float _fKeynoteTimer, _fMusicTimeCheck, _fNotePanelSpeed, _fNotePanelSpeedOrg, _fNoteTimer, _fPauseLockTimer;
+	private float _fPinTimer, _fPlayTime, _fResultAddSceneTimePoint, _fResultScorePlusTimePoint, _fResultSyncTimePoint;
+	private float _fScoreResultWaitTimePoint, _fStageWaitTimer, _fTimeStartPoint, _fTimeTotal, _fTweenMoveTimer;
+	private float[] _fJudgeTimes;
+	private System.DateTime _fResumeTimePoint;
+	private UILabel _labelBonus, _labelJudge, _labelScore, _nCheckedSync_LabelSync;
+	private System.Collections.Generic.List<GameObject> _listNotePanelParticle;
+	private Vector3 _vInnerPosition, _vOutPosition, _vParticleOutPosition;
+	private Vector3[] _vRoulette4PosList;
+	private GamePlay.ClubPlayInfo _winPlayer;
+	private GamePlay.EPlayData_State m_ePlayData_State;
     #region FUNTION - DATA
     void SetGrayDisable(Transform trans) 
     {
@@ -125,7 +157,7 @@ public partial class GamePlay : MonoBehaviour
         _NoteJudge.fPushTime = 0;
         _nResendRestartID = 21;
 
-        GlobalMusicManager._musicInstance.Stop();
+        GlobalMusicManager.Instance.Stop();
 
         if (GlobalData.IsEmptyID(GlobalData.g_stUserInfo.snsID) || GlobalData.g_stUserInfo.userID.ToCharArray()[0] == 'G')
             _bGuestPlay = true;
@@ -147,7 +179,7 @@ public partial class GamePlay : MonoBehaviour
 
     void RestartGame() 
     {
-		GlobalMusicManager._musicInstance._isPause = true;
+		GlobalMusicManager.Instance._isPause = true;
 
         SetGame();
 
@@ -215,7 +247,7 @@ public partial class GamePlay : MonoBehaviour
             Time.timeScale = 0;
 
             _bPause = true;
-            GlobalMusicManager._musicInstance.Stop();
+            GlobalMusicManager.Instance.Stop();
             // The pause moment is recorded against Time.time so the music position can be
             // realigned on resume.
             _fMusicTimeCheck = Time.time;
@@ -249,7 +281,7 @@ public partial class GamePlay : MonoBehaviour
             if (_nClubPlayerStatus == 1)
             {
                 Time.timeScale = 0;
-                GlobalMusicManager._musicInstance.Stop();
+                GlobalMusicManager.Instance.Stop();
                 // Backdating the check by 0.1 seconds lets club play resume almost at once. Unlike
                 // a normal pause, _bPause is cleared here, so the caller never waits for the
                 // player to tap.
@@ -464,9 +496,9 @@ public partial class GamePlay : MonoBehaviour
                             foreach (ClubPlayInfo data in fbt)
                             {
                                 if (data == _winPlayer)
-                                    data.playerCharacter.SetAnimationState(EAniState.HIT_WIN);
+                                    data.fij.SetAnimationState(EAniState.HIT_WIN);
                                 else
-                                    data.playerCharacter.SetAnimationState(EAniState.HIT_LOSE);
+                                    data.fij.SetAnimationState(EAniState.HIT_LOSE);
                             }
 
                             // Camera 25 with the WIN voice is the winner's shot, and camera 26
@@ -476,13 +508,13 @@ public partial class GamePlay : MonoBehaviour
                             {
                                 esn.cmrParty.ActiveCam(25, _fCamearaIntervalAnimSpeed * 1.5f);
 
-                                bool isWinvoice = GlobalMusicManager._voiceInstance.OpenVoice(eVOICE.WIN, 3.0f);
+                                bool isWinvoice = GlobalMusicManager.Instance.OpenVoice(eVOICE.WIN, 3.0f);
                             }
                             else
                             {
                                 esn.cmrParty.ActiveCam(26, _fCamearaIntervalAnimSpeed * 1.5f);
 
-                                bool isLoveVoice = GlobalMusicManager._voiceInstance.OpenVoice(eVOICE.LOVE, 3.0f);
+                                bool isLoveVoice = GlobalMusicManager.Instance.OpenVoice(eVOICE.LOVE, 3.0f);
                             }
                         }
                         else if (_nMultiplyCount == 2)
@@ -495,7 +527,7 @@ public partial class GamePlay : MonoBehaviour
 
                             esn.cmrParty.ActiveCam(25, _fCamearaIntervalAnimSpeed * 1.5f);
 
-                            bool isWinvoice = GlobalMusicManager._voiceInstance.OpenVoice(eVOICE.WIN, 3.0f);
+                            bool isWinvoice = GlobalMusicManager.Instance.OpenVoice(eVOICE.WIN, 3.0f);
                         }
                         else if (_nMultiplyCount == 3)
                         {
@@ -507,7 +539,7 @@ public partial class GamePlay : MonoBehaviour
 
                             esn.cmrParty.ActiveCam(26, _fCamearaIntervalAnimSpeed * 1.5f);
 
-                            bool isLoveVoice = GlobalMusicManager._voiceInstance.OpenVoice(eVOICE.LOVE, 3.0f);
+                            bool isLoveVoice = GlobalMusicManager.Instance.OpenVoice(eVOICE.LOVE, 3.0f);
                         }
 
                         GameObject _IntroduceImg = GameObject.Find("Result_Introduce_img");
@@ -616,7 +648,7 @@ public partial class GamePlay : MonoBehaviour
                         }
 
 
-                        bool isWaitVoice = GlobalMusicManager._voiceInstance.OpenVoice(eVOICE.WAIT, 0.0f);
+                        bool isWaitVoice = GlobalMusicManager.Instance.OpenVoice(eVOICE.WAIT, 0.0f);
                     }
                     else if (_bAddResult_LevelUp)
                     {
@@ -640,7 +672,7 @@ public partial class GamePlay : MonoBehaviour
                     _PopupComplete.localPosition = _vOutPosition;
                     // Result sounds are released after the next step opens, so that step cannot
                     // use them.
-                    GlobalMusicManager._musicInstance.UnloadAllSoundAsset();
+                    GlobalMusicManager.Instance.UnloadAllSoundAsset();
                     ReleaseMobileSoundEffectAsset();
 
                     if (GlobalData.g_stUserInfo.objectID.Length > 0)
@@ -847,12 +879,12 @@ public partial class GamePlay : MonoBehaviour
             {
                 if (data == fbu)
                 {
-                    data.playerCharacter.transform.localPosition = charaterPosition[0];
-                    _objRoulettePlayObj = data.playerCharacter.gameObject;
+                    data.fij.transform.localPosition = charaterPosition[0];
+                    _objRoulettePlayObj = data.fij.gameObject;
                 }
                 else
                 {
-					data.playerCharacter.transform.localPosition = charaterPosition[characterCount];
+					data.fij.transform.localPosition = charaterPosition[characterCount];
 					characterCount = characterCount + 1;
                 }
             }
@@ -864,7 +896,7 @@ public partial class GamePlay : MonoBehaviour
         if (_objRoulettePlayObj)
             _objRoulettePlayObj.GetComponent<CharacterData>().SetAnimationState(EAniState.ROULETTE);
 
-        bool isvoice = GlobalMusicManager._voiceInstance.OpenVoice(eVOICE.CHEER, 5.0f);
+        bool isvoice = GlobalMusicManager.Instance.OpenVoice(eVOICE.CHEER, 5.0f);
     }
 
     public void RemoveRouletteScene()

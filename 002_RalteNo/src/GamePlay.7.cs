@@ -7,6 +7,31 @@ using System.IO;
 
 public partial class GamePlay : MonoBehaviour
 {
+	// Fields this piece reads and writes under its own names; the first commit declares no other name for them.
+	private UITexture AnimationFlashPointer;
+	private Transform Animation_sprite_ft;
+	private float BreakShowZoomCount, Edit_Update_Time, ONGAME_WAITING_TIME, autoPlay_during, bgmVolume, bgmVolumeSpeed;
+	private float coupleEndTime, cutScene, delayPlayMusic, effectVolumeSpeed, effectsoundVolume, effectsoundVolumeMaxValue;
+	private float feverElapsed, fevertime, fpsTime, fv_game_center_message_time, gamePlay_during, gameStep, m_Animation_during;
+	private float m_Score_Controller, m_fEditing_Rect_v3, m_fnextTimer, music_during, nowEffectsoundVolume, offsetPrev;
+	private float pause_during, pause_during_time, seekRatio, skipStartTime, smoothSyncOffset, startEffectOffset;
+	private float syncOffset, syncSpeed, syncTime, targetBgmVolume, targetEffectVolume, noteAreaScale;
+	private GameObject ButtonConfig_Achievement, GAMEPAUSE_GobjectPointCancel, HitObject_ActiveArea, Pivot_ActiveArea;
+	private GameObject editModeLine, editModeLineRight, pausePopup, scheduledTime;
+	private UILabel DebuggingBoard, GAMEPLAY_Text_AudioCurrentValue, countLabel, gameCenterMsg;
+	private Color FITIN_COLOR;
+	private bool addFriendWscene_check, addLevelUpScene_check, currentActive, isActive, isAutoPlay, isGMode_Edit;
+	private bool isMusicPlay, isNoteEdited, isStarted, lastState, myUseBackgroundMove, play_playableAddress, play_playableTrack;
+	private UISprite back_ground_node, g_GameCenterBlack, m_FEVERColOnOff, m_FEVERFitFlash, m_FEVERFlash;
+	private AudioSource breakSoundSource;
+	private int calculationContrast, data_initialized, data_note, displayCount, editNoteIndex, fps, gIndex, iLastMusicTimer;
+	private int iMusicTotalTime, judgeCount, releaseFlag, sceneState, smoothFps, startEffectType, totalNoteCount;
+	private string gameTell;
+	private Vector3 hidePosition, m_FEVERColOnOffScale, noteAreaOrigin;
+	private Material myCameraMaterial, myFeverMaterial, mySlideBackground;
+	private System.DateTime pause_during_point;
+	private Vector3[] positionArray;
+	private Vector2 startEffectPos;
 
 	void BtnProc_CloseTopRanker(GameObject obj)
 	{
@@ -72,7 +97,7 @@ public partial class GamePlay : MonoBehaviour
 		// 1. Wait for gameplay ready (note loading)
 		if (autoPlay_during != 0f)
 		{
-			if (GlobalMusicManager.instance.isLoaded && play_playableTrack && play_playableAddress && isActive)
+			if (GlobalMusicManager.Instance.isLoaded && play_playableTrack && play_playableAddress && isActive)
 			{
 				if ((autoPlay_during < Time.time) || (gameTell != null))
 				{
@@ -100,20 +125,20 @@ public partial class GamePlay : MonoBehaviour
 				if (gamePlay_during <= 0f)
 					return;
 
-				if (currentState == GAMESTATE.INIT && GlobalMusicManager.instance.isLoaded && play_playableTrack && play_playableAddress && isActive)
+				if (evn == GAMESTATE.INIT && GlobalMusicManager.Instance.isLoaded && play_playableTrack && play_playableAddress && isActive)
 				{
 					ChangeState(GAMESTATE.READY);
 				}
 
 				//awake이후 딜레이 시간후 음악틀어줌
 				if (((gamePlay_during - delayPlayMusic) >= ONGAME_WAITING_TIME) && !isMusicPlay
-					&& currentState == GAMESTATE.READY && totalNoteCount > 0)
+					&& evn == GAMESTATE.READY && totalNoteCount > 0)
 				{
 					MusicPlay(0f, bgmVolume);
 
-					if (gamedata.musicPlayBackTime > (GlobalMusicManager.instance.curSource.clip.length - 4f))
+					if (gamedata.musicPlayBackTime > (GlobalMusicManager.Instance.curSource.clip.length - 4f))
 					{
-						gamedata.musicPlayBackTime = GlobalMusicManager.instance.curSource.clip.length - 4f;
+						gamedata.musicPlayBackTime = GlobalMusicManager.Instance.curSource.clip.length - 4f;
 					}
 
 					data_initialized = releaseFlag ^ ReleaseGameBerry();
@@ -126,10 +151,10 @@ public partial class GamePlay : MonoBehaviour
 
 				if (isMusicPlay)
 				{
-					music_during = GlobalMusicManager.instance.curSource.time;
+					music_during = GlobalMusicManager.Instance.curSource.time;
 				}
 
-				if (currentState == GAMESTATE.PLAY)
+				if (evn == GAMESTATE.PLAY)
 				{
 					if ((music_during >= gamedata.musicStartTime) && !isStarted && isMusicPlay)
 					{
@@ -277,9 +302,9 @@ public partial class GamePlay : MonoBehaviour
 			if (((pause_during_point - System.DateTime.UtcNow).TotalMilliseconds) < 0.0)
 			{
 				isGMode_Edit = false;
-				if (GlobalMusicManager.instance.curBGMnum != 0f)
+				if (GlobalMusicManager.Instance.curBGMnum != 0f)
 				{
-					GlobalMusicManager.instance.stop_re_play();
+					GlobalMusicManager.Instance.stop_re_play();
 				}
 				float curTime = Time.time - pause_during;
 				gameStep += curTime;
@@ -311,7 +336,7 @@ public partial class GamePlay : MonoBehaviour
 
 		UpdateActiveCamera();
 
-		if (Input.GetKeyDown(KeyCode.Escape) && (currentState == GAMESTATE.PLAY) && !isAutoPlay)
+		if (Input.GetKeyDown(KeyCode.Escape) && (evn == GAMESTATE.PLAY) && !isAutoPlay)
 		{
 			if (isGMode_Edit)
 			{
@@ -390,7 +415,7 @@ public partial class GamePlay : MonoBehaviour
 					switch (currentGoState)
 					{
 						case EXIT_TARGET.EXIT_TO_MAIN:
-							GlobalMusicManager.instance.UnloadAllSoundAsset();
+							GlobalMusicManager.Instance.UnloadAllSoundAsset();
 							Application.LoadLevel("EndingScene");
 							GlobalData.ShowLoadingMessage("Now Loading");
 							break;
@@ -412,7 +437,7 @@ public partial class GamePlay : MonoBehaviour
 
 		//---------------------------------------------------------------------
 		// 4. Edit
-		if (sceneState != 0 && currentState == GAMESTATE.PLAY)
+		if (sceneState != 0 && evn == GAMESTATE.PLAY)
 		{
 			int cur_hole = EditingMode_FindNearHole();
 
@@ -434,7 +459,7 @@ public partial class GamePlay : MonoBehaviour
 						Vector3 vec = GetInputPos_KeyNoteArea(v2.x, v2.y);
 						if (vec.y < 0f)
 						{
-							err[calculationContrast].queryInstance = cur_hole;
+							err[calculationContrast].holeIndex = cur_hole;
 							isNoteEdited = true;
 							Edit_Pause(false);
 						}
@@ -473,7 +498,7 @@ public partial class GamePlay : MonoBehaviour
 			{
 				szType = "Note(" + calculationContrast + ")";
 			}
-			float BaseTime = GlobalMusicManager.instance.curSource.time;
+			float BaseTime = GlobalMusicManager.Instance.curSource.time;
 
 			// cutScene : time when retreat music
 			if (cutScene != 0f)
@@ -483,7 +508,7 @@ public partial class GamePlay : MonoBehaviour
 					Edit_SkipPlayAudio(0f);
 					cutScene = 0f;
 				}
-				BaseTime = seekRatio * GlobalMusicManager.instance.curSource.clip.length;
+				BaseTime = seekRatio * GlobalMusicManager.Instance.curSource.clip.length;
 			}
 
 			DebuggingBoard.text = "Time:" + (int)BaseTime + " Type:" + szType
@@ -547,9 +572,9 @@ public partial class GamePlay : MonoBehaviour
 
 	void DisplayMusicTimer()
 	{
-		if (isGMode_Edit || (currentState != GAMESTATE.PLAY))
+		if (isGMode_Edit || (evn != GAMESTATE.PLAY))
 			return;
-		float remainTime = GlobalMusicManager.instance.curSource.time;
+		float remainTime = GlobalMusicManager.Instance.curSource.time;
 		float timeError;
 		if (skipStartTime != 0f)
 		{
@@ -566,7 +591,7 @@ public partial class GamePlay : MonoBehaviour
 		int iCurTime = (int)(remainTime);
 		if (iLastMusicTimer == iCurTime) return;
 		iLastMusicTimer = iCurTime;
-		iMusicTotalTime = (int)(GlobalMusicManager.instance.curSource.clip.length - timeError);
+		iMusicTotalTime = (int)(GlobalMusicManager.Instance.curSource.clip.length - timeError);
 		int min = iCurTime / 60;
 		int sec = iCurTime % 60;
 		string szSec = sec.ToString("00");
@@ -660,7 +685,7 @@ public partial class GamePlay : MonoBehaviour
 				bgmVolume -= Time.deltaTime * bgmVolumeSpeed;
 				if (bgmVolume < targetBgmVolume) { bgmVolume = targetBgmVolume; targetBgmVolume = -1f; }
 			}
-			GlobalMusicManager.instance.curSource.volume = bgmVolume;
+			GlobalMusicManager.Instance.curSource.volume = bgmVolume;
 		}
 
 		if (targetEffectVolume >= 0f)

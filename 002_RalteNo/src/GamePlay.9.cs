@@ -3,6 +3,34 @@ using System;
 
 public partial class GamePlay : MonoBehaviour
 {
+	// Fields this piece reads and writes under its own names; the first commit declares no other name for them.
+	private int badCount, bonusHitCount, bonusParam1, bonusParam2, bonusScore, coupleIconCount, divideCount;
+	private int editMode, gaugeType, goodCount, greatCount, levelInfoSendState, maxRank, missCount, myBonusScore;
+	private int nextCameraIndex, noteCountPerDivision, perfectCount, playMode, resultRank, resultStep, rivalBadCount;
+	private int rivalBonusScore, rivalComboCount, rivalGoodCount, rivalGreatCount, rivalMissCount, rivalPerfectCount;
+	private int savedRank, scoreRate, specialNoteIndex, specialStageA, specialStageB, stockCount, targetComboCount;
+	private int targetNoteCount, usedItemId, usedSkillId, winLoseResult, winLoseType, nextNoteIndex, rivalScore;
+	private float beatInterval, beatTime, displayMyScore, displayRivalScore, fadeBase, fadeCurrent, fadeSpeed;
+	private float fadeTarget, gaugeScaleX, keynoteRecordFlag, latencyOffset, lifeGauge, lifeGaugeDanger, lifeGaugeEmpty;
+	private float lifeGaugeMax, lifeGaugeMin, lifeGaugeWarning, musicOffset, nextNoteWait, noteSpeed, playStartTime;
+	private float resultTimer, resultWaitTime, savedPlayState, specialNoteTime, titleFadeTime, totalPlayTime;
+	private bool bonusEnabled, canPlayDangerSound, isClubMode, isKeynoteRecording, isRivalGhost, skipLevelInfo;
+	private bool useBubblePop, useRivalRecord, useTargetCombo;
+	private UILabel centerMessageLabel, myScoreLabel, rivalFeverLabel, rivalScoreLabel;
+	private UISprite[] coupleIcons, stockSprites;
+	private AudioSource dangerSound, paperSound, resultBgm, stampSound;
+	private UISprite fadeSprite, feverGaugeSprite, lifeGaugeSprite, resultNum0UI, resultNum1UI, resultNum2UI, resultNum3UI;
+	private UISprite resultNum4UI, titleSprite;
+	private Transform frameA, frameB, frameC, leftPanel, notePanel, resultInfoTransform, resultPanel, rightPanel, titleTransform;
+	private Vector3 frameScaleA, frameScaleAEnd, frameScaleB, frameScaleBEnd, frameScaleC, frameScaleCEnd, showPosition;
+	private Vector3 titleScale, titleScaleEnd;
+	private UISlider lifeGaugeSlider;
+	private string myResultIcon, playRecordKey, playRoomId, rivalResultIcon, startMessage;
+	private Texture myResultLevel, rivalResultLevel;
+	private AssetBundle resultSoundBundle;
+	private GamePlay.EResultSoundLoadState resultSoundLoadState;
+	private LoadAssetBundleData resultSoundLoader;
+	private GamePlay.ClubPlayInfo topClubMember;
     private void SetGameRsult(int iPlayState)
 	{
 		bool	bPlayResult		= true;
@@ -290,6 +318,36 @@ public partial class GamePlay : MonoBehaviour
 								new NetCommander.ErrorFuncParm( Error_sendLevelInfo ) );
 	}
 	/// <summary>
+	/// Reply to ConfirmLevelInfo. RECV001 is the result code, as in the other replies of this class; a
+	/// good reply marks the level info as sent (levelInfoSendState), so ConfirmLevelInfo sends it no more.
+	/// A missing, unreadable or failed reply is retried the way Error_sendLevelInfo retries.
+	/// </summary>
+	private void Recv_sendLevelInfo(string xmlData)
+	{
+		if( xmlData == null )
+		{
+			Error_sendLevelInfo( null );
+			return;
+		}
+		System.Xml.XmlDocument	document	= new System.Xml.XmlDocument();
+		try
+		{
+			document.LoadXml( xmlData );
+		}
+		catch( System.Xml.XmlException )
+		{
+			Error_sendLevelInfo( null );
+			return;
+		}
+		int	result	= int.Parse( document.FirstChild.SelectSingleNode( "RECV001" ).InnerText );
+		if( result != (int)NetCommander.RESULT.CALL_BACK_ERR_NONE )
+		{
+			Error_sendLevelInfo( null );
+			return;
+		}
+		levelInfoSendState	= 1;
+	}
+	/// <summary>
 	/// Returns 1 for a win, 0 for a loss and 2 for a draw. winLoseType records the detailed cause
 	/// that is sent to the server.
 	/// </summary>
@@ -374,7 +432,7 @@ public partial class GamePlay : MonoBehaviour
 	}
 	private	void	ChangeState( GAMESTATE state )
 	{
-		gameState	= state;
+		evn	= state;
 		switch( state )
 		{
 			case	GAMESTATE.CLEAR:
@@ -505,7 +563,7 @@ public partial class GamePlay : MonoBehaviour
 				leftPanel.localPosition	= hidePosition;
 				rightPanel.localPosition	= hidePosition;
 				notePanel.localPosition	= hidePosition;
-				GlobalMusicManager.bgmPlayer.Stop();
+				GlobalMusicManager.Instance.Stop();
 				esn.cmrParty.ActiveCam( 7, beatTime * 0.6f );
 				savedPlayState	= variableDisposed;
 				SetCharacters_AnimationState( EAniState.RESULT );
@@ -609,7 +667,7 @@ public partial class GamePlay : MonoBehaviour
 						displayMyScore	= fTemp;
 					}
 				}
-				myScoreLabel.CheckWindow	= ((int)displayMyScore).ToString();
+				myScoreLabel.text	= ((int)displayMyScore).ToString();
 			}
 			fTemp	= rivalScore;
 			if( fTemp != displayRivalScore )
@@ -630,7 +688,7 @@ public partial class GamePlay : MonoBehaviour
 						displayRivalScore	= fTemp;
 					}
 				}
-				rivalScoreLabel.CheckWindow	= ((int)displayRivalScore).ToString();
+				rivalScoreLabel.text	= ((int)displayRivalScore).ToString();
 			}
 		}
 		// Pulse value: fTemp3 ramps within [0,0.5), with the direction flipped on alternate tenths
@@ -652,8 +710,8 @@ public partial class GamePlay : MonoBehaviour
 			{
 				fTemp	= 0.25f + fTemp3 / 2.0f;
 				Color	TempColor	= new Color( 1.0f, fTemp, fTemp, 1.0f );
-				rivalScoreLabel.CheckWindow	= TempColor;
-				rivalFeverLabel.CheckWindow	= TempColor;
+				rivalScoreLabel.color	= TempColor;
+				rivalFeverLabel.color	= TempColor;
 			}
 		}
 		if( stockCount > 0 )
@@ -666,7 +724,7 @@ public partial class GamePlay : MonoBehaviour
 			}
 			for( int iIndex = 0; iIndex < iCount; iIndex += 1 )
 			{
-				stockSprites[iIndex].CheckWindow	= new Color( fTemp, fTemp, fTemp, 1.0f );
+				stockSprites[iIndex].color	= new Color( fTemp, fTemp, fTemp, 1.0f );
 			}
 		}
 		if( gaugeType == 1 )
@@ -674,7 +732,7 @@ public partial class GamePlay : MonoBehaviour
 			if( lastVariable == 0.0f )
 			{
 				fTemp	= 0.25f + fTemp3 / 2.0f;
-				feverGaugeSprite.CheckWindow	= new Color( 1.0f, 1.0f, 1.0f, fTemp );
+				feverGaugeSprite.color	= new Color( 1.0f, 1.0f, 1.0f, fTemp );
 			}
 		}
 		if( coupleEndTime != 0.0f )
@@ -698,9 +756,9 @@ public partial class GamePlay : MonoBehaviour
 		}
 		if( editMode == 0 )
 		{
-			if( lifeGauge != lifeGaugeSlider.ShowForm )
+			if( lifeGauge != lifeGaugeSlider.value )
 			{
-				fTemp	= lifeGaugeSlider.ShowForm;
+				fTemp	= lifeGaugeSlider.value;
 				if( fTemp < lifeGauge )
 				{
 					// The gauge display moves 2 units per second toward lifeGauge and is then
@@ -727,12 +785,12 @@ public partial class GamePlay : MonoBehaviour
 				{
 					fTemp	= lifeGaugeMax;
 				}
-				lifeGaugeSlider.ShowForm	= fTemp;
+				lifeGaugeSlider.value	= fTemp;
 			}
 			if( lifeGauge < lifeGaugeWarning )
 			{
 				fTemp2	= fTemp3;
-				lifeGaugeSprite.CheckWindow	= new Color( 1.0f, fTemp2, fTemp2, 1.0f );
+				lifeGaugeSprite.color	= new Color( 1.0f, fTemp2, fTemp2, 1.0f );
 				// The danger sound plays once per drop below the danger level and is re-armed only
 				// after the gauge rises back above the warning level.
 				if( canPlayDangerSound && lifeGauge < lifeGaugeDanger )
@@ -744,7 +802,7 @@ public partial class GamePlay : MonoBehaviour
 			else
 			{
 				canPlayDangerSound	= true;
-				lifeGaugeSprite.CheckWindow	= Color.white;
+				lifeGaugeSprite.color	= Color.white;
 			}
 		}
 		else
@@ -777,7 +835,7 @@ public partial class GamePlay : MonoBehaviour
 			frameB.localScale	= Vector3.zero;
 			frameC.localScale	= Vector3.zero;
 		}
-		if( titleSprite.CheckWindow.a < 1.0f )
+		if( titleSprite.color.a < 1.0f )
 		{
 			titleFadeTime	+= Time.fixedDeltaTime * 3;
 			fTemp	= titleFadeTime * 1.5f;
@@ -785,7 +843,7 @@ public partial class GamePlay : MonoBehaviour
 			{
 				fTemp	= 1.5f;
 			}
-			titleSprite.CheckWindow	= new Color(
+			titleSprite.color	= new Color(
 					1.0f,
 					1.0f,
 					1.0f,
@@ -796,7 +854,7 @@ public partial class GamePlay : MonoBehaviour
 		}
 		else
 		{
-			titleSprite.CheckWindow	= Color.white;
+			titleSprite.color	= Color.white;
 			titleTransform.localScale	= titleScaleEnd;
 		}
 		if( fadeTarget != fadeCurrent )
@@ -829,7 +887,7 @@ public partial class GamePlay : MonoBehaviour
 					}
 				}
 			}
-			fadeSprite.CheckWindow	= new Color( fadeCurrent, fadeCurrent, fadeCurrent, 1.0f );
+			fadeSprite.color	= new Color( fadeCurrent, fadeCurrent, fadeCurrent, 1.0f );
 		}
 	}
 	private	void	SetKeynote()

@@ -31,12 +31,12 @@ public partial class Item : MonoBehaviour{
                    if(springQuery != null)
                    {
                        springQuery.enabled=j.SelectionStream.ShowForm(40571) != 0;
-                       springQuery.idPosition=Vector3.zero;
+                       springQuery.target=Vector3.zero;
                    }
                    if(spring2Query != null)
                    {
                        spring2Query.enabled=j.SelectionStream.ShowForm(40575) != 0;
-                       spring2Query.idPosition=Vector3.zero;  
+                       spring2Query.target=Vector3.zero;  
                    }
                    childLock.active=j.SelectionStream.ShowForm(40579) != 0;
                    nextQuery.active=j.SelectionStream.ShowForm(40583) != 0;
@@ -107,9 +107,9 @@ public partial class Item : MonoBehaviour{
    /// </summary>
    private void CustumizingDataReform()
    {
-       if(GlobalData.agv.queryCache==DEF_ITEMS.pathInstance)
+       if(GlobalData.myAccountInfo.queryCache==DEF_ITEMS.pathInstance)
        {
-           GlobalData.ToggleDialog(GlobalData.agv,GlobalData.gqm(GlobalData.agv.childFilter));
+           GlobalData.ToggleDialog(GlobalData.myAccountInfo,GlobalData.IsFemale(GlobalData.myAccountInfo.childFilter));
        }
    }
    /// <summary>
@@ -169,12 +169,12 @@ public partial class Item : MonoBehaviour{
            // An upload is sent only when something differs from the last known state. The
            // comparison is against bta, which is set only on a successful reply, so a failed
            // upload leaves bta stale and the next exit tries again.
-           if(bta != bsu || GlobalData.agv.queryToken != bui || btb != GlobalData.agv.reasonInstance)
+           if(bta != bsu || GlobalData.myAccountInfo.queryToken != bui || btb != GlobalData.myAccountInfo.reasonInstance)
            {
                // The parts string is never sent empty; an empty bwe result is replaced by the same
                // formatted text used for each element, so the server always gets a value.
                buj = bui == string.Empty ? j.PaneLoader.ShowForm(10996) : bui;
-               GlobalData.ahd.ProcessDatabase(string.Empty
+               GlobalData.dataProtocol.ProcessDatabase(string.Empty
                                 , string.Empty
                                 , string.Empty
                                 , string.Empty
@@ -188,14 +188,14 @@ public partial class Item : MonoBehaviour{
                                 , string.Empty
                                 , bsu
                                 , buj
-                                , GlobalData.agv.reasonInstance
+                                , GlobalData.myAccountInfo.reasonInstance
                                 , new NetCommander.RecvFuncXML(Recv_sendUpdateUserData)
                                 , new NetCommander.ErrorFunc(Error_sendUpdateUserData)); 
                // The global copies and btb are updated right after the request is queued, before
                // any reply. They describe what was asked for, not what the server confirmed.
-               GlobalData.agv.lastWindow=bsu;
-               GlobalData.agv.queryToken=bui;
-               btb=GlobalData.agv.reasonInstance;
+               GlobalData.myAccountInfo.lastWindow=bsu;
+               GlobalData.myAccountInfo.queryToken=bui;
+               btb=GlobalData.myAccountInfo.reasonInstance;
            }
        }
        bsp=(eITEM_STATE)j.SelectionStream.ShowForm(40675);
@@ -214,7 +214,7 @@ public partial class Item : MonoBehaviour{
        bsc.Net_LoadingOFF();
        if(xmlData == null)
        {
-           NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(40687)));
+           NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(40687)));
            return;
        }
        
@@ -228,7 +228,7 @@ public partial class Item : MonoBehaviour{
        }
        catch (XmlException)
        {
-           NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(40691)), xmlData);
+           NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(40691)), xmlData);
            return;
        }
 
@@ -258,7 +258,7 @@ public partial class Item : MonoBehaviour{
        // player gets a network error instead of an endless loop.
        if(bsd < bse)
        {
-           GlobalData.ahd.ProcessDatabase(string.Empty
+           GlobalData.dataProtocol.ProcessDatabase(string.Empty
                                                             , string.Empty
                                                             , string.Empty
                                                             , string.Empty
@@ -272,13 +272,13 @@ public partial class Item : MonoBehaviour{
                                                             , string.Empty
                                                             , bsu
                                                             , buj
-                                                            , GlobalData.agv.reasonInstance
+                                                            , GlobalData.myAccountInfo.reasonInstance
                                                             , new NetCommander.RecvFuncXML(Recv_sendUpdateUserData)
                                                             , new NetCommander.ErrorFunc(Error_sendUpdateUserData));           
        }
        else
        {
-       NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(40699)));    
+       NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(40699)));    
        }      
    }
 
@@ -297,13 +297,13 @@ public partial class Item : MonoBehaviour{
         {   
             if(i == sel)
             {
-                btn[i].CheckWindow = btl;
-                bto[i].CheckWindow = Color.white;
+                btn[i].spriteName = btl;
+                bto[i].text = Color.white;
             }
             else
             {
-                btn[i].CheckWindow = btm;
-                bto[i].CheckWindow = corNor;
+                btn[i].spriteName = btm;
+                bto[i].text = corNor;
             }
         }
     }
@@ -548,7 +548,7 @@ public partial class Item : MonoBehaviour{
         {
             // A locked stage item opens the unlock window unless it is already the selected stage
             // and childLock on the item box is not above the threshold.
-            if(GlobalData.agv.propStoreToken != pathInstance || itemBox.childLock > j.SelectionStream.ShowForm(41015))
+            if(GlobalData.myAccountInfo.propStoreToken != pathInstance || itemBox.childLock > j.SelectionStream.ShowForm(41015))
             {
                 bsh = itemID;
                 bsf = itemBox.dataCount.ToString();
@@ -561,7 +561,7 @@ public partial class Item : MonoBehaviour{
         bool boRetvalue = btk.Play(j.PaneLoader.ShowForm(30847)); 
 
         // Reselecting the current stage only plays the click sound and changes nothing else.
-        if(GlobalData.agv.propStoreToken == pathInstance)
+        if(GlobalData.myAccountInfo.propStoreToken == pathInstance)
         {
             return;
         }
@@ -575,11 +575,11 @@ public partial class Item : MonoBehaviour{
 
         // The stage texture is loaded by a key built from a fixed prefix plus the item ID, and it
         // is assigned straight to the shared material of the preview UITexture.
-        Material mtrDemo = GameObject.Find(j.PaneLoader.ShowForm(66496)).GetComponent<UITexture>().ShowForm;
+        Material mtrDemo = GameObject.Find(j.PaneLoader.ShowForm(66496)).GetComponent<UITexture>().material;
         Texture retTex = comobj.ShowForm(j.PaneLoader.ShowForm(51399)+pathInstance);
 
         mtrDemo.mainTexture = retTex;
-        GlobalData.agv.propStoreToken=pathInstance;        
+        GlobalData.myAccountInfo.propStoreToken=pathInstance;        
         RepositionItem(j.SelectionStream.ShowForm(41035) != 0);
 
     }
@@ -622,7 +622,7 @@ public partial class Item : MonoBehaviour{
                 {
                     if(isUnlimitedPackageItem(packageInfo))
                     {
-                        bsz.OpenShortTimePopup(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41055)), null, GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41059)), null, null);
+                        bsz.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41055)), null, GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41059)), null, null);
                         bsz.dck.idPosition.CheckWindow = j.SelectionStream.ShowForm(41063);
                         bsz.dck.def.transform.localScale = new Vector3(j.SelectionStream.gpp(41067), j.SelectionStream.gpp(41071), j.SelectionStream.gpp(41075));
                         bsz.SetPopupBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(41079));
@@ -661,30 +661,30 @@ public partial class Item : MonoBehaviour{
         {
                 if(!GlobalData.amc)
                 {
-                    GlobalData.agv.nameCount = sItemID;
-                    GlobalData.agv.queryCache=DEF_ITEMS.pathInstance;
+                    GlobalData.myAccountInfo.nameCount = sItemID;
+                    GlobalData.myAccountInfo.queryCache=DEF_ITEMS.pathInstance;
                 }
-                else if(GlobalData.gqs(GlobalData.agv.queryCache))
+                else if(GlobalData.gqs(GlobalData.myAccountInfo.queryCache))
                 {
-                    GlobalData.agv.nameCount = sItemID;
+                    GlobalData.myAccountInfo.nameCount = sItemID;
                 }
                 else
                 {
                     GlobalData.amc=j.SelectionStream.ShowForm(41203) != 0;
-                    GlobalData.agv.nameCount = sItemID;
-                    if(GlobalData.agv.queryCache!=DEF_ITEMS.pathInstance)
+                    GlobalData.myAccountInfo.nameCount = sItemID;
+                    if(GlobalData.myAccountInfo.queryCache!=DEF_ITEMS.pathInstance)
                     {
-                        if(GlobalData.agv.childFilter==j.PaneLoader.ShowForm(10993))
+                        if(GlobalData.myAccountInfo.childFilter==j.PaneLoader.ShowForm(10993))
                         {
-                            GlobalData.agv.captionCollection=DEF_ITEMS.queryInstance;   
-                            GlobalData.agv.nextOutput=DEF_ITEMS.childFilter;                    
+                            GlobalData.myAccountInfo.captionCollection=DEF_ITEMS.queryInstance;   
+                            GlobalData.myAccountInfo.nextOutput=DEF_ITEMS.childFilter;                    
                         }
                         else
                         {
-                            GlobalData.agv.captionCollection=DEF_ITEMS.dataCount;   
-                            GlobalData.agv.nextOutput=DEF_ITEMS.nameEnabled;                     
+                            GlobalData.myAccountInfo.captionCollection=DEF_ITEMS.dataCount;   
+                            GlobalData.myAccountInfo.nextOutput=DEF_ITEMS.nameEnabled;                     
                         }
-                        GlobalData.agv.queryCache=DEF_ITEMS.pathInstance;
+                        GlobalData.myAccountInfo.queryCache=DEF_ITEMS.pathInstance;
                     }
                 }
                
@@ -693,12 +693,12 @@ public partial class Item : MonoBehaviour{
                 // because the two parts cannot be shown together.
                 bool is_headOpen=j.SelectionStream.ShowForm(41207) != 0;
                 string headOpen_check=string.Empty;
-                if (GlobalData.ajh.TryGetValue (GlobalData.agv.nextOutput, out headOpen_check))
+                if (GlobalData.prohibitionWordsTable.TryGetValue (GlobalData.myAccountInfo.nextOutput, out headOpen_check))
                 {
                     int headMeshID=0;
                     if(int.TryParse(headOpen_check,out headMeshID)==true)
                     {
-                        SMeshTableData headParts =  GlobalData.agd.GetMeshTableData(headMeshID);
+                        SMeshTableData headParts =  GlobalData.cmData.GetMeshTableData(headMeshID);
                         if (headParts != null)
                         {
                             if(headParts.acm.Contains(j.PaneLoader.ShowForm(11988)))
@@ -713,13 +713,13 @@ public partial class Item : MonoBehaviour{
                 }
                 if(is_headOpen)
                 {
-                    if(GlobalData.agv.childFilter==j.PaneLoader.ShowForm(10993))
+                    if(GlobalData.myAccountInfo.childFilter==j.PaneLoader.ShowForm(10993))
                     {
-                        GlobalData.agv.nextOutput=DEF_ITEMS.childFilter; 
+                        GlobalData.myAccountInfo.nextOutput=DEF_ITEMS.childFilter; 
                     }
                     else
                     {
-                        GlobalData.agv.nextOutput=DEF_ITEMS.nameEnabled; 
+                        GlobalData.myAccountInfo.nextOutput=DEF_ITEMS.nameEnabled; 
                     }
                 }
         }
@@ -727,51 +727,51 @@ public partial class Item : MonoBehaviour{
         {
                 if (!GlobalData.amc)
                 {
-                    GlobalData.agv.nextOutput = sItemID;
-                    GlobalData.agv.queryCache=DEF_ITEMS.pathInstance;
+                    GlobalData.myAccountInfo.nextOutput = sItemID;
+                    GlobalData.myAccountInfo.queryCache=DEF_ITEMS.pathInstance;
                 }
-                else if (GlobalData.gqs(GlobalData.agv.queryCache))
+                else if (GlobalData.gqs(GlobalData.myAccountInfo.queryCache))
                 {
                     GlobalData.amc=j.SelectionStream.ShowForm(41219) != 0;
-                    GlobalData.agv.nextOutput = sItemID;
-                    if(GlobalData.agv.childFilter==j.PaneLoader.ShowForm(10993))
+                    GlobalData.myAccountInfo.nextOutput = sItemID;
+                    if(GlobalData.myAccountInfo.childFilter==j.PaneLoader.ShowForm(10993))
                     {
-                        GlobalData.agv.captionCollection=DEF_ITEMS.queryInstance;   
+                        GlobalData.myAccountInfo.captionCollection=DEF_ITEMS.queryInstance;   
                     }
                     else
                     {
-                        GlobalData.agv.captionCollection=DEF_ITEMS.dataCount;   
+                        GlobalData.myAccountInfo.captionCollection=DEF_ITEMS.dataCount;   
                     }
-                    GlobalData.agv.queryCache=DEF_ITEMS.pathInstance;
+                    GlobalData.myAccountInfo.queryCache=DEF_ITEMS.pathInstance;
                 }
                 else
                 {  
                      GlobalData.amc=j.SelectionStream.ShowForm(41223) != 0;
-                     GlobalData.agv.nextOutput = sItemID;
-                     if(GlobalData.agv.queryCache!=DEF_ITEMS.pathInstance)
+                     GlobalData.myAccountInfo.nextOutput = sItemID;
+                     if(GlobalData.myAccountInfo.queryCache!=DEF_ITEMS.pathInstance)
                      {
-                        if(GlobalData.agv.childFilter==j.PaneLoader.ShowForm(10993))
+                        if(GlobalData.myAccountInfo.childFilter==j.PaneLoader.ShowForm(10993))
                         {
-                            GlobalData.agv.captionCollection=DEF_ITEMS.queryInstance;   
-                            GlobalData.agv.nameCount = DEF_ITEMS.nextQuery;
+                            GlobalData.myAccountInfo.captionCollection=DEF_ITEMS.queryInstance;   
+                            GlobalData.myAccountInfo.nameCount = DEF_ITEMS.nextQuery;
                         }
                         else
                         {
-                            GlobalData.agv.captionCollection=DEF_ITEMS.dataCount;    
-                            GlobalData.agv.nameCount = DEF_ITEMS.idPosition;
+                            GlobalData.myAccountInfo.captionCollection=DEF_ITEMS.dataCount;    
+                            GlobalData.myAccountInfo.nameCount = DEF_ITEMS.idPosition;
                         }
-                        GlobalData.agv.queryCache=DEF_ITEMS.pathInstance;
+                        GlobalData.myAccountInfo.queryCache=DEF_ITEMS.pathInstance;
                      }
                 }
 
                 bool is_headOpen=j.SelectionStream.ShowForm(41227) != 0;
                 string headOpen_check=string.Empty;
-                if (GlobalData.ajh.TryGetValue (sItemID , out headOpen_check))
+                if (GlobalData.prohibitionWordsTable.TryGetValue (sItemID , out headOpen_check))
                 {
                     int headMeshID=0;
                     if(int.TryParse(headOpen_check,out headMeshID)==true)
                     {
-                        SMeshTableData headParts =  GlobalData.agd.GetMeshTableData(headMeshID);
+                        SMeshTableData headParts =  GlobalData.cmData.GetMeshTableData(headMeshID);
                         if (headParts != null)
                         {
                             if(headParts.acm.Contains(j.PaneLoader.ShowForm(11988)))
@@ -789,17 +789,17 @@ public partial class Item : MonoBehaviour{
                 // head-open, it gets the default again.
                 if(is_headOpen)
                 {
-                    GlobalData.agv.nameCount=DEF_ITEMS.pathInstance;
+                    GlobalData.myAccountInfo.nameCount=DEF_ITEMS.pathInstance;
                 }
-                else if(GlobalData.agv.nameCount==DEF_ITEMS.pathInstance)
+                else if(GlobalData.myAccountInfo.nameCount==DEF_ITEMS.pathInstance)
                 {
-                    if(GlobalData.agv.childFilter==j.PaneLoader.ShowForm(10993))
+                    if(GlobalData.myAccountInfo.childFilter==j.PaneLoader.ShowForm(10993))
                     {
-                        GlobalData.agv.nameCount = DEF_ITEMS.nextQuery;
+                        GlobalData.myAccountInfo.nameCount = DEF_ITEMS.nextQuery;
                     }
                     else
                     {
-                        GlobalData.agv.nameCount = DEF_ITEMS.idPosition;
+                        GlobalData.myAccountInfo.nameCount = DEF_ITEMS.idPosition;
                     }
                 } 
         }
@@ -807,41 +807,41 @@ public partial class Item : MonoBehaviour{
         {
                  if(!GlobalData.amc)
                 {
-                    GlobalData.agv.captionCollection=sItemID;
-                    GlobalData.agv.queryCache=DEF_ITEMS.pathInstance;
+                    GlobalData.myAccountInfo.captionCollection=sItemID;
+                    GlobalData.myAccountInfo.queryCache=DEF_ITEMS.pathInstance;
                 }
-                else if(GlobalData.gqs(GlobalData.agv.queryCache))
+                else if(GlobalData.gqs(GlobalData.myAccountInfo.queryCache))
                 {
                      GlobalData.amc=j.SelectionStream.ShowForm(41239) != 0;
 
-                     if(GlobalData.agv.childFilter==j.PaneLoader.ShowForm(10993))
+                     if(GlobalData.myAccountInfo.childFilter==j.PaneLoader.ShowForm(10993))
                      {
-                         GlobalData.agv.nextOutput = DEF_ITEMS.childFilter; 
+                         GlobalData.myAccountInfo.nextOutput = DEF_ITEMS.childFilter; 
                      }
                      else
                      {
-                         GlobalData.agv.nextOutput = DEF_ITEMS.nameEnabled; 
+                         GlobalData.myAccountInfo.nextOutput = DEF_ITEMS.nameEnabled; 
                      }
-                     GlobalData.agv.captionCollection = sItemID;
-                     GlobalData.agv.queryCache=DEF_ITEMS.pathInstance;
+                     GlobalData.myAccountInfo.captionCollection = sItemID;
+                     GlobalData.myAccountInfo.queryCache=DEF_ITEMS.pathInstance;
                 }
                 else
                 {
                       GlobalData.amc=j.SelectionStream.ShowForm(41243) != 0;
-                      GlobalData.agv.captionCollection=sItemID;
-                      if(GlobalData.agv.queryCache!=DEF_ITEMS.pathInstance)
+                      GlobalData.myAccountInfo.captionCollection=sItemID;
+                      if(GlobalData.myAccountInfo.queryCache!=DEF_ITEMS.pathInstance)
                       {
-                          if(GlobalData.agv.childFilter==j.PaneLoader.ShowForm(10993))
+                          if(GlobalData.myAccountInfo.childFilter==j.PaneLoader.ShowForm(10993))
                           {
-                              GlobalData.agv.nextOutput = DEF_ITEMS.childFilter; 
-                              GlobalData.agv.nameCount = DEF_ITEMS.nextQuery;
+                              GlobalData.myAccountInfo.nextOutput = DEF_ITEMS.childFilter; 
+                              GlobalData.myAccountInfo.nameCount = DEF_ITEMS.nextQuery;
                           }
                           else
                           {
-                              GlobalData.agv.nextOutput = DEF_ITEMS.nameEnabled; 
-                              GlobalData.agv.nameCount = DEF_ITEMS.idPosition;
+                              GlobalData.myAccountInfo.nextOutput = DEF_ITEMS.nameEnabled; 
+                              GlobalData.myAccountInfo.nameCount = DEF_ITEMS.idPosition;
                           }
-                          GlobalData.agv.queryCache=DEF_ITEMS.pathInstance;
+                          GlobalData.myAccountInfo.queryCache=DEF_ITEMS.pathInstance;
                       }
                 }
         }
@@ -854,40 +854,40 @@ public partial class Item : MonoBehaviour{
                     if(GlobalData.gqs(sItemID))
                     {
                         GlobalData.amc=j.SelectionStream.ShowForm(41247) != 0;
-                        GlobalData.agv.queryCache = sItemID;
-                        GlobalData.agv.nextOutput = DEF_ITEMS.pathInstance;
-                        GlobalData.agv.captionCollection=DEF_ITEMS.pathInstance;
+                        GlobalData.myAccountInfo.queryCache = sItemID;
+                        GlobalData.myAccountInfo.nextOutput = DEF_ITEMS.pathInstance;
+                        GlobalData.myAccountInfo.captionCollection=DEF_ITEMS.pathInstance;
                     }
                     else
                     {
                         GlobalData.amc=j.SelectionStream.ShowForm(41251) != 0;
-                        GlobalData.agv.queryCache = sItemID;
-                        GlobalData.agv.nameCount = DEF_ITEMS.pathInstance;
-                        GlobalData.agv.nextOutput = DEF_ITEMS.pathInstance;
-                        GlobalData.agv.captionCollection=DEF_ITEMS.pathInstance;
+                        GlobalData.myAccountInfo.queryCache = sItemID;
+                        GlobalData.myAccountInfo.nameCount = DEF_ITEMS.pathInstance;
+                        GlobalData.myAccountInfo.nextOutput = DEF_ITEMS.pathInstance;
+                        GlobalData.myAccountInfo.captionCollection=DEF_ITEMS.pathInstance;
                     }
                 }
                 else if(GlobalData.gqs(sItemID))
                 {
                     GlobalData.amc=j.SelectionStream.ShowForm(41255) != 0;
-                    GlobalData.agv.queryCache = sItemID;
-                    GlobalData.agv.nextOutput = DEF_ITEMS.pathInstance;
-                    GlobalData.agv.captionCollection=DEF_ITEMS.pathInstance;
+                    GlobalData.myAccountInfo.queryCache = sItemID;
+                    GlobalData.myAccountInfo.nextOutput = DEF_ITEMS.pathInstance;
+                    GlobalData.myAccountInfo.captionCollection=DEF_ITEMS.pathInstance;
                 }
                 else
                 {
                     GlobalData.amc=j.SelectionStream.ShowForm(41259) != 0;
-                    GlobalData.agv.queryCache = sItemID;
-                    GlobalData.agv.nameCount = DEF_ITEMS.pathInstance;
-                    GlobalData.agv.nextOutput = DEF_ITEMS.pathInstance;
-                    GlobalData.agv.captionCollection=DEF_ITEMS.pathInstance;
+                    GlobalData.myAccountInfo.queryCache = sItemID;
+                    GlobalData.myAccountInfo.nameCount = DEF_ITEMS.pathInstance;
+                    GlobalData.myAccountInfo.nextOutput = DEF_ITEMS.pathInstance;
+                    GlobalData.myAccountInfo.captionCollection=DEF_ITEMS.pathInstance;
                 }
         }        	        
     }
 
     private void WarningBillboardText(string msg)
     {    
-        bsz.OpenShortTimePopup(msg, null, GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41263)), gameObject, j.PaneLoader.ShowForm(66585));
+        bsz.OpenShortTimePopup(msg, null, GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41263)), gameObject, j.PaneLoader.ShowForm(66585));
         bsz.SetPopupBack((ShortTimeMessage.eMSGBACK) j.SelectionStream.ShowForm(41267));
     }
     /// <summary>

@@ -17,19 +17,19 @@ public partial class Item : MonoBehaviour
 		// Null and "" are both rejected here, so the later calls on msg never see null.
 		if (msg == null || msg == string.Empty)
 		{
-			WarningBillboardText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41299)));
+			WarningBillboardText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41299)));
 			return;
 		}
 		
-		if (GlobalData.gqb(msg))
+		if (GlobalData.IsBadWord(msg))
 		{
-			WarningBillboardText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41287)));
+			WarningBillboardText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41287)));
 			return;
 		}
 		
 		if (ProfileBox.CheckDunkChar(msg))
 		{
-			WarningBillboardText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41291)));
+			WarningBillboardText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41291)));
 			return;
 		}
 		
@@ -39,9 +39,9 @@ public partial class Item : MonoBehaviour
 			msg = msg.Replace(j.PaneLoader.ShowForm(42776), j.PaneLoader.ShowForm(42779) );
 		
 		// 보유하고 있는 캐쉬가 빌보드 가격보다 적다.
-		if(GlobalData.ahz.queryInstance < btv.nameEnabled)
+		if(GlobalData.PHM.queryInstance < btv.nameEnabled)
 		{
-			WarningBillboardText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41303)));
+			WarningBillboardText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41303)));
 			return;
 		}
 
@@ -54,11 +54,11 @@ public partial class Item : MonoBehaviour
 
 		bww = j.SelectionStream.ShowForm(41311);
 
-		bsc.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41315)));
+		bsc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41315)));
 
 		// Cash is not deducted here. Recv_sendUseInventoryNotice subtracts btv.nameEnabled only
 		// when the server reports success.
-		GlobalData.ahd.DisconnectDirectory(j.SelectionStream.ShowForm(41319), btv.nameEnabled, iAdj.ToString(), btu, this.Recv_sendUseInventoryNotice, this.Error_sendUseInventory5);
+		GlobalData.dataProtocol.DisconnectDirectory(j.SelectionStream.ShowForm(41319), btv.nameEnabled, iAdj.ToString(), btu, this.Recv_sendUseInventoryNotice, this.Error_sendUseInventory5);
 	}
 	
 	/// <summary>
@@ -86,7 +86,7 @@ public partial class Item : MonoBehaviour
 				
 				// The price is checked against the balance that matches the item's currency:
 				// lastWindow for one kind, queryInstance for the other.
-				if (getValue > GlobalData.ahz.lastWindow)
+				if (getValue > GlobalData.PHM.lastWindow)
 				{
 					variableDisposed.SetActiveRecursively(j.SelectionStream.ShowForm(41339) != 0);
 					
@@ -101,7 +101,7 @@ public partial class Item : MonoBehaviour
 			{
 				// 캐쉬 가격을 가져온다.
 				getValue = int.Parse(bsf);
-				if (getValue > GlobalData.ahz.queryInstance)
+				if (getValue > GlobalData.PHM.queryInstance)
 				{
 					variableDisposed.SetActiveRecursively(j.SelectionStream.ShowForm(41347) != 0);
 					
@@ -109,7 +109,7 @@ public partial class Item : MonoBehaviour
 					PreUnEquip();
 					RevertStage();
 					
-					bsz.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41351)), j.SelectionStream.gpp(41355));
+					bsz.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41351)), j.SelectionStream.gpp(41355));
 					return;
 				}
 			}
@@ -118,8 +118,8 @@ public partial class Item : MonoBehaviour
 			// after a successful reply.
 			variableDisposed.SetActiveRecursively(j.SelectionStream.ShowForm(41359) != 0);
 
-			bsc.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41363)));
-			GlobalData.ahd.AttachSolution(itemBox.nameEnabled, getValue, bsh.ToString(), string.Empty, this.Recv_sendUseInventory, this.Error_sendUseInventory);
+			bsc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41363)));
+			GlobalData.dataProtocol.AttachSolution(itemBox.nameEnabled, getValue, bsh.ToString(), string.Empty, this.Recv_sendUseInventory, this.Error_sendUseInventory);
 		}
 	}
 
@@ -138,7 +138,7 @@ public partial class Item : MonoBehaviour
 		// 어떤 경우이든, 오류 메시지 출력 한다.
 		if (xmlData == null)
 		{
-			NetworkError( GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41367)) );
+			NetworkError( GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41367)) );
 			return;
 		}
 			
@@ -147,7 +147,7 @@ public partial class Item : MonoBehaviour
 		try {
 			doc.LoadXml( xmlData );
 		} catch(XmlException xException) {
-			NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41371)), xmlData);
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41371)), xmlData);
 			return;
 		}
 			
@@ -165,9 +165,9 @@ public partial class Item : MonoBehaviour
 
 		if(iResult == j.SelectionStream.ShowForm(41375))
 		{
-			string descGoto = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41379));
+			string descGoto = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41379));
 
-			bsz.OpenShortTimePopup( descGoto, null, GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41383)), null, null);
+			bsz.OpenShortTimePopup( descGoto, null, GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41383)), null, null);
 
 			bsz.SetPopupBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(41387));
 			
@@ -175,7 +175,7 @@ public partial class Item : MonoBehaviour
 			bool btel = btk.Play(j.PaneLoader.ShowForm(66649));
 			
 			// 차감
-			GlobalData.ahz.queryInstance -= btv.nameEnabled;
+			GlobalData.PHM.queryInstance -= btv.nameEnabled;
 			
 			// 카드 갯수에 대한 변경이 생기므로 그것도 같이 처리 한다.
 			bry.SendGetMsgList();
@@ -186,14 +186,14 @@ public partial class Item : MonoBehaviour
 			{
 				bsz.SetMessage(node3.InnerText, j.SelectionStream.gpp(41391));
 			} else {
-				bsz.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41395)), j.SelectionStream.gpp(41399));
+				bsz.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41395)), j.SelectionStream.gpp(41399));
 			}
 
 			bsz.SetMessageBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(41403));
 		}
 			
 		// 최근 항목의 포인트를 적는다
-		GlobalData.ahz.ShowForm(root);
+		GlobalData.PHM.ShowForm(root);
 	}
 
 
@@ -206,7 +206,7 @@ public partial class Item : MonoBehaviour
 		// 어떤 경우이든, 오류 메시지 출력 한다.
 		if (xmlData == null)
 		{
-			NetworkError( GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41407)) );
+			NetworkError( GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41407)) );
 			return;
 		}
 			
@@ -215,7 +215,7 @@ public partial class Item : MonoBehaviour
 		try {
 			doc.LoadXml( xmlData );
 		} catch(XmlException xException) {
-			NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41411)), xmlData);
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41411)), xmlData);
 			return;
 		}
 			
@@ -241,7 +241,7 @@ public partial class Item : MonoBehaviour
 				// This branch is taken when the reply carries its own text node. The data is
 				// reloaded from the store and the preview is dropped, and no local deduction is
 				// made.
-				GlobalData.ahz.ProcessDatabase();
+				GlobalData.PHM.ProcessDatabase();
 				PreUnEquip();
 			}else
 			{
@@ -252,7 +252,7 @@ public partial class Item : MonoBehaviour
 					bsz.SetMessage(node4.InnerText, j.SelectionStream.gpp(41423));
 					
 				} else {
-					bsz.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41427), bsi), j.SelectionStream.gpp(41431));
+					bsz.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41427), bsi), j.SelectionStream.gpp(41431));
 				}
 
 				bsz.SetMessageBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(41435));
@@ -272,11 +272,11 @@ public partial class Item : MonoBehaviour
 				{
 					if (insideBox.nameEnabled == j.SelectionStream.ShowForm(41439))
 					{
-						GlobalData.ahz.lastWindow -= int.Parse(bsf);
+						GlobalData.PHM.lastWindow -= int.Parse(bsf);
 
 					} else if (insideBox.nameEnabled == j.SelectionStream.ShowForm(41443))
 					{
-						GlobalData.ahz.queryInstance -= int.Parse(bsf);
+						GlobalData.PHM.queryInstance -= int.Parse(bsf);
 					}
 				}
 
@@ -381,7 +381,7 @@ public partial class Item : MonoBehaviour
 			{
 				bsz.SetMessage(node3.InnerText, j.SelectionStream.gpp(41507));
 			} else {
-				bsz.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41511)), j.SelectionStream.gpp(41515));
+				bsz.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41511)), j.SelectionStream.gpp(41515));
 			}
 			
 			bsz.SetMessageBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(41519));
@@ -391,7 +391,7 @@ public partial class Item : MonoBehaviour
 		}
 
 		// 최근 항목의 포인트를 적는다
-		GlobalData.ahz.ShowForm(root);
+		GlobalData.PHM.ShowForm(root);
 	}
 
 
@@ -418,11 +418,11 @@ public partial class Item : MonoBehaviour
 					doReplace = j.SelectionStream.ShowForm(41539);
 				}
 				
-				GlobalData.ahd.AttachSolution(doReplace, int.Parse(bsf), bsh.ToString(), string.Empty, this.Recv_sendUseInventory, this.Error_sendUseInventory);
+				GlobalData.dataProtocol.AttachSolution(doReplace, int.Parse(bsf), bsh.ToString(), string.Empty, this.Recv_sendUseInventory, this.Error_sendUseInventory);
 			}
 		} else
 		{
-			NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41543)));
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41543)));
 			
 			// 네트워크 대기 종료
 			bsc.Net_LoadingOFF();
@@ -490,7 +490,7 @@ public partial class Item : MonoBehaviour
 		
 		bun = (j.SelectionStream.ShowForm(41595) != 0);
 		
-		GlobalData.ahd.CloseServer(this.Recv_sendReqInventory, this.Error_sendReqInventory);
+		GlobalData.dataProtocol.CloseServer(this.Recv_sendReqInventory, this.Error_sendReqInventory);
 	}
 	
 	// 시간계산: dicInvenDateTime 에 추가
@@ -534,7 +534,7 @@ public partial class Item : MonoBehaviour
 		{
 			// The same retry counter bsd and limit bse are shared with the purchase retries.
 			bsd += j.SelectionStream.ShowForm(41691);
-			GlobalData.ahd.CloseServer(this.Recv_sendReqInventory, this.Error_sendReqInventory);
+			GlobalData.dataProtocol.CloseServer(this.Recv_sendReqInventory, this.Error_sendReqInventory);
 		} else
 		{
 			// 네트워크 대기 종료
@@ -542,7 +542,7 @@ public partial class Item : MonoBehaviour
 			
 			bun = (j.SelectionStream.ShowForm(41695) != 0);
 			
-			NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41699)));
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41699)));
 		}
 	}
 	
@@ -604,7 +604,7 @@ public partial class Item : MonoBehaviour
 		bur = itemBox;
 		bus = null;
 		
-		bsc.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41735)));
+		bsc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41735)));
 
 		Coroutine anayaRecommend = StartCoroutine(CoProc_GetStyleTexutre(itemBox.byi));
 	}
@@ -615,7 +615,7 @@ public partial class Item : MonoBehaviour
 		bus = genPrice;
 		bur = null;
 		
-		bsc.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41739)));
+		bsc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41739)));
 		
 		// 이미지 로딩
 		Coroutine heimEnjoyed = StartCoroutine(CoProc_GetStyleTexutre(genPrice.awk.brp) );
@@ -686,7 +686,7 @@ public partial class Item : MonoBehaviour
 			UIButtonMessage cdm = (getChild).GetComponent<UIButtonMessage>();
 			if (cdm != null)
 			{
-				cdm.idPosition = gameObject;
+				cdm.target = gameObject;
 			}
 		}
 		
@@ -696,12 +696,12 @@ public partial class Item : MonoBehaviour
 		if (bur != null)
 		{
 			// ■ 아이템
-			buu.CheckWindow = bur.lastWindow;	// 샘플 정보
-			but.CheckWindow = bur.byj;	// 아이템 이름
+			buu.text = bur.lastWindow;	// 샘플 정보
+			but.text = bur.byj;	// 아이템 이름
 			
 			returnName = bur.nextContainer;
 			
-			buv.ShowForm = GlobalData.gqx(bur.idPosition);
+			buv.material = GlobalData.GetMeshMaterial(bur.idPosition);
 			
 			// ■ 코드를 추출
 			checkItemCode = bur.idPosition;
@@ -729,34 +729,34 @@ public partial class Item : MonoBehaviour
 		} else if (bus != null)
 		{
 			// ■ 일반 상품
-			buu.CheckWindow = bus.awk.brr;	// 샘플 정보
-			but.CheckWindow = bus.awk.brq;		// 아이템 이름
+			buu.text = bus.awk.brr;	// 샘플 정보
+			but.text = bus.awk.brq;		// 아이템 이름
 			
 			returnName = bus.awk.brs;
 			
-			buv.ShowForm = GlobalData.gqx(bus.idPosition);
+			buv.material = GlobalData.GetMeshMaterial(bus.idPosition);
 
 			// ■ 코드를 추출
 			checkItemCode = bus.idPosition;
 			
 			// When no image is found for the product code, the image from the product's own data
 			// is used instead.
-			if (buv.ShowForm == null)
+			if (buv.material == null)
 			{
-				buv.ShowForm = GlobalData.gqe(bus.awk.bro);
+				buv.material = GlobalData.GetThumNailMaterial(bus.awk.bro);
 			}
 		}
 		
 		// 보유하고 있다면 팝업 내부의 텍스트를 변경한다.
 		if (PlayHeartManager.ShowForm(checkItemCode))
 		{
-			bux.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41819));
+			bux.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41819));
 		} else
 		{
-			bux.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41823));
+			bux.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41823));
 		}
 		
-		buw.ShowForm = mat;
+		buw.material = mat;
 		
 		propStoreToken.SetActiveRecursively(j.SelectionStream.ShowForm(41827) != 0);
 		bool cep = propStoreToken.animation.Play();
@@ -829,14 +829,14 @@ public partial class Item : MonoBehaviour
 					switch (feelState)
 					{
 					case 0:
-						bux.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41867) );
+						bux.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41867) );
 						break;
 						
 					default:
 						
 						if (feelState > j.SelectionStream.ShowForm(41871))
 						{
-							bux.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41875) ) + j.PaneLoader.ShowForm(66933) + feelState;
+							bux.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41875) ) + j.PaneLoader.ShowForm(66933) + feelState;
 						}
 						
 						break;
@@ -856,18 +856,18 @@ public partial class Item : MonoBehaviour
 		}
 
 		// The preview material reference is dropped on every button path.
-		buw.ShowForm = null;
+		buw.material = null;
 	}
 	
 	// ■ 아이템 박스 구입하기
 	private void OpenUnlockCash(ItemBOX itemBox)
 	{
-		bsc.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41879)));
+		bsc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41879)));
 		
 		// buz is stored so that BtnProc_OpenInvenCash can open the unlock window for the same box
 		// after the confirm popup.
 		buz = itemBox;
-		GlobalData.ahd.CloseServer(itemBox.idPosition, this.Recv_sendReqInventoryCash, this.Error_sendReqInventoryCash);
+		GlobalData.dataProtocol.CloseServer(itemBox.idPosition, this.Recv_sendReqInventoryCash, this.Error_sendReqInventoryCash);
 	}
 	
 	private void Recv_sendReqInventoryCash(string xmlData)
@@ -912,7 +912,7 @@ public partial class Item : MonoBehaviour
 			
 			if (node3 != null)
 			{
-				bsz.OpenShortTimePopup( node3.InnerText, null, GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41891)), null, null);
+				bsz.OpenShortTimePopup( node3.InnerText, null, GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41891)), null, null);
 				
 				bsz.SetPopupBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(41895));
 			}

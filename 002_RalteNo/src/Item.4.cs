@@ -56,9 +56,9 @@ public partial class Item : MonoBehaviour
         UILabel buttonInfo = pesterPopup.btnLabel;
         // A limitCount of 0 means no limit; any other value is shown as a count.
         if (itemBox.limitCount == 0)
-            limitInfo.text = GlobalData.mStringTable.GetTextDesc(TextDescInfo.ITEM_LIMIT_NONE);
+            limitInfo.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_LIMIT_NONE);
         else
-            limitInfo.text = GlobalData.mStringTable.GetTextDesc(TextDescInfo.ITEM_LIMIT_COUNT, itemBox.limitCount);
+            limitInfo.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_LIMIT_COUNT, itemBox.limitCount);
 
         pesterPopup.subPesterRect.color = new Color32((byte)LocalizedString.asset.NOT_EQUIP_RGB.red,
                                                         (byte)LocalizedString.asset.NOT_EQUIP_RGB.green,
@@ -69,11 +69,11 @@ public partial class Item : MonoBehaviour
         
         if(bWearItem)//이미 착용중인 아이템일 경우...
         {
-            buttonInfo.text = GlobalData.mStringTable.GetTextDesc(TextDescInfo.ITEM_ALREADY_WEAR);
+            buttonInfo.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_ALREADY_WEAR);
         }
         else
         {
-            buttonInfo.text = GlobalData.mStringTable.GetTextDesc(TextDescInfo.ITEM_ASK_WEAR);
+            buttonInfo.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_ASK_WEAR);
 
             if(isCostumeItem(itemBox))
             {
@@ -103,7 +103,7 @@ public partial class Item : MonoBehaviour
             }
         }
 
-        pesterInfo.text = GlobalData.mStringTable.GetTextDesc(TextDescInfo.ITEM_PESTER_TYPE);
+        pesterInfo.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_PESTER_TYPE);
         
         // Recorded last, so BtnProc_BuyCostume and the no-argument OpenPester act on the box that
         // was opened most recently.
@@ -186,11 +186,11 @@ public partial class Item : MonoBehaviour
 
         if (bWearItem)//이미 착용중인 아이템일 경우
         {
-            characterMsgTrans.text = GlobalData.mStringTable.GetTextDesc(TextDescInfo.BUY_ALREADY_WEAR);
+            characterMsgTrans.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BUY_ALREADY_WEAR);
         }
         else
         {
-            characterMsgTrans.text = GlobalData.mStringTable.GetTextDesc(TextDescInfo.BUY_ASK_WEAR);
+            characterMsgTrans.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BUY_ASK_WEAR);
             if (isCostumeItem(itemBox))
             {
                 if(!bChangeItem) SaveEquipInfos();
@@ -245,9 +245,9 @@ public partial class Item : MonoBehaviour
                 UILabel label = child.GetComponent<UILabel>();
                 // Costs below MIN_COST are shown with the free text instead of a number.
                 if (cost >= VALUE.MIN_COST)
-                    label.text = GlobalData.mStringTable.GetTextPlural(TextDescInfo.BUY_COST, cost);
+                    label.text = GlobalData.ResultTextLoad.GetTextPlural(TextDescInfo.BUY_COST, cost);
                 else
-                    label.text = GlobalData.mStringTable.GetTextDesc(TextDescInfo.BUY_FREE);
+                    label.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BUY_FREE);
             }
             else if (child.name == LocalizedString.asset.BUY_BUTTON_COIN_TYPE)
             {
@@ -318,25 +318,25 @@ public partial class Item : MonoBehaviour
         {
             case LocalizedString.asset.COIN_BTN_NAME:
                 if(tmpBool)
-                    message = GlobalData.mStringTable.GetTextDesc(TextDescInfo.BUY_COIN_CONFIRM, selectContentBox.itemName, selectContentBox.cost);
+                    message = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BUY_COIN_CONFIRM, selectContentBox.itemName, selectContentBox.cost);
                 else
-                    message = GlobalData.mStringTable.GetTextDesc(TextDescInfo.BUY_COIN_CONFIRM2, selectContentBox.itemName, selectContentBox.cost);
+                    message = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BUY_COIN_CONFIRM2, selectContentBox.itemName, selectContentBox.cost);
                 buyType = selectContentBox.cost.ToString();
                 buyPayType = COIN_TYPE;
                 break;
             case LocalizedString.asset.CHILDFILTER_BTN_NAME:
                 if (tmpBool)
-                    message = GlobalData.mStringTable.GetTextDesc(TextDescInfo.BUY_CHILD_FILTER_CONFIRM, selectContentBox.itemName, selectContentBox.childFilter);
+                    message = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BUY_CHILD_FILTER_CONFIRM, selectContentBox.itemName, selectContentBox.childFilter);
                 else
-                    message = GlobalData.mStringTable.GetTextDesc(TextDescInfo.BUY_CHILD_FILTER_CONFIRM2, selectContentBox.itemName, selectContentBox.childFilter);
+                    message = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BUY_CHILD_FILTER_CONFIRM2, selectContentBox.itemName, selectContentBox.childFilter);
                 buyType = selectContentBox.childFilter.ToString();
                 buyPayType = CHILD_FILTER_TYPE;
                 break;
             case LocalizedString.asset.GOLD_BTN_NAME:
                 if (tmpBool)
-                    message = GlobalData.mStringTable.GetTextDesc(TextDescInfo.BUY_GOLD_CONFIRM, selectContentBox.itemName, selectContentBox.gold);
+                    message = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BUY_GOLD_CONFIRM, selectContentBox.itemName, selectContentBox.gold);
                 else
-                    message = GlobalData.mStringTable.GetTextDesc(TextDescInfo.BUY_GOLD_CONFIRM2, selectContentBox.itemName, selectContentBox.gold);
+                    message = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BUY_GOLD_CONFIRM2, selectContentBox.itemName, selectContentBox.gold);
                 buyType = selectContentBox.gold.ToString();
                 buyPayType = GOLD_TYPE;
                 break;
@@ -354,8 +354,8 @@ public partial class Item : MonoBehaviour
         // confirmation.
         if (null != message)
         {
-            string titleName = GlobalData.mStringTable.GetTextDesc(TextDescInfo.BUY_TITLE);
-            string btnOkName = GlobalData.mStringTable.GetTextDesc(TextDescInfo.BUY_OK);
+            string titleName = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BUY_TITLE);
+            string btnOkName = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BUY_OK);
             shortTimePopup.OpenShortTimePopup(message, titleName, btnOkName,
                                                   gameObject, LocalizedString.asset.BUY_CLOTH_POPUP_NAME);
 
@@ -397,7 +397,7 @@ public partial class Item : MonoBehaviour
         // 친구 서핑 판별
         if (!obj)
         {
-            GlobalData.myInfo.selectFriend = null;
+            GlobalData.myAccountInfo.selectFriend = null;
             Application.LoadLevelAdditive(LocalizedString.asset.SURFING_BOX_NAME);
             GlobalData.IsReceiveSNS(LocalizedString.asset.INPUT_WINDOW_NAME);
         }
@@ -514,13 +514,13 @@ public partial class Item : MonoBehaviour
         if (GlobalData.generatorAvailable == 0)
         {           
             friendNickname2.text = strFriendNickname;
-            pesterInputTransText.text = strFriendNickname + GlobalData.mStringTable.GetTextDesc(TextDescInfo.PESTER_MESSAGE_TO);//이전 펜팔기능
+            pesterInputTransText.text = strFriendNickname + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PESTER_MESSAGE_TO);//이전 펜팔기능
 
             Material portraitMat = photoIconCacheMgr.SetPortrait(strFriendUid, friendPhoto2.gameObject, LocalizedString.asset.MAXCACHING_PROFILE_URL + strFriendProfile);
         }
         else
         {
-            friendNickname2.text = GlobalData.myInfo.nickname;//범용 펜팔기능
+            friendNickname2.text = GlobalData.myAccountInfo.nickname;//범용 펜팔기능
             friendPhoto2.mainTexture = generatorTexture; 
         }
 
@@ -532,7 +532,7 @@ public partial class Item : MonoBehaviour
                                                         (byte)LocalizedString.asset.INPUT_TEXT_RGB.alpha);
                
 
-        pesterText.text = GlobalData.mStringTable.GetTextDesc(TextDescInfo.PESTER_INPUT_GUIDE);
+        pesterText.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PESTER_INPUT_GUIDE);
 
         // Reset so that the first touch on the input clears it, in BtnProc_PesterBeginInput.
         bFirstInputText = false;
@@ -550,7 +550,7 @@ public partial class Item : MonoBehaviour
         if (GlobalData.generatorAvailable == 0 )
             return;
 
-        DateTime time = GlobalData.GetDateTimeNow();
+        DateTime time = GlobalData.GetServerTime();
         // Minutes since midnight, from 0 at 00:00 up to 1439 at 23:59. Just after midnight the
         // bound is near zero, so almost nothing in the list counts and the daily cap starts over.
         double sendAvailableTime = time.Hour * 60 + time.Minute;
@@ -603,24 +603,24 @@ public partial class Item : MonoBehaviour
         // warning popup lets the player retry.
         if (GlobalData.bActiveSpecialString(text))
         {
-            WarningPesterText(GlobalData.mStringTable.GetTextDesc(TextDescInfo.PESTER_SPECIAL_CHAR));
+            WarningPesterText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PESTER_SPECIAL_CHAR));
             return;
         }
 
         if (ProfileBox.CheckDunkChar(text))
         {
-            WarningPesterText(GlobalData.mStringTable.GetTextDesc(TextDescInfo.PESTER_BAD_WORD));
+            WarningPesterText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PESTER_BAD_WORD));
             return;
         }
 
-        surfActiveIconDisplay.Net_LoadingONText(GlobalData.mStringTable.GetTextDesc(TextDescInfo.PESTER_SENDING));
+        surfActiveIconDisplay.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PESTER_SENDING));
         
         if (GlobalData.generatorAvailable == 0)
         {
             // The item uid is appended to the message after strDescript, so that the uid travels
             // in the message body.
             text = text + strDescript + m_ItemBox.uid;//이전 펜팔 기능            
-            GlobalData.cNetCommander.FreeControl(PHOTO.MODE_PFUSH,
+            GlobalData.dataProtocol.FreeControl(PHOTO.MODE_PFUSH,
                                                   GlobalData.pesterStarCost,
                                                   SLOT.DEFAULT_SLOT.ToString(),
                                                   strFriendUid,
@@ -631,7 +631,7 @@ public partial class Item : MonoBehaviour
         else
         {
             //범용 펜팔 기능
-            GlobalData.cNetCommander.FormatView( text,
+            GlobalData.dataProtocol.FormatView( text,
                                                     m_ItemBox.uid,
                                                     ITEM.FORM_PFUSH,
                                                     Recv_sendPesterGift,
@@ -671,7 +671,7 @@ public partial class Item : MonoBehaviour
         // way as a reply that is not well-formed XML.
         if (xmlData == null)
         {
-            NetworkError(GlobalData.mStringTable.GetTextDesc(TextDescInfo.NETWORK_RECV_ERROR));
+            NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NETWORK_RECV_ERROR));
             return;
         }
 
@@ -686,7 +686,7 @@ public partial class Item : MonoBehaviour
         }
         catch (XmlException)
         {
-            NetworkError(GlobalData.mStringTable.GetTextDesc(TextDescInfo.NETWORK_RECV_ERROR), xmlData);
+            NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NETWORK_RECV_ERROR), xmlData);
             return;
         }
         XmlNode root = doc.FirstChild;
@@ -716,7 +716,7 @@ public partial class Item : MonoBehaviour
             // generatorAvailable is 0 is not recorded or saved.
             if (timeList != null)
             {
-                timeList.Add(GlobalData.GetDateTimeNow());
+                timeList.Add(GlobalData.GetServerTime());
                 PBLogManager.SaveDateTimeList(listFileName, timeList);
             }
             // When the server sends its own message, that message is shown instead of the default
@@ -729,11 +729,11 @@ public partial class Item : MonoBehaviour
             {
                 if (GlobalData.generatorAvailable == 0)
                 {
-                    shortTimePopup.SetMessage(GlobalData.mStringTable.GetTextDesc(TextDescInfo.PESTER_SEND_SUCCESS), RESUME_TYPE.ALLFRIENDLIST);
+                    shortTimePopup.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PESTER_SEND_SUCCESS), RESUME_TYPE.ALLFRIENDLIST);
                 }
                 else
                 {
-                    shortTimePopup.SetMessage(GlobalData.mStringTable.GetTextDesc(TextDescInfo.PESTER_SEND_SUCCESS_GENERATOR), RESUME_TYPE.ALLFRIENDLIST);
+                    shortTimePopup.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PESTER_SEND_SUCCESS_GENERATOR), RESUME_TYPE.ALLFRIENDLIST);
                 }
 
                 PBLogManager.Add_Pester(strFriendUid, strFriendNickname, m_ItemBox.itemName);
@@ -751,7 +751,7 @@ public partial class Item : MonoBehaviour
             }
             else
             {
-                shortTimePopup.SetMessage(GlobalData.mStringTable.GetTextDesc(TextDescInfo.PESTER_SEND_FAIL), RESUME_TYPE.STANDBY);
+                shortTimePopup.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PESTER_SEND_FAIL), RESUME_TYPE.STANDBY);
             }
         }
     }
@@ -759,7 +759,7 @@ public partial class Item : MonoBehaviour
     private void Error_sendPesterGift()
     {
         surfActiveIconDisplay.Net_LoadingOFF();
-        NetworkError(GlobalData.mStringTable.GetTextDesc(TextDescInfo.NETWORK_ERROR));
+        NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NETWORK_ERROR));
     }
 
     public void BtnProc_PesterInputMemo()
@@ -786,10 +786,10 @@ public partial class Item : MonoBehaviour
 
     private void SaveEquipInfos()
     {
-        orgEquipInfo.head = GlobalData.myInfo.equipHead;
-        orgEquipInfo.headband = GlobalData.myInfo.equipHeadband;
-        orgEquipInfo.cloth = GlobalData.myInfo.equipCloth;
-        orgEquipInfo.acc = GlobalData.myInfo.equipAcc;
+        orgEquipInfo.head = GlobalData.myAccountInfo.equipHead;
+        orgEquipInfo.headband = GlobalData.myAccountInfo.equipHeadband;
+        orgEquipInfo.cloth = GlobalData.myAccountInfo.equipCloth;
+        orgEquipInfo.acc = GlobalData.myAccountInfo.equipAcc;
     }
 
     private void ClearEquipInfos()
@@ -820,9 +820,9 @@ public partial class Item : MonoBehaviour
         UILabel showCount = GameObject.Find(path + LocalizedString.asset.TEXT_REMAIN).GetComponent<UILabel>();
         backSprite.color = Color.white;
         if (bStage)
-            button.text = GlobalData.mStringTable.GetTextDesc(TextDescInfo.ITEM_STAGE_EQUIP);
+            button.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_STAGE_EQUIP);
         else
-            button.text = GlobalData.mStringTable.GetTextDesc(TextDescInfo.ITEM_EQUIP);
+            button.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_EQUIP);
 
         ItemBOX box;
         // int.Parse throws when the code is not numeric. A code that is not in dicUnlock leaves
@@ -831,9 +831,9 @@ public partial class Item : MonoBehaviour
         {
             // A cost of 0 shows the no-remaining text.
             if (box.cost == 0)
-                showCount.text = GlobalData.mStringTable.GetTextDesc(TextDescInfo.ITEM_REMAIN_NONE);
+                showCount.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_REMAIN_NONE);
             else
-                showCount.text = GlobalData.mStringTable.GetTextDesc(TextDescInfo.ITEM_REMAIN);
+                showCount.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_REMAIN);
         }
     }
 }

@@ -158,7 +158,7 @@ public partial class Item : MonoBehaviour
 					// A non-positive period is treated as permanent. The end date is replaced with
 					// a date years ahead of now, and any remaining time is dropped.
 					bool removItemPeriod = buq.Remove(itemBox.idPosition);
-					buq.Add(itemBox.idPosition, GlobalData.gps().AddYears(j.SelectionStream.ShowForm(42615)));
+					buq.Add(itemBox.idPosition, GlobalData.GetServerTime().AddYears(j.SelectionStream.ShowForm(42615)));
 				}
 			}
 			else
@@ -166,11 +166,11 @@ public partial class Item : MonoBehaviour
 				// 구매이력 없을시 현재일에 +(더하기)로
 				if (period > j.SelectionStream.ShowForm(42619))
 				{
-					buq.Add(itemBox.idPosition, GlobalData.gps().AddDays(period));
+					buq.Add(itemBox.idPosition, GlobalData.GetServerTime().AddDays(period));
 				}
 				else
 				{
-					buq.Add(itemBox.idPosition, GlobalData.gps().AddYears(j.SelectionStream.ShowForm(42623)));
+					buq.Add(itemBox.idPosition, GlobalData.GetServerTime().AddYears(j.SelectionStream.ShowForm(42623)));
 				}
 			}
 		}
@@ -192,7 +192,7 @@ public partial class Item : MonoBehaviour
 			else
 			{
 				bool removItemPeriod = buq.Remove(itemId);
-				buq.Add(itemId, GlobalData.gps().AddYears(j.SelectionStream.ShowForm(42631)));
+				buq.Add(itemId, GlobalData.GetServerTime().AddYears(j.SelectionStream.ShowForm(42631)));
 			}
 		}
 		else
@@ -200,11 +200,11 @@ public partial class Item : MonoBehaviour
 			// 구매이력 없을시 현재일에 +(더하기)로
 			if (period > j.SelectionStream.ShowForm(42635))
 			{
-				buq.Add(itemId, GlobalData.gps().AddDays(period));
+				buq.Add(itemId, GlobalData.GetServerTime().AddDays(period));
 			}
 			else
 			{
-				buq.Add(itemId, GlobalData.gps().AddYears(j.SelectionStream.ShowForm(42639)));
+				buq.Add(itemId, GlobalData.GetServerTime().AddYears(j.SelectionStream.ShowForm(42639)));
 			}
 		}
 	}
@@ -240,7 +240,7 @@ public partial class Item : MonoBehaviour
 			// An item counts as unlimited when its remaining time, measured in whole or partial
 			// days, is above the configured limit. Permanent purchases, which are set years ahead,
 			// pass this test.
-			if ((itemBuyPeriod - GlobalData.gps()).TotalDays > j.SelectionStream.gpq(42671))
+			if ((itemBuyPeriod - GlobalData.GetServerTime()).TotalDays > j.SelectionStream.gpq(42671))
 				return j.SelectionStream.ShowForm(42679) != 0;
 		}
 		return j.SelectionStream.ShowForm(42683) != 0;
@@ -335,7 +335,7 @@ public partial class Item : MonoBehaviour
 			}
 			else if (itemID == j.SelectionStream.ShowForm(42755) && count > j.SelectionStream.ShowForm(42759))
 			{
-				int result = GlobalData.ahz.ShowForm(itemID, count);
+				int result = GlobalData.PHM.ShowForm(itemID, count);
 			}
 			else if (bwm != null)
 			{
@@ -369,22 +369,22 @@ public partial class Item : MonoBehaviour
 	{
 		// Each worn part is replaced by the default when its length differs from the expected code
 		// length. This keeps the joined string at a fixed width for each part.
-		if (GlobalData.agv.nameCount.Length != j.SelectionStream.ShowForm(42779))
-			GlobalData.agv.nameCount = DEF_ITEMS.pathInstance;
-		if (GlobalData.agv.nextOutput.Length != j.SelectionStream.ShowForm(42783))
-			GlobalData.agv.nextOutput = DEF_ITEMS.pathInstance;
-		if (GlobalData.agv.captionCollection.Length != j.SelectionStream.ShowForm(42787))
-			GlobalData.agv.captionCollection = DEF_ITEMS.pathInstance;
-		if (GlobalData.agv.queryCache.Length != j.SelectionStream.ShowForm(42791))
-			GlobalData.agv.queryCache = DEF_ITEMS.pathInstance;
-		if (GlobalData.agv.propStoreToken.Length != j.SelectionStream.ShowForm(42795))
-			GlobalData.agv.propStoreToken = DEF_ITEMS.pathInstance;
+		if (GlobalData.myAccountInfo.nameCount.Length != j.SelectionStream.ShowForm(42779))
+			GlobalData.myAccountInfo.nameCount = DEF_ITEMS.pathInstance;
+		if (GlobalData.myAccountInfo.nextOutput.Length != j.SelectionStream.ShowForm(42783))
+			GlobalData.myAccountInfo.nextOutput = DEF_ITEMS.pathInstance;
+		if (GlobalData.myAccountInfo.captionCollection.Length != j.SelectionStream.ShowForm(42787))
+			GlobalData.myAccountInfo.captionCollection = DEF_ITEMS.pathInstance;
+		if (GlobalData.myAccountInfo.queryCache.Length != j.SelectionStream.ShowForm(42791))
+			GlobalData.myAccountInfo.queryCache = DEF_ITEMS.pathInstance;
+		if (GlobalData.myAccountInfo.propStoreToken.Length != j.SelectionStream.ShowForm(42795))
+			GlobalData.myAccountInfo.propStoreToken = DEF_ITEMS.pathInstance;
 		string[] parts = new string[j.SelectionStream.ShowForm(42799)];
-		parts[j.SelectionStream.ShowForm(42803)] = GlobalData.agv.nameCount;
-		parts[j.SelectionStream.ShowForm(42807)] = GlobalData.agv.nextOutput;
-		parts[j.SelectionStream.ShowForm(42811)] = GlobalData.agv.captionCollection;
-		parts[j.SelectionStream.ShowForm(42815)] = GlobalData.agv.queryCache;
-		parts[j.SelectionStream.ShowForm(42819)] = GlobalData.agv.propStoreToken;
+		parts[j.SelectionStream.ShowForm(42803)] = GlobalData.myAccountInfo.nameCount;
+		parts[j.SelectionStream.ShowForm(42807)] = GlobalData.myAccountInfo.nextOutput;
+		parts[j.SelectionStream.ShowForm(42811)] = GlobalData.myAccountInfo.captionCollection;
+		parts[j.SelectionStream.ShowForm(42815)] = GlobalData.myAccountInfo.queryCache;
+		parts[j.SelectionStream.ShowForm(42819)] = GlobalData.myAccountInfo.propStoreToken;
 		string result = string.Concat(parts);
 
 		return result;
@@ -423,11 +423,11 @@ public partial class Item : MonoBehaviour
 			UISlicedSprite sprite = child.GetComponent<UISlicedSprite>();
 			UISprite sprite2 = child.GetComponent<UISprite>();
 			if (label != null)
-				((UIWidget)label).CheckWindow = color;
+				((UIWidget)label).color = color;
 			if (sprite2 != null)
-				((UIWidget)sprite2).CheckWindow = color;
+				((UIWidget)sprite2).color = color;
 			if (sprite != null)
-				((UIWidget)sprite).CheckWindow = color;
+				((UIWidget)sprite).color = color;
 		}
 	}
 
@@ -452,9 +452,9 @@ public partial class Item : MonoBehaviour
 				Transform child = temp.transform.GetChild(k);
 				if (child.name == j.PaneLoader.ShowForm(67778))
 				{
-					child.GetComponent<UIDragCamera>().idPosition = this.childLock.GetComponent<UIDraggableCamera>();
-					child.GetComponent<UIButtonMessage>().idPosition = this.gameObject;
-					child.GetComponent<UIButtonMessage>().kp = j.PaneLoader.ShowForm(67809);
+					child.GetComponent<UIDragCamera>().draggableCamera = this.childLock.GetComponent<UIDraggableCamera>();
+					child.GetComponent<UIButtonMessage>().target = this.gameObject;
+					child.GetComponent<UIButtonMessage>().functionName = j.PaneLoader.ShowForm(67809);
 				}
 			}
 		}
@@ -646,8 +646,8 @@ public partial class Item : MonoBehaviour
 	}
 	void SetSpriteName(UISprite sprite, string spriteName)
 	{
-		sprite.CheckWindow = spriteName;
-		sprite.transform.localScale = new Vector3(sprite.CheckWindow.inner.width, sprite.CheckWindow.inner.height, j.SelectionStream.gpp(43063));
+		sprite.spriteName = spriteName;
+		sprite.transform.localScale = new Vector3(sprite.sprite.inner.width, sprite.sprite.inner.height, j.SelectionStream.gpp(43063));
 	}
 	// 선택 버튼 들어왔을 때
 	void BtnProc_Choice(GameObject obj)
@@ -695,8 +695,8 @@ public partial class Item : MonoBehaviour
 		{
 			UILabel label;
 			versionInstance = bsz.Add_ShortTimePrefab(j.PaneLoader.ShowForm(67966), bsz.gameObject, j.PaneLoader.ShowForm(50921), out label);
-			versionInstance.GetComponent<UIButtonMessage>().idPosition = bsz.gameObject;
-			versionInstance.GetComponent<UIButtonMessage>().kp = j.PaneLoader.ShowForm(50921);
+			versionInstance.GetComponent<UIButtonMessage>().target = bsz.gameObject;
+			versionInstance.GetComponent<UIButtonMessage>().functionName = j.PaneLoader.ShowForm(50921);
 
 			for (int iChild = j.SelectionStream.ShowForm(43095); iChild < versionInstance.transform.GetChildCount(); iChild += j.SelectionStream.ShowForm(43115))
 			{
@@ -732,7 +732,7 @@ public partial class Item : MonoBehaviour
 		this.bwf.transform.localPosition = new Vector3(j.SelectionStream.gpp(43127), j.SelectionStream.gpp(43131), j.SelectionStream.gpp(43135));
 		bwg[j.SelectionStream.ShowForm(43139)].transform.parent.gameObject.SetActiveRecursively(j.SelectionStream.ShowForm(43143) != 0);
 		this.bwg[j.SelectionStream.ShowForm(43147)].CheckWindow = Color.white;
-		((UIWidget)this.bwh[j.SelectionStream.ShowForm(43151)]).CheckWindow = Color.white;
+		((UIWidget)this.bwh[j.SelectionStream.ShowForm(43151)]).color = Color.white;
 		this.bwg[j.SelectionStream.ShowForm(43155)].GetComponent<UIColorChange>().enabled = j.SelectionStream.ShowForm(43159) != 0;
 		this.bwh[j.SelectionStream.ShowForm(43163)].GetComponent<UIColorChange>().enabled = j.SelectionStream.ShowForm(43167) != 0;
 
@@ -741,13 +741,13 @@ public partial class Item : MonoBehaviour
 		// over are cleared, so thumbnails from an earlier popup do not remain.
 		for (int pos = this.bwe.Count - j.SelectionStream.ShowForm(43175); pos >= j.SelectionStream.ShowForm(43187); pos -= j.SelectionStream.ShowForm(43183))
 		{
-			this.bwg[objIdx].ShowForm = GetThumNailItem(this.bwe[pos]);
+			this.bwg[objIdx].material = GetThumNailItem(this.bwe[pos]);
 			objIdx += j.SelectionStream.ShowForm(43179);
 		}
 
 		for (int i = objIdx; i < j.SelectionStream.ShowForm(43195); i += j.SelectionStream.ShowForm(43191))
 		{
-			bwg[i].ShowForm = null;
+			bwg[i].material = null;
 		}
 		bool result = this.btk.Play(j.PaneLoader.ShowForm(33589));
 		Coroutine cr = StartCoroutine(j.PaneLoader.ShowForm(68063));
@@ -763,7 +763,7 @@ public partial class Item : MonoBehaviour
 		{
 			if (dataList[i].idPosition == itemId)
 			{
-				return GlobalData.gqe(dataList[i].byd);
+				return GlobalData.GetThumNailMaterial(dataList[i].byd);
 			}
 		}
 		return null;
@@ -775,10 +775,10 @@ public partial class Item : MonoBehaviour
 	void SetCostumeOffset(GameObject rCostume, ItemBOX itemBox)
 	{
 		UIDragCamera drago = rCostume.GetComponent<UIDragCamera>();
-		drago.idPosition = this.childLock.GetComponent<UIDraggableCamera>();
+		drago.draggableCamera = this.childLock.GetComponent<UIDraggableCamera>();
 		string subPath = this.bsy + rCostume.name;
 		UILabel priceLabel = GameObject.Find(subPath + j.PaneLoader.ShowForm(68100)).GetComponent<UILabel>();
-		priceLabel.CheckWindow = itemBox.bya;
+		priceLabel.text = itemBox.bya;
 		Vector3 showScales = new Vector3(j.SelectionStream.gpp(43207), j.SelectionStream.gpp(43211), j.SelectionStream.gpp(43215));
 		float width = priceLabel.ToggleDialog.x;
 		// Price labels that are too wide are shrunk to a smaller scale. Other labels use the
@@ -791,40 +791,40 @@ public partial class Item : MonoBehaviour
 		{
 			priceLabel.transform.localScale = showScales;
 		}
-		Material temp = GlobalData.gqe(itemBox.byd);
+		Material temp = GlobalData.GetThumNailMaterial(itemBox.byd);
 		UITexture tex2 = GameObject.Find(subPath + j.PaneLoader.ShowForm(68111)).GetComponent<UITexture>();
-		tex2.ShowForm = temp;
+		tex2.material = temp;
 
 		GameObject unuGo = GameObject.Find(subPath + j.PaneLoader.ShowForm(66683));
-		unuGo.GetComponent<UIButtonMessage>().idPosition = this.gameObject;
-		GameObject.Find(subPath + j.PaneLoader.ShowForm(68164)).GetComponent<UILabel>().CheckWindow = itemBox.byc;
-		GameObject.Find(subPath + j.PaneLoader.ShowForm(68191)).GetComponent<UILabel>().CheckWindow = itemBox.nextQuery;
-		GameObject.Find(subPath + j.PaneLoader.ShowForm(68212)).GetComponent<UILabel>().CheckWindow = itemBox.byb;
+		unuGo.GetComponent<UIButtonMessage>().target = this.gameObject;
+		GameObject.Find(subPath + j.PaneLoader.ShowForm(68164)).GetComponent<UILabel>().text = itemBox.byc;
+		GameObject.Find(subPath + j.PaneLoader.ShowForm(68191)).GetComponent<UILabel>().text = itemBox.nextQuery;
+		GameObject.Find(subPath + j.PaneLoader.ShowForm(68212)).GetComponent<UILabel>().text = itemBox.byb;
 		// bwi is a running counter that rises for every costume slot drawn. It is not reset here.
-		GameObject.Find(subPath + j.PaneLoader.ShowForm(28777)).GetComponent<UILabel>().CheckWindow = this.bwi.ToString();
+		GameObject.Find(subPath + j.PaneLoader.ShowForm(28777)).GetComponent<UILabel>().text = this.bwi.ToString();
 		this.bwi += j.SelectionStream.ShowForm(43235);
 		UISprite spr = GameObject.Find(subPath + j.PaneLoader.ShowForm(68223)).GetComponent<UISprite>();
 		if (itemBox.nameEnabled == j.SelectionStream.ShowForm(43239))
 		{
-			spr.CheckWindow = j.PaneLoader.ShowForm(33673);
+			spr.spriteName = j.PaneLoader.ShowForm(33673);
 		}
 		else
 		{
-			spr.CheckWindow = j.PaneLoader.ShowForm(33531);
+			spr.spriteName = j.PaneLoader.ShowForm(33531);
 		}
 		// The sprite is scaled to its atlas size, so a change of sprite keeps its native pixel
 		// size.
-		spr.transform.localScale = new Vector3(spr.CheckWindow.inner.width, spr.CheckWindow.inner.height, j.SelectionStream.gpp(43243));
+		spr.transform.localScale = new Vector3(spr.sprite.inner.width, spr.sprite.inner.height, j.SelectionStream.gpp(43243));
 		SetCostumeLayout(rCostume, itemBox);
 	}
 
 	bool CheckWearCostume(string itemId)
 	{
-		if (GlobalData.agv.queryCache == itemId
-			|| GlobalData.agv.captionCollection == itemId
-			|| GlobalData.agv.nameCount == itemId
-			|| GlobalData.agv.nextOutput == itemId
-			|| GlobalData.agv.propStoreToken == itemId)
+		if (GlobalData.myAccountInfo.queryCache == itemId
+			|| GlobalData.myAccountInfo.captionCollection == itemId
+			|| GlobalData.myAccountInfo.nameCount == itemId
+			|| GlobalData.myAccountInfo.nextOutput == itemId
+			|| GlobalData.myAccountInfo.propStoreToken == itemId)
 			return j.SelectionStream.ShowForm(43247) != 0;
 		return j.SelectionStream.ShowForm(43251) != 0;
 	}

@@ -116,14 +116,14 @@ public partial class Item : MonoBehaviour
         {
             if (!isCostumeEquip)
             {
-                n.text = GlobalData.table.GetTextDesc(TextDescInfo.INPUT);
-                noButtonLabel.text = GlobalData.table.GetTextDesc(TextDescInfo.ITEM_BUY);
+                n.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.INPUT);
+                noButtonLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_BUY);
                 lineDown.spriteName = "rectangle_blue";
             }
             else
             {
-                n.text = GlobalData.table.GetTextDesc(TextDescInfo.ITEM_CLEAR_INPUT);
-                noButtonLabel.text = GlobalData.table.GetTextDesc(TextDescInfo.ITEM_CLEAR_BUY);
+                n.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_CLEAR_INPUT);
+                noButtonLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_CLEAR_BUY);
                 lineDown.spriteName = "rectangle_orange";
                 lineUp.enabled = true;
             }
@@ -153,11 +153,11 @@ public partial class Item : MonoBehaviour
                     // as unlimited, and one 30 days away reads as the ShowForm text for 30 days.
                     if (ts.TotalDays < 365.0f)
                     {
-                        sell.text = GlobalData.table.GetTextPlural(TextDescInfo.VALIDITY_LEFT_DAYS, expirationMessage);
+                        sell.text = GlobalData.ResultTextLoad.GetTextPlural(TextDescInfo.VALIDITY_LEFT_DAYS, expirationMessage);
                     }
                     else
                     {
-                        sell.text = GlobalData.table.GetTextDesc(TextDescInfo.VALIDITY_DAYS_UNLIMITED);
+                        sell.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.VALIDITY_DAYS_UNLIMITED);
                         o.gameObject.active = false;
 
                     }
@@ -168,7 +168,7 @@ public partial class Item : MonoBehaviour
             // entry then shows the desc-only unlimited text.
             if (expirationMessage == string.Empty)
             {
-                sell.text = GlobalData.table.GetTextDesc(TextDescInfo.VALIDITY_DAYS_UNLIMITED_DESC_ONLY);
+                sell.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.VALIDITY_DAYS_UNLIMITED_DESC_ONLY);
             }
             sell.enabled = true;
             colorSprite.enabled = true;
@@ -180,7 +180,7 @@ public partial class Item : MonoBehaviour
             if (isCostumeEquip)
             {
                 n.transform.localScale = new Vector3(0.85f, 0.8f, 1f);
-                n.text = GlobalData.table.GetTextDesc(TextDescInfo.ITEM_CLEAR_INPUT);
+                n.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_CLEAR_INPUT);
                 lineUp.enabled = true;
                 // This relies on the step above. When the marker was hidden for an unlimited
                 // expiry, or childLock is below 1, the button turns to the orange clear-buy style
@@ -188,20 +188,20 @@ public partial class Item : MonoBehaviour
                 if (itemBox.childLock < 1 || !o.gameObject.active)
                 {
                     lineDown.spriteName = "rectangle_orange";
-                    noButtonLabel.text = GlobalData.table.GetTextDesc(TextDescInfo.ITEM_CLEAR_BUY);
+                    noButtonLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_CLEAR_BUY);
                     this.ButtonMask(parentTransform, true);
                 }
                 else
                 {
-                    noButtonLabel.text = GlobalData.table.GetTextDesc(TextDescInfo.ITEM_BUY);
+                    noButtonLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_BUY);
                     lineDown.spriteName = "rectangle_blue";
                 }
             }
             else
             {
                 n.transform.localScale = new Vector3(0.85f, 0.8f, 1f);
-                n.text = GlobalData.table.GetTextDesc(TextDescInfo.INPUT);
-                noButtonLabel.text = GlobalData.table.GetTextDesc(TextDescInfo.ITEM_BUY);
+                n.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.INPUT);
+                noButtonLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_BUY);
                 lineDown.spriteName = "rectangle_blue";
             }
             n.transform.localPosition = new Vector3(0f, 10f, 0f);
@@ -231,11 +231,11 @@ public partial class Item : MonoBehaviour
             // A non-null nextQuery switches the sell button to its sale wording.
             if (itemBox.nextQuery != null)
             {
-                noButtonLabel.text = GlobalData.table.GetTextDesc(TextDescInfo.ITEM_SELL_SALE);
+                noButtonLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_SELL_SALE);
             }
             else
             {
-                noButtonLabel.text = GlobalData.table.GetTextDesc(TextDescInfo.ITEM_SELL);
+                noButtonLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_SELL);
             }
 
             lineDown.spriteName = "rectangle_blue";
@@ -260,15 +260,15 @@ public partial class Item : MonoBehaviour
                 // plural days text with 30, and 7 gives the unlimited text.
                 if (itemBox.childLock == 0)
                 {
-                    sell.text = GlobalData.table.GetTextDesc(TextDescInfo.VALIDITY_UNREGISTERED);
+                    sell.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.VALIDITY_UNREGISTERED);
                 }
                 else if (itemBox.childLock < 11)
                 {
-                    sell.text = GlobalData.table.GetTextDesc(TextDescInfo.VALIDITY_DAYS_UNLIMITED_DESC_ONLY);
+                    sell.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.VALIDITY_DAYS_UNLIMITED_DESC_ONLY);
                 }
                 else
                 {
-                    sell.text = GlobalData.table.GetTextPlural(TextDescInfo.VALIDITY_DAYS, itemBox.childLock);
+                    sell.text = GlobalData.ResultTextLoad.GetTextPlural(TextDescInfo.VALIDITY_DAYS, itemBox.childLock);
                 }
                 colorSprite.transform.localScale = new Vector3(1f, 0.8f, 1f);
                 colorSprite.transform.localPosition = new Vector3(131f, 22f, 0f);
@@ -435,14 +435,14 @@ public partial class Item : MonoBehaviour
         {
             if (!isCostumeEquip)
             {
-                n.text = GlobalData.table.GetTextDesc(TextDescInfo.PREVIEW);
-                sellLabel.text = GlobalData.table.GetTextDesc(TextDescInfo.ITEM_BUY);
+                n.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PREVIEW);
+                sellLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_BUY);
                 lineDown.spriteName = "rectangle_blue";
             }
             else
             {
-                n.text = GlobalData.table.GetTextDesc(TextDescInfo.ITEM_CLEAR_PREVIEW);
-                sellLabel.text = GlobalData.table.GetTextDesc(TextDescInfo.ITEM_CLEAR_BUY);
+                n.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_CLEAR_PREVIEW);
+                sellLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_CLEAR_BUY);
                 lineDown.spriteName = "rectangle_orange";
                 dropLine.enabled = true;
             }
@@ -461,7 +461,7 @@ public partial class Item : MonoBehaviour
             curtainSprite.enabled = true;
             if (itemBox.childLock == 0)
             {
-                obtainLabel.text = GlobalData.table.GetTextDesc(TextDescInfo.VALIDITY_UNREGISTERED);
+                obtainLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.VALIDITY_UNREGISTERED);
             }
             else
             {
@@ -477,18 +477,18 @@ public partial class Item : MonoBehaviour
                     {
                         if (ts.TotalDays < 365.0f)
                         {
-                            obtainLabel.text = GlobalData.table.GetTextPlural(TextDescInfo.VALIDITY_LEFT_DAYS, expirationMessage);
+                            obtainLabel.text = GlobalData.ResultTextLoad.GetTextPlural(TextDescInfo.VALIDITY_LEFT_DAYS, expirationMessage);
                         }
                         else
                         {
-                            obtainLabel.text = GlobalData.table.GetTextDesc(TextDescInfo.VALIDITY_DAYS_UNLIMITED);
+                            obtainLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.VALIDITY_DAYS_UNLIMITED);
                             o.gameObject.active = false;
                         }
                     }
                 }
                 else
                 {
-                    obtainLabel.text = GlobalData.table.GetTextDesc(TextDescInfo.VALIDITY_DAYS_UNLIMITED_DESC_ONLY);
+                    obtainLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.VALIDITY_DAYS_UNLIMITED_DESC_ONLY);
                 }
             }
             obtainLabel.enabled = true;
@@ -501,26 +501,26 @@ public partial class Item : MonoBehaviour
             if (isCostumeEquip)
             {
                 n.transform.localScale = new Vector3(0.85f, 0.8f, 1f);
-                n.text = GlobalData.table.GetTextDesc(TextDescInfo.ITEM_CLEAR_PREVIEW);
+                n.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_CLEAR_PREVIEW);
                 dropLine.enabled = true;
                 // A worn stage with childLock up to 10 gets the orange clear-buy style. Above 10
                 // it keeps the normal buy wording.
                 if (itemBox.childLock <= 10)
                 {
-                    sellLabel.text = GlobalData.table.GetTextDesc(TextDescInfo.ITEM_CLEAR_BUY);
+                    sellLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_CLEAR_BUY);
                     lineDown.spriteName = "rectangle_orange";
                 }
                 else
                 {
-                    sellLabel.text = GlobalData.table.GetTextDesc(TextDescInfo.ITEM_BUY);
+                    sellLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_BUY);
                     lineDown.spriteName = "rectangle_blue";
                 }
             }
             else
             {
                 n.transform.localScale = new Vector3(0.85f, 0.8f, 1f);
-                n.text = GlobalData.table.GetTextDesc(TextDescInfo.PREVIEW);
-                sellLabel.text = GlobalData.table.GetTextDesc(TextDescInfo.ITEM_BUY);
+                n.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PREVIEW);
+                sellLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_BUY);
                 lineDown.spriteName = "rectangle_blue";
             }
             n.transform.localPosition = new Vector3(0f, 10f, 0f);
@@ -542,15 +542,15 @@ public partial class Item : MonoBehaviour
             }
             sellNumber.transform.localPosition = new Vector3(0f, 20.7f, 0f);
             sellNumber.transform.localScale = new Vector3(0.85f, 0.8f, 1f);
-            sellLabel.text = GlobalData.table.GetTextDesc(TextDescInfo.ITEM_SELL);
+            sellLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_SELL);
 
             if (itemBox.childLock == 0)
             {
-                obtainLabel.text = GlobalData.table.GetTextDesc(TextDescInfo.VALIDITY_UNREGISTERED);
+                obtainLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.VALIDITY_UNREGISTERED);
             }
             else
             {
-                obtainLabel.text = GlobalData.table.GetTextPlural(TextDescInfo.VALIDITY_DAYS, itemBox.childLock);
+                obtainLabel.text = GlobalData.ResultTextLoad.GetTextPlural(TextDescInfo.VALIDITY_DAYS, itemBox.childLock);
             }
             colorSprite.transform.localScale = new Vector3(1f, 0.8f, 1f);
             colorSprite.color = new Color32(0x00, 0x00, 0x00, 0x64);

@@ -17,7 +17,7 @@ public partial class Item : MonoBehaviour
 			if (transform != null)
 			{
 				UISprite component = transform.GetComponent<UISprite>();
-				component.CheckWindow = this.bwl[iconNum];
+				component.spriteName = this.bwl[iconNum];
 				gsImage.Resize(component);
 				go.SetActiveRecursively(true);
 			}
@@ -80,7 +80,7 @@ public partial class Item : MonoBehaviour
 			int num = this.CheckUpdateVoice();
 			if (num > 0)
 			{
-				base.StartCoroutine(this.CoProc_WaitShortTimeMessage(GlobalData.ais.GetTextDesc(TextDescInfo.UPDATE_VOICE_INTRODUCTION, num), 3f, 2f));
+				base.StartCoroutine(this.CoProc_WaitShortTimeMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UPDATE_VOICE_INTRODUCTION, num), 3f, 2f));
 			}
 		}
 		// The list is rebuilt on every call, so items that expire or become hidden drop out on
@@ -176,7 +176,7 @@ public partial class Item : MonoBehaviour
 			{
 				// Days truncates toward zero, so an expiry less than a day in the past still gives
 				// 0 and the item stays valid.
-				if ((t - GlobalData.gps()).Days >= 0)
+				if ((t - GlobalData.GetServerTime()).Days >= 0)
 				{
 					return true;
 				}
@@ -221,7 +221,7 @@ public partial class Item : MonoBehaviour
 				else
 				{
 					int num2 = 0;
-					GlobalData.ahz.aqy.TryGetValue(sgeneralItemInfo.brl, out num2);
+					GlobalData.PHM.aqy.TryGetValue(sgeneralItemInfo.brl, out num2);
 					if (num2 > 0)
 					{
 						num = sgeneralItemInfo.brl;
@@ -235,9 +235,9 @@ public partial class Item : MonoBehaviour
 						// This entry is only listed while variableDisposed is below bwt; num3 is
 						// the next step, so it picks the price from brn[num3 - 1] and a texture
 						// suffix such as "03" for num3 = 3.
-						if (sgeneralItemInfo.idPosition == 2033506 && GlobalData.ahz.variableDisposed < this.bwt)
+						if (sgeneralItemInfo.idPosition == 2033506 && GlobalData.PHM.variableDisposed < this.bwt)
 						{
-							int num3 = GlobalData.ahz.variableDisposed + 1;
+							int num3 = GlobalData.PHM.variableDisposed + 1;
 							generalPrice = new GeneralPrice(sgeneralItemInfo.idPosition, num, sgeneralItemInfo.brn[num3 - 1], sgeneralItemInfo.childLock, (ICONLEVEL)sgeneralItemInfo.lastWindow, sgeneralItemInfo.brk + num3);
 							generalPrice.awk = sgeneralItemInfo;
 							Material nameMaterial = new Material(this.btp);
@@ -250,7 +250,7 @@ public partial class Item : MonoBehaviour
 						generalPrice = new GeneralPrice(sgeneralItemInfo.idPosition, num, sgeneralItemInfo.dataCount, sgeneralItemInfo.childLock, (ICONLEVEL)sgeneralItemInfo.lastWindow, sgeneralItemInfo.brk, sgeneralItemInfo.nameEnabled);
 						generalPrice.awk = sgeneralItemInfo;
 						GlobalData.FrameItemInfo value = null;
-						if (GlobalData.amj.TryGetValue(sgeneralItemInfo.idPosition, out value))
+						if (GlobalData.frameItemDataTable.TryGetValue(sgeneralItemInfo.idPosition, out value))
 						{
 							Material frameMaterial = null;
 							switch (value.amu)
@@ -305,16 +305,16 @@ public partial class Item : MonoBehaviour
 		this.btv = genPrice;
 		// A frame item is not sold again when the player already owns the frame; an "in use"
 		// message is shown instead when it is the current frame.
-		if (GlobalData.amj.ContainsKey(genPrice.idPosition) && this.bwr.cyj.ContainsKey(GlobalData.agv.idPosition))
+		if (GlobalData.frameItemDataTable.ContainsKey(genPrice.idPosition) && this.bwr.cyj.ContainsKey(GlobalData.myAccountInfo.idPosition))
 		{
-			string message = GlobalData.ais.GetTextDesc(TextDescInfo.UI_12_ITEM_TEXT_INFO_CHECK_ALREADY_HAVE);
-			string messageValue = GlobalData.ais.GetTextDesc(TextDescInfo.UI_12_ITEM_TEXT_INFO_ALREADY_HAVE);
+			string message = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_12_ITEM_TEXT_INFO_CHECK_ALREADY_HAVE);
+			string messageValue = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_12_ITEM_TEXT_INFO_ALREADY_HAVE);
 			if (GlobalData.ajc == this.btv.idPosition)
 			{
-				message = GlobalData.ais.GetTextDesc(TextDescInfo.UI_10_ITEM_TEXT_INFO_HAVE_NOW);
-				messageValue = GlobalData.ais.GetTextDesc(TextDescInfo.UI_10_ITEM_TEXT_INFO_USE_NOW);
+				message = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_10_ITEM_TEXT_INFO_HAVE_NOW);
+				messageValue = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_10_ITEM_TEXT_INFO_USE_NOW);
 			}
-			this.bsz.OpenShortTimePopup(message, messageValue, GlobalData.ais.GetTextDesc(TextDescInfo.UI_COMMON_WORDS_YES), base.gameObject, "GameOrJpn_WindowGeneral2Btns");
+			this.bsz.OpenShortTimePopup(message, messageValue, GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_COMMON_WORDS_YES), base.gameObject, "GameOrJpn_WindowGeneral2Btns");
 			this.bsz.SetPopupBack(ShortTimeMessage.eMSGBACK.NONE);
 			return;
 		}
@@ -352,19 +352,19 @@ public partial class Item : MonoBehaviour
 		}
 		if (currencyType == 1)
 		{
-			num = GlobalData.ahz.lastWindow;
-			text = GlobalData.ais.GetTextDesc(TextDescInfo.UI_9_DESC_ITEM_DESC_TOWARD);
+			num = GlobalData.PHM.lastWindow;
+			text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_9_DESC_ITEM_DESC_TOWARD);
 			arg = "GJ_10_9_WhiteBox_topHandler";
 		}
 		else if (currencyType == 2)
 		{
-			num = GlobalData.ahz.queryInstance;
+			num = GlobalData.PHM.queryInstance;
 			arg = "GJ_10_9_WhiteBox2_topHandler";
-			text = GlobalData.ais.GetTextDesc(TextDescInfo.UI_11_DESC_ITEM_DESC_TOWARD);
+			text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_11_DESC_ITEM_DESC_TOWARD);
 		}
 		else
 		{
-			GlobalData.ahz.aqy.TryGetValue(genPrice.dataCount, out num);
+			GlobalData.PHM.aqy.TryGetValue(genPrice.dataCount, out num);
 		}
 		this.bww = 0;
 		if (genPrice.idPosition == 1020000)
@@ -373,7 +373,7 @@ public partial class Item : MonoBehaviour
 			// opens; other items are checked only on confirm.
 			if (genPrice.nameEnabled > num)
 			{
-				this.bsz.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.UI_13_ITEM_TEXT_INFO_FOR_BUY_ITEM_LACK_CHAR_EX, text), 2f);
+				this.bsz.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_13_ITEM_TEXT_INFO_FOR_BUY_ITEM_LACK_CHAR_EX, text), 2f);
 			}
 			else
 			{
@@ -384,23 +384,23 @@ public partial class Item : MonoBehaviour
 		if (genPrice.idPosition == 1050000)
 		{
 			this.nextUri.SetActiveRecursively(true);
-			this.bst.dataCount.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.UI_14_ITEM_TEXT_INFO_GIVE_CONFIRM_POPUP_TO_PERSON, genPrice.nameEnabled);
-			this.bst.byy.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.UI_14_ITEM_TEXT_INFO_GIVE_CONFIRM_POPUP_DESCRIPTION);
-			this.bst.childLock.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.UI_14_ITEM_TEXT_INFO_GIVE_CONFIRM_POPUP_CHECK);
+			this.bst.mMemo.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_14_ITEM_TEXT_INFO_GIVE_CONFIRM_POPUP_TO_PERSON, genPrice.nameEnabled);
+			this.bst.mSetq.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_14_ITEM_TEXT_INFO_GIVE_CONFIRM_POPUP_DESCRIPTION);
+			this.bst.childLock.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_14_ITEM_TEXT_INFO_GIVE_CONFIRM_POPUP_CHECK);
 			if (genPrice.dataCount == 2)
 			{
-				this.bst.bza.CheckWindow = "GJ_10_9_WhiteBox2_topHandler";
+				this.bst.mSchedule.spriteName = "GJ_10_9_WhiteBox2_topHandler";
 			}
 			else
 			{
-				this.bst.bza.CheckWindow = "PlayMoneyForHeart";
+				this.bst.mSchedule.spriteName = "PlayMoneyForHeart";
 			}
-			((UIWidget)this.bst.nameEnabled).CheckWindow = new Color32(255, 248, 213, 255);
-			this.bst.nameEnabled.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.UI_GIFT_19_TITLE_Send_present);
-			this.bst.nextQuery.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.UI_10_ITEM_TEXT_INFO_ITEM_PRICE);
-			this.bst.childFilter.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.UI_14_ITEM_TEXT_INFO_GIVE_CONFIRM_POPUP_BUTTON);
+			((UIWidget)this.bst.mCoupon).color = new Color32(255, 248, 213, 255);
+			this.bst.mCoupon.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_GIFT_19_TITLE_Send_present);
+			this.bst.mRemainTime.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_10_ITEM_TEXT_INFO_ITEM_PRICE);
+			this.bst.mSetFilter_Result.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_14_ITEM_TEXT_INFO_GIVE_CONFIRM_POPUP_BUTTON);
 		}
-		else if (GlobalData.amj.ContainsKey(genPrice.idPosition) && genPrice.awk.dataCount != 0 && genPrice.awk.nextQuery != 0 && genPrice.awk.queryInstance != 0)
+		else if (GlobalData.frameItemDataTable.ContainsKey(genPrice.idPosition) && genPrice.awk.dataCount != 0 && genPrice.awk.nextQuery != 0 && genPrice.awk.queryInstance != 0)
 		{
 			this.rootHandler.SetActiveRecursively(true);
 			if (PlayHeartManager.FormatNode(genPrice.idPosition))
@@ -411,26 +411,26 @@ public partial class Item : MonoBehaviour
 			{
 				this.bss.ShowPester(false);
 			}
-			this.bss.childFilter.CheckWindow = genPrice.nameEnabled.ToString();
-			this.bss.childFilter.gameObject.active = false;
-			this.bss.bzk.CheckWindow = "+" + genPrice.awd;
+			this.bss.mCoupon.text = genPrice.nameEnabled.ToString();
+			this.bss.mCoupon.gameObject.active = false;
+			this.bss.mDayPrice.text = "+" + genPrice.awd;
 			// bwy is reused for two sprites in a row: the first is only shown, and the second gets
 			// the currency icon and its size.
-			this.bwx = this.bss.bzl;
-			this.bwy = this.bss.bzo;
+			this.bwx = this.bss.mweekPrice;
+			this.bwy = this.bss.mHireSprite;
 			this.bwy.gameObject.active = true;
-			this.bwy = this.bss.bzn;
-			this.bwy.CheckWindow = arg;
-			this.bwy.transform.localScale = new Vector2((float)this.bwy.CheckWindow.inner.width, (float)this.bwy.CheckWindow.inner.height);
+			this.bwy = this.bss.mLockSprite;
+			this.bwy.spriteName = arg;
+			this.bwy.transform.localScale = new Vector2((float)this.bwy.sprite.inner.width, (float)this.bwy.sprite.inner.height);
 			this.bwy.gameObject.active = true;
-			((UIWidget)this.bss.bzp).CheckWindow = new Color32(102, 181, 28, 255);
-			this.bss.bzp.gameObject.active = true;
-			((UISprite)this.bss.bzq).CheckWindow = "IC_icon_tool01_3";
-			this.bwz = this.bss.bzm;
+			((UIWidget)this.bss.mLockResult).color = new Color32(102, 181, 28, 255);
+			this.bss.mLockResult.gameObject.active = true;
+			((UISprite)this.bss.mHireResult).spriteName = "IC_icon_tool01_3";
+			this.bwz = this.bss.mSetFilter;
 			this.bwz.gameObject.active = true;
-			this.bxa = this.bss.bzj;
+			this.bxa = this.bss.mResult;
 			GlobalData.FrameItemInfo frameItemInfo = null;
-			if (GlobalData.amj.TryGetValue(genPrice.idPosition, out frameItemInfo))
+			if (GlobalData.frameItemDataTable.TryGetValue(genPrice.idPosition, out frameItemInfo))
 			{
 				Material material = null;
 				if (frameItemInfo.amu == 1)
@@ -439,17 +439,17 @@ public partial class Item : MonoBehaviour
 				}
 				if (this.bsl != null)
 				{
-					this.bss.bzr.ShowForm = this.bsl;
+					this.bss.mBanner1.material = this.bsl;
 				}
 				if (material != null)
 				{
-					this.bss.bzs.ShowForm = material;
+					this.bss.mBanner2.material = material;
 				}
 			}
-			this.SetBuyBtnIcon(this.bss.bzf, genPrice.awk.dataCount, genPrice.dataCount);
-			this.SetBuyBtnIcon(this.bss.bzg, genPrice.awk.nextQuery, genPrice.dataCount);
-			this.SetBuyBtnIcon(this.bss.bzh, genPrice.awk.queryInstance, genPrice.dataCount);
-			this.bss.bzi.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.UI_11_DESC_ITEM_DESC_IMPRESManCOVID_UNDER);
+			this.SetBuyBtnIcon(this.bss.mMemoItems, genPrice.awk.dataCount, genPrice.dataCount);
+			this.SetBuyBtnIcon(this.bss.mSetqItems, genPrice.awk.nextQuery, genPrice.dataCount);
+			this.SetBuyBtnIcon(this.bss.mLockItems, genPrice.awk.queryInstance, genPrice.dataCount);
+			this.bss.mCost.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_11_DESC_ITEM_DESC_IMPRESManCOVID_UNDER);
 		}
 		else
 		{
@@ -462,63 +462,63 @@ public partial class Item : MonoBehaviour
 			{
 				this.bsr.ShowPester(false);
 			}
-			this.bsr.byr.CheckWindow = genPrice.nameEnabled.ToString();
-			this.bsr.byo.CheckWindow = "+" + genPrice.awd;
-			this.bwx = this.bsr.byp;
-			this.bwy = this.bsr.byt;
+			this.bsr.m_nxLabel_RubyCost_Flush.text = genPrice.nameEnabled.ToString();
+			this.bsr.m_nxLabel_GoldBuy_Flush.text = "+" + genPrice.awd;
+			this.bwx = this.bsr.m_nxLabel_GoldCost_Flush;
+			this.bwy = this.bsr.m_nxSprite_RubyIcon_Big;
 			this.bwy.enabled = true;
-			this.bwy = this.bsr.bys;
-			this.bwy.CheckWindow = arg;
-			this.bwy.transform.localScale = new Vector2((float)this.bwy.CheckWindow.inner.width, (float)this.bwy.CheckWindow.inner.height);
-			((UIWidget)this.bsr.byu).CheckWindow = new Color32(102, 181, 28, 255);
-			((UISprite)this.bsr.byv).CheckWindow = "IC_icon_tool01_3";
-			this.bwz = this.bsr.byq;
-			this.bxa = this.bsr.byn;
+			this.bwy = this.bsr.m_nxSprite_GoldIcon_Big;
+			this.bwy.spriteName = arg;
+			this.bwy.transform.localScale = new Vector2((float)this.bwy.sprite.inner.width, (float)this.bwy.sprite.inner.height);
+			((UIWidget)this.bsr.m_nxSpriteGoldBtn).color = new Color32(102, 181, 28, 255);
+			((UISprite)this.bsr.m_nxSpriteRubyBtn).spriteName = "IC_icon_tool01_3";
+			this.bwz = this.bsr.m_nxLabel_RubyBuy_Flush;
+			this.bxa = this.bsr.m_nxLabel_Restart_Flush;
 		}
 		if (genPrice.idPosition == 1040000)
 		{
-			this.bwz.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.UI_12_ITEM_DESC_ABLE_LEVEL, genPrice.childLock);
-			this.bwx.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.UI_10_10_ITEM_TEXT_INFO_ITEM_PRICE_NUMBER, GlobalData.gpx() + 1);
+			this.bwz.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_12_ITEM_DESC_ABLE_LEVEL, genPrice.childLock);
+			this.bwx.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_10_10_ITEM_TEXT_INFO_ITEM_PRICE_NUMBER, GlobalData.gpx() + 1);
 		}
 		else if (genPrice.idPosition == 1042511)
 		{
-			this.bwz.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.UI_12_ITEM_DESC_ABLE_LEVEL, genPrice.childLock);
-			this.bwx.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.UI_13_2_ITEM_TEXT_INFO_ITEM_PRICE_NUMBER, genPrice.childLock) + GlobalData.ais.GetTextDesc(TextDescInfo.UI_12_DESC_ITEM_DESC_REQUIRE_SOMETHING_BUY);
+			this.bwz.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_12_ITEM_DESC_ABLE_LEVEL, genPrice.childLock);
+			this.bwx.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_13_2_ITEM_TEXT_INFO_ITEM_PRICE_NUMBER, genPrice.childLock) + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_12_DESC_ITEM_DESC_REQUIRE_SOMETHING_BUY);
 		}
 		else if (genPrice.idPosition != 1037512)
 		{
 			if (this.btv.awk.childLock == 0 && this.btv.awk.variableDisposed == 0)
 			{
-				this.bwz.CheckWindow = this.btv.awk.brk;
+				this.bwz.text = this.btv.awk.brk;
 			}
 			else if (this.btv.awk.childLock == 0 && this.btv.awk.variableDisposed > 0)
 			{
-				this.bwz.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.UI_08_STR_RARE_OBJECT, this.btv.awk.variableDisposed);
+				this.bwz.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_08_STR_RARE_OBJECT, this.btv.awk.variableDisposed);
 			}
 			else if (this.btv.awk.childLock > 0 && this.btv.awk.variableDisposed == 0)
 			{
-				this.bwz.CheckWindow = GlobalData.ais.GetTextPlural(TextDescInfo.UI_09_STR_RARE_OBJECT_NOTICE, genPrice.childLock);
+				this.bwz.text = GlobalData.ResultTextLoad.GetTextPlural(TextDescInfo.UI_09_STR_RARE_OBJECT_NOTICE, genPrice.childLock);
 			}
 			else if (genPrice.childLock < 0)
 			{
-				this.bwz.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.UI_09_STR_RARE_OBJECT_NOTICE_24);
+				this.bwz.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_09_STR_RARE_OBJECT_NOTICE_24);
 			}
-			this.bwx.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.UI_08_STR_RARE_OBJECT);
+			this.bwx.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_08_STR_RARE_OBJECT);
 			if (PlayHeartManager.ShowForm(genPrice.idPosition))
 			{
-				this.bwx.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.UI_08_STR_RARE_OBJECT) + this.bwx.CheckWindow;
+				this.bwx.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_08_STR_RARE_OBJECT) + this.bwx.text;
 			}
 		}
 		// Items with an expiry entry get date and time captions that replace the description and
 		// price text set above.
 		if (this.buq.ContainsKey(genPrice.idPosition))
 		{
-			this.bxa.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.UI_DATE_E);
-			this.bwx.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.UI_TIME_HOUR_FORMAT);
+			this.bxa.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_DATE_E);
+			this.bwx.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_TIME_HOUR_FORMAT);
 		}
 		else
 		{
-			this.bxa.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.UI_ITEM_FRAME);
+			this.bxa.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_ITEM_FRAME);
 		}
 		this.btk.Play("Btn02");
 	}
@@ -531,17 +531,17 @@ public partial class Item : MonoBehaviour
 		int currencyType = this.btv.dataCount;
 		if (currencyType == 1)
 		{
-			num = GlobalData.ahz.lastWindow;
-			text = GlobalData.ais.GetTextDesc(TextDescInfo.UI_6_DESC_ITEM_MONEY);
+			num = GlobalData.PHM.lastWindow;
+			text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_6_DESC_ITEM_MONEY);
 		}
 		else if (currencyType == 2)
 		{
-			num = GlobalData.ahz.queryInstance;
-			text = GlobalData.ais.GetTextDesc(TextDescInfo.UI_7_DESC_ITEM_GEM);
+			num = GlobalData.PHM.queryInstance;
+			text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_7_DESC_ITEM_GEM);
 		}
 		else
 		{
-			GlobalData.ahz.aqy.TryGetValue(this.btv.dataCount, out num);
+			GlobalData.PHM.aqy.TryGetValue(this.btv.dataCount, out num);
 		}
 		// When the star currency is short, the buy-stars popup opens; other currencies show a
 		// short shortage message.
@@ -553,21 +553,21 @@ public partial class Item : MonoBehaviour
 			}
 			else
 			{
-				this.bsz.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.UI_COMMON_SOME_THING_IS_INSUFFICIENCY, text), 2f);
+				this.bsz.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_COMMON_SOME_THING_IS_INSUFFICIENCY, text), 2f);
 			}
 		}
 		else
 		{
 			this.bxb = 0;
 			this.bww = 2;
-			this.bsc.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.UI_COMMON_RECV_WAIT));
-			GlobalData.ahd.AttachSolution(this.btv.dataCount, this.btv.nameEnabled, this.btv.idPosition.ToString(), string.Empty, new NetCommander.RecvFuncXML(this.Recv_sendUseInventory2), new NetCommander.ErrorFunc(this.Error_sendUseInventory2));
+			this.bsc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_COMMON_RECV_WAIT));
+			GlobalData.dataProtocol.AttachSolution(this.btv.dataCount, this.btv.nameEnabled, this.btv.idPosition.ToString(), string.Empty, new NetCommander.RecvFuncXML(this.Recv_sendUseInventory2), new NetCommander.ErrorFunc(this.Error_sendUseInventory2));
 		}
 	}
 
 	public void Btn_BuyDayFrame(int peridoType)
 	{
-		bool flag = GlobalData.amj.ContainsKey(this.btv.idPosition);
+		bool flag = GlobalData.frameItemDataTable.ContainsKey(this.btv.idPosition);
 		if (this.bso == Item.eITEM_CATEGORY.SPECIAL)
 		{
 			if (!flag)
@@ -587,17 +587,17 @@ public partial class Item : MonoBehaviour
 			int currencyType = this.btv.dataCount;
 			if (currencyType == 1)
 			{
-				val = GlobalData.ahz.lastWindow;
-				str = GlobalData.ais.GetTextDesc(TextDescInfo.UI_6_DESC_ITEM_MONEY);
+				val = GlobalData.PHM.lastWindow;
+				str = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_6_DESC_ITEM_MONEY);
 			}
 			else if (currencyType == 2)
 			{
-				val = GlobalData.ahz.queryInstance;
-				str = GlobalData.ais.GetTextDesc(TextDescInfo.UI_7_DESC_ITEM_GEM);
+				val = GlobalData.PHM.queryInstance;
+				str = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_7_DESC_ITEM_GEM);
 			}
 			else
 			{
-				GlobalData.ahz.aqy.TryGetValue(this.btv.dataCount, out val);
+				GlobalData.PHM.aqy.TryGetValue(this.btv.dataCount, out val);
 			}
 			if (this.btv.nameEnabled > val)
 			{
@@ -607,14 +607,14 @@ public partial class Item : MonoBehaviour
 				}
 				else
 				{
-					this.bsz.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.UI_COMMON_SOME_THING_IS_INSUFFICIENCY, str), 2f);
+					this.bsz.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_COMMON_SOME_THING_IS_INSUFFICIENCY, str), 2f);
 				}
 				return;
 			}
 			// The request mode is recorded before sending so the shared receive handler can tell a
 			// timed frame purchase (1) from a plain purchase (2) and from popup setup (0).
 			this.bww = 1;
-			this.bsc.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.UI_COMMON_RECV_WAIT));
+			this.bsc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_COMMON_RECV_WAIT));
 			// The chosen period indexes the three timed prices kept on the item info: 0, 1 and 2
 			// map to dataCount, nextQuery and queryInstance.
 			this.bxb = peridoType;
@@ -633,7 +633,7 @@ public partial class Item : MonoBehaviour
 				num = this.btv.awk.queryInstance;
 				break;
 			}
-			GlobalData.ahd.AttachSolution(this.btv.dataCount, num, this.btv.idPosition.ToString(), string.Empty, new NetCommander.RecvFuncXML(this.Recv_sendUseInventory2), new NetCommander.ErrorFunc(this.Error_sendUseInventory2ForFrame));
+			GlobalData.dataProtocol.AttachSolution(this.btv.dataCount, num, this.btv.idPosition.ToString(), string.Empty, new NetCommander.RecvFuncXML(this.Recv_sendUseInventory2), new NetCommander.ErrorFunc(this.Error_sendUseInventory2ForFrame));
 		}
 		else
 		{

@@ -7,7 +7,7 @@ public partial class Item : MonoBehaviour {
 	
 	/// <summary>
 	/// Server reply to an item use request. Every path that gets past the parse checks ends in
-	/// GlobalData.ahz.ShowForm(node), except the cash-message branch, which returns early. The
+	/// GlobalData.PHM.ShowForm(node), except the cash-message branch, which returns early. The
 	/// result and count nodes must both exist and hold integers, or this throws before any state
 	/// changes.
 	/// </summary>
@@ -21,7 +21,7 @@ public partial class Item : MonoBehaviour {
 		if (xmlData == null)
 		{
 			// A null reply counts as a network failure. No inventory state is changed.
-			NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(44943)));
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(44943)));
 			return;
 		}
 		
@@ -34,7 +34,7 @@ public partial class Item : MonoBehaviour {
 		}
 		catch (XmlException)
 		{
-			NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(44947)));
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(44947)));
 			return;
 		}
 		
@@ -57,12 +57,12 @@ public partial class Item : MonoBehaviour {
 		{
 			XmlNode node_cashMsg = node.SelectSingleNode(j.PaneLoader.ShowForm(66672));
 			// A cash message replaces the normal use handling. The state is saved and the method
-			// returns before the final GlobalData.ahz.ShowForm(node).
+			// returns before the final GlobalData.PHM.ShowForm(node).
 			if ( node_cashMsg != null )
 			{
 				bsz.SetMessage(node_cashMsg.InnerText, j.SelectionStream.gpp(44955));
 				
-				GlobalData.ahz.ProcessDatabase();
+				GlobalData.PHM.ProcessDatabase();
 				
 				return;
 			}
@@ -76,12 +76,12 @@ public partial class Item : MonoBehaviour {
 				voice_str = node_err.InnerText;
 			}
 			else
-				voice_str = GlobalData.ais.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(44959) );
+				voice_str = GlobalData.ResultTextLoad.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(44959) );
 			
 			GlobalData.FrameItemInfo item_info = null;
 			// Photo-frame path. A frame item is identified by whether its id is present in
-			// GlobalData.amj.
-			if ( GlobalData.amj.TryGetValue( btv.idPosition, out item_info ) )
+			// GlobalData.frameItemDataTable.
+			if ( GlobalData.frameItemDataTable.TryGetValue( btv.idPosition, out item_info ) )
 			{
 				int expire_add_days = j.SelectionStream.ShowForm(44963);
 				
@@ -102,14 +102,14 @@ public partial class Item : MonoBehaviour {
 				
 				// When the same frame is already applied, the duration is added to the existing
 				// expiry; for example, an expiry on day 10 plus 7 days becomes day 17. A different
-				// frame starts counting from the current time given by GlobalData.gps().
+				// frame starts counting from the current time given by GlobalData.GetServerTime().
 				if ( GlobalData.ajc == btv.idPosition )
 				{
 					GlobalData.ajb = GlobalData.ajb.AddDays(expire_add_days);
 				}
 				else
 				{
-					DateTime gps_today = GlobalData.gps();
+					DateTime gps_today = GlobalData.GetServerTime();
 					GlobalData.ajb = gps_today.AddDays(expire_add_days);
 				}
 				
@@ -120,12 +120,12 @@ public partial class Item : MonoBehaviour {
 				// bxb is reset so the next use does not reuse this duration choice.
 				bxb = j.SelectionStream.ShowForm(44967);
 				
-				GlobalData.ahz.ProcessDatabase();
+				GlobalData.PHM.ProcessDatabase();
 				
 				Material photoFrameUser = null;
 				if ( bwr != null )
 				{
-					photoFrameUser = bwr.AddPhotoFrameUser(GlobalData.agv.idPosition, btv.idPosition);
+					photoFrameUser = bwr.AddPhotoFrameUser(GlobalData.myAccountInfo.idPosition, btv.idPosition);
 				}
 				
 				GameObject obj = GameObject.Find(j.PaneLoader.ShowForm(33735));
@@ -136,18 +136,18 @@ public partial class Item : MonoBehaviour {
 			}
 			else if ( btv.idPosition == j.SelectionStream.ShowForm(44979) )
 			{
-				GlobalData.ahz.variableDisposed += j.SelectionStream.ShowForm(44983);
+				GlobalData.PHM.variableDisposed += j.SelectionStream.ShowForm(44983);
 				GlobalData.aik                  += j.SelectionStream.ShowForm(44987);
 				
-				GlobalData.ahz.ProcessDatabase();
+				GlobalData.PHM.ProcessDatabase();
 				
 				SetGeneralShop();
 			}
 			else if ( btv.idPosition == j.SelectionStream.ShowForm(44991) )
 			{
-				int ui_gauge = GlobalData.ahz.ShowForm(btv.idPosition, btv.childLock);
+				int ui_gauge = GlobalData.PHM.ShowForm(btv.idPosition, btv.childLock);
 				
-				GlobalData.ahz.ProcessDatabase();
+				GlobalData.PHM.ProcessDatabase();
 				
 				SetGeneralShop();
 			}
@@ -173,20 +173,20 @@ public partial class Item : MonoBehaviour {
                 // the new expiry is stored.
                 if (buq.ContainsKey(btv.idPosition))
                     buq.Remove(btv.idPosition);
-                buq.Add(btv.idPosition, GlobalData.gps().AddYears(j.SelectionStream.ShowForm(45003)));
+                buq.Add(btv.idPosition, GlobalData.GetServerTime().AddYears(j.SelectionStream.ShowForm(45003)));
                 RefreshGeneralObject();
-                GlobalData.ahz.ProcessDatabase();
+                GlobalData.PHM.ProcessDatabase();
 				}
 			else
 			{
 				// Default path for timed items. The period is added locally and the id is stored
-				// in GlobalData.agv.reasonInstance before the list is refreshed and saved.
+				// in GlobalData.myAccountInfo.reasonInstance before the list is refreshed and saved.
 				AddItemPeriod( btv.idPosition, btv.childLock );
-				GlobalData.agv.reasonInstance = btv.idPosition.ToString();
+				GlobalData.myAccountInfo.reasonInstance = btv.idPosition.ToString();
 			
 				RefreshGeneralObject();
 			
-				GlobalData.ahz.ProcessDatabase();
+				GlobalData.PHM.ProcessDatabase();
 			}
 			
 			if ( voice_str != null )
@@ -197,12 +197,12 @@ public partial class Item : MonoBehaviour {
 			if ( node_err != null )
 				bsz.SetMessage(node_err.InnerText, j.SelectionStream.gpp(45011));
 			else
-				bsz.SetMessage(GlobalData.ais.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(45015) ), j.SelectionStream.gpp(45019));
+				bsz.SetMessage(GlobalData.ResultTextLoad.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(45015) ), j.SelectionStream.gpp(45019));
 			
 			bsz.SetMessageBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(45023));
 		}
 		
-		GlobalData.ahz.ShowForm( node );
+		GlobalData.PHM.ShowForm( node );
 	}
 	
 	/// <summary>
@@ -215,12 +215,12 @@ public partial class Item : MonoBehaviour {
 		
 		if (bww > j.SelectionStream.ShowForm(45031))
 		{
-			bsz.SetMessage(GlobalData.ais.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(45035) ), j.SelectionStream.gpp(45039));
+			bsz.SetMessage(GlobalData.ResultTextLoad.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(45035) ), j.SelectionStream.gpp(45039));
 			
 			return;
 		}
 			
-		GlobalData.ahd.AttachSolution(btv.dataCount,
+		GlobalData.dataProtocol.AttachSolution(btv.dataCount,
 										btv.nameEnabled,
 										btv.idPosition.ToString(),
 										string.Empty,
@@ -240,7 +240,7 @@ public partial class Item : MonoBehaviour {
 		{
 			// bxb is reset when retries stop, so no duration choice is carried into the next use.
 			bxb = j.SelectionStream.ShowForm(45051);
-			bsz.SetMessage(GlobalData.ais.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(45055) ), j.SelectionStream.gpp(45059));
+			bsz.SetMessage(GlobalData.ResultTextLoad.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(45055) ), j.SelectionStream.gpp(45059));
 			
 			return;
 		}
@@ -262,7 +262,7 @@ public partial class Item : MonoBehaviour {
 				break;
 		}
 		
-		GlobalData.ahd.AttachSolution(btv.dataCount,
+		GlobalData.dataProtocol.AttachSolution(btv.dataCount,
 										expire_value,
 										btv.idPosition.ToString(),
 										string.Empty,
@@ -281,7 +281,7 @@ public partial class Item : MonoBehaviour {
 		
 		// The value sent is built from a constant, not from the current item.
 		int cashLock = j.SelectionStream.ShowForm(45075);
-		GlobalData.ahd.DisconnectDirectory(j.SelectionStream.ShowForm(45079),
+		GlobalData.dataProtocol.DisconnectDirectory(j.SelectionStream.ShowForm(45079),
 											j.SelectionStream.ShowForm(45083),
 											cashLock.ToString(),
 											btu,
@@ -300,7 +300,7 @@ public partial class Item : MonoBehaviour {
 		{
 			RefreshGeneralObject();
 			
-			bsz.SetMessage( GlobalData.ais.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(45087) ),
+			bsz.SetMessage( GlobalData.ResultTextLoad.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(45087) ),
 										   j.SelectionStream.gpp(45091) );
 		}
 	}
@@ -836,7 +836,7 @@ public partial class Item : MonoBehaviour {
 		if(springDraggableCamera!=null)
 		{
 			springDraggableCamera.enabled = (j.SelectionStream.ShowForm(45723)!=0);
-			springDraggableCamera.idPosition = Vector3.zero;
+			springDraggableCamera.target = Vector3.zero;
 		}
 		childLock.transform.localPosition = bth;
 		
@@ -869,11 +869,11 @@ public partial class Item : MonoBehaviour {
 			// btv.nameEnabled.
 			if( btv.dataCount == j.SelectionStream.ShowForm(45739) )
 			{
-				bxm.CheckWindow = GlobalData.ais.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(45743) );
+				bxm.text = GlobalData.ResultTextLoad.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(45743) );
 			}
 			else
 			{
-				bxm.CheckWindow =  GlobalData.ais.GetTextPlural( (TextDescInfo)j.SelectionStream.ShowForm(45747), btv.nameEnabled );
+				bxm.text =  GlobalData.ResultTextLoad.GetTextPlural( (TextDescInfo)j.SelectionStream.ShowForm(45747), btv.nameEnabled );
 			}
 		}
 		

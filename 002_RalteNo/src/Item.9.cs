@@ -14,18 +14,6 @@ using UnityEngine;
 
 public partial class Item : MonoBehaviour
 {
-	enum EShopSubMenun
-	{
-		REINFORCE_LIST = 0,
-		REINFORCE_EFFECT = 1,
-		REINFORCE_BTN = 2,
-		SELL_BTN = 3,
-		UI_TEXT = 4,
-		LOCK_UNLOCK = 5,
-		RANDOM_BTN = 6,
-		STATE_EFFECT = 7
-	};
-
 	enum eITEM_STATE
 	{
 		BUY_TAG = 0,
@@ -288,14 +276,14 @@ public partial class Item : MonoBehaviour
 			msg = RegisterMember.CheckNickname (bxl);
 			if(msg != null)
 			{
-				bsz.OpenShortTimePopup(msg,GlobalData.ais.GetTextDesc(TextDescInfo.NICKNAME_CHECK_FAILED),null,gameObject,"Back_Next");
+				bsz.OpenShortTimePopup(msg,GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NICKNAME_CHECK_FAILED),null,gameObject,"Back_Next");
 				bsz.SetPopupBack (ShortTimeMessage.eMSGBACK.BACK_NON);
 			}
 			else
 			{
-				bsz.OpenShortTimePopup(GlobalData.ais.GetTextDesc(TextDescInfo.ARE_YOU_PROCEED,bxl),
-				                           GlobalData.ais.GetTextDesc(TextDescInfo.NICKNAME_REGIST_CHECK),
-				                           GlobalData.ais.GetTextDesc(TextDescInfo.CONFIRM),gameObject,"Back_Next3");
+				bsz.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ARE_YOU_PROCEED,bxl),
+				                           GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NICKNAME_REGIST_CHECK),
+				                           GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CONFIRM),gameObject,"Back_Next3");
 
 				// Shrinks the popup to 0.9 so the longer confirmation text with the nickname fits.
 				bsz.dck.def.transform.localScale = new Vector3(0.9f,0.9f,0.9f);
@@ -311,9 +299,9 @@ public partial class Item : MonoBehaviour
 		if(obj.name.IndexOf("Ok")>=0)
 		{
 			// 대기중 ... 화면으로 
-			bsc.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.CHECKING_NICKNAME));
+			bsc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CHECKING_NICKNAME));
 			// 서버로 닉네임 변경을 요청한다.
-			GlobalData.ahd.AttachSolution(btv.dataCount,btv.nameEnabled,btv.idPosition.ToString(),bxl,new NetCommander.RecvFuncXML(Recv_sendUseInventoryNick),new NetCommander.ErrorFunc(Error_sendUseInventoryNick));
+			GlobalData.dataProtocol.AttachSolution(btv.dataCount,btv.nameEnabled,btv.idPosition.ToString(),bxl,new NetCommander.RecvFuncXML(Recv_sendUseInventoryNick),new NetCommander.ErrorFunc(Error_sendUseInventoryNick));
 		}
 	}
 	
@@ -330,7 +318,7 @@ public partial class Item : MonoBehaviour
 		}
 		catch(XmlException)
 		{
-			bsz.OpenNetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.NETWORK_ERROR_1));
+			bsz.OpenNetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NETWORK_ERROR_1));
 			return;
 		}
 		
@@ -358,15 +346,15 @@ public partial class Item : MonoBehaviour
 				}
 				else
 				{
-					errText = GlobalData.ais.GetTextDesc(TextDescInfo.NETWORK_ERROR_2);
+					errText = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NETWORK_ERROR_2);
 				}
 				
-				bsz.OpenShortTimePopup(errText, GlobalData.ais.GetTextDesc(TextDescInfo.CONFIRM), null,gameObject,"Back_Next");
+				bsz.OpenShortTimePopup(errText, GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CONFIRM), null,gameObject,"Back_Next");
 				bsz.ShowBlackMask();
 				bsz.SetPopupBack (ShortTimeMessage.eMSGBACK.BACK_NON);
 			}
 			// The response is passed on whether the change succeeded or failed.
-			GlobalData.ahz.ShowForm(xmlResponse);
+			GlobalData.PHM.ShowForm(xmlResponse);
 		}
 	}
 	
@@ -374,14 +362,14 @@ public partial class Item : MonoBehaviour
 	{
 		//----- 대기메시지 OFF ----- //
 		bsc.Net_LoadingOFF();
-		bsz.OpenShortTimePopup(GlobalData.ais.GetTextDesc(TextDescInfo.NETWORK_ERROR_3), GlobalData.ais.GetTextDesc(TextDescInfo.CONFIRM), null,gameObject,"Back_Next");
+		bsz.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NETWORK_ERROR_3), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CONFIRM), null,gameObject,"Back_Next");
 		bsz.ShowBlackMask();
 		bsz.SetPopupBack (ShortTimeMessage.eMSGBACK.BACK_NON);
 	}
 	
 	void SucessChangeNickname()
 	{
-		bsz.OpenShortTimePopup (GlobalData.ais.GetTextDesc(TextDescInfo.CONFIRM), GlobalData.ais.GetTextDesc(TextDescInfo.NICKNAME_SUCESS_CHANGE), null,gameObject,"Back_Next2");
+		bsz.OpenShortTimePopup (GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CONFIRM), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NICKNAME_SUCESS_CHANGE), null,gameObject,"Back_Next2");
 		bsz.ShowBlackMask();
 		bsz.SetPopupBack (ShortTimeMessage.eMSGBACK.BACK_NON);
 
@@ -406,9 +394,9 @@ public partial class Item : MonoBehaviour
 		bxn = 0;
 		
 		/// 대기중 ... 화면으로 
-		bsc.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.PROGRESSING_LOGOUT));
+		bsc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PROGRESSING_LOGOUT));
 		
-		GlobalData.ahd.ToggleDialog( new NetCommander.RecvFuncXML(Recv_sendLogOutDevice), new NetCommander.ErrorFunc(Error_sendLogOutDevice) );
+		GlobalData.dataProtocol.ToggleDialog( new NetCommander.RecvFuncXML(Recv_sendLogOutDevice), new NetCommander.ErrorFunc(Error_sendLogOutDevice) );
 	}
 	
 	void Recv_sendLogOutDevice(string xmlData)
@@ -424,7 +412,7 @@ public partial class Item : MonoBehaviour
 				xmldoc.LoadXml( xmlData );
 			}catch( XmlException )
 			{
-				NetworkError( GlobalData.ais.GetTextDesc(TextDescInfo.NETWORK_ERROR_4) );
+				NetworkError( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NETWORK_ERROR_4) );
 				return;
 			}
 			XmlNode xmlResponse = xmldoc.FirstChild;
@@ -441,19 +429,19 @@ public partial class Item : MonoBehaviour
 			// leaves the loading screen off and shows nothing.
 			if(resultValue == 0 && errorCode == 0)
 			{
-				if(GlobalData.ahz.are == PlayHeartManager.LOGIN_TYPE.LOGIN_NX )
+				if(GlobalData.PHM.are == PlayHeartManager.LOGIN_TYPE.LOGIN_NX )
 				{
 					SOLMEVIAAndroidPluginManager.Instance().NXUnregister();
 				}
 				// The NX unregister call above must run first, because it checks the login type
 				// before this line resets it.
-				GlobalData.ahz.are = PlayHeartManager.LOGIN_TYPE.LOGIN_NON;
+				GlobalData.PHM.are = PlayHeartManager.LOGIN_TYPE.LOGIN_NON;
 
-				GlobalData.ahz.EnableWindow();
+				GlobalData.PHM.EnableWindow();
 				
-				GlobalData.agv.idPosition = string.Empty;
-				GlobalData.agv.nameEnabled = string.Empty;
-				GlobalData.agv.dataCount = string.Empty;
+				GlobalData.myAccountInfo.idPosition = string.Empty;
+				GlobalData.myAccountInfo.nameEnabled = string.Empty;
+				GlobalData.myAccountInfo.dataCount = string.Empty;
 				
 				GlobalMusicManager.amz.flq.Stop();
 				
@@ -468,12 +456,12 @@ public partial class Item : MonoBehaviour
 				}
 				Application.LoadLevel( "Scene_Character_Selection" );
 				
-				GlobalData.gqn("Scene_Character_Selection");
+				GlobalData.Log("Scene_Character_Selection");
 			}
 		}
 		else
 		{
-			NetworkError( GlobalData.ais.GetTextDesc(TextDescInfo.NETWORK_ERROR_4) );
+			NetworkError( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NETWORK_ERROR_4) );
 		}
 	}
 	
@@ -485,20 +473,20 @@ public partial class Item : MonoBehaviour
 		{
 			bxn++;
 			// 재시도를 요청한다.
-			GlobalData.ahd.ToggleDialog( new NetCommander.RecvFuncXML(Recv_sendLogOutDevice), new NetCommander.ErrorFunc(Error_sendLogOutDevice) );
+			GlobalData.dataProtocol.ToggleDialog( new NetCommander.RecvFuncXML(Recv_sendLogOutDevice), new NetCommander.ErrorFunc(Error_sendLogOutDevice) );
 		}
 		else
 		{
 			//----- 대기메시지 OFF ----- //
 			bsc.Net_LoadingOFF();
-			NetworkError( GlobalData.ais.GetTextDesc(TextDescInfo.NETWORK_ERROR_5) );
+			NetworkError( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NETWORK_ERROR_5) );
 		}
 	}
 
 	// 스타일 이미지를 로컬 또는 웹에서 읽어 스타일 팝업을 연다
 	IEnumerator _LoadStylePopupImage(string fileName)
 	{
-		string localPath = GlobalData.reasonInstance + "Item/Equip/" + fileName;
+		string localPath = GlobalData.rootDataPath + "Item/Equip/" + fileName;
 		string webPath = GlobalData.lockID + "Item/Equip/" + fileName;
 		Shader shader = Shader.Find("Unlit/Transparent Colored");
 		WWW www = null;
@@ -517,7 +505,7 @@ public partial class Item : MonoBehaviour
 			www = new WWW(webPath);
 			yield return www;
 
-			DirectoryInfo dirInfo = new DirectoryInfo(GlobalData.reasonInstance + "Item/Equip/");
+			DirectoryInfo dirInfo = new DirectoryInfo(GlobalData.rootDataPath + "Item/Equip/");
 			if(!dirInfo.Exists)
 			{
 				dirInfo.Create();

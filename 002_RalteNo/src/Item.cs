@@ -87,7 +87,7 @@ public partial class Item : MonoBehaviour{
     List<ItemBOX> bue = new List<ItemBOX>();
     List<ItemBOX> buf = new List<ItemBOX>();
     string bug;
-    string buh = GlobalData.ais.GetTextDesc(TextDescInfo.CSI_REASON_LAC);
+    string buh = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CSI_REASON_LAC);
     string bui = string.Empty;
     string buj = string.Empty;
     eITEM_CATEGORY buk;
@@ -225,9 +225,9 @@ public partial class Item : MonoBehaviour{
             outputEnabled.camera.enabled = false;
             // The store token is loaded once here and copied into bwj and bwk as their starting
             // values.
-            StageLoad(GlobalData.agv.propStoreToken);
-            bwj = GlobalData.agv.propStoreToken;
-            bwk = GlobalData.agv.propStoreToken;
+            StageLoad(GlobalData.myAccountInfo.propStoreToken);
+            bwj = GlobalData.myAccountInfo.propStoreToken;
+            bwk = GlobalData.myAccountInfo.propStoreToken;
 
             idPosition = GameObject.Find("HUD/Item/ItemBG");
             nameEnabled = GameObject.Find("HUD/Item/Cam_FX");
@@ -575,8 +575,8 @@ public partial class Item : MonoBehaviour{
             {
                 CreateCostumePanel();
             }
-            btb = GlobalData.agv.reasonInstance;
-            string qry = GlobalData.agv.queryToken;
+            btb = GlobalData.myAccountInfo.reasonInstance;
+            string qry = GlobalData.myAccountInfo.queryToken;
             if (bwe == null)
             {
                 bwe = new List<int>();
@@ -603,7 +603,7 @@ public partial class Item : MonoBehaviour{
             bool play = GlobalMusicManager.amx.OpenVoice(eVOICE.MUSIC, 0.05f);
             ADBrix.Retention(ADBrix.EADBrixRetention.Retention03Day);
 
-            GlobalData.ahz.FindPartition();
+            GlobalData.PHM.FindPartition();
         }
     }
 

@@ -443,8 +443,8 @@ public partial class MatchUser : MonoBehaviour
 		CreateMatchTogePanel();
 		CreateMatchZBoardPanel();
 		CreateMatchBoardrPanel();
-		cpr = GameObject.Find( "NetworkMgr" ).GetComponent<NetLoadScript>();
-		cpq = GameObject.Find( "NetworkMgr" ).GetComponent<NetworkMyroom>();
+		cpr = GameObject.Find( j.PaneLoader.ShowForm(33735) ).GetComponent<NetLoadScript>();
+		cpq = GameObject.Find( j.PaneLoader.ShowForm(33735) ).GetComponent<NetworkMyroom>();
 		lastWindow = GameObject.Find( "Modal_MatchUser" );
 		nextContainer = GameObject.Find( "MatchBordChnage" );
 		cpt = GameObject.Find( "MatchBordPageNum" ).GetComponent<UILabel>();
@@ -472,7 +472,7 @@ public partial class MatchUser : MonoBehaviour
 		cqj.color = new Color( 1f, 0.7647059f, 0.02352941f, 1f );
 		cql = GameObject.Find( "HartCountText2" ).GetComponent<UILabel>();
 		cql.color = new Color( 1f, 0.7647059f, 0.02352941f, 1f );
-		cps = GameObject.Find( "PopupCategory" ).GetComponent<CategoryLogic>();
+		cps = GameObject.Find( "ContainerBase" ).GetComponent<CategoryLogic>();
 		lastColor = GameObject.Find( "Camera_Menu_Sub" );
 		namesCache = GameObject.Find( "LianJoin_Friend" );
 		gsImage.ResizeChild( namesCache.transform, "tap_m_search" );
@@ -1579,7 +1579,7 @@ public partial class MatchUser : MonoBehaviour
 			uITexture2.enabled = true;
 			uILabel3.transform.localPosition = new Vector3( 110f, 225f, 0f );
 			uILabel4.transform.localPosition = new Vector3( 134f, 228f, 0f );
-			uILabel2.text = 14;
+			uILabel2.depth = 14;
 		}
 		else
 		{
@@ -1588,7 +1588,7 @@ public partial class MatchUser : MonoBehaviour
 			uITexture2.enabled = false;
 			uILabel3.transform.localPosition = new Vector3( 110f, 225f, 0f );
 			uILabel4.transform.localPosition = new Vector3( 134f, 228f, 0f );
-			uILabel2.text = 14;
+			uILabel2.depth = 14;
 		}
 		GlobalData.ShowForm( 62824813, mu.name, uILabel );
 		uILabel2.text = mu.childLock;
@@ -1680,15 +1680,15 @@ public partial class MatchUser : MonoBehaviour
 			uITexture2.enabled = true;
 			uILabel3.transform.localPosition = new Vector3( 45f, 8f, 0f );
 			uILabel4.transform.localPosition = new Vector3( 102f, -30f, 0f );
-			uILabel4.text = UIWidget.Pivot.Left;
-			uILabel2.text = 14;
+			uILabel4.pivot = UIWidget.Pivot.Left;
+			uILabel2.depth = 14;
 			uITexture2.transform.localPosition = new Vector3( -122f, -52f, 0f );
 			uISlicedSprite2.transform.localPosition = new Vector3( -48f, -52f, 0f );
 			uITexture2.transform.localScale = new Vector3( 0.6f, 0.6f, 0.6f );
 			uISlicedSprite2.transform.localScale = new Vector3( 0.43f, 0.44f, 1f );
 			uISlicedSprite2.spriteName = "gameover_W_sub";
 			uILabel4.text = mu.boardMessage;
-			uILabel2.JoinDomain = 1;
+			uILabel2.maxLineCount = 1;
 			uILabel2.transform.localPosition = new Vector3( 12f, 19f, 0f );
 		}
 		else if ( mu.cov > 0 )
@@ -1698,14 +1698,14 @@ public partial class MatchUser : MonoBehaviour
 			uISlicedSprite2.GetComponent<BoxCollider>().enabled = false;
 			uITexture2.enabled = false;
 			uILabel3.transform.localPosition = new Vector3( 86f, 8f, 0f );
-			uILabel2.text = -107;
+			uILabel2.depth = -107;
 			uITexture2.transform.localPosition = new Vector3( -122f, -52f, 0f );
 			uISlicedSprite2.transform.localPosition = new Vector3( -48f, -52f, 0f );
 			uITexture2.transform.localScale = new Vector3( 0.6f, 0.6f, 0.6f );
 			uISlicedSprite2.transform.localScale = new Vector3( 0.43f, 0.33f, 1f );
 			uISlicedSprite2.spriteName = "Default_W_Minigame";
 			uILabel4.transform.localPosition = new Vector3( 71f, -28f, 0f );
-			uILabel4.text = UIWidget.Pivot.Left;
+			uILabel4.pivot = UIWidget.Pivot.Left;
 			string text = GlobalData.FindPartition( mu.cov );
 			if ( text != null )
 			{
@@ -1715,7 +1715,7 @@ public partial class MatchUser : MonoBehaviour
 			{
 				uILabel4.text = string.Empty;
 			}
-			uILabel2.JoinDomain = 1;
+			uILabel2.maxLineCount = 1;
 			uILabel2.transform.localPosition = new Vector3( 13f, 19f, 0f );
 		}
 		else
@@ -1725,10 +1725,10 @@ public partial class MatchUser : MonoBehaviour
 			uITexture2.enabled = false;
 			uILabel3.transform.localPosition = new Vector3( 100f, 8f, 0f );
 			uILabel4.transform.localPosition = new Vector3( 102f, -30f, 0f );
-			uILabel4.text = UIWidget.Pivot.Left;
-			uILabel2.text = 14;
+			uILabel4.pivot = UIWidget.Pivot.Left;
+			uILabel2.depth = 14;
 			uILabel4.text = mu.boardMessage;
-			uILabel2.JoinDomain = 1;
+			uILabel2.maxLineCount = 1;
 			uILabel2.transform.localPosition = new Vector3( 12f, 19f, 0f );
 		}
 		GlobalData.ShowForm( 62824813, mu.name, uILabel );

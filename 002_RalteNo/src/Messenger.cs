@@ -271,7 +271,7 @@ public partial class Messenger : MonoBehaviour
         // The item list scene loads additively into this scene.
         Application.LoadLevelAdditive("Bundle_Item_List_Scene");
 
-        GlobalData.gqn("Messenger Awake()");
+        GlobalData.Log("Messenger Awake()");
 
         shortTimeMessage = ShortTimeMessage.LoadResource();
 
@@ -315,10 +315,10 @@ public partial class Messenger : MonoBehaviour
                 switch (number)
                 {
                     case 0:     //. 일대일 채팅.
-                        GlobalData.ShowForm(child).CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.Com_Tab_Friends);
+                        GlobalData.FindChildLabel(child).text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Com_Tab_Friends);
                         break;
                     case 3:     //. 게시판.
-                        GlobalData.ShowForm(child).CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.Com_Tab_FriendsNotice);
+                        GlobalData.FindChildLabel(child).text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Com_Tab_FriendsNotice);
                         break;
                 }
 
@@ -527,9 +527,9 @@ public partial class Messenger : MonoBehaviour
         preloadContainer.SetActiveRecursively(false);
         Coroutine LoadingRotatingIndicator = StartCoroutine(RotateLoadingTop());
 
-        if (!GlobalMusicManager.amx.OpenVoice(eVOICE.VOICE_MESSENGERLIST, 2f))
+        if (!GlobalMusicManager.Instance.OpenVoice(eVOICE.VOICE_MESSENGERLIST, 2f))
         {
-            bool voicePlayed = GlobalMusicManager.amx.OpenVoice(eVOICE.VOICE_SHARESPEECH, 2f);
+            bool voicePlayed = GlobalMusicManager.Instance.OpenVoice(eVOICE.VOICE_SHARESPEECH, 2f);
         }
     }
 
@@ -558,8 +558,8 @@ public partial class Messenger : MonoBehaviour
         // The width between the menu and the right-side label sets the label's line width. Below
         // 604 units the label is hidden.
         int lineWidth = (int)(tempVector.x - menuRight);
-        minLabel.CheckWindow = lineWidth;
-        minLabel.JoinDomain = 1;
+        minLabel.lineWidth = lineWidth;
+        minLabel.maxLineCount = 1;
 
         if (lineWidth < 604) {
             minLabel.enabled = false;
@@ -591,8 +591,8 @@ public partial class Messenger : MonoBehaviour
         // -((19 - 476) * 0.5 + 130) = 98.5.
         float gridY = -((19f - listBackground.localScale.y) * 0.5f + cellHeight * 2 );
         GameObject.Find("FriendListGrid").GetComponent<Transform>().localPosition = new Vector3(leftEdgeX, gridY, -1f);
-        friendListGrid.GetComponent<UIGrid>().oa = 218;
-        friendListGrid.GetComponent<UIGrid>().nameEnabled = cellHeight;
+        friendListGrid.GetComponent<UIGrid>().cellWidth = 218;
+        friendListGrid.GetComponent<UIGrid>().cellHeight = cellHeight;
 
         //. 방 목록 Search Input 길이 및 위치 설정
         float inputSize = inputHeight;
@@ -647,7 +647,7 @@ public partial class Messenger : MonoBehaviour
         backMaterial.mainTexture = Resources.Load("UI/GamePlay/BackGround/bg") as Texture2D;
         // The background tiles horizontally, 448 times the width-to-height ratio of the list.
         backMaterial.mainTextureScale = new Vector2(baseAspect * 448f, 1f);
-        ((Component)listTexture).GetComponent<UITexture>().ShowForm = backMaterial;
+        ((Component)listTexture).GetComponent<UITexture>().material = backMaterial;
 
         bool fadeInPlayed = soundMgr.Play(CommonSe.fadeIn);
     }
@@ -676,18 +676,18 @@ public partial class Messenger : MonoBehaviour
                 // Friend view, fewer than 6 elsewhere. Longer lists lock both drag components.
                 if (param < limit)
                 {
-                    dragCam.mz.x = 0f;
-                    dragCam.mz.y = 0f;
-                    dragCam.nb = UIDragObject.DragEffect.MomentumAndSpring;
+                    dragCam.scale.x = 0f;
+                    dragCam.scale.y = 0f;
+                    dragCam.dragEffect = UIDragObject.DragEffect.MomentumAndSpring;
 
                     ((Behaviour)dragCam).enabled = true;
                     ((Behaviour)dragCamera).enabled = true;
                 }
                 else
                 {
-                    dragCam.mz.x = 0f;
-                    dragCam.mz.y = 0f;
-                    dragCam.nb = UIDragObject.DragEffect.None;
+                    dragCam.scale.x = 0f;
+                    dragCam.scale.y = 0f;
+                    dragCam.dragEffect = UIDragObject.DragEffect.None;
 
                     ((Behaviour)dragCam).enabled = false;
                     ((Behaviour)dragCamera).enabled = false;
@@ -695,9 +695,9 @@ public partial class Messenger : MonoBehaviour
                 break;
 
             case eFixedDragCam.nameEnabled:   //. 친구 추가 검색
-                dragCam.mz.x = 0f;
-                dragCam.mz.y = 0f;
-                dragCam.nb = UIDragObject.DragEffect.None;
+                dragCam.scale.x = 0f;
+                dragCam.scale.y = 0f;
+                dragCam.dragEffect = UIDragObject.DragEffect.None;
 
                 ((Behaviour)dragCam).enabled = false;
                 ((Behaviour)dragCamera).enabled = false;
@@ -705,9 +705,9 @@ public partial class Messenger : MonoBehaviour
                 break;
 
             case eFixedDragCam.dataCount:   //. 방 초대 검색
-                dragCam.mz.x = 0f;
-                dragCam.mz.y = 0f;
-                dragCam.nb = UIDragObject.DragEffect.None;
+                dragCam.scale.x = 0f;
+                dragCam.scale.y = 0f;
+                dragCam.dragEffect = UIDragObject.DragEffect.None;
 
                 ((Behaviour)dragCam).enabled = false;
                 ((Behaviour)dragCamera).enabled = false;
@@ -738,7 +738,7 @@ public partial class Messenger : MonoBehaviour
 
     public void ClearSearchBox()
     {
-        addFriendInput.ShowForm = string.Empty;
+        addFriendInput.text = string.Empty;
     }
 
     //. 불건전 신고
@@ -753,7 +753,7 @@ public partial class Messenger : MonoBehaviour
         // and resets itself.
         if (keyboardCanceled == true)
         {
-            GlobalData.gqn("Keyboard off! was pressed");
+            GlobalData.Log("Keyboard off! was pressed");
             keyboardCanceled = false;
             return;
         }
@@ -761,22 +761,22 @@ public partial class Messenger : MonoBehaviour
         // is left in place.
         for (int i = 0; i < forbiddenChars.Length; ++i)
         {
-            if(chatInput.ShowForm.IndexOf(forbiddenChars[i] ) >= 0)
+            if(chatInput.text.IndexOf(forbiddenChars[i] ) >= 0)
             {
-                shortTimeMessage.SetMessage( GlobalData.ais.GetTextDesc(TextDescInfo.SpecialWord), 2f );
+                shortTimeMessage.SetMessage( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SpecialWord), 2f );
                 return;
             }
         }
 
         //. 공백 체크하여, 전송하지 않는다~
-        if (!GlobalData.gqb(chatInput.ShowForm))
+        if (!GlobalData.gqb(chatInput.text))
         {
-            pendingChatText = chatInput.ShowForm;
+            pendingChatText = chatInput.text;
             Coroutine writeRoutine = StartCoroutine( WaitAndWriteText() );
-            chatInput.ShowForm = string.Empty;
+            chatInput.text = string.Empty;
         }
         else
-            shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.ShortSpace), 2f);
+            shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ShortSpace), 2f);
     }
 
     private IEnumerator WaitAndWriteText()
@@ -835,9 +835,9 @@ public partial class Messenger : MonoBehaviour
 
         friend = this.allFriends[friendIndex];
 
-        if(friend.queryInstance != string.Empty)
+        if(friend.nickUrl != string.Empty)
         {
-            portraitMaterial = portraitMgr.SetPortrait(uid, null, GlobalData.agu + friend.queryInstance);   //. gameObject가 null인 경우 material 을 리턴.
+            portraitMaterial = portraitMgr.SetPortrait(uid, null, GlobalData.agu + friend.nickUrl);   //. gameObject가 null인 경우 material 을 리턴.
         }
         else
         {
@@ -846,8 +846,8 @@ public partial class Messenger : MonoBehaviour
 
         // Uses the first loaded texture when there is one. Otherwise the message material is
         // replaced by the shared tile material.
-        if (GlobalData.agv.atk.Count > 0)
-            messageMaterial.mainTexture = GlobalData.agv.atk[0];
+        if (GlobalData.myAccountInfo.atk.Count > 0)
+            messageMaterial.mainTexture = GlobalData.myAccountInfo.atk[0];
         else
             messageMaterial = tileMaterial;
     }
@@ -986,7 +986,7 @@ public partial class Messenger : MonoBehaviour
         { loadingUI.ActiveLoading(true); }
 
         Application.LoadLevel("MyRoomScene");
-        GlobalData.gqn("MyRoomScene");
+        GlobalData.Log("MyRoomScene");
     }
 
     private void ControlMenu(GameObject gameObject)
@@ -1042,16 +1042,16 @@ public partial class Messenger : MonoBehaviour
                 CloseItemList();
                 sceneState = SCENE_STATE.Manager;   //. 메시지 창 전환
                 managerState = MANAGER_STATE.Chat;   //. 친구 요청창 전환
-                addFriendInput.ShowForm = string.Empty;    //. 입력 문자열 공백처리
-                contentsLabel.CheckWindow = string.Empty;   //. 남은 글자수
+                addFriendInput.text = string.Empty;    //. 입력 문자열 공백처리
+                contentsLabel.text = string.Empty;   //. 남은 글자수
                 bool receysInfoPlayed = GameObject.Find("MessageContainer_Receys_Info").GetComponent<Animation>().Play();
                 SetCameraOnTime(0.5f);
                 break;
         }
 
         Reset_FirendListCamera();
-        ((Component)positionTracer).gameObject.GetComponent<UIDraggableCamera>().ShowForm = Vector2.zero;
-        ((UISprite)((Component)listBackground).gameObject.GetComponent<UISlicedSprite>()).CheckWindow = "Green_Thin_Bottom_Check";
+        ((Component)positionTracer).gameObject.GetComponent<UIDraggableCamera>().currentMomentum = Vector2.zero;
+        ((UISprite)((Component)listBackground).gameObject.GetComponent<UISlicedSprite>()).spriteName = "Green_Thin_Bottom_Check";
 
         if (sceneState == SCENE_STATE.Messenger)
         {
@@ -1075,7 +1075,7 @@ public partial class Messenger : MonoBehaviour
         if ((UnityEngine.Object)component != (UnityEngine.Object)null)
         {
             ((Behaviour)component).enabled = false;
-            component.idPosition = new Vector3(0.0f, 197f, -2f);
+            component.target = new Vector3(0.0f, 197f, -2f);
         }
         // The Request view uses the group camera position, and other states the default one. In
         // the None state the camera stays where it is.
@@ -1124,7 +1124,7 @@ public partial class Messenger : MonoBehaviour
        profileFriend = GetList()[friendIndex];
 
         // Profiles of this user type, or uids matched by gqz, never open.
-        if (profileFriend.ccu == FriendInfo.eUSER_TYPE.CYLETIX_PLAY || GlobalData.gqz(profileFriend.ccj))
+        if (profileFriend.ccu == FriendInfo.eUSER_TYPE.CYLETIX_PLAY || GlobalData.gqz(profileFriend.userkey))
         {
             return;
         }
@@ -1137,7 +1137,7 @@ public partial class Messenger : MonoBehaviour
         {
             // For exited, blocked, partitioned or stopped users, the free-profile popup may take
             // over. The profile then opens only through RecvFreeBlogPopup.
-            if (GlobalData.ToggleDialog(profileFriend.ccj, profileFriend.nameEnabled) == false)
+            if (GlobalData.ToggleDialog(profileFriend.userkey, profileFriend.nickid) == false)
             {
                 if (shortTimeMessage.CheckFreeBlogPopup(new ShortTimeMessage.funcRecvPopupReult(RecvFreeBlogPopup)) == true)
                 {
@@ -1146,7 +1146,7 @@ public partial class Messenger : MonoBehaviour
             }
         }
 
-        OpenProfileBox(profileFriend.ccj);
+        OpenProfileBox(profileFriend.userkey);
     }
 
     public void RecvFreeBlogPopup(int result)
@@ -1162,7 +1162,7 @@ public partial class Messenger : MonoBehaviour
                 break;
             case 1:
                 UID = GlobalData.gpy();
-                GlobalData.ahz.ShowForm(UID, new NetCommander.RecvFuncXML(Recv_UseHeartDate), new NetCommander.ErrorFunc(Error_UseHeartDate));
+                GlobalData.PHM.ShowForm(UID, new NetCommander.RecvFuncXML(Recv_UseHeartDate), new NetCommander.ErrorFunc(Error_UseHeartDate));
                 break;
         }
     }
@@ -1210,9 +1210,9 @@ public partial class Messenger : MonoBehaviour
             {
                 this.isProfileLoading = true;
 
-                GlobalData.agv.atl = uid;
+                GlobalData.myAccountInfo.atl = uid;
                 Application.LoadLevelAdditive("ContainerProfile");
-                GlobalData.gqn("Bundle_Profile_Scene");
+                GlobalData.Log("Bundle_Profile_Scene");
             }
         }
     }
@@ -1250,8 +1250,8 @@ public partial class Messenger : MonoBehaviour
         {
             int UID = GlobalData.gpy();
             // gpy is also passed to ProcessDatabase once the heart is confirmed.
-            GlobalData.ahz.ProcessDatabase((float)UID);
-            OpenProfileBox(profileFriend.ccj);
+            GlobalData.PHM.ProcessDatabase((float)UID);
+            OpenProfileBox(profileFriend.userkey);
         }
     }
 
@@ -1268,16 +1268,16 @@ public partial class Messenger : MonoBehaviour
         {
             // lastColor is tried first and childFilter second, and they choose which request
             // variant is sent. With neither, the too-few-hearts popup opens.
-            if (GlobalData.ahz.lastColor > 0)
+            if (GlobalData.PHM.lastColor > 0)
             {
-                bool packRequested = networkManager.FriendManager(addFriendTarget.ccj, "friend_request_use_heart", GlobalData.ais.GetTextDesc(TextDescInfo.ToMessage_AddFriend_NotifyPackToTheMessanger), "packproduct");
+                bool packRequested = networkManager.FriendManager(addFriendTarget.userkey, "friend_request_use_heart", GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToMessage_AddFriend_NotifyPackToTheMessanger), "packproduct");
                 ((Behaviour)((Component)positionTracer).gameObject.GetComponent<UIDraggableCamera>()).enabled = true;
                 ((Behaviour)((Component)messageArea).gameObject.GetComponent<UIDragCamera>()).enabled = true;
             }
-            else if (GlobalData.ahz.childFilter > 0)
+            else if (GlobalData.PHM.childFilter > 0)
             {
                 //. 등급제 - 제한
-                bool df = networkManager.FriendManager(addFriendTarget.ccj, "friend_request_use_heart", GlobalData.ais.GetTextDesc(TextDescInfo.Friend_MaxOver), "PromoteClass_Silver");
+                bool df = networkManager.FriendManager(addFriendTarget.userkey, "friend_request_use_heart", GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Friend_MaxOver), "PromoteClass_Silver");
                 ((Behaviour)((Component)positionTracer).gameObject.GetComponent<UIDraggableCamera>()).enabled = true;
                 ((Behaviour)((Component)messageArea).gameObject.GetComponent<UIDragCamera>()).enabled = true;
             }
@@ -1301,13 +1301,13 @@ public partial class Messenger : MonoBehaviour
         switch (name)
         {
              case "spr_MID_CHECK": //. 프로필 보기
-                if (GlobalData.JoinDomain(GetList()[index].nameEnabled))
+                if (GlobalData.JoinDomain(GetList()[index].nickid))
                 {
-                    shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.Tsundere7), 2f);
+                    shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Tsundere7), 2f);
                     return;
                 }
 
-                selectedUid = GetList()[index].ccj;
+                selectedUid = GetList()[index].userkey;
 
                 bool profilePlayed = soundMgr.Play(CommonSe.Button_medium_1);
                 
@@ -1321,11 +1321,11 @@ public partial class Messenger : MonoBehaviour
                 // A request is sent only while friendCount is below the cap from gpx.
                 if (friendCount < GlobalData.gpx())
                 {
-                    bool requested = networkManager.FriendManager(currentFriends[index].ccj, "friend_request_use_heart", string.Empty);
+                    bool requested = networkManager.FriendManager(currentFriends[index].userkey, "friend_request_use_heart", string.Empty);
                 }
                 else
                 {
-                    shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.ToMessage_FriendMax), 2f);
+                    shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToMessage_FriendMax), 2f);
                 }
 
                 bool d1 = soundMgr.Play(CommonSe.Button_medium_1);
@@ -1338,14 +1338,14 @@ public partial class Messenger : MonoBehaviour
                 // Time left before the request expires: the request time plus afy hours, minus the
                 // current time. Zero or less means it already expired and can be cancelled without
                 // a confirmation popup.
-                present = currentFriends[index].ccr.AddHours((double)GlobalData.afy) - GlobalData.gps();
+                present = currentFriends[index].showtime.AddHours((double)GlobalData.afy) - GlobalData.GetServerTime();
                 if (present.TotalSeconds <= 0.0)
                 {
-                    bool fsss = networkManager.FriendManager(requestFriends[index].ccj, "friend_cancel_use_heart", GlobalData.ais.GetTextDesc(TextDescInfo.ToMessage_FinalizeMyRequest));
+                    bool fsss = networkManager.FriendManager(requestFriends[index].userkey, "friend_cancel_use_heart", GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToMessage_FinalizeMyRequest));
                 }
                 else if (present.TotalHours > 69 - GlobalData.aga)
                 {
-                    shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.ToComplete_RefusingFriends01, GlobalData.aga), 2.5f);
+                    shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToComplete_RefusingFriends01, GlobalData.aga), 2.5f);
                 }
                 else
                 {
@@ -1354,9 +1354,9 @@ public partial class Messenger : MonoBehaviour
                     // between, or the index will point to another friend.
                     commandName = name;
                     commandIndex = index;
-                    shortTimeMessage.OpenShortTimePopup(GlobalData.ais.GetTextDesc(TextDescInfo.ToPopup_ReceiveRefusalPopupMessage),
-                                                         GlobalData.ais.GetTextDesc(TextDescInfo.ToComplete_RefusingFriends02),
-                                                         GlobalData.ais.GetTextDesc(TextDescInfo.ToPopup_Confirm), this.gameObject, "bundle_popup_01");
+                    shortTimeMessage.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToPopup_ReceiveRefusalPopupMessage),
+                                                         GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToComplete_RefusingFriends02),
+                                                         GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToPopup_Confirm), this.gameObject, "bundle_popup_01");
                     shortTimeMessage.SetPopupBack(ShortTimeMessage.eMSGBACK.eMSGBACK_COMMAND1);
                     shortTimeMessage.ShowBlackMask();
 
@@ -1365,9 +1365,9 @@ public partial class Messenger : MonoBehaviour
                 break;
             case "cmd_restore":     //. 자동친구수락 수락
                  int friendIndex = friendItemObjects[index].GetComponent<FriendItem>().caa;
-                 shortTimeMessage.OpenShortTimePopup(GlobalData.ais.GetTextDesc(TextDescInfo.NewFriendRequest01, allFriends[friendIndex].nameEnabled),
-                                                         GlobalData.ais.GetTextDesc(TextDescInfo.NewFriendRequest02),
-                                                         GlobalData.ais.GetTextDesc(TextDescInfo.ToPopup_Cancel), this.gameObject, "bundle_popup_07");
+                 shortTimeMessage.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NewFriendRequest01, allFriends[friendIndex].nickid),
+                                                         GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NewFriendRequest02),
+                                                         GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToPopup_Cancel), this.gameObject, "bundle_popup_07");
                  bool r32 = soundMgr.Play(CommonSe.Button_medium_1);
                 break;
             case "CloseButton_UI":     //. 수락 취소.
@@ -1377,29 +1377,29 @@ public partial class Messenger : MonoBehaviour
                 {
                     commandName = name;
                     commandIndex = index;
-                    shortTimeMessage.OpenShortTimePopup(GlobalData.ais.GetTextDesc(TextDescInfo.ToPopup_DenyRequestPopupMessage),
-                                                         GlobalData.ais.GetTextDesc(TextDescInfo.ToPopup_DenyRequestPopupMessage02),
-                                                         GlobalData.ais.GetTextDesc(TextDescInfo.ToPopup_Cancel), this.gameObject, "bundle_popup_06");
+                    shortTimeMessage.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToPopup_DenyRequestPopupMessage),
+                                                         GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToPopup_DenyRequestPopupMessage02),
+                                                         GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToPopup_Cancel), this.gameObject, "bundle_popup_06");
                     shortTimeMessage.ShowBlackMask();
                     bool asf32g = soundMgr.Play(CommonSe.Button_medium_1);
                     break;
                 }
                 else
                 {
-                    present = GlobalData.gps() - currentFriends[index].ccr;
+                    present = GlobalData.GetServerTime() - currentFriends[index].showtime;
                     // Whole days since the friendship began, counted from 1. A friend can only be
                     // removed once this reaches afz; before that only a notice is shown.
                     if((int)present.TotalDays + 1 < GlobalData.afz )
                     {
-                        shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.FriendBreakup01), 2.5f);
+                        shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.FriendBreakup01), 2.5f);
                     }
                     else
                     {
                         commandName = name;
                         commandIndex = index;
-                        shortTimeMessage.OpenShortTimePopup(GlobalData.ais.GetTextDesc(TextDescInfo.ToPopup_CancelFriendRequestPopupMessage),
-                                                                GlobalData.ais.GetTextDesc(TextDescInfo.NoIncomming),
-                                                                GlobalData.ais.GetTextDesc(TextDescInfo.ToPopup_Cancel2), this.gameObject, "bundle_popup_01");
+                        shortTimeMessage.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToPopup_CancelFriendRequestPopupMessage),
+                                                                GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NoIncomming),
+                                                                GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToPopup_Cancel2), this.gameObject, "bundle_popup_01");
                         shortTimeMessage.SetPopupBack(ShortTimeMessage.eMSGBACK.eMSGBACK_COMMAND1);
                         shortTimeMessage.ShowBlackMask();
                     }
@@ -1412,19 +1412,19 @@ public partial class Messenger : MonoBehaviour
                 OpenNotifyPopup(friendInfo);
                 break;
             case "BreakupButton_UI":     //. 대기 친구 취소
-                present = currentFriends[index].ccr.AddHours((double)GlobalData.afy) - GlobalData.gps();
+                present = currentFriends[index].showtime.AddHours((double)GlobalData.afy) - GlobalData.GetServerTime();
                 if (present.TotalSeconds <= 0.0)
                 {
-                    bool r32ff = networkManager.FriendManager(requestFriends[index].ccj, "friend_cancel_use_heart", GlobalData.ais.GetTextDesc(TextDescInfo.ToMessage_CancelRequestComplete));
+                    bool r32ff = networkManager.FriendManager(requestFriends[index].userkey, "friend_cancel_use_heart", GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToMessage_CancelRequestComplete));
                     bool r3g = soundMgr.Play(CommonSe.Button_medium_1);
                 }
                 else
                 {
                     commandName = name;
                     commandIndex = index;
-                    shortTimeMessage.OpenShortTimePopup(GlobalData.ais.GetTextDesc(TextDescInfo.ToPopup_CanCle_FiendPopupMessage),
-                                                            GlobalData.ais.GetTextDesc(TextDescInfo.ToPopup_CanCle_FiendPopupMessage2),
-                                                            GlobalData.ais.GetTextDesc(TextDescInfo.ToPopup_OK),
+                    shortTimeMessage.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToPopup_CanCle_FiendPopupMessage),
+                                                            GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToPopup_CanCle_FiendPopupMessage2),
+                                                            GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToPopup_OK),
                                                             this.gameObject, "bundle_popup_01");
 
                     shortTimeMessage.SetPopupBack(ShortTimeMessage.eMSGBACK.eMSGBACK_COMMAND1);
@@ -1433,7 +1433,7 @@ public partial class Messenger : MonoBehaviour
                 break;
             // An item with an empty name is not opened.
             case "FriendItem_UI": //...프로필 정보 얻어오기 조건...
-                if (friendInfo.nameEnabled.Length <= 0)
+                if (friendInfo.nickid.Length <= 0)
                     return;
 
                 // With no scene state the item opens the chat. Otherwise it opens the profile.
@@ -1449,13 +1449,13 @@ public partial class Messenger : MonoBehaviour
 
                 break;
             case "UidButton_UI":    //. 친구 UID
-                GlobalData.gqn(GetList()[index].nameEnabled + "'s id :");
+                GlobalData.Log(GetList()[index].nickid + "'s id :");
                 break;
 
             case "InviteButton_UI": //. 채팅 초대
-                if(GlobalData.ahz.are == 1)
+                if(GlobalData.PHM.are == 1)
                 {
-                    shortTimeMessage.OpenRegistCyletix2(GlobalData.ais.GetTextDesc(TextDescInfo.ToPopup_InviteCanlePopupMessage), new ShortTimeMessage.funcPopupConfirm(RegistCyletixPlay));
+                    shortTimeMessage.OpenRegistCyletix2(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToPopup_InviteCanlePopupMessage), new ShortTimeMessage.funcPopupConfirm(RegistCyletixPlay));
                 }
                 else
                 {
@@ -1467,7 +1467,7 @@ public partial class Messenger : MonoBehaviour
     }
     private void RegistCyletixPlay()
     {
-        shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.Toptalk_21), 2.5f);
+        shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Toptalk_21), 2.5f);
     }
     
     //.. 알림 설정/해제..
@@ -1476,21 +1476,21 @@ public partial class Messenger : MonoBehaviour
         notifyFriend = friendInfo;
         // The current block state is saved here, because the confirm handler and the result
         // handler both read it later.
-        isNotifyBlocked = GlobalData.FindPartition(friendInfo.ccj);
+        isNotifyBlocked = GlobalData.FindPartition(friendInfo.userkey);
 
         if (isNotifyBlocked == false)
         {
-            string content = GlobalData.ais.GetTextDesc(TextDescInfo.NotificationBlocked01, friendInfo.nameEnabled);
-            string line    = GlobalData.ais.GetTextDesc(TextDescInfo.ToPopup_NotificationBlockedMessage);
-            string button  = GlobalData.ais.GetTextDesc(TextDescInfo.ToPopup_NotificationBlockedMessage2);
+            string content = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NotificationBlocked01, friendInfo.nickid);
+            string line    = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToPopup_NotificationBlockedMessage);
+            string button  = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToPopup_NotificationBlockedMessage2);
 
             shortTimeMessage.OpenShortTimePopup(content, line, button, gameObject, "bundle_popup_02");
         }
         else
         {
-            string content = GlobalData.ais.GetTextDesc(TextDescInfo.NotificationBlocked03, friendInfo.nameEnabled);
-            string line    = GlobalData.ais.GetTextDesc(TextDescInfo.ToPopup_NotificationActivatedMessage);
-            string button  = GlobalData.ais.GetTextDesc(TextDescInfo.ToPopup_NotificationActivatedMessage2);
+            string content = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NotificationBlocked03, friendInfo.nickid);
+            string line    = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToPopup_NotificationActivatedMessage);
+            string button  = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToPopup_NotificationActivatedMessage2);
 
             shortTimeMessage.OpenShortTimePopup(content, line, button, gameObject, "bundle_popup_02");
         }
@@ -1516,15 +1516,15 @@ public partial class Messenger : MonoBehaviour
             { 
                 CMD = GlobalCommandCommon.eCOUSE_COMMAND.CMD_COUCE_REGIST; 
             }
-            networkManager.cby.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.ToTalk_21));
-            GlobalData.ahd.ProcessMenuItem(notifyFriend.ccj, CMD, new NetCommander.RecvFuncXML(Recv_sendUpdBlockUser), new NetCommander.ErrorFunc(Error_sendUpdBlockUser));
+            networkManager.NetLS.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToTalk_21));
+            GlobalData.dataProtocol.ProcessMenuItem(notifyFriend.userkey, CMD, new NetCommander.RecvFuncXML(Recv_sendUpdBlockUser), new NetCommander.ErrorFunc(Error_sendUpdBlockUser));
         }
 
     }
 
     private void Recv_sendUpdBlockUser(String xmlData)
     {
-        XmlNode response = networkManager.idPosition.CheckResponse(xmlData);
+        XmlNode response = networkManager.m_NetworkAlertBox.CheckResponse(xmlData);
 
         if (response != null)
         {
@@ -1537,18 +1537,18 @@ public partial class Messenger : MonoBehaviour
             // including a null response, shows the error text.
             if (result == 0)
             {
-                networkManager.cby.Net_LoadingOFF();
+                networkManager.NetLS.Net_LoadingOFF();
                 if (isNotifyBlocked == false)
                 {
-                    string canceledText = GlobalData.ais.GetTextDesc(TextDescInfo.CANCELED_NOTIFICATION_BLOCKED, notifyFriend.nameEnabled);
+                    string canceledText = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CANCELED_NOTIFICATION_BLOCKED, notifyFriend.nickid);
                     shortTimeMessage.SetMessage(canceledText, 2.5f);
-                    GlobalData.ShowForm(notifyFriend.ccj, false);
+                    GlobalData.ShowForm(notifyFriend.userkey, false);
                 }
                 else
                 {
-                    string activatedText = GlobalData.ais.GetTextDesc(TextDescInfo.ACTIVATED_NOTIFICATION_BLOCKED, notifyFriend.nameEnabled);
+                    string activatedText = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ACTIVATED_NOTIFICATION_BLOCKED, notifyFriend.nickid);
                     shortTimeMessage.SetMessage(activatedText, 2.5f);
-                    GlobalData.ShowForm(notifyFriend.ccj, true);
+                    GlobalData.ShowForm(notifyFriend.userkey, true);
                 }
                 shortTimeMessage.SetMessageBack(ShortTimeMessage.eMSGBACK.eMSGBACK_COMMAND2);
                 InitFriendListObject(false);
@@ -1562,8 +1562,8 @@ public partial class Messenger : MonoBehaviour
 
     private void Error_sendUpdBlockUser()
     {
-        networkManager.cby.Net_LoadingOFF();
-        shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.ACTIVATED_NOTIFICATION_BLOCKED_ERROR), 2.5f);
+        networkManager.NetLS.Net_LoadingOFF();
+        shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ACTIVATED_NOTIFICATION_BLOCKED_ERROR), 2.5f);
     }
 
     //.. 친구 초대 박스
@@ -1585,8 +1585,8 @@ public partial class Messenger : MonoBehaviour
                 UIButtonMessage buttonMessage = ((Component)child).GetComponent<UIButtonMessage>();
                 if (buttonMessage != null)
                 {
-                    buttonMessage.idPosition = gameObject;
-                    buttonMessage.kp = "BtnProc_InviteBox";
+                    buttonMessage.target = gameObject;
+                    buttonMessage.functionName = "BtnProc_InviteBox";
                 }
             }
 
@@ -1664,11 +1664,11 @@ public partial class Messenger : MonoBehaviour
         
         if (obj.name == "btn_confirm")
         {
-            GlobalData.gqn("cmd_restore");
+            GlobalData.Log("cmd_restore");
             // Clears this chat's history in memory and on disk, then redraws the now empty view.
             DeleteMessagePackInClient(chatTargetUid);
             ShowMessage(chatTargetUid);
-            shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.Clear_MessagePack), 1f);
+            shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Clear_MessagePack), 1f);
         }
     }
 
@@ -1700,13 +1700,13 @@ public partial class Messenger : MonoBehaviour
             switch (commandName)
             {
                 case "KickButton_UI":     //. 추방
-                    bool gdfg = networkManager.FriendManager(currentFriends[commandIndex].ccj, "friend_cancel_use_heart", GlobalData.ais.GetTextDesc(TextDescInfo.ToMessage_KickComplete));
+                    bool gdfg = networkManager.FriendManager(currentFriends[commandIndex].userkey, "friend_cancel_use_heart", GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToMessage_KickComplete));
                     break;
                 case "CloseButton_UI":     //. 내쫓기
-                    bool df = networkManager.FriendManager(currentFriends[commandIndex].ccj, "friend_cancel_use_heart", GlobalData.ais.GetTextDesc(TextDescInfo.ToMessage_CloseComplete));
+                    bool df = networkManager.FriendManager(currentFriends[commandIndex].userkey, "friend_cancel_use_heart", GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToMessage_CloseComplete));
                     break;
                 case "BreakupButton_UI":     //. 해체 알림
-                    bool gsd = networkManager.FriendManager(currentFriends[commandIndex].ccj, "friend_cancel_use_heart", GlobalData.ais.GetTextDesc(TextDescInfo.OUT_OF_FRIEND_NEWS_MSG));
+                    bool gsd = networkManager.FriendManager(currentFriends[commandIndex].userkey, "friend_cancel_use_heart", GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.OUT_OF_FRIEND_NEWS_MSG));
                     break;
             }
         }
@@ -1717,14 +1717,14 @@ public partial class Messenger : MonoBehaviour
         shortTimeMessage.Close_Popup();
         if (obj.name.IndexOf("BTN_OK") >= 0)
         {
-            networkManager.cby.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.CancelingAddFriend));
-            GlobalData.ahd.ViewStub(currentFriends[commandIndex].ccj, "friend_cancel_use_heart", new NetCommander.RecvFuncXML(Recv_sendUpdFavoriteState), new NetCommander.ErrorFunc(Error_sendUpdFavoriteState));
+            networkManager.NetLS.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CancelingAddFriend));
+            GlobalData.dataProtocol.ViewStub(currentFriends[commandIndex].userkey, "friend_cancel_use_heart", new NetCommander.RecvFuncXML(Recv_sendUpdFavoriteState), new NetCommander.ErrorFunc(Error_sendUpdFavoriteState));
         }
     }
 
     private void Recv_sendUpdFavoriteState(String xmlData)
     {
-        networkManager.cby.Net_LoadingOFF();
+        networkManager.NetLS.Net_LoadingOFF();
         if (xmlData == null)
         {
             return;
@@ -1754,13 +1754,13 @@ public partial class Messenger : MonoBehaviour
         {
             // IndexOf returns -1 when the uid is not in ajs, and RemoveAt(-1) throws before the
             // local list is updated.
-            int idx = GlobalData.ajs.IndexOf(currentFriends[commandIndex].ccj);
+            int idx = GlobalData.ajs.IndexOf(currentFriends[commandIndex].userkey);
             GlobalData.ajs.RemoveAt(idx);
             GlobalData.ExtractAssistant();
             MessageNetworkManager.DelCode(7);
 
 
-            shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.FinalizeRequest), 2.5f);
+            shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.FinalizeRequest), 2.5f);
             shortTimeMessage.SetMessageBack(ShortTimeMessage.eMSGBACK.eMSGBACK_COMMAND2);
             
 
@@ -1779,7 +1779,7 @@ public partial class Messenger : MonoBehaviour
             }
             else
             {
-                shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.MessengerRequestMsg01), 2.5f);
+                shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MessengerRequestMsg01), 2.5f);
             }
             shortTimeMessage.SetMessageBack(ShortTimeMessage.eMSGBACK.eMSGBACK_COMMAND2);
         }
@@ -1787,8 +1787,8 @@ public partial class Messenger : MonoBehaviour
 
     private void Error_sendUpdFavoriteState()
     {
-        networkManager.cby.Net_LoadingOFF();
-        shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.MessengerRequestMsg02), 2.5f);
+        networkManager.NetLS.Net_LoadingOFF();
+        shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MessengerRequestMsg02), 2.5f);
     }
 
     /// <summary>
@@ -1801,20 +1801,20 @@ public partial class Messenger : MonoBehaviour
             case "Quest_Complain_Yes":     //. 신고
                 // A complaint needs more than 4 characters. Shorter text shows a notice and keeps
                 // the popup open.
-                if (complainInput.ShowForm.Length > 4)
+                if (complainInput.text.Length > 4)
                 {
-                    networkManager.ComplainHarmUser(currentFriends[commandIndex].ccj, GlobalData.agv.nameEnabled, complainInput.ShowForm);
+                    networkManager.ComplainHarmUser(currentFriends[commandIndex].userkey, GlobalData.myAccountInfo.nameEnabled, complainInput.text);
 
                     tempVector.Set(leftEdgeX, 900f, -3f);
                     rightUserContainer.localPosition = hiddenPopupPosition;
                     ((Component)rightUserContainer).gameObject.GetComponent<UnityEngine.BoxCollider>().size = Vector3.one;
 
                     ((Component)rightUserContainer).gameObject.SetActiveRecursively(false);
-                    complainInput.ShowForm = string.Empty;
+                    complainInput.text = string.Empty;
                 }
                 else
                 {
-                    shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.ToTalk_22), 2f);
+                    shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToTalk_22), 2f);
                 }
                 break;
             case "Quest_Complain_No":
@@ -1823,7 +1823,7 @@ public partial class Messenger : MonoBehaviour
                 ((Component)rightUserContainer).gameObject.GetComponent<UnityEngine.BoxCollider>().size = Vector3.one;
 
                 ((Component)rightUserContainer).gameObject.SetActiveRecursively(false);
-                complainInput.ShowForm = string.Empty;
+                complainInput.text = string.Empty;
                 break;
             default:
                 break;
@@ -1834,7 +1834,7 @@ public partial class Messenger : MonoBehaviour
     public void PopupAccenpFriend()
     {
         ((Component)onOffContainer).gameObject.SetActiveRecursively(true);
-        GameObject.Find("UItable_Container_Friend_Confirm").GetComponent<UILabel>().CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.MessageInfoTitle03);   
+        GameObject.Find("UItable_Container_Friend_Confirm").GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MessageInfoTitle03);   
         
         tempVector.Set(leftEdgeX, mainCamera.localPosition.y, 0.1f);
         onOffContainer.localPosition = hiddenPopupPosition;
@@ -1842,7 +1842,7 @@ public partial class Messenger : MonoBehaviour
         ((Component)onOffContainer).gameObject.GetComponent<UnityEngine.BoxCollider>().size = tempVector;
 
         bool fsd = soundMgr.Play(CommonSe.accpetFriend);
-        bool df = GlobalMusicManager.amx.OpenVoice(eVOICE.VOICE_SHARESPEECHASSERT, 3f);
+        bool df = GlobalMusicManager.Instance.OpenVoice(eVOICE.VOICE_SHARESPEECHASSERT, 3f);
     }
 
     private void PopupGetHeart(GameObject gameObject)
@@ -1854,10 +1854,10 @@ public partial class Messenger : MonoBehaviour
                 onOffContainer.localPosition = tempVector;
                 ((Component)onOffContainer).gameObject.GetComponent<UnityEngine.BoxCollider>().size = Vector3.one;
                 ((Component)onOffContainer).gameObject.SetActiveRecursively(false);
-                if (networkManager.lastColor != null)
+                if (networkManager.m_ResultMsg != null)
                 {
-                    shortTimeMessage.OpenShortTimePopup(networkManager.lastColor,
-                                                            GlobalData.ais.GetTextDesc(TextDescInfo.GetHeart),  null, null, null);
+                    shortTimeMessage.OpenShortTimePopup(networkManager.m_ResultMsg,
+                                                            GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.GetHeart),  null, null, null);
 
                     shortTimeMessage.SetPopupBack(ShortTimeMessage.eMSGBACK.eMSGBACK_COMMAND3);
                 }
@@ -1871,7 +1871,7 @@ public partial class Messenger : MonoBehaviour
     private IEnumerator LoadLevelMyRoom()
     {
         loadOperation = Application.LoadLevelAsync("MyRoomScene");
-        GlobalData.gqn("MyRoomScene");
+        GlobalData.Log("MyRoomScene");
         // The coroutine ends once the async scene load completes.
         yield return loadOperation;
     }
@@ -1985,7 +1985,7 @@ public partial class Messenger : MonoBehaviour
         }
         if (xmlData == null)
         {
-            GlobalData.gqn("Recv_GCMMessage Null data!");
+            GlobalData.Log("Recv_GCMMessage Null data!");
             return;
         }
         else
@@ -2029,7 +2029,7 @@ public partial class Messenger : MonoBehaviour
                         case "10502":
                         case "10503":
                         case "10504":
-                            if (popup != null && GlobalData.agv.aui)
+                            if (popup != null && GlobalData.myAccountInfo.aui)
                             {
                                 string output = null;
                                 if (inAppNode != null)
@@ -2046,13 +2046,13 @@ public partial class Messenger : MonoBehaviour
                                                 return;
                                             }
                                             else
-                                                output = GlobalData.ais.GetTextDesc(TextDescInfo.CustomCeferMethod, titleNode.InnerText);
+                                                output = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CustomCeferMethod, titleNode.InnerText);
 
                                         }
                                         // InApp values 2 to 5 are dropped unless auj is set.
                                         if (command == 2 || command == 3 || command == 4 || command == 5)
                                         {
-                                            if (!GlobalData.agv.auj)
+                                            if (!GlobalData.myAccountInfo.auj)
                                             {
                                                 return;
                                             }
@@ -2063,10 +2063,10 @@ public partial class Messenger : MonoBehaviour
                                 // Codes without an InApp override use the default CallCieferMethod
                                 // text.
                                 if(output == null)
-                                    output = GlobalData.ais.GetTextDesc(TextDescInfo.CallCieferMethod, titleNode.InnerText);
+                                    output = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CallCieferMethod, titleNode.InnerText);
 
                                 popup.SetMessage(output, 3.5f, descriptionNode.InnerText);
-                                popup.nameEnabled.transform.localPosition = pushMessagePosition;
+                                popup.messageBox.transform.localPosition = pushMessagePosition;
                             }
 
                             break;
@@ -2078,7 +2078,7 @@ public partial class Messenger : MonoBehaviour
                             // is queued in pendingPushMessages instead.
                             if (errorNode != null && sceneState != SCENE_STATE.Manager)
                             {
-                                if (popup != null && GlobalData.agv.auk)
+                                if (popup != null && GlobalData.myAccountInfo.auk)
                                 {
                                     string shortText;
                                     // Long chat text is cut to 20 characters plus "..." to fit the
@@ -2090,7 +2090,7 @@ public partial class Messenger : MonoBehaviour
 
 
                                     popup.SetMessage(titleNode.InnerText + " : " + shortText, 2.5f, descriptionNode.InnerText);
-                                    popup.nameEnabled.transform.localPosition = pushMessagePosition;
+                                    popup.messageBox.transform.localPosition = pushMessagePosition;
 
                                 }
                             }
@@ -2100,21 +2100,21 @@ public partial class Messenger : MonoBehaviour
                             }
                             break;
                         case "10543":
-                            if(GlobalData.agv.auo)
+                            if(GlobalData.myAccountInfo.auo)
                             {
                                 // These branches read popup and descriptionNode without a null
                                 // check, so the push must carry a Description node.
-                                popup.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.CieferNotarization, titleNode.InnerText), 2.5f, descriptionNode.InnerText);
-                                popup.nameEnabled.transform.localPosition = pushMessagePosition;
+                                popup.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CieferNotarization, titleNode.InnerText), 2.5f, descriptionNode.InnerText);
+                                popup.messageBox.transform.localPosition = pushMessagePosition;
                             }
                             break;
                         case "10029":
-                            if (GlobalData.agv.auo)
+                            if (GlobalData.myAccountInfo.auo)
                             {
                                 if(errorNode != null)
                                 {
                                     popup.SetMessage(errorNode.InnerText, 2.5f, descriptionNode.InnerText);
-                                    popup.nameEnabled.transform.localPosition = pushMessagePosition;
+                                    popup.messageBox.transform.localPosition = pushMessagePosition;
                                 }
                             }
                             break;
@@ -2130,7 +2130,7 @@ public partial class Messenger : MonoBehaviour
                                 if (popup != null)
                                 {
                                     popup.SetMessage(errorNode.InnerText, 2.5f, descriptionNode.InnerText);
-                                    popup.nameEnabled.transform.localPosition = pushMessagePosition;
+                                    popup.messageBox.transform.localPosition = pushMessagePosition;
                                 }
                             }
                             break;
@@ -2157,14 +2157,14 @@ public partial class Messenger : MonoBehaviour
         }
 
         //.초기화 및 데이터  확인.
-        string background = GlobalData.agv.lastWindow;
+        string background = GlobalData.myAccountInfo.lastWindow;
         string slot = null;
 
         // With a uid, the background comes from that user's data, falling back to the player's
         // own. Without a uid, the last cached background is applied again.
         if (uid != null)
         {
-            if(uid != GlobalData.agv.idPosition)
+            if(uid != GlobalData.myAccountInfo.idPosition)
             {
                 int i = GlobalData.gqa(uid);
                 // An unknown uid leaves the background unchanged.
@@ -2192,7 +2192,7 @@ public partial class Messenger : MonoBehaviour
         if (slot != null)
         if (slot != string.Empty)
         {
-            Material material = cacheBackground.ShowForm;
+            Material material = cacheBackground.material;
             Texture texture = globalData.ShowForm("UI/GamePlay/BackGround/" + slot);
 
             if (texture != null)
@@ -2210,11 +2210,11 @@ public partial class Messenger : MonoBehaviour
                 // one.
                 if (slot == "bg_0.png")
                 {
-                    cacheBackground.CheckWindow = new Color(250f / 255f, 197f / 255f, 196f / 255f, 240f / 255f);
+                    cacheBackground.color = new Color(250f / 255f, 197f / 255f, 196f / 255f, 240f / 255f);
                 }
                 else
                 {
-                    cacheBackground.CheckWindow = new Color(240f / 255f, 223f / 255f, 144f / 255f, 210f / 255f);
+                    cacheBackground.color = new Color(240f / 255f, 223f / 255f, 144f / 255f, 210f / 255f);
                 }
 
                 cacheBackground.transform.localScale = new Vector3(screenWidth, 1f, 1f);
@@ -2280,16 +2280,16 @@ public partial class Messenger : MonoBehaviour
                 if (GlobalData.ajy == true) a = GlobalCommandCommon.eCOUSE_COMMAND.CMD_NORMAL_FRIEND;
                 else a = GlobalCommandCommon.eCOUSE_COMMAND.CMD_OTO_FRIEND;
 
-                networkManager.cby.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.ChangeOn_ChangeOff));
-                GlobalData.ahd.ShowForm("Friend", a, new NetCommander.RecvFuncXML(Recv_sendUpdateUserData), new NetCommander.ErrorFunc(Error_sendUpdateUserData));
+                networkManager.NetLS.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ChangeOn_ChangeOff));
+                GlobalData.dataProtocol.ShowForm("Friend", a, new NetCommander.RecvFuncXML(Recv_sendUpdateUserData), new NetCommander.ErrorFunc(Error_sendUpdateUserData));
                 break;
         }
     }
 
     private void Recv_sendUpdateUserData(string xmlData)
     {
-        networkManager.cby.Net_LoadingOFF();
-        XmlNode response = networkManager.idPosition.CheckResponse(xmlData);
+        networkManager.NetLS.Net_LoadingOFF();
+        XmlNode response = networkManager.m_NetworkAlertBox.CheckResponse(xmlData);
 
         if (response != null)
         {
@@ -2300,11 +2300,11 @@ public partial class Messenger : MonoBehaviour
 
             if (GlobalData.ajy)
             {
-                shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.AutomaticFriendshipsHaveBeenCanceled), 2.5f);
+                shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.AutomaticFriendshipsHaveBeenCanceled), 2.5f);
             }
             else
             {
-                shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.AutomaticallySaveFriend), 2.5f);
+                shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.AutomaticallySaveFriend), 2.5f);
             }
             shortTimeMessage.SetMessageBack(ShortTimeMessage.eMSGBACK.eMSGBACK_COMMAND3);
 
@@ -2313,7 +2313,7 @@ public partial class Messenger : MonoBehaviour
 
     private void Error_sendUpdateUserData()
     {
-        networkManager.cby.Net_LoadingOFF();
+        networkManager.NetLS.Net_LoadingOFF();
         shortTimeMessage.OpenNetworkError((string)null);
     }
 
@@ -2322,9 +2322,9 @@ public partial class Messenger : MonoBehaviour
         UISprite iconSprite = certainListContainer.GetComponent<UISprite>();
         if (bAuto)
         {
-            iconSprite.CheckWindow = "White_Back_Message9_Active";
+            iconSprite.spriteName = "White_Back_Message9_Active";
         } else {
-            iconSprite.CheckWindow = "White_Back_Message9";
+            iconSprite.spriteName = "White_Back_Message9";
         }
     }
 
@@ -2374,15 +2374,15 @@ public partial class Messenger : MonoBehaviour
 
         if (bAutoEnabled == false)
         {
-            autoTimeLabel.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.ToPopup_AutomaticRequestMsg);
-            autoTextLabel.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.ToPopup_AutomaticRequestMsg02);
-            autoSubTextLabel.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.ToPopup_AutomaticRequestMsg03);
+            autoTimeLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToPopup_AutomaticRequestMsg);
+            autoTextLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToPopup_AutomaticRequestMsg02);
+            autoSubTextLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToPopup_AutomaticRequestMsg03);
         }
         else
         {
-            autoTimeLabel.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.ToPopup_AutomaticRequestMsg04);
-            autoTextLabel.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.ToPopup_AutomaticRequestMsg05);
-            autoSubTextLabel.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.ToPopup_AutomaticRequestMsg06);
+            autoTimeLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToPopup_AutomaticRequestMsg04);
+            autoTextLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToPopup_AutomaticRequestMsg05);
+            autoSubTextLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToPopup_AutomaticRequestMsg06);
         }
 
         autoFriendPopup.SetActiveRecursively(true);
@@ -2416,22 +2416,22 @@ public partial class Messenger : MonoBehaviour
                 {
                     if (pivot != null)
                     {
-                        pivot.CheckWindow = "Common_02_Blue";
+                        pivot.spriteName = "Common_02_Blue";
                     }
                     if (tag != null)
                     {
-                        tag.CheckWindow = Color.white;
+                        tag.color = Color.white;
                     }
                 }
                 else
                 {
                     if (pivot != null)
                     {
-                        pivot.CheckWindow = "Common_02_White";
+                        pivot.spriteName = "Common_02_White";
                     }
                     if (tag != null)
                     {
-                        tag.CheckWindow = new Color32(168, 171, 182, 255);
+                        tag.color = new Color32(168, 171, 182, 255);
                     }
                 }
             }

@@ -326,7 +326,8 @@ public class MusicItem : MonoBehaviour
                         if (!selectMusic.lowResourceDevice)
                         {
                             // Song specific level art wins; otherwise the play type picks a
-                            // generic sprite, and values outside 0 to 3 hide the level.
+                            // generic sprite, counted 1 to 4 as ClubPlay counts
+                            // them; other values hide the level.
                             if (musicInfo.musicInformation != null && musicInfo.musicInformation.Length > 0)
                             {
                                 spriteRef = "Sprite_level_" + musicInfo.musicInformation;
@@ -335,16 +336,16 @@ public class MusicItem : MonoBehaviour
                             {
                                 switch (playType)
                                 {
-                                    case 0:
+                                    case 1:
                                         spriteRef = "Level_easy";
                                         break;
-                                    case 1:
+                                    case 2:
                                         spriteRef = "Level_normal";
                                         break;
-                                    case 2:
+                                    case 3:
                                         spriteRef = "Level_hard";
                                         break;
-                                    case 3:
+                                    case 4:
                                         spriteRef = "Level_expert";
                                         break;
                                 }

@@ -133,7 +133,7 @@ public partial class NetworkMyroom : MonoBehaviour
 		g_objFeverZone = GameObject.Find( "02.MyroomScene/09.FeverMyroom/12.FeverObjecZone");
 		g_objPresentZone = GameObject.Find( "02.MyroomScene/09.FeverMyroom/09.PresentZone");
 		
-		GameObject tempCLBR= GameObject.Find("05.TopLevel(UI_Root)/04.Category");
+		GameObject tempCLBR= GameObject.Find("ContainerBase");
 		if( tempCLBR != null)
 			categoryLogic = tempCLBR.GetComponent<CategoryLogic>();
 		
@@ -146,7 +146,7 @@ public partial class NetworkMyroom : MonoBehaviour
     void Start()
     {
 
-        GameObject tMatchObj = GameObject.Find("_MatchUserRequestLogic");
+        GameObject tMatchObj = GameObject.Find("CamMatchBox");
         m_scriptMatchUser = tMatchObj.GetComponent<MatchUser>();
 		
 		_uiPortraitMgr = GameObject.Find("_PortraitCtrl").GetComponent<PortraitMgr>();

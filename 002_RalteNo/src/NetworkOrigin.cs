@@ -67,7 +67,7 @@ public partial class MessageNetworkManager : MonoBehaviour
 
         // 서버 통신 초기화
         m_RequestFriendList = new RequestFriendList();
-        m_RequestFriendList.m_NetworkAlertBox = GameObject.Find("NetworkAlertManager").GetComponent<NetworkAlertManager>();
+        m_RequestFriendList.alert = GameObject.Find("NetworkAlertManager").GetComponent<NetworkAlertManager>();
 
         // This runs before the server reply exists, so the friend list is set up from whatever
         // data is present now, and again from Recv_sendReqFriendList once the reply arrives.
@@ -94,7 +94,7 @@ public partial class MessageNetworkManager : MonoBehaviour
         m_retrycount = 0;
         // Errors in this request go to Error_sendReqFriendList, which resends the same request
         // until retryMax is passed.
-        GlobalData.buildShip_pass.ProcessDatabase(GlobalData.userCode, Recv_sendReqFriendList, Error_sendReqFriendList);
+        GlobalData.dataProtocol.ProcessDatabase(GlobalData.userCode, Recv_sendReqFriendList, Error_sendReqFriendList);
 
     }
     void Recv_sendReqFriendList(string xmlData)
@@ -120,9 +120,9 @@ public partial class MessageNetworkManager : MonoBehaviour
         else
         {
             if (section == 0)
-                GlobalData.buildShip_pass.TaskQueuyExecuted((int)eTransactionType.TT_Naongscm, Recv_sendReqFriendInterest, Error_sendReqFriendInterest);
+                GlobalData.dataProtocol.ToggleDialog((int)eTransactionType.TT_Naongscm, Recv_sendReqFriendInterest, Error_sendReqFriendInterest);
             else
-                GlobalData.buildShip_pass.EnvModelHelper(cnt_transactionflush[section], Recv_sendReqFriendInterest, Error_sendReqFriendInterest);
+                GlobalData.dataProtocol.FormatNode(cnt_transactionflush[section], Recv_sendReqFriendInterest, Error_sendReqFriendInterest);
         }
   
     }
@@ -145,13 +145,13 @@ public partial class MessageNetworkManager : MonoBehaviour
         // With retryMax = 3 the request goes out at most four times: the first attempt plus three
         // retries. The error notice appears on the fourth failure.
         if (m_retrycount > retryMax)
-            ShortTimeNetError(GlobalData.game_messages.GetTextDesc(TextDescInfo.eTextDesc_NetWorkFail_Refresh));
+            ShortTimeNetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.eTextDesc_NetWorkFail_Refresh));
         else
         {
             if (m_TargetSection == 0)
-                GlobalData.buildShip_pass.TaskQueuyExecuted((int)eTransactionType.TT_Naongscm, Recv_sendReqFriendInterest, Error_sendReqFriendInterest);
+                GlobalData.dataProtocol.ToggleDialog((int)eTransactionType.TT_Naongscm, Recv_sendReqFriendInterest, Error_sendReqFriendInterest);
             else
-                GlobalData.buildShip_pass.EnvModelHelper(cnt_transactionflush[m_TargetSection], Recv_sendReqFriendInterest, Error_sendReqFriendInterest);
+                GlobalData.dataProtocol.FormatNode(cnt_transactionflush[m_TargetSection], Recv_sendReqFriendInterest, Error_sendReqFriendInterest);
         }
     }
 
@@ -159,9 +159,9 @@ public partial class MessageNetworkManager : MonoBehaviour
     {
         m_retrycount += 1;
         if (m_retrycount > retryMax)
-            ShortTimeNetError(GlobalData.game_messages.GetTextDesc(TextDescInfo.eTextDesc_NetWorkFail_FriendList));
+            ShortTimeNetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.eTextDesc_NetWorkFail_FriendList));
         else
-            GlobalData.buildShip_pass.ProcessDatabase(GlobalData.userCode, Recv_sendReqFriendList, Error_sendReqFriendList);
+            GlobalData.dataProtocol.ProcessDatabase(GlobalData.userCode, Recv_sendReqFriendList, Error_sendReqFriendList);
 
     }
 
@@ -207,9 +207,9 @@ public partial class MessageNetworkManager : MonoBehaviour
     {
         m_retrycount += 1;
         if (m_retrycount > retryMax)
-            ShortTimeNetError(uid + GlobalData.game_messages.GetTextDesc(TextDescInfo.eTextDesc_NetWorkFail_FriendInfo));
+            ShortTimeNetError(uid + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.eTextDesc_NetWorkFail_FriendInfo));
         else
-            GlobalData.buildShip_pass.ProcessDatabase(uid, Recv_sendReqFriendInfo, Error_sendsendReqFriendInfo);
+            GlobalData.dataProtocol.ProcessDatabase(uid, Recv_sendReqFriendInfo, Error_sendsendReqFriendInfo);
     }
 
     //add friend
@@ -220,12 +220,12 @@ public partial class MessageNetworkManager : MonoBehaviour
 
         m_Messenger.chg = true;
 
-        GlobalData.buildShip_pass.CloseRequest(nickid, Recv_sendReqFriendUIDbyNickID, Error_sendReqsendReqFriendUIDbyNickID);
+        GlobalData.dataProtocol.ExtractAssistant(nickid, Recv_sendReqFriendUIDbyNickID, Error_sendReqsendReqFriendUIDbyNickID);
     }
 
     void Error_sendReqsendReqFriendUIDbyNickID()
     {
-        ShortTimeNetError(GlobalData.game_messages.GetTextDesc(TextDescInfo.eTextDesc_NetWorkFail_FriendSearch));
+        ShortTimeNetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.eTextDesc_NetWorkFail_FriendSearch));
         // A failed nickname search gets no retries and shows the error immediately.
         m_Messenger.chg = false;
 
@@ -264,7 +264,7 @@ public partial class MessageNetworkManager : MonoBehaviour
         }
         else
         {
-            GlobalData.buildShip_pass.RF_Environment(uid, "transactionmstate", action, Recv_sendUpdFriendState, Error_sendUpdFriendState);
+            GlobalData.dataProtocol.ProcessMenuItem(uid, "transactionmstate", action, Recv_sendUpdFriendState, Error_sendUpdFriendState);
 
         }
         // These values are recorded only after the request is issued. The duplicate check above
@@ -291,7 +291,7 @@ public partial class MessageNetworkManager : MonoBehaviour
             // Only the friend-state request hides the loading overlay on final failure, because
             // only FriendManager turned it on.
             NetLS.Net_LoadingOFF();
-            ShortTimeNetError(GlobalData.game_messages.GetTextDesc(TextDescInfo.eTextDesc_NetWorkFail_FriendState));
+            ShortTimeNetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.eTextDesc_NetWorkFail_FriendState));
         }
         else
         {
@@ -301,7 +301,7 @@ public partial class MessageNetworkManager : MonoBehaviour
             }
             else
             {
-                GlobalData.buildShip_pass.RF_Environment(m_UserID, "transactionmstate", m_TargetText, Recv_sendUpdFriendState, Error_sendUpdFriendState);
+                GlobalData.dataProtocol.ProcessMenuItem(m_UserID, "transactionmstate", m_TargetText, Recv_sendUpdFriendState, Error_sendUpdFriendState);
             }
         }
     }
@@ -323,7 +323,7 @@ public partial class MessageNetworkManager : MonoBehaviour
         // This stays true until a retry limit is reached. No other method shown here clears it.
         m_MessagePackLoading = true;
 
-        GlobalData.buildShip_pass.RunInstruction("operation", 0, m_MessageCacheType, "position", lineCount, Recv_sendReqMessagePack, Error_sendReqMessagePack);
+        GlobalData.dataProtocol.CheckWindow("operation", 0, m_MessageCacheType, "position", lineCount, Recv_sendReqMessagePack, Error_sendReqMessagePack);
     }
 
     void Error_sendReqMessagePack()
@@ -331,11 +331,11 @@ public partial class MessageNetworkManager : MonoBehaviour
         m_retrycount += 1;
         if (m_retrycount > retryMax)
         {
-            ShortTimeNetError(GlobalData.game_messages.GetTextDesc(TextDescInfo.eTextDesc_NetWorkFail_MessageList));
+            ShortTimeNetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.eTextDesc_NetWorkFail_MessageList));
             m_MessagePackLoading = false;
         }
         else
-            GlobalData.buildShip_pass.QueueExecutor("operation", m_Idx, m_MessageCacheType, "position", Recv_sendReqMessagePack, Error_sendReqMessagePack);
+            GlobalData.dataProtocol.ShowForm("operation", m_Idx, m_MessageCacheType, "position", Recv_sendReqMessagePack, Error_sendReqMessagePack);
 
     }
 
@@ -349,7 +349,7 @@ public partial class MessageNetworkManager : MonoBehaviour
         m_UserID = to_uid;
         m_TargetText = message;
 
-        GlobalData.buildShip_pass.SaveSettings(to_uid, message, Recv_sendUpdMessagePack, Error_sendUpdMessagePack);
+        GlobalData.dataProtocol.RegisterDialog(to_uid, message, Recv_sendUpdMessagePack, Error_sendUpdMessagePack);
     }
     void Recv_sendUpdMessagePack(string xmlData)
     {
@@ -363,9 +363,9 @@ public partial class MessageNetworkManager : MonoBehaviour
     {
         m_retrycount += 1;
         if (m_retrycount > retryMax)
-            ShortTimeNetError(GlobalData.game_messages.GetTextDesc(TextDescInfo.eTextDesc_NetWorkFail_SendMessage));
+            ShortTimeNetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.eTextDesc_NetWorkFail_SendMessage));
         else
-            GlobalData.buildShip_pass.SaveSettings(m_UserID, m_TargetText, Recv_sendUpdMessagePack, Error_sendUpdMessagePack);
+            GlobalData.dataProtocol.RegisterDialog(m_UserID, m_TargetText, Recv_sendUpdMessagePack, Error_sendUpdMessagePack);
     }
 
 
@@ -383,7 +383,7 @@ public partial class MessageNetworkManager : MonoBehaviour
         m_Idx = idx;
         m_UserID = from_uid;
 
-        GlobalData.buildShip_pass.LessonConfigurations(from_uid, idx, Recv_sendReadedMsgDel, Error_sendReadedMsgDel);
+        GlobalData.dataProtocol.ShowForm(from_uid, idx, Recv_sendReadedMsgDel, Error_sendReadedMsgDel);
     }
     void Recv_sendReadedMsgDel(string xmlData)
     {
@@ -402,11 +402,11 @@ public partial class MessageNetworkManager : MonoBehaviour
         m_retrycount += 1;
         if (m_retrycount > retryMax)
         {
-            ShortTimeNetError(GlobalData.game_messages.GetTextDesc(TextDescInfo.eTextDesc_NetWorkFail_DeleteMessage));
+            ShortTimeNetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.eTextDesc_NetWorkFail_DeleteMessage));
             m_DeleteReadedMsg = false;
         }
         else
-            GlobalData.buildShip_pass.LessonConfigurations(m_UserID, m_Idx, Recv_sendReadedMsgDel, Error_sendReadedMsgDel);
+            GlobalData.dataProtocol.ShowForm(m_UserID, m_Idx, Recv_sendReadedMsgDel, Error_sendReadedMsgDel);
     }
 
 
@@ -425,7 +425,7 @@ public partial class MessageNetworkManager : MonoBehaviour
 
         m_Messenger.chg = true;
 
-        GlobalData.buildShip_pass.DeleteFriend(uid, nickid, reason, Recv_sendAddComplain, Error_sendAddComplain);
+        GlobalData.dataProtocol.CloseServer(uid, nickid, reason, Recv_sendAddComplain, Error_sendAddComplain);
     }
 
     void Recv_sendAddComplain(string xmlData)
@@ -433,11 +433,11 @@ public partial class MessageNetworkManager : MonoBehaviour
         XmlNode nodeItem = m_NetworkAlertBox.CheckResponse(xmlData);
         if (nodeItem != null)
         {
-            ShortTimeMessage(GlobalData.game_messages.GetTextDesc(TextDescInfo.eTextDesc_ComplainSendSucceed), 4.0f);
+            ShortTimeMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.eTextDesc_ComplainSendSucceed), 4.0f);
         }
         else
         {
-            ShortTimeMessage(GlobalData.game_messages.GetTextDesc(TextDescInfo.eTextDesc_Error_2), 4.0f);
+            ShortTimeMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.eTextDesc_Error_2), 4.0f);
         }
     }
 
@@ -445,9 +445,9 @@ public partial class MessageNetworkManager : MonoBehaviour
     {
         m_retrycount += 1;
         if (m_retrycount > retryMax)
-            ShortTimeNetError(GlobalData.game_messages.GetTextDesc(TextDescInfo.eTextDesc_NetWorkFail_Complain));
+            ShortTimeNetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.eTextDesc_NetWorkFail_Complain));
         else
-            GlobalData.buildShip_pass.DeleteFriend(m_UserID, m_TargetText, m_Reason, Recv_sendAddComplain, Error_sendAddComplain);
+            GlobalData.dataProtocol.CloseServer(m_UserID, m_TargetText, m_Reason, Recv_sendAddComplain, Error_sendAddComplain);
     }
 
 
@@ -657,7 +657,7 @@ public partial class MessageNetworkManager : MonoBehaviour
         string s = doc.InnerXml;
         // The cache is stored encrypted with security_key. SvRode decrypts it with the same key,
         // so changing the key makes existing cache files unreadable.
-        string s1 = Common.EncryptString(s, security_key);
+        string s1 = CheckJsNoteType.EncryptString(s, security_key);
         File.WriteAllText(SvGetMatchDataFile(filename), s1);
     }
 
@@ -677,7 +677,7 @@ public partial class MessageNetworkManager : MonoBehaviour
                 if (diffTime.TotalMinutes < cacheTime_Min)
                 {
                     string s = File.ReadAllText(writePath);
-                    return Common.DecryptString(s, security_key);
+                    return CheckJsNoteType.DecryptString(s, security_key);
                 }
         }
         return null;
@@ -720,4 +720,20 @@ public class FriendInfo
     public int msg_num;
 
     public eFriendInfo_STATE eState;
+
+    // Unread message count (Messenger.AddUnreadCount).
+    public int ccn;
+
+    // The kind of user that the server's state number gives; 0, a plain friend, is none of these.
+    public enum eUSER_TYPE
+    {
+        CYLETIX_PLAY = 1,
+        EXIT_USER,
+        BLOCK_USER,
+        PARTITION,
+        PARTITION_EXIT,
+        STOP
+    }
+
+    public eUSER_TYPE ccu { get { return (eUSER_TYPE)state; } }
 }

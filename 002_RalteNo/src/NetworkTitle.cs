@@ -292,12 +292,12 @@ public partial class NetworkTitle : MonoBehaviour
 
 		// Starts the title BGM only if nothing is playing, so music carried over from a previous
 		// scene is not restarted.
-		if(!GlobalMusicManager.Instance.flq.isPlaying)
+		if(!GlobalMusicManager.sensor.flq.isPlaying)
 		{
-			GlobalMusicManager.Instance.flq.clip = Resources.Load("Sound/NPC/BGM/mainmainmain", typeof(AudioClip)) as AudioClip;
-			GlobalMusicManager.Instance.flq.Play();
-			GlobalMusicManager.Instance.flq.loop = true;
-			GlobalMusicManager.Instance.flq.volume = 1.0f;
+			GlobalMusicManager.sensor.flq.clip = Resources.Load("Sound/NPC/BGM/mainmainmain", typeof(AudioClip)) as AudioClip;
+			GlobalMusicManager.sensor.flq.Play();
+			GlobalMusicManager.sensor.flq.loop = true;
+			GlobalMusicManager.sensor.flq.volume = 1.0f;
 		}
 		
 		GlobalMusicManager.InitVoice();
@@ -541,8 +541,8 @@ public partial class NetworkTitle : MonoBehaviour
 		// BGM watchdog. Once per second it restarts the music if it has stopped.
 		if (m_NextBgmCheckTime < Time.time)
 		{
-			if (!GlobalMusicManager.Instance.isPlay())
-				GlobalMusicManager.Instance.flq.Play();
+			if (!GlobalMusicManager.sensor.isPlay())
+				GlobalMusicManager.sensor.flq.Play();
 
 			m_NextBgmCheckTime = Time.time + 1.0f;
 		}

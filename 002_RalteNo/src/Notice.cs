@@ -126,9 +126,9 @@ public partial class Notice : MonoBehaviour
 		#region Music Setting
 		if (isCheckedToday)
 		{
-			if (GlobalMusicManager.Instance.bgm.isPlaying)
+			if (GlobalMusicManager.sensor.flq.isPlaying)
 			{
-				GlobalMusicManager.Instance.bgm.volume = j.SelectionStream.gpp(78036);
+				GlobalMusicManager.sensor.flq.volume = j.SelectionStream.gpp(78036);
 			}
 		}
 		#endregion
@@ -178,9 +178,9 @@ public partial class Notice : MonoBehaviour
 		ShowNoticeCamera();
 		bool result = alphaCutiong.GetComponent<Animation>().Play();
 		#region Music Setting
-		if (GlobalMusicManager.Instance.bgm.isPlaying)
+		if (GlobalMusicManager.sensor.flq.isPlaying)
 		{
-			GlobalMusicManager.Instance.bgm.volume = j.SelectionStream.gpp(127499);
+			GlobalMusicManager.sensor.flq.volume = j.SelectionStream.gpp(127499);
 		}
 		#endregion
 	}

@@ -50,7 +50,7 @@ public class PurchaseResultListener : MonoBehaviour {
 
 		
 		string retCode = rankAllNode.InnerText;
-        GlobalData.Print("clubCreate : " + rankAllNode.InnerText);
+        GlobalData.Log("clubCreate : " + rankAllNode.InnerText);
 		
 		
 		// Int32.Parse throws on empty or non-numeric text instead of reporting failure.
@@ -67,7 +67,7 @@ public class PurchaseResultListener : MonoBehaviour {
         rankAllNode = newsNode.SelectSingleNode("State");
 
         retCode = rankAllNode.InnerText;
-        GlobalData.Print("clubCreate : " + rankAllNode.InnerText);
+        GlobalData.Log("clubCreate : " + rankAllNode.InnerText);
         if (Int32.Parse(rankAllNode.InnerText) != 1) {
             FailedCash();
 

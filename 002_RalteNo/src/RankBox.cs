@@ -476,7 +476,7 @@ public partial class RankBox : MonoBehaviour
 		// 칵테일 정보
 		XmlNode cokInfoNode 		= root.SelectSingleNode( j.PaneLoader.ShowForm(140469) );
 		if ( null != cokInfoNode )		cocktailLabel.text = cokInfoNode.InnerText;
-		else		cocktailText			= null;
+		else		cocktailLabel.text		= string.Empty;
 		
 		XmlNode rootmemoNode 		= root.SelectSingleNode( j.PaneLoader.ShowForm(140478) );
 		if ( null != rootmemoNode )	tipText = rootmemoNode.InnerText;

@@ -393,8 +393,8 @@ public partial class RegisterMember : MonoBehaviour
 
 	void Start()
 	{
-		if(GlobalMusicManager.Instance.bgMusic.isPlaying) {
-			GlobalMusicManager.Instance.bgMusic.volume = 0.7f;
+		if(GlobalMusicManager.sensor.flq.isPlaying) {
+			GlobalMusicManager.sensor.flq.volume = 0.7f;
 		}
 		GameObject full_Studio = GameObject.Find("Full_Studio");
 		full_Studio.SetActiveRecursively(true);
@@ -460,8 +460,8 @@ public partial class RegisterMember : MonoBehaviour
 	void Update()
 	{
 		if(_BGMDelayClick < Time.time) {
-			if(!GlobalMusicManager.Instance.isPlay()) {
-				GlobalMusicManager.Instance.bgMusic.Play();
+			if(!GlobalMusicManager.sensor.isPlay()) {
+				GlobalMusicManager.sensor.flq.Play();
 			}
 			_BGMDelayClick = Time.time + 2.0f;
 		}
@@ -1806,7 +1806,7 @@ public partial class RegisterMember : MonoBehaviour
 
 		GlobalData._localPlayerData._defaultItem = defaultItem;
 
-		GlobalData.dataProtocol.sendUpdateUserData(personneType, age, birthday, region, giveMessage, height, bloodType, style,
+		GlobalData.dataProtocol.ShowForm(personneType, age, birthday, region, giveMessage, height, bloodType, style,
 			jobState, purpose, comeArea, aboutMe, defaultItem, string.Empty, string.Empty, false, Recv_sendUpdateUserData, Error_sendUpdateUserData);
 	}
 
@@ -1935,7 +1935,7 @@ public partial class RegisterMember : MonoBehaviour
 		}
 		_upLoadPhase = eUPLOAD_PHASE.Uploading;
 
-		GlobalData.dataProtocol.sendAddPortrait(_uploadPhotos[_uploadPhotosIndex], _uploadLocalPhotos[_uploadPhotosIndex], recvResultAddPortrait, Error_sendAddPortrait);
+		GlobalData.dataProtocol.ProcessMenuItem(_uploadPhotos[_uploadPhotosIndex], _uploadLocalPhotos[_uploadPhotosIndex], recvResultAddPortrait, Error_sendAddPortrait);
 	}
 
 	/// <summary>
@@ -2080,7 +2080,7 @@ public partial class RegisterMember : MonoBehaviour
 			}
 
 			_netLoadScript.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_INVITATION_CHECK));
-			GlobalData.dataProtocol.sendReqFriendUIDbyNickID(_recommInput.text, "recommend", Recv_sendReqFriendUIDbyNickID, Error_sendReqsendReqFriendUIDbyNickID);
+			GlobalData.dataProtocol.SaveAction(_recommInput.text, "recommend", Recv_sendReqFriendUIDbyNickID, Error_sendReqsendReqFriendUIDbyNickID);
 
 			break;
 		case "Recom_Cancel":

@@ -34,14 +34,14 @@ public partial class RequestFriendList : MonoBehaviour {
 		friendFailCount = 0;
 		// Failures are counted across this and each retry. Every retry re-registers the same
 		// callbacks, so the chain continues until a reply arrives or the limit is passed.
-		GlobalData.network.ProcessDatabase(GlobalData.youServerUID, new NetCommander.RecvFuncXML(Recv_sendReqFriendList), new NetCommander.ErrorFunc(Error_sendReqFriendList));
+		GlobalData.dataProtocol.ProcessDatabase(GlobalData.youServerUID, new NetCommander.RecvFuncXML(Recv_sendReqFriendList), new NetCommander.ErrorFunc(Error_sendReqFriendList));
 	}
 	void Recv_sendReqFriendList(string xmlData) {
 		bool bFrinedSchuccess = Recv_ReqFriendList(xmlData);
 	}
 
 	void ShowCancelFriends() {
-		GameObject group = GameObject.Find("ButtonFriendList");
+		GameObject group = GameObject.Find("ContainerBase");
 		if (group != null) {
 			group.GetComponent<CategoryLogic>().ShowCancelFriends();
 		}
@@ -54,11 +54,11 @@ public partial class RequestFriendList : MonoBehaviour {
 			alert.NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NetError_ReqFriendList));
 		}
 		else
-			GlobalData.network.ProcessDatabase(GlobalData.youServerUID, new NetCommander.RecvFuncXML(Recv_sendReqFriendList), new NetCommander.ErrorFunc(Error_sendReqFriendList));
+			GlobalData.dataProtocol.ProcessDatabase(GlobalData.youServerUID, new NetCommander.RecvFuncXML(Recv_sendReqFriendList), new NetCommander.ErrorFunc(Error_sendReqFriendList));
 	}
 
 	public void GetMatchUserDataFromServer(string uid) {
-		GlobalData.network.ProcessDatabase(uid, new NetCommander.RecvFuncXMLwithUID(Recv_sendReqMatchUserInfo), null);
+		GlobalData.dataProtocol.ProcessDatabase(uid, new NetCommander.RecvFuncXMLwithUID(Recv_sendReqMatchUserInfo), null);
 	}
 
 	void Recv_sendReqFriendInfo(string xmlData, string uid) {
@@ -78,7 +78,7 @@ public partial class RequestFriendList : MonoBehaviour {
 			alert.NetworkError(uid + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NetError_ReqFriendInfo));
 		}
 		else
-			GlobalData.network.ProcessDatabase(uid, new NetCommander.RecvFuncXMLwithUID(Recv_sendReqFriendInfo), new NetCommander.ErrorFuncwithUID(Error_sendsendReqFriendInfo));
+			GlobalData.dataProtocol.ProcessDatabase(uid, new NetCommander.RecvFuncXMLwithUID(Recv_sendReqFriendInfo), new NetCommander.ErrorFuncwithUID(Error_sendsendReqFriendInfo));
 	}
 	
 	bool FriendList_XmlParsing(XmlNode nodeItem) {
@@ -217,7 +217,7 @@ public partial class RequestFriendList : MonoBehaviour {
 		// Resets the shared failure counter, so a count check also restarts the friend retry
 		// budget.
 		friendFailCount = 0;
-		GlobalData.network.LoadAssistant(Recv_sendReqMessageCount, null);
+		GlobalData.dataProtocol.LoadAssistant(Recv_sendReqMessageCount, null);
 	}
 	
 	void Recv_sendReqMessageCount(string xmlData)
@@ -239,7 +239,7 @@ public partial class RequestFriendList : MonoBehaviour {
 		// The star refresh runs only while requests are pending and the room panel exists in the
 		// scene.
 		if (childLock > 0) {
-			GameObject viewObserver = GameObject.Find("MyRoomPanel");
+			GameObject viewObserver = GameObject.Find(j.PaneLoader.ShowForm(33735));
 			if (viewObserver)
 			{
 				NetworkMyroom ws = viewObserver.GetComponent<NetworkMyroom>();

@@ -127,6 +127,7 @@ public partial class SelectMusic : MonoBehaviour
     void LoadFriendData()
     {
         eev = GlobalData.TARGET_FRIEND_INFO.wallTexture;
+        egg = WaitForDownload();
         Coroutine resourceBundleMgr = StartCoroutine(egg);
 
         if (!isGuestMode)
@@ -258,7 +259,7 @@ public partial class SelectMusic : MonoBehaviour
             posZ = SoundConstants.SEL_MENU_POS_37;
 
             descString = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SEL_INFO_DESC_1);
-            if (egl && holdMusicKeys != null)
+            if (lowResourceDevice && holdMusicKeys != null)
             {
                 if (holdMusicKeys.Count > SoundConstants.SEL_MENU_POS_38)
                 {
@@ -472,7 +473,7 @@ public partial class SelectMusic : MonoBehaviour
         }
         // In list-select mode a tap toggles the song in the list and refreshes the item and info
         // box, without opening the detail view.
-        if(egl)
+        if(lowResourceDevice)
         {
             var result = SelectListMusicPlayer(musicItem);
             musicItem.RefreshItem();

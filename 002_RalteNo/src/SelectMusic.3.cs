@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using LitJson;
 using System.IO;
+using System.Collections;
 
 public partial class SelectMusic : MonoBehaviour {
     /// <summary>
@@ -104,7 +105,8 @@ public partial class SelectMusic : MonoBehaviour {
 
     void ReqReplayData(int param) {
         string path = GlobalData.dataProtocol.ShowForm(GlobalData.selectInfo.currentId, GlobalData.parentPropStore, param) + reasonCode;
-        var co = StartCoroutine(replayRoutine);
+        egg = WaitForDownload();
+        var co = StartCoroutine(egg);
         GlobalData.dataProtocol.ShowForm(GlobalData.selectInfo.currentId, GlobalData.parentPropStore, param, new NetCommander.RecvFuncBin(Recv_downReplayData), new NetCommander.ErrorFunc(Error_downReplayData));
     }
 
@@ -136,7 +138,7 @@ public partial class SelectMusic : MonoBehaviour {
             if(GlobalData.ShowForm(TUTORIALSCENESTATE.TS_AUTOPLAY)) {
                 // A run needs at least one normal heart, except in the trial version, which is
                 // never blocked here.
-                if(GlobalData.PHM.ShowForm(PlayHeartManager.HEART_Type.NORMAL) <= 0 && !isGuestMode) {
+                if(GlobalData.PHM.ShowForm(PlayHeartManager.HEART_Type.HEART_Base) <= 0 && !isGuestMode) {
                     if(messagePopup == null) {
                         messagePopup = ShortTimeMessage.LoadResource();
                     }
@@ -170,7 +172,7 @@ public partial class SelectMusic : MonoBehaviour {
             GlobalData.nextGameState = GlobalData.STATE_TIME_RANKING;
 
             if(GlobalData.ShowForm(TUTORIALSCENESTATE.TS_TIMERANKING)) {
-                if(GlobalData.PHM.ShowForm(PlayHeartManager.HEART_Type.NORMAL) <= 0 && !isGuestMode) {
+                if(GlobalData.PHM.ShowForm(PlayHeartManager.HEART_Type.HEART_Base) <= 0 && !isGuestMode) {
                     if(messagePopup == null) {
                         messagePopup = ShortTimeMessage.LoadResource();
                     }
@@ -211,7 +213,7 @@ public partial class SelectMusic : MonoBehaviour {
                 MoveSceneTitle();
             }
 
-            if(isPlayListMode) {
+            if(lowResourceDevice) {
                 if(hasNextAlbum) {
                     messagePopup.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_ALBUM_NEXT), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_ALBUM_NEXT_YES), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_ALBUM_NEXT_NO), base.gameObject, "TrialCompletePopup");
                     messagePopup.SetPopupBack(ShortTimeMessage.eMSGBACK.POPUP_BACK_IS_NONE);
@@ -468,11 +470,31 @@ public partial class SelectMusic : MonoBehaviour {
     /// </summary>
     void DownLoadSound(string serverpath, string localpath) {
         isDownloading = true;
-        downloadDone = false;
+        downloadFinished = false;
         downloadServerPath = serverpath;
         downloadLocalPath = localpath;
 
-        var co = StartCoroutine(downloadRoutine);
+        var co = StartCoroutine(downloadRoutine());
+    }
+
+    /// <summary>
+    /// Fetches downloadServerPath into downloadLocalPath. A stop from BtnProc_StopDownload disposes
+    /// the request, and then nothing is written. Afterwards the start button is worked out again.
+    /// </summary>
+    IEnumerator downloadRoutine() {
+        downloadRequest = new WWW(downloadServerPath);
+        yield return downloadRequest;
+        if (downloadRequest == null) {
+            yield break;
+        }
+        if (downloadRequest.error == null) {
+            File.WriteAllBytes(downloadLocalPath, downloadRequest.bytes);
+            downloadFinished = true;
+        }
+        downloadRequest.Dispose();
+        downloadRequest = null;
+        isDownloading = false;
+        SetMusicPopUpBtnLabel();
     }
 
     /// <summary>
@@ -574,11 +596,11 @@ public partial class SelectMusic : MonoBehaviour {
         if ( goMessageWait != null ) {
             goMessageWait.GetComponent<Messenger>().ReleaseAssets();
         }
-        GameObject goRank = GameObject.Find("UI_Ranking");
+        GameObject goRank = GameObject.Find(RankBox.Name);
         if ( goRank != null ) {
             goRank.GetComponent<RankBox>().ReleaseAsset();
         }
-        GameObject goAvatar = GameObject.Find("UI_AvatarMenu");
+        GameObject goAvatar = GameObject.Find(AvataManager.Name);
         if ( goAvatar != null ) {
             goAvatar.GetComponent<AvataManager>().ReleaseAsset();
         }

@@ -656,7 +656,7 @@ public partial class SelectMusic : MonoBehaviour {
 	void ListMusicPlayEnd()
 	{
 		eht.text = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TD_NotDataPlay );
-		egl = false;
+		lowResourceDevice = false;
 		musicList = musicLoadManager.mMusics;
 		RefreshMusicItems( musicList.Count );
 		BtnProc_MusicCategory( null );

@@ -22,9 +22,9 @@ public partial class SelectMusic : MonoBehaviour {
 			return;
 		}
 		
-		// egl marks play-list editing mode; this branch ends editing and saves, the else branch
-		// starts it.
-		if(egl){
+		// lowResourceDevice (the name MusicItem reads) marks play-list editing mode; this branch
+		// ends editing and saves, the else branch starts it.
+		if(lowResourceDevice){
 			ListMusicPlayEnd();
 			
 			// The saved list is rebuilt from egk in order, so songs removed while editing are
@@ -55,7 +55,7 @@ public partial class SelectMusic : MonoBehaviour {
 			GlobalMusicManager.InitAssetBGM (j.SelectionStream.gpp(98490));
 		}else{
 			eht.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(98494));
-			egl = j.SelectionStream.ShowForm(98498) != 0;
+			lowResourceDevice = j.SelectionStream.ShowForm(98498) != 0;
 			musicList = holdMusicList;
 			eia = j.SelectionStream.ShowForm(98502) != 0;
 			RefreshCategoryBtn(null);
@@ -681,7 +681,7 @@ public partial class SelectMusic : MonoBehaviour {
 	}
 	
 	void BtnProc_MusicCategory(GameObject obj){
-		if(egl){
+		if(lowResourceDevice){
 			return;
 		}
 		

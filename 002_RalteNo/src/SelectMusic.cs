@@ -176,7 +176,6 @@ public partial class SelectMusic : MonoBehaviour
 		private UILabel efw;
 		private Transform ega;
 		private IEnumerator egg;
-		private bool egl;
 		private UILabel ego;
 		private UILabel egp;
 		private UILabel egq;
@@ -218,13 +217,9 @@ public partial class SelectMusic : MonoBehaviour
 		private bool isCameraActive;
 		private string cooperContainer;
 		private string cxProps;
-		private bool downloadDone;
 		private string downloadLocalPath;
 		private string downloadServerPath;
-		private IEnumerator downloadRoutine;
-		private IEnumerator replayRoutine;
 		private bool hasNextAlbum;
-		private bool isPlayListMode;
 		private bool isIntroMode;
 		private bool isPreviewPlaying;
 		private bool needDownload;

@@ -6,6 +6,12 @@ using System.Xml;
 /// </summary>
 public partial class ShowNEWS
 {
+	/// <summary>The news portrait material that CategoryLogic keeps before it leaves the hub.</summary>
+	public class PortraitKeep {
+		public UnityEngine.Material nextQuery;
+	}
+	public PortraitKeep dgc = new PortraitKeep();
+
 	void Recv_sendReqRecommended(string xmlData) {
 		retryCount = 0;
 		newsRequestCount += 1;

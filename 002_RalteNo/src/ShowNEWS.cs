@@ -131,7 +131,7 @@ public partial class ShowNEWS : MonoBehaviour {
 			portraitMgr = pm.GetComponent<PortraitMgr>();
 		}
 		
-		GameObject cl = GameObject.Find ("CategoryLogic");
+		GameObject cl = GameObject.Find ("ContainerBase");
 		if ((bool)cl) {
 			categoryLogic = cl.GetComponent<CategoryLogic>();
 		} else {
@@ -181,16 +181,16 @@ public partial class ShowNEWS : MonoBehaviour {
 	void SetMessage_MusicComp(string soundNum, int comp) {
 		string musicName = GetMusicName(newsList[newsIndex].soundNum);
 		int wordSeed = UnityEngine.Random.Range(0, 3);
-		contentsLabel.text = "'" + musicName + GlobalData.ResultTextLoad.GetTextDesc(TEXT_ID.MAIN_MENU_NEWS_6);
+		contentsLabel.text = "'" + musicName + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_MENU_NEWS_6);
 		switch (wordSeed) {
 		case 0:
-			copywriterNameLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TEXT_ID.MAIN_MENU_NEWS_3);
+			copywriterNameLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_MENU_NEWS_3);
 			break;
 		case 1:
-			copywriterNameLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TEXT_ID.MAIN_MENU_NEWS_4);
+			copywriterNameLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_MENU_NEWS_4);
 			break;
 		case 2:
-			copywriterNameLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TEXT_ID.MAIN_MENU_NEWS_5);
+			copywriterNameLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_MENU_NEWS_5);
 			break;
 		}
 		copywriterNameLabel.enabled = true;
@@ -198,16 +198,16 @@ public partial class ShowNEWS : MonoBehaviour {
 
 	void SetMessage_NewUser() {
 		int wordSeed = UnityEngine.Random.Range(0, 3);
-		contentsLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TEXT_ID.MAIN_MENU_NEWS_7);
+		contentsLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_MENU_NEWS_7);
 		switch (wordSeed) {
 		case 0:
-			copywriterNameLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TEXT_ID.MAIN_MENU_NEWS_3);
+			copywriterNameLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_MENU_NEWS_3);
 			break;
 		case 1:
-			copywriterNameLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TEXT_ID.MAIN_MENU_NEWS_4);
+			copywriterNameLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_MENU_NEWS_4);
 			break;
 		case 2:
-			copywriterNameLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TEXT_ID.MAIN_MENU_NEWS_5);
+			copywriterNameLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_MENU_NEWS_5);
 			break;
 		}
 		copywriterNameLabel.enabled = true;
@@ -380,7 +380,7 @@ public partial class ShowNEWS : MonoBehaviour {
 									copywriterNameLabel.enabled = true;
 									copywriterDecLabel.transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
 									GlobalData.SetNewsIcon((int)eNEWSTYPE.EVENT, newsList[newsIndex].name, copywriterDecLabel);
-									musicCategoryLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TEXT_ID.MAIN_MENU_NEWS_2);
+									musicCategoryLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_MENU_NEWS_2);
 									categoryIcon.spriteName = "NEWS_Copywiter01";
 								}
 								else {
@@ -416,7 +416,7 @@ public partial class ShowNEWS : MonoBehaviour {
 									}
 									copywriterDecLabel.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
 									GlobalData.SetNewsIcon((int)eNEWSTYPE.AD, newsList[newsIndex].name, copywriterDecLabel);
-									musicCategoryLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TEXT_ID.MAIN_MENU_NEWS_1);
+									musicCategoryLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_MENU_NEWS_1);
 									categoryIcon.spriteName = "Icon_New";
 								}
 
@@ -636,13 +636,13 @@ public partial class ShowNEWS : MonoBehaviour {
 			// opened whose callback is Recv_sendUpdateEvent.
 			if (GlobalData.myInfo.compassBar < eventList[eventIndex].cost) {
 				shortTimeMessage.SetMessage(
-					GlobalData.ResultTextLoad.GetTextDesc(TEXT_ID.MAIN_MENU_NEWS_12, eventList[eventIndex].cost),
+					GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_MENU_NEWS_12, eventList[eventIndex].cost),
 					3.0f);
 			} else {
 				shortTimeMessage.OpenShortTimePopup(
-					GlobalData.ResultTextLoad.GetTextDesc(TEXT_ID.MAIN_MENU_NEWS_8, eventList[eventIndex].cost),
-					GlobalData.ResultTextLoad.GetTextDesc(TEXT_ID.MAIN_MENU_NEWS_9),
-					GlobalData.ResultTextLoad.GetTextDesc(TEXT_ID.MAIN_MENU_NEWS_10),
+					GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_MENU_NEWS_8, eventList[eventIndex].cost),
+					GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_MENU_NEWS_9),
+					GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_MENU_NEWS_10),
 					gameObject,
 					"Recv_sendUpdateEvent");
 				shortTimeMessage.shBox.popUpImgIcon.transform.localPosition = new Vector3(-190.0f, -50.0f, 0);
@@ -650,7 +650,7 @@ public partial class ShowNEWS : MonoBehaviour {
 				shortTimeMessage.SetPopupBack(ShortTimeMessage.eMSGBACK.eMSGBACK_YELLOW);
 				shortTimeMessage.shBox.popUpImg.spriteName = "Part_Cookie";
 				shortTimeMessage.shBox.popUpImg.transform.localPosition = new Vector3(-180.0f, -29.0f, 0);
-				shortTimeMessage.shBox.popUpMsg.text = GlobalData.ResultTextLoad.GetTextDesc(TEXT_ID.EXTRA_STAIR_UP_COUNT);
+				shortTimeMessage.shBox.popUpMsg.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.EXTRA_STAIR_UP_COUNT);
 				shortTimeMessage.shBox.popUpMsg.transform.localPosition = new Vector3(-118.0f, -50.0f, 0);
 				shortTimeMessage.shBox.popUpMsg.enabled = true;
 			}
@@ -660,7 +660,7 @@ public partial class ShowNEWS : MonoBehaviour {
 			windowBlock.SetActiveRecursively(true);
 			break;
 		case "EventButton":
-			GlobalData.multiPly.FormatResource(eventList[eventIndex].id, 1, eventList[eventIndex].cost, Recv_sendUpdateEvent, Error_sendUpdateEvent);
+			GlobalData.dataProtocol.FormatResource(eventList[eventIndex].id, 1, eventList[eventIndex].cost, Recv_sendUpdateEvent, Error_sendUpdateEvent);
 			break;
 		case "PopUpButton":
 			shortTimeMessage.Close_Popup();
@@ -752,7 +752,7 @@ public partial class ShowNEWS : MonoBehaviour {
 				if(teskNameNode != null){
 					confileInstance = teskNameNode.InnerText;
 				}else{
-					confileInstance = GlobalData.ResultTextLoad.GetTextDesc(TEXT_ID.MAIN_MENU_NEWS_15);
+					confileInstance = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_MENU_NEWS_15);
 				}
 				
 
@@ -775,9 +775,9 @@ public partial class ShowNEWS : MonoBehaviour {
 				}
 			} else {
 				shortTimeMessage.OpenShortTimePopup(
-					GlobalData.ResultTextLoad.GetTextDesc(TEXT_ID.MAIN_MENU_NEWS_13),
+					GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_MENU_NEWS_13),
 					null,
-					GlobalData.ResultTextLoad.GetTextDesc(TEXT_ID.MAIN_MENU_NEWS_14),
+					GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_MENU_NEWS_14),
 					null,
 					null);
 			}
@@ -801,12 +801,12 @@ public partial class ShowNEWS : MonoBehaviour {
 				shortTimeMessage.OpenShortTimePopup(
 					rsltMsg.InnerText,
 					null,
-					GlobalData.ResultTextLoad.GetTextDesc(TEXT_ID.MAIN_MENU_NEWS_11),
+					GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_MENU_NEWS_11),
 					null,
 					null);
 				shortTimeMessage.SetPopupBack(ShortTimeMessage.eMSGBACK.eMSGBACK_RED);
 			} else {
-				shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TEXT_ID.MAIN_NETWORK_ERROR_RETRY), 2.5f);
+				shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_NETWORK_ERROR_RETRY), 2.5f);
 			}
 		}
 	}
@@ -818,7 +818,7 @@ public partial class ShowNEWS : MonoBehaviour {
     }
 
 	void Error_sendUpdateEvent() {
-		shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TEXT_ID.MAIN_NETWORK_ERROR_RETRY), 3.0f);
+		shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_NETWORK_ERROR_RETRY), 3.0f);
 	}
 	
 	/// <summary>
@@ -828,7 +828,7 @@ public partial class ShowNEWS : MonoBehaviour {
 	void SetEventTicket(NEWS_INFO eventInfo, bool renew) {
 		eventHeaderLabel.text = eventInfo.name;
 		eventContentsLabel.text = eventInfo.noticeContents;
-		eventCopywriterLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TEXT_ID.MAIN_MENU_NEWS_16) + eventInfo.cost;
+		eventCopywriterLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_MENU_NEWS_16) + eventInfo.cost;
 		
 		UnityEngine.Material ph = portraitMgr.SetFilePortrait(eventPortrait, eventInfo.portraitUrl);
 		
@@ -854,7 +854,7 @@ public partial class ShowNEWS : MonoBehaviour {
 	/// </summary>
 	void SetOtherEventButton(string idx) {
 		eventList.Clear();
-		string popList = GlobalData.ResultTextLoad.GetTextDesc(TEXT_ID.MAIN_MENU_CONFIRM_8);
+		string popList = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_MENU_CONFIRM_8);
 
 		int row = 0;
 		int refresh = 0;
@@ -864,10 +864,10 @@ public partial class ShowNEWS : MonoBehaviour {
 				eventList.Add(allNewsList[refresh]);
 
 				if (allNewsList[refresh].id == idx) {
-					popList = popList + GlobalData.ResultTextLoad.GetTextDesc(TEXT_ID.MAIN_MENU_CONFIRM_6) + (row+1) + GlobalData.ResultTextLoad.GetTextDesc(TEXT_ID.MAIN_MENU_CONFIRM_7);
+					popList = popList + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_MENU_CONFIRM_6) + (row+1) + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_MENU_CONFIRM_7);
 					eventIndex = row;
 				} else {
-					popList = popList + (row+1) + GlobalData.ResultTextLoad.GetTextDesc(TEXT_ID.MAIN_MENU_CONFIRM_5);
+					popList = popList + (row+1) + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_MENU_CONFIRM_5);
 				}
 				
 				row += 1;
@@ -1001,7 +1001,7 @@ public partial class ShowNEWS : MonoBehaviour {
 	}
 
 	void NewsRequest() {
-		GlobalData.multiPly.FormatResource(0, 0, 1, newsPage, Recv_sendReqRecommended, Error_sendReqRecommended);
+		GlobalData.dataProtocol.FormatResource(0, 0, 1, newsPage, Recv_sendReqRecommended, Error_sendReqRecommended);
 	}
 
 	/// <summary>
@@ -1012,7 +1012,7 @@ public partial class ShowNEWS : MonoBehaviour {
 		if (retryCount < maxRetryCount) {
 			retryCount += 1;
 			
-			GlobalData.multiPly
+			GlobalData.dataProtocol
 				.FormatResource(0, 0, 1, newsPage, Recv_sendReqRecommended, Error_sendReqRecommended);
 		}
 	}

@@ -149,7 +149,7 @@ public partial class TodayCPL : MonoBehaviour {
         // numConnected is shared by every request this card makes. Each request start resets it,
         // so a new request restarts the retry count of any other request still failing.
         numConnected = 0;
-        GlobalData.gTxnManager.SplitMemory(GlobalData.globalMatchUser.childFilter,
+        GlobalData.dataProtocol.SplitMemory(GlobalData.globalMatchUser.childFilter,
             new NetCommander.RecvFuncXML(Recv_sendReqRecommended),
             new NetCommander.ErrorFunc(Error_sendReqRecommended));
     }
@@ -162,12 +162,12 @@ public partial class TodayCPL : MonoBehaviour {
             networkManager.NetworkError("아이디 추천을 받을 수 없습니다");
         }
         else {
-            GlobalData.gTxnManager.FreeControl(0, 0, new NetCommander.RecvFuncXML(Recv_sendReqRecommended), new NetCommander.ErrorFunc(Error_sendReqRecommended));
+            GlobalData.dataProtocol.FreeControl(0, 0, new NetCommander.RecvFuncXML(Recv_sendReqRecommended), new NetCommander.ErrorFunc(Error_sendReqRecommended));
         }
     }
 
     public void GetMatchUserDataFromServer(string uid) {
-        GlobalData.gTxnManager.ProcessDatabase(uid, new NetCommander.RecvFuncXMLwithUID(Recv_sendReqMatchUserInfo), null);
+        GlobalData.dataProtocol.ProcessDatabase(uid, new NetCommander.RecvFuncXMLwithUID(Recv_sendReqMatchUserInfo), null);
     }
 
     /// <summary>
@@ -211,7 +211,7 @@ public partial class TodayCPL : MonoBehaviour {
             recommdInfo.instance = int.Parse(instance.InnerText);
             recommdInfo.permission = int.Parse(grantee.InnerText);
             recommdInfo.lastWindow = last_window.InnerText;
-            recommdInfo.reasonInstance = int.Parse(query_after.InnerText);
+            recommdInfo.reasonInstance = query_after.InnerText;
             recommdInfo.pathInstance = int.Parse(config.InnerText);
             recommdInfo.reasonMap = int.Parse(reason_map.InnerText);
             recommdInfo.country = int.Parse(country.InnerText);
@@ -225,7 +225,7 @@ public partial class TodayCPL : MonoBehaviour {
 
     public void RequestPortraitName(string uid) {
         numConnected = 0;
-        GlobalData.gTxnManager.ToggleDialog(uid,
+        GlobalData.dataProtocol.ToggleDialog(uid,
             new NetCommander.RecvFuncXMLwithUID(Recv_sendReqPortraitName),
             new NetCommander.ErrorFuncwithUID(Error_sendReqPortraitName));
     }
@@ -237,7 +237,7 @@ public partial class TodayCPL : MonoBehaviour {
             networkManager.NetworkError(uid + "에게 포트폴리오를 요청 했으나 실패했습니다.");
         }
         else {
-            GlobalData.gTxnManager.ToggleDialog(uid,
+            GlobalData.dataProtocol.ToggleDialog(uid,
                 new NetCommander.RecvFuncXMLwithUID(Recv_sendReqPortraitName),
                 new NetCommander.ErrorFuncwithUID(Error_sendReqPortraitName));
         }
@@ -257,7 +257,7 @@ public partial class TodayCPL : MonoBehaviour {
             numConnected = 0;
             fileConnected = filename;
             uidConnected = uid;
-            GlobalData.gTxnManager.ToggleDialog(filename, uid, new NetCommander.RecvFuncImage(Recv_DownloadPortrait), new NetCommander.ErrorFunc(Error_DownloadPortrait));
+            GlobalData.dataProtocol.ToggleDialog(filename, uid, new NetCommander.RecvFuncImage(Recv_DownloadPortrait), new NetCommander.ErrorFunc(Error_DownloadPortrait));
         }
         else {
             StartCoroutine(GetTextureFromDevice());
@@ -291,7 +291,7 @@ public partial class TodayCPL : MonoBehaviour {
 
         }
         else {
-            GlobalData.gTxnManager.ToggleDialog(fileConnected, uidConnected, new NetCommander.RecvFuncImage(Recv_DownloadPortrait), new NetCommander.ErrorFunc(Error_DownloadPortrait));
+            GlobalData.dataProtocol.ToggleDialog(fileConnected, uidConnected, new NetCommander.RecvFuncImage(Recv_DownloadPortrait), new NetCommander.ErrorFunc(Error_DownloadPortrait));
         }
     }
 
@@ -311,7 +311,7 @@ public partial class TodayCPL : MonoBehaviour {
         // fileConnected also holds the uid here so the error handler can resend the friend
         // request.
         fileConnected = uid;
-        GlobalData.gTxnManager.ProcessMenuItem(uid, "insert_friend", "1",
+        GlobalData.dataProtocol.ProcessMenuItem(uid, "insert_friend", "1",
                             new NetCommander.RecvFuncXML(Recv_sendUpdFriendState),
                             new NetCommander.ErrorFunc(Error_sendUpdFriendState));
     }
@@ -333,7 +333,7 @@ public partial class TodayCPL : MonoBehaviour {
             networkManager.NetworkError("친구 추가를 할 수 없습니다");
         }
         else {
-            GlobalData.gTxnManager.ProcessMenuItem(fileConnected, "insert_friend", "1",
+            GlobalData.dataProtocol.ProcessMenuItem(fileConnected, "insert_friend", "1",
                             new NetCommander.RecvFuncXML(Recv_sendUpdFriendState),
                             new NetCommander.ErrorFunc(Error_sendUpdFriendState));
         }

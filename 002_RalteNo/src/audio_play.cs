@@ -215,12 +215,12 @@ public class audio_play : MonoBehaviour {
             netLoader = nUi.GetComponent<NetLoadScript>();
             if(netLoader)
             {
-                if(netLoader.nameEnabled != null)
+                if(netLoader.messageLabel != null)
                 {
                     netLoader.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(130327)));
                     // The loading id is remembered so SoundAssetLoad closes the waiting screen
                     // only if it is still the one this request opened.
-                    loadingId = netLoader.apd;
+                    loadingId = netLoader.loadingCount;
                 }
             }
         }
@@ -265,7 +265,7 @@ public class audio_play : MonoBehaviour {
         // 대기화면 없애기
         if(netLoader != null)
         {
-            if(netLoader.aoz && netLoader.apd == loadingId)
+            if(netLoader.isLoading && netLoader.loadingCount == loadingId)
             {
                 netLoader.Net_LoadingOFF();
             }

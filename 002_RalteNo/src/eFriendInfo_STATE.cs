@@ -1,5 +1,6 @@
 /// <summary>
-/// Twelve states valued 0 to 11 by position; reordering changes stored numbers.
+/// Twelve states valued 0 to 11 by position; reordering changes stored numbers. The four interest
+/// ranking states that MessageNetworkManager names follow them (12 to 15).
 /// </summary>
 public enum eFriendInfo_STATE
 {
@@ -14,5 +15,9 @@ public enum eFriendInfo_STATE
     lastWindow,
     nextContainer,
     pathInstance,
-    reasonMap
+    reasonMap,
+    eFriendInfo_STATE_HelpKing,
+    eFriendInfo_STATE_WinRuby,
+    eFriendInfo_STATE_HighWinMouse,
+    eFriendInfo_STATE_ChallengeKing
 }

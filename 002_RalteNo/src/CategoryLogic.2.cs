@@ -1,0 +1,65 @@
+using System.IO;
+using System.Xml;
+using UnityEngine;
+
+/// <summary>
+/// The option file and the start-up notice chain of the my-room hub.
+/// </summary>
+public partial class CategoryLogic
+{
+    /// <summary>Cleared by NetworkMyroom whenever it opens a list in place of a profile.</summary>
+    public bool isProfileOpened;
+
+    /// <summary>
+    /// Finds the user option file where Option keeps it (the data folder on the editor and desktop,
+    /// the persistent folder on the devices), writes the default file when there is none, and
+    /// takes the gem state from it into the account, which InitOptionData then reads.
+    /// </summary>
+    void LoadUserGameOption()
+    {
+        string dataPath = string.Empty;
+        if ((int)Application.platform == j.SelectionStream.ShowForm(75600) || (int)Application.platform == j.SelectionStream.ShowForm(75604) ||
+            (int)Application.platform == j.SelectionStream.ShowForm(75608) || Application.platform == RuntimePlatform.OSXEditor)
+        {
+            dataPath = Application.dataPath + j.PaneLoader.ShowForm(8403);
+        }
+        else if ((int)Application.platform == j.SelectionStream.ShowForm(75612) || (int)Application.platform == j.SelectionStream.ShowForm(75616))
+        {
+            dataPath = Application.persistentDataPath + j.PaneLoader.ShowForm(8434);
+        }
+        m_optionFilePath = dataPath + j.PaneLoader.ShowForm(84466);
+
+        if (!File.Exists(m_optionFilePath))
+        {
+            SaveUserGameOptionDefault();
+        }
+
+        XmlDocument doc = new XmlDocument();
+        doc.Load(m_optionFilePath);
+        XmlNode gem = doc.SelectSingleNode("//" + j.PaneLoader.ShowForm(84516));
+        int gemState;
+        if (gem != null && int.TryParse(gem.InnerText, out gemState))
+        {
+            GlobalData.myAccountInfo.aue = gemState;
+        }
+    }
+
+    /// <summary>
+    /// The next notice after the news popups: each friend the list marks as new (isFirst) is shown
+    /// once in the new-friend popup; when none is left the popup closes.
+    /// </summary>
+    void PopupCancelFriend(GameObject obj)
+    {
+        for (int i = 0; i < GlobalData.friendListData.Count; i++)
+        {
+            UserAccountData friend = GlobalData.friendListData[i];
+            if (friend.isFirst != 0)
+            {
+                friend.isFirst = 0;
+                OpenNewFriendPopup(friend.uid, friend.name, friend.lastColor, friend.lastWindow, null);
+                return;
+            }
+        }
+        m_ShortTimeMessage.Close_Popup();
+    }
+}
