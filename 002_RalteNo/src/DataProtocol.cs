@@ -422,7 +422,7 @@ public class DataProtocol : MonoBehaviour {
 	/// depend on any device or Facebook state. The key is added before the command code, which is
 	/// the reverse of the order used in most other requests.
 	/// </summary>
-	public void ShowForm( FenrolinUserInfo idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
+	public void ShowForm( AfreecaUserInfo idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
 		WWWForm	form = new WWWForm();
 		
 		string consolidateDevProtocol = System.Convert.ToString( j.SelectionStream.ShowForm(14055) );
@@ -504,7 +504,7 @@ public class DataProtocol : MonoBehaviour {
 
 		// The current value of the IAP item database's ShowForm member is sent as text. The server
 		// therefore sees the client's purchase catalogue state at the moment of login.
-		ShowForm(idPosition, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
+		ShowForm(idPosition, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 		ShowForm(idPosition, j.PaneLoader.ShowForm(13632), j.PaneLoader.ShowForm(13647));
 
 		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14075), idPosition, nameEnabled, dataCount));
@@ -568,7 +568,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13581), osInfo.Platform.ToString());
 		ShowForm(form, j.PaneLoader.ShowForm(13598), osInfo.Version.ToString());
 
-		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
+		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 		ShowForm(form, j.PaneLoader.ShowForm(13632), j.PaneLoader.ShowForm(13647));
 
 		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14099), form, childFilter, queryInstance));
@@ -1480,7 +1480,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(14353), idPosition.ToString() );
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
-		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
+		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 
 		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14427), form, nameEnabled, dataCount));
 	}
@@ -1510,7 +1510,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(14370), nameEnabled);
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
-		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
+		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 		
 		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14443), form, dataCount, childLock));
 	}
@@ -1550,7 +1550,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
-		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
+		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 		
 		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14467), form, idPosition, nameEnabled));
 	}
@@ -1566,7 +1566,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13725), idPosition );
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
-		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
+		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 		
 		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14475), form, nameEnabled, dataCount));
 	}
@@ -1583,7 +1583,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(14218), nameEnabled );
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
-		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
+		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 		
 		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14483), form, dataCount, childLock));
 	}
@@ -2033,7 +2033,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(15168), childLock );
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
-		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
+		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 		
 		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14671), form, nextQuery, childFilter));
 	}
@@ -2311,7 +2311,7 @@ public class DataProtocol : MonoBehaviour {
 		
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
-		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
+		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 		
 		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14835), form, idPosition, nameEnabled));
 	}
@@ -2328,7 +2328,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(9945), idPosition );
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
-		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
+		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 		
 		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14843), form, nameEnabled, dataCount));
 	}
@@ -2347,7 +2347,7 @@ public class DataProtocol : MonoBehaviour {
 			ShowForm(form, j.PaneLoader.ShowForm(9945), idPosition );
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
-		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
+		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 		
 		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14855), form, nameEnabled, dataCount));
 	}
@@ -2365,7 +2365,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(14218), nameEnabled );
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
-		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
+		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 
 		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14863), form, dataCount, childLock));
 	}
@@ -2457,7 +2457,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(15477), idPosition );
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
-		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
+		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 		
 		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14911), form, nameEnabled, dataCount));
 	}
@@ -2473,7 +2473,7 @@ public class DataProtocol : MonoBehaviour {
 		
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
-		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().ShowForm.ToString());
+		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 		
 		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14919), form, idPosition, nameEnabled));
 	}
