@@ -25,7 +25,7 @@ public class AddFriend : MonoBehaviour
         Free
     }
 
-    private string loadingCoroutineName = "LoadingImageControl";
+    private string loadingCoroutineName = "RotateLoadingImage";
 
     // Use this for initialization
     void Start()
@@ -57,11 +57,12 @@ public class AddFriend : MonoBehaviour
 	{
 		///로딩화면 On
 		inputLock = (INPUT_LOCK)SelectionStream.ShowForm(105120);
+		StartCoroutine(loadingCoroutineName);
 
 		///아이디 바로 받고 친구 추가
 
 		///네트워크로 연결
-		GlobalData.ShowForm(GlobalData.agv.MenuControlText, Recv_sendUpFriendState, Error_sendUpFriendState) ;
+		GlobalData.ShowForm(GlobalData.myAccountInfo.MenuControlText, Recv_sendUpFriendState, Error_sendUpFriendState) ;
     }
 	void Recv_sendUpFriendState(string xmlData)
 	{
@@ -71,8 +72,8 @@ public class AddFriend : MonoBehaviour
 		if(xmlData == null)
 		{
 			// A null reply is treated as "user does not exist", not as a parse error.
-			NetworkError(GlobalData.GradeBoard.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(105128)));
-            GlobalData.gqn("사용자가 존재하지 않습니다.");
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(105128)));
+            GlobalData.Log("사용자가 존재하지 않습니다.");
 			return;
 		}
 
@@ -84,7 +85,7 @@ public class AddFriend : MonoBehaviour
 		catch(XmlException)
 		{
 			// Malformed XML shows the raw reply through ShortTimeMsg instead of the error box.
-			NetworkError(GlobalData.GradeBoard.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(105132)), xmlData) ;
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(105132)), xmlData) ;
 			return;
 		}
 
@@ -93,11 +94,11 @@ public class AddFriend : MonoBehaviour
 		XmlNode nowFirstNode = xmlDoc.FirstChild ;
 		XmlNode memberIdNode = nowFirstNode.SelectSingleNode("member_id") ;
 		string result_member_idString = memberIdNode.InnerText;
-        GlobalData.gqn("result2/ntentity = " + memberIdNode.InnerText);
+        GlobalData.Log("result2/ntentity = " + memberIdNode.InnerText);
 
 		XmlNode nowNode = nowFirstNode.SelectSingleNode("score") ;
 		string result_scoreString = nowNode.InnerText;
-        GlobalData.gqn("result2/ntbrickPrice = " + result_scoreString);
+        GlobalData.Log("result2/ntbrickPrice = " + result_scoreString);
 
 		int memberId = int.Parse(result_member_idString) ;
 		int score = int.Parse(result_scoreString);
@@ -106,7 +107,7 @@ public class AddFriend : MonoBehaviour
 		// other id leaves no visible result.
 		if(memberId == SelectionStream.ShowForm(105136))
 		{
-			GlobalData.agv.MenuCategory.Add(GlobalData.agv.MenuControlText) ;
+			GlobalData.myAccountInfo.MenuCategory.Add(GlobalData.myAccountInfo.MenuControlText) ;
 
 			///화면에 잠시 친구 녀석 보여주기
 			///친구 정보 씌우기
@@ -126,7 +127,7 @@ public class AddFriend : MonoBehaviour
 		loadingSquare.enabled = SelectionStream.ShowForm(105168) != 0;
 		///함수 정지
 		StopCoroutine(loadingCoroutineName) ;
-		NetworkError(GlobalData.GradeBoard.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(105172)));
+		NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(105172)));
 		
 	}
 
@@ -153,7 +154,7 @@ public class AddFriend : MonoBehaviour
         loadingImage.enabled = SelectionStream.ShowForm(105204) != 0;
         ///로딩화면 off
         inputLock = (INPUT_LOCK)SelectionStream.ShowForm(105208);
-        GameObject msg = GameObject.Find("ShortTimeMsg");
+        GameObject msg = GameObject.Find("ShortTimeMessage");
         if (null != msg)
         {
             ShortTimeMessage comM = msg.GetComponent<ShortTimeMessage>();

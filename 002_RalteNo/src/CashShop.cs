@@ -101,7 +101,7 @@ public partial class CashShop : MonoBehaviour
 		{
 			_categoryLogic = shortTimePopup.GetComponent<CategoryLogic>();
 			// The category menu gets a back reference to this shop.
-			_categoryLogic.cjk = this;
+			_categoryLogic.m_CashShop = this;
 		}
 		else
 		{
@@ -180,55 +180,54 @@ public partial class CashShop : MonoBehaviour
 		
 		GeneralPrice newGenPriceDesc;
 		
-		// Arguments, as this file uses them: item id, price, currency type (2 is checked against
-		// the queryInstance balance), number of days, icon and description. For example, item 4
-		// costs 568 for 30 days.
+		// Arguments: item id, currency type (2 is checked against the queryInstance balance),
+		// price, number of days, icon and description. For example, item 4 costs 568 for 30 days.
 		newGenPriceDesc = new GeneralPrice(
 			1,
-			28, 2, 1,
+			2, 28, 1,
 			ICONLEVEL.ZERO,
 			GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_ROOM_ACCESSDESC2 ) );
 		// Without a portrait manager in the scene, the item is listed with no preview image.
 		if( portraitMgr != null )
 		{
 			newGenPriceDesc.SetItemImage( portraitMat, new Vector3( 0.0674f, 0.0943f, 0.087f ),
-				portraitMgr.nameEnabled, new Vector3( 0.155f, 0.212f, 0.26f ) );
+				portraitMgr.noImageMat, new Vector3( 0.155f, 0.212f, 0.26f ) );
 		}
 		_imageDesc.Add( newGenPriceDesc );
 		
 		newGenPriceDesc = new GeneralPrice(
 			2,
-			88, 2, 7,
+			2, 88, 7,
 			ICONLEVEL.ONE,
 			GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_ROOM_ACCESSDESC7 ) );
 		if( portraitMgr != null )
 		{
 			newGenPriceDesc.SetItemImage( portraitMat, new Vector3( 0.0674f, 0.0943f, 0.087f ),
-				portraitMgr.nameEnabled, new Vector3( 0.155f, 0.212f, 0.26f ) );
+				portraitMgr.noImageMat, new Vector3( 0.155f, 0.212f, 0.26f ) );
 		}
 		_imageDesc.Add( newGenPriceDesc );
 		
 		newGenPriceDesc = new GeneralPrice(
 			3,
-			108, 2, 3,
+			2, 108, 3,
 			ICONLEVEL.ZERO,
 			GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_ROOM_ACCESSDESC4 ) );
 		if( portraitMgr != null )
 		{
 			newGenPriceDesc.SetItemImage( portraitMat, new Vector3( 0.0674f, 0.0943f, 0.087f ),
-				portraitMgr.dataCount, new Vector3( 0.155f, 0.212f, 0.26f ) );
+				portraitMgr.noDataMat, new Vector3( 0.155f, 0.212f, 0.26f ) );
 		}
 		_imageDesc.Add( newGenPriceDesc );
 		
 		newGenPriceDesc = new GeneralPrice(
 			4,
-			568, 2, 30,
+			2, 568, 30,
 			ICONLEVEL.ONE,
 			GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_ROOM_ACCESSDESC30 ) );
 		if( portraitMgr != null )
 		{
 			newGenPriceDesc.SetItemImage( portraitMat, new Vector3( 0.0674f, 0.0943f, 0.087f ),
-				portraitMgr.dataCount, new Vector3( 0.155f, 0.212f, 0.26f ) );
+				portraitMgr.noDataMat, new Vector3( 0.155f, 0.212f, 0.26f ) );
 		}
 		_imageDesc.Add( newGenPriceDesc );
 		
@@ -446,7 +445,7 @@ public partial class CashShop : MonoBehaviour
 				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_COME_ON ),
 				0.5f );
 			_ShortTimeMessage.
-				nameEnabled.GetComponent<BoxCollider>().enabled = false;
+				messageBox.GetComponent<BoxCollider>().enabled = false;
 			
 			GlobalData.dataProtocol.AllocateTreeNode( 
 				recv_PurchaseResultSuccessForCookie, 
@@ -481,7 +480,7 @@ public partial class CashShop : MonoBehaviour
 			_ShortTimeMessage.Close_Popup();
 			
 			_ShortTimeMessage.
-				nameEnabled.GetComponent<BoxCollider>().enabled = true;
+				messageBox.GetComponent<BoxCollider>().enabled = true;
 		}
 		
 		_subItem = _root.SelectSingleNode( "ErrorCode" );
@@ -498,7 +497,7 @@ public partial class CashShop : MonoBehaviour
 				_ShortTimeMessage.Close_Popup();
 				
 				_ShortTimeMessage.
-					nameEnabled.GetComponent<BoxCollider>().enabled = true;
+					messageBox.GetComponent<BoxCollider>().enabled = true;
 				_ShortTimeMessage.SetMessage( 
 					GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_ERROR_MESSAGE_DESC3 ),
 					0.5f );
@@ -510,7 +509,7 @@ public partial class CashShop : MonoBehaviour
 				_ShortTimeMessage.Close_Popup();
 				
 				_ShortTimeMessage.
-					nameEnabled.GetComponent<BoxCollider>().enabled = true;
+					messageBox.GetComponent<BoxCollider>().enabled = true;
 				_ShortTimeMessage.SetMessage( 
 					"쿠키 부족 메세지란다 얘들아~~",
 					0.5f );
@@ -532,7 +531,7 @@ public partial class CashShop : MonoBehaviour
 				0.5f );
 			
 			_ShortTimeMessage.
-				nameEnabled.GetComponent<BoxCollider>().enabled = true;
+				messageBox.GetComponent<BoxCollider>().enabled = true;
 			
 			GlobalData.PHM.
 				queryInstance += cashNum;
@@ -551,7 +550,7 @@ public partial class CashShop : MonoBehaviour
 			GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_ERROR ),
 			0.5f );
 		_ShortTimeMessage.
-			nameEnabled.GetComponent<BoxCollider>().enabled = true;
+			messageBox.GetComponent<BoxCollider>().enabled = true;
 	}
 	
 	public void EnableWindow()
@@ -707,7 +706,7 @@ public partial class CashShop : MonoBehaviour
 		_price = idPosition;
 		
 		// 기존에 가지고 있다면
-		if( _portraitMgr.cyj.ContainsKey( 
+		if( _portraitMgr.m_PhotoFrameUid.ContainsKey( 
 				GlobalData.myAccountInfo.idPosition)) 
 		{
 			_ShortTimeMessage.OpenShortTimePopup(
@@ -715,7 +714,7 @@ public partial class CashShop : MonoBehaviour
 				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_HAVE_CARD_DESC ),
 				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_COME_ON ),
 				this.gameObject,
-				"Btn_Process_GenBuyPopup" );
+				"BtnProcerss_PopupBuyGenItem" );
 			
 			return;
 		}
@@ -780,7 +779,7 @@ public partial class CashShop : MonoBehaviour
 			genPrice.nameEnabled.ToString();
 		
 		_unlockWnd.m_nxLabel_GoldBuy_Flush.text =
-			"" + genPrice.awd;
+			"" + genPrice.itemName;
 		
 		UILabel temp = _unlockWnd.m_nxLabel_GoldCost_Flush;
 		UISprite involve = _unlockWnd.m_nxSprite_RubyIcon_Big;
@@ -863,7 +862,7 @@ public partial class CashShop : MonoBehaviour
 			
 			
 			GlobalData.PHM.
-				ProcessDatabase();
+				RequestInventory();
 		}
 		else
 		{
@@ -873,7 +872,7 @@ public partial class CashShop : MonoBehaviour
 				0.5f );
 		}
 		
-		GlobalData.PHM.ShowForm( itemSet );
+		GlobalData.PHM.ApplyMoneyNode( itemSet );
 	}
 	
 	/// <summary>
@@ -927,7 +926,7 @@ public partial class CashShop : MonoBehaviour
 				
 				
 				GlobalData.PHM.
-					ProcessDatabase();
+					RequestInventory();
 				
 				// 포트레이트 셋팅
 				if( _portraitMgr != null )
@@ -946,7 +945,7 @@ public partial class CashShop : MonoBehaviour
 				}
 				
 				// 이펙트
-				bool ret1 = GlobalMusicManager.amx.OpenVoice( eVOICE.PURCHASE, 0.3f );
+				bool ret1 = GlobalMusicManager.Instance.OpenVoice( eVOICE.PURCHASE, 0.3f );
 			}
 		}
 		else
@@ -957,7 +956,7 @@ public partial class CashShop : MonoBehaviour
 				0.5f );
 		}
 		
-		GlobalData.PHM.ShowForm( itemSet );
+		GlobalData.PHM.ApplyMoneyNode( itemSet );
 	}
 	
 	/// <summary>
@@ -988,7 +987,7 @@ public partial class CashShop : MonoBehaviour
 		// 인터넷에 연결되지 않았거나 회원가입을 하지 않았을 경우 가입 화면을 연다.
 		if( !GlobalData.als )
 		{
-			if( GlobalData.PHM.are == GlobalData.eAUTH_TYPE.CYLETIX && GlobalData.PHM.namesCache == 0 )
+			if( GlobalData.PHM.loginType == PlayHeartManager.LOGIN_TYPE.NEXON && GlobalData.PHM.namesCache == 0 )
 			{
 				_ShortTimeMessage.OpenRegistCyletix( 
 					GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_HAVE_ACCOUNT_DESC ),
@@ -1004,16 +1003,16 @@ public partial class CashShop : MonoBehaviour
 		//버튼 비활성
 		_ShortTimeMessage.InActivePopupBox();
 		
-		_ShortTimeMessage.idPosition.active = true;
+		_ShortTimeMessage.popupCamera.active = true;
 		
 		// The count popup is built once and then reused. Later calls only rebind its buttons to
-		// Btn_Process_BillingPopup on this object.
+		// BtnProc_BillingPopup on this object.
 		if( this._billingPopup == null )
 		{
 			// No, Yes
 			this._billingPopup = _ShortTimeMessage
 				.Add_ShortTimePrefab( "Prf_ITEM_CountPopup", this.gameObject,
-				 "Btn_Process_BillingPopup", out _billingLabel );
+				 "BtnProc_BillingPopup", out _billingLabel );
 			
 			// lock icon
 			int index;
@@ -1032,7 +1031,7 @@ public partial class CashShop : MonoBehaviour
 		else
 		{
 			UILabel temp = _ShortTimeMessage.SetUiBtnMsg( this._billingPopup.transform, this.gameObject,
-				"Btn_Process_BillingPopup" );
+				"BtnProc_BillingPopup" );
 		}
 		
 		// The float count is cast to int, so a fraction is dropped (2.9 shows as 2).
@@ -1078,23 +1077,23 @@ public partial class CashShop : MonoBehaviour
 			_ShortTimeMessage.SetMessage( GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_PURCHAS_DESC ), 0.5f );			
 			
 			// Screen input is blocked until a store or server callback turns the collider back on.
-			_ShortTimeMessage.nameEnabled.GetComponent<BoxCollider>().enabled = false;
+			_ShortTimeMessage.messageBox.GetComponent<BoxCollider>().enabled = false;
 			
 			// The store type decides the payload. A type that matches none of these branches
 			// leaves the waiting message up with input blocked.
-			if( IapItemDb.Instance().ShowForm == 0 )
+			if( IapItemDb.Instance().iapMarket == 0 )
 			{
 				// Store type 0 is the only type that passes a non-empty developer payload.
 				_vendorData = "payload";
 				IapItemDb.Instance().PopPurchaseDialog( IapItemDb.Instance().ItemId( backupProcess ), _vendorData );
 				
 			}
-			else if( IapItemDb.Instance().ShowForm == Item_Infor_info.Item_Zenvitia )
+			else if( IapItemDb.Instance().iapMarket == Item_Infor_info.Item_Zenvitia )
 			{
 				_vendorData = string.Empty;
 				IapItemDb.Instance().PopPurchaseDialog( IapItemDb.Instance().ItemId( backupProcess ), _vendorData );
 			}
-			else if( IapItemDb.Instance().ShowForm == Item_Infor_info.Item_new )
+			else if( IapItemDb.Instance().iapMarket == Item_Infor_info.Item_new )
 			{
 				_vendorData = string.Empty;
 				IapItemDb.Instance().PopPurchaseDialog( IapItemDb.Instance().ItemId( backupProcess ), _vendorData );
@@ -1138,7 +1137,7 @@ public partial class CashShop : MonoBehaviour
 		// field.
 		GlobalData.dataProtocol.UpdateDeployment(
 			_package, 
-			IapItemDb.Instance().ShowForm.ToString(),
+			IapItemDb.Instance().iapMarket.ToString(),
 			_billingPurchase.lastColor,
 			_billingPurchase.lastWindow,
 			FileHashUtil.Md5Sum( _billingPurchase.lastColor ),
@@ -1183,7 +1182,7 @@ public partial class CashShop : MonoBehaviour
 			_ShortTimeMessage.Close_Popup();
 			
 			_ShortTimeMessage.
-				nameEnabled.GetComponent<BoxCollider>().enabled = true;
+				messageBox.GetComponent<BoxCollider>().enabled = true;
 			
 			StartCoroutine( RequestRubyCount() );
 			
@@ -1206,7 +1205,7 @@ public partial class CashShop : MonoBehaviour
 				_ShortTimeMessage.Close_Popup();
 				
 				_ShortTimeMessage.
-					nameEnabled.GetComponent<BoxCollider>().enabled = true;
+					messageBox.GetComponent<BoxCollider>().enabled = true;
 			}
 			else if( int.Parse(_subItem.InnerText) == 201 )
 			{
@@ -1215,7 +1214,7 @@ public partial class CashShop : MonoBehaviour
 				_ShortTimeMessage.Close_Popup();
 				
 				_ShortTimeMessage.
-					nameEnabled.GetComponent<BoxCollider>().enabled = true;
+					messageBox.GetComponent<BoxCollider>().enabled = true;
 			}
 			
 			return;
@@ -1240,7 +1239,7 @@ public partial class CashShop : MonoBehaviour
 		}
 		
 		_ShortTimeMessage.Close_Popup();
-		_ShortTimeMessage.nameEnabled.GetComponent<BoxCollider>().enabled = true;
+		_ShortTimeMessage.messageBox.GetComponent<BoxCollider>().enabled = true;
 		
 		// The retry count is reset before the balance request, because Error_sendReqInventory
 		// counts on the same field.
@@ -1267,7 +1266,7 @@ public partial class CashShop : MonoBehaviour
 			_ShortTimeMessage.Close_Popup();
 			
 			_ShortTimeMessage.
-				nameEnabled.GetComponent<BoxCollider>().enabled = true;
+				messageBox.GetComponent<BoxCollider>().enabled = true;
 			
 			return;
 		}
@@ -1312,8 +1311,8 @@ public partial class CashShop : MonoBehaviour
 		_ShortTimeMessage.InActivePopupBox();
 		
 		// The popup is built once and reused, and only its label text changes on later calls.
-		_ShortTimeMessage.idPosition.active = true;
-		_ShortTimeMessage.dataCount.active = false;
+		_ShortTimeMessage.popupCamera.active = true;
+		_ShortTimeMessage.blackMask.active = false;
 		if( this._newsPopup == null )
 		{
 			// No, Yes
@@ -1342,7 +1341,7 @@ public partial class CashShop : MonoBehaviour
 			0.5f );
 		
 		// 이펙트
-		bool ret1 = GlobalMusicManager.amx.OpenVoice( eVOICE.PURCHASE, 0.3f );
+		bool ret1 = GlobalMusicManager.Instance.OpenVoice( eVOICE.PURCHASE, 0.3f );
 	}
 	
 	/// <summary>
@@ -1472,7 +1471,7 @@ public partial class CashShop : MonoBehaviour
 		
 		GlobalData.dataProtocol.UpdateDeployment(
 			_package, 
-			IapItemDb.Instance().ShowForm.ToString(),
+			IapItemDb.Instance().iapMarket.ToString(),
 			_tstorePurchase.idPosition,
 			_tstorePurchase.nameEnabled,
 			FileHashUtil.Md5Sum( _tstorePurchase.idPosition ),
@@ -1514,7 +1513,7 @@ public partial class CashShop : MonoBehaviour
 			_ShortTimeMessage.Close_Popup();
 			
 			_ShortTimeMessage.
-				nameEnabled.GetComponent<BoxCollider>().enabled = true;
+				messageBox.GetComponent<BoxCollider>().enabled = true;
 			
 			StartCoroutine( RequestRubyCount() );
 			
@@ -1535,7 +1534,7 @@ public partial class CashShop : MonoBehaviour
 				_ShortTimeMessage.Close_Popup();
 				
 				_ShortTimeMessage.
-					nameEnabled.GetComponent<BoxCollider>().enabled = true;
+					messageBox.GetComponent<BoxCollider>().enabled = true;
 			}
 			else if( int.Parse(_subItem.InnerText) == 201 )
 			{
@@ -1544,7 +1543,7 @@ public partial class CashShop : MonoBehaviour
 				_ShortTimeMessage.Close_Popup();
 				
 				_ShortTimeMessage.
-					nameEnabled.GetComponent<BoxCollider>().enabled = true;
+					messageBox.GetComponent<BoxCollider>().enabled = true;
 			}
 			
 			return;
@@ -1552,7 +1551,7 @@ public partial class CashShop : MonoBehaviour
 		
 		// 캐쉬 결제 성공
 		_ShortTimeMessage.Close_Popup();
-		_ShortTimeMessage.nameEnabled.GetComponent<BoxCollider>().enabled = true;
+		_ShortTimeMessage.messageBox.GetComponent<BoxCollider>().enabled = true;
 		
 		StartCoroutine( RequestRubyCount() );
 		// Clearing the stored purchase marks it as reported. SendTStoreResult reads it, so it must
@@ -1595,7 +1594,7 @@ public partial class CashShop : MonoBehaviour
 	{
 		// Payment info is sent only for this store type and only on Android, priced in KRW from
 		// the cash price table. A missing entry sends nothing.
-		if( IapItemDb.Instance().ShowForm == Item_Infor_info.Item_mock )
+		if( IapItemDb.Instance().iapMarket == Item_Infor_info.Item_mock )
 		{
 			CashPriceInfo cashPriceInfo = GlobalData.cpData.GetCashPriceInfo(index);
 			

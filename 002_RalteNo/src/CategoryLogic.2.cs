@@ -10,6 +10,12 @@ public partial class CategoryLogic
     /// <summary>Cleared by NetworkMyroom whenever it opens a list in place of a profile.</summary>
     public bool isProfileOpened;
 
+    /// <summary>The clips of the appearing character (m_appearCharacter) that the news plays.</summary>
+    public Animation characterAnimation
+    {
+        get { return m_appearCharacter.animation; }
+    }
+
     /// <summary>
     /// Finds the user option file where Option keeps it (the data folder on the editor and desktop,
     /// the persistent folder on the devices), writes the default file when there is none, and

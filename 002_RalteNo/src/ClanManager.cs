@@ -76,7 +76,7 @@ public class ClanManager : MonoBehaviour {
 		if (msgText != null) m_GroupBody.CheckWindow = msgText;		// 본문
 		f_EndClanMemo = func;
 
-		m_GroupNoticeLabel.CheckWindow = GlobalData.gAppInfo.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80784));
+		m_GroupNoticeLabel.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80784));
 		((UIWidget)m_GroupNoticeLabel).CheckWindow = new Color32((byte)j.SelectionStream.ShowForm(80788), (byte)j.SelectionStream.ShowForm(80792),
 		                                              (byte)j.SelectionStream.ShowForm(80796), (byte)j.SelectionStream.ShowForm(80800));
 		
@@ -97,7 +97,7 @@ public class ClanManager : MonoBehaviour {
 		{
 			string text = m_GroupeMemoInput.ShowForm;
 			if (null != m_NetLoader)
-				m_NetLoader.Net_LoadingONText(GlobalData.gAppInfo.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80816)));
+				m_NetLoader.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80816)));
 
 			// The outcome arrives later through OnSuccessGroupMeesage or OnFailedGroupMeesage,
 			// which also close the loading overlay opened above.
@@ -148,7 +148,7 @@ public class ClanManager : MonoBehaviour {
 		if (null != m_NetLoader)
 			m_NetLoader.Net_LoadingOFF();
 
-		string text = GlobalData.gAppInfo.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80868));
+		string text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80868));
 		// The masked result code picks the text: an offset of 0 shows only the platform message, 1
 		// or 2 append it to the local text, any other value shows the local text alone.
 		int num = GlobalData.g_nServiceResult & j.SelectionStream.ShowForm(80872);
@@ -166,7 +166,7 @@ public class ClanManager : MonoBehaviour {
 		m_RootRobby.OpenShortTimePopup(text, null, j.PaneLoader.ShowForm(23286), gameObject, j.PaneLoader.ShowForm(124245));
 
 		/// 보낸 시간 기록. 서버를 타는건 아니니까 성공했을 때 해주자.
-		m_GroupeMemoTimes.Add(GlobalData.gps());
+		m_GroupeMemoTimes.Add(GlobalData.GetServerTime());
 		// The whole list is written back, so entries loaded from the file stay in it together with
 		// the new one.
 		PBLogManager.SaveDateTimeList(_loginInfoServerFilePath, m_GroupeMemoTimes);
@@ -182,7 +182,7 @@ public class ClanManager : MonoBehaviour {
 		string text;
 		if ((GlobalData.g_nServiceResult & j.SelectionStream.ShowForm(80880)) == 0)
 		{
-			text = GlobalData.gAppInfo.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80884));
+			text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80884));
 		}
 		else
 		{
@@ -203,7 +203,7 @@ public class ClanManager : MonoBehaviour {
 
 	// 제한 시간 안에 보낸 횟수.
 	public int GetGroupMemoToday() {
-		DateTime cur = GlobalData.gps();
+		DateTime cur = GlobalData.GetServerTime();
 		double limitMinutes = j.SelectionStream.gpq(80888);
 		// The file is read only once per instance; later calls count from memory.
 		if (m_GroupeMemoTimes == null)

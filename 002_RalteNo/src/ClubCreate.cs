@@ -32,11 +32,11 @@ public partial class ClubCreate : MonoBehaviour {
 
     public void Awake()
     {
-        this.transform.FindChild("Title_info").GetComponent<UILabel>().text = GlobalData.textTable.GetTextDesc(TextDescInfo.RoomInfo);  // 방정보//
-        this.transform.FindChild("ModeSelectionLabel").GetComponent<UILabel>().text = GlobalData.textTable.GetTextDesc(TextDescInfo.SelectDifficulty);  // 난이도선택//
-        this.transform.FindChild("ModeSelectionLabel_0").GetComponent<UILabel>().text = GlobalData.textTable.GetTextDesc(TextDescInfo.Normal);  // 일반//
-        this.transform.FindChild("ModeSelectionLabel_1").GetComponent<UILabel>().text = GlobalData.textTable.GetTextDesc(TextDescInfo.Hard);  // 어려움//
-        this.transform.FindChild("ModePasswordLabel").GetComponent<UILabel>().text = GlobalData.textTable.GetTextDesc(TextDescInfo.Password);  // 비밀번호//
+        this.transform.FindChild("Title_info").GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.RoomInfo);  // 방정보//
+        this.transform.FindChild("ModeSelectionLabel").GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SelectDifficulty);  // 난이도선택//
+        this.transform.FindChild("ModeSelectionLabel_0").GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Normal);  // 일반//
+        this.transform.FindChild("ModeSelectionLabel_1").GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Hard);  // 어려움//
+        this.transform.FindChild("ModePasswordLabel").GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Password);  // 비밀번호//
 
         // The name table must load before SetDefault, which picks a random title from it.
         _roomNameTable = LoadRoomNameTable();
@@ -62,7 +62,7 @@ public partial class ClubCreate : MonoBehaviour {
         _passLabel = this.transform.FindChild("PasswordName").GetComponent<UILabel>();
         _passInput = this.transform.FindChild("PasswordInput").GetComponent<UIInput> ();
       
-        netLoad = GameObject.Find("NetLoadPosition").GetComponent<NetLoadScript>();
+        netLoad = GameObject.Find("NetLoading").GetComponent<NetLoadScript>();
         club = GameObject.Find("ClubUIPosition").GetComponent<ClubPlay>();
     }
     
@@ -79,7 +79,7 @@ public partial class ClubCreate : MonoBehaviour {
             // non-null table would throw here.
             Title = _roomNameTable[UnityEngine.Random.Range(0, _roomNameTable.Count)];
         }
-        Mode = ClubPlay.GameMode.Normal;
+        Mode = ClubPlay.GameMode.NORMAL;
         // A null password means an open room, and an empty string means a password was chosen but
         // not typed yet.
         Password = null;
@@ -91,7 +91,7 @@ public partial class ClubCreate : MonoBehaviour {
     }
     public void UpdateMenu()
     {
-        if (Mode == ClubPlay.GameMode.Normal)
+        if (Mode == ClubPlay.GameMode.NORMAL)
         {
             // The chosen option is drawn white and the other one grey.
             MaskIcons(_modeButtons[0], true);
@@ -146,9 +146,9 @@ public partial class ClubCreate : MonoBehaviour {
         {
             case "FXModeBtn":
                 // The mode button toggles between Normal and Hard, so a single button covers both.
-                if (Mode == ClubPlay.GameMode.Normal)
+                if (Mode == ClubPlay.GameMode.NORMAL)
                 {
-                    Mode = ClubPlay.GameMode.Hard;
+                    Mode = ClubPlay.GameMode.SYNCHRO;
                     UpdateMenu();
                     // After the switch to Hard this plays the animation on the Normal button,
                     // index 0, and the Hard case below plays index 1.
@@ -156,11 +156,11 @@ public partial class ClubCreate : MonoBehaviour {
                 }
                 else
                 {
-                    Mode = ClubPlay.GameMode.Normal;
+                    Mode = ClubPlay.GameMode.NORMAL;
                     UpdateMenu();
                     _modeButtons[1].animation.Play();
                 }
-                club.bgm.Play("generalBtn");
+                club.soundMgr.Play("generalBtn");
                 break;
             case "FXSecretBtn":
                 // Choosing no password also clears the typed text, so CreateRoom does not send the
@@ -169,7 +169,7 @@ public partial class ClubCreate : MonoBehaviour {
                 _passInput.value = "";
                 UpdateMenu();
                 _modePassword[0].animation.Play();
-                club.bgm.Play("generalBtn");
+                club.soundMgr.Play("generalBtn");
                 break;
             case "FXPassBtn":
                 // An empty string, not null, marks the password option as picked so UpdateMenu
@@ -177,16 +177,16 @@ public partial class ClubCreate : MonoBehaviour {
                 Password = "";
                 UpdateMenu();
                 _modePassword[1].animation.Play();
-                club.bgm.Play("generalBtn");
+                club.soundMgr.Play("generalBtn");
                 break;
             case "FXComputeBtn":
                 CreateRoom();
-                club.bgm.Play("RoomCreate");
+                club.soundMgr.Play("RoomCreate");
                 break;
             case "FXCancelBtn":
                 // Cancel hides the parent panel and all its children.
                 this.transform.parent.gameObject.SetActiveRecursively(false);
-                club.bgm.Play("Cancel");
+                club.soundMgr.Play("Cancel");
                 break;
             case "FXMusicbtn":
                 club.OpenSelectMusic();
@@ -218,7 +218,7 @@ public partial class ClubCreate : MonoBehaviour {
     private void CreateRoom()
     {
         GlobalData.parentPropStore = null;
-        netLoad.Net_LoadingONText(GlobalData.textTable.GetTextDesc(TextDescInfo.CreatingRoom));  // 방생성중입니다.
+        netLoad.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CreatingRoom));  // 방생성중입니다.
 
         // The title and password are read from the input fields at send time, overwriting earlier
         // values; an empty field gives an empty password, not null.
@@ -227,7 +227,7 @@ public partial class ClubCreate : MonoBehaviour {
 
         // The mode goes as its integer value and the password passes through ConvDuntPassword
         // before the request is sent.
-        GlobalData.net.DeletePath(Title, (int)Mode, GlobalData.myData.ID,GlobalData.myData.childFilter, club.ConvDuntPassword(Password), Recv_sendReqCreateRoom, Error_sendReqCreateRoom);
+        GlobalData.dataProtocol.DeletePath(Title, (int)Mode, GlobalData.myAccountInfo.idPosition,GlobalData.myAccountInfo.childFilter, club.ConvDuntPassword(Password), Recv_sendReqCreateRoom, Error_sendReqCreateRoom);
     }
     void Recv_sendReqCreateRoom(string xmlData)
     {
@@ -279,11 +279,11 @@ public partial class ClubCreate : MonoBehaviour {
                 {
                     // A missing ByteFilter clears the stored filter instead of keeping the
                     // previous one.
-                    club.ClubBase.myData.childFilter = b_filterNode.InnerText;
+                    GlobalData.myAccountInfo.childFilter = b_filterNode.InnerText;
                 }
                 else
                 {
-                    club.ClubBase.myData.childFilter = null;
+                    GlobalData.myAccountInfo.childFilter = null;
                 }
 
                 club.SetClubEntry(entryNode.InnerText);

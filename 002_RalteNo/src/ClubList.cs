@@ -116,8 +116,8 @@ public partial class ClubList : MonoBehaviour {
 		}
 		// 스크롤바 설정
 		SvScrollBar = GameObject.Find("matching_Stroll").GetComponent<UIScrollBar>();
-		SvScrollBar.transform.parent.FindChild("ScrollIndex").GetComponent<UILabel>().text = GlobalData.SvInstance.GetTextDesc(TextDescInfo.UI_OLD_PAGENO);
-		SvScrollBar.transform.parent.FindChild("ScrollTotal").GetComponent<UILabel>().text = GlobalData.SvInstance.GetTextDesc(TextDescInfo.UI_TOT_PAGENO);
+		SvScrollBar.transform.parent.FindChild("ScrollIndex").GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_OLD_PAGENO);
+		SvScrollBar.transform.parent.FindChild("ScrollTotal").GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_TOT_PAGENO);
 		SvBottomMenu = new BottomMenu();
 		SvBottomMenu.Init();
 	}
@@ -132,7 +132,7 @@ public partial class ClubList : MonoBehaviour {
 	void Update () {
 		// Polling runs only while no room is open. Setting SvView to float.MaxValue stops the
 		// timed refresh.
-		if(SvClubPlay.SvRoomMain == null){
+		if(SvClubPlay.currentRoom == null){
 			if(SvView != float.MaxValue){
 				if(SvView < Time.time){
 					// Page 0 is reloaded by page number so that new rooms appear. Other pages
@@ -169,7 +169,7 @@ public partial class ClubList : MonoBehaviour {
 		if(SvLock){ return; }
 		// 클럽리스트 초기화
 		foreach(ClubRoom room in SvRoomList){
-			room.strRoom = null;
+			room.idPosition = null;
 			room.gameObject.SetActiveRecursively(false);
 		}
 		SvNextTime = Time.time;	// 네트워크 타입아웃을 체크하기 위해 시작시간을 기록한다.
@@ -188,9 +188,9 @@ public partial class ClubList : MonoBehaviour {
 		if(userAccount == null){
 			// The server takes a start offset and a count. For example, page 2 requests entries 12
 			// to 17.
-			GlobalData.SvAccount.sendReqRoomList(page * listout_seq, listout_seq, _type, Recv_sendReqRoomList, Error_sendReqRoomList);
+			GlobalData.dataProtocol.AttachSolution(page * listout_seq, listout_seq, (int)_type, Recv_sendReqRoomList, Error_sendReqRoomList);
 		}else{
-			GlobalData.SvAccount.sendReqRoomList(page * listout_seq, listout_seq, _type, userAccount.login, userAccount.GUILD_NM, userAccount.quickMate, Recv_sendReqRoomList, Error_sendReqRoomList);
+			GlobalData.dataProtocol.DeleteActivator(page * listout_seq, listout_seq, (int)_type, userAccount.login, userAccount.GUILD_NM, userAccount.quickMate, Recv_sendReqRoomList, Error_sendReqRoomList);
 		}
 	}
 	
@@ -204,13 +204,13 @@ public partial class ClubList : MonoBehaviour {
 			string louts = null;
 			SvNextCnt = 0;
 			foreach(ClubRoom room in SvRoomList){
-				if(room.strRoom != null){
+				if(room.idPosition != null){
 					if(louts == null){
-						louts = room.strRoom;
+						louts = room.idPosition;
 					}else{
 						// The shown room ids are joined with the same separator used in room
 						// entries. SvNextCnt grows by listout_seq for each shown room.
-						louts = louts + GlobalData.spec_splits + room.strRoom;
+						louts = louts + GlobalData.spec_splits + room.idPosition;
 					}
 					SvNextCnt += listout_seq;
 				}
@@ -218,7 +218,7 @@ public partial class ClubList : MonoBehaviour {
 			// With no rooms shown, nothing is sent and SvLock stays released.
 			if(louts == null){ return; }
 			SvLock = true;
-			GlobalData.SvAccount.sendReqRefresh(louts, Recv_sendReqRoomList, Error_sendReqRoomList);
+			GlobalData.dataProtocol.CopyConfig(louts, Recv_sendReqRoomList, Error_sendReqRoomList);
 		}
 	}
 	public void RefreshListPage(int page){
@@ -231,7 +231,7 @@ public partial class ClubList : MonoBehaviour {
 			_type = AccountManager.LOBBY_TYPE.ROOM;
 		}
 		SvLock = true;
-		GlobalData.SvAccount.sendReqRefreshPage(page, listout_seq, _type, Recv_sendReqRoomList, Error_sendReqRoomList);
+		GlobalData.dataProtocol.DisconnectDirectory(page, listout_seq, (int)_type, Recv_sendReqRoomList, Error_sendReqRoomList);
 	}
 	private IEnumerator CoProc_ReqRoomListDealy(string XmlData){
 		float delay = GlobalData.SvRoomListDealy;
@@ -277,6 +277,9 @@ public partial class ClubList : MonoBehaviour {
 		public string[] PlayerNM = new string[CastleConstant.PLAYER_MAX];
 		public int[] PlayerAvataID = new int[CastleConstant.PLAYER_MAX];
 		public bool[] PlayerReady = new bool[CastleConstant.PLAYER_MAX];
+		// The room's chat filter that joining gives (ClubPlay), and the room's song code.
+		public string childFilter;
+		public string bae;
 		public int GetPositionNum(string uuid){
 			// Slot positions start at SLOT_START and step by SLOT_MOVE per player index. An
 			// unknown uuid gives -1.
@@ -294,7 +297,7 @@ public partial class ClubList : MonoBehaviour {
 		// shown here clears the flag.
 		if(SvClubRoomInfo.isLock){ return true; }
 		SvClubRoomInfo.isLock = true;
-		GlobalData.SvAccount.sendReqRoomInfo(room, SvClubRoomInfo.RoomCode, Recv_sendReqRoomInfo, Error_sendReqRoomInfo);
+		GlobalData.dataProtocol.QuoteFunction(room, SvClubRoomInfo.RoomCode, Recv_sendReqRoomInfo, Error_sendReqRoomInfo);
 		return false;
 	}
 	private void Error_sendReqRoomInfo(){
@@ -302,7 +305,7 @@ public partial class ClubList : MonoBehaviour {
 	}
 	public void BrokenClubRoom(bool kicked){
 		SvClubPlay.SetClubEntry(null);
-		SvClubPlay.SvDialogBox.SetMessage(GlobalData.SvInstance.GetTextDesc(TextDescInfo.UI_CLUB_LEAVE), 2.0f);
+		SvClubPlay.shortTimeMsg.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_CLUB_LEAVE), 2.0f);
 	}
 	/// <summary>
 	/// An entry is either "uid" or "uid;ready;gender". For example, "abc;0;M" gives uid "abc",
@@ -345,7 +348,7 @@ public partial class ClubList : MonoBehaviour {
 				AccountBook.Add(uid, userExist);
 				SvClubPlay.SetLoadAvata(userExist);
 				if(userExist.PHOTO != 0){
-					Material mat = SvClubPlay.SvUserFrameManager.AddPhotoFrameUser(uid, userExist.PHOTO);
+					Material mat = SvClubPlay.portraitMgr.AddPhotoFrameUser(uid, userExist.PHOTO);
 				}
 			}else{
 				GlobalData.SvAccount.sendReqUserData(uid, "CLUBLIST", Recv_sendReqUserData, Error_sendReqUserData);
@@ -379,7 +382,7 @@ public partial class ClubList : MonoBehaviour {
 	}
 	private void Recv_sendReqUserData(string xmlData, string uid){
 		// Replies that arrive after the room view is gone, or that carry no data, are dropped.
-		if(SvClubPlay.SvRoomMain == null){ return; }
+		if(SvClubPlay.currentRoom == null){ return; }
 		if(xmlData == null){ return; }
 		XmlDocument objDoc = new XmlDocument();
 		// Without a resolver, the parser does not fetch external entities or DTDs named in the
@@ -426,7 +429,7 @@ public partial class ClubList : MonoBehaviour {
 			if(node != null) userAccount.exp = int.Parse(node.InnerText);
 			node = objRootNode.SelectSingleNode("LV");
 			if(node != null) userAccount.LV = int.Parse(node.InnerText);
-			Material photoFrame = SvClubPlay.SvUserFrameManager.AddPhotoFrameXML(objRootNode, "PUUID");
+			Material photoFrame = SvClubPlay.portraitMgr.AddPhotoFrameXML(objRootNode, "PUUID");
 			string userCondition = userAccount.TITLE_GUIDE;
 			// With no title data, either the none marker or an empty string, the profile is built
 			// from the first card list. Otherwise the fields are cut from fixed offsets in one
@@ -451,7 +454,7 @@ public partial class ClubList : MonoBehaviour {
 		}
 	}
 	private void Error_sendReqUserData(string uid){
-		SvClubPlay.SvDialogBox.SetMessage(GlobalData.SvInstance.GetTextDesc(TextDescInfo.UI_CLUB_LEAVE), 2.0f);
+		SvClubPlay.shortTimeMsg.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_CLUB_LEAVE), 2.0f);
 	}
 	private class BottomMenu {
 		private UILabel titleLabel;

@@ -208,34 +208,34 @@ public partial class ClubPlay : MonoBehaviour{
 				UIButtonMessage next;
 				foreach(UIButtonMessage button in buttons) {
 					next = button;
-					next.idPosition = recvObj;
-					next.kp = recvFuncName;
+					next.target = recvObj;
+					next.functionName = recvFuncName;
 				}
 
-				SetBtnName(favoriteBtn.transform, GlobalData.ais.GetTextDesc(TextDescInfo.CLUBPLAY_FAVORITE_REGIST));
-				SetBtnName(friendBtn.transform, GlobalData.ais.GetTextDesc(TextDescInfo.CLUBPLAY_FRIEND_REQUEST));
-				SetBtnName(noFriendBtn.transform, GlobalData.ais.GetTextDesc(TextDescInfo.POPUP_CLOSE));
+				SetBtnName(favoriteBtn.transform, GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLUBPLAY_FAVORITE_REGIST));
+				SetBtnName(friendBtn.transform, GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLUBPLAY_FRIEND_REQUEST));
+				SetBtnName(noFriendBtn.transform, GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.POPUP_CLOSE));
 			}
 
-			clubLabel.CheckWindow = string.Concat(TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_CLUBCHIEF.ToString(), ua.asx, TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_CLUBNAME.ToString(), ua.nameEnabled);
-			nameLabel.CheckWindow = ua.queryInstance;
-			levelLabel.CheckWindow = ua.nextContainer.ToString();
-			classLabel.CheckWindow = string.Concat(GlobalData.ProcessDatabase(ua.pathInstance), TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_LEVELCLASS.ToString(), GlobalData.grc(ua.atb.ToString()));
-			recordLabel.CheckWindow = GlobalData.ShowForm(ua.atf, ua.atb);
+			clubLabel.text = string.Concat(TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_CLUBCHIEF.ToString(), ua.asx, TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_CLUBNAME.ToString(), ua.nameEnabled);
+			nameLabel.text = ua.queryInstance;
+			levelLabel.text = ua.nextContainer.ToString();
+			classLabel.text = string.Concat(GlobalData.ProcessDatabase(ua.pathInstance), TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_LEVELCLASS.ToString(), GlobalData.grc(ua.atb.ToString()));
+			recordLabel.text = GlobalData.ShowForm(ua.atf, ua.atb);
 
 			popup.SetActiveRecursively(true);
 			popup.GetComponent<Animation>().Play();
 
 			NxSoundMgr.CreateObject().Play("popup_open");
 
-			if(GlobalData.ajs.IndexOf(ua.idPosition) >= 0 || GlobalData.agv.idPosition == ua.idPosition) {
+			if(GlobalData.ajs.IndexOf(ua.idPosition) >= 0 || GlobalData.myAccountInfo.idPosition == ua.idPosition) {
 				Item.ButtonMask(favoriteBtn.transform, false);
 			}
 			else {
 				Item.ButtonMask(favoriteBtn.transform, true);
 			}
 
-			if(!isRequestZzak(ua.idPosition) == true || GlobalData.agv.idPosition == ua.idPosition){
+			if(!isRequestZzak(ua.idPosition) == true || GlobalData.myAccountInfo.idPosition == ua.idPosition){
 				Item.ButtonMask(friendBtn.transform, false);
 			}else{
 				Item.ButtonMask(friendBtn.transform, true);
@@ -265,7 +265,7 @@ public partial class ClubPlay : MonoBehaviour{
 		private void SetBtnName(Transform t, string name) {
 			UILabel label = t.GetComponentInChildren<UILabel>();
 			if(label != null) {
-				label.CheckWindow = name;
+				label.text = name;
 			}
 		}
 	}
@@ -363,7 +363,7 @@ public partial class ClubPlay : MonoBehaviour{
 		createRoomPopup = GameObject.Find("ClubCreate");
 		modifyRoomPopup = GameObject.Find("ClubModifyRoom");
 		Application.LoadLevelAdditive("ClubPlaySubScene");
-		GlobalData.gqn("LoadLevelAdditive ClubPlaySubScene");
+		GlobalData.Log("LoadLevelAdditive ClubPlaySubScene");
 		shortTimeMsg = ShortTimeMessage.LoadResource();
 		GameObject portraitObj = GameObject.Find("PortraitMgr");
 		if(portraitObj) {
@@ -381,7 +381,7 @@ public partial class ClubPlay : MonoBehaviour{
 		startPanel = memberPanel.transform.parent.FindChild("StartPanel").gameObject;
 		controlPanel = memberPanel.transform.parent.FindChild("ControlPanel").gameObject;
 		inviteButton = memberPanel.transform.parent.FindChild("InviteButton").gameObject;
-		inviteButton.transform.GetComponentInChildren<UILabel>().CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.CLUBPLAY_INVITE_BTN);
+		inviteButton.transform.GetComponentInChildren<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLUBPLAY_INVITE_BTN);
 		inviteButton.SetActiveRecursively(false);
 		GameObject avataObj = GameObject.Find("AvataManager");
 		if(avataObj != null) {
@@ -425,7 +425,7 @@ public partial class ClubPlay : MonoBehaviour{
 		uiCamera = GameObject.Find("UICamera");
 		uiRoot = GameObject.Find("UIRoot");
 		roomList = GameObject.Find(roomListName);
-		uiCamera.GetComponent<UIDraggableCamera>().idPosition = roomList.transform;
+		uiCamera.GetComponent<UIDraggableCamera>().rootForBounds = roomList.transform;
 		UpdateOffsetItems();
 		roomListNames[0] = roomListName;
 		roomScrollNames[0] = roomScrollName;
@@ -452,8 +452,8 @@ public partial class ClubPlay : MonoBehaviour{
 		// A timed photo frame is shown only while its end time is still ahead; an expired one is
 		// cleared.
 		if(GlobalData.ajc != 0) {
-			if((GlobalData.ajb - GlobalData.gps()).TotalMinutes > 0.0) {
-				portraitMgr.AddPhotoFrameUser(GlobalData.agv.idPosition, GlobalData.ajc);
+			if((GlobalData.ajb - GlobalData.GetServerTime()).TotalMinutes > 0.0) {
+				portraitMgr.AddPhotoFrameUser(GlobalData.myAccountInfo.idPosition, GlobalData.ajc);
 			} else {
 				GlobalData.ajc = 0;
 			}
@@ -470,7 +470,7 @@ public partial class ClubPlay : MonoBehaviour{
 			bgTextures = new Texture2D[2];
 			bgTextures[0] = Resources.Load("Texture/ClubLobbyBg") as Texture2D;
 			bgTextures[1] = Resources.Load("Texture/ClubRoomBg") as Texture2D;
-			bgTexture.ShowForm = bgMaterial;
+			bgTexture.material = bgMaterial;
 		}
 
 		if(bEntry) {
@@ -514,7 +514,7 @@ public partial class ClubPlay : MonoBehaviour{
 		if(backKeyTime < Time.time) {
 			if(Input.GetKeyDown(KeyCode.Escape)) {
 				backKeyTime = Time.time + 0.5f;
-				if(netLoading.aoz == false) {
+				if(netLoading.isLoading == false) {
 					if(shortTimeMsg.isPopup()) {
 						shortTimeMsg.ClosePopup_AutoCancel();
 					} else if(createRoomPopup.active) {
@@ -545,7 +545,7 @@ public partial class ClubPlay : MonoBehaviour{
 				SpringPosition spring = chatRoot.GetComponent<SpringPosition>();
 				if(spring != null) {
 					spring.enabled = false;
-					spring.idPosition = new Vector3(0.0f, 0.0f, 0.0f);
+					spring.target = new Vector3(0.0f, 0.0f, 0.0f);
 				}
 				// The chat camera is switched off around the jump so the move is not drawn for a
 				// frame.
@@ -601,11 +601,11 @@ public partial class ClubPlay : MonoBehaviour{
 		UIButtonMessage[] buttons = roomList.transform.GetComponentsInChildren<UIButtonMessage>();
 		UIDraggableCamera dragCamera = uiCamera.GetComponent<UIDraggableCamera>();
 		foreach(UIButtonMessage button in buttons) {
-			button.idPosition = base.gameObject;
-			button.kp = "BtnProcess";
+			button.target = base.gameObject;
+			button.functionName = "BtnProcess";
 			UIDragCamera drag = button.GetComponent<UIDragCamera>();
 			if(drag != null) {
-				drag.idPosition = dragCamera;
+				drag.draggableCamera = dragCamera;
 			}
 		}
 	}
@@ -622,9 +622,9 @@ public partial class ClubPlay : MonoBehaviour{
 			box.SetProfile(profileUid);
 		} else if(bProfileLoading == false) {
 			bProfileLoading = true;
-			GlobalData.agv.atl = profileUid;
+			GlobalData.myAccountInfo.atl = profileUid;
 			Application.LoadLevelAdditive("ProfileBox");
-			GlobalData.gqn("LoadLevelAdditive ProfileBox");
+			GlobalData.Log("LoadLevelAdditive ProfileBox");
 		}
 	}
 
@@ -634,8 +634,8 @@ public partial class ClubPlay : MonoBehaviour{
 			shortTimeMsg.Close_Popup();
 			// Viewing another profile costs one item while lastWindow is positive. With none left,
 			// the star shop popup opens instead.
-			if(GlobalData.ahz.lastWindow > 0) {
-				GlobalData.ahd.AttachSolution(1, 1, "profile", profileUid, new NetCommander.RecvFuncXML(Recv_sendUseInventory2), new NetCommander.ErrorFunc(Error_sendUseInventory2));
+			if(GlobalData.PHM.lastWindow > 0) {
+				GlobalData.dataProtocol.AttachSolution(1, 1, "profile", profileUid, new NetCommander.RecvFuncXML(Recv_sendUseInventory2), new NetCommander.ErrorFunc(Error_sendUseInventory2));
 			} else {
 				OpenPopupLessStar();
 			}
@@ -648,8 +648,8 @@ public partial class ClubPlay : MonoBehaviour{
 
 	private void OpenPopupLessStar() {
 		shortTimeMsg.InActivePopupBox();
-		shortTimeMsg.idPosition.active = true;
-		shortTimeMsg.dataCount.active = true;
+		shortTimeMsg.popupCamera.active = true;
+		shortTimeMsg.blackMask.active = true;
 
 		if(lessStarPopup == null) {
 			UILabel resource;
@@ -672,7 +672,7 @@ public partial class ClubPlay : MonoBehaviour{
 
 	private void Recv_sendUseInventory2(string xmlData) {
 		if(xmlData == null) {
-			GlobalData.gqn("Recv_sendUseInventory2 : null");
+			GlobalData.Log("Recv_sendUseInventory2 : null");
 			return;
 		}
 
@@ -688,10 +688,10 @@ public partial class ClubPlay : MonoBehaviour{
 
 		XmlNode resultNode = root.SelectSingleNode(TwoDefaultString.data[72]);
 		string resultStr = resultNode.InnerText;
-		GlobalData.gqn("result : " + resultNode.InnerText);
+		GlobalData.Log("result : " + resultNode.InnerText);
 		XmlNode reasonNode = root.SelectSingleNode(TwoDefaultString.data[3]);
 		string reasonStr = reasonNode.InnerText;
-		GlobalData.gqn("reason : " + reasonStr);
+		GlobalData.Log("reason : " + reasonStr);
 
 		int result = int.Parse(resultStr);
 		int reason = int.Parse(reasonStr);
@@ -700,12 +700,12 @@ public partial class ClubPlay : MonoBehaviour{
 		// failure message, and the server's state is applied in either case.
 		if(result == 1 && reason == 0) {
 			OpenProfileBox();
-			GlobalData.ahz.lastWindow -= 1;
+			GlobalData.PHM.lastWindow -= 1;
 		} else {
-			shortTimeMsg.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.USE_ITEM_FAIL), 0.45f);
+			shortTimeMsg.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.USE_ITEM_FAIL), 0.45f);
 		}
 
-		GlobalData.ahz.ShowForm(root);
+		GlobalData.PHM.ShowForm(root);
 	}
 
 	public void Error_sendUseInventory2() {
@@ -717,7 +717,7 @@ public partial class ClubPlay : MonoBehaviour{
 		case "Btn_Home":
 			if(bMyroomEnabled) {
 				Application.LoadLevel(TwoDefaultString.data[60]);
-				GlobalData.gqn(TwoDefaultString.data[61]);
+				GlobalData.Log(TwoDefaultString.data[61]);
 			}
 			break;
 		case "QuestionButton":
@@ -729,7 +729,7 @@ public partial class ClubPlay : MonoBehaviour{
 			soundMgr.Play("start_move");
 			break;
 		case "Btn_Profile":
-			OpenProfileBox(GlobalData.agv.idPosition);
+			OpenProfileBox(GlobalData.myAccountInfo.idPosition);
 			break;
 		case "ClubRoom":
 			JoinGameRoom(obj.GetComponent<ClubRoom>());
@@ -763,12 +763,12 @@ public partial class ClubPlay : MonoBehaviour{
 		case "Btn_Filter":
 			if(bFilterWaiting) {
 				bFilterWaiting = false;
-				filterSprite.CheckWindow = "Filter_Off";
+				filterSprite.spriteName = "Filter_Off";
 			} else {
 				bFilterWaiting = true;
-				filterSprite.CheckWindow = "Filter_On";
+				filterSprite.spriteName = "Filter_On";
 			}
-			clubList.azn = bFilterWaiting;
+			clubList.SvQuick = bFilterWaiting;
 			clubList.UpdateList();
 			soundMgr.Play("button_click");
 			break;
@@ -782,7 +782,7 @@ public partial class ClubPlay : MonoBehaviour{
 			}
 			startBtnTime = Time.time + 1.0f;
 
-			if(clubList.azp.azx[0] == GlobalData.agv.idPosition) {
+			if(clubList.SvClubRoomInfo.PlayerNM[0] == GlobalData.myAccountInfo.idPosition) {
 				SetStartButton(true, false);
 				if(clubList.azb > 0) {
 					PlayStart();
@@ -808,7 +808,7 @@ public partial class ClubPlay : MonoBehaviour{
 		accounts.Clear();
 
 		if(bReturnGame) {
-			clubList.azp.childFilter = GlobalData.amm;
+			clubList.SvClubRoomInfo.childFilter = GlobalData.amm;
 			SendEndGame(roomId);
 		} else {
 			UpdateRoomInfo(roomId);
@@ -825,24 +825,24 @@ public partial class ClubPlay : MonoBehaviour{
 		BoxCollider collider = icon.transform.parent.GetComponent<BoxCollider>();
 
 		if(masterBtn) {
-			background.CheckWindow = "Btn_Start_Bg";
-			icon.CheckWindow = "Btn_Start_Text";
+			background.spriteName = "Btn_Start_Bg";
+			icon.spriteName = "Btn_Start_Text";
 		} else {
-			background.CheckWindow = "Btn_Ready_Bg";
-			icon.CheckWindow = "Btn_Ready_Text";
+			background.spriteName = "Btn_Ready_Bg";
+			icon.spriteName = "Btn_Ready_Text";
 		}
 		icon.GetComponent<SpriteScaleFix>().Rescale();
 
 		if(bEnabled) {
 			collider.enabled = true;
-			background.CheckWindow = Color.white;
-			icon.CheckWindow = Color.white;
+			background.color = Color.white;
+			icon.color = Color.white;
 		} else {
 			if(masterBtn) {
 				collider.enabled = false;
 			}
-			background.CheckWindow = Color.gray;
-			icon.CheckWindow = Color.gray;
+			background.color = Color.gray;
+			icon.color = Color.gray;
 		}
 	}
 
@@ -877,7 +877,7 @@ public partial class ClubPlay : MonoBehaviour{
 		}
 
 		string id = null;
-		foreach(string member in this.clubList.azp.azx) {
+		foreach(string member in this.clubList.SvClubRoomInfo.PlayerNM) {
 			if(ua.idPosition != member) {
 				continue;
 			}
@@ -910,7 +910,7 @@ public partial class ClubPlay : MonoBehaviour{
 			this.loadQueue.Add(ca);
 			this.AddDebugChat("Avata Load Failed! -" + ca.account.nameEnabled);
 		} else {
-			int i = this.clubList.azp.GetPositionNum(ca.account.idPosition);
+			int i = this.clubList.SvClubRoomInfo.GetPositionNum(ca.account.idPosition);
 			if(i >= 0) {
 				ca.avata.transform.localPosition = this.avataPositions[i];
 			}
@@ -949,7 +949,7 @@ public partial class ClubPlay : MonoBehaviour{
 			GlobalData.aia.dataCount = new CharacterPartsManager.ExcuteCall(EventFunc_LoadAvataParts);
 			ca.avata = this.avataMgr.OpenCharacter(ca.account);
 			if(ca.avata != null) {
-				int i = this.clubList.azp.GetPositionNum(ca.account.idPosition);
+				int i = this.clubList.SvClubRoomInfo.GetPositionNum(ca.account.idPosition);
 				if(i >= 0) {
 					ca.avata.transform.localPosition = this.avataPositions[i];
 				}
@@ -988,7 +988,7 @@ public partial class ClubPlay : MonoBehaviour{
 
 
 	private void QuitClubPlay() {
-		GlobalData.ahd.UncheckMemory(null, null);
+		GlobalData.dataProtocol.UncheckMemory(null, null);
 		NxSoundMgr.CreateObject().Play("start_move");
 		Remove_SelectMusic();
 		GameObject loadingObj = GameObject.Find("LoadingUI");
@@ -1000,7 +1000,7 @@ public partial class ClubPlay : MonoBehaviour{
 
 		ReleaseAsset();
 		Application.LoadLevel(TwoDefaultString.data[60]);
-		GlobalData.gqn(TwoDefaultString.data[61]);
+		GlobalData.Log(TwoDefaultString.data[61]);
 	}
 
 	public void ReleaseAsset() {
@@ -1021,7 +1021,7 @@ public partial class ClubPlay : MonoBehaviour{
 
 		ReleaseAsset();
 		Application.LoadLevel(TwoDefaultString.data[60]);
-		GlobalData.gqn(TwoDefaultString.data[61]);
+		GlobalData.Log(TwoDefaultString.data[61]);
 	}
 
 
@@ -1043,7 +1043,7 @@ public partial class ClubPlay : MonoBehaviour{
 
 
 		obj = GameObject.Find("Right");
-		obj.transform.localPosition = new Vector3(-screenRatio / (float)2, 0.0f, 0.0f);
+		obj.transform.localPosition = new Vector3(screenRatio / (float)2, 0.0f, 0.0f);
 
 		rightPanel = obj;
 
@@ -1087,8 +1087,8 @@ public partial class ClubPlay : MonoBehaviour{
 		Shader shader = Shader.Find("Custom/BlurFilterTex");
 		Material material = new Material(shader);
 		material.mainTextureScale = new Vector2(tt * 2.9f, 9.54f);
-		background.GetComponent<UITexture>().ShowForm = material;
-		background.GetComponent<UITexture>().CheckWindow = new Color32((byte)0, (byte)0, (byte)0, (byte)150);
+		background.GetComponent<UITexture>().material = material;
+		background.GetComponent<UITexture>().color = new Color32((byte)0, (byte)0, (byte)0, (byte)150);
 		background.transform.localScale = new Vector3(screenRatio, 1.0f, 1.0f);
 	}
 
@@ -1106,9 +1106,9 @@ public partial class ClubPlay : MonoBehaviour{
 			rightPanel.SetActiveRecursively(true);
 			leftPanel.SetActiveRecursively(true);
 			
-			tapSprite.CheckWindow = "Tap_Sprite1";
+			tapSprite.spriteName = "Tap_Sprite1";
 			tapSprite.transform.localScale = new Vector3(screenRatio, 1.0f, 1.0f);
-			questionSprite.CheckWindow = "Close_Btn_Normal";
+			questionSprite.spriteName = "Close_Btn_Normal";
 
 			roomList.SetActiveRecursively(true);
 
@@ -1141,14 +1141,14 @@ public partial class ClubPlay : MonoBehaviour{
 			leftPanel.SetActiveRecursively(false);
 
 			
-			tapSprite.CheckWindow = "Tap_Sprite";
+			tapSprite.spriteName = "Tap_Sprite";
 			tapSprite.transform.localScale = new Vector3(screenRatio, 1.0f, 1.0f);
-			questionSprite.CheckWindow = "Setup_Btn_Normal";
+			questionSprite.spriteName = "Setup_Btn_Normal";
 			roomList.SetActiveRecursively(false);
 			
 			inviteButton.SetActiveRecursively(false);
 
-			this.clubList.UpdateList(GlobalData.agv);
+			this.clubList.UpdateList(GlobalData.myAccountInfo);
 
 			memberPanel.SetActiveRecursively(false);
 			startPanel.SetActiveRecursively(false);
@@ -1158,8 +1158,8 @@ public partial class ClubPlay : MonoBehaviour{
 
 			// Clears every seat uid in lobby mode. Avatar placement and the host check read these
 			// slots, so stale ids would show old members.
-			for(int i = 0; i < clubList.azp.azx.Length; ++i) {
-				clubList.azp.azx[i] = null;
+			for(int i = 0; i < clubList.SvClubRoomInfo.PlayerNM.Length; ++i) {
+				clubList.SvClubRoomInfo.PlayerNM[i] = null;
 			}
 
 			ReleaseAvata();
@@ -1182,12 +1182,12 @@ public partial class ClubPlay : MonoBehaviour{
 		}
 
 		GlobalData.aia.dataCount = null;
-		GameObject avata = avataMgr.OpenCharacter(GlobalData.agv);
+		GameObject avata = avataMgr.OpenCharacter(GlobalData.myAccountInfo);
 		if(avata != null) {
 			avata.transform.localPosition = avataPositions[0];
 			avata.transform.localEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
 
-			AttachUserInfo(avata.transform, TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_CLUBCHIEF.ToString() + GlobalData.agv.asx + TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_CLUBNAME.ToString() + GlobalData.agv.nameEnabled, false);
+			AttachUserInfo(avata.transform, TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_CLUBCHIEF.ToString() + GlobalData.myAccountInfo.asx + TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_CLUBNAME.ToString() + GlobalData.myAccountInfo.nameEnabled, false);
 		}
 	}
 
@@ -1200,22 +1200,22 @@ public partial class ClubPlay : MonoBehaviour{
 
 	/// <summary>
 	/// Refreshes the two icons on each floating menu: the host icon for seat 0, and the ready icon
-	/// for seats above 0 whose azy value is positive. The host never shows the ready icon.
+	/// for seats above 0 whose ready flag is set. The host never shows the ready icon.
 	/// </summary>
 	public void SetAttachMenuIcon() {
 		AttachClubMenu[] menus = this.attachMenuRoot.GetComponentsInChildren<AttachClubMenu>();
 		foreach(AttachClubMenu next in menus) {
-			if(next.nameEnabled != null) {
+			if(next.targetName != null) {
 				UISprite icon = next.transform.FindChild(TextDesc.ButtonTextId.CLUB_ICON_READY.ToString()).GetComponent<UISprite>();
-				if(this.clubList.azp.azx[0] == next.idPosition.name) {
+				if(this.clubList.SvClubRoomInfo.PlayerNM[0] == next.target.name) {
 					icon.enabled = true;
 				} else {
 					icon.enabled = false;
 				}
 				icon = next.transform.FindChild(TextDesc.HeaderTextId.CLUB_SCOREBOARD_MVP.ToString()).GetComponent<UISprite>();
-				for(int i = 0; i < this.clubList.azp.azx.Length; i++) {
-					if(this.clubList.azp.azx[i] == next.idPosition.name) {
-						if(this.clubList.azp.azy[i] > 0 && i > 0) {
+				for(int i = 0; i < this.clubList.SvClubRoomInfo.PlayerNM.Length; i++) {
+					if(this.clubList.SvClubRoomInfo.PlayerNM[i] == next.target.name) {
+						if(this.clubList.SvClubRoomInfo.PlayerReady[i] && i > 0) {
 							icon.enabled = true;
 						} else {
 							icon.enabled = false;
@@ -1257,16 +1257,16 @@ public partial class ClubPlay : MonoBehaviour{
 
 		AttachClubMenu component = menuObj.GetComponent<AttachClubMenu>();
 
-		component.idPosition = avata;
-		component.nameEnabled = anchor;
-		component.ayj = this.avataMgr.transform.GetChild(2).camera;
-		component.ayk = new Vector3(3.0f, 0.0f, 0.0f);
+		component.target = avata;
+		component.targetName = anchor;
+		component.cameras = this.avataMgr.transform.GetChild(2).camera;
+		component.offset = new Vector3(3.0f, 0.0f, 0.0f);
 
 		UIButtonMessage component2 = menuObj.GetComponent<UIButtonMessage>();
-		component2.idPosition = base.gameObject;
-		component2.kp = "BtnProc_UserTopBox";
+		component2.target = base.gameObject;
+		component2.functionName = "BtnProc_UserTopBox";
 
-		menuObj.transform.GetComponentInChildren<UILabel>().CheckWindow = text;
+		menuObj.transform.GetComponentInChildren<UILabel>().text = text;
 
 		menuObj.transform.FindChild(TextDesc.ButtonTextId.CLUB_ICON_READY.ToString()).GetComponent<UISprite>().enabled = bChief;
 
@@ -1284,7 +1284,7 @@ public partial class ClubPlay : MonoBehaviour{
 	/// lastChatId is known.
 	/// </summary>
 	private IEnumerator CoProc_ChatRecver() {
-		this.debugLabel.CheckWindow = string.Empty;
+		this.debugLabel.text = string.Empty;
 		this.uiCamera.camera.enabled = true;
 
 		while(this.avataMgr.idPosition == null) {
@@ -1311,7 +1311,7 @@ public partial class ClubPlay : MonoBehaviour{
 			if(this.nextChatTime < Time.time && this.bChatRequesting == false) {
 				this.bChatRequesting = true;
 				this.nextChatTime = Time.time + 0.35f;
-				GlobalData.ahd.NavigateNode(this.currentRoom, this.clubList.azp.childFilter, this.lastChatId, new NetCommander.RecvFuncXML(Recv_sendReqChat), new NetCommander.ErrorFunc(Error_sendReqChat));
+				GlobalData.dataProtocol.NavigateNode(this.currentRoom, this.clubList.SvClubRoomInfo.childFilter, this.lastChatId, new NetCommander.RecvFuncXML(Recv_sendReqChat), new NetCommander.ErrorFunc(Error_sendReqChat));
 			}
 
 			yield return new WaitForSeconds(0.5f);
@@ -1335,7 +1335,7 @@ public partial class ClubPlay : MonoBehaviour{
 		}
 
 		this.debugText = this.debugText + TwoDefaultString.data[13] + msg;
-		this.debugLabel.CheckWindow = this.debugText;
+		this.debugLabel.text = this.debugText;
 	}
 
 	/// <summary>
@@ -1408,13 +1408,13 @@ public partial class ClubPlay : MonoBehaviour{
 	/// sent.
 	/// </summary>
 	private void SendInputChat() {
-		string text = chatInput.ShowForm;
+		string text = chatInput.text;
 		if(text.Length == 0) {
 			return;
 		}
 
 		if(GlobalData.gqb(text) == true) {
-			shortTimeMsg.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.ILLEGAL_STRING), 0.35f);
+			shortTimeMsg.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ILLEGAL_STRING), 0.35f);
 			return;
 		}
 
@@ -1423,8 +1423,8 @@ public partial class ClubPlay : MonoBehaviour{
 		// the check.
 		for(int i = 0; i < ch.Length - 1; i++) {
 			if(ch[i] == '/' && ch[i + 1] == 'b') {	// 입력된 string 값에 "/b"가 있으면 패스
-				chatInput.ShowForm = string.Empty;
-				chatInput.wj.CheckWindow = string.Empty;
+				chatInput.text = string.Empty;
+				chatInput.label.text = string.Empty;
 				return;
 			}
 		}
@@ -1439,9 +1439,9 @@ public partial class ClubPlay : MonoBehaviour{
 			text = text.Replace(TwoDefaultString.data[2], "\r\n");
 		}
 
-		GlobalData.ahd.RebuildTreeNode(GlobalData.agv.nameEnabled, text, currentRoom, this.clubList.azp.childFilter, new NetCommander.RecvFuncXML(Recv_sendAddChat), new NetCommander.ErrorFunc(Error_sendAddChat));
-		chatInput.ShowForm = string.Empty;
-		chatInput.wj.CheckWindow = string.Empty;
+		GlobalData.dataProtocol.RebuildTreeNode(GlobalData.myAccountInfo.nameEnabled, text, currentRoom, this.clubList.SvClubRoomInfo.childFilter, new NetCommander.RecvFuncXML(Recv_sendAddChat), new NetCommander.ErrorFunc(Error_sendAddChat));
+		chatInput.text = string.Empty;
+		chatInput.label.text = string.Empty;
 	}
 
 	/// <summary>
@@ -1456,7 +1456,7 @@ public partial class ClubPlay : MonoBehaviour{
 	}
 
 	private void Error_sendAddChat() {
-		this.shortTimeMsg.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.SEND_CHAT_ERROR), 0.45f);
+		this.shortTimeMsg.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SEND_CHAT_ERROR), 0.45f);
 	}
 
 
@@ -1472,19 +1472,19 @@ public partial class ClubPlay : MonoBehaviour{
 		this.netLoading.Net_LoadingON_White();
 		this.roomId = room.idPosition;
 
-		GlobalData.ahd.CopyConfig(this.roomId, GlobalData.agv.nameEnabled, GlobalData.agv.childFilter, password, new NetCommander.RecvFuncXML(Recv_sendJoinGameRoom), new NetCommander.ErrorFunc(Error_sendJoinGameRoom));
+		GlobalData.dataProtocol.CopyConfig(this.roomId, GlobalData.myAccountInfo.nameEnabled, GlobalData.myAccountInfo.childFilter, password, new NetCommander.RecvFuncXML(Recv_sendJoinGameRoom), new NetCommander.ErrorFunc(Error_sendJoinGameRoom));
 	}
 
 	private void JoinGameRoomQuick() {
 		this.netLoading.Net_LoadingON_White();
-		GlobalData.ahd.ProcessDialog(GlobalData.agv.nameEnabled, GlobalData.agv.childFilter, new NetCommander.RecvFuncXML(Recv_sendJoinGameRoom), new NetCommander.ErrorFunc(Error_sendJoinGameRoom));
+		GlobalData.dataProtocol.ProcessDialog(GlobalData.myAccountInfo.nameEnabled, GlobalData.myAccountInfo.childFilter, new NetCommander.RecvFuncXML(Recv_sendJoinGameRoom), new NetCommander.ErrorFunc(Error_sendJoinGameRoom));
 	}
 
 	private void JoinGameRoom_Invite(string room, string invite) {
 		this.netLoading.Net_LoadingON_White();
 		this.roomId = room;
 
-		GlobalData.ahd.UpdateOutline(this.roomId, GlobalData.agv.nameEnabled, GlobalData.agv.childFilter, null, invite, new NetCommander.RecvFuncXML(Recv_sendJoinGameRoom), new NetCommander.ErrorFunc(Error_sendJoinGameRoom));
+		GlobalData.dataProtocol.UpdateOutline(this.roomId, GlobalData.myAccountInfo.nameEnabled, GlobalData.myAccountInfo.childFilter, null, invite, new NetCommander.RecvFuncXML(Recv_sendJoinGameRoom), new NetCommander.ErrorFunc(Error_sendJoinGameRoom));
 	}
 
 
@@ -1535,9 +1535,9 @@ public partial class ClubPlay : MonoBehaviour{
 			}
 			XmlNode filterNode = root.SelectSingleNode(TwoDefaultString.data[58]);
 			if(filterNode != null) {
-				this.clubList.azp.childFilter = filterNode.InnerText;
+				this.clubList.SvClubRoomInfo.childFilter = filterNode.InnerText;
 			} else {
-				this.clubList.azp.childFilter = null;
+				this.clubList.SvClubRoomInfo.childFilter = null;
 			}
 
 			SetClubEntry(roomId);
@@ -1549,7 +1549,7 @@ public partial class ClubPlay : MonoBehaviour{
 			// Builds a fallback message with the numeric reason only when the server sent none.
 			// Any message, success or failure, opens a popup that goes back to the lobby.
 			if(popupErrMsg == null) {
-				popupErrMsg = GlobalData.ais.GetTextDesc(TextDescInfo.CLUBPLAY_JOIN_RESULT) +
+				popupErrMsg = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLUBPLAY_JOIN_RESULT) +
 					":" +
 					failReasonInt +
 					TwoDefaultString.data[59];
@@ -1557,7 +1557,7 @@ public partial class ClubPlay : MonoBehaviour{
 		}
 
 		if(popupErrMsg != null) {
-			this.shortTimeMsg.OpenShortTimePopup(popupErrMsg, null, GlobalData.ais.GetTextDesc(TextDescInfo.CLUBPLAY_REPEAT_BTN), null, null);
+			this.shortTimeMsg.OpenShortTimePopup(popupErrMsg, null, GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLUBPLAY_REPEAT_BTN), null, null);
 			this.shortTimeMsg.SetPopupBack(ShortTimeMessage.eMSGBACK.GOTO_LOBBY);
 			this.shortTimeMsg.ShowBlackMask();
 		}
@@ -1565,7 +1565,7 @@ public partial class ClubPlay : MonoBehaviour{
 
 	public void Error_sendJoinGameRoom() {
 		this.netLoading.Net_LoadingOFF();
-		this.shortTimeMsg.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.CLUBPLAY_RECV_JOIN_ERROR), 0.45f);
+		this.shortTimeMsg.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLUBPLAY_RECV_JOIN_ERROR), 0.45f);
 	}
 
 
@@ -1578,7 +1578,7 @@ public partial class ClubPlay : MonoBehaviour{
 			ready = 12;
 		}
 
-		GlobalData.ahd.ViewStub(this.roomId, ready, new NetCommander.RecvFuncXML(Recv_sendReadyGameRoom), new NetCommander.ErrorFunc(Error_sendReadyGameRoom));
+		GlobalData.dataProtocol.ViewStub(this.roomId, ready, new NetCommander.RecvFuncXML(Recv_sendReadyGameRoom), new NetCommander.ErrorFunc(Error_sendReadyGameRoom));
 	}
 
 	public void Recv_sendReadyGameRoom(string xmlData) {
@@ -1613,7 +1613,7 @@ public partial class ClubPlay : MonoBehaviour{
 
 	public void Error_sendReadyGameRoom() {
 		this.netLoading.Net_LoadingOFF();
-		this.shortTimeMsg.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.CLUBPLAY_REQ_JOIN_ERROR), 0.45f);
+		this.shortTimeMsg.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLUBPLAY_REQ_JOIN_ERROR), 0.45f);
 	}
 
 	private void ExitGameRoom() {
@@ -1632,9 +1632,9 @@ public partial class ClubPlay : MonoBehaviour{
 		// bExiting is cleared both here and in the reply, so it is never set to true in this
 		// class.
 		this.bExiting = false;
-		this.netLoading.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.CLUBPLAY_EXIT_ROOM));
+		this.netLoading.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLUBPLAY_EXIT_ROOM));
 
-		GlobalData.ahd.QuoteActivity(this.currentRoom, new NetCommander.RecvFuncXML(Recv_sendExitGameRoom), new NetCommander.ErrorFunc(Error_sendExitGameRoom));
+		GlobalData.dataProtocol.QuoteActivity(this.currentRoom, new NetCommander.RecvFuncXML(Recv_sendExitGameRoom), new NetCommander.ErrorFunc(Error_sendExitGameRoom));
 	}
 
 	public void Recv_sendExitGameRoom(string xmlData) {
@@ -1670,7 +1670,7 @@ public partial class ClubPlay : MonoBehaviour{
 
 	public void Error_sendExitGameRoom() {
 		this.netLoading.Net_LoadingOFF();
-		this.shortTimeMsg.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.CLUBPLAY_RECV_EXIT_ERROR), 0.45f);
+		this.shortTimeMsg.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLUBPLAY_RECV_EXIT_ERROR), 0.45f);
 	}
 
 
@@ -1679,18 +1679,18 @@ public partial class ClubPlay : MonoBehaviour{
 			return;
 		}
 
-		this.netLoading.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.CLUBPLAY_WAITING_MEMBERS));
+		this.netLoading.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLUBPLAY_WAITING_MEMBERS));
 
 		string song = null;
-		if(this.clubList.azp.bae == null || this.clubList.azp.bae == string.Empty) {
+		if(this.clubList.SvClubRoomInfo.bae == null || this.clubList.SvClubRoomInfo.bae == string.Empty) {
 			song = GetRandomSong();
 		} else {
-			song = this.clubList.azp.bae;
+			song = this.clubList.SvClubRoomInfo.bae;
 		}
 
 		string stage = GetRandomStage();
 
-		GlobalData.ahd.RebuildTreeNode(this.clubList.azp.idPosition, song, stage, new NetCommander.RecvFuncXML(Recv_sendStartGameRoom), new NetCommander.ErrorFunc(Error_sendStartGameRoom));
+		GlobalData.dataProtocol.RebuildTreeNode(this.clubList.SvClubRoomInfo.RoomCode, song, stage, new NetCommander.RecvFuncXML(Recv_sendStartGameRoom), new NetCommander.ErrorFunc(Error_sendStartGameRoom));
 	}
 
 	/// <summary>
@@ -1701,7 +1701,7 @@ public partial class ClubPlay : MonoBehaviour{
 		this.bReturnGame = true;
 		this.netLoading.Net_LoadingON_White();
 
-		GlobalData.ahd.QuoteEmulator(roomid, new NetCommander.RecvFuncXML(Recv_sendStartGameRoom), new NetCommander.ErrorFunc(Error_sendStartGameRoom));
+		GlobalData.dataProtocol.QuoteEmulator(roomid, new NetCommander.RecvFuncXML(Recv_sendStartGameRoom), new NetCommander.ErrorFunc(Error_sendStartGameRoom));
 	}
 
 
@@ -1749,7 +1749,7 @@ public partial class ClubPlay : MonoBehaviour{
 
 	public void Error_sendStartGameRoom() {
 		this.netLoading.Net_LoadingOFF();
-		this.shortTimeMsg.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.CLUBPLAY_RECV_READY_ERROR), 0.45f);
+		this.shortTimeMsg.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLUBPLAY_RECV_READY_ERROR), 0.45f);
 	}
 
 	public void OpenSelectMusic() {
@@ -1774,14 +1774,14 @@ public partial class ClubPlay : MonoBehaviour{
 	/// there is no portrait, the default portrait texture stands in.
 	/// </summary>
 	private void OpenSelectMusicTime() {
-		GlobalData.agv.atl = GlobalData.agv.idPosition;
-		GlobalData.agv.rootHandler = GlobalData.agv.nameEnabled;
-		GlobalData.agv.namesCache = GlobalData.agv.queryInstance;
-		GlobalData.agv.outputEnabled = GlobalData.agv.nextContainer.ToString();
-		if(GlobalData.agv.atk.Count > 0) {
-			GlobalData.agv.atu = GlobalData.agv.atk[0];
+		GlobalData.myAccountInfo.atl = GlobalData.myAccountInfo.idPosition;
+		GlobalData.myAccountInfo.rootHandler = GlobalData.myAccountInfo.nameEnabled;
+		GlobalData.myAccountInfo.namesCache = GlobalData.myAccountInfo.queryInstance;
+		GlobalData.myAccountInfo.outputEnabled = GlobalData.myAccountInfo.nextContainer.ToString();
+		if(GlobalData.myAccountInfo.atk.Count > 0) {
+			GlobalData.myAccountInfo.atu = GlobalData.myAccountInfo.atk[0];
 		} else {
-			GlobalData.agv.atu = portraitMgr.cyh.mainTexture;
+			GlobalData.myAccountInfo.atu = portraitMgr.defaultMat.mainTexture;
 		}
 
 		// The song selection scene is loaded additively only once. Later opens just reactivate its
@@ -1884,13 +1884,13 @@ public partial class ClubPlay : MonoBehaviour{
 		UserAccountData other = null;
 		// Walks the seats in order. "other" becomes the first seated member who is not the local
 		// player; it is set into GlobalData.agw and read on the next lines.
-		for(int i = 0; i < clubList.azp.azx.Length; i++) {
-			string uid = clubList.azp.azx[i];
+		for(int i = 0; i < clubList.SvClubRoomInfo.PlayerNM.Length; i++) {
+			string uid = clubList.SvClubRoomInfo.PlayerNM[i];
 			if(uid != null) {
 				UserAccountData ua = null;
-				clubList.azo.TryGetValue(uid, out ua);
+				clubList.AccountBook.TryGetValue(uid, out ua);
 				if(ua != null) {
-					if(ua.idPosition == GlobalData.agv.idPosition) {
+					if(ua.idPosition == GlobalData.myAccountInfo.idPosition) {
 						me = ua;
 					} else if(other == null) {
 						other = ua;
@@ -1901,15 +1901,15 @@ public partial class ClubPlay : MonoBehaviour{
 		}
 
 		GlobalData.agw = other;
-		GlobalData.agv.atl = GlobalData.agw.idPosition;
-		GlobalData.agv.rootHandler = GlobalData.agw.nameEnabled;
-		GlobalData.agv.outputEnabled = GlobalData.agw.nextContainer.ToString();
+		GlobalData.myAccountInfo.atl = GlobalData.agw.idPosition;
+		GlobalData.myAccountInfo.rootHandler = GlobalData.agw.nameEnabled;
+		GlobalData.myAccountInfo.outputEnabled = GlobalData.agw.nextContainer.ToString();
 		GlobalData.aml = roomId;
-		GlobalData.amm = clubList.azp.childFilter;
+		GlobalData.amm = clubList.SvClubRoomInfo.childFilter;
 
 		// Only a room mode equal to SYNCHRO (21) selects synchro play. Any other value, including
 		// unset, falls back to NORMAL (11).
-		if(clubList.azp.baf == (int)GameMode.SYNCHRO) {
+		if(clubList.SvClubRoomInfo.SetGameMode == (int)GameMode.SYNCHRO) {
 			GlobalData.ain = (int)GameMode.SYNCHRO;
 		} else {
 			GlobalData.ain = (int)GameMode.NORMAL;
@@ -1939,10 +1939,10 @@ public partial class ClubPlay : MonoBehaviour{
 				startCountTime = Time.time + 1.0f;
 
 				if(startCount <= 3) {
-					startCountLabel.CheckWindow = startCount.ToString();
+					startCountLabel.text = startCount.ToString();
 					startCountLabel.transform.parent.animation.Play();
 				} else {
-					startCountLabel.CheckWindow = string.Empty;
+					startCountLabel.text = string.Empty;
 				}
 
 				if(startCount > 0) {
@@ -1975,7 +1975,7 @@ public partial class ClubPlay : MonoBehaviour{
 		startCountLabel = startCounter.transform.FindChild("Label").GetComponent<UILabel>();
 		UpdateStartCounter();
 
-		string loadingText = GlobalData.ais.GetTextDesc(TextDescInfo.CLUBPLAY_SOUND_LOADING);
+		string loadingText = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLUBPLAY_SOUND_LOADING);
 		netLoading.Net_LoadingONText(loadingText);
 
 		soundPath = string.Concat(GlobalData.sessionMap, musicInfo.eek);
@@ -1994,7 +1994,7 @@ public partial class ClubPlay : MonoBehaviour{
 				if(soundWWW != null) {
 					int progress = (int)(soundWWW.progress * 100.0f);
 					netLoading.Net_LoadingSetText(string.Concat(loadingText, " (", progress.ToString(), "%)"));
-					netLoading.nameEnabled.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
+					netLoading.loadingPanel.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
 				}
 
 				if(bDownloadDone) {
@@ -2006,7 +2006,7 @@ public partial class ClubPlay : MonoBehaviour{
 				if(bDownloadFailed) {
 					ExitGameRoom();
 					bCanceled = true;
-					shortTimeMsg.OpenShortTimePopup(GlobalData.ais.GetTextDesc(TextDescInfo.CLUBPLAY_SOUND_DOWNLOAD_FAIL), GlobalData.ais.GetTextDesc(TextDescInfo.POPUP_OK), null, null, null);
+					shortTimeMsg.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLUBPLAY_SOUND_DOWNLOAD_FAIL), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.POPUP_OK), null, null, null);
 					startCounter.SetActiveRecursively(false);
 					break;
 				}
@@ -2042,12 +2042,12 @@ public partial class ClubPlay : MonoBehaviour{
 			GlobalData.aia.CoercionExcuteGarbageCollect();
 			GlobalMusicManager.StopAssetBGM();
 			PBLogManager.Clear();
-			GlobalMusicManager.amx.OpenVoice(eVOICE.GAME_START, 1.0f);
+			GlobalMusicManager.Instance.OpenVoice(eVOICE.GAME_START, 1.0f);
 
 			yield return new WaitForSeconds(0.5f);
 
 			asyncLoad = Application.LoadLevelAsync("GamePlayScene");
-			GlobalData.gqn("LoadLevelAsync GamePlayScene");
+			GlobalData.Log("LoadLevelAsync GamePlayScene");
 			yield return asyncLoad;
 		}
 	}
@@ -2153,8 +2153,8 @@ public partial class ClubPlay : MonoBehaviour{
 		string singer, music;
 		musicInfo = GetMusicName(code, out singer, out music);
 		if(music != null) {
-			singerLabel.CheckWindow = string.Concat("Singer : ", singer);
-			musicLabel.CheckWindow = string.Concat("Music : ", music);
+			singerLabel.text = string.Concat("Singer : ", singer);
+			musicLabel.text = string.Concat("Music : ", music);
 			singerLabel.transform.localPosition = new Vector3(0.0f, -20.0f, 0.0f);
 			musicLabel.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
 
@@ -2175,36 +2175,36 @@ public partial class ClubPlay : MonoBehaviour{
 			// Levels 0 and 5 both show the random icon. Other values keep the previous sprite.
 			switch(musicInfo.eec) {
 			case 1:
-				levelSprite.CheckWindow = "Level_Easy";
+				levelSprite.spriteName = "Level_Easy";
 				break;
 			case 2:
-				levelSprite.CheckWindow = "Level_Normal";
+				levelSprite.spriteName = "Level_Normal";
 				break;
 			case 3:
-				levelSprite.CheckWindow = "Level_Hard";
+				levelSprite.spriteName = "Level_Hard";
 				break;
 			case 4:
-				levelSprite.CheckWindow = "Level_Expert";
+				levelSprite.spriteName = "Level_Expert";
 				break;
 			case 0:
-				levelSprite.CheckWindow = "Level_Random";
+				levelSprite.spriteName = "Level_Random";
 				break;
 			case 5:
-				levelSprite.CheckWindow = "Level_Random";
+				levelSprite.spriteName = "Level_Random";
 				break;
 			}
 			gsImage.Resize(levelSprite, 1.0f);
 		} else {
-			singerLabel.CheckWindow = string.Empty;
-			musicLabel.CheckWindow = "Random Music";
+			singerLabel.text = string.Empty;
+			musicLabel.text = "Random Music";
 			musicLabel.transform.localPosition = new Vector3(0.0f, -10.0f, 0.0f);
-			levelSprite.CheckWindow = "Level_Random";
+			levelSprite.spriteName = "Level_Random";
 			gsImage.Resize(levelSprite, 1.0f);
 		}
 	}
 
 	public void SetClubTitle(string title) {
-		titleLabel.CheckWindow = title;
+		titleLabel.text = title;
 	}
 
 	private void OpenClubPasswordPopup(ClubRoom clubRoom) {
@@ -2216,12 +2216,12 @@ public partial class ClubPlay : MonoBehaviour{
 			UILabel resource;
 			passwordPopup = shortTimeMsg.Add_ShortTimePrefab("ClubPasswordPopup", base.gameObject, "BtnProc_ClubPasswordPopup", out resource);
 			passwordInput = passwordPopup.transform.FindChild("Input").GetComponent<UIInput>();
-			passwordPopup.transform.FindChild("Title").GetComponent<UILabel>().CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.CLUBPLAY_PASSWORD_TITLE);
-			passwordPopup.transform.FindChild("BtnOk/Label").GetComponent<UILabel>().CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.POPUP_OK);
-			passwordPopup.transform.FindChild("BtnCancel/Label").GetComponent<UILabel>().CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.POPUP_CANCEL);
+			passwordPopup.transform.FindChild("Title").GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLUBPLAY_PASSWORD_TITLE);
+			passwordPopup.transform.FindChild("BtnOk/Label").GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.POPUP_OK);
+			passwordPopup.transform.FindChild("BtnCancel/Label").GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.POPUP_CANCEL);
 		}
 
-		passwordInput.ShowForm = string.Empty;
+		passwordInput.text = string.Empty;
 		passwordPopup.SetActiveRecursively(true);
 		passwordPopup.GetComponent<Animation>().Play();
 		soundMgr.Play("popup_open");
@@ -2235,8 +2235,8 @@ public partial class ClubPlay : MonoBehaviour{
 		shortTimeMsg.Close_Popup();
 
 		if(obj.name.IndexOf(TwoDefaultString.data[38]) >= 0) {
-			if(passwordInput.ShowForm.Length > 0) {
-				password = passwordInput.ShowForm;
+			if(passwordInput.text.Length > 0) {
+				password = passwordInput.text;
 				JoinGameRoom(selectedRoom, ConvDuntPassword(password));
 			}
 		}
@@ -2250,7 +2250,7 @@ public partial class ClubPlay : MonoBehaviour{
 		userInfoCard.OpenPopup(shortTimeMsg, ua, base.gameObject);
 		portraitMgr.SetPortrait(ua.idPosition, userInfoCard.portrait.gameObject, string.Concat(TwoDefaultString.data[36], ua.atj));
 
-		if(clubList.azp.azx[0] == GlobalData.agv.idPosition && ua.idPosition != GlobalData.agv.idPosition) {
+		if(clubList.SvClubRoomInfo.PlayerNM[0] == GlobalData.myAccountInfo.idPosition && ua.idPosition != GlobalData.myAccountInfo.idPosition) {
 			userInfoCard.BtnKickEnabled(true);
 		} else {
 			userInfoCard.BtnKickEnabled(false);
@@ -2266,7 +2266,7 @@ public partial class ClubPlay : MonoBehaviour{
 
 		string name = obj.name;
 		if(name == TextDesc.ButtonTextId.CLUBPLAY_USER_INFO_CLOSE.ToString()) {
-			shortTimeMsg.OpenShortTimePopup(GlobalData.ais.GetTextDesc(TextDescInfo.CLUBPLAY_KICK_QUESTION, userInfoCard.account.nameEnabled), GlobalData.ais.GetTextDesc(TextDescInfo.POPUP_OK), GlobalData.ais.GetTextDesc(TextDescInfo.POPUP_CANCEL), base.gameObject, UIShortTime.eUI.JUST_MESSAGE.ToString());
+			shortTimeMsg.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLUBPLAY_KICK_QUESTION, userInfoCard.account.nameEnabled), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.POPUP_OK), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.POPUP_CANCEL), base.gameObject, UIShortTime.eUI.JUST_MESSAGE.ToString());
 			shortTimeMsg.SetPopupBack(ShortTimeMessage.eMSGBACK.GOTO_CLUB_MENU);
 			shortTimeMsg.ShowBlackMask();
 		} else if(name == "Button_Ok") {
@@ -2284,9 +2284,9 @@ public partial class ClubPlay : MonoBehaviour{
 
 	private void BtnProc_UserTopBox(GameObject obj) {
 		AttachClubMenu menu = obj.GetComponent<AttachClubMenu>();
-		string uid = menu.idPosition.name;
+		string uid = menu.target.name;
 		UserAccountData ua = null;
-		clubList.azo.TryGetValue(uid, out ua);
+		clubList.AccountBook.TryGetValue(uid, out ua);
 		if(ua != null) {
 			ShowUserInfoBox(ua);
 		}
@@ -2294,8 +2294,8 @@ public partial class ClubPlay : MonoBehaviour{
 
 	private void SendRegistFavorite(string uid) {
 		targetUid = uid;
-		netLoading.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.CLUBPLAY_WAITING_MEMBERS));
-		GlobalData.ahd.ViewStub(uid, "favorite", new NetCommander.RecvFuncXML(Recv_sendUpdFavoriteState), new NetCommander.ErrorFunc(Error_sendUpdFavoriteState));
+		netLoading.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLUBPLAY_WAITING_MEMBERS));
+		GlobalData.dataProtocol.ViewStub(uid, "favorite", new NetCommander.RecvFuncXML(Recv_sendUpdFavoriteState), new NetCommander.ErrorFunc(Error_sendUpdFavoriteState));
 	}
 
 	private void Recv_sendUpdFavoriteState(string xmlData) {
@@ -2326,7 +2326,7 @@ public partial class ClubPlay : MonoBehaviour{
 		// On success the uid is added to the local favorites list so the card masks the favorite
 		// button next time.
 		if(resultInt == 1) {
-			shortTimeMsg.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.SUCCESS_FAVORITE), 0.35f);
+			shortTimeMsg.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SUCCESS_FAVORITE), 0.35f);
 			GlobalData.ajs.Add(targetUid);
 			GlobalData.ExtractAssistant();
 			shortTimeMsg.SetMessageBack(ShortTimeMessage.eMSGBACK.GOTO_CLUB_MENU);
@@ -2336,7 +2336,7 @@ public partial class ClubPlay : MonoBehaviour{
 			if(nodeErrMsg != null) {
 				shortTimeMsg.SetMessage(nodeErrMsg.InnerText, 0.45f);
 			} else {
-				shortTimeMsg.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.FAIL_FAVORITE), 0.45f);
+				shortTimeMsg.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.FAIL_FAVORITE), 0.45f);
 			}
 			shortTimeMsg.SetMessageBack(ShortTimeMessage.eMSGBACK.GOTO_CLUB_MENU);
 		}
@@ -2344,12 +2344,12 @@ public partial class ClubPlay : MonoBehaviour{
 
 	private void Error_sendUpdFavoriteState() {
 		netLoading.Net_LoadingOFF();
-		shortTimeMsg.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.FAIL_FAVORITE), 0.45f);
+		shortTimeMsg.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.FAIL_FAVORITE), 0.45f);
 	}
 
 	private void SendRequestFriend(string uid) {
 		targetUid = uid;
-		netLoading.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.CLUBPLAY_WAITING_MEMBERS));
+		netLoading.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLUBPLAY_WAITING_MEMBERS));
 		GlobalData.ShowForm(uid, new NetCommander.RecvFuncXML(Recv_sendUpFriendState), new NetCommander.ErrorFunc(Error_sendUpFriendState));
 	}
 
@@ -2357,7 +2357,7 @@ public partial class ClubPlay : MonoBehaviour{
 		netLoading.Net_LoadingOFF();
 
 		if(xmlData == null) {
-			shortTimeMsg.OpenNetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.NETWORK_ERROR));
+			shortTimeMsg.OpenNetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NETWORK_ERROR));
 			return;
 		}
 
@@ -2366,7 +2366,7 @@ public partial class ClubPlay : MonoBehaviour{
 		try {
 			doc.LoadXml(xmlData);
 		} catch(XmlException) {
-			shortTimeMsg.OpenNetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.NETWORK_ERROR), xmlData);
+			shortTimeMsg.OpenNetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NETWORK_ERROR), xmlData);
 			return;
 		}
 
@@ -2374,10 +2374,10 @@ public partial class ClubPlay : MonoBehaviour{
 
 		XmlNode resultNode = root.SelectSingleNode(TwoDefaultString.data[72]);
 		string resultStr = resultNode.InnerText;
-		GlobalData.gqn("result : " + resultNode.InnerText);
+		GlobalData.Log("result : " + resultNode.InnerText);
 		XmlNode reasonNode = root.SelectSingleNode(TwoDefaultString.data[3]);
 		string failReasonStr = reasonNode.InnerText;
-		GlobalData.gqn("reason : " + failReasonStr);
+		GlobalData.Log("reason : " + failReasonStr);
 
 		int resultInt = int.Parse(resultStr);
 		int failReasonInt = int.Parse(failReasonStr);
@@ -2394,14 +2394,14 @@ public partial class ClubPlay : MonoBehaviour{
 			friend.nameEnabled = ua.nextQuery;
 			GlobalData.ago.Add(friend);
 
-			shortTimeMsg.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.SUCCESS_FRIEND_REQUEST, userInfoCard.account.nameEnabled), 0.35f);
+			shortTimeMsg.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SUCCESS_FRIEND_REQUEST, userInfoCard.account.nameEnabled), 0.35f);
 			shortTimeMsg.SetMessageBack(ShortTimeMessage.eMSGBACK.GOTO_CLUB_MENU);
 		}
 	}
 
 	private void Error_sendUpFriendState() {
 		netLoading.Net_LoadingOFF();
-		shortTimeMsg.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.FAIL_FRIEND_REQUEST), 0.45f);
+		shortTimeMsg.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.FAIL_FRIEND_REQUEST), 0.45f);
 	}
 
 	private void ClearPortrait() {
@@ -2412,7 +2412,7 @@ public partial class ClubPlay : MonoBehaviour{
 	/// dropped. That avoids a request on quick reopen and forces fresh data next time.
 	/// </summary>
 	private void OpenInvite() {
-		this.netLoading.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.CLUBPLAY_WAITING_MEMBERS));
+		this.netLoading.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLUBPLAY_WAITING_MEMBERS));
 
 		if(Time.time < this.waitingUsersTime) {
 			if(this.cachedWaitingUsers != null) {
@@ -2423,7 +2423,7 @@ public partial class ClubPlay : MonoBehaviour{
 			}
 		}
 
-		GlobalData.ahd.CloseRegistry(new NetCommander.RecvFuncXML(Recv_sendReqClubWaitingUsers), new NetCommander.ErrorFunc(Error_sendReqClubWaitingUsers));
+		GlobalData.dataProtocol.CloseRegistry(new NetCommander.RecvFuncXML(Recv_sendReqClubWaitingUsers), new NetCommander.ErrorFunc(Error_sendReqClubWaitingUsers));
 	}
 
 	private void OpenInviteSurfing() {
@@ -2435,9 +2435,9 @@ public partial class ClubPlay : MonoBehaviour{
 			GameObject surfingObj = GameObject.Find("InviteSurfingScene");
 
 			if(surfingObj == null) {
-				GlobalData.agv.atl = null;
+				GlobalData.myAccountInfo.atl = null;
 				Application.LoadLevelAdditive("InviteSurfingScene");
-				GlobalData.gqn("LoadLevelAdditive InviteSurfingScene");
+				GlobalData.Log("LoadLevelAdditive InviteSurfingScene");
 				return;
 			}
 
@@ -2451,7 +2451,7 @@ public partial class ClubPlay : MonoBehaviour{
 		this.inviteUid = uid;
 		this.inviteNick = nick;
 
-		this.shortTimeMsg.OpenShortTimePopup(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_CLUB_INVITE_QUESTION, nick), GlobalData.ais.GetTextDesc(TextDescInfo.POPUP_OK), GlobalData.ais.GetTextDesc(TextDescInfo.POPUP_CANCEL), base.gameObject, "BtnProc_InviteSurfing");
+		this.shortTimeMsg.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_CLUB_INVITE_QUESTION, nick), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.POPUP_OK), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.POPUP_CANCEL), base.gameObject, "BtnProc_InviteSurfing");
 		this.shortTimeMsg.SetPopupBack(ShortTimeMessage.eMSGBACK.INVITE_POPUP);
 	}
 
@@ -2472,14 +2472,14 @@ public partial class ClubPlay : MonoBehaviour{
 	
 	private void Error_sendReqClubWaitingUsers() {
 		this.netLoading.Net_LoadingOFF();
-		this.shortTimeMsg.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.INVITE_ERROR), 0.45f);
+		this.shortTimeMsg.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.INVITE_ERROR), 0.45f);
 	}
 
 	private void SendInviteUser(string touid) {
-		UserAccountData me = GlobalData.agv;
-		this.netLoading.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.CLUBPLAY_WAITING_MEMBERS));
+		UserAccountData me = GlobalData.myAccountInfo;
+		this.netLoading.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLUBPLAY_WAITING_MEMBERS));
 
-		GlobalData.ahd.ProcessDialog(this.currentRoom, touid, me.nameEnabled, me.childFilter, me.atj, new NetCommander.RecvFuncXML(Recv_sendInviteClubUser), new NetCommander.ErrorFunc(Error_sendInviteClubUser));
+		GlobalData.dataProtocol.ProcessDialog(this.currentRoom, touid, me.nameEnabled, me.childFilter, me.atj, new NetCommander.RecvFuncXML(Recv_sendInviteClubUser), new NetCommander.ErrorFunc(Error_sendInviteClubUser));
 	}
 
 	private void Recv_sendInviteClubUser(string xmlData) {
@@ -2511,13 +2511,13 @@ public partial class ClubPlay : MonoBehaviour{
 		// 초대 성공
 		/******************************************/
 		if(resultInt == 1) {
-			this.shortTimeMsg.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_CLUB_INVITE, this.inviteNick), 0.35f);
+			this.shortTimeMsg.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_CLUB_INVITE, this.inviteNick), 0.35f);
 		}
 		/******************************************/
 		// 초대 실패
 		/******************************************/
 		else {
-			this.shortTimeMsg.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.FAIL_CLUB_INVITE, this.inviteNick), 0.45f);
+			this.shortTimeMsg.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.FAIL_CLUB_INVITE, this.inviteNick), 0.45f);
 		}
 
 		this.shortTimeMsg.SetMessageBack(ShortTimeMessage.eMSGBACK.GOTO_CLUB_MENU);
@@ -2525,7 +2525,7 @@ public partial class ClubPlay : MonoBehaviour{
 
 	private void Error_sendInviteClubUser() {
 		this.netLoading.Net_LoadingOFF();
-		this.shortTimeMsg.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.FAIL_CLUB_INVITE), 0.45f);
+		this.shortTimeMsg.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.FAIL_CLUB_INVITE), 0.45f);
 	}
 
 	/// <summary>
@@ -2546,10 +2546,10 @@ public partial class ClubPlay : MonoBehaviour{
 		string room = list[5];
 
 
-		this.shortTimeMsg.OpenShortTimePopup(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_CLUB_INVITE_QUESTION, nick), GlobalData.ais.GetTextDesc(TextDescInfo.POPUP_OK), GlobalData.ais.GetTextDesc(TextDescInfo.POPUP_CANCEL), base.gameObject, "BtnProc_InvitePopup");
-		this.shortTimeMsg.ActivePortrait(this.shortTimeMsg.dck.dek.transform, 0.7f, 0.2f, uid, TwoDefaultString.data[36] + port);
-		this.shortTimeMsg.dck.idPosition.transform.localPosition = new Vector3(0.75f, 0.05f, -6.0f);
-		this.shortTimeMsg.dck.idPosition.CheckWindow = 190;
+		this.shortTimeMsg.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_CLUB_INVITE_QUESTION, nick), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.POPUP_OK), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.POPUP_CANCEL), base.gameObject, "BtnProc_InvitePopup");
+		this.shortTimeMsg.ActivePortrait(this.shortTimeMsg.popup.root.transform, 0.7f, 0.2f, uid, TwoDefaultString.data[36] + port);
+		this.shortTimeMsg.popup.infoLabel.transform.localPosition = new Vector3(0.75f, 0.05f, -6.0f);
+		this.shortTimeMsg.popup.infoLabel.lineWidth = 190;
 		this.shortTimeMsg.SetPopupBack(ShortTimeMessage.eMSGBACK.INVITE_POPUP);
 		this.shortTimeMsg.ShowBlackMask();
 	}

@@ -18,6 +18,10 @@ public class ClubRoom : MonoBehaviour {
 	public Color roomColor;		//モード表示の色
 	public ClubPlay.GameMode rule;		//ゲームルール
 	public Person[] person;				//メンバーの状態
+	// Seat numbers of the room info (ClubList.ClubRooomInfo.GetPositionNum): seat n is
+	// SLOT_START + n * SLOT_MOVE, which ClubPlay uses as the index of its avatar positions.
+	public const int SLOT_START = 0;
+	public const int SLOT_MOVE = 1;
 
 	/// <summary>
 	/// Defaults come from the lookup tables; person gets its length here, and every slot starts as
@@ -79,11 +83,11 @@ public class ClubRoom : MonoBehaviour {
 
 		// Any other rule leaves both mode sprites as they were.
 		switch (rule) {
-			case ClubPlay.GameMode.suction:
+			case ClubPlay.GameMode.NORMAL:
 				modeSprite.spriteName = j.PaneLoader.ShowForm(38656);
 				modeFrame.spriteName = j.PaneLoader.ShowForm(38605);
 				break;
-			case ClubPlay.GameMode.noSuction:
+			case ClubPlay.GameMode.SYNCHRO:
 				modeSprite.spriteName = j.PaneLoader.ShowForm(38754);
 				modeFrame.spriteName = j.PaneLoader.ShowForm(38703);
 				break;

@@ -129,7 +129,7 @@ public class DispHeartRuby : MonoBehaviour {
 			spriteMatchFrame.enabled = j.SelectionStream.ShowForm(57480) != 0;
 		}
 		
-		playHeartManager = GlobalData.PlayHeartManager;
+		playHeartManager = GlobalData.PHM;
 		playHeartManager.CheckPlayHeart();
 		spriteHeartFull.enabled = j.SelectionStream.ShowForm(57484) != 0;
 		timePrevious = Time.time;
@@ -145,7 +145,7 @@ public class DispHeartRuby : MonoBehaviour {
 		spriteHeart5.enabled = j.SelectionStream.ShowForm(57504) != 0;
 		labelLimitTime.text = string.Empty;
 		labelRuby.text = string.Empty;
-		previousCount = GlobalData.NowDateTime();
+		previousCount = GlobalData.GetServerTime();
 	}
 	
 	/// <summary>
@@ -169,7 +169,7 @@ public class DispHeartRuby : MonoBehaviour {
 	private void AppFocus(){
 		// previousCount is refreshed on a timer in Update, so this span covers time spent outside
 		// the app plus at most one refresh interval.
-		TimeSpan timeSpanWithStarted = GlobalData.NowDateTime() - previousCount;
+		TimeSpan timeSpanWithStarted = GlobalData.GetServerTime() - previousCount;
 		
 		if(GlobalData.isStarted){
 			if(timeSpanWithStarted.TotalSeconds >= j.SelectionStream.ShowDouble(57508)){
@@ -182,8 +182,8 @@ public class DispHeartRuby : MonoBehaviour {
                         // The restart message appears only if its object exists in the current
                         // scene; otherwise the absence passes silently.
                         if(message != null){
-							string messageTitle = GlobalData.NowTextDescList.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(57516));
-							string messageDescription = GlobalData.NowTextDescList.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(57520));
+							string messageTitle = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(57516));
+							string messageDescription = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(57520));
 							message.GetComponent<ShortTimeMessage>().OpenNetworkError_Restart(messageTitle,messageDescription);
 						}
 					}
@@ -196,7 +196,7 @@ public class DispHeartRuby : MonoBehaviour {
 		}
 		// Resetting here makes the next check measure from this focus change rather than from the
 		// previous one.
-		previousCount = GlobalData.NowDateTime();
+		previousCount = GlobalData.GetServerTime();
 	}
 
 	/// <summary>
@@ -215,7 +215,7 @@ public class DispHeartRuby : MonoBehaviour {
 		if(nextDateUpdateTime < Time.time)
 		{
 			nextDateUpdateTime = Time.time + j.SelectionStream.ShowFloat(57524);
-			previousCount = GlobalData.NowDateTime();
+			previousCount = GlobalData.GetServerTime();
 		}
 		
 		if(playHeartManager.reincarnationLevel >= j.SelectionStream.ShowForm(57528)){

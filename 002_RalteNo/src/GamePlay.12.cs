@@ -279,9 +279,9 @@ public partial class GamePlay : MonoBehaviour {
 	}
 
 	private void IniKeyNoteHole() {
-		// The step is 3, so only every third hole is set up, and its objects are found by the
+		// Every hole is set up (the other hole loops touch each one), its objects found by the
 		// index in the name.
-		for(int i = 0; i < fff; i += 3) {
+		for(int i = 0; i < fff; i += 1) {
 			feo[i] = GameObject.Find("BubblePair_Light_L0" + i);
 			feq[i] = feo[i].transform.localPosition;
 			fep[i] = feo[i].GetComponent<UISprite>();

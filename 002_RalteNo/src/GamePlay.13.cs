@@ -526,7 +526,7 @@
     }
     else
     {
-     this.ffs[slot].SetSlider2(this.err[index]._extra, this.feq[hole].x, this.feq[hole].y, this.err[index].v2StarPos.x, this.err[index].v2StarPos.y);
+     this.ffs[slot].SetSlider2(this.err[index]._extra, this.feq[hole].x, this.feq[hole].y, this.err[index].v2StarPos.y, this.err[index].v2StarPos.x);
     }
     this.ffu++;
     this.err[index].longerDegree = slot;

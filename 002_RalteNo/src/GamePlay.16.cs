@@ -46,7 +46,7 @@ public partial class GamePlay : MonoBehaviour
     {
         if (eze > 0)
         {
-            GlobalData.TALMEVEX_TCP.SaveAction( GlobalData.g_UserAccountData.userChannelKey, Recv_sendHeart, Error_sendHeart );
+            GlobalData.dataProtocol.SaveAction( GlobalData.g_UserAccountData.userChannelKey, Recv_sendHeart, Error_sendHeart );
         }
     }
     
@@ -108,7 +108,7 @@ public partial class GamePlay : MonoBehaviour
             // The star is resent only while ezf is above SIX and at most SEVEN.
             if (ezf > COUNT.SIX && ezf <= COUNT.SEVEN)
             {
-                GlobalData.TALMEVEX_TCP.JoinDomain( GlobalData.g_UserAccountData.userChannelKey, ezf, Recv_sendStar, Error_sendStar );
+                GlobalData.dataProtocol.JoinDomain( GlobalData.g_UserAccountData.userChannelKey, ezf, Recv_sendStar, Error_sendStar );
             }
         }
     }
@@ -154,7 +154,7 @@ public partial class GamePlay : MonoBehaviour
 
             if (eze > 0)
             {
-                GlobalData.TALMEVEX_TCP.SaveAction( GlobalData.g_UserAccountData.userChannelKey, Recv_sendHeart, Error_sendHeart );
+                GlobalData.dataProtocol.SaveAction( GlobalData.g_UserAccountData.userChannelKey, Recv_sendHeart, Error_sendHeart );
             }
         }
     }
@@ -744,12 +744,12 @@ public partial class GamePlay : MonoBehaviour
 	{
 		fgv = true;
 		
-		GlobalData.TALMEVEX_TCP.AttachSolution(
+		GlobalData.dataProtocol.AttachSolution(
 			1, 
 			GlobalData.captionPosition, 
 			ResourceData.GetResourceData(RESOURCE_DATA.URL_SOLUTION_USE), 
 			// 코인 매니저 검출
-			GlobalData.TALMEVEX_TCP.InitProductName(), 
+			GlobalData.dataProtocol.InitProductName(), 
 			Recv_sendUseInventoryFever, 
 			Error_sendUseInventoryFever
 			);

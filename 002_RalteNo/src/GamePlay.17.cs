@@ -734,7 +734,7 @@ public partial class GamePlay : MonoBehaviour
         if (previousSession < Time.time)
         {
             previousSession = Time.time + j.SelectionStream.gpp(117648);
-            GlobalData.ahd.RegisterDialog(GlobalData.aml, GlobalData.amm, GlobalData.addressID, fhf, Recv_sendUpdateGameData, Error_sendReqGameData);
+            GlobalData.dataProtocol.RegisterDialog(GlobalData.aml, GlobalData.amm, GlobalData.addressID, fhf, Recv_sendUpdateGameData, Error_sendReqGameData);
         }
     }
     /// <summary>
@@ -890,7 +890,7 @@ public partial class GamePlay : MonoBehaviour
             fho = j.SelectionStream.ShowForm(117844);
             fhp = msg;
             // 送信してデータが戻ってくるのを待つ
-            GlobalData.ahd.UpdateDeployment(GlobalData.aml, GlobalData.amm, GlobalData.addressID, msg, fhf, Recv_sendUpdateGameData, Error_sendUpdateGameData);
+            GlobalData.dataProtocol.UpdateDeployment(GlobalData.aml, GlobalData.amm, GlobalData.addressID, msg, fhf, Recv_sendUpdateGameData, Error_sendUpdateGameData);
 
             // fhi is reset after it has gone into one message.
             fhi = j.SelectionStream.ShowForm(117848);
@@ -903,7 +903,7 @@ public partial class GamePlay : MonoBehaviour
         // next send waits for a back-off delay.
         if (fho > j.SelectionStream.ShowForm(117864))
         {
-            GlobalData.ahd.UpdateDeployment(GlobalData.aml, GlobalData.amm, GlobalData.addressID, fhp, fhf, Recv_sendUpdateGameData, Error_sendUpdateGameData);
+            GlobalData.dataProtocol.UpdateDeployment(GlobalData.aml, GlobalData.amm, GlobalData.addressID, fhp, fhf, Recv_sendUpdateGameData, Error_sendUpdateGameData);
             --fho;
         }
         else

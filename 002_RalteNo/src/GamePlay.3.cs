@@ -149,12 +149,12 @@ public partial class GamePlay : MonoBehaviour {
 				idx					+= j.SelectionStream.ShowForm(105732);
 			}
 			
-			GlobalData.popUpManager.SplitMemory(j.SelectionStream.ShowForm(105736), j.SelectionStream.ShowForm(105740), StrCol.COL_ARTICLE_PLAY_KEYNOTE, pathName,
+			GlobalData.dataProtocol.SplitMemory(j.SelectionStream.ShowForm(105736), j.SelectionStream.ShowForm(105740), StrCol.COL_ARTICLE_PLAY_KEYNOTE, pathName,
 												GlobalData.mySelf.lastWindow, bonusRank[j.SelectionStream.ShowForm(105744)], bonusRank[j.SelectionStream.ShowForm(105748)], bonusRank[j.SelectionStream.ShowForm(105752)], bonusRank[j.SelectionStream.ShowForm(105756)],
 												GlobalData.cacheNetworkMgr.GetSumCompart(j.SelectionStream.ShowForm(105760)), gameCode, Recv_Playtem, Error_Playtem);
 		}else{
 			
-			GlobalData.popUpManager.CheckWindow(rankStatus, j.SelectionStream.ShowForm(105764),StrCol.COL_ARTICLE_PLAY_KEYNOTE_SINGLE,pathName,
+			GlobalData.dataProtocol.CheckWindow(rankStatus, j.SelectionStream.ShowForm(105764),StrCol.COL_ARTICLE_PLAY_KEYNOTE_SINGLE,pathName,
 												GlobalData.mySelf.lastWindow,GlobalData.goalDesc.lastWindow,
 												GlobalData.cacheNetworkMgr.GetSumCompart(j.SelectionStream.ShowForm(105768)),gameCode,Recv_Playtem,Error_Playtem);		
 		}

@@ -136,9 +136,9 @@ public partial class GamePlay : MonoBehaviour
 				{
 					MusicPlay(0f, bgmVolume);
 
-					if (gamedata.musicPlayBackTime > (GlobalMusicManager.Instance.curSource.clip.length - 4f))
+					if (eso.endTime > (GlobalMusicManager.Instance.curSource.clip.length - 4f))
 					{
-						gamedata.musicPlayBackTime = GlobalMusicManager.Instance.curSource.clip.length - 4f;
+						eso.endTime = GlobalMusicManager.Instance.curSource.clip.length - 4f;
 					}
 
 					data_initialized = releaseFlag ^ ReleaseGameBerry();
@@ -156,7 +156,7 @@ public partial class GamePlay : MonoBehaviour
 
 				if (evn == GAMESTATE.PLAY)
 				{
-					if ((music_during >= gamedata.musicStartTime) && !isStarted && isMusicPlay)
+					if ((music_during >= eso.startTime) && !isStarted && isMusicPlay)
 					{
 						isStarted = true;
 						queryCache = gamePlay_during;
@@ -170,7 +170,7 @@ public partial class GamePlay : MonoBehaviour
 					if (isStarted)
 					{
 						propStoreToken = gamePlay_during - queryCache;
-						float syncError = propStoreToken - syncOffset - music_during + gamedata.musicStartTime;
+						float syncError = propStoreToken - syncOffset - music_during + eso.startTime;
 						if (syncError > 0.05f || syncError < -0.05f)
 						{
 							syncOffset += syncError;
@@ -200,7 +200,7 @@ public partial class GamePlay : MonoBehaviour
 						countLabel.text = displayCount.ToString();
 					}
 
-					if ((music_during >= gamedata.musicPlayBackTime) && !isAutoPlay)
+					if ((music_during >= eso.endTime) && !isAutoPlay)
 					{
 						ChangeState(GAMESTATE.END);
 					}
@@ -316,8 +316,8 @@ public partial class GamePlay : MonoBehaviour
 				Pivot_ActiveArea.transform.localScale = Vector3.one;
 				pausePopup.transform.localPosition = hidePosition;
 				pausePopup.SetActiveRecursively(false);
-				buttonList.nameEnabled.Pause();
-				buttonList.title.Pause();
+				esn.cmrParty.Pause();
+				esn.cmrField.Pause();
 
 				Time.timeScale = 1f;
 				pause_during_time = 0f;

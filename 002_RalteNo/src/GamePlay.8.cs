@@ -116,7 +116,7 @@ public partial class GamePlay : MonoBehaviour {
 				case 3:		DegV2 += 2.0f;		break;
 			}
 
-			ffs[iLonger].SetStar(posX, posY, DegV2, IncV2, false);
+			ffs[iLonger].SetStar(posX, posY, IncV2, DegV2, false);
 			LongNoteSlider_UpdateStar(fej);
 
 			err[fej].v2StarPos = new Vector2(IncV2, DegV2);

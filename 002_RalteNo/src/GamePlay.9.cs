@@ -15,7 +15,7 @@ public partial class GamePlay : MonoBehaviour
 	private float lifeGaugeMax, lifeGaugeMin, lifeGaugeWarning, musicOffset, nextNoteWait, noteSpeed, playStartTime;
 	private float resultTimer, resultWaitTime, savedPlayState, specialNoteTime, titleFadeTime, totalPlayTime;
 	private bool bonusEnabled, canPlayDangerSound, isClubMode, isKeynoteRecording, isRivalGhost, skipLevelInfo;
-	private bool useBubblePop, useRivalRecord, useTargetCombo;
+	private bool useBubblePop, useTargetCombo;
 	private UILabel centerMessageLabel, myScoreLabel, rivalFeverLabel, rivalScoreLabel;
 	private UISprite[] coupleIcons, stockSprites;
 	private AudioSource dangerSound, paperSound, resultBgm, stampSound;
@@ -167,9 +167,9 @@ public partial class GamePlay : MonoBehaviour
 		// The stored rival record replaces live rival values only once queryToken, set from
 		// totalPlayTime on entering COUNT, reaches the record border. The same test is repeated
 		// below and in ConfirmLevelInfo, and all three must agree.
-		if( useRivalRecord && queryToken >= rivalInfo.recordBorder )
+		if( ewo && queryToken >= eso.duration )
 		{
-			winLoseResult	= GameResult_SetWinLose( eue + myBonusScore, rivalRecord.record.childLock );
+			winLoseResult	= GameResult_SetWinLose( eue + myBonusScore, ewp.replayStatus.score );
 		}
 		else
 		{
@@ -189,9 +189,9 @@ public partial class GamePlay : MonoBehaviour
 		if( isClubMode == false )
 		{
 			resultInfoTransform.FindChild("NoChange").gameObject.SetActiveRecursively( false );
-			if( useRivalRecord && queryToken >= rivalInfo.recordBorder )
+			if( ewo && queryToken >= eso.duration )
 			{
-				SetPlayResult( "Template/After", rivalResultIcon, rivalResultLevel, rivalRecord.record.childLock, rivalRecord.record.nextQuery, rivalRecord.record.childFilter, rivalRecord.record.queryInstance, rivalRecord.record.lastColor, rivalRecord.record.lastWindow, rivalRecord.record.nextContainer, rivalBonusScore );
+				SetPlayResult( "Template/After", rivalResultIcon, rivalResultLevel, ewp.replayStatus.score, ewp.replayStatus.maxCombo, ewp.replayStatus.great, ewp.replayStatus.good, ewp.replayStatus.cool, ewp.replayStatus.bad, ewp.replayStatus.miss, rivalBonusScore );
 			}
 			else
 			{
@@ -264,9 +264,9 @@ public partial class GamePlay : MonoBehaviour
 			return;
 		}
 		int	iLevelScore, iClearFlag;
-		if( useRivalRecord && queryToken >= rivalInfo.recordBorder )
+		if( ewo && queryToken >= eso.duration )
 		{
-			iLevelScore	= rivalRecord.record.childLock;
+			iLevelScore	= ewp.replayStatus.score;
 			iClearFlag	= 0;
 		}
 		else
@@ -289,7 +289,7 @@ public partial class GamePlay : MonoBehaviour
 				}
 			}
 		}
-		GlobalData.netCommander.ProcessDatabase(	GlobalData.playLevel.levelCode,
+		GlobalData.dataProtocol.ProcessDatabase(	GlobalData.playLevel.levelCode,
 								playRecordKey,
 								GetRecord_PlayParam(),
 								eue + myBonusScore,

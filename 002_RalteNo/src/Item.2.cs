@@ -471,7 +471,7 @@ public partial class Item : MonoBehaviour{
             return;
         
         InActive_Item_UI();
-        bool boRetValue = bsq.cjm.OpenCashShop(obj);
+        bool boRetValue = bsq.m_CashShopManager.OpenCashShop(obj);
       
     }
 
@@ -566,7 +566,7 @@ public partial class Item : MonoBehaviour{
             return;
         }
 
-        bool boRetValue2 = GlobalMusicManager.amx.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(41023), j.SelectionStream.ShowForm(41027), j.SelectionStream.gpp(41031));
+        bool boRetValue2 = GlobalMusicManager.Instance.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(41023), j.SelectionStream.ShowForm(41027), j.SelectionStream.gpp(41031));
 
         GameObject retobj = GameObject.Find(j.PaneLoader.ShowForm(51338));
         if(retobj==null)return;
@@ -623,8 +623,8 @@ public partial class Item : MonoBehaviour{
                     if(isUnlimitedPackageItem(packageInfo))
                     {
                         bsz.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41055)), null, GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41059)), null, null);
-                        bsz.dck.idPosition.CheckWindow = j.SelectionStream.ShowForm(41063);
-                        bsz.dck.def.transform.localScale = new Vector3(j.SelectionStream.gpp(41067), j.SelectionStream.gpp(41071), j.SelectionStream.gpp(41075));
+                        bsz.popup.idPosition.CheckWindow = j.SelectionStream.ShowForm(41063);
+                        bsz.popup.def.transform.localScale = new Vector3(j.SelectionStream.gpp(41067), j.SelectionStream.gpp(41071), j.SelectionStream.gpp(41075));
                         bsz.SetPopupBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(41079));
                         bsz.ShowBlackMask();
                         return;    
@@ -642,7 +642,7 @@ public partial class Item : MonoBehaviour{
             }
             else
             {
-                bool boRetValue = GlobalMusicManager.amx.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(41083), j.SelectionStream.ShowForm(41087), j.SelectionStream.gpp(41091));
+                bool boRetValue = GlobalMusicManager.Instance.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(41083), j.SelectionStream.ShowForm(41087), j.SelectionStream.gpp(41091));
                 OpenUnlockWnd(itemBox);
             }
         }
@@ -899,8 +899,8 @@ public partial class Item : MonoBehaviour{
         if(obj.name == j.PaneLoader.ShowForm(40752))
         {
             bsz.InActivePopupBox();
-            bsz.idPosition.active = j.SelectionStream.ShowForm(41271) != 0;
-            bsz.dataCount.active = j.SelectionStream.ShowForm(41275) != 0;
+            bsz.popupCamera.active = j.SelectionStream.ShowForm(41271) != 0;
+            bsz.blackMask.active = j.SelectionStream.ShowForm(41275) != 0;
             nextUri.SetActiveRecursively(j.SelectionStream.ShowForm(41279) != 0);
         }
     }

@@ -295,7 +295,7 @@ public partial class Item : MonoBehaviour
 							StageBtnEach(getObj);
 							
 							// 스테이지 해금 노래
-							bool age = GlobalMusicManager.amx.OpenVoice((eVOICE)j.SelectionStream.ShowForm(41459), j.SelectionStream.gpp(41463));
+							bool age = GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(41459), j.SelectionStream.gpp(41463));
 							
 						}
 					}
@@ -315,14 +315,14 @@ public partial class Item : MonoBehaviour
 					{
 						if (insideBox.byb.CompareTo(j.PaneLoader.ShowForm(12006)) == 0)
 						{
-							bool cnt = GlobalMusicManager.amx.OpenVoice((eVOICE)j.SelectionStream.ShowForm(41475), j.SelectionStream.gpp(41479));
+							bool cnt = GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(41475), j.SelectionStream.gpp(41479));
 						} else
 						{
-							bool en = GlobalMusicManager.amx.OpenVoice((eVOICE)j.SelectionStream.ShowForm(41483), j.SelectionStream.gpp(41487));
+							bool en = GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(41483), j.SelectionStream.gpp(41487));
 						}
 					} else
 					{
-						bool eo = GlobalMusicManager.amx.OpenVoice((eVOICE)j.SelectionStream.ShowForm(41483), j.SelectionStream.gpp(41487));
+						bool eo = GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(41483), j.SelectionStream.gpp(41487));
 					}
 				} else if (insideBox.byb == j.PaneLoader.ShowForm(66567)) 
 				{
@@ -368,7 +368,7 @@ public partial class Item : MonoBehaviour
 						// 장신구는 그냥 선택해 놓는다.
 						SaveEquipInfos();
 
-						bool cep = GlobalMusicManager.amx.OpenVoice((eVOICE)j.SelectionStream.ShowForm(41495), j.SelectionStream.gpp(41499));
+						bool cep = GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(41495), j.SelectionStream.gpp(41499));
 					}
 				}
 				
@@ -618,7 +618,7 @@ public partial class Item : MonoBehaviour
 		bsc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41739)));
 		
 		// 이미지 로딩
-		Coroutine heimEnjoyed = StartCoroutine(CoProc_GetStyleTexutre(genPrice.awk.brp) );
+		Coroutine heimEnjoyed = StartCoroutine(CoProc_GetStyleTexutre(genPrice.generalItemInfo.brp) );
 	}
 	
 	// 스타일의 팝업창 만들기
@@ -729,10 +729,10 @@ public partial class Item : MonoBehaviour
 		} else if (bus != null)
 		{
 			// ■ 일반 상품
-			buu.text = bus.awk.brr;	// 샘플 정보
-			but.text = bus.awk.brq;		// 아이템 이름
+			buu.text = bus.generalItemInfo.brr;	// 샘플 정보
+			but.text = bus.generalItemInfo.brq;		// 아이템 이름
 			
-			returnName = bus.awk.brs;
+			returnName = bus.generalItemInfo.brs;
 			
 			buv.material = GlobalData.GetMeshMaterial(bus.idPosition);
 
@@ -743,7 +743,7 @@ public partial class Item : MonoBehaviour
 			// is used instead.
 			if (buv.material == null)
 			{
-				buv.material = GlobalData.GetThumNailMaterial(bus.awk.bro);
+				buv.material = GlobalData.GetThumNailMaterial(bus.generalItemInfo.bro);
 			}
 		}
 		
@@ -768,7 +768,7 @@ public partial class Item : MonoBehaviour
 		{
 			if (GeneralItemTable.GetVoiceMaster(GlobalData.ajw) == returnName)
 			{
-				bool voiceBegin = GlobalMusicManager.amx.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(41831), j.SelectionStream.ShowForm(41835), j.SelectionStream.gpp(41839));
+				bool voiceBegin = GlobalMusicManager.Instance.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(41831), j.SelectionStream.ShowForm(41835), j.SelectionStream.gpp(41839));
 				
 				return;
 			}
@@ -776,7 +776,7 @@ public partial class Item : MonoBehaviour
 		
 		if (bur != null)
 		{
-			bool voiceDefault = GlobalMusicManager.amx.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(41843), j.SelectionStream.ShowForm(41847), j.SelectionStream.gpp(41851));
+			bool voiceDefault = GlobalMusicManager.Instance.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(41843), j.SelectionStream.ShowForm(41847), j.SelectionStream.gpp(41851));
 		}
 	}
 	
@@ -811,8 +811,8 @@ public partial class Item : MonoBehaviour
 				whatKey = bur.idPosition;
 			} else
 			{
-				goingForward = bus.awk.brs;
-				whatKey = bus.awk.idPosition;
+				goingForward = bus.generalItemInfo.brs;
+				whatKey = bus.generalItemInfo.idPosition;
 			}
 						
 			// 확장자가 있나?

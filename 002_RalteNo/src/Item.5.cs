@@ -687,8 +687,8 @@ public partial class Item : MonoBehaviour
 	void ShowChoicePopup()
 	{
 		bsz.InActivePopupBox();
-		bsz.idPosition.active = j.SelectionStream.ShowForm(43087) != 0;
-		bsz.dataCount.active = j.SelectionStream.ShowForm(43091) != 0;
+		bsz.popupCamera.active = j.SelectionStream.ShowForm(43087) != 0;
+		bsz.blackMask.active = j.SelectionStream.ShowForm(43091) != 0;
 		// The popup prefab is built and its child textures and sprites are found only once. Later
 		// calls reuse versionInstance, bwf, bwg and bwh.
 		if (versionInstance == null)

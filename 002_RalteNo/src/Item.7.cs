@@ -135,7 +135,7 @@ public partial class Item : MonoBehaviour
 			// An item is flagged as an updated voice only when every check passes: it has a stored
 			// hash, it is shown, its local voice hash differs, its voice directory exists and it
 			// has not expired.
-			if (generalPrice.awj != null && PlayHeartManager.ShowForm(generalPrice.idPosition) && GlobalMusicManager.amx.GetVoiceHash(generalPrice.idPosition) != generalPrice.awj && GlobalMusicManager.amx.isVoiceDirectory(generalPrice.idPosition) && this.isValidItem(generalPrice.idPosition))
+			if (generalPrice.extraName != null && PlayHeartManager.ShowForm(generalPrice.idPosition) && GlobalMusicManager.Instance.GetVoiceHash(generalPrice.idPosition) != generalPrice.extraName && GlobalMusicManager.Instance.isVoiceDirectory(generalPrice.idPosition) && this.isValidItem(generalPrice.idPosition))
 			{
 				this.bwp.Add(generalPrice);
 			}
@@ -221,7 +221,7 @@ public partial class Item : MonoBehaviour
 				else
 				{
 					int num2 = 0;
-					GlobalData.PHM.aqy.TryGetValue(sgeneralItemInfo.brl, out num2);
+					GlobalData.PHM.itemCounts.TryGetValue(sgeneralItemInfo.brl, out num2);
 					if (num2 > 0)
 					{
 						num = sgeneralItemInfo.brl;
@@ -239,7 +239,7 @@ public partial class Item : MonoBehaviour
 						{
 							int num3 = GlobalData.PHM.variableDisposed + 1;
 							generalPrice = new GeneralPrice(sgeneralItemInfo.idPosition, num, sgeneralItemInfo.brn[num3 - 1], sgeneralItemInfo.childLock, (ICONLEVEL)sgeneralItemInfo.lastWindow, sgeneralItemInfo.brk + num3);
-							generalPrice.awk = sgeneralItemInfo;
+							generalPrice.generalItemInfo = sgeneralItemInfo;
 							Material nameMaterial = new Material(this.btp);
 							nameMaterial.mainTexture = (Resources.Load("Textures/UI/Strings/Name_char" + num3.ToString("00")) as Texture2D);
 							generalPrice.SetItemImage(nameMaterial, new Vector3(0.7f, 0.7f, 1f), null, new Vector3(20f, 15f, 0f));
@@ -248,7 +248,7 @@ public partial class Item : MonoBehaviour
 					else
 					{
 						generalPrice = new GeneralPrice(sgeneralItemInfo.idPosition, num, sgeneralItemInfo.dataCount, sgeneralItemInfo.childLock, (ICONLEVEL)sgeneralItemInfo.lastWindow, sgeneralItemInfo.brk, sgeneralItemInfo.nameEnabled);
-						generalPrice.awk = sgeneralItemInfo;
+						generalPrice.generalItemInfo = sgeneralItemInfo;
 						GlobalData.FrameItemInfo value = null;
 						if (GlobalData.frameItemDataTable.TryGetValue(sgeneralItemInfo.idPosition, out value))
 						{
@@ -258,7 +258,7 @@ public partial class Item : MonoBehaviour
 							case 0:
 								break;
 							case 1:
-								this.bwr.cyk.TryGetValue(value.idPosition, out frameMaterial);
+								this.bwr.m_PhotoFrameMaterial.TryGetValue(value.idPosition, out frameMaterial);
 								break;
 							}
 							if (frameMaterial != null)
@@ -287,7 +287,7 @@ public partial class Item : MonoBehaviour
 					// not added.
 					if (generalPrice != null)
 					{
-						generalPrice.awj = sgeneralItemInfo.brt;
+						generalPrice.extraName = sgeneralItemInfo.brt;
 						this.bwm.Add(generalPrice);
 					}
 				}
@@ -305,7 +305,7 @@ public partial class Item : MonoBehaviour
 		this.btv = genPrice;
 		// A frame item is not sold again when the player already owns the frame; an "in use"
 		// message is shown instead when it is the current frame.
-		if (GlobalData.frameItemDataTable.ContainsKey(genPrice.idPosition) && this.bwr.cyj.ContainsKey(GlobalData.myAccountInfo.idPosition))
+		if (GlobalData.frameItemDataTable.ContainsKey(genPrice.idPosition) && this.bwr.m_PhotoFrameUid.ContainsKey(GlobalData.myAccountInfo.idPosition))
 		{
 			string message = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_12_ITEM_TEXT_INFO_CHECK_ALREADY_HAVE);
 			string messageValue = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_12_ITEM_TEXT_INFO_ALREADY_HAVE);
@@ -318,7 +318,7 @@ public partial class Item : MonoBehaviour
 			this.bsz.SetPopupBack(ShortTimeMessage.eMSGBACK.NONE);
 			return;
 		}
-		if (genPrice.awk.brp != null)
+		if (genPrice.generalItemInfo.brp != null)
 		{
 			this.OpenStylePopup(genPrice);
 			return;
@@ -364,7 +364,7 @@ public partial class Item : MonoBehaviour
 		}
 		else
 		{
-			GlobalData.PHM.aqy.TryGetValue(genPrice.dataCount, out num);
+			GlobalData.PHM.itemCounts.TryGetValue(genPrice.dataCount, out num);
 		}
 		this.bww = 0;
 		if (genPrice.idPosition == 1020000)
@@ -400,7 +400,7 @@ public partial class Item : MonoBehaviour
 			this.bst.mRemainTime.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_10_ITEM_TEXT_INFO_ITEM_PRICE);
 			this.bst.mSetFilter_Result.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_14_ITEM_TEXT_INFO_GIVE_CONFIRM_POPUP_BUTTON);
 		}
-		else if (GlobalData.frameItemDataTable.ContainsKey(genPrice.idPosition) && genPrice.awk.dataCount != 0 && genPrice.awk.nextQuery != 0 && genPrice.awk.queryInstance != 0)
+		else if (GlobalData.frameItemDataTable.ContainsKey(genPrice.idPosition) && genPrice.generalItemInfo.dataCount != 0 && genPrice.generalItemInfo.nextQuery != 0 && genPrice.generalItemInfo.queryInstance != 0)
 		{
 			this.rootHandler.SetActiveRecursively(true);
 			if (PlayHeartManager.FormatNode(genPrice.idPosition))
@@ -413,7 +413,7 @@ public partial class Item : MonoBehaviour
 			}
 			this.bss.mCoupon.text = genPrice.nameEnabled.ToString();
 			this.bss.mCoupon.gameObject.active = false;
-			this.bss.mDayPrice.text = "+" + genPrice.awd;
+			this.bss.mDayPrice.text = "+" + genPrice.itemName;
 			// bwy is reused for two sprites in a row: the first is only shown, and the second gets
 			// the currency icon and its size.
 			this.bwx = this.bss.mweekPrice;
@@ -435,7 +435,7 @@ public partial class Item : MonoBehaviour
 				Material material = null;
 				if (frameItemInfo.amu == 1)
 				{
-					this.bwr.cyk.TryGetValue(frameItemInfo.idPosition, out material);
+					this.bwr.m_PhotoFrameMaterial.TryGetValue(frameItemInfo.idPosition, out material);
 				}
 				if (this.bsl != null)
 				{
@@ -446,9 +446,9 @@ public partial class Item : MonoBehaviour
 					this.bss.mBanner2.material = material;
 				}
 			}
-			this.SetBuyBtnIcon(this.bss.mMemoItems, genPrice.awk.dataCount, genPrice.dataCount);
-			this.SetBuyBtnIcon(this.bss.mSetqItems, genPrice.awk.nextQuery, genPrice.dataCount);
-			this.SetBuyBtnIcon(this.bss.mLockItems, genPrice.awk.queryInstance, genPrice.dataCount);
+			this.SetBuyBtnIcon(this.bss.mMemoItems, genPrice.generalItemInfo.dataCount, genPrice.dataCount);
+			this.SetBuyBtnIcon(this.bss.mSetqItems, genPrice.generalItemInfo.nextQuery, genPrice.dataCount);
+			this.SetBuyBtnIcon(this.bss.mLockItems, genPrice.generalItemInfo.queryInstance, genPrice.dataCount);
 			this.bss.mCost.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_11_DESC_ITEM_DESC_IMPRESManCOVID_UNDER);
 		}
 		else
@@ -463,7 +463,7 @@ public partial class Item : MonoBehaviour
 				this.bsr.ShowPester(false);
 			}
 			this.bsr.m_nxLabel_RubyCost_Flush.text = genPrice.nameEnabled.ToString();
-			this.bsr.m_nxLabel_GoldBuy_Flush.text = "+" + genPrice.awd;
+			this.bsr.m_nxLabel_GoldBuy_Flush.text = "+" + genPrice.itemName;
 			this.bwx = this.bsr.m_nxLabel_GoldCost_Flush;
 			this.bwy = this.bsr.m_nxSprite_RubyIcon_Big;
 			this.bwy.enabled = true;
@@ -487,15 +487,15 @@ public partial class Item : MonoBehaviour
 		}
 		else if (genPrice.idPosition != 1037512)
 		{
-			if (this.btv.awk.childLock == 0 && this.btv.awk.variableDisposed == 0)
+			if (this.btv.generalItemInfo.childLock == 0 && this.btv.generalItemInfo.variableDisposed == 0)
 			{
-				this.bwz.text = this.btv.awk.brk;
+				this.bwz.text = this.btv.generalItemInfo.brk;
 			}
-			else if (this.btv.awk.childLock == 0 && this.btv.awk.variableDisposed > 0)
+			else if (this.btv.generalItemInfo.childLock == 0 && this.btv.generalItemInfo.variableDisposed > 0)
 			{
-				this.bwz.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_08_STR_RARE_OBJECT, this.btv.awk.variableDisposed);
+				this.bwz.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_08_STR_RARE_OBJECT, this.btv.generalItemInfo.variableDisposed);
 			}
-			else if (this.btv.awk.childLock > 0 && this.btv.awk.variableDisposed == 0)
+			else if (this.btv.generalItemInfo.childLock > 0 && this.btv.generalItemInfo.variableDisposed == 0)
 			{
 				this.bwz.text = GlobalData.ResultTextLoad.GetTextPlural(TextDescInfo.UI_09_STR_RARE_OBJECT_NOTICE, genPrice.childLock);
 			}
@@ -541,7 +541,7 @@ public partial class Item : MonoBehaviour
 		}
 		else
 		{
-			GlobalData.PHM.aqy.TryGetValue(this.btv.dataCount, out num);
+			GlobalData.PHM.itemCounts.TryGetValue(this.btv.dataCount, out num);
 		}
 		// When the star currency is short, the buy-stars popup opens; other currencies show a
 		// short shortage message.
@@ -597,7 +597,7 @@ public partial class Item : MonoBehaviour
 			}
 			else
 			{
-				GlobalData.PHM.aqy.TryGetValue(this.btv.dataCount, out val);
+				GlobalData.PHM.itemCounts.TryGetValue(this.btv.dataCount, out val);
 			}
 			if (this.btv.nameEnabled > val)
 			{
@@ -622,15 +622,15 @@ public partial class Item : MonoBehaviour
 			switch (this.bxb)
 			{
 			case 0:
-				num = this.btv.awk.dataCount;
+				num = this.btv.generalItemInfo.dataCount;
 				break;
 			// A period type outside 0..2 leaves the price at int.MaxValue, which is then sent as
 			// the amount.
 			case 1:
-				num = this.btv.awk.nextQuery;
+				num = this.btv.generalItemInfo.nextQuery;
 				break;
 			case 2:
-				num = this.btv.awk.queryInstance;
+				num = this.btv.generalItemInfo.queryInstance;
 				break;
 			}
 			GlobalData.dataProtocol.AttachSolution(this.btv.dataCount, num, this.btv.idPosition.ToString(), string.Empty, new NetCommander.RecvFuncXML(this.Recv_sendUseInventory2), new NetCommander.ErrorFunc(this.Error_sendUseInventory2ForFrame));

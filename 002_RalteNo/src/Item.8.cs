@@ -90,13 +90,13 @@ public partial class Item : MonoBehaviour {
 				switch( bxb )
 				{
 					case 0:
-						expire_add_days = btv.awk.childLock;
+						expire_add_days = btv.generalItemInfo.childLock;
 						break;
 					case 1:
-						expire_add_days = btv.awk.childFilter;
+						expire_add_days = btv.generalItemInfo.childFilter;
 						break;
 					case 2:
-						expire_add_days = btv.awk.lastColor;
+						expire_add_days = btv.generalItemInfo.lastColor;
 						break;
 				}
 				
@@ -132,7 +132,7 @@ public partial class Item : MonoBehaviour {
 				if ( obj != null )
 					obj.GetComponent<NetworkMyroom>().UpdateMyProfile();
 				
-				bool play_result = GlobalMusicManager.amx.OpenVoice( (eVOICE)j.SelectionStream.ShowForm(44971), j.SelectionStream.gpp(44975) );
+				bool play_result = GlobalMusicManager.Instance.OpenVoice( (eVOICE)j.SelectionStream.ShowForm(44971), j.SelectionStream.gpp(44975) );
 			}
 			else if ( btv.idPosition == j.SelectionStream.ShowForm(44979) )
 			{
@@ -155,8 +155,8 @@ public partial class Item : MonoBehaviour {
                 {
 				if( GlobalMusicManager.SetVoiceItem(btv.idPosition) )
 				{
-					GlobalMusicManager.ana.Stop();
-					bool play_result = GlobalMusicManager.amx.OpenVoice( (eVOICE)j.SelectionStream.ShowForm(44995), j.SelectionStream.gpp(44999) );
+					GlobalMusicManager.musicBack_.Stop();
+					bool play_result = GlobalMusicManager.Instance.OpenVoice( (eVOICE)j.SelectionStream.ShowForm(44995), j.SelectionStream.gpp(44999) );
 					
 					Option.SaveGenericOption();
 				}
@@ -250,15 +250,15 @@ public partial class Item : MonoBehaviour {
 		switch( bxb )
 		{
 			case 0:
-				expire_value = btv.awk.dataCount;
+				expire_value = btv.generalItemInfo.dataCount;
 				break;
 				
 			case 1:
-				expire_value = btv.awk.nextQuery;
+				expire_value = btv.generalItemInfo.nextQuery;
 				break;
 				
 			case 2:					
-				expire_value = btv.awk.queryInstance;
+				expire_value = btv.generalItemInfo.queryInstance;
 				break;
 		}
 		
@@ -296,7 +296,7 @@ public partial class Item : MonoBehaviour {
 	/// </summary>
 	private void CompletedVoicePack( bool sucess )
 	{
-		if( GlobalMusicManager.amx.CompletedVoicePack(sucess, btv.idPosition, bsz) )
+		if( GlobalMusicManager.Instance.CompletedVoicePack(sucess, btv.idPosition, bsz) )
 		{
 			RefreshGeneralObject();
 			
@@ -309,8 +309,8 @@ public partial class Item : MonoBehaviour {
 	private void OpenPopupLessStar()
 	{
 		bsz.InActivePopupBox();
-		bsz.idPosition.active = j.SelectionStream.ShowForm(45095)!=0;
-		bsz.dataCount.active = j.SelectionStream.ShowForm(45099)!=0;
+		bsz.popupCamera.active = j.SelectionStream.ShowForm(45095)!=0;
+		bsz.blackMask.active = j.SelectionStream.ShowForm(45099)!=0;
 		
 		// The popup prefab is created on first use and kept in reasonDisposed, so later calls only
 		// reactivate it.
@@ -341,7 +341,7 @@ public partial class Item : MonoBehaviour {
 			{	
 				InActive_Item_UI();
 				
-				bool cash_result = bsq.cjm.OpenCashShop(obj);
+				bool cash_result = bsq.m_CashShopManager.OpenCashShop(obj);
 			}
 		}
 	}

@@ -286,7 +286,7 @@ public partial class Item : MonoBehaviour
 				                           GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CONFIRM),gameObject,"Back_Next3");
 
 				// Shrinks the popup to 0.9 so the longer confirmation text with the nickname fits.
-				bsz.dck.def.transform.localScale = new Vector3(0.9f,0.9f,0.9f);
+				bsz.popup.def.transform.localScale = new Vector3(0.9f,0.9f,0.9f);
 				bsz.SetPopupBack (ShortTimeMessage.eMSGBACK.BACK_NON);
 				bsz.ShowBlackMask();
 			}
@@ -429,13 +429,13 @@ public partial class Item : MonoBehaviour
 			// leaves the loading screen off and shows nothing.
 			if(resultValue == 0 && errorCode == 0)
 			{
-				if(GlobalData.PHM.are == PlayHeartManager.LOGIN_TYPE.LOGIN_NX )
+				if(GlobalData.PHM.loginType == PlayHeartManager.LOGIN_TYPE.LOGIN_NX )
 				{
 					SOLMEVIAAndroidPluginManager.Instance().NXUnregister();
 				}
 				// The NX unregister call above must run first, because it checks the login type
 				// before this line resets it.
-				GlobalData.PHM.are = PlayHeartManager.LOGIN_TYPE.LOGIN_NON;
+				GlobalData.PHM.loginType = PlayHeartManager.LOGIN_TYPE.LOGIN_NON;
 
 				GlobalData.PHM.EnableWindow();
 				
@@ -443,7 +443,7 @@ public partial class Item : MonoBehaviour
 				GlobalData.myAccountInfo.nameEnabled = string.Empty;
 				GlobalData.myAccountInfo.dataCount = string.Empty;
 				
-				GlobalMusicManager.amz.flq.Stop();
+				GlobalMusicManager.sensor.flq.Stop();
 				
 				GlobalData.aic = 1;
 				GlobalData.gpr();

@@ -384,7 +384,7 @@ public partial class Item : MonoBehaviour{
                         // With no closet unlock data and no load in progress, the unlock state is
                         // requested once and the next check waits 5 seconds, so requests are not
                         // sent every frame.
-                        if (bsw.Count == 0 && !bsc.aoz)
+                        if (bsw.Count == 0 && !bsc.isLoading)
                         {
                             RequestClosetUnlockState();
                             btd = Time.time + 5.0f;
@@ -600,7 +600,7 @@ public partial class Item : MonoBehaviour{
             }
         }
         {
-            bool play = GlobalMusicManager.amx.OpenVoice(eVOICE.MUSIC, 0.05f);
+            bool play = GlobalMusicManager.Instance.OpenVoice(eVOICE.MUSIC, 0.05f);
             ADBrix.Retention(ADBrix.EADBrixRetention.Retention03Day);
 
             GlobalData.PHM.FindPartition();

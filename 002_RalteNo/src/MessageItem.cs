@@ -44,7 +44,7 @@ public class MessageItem : MonoBehaviour
                     {
                         { "Strip", 0 },
                         { "Atmosphere", 1 },
-                        { "", 2 }
+                        { "MsgBox", 2 }
                     };
                     childNames = dictionary;
                 }
@@ -124,7 +124,7 @@ public class MessageItem : MonoBehaviour
                                                     // draggable camera so dragging a bubble scrolls the
                                                     // list. This needs that object in the scene, or Find
                                                     // returns null and this line throws.
-                                                    child.GetChild(j).GetComponent<UIDragCamera>().idPosition = GameObject.Find("PayCamera").GetComponent<UIDraggableCamera>();
+                                                    child.GetChild(j).GetComponent<UIDragCamera>().draggableCamera = GameObject.Find("PayCamera").GetComponent<UIDraggableCamera>();
                                                     break;
                                             }
                                         }
@@ -134,33 +134,33 @@ public class MessageItem : MonoBehaviour
                             }
                         case 2:
                             this.msgBox = child;
-                            this.msgBox.GetComponent<UIDragCamera>().idPosition = GameObject.Find("PayCamera").GetComponent<UIDraggableCamera>();
+                            this.msgBox.GetComponent<UIDragCamera>().draggableCamera = GameObject.Find("PayCamera").GetComponent<UIDraggableCamera>();
                             break;
                     }
                 }
             }
         }
 
-        this.msgLabel.CheckWindow = msg;
-        this.timeLabel.CheckWindow = GetString_DateTime(time);
-        ((UIWidget)this.timeLabel).CheckWindow = (Color)new Color32(0x2c, 0x2e, 0x2e, 0xff);
+        this.msgLabel.text = msg;
+        this.timeLabel.text = GetString_DateTime(time);
+        ((UIWidget)this.timeLabel).color = (Color)new Color32(0x2c, 0x2e, 0x2e, 0xff);
         float num3 = 45f;
         // The printed width is in text units and is multiplied by the label's x scale to get
         // pixels, then cast down to an int.
-        int num5 = (int)(this.msgLabel.CheckWindow.CalculatePrintedSize(this.msgLabel.CheckWindow, this.msgLabel.JoinDomain, this.msgLabel.CheckWindow).x * this.msgLabel.transform.localScale.x);
+        int num5 = (int)(this.msgLabel.font.CalculatePrintedSize(this.msgLabel.text, this.msgLabel.supportEncoding, this.msgLabel.symbolStyle).x * this.msgLabel.transform.localScale.x);
         int num6 = (int)this.msgLabel.transform.localScale.y;
         int num7 = 400;
         // Widths up to 400 get one extra line height of padding; anything wider is capped at 400
         // so the label wraps.
-        this.msgLabel.CheckWindow = (num5 <= num7) ? (num5 + num6) : num7;
+        this.msgLabel.lineWidth = (num5 <= num7) ? (num5 + num6) : num7;
         // num8 counts the extra wrapped lines beyond the first. An exact multiple of 400 drops one
         // line, because the last wrapped line would be empty. For example, 900 gives 2 and 800
         // gives 1.
         int num8 = (num5 % num7) != 0 ? (num5 + (int)this.msgLabel.transform.localScale.x) / num7 : ((num5 + (int)this.msgLabel.transform.localScale.x) / num7) - 1;
         // num9 is the visible text width, the smaller of the raw width and the label width set
         // above, so the bubble never grows past the wrap width.
-        int num9 = num5 >= this.msgLabel.CheckWindow ? this.msgLabel.CheckWindow : num5;
-        this.cbj.ShowForm = mat;
+        int num9 = num5 >= this.msgLabel.lineWidth ? this.msgLabel.lineWidth : num5;
+        this.cbj.material = mat;
         // num10 is the fixed padding of the bubble, derived from line height. A line height of 20
         // gives 20 * 2.5 + 25 = 75.
         float num10 = (num6 * 2.5f) + 25f;
@@ -186,12 +186,12 @@ public class MessageItem : MonoBehaviour
             // Half the bubble height is subtracted so the text starts at the bubble's top edge,
             // whatever the number of lines.
             this.msgLabel.transform.localPosition = new Vector3((float)(num13 - 5f), this.msgLabel.transform.localScale.y - (this.msgBox.localScale.y / 2f), 0f);
-            ((UIWidget)this.msgLabel).CheckWindow = (Color)new Color32(0, 0, 0, 0xff);
+            ((UIWidget)this.msgLabel).color = (Color)new Color32(0, 0, 0, 0xff);
             this.msgBox.localPosition = new Vector3((num13), this.msgLabel.transform.localScale.y, 50f);
-            ((UISprite)this.msgBox.gameObject.GetComponent<UISlicedSprite>()).CheckWindow = "MsgBox";
-            ((UIWidget)this.msgBox.gameObject.GetComponent<UISlicedSprite>()).CheckWindow = UIWidget.Pivot.Right;
+            ((UISprite)this.msgBox.gameObject.GetComponent<UISlicedSprite>()).spriteName = "MsgBox";
+            ((UIWidget)this.msgBox.gameObject.GetComponent<UISlicedSprite>()).pivot = UIWidget.Pivot.Right;
             this.msgBox.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 0.0f));
-            ((UIWidget)timeLabel).CheckWindow = UIWidget.Pivot.Right;
+            ((UIWidget)timeLabel).pivot = UIWidget.Pivot.Right;
             // The timestamp sits past the bubble's far edge. num11 is the bubble width without the
             // side margin.
             timeLabel.transform.localPosition = new Vector3((msgBox.localPosition.x + num11), 105f, 0f);
@@ -207,16 +207,16 @@ public class MessageItem : MonoBehaviour
             // With the bubble pivot on the left, the label is placed back by the full bubble width
             // so the text stays inside it.
             this.msgLabel.transform.localPosition = new Vector3((float)(-num13 - this.msgBox.localScale.x + 5f + num3), this.msgLabel.transform.localScale.y - (this.msgBox.localScale.y / 2f), 0f);
-            ((UIWidget)this.msgLabel).CheckWindow = (Color)new Color32(0x13, 0x4a, 0x89, 0xff);
+            ((UIWidget)this.msgLabel).color = (Color)new Color32(0x13, 0x4a, 0x89, 0xff);
             this.msgBox.localPosition = new Vector3((-num13), this.msgLabel.transform.localScale.y, 50f);
-            ((UISprite)this.msgBox.gameObject.GetComponent<UISlicedSprite>()).CheckWindow = "MsgBox_Red";
-            ((UIWidget)this.msgBox.gameObject.GetComponent<UISlicedSprite>()).CheckWindow = UIWidget.Pivot.Left;
+            ((UISprite)this.msgBox.gameObject.GetComponent<UISlicedSprite>()).spriteName = "MsgBox_Red";
+            ((UIWidget)this.msgBox.gameObject.GetComponent<UISlicedSprite>()).pivot = UIWidget.Pivot.Left;
             this.msgBox.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 0.0f));
-            ((UIWidget)timeLabel).CheckWindow = UIWidget.Pivot.Left;
+            ((UIWidget)timeLabel).pivot = UIWidget.Pivot.Left;
             timeLabel.transform.localPosition = new Vector3((msgBox.localPosition.x - num11), 105f, 0f);
         }
 
-        ((UIWidget)this.msgLabel).CheckWindow = UIWidget.Pivot.Left;
+        ((UIWidget)this.msgLabel).pivot = UIWidget.Pivot.Left;
     }
 
     /// <summary>
@@ -233,22 +233,22 @@ public class MessageItem : MonoBehaviour
     {
         // Convert.ToDateTime parses with the current culture and throws on an unparseable string.
         DateTime recvedTime = Convert.ToDateTime(strRecvedTime);
-        DateTime now = GlobalData.gps();
+        DateTime now = GlobalData.GetServerTime();
         string result;
         // Messages from another calendar day show the date format; messages from today show the
         // time only.
         if (recvedTime.Day != now.Day || recvedTime.Month != now.Month || recvedTime.Year != now.Year)
         {
-            result = recvedTime.ToString(GlobalData.ais.GetTextDesc(TextDescInfo.MsgTimeFormatDate));
+            result = recvedTime.ToString(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MsgTimeFormatDate));
         }
         else
         {
-            result = recvedTime.ToString(GlobalData.ais.GetTextDesc(TextDescInfo.MsgTimeFormatToday));
+            result = recvedTime.ToString(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MsgTimeFormatToday));
         }
         // The AM and PM markers are swapped for localized text after formatting, because ToString
         // emits the culture's own designators.
-        result = result.Replace(GlobalData.ais.GetTextDesc(TextDescInfo.MsgTimeAM), GlobalData.ais.GetTextDesc(TextDescInfo.MsgTimeAMText));
-        result = result.Replace(GlobalData.ais.GetTextDesc(TextDescInfo.MsgTimePM), GlobalData.ais.GetTextDesc(TextDescInfo.MsgTimePMText));
+        result = result.Replace(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MsgTimeAM), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MsgTimeAMText));
+        result = result.Replace(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MsgTimePM), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MsgTimePMText));
         return result;
     }
 

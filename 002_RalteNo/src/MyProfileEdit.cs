@@ -137,14 +137,14 @@ public partial class MyProfileEdit : MonoBehaviour {
         fixTextObject = GameObject.Find("677AD83DD59F03F4BFDAFF59C19778FC");
         fixTextObject.SetActiveRecursively(false);
         nameLabel = GameObject.Find("859998BA3D355EF44B3596124CD5524E").GetComponent<UILabel>();
-        nameLabel.CheckWindow = GlobalData.agv.nameEnabled;
+        nameLabel.CheckWindow = GlobalData.myAccountInfo.nameEnabled;
         numberLabel = GameObject.Find("F4FBA92B81623FB074BB3BEB607A6210").GetComponent<UILabel>();
-        numberLabel.CheckWindow = GlobalData.agv.nextContainer.ToString();
+        numberLabel.CheckWindow = GlobalData.myAccountInfo.nextContainer.ToString();
         pointLabel = GameObject.Find("6B9F3EA137B4633E083BFFFF5AD413D2").GetComponent<UILabel>();
-        pointLabel.CheckWindow = "" + GlobalData.ahz.grh(GlobalData.agv.asy);
+        pointLabel.CheckWindow = "" + GlobalData.PHM.grh(GlobalData.myAccountInfo.asy);
         // The childFilter value picks which gender sprite is shown; here and in the style and
         // ideal pickers, "0" and "1" choose opposite lists.
-        if (GlobalData.agv.childFilter == "0") {
+        if (GlobalData.myAccountInfo.childFilter == "0") {
             genderSprite = GameObject.Find("5E1D15631BAC25D1CC6B1FF9559E5169").GetComponent<UISprite>();
             genderSprite.enabled = true;
         } else {
@@ -153,32 +153,32 @@ public partial class MyProfileEdit : MonoBehaviour {
         }
         profileObject = GameObject.Find("6F6E17895E7117D69BD8DDCB63BDD476");
         areaLabel = GameObject.Find("F62544C6B4DD03663DF8624C59676D78").GetComponent<UILabel>();
-        GlobalData.ShowForm(0, GetProfileText_NodeArea(GlobalData.agv.pathInstance.ToString()), areaLabel);
+        GlobalData.ShowForm(0, GetProfileText_NodeArea(GlobalData.myAccountInfo.pathInstance.ToString()), areaLabel);
         commentLabel = GameObject.Find("A907B87BBB1A1427D220279EC50AED32").GetComponent<UILabel>();
-        commentLabel.CheckWindow = GlobalData.agv.queryInstance;
+        commentLabel.CheckWindow = GlobalData.myAccountInfo.queryInstance;
         commentLabel.GetComponent<UIInput>().wk = GlobalData.addressInstance;
         bloodLabel = GameObject.Find("B1F0A37BEA57E54F1ED130A6D16CFC93").GetComponent<UILabel>();
-        if (GlobalData.agv.lastColor == string.Empty) {
-            bloodLabel.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.ProfileBloodNone);
+        if (GlobalData.myAccountInfo.lastColor == string.Empty) {
+            bloodLabel.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ProfileBloodNone);
         } else {
-            bloodLabel.CheckWindow = GlobalData.agv.lastColor;
+            bloodLabel.CheckWindow = GlobalData.myAccountInfo.lastColor;
         }
         SetProfile_BloodIcon(bloodLabel.CheckWindow);
         hobbyLabel = GameObject.Find("DE037736FD60A84E724DA6DCB02D3A71").GetComponent<UILabel>();
-        hobbyLabel.CheckWindow = GetProfileText_NodeHobby(GlobalData.agv.atg.ToString());
+        hobbyLabel.CheckWindow = GetProfileText_NodeHobby(GlobalData.myAccountInfo.atg.ToString());
         styleLabel = GameObject.Find("40316D8376CA8A5B7FF9A4F456F8B774").GetComponent<UILabel>();
-        styleLabel.CheckWindow = GetProfileText_NodeStyle(GlobalData.agv.atc.ToString());
+        styleLabel.CheckWindow = GetProfileText_NodeStyle(GlobalData.myAccountInfo.atc.ToString());
         idealLabel = GameObject.Find("95C07C58CE51AF9516CDC4652F9B50D7").GetComponent<UILabel>();
-        idealLabel.CheckWindow = GetProfileText_NodeIdeal(GlobalData.agv.reasonMap.ToString());
+        idealLabel.CheckWindow = GetProfileText_NodeIdeal(GlobalData.myAccountInfo.reasonMap.ToString());
         heightLabel = GameObject.Find("D9AC2AED13A1253A9467ED686F286843").GetComponent<UILabel>();
-        heightLabel.CheckWindow = GetProfileText_NodeHeight(GlobalData.agv.ate.ToString());
+        heightLabel.CheckWindow = GetProfileText_NodeHeight(GlobalData.myAccountInfo.ate.ToString());
         jobLabel = GameObject.Find("4CBF3F4CF2DF592BEB8FC4E7FB15A60F").GetComponent<UILabel>();
-        jobLabel.CheckWindow = GetProfileText_NodeJob(GlobalData.agv.ath.ToString());
+        jobLabel.CheckWindow = GetProfileText_NodeJob(GlobalData.myAccountInfo.ath.ToString());
         interestLabel = GameObject.Find("B6D0072F1247BB1D722C2CEEEFA6E552").GetComponent<UILabel>();
-        interestLabel.CheckWindow = GetProfileText_NodeInterest(GlobalData.agv.atf.ToString());
+        interestLabel.CheckWindow = GetProfileText_NodeInterest(GlobalData.myAccountInfo.atf.ToString());
         birthLabel = GameObject.Find("96B2F6FEA8E8B539E0B71FE259A1D7E4").GetComponent<UILabel>();
-        birthLabel.CheckWindow = GlobalData.FormatNode(GlobalData.agv.ati, false);
-        netLoading = GameObject.Find("NetLoadObject").GetComponent<NetLoadScript>();
+        birthLabel.CheckWindow = GlobalData.FormatNode(GlobalData.myAccountInfo.ati, false);
+        netLoading = GameObject.Find("NetLoading").GetComponent<NetLoadScript>();
         blockPanel = GameObject.Find("BC206BD9BC5C08CFC17AC665B935B974");
         blockPanel.active = false;
         shortMessage = ShortTimeMessage.LoadResource();
@@ -186,7 +186,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         // The backup is taken together with the snapshot so that cancelling restores exactly the
         // values compared against.
         BackupAccountData();
-        System.DateTime birthday = System.Convert.ToDateTime(GlobalData.agv.ati);
+        System.DateTime birthday = System.Convert.ToDateTime(GlobalData.myAccountInfo.ati);
         birthYear = birthday.Year;
         birthMonth = birthday.Month;
         birthDay = birthday.Day;
@@ -223,7 +223,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         paper.ShowForm.mainTexture = Resources.Load("httpServer_image_ProfilePaperBg.jpg") as Texture2D;
         paper.ShowForm.mainTextureScale = textureScale;
         // The current id is copied before any request in this screen uses it.
-        GlobalData.agv.atl = GlobalData.agv.idPosition;
+        GlobalData.myAccountInfo.atl = GlobalData.myAccountInfo.idPosition;
         dragCamera = GameObject.Find("AE5E33BEA64950BB1FEEA142ABD3E60D");
         guideObject = GameObject.Find("9D3D295254BCBF5A57C0B836FDF9D0A7");
         guideObject.SetActiveRecursively(false);
@@ -237,7 +237,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         SetComponentMessage("F945042270B552568E0A25A045F6F7EB");
         SetComponentMessage("B16C411CCF9FBC57AED951ADCBB43D27");
         InitProfileSprite();
-        if (GlobalData.agv.childFilter == "1") {
+        if (GlobalData.myAccountInfo.childFilter == "1") {
             SetProfileAtlas(true);
         } else {
             SetProfileAtlas(false);
@@ -298,7 +298,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         UISprite icon = GameObject.Find("B11BA8F1F523769C86C8B2CC2D55FAD2").GetComponent<UISprite>();
         // The icon follows the birth sign of the stored birthday, not the blood value that is
         // passed in.
-        int sign = GetBirthSign(GlobalData.agv.ati);
+        int sign = GetBirthSign(GlobalData.myAccountInfo.ati);
         icon.CheckWindow = "134E7AE5978A00FDFB2D65F19FBC8B90" + sign.ToString("0");
         // The icon is drawn at 77% of its atlas size; the z scale uses the same factor.
         float width = (float)icon.CheckWindow.inner.width * 0.77f;
@@ -336,14 +336,14 @@ public partial class MyProfileEdit : MonoBehaviour {
         mainPortrait.ShowForm.mainTexture = defaultPortrait;
         // Only a list with more than one entry triggers downloads. Entry 0 becomes the big
         // portrait and is marked as main, and the rest are fetched one by one starting at index 1.
-        if (GlobalData.agv.atk.Count > 1) {
-            mainPortrait.ShowForm.mainTexture = GlobalData.agv.atk[0];
+        if (GlobalData.myAccountInfo.atk.Count > 1) {
+            mainPortrait.ShowForm.mainTexture = GlobalData.myAccountInfo.atk[0];
             SetMainPortrait(0);
             downloadIndex = 1;
             downloadCount = 0;
             // Both lists are emptied here and refilled as each thumbnail arrives, so they only
             // hold downloaded images.
-            GlobalData.agv.atk.Clear();
+            GlobalData.myAccountInfo.atk.Clear();
             portraits.Clear();
             DownThumPortrait();
         }
@@ -352,8 +352,8 @@ public partial class MyProfileEdit : MonoBehaviour {
         string portraitName = string.Empty;
         // If downloadIndex has no name in the map, portraitName stays empty and the request is
         // still sent.
-        bool found = GlobalData.agv.aub.TryGetValue(downloadIndex, out portraitName);
-        GlobalData.ahd.ShowForm("5312A0BAE1C3D310A85F5720B39E7DFC" + portraitName, GlobalData.agv.idPosition, new NetCommander.RecvFuncImage(Recv_DownThumPortrait), new NetCommander.ErrorFunc(Error_DownThumPortrait));
+        bool found = GlobalData.myAccountInfo.aub.TryGetValue(downloadIndex, out portraitName);
+        GlobalData.dataProtocol.ShowForm("5312A0BAE1C3D310A85F5720B39E7DFC" + portraitName, GlobalData.myAccountInfo.idPosition, new NetCommander.RecvFuncImage(Recv_DownThumPortrait), new NetCommander.ErrorFunc(Error_DownThumPortrait));
     }
     public void Recv_DownThumPortrait(Texture2D tex, string uID) {
         // A success resets the shared retry counter, so the next request starts with a full set of
@@ -367,17 +367,17 @@ public partial class MyProfileEdit : MonoBehaviour {
             // A downloaded photo remembers its server slot so a later removal can name it.
             portrait.slot = downloadIndex;
             portraits.Add(portrait);
-            GlobalData.agv.atk.Add(tex);
+            GlobalData.myAccountInfo.atk.Add(tex);
             downloadIndex += 1;
             // Downloading stops once the index reaches the map's count. All received thumbnails
             // are then copied into the grid cells with their remove buttons shown.
-            if (downloadIndex >= GlobalData.agv.aub.Count) {
+            if (downloadIndex >= GlobalData.myAccountInfo.aub.Count) {
                 downloadIndex = 0;
                 downloadCount = 0;
                 int index = 0;
-                while (index < GlobalData.agv.atk.Count) {
+                while (index < GlobalData.myAccountInfo.atk.Count) {
                     UITexture slotTexture = GameObject.Find(portraitGrid.name + "/" + index.ToString() + "A713A0DB9F1A444EC14BCAD55F8AF6DA").GetComponent<UITexture>();
-                    slotTexture.ShowForm.mainTexture = GlobalData.agv.atk[index];
+                    slotTexture.ShowForm.mainTexture = GlobalData.myAccountInfo.atk[index];
                     GameObject removeButton = GameObject.Find(portraitGrid.name + "/" + index.ToString() + "DC118C037C0FC73DDD5128B79282F86F");
                     if (removeButton != null) {
                         removeButton.SetActiveRecursively(true);
@@ -401,7 +401,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         }
     }
     private void UpdatePortraitNameList() {
-        GlobalData.ahd.CheckWindow(string.Empty, new NetCommander.RecvFuncXML(Recv_UpdatePortraitNameList), new NetCommander.ErrorFunc(Error_UpdatePortraitNameList));
+        GlobalData.dataProtocol.CheckWindow(string.Empty, new NetCommander.RecvFuncXML(Recv_UpdatePortraitNameList), new NetCommander.ErrorFunc(Error_UpdatePortraitNameList));
     }
     public void Error_UpdatePortraitNameList() {
         retryCount += 1;
@@ -450,7 +450,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         // Unsaved changes are detected by comparing the concatenated field snapshot taken in
         // Awake, plus the photo dirty flag. Any difference asks the user before leaving.
         if (profileSum != GetProfileSum() || portraitChanged) {
-            shortMessage.OpenShortTimePopup(GlobalData.ais.GetTextDesc(TextDescInfo.ProfileEditSaveConfirm), GlobalData.ais.GetTextDesc(TextDescInfo.ProfileEditSave), GlobalData.ais.GetTextDesc(TextDescInfo.ProfileEditCancel), base.gameObject, "BtnProcess");
+            shortMessage.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ProfileEditSaveConfirm), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ProfileEditSave), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ProfileEditCancel), base.gameObject, "BtnProcess");
         } else {
             // Without changes the globals are still restored from the backup before the scene is
             // left.
@@ -567,28 +567,28 @@ public partial class MyProfileEdit : MonoBehaviour {
             return;
         case "BAD00707ED45F33FC7CC9A91539A98C7":
             bloodLabel.CheckWindow = "BAD00707ED45F33FC7CC9A91539A98C7";
-            GlobalData.agv.lastColor = bloodLabel.CheckWindow;
+            GlobalData.myAccountInfo.lastColor = bloodLabel.CheckWindow;
             bloodPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             SetProfile_BloodIcon(bloodLabel.CheckWindow);
             return;
         case "0134F37FFC551ED8A4E23AAB8AC8EB4B":
             bloodLabel.CheckWindow = "0134F37FFC551ED8A4E23AAB8AC8EB4B";
-            GlobalData.agv.lastColor = bloodLabel.CheckWindow;
+            GlobalData.myAccountInfo.lastColor = bloodLabel.CheckWindow;
             bloodPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             SetProfile_BloodIcon(bloodLabel.CheckWindow);
             return;
         case "03DC6C7919E70BB00ACC1DBEBEE130E3":
             bloodLabel.CheckWindow = "03DC6C7919E70BB00ACC1DBEBEE130E3";
-            GlobalData.agv.lastColor = bloodLabel.CheckWindow;
+            GlobalData.myAccountInfo.lastColor = bloodLabel.CheckWindow;
             bloodPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             SetProfile_BloodIcon(bloodLabel.CheckWindow);
             return;
         case "A674E28B501EADEBD5281E76DEF2AF1F":
             bloodLabel.CheckWindow = "A674E28B501EADEBD5281E76DEF2AF1F";
-            GlobalData.agv.lastColor = bloodLabel.CheckWindow;
+            GlobalData.myAccountInfo.lastColor = bloodLabel.CheckWindow;
             bloodPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             SetProfile_BloodIcon(bloodLabel.CheckWindow);
@@ -600,49 +600,49 @@ public partial class MyProfileEdit : MonoBehaviour {
             return;
         case "08CB3FF094F8DBFC8BC3E98755A39AB8":
             hobbyLabel.CheckWindow = GetProfileText_NodeHobby("8E823DA72F5028E756D9C3ED066F3BD8");
-            GlobalData.agv.atg = 0;
+            GlobalData.myAccountInfo.atg = 0;
             hobbyPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "9B3FFBCC8F0A95155609F01CED5D9E9D":
             hobbyLabel.CheckWindow = GetProfileText_NodeHobby("F61A713F4C563D1B09291988DE64218F");
-            GlobalData.agv.atg = 1;
+            GlobalData.myAccountInfo.atg = 1;
             hobbyPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "A5FABC7D8016990BC3C993B1A18AAA88":
             hobbyLabel.CheckWindow = GetProfileText_NodeHobby("F41F0B6205B59FF54666F243C8B357E0");
-            GlobalData.agv.atg = 2;
+            GlobalData.myAccountInfo.atg = 2;
             hobbyPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "51DDF725153F1271E050BDCF31BC6619":
             hobbyLabel.CheckWindow = GetProfileText_NodeHobby("599DE81398B1F642AF210214C8296CFC");
-            GlobalData.agv.atg = 3;
+            GlobalData.myAccountInfo.atg = 3;
             hobbyPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "419FDB64E7DCFFB94C17570D401C6882":
             hobbyLabel.CheckWindow = GetProfileText_NodeHobby("F9A6902014B57444A8EFB0B64C42F3D7");
-            GlobalData.agv.atg = 4;
+            GlobalData.myAccountInfo.atg = 4;
             hobbyPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "EF2914F011CF230F2AE80E3CE7028010":
             hobbyLabel.CheckWindow = GetProfileText_NodeHobby("D3FF84E685BC1F23FC81534ABBEC0DF1");
-            GlobalData.agv.atg = 5;
+            GlobalData.myAccountInfo.atg = 5;
             hobbyPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "CBFDE94D76FBB7F226585DE3E7A17201":
             hobbyLabel.CheckWindow = GetProfileText_NodeHobby("9128C45379C5A4F8CF39CCEEF3A67006");
-            GlobalData.agv.atg = 6;
+            GlobalData.myAccountInfo.atg = 6;
             hobbyPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "95F3B6D7942C3072C3EDBB8B1EF08355":
             hobbyLabel.CheckWindow = GetProfileText_NodeHobby("FC5F5E30C740B4A1F57401F0EEABED49");
-            GlobalData.agv.atg = 7;
+            GlobalData.myAccountInfo.atg = 7;
             hobbyPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
@@ -654,7 +654,7 @@ public partial class MyProfileEdit : MonoBehaviour {
             stylePopup.SetActiveRecursively(true);
             listA = GameObject.Find("A4731D6AD4BB4BADFBF1EBF67E48678C");
             listB = GameObject.Find("E0B6900B3A54D28A9C7EAF5B1E019DFC");
-            if (GlobalData.agv.childFilter == "0") {
+            if (GlobalData.myAccountInfo.childFilter == "0") {
                 ViewItemSet(listB.transform);
                 listA.SetActiveRecursively(false);
             } else {
@@ -665,49 +665,49 @@ public partial class MyProfileEdit : MonoBehaviour {
             return;
         case "DC94E65E8757C801850B628406C8B0E4":
             styleLabel.CheckWindow = GetProfileText_NodeStyle("8E823DA72F5028E756D9C3ED066F3BD8");
-            GlobalData.agv.atc = 0;
+            GlobalData.myAccountInfo.atc = 0;
             stylePopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "2B84BBF6DD84A3BB4226A46A42BCC873":
             styleLabel.CheckWindow = GetProfileText_NodeStyle("F61A713F4C563D1B09291988DE64218F");
-            GlobalData.agv.atc = 1;
+            GlobalData.myAccountInfo.atc = 1;
             stylePopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "413103F7A4B5FA4133FA5764A1A7E99F":
             styleLabel.CheckWindow = GetProfileText_NodeStyle("F41F0B6205B59FF54666F243C8B357E0");
-            GlobalData.agv.atc = 2;
+            GlobalData.myAccountInfo.atc = 2;
             stylePopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "4F568F161DA9013160415057360FBB89":
             styleLabel.CheckWindow = GetProfileText_NodeStyle("599DE81398B1F642AF210214C8296CFC");
-            GlobalData.agv.atc = 3;
+            GlobalData.myAccountInfo.atc = 3;
             stylePopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "2B7FE4C0E10DBABC0FB0A1C60563B59E":
             styleLabel.CheckWindow = GetProfileText_NodeStyle("F9A6902014B57444A8EFB0B64C42F3D7");
-            GlobalData.agv.atc = 4;
+            GlobalData.myAccountInfo.atc = 4;
             stylePopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "A3132CA127035B50CCFBD107B6D3E3C9":
             styleLabel.CheckWindow = GetProfileText_NodeStyle("D3FF84E685BC1F23FC81534ABBEC0DF1");
-            GlobalData.agv.atc = 5;
+            GlobalData.myAccountInfo.atc = 5;
             stylePopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "E2AD03A008CE55CD2A3E174C369D10FB":
             styleLabel.CheckWindow = GetProfileText_NodeStyle("9128C45379C5A4F8CF39CCEEF3A67006");
-            GlobalData.agv.atc = 6;
+            GlobalData.myAccountInfo.atc = 6;
             stylePopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "36C262B3A0001870414756CAC420F023":
             styleLabel.CheckWindow = GetProfileText_NodeStyle("FC5F5E30C740B4A1F57401F0EEABED49");
-            GlobalData.agv.atc = 7;
+            GlobalData.myAccountInfo.atc = 7;
             stylePopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
@@ -719,7 +719,7 @@ public partial class MyProfileEdit : MonoBehaviour {
             idealPopup.SetActiveRecursively(true);
             listA = GameObject.Find("B4B2AE9BAD080E22B78C3F875CB61D19");
             listB = GameObject.Find("19865F57D3F7FC7BC0DD17C435DC9925");
-            if (GlobalData.agv.childFilter == "1") {
+            if (GlobalData.myAccountInfo.childFilter == "1") {
                 ViewItemSet(listB.transform);
                 listA.SetActiveRecursively(false);
             } else {
@@ -730,49 +730,49 @@ public partial class MyProfileEdit : MonoBehaviour {
             return;
         case "4BEB86827C081956C76D81B12C6D056F":
             idealLabel.CheckWindow = GetProfileText_NodeIdeal("8E823DA72F5028E756D9C3ED066F3BD8");
-            GlobalData.agv.reasonMap = 0;
+            GlobalData.myAccountInfo.reasonMap = 0;
             idealPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "2F9032C8746A0454269BA3C8CAD55474":
             idealLabel.CheckWindow = GetProfileText_NodeIdeal("F61A713F4C563D1B09291988DE64218F");
-            GlobalData.agv.reasonMap = 1;
+            GlobalData.myAccountInfo.reasonMap = 1;
             idealPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "782F992987ED1C5FA29423D96338EAC5":
             idealLabel.CheckWindow = GetProfileText_NodeIdeal("F41F0B6205B59FF54666F243C8B357E0");
-            GlobalData.agv.reasonMap = 2;
+            GlobalData.myAccountInfo.reasonMap = 2;
             idealPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "8F717A3A6CE1F04353C3D6A605C7CD19":
             idealLabel.CheckWindow = GetProfileText_NodeIdeal("599DE81398B1F642AF210214C8296CFC");
-            GlobalData.agv.reasonMap = 3;
+            GlobalData.myAccountInfo.reasonMap = 3;
             idealPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "8A57DAB9F80E87590224BF8AF64F566B":
             idealLabel.CheckWindow = GetProfileText_NodeIdeal("F9A6902014B57444A8EFB0B64C42F3D7");
-            GlobalData.agv.reasonMap = 4;
+            GlobalData.myAccountInfo.reasonMap = 4;
             idealPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "E3EC56B9B55E6499521C94E4D04EAD51":
             idealLabel.CheckWindow = GetProfileText_NodeIdeal("D3FF84E685BC1F23FC81534ABBEC0DF1");
-            GlobalData.agv.reasonMap = 5;
+            GlobalData.myAccountInfo.reasonMap = 5;
             idealPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "8F9B1125B7EA43402D6045D0CCE43995":
             idealLabel.CheckWindow = GetProfileText_NodeIdeal("9128C45379C5A4F8CF39CCEEF3A67006");
-            GlobalData.agv.reasonMap = 6;
+            GlobalData.myAccountInfo.reasonMap = 6;
             idealPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "1BA5A72FB7F90F03BA72BCEFFB9EF31C":
             idealLabel.CheckWindow = GetProfileText_NodeIdeal("FC5F5E30C740B4A1F57401F0EEABED49");
-            GlobalData.agv.reasonMap = 7;
+            GlobalData.myAccountInfo.reasonMap = 7;
             idealPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
@@ -787,31 +787,31 @@ public partial class MyProfileEdit : MonoBehaviour {
             return;
         case "E7A36ED014A7F81879C24197B758600A":
             heightLabel.CheckWindow = GetProfileText_NodeHeight("8E823DA72F5028E756D9C3ED066F3BD8");
-            GlobalData.agv.ate = 0;
+            GlobalData.myAccountInfo.ate = 0;
             heightPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "7DDCC73AA95CD33A4B7654E2C95F27B2":
             heightLabel.CheckWindow = GetProfileText_NodeHeight("F61A713F4C563D1B09291988DE64218F");
-            GlobalData.agv.ate = 1;
+            GlobalData.myAccountInfo.ate = 1;
             heightPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "EB1E4BF5F349C9492C46171D831F1830":
             heightLabel.CheckWindow = GetProfileText_NodeHeight("F41F0B6205B59FF54666F243C8B357E0");
-            GlobalData.agv.ate = 2;
+            GlobalData.myAccountInfo.ate = 2;
             heightPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "D1AF50A48A175E38E472A72E80715D66":
             heightLabel.CheckWindow = GetProfileText_NodeHeight("599DE81398B1F642AF210214C8296CFC");
-            GlobalData.agv.ate = 3;
+            GlobalData.myAccountInfo.ate = 3;
             heightPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "54CC7ECCE23A57AEC871DECB80559D32":
             heightLabel.CheckWindow = GetProfileText_NodeHeight("F9A6902014B57444A8EFB0B64C42F3D7");
-            GlobalData.agv.ate = 4;
+            GlobalData.myAccountInfo.ate = 4;
             heightPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
@@ -826,31 +826,31 @@ public partial class MyProfileEdit : MonoBehaviour {
             return;
         case "64BFAC03FE0BDD3F1847D0E68894504C":
             jobLabel.CheckWindow = GetProfileText_NodeJob("8E823DA72F5028E756D9C3ED066F3BD8");
-            GlobalData.agv.ath = 0;
+            GlobalData.myAccountInfo.ath = 0;
             jobPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "6C56FED74743549E61F89AC20155147C":
             jobLabel.CheckWindow = GetProfileText_NodeJob("F61A713F4C563D1B09291988DE64218F");
-            GlobalData.agv.ath = 1;
+            GlobalData.myAccountInfo.ath = 1;
             jobPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "D4D724CDECA72EFB4CC6660A010BD3AF":
             jobLabel.CheckWindow = GetProfileText_NodeJob("F41F0B6205B59FF54666F243C8B357E0");
-            GlobalData.agv.ath = 2;
+            GlobalData.myAccountInfo.ath = 2;
             jobPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "6B8CD6EB7313F34BBAE0D788F2E002B4":
             jobLabel.CheckWindow = GetProfileText_NodeJob("599DE81398B1F642AF210214C8296CFC");
-            GlobalData.agv.ath = 3;
+            GlobalData.myAccountInfo.ath = 3;
             jobPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "2C33317B9B1945D4597E1E78FD029924":
             jobLabel.CheckWindow = GetProfileText_NodeJob("F9A6902014B57444A8EFB0B64C42F3D7");
-            GlobalData.agv.ath = 4;
+            GlobalData.myAccountInfo.ath = 4;
             jobPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
@@ -866,49 +866,49 @@ public partial class MyProfileEdit : MonoBehaviour {
             return;
         case "20E5A31ACB335663F0B902CD9AB81A3B":
             interestLabel.CheckWindow = GetProfileText_NodeInterest("8E823DA72F5028E756D9C3ED066F3BD8");
-            GlobalData.agv.atf = 0;
+            GlobalData.myAccountInfo.atf = 0;
             interestPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "EC66AFCE03F5CA2A763FFC850F24BE56":
             interestLabel.CheckWindow = GetProfileText_NodeInterest("F61A713F4C563D1B09291988DE64218F");
-            GlobalData.agv.atf = 1;
+            GlobalData.myAccountInfo.atf = 1;
             interestPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "4565A5E2C4628C27990167132A00BC7E":
             interestLabel.CheckWindow = GetProfileText_NodeInterest("F41F0B6205B59FF54666F243C8B357E0");
-            GlobalData.agv.atf = 2;
+            GlobalData.myAccountInfo.atf = 2;
             interestPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "DA9B5BB8902F35159EE73DF13366C6EB":
             interestLabel.CheckWindow = GetProfileText_NodeInterest("599DE81398B1F642AF210214C8296CFC");
-            GlobalData.agv.atf = 3;
+            GlobalData.myAccountInfo.atf = 3;
             interestPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "EF7F6101BD4ED2B1060EC8A9F5CB94DB":
             interestLabel.CheckWindow = GetProfileText_NodeInterest("F9A6902014B57444A8EFB0B64C42F3D7");
-            GlobalData.agv.atf = 4;
+            GlobalData.myAccountInfo.atf = 4;
             interestPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "C6AD31CBDACBF679F8E561E937A80266":
             interestLabel.CheckWindow = GetProfileText_NodeInterest("D3FF84E685BC1F23FC81534ABBEC0DF1");
-            GlobalData.agv.atf = 5;
+            GlobalData.myAccountInfo.atf = 5;
             interestPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "41092D3276CAF1FE39F0A55D05051A4F":
             interestLabel.CheckWindow = GetProfileText_NodeInterest("9128C45379C5A4F8CF39CCEEF3A67006");
-            GlobalData.agv.atf = 6;
+            GlobalData.myAccountInfo.atf = 6;
             interestPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "72A81F01C28E9DA9276FF563BC83EBE1":
             interestLabel.CheckWindow = GetProfileText_NodeInterest("FC5F5E30C740B4A1F57401F0EEABED49");
-            GlobalData.agv.atf = 7;
+            GlobalData.myAccountInfo.atf = 7;
             interestPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
@@ -936,9 +936,9 @@ public partial class MyProfileEdit : MonoBehaviour {
             groupText = areaGroup.ToString("0");
             indexText = areaIndex.ToString("0");
             countryText = groupText + indexText;
-            GlobalData.gqn("CN BtnProcess: CountryCode :" + countryText);
-            GlobalData.agv.pathInstance = int.Parse(countryText);
-            GlobalData.gqn("CN BtnProcess: account.Country :" + GlobalData.agv.pathInstance);
+            GlobalData.Log("CN BtnProcess: CountryCode :" + countryText);
+            GlobalData.myAccountInfo.pathInstance = int.Parse(countryText);
+            GlobalData.Log("CN BtnProcess: account.Country :" + GlobalData.myAccountInfo.pathInstance);
             areaText = GetProfileText_NodeArea(countryText);
             areaLabel.transform.localScale = new Vector3(33.3f, 40f, 1f);
             GlobalData.ShowForm(0, areaText, areaLabel);
@@ -953,59 +953,59 @@ public partial class MyProfileEdit : MonoBehaviour {
         birthSign = sign;
         // The stored birthday joins the year, a month value from GetHiddenMonth and a fixed
         // suffix. It is the string that GetBirthSign later parses.
-        GlobalData.agv.ati = birthYear.ToString() + "." + BirthDate.GetHiddenMonth(sign, month).ToString("0") + "26AF518577F14C42754096C85C55E058";
-        GlobalData.agv.atb = BirthDate.GetHiddenAge(age);
-        SetProfile_BloodIcon(GlobalData.agv.ati);
-        birthLabel.CheckWindow = GlobalData.FormatNode(GlobalData.agv.ati, false);
+        GlobalData.myAccountInfo.ati = birthYear.ToString() + "." + BirthDate.GetHiddenMonth(sign, month).ToString("0") + "26AF518577F14C42754096C85C55E058";
+        GlobalData.myAccountInfo.atb = BirthDate.GetHiddenAge(age);
+        SetProfile_BloodIcon(GlobalData.myAccountInfo.ati);
+        birthLabel.CheckWindow = GlobalData.FormatNode(GlobalData.myAccountInfo.ati, false);
         // The interest label depends on the stored age, so it is rebuilt after the birthday
         // changes.
-        interestLabel.CheckWindow = GetProfileText_NodeInterest(GlobalData.agv.atf.ToString());
+        interestLabel.CheckWindow = GetProfileText_NodeInterest(GlobalData.myAccountInfo.atf.ToString());
     }
     private void BackupAccountData() {
-        backupData.childFilter = GlobalData.agv.childFilter ;
-        backupData.atb = GlobalData.agv.atb ;
-        backupData.ati = GlobalData.agv.ati ;
-        backupData.pathInstance = GlobalData.agv.pathInstance ;
-        backupData.queryInstance = GlobalData.agv.queryInstance ;
-        backupData.ate = GlobalData.agv.ate ;
-        backupData.lastColor = GlobalData.agv.lastColor ;
-        backupData.atc = GlobalData.agv.atc ;
-        backupData.ath = GlobalData.agv.ath ;
-        backupData.atg = GlobalData.agv.atg ;
-        backupData.atf = GlobalData.agv.atf ;
-        backupData.reasonMap = GlobalData.agv.reasonMap ;
-        backupData.lastWindow = GlobalData.agv.lastWindow ;
+        backupData.childFilter = GlobalData.myAccountInfo.childFilter ;
+        backupData.atb = GlobalData.myAccountInfo.atb ;
+        backupData.ati = GlobalData.myAccountInfo.ati ;
+        backupData.pathInstance = GlobalData.myAccountInfo.pathInstance ;
+        backupData.queryInstance = GlobalData.myAccountInfo.queryInstance ;
+        backupData.ate = GlobalData.myAccountInfo.ate ;
+        backupData.lastColor = GlobalData.myAccountInfo.lastColor ;
+        backupData.atc = GlobalData.myAccountInfo.atc ;
+        backupData.ath = GlobalData.myAccountInfo.ath ;
+        backupData.atg = GlobalData.myAccountInfo.atg ;
+        backupData.atf = GlobalData.myAccountInfo.atf ;
+        backupData.reasonMap = GlobalData.myAccountInfo.reasonMap ;
+        backupData.lastWindow = GlobalData.myAccountInfo.lastWindow ;
     }
     private void RestoreAccountData() {
-        GlobalData.agv.childFilter = backupData.childFilter ;
-        GlobalData.agv.atb = backupData.atb ;
-        GlobalData.agv.ati = backupData.ati ;
-        GlobalData.agv.pathInstance = backupData.pathInstance ;
-        GlobalData.agv.queryInstance = backupData.queryInstance ;
-        GlobalData.agv.ate = backupData.ate ;
-        GlobalData.agv.lastColor = backupData.lastColor ;
-        GlobalData.agv.atc = backupData.atc ;
-        GlobalData.agv.ath = backupData.ath ;
-        GlobalData.agv.atg = backupData.atg ;
-        GlobalData.agv.atf = backupData.atf ;
-        GlobalData.agv.reasonMap = backupData.reasonMap ;
-        GlobalData.agv.lastWindow = backupData.lastWindow ;
+        GlobalData.myAccountInfo.childFilter = backupData.childFilter ;
+        GlobalData.myAccountInfo.atb = backupData.atb ;
+        GlobalData.myAccountInfo.ati = backupData.ati ;
+        GlobalData.myAccountInfo.pathInstance = backupData.pathInstance ;
+        GlobalData.myAccountInfo.queryInstance = backupData.queryInstance ;
+        GlobalData.myAccountInfo.ate = backupData.ate ;
+        GlobalData.myAccountInfo.lastColor = backupData.lastColor ;
+        GlobalData.myAccountInfo.atc = backupData.atc ;
+        GlobalData.myAccountInfo.ath = backupData.ath ;
+        GlobalData.myAccountInfo.atg = backupData.atg ;
+        GlobalData.myAccountInfo.atf = backupData.atf ;
+        GlobalData.myAccountInfo.reasonMap = backupData.reasonMap ;
+        GlobalData.myAccountInfo.lastWindow = backupData.lastWindow ;
     }
     private string GetProfileSum() {
         object[] values = new object[14];
-        values[0] = GlobalData.agv.childFilter ;
-        values[1] = GlobalData.agv.atb ;
-        values[2] = GlobalData.agv.ati ;
-        values[3] = GlobalData.agv.pathInstance ;
-        values[4] = GlobalData.agv.queryInstance ;
-        values[5] = GlobalData.agv.ate ;
-        values[6] = GlobalData.agv.lastColor ;
-        values[7] = GlobalData.agv.atc ;
-        values[8] = GlobalData.agv.ath ;
-        values[9] = GlobalData.agv.atg ;
-        values[10] = GlobalData.agv.atf ;
-        values[11] = GlobalData.agv.reasonMap ;
-        values[12] = GlobalData.agv.lastWindow ;
+        values[0] = GlobalData.myAccountInfo.childFilter ;
+        values[1] = GlobalData.myAccountInfo.atb ;
+        values[2] = GlobalData.myAccountInfo.ati ;
+        values[3] = GlobalData.myAccountInfo.pathInstance ;
+        values[4] = GlobalData.myAccountInfo.queryInstance ;
+        values[5] = GlobalData.myAccountInfo.ate ;
+        values[6] = GlobalData.myAccountInfo.lastColor ;
+        values[7] = GlobalData.myAccountInfo.atc ;
+        values[8] = GlobalData.myAccountInfo.ath ;
+        values[9] = GlobalData.myAccountInfo.atg ;
+        values[10] = GlobalData.myAccountInfo.atf ;
+        values[11] = GlobalData.myAccountInfo.reasonMap ;
+        values[12] = GlobalData.myAccountInfo.lastWindow ;
         // string.Concat of objects turns each value into text, and the unused last element is
         // null, which adds nothing. Two snapshots are equal only when all thirteen fields print
         // the same.
@@ -1028,7 +1028,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         // Profile fields are sent first. Photo removals and uploads only start after the server
         // accepts them (Recv_UpdateUserData calls SavePortraitData).
         if (profileSum != GetProfileSum()) {
-            GlobalData.ahd.ShowForm(GlobalData.agv.childFilter, GlobalData.agv.atb.ToString(), GlobalData.agv.ati, GlobalData.agv.pathInstance.ToString(), GlobalData.agv.queryInstance, GlobalData.agv.ate.ToString(), GlobalData.agv.lastColor, GlobalData.agv.atc.ToString(), GlobalData.agv.ath.ToString(), GlobalData.agv.atg.ToString(), GlobalData.agv.atf.ToString(), GlobalData.agv.reasonMap.ToString(), GlobalData.agv.lastWindow, new NetCommander.RecvFuncXML(Recv_UpdateUserData), new NetCommander.ErrorFunc(Error_UpdateUserData));
+            GlobalData.dataProtocol.ShowForm(GlobalData.myAccountInfo.childFilter, GlobalData.myAccountInfo.atb.ToString(), GlobalData.myAccountInfo.ati, GlobalData.myAccountInfo.pathInstance.ToString(), GlobalData.myAccountInfo.queryInstance, GlobalData.myAccountInfo.ate.ToString(), GlobalData.myAccountInfo.lastColor, GlobalData.myAccountInfo.atc.ToString(), GlobalData.myAccountInfo.ath.ToString(), GlobalData.myAccountInfo.atg.ToString(), GlobalData.myAccountInfo.atf.ToString(), GlobalData.myAccountInfo.reasonMap.ToString(), GlobalData.myAccountInfo.lastWindow, new NetCommander.RecvFuncXML(Recv_UpdateUserData), new NetCommander.ErrorFunc(Error_UpdateUserData));
             requestTime = Time.time;
             showSaveMessage = true;
             showLoading = true;
@@ -1047,14 +1047,14 @@ public partial class MyProfileEdit : MonoBehaviour {
         }
         if (showLoading) {
             blockPanel.active = true;
-            netLoading.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.ProfileSaving));
+            netLoading.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ProfileSaving));
         }
     }
     public void Recv_UpdateUserData(string xmlData) {
         retryCount = 0;
         if (xmlData == null) {
-            NetError(GlobalData.ais.GetTextDesc(TextDescInfo.NetErrorNoData));
-            GlobalData.gqn("no data");
+            NetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NetErrorNoData));
+            GlobalData.Log("no data");
             return ;
         }
         XmlDocument document = new XmlDocument();
@@ -1063,16 +1063,16 @@ public partial class MyProfileEdit : MonoBehaviour {
         try {
             document.LoadXml(xmlData);
         } catch (XmlException) {
-            NetError(GlobalData.ais.GetTextDesc(TextDescInfo.NetErrorXml));
+            NetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NetErrorXml));
             return ;
         }
         XmlNode root = document.FirstChild;
         XmlNode typeNode = root.SelectSingleNode("type");
         string typeText = typeNode.InnerText;
-        GlobalData.gqn("CN Recv_UpdateUserData: type: " + typeNode.InnerText);
+        GlobalData.Log("CN Recv_UpdateUserData: type: " + typeNode.InnerText);
         XmlNode statusNode = root.SelectSingleNode("status");
         string statusText = statusNode.InnerText;
-        GlobalData.gqn("CN Recv_UpdateUserData: status: " + statusText);
+        GlobalData.Log("CN Recv_UpdateUserData: status: " + statusText);
         // int.Parse throws if the node text is not a number.
         int type = int.Parse(typeText);
         int status = int.Parse(statusText);
@@ -1081,7 +1081,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         if (type == 1) {
             SavePortraitData();
         } else {
-            shortMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.ProfileSaveFail), 1.2f);
+            shortMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ProfileSaveFail), 1.2f);
             netLoading.Net_LoadingOFF();
         }
         // Clearing requestTime lets BtnProcess accept taps again.
@@ -1092,7 +1092,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         // After three failed retries the user sees a network error and input is unblocked. Until
         // then the whole update is resent.
         if (retryCount > 3) {
-            shortMessage.OpenNetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.NetworkError));
+            shortMessage.OpenNetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NetworkError));
             requestTime = 0f;
             netLoading.Net_LoadingOFF();
         } else {
@@ -1107,7 +1107,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         }
         // The edit screen is always left by loading the MyProfile scene.
         loadOperation = Application.LoadLevelAsync("MyProfile");
-        GlobalData.gqn("CN loopProfileBox StartLoad");
+        GlobalData.Log("CN loopProfileBox StartLoad");
         yield return loadOperation;
     }
     private void InputProc() {
@@ -1117,14 +1117,14 @@ public partial class MyProfileEdit : MonoBehaviour {
             // A comment containing a forbidden word is reverted to the last accepted text. An
             // empty comment stores a fixed value instead of the empty string.
             if (commentLabel.CheckWindow != string.Empty) {
-                if (GlobalData.gqb(commentLabel.CheckWindow)) {
-                    shortMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.ForbiddenWord), 1.2f);
-                    commentLabel.CheckWindow = GlobalData.agv.queryInstance;
+                if (GlobalData.IsBadWord(commentLabel.CheckWindow)) {
+                    shortMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ForbiddenWord), 1.2f);
+                    commentLabel.CheckWindow = GlobalData.myAccountInfo.queryInstance;
                 } else {
-                    GlobalData.agv.queryInstance = commentLabel.CheckWindow;
+                    GlobalData.myAccountInfo.queryInstance = commentLabel.CheckWindow;
                 }
             } else {
-                GlobalData.agv.queryInstance = "51C57063E17AADC71A223960CB9B0E60";
+                GlobalData.myAccountInfo.queryInstance = "51C57063E17AADC71A223960CB9B0E60";
             }
             break;
         }
@@ -1156,10 +1156,10 @@ public partial class MyProfileEdit : MonoBehaviour {
         return ProfileBox.GetProfileText_NodeJob(text);
     }
     public string GetProfileText_NodeInterest(int text) {
-        return GlobalData.ShowForm(text, GlobalData.agv.atb);
+        return GlobalData.ShowForm(text, GlobalData.myAccountInfo.atb);
     }
     public string GetProfileText_NodeInterest(string text) {
-        return GlobalData.ShowForm(int.Parse(text), GlobalData.agv.atb);
+        return GlobalData.ShowForm(int.Parse(text), GlobalData.myAccountInfo.atb);
     }
     private void PortraitBtnProc(GameObject obj) {
         selectedSlot = int.Parse(obj.name);
@@ -1296,7 +1296,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         // The grid is brought back and the chooser hidden before loading, whatever the result.
         portraitRoot.transform.localPosition = shownPosition;
         photoLoadingPopup.SetActiveRecursively(false);
-        GlobalData.gqn("TakePhotoError:" + msg);
+        GlobalData.Log("TakePhotoError:" + msg);
         string path = msg;
         FileInfo file = new FileInfo(path);
         // A path that does not exist is handled the same way as a cancel.
@@ -1309,7 +1309,7 @@ public partial class MyProfileEdit : MonoBehaviour {
     private void photoCancel(string msg) {
         portraitRoot.transform.localPosition = shownPosition;
         photoLoadingPopup.SetActiveRecursively(false);
-        shortMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.PhotoCancel), 1.2f);
+        shortMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PhotoCancel), 1.2f);
     }
     /// <summary>
     /// Rebuilds every filled cell from the list and blocks input behind the panel.
@@ -1468,7 +1468,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         // highestIndex stays -1 only when every entry is already -1 or the list is empty. Nothing
         // is left to remove, so the chain moves on to uploading.
         if (highestIndex >= 0) {
-            GlobalData.ahd.FormatNode(removedSlots[highestIndex].ToString(), new NetCommander.RecvFuncXML(Recv_RemovePortrait), new NetCommander.ErrorFunc(Error_RemovePortrait));
+            GlobalData.dataProtocol.FormatNode(removedSlots[highestIndex].ToString(), new NetCommander.RecvFuncXML(Recv_RemovePortrait), new NetCommander.ErrorFunc(Error_RemovePortrait));
             // Marking the entry -1 rather than removing it keeps the other indices stable while
             // the next removal is chosen.
             removedSlots[highestIndex] = -1;
@@ -1483,16 +1483,16 @@ public partial class MyProfileEdit : MonoBehaviour {
         try {
             document.LoadXml(xmlString);
         } catch (XmlException) {
-            NetError(GlobalData.ais.GetTextDesc(TextDescInfo.NetErrorXml));
+            NetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NetErrorXml));
             return ;
         }
         XmlNode root = document.FirstChild;
         XmlNode typeNode = root.SelectSingleNode("type");
         string typeText = typeNode.InnerText;
-        GlobalData.gqn("CN Recv_UpdateUserData: type: " + typeNode.InnerText);
+        GlobalData.Log("CN Recv_UpdateUserData: type: " + typeNode.InnerText);
         XmlNode statusNode = root.SelectSingleNode("status");
         string statusText = statusNode.InnerText;
-        GlobalData.gqn("CN Recv_UpdateUserData: status: " + statusText);
+        GlobalData.Log("CN Recv_UpdateUserData: status: " + statusText);
         int type = int.Parse(typeText);
         int status = int.Parse(statusText);
         // Both type 1 and type 0 with status 1 count as done and continue with the next removal.
@@ -1519,8 +1519,8 @@ public partial class MyProfileEdit : MonoBehaviour {
             PORTRAIT_Tex portrait = portraits[index];
             if (portrait.original != null) {
                 uploadIndex = index;
-                GlobalData.ahd.ProcessMenuItem(portraits[uploadIndex].original, portraits[uploadIndex].thumb, new NetCommander.RecvFuncXML(Recv_AddPortrait), new NetCommander.ErrorFunc(Error_AddPortrait));
-                GlobalData.gqn("CN AddPortrait_Sv: page: " + uploadIndex);
+                GlobalData.dataProtocol.ProcessMenuItem(portraits[uploadIndex].original, portraits[uploadIndex].thumb, new NetCommander.RecvFuncXML(Recv_AddPortrait), new NetCommander.ErrorFunc(Error_AddPortrait));
+                GlobalData.Log("CN AddPortrait_Sv: page: " + uploadIndex);
                 break ;
             }
             index += 1;
@@ -1531,23 +1531,23 @@ public partial class MyProfileEdit : MonoBehaviour {
             // Index 0 is already first on the server, so the order request is only sent when
             // another photo was marked as main.
             if (mainPortraitIndex > 0) {
-                GlobalData.ahd.CheckWindow(mainPortraitIndex, 0, new NetCommander.RecvFuncXML(Recv_OderPortrait), new NetCommander.ErrorFunc(Error_OderPortrait));
+                GlobalData.dataProtocol.CheckWindow(mainPortraitIndex, 0, new NetCommander.RecvFuncXML(Recv_OderPortrait), new NetCommander.ErrorFunc(Error_OderPortrait));
             } else {
                 ProfilePanelInActive();
                 portraitChanged = false;
                 // Rebuilds the shared thumbnail list in grid order so other screens see the saved
                 // set.
-                GlobalData.agv.atk.Clear();
+                GlobalData.myAccountInfo.atk.Clear();
                 int i = 0;
                 while (i < portraits.Count) {
-                    GlobalData.agv.atk.Add(portraits[i].thumb);
+                    GlobalData.myAccountInfo.atk.Add(portraits[i].thumb);
                     i += 1;
                 }
                 UpdatePortraitNameList();
                 netLoading.Net_LoadingOFF();
                 blockPanel.active = false;
                 if (showSaveMessage) {
-                    shortMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.ProfileSaveComplete), 1.2f);
+                    shortMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ProfileSaveComplete), 1.2f);
                 }
             }
         }
@@ -1559,17 +1559,17 @@ public partial class MyProfileEdit : MonoBehaviour {
         try {
             document.LoadXml(xmlString);
         } catch (XmlException) {
-            NetError(GlobalData.ais.GetTextDesc(TextDescInfo.NetErrorXml));
+            NetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NetErrorXml));
             return ;
         }
         XmlNode root = document.FirstChild;
         XmlNode typeNode = root.SelectSingleNode("type");
         string typeText = typeNode.InnerText;
-        GlobalData.gqn("CN Recv_UpdateUserData: type: " + typeNode.InnerText);
+        GlobalData.Log("CN Recv_UpdateUserData: type: " + typeNode.InnerText);
         // A failed upload shows a message and still moves on, so one rejected photo does not stop
         // the rest.
         if (int.Parse(typeNode.InnerText) == 0) {
-            shortMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.PortraitUploadFail), 1.2f);
+            shortMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PortraitUploadFail), 1.2f);
             uploadIndex += 1;
             AddPortrait_Sv();
         }
@@ -1588,44 +1588,44 @@ public partial class MyProfileEdit : MonoBehaviour {
         try {
             document.LoadXml(xmlString);
         } catch (XmlException) {
-            NetError(GlobalData.ais.GetTextDesc(TextDescInfo.NetErrorXml));
+            NetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NetErrorXml));
             return ;
         }
         XmlNode root = document.FirstChild;
         XmlNode typeNode = root.SelectSingleNode("type");
         string typeText = typeNode.InnerText;
-        GlobalData.gqn("CN Recv_UpdateUserData: type: " + typeNode.InnerText);
+        GlobalData.Log("CN Recv_UpdateUserData: type: " + typeNode.InnerText);
         XmlNode statusNode = root.SelectSingleNode("status");
         string statusText = statusNode.InnerText;
-        GlobalData.gqn("CN Recv_UpdateUserData: status: " + statusText);
+        GlobalData.Log("CN Recv_UpdateUserData: status: " + statusText);
         int type = int.Parse(typeText);
         int status = int.Parse(statusText);
         // Whether or not the order change succeeded, the panel is closed, the dirty flag cleared
         // and the profile scene reloaded.
         ProfilePanelInActive();
         portraitChanged = false;
-        GlobalData.agv.atk.Clear();
+        GlobalData.myAccountInfo.atk.Clear();
         if (type == 1) {
             // On success the main photo is moved to the front of the shared list, and the others
             // follow in their original order.
-            GlobalData.agv.atk.Add(portraits[mainPortraitIndex].thumb);
+            GlobalData.myAccountInfo.atk.Add(portraits[mainPortraitIndex].thumb);
             int index = 0;
             while (index < portraits.Count) {
                 if (mainPortraitIndex != index) {
-                    GlobalData.agv.atk.Add(portraits[index].thumb);
+                    GlobalData.myAccountInfo.atk.Add(portraits[index].thumb);
                 }
                 index += 1;
             }
             UpdatePortraitNameList();
-            shortMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.ProfileSaveComplete), 1.2f);
+            shortMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ProfileSaveComplete), 1.2f);
         } else {
             int i = 0;
             while (i < portraits.Count) {
-                GlobalData.agv.atk.Add(portraits[i].thumb);
+                GlobalData.myAccountInfo.atk.Add(portraits[i].thumb);
                 i += 1;
             }
             UpdatePortraitNameList();
-            shortMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.PortraitOrderFail), 1.2f);
+            shortMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PortraitOrderFail), 1.2f);
         }
         netLoading.Net_LoadingOFF();
         blockPanel.active = false;
@@ -1634,7 +1634,7 @@ public partial class MyProfileEdit : MonoBehaviour {
     private void Error_OderPortrait() {
     }
     public void NetError(string desc) {
-        GameObject.Find("EA79DDA1F76DE74DC49EF53D2707BEB6").GetComponent<UILabel>().CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.NetErrorTitle) + desc;
+        GameObject.Find("EA79DDA1F76DE74DC49EF53D2707BEB6").GetComponent<UILabel>().CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NetErrorTitle) + desc;
     }
     public void Test_textureLoaded(Texture2D texture) {
         float heightRatio = (float)texture.height / (float)texture.width;
@@ -1713,8 +1713,8 @@ public partial class MyProfileEdit : MonoBehaviour {
         portraitChanged = true;
     }
     private IEnumerator SetFileTexutre(string filename) {
-        GlobalData.gqn("CN SetFileTexutre: " + filename);
-        netLoading.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.PhotoLoading));
+        GlobalData.Log("CN SetFileTexutre: " + filename);
+        netLoading.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PhotoLoading));
         // Waits briefly so the loading overlay is drawn before the file read and resize block the
         // frame.
         yield return new WaitForSeconds(0.3f);
@@ -1723,7 +1723,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         // A file that gives no texture leaves the photo list unchanged; the overlay is still
         // switched off below.
         if (request.texture != null) {
-            GlobalData.gqn("CN SetFileTexutre: Texture loaded:" + filename);
+            GlobalData.Log("CN SetFileTexutre: Texture loaded:" + filename);
             Texture2D source = request.texture;
             float heightRatio = (float)source.height / (float)source.width;
             float widthRatio = (float)source.width / (float)source.height;
@@ -2014,7 +2014,7 @@ public partial class MyProfileEdit : MonoBehaviour {
     /// </summary>
     private void CloseCountryBox(int countryCode) {
         if (countryCode >= 0) {
-            GlobalData.agv.pathInstance = countryCode;
+            GlobalData.myAccountInfo.pathInstance = countryCode;
             string areaText = GetProfileText_NodeArea(countryCode.ToString());
             areaLabel.transform.localScale = new Vector3(33.3f, 40f, 1f);
             GlobalData.ShowForm(0, areaText, areaLabel);

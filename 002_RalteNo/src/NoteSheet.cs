@@ -4,18 +4,19 @@ using System.Collections.Generic;
 public class KeyNote
 {
 	/// <summary>
-	/// Judgement byte of a bot or replay note (GameSub.GetAutoBotNote). The low values are the judge that
-	/// GamePlay.GetRecordScoreEnemy scores: 0 counts a miss, 1 to 3 score; the rest are marks of their own.
+	/// Judgement byte of a bot note (GameSub.GetAutoBotNote), read by GamePlay.GetRecordScoreEnemy as the
+	/// replay bytes are: the low bits are the judge (0 a miss, 1 to 3 the lower grades) and 4 the top grade,
+	/// as EJudgement numbers them. The two error marks lie above those bits, so they count as misses.
 	/// </summary>
 	public enum JUDGE_COLOR : byte
 	{
-		MISS,
-		PERFECT,
-		COOL,
-		GOOD,
-		BAD,
-		MODELER_ERROR,
-		PLUGIN_ERROR
+		MISS = 0,
+		BAD = 1,
+		COOL = 2,
+		GOOD = 3,
+		PERFECT = 4,
+		MODELER_ERROR = 8,
+		PLUGIN_ERROR = 16
 	}
 
 	public int id;

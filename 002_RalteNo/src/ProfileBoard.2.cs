@@ -392,13 +392,13 @@ public partial class ProfileBoard : MonoBehaviour
 		{
 			// On the viewer's own board, recent entries with no drl keep a different flag than
 			// older ones.
-			if (this.dop.drs == GlobalData.agv.idPosition)
+			if (this.dop.drs == GlobalData.myAccountInfo.idPosition)
 			{
 				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM2 = this.dpn[index];
 				if (!blogBoard_ITEM2.drn && !GlobalData.alu)
 				{
-					TimeSpan timeSpan = GlobalData.gps() - this.dpn[index].drm;
-					// "Recent" means fewer than 30 days between GlobalData.gps() and drm.
+					TimeSpan timeSpan = GlobalData.GetServerTime() - this.dpn[index].drm;
+					// "Recent" means fewer than 30 days between GlobalData.GetServerTime() and drm.
 					if (timeSpan.TotalDays < 30.0)
 					{
 						flag = (79 != 0);
@@ -456,7 +456,7 @@ public partial class ProfileBoard : MonoBehaviour
 				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM11 = this.dpn[index];
 				if (blogBoard_ITEM11.drl != null)
 				{
-					Material material6 = this.doq.SetFilePortrait(gameObject, GlobalData.ahd.ShowForm(this.dpn[index].idPosition, "BlogPortrait/" + this.dpn[index].drl));
+					Material material6 = this.doq.SetFilePortrait(gameObject, GlobalData.dataProtocol.ShowForm(this.dpn[index].idPosition, "BlogPortrait/" + this.dpn[index].drl));
 				}
 				this.doq.SetPhotoFrameMaterial(gameObject, null);
 			}
@@ -465,7 +465,7 @@ public partial class ProfileBoard : MonoBehaviour
 		}
 		case ProfileBoard.eSTYLE_BOARD.nameEnabled:
 		{
-			bool flag3 = this.dop.drs != GlobalData.agv.idPosition;
+			bool flag3 = this.dop.drs != GlobalData.myAccountInfo.idPosition;
 			if (index + 1 < this.dpn.Count)
 			{
 				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM12 = this.dpn[index + 1];
@@ -500,7 +500,7 @@ public partial class ProfileBoard : MonoBehaviour
 			ProfileBoard.BlogBoard_ITEM blogBoard_ITEM13 = this.dpn[index];
 			if (blogBoard_ITEM13.drl != null)
 			{
-				Material material9 = this.doq.SetFilePortrait(gameObject, GlobalData.ahd.ShowForm(this.dpn[index].idPosition, "BlogPortrait/" + this.dpn[index].drl));
+				Material material9 = this.doq.SetFilePortrait(gameObject, GlobalData.dataProtocol.ShowForm(this.dpn[index].idPosition, "BlogPortrait/" + this.dpn[index].drl));
 			}
 			this.doq.SetPhotoFrameMaterial(gameObject, null);
 			break;
@@ -515,7 +515,7 @@ public partial class ProfileBoard : MonoBehaviour
 		{
 			// The reply label is the text for TextDescInfo 398 followed by childFilter. It is
 			// cleared when drl is null.
-			gameObject5.GetComponent<UILabel>().CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)398) + this.dpn[index].childFilter;
+			gameObject5.GetComponent<UILabel>().CheckWindow = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)398) + this.dpn[index].childFilter;
 		}
 		else
 		{
@@ -591,7 +591,7 @@ public partial class ProfileBoard : MonoBehaviour
 		string text4;
 		if (blogBoard_ITEM20.drn)
 		{
-			text4 = GlobalData.ais.GetTextDesc((TextDescInfo)9112);
+			text4 = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)9112);
 		}
 		else if (this.dpm == ProfileBoard.eSTYLE_BOARD.pane)
 		{
@@ -605,7 +605,7 @@ public partial class ProfileBoard : MonoBehaviour
 				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM21 = this.dpn[index];
 				if (blogBoard_ITEM21.dataCount >= 1)
 				{
-					string textDesc = GlobalData.ais.GetTextDesc((TextDescInfo)9113);
+					string textDesc = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)9113);
 					string text5 = text4;
 					text4 = string.Concat(new object[]
 					{
@@ -775,39 +775,39 @@ public partial class ProfileBoard : MonoBehaviour
 	/// </summary>
 	private string GetPrivacyBoardName(int privacy)
 	{
-		if (GlobalData.agv.idPosition == this.dop.drs)
+		if (GlobalData.myAccountInfo.idPosition == this.dop.drs)
 		{
 			switch (privacy)
 			{
 			case 2:
-				return GlobalData.ais.GetTextDesc((TextDescInfo)9106);
+				return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)9106);
 			case 3:
-				return GlobalData.ais.GetTextDesc((TextDescInfo)1906);
+				return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)1906);
 			case 4:
-				return GlobalData.ais.GetTextDesc((TextDescInfo)5109);
+				return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)5109);
 			case 5:
-				return GlobalData.ais.GetTextDesc((TextDescInfo)6006);
+				return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)6006);
 			case 6:
-				return GlobalData.ais.GetTextDesc((TextDescInfo)6006);
+				return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)6006);
 			case 10:
 			case 11:
-				return GlobalData.ais.GetTextDesc((TextDescInfo)9108);
+				return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)9108);
 			}
 		}
 		switch (privacy)
 		{
 		case 2:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)4909);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)4909);
 		case 3:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3003);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3003);
 		case 4:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)5900);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)5900);
 		case 5:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)2000);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)2000);
 		case 6:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)7002);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7002);
 		case 7:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)689);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)689);
 		default:
 			return null;
 		}
@@ -822,7 +822,7 @@ public partial class ProfileBoard : MonoBehaviour
 		switch (radioNum)
 		{
 		case 2:
-			if (GlobalData.agv.atb < 10)
+			if (GlobalData.myAccountInfo.atb < 10)
 			{
 				return 0;
 			}

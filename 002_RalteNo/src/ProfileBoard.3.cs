@@ -48,11 +48,11 @@ public partial class ProfileBoard : MonoBehaviour
                             // The third argument is true only when the profile flag glr is off and
                             // the initial blog id differs from the current user's id; it is
                             // computed the same way in both branches.
-                            SetBlogReplyBtn(target, true, (!json.Profile.glr && MultiBlogStatus.UserBlogInitID != GlobalData.agv.idPosition), -175f, 250f, GlobalData.ais.GetTextDesc(TextDescInfo.of70000_3), "90_blog_reply_1_n");
+                            SetBlogReplyBtn(target, true, (!json.Profile.glr && MultiBlogStatus.UserBlogInitID != GlobalData.myAccountInfo.idPosition), -175f, 250f, GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.of70000_3), "90_blog_reply_1_n");
                         }
                         else
                         {
-                            SetBlogReplyBtn(target, false, (!json.Profile.glr && MultiBlogStatus.UserBlogInitID != GlobalData.agv.idPosition), -210f, 250f, GlobalData.ais.GetTextDesc(TextDescInfo.of70000_5), "90_blog_info_n");
+                            SetBlogReplyBtn(target, false, (!json.Profile.glr && MultiBlogStatus.UserBlogInitID != GlobalData.myAccountInfo.idPosition), -210f, 250f, GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.of70000_5), "90_blog_info_n");
                         }
                         break;
                     case "photo":
@@ -191,7 +191,7 @@ public partial class ProfileBoard : MonoBehaviour
                     case "main_Lable":
                         // Only when dop.drs equals the current user's id and the entry is
                         // unlocked; replies also accept the entry's writer.
-                        if (dop.drs == GlobalData.agv.idPosition && (!isLocked))
+                        if (dop.drs == GlobalData.myAccountInfo.idPosition && (!isLocked))
                         {
                             target.gameObject.SetActiveRecursively(true);
                             target.localPosition = new Vector3(10.0f, 166f, -150f);
@@ -242,7 +242,7 @@ public partial class ProfileBoard : MonoBehaviour
                     case "reply":
                         // Empty text and sprite name are passed for replies, unlike the original
                         // post branch.
-                        SetBlogReplyBtn(board2, true, (!json.Profile.glr && MultiBlogStatus.UserBlogInitID != GlobalData.agv.idPosition), -175f, 250f, string.Empty, string.Empty);
+                        SetBlogReplyBtn(board2, true, (!json.Profile.glr && MultiBlogStatus.UserBlogInitID != GlobalData.myAccountInfo.idPosition), -175f, 250f, string.Empty, string.Empty);
                         break;
                     case "photo":
                         board2.gameObject.SetActiveRecursively(false);
@@ -250,7 +250,7 @@ public partial class ProfileBoard : MonoBehaviour
                     case "icon":
                         // Both outcomes hide the icon, so the writer comparison has no effect on
                         // the result.
-                        if (board.drg == GlobalData.agv.idPosition)
+                        if (board.drg == GlobalData.myAccountInfo.idPosition)
                         {
                             board2.gameObject.active = false;
                         }
@@ -325,7 +325,7 @@ public partial class ProfileBoard : MonoBehaviour
                     case "main_Lable":
                         // Visible to the board owner or the reply's writer, and only when the
                         // entry is not locked.
-                        if (dop.drs == GlobalData.agv.idPosition || writerId == GlobalData.agv.idPosition)
+                        if (dop.drs == GlobalData.myAccountInfo.idPosition || writerId == GlobalData.myAccountInfo.idPosition)
                         {
                             if (!(isLocked))
                             {

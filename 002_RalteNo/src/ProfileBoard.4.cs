@@ -69,7 +69,7 @@ public partial class ProfileBoard : MonoBehaviour
 							{
 								if (bReplyBtn)
 								{
-									this.SetBlogReplyBtn(child, false, false, 0f, 0f, GlobalData.ais.GetTextDesc(TextDescInfo.BlogReply), "msgbox_Btn");
+									this.SetBlogReplyBtn(child, false, false, 0f, 0f, GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BlogReply), "msgbox_Btn");
 								}
 								else
 								{
@@ -78,7 +78,7 @@ public partial class ProfileBoard : MonoBehaviour
 							}
 							else
 							{
-								this.SetBlogReplyBtn(child, false, false, 0f, 0f, GlobalData.ais.GetTextDesc(TextDescInfo.BlogNotice), "Blog_Noti_Btn02");
+								this.SetBlogReplyBtn(child, false, false, 0f, 0f, GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BlogNotice), "Blog_Noti_Btn02");
 							}
 							break;
 						case 2:
@@ -135,7 +135,7 @@ public partial class ProfileBoard : MonoBehaviour
 							// The writer code is shown only when the viewer owns the board
 							// (dop.drs) or wrote the post, and never on a notice. Anyone else gets
 							// it hidden.
-							if (this.dop.drs != GlobalData.agv.idPosition && writerId != GlobalData.agv.idPosition)
+							if (this.dop.drs != GlobalData.myAccountInfo.idPosition && writerId != GlobalData.myAccountInfo.idPosition)
 							{
 								child.gameObject.SetActiveRecursively(false);
 							}
@@ -303,7 +303,7 @@ public partial class ProfileBoard : MonoBehaviour
 							// On a private board only the board owner sees the writer code, and
 							// never on a notice. Unlike the guest branch, the post's writer does
 							// not qualify.
-							if (this.dop.drs == GlobalData.agv.idPosition && !isNotice)
+							if (this.dop.drs == GlobalData.myAccountInfo.idPosition && !isNotice)
 							{
 								child.gameObject.SetActiveRecursively(true);
 								child.transform.localPosition = new Vector3(55f, 15f, 0f);

@@ -32,11 +32,11 @@ public partial class ProfileBoard : MonoBehaviour
 					string sBtnText;
 					if (board.idPosition > 0) 
 					{
-						sBtnText = GlobalData.ais.GetTextDesc(TextDescInfo.NEXT_MEMBER_REPLY_TEXTFIELD);
+						sBtnText = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NEXT_MEMBER_REPLY_TEXTFIELD);
 					} 
 					else 
 					{
-						sBtnText = GlobalData.ais.GetTextDesc(TextDescInfo.FRIEND_FILTER_FRIEND_PROFILE);
+						sBtnText = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.FRIEND_FILTER_FRIEND_PROFILE);
 					}
 					SetBlogReplyBtn(child, bReplyBtn, bAlign_Reply, 0f, 0f, sBtnText, "soundBtnCommon");
 					break;
@@ -99,11 +99,11 @@ public partial class ProfileBoard : MonoBehaviour
 		if (ReposCam)
 			dataCount.transform.localPosition = don + new Vector3(0, -(index * dpf)*0.001f, -37.11E-05f);
 		BlogBoard_ITEM newone = new BlogBoard_ITEM();
-		newone.drm = GlobalData.gps();
+		newone.drm = GlobalData.GetServerTime();
 		newone.drk = dqc;
-		newone.drg = GlobalData.agv.idPosition;
-		newone.drh = GlobalData.agv.nameEnabled;
-		newone.drj = "(" + GlobalData.agv.atj;
+		newone.drg = GlobalData.myAccountInfo.idPosition;
+		newone.drh = GlobalData.myAccountInfo.nameEnabled;
+		newone.drj = "(" + GlobalData.myAccountInfo.atj;
 		newone.drf = false;
 		newone.drn = false;
 		newone.drl = null;
@@ -127,11 +127,11 @@ public partial class ProfileBoard : MonoBehaviour
 		if (ReposCam)
 			dataCount.transform.localPosition = don + new Vector3(0, -(index * dpf)*0.001f, -37.11E-05f);
 		BlogBoard_ITEM newone = new BlogBoard_ITEM();
-		newone.drm = GlobalData.gps();
+		newone.drm = GlobalData.GetServerTime();
 		newone.drk = dqc;
-		newone.drg = GlobalData.agv.idPosition;
-		newone.drh = GlobalData.agv.nameEnabled;
-		newone.drj = "(" + GlobalData.agv.atj;
+		newone.drg = GlobalData.myAccountInfo.idPosition;
+		newone.drh = GlobalData.myAccountInfo.nameEnabled;
+		newone.drj = "(" + GlobalData.myAccountInfo.atj;
 		newone.drf = false;
 		newone.drn = false;
 		newone.drl = null;
@@ -344,10 +344,10 @@ public partial class ProfileBoard : MonoBehaviour
 		if (dpi == null)
 		{
 			BlogBoard_ITEM newone = new BlogBoard_ITEM();
-			newone.drm = GlobalData.gps();
+			newone.drm = GlobalData.GetServerTime();
 			newone.drk = dqb;
-			newone.drg = GlobalData.agv.idPosition;
-			newone.drh = GlobalData.agv.nameEnabled;
+			newone.drg = GlobalData.myAccountInfo.idPosition;
+			newone.drh = GlobalData.myAccountInfo.nameEnabled;
 			newone.drf = false;
 			newone.drn = false;
 			newone.drl = null;
@@ -357,7 +357,7 @@ public partial class ProfileBoard : MonoBehaviour
 			newone.queryInstance = nameCount;
 			if (dpl == eBLOG_BOARD.FRIEND_DEVOTEE)
 			{
-				newone.drj = "(" + GlobalData.agv.atj;
+				newone.drj = "(" + GlobalData.myAccountInfo.atj;
 			}
 			// A new post always goes to the top of the list, so it is edited at row 0.
 			dpn.Insert(0, newone);
@@ -431,21 +431,21 @@ public partial class ProfileBoard : MonoBehaviour
 
 			BlogBoard_ITEM kBlogBoard = dpn[boardNum];
 			// A player cannot open the reply popup on their own post.
-			if (kBlogBoard.drg != GlobalData.agv.idPosition)
+			if (kBlogBoard.drg != GlobalData.myAccountInfo.idPosition)
 			{
 				namesCache = boardNum;
 
 				if (kBlogBoard.dri)
-					dor.OpenShortTimePopup(GlobalData.ais.GetTextDesc(
+					dor.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(
 							TextDescInfo.GET_DONATION_DESCRIPTION, dpn[boardNum].drh), 
-							GlobalData.ais.GetTextDesc(TextDescInfo.CLAN_ANCIENT_RECRUIT_OK_BUTTON), 
-							GlobalData.ais.GetTextDesc(TextDescInfo.GET_CASH_DIALOG_CASH_BUTTON_AMBIGUOUS_CANCEL), 
+							GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLAN_ANCIENT_RECRUIT_OK_BUTTON), 
+							GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.GET_CASH_DIALOG_CASH_BUTTON_AMBIGUOUS_CANCEL), 
 							gameObject, "BtnProc_Reply");
 				else
-					dor.OpenShortTimePopup(GlobalData.ais.GetTextDesc(
+					dor.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(
 							TextDescInfo.BOARD_TO_GET_COUPON, dpn[boardNum].drh), 
-							GlobalData.ais.GetTextDesc(TextDescInfo.TEXT_BUY), 
-							GlobalData.ais.GetTextDesc(TextDescInfo.TEXT_CANCEL), 
+							GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.TEXT_BUY), 
+							GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.TEXT_CANCEL), 
 							gameObject, "BtnProc_Reply");
 
 				dor.SetPopupBack(ShortTimeMessage.eMSGBACK.NONE);
@@ -490,19 +490,19 @@ public partial class ProfileBoard : MonoBehaviour
 				// otherwise.
 				if (dpn[boardNum].drf == false)
 				{
-					strEraseBoard = GlobalData.ais.GetTextDesc(TextDescInfo.BOARD_TO_RECEIVE_THIS_COUPON);
+					strEraseBoard = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BOARD_TO_RECEIVE_THIS_COUPON);
 				}
-				else if (dpn[boardNum].drg == GlobalData.agv.idPosition)
+				else if (dpn[boardNum].drg == GlobalData.myAccountInfo.idPosition)
 				{
-					strEraseBoard = GlobalData.ais.GetTextDesc(TextDescInfo.LOOK_OF_DONATION_DESCRIPTION);
+					strEraseBoard = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.LOOK_OF_DONATION_DESCRIPTION);
 				}
 				else
 				{
-					strEraseBoard = GlobalData.ais.GetTextDesc(TextDescInfo.BOARD_TO_DONATION_THIS, dpn[boardNum].drh);
+					strEraseBoard = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BOARD_TO_DONATION_THIS, dpn[boardNum].drh);
 				}
 				dor.OpenShortTimePopup(strEraseBoard, 
-						GlobalData.ais.GetTextDesc(TextDescInfo.CLAN_ANCIENT_RECRUIT_OK_BUTTON), 
-						GlobalData.ais.GetTextDesc(TextDescInfo.TEXT_CANCEL), 
+						GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLAN_ANCIENT_RECRUIT_OK_BUTTON), 
+						GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.TEXT_CANCEL), 
 								gameObject, "BtnProc_Erase");
 				break;
 			case "bEraseOK_Erase":
@@ -541,7 +541,7 @@ public partial class ProfileBoard : MonoBehaviour
 			dop.childLine.SetActiveRecursively(false);
 			doq.cyl = dop.PhotoAlbumLoaded;
 			Material mat = doq.SetFilePortrait(dop.idHandle, 
-						GlobalData.ahd.ShowForm(board.idPosition, board.drl));
+						GlobalData.dataProtocol.ShowForm(board.idPosition, board.drl));
 			UIButtonMessage buttonMessage = dop.dvm.GetComponent<UIButtonMessage>();
 			BoxCollider buttonCollider = dop.dvm.GetComponent<BoxCollider>();
 			// A non-null lastColor makes the text tappable through BtnProc_ShowSmallPicNick;
@@ -570,7 +570,7 @@ public partial class ProfileBoard : MonoBehaviour
 				// is at least 1.
 				if(dpn[index].dataCount >= 1)
 				{
-					address = GlobalData.ais.GetTextDesc(TextDescInfo.BOARD_WRITE_DAY_FAVORITE);
+					address = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BOARD_WRITE_DAY_FAVORITE);
 					dop.dvl.CheckWindow = 
 						DateTimeToString(board.drm) + "    " + address + dpn[index].dataCount;
 				}
@@ -581,19 +581,19 @@ public partial class ProfileBoard : MonoBehaviour
 			{
 				dop.dvl.CheckWindow = DateTimeToString(board.drm);
 			}
-			dop.dvn.CheckWindow = GlobalData.ais.GetTextDesc(
+			dop.dvn.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(
 							TextDescInfo.PROFILE_LEVEL_SET) + board.childFilter;
-			dop.dvo.CheckWindow = GlobalData.ais.GetTextDesc(
+			dop.dvo.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(
 							TextDescInfo.RANK_OF_LOOKUP) + board.nextQuery;
 			if (board.nextQuery == 0)
 			{
-				dop.dvr.CheckWindow = GlobalData.ais.GetTextDesc(
+				dop.dvr.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(
 								TextDescInfo.FOR_RANK_OF_FRIENDS_AND_FAMILY);
 				dop.dvs.CheckWindow = "btn_depth01_brd_2x2";
 			}
 			else
 			{
-				dop.dvr.CheckWindow = GlobalData.ais.GetTextDesc(
+				dop.dvr.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(
 								TextDescInfo.RANK_OF_PLAY_PEOPLE_WORLD_RANK);
 				dop.dvs.CheckWindow = "btn_depth01_brd_2x2";
 			}

@@ -71,7 +71,7 @@ public partial class ProfileBoard : MonoBehaviour {
 			{ 
 				int uid = GlobalData.GetMyUid();
 				
-				bool bReq = GlobalData.heartNet.UseHeart(	uid,
+				bool bReq = GlobalData.PHM.UseHeart(	uid,
 														this.Recv_UseHeartDate,
 														this.Error_UseHeartDate );
 
@@ -102,7 +102,7 @@ public partial class ProfileBoard : MonoBehaviour {
 		if(1 == errorID && 1 == memberListID){
 			int uid = GlobalData.GetMyUid();
 			
-			GlobalData.heartNet.ProcessDatabase((float)uid);
+			GlobalData.PHM.ProcessDatabase((float)uid);
 			
 			// 하트 회원 정보를 갱신했다면 재시도
 			if(null != reasonCode){
@@ -131,7 +131,7 @@ public partial class ProfileBoard : MonoBehaviour {
 			if(captionBoard != null){
 				UILabel kLabel = captionBoard.GetComponent<UILabel>();
 				if( GlobalData.CheckSnsText( kLabel.text ) ){
-					gContext.SetMessage( GlobalData.cLabel.GetTextDesc(TextDescInfo.CHECK_SNS), globalData.COLOR_RED);
+					gContext.SetMessage( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CHECK_SNS), globalData.COLOR_RED);
 					
 					captionBoard.GetComponent<UIInput>().selected = true;
 					kLabel.color = new Color(globalData.COLOR_WHITE,globalData.COLOR_WHITE,globalData.COLOR_WHITE,globalData.COLOR_WHITE);
@@ -148,9 +148,9 @@ public partial class ProfileBoard : MonoBehaviour {
 				
 					if(nextContainer < kNULL){
 						if(myPlaneType == eProfilePlaneType.GETBOARD){
-							gContext.OpenShortTimePopup(	GlobalData.cLabel.GetTextDesc(TextDescInfo.REG_GUEST_BOOK), 
-															GlobalData.cLabel.GetTextDesc(TextDescInfo.REG_POP_DESC1), 
-															GlobalData.cLabel.GetTextDesc(TextDescInfo.REGISTRATION), 
+							gContext.OpenShortTimePopup(	GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REG_GUEST_BOOK), 
+															GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REG_POP_DESC1), 
+															GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REGISTRATION), 
 															this.gameObject, 
 															"BtnProcess_BoardPhoto" );
 						}else{
@@ -163,23 +163,23 @@ public partial class ProfileBoard : MonoBehaviour {
 									PopupPrivacyBoard();
 								}
 								else{
-									gContext.OpenShortTimePopup(	GlobalData.cLabel.GetTextDesc(TextDescInfo.REG_BULLETIN_BOARD), 
-																	GlobalData.cLabel.GetTextDesc(TextDescInfo.REG_POP_DESC2), 
-																	GlobalData.cLabel.GetTextDesc(TextDescInfo.REGISTRATION), 
+									gContext.OpenShortTimePopup(	GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REG_BULLETIN_BOARD), 
+																	GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REG_POP_DESC2), 
+																	GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REGISTRATION), 
 																	this.gameObject, 
 																	"BtnProc_PrivacyBoard" );
 								}
 								
 								NxSoundMgr.CreateObject().Play( "PopupOpen" );
 							}else{
-								gContext.OpenShortTimePopup(	GlobalData.cLabel.GetTextDesc(TextDescInfo.REG_BULLETIN_BOARD), 
-																GlobalData.cLabel.GetTextDesc(TextDescInfo.REG_POP_DESC2), 
-																GlobalData.cLabel.GetTextDesc(TextDescInfo.REGISTRATION), 
+								gContext.OpenShortTimePopup(	GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REG_BULLETIN_BOARD), 
+																GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REG_POP_DESC2), 
+																GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REGISTRATION), 
 																this.gameObject, 
 																"BtnProcess_BoardPhoto" );
 							
 								// 강제 설정
-								gContext.shortTime.nameEnabled.text = GlobalData.cLabel.GetTextDesc(TextDescInfo.ALL_SEE);
+								gContext.shortTime.nameEnabled.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ALL_SEE);
 								gContext.shortTime.nameEnabled.transform.localPosition = new Vector3(0,globalData.SHORT_Y+32,0);
 								gContext.shortTime.nameEnabled.enabled = false;
 								gContext.shortTime.idPosition.transform.localPosition = new Vector3(0,0,0);
@@ -187,9 +187,9 @@ public partial class ProfileBoard : MonoBehaviour {
 						}
 					}
 					else{
-							gContext.OpenShortTimePopup(GlobalData.cLabel.GetTextDesc(TextDescInfo.INFO_MSG), 
-															GlobalData.cLabel.GetTextDesc(TextDescInfo.COMMENT_GUIDE_MSG), 
-															GlobalData.cLabel.GetTextDesc(TextDescInfo.REGISTRATION), 
+							gContext.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.INFO_MSG), 
+															GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.COMMENT_GUIDE_MSG), 
+															GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REGISTRATION), 
 															this.gameObject, "BtnProcess_BoardPhoto" );
 					}
 				} 
@@ -202,7 +202,7 @@ public partial class ProfileBoard : MonoBehaviour {
 		eraseSwitch = 0;
 		eraseGlobal = false;
 		gContext.Close_Popup();
-		gContext.SetMessage( GlobalData.cLabel.GetTextDesc(TextDescInfo.CANCELED_MSG), globalData.COLOR_RED );
+		gContext.SetMessage( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CANCELED_MSG), globalData.COLOR_RED );
 		
 		// The placeholder row added for the draft at lastWindow is removed; lastWindow must still
 		// be valid here.
@@ -319,9 +319,9 @@ public partial class ProfileBoard : MonoBehaviour {
 			
 			if(null != tgLabel){
 				if(GlobalData.t_playerBlogData.primeCode >= 1){
-					tgLabel.text = GlobalData.cLabel.GetTextDesc(TextDescInfo.OPEN_ALL_VIEW );
+					tgLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.OPEN_ALL_VIEW );
 				}else{
-					tgLabel.text = GlobalData.cLabel.GetTextDesc(TextDescInfo.OPEN_ALL_VIEW_SILVER_PERIOD );
+					tgLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.OPEN_ALL_VIEW_SILVER_PERIOD );
 				}
 			}
 		}
@@ -490,7 +490,7 @@ public partial class ProfileBoard : MonoBehaviour {
 			optionCode = kEMPTY;
 		}
 		
-		GlobalData.boardNet.ReplaceStream(gBeta.playerUI, 
+		GlobalData.dataProtocol.ReplaceStream(gBeta.playerUI, 
 									backupIndex, 
 									sortingKey, 
 									kNULL, 
@@ -527,7 +527,7 @@ public partial class ProfileBoard : MonoBehaviour {
 		{
 			requestCount++;
 
-			GlobalData.boardNet.ReplaceStream(gBeta.playerUI, 
+			GlobalData.dataProtocol.ReplaceStream(gBeta.playerUI, 
 										backupIndex, 
 										sortingKey, 
 										kNULL, 
@@ -541,7 +541,7 @@ public partial class ProfileBoard : MonoBehaviour {
 			return;
 		}
 		
-		gContext.SetMessage(GlobalData.cLabel.GetTextDesc(TextDescInfo.SER_RECEV_FAIL), globalData.COLOR_RED);
+		gContext.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SER_RECEV_FAIL), globalData.COLOR_RED);
 		netLoad = false;
 	}
 	
@@ -581,7 +581,7 @@ public partial class ProfileBoard : MonoBehaviour {
 		backupIndex = idx;
 		
 		cameraEnabled = variableDisposed;
-		GlobalData.boardNet.ReplaceStream(gBeta.playerUI, 
+		GlobalData.dataProtocol.ReplaceStream(gBeta.playerUI, 
 									backupIndex, 
 									nameNext, 
 									captionSnippet, 
@@ -604,7 +604,7 @@ public partial class ProfileBoard : MonoBehaviour {
 			requestCount++;
 			// This retry passes captionCollection where the first request passed queryCache, so a
 			// retried request is not guaranteed to match the first one.
-			GlobalData.boardNet.ReplaceStream(gBeta.playerUI, 
+			GlobalData.dataProtocol.ReplaceStream(gBeta.playerUI, 
 										backupIndex, 
 										nameNext, 
 										captionSnippet, 
@@ -618,7 +618,7 @@ public partial class ProfileBoard : MonoBehaviour {
 			return;
 		}
 
-		gContext.SetMessage(GlobalData.cLabel.GetTextDesc(TextDescInfo.SER_RECEV_FAIL), globalData.COLOR_RED);
+		gContext.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SER_RECEV_FAIL), globalData.COLOR_RED);
 		netLoad = false;
 	}
 	// 댓글을 위한 게시물 재검색 끝
@@ -632,12 +632,12 @@ public partial class ProfileBoard : MonoBehaviour {
 		netLoad = true;	
 		gBeta.wideScreen.Net_LoadingONText(
 
-			GlobalData.cLabel.GetTextDesc(TextDescInfo.UPLOADING_WAIT));
+			GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UPLOADING_WAIT));
 
 		// Both textures are required to take the photo upload path; with either one null, only
 		// text is sent.
 		if(null != texThumb && null != tex){
-			GlobalData.boardNet.AllocateTreeNode(gBeta.playerUI, note, idx, 
+			GlobalData.dataProtocol.AllocateTreeNode(gBeta.playerUI, note, idx, 
 										GlobalData.t_playerBlogData.primeCode, 
 										GlobalData.t_playerBlogData.childFilter,
 										nameCount, 
@@ -645,7 +645,7 @@ public partial class ProfileBoard : MonoBehaviour {
 										this.Recv_sendUpdateBoard, 
 										this.Error_sendUpdateBoard );
 		}else{
-			GlobalData.boardNet.BatchBuildBitmap(gBeta.playerUI, note, idx, 
+			GlobalData.dataProtocol.BatchBuildBitmap(gBeta.playerUI, note, idx, 
 										GlobalData.t_playerBlogData.primeCode, 
 										GlobalData.t_playerBlogData.childFilter,
 										nameCount, 
@@ -661,9 +661,9 @@ public partial class ProfileBoard : MonoBehaviour {
 		netLoad = true;
 		gBeta.wideScreen.Net_LoadingONText(
 			
-			GlobalData.cLabel.GetTextDesc(TextDescInfo.UPLOADING_WAIT));
+			GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UPLOADING_WAIT));
 		
-		GlobalData.boardNet.LoadAssistant(gBeta.playerUI, note, idx, touid, tonickid,
+		GlobalData.dataProtocol.LoadAssistant(gBeta.playerUI, note, idx, touid, tonickid,
 										GlobalData.t_playerBlogData.primeCode, 
 										GlobalData.t_playerBlogData.childFilter,
 										nameCount, 
@@ -678,14 +678,14 @@ public partial class ProfileBoard : MonoBehaviour {
 		requestCount = kNULL;
 		
 		if(null == xmlData){
-			NetworkError( GlobalData.cLabel.GetTextDesc(TextDescInfo.READBULLETIN) );return;
+			NetworkError( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.READBULLETIN) );return;
 		}
 	
 		XmlDocument xmlDoc = new XmlDocument();
 		try{
 			xmlDoc.LoadXml(xmlData);
 		}catch(XmlException){
-			NetworkError( GlobalData.cLabel.GetTextDesc(TextDescInfo.SERVERREADMORE), xmlData );
+			NetworkError( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SERVERREADMORE), xmlData );
 			return;
 		}	
 
@@ -754,7 +754,7 @@ public partial class ProfileBoard : MonoBehaviour {
 			if(gBeta.inst_ProfileBoard != null){
 				gBeta.inst_ProfileBoard.displayUpdate = false;
 			}
-			gContext.SetMessage(GlobalData.cLabel.GetTextDesc(TextDescInfo.BULLETIN_REPORT), globalData.COLOR_GREEN);
+			gContext.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BULLETIN_REPORT), globalData.COLOR_GREEN);
 			
 			// Only top-level posts outside the guestbook are recorded in allPopMessage, keyed by
 			// the server-assigned idPosition; an existing key is left with its first time.
@@ -774,16 +774,16 @@ public partial class ProfileBoard : MonoBehaviour {
 		}else{
 			//ERROR
 			if(memberListID == 0){
-				gContext.SetMessage(GlobalData.cLabel.GetTextDesc(TextDescInfo.UPLOAD_FAIL), globalData.COLOR_RED);
+				gContext.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UPLOAD_FAIL), globalData.COLOR_RED);
 			}
 			else if(memberListID == 5){
-				gContext.SetMessage(GlobalData.cLabel.GetTextDesc(TextDescInfo.BLOG_GRADE_CHANGED), globalData.COLOR_RED);				
+				gContext.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BLOG_GRADE_CHANGED), globalData.COLOR_RED);				
 			}
 			else if(memberListID == 9){
-				gContext.SetMessage(GlobalData.cLabel.GetTextDesc(TextDescInfo.CONTENTS_ENCORED), globalData.COLOR_RED);
+				gContext.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CONTENTS_ENCORED), globalData.COLOR_RED);
 			}
 			else{
-				gContext.SetMessage(GlobalData.cLabel.GetTextDesc(TextDescInfo.HAS_FAIL), globalData.COLOR_RED);
+				gContext.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.HAS_FAIL), globalData.COLOR_RED);
 			}
 			
 			// On a server-side failure the pending local entry at lastWindow is dropped so the
@@ -809,6 +809,6 @@ public partial class ProfileBoard : MonoBehaviour {
 		netLoad = false;
 		gBeta.wideScreen.Net_LoadingOFF();
 				
-		NetworkError( GlobalData.cLabel.GetTextDesc(TextDescInfo.REGISTREAD_FAIL) );
+		NetworkError( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REGISTREAD_FAIL) );
 	}
 }

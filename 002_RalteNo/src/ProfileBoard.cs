@@ -60,8 +60,8 @@ public partial class ProfileBoard : MonoBehaviour {
     private float guestBookPos = 0f;
     private UISlicedSprite backgroundSprite = null;
     private int boardValue;
-    private string boardDescText = GlobalData.ais.GetTextDesc(TextDescInfo.PROFILE_BOARD_DESC);
-    private string replyDescText = GlobalData.ais.GetTextDesc(TextDescInfo.PROFILE_REPLY_DESC);
+    private string boardDescText = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PROFILE_BOARD_DESC);
+    private string replyDescText = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PROFILE_REPLY_DESC);
     private GameObject textBoardItem = null;
     private GameObject textBoardBottomItem = null;
     private int textItemIndex;
@@ -182,7 +182,7 @@ public partial class ProfileBoard : MonoBehaviour {
         UISpringKiller springKiller = this.boardCamera.GetComponent<UISpringKiller>();
         switch (code) {
             case ProfileBoard.eBLOG_BOARD.idPosition:
-                if (this.profileBox.drs == GlobalData.agv.idPosition) {
+                if (this.profileBox.drs == GlobalData.myAccountInfo.idPosition) {
                         this.profileBox.dtb.SetActiveRecursively(true);
                 }
                 // drq marks that the current board's data was already requested; when it is false
@@ -283,14 +283,14 @@ public partial class ProfileBoard : MonoBehaviour {
     /// the viewer's JoinDomain and gqz checks must be false.
     /// </summary>
     private bool isUseGuestBoard() {
-        if (this.profileBox.drs != GlobalData.agv.idPosition) {
-            if (false == GlobalData.gqz(this.profileBox.drs)) {
+        if (this.profileBox.drs != GlobalData.myAccountInfo.idPosition) {
+            if (false == GlobalData.IsGuideID(this.profileBox.drs)) {
                 if (false == GlobalData.JoinDomain(this.profileBox.captionCollection)) {
                     return false;
                 }
             }
         }
-        return !GlobalData.JoinDomain(GlobalData.agv.nameEnabled) && !GlobalData.gqz(GlobalData.agv.idPosition);
+        return !GlobalData.JoinDomain(GlobalData.myAccountInfo.nameEnabled) && !GlobalData.IsGuideID(GlobalData.myAccountInfo.idPosition);
     }
 
     /// <summary>

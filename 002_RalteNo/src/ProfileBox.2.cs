@@ -176,19 +176,19 @@ public partial class ProfileBox : MonoBehaviour
 		if (gameObject != null)
 		{
 			this.dve = gameObject.GetComponent<CategoryLogic>();
-			this.dve.testHome = this;
+			this.dve.m_ProfileBox = this;
 		}
 		gameObject = GameObject.Find(PaneLoader.ShowForm(75012));
 		if (gameObject != null)
 		{
 			this.dvh = gameObject.GetComponent<Messenger>();
-			this.dvh.testHome = this;
+			this.dvh.profileBox = this;
 		}
 		gameObject = GameObject.Find(PaneLoader.ShowForm(131563));
 		if (gameObject != null)
 		{
 			this.dvi = gameObject.GetComponent<RankBox>();
-			this.dvi.homeTest = this;
+			this.dvi.ebe = this;
 		}
 		// Shared managers are instantiated only when none of the three host screens is present,
 		// i.e. this screen was opened on its own.
@@ -268,7 +268,7 @@ public partial class ProfileBox : MonoBehaviour
 
 	private void Start()
 	{
-		duc = GlobalData.playHeartManager;
+		duc = GlobalData.PHM;
 		GameObject gameObject;
 		gameObject = GameObject.Find(PaneLoader.ShowForm(30956));
 		// Reuses a scene-wide PortraitMgr when one exists; otherwise one is attached to this
@@ -320,18 +320,18 @@ public partial class ProfileBox : MonoBehaviour
 		if (dty)
 		{
 			GameObject gameObject6 = GameObject.Find(PaneLoader.ShowForm(131159));
-			gameObject6.GetComponent<UILabel>().text = GlobalData.textDesc.GetTextDesc(TextDescInfo.SurfingPlace);
+			gameObject6.GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SurfingPlace);
 			gameObject6 = GameObject.Find(PaneLoader.ShowForm(131843));
-			gameObject6.GetComponent<UILabel>().text = GlobalData.textDesc.GetTextDesc(TextDescInfo.ProfileNotice);
+			gameObject6.GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ProfileNotice);
 			gameObject6 = GameObject.Find(PaneLoader.ShowForm(131950));
-			gameObject6.GetComponent<UILabel>().text = GlobalData.textDesc.GetTextDesc(TextDescInfo.ChildCount, GlobalData.childManager);
+			gameObject6.GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ChildCount, GlobalData.childManager);
 			gameObject6 = GameObject.Find(PaneLoader.ShowForm(129389));
-			gameObject6.GetComponent<UILabel>().text = GlobalData.textDesc.GetTextDesc(TextDescInfo.ProfileStatus);
+			gameObject6.GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ProfileStatus);
 		}
 
 		ClearProfileLabelText();
 
-		drs = GlobalData.account.userId;
+		drs = GlobalData.myAccountInfo.userId;
 		Coroutine coroutine = StartCoroutine(WaitOpenSetProfile());
 		ActiveCamera(SelectionStream.ShowForm(86968) != 0);
 		// Back key input is ignored for the first second after start.

@@ -29,7 +29,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 		// nothing is cached for this uid and a later visit asks the server again.
 		if(xmlData == null)
 		{
-			this.NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)32));
+			this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)32));
 			return;
 		}
 
@@ -45,7 +45,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 		{
 			// Malformed XML is reported with the raw reply attached. It returns before caching, so
 			// a bad reply is never stored.
-			NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)40), xmlData);
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)40), xmlData);
 			return;
 		}
 
@@ -449,8 +449,8 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 			// if no UID node has ever been received.
 			if(drt.Length <= 3)
 			{
-				string descTitle = GlobalData.ais.GetTextDesc((TextDescInfo)55);
-				string descMessage = GlobalData.ais.GetTextDesc((TextDescInfo)56);
+				string descTitle = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)55);
+				string descMessage = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)56);
 				dvj.OpenShortTimePopup(descTitle, descMessage, null, this.gameObject, "settingToken");
 				dvj.dataCount.active = false;
 				dwg = false;
@@ -471,12 +471,12 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 		}
 		else
 		{
-			GameObject goosmg = GameObject.Find("Popup_Common");
+			GameObject goosmg = GameObject.Find("ShortTimeMessage");
 
 			if(goosmg != null )
 			{
 				ShortTimeMessage msgBox = goosmg.GetComponent<ShortTimeMessage>();
-				msgBox.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)37), 2f);
+				msgBox.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)37), 2f);
 			}
 		}
 
@@ -519,7 +519,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 		}
 		else
 		{
-			NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)39));
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)39));
 			dup = true;
 			dwg = false;
 		}
@@ -538,7 +538,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 	{
 		dwc.Net_LoadingOFF();
 
-		GameObject goosmg = GameObject.Find("Popup_Common");
+		GameObject goosmg = GameObject.Find("ShortTimeMessage");
 
 		if(goosmg != null )
 		{
@@ -638,7 +638,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 	/// </summary>
 	public bool BeforeBlog()
 	{
-		if(duf.Count < 1 )
+		if(duf.Count < 2 )
 		{			
 			QuitProfile((ProfileBox.enumQuit)1);
 			return false;
@@ -646,8 +646,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 
 		HidePresentClothPopUp();
 
-		// duf holds visited uids with the current one last. With only one entry, count - 1 is -1
-		// and the index throws.
+		// duf holds visited uids with the current one last.
 		int count = duf.Count - 1;
 
 		string prevUid = duf[count - 1];
@@ -739,7 +738,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 		}
 
 		// Matching the logged-in player's id selects the own-profile layout.
-		if(drs == GlobalData.agv.idPosition)
+		if(drs == GlobalData.myAccountInfo.idPosition)
 		{
 			SetPositionButton(dso, 0);
 
@@ -771,7 +770,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 
 		SetPositionButton(dsq, 3);
 		SetPositionButton(dsr, 4);
-		if(drs == GlobalData.agv.idPosition)
+		if(drs == GlobalData.myAccountInfo.idPosition)
 		{
 			ShowCommunityBtn(true);
 		} else {
@@ -797,7 +796,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 		ZZAK_STATUS isTestUser = isZzakUser(drs);
 		float posYBottom = -22.5f;
 
-		if(drs == GlobalData.agv.idPosition)
+		if(drs == GlobalData.myAccountInfo.idPosition)
 		{
 			posX = -10f; 
 		} else {
@@ -817,9 +816,9 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 
 
 
-		if(drs == GlobalData.agv.idPosition)
+		if(drs == GlobalData.myAccountInfo.idPosition)
 		{
-			if(GlobalData.ShowForm(GlobalData.agv.atq, (euStatus)0))
+			if(GlobalData.ShowForm(GlobalData.myAccountInfo.atq, (euStatus)0))
 			{
 				dsu.transform.localPosition = new Vector3(-80.5f, posY, -10);
 				posX = 48.5f;
@@ -896,7 +895,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 		ZZAK_STATUS isTestUser = isZzakUser(drs);
 		// Full-size top bar for the player's own profile and the cases this test matches. Any
 		// other profile gets the bar shifted and the avatar scaled to 0.63.
-		if(GlobalData.gqz(drs) || isTestUser == 0 || drs == GlobalData.agv.idPosition)
+		if(GlobalData.IsGuideID(drs) || isTestUser == 0 || drs == GlobalData.myAccountInfo.idPosition)
 		{		
 			dsf.transform.localPosition = new Vector3(0, 16.5f, -10);
 			duw.localScale = Vector3.one;

@@ -13,7 +13,7 @@ public partial class ProfileBox : MonoBehaviour
 	{
 		if (enabled == false || hideTitle)
 		{
-			titleLabel.CheckWindow = "";
+			titleLabel.text = "";
 			homeButton.enabled = (j.SelectionStream.ShowForm(87992) != 0) ? true : false;
 			ownerButton.enabled = (j.SelectionStream.ShowForm(87996) != 0) ? true : false;
 
@@ -26,34 +26,34 @@ public partial class ProfileBox : MonoBehaviour
 		// board. Unlisted boards fall through to the same text as idPosition.
 		if(isAlbumView == false)
 		{
-			switch (profileBoard.currentBoard)
+			switch (dvf.currentBoard)
 			{
 			case ProfileBoard.eBLOG_BOARD.nameEnabled:
-				strTitle = GlobalData.textTable.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88000));
+				strTitle = GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88000));
 				break;
 			case ProfileBoard.eBLOG_BOARD.dataCount:
-				strTitle = GlobalData.textTable.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88004));
+				strTitle = GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88004));
 				break;
 			case ProfileBoard.eBLOG_BOARD.nextQuery:
-				strTitle = GlobalData.textTable.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88008));
+				strTitle = GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88008));
 				break;
 			case ProfileBoard.eBLOG_BOARD.idPosition:
 			default:
-				strTitle = GlobalData.textTable.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88012));
+				strTitle = GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88012));
 				break;
 			}
 		}
 		else
 		{
-			strTitle = GlobalData.textTable.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88016));
+			strTitle = GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88016));
 		}
 
 		// When captionShown is off, two album modes replace the board or album title chosen above.
 		if(captionShown == false)
 		{
-			if( (int)albumMode == j.SelectionStream.ShowForm(88020) || (int)albumMode == j.SelectionStream.ShowForm(88024) )
+			if( (int)dtu == j.SelectionStream.ShowForm(88020) || (int)dtu == j.SelectionStream.ShowForm(88024) )
 			{
-				strTitle = GlobalData.textTable.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88028));
+				strTitle = GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88028));
 			}
 		}
 
@@ -70,14 +70,14 @@ public partial class ProfileBox : MonoBehaviour
 				w = captionCollection;
 			}
 
-			t = GlobalData.textTable.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88032)
+			t = GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88032)
 							, j.PaneLoader.ShowForm(132499)
 							, j.PaneLoader.ShowForm(132518) + w + j.PaneLoader.ShowForm(4899)
 							, strTitle );
 		}
 		else
 		{
-			t = GlobalData.textTable.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88036)
+			t = GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88036)
 										,strText
 										,captionCollection
 										,strTitle );
@@ -96,7 +96,7 @@ public partial class ProfileBox : MonoBehaviour
 
 		// The owner button is only touched for the signed-in account's own uid. For other members
 		// it keeps whatever state it already had.
-		if(currentUid == GlobalData.account.idPosition)
+		if(drs == GlobalData.myAccountInfo.idPosition)
 			ownerButton.enabled = (j.SelectionStream.ShowForm(88060) != 0) ? true : false;
 	}
 
@@ -120,7 +120,7 @@ public partial class ProfileBox : MonoBehaviour
 		if (springPos != null)
 		{
 			springPos.enabled = (j.SelectionStream.ShowForm(88068) != 0) ? true : false;
-			springPos.idPosition = new Vector3(j.SelectionStream.ShowFloat(88072), j.SelectionStream.ShowFloat(88076), j.SelectionStream.ShowFloat(88080));
+			springPos.target = new Vector3(j.SelectionStream.ShowFloat(88072), j.SelectionStream.ShowFloat(88076), j.SelectionStream.ShowFloat(88080));
 		}
 
 		UIDraggableCamera camera = profileCameraObject.GetComponent<UIDraggableCamera>();
@@ -134,11 +134,11 @@ public partial class ProfileBox : MonoBehaviour
 			// unfinished spring does not pull the view back.
 			profileCameraObject.GetComponent<UISpringKiller>().KillSpring( boardSpringTarget );
 
-			camera.idPosition	= rootLock.transform;
+			camera.rootForBounds	= rootLock.transform;
 
 			SetButtonPosition(j.SelectionStream.ShowForm(88092) != 0 ? true : false);
 			isAlbumView = (j.SelectionStream.ShowForm(88096) != 0) ? true : false;
-			profileBoard.SetBoard( boardType );
+			dvf.SetBoard( boardType );
 
 			Vector3 pos = avatarRoot.transform.localPosition;
 			// The down animation only plays when the avatar sits past the threshold, so repeated
@@ -152,13 +152,13 @@ public partial class ProfileBox : MonoBehaviour
 
 			// In board mode, dragging the parent moves this camera. The avatar branch clears the
 			// drag target instead.
-			parentColor.GetComponent<UIDragCamera>().idPosition = camera;
+			parentColor.GetComponent<UIDragCamera>().draggableCamera = camera;
 		}
 		else
 		{
 			profileCameraObject.GetComponent<UISpringKiller>().KillSpring( Vector3.zero );
 
-			camera.idPosition	= messageMap.transform;
+			camera.rootForBounds	= messageMap.transform;
 			// camera.scale.y is written twice in this branch; the second write is the value that
 			// takes effect.
 			camera.scale.y	= j.SelectionStream.ShowFloat(88104);
@@ -184,7 +184,7 @@ public partial class ProfileBox : MonoBehaviour
 				Avata3D_Show();
 			}
 
-			parentColor.GetComponent<UIDragCamera>().idPosition = null;
+			parentColor.GetComponent<UIDragCamera>().draggableCamera = null;
 
 			parentPropStore.SetActiveRecursively(j.SelectionStream.ShowForm(88124) != 0 ? true : false );
 			profileCameraObject.camera.enabled = (j.SelectionStream.ShowForm(88128) != 0) ? true : false;
@@ -217,12 +217,12 @@ public partial class ProfileBox : MonoBehaviour
 		{
 			if (blogController.returnToBrowser == true)
 			{
-				profileBoard.browserCameraMode = (j.SelectionStream.ShowForm(88148) != 0) ? true : false;
+				dvf.browserCameraMode = (j.SelectionStream.ShowForm(88148) != 0) ? true : false;
 				blogController.returnToBrowser = (j.SelectionStream.ShowForm(88152) != 0) ? true : false;
 			}
 			else
 			{
-				profileBoard.browserCameraMode = (j.SelectionStream.ShowForm(88156) != 0) ? true : false;
+				dvf.browserCameraMode = (j.SelectionStream.ShowForm(88156) != 0) ? true : false;
 			}
 		}
 
@@ -253,13 +253,13 @@ public partial class ProfileBox : MonoBehaviour
 
 		useProfileName = (j.SelectionStream.ShowForm(88180) != 0) ? true : false;
 
-		// Clears the old member's info, theme and labels before currentUid changes.
+		// Clears the old member's info, theme and labels before drs changes.
 		profileInfo.Clear();
 		themeInfo.ShowForm = null;
 
 		ClearProfileLabelText();
 
-		currentUid = szUid;
+		drs = szUid;
 
 		hideTitle = (j.SelectionStream.ShowForm(88184) != 0) ? true : false;
 		profileLoaded = (j.SelectionStream.ShowForm(88188) != 0) ? true : false;
@@ -296,7 +296,7 @@ public partial class ProfileBox : MonoBehaviour
 		bool enabled;
 		// Offline, or viewing one's own profile, the heart button takes the first value. Any other
 		// member gets the second. The sprite and its collider always match.
-		if (GlobalData.isOnline == false || currentUid == GlobalData.account.idPosition)
+		if (GlobalData.isOnline == false || drs == GlobalData.myAccountInfo.idPosition)
 		{
 			enabled = (j.SelectionStream.ShowForm(88240) != 0) ? true : false;
 		}
@@ -317,12 +317,12 @@ public partial class ProfileBox : MonoBehaviour
 
 		// Lookup order: the cache, then the own account, and only then the server. The first two
 		// paths read local friend state after a delay.
-		if (userDataCache.ContainsKey(szUid) == true)				// cache exist?
+		if (dwh.ContainsKey(szUid) == true)				// cache exist?
 		{
 			StartCoroutine(sendReqUserDataCache(szUid));
 		}
 
-		else if (szUid == GlobalData.account.idPosition)		// it's me?
+		else if (szUid == GlobalData.myAccountInfo.idPosition)		// it's me?
 		{
 			StartCoroutine(sendReqUserDataCache(szUid));
 		}
@@ -331,9 +331,9 @@ public partial class ProfileBox : MonoBehaviour
 		{
 			// Once the cache holds more than the limit it is emptied entirely, not trimmed, before
 			// the server request.
-			if (userDataCache.Count > j.SelectionStream.ShowForm(88256))
+			if (dwh.Count > j.SelectionStream.ShowForm(88256))
 			{
-				userDataCache.Clear();
+				dwh.Clear();
 			}
 
 			idPosition = j.SelectionStream.ShowForm(88260);
@@ -345,9 +345,9 @@ public partial class ProfileBox : MonoBehaviour
 
 		bool isCommunity = (j.SelectionStream.ShowForm(88268) != 0) ? true : false;
 		avatarLoaded = (j.SelectionStream.ShowForm(88272) != 0) ? true : false;
-		profileBoard.categoryId = j.SelectionStream.ShowForm(88276);
-		profileBoard.pageIndex = j.SelectionStream.ShowForm(88280);
-		profileBoard.openThemeTalk = (j.SelectionStream.ShowForm(88284) != 0) ? true : false;
+		dvf.categoryId = j.SelectionStream.ShowForm(88276);
+		dvf.pageIndex = j.SelectionStream.ShowForm(88280);
+		dvf.openThemeTalk = (j.SelectionStream.ShowForm(88284) != 0) ? true : false;
 
 		ProfileBoard.eBLOG_BOARD boardType = (ProfileBoard.eBLOG_BOARD)j.SelectionStream.ShowForm(88288);
 		// A pending category from blogController overrides the default board. It is reset after
@@ -358,8 +358,8 @@ public partial class ProfileBox : MonoBehaviour
 			{
 				isCommunity = (j.SelectionStream.ShowForm(88296) != 0) ? true : false;
 
-				profileBoard.categoryId = blogController.pendingCategory;
-				profileBoard.pageIndex = j.SelectionStream.ShowForm(88300);
+				dvf.categoryId = blogController.pendingCategory;
+				dvf.pageIndex = j.SelectionStream.ShowForm(88300);
 				blogController.pendingCategory = j.SelectionStream.ShowForm(88304);
 
 				boardType = (ProfileBoard.eBLOG_BOARD)j.SelectionStream.ShowForm(88308);
@@ -368,8 +368,8 @@ public partial class ProfileBox : MonoBehaviour
 			{
 				isCommunity = (j.SelectionStream.ShowForm(88316) != 0) ? true : false;
 
-				profileBoard.openThemeTalk = (j.SelectionStream.ShowForm(88320) != 0) ? true : false;
-				profileBoard.themeTalkCode = blogController.listManager.GetThemeTalkCode();
+				dvf.openThemeTalk = (j.SelectionStream.ShowForm(88320) != 0) ? true : false;
+				dvf.themeTalkCode = blogController.listManager.GetThemeTalkCode();
 
 				blogController.pendingCategory = j.SelectionStream.ShowForm(88324);
 			}
@@ -388,15 +388,15 @@ public partial class ProfileBox : MonoBehaviour
 				if(pendingCommunityId < j.SelectionStream.ShowForm(88332))
 				{
 					boardType = (ProfileBoard.eBLOG_BOARD)j.SelectionStream.ShowForm(88336);
-					profileBoard.categoryId = j.SelectionStream.ShowForm(88340);
+					dvf.categoryId = j.SelectionStream.ShowForm(88340);
 				}
 				else
 				{
 					boardType = (ProfileBoard.eBLOG_BOARD)j.SelectionStream.ShowForm(88344);
-					profileBoard.categoryId = pendingCommunityId;
+					dvf.categoryId = pendingCommunityId;
 				}
 
-				profileBoard.pageIndex = j.SelectionStream.ShowForm(88348);
+				dvf.pageIndex = j.SelectionStream.ShowForm(88348);
 				pendingCommunityId = j.SelectionStream.ShowForm(88352);
 			}
 		}
@@ -443,10 +443,10 @@ public partial class ProfileBox : MonoBehaviour
 		// A uid is added when the history is empty, or when the history is longer than the
 		// threshold and the entry at Count minus the offset differs. This skips immediate repeat
 		// visits.
-		if( visitHistory.Count == 0 || ( visitHistory.Count > j.SelectionStream.ShowForm(88432) && visitHistory[visitHistory.Count - j.SelectionStream.ShowForm(88436)] != szUid ) )
-			visitHistory.Add( szUid );
+		if( duf.Count == 0 || ( duf.Count > j.SelectionStream.ShowForm(88432) && duf[duf.Count - j.SelectionStream.ShowForm(88436)] != szUid ) )
+			duf.Add( szUid );
 
-		profileBoard.InitBlogPanelPos();
+		dvf.InitBlogPanelPos();
 
 		childLine.SetActiveRecursively(j.SelectionStream.ShowForm(88440) != 0 ? true : false );
 		wallpaperObject.SetActiveRecursively(j.SelectionStream.ShowForm(88444) != 0 ? true : false );
@@ -457,18 +457,21 @@ public partial class ProfileBox : MonoBehaviour
 
 
 	/// <summary>
-	/// Cache path. It waits the ProfileF8 delay, then loads from the account's friend state. A null
-	/// state is only logged, and no data is loaded.
+	/// Cache path. One frame later it replays the cached reply (dwh) or loads the own account; a
+	/// uid with neither is only logged.
 	/// </summary>
 	public IEnumerator sendReqUserDataCache ( string uid )
 	{
-		yield return new WaitForSeconds ( this.ProfileF8 ());
+		yield return null;
 
-		FriendState state = GlobalData.account.friendStates[uid];
-
-		if (state != null)
+		string xmlData;
+		if (dwh.TryGetValue(uid, out xmlData))
 		{
-			dataManager.LoadUserData ( this, state );
+			Recv_sendReqUserData(xmlData, uid);
+		}
+		else if (uid == GlobalData.myAccountInfo.idPosition)
+		{
+			LoadMyAccountData();
 		}
 		else
 		{
@@ -501,7 +504,7 @@ public partial class ProfileBox : MonoBehaviour
 		// The cache flag sent to the server depends on the target: the own account, the two listed
 		// ZZAK_STATUS values, or a friend. Friends are split by whether they are in
 		// blogController's list.
-		if (uid == GlobalData.account.idPosition)			// me	
+		if (uid == GlobalData.myAccountInfo.idPosition)			// me	
 		{
 			cacheExists = j.SelectionStream.ShowForm(88460);
 		}
@@ -521,20 +524,20 @@ public partial class ProfileBox : MonoBehaviour
 			}
 		}
 
-		GlobalData.netCommander.ShowForm(uid, cacheExists, s, GlobalData.account.childFilter
+		GlobalData.dataProtocol.ShowForm(uid, cacheExists, s, GlobalData.myAccountInfo.childFilter
 										, new NetCommander.RecvFuncXMLwithUID(Recv_sendReqUserData)
 										, new NetCommander.ErrorFuncwithUID(Error_sendReqUserData));
 	}
 
 
 	/// <summary>
-	/// Hides every popup and resets currentPopup, so no popup stays visible after a profile change.
+	/// Hides every popup and resets dsm, so no popup stays visible after a profile change.
 	/// </summary>
 	void ClosePopupWindow()
 	{
 		// close all popup
 
-		currentPopup = (POPUP_STATUS)j.SelectionStream.ShowForm(88484);
+		dsm = (POPUP_STATUS)j.SelectionStream.ShowForm(88484);
 		popupAddZzak.SetActiveRecursively(j.SelectionStream.ShowForm(88488) != 0 ? true : false );
 		popupGiftStar.SetActiveRecursively(j.SelectionStream.ShowForm(88492) != 0 ? true : false );
 		popupNotice.SetActiveRecursively(j.SelectionStream.ShowForm(88496) != 0 ? true : false );
@@ -554,7 +557,7 @@ public partial class ProfileBox : MonoBehaviour
 		GameObject profileImgPanelE = GameObject.Find("profile_img_panel_E");
 		if (profileImgPanelE != null)
 		{
-			Material m = dataManager.SetPortrait(currentUid, profileImgPanelE, null);
+			Material m = dataManager.SetPortrait(drs, profileImgPanelE, null);
 		}
 
 		popupAddZzak.transform.localPosition		= new Vector3(j.SelectionStream.ShowFloat(88512), j.SelectionStream.ShowFloat(88516), j.SelectionStream.ShowFloat(88520));
@@ -569,77 +572,77 @@ public partial class ProfileBox : MonoBehaviour
 		// Requires a TipLabel_E object in the scene. A missing object raises an exception here.
 		UILabel	tipText		= GameObject.Find("TipLabel_E").GetComponent<UILabel>();
 
-		tipText.CheckWindow			= text;
+		tipText.text			= text;
 
 		bool f3 = NxSoundMgr.CreateObject().Play(j.PaneLoader.ShowForm(132710));
 
 		// The fallback voice plays only when BlogVoiceFriend reports no voice was played.
 		if(!BlogVoiceFriend())
 		{
-			bool f4 = GlobalMusicManager.instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(88528), j.SelectionStream.ShowFloat(88532));
+			bool f4 = GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(88528), j.SelectionStream.ShowFloat(88532));
 		}
 	}
 
 
 	/// <summary>
-	/// Opening a popup first hides the one recorded in currentPopup. This must run before
-	/// currentPopup is overwritten, or the old popup would stay on screen.
+	/// Opening a popup first hides the one recorded in dsm. This must run before
+	/// dsm is overwritten, or the old popup would stay on screen.
 	/// </summary>
 	public void OpenPopupWindow( POPUP_STATUS type )
 	{
 		// This is the normal collider size; each opened popup gets it back.
 		Vector3		zeroPos		= popupColliderSize;
 
-		switch (currentPopup)
+		switch (dsm)
 		{
-		case POPUP_STATUS.lastColor:
-		case POPUP_STATUS.nameEnabled:
+		case POPUP_STATUS.FRIEND_CANCEL:
+		case POPUP_STATUS.FRIEND_ADD_SUCCESS:
 			popupAddZzak.SetActiveRecursively(j.SelectionStream.ShowForm(88540) != 0 ? true : false );
 			break;
-		case POPUP_STATUS.dataCount:
+		case POPUP_STATUS.RESULT_HEART_GOLD:
 			popupGiftStar.SetActiveRecursively(j.SelectionStream.ShowForm(88544) != 0 ? true : false );
 			break;
-		case POPUP_STATUS.childLock:
+		case POPUP_STATUS.HEART_USE:
 			popupNotice.SetActiveRecursively(j.SelectionStream.ShowForm(88548) != 0 ? true : false );
 			break;
-		case POPUP_STATUS.nextQuery:
+		case POPUP_STATUS.HEART_CERTIFY:
 			popupInfo.SetActiveRecursively(j.SelectionStream.ShowForm(88552) != 0 ? true : false );
 			break;
-		case POPUP_STATUS.childFilter:
+		case POPUP_STATUS.HEART_CERTIFY_VIP:
 			popupConfirm.SetActiveRecursively(j.SelectionStream.ShowForm(88556) != 0 ? true : false );
 			break;
-		case POPUP_STATUS.queryInstance:
+		case POPUP_STATUS.RESULT_HEART_GOLD_MISS:
 			popupMessage.SetActiveRecursively(j.SelectionStream.ShowForm(88560) != 0 ? true : false );
 			break;
 		}
 
-		currentPopup = type;
+		dsm = type;
 
 		switch (type)
 		{
-		// idPosition means close, and closes every popup, not just the current one.
-		case POPUP_STATUS.idPosition:			// close
+		// NONE means close, and closes every popup, not just the current one.
+		case POPUP_STATUS.NONE:			// close
 			{
 				ClosePopupWindow();
 			}
 			break;
-		case POPUP_STATUS.lastColor:
+		case POPUP_STATUS.FRIEND_CANCEL:
 			{
-				SetPopup_AddZzak(GlobalData.textTable.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88564), captionCollection));
+				SetPopup_AddZzak(GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88564), captionCollection));
 			}
 			break;
-		case POPUP_STATUS.nameEnabled:
+		case POPUP_STATUS.FRIEND_ADD_SUCCESS:
 			{
-				SetPopup_AddZzak(GlobalData.textTable.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88568), captionCollection));
+				SetPopup_AddZzak(GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88568), captionCollection));
 			}
 			break;
-		case POPUP_STATUS.dataCount:
+		case POPUP_STATUS.RESULT_HEART_GOLD:
 			{
 				PlayPopup_GiftStar();
 				popupGiftStar.GetComponent<BoxCollider>().size	= zeroPos;
 			}
 			break;
-		case POPUP_STATUS.childLock:
+		case POPUP_STATUS.HEART_USE:
 			{
 				popupNotice.SetActiveRecursively(j.SelectionStream.ShowForm(88572) != 0 ? true : false );
 				bool f7 = popupNotice.GetComponent<Animation>().Play("kim202_popup_send_eff");
@@ -648,7 +651,7 @@ public partial class ProfileBox : MonoBehaviour
 				bool f8 = NxSoundMgr.CreateObject().Play(j.PaneLoader.ShowForm(132710));
 			}
 			break;
-		case POPUP_STATUS.nextQuery:
+		case POPUP_STATUS.HEART_CERTIFY:
 			{
 				popupInfo.SetActiveRecursively(j.SelectionStream.ShowForm(88576) != 0 ? true : false );
 				bool f9 = popupInfo.GetComponent<Animation>().Play("kim202_popup_send_eff");
@@ -657,7 +660,7 @@ public partial class ProfileBox : MonoBehaviour
 				bool f10 = NxSoundMgr.CreateObject().Play(j.PaneLoader.ShowForm(132710));
 			}
 			break;
-		case POPUP_STATUS.childFilter:
+		case POPUP_STATUS.HEART_CERTIFY_VIP:
 			{
 				popupConfirm.SetActiveRecursively(j.SelectionStream.ShowForm(88580) != 0 ? true : false );
 				bool f11 = popupConfirm.GetComponent<Animation>().Play("kim202_popup_send_eff");
@@ -666,16 +669,16 @@ public partial class ProfileBox : MonoBehaviour
 				bool f12 = NxSoundMgr.CreateObject().Play(j.PaneLoader.ShowForm(132710));
 			}
 			break;
-		case POPUP_STATUS.queryInstance:
+		case POPUP_STATUS.RESULT_HEART_GOLD_MISS:
 			{
-				ZZAK_STATUS zStatus = isZzakUser(currentUid);
+				ZZAK_STATUS zStatus = isZzakUser(drs);
 
 				// The count text is only used for one status when GlobalData.childManager is above
 				// the threshold. Otherwise a plain message is shown.
 				if ((int)zStatus == j.SelectionStream.ShowForm(88584) && GlobalData.childManager > j.SelectionStream.ShowForm(88588))
-					popupMessageLabel.CheckWindow = GlobalData.textTable.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88592), GlobalData.childManager);
+					popupMessageLabel.text = GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88592), GlobalData.childManager);
 				else
-					popupMessageLabel.CheckWindow = GlobalData.textTable.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88596));
+					popupMessageLabel.text = GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88596));
 
 
 				popupMessage.SetActiveRecursively(j.SelectionStream.ShowForm(88600) != 0 ? true : false );
@@ -703,9 +706,9 @@ public partial class ProfileBox : MonoBehaviour
 				return tChild;
 			}
 
-			for (int j = j.SelectionStream.ShowForm(88608); j < tChild.GetChildCount(); j += j.SelectionStream.ShowForm(88612))
+			for (int k = j.SelectionStream.ShowForm(88608); k < tChild.GetChildCount(); k += j.SelectionStream.ShowForm(88612))
 			{
-				Transform tGrandChild = tChild.GetChild(j);
+				Transform tGrandChild = tChild.GetChild(k);
 				if (tGrandChild.name == name)
 				{
 					return tGrandChild;
@@ -750,13 +753,13 @@ public partial class ProfileBox : MonoBehaviour
 			// null, picks the second.
 			if (nextQuery == "W")
 			{
-				sprt.CheckWindow = j.PaneLoader.ShowForm(33560);
-				((UIWidget)giftStarLabel).CheckWindow = new Color32((byte)j.SelectionStream.ShowForm(88624), (byte)j.SelectionStream.ShowForm(88628), (byte)j.SelectionStream.ShowForm(88632), (byte)j.SelectionStream.ShowForm(88636));
+				sprt.spriteName = j.PaneLoader.ShowForm(33560);
+				((UIWidget)giftStarLabel).color = new Color32((byte)j.SelectionStream.ShowForm(88624), (byte)j.SelectionStream.ShowForm(88628), (byte)j.SelectionStream.ShowForm(88632), (byte)j.SelectionStream.ShowForm(88636));
 			}
 			else
 			{
-				sprt.CheckWindow = j.PaneLoader.ShowForm(67137);
-				((UIWidget)giftStarLabel).CheckWindow = new Color32((byte)j.SelectionStream.ShowForm(88640), (byte)j.SelectionStream.ShowForm(88644), (byte)j.SelectionStream.ShowForm(88648), (byte)j.SelectionStream.ShowForm(88652));
+				sprt.spriteName = j.PaneLoader.ShowForm(67137);
+				((UIWidget)giftStarLabel).color = new Color32((byte)j.SelectionStream.ShowForm(88640), (byte)j.SelectionStream.ShowForm(88644), (byte)j.SelectionStream.ShowForm(88648), (byte)j.SelectionStream.ShowForm(88652));
 			}
 		}
 
@@ -767,7 +770,7 @@ public partial class ProfileBox : MonoBehaviour
 		// The fallback voice plays only when BlogVoiceGift reports no voice was played.
 		if(!BlogVoiceGift())
 		{
-			bool fr = GlobalMusicManager.instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(88656), j.SelectionStream.ShowFloat(88660));
+			bool fr = GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(88656), j.SelectionStream.ShowFloat(88660));
 		}
 	}
 
@@ -786,9 +789,9 @@ public partial class ProfileBox : MonoBehaviour
 
 		switch (mode)
 		{
-		case BLOG_STATUS.idPosition:
+		case BLOG_STATUS.NORMAL:
 			{
-				albumMode = (BLOG_STATUS)j.SelectionStream.ShowForm(88724);
+				dtu = (BLOG_STATUS)j.SelectionStream.ShowForm(88724);
 				profileCameraObject.active = j.SelectionStream.ShowForm(88728) != 0 ? true : false;
 
 				currentAddress.transform.localPosition	= boxPositionNormal;
@@ -801,11 +804,11 @@ public partial class ProfileBox : MonoBehaviour
 				albumFrame.transform.localScale		= new Vector3(j.SelectionStream.ShowFloat(88748), j.SelectionStream.ShowFloat(88752), j.SelectionStream.ShowFloat(88756));
 			}
 			break;
-		case BLOG_STATUS.childLock:
+		case BLOG_STATUS.PRESENT_CLOTH:
 			{
 				windowHeader.SetActiveRecursively(j.SelectionStream.ShowForm(88760) != 0 ? true : false );
 				profileCameraObject.active = j.SelectionStream.ShowForm(88764) != 0 ? true : false;
-				albumMode = (BLOG_STATUS)j.SelectionStream.ShowForm(88768);
+				dtu = (BLOG_STATUS)j.SelectionStream.ShowForm(88768);
 
 				currentAddress.transform.localPosition	= boxPositionNormal;
 				Avata3D_Hide();
@@ -816,14 +819,14 @@ public partial class ProfileBox : MonoBehaviour
 				albumFrame.transform.localScale		= new Vector3(j.SelectionStream.ShowFloat(88788), j.SelectionStream.ShowFloat(88792), j.SelectionStream.ShowFloat(88796));
 			}
 			break;
-		case BLOG_STATUS.dataCount:
+		case BLOG_STATUS.ONLINE_CAM:
 			{
 				// Enters avatar mode before the frame and camera are placed for this page.
 				SetProfileMode(j.SelectionStream.ShowForm(88800) != 0 ? true : false );
 
 				profileCameraObject.active = j.SelectionStream.ShowForm(88804) != 0 ? true : false;
 
-				albumMode = (BLOG_STATUS)j.SelectionStream.ShowForm(88808);
+				dtu = (BLOG_STATUS)j.SelectionStream.ShowForm(88808);
 
 				currentAddress.transform.localPosition	= boxPositionAvatar;
 
@@ -843,7 +846,7 @@ public partial class ProfileBox : MonoBehaviour
 				// portraitRequested, and the slots are hidden until the reply arrives.
 				if (portraitRequested == false)
 				{
-					GlobalData.netCommander.CheckWindow(currentUid
+					GlobalData.dataProtocol.CheckWindow(drs
 													, new NetCommander.RecvFuncXML(Recv_sendReqPortrait)
 													, new NetCommander.ErrorFunc(Error_sendReqPortrait));
 					portraitRequested = (j.SelectionStream.ShowForm(88848) != 0) ? true : false;
@@ -856,9 +859,9 @@ public partial class ProfileBox : MonoBehaviour
 				}
 			}
 			break;
-		case BLOG_STATUS.nameEnabled:
+		case BLOG_STATUS.PHOTO:
 			{
-				albumMode = (BLOG_STATUS)j.SelectionStream.ShowForm(88868);
+				dtu = (BLOG_STATUS)j.SelectionStream.ShowForm(88868);
 				profileCameraObject.active = j.SelectionStream.ShowForm(88872) != 0 ? true : false;
 
 				currentAddress.transform.localPosition	= boxPositionNormal;
@@ -882,7 +885,7 @@ public partial class ProfileBox : MonoBehaviour
 					// Without album view this mode returns the board to its album-back state. With
 					// album view, wish items are shown only when showWishItems is set.
 					if (isAlbumView == false)
-						profileBoard.AlbumBackMode();
+						dvf.AlbumBackMode();
 				}
 			}
 			break;
@@ -901,17 +904,17 @@ public partial class ProfileBox : MonoBehaviour
 
 
 	/// <summary>
-	/// Waits one frame, then passes the current member to GlobalData.account before the Surfing
+	/// Waits one frame, then passes the current member to GlobalData.myAccountInfo before the Surfing
 	/// scene loads, so that scene can read them on start.
 	/// </summary>
 	IEnumerator LoadLevelInputProfile()
 	{
 		yield return null;
 
-		GlobalData.account.targetUid = currentUid;
-		GlobalData.account.rootHandler = captionCollection;
-		GlobalData.account.namesCache = queryCache;
-		GlobalData.account.outputEnabled = nameCount;
+		GlobalData.myAccountInfo.targetUid = drs;
+		GlobalData.myAccountInfo.rootHandler = captionCollection;
+		GlobalData.myAccountInfo.namesCache = queryCache;
+		GlobalData.myAccountInfo.outputEnabled = nameCount;
 
 		AsyncOperation ao = Application.LoadLevelAdditiveAsync("Surfing");
 
@@ -920,7 +923,7 @@ public partial class ProfileBox : MonoBehaviour
 		while (ao.isDone == false)
 			yield return null;
 
-		GlobalData.LogInfo("ProfileBox.LoadLevelInputProfile() isdone");
+		GlobalData.Log("ProfileBox.LoadLevelInputProfile() isdone");
 
 		profileCameraObject.active = this.LoadLevelInputProfile_U00() == 1 ? true : false;
 	}
@@ -939,29 +942,29 @@ public partial class ProfileBox : MonoBehaviour
 			SetAlbumMode((BLOG_STATUS)j.SelectionStream.ShowForm(88920));
 
 			// When no Surfing object exists the scene is loaded additively, and the member is
-			// passed through GlobalData.account. Otherwise the loaded SurfingBox is reused and
+			// passed through GlobalData.myAccountInfo. Otherwise the loaded SurfingBox is reused and
 			// given the member directly.
 			if (surfingObj == null)
 			{
-				GlobalData.account.targetUid			 = currentUid;
-				GlobalData.account.rootHandler		 = captionCollection;
-				GlobalData.account.namesCache		 = queryCache;
-				GlobalData.account.outputEnabled			 = nameCount;
+				GlobalData.myAccountInfo.targetUid			 = drs;
+				GlobalData.myAccountInfo.rootHandler		 = captionCollection;
+				GlobalData.myAccountInfo.namesCache		 = queryCache;
+				GlobalData.myAccountInfo.outputEnabled			 = nameCount;
 
                 Application.LoadLevelAdditive("Surfing");
 
-				GlobalData.LogInfo("ProfileBox.SurfingZzakMode() {to Surfing}");
+				GlobalData.Log("ProfileBox.SurfingZzakMode() {to Surfing}");
 
 				profileCameraObject.active = j.SelectionStream.ShowForm(88924) != 0 ? true : false;
 			}
 			else
 			{
-                surfingBox = surfingObj.GetComponent<SurfingBox>();
+                dwe = surfingObj.GetComponent<SurfingBox>();
                 // The back-link is only set when empty, so an existing owner is kept.
-                if (surfingBox.profileBox == null)
-                    surfingBox.profileBox = this;
+                if (dwe.profileBox == null)
+                    dwe.profileBox = this;
 
-                bool p = surfingBox.SetProfileMaster(currentUid, captionCollection, nameCount, queryCache);
+                bool p = dwe.SetProfileMaster(drs, captionCollection, nameCount, queryCache);
                 profileCameraObject.active = j.SelectionStream.ShowForm(88928) != 0 ? true : false;
 			}
 
@@ -981,8 +984,8 @@ public partial class ProfileBox : MonoBehaviour
 			{
 				if (surfingObj != null)
 				{
-					surfingBox = surfingObj.GetComponent<SurfingBox>();
-					bool v = surfingBox.ComebackBlog();
+					dwe = surfingObj.GetComponent<SurfingBox>();
+					bool v = dwe.ComebackBlog();
 				}
 			}
 

@@ -59,7 +59,7 @@ public partial class ProfileBox : MonoBehaviour
 				// SetPresentClothObject has stored the loaded object and this method runs again.
 				Application.LoadLevelAdditive("LT_PresentClothUI");
 
-				GlobalData.gqn("LT_MyClothes");
+				GlobalData.Log("LT_MyClothes");
 			}
 			else
 			{
@@ -244,7 +244,7 @@ public partial class ProfileBox : MonoBehaviour
 
 		if (xmlData == null)
 		{
-			NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.eErr_Friend_Network));
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.eErr_Friend_Network));
 
 			return;
 		}
@@ -260,7 +260,7 @@ public partial class ProfileBox : MonoBehaviour
 		}
 		catch (XmlException)
 		{
-			NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.eErr_Friend_XML), xmlData);
+			NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.eErr_Friend_XML), xmlData);
 		}
 
 		// When LoadXml throws, the handler does not return, so the empty document's FirstChild is
@@ -295,12 +295,12 @@ public partial class ProfileBox : MonoBehaviour
 			//친구신청
 			if (dxc == 0)
 			{
-				GlobalData.ahz.lastColor--;
+				GlobalData.PHM.lastColor--;
 			}
 			//친구삭제
 			else if (dxc == 1)
 			{
-				int friendCount = GlobalData.ahz.grn();
+				int friendCount = GlobalData.PHM.grn();
 			}
 
 			//짝 여부 체크
@@ -325,7 +325,7 @@ public partial class ProfileBox : MonoBehaviour
 				friend.nextContainer = int.Parse(nameCount);
 				friend.ati = nextOutput;
 				friend.atj = queryCache;
-				friend.att = GlobalData.gps();	//내 하트
+				friend.att = GlobalData.GetServerTime();	//내 하트
 
 				//잠금해제 체크
 				XmlNode unlock = root.SelectSingleNode("VALID_OPEN");
@@ -340,14 +340,14 @@ public partial class ProfileBox : MonoBehaviour
 					friend.nextQuery = "0";
 				}
 				
-				GlobalData.agy.Add(friend);
+				GlobalData.worldList.Add(friend);
 
 				SFriendData slotAccount = new SFriendData();
 				
 				slotAccount.idPosition = drt;
 				slotAccount.nameEnabled = friend.nextQuery;
 
-				GlobalData.ago.Add(slotAccount);
+				GlobalData.friendList.Add(slotAccount);
 
 				//팝업
 				if (informTxt == null)
@@ -438,7 +438,7 @@ public partial class ProfileBox : MonoBehaviour
 		{
 			// The server approval is followed by the actual send, whose reply is handled in
 			// Recv_sendHeart.
-			GlobalData.ahd.SaveAction(drs, new NetCommander.RecvFuncXML(Recv_sendHeart), new NetCommander.ErrorFunc(Error_sendHeart));
+			GlobalData.dataProtocol.SaveAction(drs, new NetCommander.RecvFuncXML(Recv_sendHeart), new NetCommander.ErrorFunc(Error_sendHeart));
 		}
 		else
 		{
@@ -491,7 +491,7 @@ public partial class ProfileBox : MonoBehaviour
 		//성공시
 		if (com == 3141)
 		{
-			dvu.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.eProfile_GetGMiniHeart);
+			dvu.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.eProfile_GetGMiniHeart);
 
 			OpenPopupWindow(POPUP_STATUS.RESULT_HEART_GOLD);
 
@@ -513,7 +513,7 @@ public partial class ProfileBox : MonoBehaviour
 			// Return code 108 offers the registration flow instead of the plain failure popup.
 			if (ret == 108)
 			{
-				dvj.OpenRegistCyletix(GlobalData.ais.GetTextDesc(TextDescInfo.ePlayHeart_IsMissing), RegistCyletixPlay);
+				dvj.OpenRegistCyletix(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ePlayHeart_IsMissing), RegistCyletixPlay);
 			}
 			else
 			{
@@ -567,7 +567,7 @@ public partial class ProfileBox : MonoBehaviour
 		//성공시
 		if (com == 3121)
 		{
-			dvu.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.eProfile_UseHeart);
+			dvu.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.eProfile_UseHeart);
 
 			OpenPopupWindow(POPUP_STATUS.HEART_CERTIFY);
 
@@ -647,7 +647,7 @@ public partial class ProfileBox : MonoBehaviour
 				GlobalData.aik = int.Parse(productNode.InnerText);
 			}
 
-			dvu.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.eProfile_UseHeart);
+			dvu.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.eProfile_UseHeart);
 
 			OpenPopupWindow(POPUP_STATUS.HEART_CERTIFY_VIP);
 
@@ -659,7 +659,7 @@ public partial class ProfileBox : MonoBehaviour
 
 			if (val >= 0)
 			{
-				GlobalData.agy[val].atm = 0;
+				GlobalData.worldList[val].atm = 0;
 			}
 
 			if (dve != null)

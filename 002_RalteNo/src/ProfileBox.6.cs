@@ -14,22 +14,22 @@ public partial class ProfileBox : MonoBehaviour
   private void SetProfileLabelText()
   {
     string quantityText;
-    this.SetProfileText(GetNGUILocalizedText(93643), this.GetProfileText_NodeStyle(this.pathInstance));
-    this.SetProfileText(GetNGUILocalizedText(93688), this.GetProfileText_NodeIdeal(this.nextUri));
-    this.SetProfileText(GetNGUILocalizedText(134052), this.nameCount, new Vector3(GetSWF_MoveValue(90620), GetSWF_MoveValue(90624), GetSWF_MoveValue(90628)), GetSWF_MoveMode(90632));
-    this.SetProfileText(GetNGUILocalizedText(134093), this.nameCount, new Vector3(GetSWF_MoveValue(90636), GetSWF_MoveValue(90640), GetSWF_MoveValue(90644)), GetSWF_MoveMode(90648));
+    this.SetProfileText(j.PaneLoader.ShowForm(93643), this.GetProfileText_NodeStyle(this.pathInstance));
+    this.SetProfileText(j.PaneLoader.ShowForm(93688), this.GetProfileText_NodeIdeal(this.nextUri));
+    this.SetProfileText(j.PaneLoader.ShowForm(134052), this.nameCount, new Vector3(j.SelectionStream.gpp(90620), j.SelectionStream.gpp(90624), j.SelectionStream.gpp(90628)), j.SelectionStream.ShowForm(90632));
+    this.SetProfileText(j.PaneLoader.ShowForm(134093), this.nameCount, new Vector3(j.SelectionStream.gpp(90636), j.SelectionStream.gpp(90640), j.SelectionStream.gpp(90644)), j.SelectionStream.ShowForm(90648));
     // int.Parse throws if childLock is null or not an integer, and then none of the fields below
     // get set.
-    quantityText = GetNGUILocalizedText(41714) + GlobalData.VIRUS_QUANTITY_PRIME_D.CalQuantity(int.Parse(this.childLock));
-    this.SetProfileText(GetNGUILocalizedText(134134), quantityText, Vector3.zero, GetSWF_MoveMode(90652));
-    this.SetProfileText(GetNGUILocalizedText(134179), quantityText, Vector3.zero, GetSWF_MoveMode(90656));
-    this.SetProfileSub(GetSWF_MoveMode(90660) != 0);
+    quantityText = j.PaneLoader.ShowForm(41714) + GlobalData.VIRUS_QUANTITY_PRIME_D.CalQuantity(int.Parse(this.childLock));
+    this.SetProfileText(j.PaneLoader.ShowForm(134134), quantityText, Vector3.zero, j.SelectionStream.ShowForm(90652));
+    this.SetProfileText(j.PaneLoader.ShowForm(134179), quantityText, Vector3.zero, j.SelectionStream.ShowForm(90656));
+    this.SetProfileSub(j.SelectionStream.ShowForm(90660) != 0);
     UILabel label = null;
     UISlicedSprite sprite = null;
 
     // Keeps the first UILabel and the first UISlicedSprite found among dtj's children. The code
     // below needs both to exist.
-    for (int index = GetSWF_MoveMode(90664); index < this.dtj.transform.GetChildCount(); index += GetSWF_MoveMode(90668))
+    for (int index = j.SelectionStream.ShowForm(90664); index < this.dtj.transform.GetChildCount(); index += j.SelectionStream.ShowForm(90668))
     {
       Transform child = this.dtj.transform.GetChild(index);
       if (label == null)
@@ -38,7 +38,7 @@ public partial class ProfileBox : MonoBehaviour
         sprite = child.GetComponent<UISlicedSprite>();
     }
 
-    if (this.queryInstance.Length > GetSWF_MoveMode(90672))
+    if (this.queryInstance.Length > j.SelectionStream.ShowForm(90672))
     {
       // Printed width of the text, scaled by the label's local x scale, so it is in the same units
       // as the sprite's localScale.
@@ -46,41 +46,41 @@ public partial class ProfileBox : MonoBehaviour
 
       // Narrow text stretches the backing sprite to the text width plus a margin. Wider text uses
       // a fixed size.
-      if (num < GetSWF_MoveMode(90676))
+      if (num < j.SelectionStream.ShowForm(90676))
       {
         sprite.transform.localScale =
           new Vector3(
-            GetSWF_MoveMode(90680) + num,
-            GetSWF_MoveValue(90684),
-            GetSWF_MoveValue(90688));
+            j.SelectionStream.ShowForm(90680) + num,
+            j.SelectionStream.gpp(90684),
+            j.SelectionStream.gpp(90688));
       }
       else
       {
         sprite.transform.localScale =
           new Vector3(
-            GetSWF_MoveValue(90692),
-            GetSWF_MoveValue(90696),
-            GetSWF_MoveValue(90700));
+            j.SelectionStream.gpp(90692),
+            j.SelectionStream.gpp(90696),
+            j.SelectionStream.gpp(90700));
       }
 
       label.text = this.queryInstance;
-      label.enabled = GetSWF_MoveMode(90704) != 0;
-      sprite.enabled = GetSWF_MoveMode(90708) != 0;
+      label.enabled = j.SelectionStream.ShowForm(90704) != 0;
+      sprite.enabled = j.SelectionStream.ShowForm(90708) != 0;
     }
     else
     {
-      label.enabled = GetSWF_MoveMode(90712) != 0;
-      sprite.enabled = GetSWF_MoveMode(90716) != 0;
+      label.enabled = j.SelectionStream.ShowForm(90712) != 0;
+      sprite.enabled = j.SelectionStream.ShowForm(90716) != 0;
     }
 
-    this.SetProfileText(GetNGUILocalizedText(93872), GlobalData.FormatNode(this.nextOutput, GetSWF_MoveMode(90720) != 0));
-    this.SetProfileText(GetNGUILocalizedText(134224), this.captionCollection, Vector3.zero, GetSWF_MoveMode(90724));
-    this.SetProfileText(GetNGUILocalizedText(134275), this.captionCollection, Vector3.zero, GetSWF_MoveMode(90728));
+    this.SetProfileText(j.PaneLoader.ShowForm(93872), GlobalData.FormatNode(this.nextOutput, j.SelectionStream.ShowForm(90720) != 0));
+    this.SetProfileText(j.PaneLoader.ShowForm(134224), this.captionCollection, Vector3.zero, j.SelectionStream.ShowForm(90724));
+    this.SetProfileText(j.PaneLoader.ShowForm(134275), this.captionCollection, Vector3.zero, j.SelectionStream.ShowForm(90728));
     this.SetLabel_LevelSex(this.nextQuery);
 
     if (this.propStoreToken != null)
     {
-      this.previousData.SetActiveRecursively(GetSWF_MoveMode(90732) != 0);
+      this.previousData.SetActiveRecursively(j.SelectionStream.ShowForm(90732) != 0);
       this.SetVisitBox(this.propStoreToken, this.queryToken);
     }
 
@@ -91,15 +91,15 @@ public partial class ProfileBox : MonoBehaviour
       int birthSign = this.GetBirthSign(this.nextOutput);
       // The sprite name is a prefix followed by the birth sign formatted with a format string, so
       // the numbering must match the atlas sprite names.
-      this.dur.spriteName = GetNGUILocalizedText(55620) + birthSign.ToString(GetNGUILocalizedText(37840));
-      float width = this.dur.sprite.inner.width * GetSWF_MoveValue(90736);
-      float height = this.dur.sprite.inner.height * GetSWF_MoveValue(90740);
-      this.dur.transform.localScale = new Vector3(width, height, GetSWF_MoveValue(90744));
-      this.dur.enabled = GetSWF_MoveMode(90748) != 0;
-      this.SetFadeOnColor(this.dur.gameObject, GetSWF_MoveValue(90752));
+      this.dur.spriteName = j.PaneLoader.ShowForm(55620) + birthSign.ToString(j.PaneLoader.ShowForm(37840));
+      float width = this.dur.sprite.inner.width * j.SelectionStream.gpp(90736);
+      float height = this.dur.sprite.inner.height * j.SelectionStream.gpp(90740);
+      this.dur.transform.localScale = new Vector3(width, height, j.SelectionStream.gpp(90744));
+      this.dur.enabled = j.SelectionStream.ShowForm(90748) != 0;
+      this.SetFadeOnColor(this.dur.gameObject, j.SelectionStream.gpp(90752));
     }
 
-    this.dug.SetPortrait(this.drt, this.dva.gameObject, GetNGUILocalizedText(12805) + this.queryCache);
+    this.dug.SetPortrait(this.drt, this.dva.gameObject, j.PaneLoader.ShowForm(12805) + this.queryCache);
 
     if (this.lockID != null)
     {
@@ -108,23 +108,23 @@ public partial class ProfileBox : MonoBehaviour
       switch (int.Parse(this.lockID))
       {
         case 0:
-          this.duv.enabled = GetSWF_MoveMode(90756) != 0;
+          this.duv.enabled = j.SelectionStream.ShowForm(90756) != 0;
           break;
         case 1:
-          this.duv.spriteName = GetNGUILocalizedText(134334);
-          this.duv.enabled = GetSWF_MoveMode(90760) != 0;
+          this.duv.spriteName = j.PaneLoader.ShowForm(134334);
+          this.duv.enabled = j.SelectionStream.ShowForm(90760) != 0;
           break;
         case 2:
-          this.duv.spriteName = GetNGUILocalizedText(134389);
-          this.duv.enabled = GetSWF_MoveMode(90764) != 0;
+          this.duv.spriteName = j.PaneLoader.ShowForm(134389);
+          this.duv.enabled = j.SelectionStream.ShowForm(90764) != 0;
           break;
         case 3:
-          this.duv.spriteName = GetNGUILocalizedText(134444);
-          this.duv.enabled = GetSWF_MoveMode(90768) != 0;
+          this.duv.spriteName = j.PaneLoader.ShowForm(134444);
+          this.duv.enabled = j.SelectionStream.ShowForm(90768) != 0;
           break;
         default:
-          this.duv.spriteName = GetNGUILocalizedText(134499);
-          this.duv.enabled = GetSWF_MoveMode(90772) != 0;
+          this.duv.spriteName = j.PaneLoader.ShowForm(134499);
+          this.duv.enabled = j.SelectionStream.ShowForm(90772) != 0;
           break;
       }
 
@@ -136,26 +136,26 @@ public partial class ProfileBox : MonoBehaviour
 
     if (this.variableDisposed != null)
     {
-      if (this.dui == GetSWF_MoveValue(90776) && !this.dvf.isBoardOpened)
+      if (this.dui == j.SelectionStream.gpp(90776) && !this.dvf.isBoardOpened)
         this.SetTextureBackground();
     }
 
-    this.dwr = GetSWF_MoveMode(90780) != 0;
+    this.dwr = j.SelectionStream.ShowForm(90780) != 0;
     // dwq is chosen one way when nextContainer matches that text or drs is a friend, and the other
     // way otherwise. It decides below between the message and the present memo.
-    if (this.nextContainer == GetNGUILocalizedText(15538) || GlobalData.IsFriend(this.drs))
-      this.dwq = GetSWF_MoveMode(90784) != 0;
+    if (this.nextContainer == j.PaneLoader.ShowForm(15538) || GlobalData.IsFriend(this.drs))
+      this.dwq = j.SelectionStream.ShowForm(90784) != 0;
     else
-      this.dwq = GetSWF_MoveMode(90788) != 0;
+      this.dwq = j.SelectionStream.ShowForm(90788) != 0;
 
     if (this.dwv)
     {
       this.Avata3D_Begin();
-      this.dtj.SetActiveRecursively(GetSWF_MoveMode(90792) != 0);
+      this.dtj.SetActiveRecursively(j.SelectionStream.ShowForm(90792) != 0);
     }
     else
     {
-      this.dtj.SetActiveRecursively(GetSWF_MoveMode(90796) != 0);
+      this.dtj.SetActiveRecursively(j.SelectionStream.ShowForm(90796) != 0);
     }
 
     if (this.dve != null && this.dve.namesCache != null)
@@ -166,7 +166,7 @@ public partial class ProfileBox : MonoBehaviour
       {
         this.dve.namesCache = null;
         if (!this.dwq)
-          this.dvj.SetMessage(GlobalData.textDescTable.GetTextDesc((TextDescInfo)GetSWF_MoveMode(90800)), GetSWF_MoveValue(90804));
+          this.dvj.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(90800)), j.SelectionStream.gpp(90804));
         else
           this.ShowPresentMemo();
       }
@@ -176,12 +176,12 @@ public partial class ProfileBox : MonoBehaviour
     {
       if (this.dwv)
       {
-        this.dtk.SetActiveRecursively(GetSWF_MoveMode(90808) != 0);
+        this.dtk.SetActiveRecursively(j.SelectionStream.ShowForm(90808) != 0);
         this.dvg.LoadPosterTexture(this.drv, this.drs);
       }
       else
       {
-        this.dtk.SetActiveRecursively(GetSWF_MoveMode(90812) != 0);
+        this.dtk.SetActiveRecursively(j.SelectionStream.ShowForm(90812) != 0);
       }
     }
     else if (this.reasonInstance != null && this.reasonInstance != string.Empty && !GlobalData.hideWishItem)
@@ -191,14 +191,14 @@ public partial class ProfileBox : MonoBehaviour
       // length must fit the chunk width.
       int length1 = this.reasonInstance.Length;
 
-      if (length1 > GetSWF_MoveMode(90816))
-        length1 = GetSWF_MoveMode(90820);
+      if (length1 > j.SelectionStream.ShowForm(90816))
+        length1 = j.SelectionStream.ShowForm(90820);
 
-      int num = GetSWF_MoveMode(90824);
+      int num = j.SelectionStream.ShowForm(90824);
 
-      for (int index = GetSWF_MoveMode(90828); index < length1; index += GetSWF_MoveMode(90876))
+      for (int index = j.SelectionStream.ShowForm(90828); index < length1; index += j.SelectionStream.ShowForm(90876))
       {
-        string s = this.reasonInstance.Substring(index, GetSWF_MoveMode(90832));
+        string s = this.reasonInstance.Substring(index, j.SelectionStream.ShowForm(90832));
 
         int result;
         // A chunk that does not parse is skipped and does not take a slot, so later items move up
@@ -206,65 +206,65 @@ public partial class ProfileBox : MonoBehaviour
         if (!int.TryParse(s, out result))
           continue;
 
-        int index1 = GetSWF_MoveMode(90836);
+        int index1 = j.SelectionStream.ShowForm(90836);
 
         // Every child under the slot's group is given the item texture and tinted white. Sprites
         // and labels that are missing are simply skipped.
-        while (index1 < this.dtl[num].GetChild(GetSWF_MoveMode(90868)).GetChildCount())
+        while (index1 < this.dtl[num].GetChild(j.SelectionStream.ShowForm(90868)).GetChildCount())
         {
-          UITexture component1 = this.dtl[num].GetChild(GetSWF_MoveMode(90840)).GetChild(index1).GetComponent<UITexture>();
-          UISlicedSprite component2 = this.dtl[num].GetChild(GetSWF_MoveMode(90844)).GetChild(index1).GetComponent<UISlicedSprite>();
-          UISprite component3 = this.dtl[num].GetChild(GetSWF_MoveMode(90848)).GetChild(index1).GetComponent<UISprite>();
+          UITexture component1 = this.dtl[num].GetChild(j.SelectionStream.ShowForm(90840)).GetChild(index1).GetComponent<UITexture>();
+          UISlicedSprite component2 = this.dtl[num].GetChild(j.SelectionStream.ShowForm(90844)).GetChild(index1).GetComponent<UISlicedSprite>();
+          UISprite component3 = this.dtl[num].GetChild(j.SelectionStream.ShowForm(90848)).GetChild(index1).GetComponent<UISprite>();
 
           if (component1 != null)
           {
             component1.mainTexture = GlobalData.GetVertex(result);
             component1.color = Color.white;
-            component1.enabled = GetSWF_MoveMode(90852) != 0;
+            component1.enabled = j.SelectionStream.ShowForm(90852) != 0;
           }
 
           if (component2 != null)
           {
             component2.color = Color.white;
-            component2.enabled = GetSWF_MoveMode(90856) != 0;
+            component2.enabled = j.SelectionStream.ShowForm(90856) != 0;
           }
 
           if (component3 != null)
           {
             component3.color = Color.white;
-            component3.enabled = GetSWF_MoveMode(90860) != 0;
+            component3.enabled = j.SelectionStream.ShowForm(90860) != 0;
           }
 
-          index1 += GetSWF_MoveMode(90864);
+          index1 += j.SelectionStream.ShowForm(90864);
         }
         // dtm keeps the item id shown in each slot. ShowWishItem and BtnProc_CompWishItem compare
         // against it later, and 0 means empty.
         this.dtm[num] = result;
-        num += GetSWF_MoveMode(90872);
+        num += j.SelectionStream.ShowForm(90872);
       }
 
       if (this.dwv)
       {
-        this.dtk.SetActiveRecursively(GetSWF_MoveMode(90880) != 0);
+        this.dtk.SetActiveRecursively(j.SelectionStream.ShowForm(90880) != 0);
         this.ShowPartBalloon();
         // Unused slots are hidden and reset so later checks treat them as empty.
-        for (int index = num; index < GetSWF_MoveMode(90896); index += GetSWF_MoveMode(90892))
+        for (int index = num; index < j.SelectionStream.ShowForm(90896); index += j.SelectionStream.ShowForm(90892))
         {
-          this.dtl[index].gameObject.SetActiveRecursively(GetSWF_MoveMode(90884) != 0);
-          this.dtm[index] = GetSWF_MoveMode(90888);
+          this.dtl[index].gameObject.SetActiveRecursively(j.SelectionStream.ShowForm(90884) != 0);
+          this.dtm[index] = j.SelectionStream.ShowForm(90888);
         }
-        this.dtn.gameObject.SetActiveRecursively(GetSWF_MoveMode(90900) != 0);
+        this.dtn.gameObject.SetActiveRecursively(j.SelectionStream.ShowForm(90900) != 0);
       }
       else
       {
-        this.dtk.SetActiveRecursively(GetSWF_MoveMode(90904) != 0);
+        this.dtk.SetActiveRecursively(j.SelectionStream.ShowForm(90904) != 0);
         this.HidePartBalloon();
       }
       this.dtk.animation.Play();
     }
     else
     {
-      this.dtk.SetActiveRecursively(GetSWF_MoveMode(90908) != 0);
+      this.dtk.SetActiveRecursively(j.SelectionStream.ShowForm(90908) != 0);
     }
 
     // Clears any value left from a previous mission choice. BtnProc_MissionPopup sets it again.
@@ -279,24 +279,24 @@ public partial class ProfileBox : MonoBehaviour
         }
         else if (this.valuesHeader != null)
         {
-          this.dvj.OpenShortTimePopup(this.valuesHeader, GlobalData.textDescTable.GetTextDesc((TextDescInfo)GetSWF_MoveMode(90912)), null, null, null);
-          this.dvj.SetPopupBack((ShortTimeMessage.eMSGBACK)GetSWF_MoveMode(90916));
+          this.dvj.OpenShortTimePopup(this.valuesHeader, GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(90912)), null, null, null);
+          this.dvj.SetPopupBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(90916));
         }
       }
     }
     // presentClothIndex is reset after the box opens, so the same present is shown only once.
-    if (this.dve != null && this.dve.presentClothIndex > GetSWF_MoveMode(90920))
+    if (this.dve != null && this.dve.presentClothIndex > j.SelectionStream.ShowForm(90920))
     {
       this.dxp = this.dve.presentClothIndex;
       this.ShowPresentClothBox();
-      this.dve.presentClothIndex = GetSWF_MoveMode(90924);
+      this.dve.presentClothIndex = j.SelectionStream.ShowForm(90924);
     }
     // The voice plays only on someone else's profile, and only when that profile matches the voice
     // master of the current item image.
-    if (GlobalData.myProfile.idPosition != this.drs)
+    if (GlobalData.myAccountInfo.idPosition != this.drs)
     {
       if (GeneralItemTable.GetVoiceMaster(GlobalData.mITEM_IMAGE) == this.drs)
-        GlobalMusicManager.instance.OpenVoiceRnd((eVOICE)GetSWF_MoveMode(90928), GetSWF_MoveMode(90932), GetSWF_MoveValue(90936));
+        GlobalMusicManager.instance.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(90928), j.SelectionStream.ShowForm(90932), j.SelectionStream.gpp(90936));
     }
   }
 
@@ -308,7 +308,7 @@ public partial class ProfileBox : MonoBehaviour
   private bool SetFavoriteInfo(string tok, string txt)
   {
     List<Transform> transformList = new List<Transform>();
-    for (int index = GetSWF_MoveMode(90940); index < this.childTimer.transform.GetChildCount(); index += GetSWF_MoveMode(90944))
+    for (int index = j.SelectionStream.ShowForm(90940); index < this.childTimer.transform.GetChildCount(); index += j.SelectionStream.ShowForm(90944))
       transformList.Add(this.childTimer.transform.GetChild(index));
     List<Transform>.Enumerator enumerator;
     UILabel component1;
@@ -324,16 +324,16 @@ public partial class ProfileBox : MonoBehaviour
           component2 = current.GetComponent<UISlicedSprite>();
           if (component1 != null)
           {
-            component1.text = current.name == GetNGUILocalizedText(134562) ? tok : txt;
-            component1.enabled = GetSWF_MoveMode(90948) != 0;
+            component1.text = current.name == j.PaneLoader.ShowForm(134562) ? tok : txt;
+            component1.enabled = j.SelectionStream.ShowForm(90948) != 0;
           }
           else if (component2 != null)
-            component2.enabled = GetSWF_MoveMode(90952) != 0;
+            component2.enabled = j.SelectionStream.ShowForm(90952) != 0;
         }
       }
 
-      this.dur.enabled = GetSWF_MoveMode(90956) != 0;
-      return GetSWF_MoveMode(90960) != 0;
+      this.dur.enabled = j.SelectionStream.ShowForm(90956) != 0;
+      return j.SelectionStream.ShowForm(90960) != 0;
     }
     using (enumerator = transformList.GetEnumerator())
     {
@@ -343,13 +343,13 @@ public partial class ProfileBox : MonoBehaviour
         component1 = current.GetComponent<UILabel>();
         component2 = current.GetComponent<UISlicedSprite>();
         if (component1 != null)
-          component1.enabled = GetSWF_MoveMode(90964) != 0;
+          component1.enabled = j.SelectionStream.ShowForm(90964) != 0;
         else if (component2 != null)
-          component2.enabled = GetSWF_MoveMode(90968) != 0;
+          component2.enabled = j.SelectionStream.ShowForm(90968) != 0;
       }
     }
-    this.dur.enabled = GetSWF_MoveMode(90972) != 0;
-    return GetSWF_MoveMode(90976) != 0;
+    this.dur.enabled = j.SelectionStream.ShowForm(90972) != 0;
+    return j.SelectionStream.ShowForm(90976) != 0;
   }
 
   /// <summary>
@@ -359,18 +359,18 @@ public partial class ProfileBox : MonoBehaviour
   private void ShowNpcMission()
   {
     this.dvj.InActivePopupBox();
-    this.dvj.idPosition.active = GetSWF_MoveMode(90980) != 0;
-    this.dvj.dataCount.active = GetSWF_MoveMode(90984) != 0;
+    this.dvj.idPosition.active = j.SelectionStream.ShowForm(90980) != 0;
+    this.dvj.dataCount.active = j.SelectionStream.ShowForm(90984) != 0;
     if (this.previousColor == null)
     {
       this.previousColor =
         this.dvj.Add_ShortTimePrefab(
-          GetNGUILocalizedText(134589),
+          j.PaneLoader.ShowForm(134589),
           this.gameObject,
-          GetNGUILocalizedText(134614),
+          j.PaneLoader.ShowForm(134614),
           out this.dyh);
 
-      for (int childIdx = GetSWF_MoveMode(90988); childIdx < this.previousColor.transform.GetChildCount(); childIdx += GetSWF_MoveMode(91032))
+      for (int childIdx = j.SelectionStream.ShowForm(90988); childIdx < this.previousColor.transform.GetChildCount(); childIdx += j.SelectionStream.ShowForm(91032))
       {
         Transform child = this.previousColor.transform.GetChild(childIdx);
         string name = child.name;
@@ -380,13 +380,13 @@ public partial class ProfileBox : MonoBehaviour
         // The name-to-category table is static and built once, then shared by all instances.
         if (ProfileBox.dyn == null)
         {
-          ProfileBox.dyn = new Dictionary<string, int>(GetSWF_MoveMode(90992))
+          ProfileBox.dyn = new Dictionary<string, int>(j.SelectionStream.ShowForm(90992))
           {
-            { GetNGUILocalizedText(63935), GetSWF_MoveMode(90996) },
-            { GetNGUILocalizedText(134655), GetSWF_MoveMode(91000) },
-            { GetNGUILocalizedText(10034), GetSWF_MoveMode(91004) },
-            { GetNGUILocalizedText(32967), GetSWF_MoveMode(91008) },
-            { GetNGUILocalizedText(33851), GetSWF_MoveMode(91012) }
+            { j.PaneLoader.ShowForm(63935), j.SelectionStream.ShowForm(90996) },
+            { j.PaneLoader.ShowForm(134655), j.SelectionStream.ShowForm(91000) },
+            { j.PaneLoader.ShowForm(10034), j.SelectionStream.ShowForm(91004) },
+            { j.PaneLoader.ShowForm(32967), j.SelectionStream.ShowForm(91008) },
+            { j.PaneLoader.ShowForm(33851), j.SelectionStream.ShowForm(91012) }
           };
         }
 
@@ -407,14 +407,14 @@ public partial class ProfileBox : MonoBehaviour
             break;
           case 3:
             // Only the first UILabel under this child is kept.
-            for (int labelIdx = GetSWF_MoveMode(91016); labelIdx < child.GetChildCount(); labelIdx += GetSWF_MoveMode(91020))
+            for (int labelIdx = j.SelectionStream.ShowForm(91016); labelIdx < child.GetChildCount(); labelIdx += j.SelectionStream.ShowForm(91020))
             {
               if (this.dxl == null)
                 this.dxl = child.GetChild(labelIdx).GetComponent<UILabel>();
             }
             break;
           case 4:
-            for (int labelIdx = GetSWF_MoveMode(91024); labelIdx < child.GetChildCount(); labelIdx += GetSWF_MoveMode(91028))
+            for (int labelIdx = j.SelectionStream.ShowForm(91024); labelIdx < child.GetChildCount(); labelIdx += j.SelectionStream.ShowForm(91028))
             {
               if (this.dxm == null)
                 this.dxm = child.GetChild(labelIdx).GetComponent<UILabel>();
@@ -436,9 +436,9 @@ public partial class ProfileBox : MonoBehaviour
         this.dxk.text = this.sessionMap;
     }
 
-    this.previousColor.SetActiveRecursively(GetSWF_MoveMode(91036) != 0);
+    this.previousColor.SetActiveRecursively(j.SelectionStream.ShowForm(91036) != 0);
     this.previousColor.GetComponent<Animation>().Play();
-    this.dwf.Play(GetNGUILocalizedText(33589));
+    this.dwf.Play(j.PaneLoader.ShowForm(33589));
   }
 
   /// <summary>
@@ -448,18 +448,18 @@ public partial class ProfileBox : MonoBehaviour
   private void BtnProc_MissionPopup(GameObject obj)
   {
     this.dvj.Close_Popup();
-    if (obj.name == GetNGUILocalizedText(32967))
+    if (obj.name == j.PaneLoader.ShowForm(32967))
     {
       if (this.versionCount != null)
       {
-        if (this.versionCount == GetNGUILocalizedText(82835))
+        if (this.versionCount == j.PaneLoader.ShowForm(82835))
         {
           this.OpenGotchaBox();
           return;
         }
         this.dxn = this.versionCount;
       }
-      GlobalData.selectMusicMode = GetSWF_MoveMode(91040);
+      GlobalData.selectMusicMode = j.SelectionStream.ShowForm(91040);
       this.OpenSelectMusic(this.drs);
     }
   }
@@ -467,7 +467,7 @@ public partial class ProfileBox : MonoBehaviour
   private void OpenGotchaBox()
   {
     // StartCoroutine by name needs a coroutine method with that name on this component.
-    this.StartCoroutine(GetNGUILocalizedText(134676));
+    this.StartCoroutine(j.PaneLoader.ShowForm(134676));
   }
 
   /// <summary>
@@ -477,7 +477,7 @@ public partial class ProfileBox : MonoBehaviour
   private void ShowPartBalloon()
   {
     // A null or empty name, or one matching that text, shows no balloon.
-    if (this.versionInstance == null || this.versionInstance == string.Empty || this.versionInstance == GetNGUILocalizedText(10996))
+    if (this.versionInstance == null || this.versionInstance == string.Empty || this.versionInstance == j.PaneLoader.ShowForm(10996))
       return;
 
     GameObject gameObject1 = null;
@@ -491,11 +491,11 @@ public partial class ProfileBox : MonoBehaviour
 
       if (ProfileBox.dyo == null)
       {
-        ProfileBox.dyo = new Dictionary<string, int>(GetSWF_MoveMode(91044))
+        ProfileBox.dyo = new Dictionary<string, int>(j.SelectionStream.ShowForm(91044))
         {
-          { GetNGUILocalizedText(134717), GetSWF_MoveMode(91048) },
-          { GetNGUILocalizedText(134726), GetSWF_MoveMode(91052) },
-          { GetNGUILocalizedText(134735), GetSWF_MoveMode(91056) }
+          { j.PaneLoader.ShowForm(134717), j.SelectionStream.ShowForm(91048) },
+          { j.PaneLoader.ShowForm(134726), j.SelectionStream.ShowForm(91052) },
+          { j.PaneLoader.ShowForm(134735), j.SelectionStream.ShowForm(91056) }
         };
       }
 
@@ -505,20 +505,20 @@ public partial class ProfileBox : MonoBehaviour
       switch (num)
       {
         case 0:
-          loadResKey = GetNGUILocalizedText(134744);
+          loadResKey = j.PaneLoader.ShowForm(134744);
           break;
         case 1:
-          loadResKey = GetNGUILocalizedText(134809);
+          loadResKey = j.PaneLoader.ShowForm(134809);
           break;
         case 2:
-          loadResKey = GetNGUILocalizedText(134874);
+          loadResKey = j.PaneLoader.ShowForm(134874);
           break;
         default:
           // Other names are treated as sticker ids. If no prefab path is found, a fallback
           // resource is used.
           loadResKey = BlogSticker.GetPrefabPath(this.versionInstance);
           if (loadResKey == null)
-            loadResKey = GetNGUILocalizedText(134939);
+            loadResKey = j.PaneLoader.ShowForm(134939);
           break;
       }
 
@@ -543,23 +543,23 @@ public partial class ProfileBox : MonoBehaviour
 
     // Only the child whose name matches the current balloon stays active. The instance was named
     // that way when it was created.
-    for (int index = GetSWF_MoveMode(91060); index < this.urlCollection.transform.GetChildCount(); index += GetSWF_MoveMode(91072))
+    for (int index = j.SelectionStream.ShowForm(91060); index < this.urlCollection.transform.GetChildCount(); index += j.SelectionStream.ShowForm(91072))
     {
       Transform child = this.urlCollection.transform.GetChild(index);
       if (child.name == this.versionInstance)
-        child.gameObject.SetActiveRecursively(GetSWF_MoveMode(91064) != 0);
+        child.gameObject.SetActiveRecursively(j.SelectionStream.ShowForm(91064) != 0);
       else
-        child.gameObject.SetActiveRecursively(GetSWF_MoveMode(91068) != 0);
+        child.gameObject.SetActiveRecursively(j.SelectionStream.ShowForm(91068) != 0);
     }
 
     // Same keys as dyo but a separate table. This one maps to the position case.
     if (ProfileBox.dyp == null)
     {
-      ProfileBox.dyp = new Dictionary<string, int>(GetSWF_MoveMode(91076))
+      ProfileBox.dyp = new Dictionary<string, int>(j.SelectionStream.ShowForm(91076))
       {
-        { GetNGUILocalizedText(134717), GetSWF_MoveMode(91080) },
-        { GetNGUILocalizedText(134726), GetSWF_MoveMode(91084) },
-        { GetNGUILocalizedText(134735), GetSWF_MoveMode(91088) }
+        { j.PaneLoader.ShowForm(134717), j.SelectionStream.ShowForm(91080) },
+        { j.PaneLoader.ShowForm(134726), j.SelectionStream.ShowForm(91084) },
+        { j.PaneLoader.ShowForm(134735), j.SelectionStream.ShowForm(91088) }
       };
     }
 
@@ -569,16 +569,16 @@ public partial class ProfileBox : MonoBehaviour
     switch (num)
     {
       case 0:
-        this.dtp = new Vector3(GetSWF_MoveValue(91092), GetSWF_MoveValue(91096), GetSWF_MoveValue(91100));
+        this.dtp = new Vector3(j.SelectionStream.gpp(91092), j.SelectionStream.gpp(91096), j.SelectionStream.gpp(91100));
         break;
       case 1:
-        this.dtp = new Vector3(GetSWF_MoveValue(91104), GetSWF_MoveValue(91108), GetSWF_MoveValue(91112));
+        this.dtp = new Vector3(j.SelectionStream.gpp(91104), j.SelectionStream.gpp(91108), j.SelectionStream.gpp(91112));
         break;
       case 2:
-        this.dtp = new Vector3(GetSWF_MoveValue(91116), GetSWF_MoveValue(91120), GetSWF_MoveValue(91124));
+        this.dtp = new Vector3(j.SelectionStream.gpp(91116), j.SelectionStream.gpp(91120), j.SelectionStream.gpp(91124));
         break;
       default:
-        this.dtp = new Vector3(GetSWF_MoveValue(91128), GetSWF_MoveValue(91132), GetSWF_MoveValue(91136));
+        this.dtp = new Vector3(j.SelectionStream.gpp(91128), j.SelectionStream.gpp(91132), j.SelectionStream.gpp(91136));
         // Sticker balloons add their own start offset to the default position.
         if (gameObject1 != null)
         {
@@ -594,11 +594,11 @@ public partial class ProfileBox : MonoBehaviour
 
   private void HidePartBalloon()
   {
-    for (int index = GetSWF_MoveMode(91140); index < this.urlCollection.transform.GetChildCount(); index += GetSWF_MoveMode(91148))
+    for (int index = j.SelectionStream.ShowForm(91140); index < this.urlCollection.transform.GetChildCount(); index += j.SelectionStream.ShowForm(91148))
     {
       Transform child = this.urlCollection.transform.GetChild(index);
       child.animation.Stop();
-      child.gameObject.SetActiveRecursively(GetSWF_MoveMode(91144) != 0);
+      child.gameObject.SetActiveRecursively(j.SelectionStream.ShowForm(91144) != 0);
     }
   }
 
@@ -610,11 +610,11 @@ public partial class ProfileBox : MonoBehaviour
     // Does nothing without an anchor or while the balloons are hidden.
     if (this.dwk == null || !this.urlCollection.active)
       return;
-    float time = GetSWF_MoveValue(91152);
+    float time = j.SelectionStream.gpp(91152);
     Vector2 anchorPos = this.dwk.transform.position;
     // The x offset is scaled by dry's local x scale. The anchor's world position is weighted by
     // the factor, and dxq's world position, when present, is subtracted with the same weight.
-    Vector2 offset = new Vector2(this.dtp.x - GetSWF_MoveValue(91156) * this.dry.transform.localScale.x, this.dtp.y + GetSWF_MoveValue(91160));
+    Vector2 offset = new Vector2(this.dtp.x - j.SelectionStream.gpp(91156) * this.dry.transform.localScale.x, this.dtp.y + j.SelectionStream.gpp(91160));
 
     if (this.dxq != null)
       offset -= (Vector2)this.dxq.transform.position * time;
@@ -634,12 +634,12 @@ public partial class ProfileBox : MonoBehaviour
     {
       if (this.dto.mainTexture != null)
       {
-        this.dtk.SetActiveRecursively(GetSWF_MoveMode(91164) != 0);
-        this.dtk.transform.localPosition = new Vector3(GetSWF_MoveValue(91168), GetSWF_MoveValue(91172), GetSWF_MoveValue(91176));
-        this.dtn.gameObject.SetActiveRecursively(GetSWF_MoveMode(91180) != 0);
+        this.dtk.SetActiveRecursively(j.SelectionStream.ShowForm(91164) != 0);
+        this.dtk.transform.localPosition = new Vector3(j.SelectionStream.gpp(91168), j.SelectionStream.gpp(91172), j.SelectionStream.gpp(91176));
+        this.dtn.gameObject.SetActiveRecursively(j.SelectionStream.ShowForm(91180) != 0);
 
-        for (int index = GetSWF_MoveMode(91184); index < GetSWF_MoveMode(91196); index += GetSWF_MoveMode(91192))
-          this.dtl[index].gameObject.SetActiveRecursively(GetSWF_MoveMode(91188) != 0);
+        for (int index = j.SelectionStream.ShowForm(91184); index < j.SelectionStream.ShowForm(91196); index += j.SelectionStream.ShowForm(91192))
+          this.dtl[index].gameObject.SetActiveRecursively(j.SelectionStream.ShowForm(91188) != 0);
       }
       else
         this.dvg.LoadPosterTexture(this.drv, this.drs);
@@ -647,30 +647,30 @@ public partial class ProfileBox : MonoBehaviour
     }
     // The panel is shown when any of the first three slots holds an item. Empty slots, with a
     // value of 0, are hidden.
-    if (this.dtm[GetSWF_MoveMode(91200)] > GetSWF_MoveMode(91204) || this.dtm[GetSWF_MoveMode(91208)] > GetSWF_MoveMode(91212) || this.dtm[GetSWF_MoveMode(91216)] > GetSWF_MoveMode(91220))
+    if (this.dtm[j.SelectionStream.ShowForm(91200)] > j.SelectionStream.ShowForm(91204) || this.dtm[j.SelectionStream.ShowForm(91208)] > j.SelectionStream.ShowForm(91212) || this.dtm[j.SelectionStream.ShowForm(91216)] > j.SelectionStream.ShowForm(91220))
     {
-      this.dtk.SetActiveRecursively(GetSWF_MoveMode(91224) != 0);
-      this.dtk.transform.localPosition = new Vector3(GetSWF_MoveValue(91228), GetSWF_MoveValue(91232), GetSWF_MoveValue(91236));
+      this.dtk.SetActiveRecursively(j.SelectionStream.ShowForm(91224) != 0);
+      this.dtk.transform.localPosition = new Vector3(j.SelectionStream.gpp(91228), j.SelectionStream.gpp(91232), j.SelectionStream.gpp(91236));
 
-      for (int index = GetSWF_MoveMode(91240); index < GetSWF_MoveMode(91252); index += GetSWF_MoveMode(91248))
+      for (int index = j.SelectionStream.ShowForm(91240); index < j.SelectionStream.ShowForm(91252); index += j.SelectionStream.ShowForm(91248))
       {
         if (this.dtm[index] == 0)
-          this.dtl[index].gameObject.SetActiveRecursively(GetSWF_MoveMode(91244) != 0);
+          this.dtl[index].gameObject.SetActiveRecursively(j.SelectionStream.ShowForm(91244) != 0);
       }
 
-      this.dtn.gameObject.SetActiveRecursively(GetSWF_MoveMode(91256) != 0);
+      this.dtn.gameObject.SetActiveRecursively(j.SelectionStream.ShowForm(91256) != 0);
     }
     else if (this.dtk.active)
-      this.dtk.SetActiveRecursively(GetSWF_MoveMode(91260) != 0);
+      this.dtk.SetActiveRecursively(j.SelectionStream.ShowForm(91260) != 0);
 
     // Pending completed wish items are handled as soon as the panel is shown.
-    if (this.dwb != null && this.dwb.resWishItem.Count > GetSWF_MoveMode(91264))
+    if (this.dwb != null && this.dwb.resWishItem.Count > j.SelectionStream.ShowForm(91264))
       this.BtnProc_CompWishItem();
   }
 
   private void HideWishItem()
   {
-    this.dtk.SetActiveRecursively(GetSWF_MoveMode(91268) != 0);
+    this.dtk.SetActiveRecursively(j.SelectionStream.ShowForm(91268) != 0);
   }
 
   private void BtnProc_CompWishItem()
@@ -678,18 +678,18 @@ public partial class ProfileBox : MonoBehaviour
     this.dvj.Close_Popup();
     // && binds tighter than ||, so this returns when there are no results, or when none of the
     // three slots holds an item.
-    if (this.dwb == null || this.dwb.resWishItem.Count <= GetSWF_MoveMode(91272) || this.dtm[GetSWF_MoveMode(91276)] <= GetSWF_MoveMode(91280) && this.dtm[GetSWF_MoveMode(91284)] <= GetSWF_MoveMode(91288) && this.dtm[GetSWF_MoveMode(91292)] <= GetSWF_MoveMode(91296))
+    if (this.dwb == null || this.dwb.resWishItem.Count <= j.SelectionStream.ShowForm(91272) || this.dtm[j.SelectionStream.ShowForm(91276)] <= j.SelectionStream.ShowForm(91280) && this.dtm[j.SelectionStream.ShowForm(91284)] <= j.SelectionStream.ShowForm(91288) && this.dtm[j.SelectionStream.ShowForm(91292)] <= j.SelectionStream.ShowForm(91296))
       return;
 
-    int sttNum = GetSWF_MoveMode(91300);
+    int sttNum = j.SelectionStream.ShowForm(91300);
 
-    for (int splitIdx = GetSWF_MoveMode(91304); splitIdx < GetSWF_MoveMode(91332); splitIdx += GetSWF_MoveMode(91328))
+    for (int splitIdx = j.SelectionStream.ShowForm(91304); splitIdx < j.SelectionStream.ShowForm(91332); splitIdx += j.SelectionStream.ShowForm(91328))
     {
-      if (this.dtm[splitIdx] > GetSWF_MoveMode(91308))
+      if (this.dtm[splitIdx] > j.SelectionStream.ShowForm(91308))
       {
-        for (int itemIdx = GetSWF_MoveMode(91312);
+        for (int itemIdx = j.SelectionStream.ShowForm(91312);
           itemIdx < this.dwb.resWishItem.Count;
-          itemIdx += GetSWF_MoveMode(91324))
+          itemIdx += j.SelectionStream.ShowForm(91324))
         {
           int itemVal = this.dwb.resWishItem[itemIdx];
           if (itemVal == this.dtm[splitIdx])
@@ -697,8 +697,8 @@ public partial class ProfileBox : MonoBehaviour
             // Each matched slot is destroyed with an increasing sequence number and then marked
             // empty. drs is removed from dwh.
             this.DestroyWishItem(splitIdx, sttNum);
-            sttNum += GetSWF_MoveMode(91316);
-            this.dtm[splitIdx] = GetSWF_MoveMode(91320);
+            sttNum += j.SelectionStream.ShowForm(91316);
+            this.dtm[splitIdx] = j.SelectionStream.ShowForm(91320);
 
             if (this.dwh.ContainsKey(this.drs))
               this.dwh.Remove(this.drs);

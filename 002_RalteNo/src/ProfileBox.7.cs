@@ -67,9 +67,9 @@ public partial class ProfileBox : MonoBehaviour
 	/// <summary>Handles a click on a wish item button.</summary>
 	/// <param name="obj">Clicked button.</param>
 	private void BtnProc_WishItem(GameObject obj) {
-		// Wish clicks are ignored when drs equals GlobalData.agv.idPosition, so no gift box opens
+		// Wish clicks are ignored when drs equals GlobalData.myAccountInfo.idPosition, so no gift box opens
 		// in that case.
-		if(drs == GlobalData.agv.idPosition) return;
+		if(drs == GlobalData.myAccountInfo.idPosition) return;
 		string objName = obj.name;
 		if(objName != null) {
 			Dictionary<string, int> stringIntDictionary;
@@ -226,14 +226,14 @@ public partial class ProfileBox : MonoBehaviour
 			dxv = false;
 			// The load callback is registered before ShowYou so the parts-loaded notification
 			// cannot be missed.
-			GlobalData.aia.dataCount = EventFunc_LoadAvataParts;
+			GlobalData.CPM.dataCount = EventFunc_LoadAvataParts;
 			duz = false;
 			bool ul = dxs.ShowYou(variableDisposed, default_visible);
 			dxt.cil = false;
 			dxt.SetZoomFixed(2.59999990463257f);
 			// While the callback is still registered, the camera stays off so a half-built avatar
 			// is not rendered.
-			if(GlobalData.aia.dataCount != null) {
+			if(GlobalData.CPM.dataCount != null) {
 				dxq.camera.enabled = false;
 			}
 		}
@@ -399,10 +399,10 @@ public partial class ProfileBox : MonoBehaviour
 			int _id;
 			if(dys.TryGetValue(text2, out _id)) {
 				if(_id == 0) {
-					return GlobalData.ais.GetTextDesc((TextDescInfo)3196);
+					return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3196);
 				}
 				if(_id == 1) {
-					return GlobalData.ais.GetTextDesc((TextDescInfo)3199);
+					return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3199);
 				}
 			}
 		}
@@ -414,9 +414,9 @@ public partial class ProfileBox : MonoBehaviour
 	/// <param name="text">Area code.</param>
 	public static string GetProfileText_NodeArea(string text) {
 		string _area = string.Empty;
-		// Entries in GlobalData.agv.aud take priority. On a miss, TryGetValue leaves _area null,
+		// Entries in GlobalData.myAccountInfo.aud take priority. On a miss, TryGetValue leaves _area null,
 		// so the code falls through to the numeric codes.
-		bool _area_id = GlobalData.agv.aud.TryGetValue(text, out _area);
+		bool _area_id = GlobalData.myAccountInfo.aud.TryGetValue(text, out _area);
 		if(_area != null) return _area;
 		// int.Parse throws on null or non-numeric text that is not found in aud.
 		int idx = int.Parse(text);
@@ -424,41 +424,41 @@ public partial class ProfileBox : MonoBehaviour
 		// table aligned with the id list rather than computing the id.
 		switch(idx) {
 		case 0:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3200);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3200);
 		case 1:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3202);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3202);
 		case 2:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3203);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3203);
 		case 3:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3204);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3204);
 		case 4:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3205);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3205);
 		case 5:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3206);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3206);
 		case 6:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3207);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3207);
 		case 7:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3208);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3208);
 		case 8:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3209);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3209);
 		case 9:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3201);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3201);
 		case 10:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3210);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3210);
 		case 11:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3212);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3212);
 		case 12:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3213); 
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3213); 
 		case 13:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3214); 
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3214); 
 		case 14:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3215);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3215);
 		case 15:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3216);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3216);
 		case 16:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3211);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3211);
 		case 17:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3217);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3217);
 		default:
 			return string.Empty;
 		}
@@ -480,17 +480,17 @@ public partial class ProfileBox : MonoBehaviour
 		int num = index;
 		switch(num) {
 		case 0:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3219);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3219);
 		case 1:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3220);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3220);
 		case 2:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3221);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3221);
 		case 3:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3222);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3222);
 		case 4:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3223);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3223);
 		case 5:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3224);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3224);
 		default:
 			return string.Empty;
 		}
@@ -518,16 +518,16 @@ public partial class ProfileBox : MonoBehaviour
 			if(dyt.TryGetValue(text2, out _id)) {
 				switch(_id) {
 				case 0:
-					return GlobalData.ais.GetTextDesc((TextDescInfo)3126);
+					return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3126);
 				case 1:
-					return GlobalData.ais.GetTextDesc((TextDescInfo)3128);
+					return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3128);
 				case 2:
-					return GlobalData.ais.GetTextDesc((TextDescInfo)3129);
+					return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3129);
 				case 3:
 					// "AB" maps to the id between "A" and "B", not to the one after "O".
-					return GlobalData.ais.GetTextDesc((TextDescInfo)3127);
+					return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3127);
 				case 4:
-					return GlobalData.ais.GetTextDesc((TextDescInfo)3156);
+					return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3156);
 				}
 			}
 		}
@@ -550,21 +550,21 @@ public partial class ProfileBox : MonoBehaviour
 		int num = index;
 		switch(num) {
 		case 0:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3143);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3143);
 		case 1:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3136);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3136);
 		case 2:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3137);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3137);
 		case 3:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3138);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3138);
 		case 4:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3139);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3139);
 		case 5:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3140);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3140);
 		case 6:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3141);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3141);
 		case 7:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3142);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3142);
 		default:
 			return string.Empty;
 		}
@@ -586,17 +586,17 @@ public partial class ProfileBox : MonoBehaviour
 		int num = index;
 		switch(num) {
 		case 0:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3157);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3157);
 		case 1:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3158);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3158);
 		case 2:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3159);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3159);
 		case 3:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3160);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3160);
 		case 4:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3161);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3161);
 		case 5:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3162);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3162);
 		default:
 			return string.Empty;
 		}
@@ -618,21 +618,21 @@ public partial class ProfileBox : MonoBehaviour
 		int num = index;
 		switch(num) {
 		case 0:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3164);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3164);
 		case 1:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3165);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3165);
 		case 2:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3166);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3166);
 		case 3:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3167);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3167);
 		case 4:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3168);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3168);
 		case 5:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3169);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3169);
 		case 6:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3170);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3170);
 		case 7:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3171);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3171);
 		default:
 			return string.Empty;
 		}
@@ -654,21 +654,21 @@ public partial class ProfileBox : MonoBehaviour
 		int num = index;
 		switch(num) {
 		case 0:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3173);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3173);
 		case 1:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3174);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3174);
 		case 2:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3175);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3175);
 		case 3:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3176);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3176);
 		case 4:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3177);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3177);
 		case 5:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3178);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3178);
 		case 6:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3179);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3179);
 		case 7:
-			return GlobalData.ais.GetTextDesc((TextDescInfo)3180);
+			return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)3180);
 		default:
 			return string.Empty;
 		}

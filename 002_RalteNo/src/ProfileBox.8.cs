@@ -12,41 +12,41 @@ public partial class ProfileBox : MonoBehaviour {
     void LoadMyAccountData()
     {
         // 자신의 데이터를 읽어온다. UUID, FBID
-        drt       = GlobalData.agv.idPosition;
-        nextQuery      = GlobalData.agv.childFilter;
-        childFilter     = GlobalData.agv.atb .ToString();
-        queryInstance    = GlobalData.agv.queryInstance;
-        lastColor = GlobalData.agv.lastColor;
+        drt       = GlobalData.myAccountInfo.idPosition;
+        nextQuery      = GlobalData.myAccountInfo.childFilter;
+        childFilter     = GlobalData.myAccountInfo.atb .ToString();
+        queryInstance    = GlobalData.myAccountInfo.queryInstance;
+        lastColor = GlobalData.myAccountInfo.lastColor;
 
-        captionCollection = GlobalData.agv.nameEnabled;
-        childLock    = GlobalData.agv.asy .ToString();
-        childVersion        = GlobalData.agv.atf.ToString();
+        captionCollection = GlobalData.myAccountInfo.nameEnabled;
+        childLock    = GlobalData.myAccountInfo.asy .ToString();
+        childVersion        = GlobalData.myAccountInfo.atf.ToString();
 
-        reasonMap     = GlobalData.agv.ate.ToString();
-        valuesMap         = GlobalData.agv.ath .ToString();
-        rootHandler      = GlobalData.agv.pathInstance.ToString();
+        reasonMap     = GlobalData.myAccountInfo.ate.ToString();
+        valuesMap         = GlobalData.myAccountInfo.ath .ToString();
+        rootHandler      = GlobalData.myAccountInfo.pathInstance.ToString();
 
-        outputEnabled     = GlobalData.agv.atg.ToString();
-        nextUri = GlobalData.agv.reasonMap.ToString();
+        outputEnabled     = GlobalData.myAccountInfo.atg.ToString();
+        nextUri = GlobalData.myAccountInfo.reasonMap.ToString();
 
-        dataCount         = GlobalData.agv.asx .ToString();
-        nameCount     = GlobalData.agv.nextContainer .ToString();
+        dataCount         = GlobalData.myAccountInfo.asx .ToString();
+        nameCount     = GlobalData.myAccountInfo.nextContainer .ToString();
 
-        pathInstance     = GlobalData.agv.atc.ToString();
+        pathInstance     = GlobalData.myAccountInfo.atc.ToString();
 
-        queryCache     = GlobalData.agv.atj;
+        queryCache     = GlobalData.myAccountInfo.atj;
 
-        nextOutput     = GlobalData.agv.ati;
-        variableDisposed      = GlobalData.agv.lastWindow;
+        nextOutput     = GlobalData.myAccountInfo.ati;
+        variableDisposed      = GlobalData.myAccountInfo.lastWindow;
 
-        propStoreToken = GlobalData.agv.atn.ToString();
-        queryToken      = GlobalData.agv.ato.ToString();
-        reasonInstance        = GlobalData.agv.queryToken;
-        versionInstance    = GlobalData.agv.reasonInstance;
+        propStoreToken = GlobalData.myAccountInfo.atn.ToString();
+        queryToken      = GlobalData.myAccountInfo.ato.ToString();
+        reasonInstance        = GlobalData.myAccountInfo.queryToken;
+        versionInstance    = GlobalData.myAccountInfo.reasonInstance;
 
-        lockID     = GlobalData.agv.atp.ToString();
+        lockID     = GlobalData.myAccountInfo.atp.ToString();
 
-        dru = GlobalData.agv.atq;
+        dru = GlobalData.myAccountInfo.atq;
 
         parentOptions = GlobalData.gqv(PaneLoader.atk).ToString();
         reasonDisposed = GlobalData.ags.ToString();
@@ -64,17 +64,17 @@ public partial class ProfileBox : MonoBehaviour {
         // With no "cp" entry, the cached tag is cleared. An empty "cp" keeps the old value. A new
         // non-empty value replaces the cache and drops the cached portrait for drt so it is built
         // again.
-        if ( !GlobalData.agv.aub.TryGetValue("cp", out tagValue) )
+        if ( !GlobalData.myAccountInfo.aub.TryGetValue("cp", out tagValue) )
         {
             queryCache = string.Empty;
-            GlobalData.agv.atj = queryCache;
+            GlobalData.myAccountInfo.atj = queryCache;
         }
         else
         if ( tagValue != string.Empty)
         {
-            if ( tagValue != GlobalData.agv.atj)
+            if ( tagValue != GlobalData.myAccountInfo.atj)
             {
-                GlobalData.agv.atj = tagValue;
+                GlobalData.myAccountInfo.atj = tagValue;
                 queryCache = tagValue;
 
                 dug.RemovePortrait(drt);
@@ -86,17 +86,17 @@ public partial class ProfileBox : MonoBehaviour {
             Material mtrl = dug.AddPhotoFrameUser( drs, GlobalData.ajc);
         }
 
-        // In broadcast state the poster fields are copied from GlobalData.ahb, and a missing
+        // In broadcast state the poster fields are copied from GlobalData.BroadCastInfo, and a missing
         // poster URL falls back to the default poster. drw set here later switches SetProfileAtlas
         // to the broadcast look.
         if ( GlobalData.ShowForm( dru, euStatus.BROAD_GET_DONE) )
         {
             drw = true;
 
-            drv.dataCount = GlobalData.ahb.dataCount;
-            drv.childLock = GlobalData.ahb.childLock;
-            drv.idPosition = GlobalData.ahb.idPosition;
-            drv.nameEnabled = GlobalData.ahb.nameEnabled;
+            drv.dataCount = GlobalData.BroadCastInfo.dataCount;
+            drv.childLock = GlobalData.BroadCastInfo.childLock;
+            drv.idPosition = GlobalData.BroadCastInfo.idPosition;
+            drv.nameEnabled = GlobalData.BroadCastInfo.nameEnabled;
 
             if ( drv.dataCount == null )
             {
@@ -129,7 +129,7 @@ public partial class ProfileBox : MonoBehaviour {
             return path;
         }
 
-        return GlobalData.namesCache + GlobalData.ahd.ToggleDialog(uid, path);
+        return GlobalData.namesCache + GlobalData.dataProtocol.ToggleDialog(uid, path);
     }
 
     public static string GetPosterDefaultUrl()
@@ -363,16 +363,16 @@ public partial class ProfileBox : MonoBehaviour {
                     tf.GetComponent<UIButtonMessage>().kp = "BtnProc_BeginInputMemo";
                     break;
                 case "OKMenu"        :
-                    tf.GetComponent<UILabel>().text  = GlobalData.ais.GetTextDesc( TextDescInfo.SEND_MEMO_MENU, GlobalData.ake);
+                    tf.GetComponent<UILabel>().text  = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.SEND_MEMO_MENU, GlobalData.ake);
                     break;
                 }
                 i++;
             }
         }
 
-        dyh.text  = GlobalData.ais.GetTextDesc( TextDescInfo.SEND_ME_MESSAGE, captionCollection);
+        dyh.text  = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.SEND_ME_MESSAGE, captionCollection);
         dyi.color = new Color32( 153, 153, 153, 255);
-        dyi.text  = GlobalData.ais.GetTextDesc( TextDescInfo.INSERT_ME_MESSAGE);
+        dyi.text  = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.INSERT_ME_MESSAGE);
 
         // The input is cleared every time the popup opens, so earlier unsent text is never sent
         // again.
@@ -419,7 +419,7 @@ public partial class ProfileBox : MonoBehaviour {
     //---------------------------------
     void WarnigMemoText( string msg)
     {
-        dvj.OpenShortTimePopup(msg, null, GlobalData.ais.GetTextDesc(TextDescInfo.GRADE_INFOMATION), gameObject, csProfilePopup.eft);
+        dvj.OpenShortTimePopup(msg, null, GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.GRADE_INFOMATION), gameObject, csProfilePopup.eft);
         dvj.SetPopupBack( ShortTimeMessage.eMSGBACK.BACK);
     }
 
@@ -444,21 +444,21 @@ public partial class ProfileBox : MonoBehaviour {
         // 입력한 메모가 없으면
         if( msg == null || msg == string.Empty)
         {
-            WarnigMemoText( GlobalData.ais.GetTextDesc(TextDescInfo.MESSAGE_UNLEGAL_1));
+            WarnigMemoText( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MESSAGE_UNLEGAL_1));
             return;
         }
 
         // The checks run in a fixed order: empty text, then gqb, then the characters in dyj. Only
         // the first failing check is reported.
-        if( GlobalData.gqb( msg))
+        if( GlobalData.IsBadWord( msg))
         {
-            WarnigMemoText( GlobalData.ais.GetTextDesc(TextDescInfo.MESSAGE_UNLEGAL_2));
+            WarnigMemoText( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MESSAGE_UNLEGAL_2));
             return;
         }
 
         if( CheckDunkChar( msg))
         {
-            WarnigMemoText( GlobalData.ais.GetTextDesc(TextDescInfo.MESSAGE_UNLEGAL_4));
+            WarnigMemoText( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MESSAGE_UNLEGAL_4));
             return;
         }
 
@@ -470,18 +470,18 @@ public partial class ProfileBox : MonoBehaviour {
         }
 
         // 우편함 빈칸없이
-        if( GlobalData.ahz.lastWindow < csPostBox.efn)
+        if( GlobalData.PHM.lastWindow < csPostBox.efn)
         {
-            WarnigMemoText( GlobalData.ais.GetTextDesc(TextDescInfo.NET_POSTBOX));
+            WarnigMemoText( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NET_POSTBOX));
             return;
         }
 
-        dwc.Net_LoadingONText( GlobalData.ais.GetTextDesc(TextDescInfo.SENDMSG_LOADING));
+        dwc.Net_LoadingONText( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SENDMSG_LOADING));
         dwc.idPosition.enabled = true;
 
         // The request carries drt, the player id loaded in LoadMyAccountData. The reply goes to
         // Recv_sendMemoUseInventory, and a network failure goes to Error_sendMemoUseInventory.
-        GlobalData.ahd.FreeControl(SERVER_CODE.MSGBOX_INSERT, GlobalData.ake, csTrafficMgr.efj.ToString(),
+        GlobalData.dataProtocol.FreeControl(SERVER_CODE.MSGBOX_INSERT, GlobalData.ake, csTrafficMgr.efj.ToString(),
             drt, msg, new NetCommander.RecvFuncXML( Recv_sendMemoUseInventory), new NetCommander.ErrorFunc( Error_sendMemoUseInventory));
 
         dwf.Play( "ProfilePopup_Send");
@@ -499,8 +499,8 @@ public partial class ProfileBox : MonoBehaviour {
         {
             // Only a null reply is handled here; a malformed body is caught by the XmlException
             // handler below, and each failure passes its own code (1 or 2) to SetMessage.
-            GlobalData.gqn( "Auth, recvProtocol_sendMessageUseInventory() NULL data..!" );
-            string errorMsg = GlobalData.ais.GetTextDesc(TextDescInfo.TRADE_Z);
+            GlobalData.Log( "Auth, recvProtocol_sendMessageUseInventory() NULL data..!" );
+            string errorMsg = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.TRADE_Z);
             dvj.SetMessage( errorMsg, 1);
             return;
         }
@@ -516,7 +516,7 @@ public partial class ProfileBox : MonoBehaviour {
         }
         catch(XmlException)
         {
-            string errorMsg = GlobalData.ais.GetTextDesc(TextDescInfo.TRADE_Z);
+            string errorMsg = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.TRADE_Z);
 
             dvj.SetMessage( errorMsg, 2);
             return;
@@ -524,11 +524,11 @@ public partial class ProfileBox : MonoBehaviour {
         XmlNode rootNode    =  doc.FirstChild;      // root node
         XmlNode statusNode  =  rootNode.SelectSingleNode( "Status");
         string stateResult    =  statusNode.InnerText;
-        GlobalData.gqn( "stateResult : " +   statusNode.InnerText );
+        GlobalData.Log( "stateResult : " +   statusNode.InnerText );
 
         XmlNode tokenNode = rootNode.SelectSingleNode( "Token");
         string accessPath    =  tokenNode.InnerText;
-        GlobalData.gqn( "accessPath : " +   tokenNode.InnerText );
+        GlobalData.Log( "accessPath : " +   tokenNode.InnerText );
 
         // Status and Token must both be integer text; a missing node or a non-numeric value throws
         // here, because these lines sit outside the try block.
@@ -539,9 +539,9 @@ public partial class ProfileBox : MonoBehaviour {
         // code 3, and the local mailbox count is left unchanged.
         if( stateValue == 0 )
         {
-            string no_ani_msg = GlobalData.ais.GetTextDesc(TextDescInfo.MEMO_1, captionCollection);
+            string no_ani_msg = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MEMO_1, captionCollection);
 
-            dvj.OpenShortTimePopup(no_ani_msg, null, GlobalData.ais.GetTextDesc( TextDescInfo.OK_GRADE_3700), null, null);
+            dvj.OpenShortTimePopup(no_ani_msg, null, GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.OK_GRADE_3700), null, null);
             dvj.SetPopupBack( ShortTimeMessage.eMSGBACK.BACK);
 
             dwf.Play( "Z0816");
@@ -549,13 +549,13 @@ public partial class ProfileBox : MonoBehaviour {
             // The client copy of the mailbox count drops by GlobalData.ake, the same value sent as
             // the sender in the request, so the next send is checked against the reduced count
             // without a reload.
-            GlobalData.ahz.lastWindow -= GlobalData.ake;
+            GlobalData.PHM.lastWindow -= GlobalData.ake;
 
             PBLogManager.Add_Memo( drs, captionCollection);
         }
         else
         {
-            dvj.SetMessage( GlobalData.ais.GetTextDesc(TextDescInfo.INSUFFICIENT_USER), 3);
+            dvj.SetMessage( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.INSUFFICIENT_USER), 3);
         }
     }
 
@@ -567,7 +567,7 @@ public partial class ProfileBox : MonoBehaviour {
             dwc.Net_LoadingOFF();
         }
 
-        string memoBound = GlobalData.ais.GetTextDesc(TextDescInfo.MEMO_3);
+        string memoBound = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MEMO_3);
         dvj.SetMessage( memoBound, 4);
     }
 

@@ -9,16 +9,16 @@ public partial class ProfileBox : MonoBehaviour {
 	public void OpenSelectMusic(string uid)
 	{
 		//cachPlayData
-		GlobalData.agv.atl = uid;
+		GlobalData.myAccountInfo.atl = uid;
 		
-		GlobalData.agv.rootHandler = captionCollection;
-		GlobalData.agv.childVersion = GlobalData.grc(childFilter);
-		GlobalData.agv.outputEnabled = nameCount;
-		GlobalData.agv.namesCache = queryInstance;
+		GlobalData.myAccountInfo.rootHandler = captionCollection;
+		GlobalData.myAccountInfo.childVersion = GlobalData.GetAgeGroupText(childFilter);
+		GlobalData.myAccountInfo.outputEnabled = nameCount;
+		GlobalData.myAccountInfo.namesCache = queryInstance;
 
-		GlobalData.agv.nextUri = GlobalData.ProcessDatabase(int.Parse(rootHandler));
-		GlobalData.agv.atu = dva.CheckWindow;
-		GlobalData.aip = dug.SetPhotoFrameUid(GlobalData.agv.idPosition, null);
+		GlobalData.myAccountInfo.nextUri = GlobalData.ProcessDatabase(int.Parse(rootHandler));
+		GlobalData.myAccountInfo.atu = dva.CheckWindow;
+		GlobalData.aip = dug.SetPhotoFrameUid(GlobalData.myAccountInfo.idPosition, null);
 		GlobalData.aiq = dug.SetPhotoFrameUid(uid, null);
 	
 		//근처 zzak을 찾는 모드
@@ -45,7 +45,7 @@ public partial class ProfileBox : MonoBehaviour {
 		{
 			if(duh == null)
 			{  
-				GameObject tmpMenuLoading = GameObject.Find(SelectMusieLoadingUI.Name);
+				GameObject tmpMenuLoading = GameObject.Find("LoadingUI");
 				if(tmpMenuLoading != null)
 				{
 					duh = tmpMenuLoading.GetComponent<LoadingUI>();
@@ -62,8 +62,8 @@ public partial class ProfileBox : MonoBehaviour {
 			else
 			{
 				Avata3D_Close();
-				Application.LoadLevel("SelectMusicLoadScene");
-				GlobalData.gqn("NextScene = SelectMusicLoadScene");
+				Application.LoadLevel("SelectMusic");
+				GlobalData.Log("NextScene = SelectMusicLoadScene");
 			}
 		}
 
@@ -80,6 +80,13 @@ public partial class ProfileBox : MonoBehaviour {
 		QuitProfile(enumQuit.QUIT_LOBBY);
 	}
 	
+	// Where QuitProfile leaves to. BeforeBlog quits with value 1 when no earlier profile is left.
+	enum enumQuit
+	{
+		QUIT_SELECTMUSIC,
+		QUIT_LOBBY
+	}
+
 	private void QuitProfile(enumQuit eQuit)
 	{
 		HidePresentClothPopUp();
@@ -195,7 +202,7 @@ public partial class ProfileBox : MonoBehaviour {
 		// 어떤 씬도 없으면 그냥 리로딩
 		ReleaseAsset();
 		Application.LoadLevel("MainScene");
-		GlobalData.gqn("NextScene = MainScene");
+		GlobalData.Log("NextScene = MainScene");
 	}
 	
 	#region ProfileBox 애니메이션
@@ -319,7 +326,7 @@ public partial class ProfileBox : MonoBehaviour {
 		case DB_PROFILE.NAME_MANDU:
 			{
 				//AR, AP포인트에 대해 설명해준다
-				dvj.OpenTipBox(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL),PlayTooltip.Tex_Medal, GlobalData.ais.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL_DES1), GlobalData.ais.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL_DES2), GlobalData.ais.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL_DES3),null);
+				dvj.OpenTipBox(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL),PlayTooltip.Tex_Medal, GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL_DES1), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL_DES2), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL_DES3),null);
 				spriteRole.CheckWindow = PlayTooltip.Spr_Footer;
 
 				spriteRole.transform.localScale = new Vector3(spriteRole.CheckWindow.inner.width*0.55f,spriteRole.CheckWindow.inner.height*0.6f,1.0f);
@@ -337,13 +344,13 @@ public partial class ProfileBox : MonoBehaviour {
 		int nFindIdx = GlobalData.ajs.IndexOf(drs);
 		if(nFindIdx >= 0)
 		{
-			dvj.OpenShortTimePopup(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_CANCLE,captionCollection),GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_HEADER),GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_GUIDE),gameObject,"AvataDeleteFavorite");
+			dvj.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_CANCLE,captionCollection),GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_HEADER),GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_GUIDE),gameObject,"AvataDeleteFavorite");
 		}
 		else
 		{
-			dvj.OpenShortTimePopup(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_REQUEST,captionCollection),GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_HEADER_2),GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_GUIDE_2),gameObject,"AvataSetFavorite");
+			dvj.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_REQUEST,captionCollection),GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_HEADER_2),GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_GUIDE_2),gameObject,"AvataSetFavorite");
 
-			dvj.dck.nameEnabled.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_ADD);
+			dvj.dck.nameEnabled.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_ADD);
 			dvj.dck.nameEnabled.transform.localPosition = new Vector3(93.0f,61.0f,0.0f);
 			dvj.dck.nameEnabled.enabled = true;
 
@@ -369,16 +376,16 @@ public partial class ProfileBox : MonoBehaviour {
 			{
 				//해지
 				dxa = "2";
-				dwc.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_NET_CANCLE_FAVORITE_AVATA));
+				dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_NET_CANCLE_FAVORITE_AVATA));
 			}
 			else
 			{
 				//등록
 				dxa = "1";
-				dwc.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_NET_SETTING_FAVORITE_AVATA));
+				dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_NET_SETTING_FAVORITE_AVATA));
 			}
 			
-			GlobalData.ahd.ViewStub(drs, dxa, Recv_sendUpdFavoriteState, Error_sendUpdFavoriteState);
+			GlobalData.dataProtocol.ViewStub(drs, dxa, Recv_sendUpdFavoriteState, Error_sendUpdFavoriteState);
 		}
 	}
 	private void SetSpriteFavorite()
@@ -444,7 +451,7 @@ public partial class ProfileBox : MonoBehaviour {
 			// other value is treated as a removal.
 			if(dxa == "1")//추가
 			{
-				dvj.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_ADD_SUCESS),1.5f);
+				dvj.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_ADD_SUCESS),1.5f);
 				GlobalData.ajs.Add(drs);
 				GlobalData.ExtractAssistant();
 				SetSpriteFavorite(true);
@@ -456,7 +463,7 @@ public partial class ProfileBox : MonoBehaviour {
 				int nFindIdx = GlobalData.ajs.IndexOf(drs);
 				GlobalData.ajs.RemoveAt(nFindIdx);
 				GlobalData.ExtractAssistant();
-				dvj.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_CANCLE_SUCESS),1.5f);
+				dvj.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_CANCLE_SUCESS),1.5f);
 				SetSpriteFavorite(false);
 			}
 			
@@ -485,7 +492,7 @@ public partial class ProfileBox : MonoBehaviour {
 			}
 			else
 			{
-				dvj.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_NET_FAIL_FAVORITE_AVATA),1.5f);
+				dvj.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_NET_FAIL_FAVORITE_AVATA),1.5f);
 			}
 			
 			dvj.SetMessageBack(ShortTimeMessage.eMSGBACK.MSGBACK_RESTART_TURNON);
@@ -495,7 +502,7 @@ public partial class ProfileBox : MonoBehaviour {
 	private void Error_sendUpdFavoriteState()
 	{	
 		dwc.Net_LoadingOFF();
-		dvj.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_NET_FAIL_FAVORITE_AVATA),1.5f);
+		dvj.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_NET_FAIL_FAVORITE_AVATA),1.5f);
 	}
 	#endregion
 	
@@ -509,11 +516,11 @@ public partial class ProfileBox : MonoBehaviour {
 		//글자만 안보이는 방식
 		SetAlbumMode(BLOG_STATUS.ONLINE_CAM);
 		
-		UITexture uiTexture = dug.SetFilePortrait(idHandle, GlobalData.ahd.ToggleDialog(drs, imagepath));
+		UITexture uiTexture = dug.SetFilePortrait(idHandle, GlobalData.dataProtocol.ToggleDialog(drs, imagepath));
 		
 		if(uiTexture == null)
 		{
-			if(drs != GlobalData.agv.idPosition)
+			if(drs != GlobalData.myAccountInfo.idPosition)
 			{
 				DateTime dtTime;
 				if(GlobalData.ajo.TryGetValue(imagepath,out dtTime))
@@ -521,7 +528,7 @@ public partial class ProfileBox : MonoBehaviour {
 					// A portrait that failed to load is not requested again within 10 minutes; at
 					// 9.9 minutes the method returns before the voice check below, and at 10 or
 					// more the old entry is dropped and a new request goes out.
-					if((GlobalData.gps() - dtTime).TotalMinutes < 10.0)
+					if((GlobalData.GetServerTime() - dtTime).TotalMinutes < 10.0)
 					{
 						//10분이 지나지 않았으면 명단을 업데이트 하지 않는다
 						return;
@@ -538,14 +545,14 @@ public partial class ProfileBox : MonoBehaviour {
 				}
 				
 				// 카메라 갱신 대기시간에 올려놓느다
-				GlobalData.ajo.Add(imagepath, GlobalData.gps());
+				GlobalData.ajo.Add(imagepath, GlobalData.GetServerTime());
 				
-				GlobalData.ahd.FindPartition(drs,dxb, Recv_sendUpdPortrait, Error_sendsendUpdPortrait);
+				GlobalData.dataProtocol.FindPartition(drs,dxb, Recv_sendUpdPortrait, Error_sendsendUpdPortrait);
 			}
 		}
 		
 		//자신이 착용한 카메라는 예외 처리
-		if(drs != GlobalData.agv.idPosition)
+		if(drs != GlobalData.myAccountInfo.idPosition)
 		{
 			if(nextQuery == GeneralItemTable.GetVoiceGenString(GlobalData.ajw))
 			{
@@ -577,7 +584,7 @@ public partial class ProfileBox : MonoBehaviour {
 		dxb = photoNum;
 		
 		//무료로 볼수 있는 유저인지를 검사
-		if(GlobalData.alg == 0 || isZzakUser(drs) || drs == GlobalData.agv.idPosition)
+		if(GlobalData.alg == 0 || isZzakUser(drs) || drs == GlobalData.myAccountInfo.idPosition)
 		{
 			//일단은 비용을 지불 없이 사진을 본다
 			ShowMiniAlbumPhoto();
@@ -589,7 +596,7 @@ public partial class ProfileBox : MonoBehaviour {
 		// paid period is still running.
 		if(GlobalData.ajn.TryGetValue(drs,out dtTime))
 		{
-			DateTime dtCurrentTime = GlobalData.gps();
+			DateTime dtCurrentTime = GlobalData.GetServerTime();
 			TimeSpan timeSpan = dtCurrentTime - dtTime;
 			
 			if(timeSpan.TotalMinutes < 0.0)
@@ -632,17 +639,17 @@ public partial class ProfileBox : MonoBehaviour {
 			pathID = dvj.Add_ShortTimePrefab("MiniAlbum_Pay",gameObject, "Prefab_MiniAlbum_Pay", out label);
 			label = FindChildObject(pathID.transform,"Label_OK_Title").GetComponent<UILabel>();
 			
-			label.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_VIEWCAMERA,GlobalData.alf);
+			label.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_VIEWCAMERA,GlobalData.alf);
 			
 			label = FindChildObject(pathID.transform,"Label_OK_SubTitle").GetComponent<UILabel>();
 
 			if(GlobalData.cancelHandle > 0)
 			{
-				label.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_STOCKINFO,GlobalData.alg,GlobalData.cancelHandle);
+				label.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_STOCKINFO,GlobalData.alg,GlobalData.cancelHandle);
 			}
 			else
 			{
-				label.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_STOCKINFO_2,GlobalData.alg);
+				label.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_STOCKINFO_2,GlobalData.alg);
 			}
 		}
 		
@@ -659,11 +666,11 @@ public partial class ProfileBox : MonoBehaviour {
 		{
 			// The stock is checked on the client before any request is sent; when it is short, the
 			// shop prompt opens instead.
-			if(GlobalData.ahz.lastWindow >= GlobalData.alf)
+			if(GlobalData.PHM.lastWindow >= GlobalData.alf)
 			{
-				dwc.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_NET_VIEW_CAMERA));
+				dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_NET_VIEW_CAMERA));
 				
-				GlobalData.ahd.AttachSolution((int)eCOST_TYPE.eCOST_TYPE_BLOG_CAMERA,GlobalData.alf,
+				GlobalData.dataProtocol.AttachSolution((int)eCOST_TYPE.eCOST_TYPE_BLOG_CAMERA,GlobalData.alf,
 				                             CategoryConstString.BO_GI_0.Substring(0,1),
 				           	                 drs, Recv_sendUseInventory_AlbumPay, Error_sendUseInventory_AlbumPay);
 			}
@@ -680,7 +687,7 @@ public partial class ProfileBox : MonoBehaviour {
 		
 		if(xmlData == null)
 		{
-			GlobalData.gqn("3");
+			GlobalData.Log("3");
 			
 			return;
 		}
@@ -700,11 +707,11 @@ public partial class ProfileBox : MonoBehaviour {
 		XmlNode root = xmlDoc.FirstChild;		
 		XmlNode stateNode = root.SelectSingleNode("state");
 		string strState = stateNode.InnerText;
-		GlobalData.gqn("state=="+stateNode.InnerText);
+		GlobalData.Log("state=="+stateNode.InnerText);
 		
 		XmlNode codeNode = root.SelectSingleNode("code");
 		string strCode = codeNode.InnerText;
-		GlobalData.gqn("code=="+strCode);
+		GlobalData.Log("code=="+strCode);
 		
 		int nState = int.Parse(strState);
 		int nCode = int.Parse(strCode);
@@ -717,24 +724,24 @@ public partial class ProfileBox : MonoBehaviour {
 			ShowMiniAlbumPhoto();
 			
 			//강제보기에서 풀 스톡 소비
-			GlobalData.ahz.lastWindow -= GlobalData.alf;
+			GlobalData.PHM.lastWindow -= GlobalData.alf;
 			
 			//강제 비용지불 대기
-			GlobalData.ajn.Add(drs,GlobalData.gps().AddMinutes(GlobalData.alg));
+			GlobalData.ajn.Add(drs,GlobalData.GetServerTime().AddMinutes(GlobalData.alg));
 		}
 		else
 		{
-			dvj.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_NET_FAIL_VIEW_CAMERA),1.5f);
+			dvj.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_NET_FAIL_VIEW_CAMERA),1.5f);
 		}
 		
 		//최신화
-		GlobalData.ahz.ShowForm(root);
+		GlobalData.PHM.ShowForm(root);
 	}
 	
 	public void Error_sendUseInventory_AlbumPay()
 	{
 		dwc.Net_LoadingOFF();
-		dvj.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_NET_FAIL_VIEW_CAMERA),1.5f);
+		dvj.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_NET_FAIL_VIEW_CAMERA),1.5f);
 	}
 	
 	//스로를 구입하라는 팝업
@@ -781,7 +788,7 @@ public partial class ProfileBox : MonoBehaviour {
 	{
 		GlobalData.aid = gOpenMenu;
 		
-		GameObject backToMyroom = GameObject.Find(MovingLoadingUI.Name);
+		GameObject backToMyroom = GameObject.Find("LoadingUI");
 		
 		if(backToMyroom != null)
 		{
@@ -870,7 +877,7 @@ public partial class ProfileBox : MonoBehaviour {
 		}
 		
 		Application.LoadLevel("MyRoom");
-		GlobalData.gqn("NextScene = MyRoom");
+		GlobalData.Log("NextScene = MyRoom");
 	}
 	
 	
@@ -879,8 +886,8 @@ public partial class ProfileBox : MonoBehaviour {
 		Avata3D_Close();
 		// Loaded additively so this profile stays in memory; its camera is switched off instead of
 		// the scene being unloaded.
-		Application.LoadLevelAdditive("SelectMusicLoadScene");
-		GlobalData.gqn("LoadMode = Additive, NextScene = SelectMusicLoadScene");
+		Application.LoadLevelAdditive("SelectMusic");
+		GlobalData.Log("LoadMode = Additive, NextScene = SelectMusicLoadScene");
 		
 		ActiveCamera(false);
 	}
@@ -895,9 +902,9 @@ public partial class ProfileBox : MonoBehaviour {
 		// the fourth failure message is shown.
 		if(GlobalData.gqv(DB_PROFILE.NAME_FRIEND) < GlobalData.gqj())
 		{
-			if(GlobalData.gqz(drs))
+			if(GlobalData.IsGuideID(drs))
 			{
-				dvj.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_ADD_FAIL_1),1.5f);	
+				dvj.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_ADD_FAIL_1),1.5f);	
 				return;
 			}
 			else
@@ -910,11 +917,11 @@ public partial class ProfileBox : MonoBehaviour {
 					{
 						if(GlobalData.aki == 0)
 						{
-							dvj.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_ADD_FAIL_3));	
+							dvj.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_ADD_FAIL_3));	
 						}
 						else
 						{
-							dvj.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_ADD_FAIL_2));	
+							dvj.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_ADD_FAIL_2));	
 						}
 						
 						return;
@@ -922,7 +929,7 @@ public partial class ProfileBox : MonoBehaviour {
 				}
 			}
 			
-			dvj.OpenShortTimePopup("FRIEND_ADD_" + GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_ADD,captionCollection),GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_ADD_HEADER),GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_ADD_GUIDE),gameObject,"Popup_AddFriend");
+			dvj.OpenShortTimePopup("FRIEND_ADD_" + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_ADD,captionCollection),GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_ADD_HEADER),GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_ADD_GUIDE),gameObject,"Popup_AddFriend");
 			
 			dvj.SetPopupBack(ShortTimeMessage.eMSGBACK.MSGBACK_TIMELEFT_YN);
 			
@@ -933,7 +940,7 @@ public partial class ProfileBox : MonoBehaviour {
 		}
 		else
 		{
-			dvj.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.MSG_ROOK_ADD_FAIL_4));	
+			dvj.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_ADD_FAIL_4));	
 		}
 	}
 	#endregion

@@ -47,14 +47,14 @@ public class ProfileCast : MonoBehaviour
 		// The small icon on the poster opens an information popup instead of the edit menu.
 		if(obj.name == "Sp_Poster")
 		{
-			dyw.OpenShortTimePopup(GlobalData.ais.GetTextDesc(8700), GlobalData.ais.GetTextDesc(8701), 
-														GlobalData.ais.GetTextDesc(10618), gameObject, "EditPosterMessage");
+			dyw.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(8700), GlobalData.ResultTextLoad.GetTextDesc(8701), 
+														GlobalData.ResultTextLoad.GetTextDesc(10618), gameObject, "EditPosterMessage");
 			dyw.SetPopupBack(ShortTimeMessage.eMSGBACK.NONE);
 			return;
 		}
 
 		// The owner gets the edit menu, while visitors open the attached link if one exists.
-		if(posterUid == GlobalData.agv.idPosition)
+		if(posterUid == GlobalData.myAccountInfo.idPosition)
 		{
 			OpenEditPosterPopup();
 		}
@@ -73,9 +73,9 @@ public class ProfileCast : MonoBehaviour
 		
 		if(obj.name.IndexOf("Bt_OK") >= 0)
 		{
-			profileBox.dwc.Net_LoadingONText(GlobalData.ais.GetTextDesc(9990));
+			profileBox.dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(9990));
 			// Both remove paths report network failure through the upload error handler.
-			GlobalData.ahd.SplitMemory(false, false, Recv_sendRemovePoster, Error_sendAddPosterJpg);
+			GlobalData.dataProtocol.SplitMemory(false, false, Recv_sendRemovePoster, Error_sendAddPosterJpg);
 		}
 	}
 	//################################################################
@@ -91,9 +91,9 @@ public class ProfileCast : MonoBehaviour
 
 		// The menu text differs depending on whether a link is already attached.
 		if(broadcastInfo == null || broadcastInfo.childLock == null)
-			posterMenuLabel.CheckWindow = GlobalData.ais.GetTextDesc(6307);
+			posterMenuLabel.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(6307);
 		else
-			posterMenuLabel.CheckWindow = GlobalData.ais.GetTextDesc(6308);
+			posterMenuLabel.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(6308);
 		
 		posterMenuPopup.SetActiveRecursively(true);
 		bool ok1 = posterMenuPopup.GetComponent<Animation>().Play();
@@ -124,7 +124,7 @@ public class ProfileCast : MonoBehaviour
 
 		// An existing link is preloaded into the input, and otherwise a hint text is shown.
 		if(broadcastInfo.childLock == null)
-			posterUrlLabel.CheckWindow = GlobalData.ais.GetTextDesc(8194);
+			posterUrlLabel.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(8194);
 		else
 		{
 			posterUrlLabel.CheckWindow = broadcastInfo.childLock;
@@ -175,8 +175,8 @@ public class ProfileCast : MonoBehaviour
 			// Empty input reopens the URL popup through EditRetry.
 			if(posterLinkUrl.Length == 0)
 			{
-				dyw.OpenShortTimePopup(GlobalData.ais.GetTextDesc(9041), 
-														GlobalData.ais.GetTextDesc(9042), GlobalData.ais.GetTextDesc(9043), 
+				dyw.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(9041), 
+														GlobalData.ResultTextLoad.GetTextDesc(9042), GlobalData.ResultTextLoad.GetTextDesc(9043), 
 															gameObject, "EditRetry");
 				dyw.SetPopupBack(ShortTimeMessage.eMSGBACK.NONE);
 				return;
@@ -185,8 +185,8 @@ public class ProfileCast : MonoBehaviour
 			// Input rejected by CheckDunkChar also goes back to the URL popup.
 			if(ProfileBox.CheckDunkChar(posterLinkUrl))
 			{
-				dyw.OpenShortTimePopup(GlobalData.ais.GetTextDesc(6079), null, 
-														GlobalData.ais.GetTextDesc(6080), gameObject, "EditRetry");
+				dyw.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(6079), null, 
+														GlobalData.ResultTextLoad.GetTextDesc(6080), gameObject, "EditRetry");
 				dyw.SetPopupBack(ShortTimeMessage.eMSGBACK.NONE);
 				return;
 			}
@@ -194,8 +194,8 @@ public class ProfileCast : MonoBehaviour
 			if(posterLinkUrl.IndexOf("://") >= 0)
 				posterLinkUrl = posterLinkUrl.Replace("://", "http://");
 
-			profileBox.dwc.Net_LoadingONText(GlobalData.ais.GetTextDesc(7085));
-			GlobalData.ahd.EnableWindow(posterLinkUrl, Recv_sendAddPosterJpg, Error_sendAddPosterJpg);
+			profileBox.dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(7085));
+			GlobalData.dataProtocol.EnableWindow(posterLinkUrl, Recv_sendAddPosterJpg, Error_sendAddPosterJpg);
 		}
 	}
 	//################################################################
@@ -215,8 +215,8 @@ public class ProfileCast : MonoBehaviour
 		
 		if(obj.name.IndexOf("Bt_OK") >= 0)
 		{
-			profileBox.dwc.Net_LoadingONText(GlobalData.ais.GetTextDesc(8569));
-			GlobalData.ahd.SplitMemory(false, false, Recv_sendRemovePoster, Error_sendAddPosterJpg);
+			profileBox.dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(8569));
+			GlobalData.dataProtocol.SplitMemory(false, false, Recv_sendRemovePoster, Error_sendAddPosterJpg);
 		}
 	}
 	//################################################################
@@ -371,7 +371,7 @@ public class ProfileCast : MonoBehaviour
 				bool eact = false;
 				// The edit icon shows only to the owner, and only when the poster is not the
 				// default URL.
-				if(posterUid == GlobalData.agv.idPosition && broadcastInfo.dataCount != null)
+				if(posterUid == GlobalData.myAccountInfo.idPosition && broadcastInfo.dataCount != null)
 					eact = broadcastInfo.dataCount != ProfileBox.GetPosterDefaultUrl();
 				childTf.GetComponent<UISprite>().enabled = eact;
 				childTf.GetComponent<BoxCollider>().enabled = eact;
@@ -427,13 +427,13 @@ public class ProfileCast : MonoBehaviour
 	
 	public void photoCancel(string msg)
 	{
-		dyw.SetMessage(GlobalData.ais.GetTextDesc(7207), 2.0f);
+		dyw.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(7207), 2.0f);
 	}
 
 	private IEnumerator SetFileTexutre(string filename)
     {
 		//Waiting
-		profileBox.dwc.Net_LoadingONText(GlobalData.ais.GetTextDesc(7208));
+		profileBox.dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(7208));
 		yield return new WaitForSeconds(0.5f);
 		
 		//WWW Loading
@@ -524,7 +524,7 @@ public class ProfileCast : MonoBehaviour
 			uploadTexture = cutTex;
 			
 			//Texture Upload
-			GlobalData.ahd.ShowForm(cutTex, Recv_sendAddPosterJpg, Error_sendAddPosterJpg);
+			GlobalData.dataProtocol.ShowForm(cutTex, Recv_sendAddPosterJpg, Error_sendAddPosterJpg);
 		}
 		else
 		{
@@ -568,22 +568,22 @@ public class ProfileCast : MonoBehaviour
 			
 			if(url != null && url.InnerText.Length > 0)
 			{
-				dyw.SetMessage(GlobalData.ais.GetTextDesc(10004), 3.0f);
-				GlobalData.ahb.dataCount = ProfileBox.GetPosterUrl(posterUid, url.InnerText);
-				profileBox.drv.dataCount = GlobalData.ahb.dataCount;
+				dyw.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(10004), 3.0f);
+				GlobalData.BroadCastInfo.dataCount = ProfileBox.GetPosterUrl(posterUid, url.InnerText);
+				profileBox.drv.dataCount = GlobalData.BroadCastInfo.dataCount;
 
 				SetBallonPoster(profileBox.dto, uploadTexture);
 			}
 			else if(posterLinkUrl != null)
 			{
-				dyw.SetMessage(GlobalData.ais.GetTextDesc(6081), 3.0f);
-				GlobalData.ahb.childLock = posterLinkUrl;
+				dyw.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(6081), 3.0f);
+				GlobalData.BroadCastInfo.childLock = posterLinkUrl;
 				profileBox.drv.childLock = posterLinkUrl;
 			}
 		}
 		else
 		{
-			dyw.SetMessage(GlobalData.ais.GetTextDesc(7087), 3.0f);
+			dyw.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(7087), 3.0f);
 		}
 
 		// Both pending values are cleared after every parsed response, success or failure.
@@ -595,7 +595,7 @@ public class ProfileCast : MonoBehaviour
 	{
 		profileBox.dwc.Net_LoadingOFF();
 		
-		dyw.SetMessage(GlobalData.ais.GetTextDesc(7086), 3.0f);
+		dyw.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(7086), 3.0f);
 	}
 	//################################################################
 
@@ -633,17 +633,17 @@ public class ProfileCast : MonoBehaviour
 			{
 				if(posterLinkUrl.Length == 0)
 				{
-					dyw.SetMessage(GlobalData.ais.GetTextDesc(6309), 3.0f);
+					dyw.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(6309), 3.0f);
 					posterLinkUrl = null;
 				}
 
-				GlobalData.ahb.childLock = null;
+				GlobalData.BroadCastInfo.childLock = null;
 				profileBox.drv.childLock = null;
 			}
 			else
 			{
-				dyw.SetMessage(GlobalData.ais.GetTextDesc(10005), 3.0f);
-				GlobalData.ahb.dataCount = null;
+				dyw.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(10005), 3.0f);
+				GlobalData.BroadCastInfo.dataCount = null;
 				profileBox.drv.dataCount = null;
 
 				showBallon = true;
@@ -653,7 +653,7 @@ public class ProfileCast : MonoBehaviour
 		}
 		else
 		{
-			dyw.SetMessage(GlobalData.ais.GetTextDesc(7092), 3.0f);
+			dyw.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(7092), 3.0f);
 		}
 
 		uploadTexture = null;

@@ -55,14 +55,14 @@ public partial class SurfingBox : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		GameObject obj = GameObject.Find("Portrait Manager");
+		GameObject obj = GameObject.Find("PortraitMgr");
 		if( obj ){
 			porMgr = obj.GetComponent<PortraitMgr>();
 		}else{
 			porMgr = gameObject.AddComponent<PortraitMgr>();
 		}
 
-		obj = GameObject.Find("Profile_Box");
+		obj = GameObject.Find(j.PaneLoader.ShowForm(40672));
 		if( obj ){
 			profilebox = obj.GetComponent<ProfileBox>();
 
@@ -232,9 +232,9 @@ public partial class SurfingBox : MonoBehaviour
 		if( getFriendCnt < getFriendMax ) {
 			getFriendCnt++;
 			
-			myList.text = GlobalData.textData.GetTextDesc(TextDescInfo.FRIENDBOX_EMPTY);
+			myList.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.FRIENDBOX_EMPTY);
 		} else {
-			NetworkError( GlobalData.textData.GetTextDesc(TextDescInfo.NETWORK_ERROR) );
+			NetworkError( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NETWORK_ERROR) );
 		}
 	}
 
@@ -244,7 +244,7 @@ public partial class SurfingBox : MonoBehaviour
 		GameObject	obj;
 		ShortTimeMessage	shortMess;
 		
-		obj = GameObject.Find("Popup_Camera");
+		obj = GameObject.Find("ShortTimeMessage");
 		if( obj != null ) {
 			shortMess = obj.GetComponent<ShortTimeMessage>();		// Popup_Camera shortTimeMessage 参照
 			shortMess.OpenNetworkError(desc);
@@ -256,7 +256,7 @@ public partial class SurfingBox : MonoBehaviour
 		GameObject	obj;
 		ShortTimeMessage	shortMess;
 		
-		obj = GameObject.Find("Popup_Camera");
+		obj = GameObject.Find("ShortTimeMessage");
 		if( obj != null ) {
 			shortMess = obj.GetComponent<ShortTimeMessage>();		// Popup_Camera shortTimeMessage 参照
 			shortMess.OpenNetworkError(desc, xmlError);
@@ -279,13 +279,13 @@ public partial class SurfingBox : MonoBehaviour
 			isRecvFriend	= false;
 			// The reply comes back later through Recv_sendReqFriend, so the list is cleared first
 			// and the grid stays empty until it arrives.
-			GlobalData.surfingNetwork.SendReqFriend( userID, new NetCommander.RecvFuncXML(Recv_sendReqFriend), new NetCommander.ErrorFunc(Error_sendReqFriend)  );	// 選んだ人のフレンドリストを取得
+			GlobalData.dataProtocol.SendReqFriend( userID, new NetCommander.RecvFuncXML(Recv_sendReqFriend), new NetCommander.ErrorFunc(Error_sendReqFriend)  );	// 選んだ人のフレンドリストを取得
 			
 			WarningIconText( surfingList, 1 );
 
 			userNickname	= szNickName;
 
-			userID_label.text = userNickname + GlobalData.textData.GetTextDesc(TextDescInfo.FRIENDBOX_POST_SURFLIST);
+			userID_label.text = userNickname + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.FRIENDBOX_POST_SURFLIST);
 			title_label.text = "";
 
 			userID_label.transform.localPosition = new Vector3(GlobalData.surfingNickNamePos_X, GlobalData.surfingNickNamePos_Y, GlobalData.surfingNickNamePos_Z);
@@ -329,7 +329,7 @@ public partial class SurfingBox : MonoBehaviour
 	// 投げ輪選択
 	public void SetFriendSelect()
 	{
-		SetFriendSelect( GlobalData.textData.GetTextDesc(TextDescInfo.FRIENDBOX_THROWSELECT) );
+		SetFriendSelect( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.FRIENDBOX_THROWSELECT) );
 		SetListFriend();
 	}
 
@@ -435,7 +435,7 @@ public partial class SurfingBox : MonoBehaviour
 
 		// nodeNickName and nodeID are dereferenced here before the null checks below, so a missing
 		// element throws rather than being skipped.
-		if( nodeNickName.InnerText.Length == 0 || nodeID.InnerText.Length == 0 || GlobalData.IsNgName( nodeNickName.InnerText ) == true ) {
+		if( nodeNickName.InnerText.Length == 0 || nodeID.InnerText.Length == 0 || GlobalData.IsBadWord( nodeNickName.InnerText ) == true ) {
 			return GlobalData.surfingList_XmlParsing_Stop;
 		}
 		// Duplicate uids are dropped, so each player appears only once per list.
@@ -541,7 +541,7 @@ public partial class SurfingBox : MonoBehaviour
 			GlobalData.surfboxdata.surfingUid = uid;
 
 			ActiveCamera( false );
-			Application.LoadLevelAdditive( "Profile_Box" );
+			Application.LoadLevelAdditive( j.PaneLoader.ShowForm(40672) );
 			GlobalData.SetBackScene( GlobalData.surfingBackScene );
 		}
 	}
@@ -553,8 +553,8 @@ public partial class SurfingBox : MonoBehaviour
 		case ShortTimeMessage.SELECT_NO:
 			//いいえ
 			if( profilebox != null ) {
-				Avatar_UnderBtnScript		avatarBtn;
-				avatarBtn = profilebox.dataBaseButton;
+				ShortTimeMessage		avatarBtn;
+				avatarBtn = profilebox.dvj;
 				avatarBtn.OpenLessHeart( profilebox.gameObject, "HeartHitItem" );
 			}
 

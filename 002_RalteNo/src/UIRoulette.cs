@@ -75,6 +75,9 @@ public class UIRoulette : MonoBehaviour
 		uiBgWheelSelect = GameObject.Find ("BG_back_wheel_object").GetComponent<UITexture>();
 		transRoulette.gameObject.SetActiveRecursively(false);
 		
+		// The default text is read here, once the text table is loaded, not in a static initializer.
+		if (rouletteTextNick == null)
+			rouletteTextNick = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.WHEEL_CONGRATULATION);
 		childFilterParent = GameObject.Find ("WheelGFit_PointMark");
 		for (int i = 0 ; i < 5 ; i++)
 		{
@@ -129,10 +132,10 @@ public class UIRoulette : MonoBehaviour
 				{
 				case "ItemsOwned_Label":
 					if (rouletteItemText != null)
-						GlobalData.SetLabelText (0, rouletteItemText, uiLabel);
+						uiLabel.text = rouletteItemText;
 					break;
 				case "Label":
-					GlobalData.SetLabelText (1, rouletteTextNick, uiLabel);
+					uiLabel.text = rouletteTextNick;
 					break;
 				case "ItemsOwned_Sprite":
 					UISprite uiSprite = trans.GetComponent <UISprite>();
@@ -189,6 +192,14 @@ public class UIRoulette : MonoBehaviour
 
 			if(rouletteItemList != null)
 			{
+				// The static list outlives the scene: items a former Start appended are taken out
+				// first, so each of the three below stands in it once.
+				for (int i = rouletteItemList.size - 1; i >= 0; i--)
+				{
+					int key = rouletteItemList[i].nameStringKey;
+					if (key == (int)RouletteItemIdEnum.ROULETTE_EXCLUSIVE_KEY_INDEX || key == (int)RouletteItemIdEnum.ROULETTE_03_KEY_INDEX || key == (int)RouletteItemIdEnum.ROULETTE_04_KEY_INDEX)
+						rouletteItemList.RemoveAt(i);
+				}
 				if(rouletteExclusiveItemURL != null)
 				{
 					RouletteItem exclusiveItem = new RouletteItem();
@@ -196,8 +207,6 @@ public class UIRoulette : MonoBehaviour
 					exclusiveItem.nameString = null;
 					exclusiveItem.nameStringKey = (int)RouletteItemIdEnum.ROULETTE_EXCLUSIVE_KEY_INDEX;
 
-					// Appends to the shared static list, so the list grows each time Start runs
-					// with these URLs set.
 					rouletteItemList.Add(exclusiveItem);
 				}
 
@@ -229,7 +238,7 @@ public class UIRoulette : MonoBehaviour
 			}
 			
 			LoadRouletteSound();
-			gamePlay.rouletteManager = this;
+			gamePlay.fag = this;
 
 		}
 		else
@@ -239,9 +248,102 @@ public class UIRoulette : MonoBehaviour
 		transRoulette.eulerAngles = Vector3.zero;
 		animRoulette.transform.eulerAngles = Vector3.zero;
 		
-		SetPointText(GlobalData.Instance.GetTextDesc(TextDescInfo.WHEEL_TITLE));
+		SetPointText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.WHEEL_TITLE));
 	}
 	
+	/// <summary>
+	/// Turns the wheel. A spin runs at full speed until a touch after the minimum turns, or the end
+	/// of the show time, stops it; the wheel then slows down onto the exclusive item's slot, at
+	/// least one more turn, and shows the won item.
+	/// </summary>
+	void Update()
+	{
+		if (status == STATUS_IS_PLAY)
+		{
+			// Full speed turns the minimum five turns in half the show time.
+			rotateSpeed = totalRotationAngle * 2f / WHEEL_SHOW_TIME;
+			if (Time.time >= endWheelActionTime)
+				status = STATUS_IS_STOP;
+		}
+		else if (status == STATUS_IS_STOP)
+		{
+			if (rotationAngle <= 0f)
+			{
+				rotationAngle = 360f + Mathf.Repeat(GetStopAngle() - accRotationSum, 360f);
+				if (rouletteTrack != null)
+					rouletteTrack.Stop();
+				PlaySound("Roulette_stop_0");
+			}
+			// Slows down with the angle left, but never below one slot a second.
+			rotateSpeed = Mathf.Max(rotationAngle, 360f / ROULETTE_COUNT);
+		}
+		else
+			return;
+
+		float step = rotateSpeed * Time.deltaTime;
+		if (status == STATUS_IS_STOP && step >= rotationAngle)
+			step = rotationAngle;
+		transRoulette.Rotate(new Vector3(0f, 0f, -step));
+		accRotationSum += step;
+		if (status == STATUS_IS_STOP)
+		{
+			rotationAngle -= step;
+			if (rotationAngle <= 0f)
+			{
+				// Back to idle with a turned wheel: TouchWheel starts no second spin.
+				status = STATUS_IS_IDLE;
+				rotateSpeed = 0f;
+				ShowGetItem();
+			}
+		}
+	}
+
+	/// <summary>
+	/// Wheel angle (0 to 360) at which the exclusive item's slot stands under the pointer: posIndexDefF
+	/// slots from the start, plus spinOffIndex slots for the pointer's place.
+	/// </summary>
+	float GetStopAngle()
+	{
+		return Mathf.Repeat((posIndexDefF + spinOffIndex) * (360f / ROULETTE_COUNT), 360f);
+	}
+
+	/// <summary>
+	/// The won item is the one under the exclusive key; GamePlay's list may hold none, then the
+	/// selector shows only the exclusive texture and nick.
+	/// </summary>
+	RouletteItem GetWonItem()
+	{
+		if (rouletteItemList != null)
+		{
+			for (int i = 0; i < rouletteItemList.size; i++)
+			{
+				if (rouletteItemList[i].nameStringKey == exclusiveIndex)
+					return rouletteItemList[i];
+			}
+		}
+		return null;
+	}
+
+	void ShowGetItem()
+	{
+		transParentWheelSelect.gameObject.SetActiveRecursively(true);
+		RouletteItem wonItem = GetWonItem();
+		if (wonItem != null)
+			SetItem(transParentWheelSelect, wonItem);
+		Material exclusiveMat = GetDicMaterial(rouletteExclusiveItemURL);
+		if (exclusiveMat != null)
+			uiBgWheelSelect.material = exclusiveMat;
+		Material nextMat = GetDicMaterial(rouletteItemURL_3);
+		objNextGetItem.SetActiveRecursively(nextMat != null);
+		if (nextMat != null)
+			uiNextGetItem.material = nextMat;
+		// The storage panel goes away so that the first pad press opens it (BtnProcess).
+		storageDataParent.SetActiveRecursively(false);
+		childLockParent.SetActiveRecursively(rouletteExclusiveTextNick != null);
+		nextQueryParent.SetActiveRecursively(true);
+		PlaySound("Roulette_result_0");
+	}
+
 	void TouchWheel()
 	{
 		// While spinning, touch only stops the wheel after the minimum rotation has been reached;
@@ -308,7 +410,7 @@ public class UIRoulette : MonoBehaviour
 			{
 				gamePlay.RemoveRouletteScene();
 				// Restores music volume when the screen is removed.
-				GlobalMusicManager.thisGlobalMusicManager.audio.volume = 1f;
+				GlobalMusicManager.sensor.flq.volume = 1f;
 			}
 			else
 			{
@@ -336,7 +438,7 @@ public class UIRoulette : MonoBehaviour
 		if(gamePlay != null)
 		{
 			gamePlay.RemoveRouletteScene();
-			GlobalMusicManager.thisGlobalMusicManager.audio.volume = 1f;
+			GlobalMusicManager.sensor.flq.volume = 1f;
 		}
 		else
 		{
@@ -444,7 +546,8 @@ public class UIRoulette : MonoBehaviour
 	public static string rouletteExclusiveItemURL = null;	
 	public static int itemCountForVariation = 2;
 	
-	public static string rouletteTextNick = GlobalData.Instance.GetTextDesc(TextDescInfo.WHEEL_CONGRATULATION);
+	/// <summary>Null until Awake sets the default congratulation text (the text table loads later than this class).</summary>
+	public static string rouletteTextNick = null;
 	public static string rouletteItemText = null;
 	public static string rouletteItemURL_4 = null;
 	
@@ -466,9 +569,8 @@ public class UIRoulette : MonoBehaviour
 		{
 			if(www.error == null)
 			{
-				// OpenOrCreate does not truncate, so bytes from a longer old file remain after the
-				// new ones.
-				FileStream fileStream = new FileStream(localPath, FileMode.OpenOrCreate);
+				// Create truncates, so no bytes of a longer old file remain after the new ones.
+				FileStream fileStream = new FileStream(localPath, FileMode.Create);
 				long seekResult = fileStream.Seek(0, SeekOrigin.Begin);
 				fileStream.Write(www.bytes, 0, www.bytes.Length);
 				fileStream.Close();
@@ -490,7 +592,7 @@ public class UIRoulette : MonoBehaviour
 		{
 			RouletteItem rouletteItem = list[i];
 			string itempath = rouletteItem.itemUrl;
-			string localServerPath =  GlobalData.fileMap + itempath;
+			string localServerPath =  GlobalData.rootDataPath + itempath;
 			FileInfo itemFileInfo = new FileInfo (localServerPath);
 			if( true == itemFileInfo.Exists )
 			{
@@ -552,7 +654,7 @@ public class UIRoulette : MonoBehaviour
 		if(loadAssetBundleData == null)
 			loadAssetBundleData = new LoadAssetBundleData();
 		
-		string bgmPath = GlobalData.sessionMap + LOAD_ASSETBUNDLE_BGM_NAME;
+		string bgmPath = GlobalData.downloadPath + LOAD_ASSETBUNDLE_BGM_NAME;
 		FileInfo fileinfo = new FileInfo (bgmPath);
 		// When the bundle file is absent, no sound manager is made and PlaySound is never called
 		// with a valid manager.
@@ -571,9 +673,9 @@ public class UIRoulette : MonoBehaviour
 			// Pauses the current background music and starts the wheel track looping from the
 			// start.
 			GlobalMusicManager.PasueAssetBGM();
-			GlobalMusicManager.thisGlobalMusicManager.appSource.clip = clip ;
-			GlobalMusicManager.thisGlobalMusicManager.timeSetAndPlay(0.0f, 0.0f);
-			GlobalMusicManager.thisGlobalMusicManager.appSource.loop = true;
+			GlobalMusicManager.sensor.flq.clip = clip ;
+			GlobalMusicManager.sensor.timeSetAndPlay(0.0f, 0.0f);
+			GlobalMusicManager.sensor.flq.loop = true;
 		}
 		
 		
@@ -607,7 +709,7 @@ public class UIRoulette : MonoBehaviour
 		if( assetBundle != null )
 		{
 			GlobalMusicManager.StopAssetBGM();			
-			GlobalMusicManager.thisGlobalMusicManager.UnloadAllSoundAsset();		
+			GlobalMusicManager.sensor.UnloadAllSoundAsset();		
 			// Unload(true) also frees the clips loaded from this bundle, so the map is cleared
 			// with it.
 			assetBundle.Unload (true) ;

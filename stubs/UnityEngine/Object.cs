@@ -49,10 +49,14 @@ namespace UnityEngine
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null); }
 
+        /// <summary>As in Unity, the array is of the asked type, so that `FindObjectsOfType(typeof(T)) as T[]` works.</summary>
         public static Object[] FindObjectsOfType(Type type)
         {
-            if (typeof(GameObject).IsAssignableFrom(type)) return Engine.objects.Where(g => g.activeInHierarchy).ToArray();
-            return Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(c => type.IsInstanceOfType(c)).ToArray();
+            IEnumerable<GameObject> active = Engine.objects.Where(g => g.activeInHierarchy);
+            Object[] found = typeof(GameObject).IsAssignableFrom(type) ? active.ToArray() : active.SelectMany(g => g.components).Where(c => type.IsInstanceOfType(c)).ToArray();
+            Object[] result = typeof(Object).IsAssignableFrom(type) ? (Object[])Array.CreateInstance(type, found.Length) : new Object[found.Length];
+            Array.Copy(found, result, found.Length);
+            return result;
         }
         public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 
