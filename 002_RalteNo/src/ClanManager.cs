@@ -61,9 +61,9 @@ public class ClanManager : MonoBehaviour {
 		{
 			m_GroupeObj = m_RootRobby.Add_ShortTimePrefab(j.PaneLoader.ShowForm(124033), gameObject, j.PaneLoader.ShowForm(124060), out m_GroupNoticeLabel);
 			m_GroupeMemoInput = ProfileBox.FindChildObject(m_GroupeObj.transform, j.PaneLoader.ShowForm(67491)).GetComponent<UIInput>();
-			m_GroupeMemoInput.ws = gameObject;
-			m_GroupeMemoInput.nameEnabled = j.PaneLoader.ShowForm(124097);
-			(m_GroupeMemoInput.GetComponent<UIButtonMessage>() as UIButtonMessage).kp = j.PaneLoader.ShowForm(124142);
+			m_GroupeMemoInput.eventReceiver = gameObject;
+			m_GroupeMemoInput.functionName = j.PaneLoader.ShowForm(124097);
+			(m_GroupeMemoInput.GetComponent<UIButtonMessage>() as UIButtonMessage).functionName = j.PaneLoader.ShowForm(124142);
 			
 			// 제목,본문 처리
 			Transform oPopper = ProfileBox.FindChildObject(m_GroupeObj.transform, j.PaneLoader.ShowForm(124197));
@@ -72,12 +72,12 @@ public class ClanManager : MonoBehaviour {
 		}
 		
 		// A null title or body keeps the text from the previous opening.
-		if (msgTitle != null) m_GroupTitle.CheckWindow = msgTitle;		// 제목
-		if (msgText != null) m_GroupBody.CheckWindow = msgText;		// 본문
+		if (msgTitle != null) m_GroupTitle.text = msgTitle;		// 제목
+		if (msgText != null) m_GroupBody.text = msgText;		// 본문
 		f_EndClanMemo = func;
 
-		m_GroupNoticeLabel.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80784));
-		((UIWidget)m_GroupNoticeLabel).CheckWindow = new Color32((byte)j.SelectionStream.ShowForm(80788), (byte)j.SelectionStream.ShowForm(80792),
+		m_GroupNoticeLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80784));
+		((UIWidget)m_GroupNoticeLabel).color = new Color32((byte)j.SelectionStream.ShowForm(80788), (byte)j.SelectionStream.ShowForm(80792),
 		                                              (byte)j.SelectionStream.ShowForm(80796), (byte)j.SelectionStream.ShowForm(80800));
 		
 		// Reset on every opening so the first tap in the input clears the notice and any old text.
@@ -95,7 +95,7 @@ public class ClanManager : MonoBehaviour {
 		// ends the popup through the callback.
 		if (obj.name.IndexOf(j.PaneLoader.ShowForm(40862)) >= j.SelectionStream.ShowForm(80812))
 		{
-			string text = m_GroupeMemoInput.ShowForm;
+			string text = m_GroupeMemoInput.text;
 			if (null != m_NetLoader)
 				m_NetLoader.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80816)));
 
@@ -110,7 +110,7 @@ public class ClanManager : MonoBehaviour {
 	}
 	
 	private void BtnProc_GroupMemoInput() {
-		((UIWidget)m_GroupNoticeLabel).CheckWindow = new Color32((byte)j.SelectionStream.ShowForm(80824), (byte)j.SelectionStream.ShowForm(80828), 
+		((UIWidget)m_GroupNoticeLabel).color = new Color32((byte)j.SelectionStream.ShowForm(80824), (byte)j.SelectionStream.ShowForm(80828), 
 		                                              (byte)j.SelectionStream.ShowForm(80832), (byte)j.SelectionStream.ShowForm(80836));
 	}
 	
@@ -120,11 +120,11 @@ public class ClanManager : MonoBehaviour {
 		if (isBeginInput == false)
 		{
 			isBeginInput = j.SelectionStream.ShowForm(80840) != 0;
-			m_GroupeMemoInput.ShowForm = string.Empty;
-			m_GroupNoticeLabel.CheckWindow = string.Empty;
+			m_GroupeMemoInput.text = string.Empty;
+			m_GroupNoticeLabel.text = string.Empty;
 		}
 		
-		((UIWidget)m_GroupNoticeLabel).CheckWindow = new Color32((byte)j.SelectionStream.ShowForm(80844), (byte)j.SelectionStream.ShowForm(80848),
+		((UIWidget)m_GroupNoticeLabel).color = new Color32((byte)j.SelectionStream.ShowForm(80844), (byte)j.SelectionStream.ShowForm(80848),
 		                                              (byte)j.SelectionStream.ShowForm(80852), (byte)j.SelectionStream.ShowForm(80856));
 	}
 	

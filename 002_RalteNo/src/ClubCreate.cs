@@ -63,7 +63,7 @@ public partial class ClubCreate : MonoBehaviour {
         _passInput = this.transform.FindChild("PasswordInput").GetComponent<UIInput> ();
       
         netLoad = GameObject.Find("NetLoading").GetComponent<NetLoadScript>();
-        club = GameObject.Find("ClubUIPosition").GetComponent<ClubPlay>();
+        club = GameObject.Find("_ClubBase").GetComponent<ClubPlay>();
     }
     
 

@@ -124,7 +124,7 @@ public partial class ClubList : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// 네트워크 로딩화면 설정
-		SvNetLoad = GameObject.Find("_NetLoading").GetComponent<NetLoadScript>();
+		SvNetLoad = GameObject.Find("NetLoading").GetComponent<NetLoadScript>();
 		SvClubPlay = GameObject.Find("_ClubBase").GetComponent<ClubPlay>();
 		SvScrollPanel = SvClubPlay.SvProfileChatBase.transform;
 	}

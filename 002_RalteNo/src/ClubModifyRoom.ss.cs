@@ -53,11 +53,11 @@ public class ClubModifyRoom : MonoBehaviour
 	{
 		// Label texts are loaded in Awake, before Init binds the widgets, so they are in place
 		// before Start reads room data.
-		transform.FindChild("TitleText").GetComponent<UILabel>().text = GlobalData.instance.GetTextDesc(_TDCODE.NETCLUB_FOURTHMENU_TITLE_SUB_1);
-		transform.FindChild("RankText").GetComponent<UILabel>().text = GlobalData.instance.GetTextDesc(_TDCODE.NETCLUB_FOURTHMENU_TITLE_SUB_2);
-		transform.FindChild("ModeText").GetComponent<UILabel>().text = GlobalData.instance.GetTextDesc(_TDCODE.NETCLUB_FOURTHMENU_TITLE_SUB_3);
-		transform.FindChild("PlayData").GetComponent<UILabel>().text = GlobalData.instance.GetTextDesc(_TDCODE.NETCLUB_FOURTHMENU_TITLE_SUB_4);
-		transform.FindChild("PasswordText").GetComponent<UILabel>().text = GlobalData.instance.GetTextDesc(_TDCODE.NETCLUB_FOURTHMENU_TITLE_SUB_5);
+		transform.FindChild("TitleText").GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NETCLUB_FOURTHMENU_TITLE_SUB_1);
+		transform.FindChild("RankText").GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NETCLUB_FOURTHMENU_TITLE_SUB_2);
+		transform.FindChild("ModeText").GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NETCLUB_FOURTHMENU_TITLE_SUB_3);
+		transform.FindChild("PlayData").GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NETCLUB_FOURTHMENU_TITLE_SUB_4);
+		transform.FindChild("PasswordText").GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NETCLUB_FOURTHMENU_TITLE_SUB_5);
 
 		Init();
     }
@@ -87,10 +87,10 @@ public class ClubModifyRoom : MonoBehaviour
 		_passwordLabel = transform.FindChild("PasswordInput/Label").GetComponent<UILabel>();
 		_passwordInput = transform.FindChild("PasswordInput").GetComponent<UIInput>();
 
-		// Init looks up the scene objects by name, and Start relies on them, so _TDF._NetLoad and
-		// "Script" must exist when this screen wakes.
-		_netLoad = GameObject.Find(_TDF._NetLoad).GetComponent<NetLoadScript>();
-		_clubPlay = GameObject.Find("Script").GetComponent<ClubPlay>();
+		// Init looks up the scene objects by name, and Start relies on them, so "NetLoading" and
+		// "_ClubBase" must exist when this screen wakes.
+		_netLoad = GameObject.Find("NetLoading").GetComponent<NetLoadScript>();
+		_clubPlay = GameObject.Find("_ClubBase").GetComponent<ClubPlay>();
 	}
 
 	/// <summary>
@@ -102,8 +102,8 @@ public class ClubModifyRoom : MonoBehaviour
 		_clubPlay.Return_SelectMusic();
 		
 		titleName = _clubPlay.roomInfo.title;
-		musicMode = (ClubPlay.GameMode)_clubPlay.roomInfo.gameMode;
-		password = _clubPlay.roomInfo.password;
+		musicMode = (ClubPlay.GameMode)_clubPlay.clubList.SvClubRoomInfo.SetGameMode;
+		password = _clubPlay.password;
 		if( password != null )
 			_passwordInput.text = password;
 		else
@@ -122,7 +122,7 @@ public class ClubModifyRoom : MonoBehaviour
 	{
 		// The mode-button tint is chosen by the option flags for the current mode, so switching
 		// modes recolors both buttons.
-		if( musicMode == ClubPlay.GameMode.TIME )
+		if( musicMode == ClubPlay.GameMode.SYNCHRO )
 		{
 			MaskIcons( _gameModeLockBtns[0], UserOption.GetOptionFlag(OPFLAG.TIMERCLUBGAMEMODEIMAGE) );
 			MaskIcons( _gameModeLockBtns[1], UserOption.GetOptionFlag(OPFLAG.TIMERCLUBGAMEMODETYPE) );
@@ -202,19 +202,19 @@ public class ClubModifyRoom : MonoBehaviour
             case 0:
 				// Pressing the mode button toggles between timed and round play; the animation
 				// that plays belongs to the mode just chosen.
-				if( musicMode != ClubPlay.GameMode.TIME )
+				if( musicMode != ClubPlay.GameMode.SYNCHRO )
 				{
-		            musicMode = ClubPlay.GameMode.TIME;
+		            musicMode = ClubPlay.GameMode.SYNCHRO;
 					UpdateMenu();
 		            _gameModeLockBtns[0].animation.Play();
 		        }
 		        else
 		        {
-		            musicMode = ClubPlay.GameMode.ROUND;
+		            musicMode = ClubPlay.GameMode.NORMAL;
 					UpdateMenu();
 		            _gameModeLockBtns[1].animation.Play();
 		        }
-		        _clubPlay.subMenuBtnAniSe.Play("UISE_MID_ButtonClick");
+		        _clubPlay.soundMgr.Play("UISE_MID_ButtonClick");
                 break;
 
             // Password Change ( Password Lock -> Unlock )
@@ -226,7 +226,7 @@ public class ClubModifyRoom : MonoBehaviour
 				_passwordInput.text = string.Empty;
                 UpdateMenu();
                 _subMenus[0].animation.Play();
-                _clubPlay.subMenuBtnAniSe.Play("UISE_MID_ButtonClick");
+                _clubPlay.soundMgr.Play("UISE_MID_ButtonClick");
                 break;
 
             // Password Change ( Password Unlock -> Lock )
@@ -234,13 +234,13 @@ public class ClubModifyRoom : MonoBehaviour
                 password = string.Empty;
                 UpdateMenu();
                 _subMenus[1].animation.Play();
-                _clubPlay.subMenuBtnAniSe.Play("UISE_MID_ButtonClick");
+                _clubPlay.soundMgr.Play("UISE_MID_ButtonClick");
                 break;
 
             // Write Modify Room Information To Server
             case 3:
                 ModifyRoom();
-                _clubPlay.subMenuBtnAniSe.Play("UISE_Play_Calluy_03");
+                _clubPlay.soundMgr.Play("UISE_Play_Calluy_03");
                 break;
 
             // Close This Room
@@ -248,7 +248,7 @@ public class ClubModifyRoom : MonoBehaviour
                 // Deactivates the parent object, so the whole panel closes, not only this script's
                 // object.
                 gameObject.transform.parent.gameObject.SetActiveRecursively(false);
-                _clubPlay.subMenuBtnAniSe.Play(_TDF._UI_SE_MID_ButtonClick);
+                _clubPlay.soundMgr.Play("UISE_MID_ButtonClick");
                 break;
 			
 			case 5:
@@ -289,7 +289,7 @@ public class ClubModifyRoom : MonoBehaviour
 	/// </summary>
 	public void KickUser(string uid)
 	{
-		_netLoad.Net_LoadingSetText( GlobalData.instance.GetTextDesc(_TDCODE.NETMESSAGE_KICK_USER_ENTER) );
+		_netLoad.Net_LoadingSetText( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NETMESSAGE_KICK_USER_ENTER) );
 
 		// To Kick User
 		NetCommander.Instance.sendReqChangeRoom(
@@ -305,7 +305,7 @@ public class ClubModifyRoom : MonoBehaviour
 	/// </summary>
 	public void ModifyRoom()
 	{
-		_netLoad.Net_LoadingSetText( GlobalData.instance.GetTextDesc(_TDCODE.NETMESSAGE_MODIFY_ROOM_ENTER) );
+		_netLoad.Net_LoadingSetText( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NETMESSAGE_MODIFY_ROOM_ENTER) );
 
 		titleName = _titleInput.text;
 		// Whatever the input box holds is sent, so an empty box goes out as an empty string rather
@@ -336,11 +336,11 @@ public class ClubModifyRoom : MonoBehaviour
 	/// </summary>
 	public void ChangeMusic()
 	{
-		_netLoad.Net_LoadingSetText( GlobalData.instance.GetTextDesc(_TDCODE.NETMESSAGE_CHANGE_MUSIC_ENTER) );
+		_netLoad.Net_LoadingSetText( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NETMESSAGE_CHANGE_MUSIC_ENTER) );
 		
 		// Filters by the mode already stored in roomInfo, not by the unsent musicMode on this
 		// screen, so a pending mode switch does not affect which version of the track is picked.
-		musicCode = MusicFilter( GlobalData.parentPropStore, (ClubPlay.GameMode)_clubPlay.roomInfo.gameMode );
+		musicCode = MusicFilter( GlobalData.parentPropStore, (ClubPlay.GameMode)_clubPlay.clubList.SvClubRoomInfo.SetGameMode );
 		
 		// To Update Room Information
 		NetCommander.Instance.sendReqChangeRoom(
@@ -370,7 +370,7 @@ public class ClubModifyRoom : MonoBehaviour
 			return musicCode;
 
 		// Mode = Score Attack
-		if( playMode == ClubPlay.GameMode.TIME )
+		if( playMode == ClubPlay.GameMode.SYNCHRO )
 		{
 			// Music = Easy or Normal
 			if( musicLevel == (int)ITEM.EASYMUSIC || musicLevel == (int)ITEM.NORMALMUSIC )

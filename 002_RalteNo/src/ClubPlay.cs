@@ -447,7 +447,7 @@ public partial class ClubPlay : MonoBehaviour{
 		} else if(GlobalData.aml != null) {
 			bReturnGame = true;
 		}
-		GlobalData.messageMap = "ClubPlayScene";
+		GlobalData.messageMap = "club";
 		GlobalMusicManager.PlayBgm();
 		// A timed photo frame is shown only while its end time is still ahead; an expired one is
 		// cleared.
@@ -1461,7 +1461,7 @@ public partial class ClubPlay : MonoBehaviour{
 
 
 	private void JoinGameRoom(ClubRoom room) {
-		if(room.bex == true) {
+		if(room.isCloseRoom == true) {
 			OpenClubPasswordPopup(room);
 		} else {
 			JoinGameRoom(room, null);

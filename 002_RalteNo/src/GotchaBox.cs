@@ -186,7 +186,7 @@ public partial class GotchaBox : MonoBehaviour
 
     private float[] m_SoundPlayTimes;
     private string[] m_SoundSequence;
-    private float[] m_SoundPlayTmp;
+    private float[] m_SoundPlayTmp = new float[SelectionStream.ShowForm(35820)];
     private string[] m_SoundNameTmp = new string[] {
         PaneLoader.ShowForm(53940), PaneLoader.ShowForm(53965), PaneLoader.ShowForm(54011), PaneLoader.ShowForm(54034), PaneLoader.ShowForm(52822) };
     private List<float> m_SoundDelayList = new List<float>();
@@ -194,7 +194,7 @@ public partial class GotchaBox : MonoBehaviour
     private string[] m_BoxPartNames = new string[] {
         PaneLoader.ShowForm(54550), PaneLoader.ShowForm(54565), PaneLoader.ShowForm(54580), PaneLoader.ShowForm(54595) };
     private int[] m_AniDummyList = new int[SelectionStream.ShowForm(35889)];
-    private int[] m_AniBoxListNy;
+    private int[] m_AniBoxListNy = new int[SelectionStream.ShowForm(35893)];
     private int[] m_TextureNum = new int[] {
         SelectionStream.ShowForm(36163), SelectionStream.ShowForm(36171), SelectionStream.ShowForm(36179) };
 
@@ -280,14 +280,6 @@ public partial class GotchaBox : MonoBehaviour
     private bool m_bPreEquipped;
     private GiftItemBOX m_CurGiftItem;
 
-    public GotchaBox()
-    {
-        m_SoundPlayTmp = new float[SelectionStream.ShowForm(35820)];
-        SelectionStream.ShowForm((Array)m_SoundPlayTmp, 35824);
-
-        m_AniBoxListNy = new int[SelectionStream.ShowForm(35893)];
-        SelectionStream.ShowForm((Array)m_AniBoxListNy, 35897);
-    }
 
     /// <summary>
     /// Converts the server-side deadline in qasiTime into a Time.time-based deadline stored in
@@ -298,7 +290,7 @@ public partial class GotchaBox : MonoBehaviour
     /// </summary>
     private bool SetChanceTimer()
     {
-        TimeSpan ts = qasiTime - GlobalData.gps();
+        TimeSpan ts = qasiTime - GlobalData.GetServerTime();
 
         if (ts.TotalSeconds > 1)
         {
@@ -358,7 +350,7 @@ public partial class GotchaBox : MonoBehaviour
     /// </summary>
     private void SetChanceStart(float fSec, int box1, int box2)
     {
-        qasiTime = GlobalData.gps().AddSeconds(fSec);
+        qasiTime = GlobalData.GetServerTime().AddSeconds(fSec);
 
         qasiBonus = 0;
 
@@ -384,23 +376,23 @@ public partial class GotchaBox : MonoBehaviour
     {
         if (isCostumeMode == true)
         {
-            up.CheckWindow = PaneLoader.ShowForm(47981);
+            up.spriteName = PaneLoader.ShowForm(47981);
         }
         else
         {
             switch (box - SelectionStream.ShowForm(32768))
             {
-                case 0: up.CheckWindow = PaneLoader.ShowForm(48022); break;
-                case 1: up.CheckWindow = PaneLoader.ShowForm(48049); break;
-                case 2: up.CheckWindow = PaneLoader.ShowForm(48076); break;
-                case 3: up.CheckWindow = PaneLoader.ShowForm(48103); break;
+                case 0: up.spriteName = PaneLoader.ShowForm(48022); break;
+                case 1: up.spriteName = PaneLoader.ShowForm(48049); break;
+                case 2: up.spriteName = PaneLoader.ShowForm(48076); break;
+                case 3: up.spriteName = PaneLoader.ShowForm(48103); break;
             }
         }
 
         // Resizes the widget to the new sprite's inner pixel size, because NGUI sprites here are
         // drawn at their localScale. Without this a sprite swap would stretch the new image to the
         // old sprite's size.
-        up.transform.localScale = new Vector3(up.CheckWindow.inner.width, up.CheckWindow.inner.height, 1f);
+        up.transform.localScale = new Vector3(up.sprite.inner.width, up.sprite.inner.height, 1f);
     }
 
     /// <summary>
@@ -428,15 +420,15 @@ public partial class GotchaBox : MonoBehaviour
 
                 if (intPrev == 0)
                 {
-                    m_ChanceTimer.CheckWindow = "";
+                    m_ChanceTimer.text = "";
                 }
                 else if (hours == 0)
                 {
-                    m_ChanceTimer.CheckWindow = min + PaneLoader.ShowForm(48130) + ssec;
+                    m_ChanceTimer.text = min + PaneLoader.ShowForm(48130) + ssec;
                 }
                 else
                 {
-                    m_ChanceTimer.CheckWindow = hours + PaneLoader.ShowForm(48130) + smin + PaneLoader.ShowForm(48130) + ssec;
+                    m_ChanceTimer.text = hours + PaneLoader.ShowForm(48130) + smin + PaneLoader.ShowForm(48130) + ssec;
                 }
             }
             else
@@ -472,6 +464,11 @@ public partial class GotchaBox : MonoBehaviour
 	/// </summary>
 	void Awake()
 	{
+        // The two arrays are filled from the table here, not in a constructor (Unity makes the
+        // component itself).
+        SelectionStream.ShowForm(m_SoundPlayTmp, 35824);
+        SelectionStream.ShowForm(m_AniBoxListNy, 35897);
+
         gsResources.UpdateNode("UI/GotchaBox/Dragon", GameObject.Find(PaneLoader.ShowForm(48182)));
 
         // set : root
@@ -563,7 +560,7 @@ public partial class GotchaBox : MonoBehaviour
 
         // etc
         loadingUI = GameObject.Find("UI_LOADING").GetComponent<LoadingUI>();
-        m_PopupBox.ddi = SelectionStream.ShowForm(32888) != 0;
+        m_PopupBox.keepAdAsset = SelectionStream.ShowForm(32888) != 0;
 
         GameObject avataObj = GameObject.Find("AvataManager");
         if (avataObj != null)
@@ -597,10 +594,10 @@ public partial class GotchaBox : MonoBehaviour
         // keeps a second visit to this screen from calling Add with the same key, which would
         // throw.
         string matKey = SelectionStream.ShowForm(32896).ToString();
-        if (!GlobalData.aji.ContainsKey(matKey))
+        if (!GlobalData.myMaterials.ContainsKey(matKey))
         {
             Material mat = Resources.Load(PaneLoader.ShowForm(50389)) as Material;
-            GlobalData.aji.Add(matKey, mat);
+            GlobalData.myMaterials.Add(matKey, mat);
         }
 	}
 
@@ -668,19 +665,19 @@ public partial class GotchaBox : MonoBehaviour
     {
         if (chang_id == 0)
         {
-            m_Catcher_Idx_Text.CheckWindow = PaneLoader.ShowForm(30708);
+            m_Catcher_Idx_Text.spriteName = PaneLoader.ShowForm(30708);
             m_Catcher_Idx_Text.transform.localScale = new Vector3(60f, 20f, 1f);
-            m_Catcher_Count_Text.CheckWindow = GlobalData.ahz.lastWindow.ToString();
+            m_Catcher_Count_Text.text = GlobalData.PHM.lastWindow.ToString();
             costRoot.SetActiveRecursively(true);
-            m_Catcher_Idx_Text0.CheckWindow = GlobalData.ahz.nextContainer.ToString();
+            m_Catcher_Idx_Text0.text = GlobalData.PHM.nextContainer.ToString();
         }
         else
         {
-            m_Catcher_Idx_Text.CheckWindow = PaneLoader.ShowForm(33531);
+            m_Catcher_Idx_Text.spriteName = PaneLoader.ShowForm(33531);
             m_Catcher_Idx_Text.transform.localScale = new Vector3(50f, 20f, 1f);
-            m_Catcher_Count_Text.CheckWindow = GlobalData.ahz.queryInstance.ToString();
+            m_Catcher_Count_Text.text = GlobalData.PHM.queryInstance.ToString();
             costRoot.SetActiveRecursively(false);
-            m_Catcher_Idx_Text0.CheckWindow = "";
+            m_Catcher_Idx_Text0.text = "";
         }
     }
 
@@ -715,7 +712,7 @@ public partial class GotchaBox : MonoBehaviour
 		SetPaymentCount();
 
         // set : PopupBox
-        m_BkChoodGP.CheckWindow = PaneLoader.ShowForm(50762);
+        m_BkChoodGP.text = PaneLoader.ShowForm(50762);
 
 		Coroutine co = StartCoroutine(PaneLoader.ShowForm(50781));
 
@@ -732,8 +729,8 @@ public partial class GotchaBox : MonoBehaviour
 
 		// Registers the handler for message 409. Error_sendReqGotcha registers the same handler
 		// again on each retry.
-		GlobalData.ahd.RegisterDialog(409, new NetCommander.RecvFuncXML(Recv_sendReqGotcha), new NetCommander.ErrorFunc(Error_sendReqGotcha));
-		GlobalData.ShowForm(true);
+		GlobalData.dataProtocol.RegisterDialog(409, new NetCommander.RecvFuncXML(Recv_sendReqGotcha), new NetCommander.ErrorFunc(Error_sendReqGotcha));
+		GlobalData.SetAutoRotate(true);
 
 		loadingUI.ActiveLoading(false);
 	}
@@ -747,15 +744,15 @@ public partial class GotchaBox : MonoBehaviour
 	{
 		m_PopupBox.InActivePopupBox();
 
-		m_PopupBox.idPosition.active = true;
-		m_PopupBox.dataCount.active = false;
+		m_PopupBox.popupCamera.active = true;
+		m_PopupBox.blackMask.active = false;
 
 		if (captionCollection == null)
 		{
 			captionCollection = m_PopupBox.Add_ShortTimePrefab(PaneLoader.ShowForm(50816), gameObject, PaneLoader.ShowForm(50843), out popupTitle);
 
 			if (m_sGachaInfoName != null)
-				popupTitle.CheckWindow = m_sGachaInfoName;
+				popupTitle.text = m_sGachaInfoName;
 		}
 
         captionCollection.SetActiveRecursively(true);
@@ -767,7 +764,7 @@ public partial class GotchaBox : MonoBehaviour
         bool bFlag2 = soundPlaySound.Play(PaneLoader.ShowForm(33589));
 
 		// Voice
-        bool bFlag3 = GlobalMusicManager.amx.OpenVoice((eVOICE)SelectionStream.ShowForm(33156), SelectionStream.gpp(33160));
+        bool bFlag3 = GlobalMusicManager.Instance.OpenVoice((eVOICE)SelectionStream.ShowForm(33156), SelectionStream.gpp(33160));
 	}
 
 	void BtnProc_GotchaInfoBox(GameObject obj)
@@ -793,8 +790,8 @@ public partial class GotchaBox : MonoBehaviour
 
 		m_PopupBox.InActivePopupBox();
 
-		m_PopupBox.idPosition.active = true;
-		m_PopupBox.dataCount.active = false;
+		m_PopupBox.popupCamera.active = true;
+		m_PopupBox.blackMask.active = false;
 
 		if(popupResult == null)
 		{
@@ -846,13 +843,13 @@ public partial class GotchaBox : MonoBehaviour
                     if (int.TryParse(m_net_gp, out gp))
                     {
                         if (gp > SelectionStream.ShowForm(33244))
-                            itemCount.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33248));
+                            itemCount.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33248));
                         else
-                            itemCount.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33252), gp);
+                            itemCount.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33252), gp);
                     }
                     else
                     {
-                        itemCount.CheckWindow = m_net_gp;
+                        itemCount.text = m_net_gp;
                     }
 
                     itemCount.enabled = true;
@@ -893,11 +890,11 @@ public partial class GotchaBox : MonoBehaviour
 			{
 				if (isCostumeMode)
 				{
-					sprite2.CheckWindow = PaneLoader.ShowForm(51242);
+					sprite2.spriteName = PaneLoader.ShowForm(51242);
 				}
 				else
 				{
-					sprite2.CheckWindow = PaneLoader.ShowForm(51283);
+					sprite2.spriteName = PaneLoader.ShowForm(51283);
 				}
 			}
 			else if (cname == "LO_Smile_SPRITE")
@@ -911,13 +908,13 @@ public partial class GotchaBox : MonoBehaviour
 			{
 				UILabel stateLabel = child.GetComponent<UILabel>();
 				if (!isCostumeMode)
-					stateLabel.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33292));
+					stateLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33292));
 				else
-					stateLabel.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33296));
+					stateLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33296));
 			}
         }
 
-		m_PopupLblName.CheckWindow = str_net_itemname;
+		m_PopupLblName.text = str_net_itemname;
 
         // Finds the won item's image in the current list. If the code is not in m_SortList, the
         // icon keeps whatever image it showed last.
@@ -926,7 +923,7 @@ public partial class GotchaBox : MonoBehaviour
         {
             if (m_SortList[i2].itemId == netitemCode)
             {
-				m_PopupImgBox.ShowForm = GlobalData.gqe(m_SortList[i2].imageName);
+				m_PopupImgBox.material = GlobalData.GetThumNailMaterial(m_SortList[i2].imageName);
                 break;
             }
             
@@ -962,13 +959,13 @@ public partial class GotchaBox : MonoBehaviour
             case 4:
             case 1:
                 {
-                    bool bHoolieCntUp = GlobalMusicManager.amx.OpenVoiceRndom((eVOICE)SelectionStream.ShowForm(33328), SelectionStream.ShowForm(33332), SelectionStream.gpp(33336));
+                    bool bHoolieCntUp = GlobalMusicManager.Instance.OpenVoiceRndom((eVOICE)SelectionStream.ShowForm(33328), SelectionStream.ShowForm(33332), SelectionStream.gpp(33336));
                 }
                 break;
 
             default:
                 {
-                    bool bVoiceOk = GlobalMusicManager.amx.OpenVoice((eVOICE)SelectionStream.ShowForm(33340), SelectionStream.gpp(33344));
+                    bool bVoiceOk = GlobalMusicManager.Instance.OpenVoice((eVOICE)SelectionStream.ShowForm(33340), SelectionStream.gpp(33344));
                 }
                 break;
         }
@@ -1025,20 +1022,20 @@ public partial class GotchaBox : MonoBehaviour
         }
 
         UITexture uit = backgroundRoot.GetComponent<UITexture>();
-        Material mat = uit.ShowForm;
+        Material mat = uit.material;
 
         Texture tex;
 
         if (itemId == 0)
         {
-            tex = dataGlobalData.ShowForm("SR_Background_RGB");
+            tex = dataGlobalData.GetMyRoomStageBgTexture("SR_Background_RGB");
             if (tex == null)
-                tex = dataGlobalData.ShowForm(PaneLoader.ShowForm(51372));
+                tex = dataGlobalData.GetMyRoomStageBgTexture(PaneLoader.ShowForm(51372));
             isCustomBackground = false;
         }
         else
         {
-            tex = dataGlobalData.ShowForm(PaneLoader.ShowForm(51399) + itemId);
+            tex = dataGlobalData.GetMyRoomStageBgTexture(PaneLoader.ShowForm(51399) + itemId);
             isCustomBackground = true;
         }
 
@@ -1224,6 +1221,77 @@ public partial class GotchaBox : MonoBehaviour
     }
 
 	/// <summary>
+	/// Reply to the gacha list request (409). The root holds one list node per gacha type, in the
+	/// order dragon, costume, toy; each child of a list node is one item row (SetGotchaList_Xml).
+	/// A running chance and a new point price are taken as Recv_sendUseInventory takes them; then
+	/// the current list is shown again.
+	/// </summary>
+	public void Recv_sendReqGotcha(string xmlData)
+	{
+		netLoader.Net_LoadingOFF();
+
+		if (xmlData == null)
+		{
+			m_PopupBox.OpenNetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33500)));
+			return;
+		}
+
+		XmlDocument doc = new XmlDocument();
+		doc.XmlResolver = null;
+		try
+		{
+			doc.LoadXml(xmlData);
+		}
+		catch (XmlException)
+		{
+			m_PopupBox.OpenNetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33500)));
+			return;
+		}
+
+		XmlNode rootNode = doc.FirstChild;
+		List<GOTCHA_Item>[] lists = new List<GOTCHA_Item>[] { m_DragonList, m_CostumeList, m_LumiiToyList };
+		for (int i = 0; i < lists.Length; i++)
+			lists[i].Clear();
+
+		int listNo = 0;
+		foreach (XmlNode listNode in rootNode.ChildNodes)
+		{
+			// Leaf nodes (result code, chance, price) hold no rows.
+			if (listNode.NodeType != XmlNodeType.Element || listNode.SelectSingleNode(PaneLoader.ShowForm(11085)) != null)
+				continue;
+			bool hasRows = false;
+			foreach (XmlNode row in listNode.ChildNodes)
+			{
+				if (row.NodeType == XmlNodeType.Element && row.SelectSingleNode(PaneLoader.ShowForm(11085)) != null)
+				{
+					SetGotchaList_Xml(row, lists[listNo]);
+					hasRows = true;
+				}
+			}
+			if (hasRows && ++listNo == lists.Length)
+				break;
+		}
+
+		XmlNode xNodeChance = rootNode.SelectSingleNode(PaneLoader.ShowForm(51608));
+		XmlNode xNodeAccTimes = rootNode.SelectSingleNode(PaneLoader.ShowForm(51621));
+		if (xNodeChance != null && xNodeAccTimes != null && xNodeAccTimes.InnerText.Length >= 2)
+		{
+			char[] aAccTimes = xNodeAccTimes.InnerText.ToCharArray();
+			SetChanceStart(System.Int32.Parse(xNodeChance.InnerText), System.Int32.Parse(aAccTimes[0].ToString()), System.Int32.Parse(aAccTimes[1].ToString()));
+			XmlNode xNodePreCount = rootNode.SelectSingleNode(PaneLoader.ShowForm(51630));
+			if (xNodePreCount != null)
+				qasiBonus = System.Int32.Parse(xNodePreCount.InnerText);
+		}
+
+		XmlNode xBpCount = rootNode.SelectSingleNode(PaneLoader.ShowForm(2372));
+		if (xBpCount != null && xBpCount.InnerText.Length > 0)
+			m_BkChoodPrice = System.Int32.Parse(xBpCount.InnerText);
+
+		SetPaymentCount();
+		RepositionItem(1);
+	}
+
+	/// <summary>
 	/// Retries the request at most ten times in total. The counter is shared with
 	/// Error_sendUseInventory, so failures in either request use up the same budget.
 	/// </summary>
@@ -1233,11 +1301,11 @@ public partial class GotchaBox : MonoBehaviour
 		{
 			reCallConntectCnt++;
 			netLoader.Net_LoadingON_White();
-			GlobalData.ahd.RegisterDialog(409, new NetCommander.RecvFuncXML(Recv_sendReqGotcha), new NetCommander.ErrorFunc(Error_sendReqGotcha));
+			GlobalData.dataProtocol.RegisterDialog(409, new NetCommander.RecvFuncXML(Recv_sendReqGotcha), new NetCommander.ErrorFunc(Error_sendReqGotcha));
 		}
 		else
 		{
-			m_PopupBox.OpenNetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33500)));
+			m_PopupBox.OpenNetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33500)));
 		}
 	}
 #endregion // XML Connect
@@ -1331,7 +1399,7 @@ public partial class GotchaBox : MonoBehaviour
 			if(catcherObj == null ||
 				catcherObj.animation.isPlaying || 
 				m_PopupBox.isPopup() || 
-				netLoader.aoz)
+				netLoader.isLoading)
 			{
 				return false;
 			}
@@ -1510,15 +1578,15 @@ public partial class GotchaBox : MonoBehaviour
             // price.
             if (chang_id == SelectionStream.ShowForm(33680))
             {
-                m_PopupBox.OpenShortTimePopup(GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33684), m_BpChoodPrice), GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33688)), GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33692)), gameObject, PaneLoader.ShowForm(40620));
+                m_PopupBox.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33684), m_BpChoodPrice), GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33688)), GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33692)), gameObject, PaneLoader.ShowForm(40620));
             }
-            else if (GlobalData.ahz.nextContainer > 0)
+            else if (GlobalData.PHM.nextContainer > 0)
             {
-                m_PopupBox.OpenShortTimePopup(GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33700)), GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33704)), GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33708)), gameObject, PaneLoader.ShowForm(40620));
+                m_PopupBox.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33700)), GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33704)), GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33708)), gameObject, PaneLoader.ShowForm(40620));
             }
             else
             {
-                m_PopupBox.OpenShortTimePopup(GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33712), m_BkChoodPrice), GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33716)), GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33720)), gameObject, PaneLoader.ShowForm(40620));
+                m_PopupBox.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33712), m_BkChoodPrice), GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33716)), GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33720)), gameObject, PaneLoader.ShowForm(40620));
             }
             m_PopupBox.SetPopupBack((ShortTimeMessage.eMSGBACK)SelectionStream.ShowForm(33724));
             return;
@@ -1541,31 +1609,31 @@ public partial class GotchaBox : MonoBehaviour
             // balance.
             if (chang_id == SelectionStream.ShowForm(33736))
             {
-                if (GlobalData.ahz.queryInstance < m_BpChoodPrice)
+                if (GlobalData.PHM.queryInstance < m_BpChoodPrice)
                 {
-                    m_PopupBox.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33740)), 1.5f);
+                    m_PopupBox.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33740)), 1.5f);
                     btnDragonType.SetActiveRecursively(SelectionStream.ShowForm(33748) != 0);
                     btnToyType.SetActiveRecursively(SelectionStream.ShowForm(33752) != 0);
                     return;
                 }
-                GlobalData.ahd.AttachSolution(1002, m_BpChoodPrice, "50003753", PaneLoader.ShowForm(15538), new NetCommander.RecvFuncXML(Recv_sendUseInventory), new NetCommander.ErrorFunc(Error_sendUseInventory));
+                GlobalData.dataProtocol.AttachSolution(1002, m_BpChoodPrice, "50003753", PaneLoader.ShowForm(15538), new NetCommander.RecvFuncXML(Recv_sendUseInventory), new NetCommander.ErrorFunc(Error_sendUseInventory));
             }
             else if (chang_id == 0)
             {
-                if (GlobalData.ahz.nextContainer > 0)
+                if (GlobalData.PHM.nextContainer > 0)
                 {
                     m_bCashItem = true;
-                    GlobalData.ahd.AttachSolution(1002, 1, "50003753", PaneLoader.ShowForm(15538), new NetCommander.RecvFuncXML(Recv_sendUseInventory), new NetCommander.ErrorFunc(Error_sendUseInventory));
+                    GlobalData.dataProtocol.AttachSolution(1002, 1, "50003753", PaneLoader.ShowForm(15538), new NetCommander.RecvFuncXML(Recv_sendUseInventory), new NetCommander.ErrorFunc(Error_sendUseInventory));
                 }
                 else
                 {
                     m_bCashItem = false;
-                    if (GlobalData.ahz.lastWindow < m_BkChoodPrice)
+                    if (GlobalData.PHM.lastWindow < m_BkChoodPrice)
                     {
-                        m_PopupBox.OpenShortTimePopup(GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33780)), GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33784)), GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33788)), gameObject, PaneLoader.ShowForm(51875));
+                        m_PopupBox.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33780)), GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33784)), GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33788)), gameObject, PaneLoader.ShowForm(51875));
                         return;
                     }
-                    GlobalData.ahd.AttachSolution(1002, m_BkChoodPrice, "50003753", PaneLoader.ShowForm(15538), new NetCommander.RecvFuncXML(Recv_sendUseInventory), new NetCommander.ErrorFunc(Error_sendUseInventory));
+                    GlobalData.dataProtocol.AttachSolution(1002, m_BkChoodPrice, "50003753", PaneLoader.ShowForm(15538), new NetCommander.RecvFuncXML(Recv_sendUseInventory), new NetCommander.ErrorFunc(Error_sendUseInventory));
                 }
             }
 
@@ -1606,7 +1674,7 @@ public partial class GotchaBox : MonoBehaviour
                     collider3d.enabled = SelectionStream.ShowForm(33828) != 0;
                     bool bAnim = rotAnimTree3d.Play();
                     costumeMark.active = SelectionStream.ShowForm(33832) != 0;
-                    bool bVoice = GlobalMusicManager.amx.OpenVoiceRnd((eVOICE)SelectionStream.ShowForm(33836), SelectionStream.ShowForm(33840), SelectionStream.gpp(33844));
+                    bool bVoice = GlobalMusicManager.Instance.OpenVoiceRnd((eVOICE)SelectionStream.ShowForm(33836), SelectionStream.ShowForm(33840), SelectionStream.gpp(33844));
                 }
             }
             return;
@@ -1737,7 +1805,7 @@ public partial class GotchaBox : MonoBehaviour
                             if (bShowShop)
                                 ActiveCShop(SelectionStream.ShowForm(33968) != 0);
                         }
-                        else if (!GlobalData.ahz.arh.ContainsKey(gInfo.itemId))
+                        else if (!GlobalData.PHM.itemTimes.ContainsKey(gInfo.itemId))
                         {
                             premiumRoot.SetActiveRecursively(true);
                         }
@@ -1749,7 +1817,7 @@ public partial class GotchaBox : MonoBehaviour
                 }
                 else
                 {
-                    bool exAsset = GlobalData.ExtractAssistant(gInfo.linkInfo);
+                    bool exAsset = GlobalData.ShowWebView(gInfo.linkInfo);
                 }
             }
         }
@@ -1768,15 +1836,15 @@ public partial class GotchaBox : MonoBehaviour
 
 		if (obj.name == PaneLoader.ShowForm(32967))
 		{
-			if(GlobalData.ahz.pathInstance < m_SelectedItem.cookiePrice)
+			if(GlobalData.PHM.pathInstance < m_SelectedItem.cookiePrice)
 			{
-				m_PopupBox.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33988)), 1.5f);
+				m_PopupBox.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(33988)), 1.5f);
 				m_PopupBox.SetMessageBack((ShortTimeMessage.eMSGBACK)SelectionStream.ShowForm(33996));
 				return;
 			}
 
-			GlobalData.ahd.AttachSolution(1002, m_SelectedItem.cookiePrice, m_SelectedItem.itemId.ToString(), "", new NetCommander.RecvFuncXML(Recv_sendUseInventory_Cookie), new NetCommander.ErrorFunc(Error_sendUseInventory_Cookie));
-			netLoader.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34004)));
+			GlobalData.dataProtocol.AttachSolution(1002, m_SelectedItem.cookiePrice, m_SelectedItem.itemId.ToString(), "", new NetCommander.RecvFuncXML(Recv_sendUseInventory_Cookie), new NetCommander.ErrorFunc(Error_sendUseInventory_Cookie));
+			netLoader.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34004)));
 		}
 	}
 
@@ -1788,8 +1856,8 @@ public partial class GotchaBox : MonoBehaviour
 	{
 		m_PopupBox.InActivePopupBox();
 
-		m_PopupBox.idPosition.active = SelectionStream.ShowForm(34008) != 0;
-		m_PopupBox.dataCount.active = SelectionStream.ShowForm(34012) != 0;
+		m_PopupBox.popupCamera.active = SelectionStream.ShowForm(34008) != 0;
+		m_PopupBox.blackMask.active = SelectionStream.ShowForm(34012) != 0;
 
 		if (mDlgPohupStore == null)
 		{
@@ -1823,10 +1891,10 @@ public partial class GotchaBox : MonoBehaviour
 			}
 		}
 
-		m_PHS_BttnLable.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34048), gItem.cookiePrice); 
-        m_PHS_Icon.ShowForm = GlobalData.gqe(gItem.imageName);
-		m_PHS_SFB_Cookie.CheckWindow = gItem.itemName; 
-        m_PHS_SFB_BttnLable.CheckWindow = GetItemPeriod(gItem); 
+		m_PHS_BttnLable.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34048), gItem.cookiePrice); 
+        m_PHS_Icon.material = GlobalData.GetThumNailMaterial(gItem.imageName);
+		m_PHS_SFB_Cookie.text = gItem.itemName; 
+        m_PHS_SFB_BttnLable.text = GetItemPeriod(gItem); 
 
 		mDlgPohupStore.SetActiveRecursively(true);
 
@@ -1850,41 +1918,41 @@ public partial class GotchaBox : MonoBehaviour
 			case 0:
 				boardCenter.SetActiveRecursively(SelectionStream.ShowForm(34056) != 0);
 				boardCenterL.SetActiveRecursively(SelectionStream.ShowForm(34060) != 0);
-				boardItem1.CheckWindow = PaneLoader.ShowForm(52049);
-				boardItem2.CheckWindow = PaneLoader.ShowForm(42601);
-				boardSnowY.CheckWindow = PaneLoader.ShowForm(52084);
-				boardSnowG.CheckWindow = PaneLoader.ShowForm(52145);
-				((UIWidget)boardSnowY5).CheckWindow = new Color(SelectionStream.gpp(34064), SelectionStream.gpp(34068), SelectionStream.gpp(34072), SelectionStream.gpp(34076));
-				((UIWidget)boardSnowG5).CheckWindow = new Color(SelectionStream.gpp(34080), SelectionStream.gpp(34084), SelectionStream.gpp(34088), SelectionStream.gpp(34092));
-				selectYiellow.CheckWindow = PaneLoader.ShowForm(52196);
-				selectYiellowText.CheckWindow = PaneLoader.ShowForm(52241);
+				boardItem1.spriteName = PaneLoader.ShowForm(52049);
+				boardItem2.spriteName = PaneLoader.ShowForm(42601);
+				boardSnowY.spriteName = PaneLoader.ShowForm(52084);
+				boardSnowG.spriteName = PaneLoader.ShowForm(52145);
+				((UIWidget)boardSnowY5).color = new Color(SelectionStream.gpp(34064), SelectionStream.gpp(34068), SelectionStream.gpp(34072), SelectionStream.gpp(34076));
+				((UIWidget)boardSnowG5).color = new Color(SelectionStream.gpp(34080), SelectionStream.gpp(34084), SelectionStream.gpp(34088), SelectionStream.gpp(34092));
+				selectYiellow.spriteName = PaneLoader.ShowForm(52196);
+				selectYiellowText.spriteName = PaneLoader.ShowForm(52241);
 				selectYiellowText.GetComponent<SpriteScaleFix>().Rescale();
 				labelChoodRate.enabled = SelectionStream.ShowForm(34096) != 0;
-				treeSprite.transform.localScale = new Vector3(treeSprite.CheckWindow.inner.width, treeSprite.CheckWindow.inner.height, SelectionStream.gpp(34100));
+				treeSprite.transform.localScale = new Vector3(treeSprite.sprite.inner.width, treeSprite.sprite.inner.height, SelectionStream.gpp(34100));
 				break;
 
 			case 1:
 				boardCenter.SetActiveRecursively(SelectionStream.ShowForm(34104) != 0);
 				boardCenterL.SetActiveRecursively(SelectionStream.ShowForm(34108) != 0);
-				boardItem1.CheckWindow = PaneLoader.ShowForm(52274);
-				boardItem2.CheckWindow = PaneLoader.ShowForm(52309);
-				boardSnowY.CheckWindow = PaneLoader.ShowForm(52362);
-				boardSnowG.CheckWindow = PaneLoader.ShowForm(52425);
-				((UIWidget)boardSnowY5).CheckWindow = new Color(SelectionStream.gpp(34112), SelectionStream.gpp(34116), SelectionStream.gpp(34120), SelectionStream.gpp(34124));
-				((UIWidget)boardSnowG5).CheckWindow = new Color(SelectionStream.gpp(34128), SelectionStream.gpp(34132), SelectionStream.gpp(34136), SelectionStream.gpp(34140));
-				selectYiellow.CheckWindow = PaneLoader.ShowForm(52474);
-				selectYiellowText.CheckWindow = PaneLoader.ShowForm(52511);
+				boardItem1.spriteName = PaneLoader.ShowForm(52274);
+				boardItem2.spriteName = PaneLoader.ShowForm(52309);
+				boardSnowY.spriteName = PaneLoader.ShowForm(52362);
+				boardSnowG.spriteName = PaneLoader.ShowForm(52425);
+				((UIWidget)boardSnowY5).color = new Color(SelectionStream.gpp(34112), SelectionStream.gpp(34116), SelectionStream.gpp(34120), SelectionStream.gpp(34124));
+				((UIWidget)boardSnowG5).color = new Color(SelectionStream.gpp(34128), SelectionStream.gpp(34132), SelectionStream.gpp(34136), SelectionStream.gpp(34140));
+				selectYiellow.spriteName = PaneLoader.ShowForm(52474);
+				selectYiellowText.spriteName = PaneLoader.ShowForm(52511);
 				selectYiellowText.GetComponent<SpriteScaleFix>().Rescale();
 				labelChoodRate.enabled = SelectionStream.ShowForm(34144) != 0;
-				treeSprite.transform.localScale = new Vector3(treeSprite.CheckWindow.inner.width, treeSprite.CheckWindow.inner.height, SelectionStream.gpp(34148));
+				treeSprite.transform.localScale = new Vector3(treeSprite.sprite.inner.width, treeSprite.sprite.inner.height, SelectionStream.gpp(34148));
 				break;
 
 			case 2:
-				selectYiellow.CheckWindow = PaneLoader.ShowForm(52474);
-				selectYiellowText.CheckWindow = PaneLoader.ShowForm(52554);
+				selectYiellow.spriteName = PaneLoader.ShowForm(52474);
+				selectYiellowText.spriteName = PaneLoader.ShowForm(52554);
 				selectYiellowText.GetComponent<SpriteScaleFix>().Rescale();
 				labelChoodRate.enabled = SelectionStream.ShowForm(34152) != 0;
-				treeSprite.transform.localScale = new Vector3(treeSprite.CheckWindow.inner.width * SelectionStream.gpp(34156), treeSprite.CheckWindow.inner.height * SelectionStream.gpp(34160), SelectionStream.gpp(34164));
+				treeSprite.transform.localScale = new Vector3(treeSprite.sprite.inner.width * SelectionStream.gpp(34156), treeSprite.sprite.inner.height * SelectionStream.gpp(34160), SelectionStream.gpp(34164));
 				break;
 		}
 
@@ -1934,7 +2002,7 @@ public partial class GotchaBox : MonoBehaviour
 		RepositionItem(SelectionStream.ShowForm(34244));
 
 		bool bFlag = soundPlaySound.Play(PaneLoader.ShowForm(30847));
-		bool bVoice = GlobalMusicManager.amx.OpenVoiceRnd((eVOICE)SelectionStream.ShowForm(34248), SelectionStream.ShowForm(34252), SelectionStream.gpp(34256));
+		bool bVoice = GlobalMusicManager.Instance.OpenVoiceRnd((eVOICE)SelectionStream.ShowForm(34248), SelectionStream.ShowForm(34252), SelectionStream.gpp(34256));
 	}
 
 	/// <summary>
@@ -1976,6 +2044,48 @@ public partial class GotchaBox : MonoBehaviour
 
 		return info;
     }
+
+	/// <summary>
+	/// Adds the items of one dictionary file to m_dEquipitemBox7. Each child of the root is one
+	/// item whose child nodes hold, in order, the fields of GiftItemBOX (id, name, category, image,
+	/// parts code, period days); an empty parts code is kept as null (no parts to try on). An id
+	/// already in the dictionary keeps its first entry. False when the file is missing.
+	/// </summary>
+	private bool AddItemBoxDic(string path)
+	{
+		FileInfo fileInfo = new FileInfo(path);
+		if (!fileInfo.Exists)
+			return false;
+
+		StreamReader reader = new StreamReader(path);
+		XmlDocument doc = new XmlDocument();
+		doc.XmlResolver = null;
+		doc.LoadXml(reader.ReadToEnd());
+		reader.Close();
+
+		foreach (XmlNode itemNode in doc.DocumentElement.ChildNodes)
+		{
+			if (itemNode.NodeType != XmlNodeType.Element)
+				continue;
+			List<string> fields = new List<string>();
+			foreach (XmlNode field in itemNode.ChildNodes)
+			{
+				if (field.NodeType == XmlNodeType.Element)
+					fields.Add(field.InnerText);
+			}
+			GiftItemBOX item = new GiftItemBOX();
+			if (fields.Count < 1 || !int.TryParse(fields[0], out item.itemId) || m_dEquipitemBox7.ContainsKey(item.itemId))
+				continue;
+			item.itemName = fields.Count > 1 ? fields[1] : null;
+			item.category = fields.Count > 2 ? fields[2] : null;
+			item.imageName = fields.Count > 3 ? fields[3] : null;
+			item.partsCode = fields.Count > 4 && fields[4].Length > 0 ? fields[4] : null;
+			if (fields.Count > 5)
+				int.TryParse(fields[5], out item.periodDays);
+			m_dEquipitemBox7.Add(item.itemId, item);
+		}
+		return true;
+	}
 
 	#region sound assetbundle download
 
@@ -2141,7 +2251,7 @@ public partial class GotchaBox : MonoBehaviour
 		if(soundBundleLoader == null)
 			soundBundleLoader = new LoadAssetBundleData();
 
-        string foCheck = GlobalData.sessionMap + PaneLoader.ShowForm(54109);
+        string foCheck = GlobalData.downloadPath + PaneLoader.ShowForm(54109);
         FileInfo file = new FileInfo(foCheck);
         if (file.Exists)
         {
@@ -2175,7 +2285,7 @@ public partial class GotchaBox : MonoBehaviour
 		if(soundBundleLoader == null)
 			soundBundleLoader = new LoadAssetBundleData();
 
-        string foCheck = GlobalData.sessionMap + PaneLoader.ShowForm(54146);
+        string foCheck = GlobalData.downloadPath + PaneLoader.ShowForm(54146);
         FileInfo file = new FileInfo(foCheck);
 
         if (file.Exists)
@@ -2210,9 +2320,9 @@ public partial class GotchaBox : MonoBehaviour
         if (m_SoundDictionary.TryGetValue(PaneLoader.ShowForm(53915), out audioClip))
         {
             GlobalMusicManager.PasueAssetBGM();
-            GlobalMusicManager.amz.flq.clip = audioClip;
-            GlobalMusicManager.amz.timeSetAndPlay(0.25f, 1f);
-            GlobalMusicManager.amz.flq.loop = false;
+            GlobalMusicManager.sensor.flq.clip = audioClip;
+            GlobalMusicManager.sensor.timeSetAndPlay(0.25f, 1f);
+            GlobalMusicManager.sensor.flq.loop = false;
         }
         bool bShakeReturn = ShakeGotchaBox(true);
 
@@ -2264,7 +2374,7 @@ public partial class GotchaBox : MonoBehaviour
 		if(textureBundleLoader == null)
 			textureBundleLoader = new LoadAssetBundleData();
 
-        string foCheck = GlobalData.sessionMap + PaneLoader.ShowForm(54285);
+        string foCheck = GlobalData.downloadPath + PaneLoader.ShowForm(54285);
         FileInfo file = new FileInfo(foCheck);
 
         if (file.Exists)
@@ -2322,7 +2432,7 @@ public partial class GotchaBox : MonoBehaviour
 		if(bodyTextureBundleLoader == null)
 			bodyTextureBundleLoader = new LoadAssetBundleData();
 
-        string foCheck = GlobalData.sessionMap + PaneLoader.ShowForm(54415);
+        string foCheck = GlobalData.downloadPath + PaneLoader.ShowForm(54415);
         FileInfo file = new FileInfo(foCheck);
 
 		if(file.Exists)
@@ -2406,10 +2516,10 @@ public partial class GotchaBox : MonoBehaviour
 
 	private void SaveEquipInfos()
 	{
-		m_EquipInfo.hair = GlobalData.agv.nameCount;
-		m_EquipInfo.eye = GlobalData.agv.nextOutput;
-		m_EquipInfo.mouse = GlobalData.agv.captionCollection;
-		m_EquipInfo.shoes = GlobalData.agv.queryCache;
+		m_EquipInfo.hair = GlobalData.myAccountInfo.nameCount;
+		m_EquipInfo.eye = GlobalData.myAccountInfo.nextOutput;
+		m_EquipInfo.mouse = GlobalData.myAccountInfo.captionCollection;
+		m_EquipInfo.shoes = GlobalData.myAccountInfo.queryCache;
 	}
 
 	private void ClearEquipInfos()
@@ -2418,6 +2528,59 @@ public partial class GotchaBox : MonoBehaviour
 		m_EquipInfo.eye = DEF_ITEMS.pathInstance;
 		m_EquipInfo.mouse = DEF_ITEMS.pathInstance;
 		m_EquipInfo.shoes = DEF_ITEMS.pathInstance;
+	}
+
+	/// <summary>
+	/// Tries the item's parts on the avatar. The worn parts are kept first (SaveEquipInfos, once
+	/// until PreUnEquip); the item's category, 0 to 3 as ePartsCategory counts the four slots of
+	/// EquipItemInfo, names the slot its parts code takes. False when the category names no slot.
+	/// </summary>
+	private bool PreEquip(GiftItemBOX gItem)
+	{
+		int slot;
+		if (gItem.partsCode == null || !int.TryParse(gItem.category, out slot) || slot < 0 || slot > 3)
+			return false;
+
+		if (!m_bPreEquipped)
+			SaveEquipInfos();
+
+		UserAccountData account = GlobalData.myAccountInfo;
+		account.nameCount = m_EquipInfo.hair;
+		account.nextOutput = m_EquipInfo.eye;
+		account.captionCollection = m_EquipInfo.mouse;
+		account.queryCache = m_EquipInfo.shoes;
+		if (slot == 0)
+			account.nameCount = gItem.partsCode;
+		else if (slot == 1)
+			account.nextOutput = gItem.partsCode;
+		else if (slot == 2)
+			account.captionCollection = gItem.partsCode;
+		else
+			account.queryCache = gItem.partsCode;
+
+		m_bPreEquipped = true;
+		m_CurGiftItem = gItem;
+		GlobalData.CPM.dataCount = new CharacterPartsManager.ExcuteCall(EventFunc_LoadAvataParts);
+		avataMgr.ShowMe();
+		return true;
+	}
+
+	/// <summary>
+	/// Puts the parts kept by PreEquip back on the account and shows the avatar in them again.
+	/// </summary>
+	private void PreUnEquip()
+	{
+		UserAccountData account = GlobalData.myAccountInfo;
+		account.nameCount = m_EquipInfo.hair;
+		account.nextOutput = m_EquipInfo.eye;
+		account.captionCollection = m_EquipInfo.mouse;
+		account.queryCache = m_EquipInfo.shoes;
+		ClearEquipInfos();
+
+		m_bPreEquipped = false;
+		m_CurGiftItem = null;
+		GlobalData.CPM.dataCount = new CharacterPartsManager.ExcuteCall(EventFunc_LoadAvataParts);
+		avataMgr.ShowMe();
 	}
 #endregion // sound assetbundle download
 #endregion // Set & Get from CatchBox
@@ -2508,7 +2671,7 @@ public partial class GotchaBox : MonoBehaviour
                     {
                         if (keyTimer < Time.time)
                         {
-                            if (!chanceEffectRoot.active && m_bIsReady && !m_bIsPreview && !netLoader.aoz)
+                            if (!chanceEffectRoot.active && m_bIsReady && !m_bIsPreview && !netLoader.isLoading)
                             {
                                 btnSelect.SetActiveRecursively(true);
                                 btnBack.SetActiveRecursively(SelectionStream.ShowForm(34544) != 0);
@@ -2568,7 +2731,7 @@ public partial class GotchaBox : MonoBehaviour
 			cShopRoot.SetActiveRecursively(enabled);
 			if(enabled)
 			{
-				labelChoodRate.CheckWindow = GlobalData.ahz.pathInstance.ToString(); 
+				labelChoodRate.text = GlobalData.PHM.pathInstance.ToString(); 
 			}
 		}
 	}
@@ -2585,7 +2748,7 @@ public partial class GotchaBox : MonoBehaviour
                 return;
         }
 
-        bool bVoiceOk = GlobalMusicManager.amx.OpenVoice((eVOICE)SelectionStream.ShowForm(34568));
+        bool bVoiceOk = GlobalMusicManager.Instance.OpenVoice((eVOICE)SelectionStream.ShowForm(34568));
 
         NxSoundMgr sound = NxSoundMgr.CreateObject();
         bool bFlag = sound.Play(PaneLoader.ShowForm(32688));
@@ -2593,7 +2756,7 @@ public partial class GotchaBox : MonoBehaviour
         StopCoroutine(PaneLoader.ShowForm(52776));
         StopCoroutine(PaneLoader.ShowForm(51681));
 
-        GlobalData.ShowForm(false);
+        GlobalData.SetAutoRotate(false);
 
         loadingUI.ActiveLoadingFunc(0.2f, 0.3f, new LoadingUI.FadeFunc(BackToMyroom));
     }
@@ -2607,7 +2770,7 @@ public partial class GotchaBox : MonoBehaviour
 		if(loadingUI != null)
 			loadingUI.ActiveLoading(false);
 			
-        GlobalMusicManager.amz.Stop();
+        GlobalMusicManager.sensor.Stop();
         GlobalMusicManager.ContBgm();
 
         m_PopupBox.ReleaseAdAsset();
@@ -2626,7 +2789,7 @@ public partial class GotchaBox : MonoBehaviour
     /// </summary>
     IEnumerator CoProc_LoadLevelMyroom()
     {
-        while (GlobalMusicManager.amz.childLock == true)
+        while (GlobalMusicManager.sensor.childLock == true)
         {
             yield return new WaitForSeconds(0.01f);
         }
@@ -2634,7 +2797,7 @@ public partial class GotchaBox : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
 
         Application.LoadLevel(PaneLoader.ShowForm(41152));
-        GlobalData.gqn(PaneLoader.ShowForm(41165));
+        GlobalData.Log(PaneLoader.ShowForm(41165));
     }
 
 	/// <summary>
@@ -2643,8 +2806,8 @@ public partial class GotchaBox : MonoBehaviour
 	/// </summary>
 	public void Avata3D_Begin()
 	{
-		m_Value = GlobalData.agv.lastWindow;
-		m_Shop = GlobalData.agv.childFilter;
+		m_Value = GlobalData.myAccountInfo.lastWindow;
+		m_Shop = GlobalData.myAccountInfo.childFilter;
 
 		if (avataToken == null)
 		{
@@ -2686,9 +2849,9 @@ public partial class GotchaBox : MonoBehaviour
 
             UIViewport uiPort = avataCamera.gameObject.AddComponent<UIViewport>();
             UIViewport uiPortO = previewCamRoot.GetComponent<UIViewport>();
-			uiPort.zz = uiPortO.zz;
-			uiPort.nameEnabled = uiPortO.nameEnabled;
-			uiPort.idPosition = uiPortO.idPosition;
+			uiPort.bottomRight = uiPortO.bottomRight;
+			uiPort.topLeft = uiPortO.topLeft;
+			uiPort.sourceCamera = uiPortO.sourceCamera;
 		}
 
 		if (avataToken != null)
@@ -2716,7 +2879,7 @@ public partial class GotchaBox : MonoBehaviour
 
 			// The parts-loaded callback is registered before the load is requested, so a load that
 			// finishes right away still reaches EventFunc_LoadAvataParts.
-			GlobalData.aia.dataCount = new CharacterPartsManager.ExcuteCall(EventFunc_LoadAvataParts);
+			GlobalData.CPM.dataCount = new CharacterPartsManager.ExcuteCall(EventFunc_LoadAvataParts);
 
             m_bIsCharLoadFinished = false;
 
@@ -2726,7 +2889,7 @@ public partial class GotchaBox : MonoBehaviour
 
 			avataControl.SetZoomFixed(SelectionStream.gpp(34700));
 
-			if (GlobalData.aia.dataCount != null)
+			if (GlobalData.CPM.dataCount != null)
 			{
 				avataCamera.enabled = true;
 			}
@@ -2841,12 +3004,12 @@ public partial class GotchaBox : MonoBehaviour
             item.transform.localPosition = Vector3.zero;
 
             UIButtonMessage msg = item.GetComponent<UIButtonMessage>();
-            msg.idPosition = gameObject;
-            msg.kp = PaneLoader.ShowForm(40620);
+            msg.target = gameObject;
+            msg.functionName = PaneLoader.ShowForm(40620);
 
             UIDragCamera drag = item.GetComponent<UIDragCamera>();
             if (drag != null)
-                drag.idPosition = listRoot.GetComponent<UIDraggableCamera>();
+                drag.draggableCamera = listRoot.GetComponent<UIDraggableCamera>();
 
             for (int k = 0; k < item.transform.GetChildCount(); k++)
             {
@@ -2854,8 +3017,8 @@ public partial class GotchaBox : MonoBehaviour
                 if (child.name == PaneLoader.ShowForm(47097))
                 {
                     UIButtonMessage childMsg = child.GetComponent<UIButtonMessage>();
-                    childMsg.idPosition = gameObject;
-                    childMsg.kp = PaneLoader.ShowForm(40620);
+                    childMsg.target = gameObject;
+                    childMsg.functionName = PaneLoader.ShowForm(40620);
                 }
             }
 
@@ -2902,7 +3065,7 @@ public partial class GotchaBox : MonoBehaviour
 				if (sp != null)
 				{
 					sp.enabled = false;
-					sp.idPosition = new Vector3(0f, 0f, 0f);
+					sp.target = new Vector3(0f, 0f, 0f);
 				}
 
                 UIDraggableCamera uidd = listRoot.GetComponent<UIDraggableCamera>();
@@ -2910,15 +3073,15 @@ public partial class GotchaBox : MonoBehaviour
 				// and a spring.
 				if(sortingList.Count < 5)
 				{
-					uidd.mz.x = 0f;
-					uidd.mz.y = 0f;
-                    uidd.nb = UIDragObject.DragEffect.None;
+					uidd.scale.x = 0f;
+					uidd.scale.y = 0f;
+                    uidd.dragEffect = UIDragObject.DragEffect.None;
 				}
 				else
 				{
-					uidd.mz.x = 1f;
-					uidd.mz.y = 1f;
-                    uidd.nb = UIDragObject.DragEffect.MomentumAndSpring;
+					uidd.scale.x = 1f;
+					uidd.scale.y = 1f;
+                    uidd.dragEffect = UIDragObject.DragEffect.MomentumAndSpring;
 				}
 
 				listRoot.transform.localPosition = m_vRootPos;
@@ -2985,11 +3148,11 @@ public partial class GotchaBox : MonoBehaviour
 			{
 				if (gItem.periodDays > 99999)
 				{
-					ret = GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34968));
+					ret = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34968));
 				}
 				else
 				{
-					ret = GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34972), gItem.periodDays);
+					ret = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34972), gItem.periodDays);
 				}
 			}
 		}
@@ -3015,14 +3178,14 @@ public partial class GotchaBox : MonoBehaviour
 
         if (gItem.isPremium)
         {
-            if (GlobalData.ahz.arh.ContainsKey(gItem.itemId))
+            if (GlobalData.PHM.itemTimes.ContainsKey(gItem.itemId))
             {
                 isLuckly = true;
 
                 // Owned premium items get a fixed status text outside costume mode. This changes
                 // the shared item object, so the text stays until the list is rebuilt.
                 if (isCostumeMode == false)
-                    gItem.statusText = GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(35008));
+                    gItem.statusText = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(35008));
             }
         }
 
@@ -3045,7 +3208,7 @@ public partial class GotchaBox : MonoBehaviour
             if (cname == "IM_Background_SPRITE")
             {
                 child.localScale = new Vector3(145f, 87f, 0f);
-                GlobalData.ShowForm(SelectionStream.ShowForm(35076), gItem.itemName, tobj);
+                GlobalData.FitLabelWidth(SelectionStream.ShowForm(35076), gItem.itemName, tobj);
             }
             else if (cname == "IM_ItemName_TEXT")
             {
@@ -3055,31 +3218,30 @@ public partial class GotchaBox : MonoBehaviour
                     {
                         if (gItem.needPoint > 0)
                         {
-                            tobj.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(35084), gItem.needPoint);
+                            tobj.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(35084), gItem.needPoint);
                         }
                         else if (gItem.needPoint == 0)
                         {
-                            tobj.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(35088));
+                            tobj.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(35088));
                         }
                         else
                         {
-                            tobj.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(35092));
+                            tobj.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(35092));
                         }
                     }
                     else
                     {
-                        tobj.CheckWindow = gItem.descText;
+                        tobj.text = gItem.descText;
                     }
 
-					// The text set just above is then overwritten by this value.
-					tobj.CheckWindow = SelectionStream.ShowForm(35096);
+					tobj.lineWidth = SelectionStream.ShowForm(35096);
 
                     child.localPosition = new Vector3(0f, -25f, 0f);
                 }
                 else
                 {
-                    tobj.CheckWindow = gItem.statusText;
-					tobj.CheckWindow = SelectionStream.ShowForm(35112);
+                    tobj.text = gItem.statusText;
+					tobj.lineWidth = SelectionStream.ShowForm(35112);
 
                     child.localPosition = new Vector3(0f, 7f, 0f);
                 }
@@ -3105,25 +3267,25 @@ public partial class GotchaBox : MonoBehaviour
                     {
                         if (isCostumeMode)
                         {
-                            tobj.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(35176));
+                            tobj.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(35176));
                         }
                         else if (gItem.linkInfo != null)
                         {
-                            tobj.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(35180));
+                            tobj.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(35180));
                         }
                         else
                         {
-                            tobj.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(35184));
+                            tobj.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(35184));
                         }
                     }
                     else
                     {
-                        tobj.CheckWindow = "";
+                        tobj.text = "";
                     }
                 }
                 else
                 {
-                    tobj.CheckWindow = "";
+                    tobj.text = "";
                 }
             }
             else if (cname == "IM_Button_SPRITE")
@@ -3134,11 +3296,11 @@ public partial class GotchaBox : MonoBehaviour
                     {
                         if (m_PreviewItemId == gItem.itemId)
                         {
-                            bk_tpl.CheckWindow = PaneLoader.ShowForm(53400);
+                            bk_tpl.spriteName = PaneLoader.ShowForm(53400);
                         }
                         else
                         {
-                            bk_tpl.CheckWindow = PaneLoader.ShowForm(53475);
+                            bk_tpl.spriteName = PaneLoader.ShowForm(53475);
                         }
 
                         bk_tpl.enabled = true;
@@ -3157,7 +3319,7 @@ public partial class GotchaBox : MonoBehaviour
             {
                 if (p_str != null)
                 {
-                    tobj.CheckWindow = p_str;
+                    tobj.text = p_str;
                     tobj.enabled = true;
                 }
                 else
@@ -3181,7 +3343,7 @@ public partial class GotchaBox : MonoBehaviour
             else if (cname == "IM_IconPicture_SPRITE")
             {
                 UITexture itempic = child.GetComponent<UITexture>();
-                itempic.ShowForm = GlobalData.gqe(gItem.imageName);
+                itempic.material = GlobalData.GetThumNailMaterial(gItem.imageName);
             }
             else if (cname == "SS_SpotColorBox_SPRITE")
             {
@@ -3203,7 +3365,7 @@ public partial class GotchaBox : MonoBehaviour
                         {
                             if (isChang_count && !isLuckly)
                             {
-                                text.CheckWindow = qasiBonus + "Bonus";
+                                text.text = qasiBonus + "Bonus";
                                 text.enabled = true;
                             }
                             else
@@ -3314,7 +3476,7 @@ public partial class GotchaBox : MonoBehaviour
 
 		if (xmlData == null)
 		{
-			m_PopupBox.OpenNetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34372)));
+			m_PopupBox.OpenNetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34372)));
 			return;
 		}
 
@@ -3327,7 +3489,7 @@ public partial class GotchaBox : MonoBehaviour
 		}
 		catch (XmlException)
 		{
-			m_PopupBox.OpenNetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34376)));
+			m_PopupBox.OpenNetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34376)));
 			return;
 		}
 
@@ -3370,30 +3532,30 @@ public partial class GotchaBox : MonoBehaviour
             // point balance.
             if (chang_id == 0 && m_bCashItem == true)
             {
-				GlobalData.ahz.nextContainer -= 1;
+				GlobalData.PHM.nextContainer -= 1;
             }
             else if (chang_id == 0 && m_bCashItem == false)
             {
-				GlobalData.ahz.lastWindow -= m_BkChoodPrice;
+				GlobalData.PHM.lastWindow -= m_BkChoodPrice;
             }
             else if (chang_id == SelectionStream.ShowForm(34392))
             {
-				GlobalData.ahz.queryInstance -= m_BpChoodPrice;
+				GlobalData.PHM.queryInstance -= m_BpChoodPrice;
             }
 
             XmlNode xProcNo = rootNode.SelectSingleNode(PaneLoader.ShowForm(47251));
             if (xProcNo != null)
             {
-				GlobalData.ahz.ProcessDatabase();
+				GlobalData.PHM.ProcessDatabase();
             }
 
             XmlNode xCashNode = rootNode.SelectSingleNode(PaneLoader.ShowForm(52813));
             if (xCashNode != null)
             {
-				GlobalData.ahz.lastWindow = System.Int32.Parse(xCashNode.InnerText);
+				GlobalData.PHM.lastWindow = System.Int32.Parse(xCashNode.InnerText);
             }
 
-			GlobalData.ahz.ShowForm(rootNode);
+			GlobalData.PHM.ApplyMoneyNode(rootNode);
 			SetPaymentCount();
 
             int iGOTCHA_NO = GetBoxType(m_net_itemcode);
@@ -3454,13 +3616,13 @@ public partial class GotchaBox : MonoBehaviour
             XmlNode xNodeResult = rootNode.SelectSingleNode(PaneLoader.ShowForm(14329));
             if (xNodeResult != null)
             {
-                m_PopupBox.OpenShortTimePopup(xNodeResult.InnerText, GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34424)), null, gameObject, PaneLoader.ShowForm(51656));
+                m_PopupBox.OpenShortTimePopup(xNodeResult.InnerText, GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34424)), null, gameObject, PaneLoader.ShowForm(51656));
                 m_PopupBox.SetPopupBack((ShortTimeMessage.eMSGBACK)SelectionStream.ShowForm(34428));
-                m_PopupBox.dataCount.active = false;
+                m_PopupBox.blackMask.active = false;
             }
             else
             {
-                m_PopupBox.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34436)), SelectionStream.gpp(34440));
+                m_PopupBox.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34436)), SelectionStream.gpp(34440));
             }
 
 			m_net_itemcode = 0;
@@ -3478,18 +3640,24 @@ public partial class GotchaBox : MonoBehaviour
     }
 
     /// <summary>
-    /// Resends the draw request, using the same ten-attempt budget as the other retry handler.
+    /// Resends the draw that failed (point price, one token or the normal price, as BtnProcess
+    /// chose), using the same ten-attempt budget as the other retry handler.
     /// </summary>
     public void Error_sendUseInventory()
     {
         if (reCallConntectCnt < 10)
         {
             reCallConntectCnt++;
-			GlobalData.ahd.AttachSolution(1002, m_BkChoodPrice, "50003753", PaneLoader.ShowForm(15538), new NetCommander.RecvFuncXML(Recv_sendUseInventory), new NetCommander.ErrorFunc(Error_sendUseInventory));
+            int price = m_BkChoodPrice;
+            if (chang_id == SelectionStream.ShowForm(33736))
+                price = m_BpChoodPrice;
+            else if (chang_id == 0 && m_bCashItem)
+                price = 1;
+			GlobalData.dataProtocol.AttachSolution(1002, price, "50003753", PaneLoader.ShowForm(15538), new NetCommander.RecvFuncXML(Recv_sendUseInventory), new NetCommander.ErrorFunc(Error_sendUseInventory));
         }
         else
         {
-			m_PopupBox.OpenNetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34460)));
+			m_PopupBox.OpenNetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34460)));
         }
     }
 
@@ -3504,7 +3672,7 @@ public partial class GotchaBox : MonoBehaviour
 
         if (xmlData == null)
         {
-            m_PopupBox.OpenNetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34464)));
+            m_PopupBox.OpenNetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34464)));
             return;
         }
 
@@ -3517,7 +3685,7 @@ public partial class GotchaBox : MonoBehaviour
         }
         catch (XmlException)
         {
-            m_PopupBox.OpenNetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34468)));
+            m_PopupBox.OpenNetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34468)));
             return;
         }
 
@@ -3541,14 +3709,14 @@ public partial class GotchaBox : MonoBehaviour
 			else
 			{
 				// When the reply has no name, the item's own name plus a fixed suffix is used.
-				m_net_itemname = m_SelectedItem.itemName + GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34476));
+				m_net_itemname = m_SelectedItem.itemName + GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34476));
 			}
 
 			m_net_itemcode = m_SelectedItem.itemId;
 			m_net_gp = GetItemPeriod(m_SelectedItem);
 
-			GlobalData.ahz.pathInstance -= m_SelectedItem.cookiePrice;
-			labelChoodRate.CheckWindow = GlobalData.ahz.pathInstance.ToString();
+			GlobalData.PHM.pathInstance -= m_SelectedItem.cookiePrice;
+			labelChoodRate.text = GlobalData.PHM.pathInstance.ToString();
 
 			for (int i = 0; i < m_CostumeList.Count; i++)
 			{
@@ -3558,9 +3726,9 @@ public partial class GotchaBox : MonoBehaviour
 					m_SelectedItem.isPremium = SelectionStream.ShowForm(34484) != 0;
 					m_CostumeList.Insert(i, m_SelectedItem);
 
-					if (!GlobalData.ahz.arh.ContainsKey(m_net_itemcode))
+					if (!GlobalData.PHM.itemTimes.ContainsKey(m_net_itemcode))
 					{
-						GlobalData.ahz.arh.Add(m_net_itemcode, GlobalData.gps().AddDays(m_SelectedItem.periodDays));
+						GlobalData.PHM.itemTimes.Add(m_net_itemcode, GlobalData.GetServerTime().AddDays(m_SelectedItem.periodDays));
 					}
 
 					if (premiumRoot.active)
@@ -3585,16 +3753,16 @@ public partial class GotchaBox : MonoBehaviour
             }
             else
             {
-                m_PopupBox.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34504)), SelectionStream.gpp(34508));
+                m_PopupBox.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34504)), SelectionStream.gpp(34508));
             }
         }
 
-		GlobalData.ahz.ShowForm(rootNode);
+		GlobalData.PHM.ApplyMoneyNode(rootNode);
     }
 
 	void Error_sendUseInventory_Cookie()
 	{
-		m_PopupBox.OpenNetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34512)));
+		m_PopupBox.OpenNetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(34512)));
 	}
 #endregion // Process Gotcha Transaction
 
@@ -3680,7 +3848,7 @@ public partial class GotchaBox : MonoBehaviour
 
 		if (firstCatchCount == 0)
 		{
-			bool fisrtChanceStart = GlobalMusicManager.amx.OpenVoice((eVOICE)SelectionStream.ShowForm(34360), SelectionStream.gpp(34364));
+			bool fisrtChanceStart = GlobalMusicManager.Instance.OpenVoice((eVOICE)SelectionStream.ShowForm(34360), SelectionStream.gpp(34364));
 		}
 
 		firstCatchCount++;

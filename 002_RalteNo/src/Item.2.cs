@@ -535,7 +535,7 @@ public partial class Item : MonoBehaviour{
     private void StageBtnEach(GameObject obj)
     {
         int idx = bwb[int.Parse(obj.transform.parent.name)];
-        int itemID = bud[idx].idPosition;
+        int itemID = bud[idx].iItemCode;
         string pathInstance = itemID.ToString(j.PaneLoader.ShowForm(10996));
         ItemBOX itemBox;
         if(!btw.TryGetValue(itemID, out itemBox))
@@ -544,7 +544,7 @@ public partial class Item : MonoBehaviour{
         }
 
         if(itemBox.dataCount > j.SelectionStream.ShowForm(41007) && CheckWearCostume(pathInstance)
-        || !itemBox.byf && itemBox.dataCount > j.SelectionStream.ShowForm(41011))
+        || !itemBox.bBoxPurchaced && itemBox.dataCount > j.SelectionStream.ShowForm(41011))
         {
             // A locked stage item opens the unlock window unless it is already the selected stage
             // and childLock on the item box is not above the threshold.
@@ -598,7 +598,7 @@ public partial class Item : MonoBehaviour{
         }
 
         int index = bwb[int.Parse(obj.transform.parent.name)];	
-        int idPosition = bud[index].idPosition;
+        int idPosition = bud[index].iItemCode;
         string pathInstance= idPosition.ToString(j.PaneLoader.ShowForm(10996));
         ItemBOX itemBox;
         if(!btw.TryGetValue(idPosition, out itemBox))
@@ -607,7 +607,7 @@ public partial class Item : MonoBehaviour{
         }
 
         if(itemBox.dataCount > j.SelectionStream.ShowForm(41043) && CheckWearCostume(pathInstance)
-        || !itemBox.byf && itemBox.dataCount > j.SelectionStream.ShowForm(41047))
+        || !itemBox.bBoxPurchaced && itemBox.dataCount > j.SelectionStream.ShowForm(41047))
         {
             bsh = idPosition;
             bsf = itemBox.dataCount.ToString();
@@ -636,7 +636,7 @@ public partial class Item : MonoBehaviour{
                  OpenUnlockCash(itemBox);   
             }
             else
-            if(itemBox.byi != null && !itemBox.byf)
+            if(itemBox.strEquipImagePath != null && !itemBox.bBoxPurchaced)
             {
                 OpenStylePopup(itemBox);
             }

@@ -193,7 +193,7 @@ public partial class Item : MonoBehaviour
 		}
 			
 		// 최근 항목의 포인트를 적는다
-		GlobalData.PHM.ShowForm(root);
+		GlobalData.PHM.ApplyMoneyNode(root);
 	}
 
 
@@ -241,7 +241,7 @@ public partial class Item : MonoBehaviour
 				// This branch is taken when the reply carries its own text node. The data is
 				// reloaded from the store and the preview is dropped, and no local deduction is
 				// made.
-				GlobalData.PHM.ProcessDatabase();
+				GlobalData.PHM.RequestInventory();
 				PreUnEquip();
 			}else
 			{
@@ -334,34 +334,34 @@ public partial class Item : MonoBehaviour
 					{
 						GlobalData.amd = (j.SelectionStream.ShowForm(41491) != 0);
 						
-						if (value.idPosition != DEF_ITEMS.pathInstance)
+						if (value.strBase != DEF_ITEMS.pathInstance)
 						{
-							UnlockCostume(value.idPosition);
+							UnlockCostume(value.strBase);
 						}
-						if (value.nameEnabled != DEF_ITEMS.pathInstance)
+						if (value.strEquipIndex != DEF_ITEMS.pathInstance)
 						{
-							UnlockCostume(value.nameEnabled);
+							UnlockCostume(value.strEquipIndex);
 						}
-						if (value.dataCount != DEF_ITEMS.pathInstance)
+						if (value.strEquipType != DEF_ITEMS.pathInstance)
 						{
-							UnlockCostume(value.dataCount);
+							UnlockCostume(value.strEquipType);
 						}
-						if (value.childLock != DEF_ITEMS.pathInstance)
+						if (value.strLevel != DEF_ITEMS.pathInstance)
 						{
-							UnlockCostume(value.childLock);
+							UnlockCostume(value.strLevel);
 						}
 						
 						// 만료시간 적용하기
-						bool cen = AddItemBoxPeriod(int.Parse(value.idPosition), bsg);
-						bool cez = AddItemBoxPeriod(int.Parse(value.nameEnabled), bsg);
-						bool cek = AddItemBoxPeriod(int.Parse(value.dataCount), bsg);
-						bool ceo = AddItemBoxPeriod(int.Parse(value.childLock), bsg);
+						bool cen = AddItemBoxPeriod(int.Parse(value.strBase), bsg);
+						bool cez = AddItemBoxPeriod(int.Parse(value.strEquipIndex), bsg);
+						bool cek = AddItemBoxPeriod(int.Parse(value.strEquipType), bsg);
+						bool ceo = AddItemBoxPeriod(int.Parse(value.strLevel), bsg);
 						
 						// ■ 의상 꾸미기에 적당한것 장착
-						SetEquipPartsInfo(value.childLock, j.PaneLoader.ShowForm(11981) );
-						SetEquipPartsInfo(value.idPosition, j.PaneLoader.ShowForm(12006) );
-						SetEquipPartsInfo(value.nameEnabled, j.PaneLoader.ShowForm(11988) );
-						SetEquipPartsInfo(value.dataCount, j.PaneLoader.ShowForm(11997) );
+						SetEquipPartsInfo(value.strLevel, j.PaneLoader.ShowForm(11981) );
+						SetEquipPartsInfo(value.strBase, j.PaneLoader.ShowForm(12006) );
+						SetEquipPartsInfo(value.strEquipIndex, j.PaneLoader.ShowForm(11988) );
+						SetEquipPartsInfo(value.strEquipType, j.PaneLoader.ShowForm(11997) );
 						
 						PreEquip(value);
 
@@ -391,7 +391,7 @@ public partial class Item : MonoBehaviour
 		}
 
 		// 최근 항목의 포인트를 적는다
-		GlobalData.PHM.ShowForm(root);
+		GlobalData.PHM.ApplyMoneyNode(root);
 	}
 
 
@@ -606,7 +606,7 @@ public partial class Item : MonoBehaviour
 		
 		bsc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41735)));
 
-		Coroutine anayaRecommend = StartCoroutine(CoProc_GetStyleTexutre(itemBox.byi));
+		Coroutine anayaRecommend = StartCoroutine(CoProc_GetStyleTexutre(itemBox.strEquipImagePath));
 	}
 	
 	// 스타일
@@ -696,15 +696,15 @@ public partial class Item : MonoBehaviour
 		if (bur != null)
 		{
 			// ■ 아이템
-			buu.text = bur.lastWindow;	// 샘플 정보
-			but.text = bur.byj;	// 아이템 이름
+			buu.text = bur.strDesc;	// 샘플 정보
+			but.text = bur.strName;	// 아이템 이름
 			
 			returnName = bur.nextContainer;
 			
-			buv.material = GlobalData.GetMeshMaterial(bur.idPosition);
+			buv.material = GlobalData.GetMeshMaterial(bur.iItemCode);
 			
 			// ■ 코드를 추출
-			checkItemCode = bur.idPosition;
+			checkItemCode = bur.iItemCode;
 			
 			// 의상에 대한 검증 - 저장 - 적용
 			if (isCostumeItem(bur))
@@ -748,7 +748,7 @@ public partial class Item : MonoBehaviour
 		}
 		
 		// 보유하고 있다면 팝업 내부의 텍스트를 변경한다.
-		if (PlayHeartManager.ShowForm(checkItemCode))
+		if (PlayHeartManager.IsUsableItemCode(checkItemCode))
 		{
 			bux.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41819));
 		} else
@@ -808,7 +808,7 @@ public partial class Item : MonoBehaviour
 			if (bur != null)
 			{
 				goingForward = bur.nextContainer;
-				whatKey = bur.idPosition;
+				whatKey = bur.iItemCode;
 			} else
 			{
 				goingForward = bus.generalItemInfo.brs;
@@ -822,7 +822,7 @@ public partial class Item : MonoBehaviour
 				
 			} else
 			{
-				if (PlayHeartManager.ShowForm(whatKey))
+				if (PlayHeartManager.IsUsableItemCode(whatKey))
 				{
 					int feelState = GlobalMusicManager.OpenSampleVoice(whatKey);
 					
@@ -867,7 +867,7 @@ public partial class Item : MonoBehaviour
 		// buz is stored so that BtnProc_OpenInvenCash can open the unlock window for the same box
 		// after the confirm popup.
 		buz = itemBox;
-		GlobalData.dataProtocol.CloseServer(itemBox.idPosition, this.Recv_sendReqInventoryCash, this.Error_sendReqInventoryCash);
+		GlobalData.dataProtocol.CloseServer(itemBox.iItemCode, this.Recv_sendReqInventoryCash, this.Error_sendReqInventoryCash);
 	}
 	
 	private void Recv_sendReqInventoryCash(string xmlData)

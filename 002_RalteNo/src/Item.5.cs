@@ -24,11 +24,11 @@ public partial class Item : MonoBehaviour
 		{
 			// A key is added only when it is missing, so buying again does not throw on a
 			// duplicate key.
-			if (!buo.ContainsKey(_itemBox.idPosition))
+			if (!buo.ContainsKey(_itemBox.iItemCode))
 			{
-				this.buo.Add(_itemBox.idPosition, j.SelectionStream.ShowForm(42571));
+				this.buo.Add(_itemBox.iItemCode, j.SelectionStream.ShowForm(42571));
 			}
-			_itemBox.byf = j.SelectionStream.ShowForm(42575) != 0;
+			_itemBox.bBoxPurchaced = j.SelectionStream.ShowForm(42575) != 0;
 		}
 
 
@@ -50,11 +50,11 @@ public partial class Item : MonoBehaviour
 		ItemBOX _itemBox;
 		if (this.btw.TryGetValue(int.Parse(code), out _itemBox))
 		{
-			if (!this.bup.ContainsKey(_itemBox.idPosition))
+			if (!this.bup.ContainsKey(_itemBox.iItemCode))
 			{
-				this.bup.Add(_itemBox.idPosition, j.SelectionStream.ShowForm(42579));
+				this.bup.Add(_itemBox.iItemCode, j.SelectionStream.ShowForm(42579));
 			}
-			_itemBox.byf = j.SelectionStream.ShowForm(42583) != 0;
+			_itemBox.bBoxPurchaced = j.SelectionStream.ShowForm(42583) != 0;
 		}
 
 	}
@@ -141,7 +141,7 @@ public partial class Item : MonoBehaviour
 		{
 			System.DateTime endDate;
 			// 기존에 구매한 내역이 있는지 
-			if (buq.TryGetValue(itemBox.idPosition, out endDate))
+			if (buq.TryGetValue(itemBox.iItemCode, out endDate))
 			{
 				// 구매있으면 구매 기간 +(더하 기)
 				if (period > j.SelectionStream.ShowForm(42611))
@@ -149,16 +149,16 @@ public partial class Item : MonoBehaviour
 					// A positive period extends from the current end date, not from today. For
 					// example, an end date 3 days away plus 7 days ends 10 days from now.
 					endDate = endDate.AddDays(period);
-					bool removItemPeriod = buq.Remove(itemBox.idPosition);
-					buq.Add(itemBox.idPosition, endDate);
+					bool removItemPeriod = buq.Remove(itemBox.iItemCode);
+					buq.Add(itemBox.iItemCode, endDate);
 				}
 				// 구매 영구 못박기
 				else
 				{
 					// A non-positive period is treated as permanent. The end date is replaced with
 					// a date years ahead of now, and any remaining time is dropped.
-					bool removItemPeriod = buq.Remove(itemBox.idPosition);
-					buq.Add(itemBox.idPosition, GlobalData.GetServerTime().AddYears(j.SelectionStream.ShowForm(42615)));
+					bool removItemPeriod = buq.Remove(itemBox.iItemCode);
+					buq.Add(itemBox.iItemCode, GlobalData.GetServerTime().AddYears(j.SelectionStream.ShowForm(42615)));
 				}
 			}
 			else
@@ -166,11 +166,11 @@ public partial class Item : MonoBehaviour
 				// 구매이력 없을시 현재일에 +(더하기)로
 				if (period > j.SelectionStream.ShowForm(42619))
 				{
-					buq.Add(itemBox.idPosition, GlobalData.GetServerTime().AddDays(period));
+					buq.Add(itemBox.iItemCode, GlobalData.GetServerTime().AddDays(period));
 				}
 				else
 				{
-					buq.Add(itemBox.idPosition, GlobalData.GetServerTime().AddYears(j.SelectionStream.ShowForm(42623)));
+					buq.Add(itemBox.iItemCode, GlobalData.GetServerTime().AddYears(j.SelectionStream.ShowForm(42623)));
 				}
 			}
 		}
@@ -215,13 +215,13 @@ public partial class Item : MonoBehaviour
 	/// </summary>
 	bool isUnlimitedPackageItem(EquipItemInfo itemInfo)
 	{
-		if (isUnlimitedPeriod(itemInfo.idPosition))
+		if (isUnlimitedPeriod(itemInfo.strBase))
 			return j.SelectionStream.ShowForm(42643) != 0;
-		if (isUnlimitedPeriod(itemInfo.nameEnabled))
+		if (isUnlimitedPeriod(itemInfo.strEquipIndex))
 			return j.SelectionStream.ShowForm(42647) != 0;
-		if (isUnlimitedPeriod(itemInfo.dataCount))
+		if (isUnlimitedPeriod(itemInfo.strEquipType))
 			return j.SelectionStream.ShowForm(42651) != 0;
-		if (isUnlimitedPeriod(itemInfo.childLock))
+		if (isUnlimitedPeriod(itemInfo.strLevel))
 			return j.SelectionStream.ShowForm(42655) != 0;
 
 		return j.SelectionStream.ShowForm(42659) != 0;
@@ -269,7 +269,7 @@ public partial class Item : MonoBehaviour
 		{
 			// 서버에서는 처리가 되었으니 클라이언트 아이템도 갯수를 추가해준다.
 			// 구매한 아이템이다표시
-			itemBox.byf = j.SelectionStream.ShowForm(42703) != 0;
+			itemBox.bBoxPurchaced = j.SelectionStream.ShowForm(42703) != 0;
 			// 기간을 추가한다.
 			AddItemPeriod(itemBox, period);
 
@@ -283,7 +283,7 @@ public partial class Item : MonoBehaviour
 				int index = j.SelectionStream.ShowForm(42711);
 				for (int i = j.SelectionStream.ShowForm(42715); i < bub.Count; i += j.SelectionStream.ShowForm(42719))
 				{
-					if (bub[i].idPosition == itemID)
+					if (bub[i].iItemCode == itemID)
 					{
 						index = i;
 						break;
@@ -305,7 +305,7 @@ public partial class Item : MonoBehaviour
 				int index = j.SelectionStream.ShowForm(42731);
 				for (int i = j.SelectionStream.ShowForm(42735); i < bua.Count; i += j.SelectionStream.ShowForm(42739))
 				{
-					if (bua[i].idPosition == itemID)
+					if (bua[i].iItemCode == itemID)
 					{
 						index = i;
 						break;
@@ -316,7 +316,7 @@ public partial class Item : MonoBehaviour
 					bua.Add(itemBox);
 					// A newly received costume is also recorded in bsw. This happens alongside
 					// bua, so both stay in step.
-					bsw.Add(itemBox.idPosition);
+					bsw.Add(itemBox.iItemCode);
 				}
 				ClosetUpdate();
 			}
@@ -329,13 +329,13 @@ public partial class Item : MonoBehaviour
 			// Gifts without an item box are split by kind. PlayHeartManager items get a fixed
 			// period, one special id is added by count, and other items get a period only if they
 			// are in bwm and their period is positive.
-			if (PlayHeartManager.ShowForm(itemID))
+			if (PlayHeartManager.IsUsableItemCode(itemID))
 			{
 				AddItemPeriod(itemID, j.SelectionStream.ShowForm(42751));
 			}
 			else if (itemID == j.SelectionStream.ShowForm(42755) && count > j.SelectionStream.ShowForm(42759))
 			{
-				int result = GlobalData.PHM.ShowForm(itemID, count);
+				int result = GlobalData.PHM.AddItemCount(itemID, count);
 			}
 			else if (bwm != null)
 			{
@@ -503,7 +503,7 @@ public partial class Item : MonoBehaviour
 		{
 			if (this.bwb[i] >= j.SelectionStream.ShowForm(42931))
 			{
-				if (this.bud[this.bwb[i]].idPosition == itemCode)
+				if (this.bud[this.bwb[i]].iItemCode == itemCode)
 				{
 					return i;
 				}
@@ -619,7 +619,7 @@ public partial class Item : MonoBehaviour
 					{
 						int idValue = bwb[i];
 						if (idValue >= j.SelectionStream.ShowForm(43039))
-						if (bud[idValue].idPosition == bwe[j.SelectionStream.ShowForm(43043)])
+						if (bud[idValue].iItemCode == bwe[j.SelectionStream.ShowForm(43043)])
 						{
 							Transform tr = bwa[i].transform;
 							for (int iChild = j.SelectionStream.ShowForm(43047); iChild < tr.GetChildCount(); iChild += j.SelectionStream.ShowForm(43051))
@@ -655,7 +655,7 @@ public partial class Item : MonoBehaviour
 		// The clicked button's parent object is named after its slot index (see
 		// CreateCostumePanel). bwb turns that slot into a data row.
 		int dataIdx = this.bwb[int.Parse(obj.transform.parent.name)];
-		int itemCode = this.bud[dataIdx].idPosition;
+		int itemCode = this.bud[dataIdx].iItemCode;
 		bool isSelected = isChoiceItem(itemCode);
 		if (isSelected)
 		{
@@ -761,9 +761,9 @@ public partial class Item : MonoBehaviour
 		List<ItemBOX> dataList = this.bua;
 		for (int i = j.SelectionStream.ShowForm(43199); i < dataList.Count; i += j.SelectionStream.ShowForm(43203))
 		{
-			if (dataList[i].idPosition == itemId)
+			if (dataList[i].iItemCode == itemId)
 			{
-				return GlobalData.GetThumNailMaterial(dataList[i].byd);
+				return GlobalData.GetThumNailMaterial(dataList[i].strIcon_Path);
 			}
 		}
 		return null;
@@ -791,7 +791,7 @@ public partial class Item : MonoBehaviour
 		{
 			priceLabel.transform.localScale = showScales;
 		}
-		Material temp = GlobalData.GetThumNailMaterial(itemBox.byd);
+		Material temp = GlobalData.GetThumNailMaterial(itemBox.strIcon_Path);
 		UITexture tex2 = GameObject.Find(subPath + j.PaneLoader.ShowForm(68111)).GetComponent<UITexture>();
 		tex2.material = temp;
 

@@ -81,11 +81,11 @@ public partial class Item : MonoBehaviour
         // The o marker shows only for entries with a count, an idPosition below SAFETY_ZONE, and
         // outside the tutorial step that presents items. Its sprite then tells a chosen item from
         // an unchosen one.
-        if (itemBox.dataCount > 0 && itemBox.idPosition < GUIItemListItem_Gacha.SAFETY_ZONE
+        if (itemBox.dataCount > 0 && itemBox.iItemCode < GUIItemListItem_Gacha.SAFETY_ZONE
             && !GlobalData.ShowForm(GlobalData.gameState.tutoStatus, euStatus.TUTO_PRESENT_ITEMS))
         {
             o.gameObject.active = true;
-            if (this.isChoiceItem(itemBox.idPosition))
+            if (this.isChoiceItem(itemBox.iItemCode))
             {
                 this.SetSpriteName(o, "popup_gacha_stone_1");
             }
@@ -102,12 +102,12 @@ public partial class Item : MonoBehaviour
         Transform parentTransform = noButtonLabel.transform.parent;
         // The entry view is reused for different items, so the button mask and icon mark are reset
         // first. Each branch below sets them again as it needs.
-        this.ButtonMask(parentTransform, false);
+        Item.ButtonMask(parentTransform, false);
         this.SetIconMark(ro, 0);
 
         // This is formatted with DEF_ITEMS.pathInstance before the worn check. SetStageOffset uses
         // plain ToString for its own string.
-        string idPosString = itemBox.idPosition.ToString(DEF_ITEMS.pathInstance);
+        string idPosString = itemBox.iItemCode.ToString(DEF_ITEMS.pathInstance);
         lineUp.enabled = true;
         bool isCostumeEquip = this.CheckWearCostume(idPosString);
         // Not owned: only the N label shows, with "input" or "clear input" wording depending on
@@ -136,13 +136,13 @@ public partial class Item : MonoBehaviour
             colorSprite.enabled = false;
             obtainLabelSprite.enabled = false;
         }
-        else if (this.buo.ContainsKey(itemBox.idPosition))
+        else if (this.buo.ContainsKey(itemBox.iItemCode))
         {
             obtainLabel.transform.localPosition = new Vector3(-488f, 116f, 0f);
             obtainLabelSprite.enabled = false;
             string expirationMessage = string.Empty;
             DateTime expiration;
-            if (this.buq.TryGetValue(itemBox.idPosition, out expiration))
+            if (this.buq.TryGetValue(itemBox.iItemCode, out expiration))
             {
                 TimeSpan ts = expiration - GlobalData.GetLocalTime();
                 expirationMessage = GlobalData.ShowForm(ts);
@@ -189,7 +189,7 @@ public partial class Item : MonoBehaviour
                 {
                     lineDown.spriteName = "rectangle_orange";
                     noButtonLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_CLEAR_BUY);
-                    this.ButtonMask(parentTransform, true);
+                    Item.ButtonMask(parentTransform, true);
                 }
                 else
                 {
@@ -210,7 +210,7 @@ public partial class Item : MonoBehaviour
 
             // byf is set only in this owned branch. The listed-entry branch below leaves it as it
             // was.
-            itemBox.byf = true;
+            itemBox.bBoxPurchaced = true;
         }
         else
         {
@@ -284,7 +284,7 @@ public partial class Item : MonoBehaviour
             // lastColor.
             if (itemBox.childLock < 1)
             {
-                this.ButtonMask(parentTransform, true);
+                Item.ButtonMask(parentTransform, true);
             }
         }
     }
@@ -295,7 +295,7 @@ public partial class Item : MonoBehaviour
     /// </summary>
     private void SetStageOffset(GameObject rStage, ItemBOX itemBox)
     {
-        string idPosStr = itemBox.idPosition.ToString();
+        string idPosStr = itemBox.iItemCode.ToString();
         UIDragCamera dragScroll = rStage.GetComponent<UIDragCamera>();
         // Dragging an entry drives the list's draggable camera, so the list scrolls from any
         // entry.
@@ -305,7 +305,7 @@ public partial class Item : MonoBehaviour
         UILabel tl = GameObject.Find(baseName + "/TL(Clone)").GetComponent<UILabel>();
         tl.text = itemBox.bya;
 
-        Material materialFrame = GlobalData.ReturnItemRare(itemBox.byd);
+        Material materialFrame = GlobalData.ReturnItemRare(itemBox.strIcon_Path);
 
         UITexture frameLable = GameObject.Find(baseName + "/Frame Lable").GetComponent<UITexture>();
         frameLable.material = materialFrame;
@@ -424,10 +424,10 @@ public partial class Item : MonoBehaviour
         // more hides it below.
         o.gameObject.active = true;
         Transform parentTransform = sellLabel.transform.parent;
-        this.ButtonMask(parentTransform, false);
+        Item.ButtonMask(parentTransform, false);
         this.SetIconMark(ro, 0);
 
-        string idPosString = itemBox.idPosition.ToString(DEF_ITEMS.pathInstance);
+        string idPosString = itemBox.iItemCode.ToString(DEF_ITEMS.pathInstance);
         bool isCostumeEquip = this.CheckWearCostume(idPosString);
 
         dropLine.enabled = true;
@@ -455,7 +455,7 @@ public partial class Item : MonoBehaviour
             colorSprite.enabled = false;
             curtainSprite.enabled = false;
         }
-        else if (this.bup.ContainsKey(itemBox.idPosition))
+        else if (this.bup.ContainsKey(itemBox.iItemCode))
         {
             sellNumber.transform.localPosition = new Vector3(-488f, 116f, 0f);
             curtainSprite.enabled = true;
@@ -467,7 +467,7 @@ public partial class Item : MonoBehaviour
             {
                 string expirationMessage = string.Empty;
                 DateTime expiration;
-                if (this.buq.TryGetValue(itemBox.idPosition, out expiration))
+                if (this.buq.TryGetValue(itemBox.iItemCode, out expiration))
                 {
                     TimeSpan ts = expiration - GlobalData.GetLocalTime();
                     // The shown text comes from ProcessDatabase on the expiry date itself. ts is
@@ -527,7 +527,7 @@ public partial class Item : MonoBehaviour
             n.enabled = true;
             sellNumber.enabled = false;
 
-            itemBox.byf = true;
+            itemBox.bBoxPurchaced = true;
         }
         else
         {

@@ -60,7 +60,7 @@ public partial class Item : MonoBehaviour
 		{
 			this.SetGenPriceList();
 			this.bwv = base.GetComponent<Scroller>();
-			this.bwv.Init("GeneralShopItem", this.bwq, this.childLock, 2, 11, new float[]
+			this.bwv.Init("GeneralShopItem", this.bwq, this.childLock, 11, 2, new float[]
 			{
 				66f,
 				131f
@@ -68,11 +68,11 @@ public partial class Item : MonoBehaviour
 			this.bwv.SetDragCamera("777_scrollpanel");
 			// The scroller makes its item objects once; each CashItem gets this shop as owner so
 			// its buttons can call back here.
-			for (int i = 0; i < this.bwv.childLock; i++)
+			for (int i = 0; i < this.bwv.maxCount; i++)
 			{
-				if (this.bwv.arn[i] != null)
+				if (this.bwv._items[i] != null)
 				{
-					CashItem component = this.bwv.arn[i].GetComponent<CashItem>();
+					CashItem component = this.bwv._items[i].GetComponent<CashItem>();
 					component.Init();
 					component.avq = this;
 				}
@@ -110,7 +110,7 @@ public partial class Item : MonoBehaviour
 					this.bwn.Add(generalPrice);
 					// The costume list is a subset of the full list, so both lists are rebuilt
 					// together from bwm on every update.
-					if (PlayHeartManager.ShowForm(generalPrice.idPosition))
+					if (PlayHeartManager.IsUsableItemCode(generalPrice.idPosition))
 					{
 						this.bwo.Add(generalPrice);
 					}
@@ -119,7 +119,7 @@ public partial class Item : MonoBehaviour
 		}
 		// The category decides which list is returned, so the index passed to SetShowGenItem must
 		// come from the same category as the count handed to the scroller.
-		if (this.bso == Item.eITEM_CATEGORY.COSTUME)
+		if (this.bso == Item.eITEM_CATEGORY.CSI_VOICE)
 		{
 			return this.bwo;
 		}
@@ -135,7 +135,7 @@ public partial class Item : MonoBehaviour
 			// An item is flagged as an updated voice only when every check passes: it has a stored
 			// hash, it is shown, its local voice hash differs, its voice directory exists and it
 			// has not expired.
-			if (generalPrice.extraName != null && PlayHeartManager.ShowForm(generalPrice.idPosition) && GlobalMusicManager.Instance.GetVoiceHash(generalPrice.idPosition) != generalPrice.extraName && GlobalMusicManager.Instance.isVoiceDirectory(generalPrice.idPosition) && this.isValidItem(generalPrice.idPosition))
+			if (generalPrice.extraName != null && PlayHeartManager.IsUsableItemCode(generalPrice.idPosition) && GlobalMusicManager.Instance.GetVoiceHash(generalPrice.idPosition) != generalPrice.extraName && GlobalMusicManager.Instance.isVoiceDirectory(generalPrice.idPosition) && this.isValidItem(generalPrice.idPosition))
 			{
 				this.bwp.Add(generalPrice);
 			}
@@ -446,9 +446,9 @@ public partial class Item : MonoBehaviour
 					this.bss.mBanner2.material = material;
 				}
 			}
-			this.SetBuyBtnIcon(this.bss.mMemoItems, genPrice.generalItemInfo.dataCount, genPrice.dataCount);
-			this.SetBuyBtnIcon(this.bss.mSetqItems, genPrice.generalItemInfo.nextQuery, genPrice.dataCount);
-			this.SetBuyBtnIcon(this.bss.mLockItems, genPrice.generalItemInfo.queryInstance, genPrice.dataCount);
+			Item.SetBuyBtnIcon(this.bss.mMemoItems, genPrice.generalItemInfo.dataCount, genPrice.dataCount);
+			Item.SetBuyBtnIcon(this.bss.mSetqItems, genPrice.generalItemInfo.nextQuery, genPrice.dataCount);
+			Item.SetBuyBtnIcon(this.bss.mLockItems, genPrice.generalItemInfo.queryInstance, genPrice.dataCount);
 			this.bss.mCost.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_11_DESC_ITEM_DESC_IMPRESManCOVID_UNDER);
 		}
 		else
@@ -504,7 +504,7 @@ public partial class Item : MonoBehaviour
 				this.bwz.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_09_STR_RARE_OBJECT_NOTICE_24);
 			}
 			this.bwx.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_08_STR_RARE_OBJECT);
-			if (PlayHeartManager.ShowForm(genPrice.idPosition))
+			if (PlayHeartManager.IsUsableItemCode(genPrice.idPosition))
 			{
 				this.bwx.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_08_STR_RARE_OBJECT) + this.bwx.text;
 			}
@@ -568,7 +568,7 @@ public partial class Item : MonoBehaviour
 	public void Btn_BuyDayFrame(int peridoType)
 	{
 		bool flag = GlobalData.frameItemDataTable.ContainsKey(this.btv.idPosition);
-		if (this.bso == Item.eITEM_CATEGORY.SPECIAL)
+		if (this.bso == Item.eITEM_CATEGORY.CSI_SPECIAL)
 		{
 			if (!flag)
 			{

@@ -7,7 +7,7 @@ public partial class Item : MonoBehaviour {
 	
 	/// <summary>
 	/// Server reply to an item use request. Every path that gets past the parse checks ends in
-	/// GlobalData.PHM.ShowForm(node), except the cash-message branch, which returns early. The
+	/// GlobalData.PHM.ApplyMoneyNode(node), except the cash-message branch, which returns early. The
 	/// result and count nodes must both exist and hold integers, or this throws before any state
 	/// changes.
 	/// </summary>
@@ -57,12 +57,12 @@ public partial class Item : MonoBehaviour {
 		{
 			XmlNode node_cashMsg = node.SelectSingleNode(j.PaneLoader.ShowForm(66672));
 			// A cash message replaces the normal use handling. The state is saved and the method
-			// returns before the final GlobalData.PHM.ShowForm(node).
+			// returns before the final GlobalData.PHM.ApplyMoneyNode(node).
 			if ( node_cashMsg != null )
 			{
 				bsz.SetMessage(node_cashMsg.InnerText, j.SelectionStream.gpp(44955));
 				
-				GlobalData.PHM.ProcessDatabase();
+				GlobalData.PHM.RequestInventory();
 				
 				return;
 			}
@@ -120,7 +120,7 @@ public partial class Item : MonoBehaviour {
 				// bxb is reset so the next use does not reuse this duration choice.
 				bxb = j.SelectionStream.ShowForm(44967);
 				
-				GlobalData.PHM.ProcessDatabase();
+				GlobalData.PHM.RequestInventory();
 				
 				Material photoFrameUser = null;
 				if ( bwr != null )
@@ -139,19 +139,19 @@ public partial class Item : MonoBehaviour {
 				GlobalData.PHM.variableDisposed += j.SelectionStream.ShowForm(44983);
 				GlobalData.aik                  += j.SelectionStream.ShowForm(44987);
 				
-				GlobalData.PHM.ProcessDatabase();
+				GlobalData.PHM.RequestInventory();
 				
 				SetGeneralShop();
 			}
 			else if ( btv.idPosition == j.SelectionStream.ShowForm(44991) )
 			{
-				int ui_gauge = GlobalData.PHM.ShowForm(btv.idPosition, btv.childLock);
+				int ui_gauge = GlobalData.PHM.AddItemCount(btv.idPosition, btv.childLock);
 				
-				GlobalData.PHM.ProcessDatabase();
+				GlobalData.PHM.RequestInventory();
 				
 				SetGeneralShop();
 			}
-			else if (PlayHeartManager.ShowForm(btv.idPosition))
+			else if (PlayHeartManager.IsUsableItemCode(btv.idPosition))
                 {
 				if( GlobalMusicManager.SetVoiceItem(btv.idPosition) )
 				{
@@ -175,7 +175,7 @@ public partial class Item : MonoBehaviour {
                     buq.Remove(btv.idPosition);
                 buq.Add(btv.idPosition, GlobalData.GetServerTime().AddYears(j.SelectionStream.ShowForm(45003)));
                 RefreshGeneralObject();
-                GlobalData.PHM.ProcessDatabase();
+                GlobalData.PHM.RequestInventory();
 				}
 			else
 			{
@@ -186,7 +186,7 @@ public partial class Item : MonoBehaviour {
 			
 				RefreshGeneralObject();
 			
-				GlobalData.PHM.ProcessDatabase();
+				GlobalData.PHM.RequestInventory();
 			}
 			
 			if ( voice_str != null )
@@ -202,7 +202,7 @@ public partial class Item : MonoBehaviour {
 			bsz.SetMessageBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(45023));
 		}
 		
-		GlobalData.PHM.ShowForm( node );
+		GlobalData.PHM.ApplyMoneyNode( node );
 	}
 	
 	/// <summary>

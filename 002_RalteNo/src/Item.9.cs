@@ -20,7 +20,9 @@ public partial class Item : MonoBehaviour
 		HEART_TAG = 1,
 		RUBY_TAG = 2,
 		BOX_KEY = 3,
-		FONT_TAG = 4
+		FONT_TAG = 4,
+		// The item screen's frame states (Item.ItemUpdate) and the tab waiting to be rebuilt.
+		idPosition, nameEnabled, dataCount, childLock, nextQuery, IS_CLOSET, IS_STAGE
 	};
 
 	enum eITEM_CATEGORY
@@ -30,7 +32,9 @@ public partial class Item : MonoBehaviour
 		CHARACTOR_COSTUME = 2,
 		ITEM_BOX = 3,
 		ITEM_ATTRIBUTE = 4,
-		EFFECT = 5
+		EFFECT = 5,
+		// The item screen's tabs.
+		CSI_CLOSET, CSI_EQUIP, CSI_STAGE, CSI_GENERAL, CSI_SPECIAL, CSI_VOICE
 	};
 
 	public enum EPeriodType
@@ -64,6 +68,17 @@ public partial class Item : MonoBehaviour
 		public string strEquipItemEffect;
 		public string strMoveObject;
 		public string stateInfo;
+		public int dataCount;           // price (0: free)
+		public int nameEnabled;         // currency type of the price
+		public int childLock;           // days of use (0: unlimited)
+		public int lastColor;           // icon mark (SetIconMark)
+		public string bya;              // price text
+		public string byb;              // part type (SetEquipPartsInfo) or pack marker
+		public string byc;
+		public string byh;              // sale text
+		public string nextQuery;
+		public string nextContainer;    // voice master or web page of the item
+		public string pathInstance;     // parts of a pack (EquipItemInfo.Parsing)
 	}
 
 	/// <summary>
@@ -354,7 +369,7 @@ public partial class Item : MonoBehaviour
 				bsz.SetPopupBack (ShortTimeMessage.eMSGBACK.BACK_NON);
 			}
 			// The response is passed on whether the change succeeded or failed.
-			GlobalData.PHM.ShowForm(xmlResponse);
+			GlobalData.PHM.ApplyMoneyNode(xmlResponse);
 		}
 	}
 	
@@ -437,7 +452,7 @@ public partial class Item : MonoBehaviour
 				// before this line resets it.
 				GlobalData.PHM.loginType = PlayHeartManager.LOGIN_TYPE.LOGIN_NON;
 
-				GlobalData.PHM.EnableWindow();
+				GlobalData.PHM.SaveLoginType();
 				
 				GlobalData.myAccountInfo.idPosition = string.Empty;
 				GlobalData.myAccountInfo.nameEnabled = string.Empty;

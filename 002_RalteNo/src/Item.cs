@@ -48,7 +48,7 @@ public partial class Item : MonoBehaviour{
     public List<int> bsv = new List<int>();
     public List<int> bsw = new List<int>();
     public List<int> bsx = new List<int>();
-    string bsy = TR.Localize(20004);
+    string bsy = j.PaneLoader.ShowForm(20004);
     public ShortTimeMessage bsz;
     string bta;
     string btb;
@@ -65,8 +65,8 @@ public partial class Item : MonoBehaviour{
     Vector3 btj = new Vector3(12f, -156f, 21975f);
     GameObject queryCache;
     public NxSoundMgr btk;
-    string btl = TR.Localize(22686);
-    string btm = TR.Localize(22724);
+    string btl = j.PaneLoader.ShowForm(22686);
+    string btm = j.PaneLoader.ShowForm(22724);
     UISlicedSprite[] btn = new UISlicedSprite[5];
     UILabel[] bto = new UILabel[5];
     Shader btp;
@@ -144,13 +144,16 @@ public partial class Item : MonoBehaviour{
     UITexture[] bwg = new UITexture[4];
     UISlicedSprite[] bwh = new UISlicedSprite[6];
     int bwi;
-    public static string bvw = TR.Localize(10034);
+    public static string bvw = j.PaneLoader.ShowForm(10034);
+    // Currency types of a price (GeneralPrice.dataCount): 1 pays from PHM.lastWindow, 2 from PHM.queryInstance.
+    public const int PRICE_TYPE_SILVER = 1;
+    public const int PRICE_TYPE_GOLD = 2;
     string bwj = string.Empty;
     string bwk = string.Empty;
     string[] bwl = {string.Empty,
-			         TR.Localize (10066) ,
-			         TR.Localize (10105) ,
-			         TR.Localize (10144)};
+			         j.PaneLoader.ShowForm(10066) ,
+			         j.PaneLoader.ShowForm(10105) ,
+			         j.PaneLoader.ShowForm(10144)};
     List<GeneralPrice> bwm = new List<GeneralPrice>();
     List<GeneralPrice> bwn = new List<GeneralPrice>();
     List<GeneralPrice> bwo = new List<GeneralPrice>();
@@ -621,13 +624,13 @@ public partial class Item : MonoBehaviour{
                 ItemBOX box = bty[i];
                 // An item is listed when its count is 0 or when its id is in buo. An item that
                 // passes both tests is still added once.
-                if (box.dataCount == 0 || buo.ContainsKey(box.idPosition))
+                if (box.dataCount == 0 || buo.ContainsKey(box.iItemCode))
                 {
                     btz.Add(box);
-                    bsw.Add(box.idPosition);
+                    bsw.Add(box.iItemCode);
                 }
                 // Special items are collected whether or not they are listed in the closet.
-                if (box.byi != null)
+                if (box.strEquipImagePath != null)
                     buc.Add(box);
             }
 
@@ -640,12 +643,12 @@ public partial class Item : MonoBehaviour{
                 // pass.
                 if (btx.TryGetValue(i, out box))
                 {
-                    if (box.dataCount == 0 || buo.ContainsKey(box.idPosition))
+                    if (box.dataCount == 0 || buo.ContainsKey(box.iItemCode))
                     {
                         btz.Add(box);
-                        bsw.Add(box.idPosition);
+                        bsw.Add(box.iItemCode);
                     }
-                    if (box.byi != null)
+                    if (box.strEquipImagePath != null)
                         buc.Add(box);
                 }
             }

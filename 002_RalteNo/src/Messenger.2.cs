@@ -218,8 +218,9 @@ public partial class Messenger
                 section = i;
         }
 
+        // Only sections 0 to 2 have a list to keep (SetListInterSection), so only they are asked.
         BetterList<FriendInfo> list = GetListInterSection(section);
-        if (list == null && section >= 0)
+        if (list == null && section >= 0 && section <= 2)
         {
             networkManager.GetFriendInterestFromServer(section);
             return;

@@ -376,7 +376,7 @@ public partial class Messenger : MonoBehaviour
         gameObjectsRoot = GameObject.Find("GameObjects").transform;
         targetUserView = GameObject.Find("TargetUserView").transform;
         
-        GameObject portraitObject = GameObject.Find("PortraitContainer");
+        GameObject portraitObject = GameObject.Find("PortraitMgr");
 
         if(portraitObject)
             portraitMgr = portraitObject.GetComponent<PortraitMgr>();
@@ -951,7 +951,7 @@ public partial class Messenger : MonoBehaviour
 
         bool fadOut = soundMgr.Play(CommonSe.fadeOut);
 
-        GameObject loadingObject = GameObject.Find("Loading");
+        GameObject loadingObject = GameObject.Find("LoadingUI");
 
         // When a Loading object exists, leaving goes through its fade and BackToMyroom, and the
         // rest of this method is skipped.
@@ -1173,7 +1173,7 @@ public partial class Messenger : MonoBehaviour
 
         if (obj.name == "btn_confirm")
         {
-            GameObject aPop = GameObject.Find("Loading");
+            GameObject aPop = GameObject.Find("LoadingUI");
             if (aPop != null)
             {
                 // aid is set to 16 before leaving. The next Start reads it in its branch test.
@@ -1978,7 +1978,7 @@ public partial class Messenger : MonoBehaviour
     {
 
         ShortTimeMessage popup = null;
-        GameObject commonObjects = GameObject.Find("CommonObjects");
+        GameObject commonObjects = GameObject.Find("ShortTimeMessage");
         if (commonObjects)
         {
             popup = commonObjects.GetComponent<ShortTimeMessage>();

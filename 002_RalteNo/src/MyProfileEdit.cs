@@ -137,11 +137,11 @@ public partial class MyProfileEdit : MonoBehaviour {
         fixTextObject = GameObject.Find("677AD83DD59F03F4BFDAFF59C19778FC");
         fixTextObject.SetActiveRecursively(false);
         nameLabel = GameObject.Find("859998BA3D355EF44B3596124CD5524E").GetComponent<UILabel>();
-        nameLabel.CheckWindow = GlobalData.myAccountInfo.nameEnabled;
+        nameLabel.text = GlobalData.myAccountInfo.nameEnabled;
         numberLabel = GameObject.Find("F4FBA92B81623FB074BB3BEB607A6210").GetComponent<UILabel>();
-        numberLabel.CheckWindow = GlobalData.myAccountInfo.nextContainer.ToString();
+        numberLabel.text = GlobalData.myAccountInfo.nextContainer.ToString();
         pointLabel = GameObject.Find("6B9F3EA137B4633E083BFFFF5AD413D2").GetComponent<UILabel>();
-        pointLabel.CheckWindow = "" + GlobalData.PHM.grh(GlobalData.myAccountInfo.asy);
+        pointLabel.text = "" + GlobalData.PHM.grh(GlobalData.myAccountInfo.asy);
         // The childFilter value picks which gender sprite is shown; here and in the style and
         // ideal pickers, "0" and "1" choose opposite lists.
         if (GlobalData.myAccountInfo.childFilter == "0") {
@@ -155,29 +155,29 @@ public partial class MyProfileEdit : MonoBehaviour {
         areaLabel = GameObject.Find("F62544C6B4DD03663DF8624C59676D78").GetComponent<UILabel>();
         GlobalData.ShowForm(0, GetProfileText_NodeArea(GlobalData.myAccountInfo.pathInstance.ToString()), areaLabel);
         commentLabel = GameObject.Find("A907B87BBB1A1427D220279EC50AED32").GetComponent<UILabel>();
-        commentLabel.CheckWindow = GlobalData.myAccountInfo.queryInstance;
+        commentLabel.text = GlobalData.myAccountInfo.queryInstance;
         commentLabel.GetComponent<UIInput>().wk = GlobalData.addressInstance;
         bloodLabel = GameObject.Find("B1F0A37BEA57E54F1ED130A6D16CFC93").GetComponent<UILabel>();
         if (GlobalData.myAccountInfo.lastColor == string.Empty) {
-            bloodLabel.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ProfileBloodNone);
+            bloodLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ProfileBloodNone);
         } else {
-            bloodLabel.CheckWindow = GlobalData.myAccountInfo.lastColor;
+            bloodLabel.text = GlobalData.myAccountInfo.lastColor;
         }
-        SetProfile_BloodIcon(bloodLabel.CheckWindow);
+        SetProfile_BloodIcon(bloodLabel.text);
         hobbyLabel = GameObject.Find("DE037736FD60A84E724DA6DCB02D3A71").GetComponent<UILabel>();
-        hobbyLabel.CheckWindow = GetProfileText_NodeHobby(GlobalData.myAccountInfo.atg.ToString());
+        hobbyLabel.text = GetProfileText_NodeHobby(GlobalData.myAccountInfo.atg.ToString());
         styleLabel = GameObject.Find("40316D8376CA8A5B7FF9A4F456F8B774").GetComponent<UILabel>();
-        styleLabel.CheckWindow = GetProfileText_NodeStyle(GlobalData.myAccountInfo.atc.ToString());
+        styleLabel.text = GetProfileText_NodeStyle(GlobalData.myAccountInfo.atc.ToString());
         idealLabel = GameObject.Find("95C07C58CE51AF9516CDC4652F9B50D7").GetComponent<UILabel>();
-        idealLabel.CheckWindow = GetProfileText_NodeIdeal(GlobalData.myAccountInfo.reasonMap.ToString());
+        idealLabel.text = GetProfileText_NodeIdeal(GlobalData.myAccountInfo.reasonMap.ToString());
         heightLabel = GameObject.Find("D9AC2AED13A1253A9467ED686F286843").GetComponent<UILabel>();
-        heightLabel.CheckWindow = GetProfileText_NodeHeight(GlobalData.myAccountInfo.ate.ToString());
+        heightLabel.text = GetProfileText_NodeHeight(GlobalData.myAccountInfo.ate.ToString());
         jobLabel = GameObject.Find("4CBF3F4CF2DF592BEB8FC4E7FB15A60F").GetComponent<UILabel>();
-        jobLabel.CheckWindow = GetProfileText_NodeJob(GlobalData.myAccountInfo.ath.ToString());
+        jobLabel.text = GetProfileText_NodeJob(GlobalData.myAccountInfo.ath.ToString());
         interestLabel = GameObject.Find("B6D0072F1247BB1D722C2CEEEFA6E552").GetComponent<UILabel>();
-        interestLabel.CheckWindow = GetProfileText_NodeInterest(GlobalData.myAccountInfo.atf.ToString());
+        interestLabel.text = GetProfileText_NodeInterest(GlobalData.myAccountInfo.atf.ToString());
         birthLabel = GameObject.Find("96B2F6FEA8E8B539E0B71FE259A1D7E4").GetComponent<UILabel>();
-        birthLabel.CheckWindow = GlobalData.FormatNode(GlobalData.myAccountInfo.ati, false);
+        birthLabel.text = GlobalData.FormatNode(GlobalData.myAccountInfo.ati, false);
         netLoading = GameObject.Find("NetLoading").GetComponent<NetLoadScript>();
         blockPanel = GameObject.Find("BC206BD9BC5C08CFC17AC665B935B974");
         blockPanel.active = false;
@@ -219,9 +219,9 @@ public partial class MyProfileEdit : MonoBehaviour {
             textureScale = new Vector2(ratio * 0.54f, 1f);
         }
         UITexture paper = GameObject.Find("24CC172FCC0EED9C9047D48A50BEDB93").GetComponent<UITexture>();
-        paper.ShowForm = new UnityEngine.Material(GlobalData.ami);
-        paper.ShowForm.mainTexture = Resources.Load("httpServer_image_ProfilePaperBg.jpg") as Texture2D;
-        paper.ShowForm.mainTextureScale = textureScale;
+        paper.mainTexture = new UnityEngine.Material(GlobalData.ami);
+        paper.mainTexture.mainTexture = Resources.Load("httpServer_image_ProfilePaperBg.jpg") as Texture2D;
+        paper.mainTexture.mainTextureScale = textureScale;
         // The current id is copied before any request in this screen uses it.
         GlobalData.myAccountInfo.atl = GlobalData.myAccountInfo.idPosition;
         dragCamera = GameObject.Find("AE5E33BEA64950BB1FEEA142ABD3E60D");
@@ -267,10 +267,10 @@ public partial class MyProfileEdit : MonoBehaviour {
         collider.size = new Vector3(90f, 140f, 0.5f);
         collider.center = new Vector3(0f, 0f, -1f);
         UIDragCamera drag = button.AddComponent<UIDragCamera>();
-        drag.idPosition = dragCamera.GetComponent<UIDraggableCamera>();
+        drag.draggableCamera = dragCamera.GetComponent<UIDraggableCamera>();
         UIButtonMessage message = button.AddComponent<UIButtonMessage>();
-        message.idPosition = base.gameObject;
-        message.kp = "BtnProcess";
+        message.target = base.gameObject;
+        message.functionName = "BtnProcess";
     }
     private void SortAreaObject() {
         GameObject area;
@@ -283,7 +283,7 @@ public partial class MyProfileEdit : MonoBehaviour {
             // sprite.
             area.GetComponent<BoxCollider>().center = new Vector3(0f, 0f, -0.2f);
             area.GetComponent<BoxCollider>().size = new Vector3(95f, 80f, 1f);
-            (label as UIWidget).CheckWindow = new Color32(151, 76, 46, 230);
+            (label as UIWidget).color = new Color32(151, 76, 46, 230);
             (sprite.transform).localScale = new Vector3(73f, 48f, 1f);
             // Lays the nine area buttons out as a 3x3 grid centred on the parent. column is index
             // % 3 - 1 and row is index / 3 - 1, both from -1 to 1. Index 5 gives column 1 and row
@@ -299,10 +299,10 @@ public partial class MyProfileEdit : MonoBehaviour {
         // The icon follows the birth sign of the stored birthday, not the blood value that is
         // passed in.
         int sign = GetBirthSign(GlobalData.myAccountInfo.ati);
-        icon.CheckWindow = "134E7AE5978A00FDFB2D65F19FBC8B90" + sign.ToString("0");
+        icon.spriteName = "134E7AE5978A00FDFB2D65F19FBC8B90" + sign.ToString("0");
         // The icon is drawn at 77% of its atlas size; the z scale uses the same factor.
-        float width = (float)icon.CheckWindow.inner.width * 0.77f;
-        float height = (float)icon.CheckWindow.inner.height * 0.77f;
+        float width = (float)icon.spriteName.inner.width * 0.77f;
+        float height = (float)icon.spriteName.inner.height * 0.77f;
         icon.transform.localScale = new Vector3(width, height, 0.77f);
         icon.enabled = true;
     }
@@ -329,15 +329,15 @@ public partial class MyProfileEdit : MonoBehaviour {
     private void InitPortrait() {
         portraitPanel.active = false;
         mainPortrait = GameObject.Find("19A086F5E3E3DED3C73C63D5647201E1").GetComponent<UITexture>();
-        mainPortrait.ShowForm = new Material(Shader.Find("5655A4A7998CC69F8372CE577212729D"));
+        mainPortrait.mainTexture = new Material(Shader.Find("5655A4A7998CC69F8372CE577212729D"));
         if (defaultPortrait == null) {
             defaultPortrait = Resources.Load("httpServer_image_EditProfileImage_Img2.png") as Texture2D;
         }
-        mainPortrait.ShowForm.mainTexture = defaultPortrait;
+        mainPortrait.mainTexture.mainTexture = defaultPortrait;
         // Only a list with more than one entry triggers downloads. Entry 0 becomes the big
         // portrait and is marked as main, and the rest are fetched one by one starting at index 1.
         if (GlobalData.myAccountInfo.atk.Count > 1) {
-            mainPortrait.ShowForm.mainTexture = GlobalData.myAccountInfo.atk[0];
+            mainPortrait.mainTexture.mainTexture = GlobalData.myAccountInfo.atk[0];
             SetMainPortrait(0);
             downloadIndex = 1;
             downloadCount = 0;
@@ -377,7 +377,7 @@ public partial class MyProfileEdit : MonoBehaviour {
                 int index = 0;
                 while (index < GlobalData.myAccountInfo.atk.Count) {
                     UITexture slotTexture = GameObject.Find(portraitGrid.name + "/" + index.ToString() + "A713A0DB9F1A444EC14BCAD55F8AF6DA").GetComponent<UITexture>();
-                    slotTexture.ShowForm.mainTexture = GlobalData.myAccountInfo.atk[index];
+                    slotTexture.mainTexture.mainTexture = GlobalData.myAccountInfo.atk[index];
                     GameObject removeButton = GameObject.Find(portraitGrid.name + "/" + index.ToString() + "DC118C037C0FC73DDD5128B79282F86F");
                     if (removeButton != null) {
                         removeButton.SetActiveRecursively(true);
@@ -566,32 +566,32 @@ public partial class MyProfileEdit : MonoBehaviour {
             blockPanel.active = true;
             return;
         case "BAD00707ED45F33FC7CC9A91539A98C7":
-            bloodLabel.CheckWindow = "BAD00707ED45F33FC7CC9A91539A98C7";
-            GlobalData.myAccountInfo.lastColor = bloodLabel.CheckWindow;
+            bloodLabel.text = "BAD00707ED45F33FC7CC9A91539A98C7";
+            GlobalData.myAccountInfo.lastColor = bloodLabel.text;
             bloodPopup.SetActiveRecursively(false);
             blockPanel.active = false;
-            SetProfile_BloodIcon(bloodLabel.CheckWindow);
+            SetProfile_BloodIcon(bloodLabel.text);
             return;
         case "0134F37FFC551ED8A4E23AAB8AC8EB4B":
-            bloodLabel.CheckWindow = "0134F37FFC551ED8A4E23AAB8AC8EB4B";
-            GlobalData.myAccountInfo.lastColor = bloodLabel.CheckWindow;
+            bloodLabel.text = "0134F37FFC551ED8A4E23AAB8AC8EB4B";
+            GlobalData.myAccountInfo.lastColor = bloodLabel.text;
             bloodPopup.SetActiveRecursively(false);
             blockPanel.active = false;
-            SetProfile_BloodIcon(bloodLabel.CheckWindow);
+            SetProfile_BloodIcon(bloodLabel.text);
             return;
         case "03DC6C7919E70BB00ACC1DBEBEE130E3":
-            bloodLabel.CheckWindow = "03DC6C7919E70BB00ACC1DBEBEE130E3";
-            GlobalData.myAccountInfo.lastColor = bloodLabel.CheckWindow;
+            bloodLabel.text = "03DC6C7919E70BB00ACC1DBEBEE130E3";
+            GlobalData.myAccountInfo.lastColor = bloodLabel.text;
             bloodPopup.SetActiveRecursively(false);
             blockPanel.active = false;
-            SetProfile_BloodIcon(bloodLabel.CheckWindow);
+            SetProfile_BloodIcon(bloodLabel.text);
             return;
         case "A674E28B501EADEBD5281E76DEF2AF1F":
-            bloodLabel.CheckWindow = "A674E28B501EADEBD5281E76DEF2AF1F";
-            GlobalData.myAccountInfo.lastColor = bloodLabel.CheckWindow;
+            bloodLabel.text = "A674E28B501EADEBD5281E76DEF2AF1F";
+            GlobalData.myAccountInfo.lastColor = bloodLabel.text;
             bloodPopup.SetActiveRecursively(false);
             blockPanel.active = false;
-            SetProfile_BloodIcon(bloodLabel.CheckWindow);
+            SetProfile_BloodIcon(bloodLabel.text);
             return;
         case "713ADF5BCF2692C9613A8CD1FEC46E27":
             hobbyPopup.SetActiveRecursively(true);
@@ -599,49 +599,49 @@ public partial class MyProfileEdit : MonoBehaviour {
             ViewItemSet(GameObject.Find("BF9B6B5E5CECC243364BB86473E5ED24").transform);
             return;
         case "08CB3FF094F8DBFC8BC3E98755A39AB8":
-            hobbyLabel.CheckWindow = GetProfileText_NodeHobby("8E823DA72F5028E756D9C3ED066F3BD8");
+            hobbyLabel.text = GetProfileText_NodeHobby("8E823DA72F5028E756D9C3ED066F3BD8");
             GlobalData.myAccountInfo.atg = 0;
             hobbyPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "9B3FFBCC8F0A95155609F01CED5D9E9D":
-            hobbyLabel.CheckWindow = GetProfileText_NodeHobby("F61A713F4C563D1B09291988DE64218F");
+            hobbyLabel.text = GetProfileText_NodeHobby("F61A713F4C563D1B09291988DE64218F");
             GlobalData.myAccountInfo.atg = 1;
             hobbyPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "A5FABC7D8016990BC3C993B1A18AAA88":
-            hobbyLabel.CheckWindow = GetProfileText_NodeHobby("F41F0B6205B59FF54666F243C8B357E0");
+            hobbyLabel.text = GetProfileText_NodeHobby("F41F0B6205B59FF54666F243C8B357E0");
             GlobalData.myAccountInfo.atg = 2;
             hobbyPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "51DDF725153F1271E050BDCF31BC6619":
-            hobbyLabel.CheckWindow = GetProfileText_NodeHobby("599DE81398B1F642AF210214C8296CFC");
+            hobbyLabel.text = GetProfileText_NodeHobby("599DE81398B1F642AF210214C8296CFC");
             GlobalData.myAccountInfo.atg = 3;
             hobbyPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "419FDB64E7DCFFB94C17570D401C6882":
-            hobbyLabel.CheckWindow = GetProfileText_NodeHobby("F9A6902014B57444A8EFB0B64C42F3D7");
+            hobbyLabel.text = GetProfileText_NodeHobby("F9A6902014B57444A8EFB0B64C42F3D7");
             GlobalData.myAccountInfo.atg = 4;
             hobbyPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "EF2914F011CF230F2AE80E3CE7028010":
-            hobbyLabel.CheckWindow = GetProfileText_NodeHobby("D3FF84E685BC1F23FC81534ABBEC0DF1");
+            hobbyLabel.text = GetProfileText_NodeHobby("D3FF84E685BC1F23FC81534ABBEC0DF1");
             GlobalData.myAccountInfo.atg = 5;
             hobbyPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "CBFDE94D76FBB7F226585DE3E7A17201":
-            hobbyLabel.CheckWindow = GetProfileText_NodeHobby("9128C45379C5A4F8CF39CCEEF3A67006");
+            hobbyLabel.text = GetProfileText_NodeHobby("9128C45379C5A4F8CF39CCEEF3A67006");
             GlobalData.myAccountInfo.atg = 6;
             hobbyPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "95F3B6D7942C3072C3EDBB8B1EF08355":
-            hobbyLabel.CheckWindow = GetProfileText_NodeHobby("FC5F5E30C740B4A1F57401F0EEABED49");
+            hobbyLabel.text = GetProfileText_NodeHobby("FC5F5E30C740B4A1F57401F0EEABED49");
             GlobalData.myAccountInfo.atg = 7;
             hobbyPopup.SetActiveRecursively(false);
             blockPanel.active = false;
@@ -664,49 +664,49 @@ public partial class MyProfileEdit : MonoBehaviour {
             blockPanel.active = true;
             return;
         case "DC94E65E8757C801850B628406C8B0E4":
-            styleLabel.CheckWindow = GetProfileText_NodeStyle("8E823DA72F5028E756D9C3ED066F3BD8");
+            styleLabel.text = GetProfileText_NodeStyle("8E823DA72F5028E756D9C3ED066F3BD8");
             GlobalData.myAccountInfo.atc = 0;
             stylePopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "2B84BBF6DD84A3BB4226A46A42BCC873":
-            styleLabel.CheckWindow = GetProfileText_NodeStyle("F61A713F4C563D1B09291988DE64218F");
+            styleLabel.text = GetProfileText_NodeStyle("F61A713F4C563D1B09291988DE64218F");
             GlobalData.myAccountInfo.atc = 1;
             stylePopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "413103F7A4B5FA4133FA5764A1A7E99F":
-            styleLabel.CheckWindow = GetProfileText_NodeStyle("F41F0B6205B59FF54666F243C8B357E0");
+            styleLabel.text = GetProfileText_NodeStyle("F41F0B6205B59FF54666F243C8B357E0");
             GlobalData.myAccountInfo.atc = 2;
             stylePopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "4F568F161DA9013160415057360FBB89":
-            styleLabel.CheckWindow = GetProfileText_NodeStyle("599DE81398B1F642AF210214C8296CFC");
+            styleLabel.text = GetProfileText_NodeStyle("599DE81398B1F642AF210214C8296CFC");
             GlobalData.myAccountInfo.atc = 3;
             stylePopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "2B7FE4C0E10DBABC0FB0A1C60563B59E":
-            styleLabel.CheckWindow = GetProfileText_NodeStyle("F9A6902014B57444A8EFB0B64C42F3D7");
+            styleLabel.text = GetProfileText_NodeStyle("F9A6902014B57444A8EFB0B64C42F3D7");
             GlobalData.myAccountInfo.atc = 4;
             stylePopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "A3132CA127035B50CCFBD107B6D3E3C9":
-            styleLabel.CheckWindow = GetProfileText_NodeStyle("D3FF84E685BC1F23FC81534ABBEC0DF1");
+            styleLabel.text = GetProfileText_NodeStyle("D3FF84E685BC1F23FC81534ABBEC0DF1");
             GlobalData.myAccountInfo.atc = 5;
             stylePopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "E2AD03A008CE55CD2A3E174C369D10FB":
-            styleLabel.CheckWindow = GetProfileText_NodeStyle("9128C45379C5A4F8CF39CCEEF3A67006");
+            styleLabel.text = GetProfileText_NodeStyle("9128C45379C5A4F8CF39CCEEF3A67006");
             GlobalData.myAccountInfo.atc = 6;
             stylePopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "36C262B3A0001870414756CAC420F023":
-            styleLabel.CheckWindow = GetProfileText_NodeStyle("FC5F5E30C740B4A1F57401F0EEABED49");
+            styleLabel.text = GetProfileText_NodeStyle("FC5F5E30C740B4A1F57401F0EEABED49");
             GlobalData.myAccountInfo.atc = 7;
             stylePopup.SetActiveRecursively(false);
             blockPanel.active = false;
@@ -729,49 +729,49 @@ public partial class MyProfileEdit : MonoBehaviour {
             blockPanel.active = true;
             return;
         case "4BEB86827C081956C76D81B12C6D056F":
-            idealLabel.CheckWindow = GetProfileText_NodeIdeal("8E823DA72F5028E756D9C3ED066F3BD8");
+            idealLabel.text = GetProfileText_NodeIdeal("8E823DA72F5028E756D9C3ED066F3BD8");
             GlobalData.myAccountInfo.reasonMap = 0;
             idealPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "2F9032C8746A0454269BA3C8CAD55474":
-            idealLabel.CheckWindow = GetProfileText_NodeIdeal("F61A713F4C563D1B09291988DE64218F");
+            idealLabel.text = GetProfileText_NodeIdeal("F61A713F4C563D1B09291988DE64218F");
             GlobalData.myAccountInfo.reasonMap = 1;
             idealPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "782F992987ED1C5FA29423D96338EAC5":
-            idealLabel.CheckWindow = GetProfileText_NodeIdeal("F41F0B6205B59FF54666F243C8B357E0");
+            idealLabel.text = GetProfileText_NodeIdeal("F41F0B6205B59FF54666F243C8B357E0");
             GlobalData.myAccountInfo.reasonMap = 2;
             idealPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "8F717A3A6CE1F04353C3D6A605C7CD19":
-            idealLabel.CheckWindow = GetProfileText_NodeIdeal("599DE81398B1F642AF210214C8296CFC");
+            idealLabel.text = GetProfileText_NodeIdeal("599DE81398B1F642AF210214C8296CFC");
             GlobalData.myAccountInfo.reasonMap = 3;
             idealPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "8A57DAB9F80E87590224BF8AF64F566B":
-            idealLabel.CheckWindow = GetProfileText_NodeIdeal("F9A6902014B57444A8EFB0B64C42F3D7");
+            idealLabel.text = GetProfileText_NodeIdeal("F9A6902014B57444A8EFB0B64C42F3D7");
             GlobalData.myAccountInfo.reasonMap = 4;
             idealPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "E3EC56B9B55E6499521C94E4D04EAD51":
-            idealLabel.CheckWindow = GetProfileText_NodeIdeal("D3FF84E685BC1F23FC81534ABBEC0DF1");
+            idealLabel.text = GetProfileText_NodeIdeal("D3FF84E685BC1F23FC81534ABBEC0DF1");
             GlobalData.myAccountInfo.reasonMap = 5;
             idealPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "8F9B1125B7EA43402D6045D0CCE43995":
-            idealLabel.CheckWindow = GetProfileText_NodeIdeal("9128C45379C5A4F8CF39CCEEF3A67006");
+            idealLabel.text = GetProfileText_NodeIdeal("9128C45379C5A4F8CF39CCEEF3A67006");
             GlobalData.myAccountInfo.reasonMap = 6;
             idealPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "1BA5A72FB7F90F03BA72BCEFFB9EF31C":
-            idealLabel.CheckWindow = GetProfileText_NodeIdeal("FC5F5E30C740B4A1F57401F0EEABED49");
+            idealLabel.text = GetProfileText_NodeIdeal("FC5F5E30C740B4A1F57401F0EEABED49");
             GlobalData.myAccountInfo.reasonMap = 7;
             idealPopup.SetActiveRecursively(false);
             blockPanel.active = false;
@@ -786,31 +786,31 @@ public partial class MyProfileEdit : MonoBehaviour {
             ViewItemSet(GameObject.Find("EE55039486D9E3570544D7A53A6C7A30").transform, new Vector3(-10f, -10f, -10f));
             return;
         case "E7A36ED014A7F81879C24197B758600A":
-            heightLabel.CheckWindow = GetProfileText_NodeHeight("8E823DA72F5028E756D9C3ED066F3BD8");
+            heightLabel.text = GetProfileText_NodeHeight("8E823DA72F5028E756D9C3ED066F3BD8");
             GlobalData.myAccountInfo.ate = 0;
             heightPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "7DDCC73AA95CD33A4B7654E2C95F27B2":
-            heightLabel.CheckWindow = GetProfileText_NodeHeight("F61A713F4C563D1B09291988DE64218F");
+            heightLabel.text = GetProfileText_NodeHeight("F61A713F4C563D1B09291988DE64218F");
             GlobalData.myAccountInfo.ate = 1;
             heightPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "EB1E4BF5F349C9492C46171D831F1830":
-            heightLabel.CheckWindow = GetProfileText_NodeHeight("F41F0B6205B59FF54666F243C8B357E0");
+            heightLabel.text = GetProfileText_NodeHeight("F41F0B6205B59FF54666F243C8B357E0");
             GlobalData.myAccountInfo.ate = 2;
             heightPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "D1AF50A48A175E38E472A72E80715D66":
-            heightLabel.CheckWindow = GetProfileText_NodeHeight("599DE81398B1F642AF210214C8296CFC");
+            heightLabel.text = GetProfileText_NodeHeight("599DE81398B1F642AF210214C8296CFC");
             GlobalData.myAccountInfo.ate = 3;
             heightPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "54CC7ECCE23A57AEC871DECB80559D32":
-            heightLabel.CheckWindow = GetProfileText_NodeHeight("F9A6902014B57444A8EFB0B64C42F3D7");
+            heightLabel.text = GetProfileText_NodeHeight("F9A6902014B57444A8EFB0B64C42F3D7");
             GlobalData.myAccountInfo.ate = 4;
             heightPopup.SetActiveRecursively(false);
             blockPanel.active = false;
@@ -825,31 +825,31 @@ public partial class MyProfileEdit : MonoBehaviour {
             ViewItemSet(GameObject.Find("4346D989FE7AA19097BD6789CB287CA5").transform);
             return;
         case "64BFAC03FE0BDD3F1847D0E68894504C":
-            jobLabel.CheckWindow = GetProfileText_NodeJob("8E823DA72F5028E756D9C3ED066F3BD8");
+            jobLabel.text = GetProfileText_NodeJob("8E823DA72F5028E756D9C3ED066F3BD8");
             GlobalData.myAccountInfo.ath = 0;
             jobPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "6C56FED74743549E61F89AC20155147C":
-            jobLabel.CheckWindow = GetProfileText_NodeJob("F61A713F4C563D1B09291988DE64218F");
+            jobLabel.text = GetProfileText_NodeJob("F61A713F4C563D1B09291988DE64218F");
             GlobalData.myAccountInfo.ath = 1;
             jobPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "D4D724CDECA72EFB4CC6660A010BD3AF":
-            jobLabel.CheckWindow = GetProfileText_NodeJob("F41F0B6205B59FF54666F243C8B357E0");
+            jobLabel.text = GetProfileText_NodeJob("F41F0B6205B59FF54666F243C8B357E0");
             GlobalData.myAccountInfo.ath = 2;
             jobPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "6B8CD6EB7313F34BBAE0D788F2E002B4":
-            jobLabel.CheckWindow = GetProfileText_NodeJob("599DE81398B1F642AF210214C8296CFC");
+            jobLabel.text = GetProfileText_NodeJob("599DE81398B1F642AF210214C8296CFC");
             GlobalData.myAccountInfo.ath = 3;
             jobPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "2C33317B9B1945D4597E1E78FD029924":
-            jobLabel.CheckWindow = GetProfileText_NodeJob("F9A6902014B57444A8EFB0B64C42F3D7");
+            jobLabel.text = GetProfileText_NodeJob("F9A6902014B57444A8EFB0B64C42F3D7");
             GlobalData.myAccountInfo.ath = 4;
             jobPopup.SetActiveRecursively(false);
             blockPanel.active = false;
@@ -861,53 +861,53 @@ public partial class MyProfileEdit : MonoBehaviour {
         case "99F1D985C0A92A3E72EB2036925EAF19":
             interestPopup.SetActiveRecursively(true);
             blockPanel.active = true;
-            (GameObject.Find("CEFA8378106C416A7CAF1FFF606E85A6").GetComponent<UILabel>()).CheckWindow = GetProfileText_NodeInterest(1);
+            (GameObject.Find("CEFA8378106C416A7CAF1FFF606E85A6").GetComponent<UILabel>()).text = GetProfileText_NodeInterest(1);
             ViewItemSet(GameObject.Find("8A4AE2FB029A24447568BAB0BB8DA723").transform);
             return;
         case "20E5A31ACB335663F0B902CD9AB81A3B":
-            interestLabel.CheckWindow = GetProfileText_NodeInterest("8E823DA72F5028E756D9C3ED066F3BD8");
+            interestLabel.text = GetProfileText_NodeInterest("8E823DA72F5028E756D9C3ED066F3BD8");
             GlobalData.myAccountInfo.atf = 0;
             interestPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "EC66AFCE03F5CA2A763FFC850F24BE56":
-            interestLabel.CheckWindow = GetProfileText_NodeInterest("F61A713F4C563D1B09291988DE64218F");
+            interestLabel.text = GetProfileText_NodeInterest("F61A713F4C563D1B09291988DE64218F");
             GlobalData.myAccountInfo.atf = 1;
             interestPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "4565A5E2C4628C27990167132A00BC7E":
-            interestLabel.CheckWindow = GetProfileText_NodeInterest("F41F0B6205B59FF54666F243C8B357E0");
+            interestLabel.text = GetProfileText_NodeInterest("F41F0B6205B59FF54666F243C8B357E0");
             GlobalData.myAccountInfo.atf = 2;
             interestPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "DA9B5BB8902F35159EE73DF13366C6EB":
-            interestLabel.CheckWindow = GetProfileText_NodeInterest("599DE81398B1F642AF210214C8296CFC");
+            interestLabel.text = GetProfileText_NodeInterest("599DE81398B1F642AF210214C8296CFC");
             GlobalData.myAccountInfo.atf = 3;
             interestPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "EF7F6101BD4ED2B1060EC8A9F5CB94DB":
-            interestLabel.CheckWindow = GetProfileText_NodeInterest("F9A6902014B57444A8EFB0B64C42F3D7");
+            interestLabel.text = GetProfileText_NodeInterest("F9A6902014B57444A8EFB0B64C42F3D7");
             GlobalData.myAccountInfo.atf = 4;
             interestPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "C6AD31CBDACBF679F8E561E937A80266":
-            interestLabel.CheckWindow = GetProfileText_NodeInterest("D3FF84E685BC1F23FC81534ABBEC0DF1");
+            interestLabel.text = GetProfileText_NodeInterest("D3FF84E685BC1F23FC81534ABBEC0DF1");
             GlobalData.myAccountInfo.atf = 5;
             interestPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "41092D3276CAF1FE39F0A55D05051A4F":
-            interestLabel.CheckWindow = GetProfileText_NodeInterest("9128C45379C5A4F8CF39CCEEF3A67006");
+            interestLabel.text = GetProfileText_NodeInterest("9128C45379C5A4F8CF39CCEEF3A67006");
             GlobalData.myAccountInfo.atf = 6;
             interestPopup.SetActiveRecursively(false);
             blockPanel.active = false;
             return;
         case "72A81F01C28E9DA9276FF563BC83EBE1":
-            interestLabel.CheckWindow = GetProfileText_NodeInterest("FC5F5E30C740B4A1F57401F0EEABED49");
+            interestLabel.text = GetProfileText_NodeInterest("FC5F5E30C740B4A1F57401F0EEABED49");
             GlobalData.myAccountInfo.atf = 7;
             interestPopup.SetActiveRecursively(false);
             blockPanel.active = false;
@@ -956,10 +956,10 @@ public partial class MyProfileEdit : MonoBehaviour {
         GlobalData.myAccountInfo.ati = birthYear.ToString() + "." + BirthDate.GetHiddenMonth(sign, month).ToString("0") + "26AF518577F14C42754096C85C55E058";
         GlobalData.myAccountInfo.atb = BirthDate.GetHiddenAge(age);
         SetProfile_BloodIcon(GlobalData.myAccountInfo.ati);
-        birthLabel.CheckWindow = GlobalData.FormatNode(GlobalData.myAccountInfo.ati, false);
+        birthLabel.text = GlobalData.FormatNode(GlobalData.myAccountInfo.ati, false);
         // The interest label depends on the stored age, so it is rebuilt after the birthday
         // changes.
-        interestLabel.CheckWindow = GetProfileText_NodeInterest(GlobalData.myAccountInfo.atf.ToString());
+        interestLabel.text = GetProfileText_NodeInterest(GlobalData.myAccountInfo.atf.ToString());
     }
     private void BackupAccountData() {
         backupData.childFilter = GlobalData.myAccountInfo.childFilter ;
@@ -1116,12 +1116,12 @@ public partial class MyProfileEdit : MonoBehaviour {
         case "A907B87BBB1A1427D220279EC50AED32":
             // A comment containing a forbidden word is reverted to the last accepted text. An
             // empty comment stores a fixed value instead of the empty string.
-            if (commentLabel.CheckWindow != string.Empty) {
-                if (GlobalData.IsBadWord(commentLabel.CheckWindow)) {
+            if (commentLabel.text != string.Empty) {
+                if (GlobalData.IsBadWord(commentLabel.text)) {
                     shortMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ForbiddenWord), 1.2f);
-                    commentLabel.CheckWindow = GlobalData.myAccountInfo.queryInstance;
+                    commentLabel.text = GlobalData.myAccountInfo.queryInstance;
                 } else {
-                    GlobalData.myAccountInfo.queryInstance = commentLabel.CheckWindow;
+                    GlobalData.myAccountInfo.queryInstance = commentLabel.text;
                 }
             } else {
                 GlobalData.myAccountInfo.queryInstance = "51C57063E17AADC71A223960CB9B0E60";
@@ -1261,7 +1261,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         Texture2D thumb = GlobalData.ShowForm(cropped, 256, 256);
         Object.DestroyImmediate(resized);
         if (selectedSlot == 0) {
-            mainPortrait.ShowForm.mainTexture = thumb;
+            mainPortrait.mainTexture.mainTexture = thumb;
         }
         // This branch appends when the tapped cell is the next empty one.
         if (selectedSlot == portraits.Count) {
@@ -1270,14 +1270,14 @@ public partial class MyProfileEdit : MonoBehaviour {
             newPortrait.slot = 0;
             portraits.Add(newPortrait);
             UITexture slotTexture = GameObject.Find(portraitGrid.name + "/" + selectedSlot.ToString() + "A713A0DB9F1A444EC14BCAD55F8AF6DA").GetComponent<UITexture>();
-            slotTexture.ShowForm.mainTexture = thumb;
+            slotTexture.mainTexture.mainTexture = thumb;
         } else if (selectedSlot > portraits.Count) {
             newPortrait.original = cropped;
             newPortrait.thumb = thumb;
             newPortrait.slot = 0;
             portraits.Add(newPortrait);
             UITexture lastTexture = GameObject.Find(portraitGrid.name + "/" + (portraits.Count - 1).ToString() + "A713A0DB9F1A444EC14BCAD55F8AF6DA").GetComponent<UITexture>();
-            lastTexture.ShowForm.mainTexture = thumb;
+            lastTexture.mainTexture.mainTexture = thumb;
         } else if (selectedSlot < portraits.Count) {
             portraits.RemoveAt(selectedSlot);
             newPortrait.original = cropped;
@@ -1285,7 +1285,7 @@ public partial class MyProfileEdit : MonoBehaviour {
             newPortrait.slot = 0;
             portraits.Insert(selectedSlot, newPortrait);
             UITexture replacedTexture = GameObject.Find(portraitGrid.name + "/" + selectedSlot.ToString() + "A713A0DB9F1A444EC14BCAD55F8AF6DA").GetComponent<UITexture>();
-            replacedTexture.ShowForm.mainTexture = texture;
+            replacedTexture.mainTexture.mainTexture = texture;
         }
         ProfilePanelInActive();
         ProfilePanelActive();
@@ -1321,7 +1321,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         int i = 0;
         while (i < portraits.Count) {
             UITexture slotTexture = GameObject.Find(portraitGrid.name + "/" + i.ToString() + "A713A0DB9F1A444EC14BCAD55F8AF6DA").GetComponent<UITexture>();
-            slotTexture.ShowForm.mainTexture = portraits[i].thumb;
+            slotTexture.mainTexture.mainTexture = portraits[i].thumb;
             i += 1;
         }
         PortraitUpdate();
@@ -1340,7 +1340,7 @@ public partial class MyProfileEdit : MonoBehaviour {
             if (i < portraits.Count) {
                 PORTRAIT_Tex portrait = portraits[i];
                 if (portrait.thumb != null) {
-                    portraitTextures[i].ShowForm.mainTexture = portraits[i].thumb;
+                    portraitTextures[i].mainTexture.mainTexture = portraits[i].thumb;
                     portraitRemoveButtons[i].SetActiveRecursively(true);
                     continue ;
                 }
@@ -1437,16 +1437,16 @@ public partial class MyProfileEdit : MonoBehaviour {
         }
         // With no photos left, the big portrait falls back to the default image.
         if (portraits.Count == 0) {
-            mainPortrait.ShowForm.mainTexture = Resources.Load("httpServer_image_EditProfileImage_Img2.png", typeof(Texture)) as Texture;
+            mainPortrait.mainTexture.mainTexture = Resources.Load("httpServer_image_EditProfileImage_Img2.png", typeof(Texture)) as Texture;
         }
     }
     private void PortraitPanelExitBtn() {
         ProfilePanelInActive();
         // A main index outside the list shows the default image instead of indexing past the end.
         if (mainPortraitIndex >= 0 && mainPortraitIndex < portraits.Count) {
-            mainPortrait.ShowForm.mainTexture = portraits[mainPortraitIndex].thumb;
+            mainPortrait.mainTexture.mainTexture = portraits[mainPortraitIndex].thumb;
         } else {
-            mainPortrait.ShowForm.mainTexture = defaultPortrait;
+            mainPortrait.mainTexture.mainTexture = defaultPortrait;
         }
     }
     /// <summary>
@@ -1634,7 +1634,7 @@ public partial class MyProfileEdit : MonoBehaviour {
     private void Error_OderPortrait() {
     }
     public void NetError(string desc) {
-        GameObject.Find("EA79DDA1F76DE74DC49EF53D2707BEB6").GetComponent<UILabel>().CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NetErrorTitle) + desc;
+        GameObject.Find("EA79DDA1F76DE74DC49EF53D2707BEB6").GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NetErrorTitle) + desc;
     }
     public void Test_textureLoaded(Texture2D texture) {
         float heightRatio = (float)texture.height / (float)texture.width;
@@ -1682,7 +1682,7 @@ public partial class MyProfileEdit : MonoBehaviour {
             cropped = resized;
         }
         if (selectedSlot == 0) {
-            mainPortrait.ShowForm.mainTexture = thumb;
+            mainPortrait.mainTexture.mainTexture = thumb;
             SetMainPortrait(0);
         }
         if (selectedSlot == portraits.Count) {
@@ -1691,14 +1691,14 @@ public partial class MyProfileEdit : MonoBehaviour {
             newPortrait.slot = 0;
             portraits.Add(newPortrait);
             UITexture slotTexture = GameObject.Find(portraitGrid.name + "/" + selectedSlot.ToString() + "A713A0DB9F1A444EC14BCAD55F8AF6DA").GetComponent<UITexture>();
-            slotTexture.ShowForm.mainTexture = thumb;
+            slotTexture.mainTexture.mainTexture = thumb;
         } else if (selectedSlot > portraits.Count) {
             newPortrait.original = cropped;
             newPortrait.thumb = thumb;
             newPortrait.slot = 0;
             portraits.Add(newPortrait);
             UITexture lastTexture = GameObject.Find(portraitGrid.name + "/" + (portraits.Count - 1).ToString() + "A713A0DB9F1A444EC14BCAD55F8AF6DA").GetComponent<UITexture>();
-            lastTexture.ShowForm.mainTexture = thumb;
+            lastTexture.mainTexture.mainTexture = thumb;
         } else if (selectedSlot < portraits.Count) {
             portraits.RemoveAt(selectedSlot);
             newPortrait.original = cropped;
@@ -1706,7 +1706,7 @@ public partial class MyProfileEdit : MonoBehaviour {
             newPortrait.slot = 0;
             portraits.Insert(selectedSlot, newPortrait);
             UITexture replacedTexture = GameObject.Find(portraitGrid.name + "/" + selectedSlot.ToString() + "A713A0DB9F1A444EC14BCAD55F8AF6DA").GetComponent<UITexture>();
-            replacedTexture.ShowForm.mainTexture = texture;
+            replacedTexture.mainTexture.mainTexture = texture;
         }
         ProfilePanelInActive();
         ProfilePanelActive();
@@ -1779,7 +1779,7 @@ public partial class MyProfileEdit : MonoBehaviour {
             // Filling cell 0 also makes the new photo the main one and shows it as the big
             // portrait.
             if (selectedSlot == 0) {
-                mainPortrait.ShowForm.mainTexture = thumb;
+                mainPortrait.mainTexture.mainTexture = thumb;
                 SetMainPortrait(0);
             }
             if (selectedSlot == portraits.Count) {
@@ -1788,14 +1788,14 @@ public partial class MyProfileEdit : MonoBehaviour {
                 newPortrait.slot = 0;
                 portraits.Add(newPortrait);
                 UITexture slotTexture = GameObject.Find(portraitGrid.name + "/" + selectedSlot.ToString() + "A713A0DB9F1A444EC14BCAD55F8AF6DA").GetComponent<UITexture>();
-                slotTexture.ShowForm.mainTexture = thumb;
+                slotTexture.mainTexture.mainTexture = thumb;
             } else if (selectedSlot > portraits.Count) {
                 newPortrait.original = cropped;
                 newPortrait.thumb = thumb;
                 newPortrait.slot = 0;
                 portraits.Add(newPortrait);
                 UITexture lastTexture = GameObject.Find(portraitGrid.name + "/" + (portraits.Count - 1).ToString() + "A713A0DB9F1A444EC14BCAD55F8AF6DA").GetComponent<UITexture>();
-                lastTexture.ShowForm.mainTexture = thumb;
+                lastTexture.mainTexture.mainTexture = thumb;
             } else if (selectedSlot < portraits.Count) {
                 portraits.RemoveAt(selectedSlot);
                 newPortrait.original = cropped;
@@ -1803,7 +1803,7 @@ public partial class MyProfileEdit : MonoBehaviour {
                 newPortrait.slot = 0;
                 portraits.Insert(selectedSlot, newPortrait);
                 UITexture replacedTexture = GameObject.Find(portraitGrid.name + "/" + selectedSlot.ToString() + "A713A0DB9F1A444EC14BCAD55F8AF6DA").GetComponent<UITexture>();
-                replacedTexture.ShowForm.mainTexture = source;
+                replacedTexture.mainTexture.mainTexture = source;
             }
             ProfilePanelInActive();
             ProfilePanelActive();
@@ -1845,12 +1845,12 @@ public partial class MyProfileEdit : MonoBehaviour {
                 Transform child = item.GetChild(childIndex);
                 if (child.name == "80BEEC8A1DF6E80B0B759851E6783F78") {
                     UISlicedSprite sprite = child.GetComponent<UISlicedSprite>();
-                    (sprite as UISprite).CheckWindow = "C994ACF94510CC513EE878B22AE9F2BE";
-                    (sprite as UIWidget).CheckWindow = 1;
+                    (sprite as UISprite).spriteName = "C994ACF94510CC513EE878B22AE9F2BE";
+                    (sprite as UIWidget).color = 1;
                     child.localScale = itemScale;
                     child.localPosition = Vector3.zero;
                 } else if (child.name == "F715CA28BE4C2FC22F797C22A50616FC") {
-                    (child.GetComponent<UILabel>() as UIWidget).CheckWindow = new Color32(170, 96, 64, 255);
+                    (child.GetComponent<UILabel>() as UIWidget).color = new Color32(170, 96, 64, 255);
                     child.localScale = new Vector3(10f, 10f, 1f);
                     child.localPosition = Vector3.zero;
                 }
@@ -1882,13 +1882,13 @@ public partial class MyProfileEdit : MonoBehaviour {
                 Transform child = item.GetChild(childIndex);
                 if (child.name == "80BEEC8A1DF6E80B0B759851E6783F78") {
                     UISlicedSprite sprite = child.GetComponent<UISlicedSprite>();
-                    (sprite as UISprite).CheckWindow = ctm;
-                    (sprite as UISprite).CheckWindow = "C994ACF94510CC513EE878B22AE9F2BE";
-                    (sprite as UIWidget).CheckWindow = 1;
+                    (sprite as UISprite).spriteName = ctm;
+                    (sprite as UISprite).spriteName = "C994ACF94510CC513EE878B22AE9F2BE";
+                    (sprite as UIWidget).color = 1;
                     child.localScale = itemScale;
                     child.localPosition = Vector3.zero;
                 } else if (child.name == "F715CA28BE4C2FC22F797C22A50616FC") {
-                    (child.GetComponent<UILabel>() as UIWidget).CheckWindow = new Color32(170, 96, 64, 255);
+                    (child.GetComponent<UILabel>() as UIWidget).color = new Color32(170, 96, 64, 255);
                     child.localScale = new Vector3(10f, 10f, 1f);
                     child.localPosition = Vector3.zero;
                 }
@@ -1918,45 +1918,45 @@ public partial class MyProfileEdit : MonoBehaviour {
     }
     private void SetProfileAtlas(bool bMine) {
         if (bMine) {
-            (profileSprites[0] as UISprite).CheckWindow = "19B281BFD02F7BDC8A3A37CA6BA684AA" ;
-            titleSprite.CheckWindow = "582803B1A87388FB1C52A42A074A03A5" ;
-            frameSprite.CheckWindow = "D7B29738A82B4A16904DC17A802E45D0" ;
+            (profileSprites[0] as UISprite).spriteName = "19B281BFD02F7BDC8A3A37CA6BA684AA" ;
+            titleSprite.spriteName = "582803B1A87388FB1C52A42A074A03A5" ;
+            frameSprite.spriteName = "D7B29738A82B4A16904DC17A802E45D0" ;
             // Only the odd sprites 1, 3, 5, 7 and 9 get the theme colour and matching child
             // sprite; 0 and 11 are set separately.
             for (int index = 1; index < 11; index += 2) {
-                (profileSprites[index] as UISprite).CheckWindow = "209A54CC94F8D13EAB707F36D3C2DAD3" ;
-                (profileSprites[index] as UIWidget).CheckWindow = new Color32(232, 84, 34, 255);
+                (profileSprites[index] as UISprite).spriteName = "209A54CC94F8D13EAB707F36D3C2DAD3" ;
+                (profileSprites[index] as UIWidget).color = new Color32(232, 84, 34, 255);
                 Transform parent = profileSprites[index].transform.parent ;
                 int childIndex = 0;
                 while (childIndex < parent.GetChildCount()) {
                     Transform child = parent.GetChild(childIndex);
                     if (child.name == "626927DA3B7C6C284973C9E3BF99C30C" ) {
-                        (child.GetComponent<UISlicedSprite>() as UISprite).CheckWindow = "1B1B813B007B1DA2B8FAF2F371A2BE13" ;
+                        (child.GetComponent<UISlicedSprite>() as UISprite).spriteName = "1B1B813B007B1DA2B8FAF2F371A2BE13" ;
                         break ;
                     }
                     childIndex += 1;
                 }
             }
-            (profileSprites[11] as UISprite).CheckWindow = "93E924D700D5097386F0E317698EF2FC" ;
+            (profileSprites[11] as UISprite).spriteName = "93E924D700D5097386F0E317698EF2FC" ;
         } else {
-            (profileSprites[0] as UISprite).CheckWindow = "77C10C78D5C5176438A15488D7946B2C" ;
-            titleSprite.CheckWindow = "135567D10CA75C8F4E52B6D11344520C" ;
-            frameSprite.CheckWindow = "54BE8D12EF6959281143F078C8C66103" ;
+            (profileSprites[0] as UISprite).spriteName = "77C10C78D5C5176438A15488D7946B2C" ;
+            titleSprite.spriteName = "135567D10CA75C8F4E52B6D11344520C" ;
+            frameSprite.spriteName = "54BE8D12EF6959281143F078C8C66103" ;
             for (int index = 1; index < 11; index += 2) {
-                (profileSprites[index] as UISprite).CheckWindow = "D1AE8023BD7C8E40BD1BA9043E0DAED5" ;
-                (profileSprites[index] as UIWidget).CheckWindow = new Color32(64, 165, 170, 255);
+                (profileSprites[index] as UISprite).spriteName = "D1AE8023BD7C8E40BD1BA9043E0DAED5" ;
+                (profileSprites[index] as UIWidget).color = new Color32(64, 165, 170, 255);
                 Transform parent = profileSprites[index].transform.parent ;
                 int childIndex = 0;
                 while (childIndex < parent.GetChildCount()) {
                     Transform child = parent.GetChild(childIndex);
                     if (child.name == "626927DA3B7C6C284973C9E3BF99C30C" ) {
-                        (child.GetComponent<UISlicedSprite>() as UISprite).CheckWindow = "18723B61DBF2EED33BAFB2A89545F2ED" ;
+                        (child.GetComponent<UISlicedSprite>() as UISprite).spriteName = "18723B61DBF2EED33BAFB2A89545F2ED" ;
                         break ;
                     }
                     childIndex += 1;
                 }
             }
-            (profileSprites[11] as UISprite).CheckWindow = "6E9F288EC58202FAC349C4D07C2A7410" ;
+            (profileSprites[11] as UISprite).spriteName = "6E9F288EC58202FAC349C4D07C2A7410" ;
         }
     }
     /// <summary>

@@ -457,7 +457,7 @@ public partial class MessageNetworkManager : MonoBehaviour
     {
         m_Messenger.chg = true;
 
-        GameObject objectShortTime = GameObject.Find("ShortTimeMessageUI");
+        GameObject objectShortTime = GameObject.Find("ShortTimeMessage");
         if (objectShortTime)
         {
             ShortTimeMessage msg_ = objectShortTime.GetComponent<ShortTimeMessage>();
@@ -468,7 +468,7 @@ public partial class MessageNetworkManager : MonoBehaviour
     {
         m_Messenger.chg = true;
 
-        GameObject objectShortTime = GameObject.Find("ShortTimeMessageUI");
+        GameObject objectShortTime = GameObject.Find("ShortTimeMessage");
         if (objectShortTime)
         {
             ShortTimeMessage msg_ = objectShortTime.GetComponent<ShortTimeMessage>();
@@ -648,7 +648,7 @@ public partial class MessageNetworkManager : MonoBehaviour
 
     static private string SvGetMatchDataFile(string filename)
     {
-        return GlobalData.persistentDataPath + filename;
+        return Application.persistentDataPath + filename;
     }
 
     static public void SvCode(XmlDocument doc, string filename)

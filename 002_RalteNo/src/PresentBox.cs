@@ -135,17 +135,17 @@ public partial class PresentBox : MonoBehaviour
     ShortTimeMessage shortTimeMessage;			// 전송메세지
     float backKeyWaitTime;
     bool isOpened = j.SelectionStream.ShowForm(71700) != 0;
-    string textDesc0 = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71704));
-    string textDesc1 = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71708));
-    string textDesc2 = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71712));
-    string textDesc3 = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71716));
-    string textDesc4 = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71720));
-    string textDesc5 = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71724));
-    string textDesc6 = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71728));
-    string textDesc7 = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71732));
-    string textDesc8 = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71736));
-    string textDesc9 = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71740));
-    string textDesc10 = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71744));
+    string textDesc0 = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71704));
+    string textDesc1 = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71708));
+    string textDesc2 = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71712));
+    string textDesc3 = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71716));
+    string textDesc4 = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71720));
+    string textDesc5 = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71724));
+    string textDesc6 = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71728));
+    string textDesc7 = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71732));
+    string textDesc8 = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71736));
+    string textDesc9 = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71740));
+    string textDesc10 = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71744));
     bool bAcceptedTab;
     GameObject openPopup;						// 오픈팝업
     string giftUrl;							// 선물(URL) 주소
@@ -180,8 +180,8 @@ public partial class PresentBox : MonoBehaviour
         if (obj)
         {
             CategoryLogic_Script = obj.GetComponent<CategoryLogic>();
-            CategoryLogic_Script.cjj = this;
-            networkMyroom = CategoryLogic_Script.cjg;
+            CategoryLogic_Script.m_PresentBox = this;
+            networkMyroom = CategoryLogic_Script.m_Myroom;
         }
         obj = GameObject.Find(j.PaneLoader.ShowForm(28207));
         if (obj)
@@ -256,7 +256,7 @@ public partial class PresentBox : MonoBehaviour
             float elapsed = Time.time - waitTime;
             if (elapsed > j.SelectionStream.gpp(68644))
             {
-                GlobalData.gqn(j.PaneLoader.ShowForm(102154) + elapsed);
+                GlobalData.Log(j.PaneLoader.ShowForm(102154) + elapsed);
                 waitTime = j.SelectionStream.gpp(68648);
             }
         }
@@ -274,7 +274,7 @@ public partial class PresentBox : MonoBehaviour
                     reqType = j.SelectionStream.ShowForm(68656);
                 else
                     reqType = j.SelectionStream.ShowForm(68660);
-                GlobalData.ahd.JoinDomain(string.Empty, j.SelectionStream.ShowForm(68664), giftMaxCount, giftMaxCount, memoMaxCount, j.PaneLoader.ShowForm(14561), reqType, new NetCommander.RecvFuncXML(Recv_sendReqPack), new NetCommander.ErrorFunc(Error_sendReqPack));
+                GlobalData.dataProtocol.JoinDomain(string.Empty, j.SelectionStream.ShowForm(68664), giftMaxCount, giftMaxCount, memoMaxCount, j.PaneLoader.ShowForm(14561), reqType, new NetCommander.RecvFuncXML(Recv_sendReqPack), new NetCommander.ErrorFunc(Error_sendReqPack));
                 b_SetNetUse(j.SelectionStream.ShowForm(68668) != 0);
                 netLoader.Net_LoadingPosition(j.SelectionStream.gpp(68672), j.SelectionStream.gpp(68676));
                 netLoader.Net_LoadingON_White();
@@ -496,9 +496,9 @@ public partial class PresentBox : MonoBehaviour
                 senderObject.transform.localPosition = new Vector3(j.SelectionStream.gpp(68936), j.SelectionStream.gpp(68940), j.SelectionStream.gpp(68944));
             }
             if (!bAcceptedTab)
-                buttonLabel.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(68948));
+                buttonLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(68948));
             else
-                buttonLabel.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(68952));
+                buttonLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(68952));
 
             if ((int)recvItem.itemCode == j.SelectionStream.ShowForm(68956))
             {
@@ -513,7 +513,7 @@ public partial class PresentBox : MonoBehaviour
                 else
                     countLabel.text = string.Empty;
                 if (recvItem.itemAcceptCount > j.SelectionStream.ShowForm(68992))
-                    infoLabel.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(68996), textDesc1, recvItem.itemAcceptCount);
+                    infoLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(68996), textDesc1, recvItem.itemAcceptCount);
                 else
                     infoLabel.text = textDesc0;
                 infoLabel.transform.localScale = new Vector3(j.SelectionStream.gpp(69000), j.SelectionStream.gpp(69004), j.SelectionStream.gpp(69008));
@@ -539,7 +539,7 @@ public partial class PresentBox : MonoBehaviour
                 else
                     countLabel.text = string.Empty;
                 if (recvItem.itemAcceptCount > j.SelectionStream.ShowForm(69136))
-                    infoLabel.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(69140), textDesc4, recvItem.itemAcceptCount);
+                    infoLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(69140), textDesc4, recvItem.itemAcceptCount);
                 else
                     infoLabel.text = textDesc3;
                 infoLabel.transform.localScale = new Vector3(j.SelectionStream.gpp(69144), j.SelectionStream.gpp(69148), j.SelectionStream.gpp(69152));
@@ -553,7 +553,7 @@ public partial class PresentBox : MonoBehaviour
                 itemSprite.enabled = j.SelectionStream.ShowForm(69192) != 0;
                 countBox.enabled = j.SelectionStream.ShowForm(69196) != 0;
                 if (recvItem.itemAcceptCount > j.SelectionStream.ShowForm(69200))
-                    infoLabel.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(69204), textDesc8, recvItem.itemAcceptCount);
+                    infoLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(69204), textDesc8, recvItem.itemAcceptCount);
                 else
                     infoLabel.text = textDesc7;
                 infoLabel.transform.localScale = new Vector3(j.SelectionStream.gpp(69208), j.SelectionStream.gpp(69212), j.SelectionStream.gpp(69216));
@@ -574,7 +574,7 @@ public partial class PresentBox : MonoBehaviour
                 infoLabel.pivot = (UIWidget.Pivot)j.SelectionStream.ShowForm(69292);
                 countLabel.enabled = j.SelectionStream.ShowForm(69296) != 0;
                 if (!bAcceptedTab)
-                    buttonLabel.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(69300));
+                    buttonLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(69300));
             }
             else
             {
@@ -596,11 +596,11 @@ public partial class PresentBox : MonoBehaviour
                     }
                     else if (recvItem.itemPeriodDay < j.SelectionStream.ShowForm(69340))
                     {
-                        countLabel.text = GlobalData.ais.GetTextPlural((TextDescInfo)j.SelectionStream.ShowForm(69344), recvItem.itemPeriodDay);
+                        countLabel.text = GlobalData.ResultTextLoad.GetTextPlural((TextDescInfo)j.SelectionStream.ShowForm(69344), recvItem.itemPeriodDay);
                     }
                     else
                     {
-                        countLabel.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(69348));
+                        countLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(69348));
                     }
                     countLabel.transform.localScale = new Vector3(j.SelectionStream.gpp(69352), j.SelectionStream.gpp(69356), j.SelectionStream.gpp(69360));
                     countLabel.transform.localPosition = new Vector3(j.SelectionStream.gpp(69364), j.SelectionStream.gpp(69368), j.SelectionStream.gpp(69372));
@@ -610,13 +610,13 @@ public partial class PresentBox : MonoBehaviour
                     itemTexture.enabled = j.SelectionStream.ShowForm(69380) != 0;
                     if (recvItem.pesterItemID > j.SelectionStream.ShowForm(69384))
                     {
-                        infoLabel.text = j.PaneLoader.ShowForm(102815) + itemBox.item_Name + GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(69388));
+                        infoLabel.text = j.PaneLoader.ShowForm(102815) + itemBox.item_Name + GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(69388));
                         if (!bAcceptedTab)
-                            buttonLabel.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(69392));
+                            buttonLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(69392));
                     }
                     else
                     {
-                        infoLabel.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(69396), itemBox.item_Name);
+                        infoLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(69396), itemBox.item_Name);
                     }
                     infoLabel.transform.localScale = new Vector3(j.SelectionStream.gpp(69400), j.SelectionStream.gpp(69404), j.SelectionStream.gpp(69408));
                     infoLabel.transform.localPosition = new Vector3(j.SelectionStream.gpp(69412), j.SelectionStream.gpp(69416), j.SelectionStream.gpp(69420));
@@ -666,7 +666,7 @@ public partial class PresentBox : MonoBehaviour
 
     Material GetThumMaterial(GiftItemBOX itemBox)
     {
-        Material material = GlobalData.gqe(itemBox.item_ResName);
+        Material material = GlobalData.GetThumNailMaterial(itemBox.item_ResName);
         return material;
     }
 
@@ -858,9 +858,9 @@ public partial class PresentBox : MonoBehaviour
         {
             // The accept is refused when the heart count is already at or above the cap, so no
             // hearts are lost.
-            if (GlobalData.ahz.ShowForm((PlayHeartManager.HEART_Type)j.SelectionStream.ShowForm(69732)) >= j.SelectionStream.ShowForm(69736))
+            if (GlobalData.PHM.ShowForm((PlayHeartManager.HEART_Type)j.SelectionStream.ShowForm(69732)) >= j.SelectionStream.ShowForm(69736))
             {
-                shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(69740)), j.SelectionStream.gpp(69744));
+                shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(69740)), j.SelectionStream.gpp(69744));
                 return;
             }
         }
@@ -870,9 +870,9 @@ public partial class PresentBox : MonoBehaviour
         {
             if (b_SetNetUse(j.SelectionStream.ShowForm(69756) != 0))
             {
-                netLoader.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(69760)));
+                netLoader.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(69760)));
                 acceptMode = j.SelectionStream.ShowForm(69764);
-                GlobalData.ahd.RegisterDialog(recvItem.idx, new NetCommander.RecvFuncXML(Recv_sendAcceptItem), new NetCommander.ErrorFunc(Error_sendAcceptItem));
+                GlobalData.dataProtocol.RegisterDialog(recvItem.idx, new NetCommander.RecvFuncXML(Recv_sendAcceptItem), new NetCommander.ErrorFunc(Error_sendAcceptItem));
             }
         }
         else
@@ -884,11 +884,11 @@ public partial class PresentBox : MonoBehaviour
     string GetItemName(int itemCode)
     {
         if (itemCode == j.SelectionStream.ShowForm(69772))
-            return GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(69788));
+            return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(69788));
         if (itemCode == j.SelectionStream.ShowForm(69776) || itemCode == j.SelectionStream.ShowForm(69780))
-            return GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(69792));
+            return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(69792));
         if (itemCode == j.SelectionStream.ShowForm(69784))
-            return GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(69796));
+            return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(69796));
         return string.Empty;
     }
 
@@ -916,8 +916,8 @@ public partial class PresentBox : MonoBehaviour
         if (!bConfirm || (openPopup == null || !openPopup.active))
         {
             shortTimeMessage.InActivePopupBox();
-            shortTimeMessage.idPosition.active = j.SelectionStream.ShowForm(69816) != 0;
-            shortTimeMessage.dataCount.active = j.SelectionStream.ShowForm(69820) != 0;
+            shortTimeMessage.popupCamera.active = j.SelectionStream.ShowForm(69816) != 0;
+            shortTimeMessage.blackMask.active = j.SelectionStream.ShowForm(69820) != 0;
         }
         UILabel label;
         if (openPopup == null)
@@ -993,9 +993,9 @@ public partial class PresentBox : MonoBehaviour
                     else if (itemBox.item_MarkID == 0 || bPester)
                         label.text = string.Empty;
                     else if (recvItem.itemPeriodDay < j.SelectionStream.ShowForm(69992))
-                        label.text = GlobalData.ais.GetTextPlural((TextDescInfo)j.SelectionStream.ShowForm(69996), recvItem.itemPeriodDay);
+                        label.text = GlobalData.ResultTextLoad.GetTextPlural((TextDescInfo)j.SelectionStream.ShowForm(69996), recvItem.itemPeriodDay);
                     else
-                        label.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70000));
+                        label.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70000));
                 }
                 else
                 {
@@ -1015,16 +1015,16 @@ public partial class PresentBox : MonoBehaviour
             else if (childName == j.PaneLoader.ShowForm(10034))
             {
                 if (bSpecial)
-                    label.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70016), j.PaneLoader.ShowForm(103459) + recvItem.senderNickname);
+                    label.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70016), j.PaneLoader.ShowForm(103459) + recvItem.senderNickname);
                 else if (bPester)
-                    label.text = j.PaneLoader.ShowForm(103459) + recvItem.senderNickname + GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70020));
+                    label.text = j.PaneLoader.ShowForm(103459) + recvItem.senderNickname + GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70020));
                 else
-                    label.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70024), j.PaneLoader.ShowForm(103459) + recvItem.senderNickname);
+                    label.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70024), j.PaneLoader.ShowForm(103459) + recvItem.senderNickname);
             }
             else if (childName == j.PaneLoader.ShowForm(67439))
             {
                 if (recvItem.senderMessage == null || recvItem.senderMessage == string.Empty)
-                    label.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70028));
+                    label.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70028));
                 else
                     giftUrl = ProfileBoard.SetText_DecodeURL(label, recvItem.senderMessage);
             }
@@ -1032,44 +1032,44 @@ public partial class PresentBox : MonoBehaviour
             {
                 if (bAcceptedTab)
                 {
-                    string timeText = GlobalData.gqu(recvItem.recvTime);
+                    string timeText = GlobalData.GetElapsedTimeString(recvItem.recvTime);
                     string desc;
                     if (bSpecial)
-                        desc = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70032), timeText);
+                        desc = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70032), timeText);
                     else if (bPester)
-                        desc = timeText + GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70036));
+                        desc = timeText + GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70036));
                     else if (recvItem.rewardCount == 0)
-                        desc = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70040), timeText);
+                        desc = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70040), timeText);
                     else
-                        desc = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70044), timeText, recvItem.rewardCount);
+                        desc = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70044), timeText, recvItem.rewardCount);
                     label.transform.localScale = new Vector3(j.SelectionStream.gpp(70048), j.SelectionStream.gpp(70052), j.SelectionStream.gpp(70056));
                     gsText.LabelPrint(label, j.SelectionStream.ShowForm(70060), desc);
                     continue;
                 }
                 if (bSpecial)
                 {
-                    gsText.LabelPrint(label, j.SelectionStream.ShowForm(70064), GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70068)));
+                    gsText.LabelPrint(label, j.SelectionStream.ShowForm(70064), GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70068)));
                     continue;
                 }
                 if (GlobalData.ShowForm((int)recvItem.itemCode))
                 {
                     if (!bConfirm)
-                        label.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70072));
+                        label.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70072));
                     else
-                        label.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70076));
+                        label.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70076));
                 }
                 else if (!bConfirm)
                 {
                     if (bPester)
-                        label.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70080));
+                        label.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70080));
                     else if (acceptMode == 0)
-                        label.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70084));
+                        label.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70084));
                     else
-                        label.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70088));
+                        label.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70088));
                 }
                 else
                 {
-                    label.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70092));
+                    label.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70092));
                 }
             }
             else if (childName == j.PaneLoader.ShowForm(32967))
@@ -1087,17 +1087,17 @@ public partial class PresentBox : MonoBehaviour
                         if (buttonLabel != null)
                         {
                             if (bAcceptedTab)
-                                buttonLabel.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70108));
+                                buttonLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70108));
                             else if (bSpecial)
-                                buttonLabel.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70112));
+                                buttonLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70112));
                             else if ((int)recvItem.itemCode == j.SelectionStream.ShowForm(70116))
-                                buttonLabel.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70120));
+                                buttonLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70120));
                             else if (bPester)
-                                buttonLabel.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70124));
+                                buttonLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70124));
                             else if (acceptMode == 0)
-                                buttonLabel.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70128));
+                                buttonLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70128));
                             else
-                                buttonLabel.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70132));
+                                buttonLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70132));
                         }
                     }
                 }
@@ -1137,9 +1137,9 @@ public partial class PresentBox : MonoBehaviour
                     else if (buttonLabel != null)
                     {
                         if (bSpecial && !bAcceptedTab)
-                            buttonLabel.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70276));
+                            buttonLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70276));
                         else
-                            buttonLabel.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70280));
+                            buttonLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70280));
                     }
                 }
             }
@@ -1151,7 +1151,7 @@ public partial class PresentBox : MonoBehaviour
                     {
                         UILabel resaleLabel = child.GetChild(k).GetComponent<UILabel>();
                         if (resaleLabel != null)
-                            resaleLabel.text = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70292), recvItem.resaleCost);
+                            resaleLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70292), recvItem.resaleCost);
                     }
                     child.gameObject.SetActiveRecursively(j.SelectionStream.ShowForm(70300) != 0);
                 }
@@ -1241,33 +1241,33 @@ public partial class PresentBox : MonoBehaviour
                 string desc = string.Empty;
                 if (bAcceptedTab)
                 {
-                    string timeText = recvItem.recvTime.ToString(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70448)));
+                    string timeText = recvItem.recvTime.ToString(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70448)));
                     if (bSpecial)
-                        desc = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70452), timeText);
+                        desc = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70452), timeText);
                     else if (recvItem.itemName != null)
-                        desc = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70456), timeText, recvItem.itemName);
+                        desc = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70456), timeText, recvItem.itemName);
                     else if (bPester)
-                        desc = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70460));
+                        desc = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70460));
                     else if (recvItem.rewardCount == 0)
-                        desc = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70464), timeText);
+                        desc = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70464), timeText);
                     else
-                        desc = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70468), timeText);
+                        desc = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70468), timeText);
                 }
                 else if (bSpecial)
                 {
-                    desc = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70472));
+                    desc = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70472));
                 }
                 else if (bPester)
                 {
-                    desc = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70476));
+                    desc = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70476));
                 }
                 else if (acceptMode == 0)
                 {
-                    desc = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70480));
+                    desc = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70480));
                 }
                 else
                 {
-                    desc = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70484));
+                    desc = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70484));
                 }
                 GlobalData.ShowForm(j.SelectionStream.ShowForm(70488), desc, label);
             }
@@ -1290,7 +1290,7 @@ public partial class PresentBox : MonoBehaviour
         if (obj.name == j.PaneLoader.ShowForm(67491))
         {
             if (giftUrl != null)
-                GlobalData.ExtractAssistant(giftUrl);
+                GlobalData.ShowWebView(giftUrl);
             return;
         }
         if (obj.name.IndexOf(j.PaneLoader.ShowForm(40862)) >= j.SelectionStream.ShowForm(70496))
@@ -1303,7 +1303,7 @@ public partial class PresentBox : MonoBehaviour
                 SetPanelAll();
                 SaveRecvItemXml(acceptItemList);
                 shortTimeMessage.Close_Popup();
-                shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70500)), j.SelectionStream.gpp(70504));
+                shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70500)), j.SelectionStream.gpp(70504));
                 return;
             }
             // Stops an accept from being sent from a tab or list that holds no live gifts.
@@ -1316,29 +1316,29 @@ public partial class PresentBox : MonoBehaviour
                 RECV_ITEM recvItem = presentItemlist[recvIndex];
                 if (recvItem.pesterItemID > j.SelectionStream.ShowForm(70528))
                 {
-                    GlobalData.ahd.RegisterDialog(recvItem.idx, new NetCommander.RecvFuncXML(Recv_sendAcceptItem), new NetCommander.ErrorFunc(Error_sendAcceptItem));
-                    netLoader.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70532)));
+                    GlobalData.dataProtocol.RegisterDialog(recvItem.idx, new NetCommander.RecvFuncXML(Recv_sendAcceptItem), new NetCommander.ErrorFunc(Error_sendAcceptItem));
+                    netLoader.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70532)));
                     bOpenAfterAccept = j.SelectionStream.ShowForm(70536) != 0;
                 }
                 else if (!GlobalData.ShowForm((int)recvItem.itemCode))
                 {
                     if (acceptMode == 0)
-                        GlobalData.ahd.RegisterDialog(recvItem.idx, new NetCommander.RecvFuncXML(Recv_sendAcceptItem), new NetCommander.ErrorFunc(Error_sendAcceptItem));
+                        GlobalData.dataProtocol.RegisterDialog(recvItem.idx, new NetCommander.RecvFuncXML(Recv_sendAcceptItem), new NetCommander.ErrorFunc(Error_sendAcceptItem));
                     else
-                        GlobalData.ahd.BatchBuildBitmap(recvItem.idx, j.PaneLoader.ShowForm(103476), new NetCommander.RecvFuncXML(Recv_sendAcceptItem), new NetCommander.ErrorFunc(Error_sendAcceptItem));
+                        GlobalData.dataProtocol.BatchBuildBitmap(recvItem.idx, j.PaneLoader.ShowForm(103476), new NetCommander.RecvFuncXML(Recv_sendAcceptItem), new NetCommander.ErrorFunc(Error_sendAcceptItem));
                     if ((int)recvItem.itemCode == j.SelectionStream.ShowForm(70540))
                     {
-                        netLoader.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70544)));
+                        netLoader.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70544)));
                         bOpenAfterAccept = j.SelectionStream.ShowForm(70548) != 0;
                     }
                     else
                     {
-                        netLoader.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70552)));
+                        netLoader.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70552)));
                     }
                 }
                 else
                 {
-                    GlobalData.ahd.BatchBuildBitmap(recvItem.idx, j.PaneLoader.ShowForm(103489), new NetCommander.RecvFuncXML(Recv_sendAcceptItem), new NetCommander.ErrorFunc(Error_sendAcceptItem));
+                    GlobalData.dataProtocol.BatchBuildBitmap(recvItem.idx, j.PaneLoader.ShowForm(103489), new NetCommander.RecvFuncXML(Recv_sendAcceptItem), new NetCommander.ErrorFunc(Error_sendAcceptItem));
                     openPopup.GetComponent<BoxCollider>().center = new Vector3(j.SelectionStream.gpp(70556), j.SelectionStream.gpp(70560), j.SelectionStream.gpp(70564));
                     // Special items wait for the server result behind the shake animation. The
                     // popup is not closed, because the coroutine rebuilds it.
@@ -1353,8 +1353,8 @@ public partial class PresentBox : MonoBehaviour
             {
                 if (presentItemlist[recvIndex].pesterItemID > j.SelectionStream.ShowForm(70576) || (int)presentItemlist[recvIndex].itemCode == j.SelectionStream.ShowForm(70580))
                 {
-                    GlobalData.ahd.RegisterDialog(presentItemlist[recvIndex].idx, new NetCommander.RecvFuncXML(Recv_sendAcceptItem), new NetCommander.ErrorFunc(Error_sendAcceptItem));
-                    netLoader.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70584)));
+                    GlobalData.dataProtocol.RegisterDialog(presentItemlist[recvIndex].idx, new NetCommander.RecvFuncXML(Recv_sendAcceptItem), new NetCommander.ErrorFunc(Error_sendAcceptItem));
+                    netLoader.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70584)));
                 }
             }
             if (bReopen)
@@ -1369,8 +1369,8 @@ public partial class PresentBox : MonoBehaviour
             {
                 bReopen = j.SelectionStream.ShowForm(70604) != 0;
                 remainCount = j.SelectionStream.ShowForm(70608);
-                GlobalData.ahd.BatchBuildBitmap(presentItemlist[recvIndex].idx, j.PaneLoader.ShowForm(103476), new NetCommander.RecvFuncXML(Recv_sendAcceptItem), new NetCommander.ErrorFunc(Error_sendAcceptItem));
-                netLoader.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70612)));
+                GlobalData.dataProtocol.BatchBuildBitmap(presentItemlist[recvIndex].idx, j.PaneLoader.ShowForm(103476), new NetCommander.RecvFuncXML(Recv_sendAcceptItem), new NetCommander.ErrorFunc(Error_sendAcceptItem));
+                netLoader.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70612)));
             }
         }
         else if (obj.name == j.PaneLoader.ShowForm(50958))
@@ -1446,7 +1446,7 @@ public partial class PresentBox : MonoBehaviour
         }
         // Other accepted items are stamped with the accept time, which the accepted tab later
         // shows.
-        RecvItem.recvTime = GlobalData.gps();
+        RecvItem.recvTime = GlobalData.GetServerTime();
         GiftItemBOX itemBox;
         int code = (int)RecvItem.itemCode;
         if (code == j.SelectionStream.ShowForm(70632))
@@ -1456,7 +1456,7 @@ public partial class PresentBox : MonoBehaviour
                 acceptItemList.Insert(j.SelectionStream.ShowForm(70660), RecvItem);
                 SaveRecvItemXml(acceptItemList);
             }
-            GlobalData.ahz.lastColor += RecvItem.itemAcceptCount;
+            GlobalData.PHM.lastColor += RecvItem.itemAcceptCount;
             audio_02.Play();
             return;
         }
@@ -1464,7 +1464,7 @@ public partial class PresentBox : MonoBehaviour
         {
             acceptItemList.Insert(j.SelectionStream.ShowForm(70672), RecvItem);
             SaveRecvItemXml(acceptItemList);
-            GlobalData.ahz.nextContainer += RecvItem.itemAcceptCount;
+            GlobalData.PHM.nextContainer += RecvItem.itemAcceptCount;
             audio_01.Play();
             return;
         }
@@ -1472,7 +1472,7 @@ public partial class PresentBox : MonoBehaviour
         {
             acceptItemList.Insert(j.SelectionStream.ShowForm(70676), RecvItem);
             SaveRecvItemXml(acceptItemList);
-            GlobalData.ahz.pathInstance += RecvItem.itemAcceptCount;
+            GlobalData.PHM.pathInstance += RecvItem.itemAcceptCount;
             audio_03.Play();
             return;
         }
@@ -1483,13 +1483,13 @@ public partial class PresentBox : MonoBehaviour
                 acceptItemList.Insert(j.SelectionStream.ShowForm(70664), RecvItem);
                 SaveRecvItemXml(acceptItemList);
             }
-            GlobalData.ahz.lastWindow += RecvItem.itemAcceptCount;
+            GlobalData.PHM.lastWindow += RecvItem.itemAcceptCount;
             audio_01.Play();
             return;
         }
         else if (code == j.SelectionStream.ShowForm(70648))
         {
-            GlobalData.ahz.valuesMap += j.SelectionStream.ShowForm(70680);
+            GlobalData.PHM.valuesMap += j.SelectionStream.ShowForm(70680);
             audio_03.Play();
         }
         else if (code == j.SelectionStream.ShowForm(70652))
@@ -1499,7 +1499,7 @@ public partial class PresentBox : MonoBehaviour
                 acceptItemList.Insert(j.SelectionStream.ShowForm(70664), RecvItem);
                 SaveRecvItemXml(acceptItemList);
             }
-            GlobalData.ahz.lastWindow += RecvItem.itemAcceptCount;
+            GlobalData.PHM.lastWindow += RecvItem.itemAcceptCount;
             audio_01.Play();
             return;
         }
@@ -1507,20 +1507,20 @@ public partial class PresentBox : MonoBehaviour
         {
             acceptItemList.Insert(j.SelectionStream.ShowForm(70668), RecvItem);
             SaveRecvItemXml(acceptItemList);
-            GlobalData.ahz.queryInstance += RecvItem.itemAcceptCount;
+            GlobalData.PHM.queryInstance += RecvItem.itemAcceptCount;
             audio_01.Play();
             return;
         }
 
         // Items found in this dictionary are applied as the active frame, with an expiry of now
         // plus the period. They are not added to the accepted history.
-        if (GlobalData.amj.ContainsKey((int)RecvItem.itemCode))
+        if (GlobalData.frameItemDataTable.ContainsKey((int)RecvItem.itemCode))
         {
             GlobalData.ajc = (int)RecvItem.itemCode;
-            GlobalData.ajb = GlobalData.gps().AddDays((double)RecvItem.itemPeriodDay);
-            GlobalData.ahz.ProcessDatabase();
-            portraitMgr.AddPhotoFrameUser(GlobalData.agv.idPosition, (int)RecvItem.itemCode);
-            CategoryLogic_Script.cjg.UpdateMyProfile();
+            GlobalData.ajb = GlobalData.GetServerTime().AddDays((double)RecvItem.itemPeriodDay);
+            GlobalData.PHM.ProcessDatabase();
+            portraitMgr.AddPhotoFrameUser(GlobalData.myAccountInfo.idPosition, (int)RecvItem.itemCode);
+            CategoryLogic_Script.m_Myroom.UpdateMyProfile();
             audio_03.Play();
             return;
         }
@@ -1545,11 +1545,11 @@ public partial class PresentBox : MonoBehaviour
         if (itemScript != null && itemScript.buq.Count > j.SelectionStream.ShowForm(70688))
             periodDic = itemScript.buq;
         else
-            periodDic = GlobalData.ahz.arh;
+            periodDic = GlobalData.PHM.arh;
         System.DateTime endTime;
         if (periodDic.TryGetValue(itemId, out endTime))
         {
-            System.TimeSpan remain = endTime - GlobalData.gps();
+            System.TimeSpan remain = endTime - GlobalData.GetServerTime();
             if (remain.TotalDays > j.SelectionStream.gpq(70692))
                 return (int)remain.TotalDays + j.SelectionStream.ShowForm(70700);
         }
@@ -1558,7 +1558,7 @@ public partial class PresentBox : MonoBehaviour
 
     void AddPeriodItem(int itemId, int period)
     {
-        Dictionary<int, System.DateTime> periodDic = GlobalData.ahz.arh;
+        Dictionary<int, System.DateTime> periodDic = GlobalData.PHM.arh;
         System.DateTime endTime;
         // An existing timer is extended from its current end time, not from now. For example, 3
         // days left plus a 7-day gift gives 10 days left. The key is removed and re-added to
@@ -1569,7 +1569,7 @@ public partial class PresentBox : MonoBehaviour
             periodDic.Add(itemId, endTime.AddDays((double)period));
             return;
         }
-        periodDic.Add(itemId, GlobalData.gps().AddDays((double)period));
+        periodDic.Add(itemId, GlobalData.GetServerTime().AddDays((double)period));
     }
 
     void ShowAccept_Message(int accepCnt, string nickName, eITEM_Code code, int peItem)
@@ -1578,21 +1578,21 @@ public partial class PresentBox : MonoBehaviour
         {
             if (accepCnt > j.SelectionStream.ShowForm(70708))
             {
-                shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70712), accepCnt.ToString()), j.SelectionStream.gpp(70716));
+                shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70712), accepCnt.ToString()), j.SelectionStream.gpp(70716));
             }
             else if (peItem > j.SelectionStream.ShowForm(70720) || (int)code == j.SelectionStream.ShowForm(70724))
             {
                 if (!bOpenAfterAccept)
-                    shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70728)), j.SelectionStream.gpp(70732));
+                    shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70728)), j.SelectionStream.gpp(70732));
             }
             else if ((int)code == j.SelectionStream.ShowForm(70736))
             {
                 if (!bOpenAfterAccept)
-                    shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70740), GlobalData.gpx()), j.SelectionStream.gpp(70744));
+                    shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70740), GlobalData.gpx()), j.SelectionStream.gpp(70744));
             }
             else
             {
-                shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70748), nickName), j.SelectionStream.gpp(70752));
+                shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70748), nickName), j.SelectionStream.gpp(70752));
             }
             shortTimeMessage.SetMessageBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(70756));
         }
@@ -1629,8 +1629,8 @@ public partial class PresentBox : MonoBehaviour
         // already cleared above, so the screen stays usable.
         if (xmlData == null)
         {
-            NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70804)));
-            GlobalData.gqn(j.PaneLoader.ShowForm(9771));
+            NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70804)));
+            GlobalData.Log(j.PaneLoader.ShowForm(9771));
             return;
         }
         XmlDocument doc = new XmlDocument();
@@ -1642,7 +1642,7 @@ public partial class PresentBox : MonoBehaviour
         }
         catch (XmlException)
         {
-            NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70808)), xmlData);
+            NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70808)), xmlData);
             return;
         }
         XmlNode root = doc.FirstChild;
@@ -1714,7 +1714,7 @@ public partial class PresentBox : MonoBehaviour
                 // is shown and the item stays in the list.
                 if ((int)recvItem.itemCode == 0)
                 {
-                    shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70860)), j.SelectionStream.gpp(70864));
+                    shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70860)), j.SelectionStream.gpp(70864));
                 }
                 else
                 {
@@ -1738,8 +1738,8 @@ public partial class PresentBox : MonoBehaviour
                 if (rewardNode != null)
                 {
                     recvItem.rewardCount = int.Parse(rewardNode.InnerText);
-                    GlobalData.ahz.lastWindow += recvItem.rewardCount;
-                    shortTimeMessage.OpenShortTimePopup(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70868), recvItem.rewardCount), GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70872)), null, null, null);
+                    GlobalData.PHM.lastWindow += recvItem.rewardCount;
+                    shortTimeMessage.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70868), recvItem.rewardCount), GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70872)), null, null, null);
                     shortTimeMessage.SetPopupBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(70876));
                     // When a reward is returned, the item is logged and saved here and not through
                     // Sucess_AcceptItems. The two paths must not both run, or the history gets a
@@ -1754,8 +1754,8 @@ public partial class PresentBox : MonoBehaviour
                     // the two nodes. Otherwise the local values are kept.
                     if (bUpdateValue)
                     {
-                        GlobalData.ahz.childFilter = firstValue;
-                        GlobalData.ahz.lastColor = secondValue;
+                        GlobalData.PHM.childFilter = firstValue;
+                        GlobalData.PHM.lastColor = secondValue;
                     }
                 }
                 if (!bOpenAfterAccept)
@@ -1779,25 +1779,25 @@ public partial class PresentBox : MonoBehaviour
             }
             XmlNode profileNode = root.SelectSingleNode(j.PaneLoader.ShowForm(13829));
             if (profileNode != null)
-                GlobalData.agv.nextContainer = int.Parse(profileNode.InnerText);
+                GlobalData.myAccountInfo.nextContainer = int.Parse(profileNode.InnerText);
             XmlNode totalNode = root.SelectSingleNode(j.PaneLoader.ShowForm(52813));
             if (totalNode != null)
-                GlobalData.ahz.lastWindow = int.Parse(totalNode.InnerText);
+                GlobalData.PHM.lastWindow = int.Parse(totalNode.InnerText);
         }
         else
         {
-            shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70904)), j.SelectionStream.gpp(70908));
+            shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70904)), j.SelectionStream.gpp(70908));
             object[] logParts = new object[j.SelectionStream.ShowForm(70912)];
             logParts[j.SelectionStream.ShowForm(70916)] = j.PaneLoader.ShowForm(103567);
             logParts[j.SelectionStream.ShowForm(70920)] = result;
             logParts[j.SelectionStream.ShowForm(70924)] = j.PaneLoader.ShowForm(4084);
             logParts[j.SelectionStream.ShowForm(70928)] = errorCode;
-            GlobalData.gqn(string.Concat(logParts));
+            GlobalData.Log(string.Concat(logParts));
         }
         // Clears the pending index on every path that reaches here. The pending-item path returns
         // earlier and keeps recvIndex for the coroutine.
         recvIndex = j.SelectionStream.ShowForm(70932);
-        GlobalData.ahz.ShowForm(root);
+        GlobalData.PHM.ShowForm(root);
     }
 
     void Error_sendAcceptItem()
@@ -1811,11 +1811,11 @@ public partial class PresentBox : MonoBehaviour
         {
             netErrorCount += j.SelectionStream.ShowForm(70944);
             netRetry = j.SelectionStream.ShowForm(70948) != 0;
-            shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70952)), j.SelectionStream.gpp(70956));
+            shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70952)), j.SelectionStream.gpp(70956));
         }
         else
         {
-            NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70960)));
+            NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70960)));
         }
     }
 
@@ -1826,9 +1826,9 @@ public partial class PresentBox : MonoBehaviour
             yield return new WaitForSeconds(j.SelectionStream.gpp(126891));
         yield return new WaitForSeconds(j.SelectionStream.gpp(126899));
         if (voiceCount == 0)
-            GlobalMusicManager.amx.OpenVoice((eVOICE)j.SelectionStream.ShowForm(126907));
+            GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(126907));
         else
-            GlobalMusicManager.amx.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(126911));
+            GlobalMusicManager.Instance.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(126911));
         voiceCount += j.SelectionStream.ShowForm(126915);
     }
 
@@ -1842,7 +1842,7 @@ public partial class PresentBox : MonoBehaviour
         }
         else
         {
-            NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71060)));
+            NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71060)));
         }
     }
 
@@ -1927,11 +1927,11 @@ public partial class PresentBox : MonoBehaviour
         switch (TabNum)
         {
         case 0:
-            return GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71108), giftMaxCount);
+            return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71108), giftMaxCount);
         case 1:
-            return GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71112));
+            return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71112));
         case 2:
-            return GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71116), memoMaxCount);
+            return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71116), memoMaxCount);
         default:
             if (TabNum == j.SelectionStream.ShowForm(71120))
             {
@@ -1940,11 +1940,11 @@ public partial class PresentBox : MonoBehaviour
                 switch (Random.Range(j.SelectionStream.ShowForm(71124), j.SelectionStream.ShowForm(71128)))
                 {
                 case 0:
-                    return GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71132), saveMaxCount);
+                    return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71132), saveMaxCount);
                 case 1:
-                    return GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71136));
+                    return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71136));
                 case 2:
-                    return GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71140));
+                    return GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71140));
                 }
             }
             return string.Empty;
@@ -1968,7 +1968,7 @@ public partial class PresentBox : MonoBehaviour
         }
         // Tab switching is blocked during a request, a running camera timer, or network loading.
         // presentItemlist must not change under a pending reply.
-        if (b_GetNetUse() || (cameraOnTime != j.SelectionStream.gpp(71204) || netLoader.aoz))
+        if (b_GetNetUse() || (cameraOnTime != j.SelectionStream.gpp(71204) || netLoader.isLoading))
             return;
 
         string tabName = obj.name;
@@ -2176,20 +2176,20 @@ public partial class PresentBox : MonoBehaviour
 
     string GetSvDonk()
     {
-        string text = GlobalData.agv.idPosition + j.PaneLoader.ShowForm(100566);
+        string text = GlobalData.myAccountInfo.idPosition + j.PaneLoader.ShowForm(100566);
         return text.Remove(j.SelectionStream.ShowForm(71596));
     }
 
     void SvCode(XmlDocument doc)
     {
-        string path = GlobalData.previousWrapper + saveFileName;
+        string path = GlobalData.userSavePath + saveFileName;
         // Overwrites the whole history file on each save.
         File.WriteAllText(path, doc.InnerXml);
     }
 
     string SvRode()
     {
-        string path = GlobalData.previousWrapper + saveFileName;
+        string path = GlobalData.userSavePath + saveFileName;
         FileInfo info = new FileInfo(path);
         if (info.Exists)
             return File.ReadAllText(path);
@@ -2314,7 +2314,7 @@ public partial class PresentBox : MonoBehaviour
         if (node != null)
             recvItem.recvTime = System.Convert.ToDateTime(node.InnerText);
         else
-            recvItem.recvTime = GlobalData.gps();
+            recvItem.recvTime = GlobalData.GetServerTime();
         node = n.SelectSingleNode(j.PaneLoader.ShowForm(103813));
         if (node != null)
             recvItem.itemName = node.InnerText;
@@ -2337,6 +2337,6 @@ public partial class PresentBox : MonoBehaviour
     {
         if ((int)recvItem.itemCode == j.SelectionStream.ShowForm(71652))
             return recvItem.itemAcceptCount + j.PaneLoader.ShowForm(103828);
-        return GlobalData.ais.GetTextPlural((TextDescInfo)j.SelectionStream.ShowForm(71656), recvItem.itemAcceptCount);
+        return GlobalData.ResultTextLoad.GetTextPlural((TextDescInfo)j.SelectionStream.ShowForm(71656), recvItem.itemAcceptCount);
     }
 }

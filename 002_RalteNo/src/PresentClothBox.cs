@@ -31,7 +31,7 @@ public partial class PresentClothBox : MonoBehaviour {
 	private CategoryLogic categoryLogic;
 	private NxSoundMgr soundMgr;
 	private string unusedText;
-	private string defaultDesc = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80220));
+	private string defaultDesc = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80220));
 	private GameObject stylePopup;
 	private SItemInfo styleItem;
 	private UILabel styleInfoLabel;
@@ -124,8 +124,8 @@ public partial class PresentClothBox : MonoBehaviour {
 		loadClosetItemInfo();
 		starLabel = UnityEngine.GameObject.Find(j.PaneLoader.ShowForm(121246)).GetComponent<UILabel>();
 		cashLabel = UnityEngine.GameObject.Find(j.PaneLoader.ShowForm(121283)).GetComponent<UILabel>();
-		cashLabel.CheckWindow = GlobalData.ahz.queryInstance.ToString();
-		starLabel.CheckWindow = GlobalData.ahz.lastWindow.ToString();
+		cashLabel.text = GlobalData.PHM.queryInstance.ToString();
+		starLabel.text = GlobalData.PHM.lastWindow.ToString();
 		GameObject messageObject = UnityEngine.GameObject.Find(j.PaneLoader.ShowForm(27508));
 		if (messageObject != null) {
 			shortTimeMessage = messageObject.GetComponent<ShortTimeMessage>();
@@ -198,7 +198,7 @@ public partial class PresentClothBox : MonoBehaviour {
 		SpringPosition spring = dragCamera.GetComponent<SpringPosition>();
 		if (spring != null) {
 			spring.enabled = j.SelectionStream.ShowForm(78864) != 0;
-			spring.idPosition = new Vector3(j.SelectionStream.gpp(78868), j.SelectionStream.gpp(78872), j.SelectionStream.gpp(78876));
+			spring.target = new Vector3(j.SelectionStream.gpp(78868), j.SelectionStream.gpp(78872), j.SelectionStream.gpp(78876));
 		}
 		if (resetCameraPosition) {
 			dragCamera.transform.localPosition = new Vector3(j.SelectionStream.gpp(78880), j.SelectionStream.gpp(78884), j.SelectionStream.gpp(78888));
@@ -232,10 +232,10 @@ public partial class PresentClothBox : MonoBehaviour {
 		else {
 			openedFromWish = j.SelectionStream.ShowForm(78928) != 0;
 		}
-		GlobalData.ahz.FindPartition();
+		GlobalData.PHM.FindPartition();
 	}
 	public void OnHidePresentClosetList(GameObject obj) {
-		GlobalData.gqn(j.PaneLoader.ShowForm(121425));
+		GlobalData.Log(j.PaneLoader.ShowForm(121425));
 		Hide();
 		gameObject.SetActiveRecursively(j.SelectionStream.ShowForm(78932) != 0);
 		if (menuObject != null) {
@@ -262,7 +262,7 @@ public partial class PresentClothBox : MonoBehaviour {
 		}
 	}
 	private void OnItemClick(GameObject obj) {
-		GlobalData.gqn(j.PaneLoader.ShowForm(121472));
+		GlobalData.Log(j.PaneLoader.ShowForm(121472));
 		// The panel's name is its slot number, set in Create_ItemPanel. Renaming panels breaks
 		// this int.Parse.
 		selectedIndex = panelItemIndex[int.Parse(obj.name)];
@@ -287,14 +287,14 @@ public partial class PresentClothBox : MonoBehaviour {
 		// preview with a message instead.
 		if (PlayHeartManager.ShowForm(item.idPosition)) {
 			if (GetPeriodItem(currentItemList[selectedIndex].idPosition) > j.SelectionStream.ShowForm(78956)) {
-				shortTimeMessage.OpenShortTimePopup(profileBox.GetProfileNickName() + GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(78960)), GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(78964)), null, null, null);
+				shortTimeMessage.OpenShortTimePopup(profileBox.GetProfileNickName() + GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(78960)), GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(78964)), null, null, null);
 				shortTimeMessage.SetPopupBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(78968));
 				shortTimeMessage.ShowBlackMask();
 				return;
 			}
 		}
 		styleItem = currentItemList[selectedIndex];
-		profileBox.dwc.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(78972)));
+		profileBox.dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(78972)));
 		StartCoroutine(CoProc_GetStyleTexutre(styleItem.dlk));
 	}
 	private void OpenStylePopup(Material mat) {
@@ -360,24 +360,24 @@ public partial class PresentClothBox : MonoBehaviour {
 			Transform child = stylePopup.transform.GetChild(childIndex);
 			UIButtonMessage buttonMessage = child.GetComponent<UIButtonMessage>();
 			if (buttonMessage != null) {
-				buttonMessage.idPosition = gameObject;
+				buttonMessage.target = gameObject;
 			}
 		}
-		styleTitleLabel.CheckWindow = styleItem.lastWindow;
-		styleInfoLabel.CheckWindow = styleItem.lastColor;
-		styleThumbTexture.ShowForm = GlobalData.gqx(styleItem.idPosition);
+		styleTitleLabel.text = styleItem.lastWindow;
+		styleInfoLabel.text = styleItem.lastColor;
+		styleThumbTexture.material = GlobalData.GetMeshMaterial(styleItem.idPosition);
 		// Falls back to the material lookup when the first thumbnail source returns nothing.
-		if (styleThumbTexture.ShowForm == null) {
-			styleThumbTexture.ShowForm = GlobalData.gqe(styleItem.nameEnabled);
+		if (styleThumbTexture.material == null) {
+			styleThumbTexture.material = GlobalData.GetThumNailMaterial(styleItem.nameEnabled);
 		}
-		styleImageTexture.ShowForm = mat;
+		styleImageTexture.material = mat;
 		if (PlayHeartManager.ShowForm(styleItem.idPosition)) {
-			styleButtonLabel.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79048));
+			styleButtonLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79048));
 		}
 		else {
-			styleButtonLabel.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79052));
+			styleButtonLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79052));
 		}
-		styleCloseLabel.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79056));
+		styleCloseLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79056));
 		stylePopup.SetActiveRecursively(j.SelectionStream.ShowForm(79060) != 0);
 		stylePopup.animation.Play();
 		soundMgr.Play(j.PaneLoader.ShowForm(33589));
@@ -393,16 +393,16 @@ public partial class PresentClothBox : MonoBehaviour {
 				return;
 			}
 			if (styleItem.nextContainer.IndexOf(j.PaneLoader.ShowForm(66926)) >= j.SelectionStream.ShowForm(79072)) {
-				GlobalData.ExtractAssistant(styleItem.nextContainer);
+				GlobalData.ShowWebView(styleItem.nextContainer);
 			}
 			else {
 				if (PlayHeartManager.ShowForm(styleItem.idPosition)) {
 					int voiceResult = GlobalMusicManager.OpenSampleVoice(styleItem.idPosition);
 					if (voiceResult == 0) {
-						styleButtonLabel.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79076));
+						styleButtonLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79076));
 					}
 					else if (voiceResult > j.SelectionStream.ShowForm(79080)) {
-						styleButtonLabel.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79084)) + j.PaneLoader.ShowForm(66933) + voiceResult;
+						styleButtonLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79084)) + j.PaneLoader.ShowForm(66933) + voiceResult;
 					}
 					return;
 				}
@@ -416,14 +416,14 @@ public partial class PresentClothBox : MonoBehaviour {
 			shortTimeMessage.Close_Popup();
 		}
 		// Releases the preview material reference after any button is handled.
-		styleImageTexture.ShowForm = null;
+		styleImageTexture.material = null;
 	}
 	/// <summary>
 	/// A cached local file is used first. Otherwise the image is downloaded and saved for next
 	/// time. The folder is created on first use.
 	/// </summary>
 	private IEnumerator CoProc_GetStyleTexutre(string filename) {
-		string localPath = GlobalData.reasonInstance + j.PaneLoader.ShowForm(184512) + filename;
+		string localPath = GlobalData.rootDataPath + j.PaneLoader.ShowForm(184512) + filename;
 		string remoteUrl = GlobalData.lockID + j.PaneLoader.ShowForm(184512) + filename;
 		Shader shader = Shader.Find(j.PaneLoader.ShowForm(22929));
 		WWW www = null;
@@ -435,7 +435,7 @@ public partial class PresentClothBox : MonoBehaviour {
 		else {
 			www = new WWW(remoteUrl);
 			yield return www;
-			DirectoryInfo directory = new DirectoryInfo(GlobalData.reasonInstance + j.PaneLoader.ShowForm(16960));
+			DirectoryInfo directory = new DirectoryInfo(GlobalData.rootDataPath + j.PaneLoader.ShowForm(16960));
 			if (!directory.Exists) {
 				directory.Create();
 			}
@@ -458,13 +458,13 @@ public partial class PresentClothBox : MonoBehaviour {
 		OpenPresentPopup();
 	}
 	private void OpenInvenCashPopup() {
-		profileBox.dwc.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79088)));
-		GlobalData.ahd.CloseServer(currentItemList[selectedIndex].idPosition, new NetCommander.RecvFuncXML(Recv_sendReqInventoryCash), new NetCommander.ErrorFunc(Error_sendReqInventoryCash));
+		profileBox.dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79088)));
+		GlobalData.dataProtocol.CloseServer(currentItemList[selectedIndex].idPosition, new NetCommander.RecvFuncXML(Recv_sendReqInventoryCash), new NetCommander.ErrorFunc(Error_sendReqInventoryCash));
 	}
 	private void Recv_sendReqInventoryCash(string xmlData) {
 		profileBox.dwc.Net_LoadingOFF();
 		if (xmlData == null) {
-			shortTimeMessage.OpenNetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79092)));
+			shortTimeMessage.OpenNetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79092)));
 			return;
 		}
 		XmlDocument xmlDataDoc = new XmlDocument();
@@ -472,7 +472,7 @@ public partial class PresentClothBox : MonoBehaviour {
 			xmlDataDoc.LoadXml(xmlData);
 		}
 		catch (XmlException) {
-			shortTimeMessage.OpenNetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79096)));
+			shortTimeMessage.OpenNetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79096)));
 			return;
 		}
 		XmlNode xmlDataHead = xmlDataDoc.FirstChild;
@@ -493,7 +493,7 @@ public partial class PresentClothBox : MonoBehaviour {
 		else {
 			XmlNode xmlDataMSG = xmlDataHead.SelectSingleNode(j.PaneLoader.ShowForm(14329));
 			if (xmlDataMSG != null) {
-				profileBox.dvj.OpenShortTimePopup(xmlDataMSG.InnerText, null, GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79108)), null, null);
+				profileBox.dvj.OpenShortTimePopup(xmlDataMSG.InnerText, null, GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79108)), null, null);
 				profileBox.dvj.SetPopupBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(79112));
 			}
 		}
@@ -524,7 +524,7 @@ public partial class PresentClothBox : MonoBehaviour {
 			}
 		}
 		if (itemId > j.SelectionStream.ShowForm(79124)) {
-			shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79128)), j.SelectionStream.gpp(79132));
+			shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79128)), j.SelectionStream.gpp(79132));
 			shortTimeMessage.SetMessageBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(79136));
 		}
 	}
@@ -539,12 +539,12 @@ public partial class PresentClothBox : MonoBehaviour {
 		// Parsing null always fails, so this slot stays 0.
 		int.TryParse(null, out prices[j.SelectionStream.ShowForm(79156)]);
 		if (dlm != null) {
-			Material itemMaterial = GlobalData.gqe(currentItemList[selectedIndex].nameEnabled);
+			Material itemMaterial = GlobalData.GetThumNailMaterial(currentItemList[selectedIndex].nameEnabled);
 			if (currentItemList[selectedIndex].queryInstance != j.SelectionStream.ShowForm(79160)) {
 				// Users who fail this account check are sent to registration instead of the
 				// purchase popup.
-				if (!GlobalData.als && (int)GlobalData.ahz.are == j.SelectionStream.ShowForm(79164) && GlobalData.ahz.namesCache == 0) {
-					shortTimeMessage.OpenRegistCyletix(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79168)), categoryLogic.RegistCyletixPlay);
+				if (!GlobalData.als && (int)GlobalData.PHM.are == j.SelectionStream.ShowForm(79164) && GlobalData.PHM.namesCache == 0) {
+					shortTimeMessage.OpenRegistCyletix(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79168)), categoryLogic.RegistCyletixPlay);
 					return;
 				}
 				dlm.Show(currentItemList[selectedIndex], itemMaterial, profileBox.GetProfileNickName(), j.SelectionStream.ShowForm(79172), GlobalData.previousMessage, SendPresentRuby, HidePopUp);
@@ -569,13 +569,13 @@ public partial class PresentClothBox : MonoBehaviour {
 		if (msg != null) {
 			if (msg != string.Empty) {
 				// A message flagged by this check is rejected before any price check.
-				if (GlobalData.gqb(msg)) {
-					ShowMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79196)), j.SelectionStream.gpp(79200));
+				if (GlobalData.IsBadWord(msg)) {
+					ShowMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79196)), j.SelectionStream.gpp(79200));
 					return;
 				}
 				for (int charIndex = j.SelectionStream.ShowForm(79204); charIndex < forbiddenChars.Length; charIndex += j.SelectionStream.ShowForm(79220)) {
 					if (msg.IndexOf(forbiddenChars[charIndex]) >= j.SelectionStream.ShowForm(79208)) {
-						ShowMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79212)), j.SelectionStream.gpp(79216));
+						ShowMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79212)), j.SelectionStream.gpp(79216));
 						return;
 					}
 				}
@@ -599,13 +599,13 @@ public partial class PresentClothBox : MonoBehaviour {
 			// within its length.
 			presentPrice = prices[selPeriod];
 			int priceType = currentItemList[selectedIndex].dld;
-			if (priceType == j.SelectionStream.ShowForm(79264) && GlobalData.ahz.lastWindow < presentPrice) {
+			if (priceType == j.SelectionStream.ShowForm(79264) && GlobalData.PHM.lastWindow < presentPrice) {
 				OpenPopupLessStar();
 				HidePopUp();
 				return;
 			}
-			if (priceType == j.SelectionStream.ShowForm(79268) && GlobalData.ahz.queryInstance < presentPrice) {
-				ShowMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79272)), j.SelectionStream.gpp(79276));
+			if (priceType == j.SelectionStream.ShowForm(79268) && GlobalData.PHM.queryInstance < presentPrice) {
+				ShowMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79272)), j.SelectionStream.gpp(79276));
 				HidePopUp();
 				return;
 			}
@@ -614,26 +614,26 @@ public partial class PresentClothBox : MonoBehaviour {
 				if (priceType == j.SelectionStream.ShowForm(79284)) {
 					switch (selPeriod) {
 						case 0:
-							str = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79288), currentItemList[selectedIndex].dlc, presentPrice);
+							str = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79288), currentItemList[selectedIndex].dlc, presentPrice);
 							break;
 						case 1:
-							str = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79292), currentItemList[selectedIndex].dlc, presentPrice);
+							str = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79292), currentItemList[selectedIndex].dlc, presentPrice);
 							break;
 						case 2:
-							str = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79296), currentItemList[selectedIndex].dlc, presentPrice);
+							str = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79296), currentItemList[selectedIndex].dlc, presentPrice);
 							break;
 					}
 				}
 				else if (priceType == j.SelectionStream.ShowForm(79300)) {
 					switch (selPeriod) {
 						case 0:
-							str = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79304), currentItemList[selectedIndex].dlc, presentPrice);
+							str = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79304), currentItemList[selectedIndex].dlc, presentPrice);
 							break;
 						case 1:
-							str = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79308), currentItemList[selectedIndex].dlc, presentPrice);
+							str = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79308), currentItemList[selectedIndex].dlc, presentPrice);
 							break;
 						case 2:
-							str = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79312), currentItemList[selectedIndex].dlc, presentPrice);
+							str = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79312), currentItemList[selectedIndex].dlc, presentPrice);
 							break;
 					}
 				}
@@ -642,11 +642,11 @@ public partial class PresentClothBox : MonoBehaviour {
 					// message together with presentPrice set above, so both must be set before it
 					// opens.
 					pendingMessage = msg;
-					string okText = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79316));
-					string cancelText = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79320));
+					string okText = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79316));
+					string cancelText = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79320));
 					profileBox.dvj.OpenShortTimePopup(str, okText, cancelText, gameObject, j.PaneLoader.ShowForm(121511));
 					profileBox.dvj.SetPopupBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(79324));
-					profileBox.dvj.dataCount.active = j.SelectionStream.ShowForm(79328) != 0;
+					profileBox.dvj.blackMask.active = j.SelectionStream.ShowForm(79328) != 0;
 					return;
 				}
 			}
@@ -655,8 +655,8 @@ public partial class PresentClothBox : MonoBehaviour {
 			if (currentItemList[selectedIndex].dld == j.SelectionStream.ShowForm(79332)) {
 				// int.Parse throws if this price field is not numeric. The TryParse above is more
 				// lenient.
-				if (GlobalData.ahz.queryInstance < int.Parse(currentItemList[selectedIndex].childLock)) {
-					ShowMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79336)), j.SelectionStream.gpp(79340));
+				if (GlobalData.PHM.queryInstance < int.Parse(currentItemList[selectedIndex].childLock)) {
+					ShowMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79336)), j.SelectionStream.gpp(79340));
 					HidePopUp();
 					return;
 				}
@@ -666,8 +666,8 @@ public partial class PresentClothBox : MonoBehaviour {
 		// the sound below still plays.
 		if (targetUserUID.Length > j.SelectionStream.ShowForm(79344) && !isSending) {
 			if (profileBox.dwc != null) {
-				profileBox.dwc.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79348)));
-				profileBox.dwc.idPosition.enabled = j.SelectionStream.ShowForm(79352) != 0;
+				profileBox.dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79348)));
+				profileBox.dwc.backgroundTexture.enabled = j.SelectionStream.ShowForm(79352) != 0;
 			}
 			string wishPath = null;
 			if (categoryLogic != null && categoryLogic.ckh != null) {
@@ -677,7 +677,7 @@ public partial class PresentClothBox : MonoBehaviour {
 					}
 				}
 			}
-			GlobalData.ahd.ShowForm(currentItemList[selectedIndex].dld, presentPrice, currentItemList[selectedIndex].idPosition.ToString(), targetUserUID, msg, profileBox.isWishItem(currentItemList[selectedIndex].idPosition), wishPath, Recv_sendUseInventory, Error_sendUseInventory);
+			GlobalData.dataProtocol.ShowForm(currentItemList[selectedIndex].dld, presentPrice, currentItemList[selectedIndex].idPosition.ToString(), targetUserUID, msg, profileBox.isWishItem(currentItemList[selectedIndex].idPosition), wishPath, Recv_sendUseInventory, Error_sendUseInventory);
 			// Marks a send as in flight. The !isSending check above and in BtnProc_PresentAccept
 			// stops a second request until a callback clears it.
 			isSending = (isSending ? 1 : 0) == j.SelectionStream.ShowForm(79356);
@@ -692,8 +692,8 @@ public partial class PresentClothBox : MonoBehaviour {
 		}
 		if (targetUserUID.Length > j.SelectionStream.ShowForm(79364) && !isSending) {
 			if (profileBox.dwc != null) {
-				profileBox.dwc.Net_LoadingONText(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79368)));
-				profileBox.dwc.idPosition.enabled = j.SelectionStream.ShowForm(79372) != 0;
+				profileBox.dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79368)));
+				profileBox.dwc.backgroundTexture.enabled = j.SelectionStream.ShowForm(79372) != 0;
 			}
 			string wishPath = null;
 			if (categoryLogic != null && categoryLogic.ckh != null) {
@@ -703,7 +703,7 @@ public partial class PresentClothBox : MonoBehaviour {
 					}
 				}
 			}
-			GlobalData.ahd.ShowForm(currentItemList[selectedIndex].dld, presentPrice, currentItemList[selectedIndex].idPosition.ToString(), targetUserUID, pendingMessage, profileBox.isWishItem(currentItemList[selectedIndex].idPosition), wishPath, Recv_sendUseInventory, Error_sendUseInventory);
+			GlobalData.dataProtocol.ShowForm(currentItemList[selectedIndex].dld, presentPrice, currentItemList[selectedIndex].idPosition.ToString(), targetUserUID, pendingMessage, profileBox.isWishItem(currentItemList[selectedIndex].idPosition), wishPath, Recv_sendUseInventory, Error_sendUseInventory);
 			isSending = (isSending ? 1 : 0) == j.SelectionStream.ShowForm(79376);
 		}
 		profileBox.dwf.Play(j.PaneLoader.ShowForm(66479));
@@ -711,8 +711,8 @@ public partial class PresentClothBox : MonoBehaviour {
 	private void OpenPopupLessStar() {
 		ShortTimeMessage message = profileBox.dvj;
 		message.InActivePopupBox();
-		message.idPosition.active = j.SelectionStream.ShowForm(79380) != 0;
-		message.dataCount.active = j.SelectionStream.ShowForm(79384) != 0;
+		message.popupCamera.active = j.SelectionStream.ShowForm(79380) != 0;
+		message.blackMask.active = j.SelectionStream.ShowForm(79384) != 0;
 		if (lessStarPopup == null) {
 			UILabel popupLabel;
 			lessStarPopup = message.Add_ShortTimePrefab(j.PaneLoader.ShowForm(40802), profileBox.gameObject, j.PaneLoader.ShowForm(40829), out popupLabel);
@@ -728,8 +728,8 @@ public partial class PresentClothBox : MonoBehaviour {
 			profileBox.dwc.Net_LoadingOFF();
 		}
 		if (xmlData == null) {
-			GlobalData.gqn(j.PaneLoader.ShowForm(9771));
-			string errorText = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79396));
+			GlobalData.Log(j.PaneLoader.ShowForm(9771));
+			string errorText = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79396));
 			ShowMessage(errorText, j.SelectionStream.gpp(79400));
 			HidePopUp();
 			return;
@@ -739,7 +739,7 @@ public partial class PresentClothBox : MonoBehaviour {
 			document.LoadXml(xmlData);
 		}
 		catch (XmlException) {
-			string parseErrorText = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79404));
+			string parseErrorText = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79404));
 			ShowMessage(parseErrorText, j.SelectionStream.gpp(79408));
 			HidePopUp();
 			return;
@@ -749,20 +749,20 @@ public partial class PresentClothBox : MonoBehaviour {
 		XmlNode head = document.FirstChild;
 		XmlNode resultNode = head.SelectSingleNode(j.PaneLoader.ShowForm(9891));
 		string resultText = resultNode.InnerText;
-		GlobalData.gqn(j.PaneLoader.ShowForm(33228) + resultNode.InnerText);
+		GlobalData.Log(j.PaneLoader.ShowForm(33228) + resultNode.InnerText);
 		XmlNode resultCodeNode = head.SelectSingleNode(j.PaneLoader.ShowForm(9931));
 		string resultCodeText = resultCodeNode.InnerText;
-		GlobalData.gqn(j.PaneLoader.ShowForm(33304) + resultCodeText);
+		GlobalData.Log(j.PaneLoader.ShowForm(33304) + resultCodeText);
 		int result = int.Parse(resultText);
 		int resultCode = int.Parse(resultCodeText);
 		if (result == j.SelectionStream.ShowForm(79412)) {
-			string successText = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79416), profileBox.GetProfileNickName());
+			string successText = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79416), profileBox.GetProfileNickName());
 			if (shortTimeMessage != null) {
 				if (openedFromWish) {
-					shortTimeMessage.OpenShortTimePopup(successText, GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79420)), null, gameObject, j.PaneLoader.ShowForm(121554));
+					shortTimeMessage.OpenShortTimePopup(successText, GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79420)), null, gameObject, j.PaneLoader.ShowForm(121554));
 				}
 				else {
-					shortTimeMessage.OpenShortTimePopup(successText, GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79424)), null, null, null);
+					shortTimeMessage.OpenShortTimePopup(successText, GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79424)), null, null, null);
 				}
 				shortTimeMessage.ShowBlackMask();
 				shortTimeMessage.SetPopupBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(79428));
@@ -778,7 +778,7 @@ public partial class PresentClothBox : MonoBehaviour {
 			}
 			PBLogManager.Add_Present(profileBox.drs, profileBox.GetProfileNickName(), currentItemList[selectedIndex].dlc);
 			if (!profileBox.BlogVoiceGift()) {
-				GlobalMusicManager.amx.OpenVoice((eVOICE)j.SelectionStream.ShowForm(79432), j.SelectionStream.gpp(79436));
+				GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(79432), j.SelectionStream.gpp(79436));
 			}
 			// The server may send the point value. When it is absent or 0, a local default is
 			// picked from the currency and item id range below.
@@ -800,8 +800,8 @@ public partial class PresentClothBox : MonoBehaviour {
 			if (currentItemList[selectedIndex].dld == j.SelectionStream.ShowForm(79460)) {
 				// The balance is reduced locally to match the server charge. The label is
 				// refreshed so the grid shows the new amount at once.
-				GlobalData.ahz.lastWindow -= presentPrice;
-				starLabel.CheckWindow = GlobalData.ahz.lastWindow.ToString();
+				GlobalData.PHM.lastWindow -= presentPrice;
+				starLabel.text = GlobalData.PHM.lastWindow.ToString();
 				if (point == 0) {
 					if (inRange) {
 						point = j.SelectionStream.ShowForm(79464);
@@ -812,8 +812,8 @@ public partial class PresentClothBox : MonoBehaviour {
 				}
 			}
 			else if (currentItemList[selectedIndex].dld == j.SelectionStream.ShowForm(79472)) {
-				GlobalData.ahz.queryInstance -= presentPrice;
-				cashLabel.CheckWindow = GlobalData.ahz.queryInstance.ToString();
+				GlobalData.PHM.queryInstance -= presentPrice;
+				cashLabel.text = GlobalData.PHM.queryInstance.ToString();
 				if (point == 0) {
 					if (inRange) {
 						point = j.SelectionStream.ShowForm(79476);
@@ -833,13 +833,13 @@ public partial class PresentClothBox : MonoBehaviour {
 				shortTimeMessage.SetMessage(messageNode.InnerText, j.SelectionStream.gpp(79488));
 			}
 			else {
-				shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79492)), j.SelectionStream.gpp(79496));
+				shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79492)), j.SelectionStream.gpp(79496));
 			}
 			shortTimeMessage.SetMessageBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(79500));
 		}
 		// Runs for both success and failure, so the account state from the reply is applied either
 		// way.
-		GlobalData.ahz.ShowForm(head);
+		GlobalData.PHM.ShowForm(head);
 		HidePopUp();
 	}
 	private void Error_sendUseInventory() {
@@ -849,7 +849,7 @@ public partial class PresentClothBox : MonoBehaviour {
 		if (profileBox.dwc != null) {
 			profileBox.dwc.Net_LoadingOFF();
 		}
-		string errorText = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79508));
+		string errorText = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79508));
 		ShowMessage(errorText, j.SelectionStream.gpp(79512));
 		HidePopUp();
 	}
@@ -859,9 +859,9 @@ public partial class PresentClothBox : MonoBehaviour {
 		// purchase report.
 		cashItemIndex = currentItemList[selectedIndex].queryInstance;
 		rubyPresentMessage = msg;
-		GlobalData.gqn(j.PaneLoader.ShowForm(33872) + cashItemIndex);
+		GlobalData.Log(j.PaneLoader.ShowForm(33872) + cashItemIndex);
 		shortTimeMessage.InActivePopupBox();
-		shortTimeMessage.idPosition.active = j.SelectionStream.ShowForm(79520) != 0;
+		shortTimeMessage.popupCamera.active = j.SelectionStream.ShowForm(79520) != 0;
 		if (billingPopup == null) {
 			billingPopup = shortTimeMessage.Add_ShortTimePrefab(j.PaneLoader.ShowForm(33762), gameObject, j.PaneLoader.ShowForm(33787), out billingLabel);
 			for (int childIndex = j.SelectionStream.ShowForm(79524); childIndex < billingPopup.transform.GetChildCount(); childIndex += j.SelectionStream.ShowForm(79528)) {
@@ -875,7 +875,7 @@ public partial class PresentClothBox : MonoBehaviour {
 			// The popup is reused, so its buttons are pointed back at this box each time.
 			shortTimeMessage.SetUiBtnMsg(billingPopup.transform, gameObject, j.PaneLoader.ShowForm(33787));
 		}
-		billingLabel.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79532), currentItemList[selectedIndex].childLock);
+		billingLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79532), currentItemList[selectedIndex].childLock);
 		billingPopup.SetActiveRecursively(j.SelectionStream.ShowForm(79536) != 0);
 		billingPopup.GetComponent<Animation>().Play();
 		soundMgr.Play(j.PaneLoader.ShowForm(33589));
@@ -888,22 +888,22 @@ public partial class PresentClothBox : MonoBehaviour {
 		// The billing path depends on the platform and then on the store type. The payload is set
 		// only for the first store type.
 		if ((int)Application.platform == j.SelectionStream.ShowForm(79540)) {
-			if ((int)IapItemDb.Instance().ShowForm == 0) {
+			if ((int)IapItemDb.Instance().iapMarket == 0) {
 				billingPayload = j.PaneLoader.ShowForm(33917);
 				IapItemDb.Instance().PopPurchaseDialog(IapItemDb.Instance().ItemId(cashItemIndex), billingPayload);
 			}
-			else if ((int)IapItemDb.Instance().ShowForm == j.SelectionStream.ShowForm(79544)) {
+			else if ((int)IapItemDb.Instance().iapMarket == j.SelectionStream.ShowForm(79544)) {
 				billingPayload = string.Empty;
 				IapItemDb.Instance().PopPurchaseDialog(IapItemDb.Instance().ItemId(cashItemIndex), billingPayload);
 			}
-			else if ((int)IapItemDb.Instance().ShowForm == j.SelectionStream.ShowForm(79548)) {
+			else if ((int)IapItemDb.Instance().iapMarket == j.SelectionStream.ShowForm(79548)) {
 				billingPayload = string.Empty;
 				IapItemDb.Instance().PopPurchaseDialog(IapItemDb.Instance().ItemId(cashItemIndex), billingPayload);
 			}
 		}
 		else if ((int)Application.platform == j.SelectionStream.ShowForm(79552)) {
-			shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79556)), j.SelectionStream.gpp(79560));
-			shortTimeMessage.nameEnabled.GetComponent<BoxCollider>().enabled = j.SelectionStream.ShowForm(79564) != 0;
+			shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79556)), j.SelectionStream.gpp(79560));
+			shortTimeMessage.messageBox.GetComponent<BoxCollider>().enabled = j.SelectionStream.ShowForm(79564) != 0;
 			IapItemDb.Instance().PopPurchaseDialog(IapItemDb.Instance().ItemId(cashItemIndex), billingPayload);
 		}
 	}
@@ -964,10 +964,10 @@ public partial class PresentClothBox : MonoBehaviour {
 			panel.transform.localScale = Vector3.one;
 			panel.transform.localPosition = Vector3.zero;
 			UIDragCamera dragCameraComponent = panel.GetComponent<UIDragCamera>();
-			dragCameraComponent.idPosition = dragCamera.GetComponent<UIDraggableCamera>();
+			dragCameraComponent.draggableCamera = dragCamera.GetComponent<UIDraggableCamera>();
 			UIButtonMessage buttonMessage = panel.GetComponent<UIButtonMessage>();
-			buttonMessage.idPosition = gameObject;
-			buttonMessage.kp = j.PaneLoader.ShowForm(121596);
+			buttonMessage.target = gameObject;
+			buttonMessage.functionName = j.PaneLoader.ShowForm(121596);
 			itemPanels[panelIndex] = panel;
 			// Each slot's list index starts at a sentinel, so the first SetPanelRow sees it as
 			// stale and fills it.
@@ -1017,7 +1017,7 @@ public partial class PresentClothBox : MonoBehaviour {
 			if (child.gameObject.name.CompareTo(j.PaneLoader.ShowForm(18272)) == 0) {
 				UILabel nameLabel = child.gameObject.GetComponent<UILabel>();
 				if (nameLabel != null) {
-					nameLabel.CheckWindow = sf.dlc;
+					nameLabel.text = sf.dlc;
 				}
 			}
 			else if (child.gameObject.name.CompareTo(j.PaneLoader.ShowForm(50958)) == 0) {
@@ -1025,11 +1025,11 @@ public partial class PresentClothBox : MonoBehaviour {
 				if (thumbTexture != null) {
 					// A default material is created first, so the check below always passes and
 					// the thumbnail replaces it.
-					if (thumbTexture.ShowForm == null) {
-						thumbTexture.ShowForm = new Material(Shader.Find(j.PaneLoader.ShowForm(22929)));
+					if (thumbTexture.material == null) {
+						thumbTexture.material = new Material(Shader.Find(j.PaneLoader.ShowForm(22929)));
 					}
-					if (thumbTexture.ShowForm != null) {
-						thumbTexture.ShowForm = GetThumMaterial(sf);
+					if (thumbTexture.material != null) {
+						thumbTexture.material = GetThumMaterial(sf);
 					}
 				}
 			}
@@ -1038,13 +1038,13 @@ public partial class PresentClothBox : MonoBehaviour {
 				if (priceLabel != null) {
 					GlobalData.ShowForm(j.SelectionStream.ShowForm(79656), sf.childLock.ToString(), priceLabel);
 					if (sf.dld == j.SelectionStream.ShowForm(79660)) {
-						((UIWidget)priceLabel).CheckWindow = new Color32((byte)j.SelectionStream.ShowForm(79664), (byte)j.SelectionStream.ShowForm(79668), (byte)j.SelectionStream.ShowForm(79672), (byte)j.SelectionStream.ShowForm(79676));
+						((UIWidget)priceLabel).color = new Color32((byte)j.SelectionStream.ShowForm(79664), (byte)j.SelectionStream.ShowForm(79668), (byte)j.SelectionStream.ShowForm(79672), (byte)j.SelectionStream.ShowForm(79676));
 					}
 					else if (sf.dld == 0) {
-						((UIWidget)priceLabel).CheckWindow = new Color32((byte)j.SelectionStream.ShowForm(79680), (byte)j.SelectionStream.ShowForm(79684), (byte)j.SelectionStream.ShowForm(79688), (byte)j.SelectionStream.ShowForm(79692));
+						((UIWidget)priceLabel).color = new Color32((byte)j.SelectionStream.ShowForm(79680), (byte)j.SelectionStream.ShowForm(79684), (byte)j.SelectionStream.ShowForm(79688), (byte)j.SelectionStream.ShowForm(79692));
 					}
 					else {
-						((UIWidget)priceLabel).CheckWindow = new Color32((byte)j.SelectionStream.ShowForm(79696), (byte)j.SelectionStream.ShowForm(79700), (byte)j.SelectionStream.ShowForm(79704), (byte)j.SelectionStream.ShowForm(79708));
+						((UIWidget)priceLabel).color = new Color32((byte)j.SelectionStream.ShowForm(79696), (byte)j.SelectionStream.ShowForm(79700), (byte)j.SelectionStream.ShowForm(79704), (byte)j.SelectionStream.ShowForm(79708));
 					}
 				}
 			}
@@ -1052,27 +1052,27 @@ public partial class PresentClothBox : MonoBehaviour {
 				UISprite priceIcon = child.gameObject.GetComponent<UISprite>();
 				if (priceIcon != null) {
 					if (sf.dld == j.SelectionStream.ShowForm(79712)) {
-						priceIcon.CheckWindow = j.PaneLoader.ShowForm(33673);
+						priceIcon.spriteName = j.PaneLoader.ShowForm(33673);
 					}
 					else if (sf.dld == j.SelectionStream.ShowForm(79716)) {
-						priceIcon.CheckWindow = j.PaneLoader.ShowForm(33531);
+						priceIcon.spriteName = j.PaneLoader.ShowForm(33531);
 					}
 					else if (sf.dld == 0) {
-						priceIcon.CheckWindow = j.PaneLoader.ShowForm(121675);
+						priceIcon.spriteName = j.PaneLoader.ShowForm(121675);
 					}
 					// The icon is sized from the sprite's inner rect, so switching sprites also
 					// changes its scale.
-					priceIcon.transform.localScale = new Vector3(priceIcon.CheckWindow.inner.width * j.SelectionStream.gpp(79720), priceIcon.CheckWindow.inner.height * j.SelectionStream.gpp(79724), j.SelectionStream.gpp(79728));
+					priceIcon.transform.localScale = new Vector3(priceIcon.sprite.inner.width * j.SelectionStream.gpp(79720), priceIcon.sprite.inner.height * j.SelectionStream.gpp(79724), j.SelectionStream.gpp(79728));
 				}
 			}
 			else if (child.gameObject.name.CompareTo(j.PaneLoader.ShowForm(51982)) == 0) {
 				UILabel periodLabel = child.gameObject.GetComponent<UILabel>();
 				if (periodLabel != null) {
 					if (sf.dle != 0) {
-						periodLabel.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79732), sf.dle);
+						periodLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79732), sf.dle);
 					}
 					else {
-						periodLabel.CheckWindow = string.Empty;
+						periodLabel.text = string.Empty;
 					}
 				}
 			}
@@ -1104,13 +1104,13 @@ public partial class PresentClothBox : MonoBehaviour {
 				}
 			}
 			else if (child.name == j.PaneLoader.ShowForm(29506)) {
-				if ((int)GlobalData.afx == j.SelectionStream.ShowForm(79752) && sf.dld == 0) {
+				if ((int)GlobalData.plType == j.SelectionStream.ShowForm(79752) && sf.dld == 0) {
 					child.gameObject.SetActiveRecursively(j.SelectionStream.ShowForm(79756) != 0);
 					UILabel bonusLabel = GlobalData.ShowForm(child);
 					if (bonusLabel != null) {
 						// int.Parse throws when childLock is not numeric. The shown value is that
 						// price divided by a fixed step.
-						bonusLabel.CheckWindow = GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79760), int.Parse(sf.childLock) / j.SelectionStream.ShowForm(79764));
+						bonusLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79760), int.Parse(sf.childLock) / j.SelectionStream.ShowForm(79764));
 					}
 				}
 				else {
@@ -1133,7 +1133,7 @@ public partial class PresentClothBox : MonoBehaviour {
 		if (go != null) {
 			UISprite sprite = go.GetComponent<UISprite>();
 			if (sprite != null) {
-				sprite.CheckWindow = newIconSpriteName;
+				sprite.spriteName = newIconSpriteName;
 			}
 			if (!go.active) {
 				go.SetActiveRecursively(j.SelectionStream.ShowForm(79780) != 0);
@@ -1144,7 +1144,7 @@ public partial class PresentClothBox : MonoBehaviour {
 		if (go != null) {
 			UISprite sprite = go.GetComponent<UISprite>();
 			if (sprite != null) {
-				sprite.CheckWindow = saleIconSpriteName;
+				sprite.spriteName = saleIconSpriteName;
 			}
 		}
 	}
@@ -1211,7 +1211,7 @@ public partial class PresentClothBox : MonoBehaviour {
 			}
 			return material;
 		}
-		material = GlobalData.gqe(sf.nameEnabled);
+		material = GlobalData.GetThumNailMaterial(sf.nameEnabled);
 		return material;
 	}
 	public int GetPeriodItem(int itemId) {
@@ -1219,7 +1219,7 @@ public partial class PresentClothBox : MonoBehaviour {
 		if (itemExpireDates.TryGetValue(itemId, out expireDate)) {
 			// Remaining time counts from the time returned by GlobalData.gps. The cast drops
 			// partial days, so 2.9 days becomes 2 before the offset is added.
-			System.TimeSpan remain = expireDate - GlobalData.gps();
+			System.TimeSpan remain = expireDate - GlobalData.GetServerTime();
 			if (remain.TotalDays > j.SelectionStream.gpq(79832)) {
 				return (int)remain.TotalDays + j.SelectionStream.ShowForm(79840);
 			}
@@ -1230,25 +1230,25 @@ public partial class PresentClothBox : MonoBehaviour {
 		// Stays false until the reply arrives. OpenPresentPopup refuses to open before then.
 		inventoryLoaded = j.SelectionStream.ShowForm(79848) != 0;
 		inventoryRetryCount = j.SelectionStream.ShowForm(79852);
-		GlobalData.ahd.DeleteActivator(targetUserUID, new NetCommander.RecvFuncXML(Recv_sendReqInventory), new NetCommander.ErrorFunc(Error_sendReqInventory));
+		GlobalData.dataProtocol.DeleteActivator(targetUserUID, new NetCommander.RecvFuncXML(Recv_sendReqInventory), new NetCommander.ErrorFunc(Error_sendReqInventory));
 	}
 	public void Error_sendReqInventory() {
 		// The inventory request is retried until the counter reaches its limit. After that a
 		// network error is shown and inventoryLoaded stays false.
 		if (inventoryRetryCount < j.SelectionStream.ShowForm(79892)) {
 			inventoryRetryCount += j.SelectionStream.ShowForm(79896);
-			GlobalData.ahd.DeleteActivator(targetUserUID, new NetCommander.RecvFuncXML(Recv_sendReqInventory), new NetCommander.ErrorFunc(Error_sendReqInventory));
+			GlobalData.dataProtocol.DeleteActivator(targetUserUID, new NetCommander.RecvFuncXML(Recv_sendReqInventory), new NetCommander.ErrorFunc(Error_sendReqInventory));
 		}
 		else {
-			shortTimeMessage.OpenNetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79900)));
+			shortTimeMessage.OpenNetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79900)));
 		}
 	}
 	private void BillingPurchageFailedAPI2(string msg) {
 		if (msg == j.PaneLoader.ShowForm(34456)) {
-			shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79904)), j.SelectionStream.gpp(79908));
+			shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79904)), j.SelectionStream.gpp(79908));
 		}
 		else {
-			shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79912)), j.SelectionStream.gpp(79916));
+			shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79912)), j.SelectionStream.gpp(79916));
 		}
 		// Cleared before HidePopUp so the failed purchase does not leave the popups locked open.
 		isSending = j.SelectionStream.ShowForm(79920) != 0;
@@ -1256,8 +1256,8 @@ public partial class PresentClothBox : MonoBehaviour {
 	}
 	private void SendPurchageResult() {
 		string marketName = IapItemDb.Instance().FormatNode;
-		GlobalData.gqn(j.PaneLoader.ShowForm(121700) + marketName);
-		GlobalData.ahd.UpdateDeployment(marketName, IapItemDb.Instance().ShowForm.ToString(), billingPurchase.lastColor, billingPurchase.lastWindow, FileHashUtil.Md5Sum(billingPurchase.lastColor), targetUserUID, rubyPresentMessage, recv_PurchaseResultSuccess, error_PurchaseResultFailed);
+		GlobalData.Log(j.PaneLoader.ShowForm(121700) + marketName);
+		GlobalData.dataProtocol.UpdateDeployment(marketName, IapItemDb.Instance().iapMarket.ToString(), billingPurchase.lastColor, billingPurchase.lastWindow, FileHashUtil.Md5Sum(billingPurchase.lastColor), targetUserUID, rubyPresentMessage, recv_PurchaseResultSuccess, error_PurchaseResultFailed);
 	}
 	private void recv_PurchaseResultSuccess(string xmlString) {
 		XmlDocument document = new XmlDocument();
@@ -1273,25 +1273,25 @@ public partial class PresentClothBox : MonoBehaviour {
 		HidePopUp();
 		XmlNode head = document.FirstChild;
 		XmlNode node = head.SelectSingleNode(j.PaneLoader.ShowForm(9891));
-		GlobalData.gqn(j.PaneLoader.ShowForm(33228) + node.InnerText);
+		GlobalData.Log(j.PaneLoader.ShowForm(33228) + node.InnerText);
 		// A bad result or code ends the flow after logging. No bonus, log entry or voice is
 		// produced.
 		if (int.Parse(node.InnerText) != j.SelectionStream.ShowForm(79928)) {
-			GlobalData.gqn(j.PaneLoader.ShowForm(121775));
+			GlobalData.Log(j.PaneLoader.ShowForm(121775));
 			shortTimeMessage.Close_Popup();
-			shortTimeMessage.nameEnabled.GetComponent<BoxCollider>().enabled = j.SelectionStream.ShowForm(79932) != 0;
+			shortTimeMessage.messageBox.GetComponent<BoxCollider>().enabled = j.SelectionStream.ShowForm(79932) != 0;
 			return;
 		}
 		node = head.SelectSingleNode(j.PaneLoader.ShowForm(9931));
-		GlobalData.gqn(j.PaneLoader.ShowForm(33304) + node.InnerText);
+		GlobalData.Log(j.PaneLoader.ShowForm(33304) + node.InnerText);
 		if (int.Parse(node.InnerText) != j.SelectionStream.ShowForm(79936)) {
 			if (int.Parse(node.InnerText) == j.SelectionStream.ShowForm(79940)) {
-				GlobalData.gqn(j.PaneLoader.ShowForm(121848));
+				GlobalData.Log(j.PaneLoader.ShowForm(121848));
 				shortTimeMessage.Close_Popup();
-				shortTimeMessage.nameEnabled.GetComponent<BoxCollider>().enabled = j.SelectionStream.ShowForm(79944) != 0;
+				shortTimeMessage.messageBox.GetComponent<BoxCollider>().enabled = j.SelectionStream.ShowForm(79944) != 0;
 			}
 			else if (int.Parse(node.InnerText) == j.SelectionStream.ShowForm(79948)) {
-				GlobalData.gqn(j.PaneLoader.ShowForm(121895));
+				GlobalData.Log(j.PaneLoader.ShowForm(121895));
 			}
 			return;
 		}
@@ -1299,7 +1299,7 @@ public partial class PresentClothBox : MonoBehaviour {
 		string productId = IapItemDb.Instance().ItemId(cashItemIndex);
 		// The bonus depends on the store type and the exact product id. Ids not listed give the
 		// default value.
-		if ((int)IapItemDb.Instance().ShowForm == j.SelectionStream.ShowForm(79956)) {
+		if ((int)IapItemDb.Instance().iapMarket == j.SelectionStream.ShowForm(79956)) {
 			if (productId == j.PaneLoader.ShowForm(8896)) {
 				bonus = j.SelectionStream.ShowForm(79960);
 			}
@@ -1322,7 +1322,7 @@ public partial class PresentClothBox : MonoBehaviour {
 				bonus = j.SelectionStream.ShowForm(79984);
 			}
 		}
-		else if ((int)IapItemDb.Instance().ShowForm == j.SelectionStream.ShowForm(79988)) {
+		else if ((int)IapItemDb.Instance().iapMarket == j.SelectionStream.ShowForm(79988)) {
 			if (productId == j.PaneLoader.ShowForm(121946)) {
 				bonus = j.SelectionStream.ShowForm(79992);
 			}
@@ -1357,7 +1357,7 @@ public partial class PresentClothBox : MonoBehaviour {
 			if (purchasedIndex < currentItemList.Count) {
 				PBLogManager.Add_Present(profileBox.drs, profileBox.GetProfileNickName(), currentItemList[purchasedIndex].dlc);
 				if (!profileBox.BlogVoiceGift()) {
-					GlobalMusicManager.amx.OpenVoice((eVOICE)j.SelectionStream.ShowForm(80024), j.SelectionStream.gpp(80028));
+					GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(80024), j.SelectionStream.gpp(80028));
 				}
 			}
 		}
@@ -1367,11 +1367,11 @@ public partial class PresentClothBox : MonoBehaviour {
 		// Each failed result report is retried by resending it. Past the limit the popups are
 		// released. SendPresentRuby resets the counter for each new purchase.
 		purchaseRetryCount += j.SelectionStream.ShowForm(80032);
-		GlobalData.gqn(j.PaneLoader.ShowForm(34724));
+		GlobalData.Log(j.PaneLoader.ShowForm(34724));
 		if (purchaseRetryCount > j.SelectionStream.ShowForm(80036)) {
-			GlobalData.gqn(j.PaneLoader.ShowForm(34777));
+			GlobalData.Log(j.PaneLoader.ShowForm(34777));
 			shortTimeMessage.Close_Popup();
-			shortTimeMessage.nameEnabled.GetComponent<BoxCollider>().enabled = j.SelectionStream.ShowForm(80040) != 0;
+			shortTimeMessage.messageBox.GetComponent<BoxCollider>().enabled = j.SelectionStream.ShowForm(80040) != 0;
 			isSending = j.SelectionStream.ShowForm(80044) != 0;
 			HidePopUp();
 			return;
@@ -1383,24 +1383,24 @@ public partial class PresentClothBox : MonoBehaviour {
 		if (newsPopup == null) {
 			newsPopup = shortTimeMessage.Add_ShortTimePrefab(j.PaneLoader.ShowForm(34849), gameObject, j.PaneLoader.ShowForm(34870), out newsLabel);
 		}
-		newsLabel.CheckWindow = serverMsg;
+		newsLabel.text = serverMsg;
 		newsPopup.SetActiveRecursively(j.SelectionStream.ShowForm(80052) != 0);
 		newsPopup.GetComponent<Animation>().Play();
 		soundMgr.Play(j.PaneLoader.ShowForm(33589));
 	}
 	private void PurchageCompletedMsg() {
 		shortTimeMessage.Close_Popup();
-		shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80056)), j.SelectionStream.gpp(80060));
+		shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80056)), j.SelectionStream.gpp(80060));
 	}
 	private void TStorePlaymentRequestFail(string msg) {
 		isSending = j.SelectionStream.ShowForm(80088) != 0;
 		HidePopUp();
-		GlobalData.gqn(j.PaneLoader.ShowForm(35580));
+		GlobalData.Log(j.PaneLoader.ShowForm(35580));
 		shortTimeMessage.SetMessage(msg, j.SelectionStream.gpp(80092));
 	}
 	private void SendTStoreResult() {
 		string marketName = IapItemDb.Instance().FormatNode;
-		GlobalData.ahd.UpdateDeployment(marketName, IapItemDb.Instance().ShowForm.ToString(), tstorePurchase.idPosition, tstorePurchase.nameEnabled, FileHashUtil.Md5Sum(tstorePurchase.idPosition), targetUserUID, rubyPresentMessage, RecvTstoreResult, error_TStoreResultFailed);
+		GlobalData.dataProtocol.UpdateDeployment(marketName, IapItemDb.Instance().iapMarket.ToString(), tstorePurchase.idPosition, tstorePurchase.nameEnabled, FileHashUtil.Md5Sum(tstorePurchase.idPosition), targetUserUID, rubyPresentMessage, RecvTstoreResult, error_TStoreResultFailed);
 	}
 	private void RecvTstoreResult(string xmlString) {
 		XmlDocument document = new XmlDocument();
@@ -1408,7 +1408,7 @@ public partial class PresentClothBox : MonoBehaviour {
 			document.LoadXml(xmlString);
 		}
 		catch (XmlException) {
-			GlobalData.gqn(xmlString);
+			GlobalData.Log(xmlString);
 			return;
 		}
 		isSending = j.SelectionStream.ShowForm(80096) != 0;
@@ -1417,19 +1417,19 @@ public partial class PresentClothBox : MonoBehaviour {
 		HidePopUp();
 		XmlNode head = document.FirstChild;
 		XmlNode node = head.SelectSingleNode(j.PaneLoader.ShowForm(9891));
-		GlobalData.gqn(j.PaneLoader.ShowForm(33228) + node.InnerText);
+		GlobalData.Log(j.PaneLoader.ShowForm(33228) + node.InnerText);
 		if (int.Parse(node.InnerText) != j.SelectionStream.ShowForm(80100)) {
-			GlobalData.gqn(j.PaneLoader.ShowForm(122358));
+			GlobalData.Log(j.PaneLoader.ShowForm(122358));
 			return;
 		}
 		node = head.SelectSingleNode(j.PaneLoader.ShowForm(9931));
-		GlobalData.gqn(j.PaneLoader.ShowForm(33304) + node.InnerText);
+		GlobalData.Log(j.PaneLoader.ShowForm(33304) + node.InnerText);
 		if (int.Parse(node.InnerText) != j.SelectionStream.ShowForm(80104)) {
 			if (int.Parse(node.InnerText) == j.SelectionStream.ShowForm(80108)) {
-				GlobalData.gqn(j.PaneLoader.ShowForm(35461));
+				GlobalData.Log(j.PaneLoader.ShowForm(35461));
 			}
 			else if (int.Parse(node.InnerText) == j.SelectionStream.ShowForm(80112)) {
-				GlobalData.gqn(j.PaneLoader.ShowForm(35492));
+				GlobalData.Log(j.PaneLoader.ShowForm(35492));
 			}
 			return;
 		}
@@ -1459,13 +1459,13 @@ public partial class PresentClothBox : MonoBehaviour {
 		if (bonus > j.SelectionStream.ShowForm(80148)) {
 			GlobalData.ShowForm(profileBox.GetProfileNickName(), bonus);
 		}
-		shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80152)), j.SelectionStream.gpp(80156));
+		shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80152)), j.SelectionStream.gpp(80156));
 		tstorePurchase = null;
 		if (purchasedIndex >= j.SelectionStream.ShowForm(80160)) {
 			if (purchasedIndex < currentItemList.Count) {
 				PBLogManager.Add_Present(profileBox.drs, profileBox.GetProfileNickName(), currentItemList[purchasedIndex].dlc);
 				if (!profileBox.BlogVoiceGift()) {
-					GlobalMusicManager.amx.OpenVoice((eVOICE)j.SelectionStream.ShowForm(80164), j.SelectionStream.gpp(80168));
+					GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(80164), j.SelectionStream.gpp(80168));
 				}
 			}
 		}
@@ -1473,10 +1473,10 @@ public partial class PresentClothBox : MonoBehaviour {
 	}
 	private void error_TStoreResultFailed() {
 		purchaseRetryCount += j.SelectionStream.ShowForm(80172);
-		GlobalData.gqn(j.PaneLoader.ShowForm(34724));
+		GlobalData.Log(j.PaneLoader.ShowForm(34724));
 		if (purchaseRetryCount > j.SelectionStream.ShowForm(80176)) {
 			shortTimeMessage.SetMessage(j.PaneLoader.ShowForm(35525), j.SelectionStream.gpp(80180));
-			GlobalData.gqn(j.PaneLoader.ShowForm(34777));
+			GlobalData.Log(j.PaneLoader.ShowForm(34777));
 			tstorePurchase = null;
 			isSending = j.SelectionStream.ShowForm(80184) != 0;
 			HidePopUp();
@@ -1487,8 +1487,8 @@ public partial class PresentClothBox : MonoBehaviour {
 		SendTStoreResult();
 	}
 	private void SendAfreecaSendPlayInfo(int index) {
-		if ((int)IapItemDb.Instance().ShowForm == j.SelectionStream.ShowForm(80192)) {
-			CashPriceInfo priceInfo = GlobalData.agg.GetCashPriceInfo(index);
+		if ((int)IapItemDb.Instance().iapMarket == j.SelectionStream.ShowForm(80192)) {
+			CashPriceInfo priceInfo = GlobalData.cpData.GetCashPriceInfo(index);
 			if (priceInfo != null) {
 				if ((int)Application.platform == j.SelectionStream.ShowForm(80196)) {
 					SOLMEVIAAndroidPluginManager.Instance().GetAfreecaProxy().SendPlaymentInfo((AfreecaMarketType)j.SelectionStream.ShowForm(80200), priceInfo.abr, (AfreecaCurrency)j.SelectionStream.ShowForm(80204));
@@ -1497,16 +1497,16 @@ public partial class PresentClothBox : MonoBehaviour {
 		}
 	}
 	private void OnSuccessAfreecaSendPlaymentInfo(string empity) {
-		GlobalData.gqn(j.PaneLoader.ShowForm(35676));
-		GlobalData.gqn(j.PaneLoader.ShowForm(35676));
-		GlobalData.gqn(j.PaneLoader.ShowForm(35676));
-		GlobalData.gqn(j.PaneLoader.ShowForm(35854));
+		GlobalData.Log(j.PaneLoader.ShowForm(35676));
+		GlobalData.Log(j.PaneLoader.ShowForm(35676));
+		GlobalData.Log(j.PaneLoader.ShowForm(35676));
+		GlobalData.Log(j.PaneLoader.ShowForm(35854));
 	}
 	private void OnFailedAfreecaSendPlaymentInfo(string errormsg) {
-		GlobalData.gqn(j.PaneLoader.ShowForm(35907));
-		GlobalData.gqn(j.PaneLoader.ShowForm(35907));
-		GlobalData.gqn(j.PaneLoader.ShowForm(35907));
-		GlobalData.gqn(j.PaneLoader.ShowForm(36083));
+		GlobalData.Log(j.PaneLoader.ShowForm(35907));
+		GlobalData.Log(j.PaneLoader.ShowForm(35907));
+		GlobalData.Log(j.PaneLoader.ShowForm(35907));
+		GlobalData.Log(j.PaneLoader.ShowForm(36083));
 	}
 	private void OnEnable() {
 		// These are static events, so every += here has a matching -= in OnDisable. Without it, a

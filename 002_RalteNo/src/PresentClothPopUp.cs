@@ -220,19 +220,19 @@ public class PresentClothPopUp : MonoBehaviour {
 		//describe user current status
 		if( m_uiBtnName != null )
 		{
-			if( GlobalData.isTestAccount( priceSilver ) ) m_uiBtnName.text = GlobalData.s_CashierTextInfo.GetTextDesc( CASHIER_DESC.REQ_GIFT_ONLYDEVELOPER );
+			if( GlobalData.isTestAccount( priceSilver ) ) m_uiBtnName.text = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.REQ_GIFT_ONLYDEVELOPER );
 			else if( bPreSell == true )
 			{
-				string tmpDesc = GlobalData.s_CashierTextInfo.GetTextDesc( CASHIER_DESC.REQ_GIFT_USABLE );
+				string tmpDesc = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.REQ_GIFT_USABLE );
 				m_uiBtnName.text = nickId + "님\n" + tmpDesc;
 			}
-			else m_uiBtnName.text = GlobalData.s_CashierTextInfo.GetTextDesc(CASHIER_DESC.REQ_GIFT_FMT, nickId);
+			else m_uiBtnName.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REQ_GIFT_FMT, nickId);
 		}
 
 		if( m_uiBtnFilter != null )
 		{
 			m_uiBtnFilter.color = new Color32( 0xff, 0xff, 0xff, 0xff );
-			m_uiBtnFilter.text  = GlobalData.s_CashierTextInfo.GetTextDesc(CASHIER_DESC.PRESENT_NICKNAME);
+			m_uiBtnFilter.text  = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PRESENT_NICKNAME);
 		}
 		
 		// The nickname field is cleared on every Show, so a name typed for an earlier gift does
@@ -248,13 +248,13 @@ public class PresentClothPopUp : MonoBehaviour {
 
 			m_uiPeriodLabel.enabled = true;
 
-			m_uiPeriodLabel.text = GlobalData.s_CashierTextInfo.GetTextDesc( CASHIER_DESC.PRESENT_PERIOD );
-			m_uiBtnQuery.text = GlobalData.s_CashierTextInfo.GetTextDesc( CASHIER_DESC.PRESENT_NICKNAME );
+			m_uiPeriodLabel.text = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.PRESENT_PERIOD );
+			m_uiBtnQuery.text = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.PRESENT_NICKNAME );
 			m_uiPeriodLabel.transform.localPosition = new Vector3( -67.0f, 0.0f, 0.0f );
 			m_uiBtnQuery.transform.localPosition = new Vector3( 56.0f, 0.0f, 0.0f );
 
 			m_uiBtnLock.transform.localPosition = new Vector3( 27.0f, 7.0f, 0.0f );
-			m_uiBtnLock.pivot = UIWidget.Pivot.LeftBottom;
+			m_uiBtnLock.pivot = UIWidget.Pivot.BottomLeft;
 		}
 		else
 		{
@@ -275,13 +275,13 @@ public class PresentClothPopUp : MonoBehaviour {
 			if(m_uiBtnQuery != null)
 			{
 				string	strDays;
-				strDays = GlobalData.s_CashierTextInfo.GetTextDesc(CASHIER_DESC.PRESENT_FOR);
+				strDays = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PRESENT_FOR);
 				// The plural day text is used only when price is above 1. A price of 0 or 1, or a
 				// negative one, takes the unbound wording.
 				if(price > 1){
-					strDays += GlobalData.s_CashierTextInfo.GetTextPlural( CASHIER_DESC.DAY_BIND, price);
+					strDays += GlobalData.ResultTextLoad.GetTextPlural( TextDescInfo.DAY_BIND, price);
 				}else{
-					strDays += GlobalData.s_CashierTextInfo.GetTextDesc(CASHIER_DESC.DAY_UNBIND);
+					strDays += GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.DAY_UNBIND);
 				}
 				m_uiBtnQuery.text = strDays;
 				
@@ -329,7 +329,7 @@ public class PresentClothPopUp : MonoBehaviour {
 			// specific case.
 			if ( saleMode == 0 )
 			{
-				string str_Desc = GlobalData.s_CashierTextInfo.GetTextDesc( CASHIER_DESC.PTSHOP_DISABLE_REASON );
+				string str_Desc = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.PTSHOP_DISABLE_REASON );
 
 				Item.SetBuyBtnIcon( m_listBtnBase[1].transform, 0, sItem.priceGold );
 				ButtonMask( m_listBtnBase[1].transform, false );	
@@ -364,7 +364,7 @@ public class PresentClothPopUp : MonoBehaviour {
 						}
 						else
 						{
-							t.GetComponent<UILabel>().text = GlobalData.s_CashierTextInfo.GetTextPlural( CASHIER_DESC.USABLE_DAY_BD, fndPeriod );
+							t.GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextPlural( TextDescInfo.USABLE_DAY_BD, fndPeriod );
 						}
 						
 						break;

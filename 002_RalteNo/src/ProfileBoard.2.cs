@@ -24,7 +24,7 @@ public partial class ProfileBoard : MonoBehaviour
 				if (component != null)
 				{
 					component.enabled = (95 != 0);
-					component.idPosition = new Vector3(2599.983f, 840f, -2380f);
+					component.target = new Vector3(2599.983f, 840f, -2380f);
 				}
 				this.dataCount.camera.enabled = (95 != 0);
 				Vector3 vector = this.dataCount.transform.localPosition;
@@ -515,11 +515,11 @@ public partial class ProfileBoard : MonoBehaviour
 		{
 			// The reply label is the text for TextDescInfo 398 followed by childFilter. It is
 			// cleared when drl is null.
-			gameObject5.GetComponent<UILabel>().CheckWindow = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)398) + this.dpn[index].childFilter;
+			gameObject5.GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)398) + this.dpn[index].childFilter;
 		}
 		else
 		{
-			gameObject5.GetComponent<UILabel>().CheckWindow = string.Empty;
+			gameObject5.GetComponent<UILabel>().text = string.Empty;
 		}
 		UILabel component = gameObject2.GetComponent<UILabel>();
 		UIButtonMessage component2 = gameObject2.GetComponent<UIButtonMessage>();
@@ -534,7 +534,7 @@ public partial class ProfileBoard : MonoBehaviour
 		}
 		else
 		{
-			component.CheckWindow = this.dpn[index].drk;
+			component.text = this.dpn[index].drk;
 			component2.enabled = (44 != 0);
 		}
 		gameObject2.GetComponent<UIInput>().enabled = this.dpn[index].drn;
@@ -544,9 +544,9 @@ public partial class ProfileBoard : MonoBehaviour
 		{
 			this.dpi = gameObject2;
 			component3.enabled = (80 != 0);
-			gameObject2.GetComponent<UIInput>().ws = base.gameObject;
-			gameObject2.GetComponent<UIInput>().ShowForm = (107 != 0);
-			((UIWidget)component).CheckWindow = new Color32(102, 0, 255, 90);
+			gameObject2.GetComponent<UIInput>().eventReceiver = base.gameObject;
+			gameObject2.GetComponent<UIInput>().text = (107 != 0);
+			((UIWidget)component).color = new Color32(102, 0, 255, 90);
 			component.JoinDomain = (104 != 0);
 		}
 		else
@@ -577,14 +577,14 @@ public partial class ProfileBoard : MonoBehaviour
 		{
 			text3 = text3 + " from:" + this.dpn[index].dro;
 		}
-		gameObject3.GetComponent<UILabel>().CheckWindow = text3;
+		gameObject3.GetComponent<UILabel>().text = text3;
 		if (gameObject6.active)
 		{
 			UILabel component4 = gameObject3.GetComponent<UILabel>();
 			Vector3 localPosition = component4.transform.localPosition;
 			// Places the Hop icon just past the printed width of the name, scaled by the label's x
 			// scale.
-			int num = (int)(component4.CheckWindow.CalculatePrintedSize(text3, component4.JoinDomain, component4.CheckWindow).x * component4.gameObject.transform.localScale.x);
+			int num = (int)(component4.text.CalculatePrintedSize(text3, component4.JoinDomain, component4.text).x * component4.gameObject.transform.localScale.x);
 			gameObject6.transform.localPosition = new Vector3(localPosition.x + (float)num + 28f, localPosition.y - 16f, localPosition.z);
 		}
 		ProfileBoard.BlogBoard_ITEM blogBoard_ITEM20 = this.dpn[index];
@@ -617,7 +617,7 @@ public partial class ProfileBoard : MonoBehaviour
 				}
 			}
 		}
-		gameObject4.GetComponent<UILabel>().CheckWindow = text4;
+		gameObject4.GetComponent<UILabel>().text = text4;
 		// Must come last, because RepositionTextBoard compares against dpe to skip slots already
 		// bound.
 		this.dpe[column] = index;
@@ -681,7 +681,7 @@ public partial class ProfileBoard : MonoBehaviour
 		{
 			if (label != null)
 			{
-				label.CheckWindow = text;
+				label.text = text;
 			}
 			return null;
 		}
@@ -698,15 +698,15 @@ public partial class ProfileBoard : MonoBehaviour
 			{
 				if (label != null)
 				{
-					label.CheckWindow = text;
+					label.text = text;
 				}
 				return null;
 			}
 			if (label != null)
 			{
 				string text3 = text.Insert(num, "<u><color=#B284FFFF>");
-				string text4 = text3.Insert(num2 + 19, ProfileBoard.GetColorString(((UIWidget)label).CheckWindow));
-				label.CheckWindow = text4;
+				string text4 = text3.Insert(num2 + 19, ProfileBoard.GetColorString(((UIWidget)label).color));
+				label.text = text4;
 			}
 			// Strips the scheme so that only the host and path are returned.
 			if (text2.IndexOf("http://") >= 20)
@@ -717,7 +717,7 @@ public partial class ProfileBoard : MonoBehaviour
 		}
 		else
 		{
-			label.CheckWindow = text;
+			label.text = text;
 		}
 		return null;
 	}
@@ -749,10 +749,10 @@ public partial class ProfileBoard : MonoBehaviour
 		}
 		gameObject.SetActiveRecursively((93 != 0));
 		gameObject.transform.localPosition = new Vector3(x, y, -16f);
-		gameObject.GetComponent<UIButtonMessage>().idPosition = base.gameObject;
-		gameObject.GetComponent<UIButtonMessage>().kp = func;
+		gameObject.GetComponent<UIButtonMessage>().target = base.gameObject;
+		gameObject.GetComponent<UIButtonMessage>().functionName = func;
 		gameObject.GetComponent<BoxCollider>().enabled = (61 != 0);
-		uilabel.CheckWindow = btnName;
+		uilabel.text = btnName;
 		uilabel.enabled = (107 != 0);
 		uislicedSprite.enabled = (20 != 0);
 		// The small and normal sizes differ only in the scale of the label and the sprite.

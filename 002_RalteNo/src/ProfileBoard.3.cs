@@ -63,7 +63,7 @@ public partial class ProfileBoard : MonoBehaviour
                             // sprite are turned off, so it is neither visible nor clickable
                             // through these components.
                             target.localPosition = new Vector3(125f, -478f, -150f);
-                            target.GetComponent<UIButtonMessage>().idPosition = this.gameObject;
+                            target.GetComponent<UIButtonMessage>().target = this.gameObject;
                             target.GetComponent<BoxCollider>().enabled = false;
                             target.GetComponent<UISprite>().enabled = false;
                         }
@@ -266,8 +266,8 @@ public partial class ProfileBoard : MonoBehaviour
                         {
                             board2.gameObject.active = true;
                             board2.gameObject.GetComponent<UILabel>().color = new Color32((byte)187, (byte)135, (byte)139, (byte)255);
-                            board2.gameObject.GetComponent<UIButtonMessage>().idPosition = this.gameObject;
-                            board2.gameObject.GetComponent<UIButtonMessage>().kp = "OnBlogReply";
+                            board2.gameObject.GetComponent<UIButtonMessage>().target = this.gameObject;
+                            board2.gameObject.GetComponent<UIButtonMessage>().functionName = "OnBlogReply";
                             board2.transform.localPosition = new Vector3(-175f, 210f, -150f);
                         }
                         else

@@ -23,9 +23,9 @@ public partial class ProfileBoard : MonoBehaviour
 					child.localPosition = new Vector3(-30f, 25f, -1f);
 					child.localScale = new Vector3(540, 250, 1);
 					child.localEulerAngles = Vector3.zero;
-					((UIWidget)child.gameObject.GetComponent<UISlicedSprite>()).CheckWindow = 
+					((UIWidget)child.gameObject.GetComponent<UISlicedSprite>()).color = 
 						new Color32((byte)0, (byte)0, (byte)0, (byte)100);
-					child.gameObject.GetComponent<UISlicedSprite>().CheckWindow = 
+					child.gameObject.GetComponent<UISlicedSprite>().spriteName = 
 						"slot_03";
 					break;
 				case "bReply":
@@ -55,8 +55,8 @@ public partial class ProfileBoard : MonoBehaviour
 				case "bPhoto":
 					child.gameObject.active = false;
 					child.localPosition = new Vector3(-47, 57, 0);
-					((UIWidget)child.GetComponent<UILabel>()).CheckWindow = new Color32((byte)100, (byte)0, (byte)0, (byte)255);
-					child.GetComponent<UILabel>().CheckWindow = "사진 : " + strNickName;
+					((UIWidget)child.GetComponent<UILabel>()).color = new Color32((byte)100, (byte)0, (byte)0, (byte)255);
+					child.GetComponent<UILabel>().text = "사진 : " + strNickName;
 					break;
 				case "New Data":
 					child.gameObject.active = false;
@@ -82,9 +82,9 @@ public partial class ProfileBoard : MonoBehaviour
 						UISlicedSprite childSprite = child.GetChild(g).GetComponent<UISlicedSprite>();
 						if (childSprite != null)
 						{
-							childSprite.CheckWindow = "fone_02_2x2";
+							childSprite.spriteName = "fone_02_2x2";
 							childSprite.transform.localScale = new Vector3(60, 40, 1);
-							((UIWidget)childSprite).CheckWindow = new Color32((byte)30, (byte)30, (byte)30, (byte)255);
+							((UIWidget)childSprite).color = new Color32((byte)30, (byte)30, (byte)30, (byte)255);
 						}
 					}
 					break;
@@ -324,16 +324,16 @@ public partial class ProfileBoard : MonoBehaviour
 				if (i == radioNum)
 				{
 					if (kLabel != null)
-						((UIWidget)kLabel).CheckWindow = color_Start;
+						((UIWidget)kLabel).color = color_Start;
 					if (sprite != null)
-						sprite.CheckWindow = "btn_92_1x4_radio_on";
+						sprite.spriteName = "btn_92_1x4_radio_on";
 				}
 				else
 				{
 					if (kLabel != null)
-						((UIWidget)kLabel).CheckWindow = color_End;
+						((UIWidget)kLabel).color = color_End;
 					if (sprite != null)
-						sprite.CheckWindow = "btn_92_1x4_radio_off";
+						sprite.spriteName = "btn_92_1x4_radio_off";
 				}
 			}
 		}
@@ -551,8 +551,8 @@ public partial class ProfileBoard : MonoBehaviour
 				string smallNick = SetText_DecodeURL(dop.dvm, board.drk);
 				dop.dvm.JoinDomain = false;
 				buttonMessage.enabled = true;
-				buttonMessage.idPosition = gameObject;
-				buttonMessage.kp = "BtnProc_ShowSmallPicNick";
+				buttonMessage.target = gameObject;
+				buttonMessage.functionName = "BtnProc_ShowSmallPicNick";
 				buttonCollider.enabled = true;
 			}
 			else

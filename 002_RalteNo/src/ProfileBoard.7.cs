@@ -80,7 +80,7 @@ public partial class ProfileBoard : MonoBehaviour
             return false;
         }
         // The warning is enlarged and tinted red before true is returned.
-        dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(7939), 2.0f);
+        dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7939), 2.0f);
         dor.dbs.transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
         dor.dbs.CheckWindow = new Color32(255, 150, 150, 255);
         return true;
@@ -96,7 +96,7 @@ public partial class ProfileBoard : MonoBehaviour
         {
             // dpj stays set until the response or error handler clears it.
             dpj = true;
-            dop.dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(1253));
+            dop.dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)1253));
             GlobalData.dataProtocol.ProcessDatabase(this.nextUri, board.drf, this.variableDisposed, this.Recv_sendEraseBoard, this.Error_sendEraseBoard);
         }
 
@@ -110,7 +110,7 @@ public partial class ProfileBoard : MonoBehaviour
         dos = -1;
         if (xmlData == null)
         {
-            this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc(308));
+            this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)308));
             return;
         }
         XmlDocument xmlDoc = new XmlDocument();
@@ -120,7 +120,7 @@ public partial class ProfileBoard : MonoBehaviour
         }
         catch (XmlException)
         {
-            this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc(308), xmlData);
+            this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)308), xmlData);
             return;
         }
         XmlNode node = xmlDoc.FirstChild;
@@ -152,13 +152,13 @@ public partial class ProfileBoard : MonoBehaviour
             if(!dop.dwv)
                 this.SetTextBoard_Restore();
 
-            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(7504), 2.0f);
+            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7504), 2.0f);
             if (this.dop.dve != null)
                 this.dop.dve.cku = true; // 동일인물의 조각도감 등록 신청 활성화
         }
         else
         {
-            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(226), 2.0f);
+            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)226), 2.0f);
         }
         // nextUri is cleared only after the list scan, because the scan compares against it.
         nextUri = -1;
@@ -168,7 +168,7 @@ public partial class ProfileBoard : MonoBehaviour
         this.dpj = false;
         this.dop.dwc.Net_LoadingOFF();
         nextUri = -1;
-        this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc(308));
+        this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)308));
     }
 
     public void RecommendBoard(int idx)
@@ -182,7 +182,7 @@ public partial class ProfileBoard : MonoBehaviour
         if (this.dop.drs == GlobalData.myAccountInfo.idPosition)
         {
             // 본인의 글은 추천불가
-            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(7522), 2.0f);
+            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7522), 2.0f);
             dor.SetMessageBack(ShortTimeMessage.eMSGBACK.dht);
             return;
         }
@@ -196,7 +196,7 @@ public partial class ProfileBoard : MonoBehaviour
         }
         else
         {
-            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(7520), 2.0f);
+            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7520), 2.0f);
             dor.SetMessageBack(ShortTimeMessage.eMSGBACK.dht);
         }
     }
@@ -206,7 +206,7 @@ public partial class ProfileBoard : MonoBehaviour
         dos = -1;
         if (xmlData == null)
         {
-            this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc(308));
+            this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)308));
             return;
         }
         XmlDocument xmlDoc = new XmlDocument();
@@ -216,7 +216,7 @@ public partial class ProfileBoard : MonoBehaviour
         }
         catch (XmlException)
         {
-            this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc(308), xmlData);
+            this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)308), xmlData);
             return;
         }
         XmlNode node = xmlDoc.FirstChild;
@@ -228,7 +228,7 @@ public partial class ProfileBoard : MonoBehaviour
         int dataSecond = int.Parse(stringData1);
         if (dataFirst == 0)
         {
-            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(7523), 2.0f);
+            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7523), 2.0f);
             dor.SetMessageBack(ShortTimeMessage.eMSGBACK.dht);        
             // The list holds structs, so the count is changed on a copy and put back at the same
             // index to keep the order.
@@ -243,7 +243,7 @@ public partial class ProfileBoard : MonoBehaviour
                         bool Result = this.dpn.Remove(data);
                         data.childFilter = data.childFilter + 1;
                         this.dpn.Insert(this.outputEnabled, data);
-                        ((global::UILabel)this.dop.dvn.GetComponent(typeof(global::UILabel))).CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(7528) + this.dpn[this.outputEnabled].childFilter;
+                        ((global::UILabel)this.dop.dvn.GetComponent(typeof(global::UILabel))).CheckWindow = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7528) + this.dpn[this.outputEnabled].childFilter;
                         this.SetTextBoard_Restore();
                     }
 
@@ -252,11 +252,11 @@ public partial class ProfileBoard : MonoBehaviour
         }
         else if (dataSecond == 1)
         {
-            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(7521), 2.0f);
+            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7521), 2.0f);
         }
         else
         {
-            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(7521), 2.0f);
+            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7521), 2.0f);
             dor.SetMessageBack(ShortTimeMessage.eMSGBACK.dht);
         }
         // The id is recorded as recommended whatever the result code, so a refused post is not
@@ -327,13 +327,13 @@ public partial class ProfileBoard : MonoBehaviour
             UIButtonMessage pMsg = pBox.GetComponent<UIButtonMessage>();
             if (pMsg != null)
             {
-                pMsg.idPosition = target;
-                pMsg.kp = funcName;
+                pMsg.target = target;
+                pMsg.functionName = funcName;
             }
 
             if (pBox.name.Equals("BitmapLabel"))
             {
-                pBox.GetComponent<UILabel>().CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(1525);
+                pBox.GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)1525);
                 pBox.GetComponent<UILabel>().JoinDomain = 24;
             }
         }
@@ -538,7 +538,7 @@ public partial class ProfileBoard : MonoBehaviour
         }
         else
         {
-            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(7516), 2.0f);
+            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7516), 2.0f);
         }
     }
 
@@ -576,11 +576,11 @@ public partial class ProfileBoard : MonoBehaviour
         // only shows a message.
         if (this.lastWindow >= 0)
         {
-            dor.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(8055), GlobalData.ResultTextLoad.GetTextDesc(7545), GlobalData.ResultTextLoad.GetTextDesc(1904), base.gameObject, "photoCanel_BtnProc");
+            dor.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)8055), GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7545), GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)1904), base.gameObject, "photoCanel_BtnProc");
         }
         else
         {
-            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(7517), 2.0f);
+            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7517), 2.0f);
         }
     }
 
@@ -605,7 +605,7 @@ public partial class ProfileBoard : MonoBehaviour
     private IEnumerator SetFileTexutre(string filename)
     {
         dop.dwc.dataCount.active = true;
-        dop.dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(17));
+        dop.dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)17));
 
         // Waits briefly so the loading text can show before the file load and resize begin.
         yield return new WaitForSeconds(0.1f);
@@ -728,7 +728,7 @@ public partial class ProfileBoard : MonoBehaviour
             }
             else
             {
-                dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(7516), 2.0f);
+                dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7516), 2.0f);
             }
 
             #endregion

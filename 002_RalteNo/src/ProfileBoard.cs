@@ -208,7 +208,7 @@ public partial class ProfileBoard : MonoBehaviour {
                 // The guest book keeps a full white background, while the photo and log boards use
                 // fadedColor; backgroundSprite is assigned only in SetGuestBookBG, so that has to
                 // run first.
-                this.backgroundSprite.CheckWindow = Color.white;
+                this.backgroundSprite.spriteName = Color.white;
                 if (false == this.currentInfo.drq) {
                     this.guestItems.Clear();
                     this.currentInfo.Clear();
@@ -233,7 +233,7 @@ public partial class ProfileBoard : MonoBehaviour {
             case ProfileBoard.eBLOG_BOARD.dataCount:
                 this.boardCamera.transform.localPosition = this.cameraBasePos;
                 this.profileBox.parentPropStore.SetActiveRecursively(true);
-                this.backgroundSprite.CheckWindow = this.fadedColor;
+                this.backgroundSprite.spriteName = this.fadedColor;
                 if (false == this.currentInfo.drq) {
                     this.photoItems.Clear();
                     this.currentInfo.Clear();
@@ -258,7 +258,7 @@ public partial class ProfileBoard : MonoBehaviour {
             case ProfileBoard.eBLOG_BOARD.nextQuery:
                 this.boardCamera.transform.localPosition = this.cameraBasePos;
                 this.profileBox.parentPropStore.SetActiveRecursively(true);
-                this.backgroundSprite.CheckWindow = this.fadedColor;
+                this.backgroundSprite.spriteName = this.fadedColor;
                 // The activity log is requested only once; later opens reuse the loaded log and
                 // only reset the camera bounds.
                 if (false == this.isUserLogLoaded) {
@@ -300,13 +300,13 @@ public partial class ProfileBoard : MonoBehaviour {
     public void AlbumBackMode() {
         if (this.boardType == eBLOG_BOARD.dataCount) {
             this.profileBox.parentPropStore.SetActiveRecursively(true);
-            this.backgroundSprite.CheckWindow = this.fadedColor;
+            this.backgroundSprite.spriteName = this.fadedColor;
         } else if (this.boardType == eBLOG_BOARD.nameEnabled) {
             this.profileBox.parentPropStore.SetActiveRecursively(true);
-            this.backgroundSprite.CheckWindow = Color.white;
+            this.backgroundSprite.spriteName = Color.white;
         } else if (this.boardType == eBLOG_BOARD.MAKE_BG_SEQ) {
             this.profileBox.parentPropStore.SetActiveRecursively(true);
-            this.backgroundSprite.CheckWindow = this.normalColor;
+            this.backgroundSprite.spriteName = this.normalColor;
         } else {
             this.profileBox.parentPropStore.SetActiveRecursively(false);
         }
@@ -556,22 +556,22 @@ public partial class ProfileBoard : MonoBehaviour {
             Transform childTransform = newitem.transform.GetChild(i);
             switch (childTransform.name) {
                 case "Button_Back":
-                    childTransform.GetComponent<UIButtonMessage>().idPosition = base.gameObject;
-                    childTransform.GetComponent<UIDragCamera>().idPosition = this.boardCamera.GetComponent<UIDraggableCamera>();
+                    childTransform.GetComponent<UIButtonMessage>().target = base.gameObject;
+                    childTransform.GetComponent<UIDragCamera>().draggableCamera = this.boardCamera.GetComponent<UIDraggableCamera>();
                     break;
                 case "Button_Icon":
-                    childTransform.GetComponent<UIButtonMessage>().idPosition = base.gameObject;
-                    childTransform.GetComponent<UIButtonMessage>().kp = "PB_DetailInfo";
+                    childTransform.GetComponent<UIButtonMessage>().target = base.gameObject;
+                    childTransform.GetComponent<UIButtonMessage>().functionName = "PB_DetailInfo";
                     break;
                 case "Button_Text":
-                    childTransform.GetComponent<UIButtonMessage>().idPosition = base.gameObject;
-                    childTransform.GetComponent<UIButtonMessage>().kp = "PB_ContentView";
-                    childTransform.GetComponent<UIDragCamera>().idPosition = this.boardCamera.GetComponent<UIDraggableCamera>();
+                    childTransform.GetComponent<UIButtonMessage>().target = base.gameObject;
+                    childTransform.GetComponent<UIButtonMessage>().functionName = "PB_ContentView";
+                    childTransform.GetComponent<UIDragCamera>().draggableCamera = this.boardCamera.GetComponent<UIDraggableCamera>();
                     break;
                 case "Button_Delete":
-                    childTransform.GetComponent<UIDragCamera>().idPosition = this.boardCamera.GetComponent<UIDraggableCamera>();
-                    childTransform.GetComponent<UIButtonMessage>().idPosition = base.gameObject;
-                    childTransform.GetComponent<UIButtonMessage>().kp = "PB_Delete";
+                    childTransform.GetComponent<UIDragCamera>().draggableCamera = this.boardCamera.GetComponent<UIDraggableCamera>();
+                    childTransform.GetComponent<UIButtonMessage>().target = base.gameObject;
+                    childTransform.GetComponent<UIButtonMessage>().functionName = "PB_Delete";
                     break;
             }
         }

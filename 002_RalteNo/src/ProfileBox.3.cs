@@ -946,7 +946,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 						} else {
 							sprite.enabled = true;
 							colorChange.enabled = true;
-							sprite.CheckWindow = new Color32((byte)79, (byte)66, (byte)53, 255);
+							sprite.spriteName = new Color32((byte)79, (byte)66, (byte)53, 255);
 
 							colorChange.SetChangeColor(0.11f, 1, 0.13f, 1, 0.6f);
 							colorChange.asf = Time.time + fShowTime;
@@ -960,7 +960,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 						} else {
 							label.enabled = true;
 							colorChange.enabled = true;
-							label.CheckWindow = Color.white;
+							label.text = Color.white;
 							colorChange.SetChangeColor(0.18f, 1, 0.1f, 1, 0f);
 							colorChange.asf = Time.time + fShowTime;
 						}	
@@ -973,7 +973,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 					{
 						// The background is sized to the printed label width plus a margin of 50,
 						// clamped to 115..350. For example, 40 gives 115 and 400 gives 350.
-						float width = tipLabel.CheckWindow.CalculatePrintedSize(tipLabel.CheckWindow, tipLabel.JoinDomain, tipLabel.CheckWindow).x * tipLabel.transform.localScale.x;
+						float width = tipLabel.text.CalculatePrintedSize(tipLabel.text, tipLabel.JoinDomain, tipLabel.text).x * tipLabel.transform.localScale.x;
 						width += 50f;
 						if(width < 115f)
 						{

@@ -187,13 +187,13 @@ public partial class ProfileBox : MonoBehaviour
 			//Label 색상 조정
 			if (label != null)
 			{
-				label.CheckWindow = col;
+				label.text = col;
 			}
 
 			//Sprite 색상 조정
 			if (sprite != null)
 			{
-				sprite.CheckWindow = col;
+				sprite.spriteName = col;
 			}
 
 			if (slicedSprite != null)
@@ -201,7 +201,7 @@ public partial class ProfileBox : MonoBehaviour
 				// Only sliced sprites are rescaled, to 90 or 110 units square to match the
 				// collider width.
 				child.localScale = removeEtc;		// 크기 조정
-				slicedSprite.CheckWindow = col;
+				slicedSprite.spriteName = col;
 			}
 		}
 	}
@@ -220,7 +220,7 @@ public partial class ProfileBox : MonoBehaviour
 		//활성화
 		if (active)
 		{
-			dwp.CheckWindow = new Color(1.0f, 1.0f, 1.0f);
+			dwp.text = new Color(1.0f, 1.0f, 1.0f);
 			uiBtnScale.enabled = true;
 
 			dsp.GetComponent<BoxCollider>().size = new Vector3(110.0f, 110.0f);
@@ -230,7 +230,7 @@ public partial class ProfileBox : MonoBehaviour
 		{
 			// The disabled heart keeps full red and dims green and blue to 122/255, so the tint
 			// shifts toward red; the collider size stays the same in both states.
-			dwp.CheckWindow = new Color(1.0f, 122 / 255.0f, 122 / 255.0f);
+			dwp.text = new Color(1.0f, 122 / 255.0f, 122 / 255.0f);
 			uiBtnScale.enabled = false;
 
 			dsp.GetComponent<BoxCollider>().size = new Vector3(110.0f, 110.0f);
@@ -491,7 +491,7 @@ public partial class ProfileBox : MonoBehaviour
 		//성공시
 		if (com == 3141)
 		{
-			dvu.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.eProfile_GetGMiniHeart);
+			dvu.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.eProfile_GetGMiniHeart);
 
 			OpenPopupWindow(POPUP_STATUS.RESULT_HEART_GOLD);
 
@@ -567,7 +567,7 @@ public partial class ProfileBox : MonoBehaviour
 		//성공시
 		if (com == 3121)
 		{
-			dvu.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.eProfile_UseHeart);
+			dvu.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.eProfile_UseHeart);
 
 			OpenPopupWindow(POPUP_STATUS.HEART_CERTIFY);
 
@@ -647,7 +647,7 @@ public partial class ProfileBox : MonoBehaviour
 				GlobalData.aik = int.Parse(productNode.InnerText);
 			}
 
-			dvu.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.eProfile_UseHeart);
+			dvu.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.eProfile_UseHeart);
 
 			OpenPopupWindow(POPUP_STATUS.HEART_CERTIFY_VIP);
 
@@ -696,21 +696,20 @@ public partial class ProfileBox : MonoBehaviour
 	{
 		if (bCast)
 		{
-			// Index 3 is skipped in both branches; in cast mode each label gets a fixed key
-			// instead of a profile value.
+			// In cast mode each label gets a fixed key instead of a profile value.
 			UILabel label = SetProfileText(dxe[0], "LastName", dxg[0]);
 			UILabel label2 = SetProfileText(dxe[1], "FirstName", dxg[1]);
 			UILabel label3 = SetProfileText(dxe[2], "BloodType", dxg[2]);
-			UILabel label4 = SetProfileText(dxe[4], "BirthPlace", dxg[4]);
-			UILabel label5 = SetProfileText(dxe[5], "Birthday", dxg[5]);
+			UILabel label4 = SetProfileText(dxe[3], "BirthPlace", dxg[3]);
+			UILabel label5 = SetProfileText(dxe[4], "Birthday", dxg[4]);
 		}
 		else
 		{
 			UILabel label = SetProfileText(dxe[0], GetProfileText_NodeArea(rootHandler), dxf[0]);
 			UILabel label2 = SetProfileText(dxe[1], GetProfileText_NodeHeight(reasonMap), dxf[1]);
 			UILabel label3 = SetProfileText(dxe[2], GetProfileText_NodeJob(valuesMap), dxf[2]);
-			UILabel label4 = SetProfileText(dxe[4], GetProfileText_NodeHobby(outputEnabled), dxf[4]);
-			UILabel label5 = SetProfileText(dxe[5], GlobalData.ShowForm(int.Parse(childVersion), childFilter), dxf[5]);
+			UILabel label4 = SetProfileText(dxe[3], GetProfileText_NodeHobby(outputEnabled), dxf[3]);
+			UILabel label5 = SetProfileText(dxe[4], GlobalData.ShowForm(int.Parse(childVersion), childFilter), dxf[4]);
 		}
 		dxh = bCast;
 	}

@@ -146,17 +146,17 @@ public partial class ProfileBox : MonoBehaviour
 						// The sprite choice depends on both nextQuery being "NODE" and drw being
 						// false. Any other combination uses the alternate sprite set.
 						if(nextQuery == "NODE" && !drw) {
-							uisprite.CheckWindow = "4-2_Profile_Info_1";
+							uisprite.spriteName = "4-2_Profile_Info_1";
 						} else {
-							uisprite.CheckWindow = "4-2_Profile_Info_5";
+							uisprite.spriteName = "4-2_Profile_Info_5";
 						}
 						break;
 					case 3:
 						if(weekcount != null) {
 							if(nextQuery == "NODE" && !drw) {
-								uisprite.CheckWindow = "4-2_Profile_Info_2";
+								uisprite.spriteName = "4-2_Profile_Info_2";
 							} else {
-								uisprite.CheckWindow = "4-2_Profile_Info_6";
+								uisprite.spriteName = "4-2_Profile_Info_6";
 							}
 							uisprite.enabled = true;
 						} else {
@@ -326,16 +326,16 @@ public partial class ProfileBox : MonoBehaviour
 		UISprite uisprite = idID.GetComponent<UISprite>();
 		UISprite uisprite2 = currentLog.GetComponent<UISprite>();
 		string[] profileButtonName;
-		// drw selects which four-entry sprite-name set is used. Entries 0 and 1 are for non-"NODE"
-		// codes, and entries 2 and 3 are for "NODE".
+		// drw selects which two-entry sprite-name set is used: entry 0 for the id label, entry 1
+		// for the level label, whatever the code.
 		if(drw) {
 			profileButtonName = dxy;
 		} else {
 			profileButtonName = dxx;
 		}
 		if(sex != "NODE") {
-			uisprite.CheckWindow = profileButtonName[0];
-			uisprite2.CheckWindow = profileButtonName[1];
+			uisprite.spriteName = profileButtonName[0];
+			uisprite2.spriteName = profileButtonName[1];
 			// Only "BOY" switches the profile atlas on among the non-"NODE" codes. "NODE" always
 			// switches it and fades in at a different speed.
 			if(sex == "BOY") {
@@ -343,8 +343,8 @@ public partial class ProfileBox : MonoBehaviour
 			}
 			uisprite.GetComponent<UIColorChange>().StartFadeOn(2f);
 		} else {
-			uisprite.CheckWindow = profileButtonName[2];
-			uisprite2.CheckWindow = profileButtonName[3];
+			uisprite.spriteName = profileButtonName[0];
+			uisprite2.spriteName = profileButtonName[1];
 			SetProfileAtlas(true);
 			uisprite.GetComponent<UIColorChange>().StartFadeOn(3.38f);
 		}

@@ -357,10 +357,10 @@ public partial class ProfileBox : MonoBehaviour {
                     break;
                 case "Input Message":
                     childManager = tf.gameObject;
-                    tf.GetComponent<UIInput>().ws = gameObject;
-                    tf.GetComponent<UIInput>().nameEnabled = "BtnProc_InputMemo";
-                    tf.GetComponent<UIButtonMessage>().idPosition = gameObject;
-                    tf.GetComponent<UIButtonMessage>().kp = "BtnProc_BeginInputMemo";
+                    tf.GetComponent<UIInput>().eventReceiver = gameObject;
+                    tf.GetComponent<UIInput>().functionName = "BtnProc_InputMemo";
+                    tf.GetComponent<UIButtonMessage>().target = gameObject;
+                    tf.GetComponent<UIButtonMessage>().functionName = "BtnProc_BeginInputMemo";
                     break;
                 case "OKMenu"        :
                     tf.GetComponent<UILabel>().text  = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.SEND_MEMO_MENU, GlobalData.ake);
@@ -376,7 +376,7 @@ public partial class ProfileBox : MonoBehaviour {
 
         // The input is cleared every time the popup opens, so earlier unsent text is never sent
         // again.
-        childManager.GetComponent<UIInput>().ShowForm  = string.Empty;
+        childManager.GetComponent<UIInput>().text  = string.Empty;
         previousLine.SetActiveRecursively( true);
         previousLine.GetComponent<Animation>().Play();
 
@@ -400,7 +400,7 @@ public partial class ProfileBox : MonoBehaviour {
 
         if ( obj.name == "OKMenu" )
         {
-            SendPresentMemo( childManager.GetComponent<UIInput>().ShowForm);
+            SendPresentMemo( childManager.GetComponent<UIInput>().text);
         }
         else
         if (obj.name == "CancelMenu")

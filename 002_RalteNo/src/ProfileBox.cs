@@ -313,18 +313,19 @@ public partial class ProfileBox : MonoBehaviour
         93276, 93280);
     /// <summary>
     /// These dictionaries and the char table are static, so every ProfileBox instance and scene
-    /// load shares them. Whatever is added stays until the domain reloads.
+    /// load shares them. The lookups start null and are built on first use; whatever is added
+    /// stays until the domain reloads.
     /// </summary>
-    private static Dictionary<string, int> dyk = new Dictionary<string, int>();
+    private static Dictionary<string, int> dyk;
     private static Dictionary<string, int> dyl = new Dictionary<string, int>();
     private static Dictionary<string, int> dym = new Dictionary<string, int>();
-    private static Dictionary<string, int> dyn = new Dictionary<string, int>();
-    private static Dictionary<string, int> dyo = new Dictionary<string, int>();
-    private static Dictionary<string, int> dyp = new Dictionary<string, int>();
-    private static Dictionary<string, int> dyq = new Dictionary<string, int>();
-    private static Dictionary<string, int> dyr = new Dictionary<string, int>();
-    private static Dictionary<string, int> dys = new Dictionary<string, int>();
-    private static Dictionary<string, int> dyt = new Dictionary<string, int>();
+    private static Dictionary<string, int> dyn;
+    private static Dictionary<string, int> dyo;
+    private static Dictionary<string, int> dyp;
+    private static Dictionary<string, int> dyq;
+    private static Dictionary<string, int> dyr;
+    private static Dictionary<string, int> dys;
+    private static Dictionary<string, int> dyt;
     private static Dictionary<string, int> dyu = new Dictionary<string, int>();
     private string valuesHeader;
     private string sessionMap;

@@ -128,7 +128,7 @@ public partial class ProfileBox : MonoBehaviour {
 		dsb.active = true;
 		
 		//image 초기화
-		dto.ShowForm = null;
+		dto.mainTexture = null;
 		HideWishItem();
 		HidePartBalloon();
 		
@@ -327,9 +327,9 @@ public partial class ProfileBox : MonoBehaviour {
 			{
 				//AR, AP포인트에 대해 설명해준다
 				dvj.OpenTipBox(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL),PlayTooltip.Tex_Medal, GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL_DES1), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL_DES2), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL_DES3),null);
-				spriteRole.CheckWindow = PlayTooltip.Spr_Footer;
+				spriteRole.spriteName = PlayTooltip.Spr_Footer;
 
-				spriteRole.transform.localScale = new Vector3(spriteRole.CheckWindow.inner.width*0.55f,spriteRole.CheckWindow.inner.height*0.6f,1.0f);
+				spriteRole.transform.localScale = new Vector3(spriteRole.spriteName.inner.width*0.55f,spriteRole.spriteName.inner.height*0.6f,1.0f);
 				
 			}
 			break;
@@ -404,11 +404,11 @@ public partial class ProfileBox : MonoBehaviour {
 	{
 		if(enabled)
 		{
-			dwz.CheckWindow = ProfileBtn.Spr_favoriteEnable;	
+			dwz.spriteName = ProfileBtn.Spr_favoriteEnable;	
 		}
 		else
 		{
-			dwz.CheckWindow = ProfileBtn.Spr_favoriteDisable;
+			dwz.spriteName = ProfileBtn.Spr_favoriteDisable;
 		}
 	}
 	
@@ -639,17 +639,17 @@ public partial class ProfileBox : MonoBehaviour {
 			pathID = dvj.Add_ShortTimePrefab("MiniAlbum_Pay",gameObject, "Prefab_MiniAlbum_Pay", out label);
 			label = FindChildObject(pathID.transform,"Label_OK_Title").GetComponent<UILabel>();
 			
-			label.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_VIEWCAMERA,GlobalData.alf);
+			label.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_VIEWCAMERA,GlobalData.alf);
 			
 			label = FindChildObject(pathID.transform,"Label_OK_SubTitle").GetComponent<UILabel>();
 
 			if(GlobalData.cancelHandle > 0)
 			{
-				label.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_STOCKINFO,GlobalData.alg,GlobalData.cancelHandle);
+				label.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_STOCKINFO,GlobalData.alg,GlobalData.cancelHandle);
 			}
 			else
 			{
-				label.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_STOCKINFO_2,GlobalData.alg);
+				label.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_STOCKINFO_2,GlobalData.alg);
 			}
 		}
 		

@@ -47,8 +47,8 @@ public class ProfileCast : MonoBehaviour
 		// The small icon on the poster opens an information popup instead of the edit menu.
 		if(obj.name == "Sp_Poster")
 		{
-			dyw.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(8700), GlobalData.ResultTextLoad.GetTextDesc(8701), 
-														GlobalData.ResultTextLoad.GetTextDesc(10618), gameObject, "EditPosterMessage");
+			dyw.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)8700), GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)8701), 
+														GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)10618), gameObject, "BtnProc_RemovePoster");
 			dyw.SetPopupBack(ShortTimeMessage.eMSGBACK.NONE);
 			return;
 		}
@@ -73,7 +73,7 @@ public class ProfileCast : MonoBehaviour
 		
 		if(obj.name.IndexOf("Bt_OK") >= 0)
 		{
-			profileBox.dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(9990));
+			profileBox.dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)9990));
 			// Both remove paths report network failure through the upload error handler.
 			GlobalData.dataProtocol.SplitMemory(false, false, Recv_sendRemovePoster, Error_sendAddPosterJpg);
 		}
@@ -87,13 +87,13 @@ public class ProfileCast : MonoBehaviour
 		
 		if(posterMenuPopup == null)
 			posterMenuPopup = dyw.Add_ShortTimePrefab("Profile/PopupPosterMessage_alt",
-											gameObject, "PopupPosterMessage_alt", out posterMenuLabel);
+											gameObject, "BtnProc_EditPosterPopup", out posterMenuLabel);
 
 		// The menu text differs depending on whether a link is already attached.
 		if(broadcastInfo == null || broadcastInfo.childLock == null)
-			posterMenuLabel.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(6307);
+			posterMenuLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)6307);
 		else
-			posterMenuLabel.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(6308);
+			posterMenuLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)6308);
 		
 		posterMenuPopup.SetActiveRecursively(true);
 		bool ok1 = posterMenuPopup.GetComponent<Animation>().Play();
@@ -114,24 +114,24 @@ public class ProfileCast : MonoBehaviour
 		if(posterUrlPopup == null)
 		{
 			posterUrlPopup = dyw.Add_ShortTimePrefab("Profile/PopupPosterUrl",
-											gameObject, "PopupPosterUrl", out posterUrlLabel);
+											gameObject, "BtnProc_EditPosterUrl", out posterUrlLabel);
 			//Editbox
 			posterUrlInput = ProfileBox.FindChildObject(posterUrlPopup.transform, "Sp_PosterUrlInput").GetComponent<UIInput>();
-			posterUrlInput.ws = gameObject;
-			posterUrlInput.nameEnabled = "EditPosterUrlBeginInput";
-			posterUrlInput.GetComponent<UIButtonMessage>().kp = "EditPosterUrlInput";
+			posterUrlInput.eventReceiver = gameObject;
+			posterUrlInput.functionName = "BtnProc_EditPosterUrlBeginInput";
+			posterUrlInput.GetComponent<UIButtonMessage>().functionName = "BtnProc_EditPosterUrlInput";
 		}
 
 		// An existing link is preloaded into the input, and otherwise a hint text is shown.
 		if(broadcastInfo.childLock == null)
-			posterUrlLabel.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(8194);
+			posterUrlLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)8194);
 		else
 		{
-			posterUrlLabel.CheckWindow = broadcastInfo.childLock;
-			posterUrlInput.ShowForm = broadcastInfo.childLock;
+			posterUrlLabel.text = broadcastInfo.childLock;
+			posterUrlInput.text = broadcastInfo.childLock;
 		}
 
-		((UIWidget)posterUrlLabel).CheckWindow = new Color32(198, 194, 173, 255);
+		((UIWidget)posterUrlLabel).color = new Color32(198, 194, 173, 255);
 		
 		// This is reset so that the first focus can clear the hint text.
 		posterUrlEditing = false;
@@ -170,14 +170,14 @@ public class ProfileCast : MonoBehaviour
 		
 		if(obj.name.IndexOf("Bt_OK") >= 0)
 		{
-			posterLinkUrl = posterUrlInput.ShowForm;
+			posterLinkUrl = posterUrlInput.text;
 		
 			// Empty input reopens the URL popup through EditRetry.
 			if(posterLinkUrl.Length == 0)
 			{
-				dyw.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(9041), 
-														GlobalData.ResultTextLoad.GetTextDesc(9042), GlobalData.ResultTextLoad.GetTextDesc(9043), 
-															gameObject, "EditRetry");
+				dyw.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)9041), 
+														GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)9042), GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)9043), 
+															gameObject, "BtnProc_EditRetry");
 				dyw.SetPopupBack(ShortTimeMessage.eMSGBACK.NONE);
 				return;
 			}
@@ -185,16 +185,16 @@ public class ProfileCast : MonoBehaviour
 			// Input rejected by CheckDunkChar also goes back to the URL popup.
 			if(ProfileBox.CheckDunkChar(posterLinkUrl))
 			{
-				dyw.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(6079), null, 
-														GlobalData.ResultTextLoad.GetTextDesc(6080), gameObject, "EditRetry");
+				dyw.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)6079), null, 
+														GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)6080), gameObject, "BtnProc_EditRetry");
 				dyw.SetPopupBack(ShortTimeMessage.eMSGBACK.NONE);
 				return;
 			}
 			
-			if(posterLinkUrl.IndexOf("://") >= 0)
-				posterLinkUrl = posterLinkUrl.Replace("://", "http://");
+			if(posterLinkUrl.IndexOf("://") < 0)
+				posterLinkUrl = "http://" + posterLinkUrl;
 
-			profileBox.dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(7085));
+			profileBox.dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7085));
 			GlobalData.dataProtocol.EnableWindow(posterLinkUrl, Recv_sendAddPosterJpg, Error_sendAddPosterJpg);
 		}
 	}
@@ -215,7 +215,7 @@ public class ProfileCast : MonoBehaviour
 		
 		if(obj.name.IndexOf("Bt_OK") >= 0)
 		{
-			profileBox.dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(8569));
+			profileBox.dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)8569));
 			GlobalData.dataProtocol.SplitMemory(false, false, Recv_sendRemovePoster, Error_sendAddPosterJpg);
 		}
 	}
@@ -223,12 +223,12 @@ public class ProfileCast : MonoBehaviour
 
 	private void BtnProc_EditPosterUrlInput()
 	{
-		if(posterUrlInput.ShowForm.IndexOf("http://") < 0)
+		if(posterUrlInput.text.IndexOf("http://") < 0)
 		{
-			posterUrlInput.ShowForm = "http://" + posterUrlInput.ShowForm;
-			posterUrlLabel.CheckWindow = posterUrlInput.ShowForm;
+			posterUrlInput.text = "http://" + posterUrlInput.text;
+			posterUrlLabel.text = posterUrlInput.text;
 		}
-		((UIWidget)posterUrlLabel).CheckWindow = new Color32(255, 255, 255, 255);
+		((UIWidget)posterUrlLabel).color = new Color32(255, 255, 255, 255);
 	}
 
 	private void BtnProc_EditPosterUrlBeginInput(GameObject obj)
@@ -240,10 +240,10 @@ public class ProfileCast : MonoBehaviour
 			// The hint is cleared on first focus only when no link exists, so an existing link
 			// stays editable.
 			if(broadcastInfo == null || broadcastInfo.childLock == null)
-				posterUrlInput.ShowForm = string.Empty;
+				posterUrlInput.text = string.Empty;
 		}
 
-		((UIWidget)posterUrlLabel).CheckWindow = new Color32(255, 255, 255, 255);
+		((UIWidget)posterUrlLabel).color = new Color32(255, 255, 255, 255);
 	}
 	//################################################################
 
@@ -338,7 +338,7 @@ public class ProfileCast : MonoBehaviour
 		Shader shader = Shader.Find("Unlit/Transparent Colored");
 		Material material = new Material(shader);
 		material.mainTexture = tex;
-		PosterTex.ShowForm = material;
+		PosterTex.mainTexture = material;
 		PosterTex.CheckWindow = Color.white;
 		PosterTex.enabled = true;
 
@@ -427,13 +427,13 @@ public class ProfileCast : MonoBehaviour
 	
 	public void photoCancel(string msg)
 	{
-		dyw.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(7207), 2.0f);
+		dyw.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7207), 2.0f);
 	}
 
 	private IEnumerator SetFileTexutre(string filename)
     {
 		//Waiting
-		profileBox.dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(7208));
+		profileBox.dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7208));
 		yield return new WaitForSeconds(0.5f);
 		
 		//WWW Loading
@@ -568,7 +568,7 @@ public class ProfileCast : MonoBehaviour
 			
 			if(url != null && url.InnerText.Length > 0)
 			{
-				dyw.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(10004), 3.0f);
+				dyw.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)10004), 3.0f);
 				GlobalData.BroadCastInfo.dataCount = ProfileBox.GetPosterUrl(posterUid, url.InnerText);
 				profileBox.drv.dataCount = GlobalData.BroadCastInfo.dataCount;
 
@@ -576,14 +576,14 @@ public class ProfileCast : MonoBehaviour
 			}
 			else if(posterLinkUrl != null)
 			{
-				dyw.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(6081), 3.0f);
+				dyw.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)6081), 3.0f);
 				GlobalData.BroadCastInfo.childLock = posterLinkUrl;
 				profileBox.drv.childLock = posterLinkUrl;
 			}
 		}
 		else
 		{
-			dyw.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(7087), 3.0f);
+			dyw.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7087), 3.0f);
 		}
 
 		// Both pending values are cleared after every parsed response, success or failure.
@@ -595,7 +595,7 @@ public class ProfileCast : MonoBehaviour
 	{
 		profileBox.dwc.Net_LoadingOFF();
 		
-		dyw.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(7086), 3.0f);
+		dyw.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7086), 3.0f);
 	}
 	//################################################################
 
@@ -633,7 +633,7 @@ public class ProfileCast : MonoBehaviour
 			{
 				if(posterLinkUrl.Length == 0)
 				{
-					dyw.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(6309), 3.0f);
+					dyw.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)6309), 3.0f);
 					posterLinkUrl = null;
 				}
 
@@ -642,7 +642,7 @@ public class ProfileCast : MonoBehaviour
 			}
 			else
 			{
-				dyw.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(10005), 3.0f);
+				dyw.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)10005), 3.0f);
 				GlobalData.BroadCastInfo.dataCount = null;
 				profileBox.drv.dataCount = null;
 
@@ -653,7 +653,7 @@ public class ProfileCast : MonoBehaviour
 		}
 		else
 		{
-			dyw.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(7092), 3.0f);
+			dyw.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7092), 3.0f);
 		}
 
 		uploadTexture = null;

@@ -82,7 +82,7 @@ public class Scroller : MonoBehaviour
 
 		for ( int nItemCount = 0; nItemCount < _items.Length; ++nItemCount )
 		{
-			GameObject goTarget = GlobalData.FindChild ( _items[nItemCount].transform, childPath );
+			GameObject goTarget = GlobalData.FindChildByPath ( _items[nItemCount].transform, childPath );
 			if ( goTarget != null )
 			{
 				goTarget.GetComponent<UIDragCamera>().draggableCamera = _target;
