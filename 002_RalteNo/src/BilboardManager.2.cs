@@ -2,7 +2,7 @@ using System.Xml;
 
 /// <summary>
 /// The message board reply of BilboardManager: each message node of the reply is queued in
-/// GlobalData.ajp, and an idle label takes the first one at once.
+/// GlobalData.fileQueue, and an idle label takes the first one at once.
 /// </summary>
 public partial class BilboardManager
 {
@@ -13,7 +13,7 @@ public partial class BilboardManager
 		XmlDocument doc = new XmlDocument();
 		doc.LoadXml( xmlData );
 		foreach ( XmlNode message in doc.SelectNodes( "//" + j.PaneLoader.ShowForm( 14329 ) ) ) {
-			GlobalData.ajp.AddLast( message.InnerText );
+			GlobalData.fileQueue.AddLast( message.InnerText );
 		}
 		if ( msgLabel.text.Length == 0 ) {
 			SetNextMsgText();

@@ -106,10 +106,10 @@ public void RefreshMsgBoardText()
 		// If the queue is empty the label stays blank. The previous width bounds are kept, and
 		// scrolling halts until text arrives.
 		msgLabel.text = string.Empty;
-		if ( GlobalData.ajp.Count > 0 ) {
-			msgLabel.text = GlobalData.ajp.First.Value;
+		if ( GlobalData.fileQueue.Count > 0 ) {
+			msgLabel.text = GlobalData.fileQueue.First.Value;
 			// Each message is shown once, because it is removed from the shared queue when taken.
-			GlobalData.ajp.RemoveFirst();
+			GlobalData.fileQueue.RemoveFirst();
 			textSize = msgLabel.relativeSize;
 			textWidth = textSize.x * textLength;
 			minX = leftEdge - textWidth / 2.5f;

@@ -531,7 +531,7 @@ public class BirthDate : MonoBehaviour {
 		int _age;
 		// Counts whole calendar years only. Month and day are not compared, so the result can be
 		// one higher than the exact age.
-		_age = GlobalData.gps().Year - year;
+		_age = GlobalData.GetServerTime().Year - year;
 		
 		if ( birthAge != _age ) 
 		{

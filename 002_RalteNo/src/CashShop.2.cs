@@ -127,7 +127,11 @@ public partial class CashShop
 			UIButtonMessage message = row.GetComponent<UIButtonMessage>();
 			message.target = gameObject;
 			message.functionName = "BtnProc_ShopItem";
-			row.GetComponentInChildren<UILabel>().text = RowText( list, i );
+			UILabel label = row.GetComponentInChildren<UILabel>();
+			if( label != null )
+			{
+				label.text = RowText( list, i );
+			}
 			_rubyList.Add( row );
 		}
 		_gridBox.GetComponent<UIGrid>().Reposition();
@@ -162,7 +166,7 @@ public partial class CashShop
 			ShowForm( _imageDesc[i] );
 			break;
 		case 3:
-			ShowForm( _rubyDesc[i].nameEnabled, obj.GetComponentInChildren<UISprite>(), _rubyDesc[i].idPosition );
+			ShowForm( _rubyDesc[i].nameEnabled, obj.GetComponentInChildren<UISprite>() ?? obj.GetComponent<UISprite>(), _rubyDesc[i].idPosition );
 			break;
 		case 4:
 			JoinDomain( _starDesc[i].nameEnabled, _starDesc[i].idPosition, "Char_Cash_Big", _starDesc[i].strDiscount );

@@ -46,7 +46,7 @@ public class CashShopManager : MonoBehaviour {
             GameObject _itemBtn = GameObject.Find("itemBtn");
             if( _itemBtn ) category.BtnProcess(_itemBtn);
 
-            GameObject _inventory = GameObject.Find("ItemInventory");
+            GameObject _inventory = GameObject.Find("LobbyScripts");
             if( _inventory ) _inventory.GetComponent<Item>().InActive_Item_UI();
 			
             GameObject _giftBox = GameObject.Find("GiftBox");

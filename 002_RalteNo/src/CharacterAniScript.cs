@@ -110,7 +110,7 @@ public partial class CharacterAniScript : MonoBehaviour{
 		// FindObjectsOfType normally returns an empty array rather than null, so this early return
 		// mostly guards the cast; with no lists found the loop simply runs zero times.
 		if (lists == null){
-			GlobalData.gqn(j.PaneLoader.ShowForm(11268));
+			GlobalData.Log(j.PaneLoader.ShowForm(11268));
 			return;
 		}
 		for (int n=j.SelectionStream.ShowForm(11953);n<lists.Length;n+=j.SelectionStream.ShowForm(11981)){
@@ -355,7 +355,7 @@ public void ProvokeAnimation() {
         // during Awake.
         musicPlayer = GlobalMusicManager.amz;
         if(musicPlayer == null){
-            GlobalData.gqn(j.PaneLoader.ShowForm(11516));
+            GlobalData.Log(j.PaneLoader.ShowForm(11516));
         }
         
         // StartAnimation is skipped if a clip was already started before Start, for example by an
@@ -399,7 +399,7 @@ public void ProvokeAnimation() {
                     animation.CrossFadeQueued(sequenceClips[clipIndex], j.SelectionStream.gpp(12177),
                                               (QueueMode)j.SelectionStream.ShowForm(12181));
                     lastClipChange = Time.time;
-                    GlobalData.gqn(j.PaneLoader.ShowForm(11551) + clipIndex);
+                    GlobalData.Log(j.PaneLoader.ShowForm(11551) + clipIndex);
                 }
                 if((int)aniState==j.SelectionStream.ShowForm(12185) && clipIndex < j.SelectionStream.ShowForm(12189))
                 {
@@ -409,7 +409,7 @@ public void ProvokeAnimation() {
                     animation.CrossFadeQueued(sequenceClips[j.SelectionStream.ShowForm(12197) + clipIndex], j.SelectionStream.gpp(12201),
                                               (QueueMode)j.SelectionStream.ShowForm(12205));
                     lastClipChange = Time.time;
-                    GlobalData.gqn(j.PaneLoader.ShowForm(11574) + (j.SelectionStream.ShowForm(12209) + clipIndex));
+                    GlobalData.Log(j.PaneLoader.ShowForm(11574) + (j.SelectionStream.ShowForm(12209) + clipIndex));
                 }
             }
         }
@@ -435,7 +435,7 @@ public void ProvokeAnimation() {
 
         if(clips != null)
         {
-            GlobalData.gqn(j.PaneLoader.ShowForm(11597) + lastStateChange);
+            GlobalData.Log(j.PaneLoader.ShowForm(11597) + lastStateChange);
             // The previous change time is logged before being overwritten.
             lastStateChange = j.SelectionStream.gpp(12229);
 

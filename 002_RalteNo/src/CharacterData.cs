@@ -186,7 +186,7 @@ public partial class CharacterData : MonoBehaviour {
         if (sMT == null)
         {
             // An unknown mesh index is reported and ignored. partsIndex is left exactly as it was.
-            GlobalData.gqn(string.Concat(a_iIndex) + GlobalData.agg + GlobalData.agp);
+            GlobalData.Log(string.Concat(a_iIndex) + GlobalData.cpData + GlobalData.agp);
             return;
         }
 
@@ -725,13 +725,13 @@ public partial class CharacterData : MonoBehaviour {
         string strIdle = null;
         // The idle clip comes from the first slot with a non-negative index, so 0 counts but -1
         // slots are skipped. If no mapping exists, the default for adg decides.
-        if(GlobalData.ajl != null)
+        if(GlobalData.characterMeshModelTable != null)
         {
             for(int i = 0; i < (int)eCharacterParts.TOTAL; i++)
             {
                 if(partsIndex[i] >= 0)
                 {
-                    bool test = GlobalData.ajl.TryGetValue(partsIndex[i], out strIdle);
+                    bool test = GlobalData.characterMeshModelTable.TryGetValue(partsIndex[i], out strIdle);
                     break;
                 }
             }

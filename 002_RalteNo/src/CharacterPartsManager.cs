@@ -248,7 +248,7 @@ public class CharacterPartsManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Collects the queued names that have no cached file under GlobalData.sessionMap; true if any
+	/// Collects the queued names that have no cached file under GlobalData.downloadPath; true if any
 	/// must be downloaded.
 	/// </summary>
 	private bool NeedDownLoadPartsObject()
@@ -260,7 +260,7 @@ public class CharacterPartsManager : MonoBehaviour
 		{
 			temp                    = loadPartsNames[i];
 			
-			string key              = GlobalData.sessionMap + temp + ClientConstString.AssetBundleExtension;
+			string key              = GlobalData.downloadPath + temp + ClientConstString.AssetBundleExtension;
 			FileInfo Info           = new FileInfo(key);
 			
 			if (Info.Exists == true)
@@ -304,8 +304,8 @@ public class CharacterPartsManager : MonoBehaviour
 	/// </summary>
 	private IEnumerator Do_DownloadParts(string parsName)
 	{
-		string filepath         = GlobalData.sessionMap + parsName + ClientConstString.AssetBundleExtension;
-		string getPartPath      = GlobalData.versionCount + parsName + ClientConstString.AssetBundleExtension;
+		string filepath         = GlobalData.downloadPath + parsName + ClientConstString.AssetBundleExtension;
+		string getPartPath      = GlobalData.resourceSvrURI + parsName + ClientConstString.AssetBundleExtension;
 		
 		WWW download            = new WWW(getPartPath);
 		yield return download;
@@ -402,7 +402,7 @@ public class CharacterPartsManager : MonoBehaviour
 			
 			loadingPartsName         = loadPartsNames[loadPartsNames.Count - 1];
 			
-			string key              = GlobalData.sessionMap + loadingPartsName + ClientConstString.AssetBundleExtension;
+			string key              = GlobalData.downloadPath + loadingPartsName + ClientConstString.AssetBundleExtension;
 			FileInfo localPartsFile = new FileInfo(key);
 			
 			if(localPartsFile.Exists == true)
@@ -448,8 +448,8 @@ public class CharacterPartsManager : MonoBehaviour
 	/// </summary>
 	private IEnumerator CoProc_DownloadParts(string parsName)
 	{
-		string filepath         = GlobalData.sessionMap + parsName + ClientConstString.AssetBundleExtension;
-		string getPartPath      = GlobalData.versionCount + parsName + ClientConstString.AssetBundleExtension;
+		string filepath         = GlobalData.downloadPath + parsName + ClientConstString.AssetBundleExtension;
+		string getPartPath      = GlobalData.resourceSvrURI + parsName + ClientConstString.AssetBundleExtension;
 		
 		WWW download            = new WWW(getPartPath);
 		yield return download;

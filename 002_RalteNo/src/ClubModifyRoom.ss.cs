@@ -292,7 +292,7 @@ public class ClubModifyRoom : MonoBehaviour
 		_netLoad.Net_LoadingSetText( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NETMESSAGE_KICK_USER_ENTER) );
 
 		// To Kick User
-		NetCommander.Instance.sendReqChangeRoom(
+		GlobalData.dataProtocol.QuoteEmulator(
 			_clubPlay.roomId,
 			uid,
 			new NetCommander.RecvFuncXML(Recv_sendReqChangeRoom),
@@ -319,7 +319,7 @@ public class ClubModifyRoom : MonoBehaviour
 		musicCode = MusicFilter( GlobalData.parentPropStore, musicMode );
 
 		// To Update Room Information
-		NetCommander.Instance.sendReqChangeRoom(
+		GlobalData.dataProtocol.ExtractAssistant(
 			_clubPlay.roomId,
 			titleName,
 			(int)musicMode,
@@ -343,7 +343,7 @@ public class ClubModifyRoom : MonoBehaviour
 		musicCode = MusicFilter( GlobalData.parentPropStore, (ClubPlay.GameMode)_clubPlay.clubList.SvClubRoomInfo.SetGameMode );
 		
 		// To Update Room Information
-		NetCommander.Instance.sendReqChangeRoom(
+		GlobalData.dataProtocol.ExtractAssistant(
 			_clubPlay.roomId,
 			null,
 			(int)-1,

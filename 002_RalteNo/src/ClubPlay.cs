@@ -1131,7 +1131,7 @@ public partial class ClubPlay : MonoBehaviour{
 		}
 		else {
 			if(surfingBox != null) {
-				if(surfingBox.ekd.active == true) {
+				if(surfingBox.surfPar.active == true) {
 					surfingBox.ActiveCamera(false);
 				}
 			}
@@ -2387,12 +2387,12 @@ public partial class ClubPlay : MonoBehaviour{
 		if(resultInt == 1) {
 			UserAccountData ua = userInfoCard.account;
 			ua.nextQuery = DeckData._friend;
-			GlobalData.agy.Add(ua);
+			GlobalData.worldList.Add(ua);
 
 			SFriendData friend = default(SFriendData);
 			friend.idPosition = ua.childLock;
 			friend.nameEnabled = ua.nextQuery;
-			GlobalData.ago.Add(friend);
+			GlobalData.friendList.Add(friend);
 
 			shortTimeMsg.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SUCCESS_FRIEND_REQUEST, userInfoCard.account.nameEnabled), 0.35f);
 			shortTimeMsg.SetMessageBack(ShortTimeMessage.eMSGBACK.GOTO_CLUB_MENU);

@@ -71,7 +71,7 @@ public class DataProtocol : MonoBehaviour {
 	/// <summary>
 	/// Builds the encrypted device token and caches it in childFilter. From then on,
 	/// ProcessDatabase() sends that cached token as the session key unless
-	/// GlobalData.keywordsInitialized is already set. Calling this again recomputes the token from
+	/// GlobalData.sessionKey is already set. Calling this again recomputes the token from
 	/// the current device identifier and overwrites the cache.
 	/// </summary>
 	public string ShowForm(){
@@ -110,8 +110,8 @@ public class DataProtocol : MonoBehaviour {
 	/// device.
 	/// </summary>
 	public string ProcessDatabase(){
-		if( GlobalData.keywordsInitialized != null ){
-			return GlobalData.keywordsInitialized;
+		if( GlobalData.sessionKey != null ){
+			return GlobalData.sessionKey;
 		}
 
 		// childFilter is only non-null after the parameterless ShowForm has run. Before that call

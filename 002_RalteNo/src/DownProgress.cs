@@ -226,7 +226,7 @@ public class DownProgress : MonoBehaviour
                 phase = SCENE_PHASE.NEXTScene;
                 // 101 is set before the NEXTScene phase later writes 100.
                 progressPer = 101f;
-                GlobalData.ShowLogMessage("DownProgress nextQuery");
+                GlobalData.Log("DownProgress nextQuery");
                 bNextScene = true;
             } else {
                 // Skipped until at least one pack has finished, so totalCounter is never zero in
@@ -312,7 +312,7 @@ public class DownProgress : MonoBehaviour
 
         async = Application.LoadLevelAsync("Main1");
 
-        GlobalData.ShowLogMessage("[Local HashTableLoad]");
+        GlobalData.Log("[Local HashTableLoad]");
         yield return async;
     }
 
@@ -345,8 +345,8 @@ public class DownProgress : MonoBehaviour
                 fd.Set_ServerPath(serverPath + fileName);
                 fd.Set_LocalPath(localPath + fileName);
                 fd.dataCount = pair.Value;
-                GlobalData.ShowLogMessage("\n" + fd.Get_LocalPath());
-                GlobalData.ShowLogMessage("\n" + fd.Get_ServerPath());
+                GlobalData.Log("\n" + fd.Get_LocalPath());
+                GlobalData.Log("\n" + fd.Get_ServerPath());
                 fd.downProgress = this.GetComponent<DownProgress>();
                 assetBundleObj.Add(fd);
             }
@@ -354,11 +354,11 @@ public class DownProgress : MonoBehaviour
             // Set once here, so the total stays fixed while finished entries are removed from the
             // list.
             totalCounter = assetBundleObj.Count;
-            GlobalData.ShowLogMessage("CCounter is " + assetBundleObj.Count);
+            GlobalData.Log("CCounter is " + assetBundleObj.Count);
 
             //確認項目が葬られているか
             for (int i = 0; i < assetBundleObj.Count; i++) {
-                GlobalData.ShowLogMessage("LocalPath " + i + ", counter is " + assetBundleObj[i].dataCount);
+                GlobalData.Log("LocalPath " + i + ", counter is " + assetBundleObj[i].dataCount);
             }
             UpdateMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.sd_ローカル_比較));
             ImageProc.ShowUpdateImage();
@@ -440,7 +440,7 @@ public class DownProgress : MonoBehaviour
             //ローカルファイルが存在しない
             if (!fullpath.Directory.Exists) {
                 //目的のディレクトリが存在確認
-                GlobalData.ShowLogMessage("[Create Directory]" + fullpath.Directory);
+                GlobalData.Log("[Create Directory]" + fullpath.Directory);
                 DirectoryInfo dirinfo = Directory.CreateDirectory(fullpath.Directory.FullName);
             }
             //ディレクトリがなかったら, 作る.
@@ -454,10 +454,10 @@ public class DownProgress : MonoBehaviour
             // match does not depend on the case of the table. If the name is missing from
             // fileHashTable, temp is null and ToUpper throws.
             if (temp.CompareTo(FileHashUtil.ComputeSHA1Hash(path)) == 0) {
-                GlobalData.ShowLogMessage("[OK hash unmatch!!]");
+                GlobalData.Log("[OK hash unmatch!!]");
                 return true;
             } else {
-                GlobalData.ShowLogMessage("[NG file hash diff]");
+                GlobalData.Log("[NG file hash diff]");
                 return false;
             }
         }
@@ -544,7 +544,7 @@ public class DownProgress : MonoBehaviour
         FileInfo fullpath = new FileInfo(hash_Down.localpath);
         if (!fullpath.Directory.Exists) {
             //目的のディレクトリが存在確認
-            GlobalData.ShowLogMessage("[Create Directory]" + fullpath.Directory);
+            GlobalData.Log("[Create Directory]" + fullpath.Directory);
             DirectoryInfo dirinfo = Directory.CreateDirectory(fullpath.Directory.FullName);
         }
         //ディレクトリがなかったらの時の対応, Createしてる.
@@ -588,7 +588,7 @@ public class DownProgress : MonoBehaviour
         int progLen = assetBundleObj.Count;
         for (int i = 0; i < progLen; i++) {
             if ((int)assetBundleObj[i].progress == -1) {
-                GlobalData.ShowLogMessage("ERROR カウンター");
+                GlobalData.Log("ERROR カウンター");
                 return null;
             }
             float nextpro = assetBundleObj[i].GetProgress();
@@ -633,7 +633,7 @@ public class DownProgress : MonoBehaviour
     /// <param name="fileName">File name.</param>
     private void ShowDownState(string fileName)
     {
-        GlobalData.ShowLogMessage("[ダウンロードの中身] " + fileName );
+        GlobalData.Log("[ダウンロードの中身] " + fileName );
     }
 
     /// <summary>
@@ -716,7 +716,7 @@ public class DownProgress : MonoBehaviour
             progressPer = 101f;
             bNextScene = true;
             Application.LoadLevel("Main1");
-            GlobalData.ShowLogMessage("[Local HashTableLoad]");
+            GlobalData.Log("[Local HashTableLoad]");
         }
     }
 

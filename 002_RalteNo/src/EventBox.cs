@@ -37,14 +37,14 @@ public partial class EventBox : MonoBehaviour
 		// The scene load starts first, then gqn records the target. The coroutine finishes once
 		// the lobby has loaded.
 		asyncLoad = Application.LoadLevelAsync("Lobby");
-		GlobalData.gqn("LobbY");
+		GlobalData.Log("LobbY");
 		yield return asyncLoad;
 	}
 
 	private void Awake()
 	{
 		Application.LoadLevelAdditive("data_additive");
-		GlobalData.gqn("EventCheck");
+		GlobalData.Log("EventCheck");
 		scrollCam = GameObject.Find("Scroll_Cam");
 		nickObject = GameObject.Find("temp_nick");
 		listRoot = GameObject.Find("temp_talk");
@@ -223,7 +223,7 @@ public partial class EventBox : MonoBehaviour
 					}
 					else
 					{
-						bool flag = GlobalData.ExtractAssistant(eventList[item].actionUrl);
+						bool flag = GlobalData.ShowWebView(eventList[item].actionUrl);
 					}
 				}
 				break;
@@ -241,7 +241,7 @@ public partial class EventBox : MonoBehaviour
 						{
 							if (eventList[item1].linkUrl.IndexOf("http://") < 0)
 							{
-								bool flag = GlobalData.ExtractAssistant(eventList[item1].linkUrl);
+								bool flag = GlobalData.ShowWebView(eventList[item1].linkUrl);
 							}
 							else
 							{
@@ -271,7 +271,7 @@ public partial class EventBox : MonoBehaviour
 	{
 		if (receivedUrl != null)
 		{
-			bool flag = GlobalData.ExtractAssistant(receivedUrl);
+			bool flag = GlobalData.ShowWebView(receivedUrl);
 		}
 	}
 
@@ -638,7 +638,7 @@ public partial class EventBox : MonoBehaviour
 			shortMessage.ReleaseAdAsset();
 			portraitMgr.ReleaseAsset();
 			Application.LoadLevel("MyRoom");
-			GlobalData.gqn("MyRooM");
+			GlobalData.Log("MyRooM");
 		}
 	}
 
@@ -651,7 +651,7 @@ public partial class EventBox : MonoBehaviour
 		shortMessage.ReleaseAdAsset();
 		portraitMgr.ReleaseAsset();
 		Application.LoadLevel("MyRoom");
-		GlobalData.gqn("MyRooM");
+		GlobalData.Log("MyRooM");
 	}
 
 	private sealed class EVENT_Box

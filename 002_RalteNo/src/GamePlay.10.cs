@@ -540,7 +540,7 @@ public partial class GamePlay : MonoBehaviour
 	}
 	private void PlayMissCombo()
 	{
-		if (GlobalData.agv.auh)
+		if (GlobalData.myAccountInfo.auh)
 		{
 			Handheld.Vibrate();
 		}

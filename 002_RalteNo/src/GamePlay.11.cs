@@ -418,7 +418,7 @@ public partial class GamePlay : MonoBehaviour
 		// threshold.
 		if (fgt == 0 && iCombo >= j.SelectionStream.ShowForm(112240)
 			&& GlobalData.captionPosition > j.SelectionStream.ShowForm(112244)
-			&& GlobalData.ahz.lastWindow >= GlobalData.captionPosition
+			&& GlobalData.PHM.lastWindow >= GlobalData.captionPosition
 			&& fgr.material != null)
 		{
 			FeverReady();
@@ -529,7 +529,7 @@ public partial class GamePlay : MonoBehaviour
 		}
 		else
 		{
-			record = GameSub.GetAutoBotNote(etu, GlobalData.ahk, GlobalData.agw, err[index]);
+			record = GameSub.GetAutoBotNote(etu, GlobalData.ahk, GlobalData.listAccountInfo, err[index]);
 			judge = record & j.SelectionStream.ShowForm(112360);
 			longEnd = record & j.SelectionStream.ShowForm(112364);
 			comboLevel = euq / j.SelectionStream.ShowForm(112368);

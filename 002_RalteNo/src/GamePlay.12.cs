@@ -127,7 +127,7 @@ public partial class GamePlay : MonoBehaviour {
 						}
 
 						if(err[index].keyNoteType == EKeyNoteType.LongNote) {
-							if(GlobalData.agv.aug) {
+							if(GlobalData.myAccountInfo.aug) {
 								if(etm != null) {
 									etm.Play();
 									etm.volume = 0.7f * ety;
@@ -272,7 +272,7 @@ public partial class GamePlay : MonoBehaviour {
 
 			if(eJudge != EJudgement.nextQuery) {
 				fbm += 1;
-				SetCenterMessage(GlobalData.ais.GetTextPlural(TextDescInfo.StageResult_CoinDesc, fbr, fbm), Color.white, 1.6f);
+				SetCenterMessage(GlobalData.ResultTextLoad.GetTextPlural(TextDescInfo.StageResult_CoinDesc, fbr, fbm), Color.white, 1.6f);
 				ete.Play();
 			}
 		}

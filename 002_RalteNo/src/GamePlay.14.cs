@@ -595,7 +595,7 @@ public partial class GamePlay : MonoBehaviour {
 			GlobalMusicManager.sensor.timeSetAndPlay(startTime, vol);
             GlobalMusicManager.sensor.flq.loop = true;
             eqm = true;
-            fbx = GlobalData.gps();
+            fbx = GlobalData.GetServerTime();
 		    SetCharacters_AnimationState(EAniState.E_ANI_PLAY);
 	    }
 	}

@@ -363,7 +363,7 @@ public partial class GamePlay : MonoBehaviour
                             // Only an exact match suppresses the centre message.
                             if (this.framePositionMs != j.SelectionStream.gpp(115808))
                             {
-                                this.SetCenterMessage(GlobalData.textDescTable.GetTextDesc((TextDescInfo) j.SelectionStream.ShowForm(115812)), Color.white, j.SelectionStream.gpp(115816));
+                                this.SetCenterMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo) j.SelectionStream.ShowForm(115812)), Color.white, j.SelectionStream.gpp(115816));
                             }
                         }
                         break;

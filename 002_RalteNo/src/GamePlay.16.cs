@@ -46,7 +46,7 @@ public partial class GamePlay : MonoBehaviour
     {
         if (eze > 0)
         {
-            GlobalData.dataProtocol.SaveAction( GlobalData.g_UserAccountData.userChannelKey, Recv_sendHeart, Error_sendHeart );
+            GlobalData.dataProtocol.SaveAction( GlobalData.myAccountInfo.userChannelKey, Recv_sendHeart, Error_sendHeart );
         }
     }
     
@@ -108,7 +108,7 @@ public partial class GamePlay : MonoBehaviour
             // The star is resent only while ezf is above SIX and at most SEVEN.
             if (ezf > COUNT.SIX && ezf <= COUNT.SEVEN)
             {
-                GlobalData.dataProtocol.JoinDomain( GlobalData.g_UserAccountData.userChannelKey, ezf, Recv_sendStar, Error_sendStar );
+                GlobalData.dataProtocol.JoinDomain( GlobalData.myAccountInfo.userChannelKey, ezf, Recv_sendStar, Error_sendStar );
             }
         }
     }
@@ -154,7 +154,7 @@ public partial class GamePlay : MonoBehaviour
 
             if (eze > 0)
             {
-                GlobalData.dataProtocol.SaveAction( GlobalData.g_UserAccountData.userChannelKey, Recv_sendHeart, Error_sendHeart );
+                GlobalData.dataProtocol.SaveAction( GlobalData.myAccountInfo.userChannelKey, Recv_sendHeart, Error_sendHeart );
             }
         }
     }
@@ -295,7 +295,7 @@ public partial class GamePlay : MonoBehaviour
 		bool isPlay = GlobalMusicManager.Instance.OpenVoice(eVOICE.JOKE3, 1.0f);
             
 		// 파파라치 캐릭터 등장			
-		if (GlobalData.g_UserAccountData.isLoveLove)
+		if (GlobalData.myAccountInfo.isLoveLove)
 		{
 			if (eqq)
 			{
@@ -373,7 +373,7 @@ public partial class GamePlay : MonoBehaviour
 
 		esn.cmrParty.camera.clearFlags = CameraClearFlags.Skybox;
 		
-		if (GlobalData.g_UserAccountData.isLoveLove)
+		if (GlobalData.myAccountInfo.isLoveLove)
 		{
 			if (eqq)
 			{
@@ -515,7 +515,7 @@ public partial class GamePlay : MonoBehaviour
 	{
 		if (GlobalData.isActiveEnermy == false)
 		{
-			SetBonusMessage( GlobalData.g_TextDescInfo.GetTextDesc( TextDescInfo.VERY_CLOSE_TO_ME ) );
+			SetBonusMessage( GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.VERY_CLOSE_TO_ME ) );
 		}
 
 		nextUserData = Time.time + activeLine;
@@ -610,7 +610,7 @@ public partial class GamePlay : MonoBehaviour
 		bool bSpecial = GlobalMusicManager.Instance.OpenVoice(eVOICE.JOKE2, 1.0f);
 		
 		// 파파라치 캐릭터 등장			
-		if (GlobalData.g_UserAccountData.isLoveLove)
+		if (GlobalData.myAccountInfo.isLoveLove)
 		{
 			if (eqq)
 			{
@@ -646,10 +646,10 @@ public partial class GamePlay : MonoBehaviour
 
         if (!GlobalData.isActiveEnermy)
         {
-            SetBonusMessage( GlobalData.g_TextDescInfo.GetTextDesc( TextDescInfo.BONUS, fgg ) );
+            SetBonusMessage( GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.BONUS, fgg ) );
         }
 		
-		if (GlobalData.g_UserAccountData.isLoveLove)
+		if (GlobalData.myAccountInfo.isLoveLove)
 		{
 			if (eqq)
 			{
@@ -886,13 +886,13 @@ public partial class GamePlay : MonoBehaviour
             // removed and then put back at indices 0 and 1, with no duplicates.
             for (int i = GlobalData.bookTeam.Count - COUNT.ONE; i >= COUNT.ZERO; i -= COUNT.ONE)
             {
-                if (GlobalData.bookTeam[i].idPosition == GlobalData.g_UserAccountData.idPosition || GlobalData.bookTeam[i].idPosition == GlobalData.g_UserAccountData_B.idPosition)
+                if (GlobalData.bookTeam[i].idPosition == GlobalData.myAccountInfo.idPosition || GlobalData.bookTeam[i].idPosition == GlobalData.g_UserAccountData_B.idPosition)
                 {
                     GlobalData.bookTeam.RemoveAt(i);
                 }
             }
             
-            GlobalData.bookTeam.Insert(COUNT.ZERO, GlobalData.g_UserAccountData);
+            GlobalData.bookTeam.Insert(COUNT.ZERO, GlobalData.myAccountInfo);
             GlobalData.bookTeam.Insert(COUNT.ONE, GlobalData.g_UserAccountData_B);
         }
         

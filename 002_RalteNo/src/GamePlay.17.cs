@@ -13,25 +13,25 @@ public partial class GamePlay : MonoBehaviour
         // Each call loads at most one dancer and returns, so it is meant to be called repeatedly
         // until every dancer exists. Only after that does execution fall through to the final
         // setup below.
-        if (GlobalData.amk != null)
+        if (GlobalData.EpisodeHightRankingList != null)
         {
-            if (epe.Count < GlobalData.amk.Count)
+            if (epe.Count < GlobalData.EpisodeHightRankingList.Count)
             {
                 // The count of dancers loaded so far is the index of the next one, so amk and fgx
                 // must stay in the same order and fgx must have at least as many entries.
                 int cur = epe.Count;
-                CharacterData cd = LoadCharacterMesh(GlobalData.amk[cur], fgx[cur]);
+                CharacterData cd = LoadCharacterMesh(GlobalData.EpisodeHightRankingList[cur], fgx[cur]);
                 epe.Add(cd);
                 // The first entry matching agv becomes the main dancer and the first matching agw
                 // becomes the second. Any later duplicates are loaded only as ordinary dancers.
-                if ((epf == null) && (GlobalData.amk[cur] == GlobalData.agv))
+                if ((epf == null) && (GlobalData.EpisodeHightRankingList[cur] == GlobalData.myAccountInfo))
                 {
                     // メイン(自分)
                     epf = cd.gameObject;
                     eph = cd;
                     eph.adr = (j.SelectionStream.ShowForm(117136) != 0);
                 }
-                else if ((epg == null) && (GlobalData.amk[cur] == GlobalData.agw))
+                else if ((epg == null) && (GlobalData.EpisodeHightRankingList[cur] == GlobalData.listAccountInfo))
                 {
                     epg = cd.gameObject;
                     epi = cd;
@@ -41,13 +41,13 @@ public partial class GamePlay : MonoBehaviour
                 // Links the loaded model to that player's club info so the score and motion code
                 // can animate it. A uid with no club info just gets no link.
                 GamePlay.ClubPlayInfo cpi;
-                bool ret = fbw.TryGetValue(GlobalData.amk[cur].idPosition, out cpi);
+                bool ret = fbw.TryGetValue(GlobalData.EpisodeHightRankingList[cur].idPosition, out cpi);
                 if (cpi != null)
                 {
                     cpi.fij = cd;
                 }
 
-                Load_ModelParts(cd.gameObject, GlobalData.amk[cur]);
+                Load_ModelParts(cd.gameObject, GlobalData.EpisodeHightRankingList[cur]);
                 return;
             }
         }
@@ -58,22 +58,22 @@ public partial class GamePlay : MonoBehaviour
             if (epf == null)
             {
                 // メイン(自分)
-                CharacterData charaData = LoadCharacterMesh(GlobalData.agv, new Vector3(j.SelectionStream.gpp(117144), j.SelectionStream.gpp(117148), j.SelectionStream.gpp(117152)));
+                CharacterData charaData = LoadCharacterMesh(GlobalData.myAccountInfo, new Vector3(j.SelectionStream.gpp(117144), j.SelectionStream.gpp(117148), j.SelectionStream.gpp(117152)));
                 epf = charaData.gameObject;
                 eph = charaData;
                 eph.adr = (j.SelectionStream.ShowForm(117156) != 0);
-                Load_ModelParts(charaData.gameObject, GlobalData.agv);
+                Load_ModelParts(charaData.gameObject, GlobalData.myAccountInfo);
                 epe.Add(charaData);
                 return;
             }
             else if (epg == null)
             {
                 // 鏡
-                CharacterData charaData = LoadCharacterMesh(GlobalData.agw, new Vector3(j.SelectionStream.gpp(117160), j.SelectionStream.gpp(117164), j.SelectionStream.gpp(117168)));
+                CharacterData charaData = LoadCharacterMesh(GlobalData.listAccountInfo, new Vector3(j.SelectionStream.gpp(117160), j.SelectionStream.gpp(117164), j.SelectionStream.gpp(117168)));
                 epg = charaData.gameObject;
                 epi = charaData;
                 epi.adr = (j.SelectionStream.ShowForm(117172) != 0);
-                Load_ModelParts(charaData.gameObject, GlobalData.agw);
+                Load_ModelParts(charaData.gameObject, GlobalData.listAccountInfo);
                 epe.Add(charaData);
                 return;
             }
@@ -168,7 +168,7 @@ public partial class GamePlay : MonoBehaviour
     private bool GetLoopYou()
     {
         // The choice depends on whether the main dancer's queryInstance equals ezw.
-        if (GlobalData.agv.queryInstance == ezw)
+        if (GlobalData.myAccountInfo.queryInstance == ezw)
         {
             return (j.SelectionStream.ShowForm(117244) != 0);
         }
@@ -383,7 +383,7 @@ public partial class GamePlay : MonoBehaviour
     {
         // Prefixing aml makes the string long enough for Substring even when uid is short. The
         // result is a fixed-length tail that may include prefix characters.
-        string len = GlobalData.aml + uid;
+        string len = GlobalData.myTransferData + uid;
         return len.Substring(len.Length - j.SelectionStream.ShowForm(117424), j.SelectionStream.ShowForm(117428));
     }
 
@@ -470,7 +470,7 @@ public partial class GamePlay : MonoBehaviour
 
                 // A rank of the checked value from anyone but the local player is replaced before
                 // it is used below.
-                if ((uid != GlobalData.agv.idPosition) && (rank == j.SelectionStream.ShowForm(117500)))
+                if ((uid != GlobalData.myAccountInfo.idPosition) && (rank == j.SelectionStream.ShowForm(117500)))
                 {
                     //rank 0 is me
                     rank = j.SelectionStream.ShowForm(117504);
@@ -557,7 +557,7 @@ public partial class GamePlay : MonoBehaviour
             // get a miss motion. The local player is skipped.
             if ((dataID - cp.fil > j.SelectionStream.gpp(117592)) && (eqi > j.SelectionStream.ShowForm(117596)))
             {
-                if (cp.idPosition.idPosition != GlobalData.agv.idPosition)
+                if (cp.idPosition.idPosition != GlobalData.myAccountInfo.idPosition)
                 {
                     ClubMissMotion(cp);
                 }
@@ -714,7 +714,7 @@ public partial class GamePlay : MonoBehaviour
     {
         while (true)
         {
-            if (GlobalData.amk != null)
+            if (GlobalData.EpisodeHightRankingList != null)
             {
                 break;
             }
@@ -734,7 +734,7 @@ public partial class GamePlay : MonoBehaviour
         if (previousSession < Time.time)
         {
             previousSession = Time.time + j.SelectionStream.gpp(117648);
-            GlobalData.dataProtocol.RegisterDialog(GlobalData.aml, GlobalData.amm, GlobalData.addressID, fhf, Recv_sendUpdateGameData, Error_sendReqGameData);
+            GlobalData.dataProtocol.RegisterDialog(GlobalData.myTransferData, GlobalData.myTransferCode, GlobalData.addressID, fhf, Recv_sendUpdateGameData, Error_sendReqGameData);
         }
     }
     /// <summary>
@@ -883,14 +883,14 @@ public partial class GamePlay : MonoBehaviour
 
             // Only the body is encrypted, with the local key fhh. The uid stays in plain text so
             // the receiver can choose the matching key.
-            string msg = GlobalData.agv.idPosition + j.PaneLoader.ShowForm(12876) + CheckJsNoteType.EncryptString(snd, fhh);
+            string msg = GlobalData.myAccountInfo.idPosition + j.PaneLoader.ShowForm(12876) + CheckJsNoteType.EncryptString(snd, fhh);
             previousSession = Time.time + j.SelectionStream.gpp(117840);
             // The retry count and the exact message are stored, so an error resends the same data
             // and not a rebuilt one.
             fho = j.SelectionStream.ShowForm(117844);
             fhp = msg;
             // 送信してデータが戻ってくるのを待つ
-            GlobalData.dataProtocol.UpdateDeployment(GlobalData.aml, GlobalData.amm, GlobalData.addressID, msg, fhf, Recv_sendUpdateGameData, Error_sendUpdateGameData);
+            GlobalData.dataProtocol.UpdateDeployment(GlobalData.myTransferData, GlobalData.myTransferCode, GlobalData.addressID, msg, fhf, Recv_sendUpdateGameData, Error_sendUpdateGameData);
 
             // fhi is reset after it has gone into one message.
             fhi = j.SelectionStream.ShowForm(117848);
@@ -903,7 +903,7 @@ public partial class GamePlay : MonoBehaviour
         // next send waits for a back-off delay.
         if (fho > j.SelectionStream.ShowForm(117864))
         {
-            GlobalData.dataProtocol.UpdateDeployment(GlobalData.aml, GlobalData.amm, GlobalData.addressID, fhp, fhf, Recv_sendUpdateGameData, Error_sendUpdateGameData);
+            GlobalData.dataProtocol.UpdateDeployment(GlobalData.myTransferData, GlobalData.myTransferCode, GlobalData.addressID, fhp, fhf, Recv_sendUpdateGameData, Error_sendUpdateGameData);
             --fho;
         }
         else
@@ -1055,7 +1055,7 @@ public partial class GamePlay : MonoBehaviour
             }
             else
             {
-                rxDB = GlobalData.agv.idPosition;
+                rxDB = GlobalData.myAccountInfo.idPosition;
             }
         }
         GamePlay.ClubPlayInfo topDB = SetBreakerPosition(rxDB);
@@ -1108,7 +1108,7 @@ public partial class GamePlay : MonoBehaviour
         }
 
         //path
-        if (GlobalData.agv.aup)
+        if (GlobalData.myAccountInfo.aup)
         {
             if (eqq)
             {
@@ -1144,7 +1144,7 @@ public partial class GamePlay : MonoBehaviour
         }
 
         //path
-        if (GlobalData.agv.aup)
+        if (GlobalData.myAccountInfo.aup)
         {
             if (eqq)
             {

@@ -200,7 +200,7 @@ public partial class GamePlay : MonoBehaviour
     /// </summary>
     private IEnumerator LoadWiiBackgroundTexture(string file)
     {
-        string str = GlobalData.reasonInstance + "/background/" + file + ".png";
+        string str = GlobalData.rootDataPath + "/background/" + file + ".png";
         string lockID = GlobalData.lockID + "/background/" + file + ".png";
         Shader b = Shader.Find("Unlit/Transparent Colored");
         WWW www = null;

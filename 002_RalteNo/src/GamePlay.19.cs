@@ -13,9 +13,9 @@ public partial class GamePlay : MonoBehaviour
 	public IEnumerator SaveDetails(string bannerId)
 	{
 		Shader shader = Shader.Find("Sprite/Background/Texture");
-		string text = GlobalData.reasonInstance + "/Development2/DataCommon/Banner/Selected" + bannerId + ".png";
+		string text = GlobalData.rootDataPath + "/Development2/DataCommon/Banner/Selected" + bannerId + ".png";
 		string text2 = GlobalData.lockID + "/Development2/DataCommon/Banner/Selected" + bannerId + ".png";
-		string text3 = GlobalData.reasonInstance + "/Development2/DataCommon/Banner/Background" + bannerId + ".png";
+		string text3 = GlobalData.rootDataPath + "/Development2/DataCommon/Banner/Background" + bannerId + ".png";
 		string text4 = GlobalData.lockID + "/Development2/DataCommon/Banner/Background" + bannerId + ".png";
 		FileInfo fileInfo = new FileInfo(text);
 		WWW www;
@@ -80,7 +80,7 @@ public partial class GamePlay : MonoBehaviour
 	private IEnumerator _ReleaseResultRunnable(string bannerId, UITexture texture)
 	{
 		Shader shader = Shader.Find("Sprite/Background/Texture");
-		string dataPath = GlobalData.reasonInstance + "/Development2/DataCommon/Banner/Selected" + bannerId + ".png";
+		string dataPath = GlobalData.rootDataPath + "/Development2/DataCommon/Banner/Selected" + bannerId + ".png";
 		string streamingAssetsPath = GlobalData.lockID + "/Development2/DataCommon/Banner/Selected" + bannerId + ".png";
 		FileInfo fileInfo = new FileInfo(dataPath);
 		WWW www;

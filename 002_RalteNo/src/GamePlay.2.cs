@@ -478,7 +478,7 @@ public partial class GamePlay : MonoBehaviour
 		// A null or empty title falls back to the default title text.
 		if ( GlobalData.purchase.childVersion == null || GlobalData.purchase.childVersion == "" )
 		{
-			room_title = GlobalData.songsTable.GetTextDesc(TextDescInfo.DefaultTitle);
+			room_title = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.DefaultTitle);
 		}
 		else
 		{

@@ -59,7 +59,7 @@ public partial class GamePlay : MonoBehaviour
 	/// </summary>
 	IEnumerator CoProcClubPlay()
 	{
-		fhh = GetTakeny(GlobalData.agv.idPosition);
+		fhh = GetTakeny(GlobalData.myAccountInfo.idPosition);
 
 		int idx = 0;
 		ClubPlayInfo[] clubPlayInfos = fbt;
@@ -98,7 +98,7 @@ public partial class GamePlay : MonoBehaviour
 			int nccount = 0;
 			int userDetailCount = 0;
 
-			string message = string.Concat("", GlobalData.ais.GetTextDesc((TextDescInfo)158), ". ", (dataCount / 10), "");
+			string message = string.Concat("", GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)158), ". ", (dataCount / 10), "");
 
 			ClubPlayInfo[] clubPlayInfos3 = fbt;
 			for (int i = 0; i < clubPlayInfos3.Length; ++i)
@@ -110,7 +110,7 @@ public partial class GamePlay : MonoBehaviour
 				}
 				else
 				{
-					if (info.idPosition.idPosition != GlobalData.agv.idPosition)
+					if (info.idPosition.idPosition != GlobalData.myAccountInfo.idPosition)
 					{
 						message = string.Concat(message, "\n", info.idPosition.nameEnabled);
 					}
@@ -166,7 +166,7 @@ public partial class GamePlay : MonoBehaviour
 			++dataCount;
 
 			// 종료조건 1. 방장이 모두 레디상태가 되면.
-			if (fbt[0].idPosition.idPosition == GlobalData.agv.idPosition)
+			if (fbt[0].idPosition.idPosition == GlobalData.myAccountInfo.idPosition)
 			{
 				// The player in slot 0 leaves after one tick and does not wait for the others.
 				if (dataCount == 1)

@@ -40,8 +40,8 @@ public partial class GamePlay : MonoBehaviour {
 		LoadPersonalData();
 		// The voice flag depends on whether the local player's childFilter matches the baby code.
 		// The next line makes the same test for the opponent.
-		pokeVoice = ((GlobalData.mySelf.childFilter != StrCol.COL_UIPLAY_BABY_CODE)? j.SelectionStream.ShowForm(105596) : j.SelectionStream.ShowForm(105600)) != 0;
-		badWord	= ((GlobalData.goalDesc.childFilter != StrCol.COL_UIPLAY_BABY_CODE)? j.SelectionStream.ShowForm(105604) : j.SelectionStream.ShowForm(105608)) != 0;
+		pokeVoice = ((GlobalData.myAccountInfo.childFilter != StrCol.COL_UIPLAY_BABY_CODE)? j.SelectionStream.ShowForm(105596) : j.SelectionStream.ShowForm(105600)) != 0;
+		badWord	= ((GlobalData.myAccountInfo.childFilter != StrCol.COL_UIPLAY_BABY_CODE)? j.SelectionStream.ShowForm(105604) : j.SelectionStream.ShowForm(105608)) != 0;
 
 	
 		tagbutt		= GameObject.Find(StrCol.COL_ARTICLE_UIPLAY_HOLD_SPRITE).GetComponent<UILabel>();
@@ -71,7 +71,7 @@ public partial class GamePlay : MonoBehaviour {
 
 				// The local player's entry is remembered in csPerInfo, and that board is animated
 				// and tinted differently.
-				if(t.idPosition == GlobalData.mySelf.idPosition){
+				if(t.idPosition == GlobalData.myAccountInfo.idPosition){
 					fbu = fbt[idx];
 
 					inform.animation.Play();
@@ -95,7 +95,7 @@ public partial class GamePlay : MonoBehaviour {
 		ChangeState( (GAMESTATE) j.SelectionStream.ShowForm(105648) );
 		
 		// The play is registered with the server only when the local id is long enough.
-		if(GlobalData.mySelf.idPosition.Length > j.SelectionStream.ShowForm(105652)){
+		if(GlobalData.myAccountInfo.idPosition.Length > j.SelectionStream.ShowForm(105652)){
 			InsertPlaytem();
 			closedPlay	= Time.time + j.SelectionStream.ShowFloat(105656);
 		}
@@ -133,14 +133,14 @@ public partial class GamePlay : MonoBehaviour {
 		if(GlobalData.eventType != j.SelectionStream.ShowFloat(105716)) pathName = GlobalData.parentPropStore+StrCol.COL_UI_ALERT_AGREE; 
 		else														pathName = GlobalData.parentPropStore+StrCol.COL_KO_GAUGE_END;
 		
-		string gameCode = GlobalData.mySelf.childFilter+GlobalData.goalDesc.childFilter;
+		string gameCode = GlobalData.myAccountInfo.childFilter+GlobalData.myAccountInfo.childFilter;
 
 		if(usingClub){
 			
 			// One slot is reserved for the local player. Club members fill the following slots, so
 			// the array length limits how many members can be sent.
 			string[] bonusRank = new string[j.SelectionStream.ShowForm(105720)];
-			bonusRank[j.SelectionStream.ShowForm(105724)] = GlobalData.mySelf.lastWindow;
+			bonusRank[j.SelectionStream.ShowForm(105724)] = GlobalData.myAccountInfo.lastWindow;
 
 			int idx = j.SelectionStream.ShowForm(105728);
 			foreach (var t in GlobalData.networkTable)
@@ -150,12 +150,12 @@ public partial class GamePlay : MonoBehaviour {
 			}
 			
 			GlobalData.dataProtocol.SplitMemory(j.SelectionStream.ShowForm(105736), j.SelectionStream.ShowForm(105740), StrCol.COL_ARTICLE_PLAY_KEYNOTE, pathName,
-												GlobalData.mySelf.lastWindow, bonusRank[j.SelectionStream.ShowForm(105744)], bonusRank[j.SelectionStream.ShowForm(105748)], bonusRank[j.SelectionStream.ShowForm(105752)], bonusRank[j.SelectionStream.ShowForm(105756)],
+												GlobalData.myAccountInfo.lastWindow, bonusRank[j.SelectionStream.ShowForm(105744)], bonusRank[j.SelectionStream.ShowForm(105748)], bonusRank[j.SelectionStream.ShowForm(105752)], bonusRank[j.SelectionStream.ShowForm(105756)],
 												GlobalData.cacheNetworkMgr.GetSumCompart(j.SelectionStream.ShowForm(105760)), gameCode, Recv_Playtem, Error_Playtem);
 		}else{
 			
 			GlobalData.dataProtocol.CheckWindow(rankStatus, j.SelectionStream.ShowForm(105764),StrCol.COL_ARTICLE_PLAY_KEYNOTE_SINGLE,pathName,
-												GlobalData.mySelf.lastWindow,GlobalData.goalDesc.lastWindow,
+												GlobalData.myAccountInfo.lastWindow,GlobalData.myAccountInfo.lastWindow,
 												GlobalData.cacheNetworkMgr.GetSumCompart(j.SelectionStream.ShowForm(105768)),gameCode,Recv_Playtem,Error_Playtem);		
 		}
 		
@@ -236,7 +236,7 @@ public partial class GamePlay : MonoBehaviour {
 
 		// Local chart file first; the downloaded bundle is only tried when it is missing. If
 		// neither exists, nothing further runs and the game never starts.
-		string filePath		= GlobalData.reasonInstance+StrCol.COL_UI_BLANK+ewr+StrCol.COL_UIPLAY_SNAKE;
+		string filePath		= GlobalData.rootDataPath+StrCol.COL_UI_BLANK+ewr+StrCol.COL_UIPLAY_SNAKE;
 
 		FileInfo sf		= new FileInfo(filePath);
 
@@ -245,7 +245,7 @@ public partial class GamePlay : MonoBehaviour {
 
 			LoadEffectSoundAndStart();
 		}else{
-			string assetbundlePath 		= GlobalData.sessionMap+
+			string assetbundlePath 		= GlobalData.downloadPath+
 												StrCol.COL_UIPLAY_SNAKE_AST;
 
 			FileInfo afe	= new FileInfo(assetbundlePath);
@@ -284,7 +284,7 @@ public partial class GamePlay : MonoBehaviour {
 	{
 		MakeLoadEffectSoundData();
 
-		string ssffPath = GlobalData.sessionMap+StrCol.COL_UIPLAY_PHONE_SND_AST;
+		string ssffPath = GlobalData.downloadPath+StrCol.COL_UIPLAY_PHONE_SND_AST;
 		FileInfo ssffile = new FileInfo(ssffPath);
 		if(ssffile.Exists){
 			LoadMobileSoundEffectAsset();	//Mobile Effect Asset
@@ -371,7 +371,7 @@ public partial class GamePlay : MonoBehaviour {
 
 				if(t.Value.ExistCheck) continue;
 
-				string waveFilePath		= GlobalData.reasonInstance+StrCol.COL_UIPLAY_WAVE+resName+StrCol.COL_UI_STORE;
+				string waveFilePath		= GlobalData.rootDataPath+StrCol.COL_UIPLAY_WAVE+resName+StrCol.COL_UI_STORE;
 
 				FileInfo waveSoundFile		= new FileInfo(waveFilePath);
 				
@@ -425,7 +425,7 @@ public partial class GamePlay : MonoBehaviour {
 		
 		
 		
-		string localpath = GlobalData.reasonInstance + StrCol.COL_UICAST_SANS + GlobalData.windowHeader + StrCol.COL_UIPLAY_TWPH;
+		string localpath = GlobalData.rootDataPath + StrCol.COL_UICAST_SANS + GlobalData.windowHeader + StrCol.COL_UIPLAY_TWPH;
 		
 		FileInfo soundfile = new FileInfo(localpath);
 		
@@ -677,7 +677,7 @@ public partial class GamePlay : MonoBehaviour {
 		SetSoundEffectClips();
 		SetGame();
 
-		playerSpeed						= GlobalData.mySelf.playSpeed;
+		playerSpeed						= GlobalData.myAccountInfo.playSpeed;
 
 		// Assets released above, such as the chart and sound bundles, are reclaimed before play
 		// begins, so collection pauses happen here rather than during play.
@@ -746,7 +746,7 @@ public partial class GamePlay : MonoBehaviour {
 		
 		
 		if(resultData == null)
-			SetCenterMessage(GlobalData.SwitchLabel.GetTextDesc((TextDescInfo) j.SelectionStream.ShowForm(106180)), 
+			SetCenterMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo) j.SelectionStream.ShowForm(106180)), 
 			                 Color.white, j.SelectionStream.ShowFloat(106184));
 		
 		return resultData;

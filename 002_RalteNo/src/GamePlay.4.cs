@@ -122,7 +122,7 @@ public partial class GamePlay : MonoBehaviour
 					{
 						string message;
 						
-						message = GlobalData.ais.GetTextDesc((TextDescInfo)1);
+						message = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)1);
 						
 						SetCenterMessage(message, Color.white, 1.52f);
 						
@@ -182,7 +182,7 @@ public partial class GamePlay : MonoBehaviour
 	{
 		if(xmlData == null)
 		{
-			fcb = "PLAYTEM\n" + GlobalData.ais.GetTextDesc((TextDescInfo)9);
+			fcb = "PLAYTEM\n" + GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)9);
 			
 			return;
 		}
@@ -195,7 +195,7 @@ public partial class GamePlay : MonoBehaviour
 		}
 		catch(XmlException)
 		{
-			fcb = "PLAYTEM\n" + GlobalData.ais.GetTextDesc((TextDescInfo)10);
+			fcb = "PLAYTEM\n" + GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)10);
 			
 			return;
 		}
@@ -416,9 +416,9 @@ public partial class GamePlay : MonoBehaviour
 		}
 		else
 		{
-			GlobalData.gqn("ERROR: Recv_Playtem");
+			GlobalData.Log("ERROR: Recv_Playtem");
 			
-			fcb = "PLAYTEM\n" + GlobalData.ais.GetTextDesc((TextDescInfo)17);
+			fcb = "PLAYTEM\n" + GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)17);
 		}
 	}
 	
@@ -438,7 +438,7 @@ public partial class GamePlay : MonoBehaviour
 		}
 		else
 		{
-			fcb = "PLAYTEM Error\n" + GlobalData.ais.GetTextDesc((TextDescInfo)18);
+			fcb = "PLAYTEM Error\n" + GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)18);
 		}
 	}
 	

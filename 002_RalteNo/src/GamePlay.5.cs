@@ -109,7 +109,7 @@ public partial class GamePlay : MonoBehaviour
 		UILabel remainNumberLabel = GameObject.Find(PaneLoader.ShowForm(168335)).GetComponent<UILabel>();
 		remainNumberLabel.text = maxNumber.ToString();
 		UILabel gameTitleLabel = GameObject.Find(PaneLoader.ShowForm(132667)).GetComponent<UILabel>();
-		gameTitleLabel.text = GlobalData.textDesc.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(106592), commonText);
+		gameTitleLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)SelectionStream.ShowForm(106592), commonText);
 		
 		// Save Up & Down
 		height = (float)Screen.width > (float)Screen.height ? (float)Screen.width : (float)Screen.height;

@@ -828,7 +828,7 @@ public partial class GamePlay : MonoBehaviour
                     item.szText = String.Empty;
                 else
                 {
-                    item.szText = GlobalData.gTable1000.GetTextDesc(TextDescInfo.ROULETTE, textNext);
+                    item.szText = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ROULETTE, textNext);
                     textNext += 2;
                 }
 

@@ -44,30 +44,30 @@ public partial class GamePlay : MonoBehaviour
 			{
 				if (GlobalData.gameMode == 1)
 				{
-					szUrl_title = GlobalData.String_Table.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_UCheck_1);
+					szUrl_title = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_UCheck_1);
 					szComment = GlobalData.userInfo.nameEnabled + " : " + GlobalData.currentAddress +
-						" " + GlobalData.String_Table.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_UCheck_2, eue);
+						" " + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_UCheck_2, eue);
 				}
 				else
 				{
-					szUrl_title = GlobalData.String_Table.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_1);
+					szUrl_title = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_1);
 					szComment = GlobalData.userInfo.nameEnabled + " : " + GlobalData.currentAddress +
-						" " + GlobalData.String_Table.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_2, eue);
+						" " + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_2, eue);
 				}
 			}
 			else
 			{
 				if (GlobalData.gameMode == 1)
 				{
-					szUrl_title = GlobalData.String_Table.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_UCheck_3);
+					szUrl_title = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_UCheck_3);
 					szComment = GlobalData.userInfo.nameEnabled + " : " + GlobalData.currentAddress +
-						" " + GlobalData.String_Table.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_UCheck_4, eue);
+						" " + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_UCheck_4, eue);
 				}
 				else
 				{
-					szUrl_title = GlobalData.String_Table.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_3);
+					szUrl_title = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_3);
 					szComment = GlobalData.userInfo.nameEnabled + " : " + GlobalData.currentAddress +
-						" " + GlobalData.String_Table.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_4, eue);
+						" " + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Text_Result_Ranking_Comment_4, eue);
 				}
 
 			}
@@ -102,7 +102,7 @@ public partial class GamePlay : MonoBehaviour
 				if ((autoPlay_during < Time.time) || (gameTell != null))
 				{
 					if (gameTell == null)
-						gameTell = "Ready " + GlobalData.String_Table.GetTextDesc(TextDescInfo.GamePlay_Normal_1);
+						gameTell = "Ready " + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.GamePlay_Normal_1);
 					currentActive = lastState;
 					ChangeState(GAMESTATE.INIT);
 					autoPlay_during = 0f;

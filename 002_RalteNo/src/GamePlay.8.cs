@@ -8,7 +8,7 @@ public partial class GamePlay : MonoBehaviour {
 	private void PlaySound_NoteHit (Int32 index, float volume, bool bPlay)
 	{
 		if (ezs == 0) return;
-		if (GlobalData.agv.soundHitDisable == false) return;
+		if (GlobalData.myAccountInfo.soundHitDisable == false) return;
 		if (err[index].soundIndex == 0) return;			// 노트 인덱스가 0인 경우는 거부
 
 		AudioSource source = err[index].audioSource;
@@ -43,7 +43,7 @@ public partial class GamePlay : MonoBehaviour {
 	private void PlaySound_NormalHit (Int32 index, Int32 bubbleCombo, Int32 bubbleCount, bool bBubblePop)
 	{
 		if (ezs == 0) return;
-		if (GlobalData.agv.soundHitDisable == false) return;
+		if (GlobalData.myAccountInfo.soundHitDisable == false) return;
 		if (err[index].soundIndex == 0) return;				// 노트 인덱스가 0인 경우는 거부
 
 		AudioSource source = err[index].audioSource;
@@ -364,7 +364,7 @@ public partial class GamePlay : MonoBehaviour {
 	{
 		// FileMode.Create truncates any existing _OT file. It is rewritten in full from the
 		// current notes.
-		FileStream stream = new FileStream( GlobalData.workingDir + "Resource/Chart/LMS/" + GlobalData.parentPropStore + "_OT", FileMode.Create, FileAccess.Write );
+		FileStream stream = new FileStream( GlobalData.rootDataPath + "Resource/Chart/LMS/" + GlobalData.parentPropStore + "_OT", FileMode.Create, FileAccess.Write );
 		BinaryWriter bw = new BinaryWriter( stream );
 
 		Int32 songtime = Int32.Parse( GlobalData.parentPropStore );	// 곡 아이디
@@ -397,13 +397,13 @@ public partial class GamePlay : MonoBehaviour {
 	{
 		TextAsset assetList = null;
 
-		FileInfo fileinfo = new FileInfo( GlobalData.workingDir + "Resource/Chart/LMS/" + GlobalData.parentPropStore + "_OT");
+		FileInfo fileinfo = new FileInfo( GlobalData.rootDataPath + "Resource/Chart/LMS/" + GlobalData.parentPropStore + "_OT");
 		if (this.fce != null) {
 			assetList = this.fce.Load(GlobalData.parentPropStore + "_OT", typeof(TextAsset)) as TextAsset;
 		}
 
 		if ( fileinfo.Exists == true ) {
-			FileStream stream = new FileStream( GlobalData.workingDir + "Resource/Chart/LMS/" + GlobalData.parentPropStore + "_OT", FileMode.Open, FileAccess.Read );
+			FileStream stream = new FileStream( GlobalData.rootDataPath + "Resource/Chart/LMS/" + GlobalData.parentPropStore + "_OT", FileMode.Open, FileAccess.Read );
 			BinaryReader br = new BinaryReader( stream );
 			ParsingSbc(ref br, totalCount, skipStartIndex, skipEndIndex );
 			br.Close( );
@@ -420,14 +420,14 @@ public partial class GamePlay : MonoBehaviour {
 			return true;
 		}
 
-		fileinfo = new FileInfo( GlobalData.workingDir + "Resource/Chart/LMS/" + GlobalData.parentPropStore + "_KT");
+		fileinfo = new FileInfo( GlobalData.rootDataPath + "Resource/Chart/LMS/" + GlobalData.parentPropStore + "_KT");
 
 		if (this.fce != null) {
 			assetList = this.fce.Load(GlobalData.parentPropStore + "_KT", typeof(TextAsset)) as TextAsset;
 		}
 
 		if ( fileinfo.Exists == true ) {
-			FileStream stream = new FileStream( GlobalData.workingDir + "Resource/Chart/LMS/" + GlobalData.parentPropStore + "_KT", FileMode.Open, FileAccess.Read );
+			FileStream stream = new FileStream( GlobalData.rootDataPath + "Resource/Chart/LMS/" + GlobalData.parentPropStore + "_KT", FileMode.Open, FileAccess.Read );
 			BinaryReader br = new BinaryReader( stream );
 			ParsingSb(ref br );
 			br.Close( );
@@ -629,7 +629,7 @@ public partial class GamePlay : MonoBehaviour {
 					UITexture uiTexture = uiPortrait.GetComponent<UITexture>();
 					// The local player uses evk directly. Other players load a remote portrait if
 					// the path is longer than 5 characters, and otherwise get the guest material.
-					if (info.idPosition.idPosition == GlobalData.agv.idPosition) {
+					if (info.idPosition.idPosition == GlobalData.myAccountInfo.idPosition) {
 						uiTexture.material = new Material(Shader.Find("Unlit/Texture"));
 						uiTexture.material.mainTexture = evk;
 					} else if (info.idPosition.PortraitPath != null && info.idPosition.PortraitPath.Length > 5) {

@@ -200,7 +200,7 @@ public class GameSub : MonoBehaviour
 
 					case 4:
 					{
-						if (GlobalData.agv.childFilter == "0")
+						if (GlobalData.myAccountInfo.childFilter == "0")
 						{
 							spr.spriteName = "Score_New";
 						}
@@ -242,7 +242,7 @@ public class GameSub : MonoBehaviour
 					cbb.functionName = destMethod;
 				}
 				
-				item.GetComponentInChildren<UILabel>().text = GlobalData.ais.GetTextDesc((TextDescInfo)79040);
+				item.GetComponentInChildren<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)79040);
 			}
 		}
 		

@@ -2537,4 +2537,222 @@ public partial class GlobalData : MonoBehaviour
         XmlNode node = doc.SelectSingleNode(j.PaneLoader.ShowForm(8480)).SelectSingleNode(nodeName);
         return node == null || node.InnerText == j.PaneLoader.ShowForm(18301);
     }
+
+    // ---------------------------------------------------------------------------------------
+    // State that callers set and read under these names (second pass). Constants whose values
+    // are not in the first commit are plain fields (numbers) or their own name (strings).
+
+    // RegisterMember: the profile being registered, the sign-in account and the sign-in reply.
+    public static LocalPlayerData   _localPlayerData        = new LocalPlayerData();
+    public static LoginUserData     _loginUserData          = new LoginUserData();
+    public static LoginServerResult _loginServerResultClass = new LoginServerResult();
+    public static int     _profileMessageState, _maxMessageLength;
+    public static bool    _isUsingDescription, _isEnableClause;
+    public static string  _dataPath, PATH;
+    public static int     PROFILE_MESSAGE_PROCESS, RESIZE_PORTRAIT_WIDTH, PROPOSIT_PORTAIT_WIDTH, MULTI_INTEREST_AREA_DESC;
+    public static float   SCREEN_RATE, MY_ROOM_TOUCH_DELAY, EMPTY_TOUCH_DELAY;
+    public static float   MY_ROOM_SPOT_TOP_X, MY_ROOM_SPOT_TOP_Y, MY_ROOM_SPOT_TOP_Z, MY_ROOM_SPOT_BOTTOM_X, MY_ROOM_SPOT_BOTTOM_Y, MY_ROOM_SPOT_BOTTOM_Z;
+    public static string  TEXTURE_NULL = nameof(TEXTURE_NULL);
+
+    // Accounts the music select, the play and the room scenes pass to each other.
+    public static UserAccountData selectInfo         = new UserAccountData();
+    public static UserAccountData prevSelectInfo     = new UserAccountData();
+    public static UserAccountData TARGET_FRIEND_INFO = new UserAccountData();
+    public static UserAccountData ROOM_OWNER_INFO    = new UserAccountData();
+    public static UserAccountData userInfo           = new UserAccountData();
+    public static UserAccountData g_UserAccountData_B = new UserAccountData();
+    public static UserAccountData NowMatchUserData;
+    public static List<SelectMusic.PlayScoreInfo> TARGET_FRIEND_RECORD = new List<SelectMusic.PlayScoreInfo>();
+    public static List<SelectMusic.PlayScoreInfo> albumRecordIndex     = new List<SelectMusic.PlayScoreInfo>();
+    public static List<UserAccountData> friendListData = new List<UserAccountData>();   // friends that accepted
+    public static List<UserAccountData> consentList    = new List<UserAccountData>();   // friends still to accept
+    public static List<UserAccountData> bookTeam;
+    public static List<string>          musicList      = new List<string>();            // play list of the room music
+
+    // Music chosen in the select scene.
+    public static string  difficult, category, token, path, difName, id_cash, lastWindow;
+    public static int     arch, methodHandle, playerState, nextGameState, originalRow;
+    public static int     STATE_GAME, STATE_TIME_RANKING;
+    public static float   playScrollSpeed, playSpeed, flags, ahr;
+    public static bool    tutorialComponent;
+    public static string  ahh, ahi, ahj;
+    public static int     ahn, aho, aip, aiq, alq;
+    public static object  resultBuffer, replayBuffer;
+    public enum DIFFICULTY { EASY, NORMAL, HARD, FREAK }
+
+    // Flags and values that one scene sets and another reads.
+    public static bool    isUserDataChange, isStarted, isOnline, isLimitedMenu, isArcadePlay, hideWishItem, tintPortraits;
+    public static bool    showFavoriteInfo, someEffect, useFavoriteInterest, network_use_flag, noBonusMode, transFlag;
+    public static bool    instSystem, bPesterEnable, CommunityMention, PROFILE_3D_MODE;
+    public static int     userDataCache, isDownload, propStoreCache, eventShop, buyPopupType, commonCount, loginType;
+    public static int     selectMusicMode, profileState, popUpUrl, messengerEnterType, five_star, currentWorkStatus;
+    public static int     networkNRetryCount, g_nRequireLevel, firstUserData, photoFrame_Cooldown, evUserStat1_checkCreatePresentObj;
+    public static float   gamePauseTime, eventBeginTime, touchWomb, playCheckValue, fateTime, activeAddress, currentContainer;
+    public static string  propStoreEnabled, myRoomLastUpdated, story_version, filename, gongAn, serverAddr, addressInstance;
+    public static string  privateScene, privateBackScene, surfingBackScene;
+    public static DateTime lastPortraitTime;
+    public static Material imp, imp2;
+    public static AudioClip backgroundMusic_;
+    public static Material faceSpriteMaterial, PLAYER_MATERIAL;
+    public static List<string> aje;
+    public static int     previousMessage;          // sale mode the present popup opens in
+    public static List<string> myRoomBoards = new List<string>();
+    public static Dictionary<string, DateTime> allPopMessage = new Dictionary<string, DateTime>();
+    public static Dictionary<int, string> m_effectDict;
+    public static string[] picSearch = new string[0];
+
+    // Numbers of the room, news and friend-box layouts.
+    public static int     MAXCNT_MATCHUSER_MYROOM, MAXCNT_BOARD_USER, MAX_ITEM_ICON, DESDONK_LEN, MATCHUSER_SAVED_TIME;
+    public static float   DEFALT_RESOLUTION_WIDTH, EVENT_MESSAGE_WIDTH, EVENT_MESSAGE_HEIGHT;
+    public static float   HORIZON_SPACE, HORIZON_OFFSET, VERTICAL_SPACE, VERTICAL_RANDOM, STAR_OBJECT_WIDTH, STAR_OBJECT_HEIGHT;
+    public static float   STAR_OBJECT_OFFSET_X, STAR_OBJECT_OFFSET_Y, STAR_OBJECT_OFFSET_Z, STAR_Z_OFFSET, STAR_Z_OFFSET_CONST;
+    public static float   DEALT_OBJECT_WIDTH, DEALT_OBJECT_HEIGHT, DEALT_OBJECT_DEPTH, PARTICLE_FX_WIDTH, PARTICLE_FX_HEIGHT, PARTICLE_FX_DEPTH;
+    public static string  PREFIX_TEX_PORTRAIT = nameof(PREFIX_TEX_PORTRAIT);
+    public static string  SEC_DONK            = nameof(SEC_DONK);
+    public static string  UPWR_BACKIMG        = nameof(UPWR_BACKIMG);
+    public static string  NPC_LIST            = nameof(NPC_LIST);
+    public static string  MYROOM_BOARD_LIST   = nameof(MYROOM_BOARD_LIST);
+    public static string  PANGYA_SP_NEWLINE_CODE = nameof(PANGYA_SP_NEWLINE_CODE);
+    public const  string  ITEM_IMAGE_NAME     = nameof(ITEM_IMAGE_NAME);
+    public static int     START_TITLE_NAME, LEN_TITLE_NAME, START_TITLE_ABOUT, LEN_TITLE_ABOUT;
+    public static int     START_GUILD_NAME, LEN_GUILD_NAME, START_GUILD_MASTER_NAME, LEN_GUILD_MASTER_NAME, START_GUILD_MARK, LEN_GUILD_MARK;
+    // Case labels of the club list and of the friend box: numbered in the order they are named.
+    public const  int     GAME_MODE_MONEY = 0, GAME_MODE_ENERGY = 1, GAME_MODE_MESSAGE = 2, GAME_MODE_SELECT_ENERGY = 3, GAME_MODE_SELECT_MONEY = 4;
+    public const  int     FRIENDBOX_PANEL_NICK = 0, FRIENDBOX_PANEL_CHARA = 1, FRIENDBOX_PANEL_GENDER = 2, FRIENDBOX_PANEL_CLUB_ICON = 3;
+    public static float   SvViewTime, SvRoomListDealy;
+
+    // SurfingBox (friend surfing) layout, camera and parsing names.
+    public static bool    FRIEND_BOX_PORTRAIT_INIT_OK, FRIEND_BOX_PORTRAIT_INIT_NG, FRONT_REPOS_FLAG;
+    public static bool    surfingDragCameraEnableFlg, surfingScrollCamera, surfingEnableCameraFlg, surfingProfilePesterOnFlg, surfingDortCamInitPos_XY_Sring;
+    public static bool    surfingList_XmlParsing_Stop, surfingList_XmlParsing_Continue, surfingInitProfileFx, surfingExitProfileFx;
+    public static bool    surfingReturnBackButton, surfingNames, surfingColorOn;
+    public static byte    surfWhiteNotDomain, surfBlackDomain, surfIconC_255;
+    public static int     surfAllocNum, INIT_PREV_START_NUM, surfingMaxDivCnt, surfing_count_bigger_than, surfingRowAindividual;
+    public static int     surfingMinListCountNum, surfingListMaxCnt, surfingItemPanes, surfingGetFriendMax, surfingColumnMax, surfingSearch_portraitP;
+    public static int     surfingFreeBlogTimeOk, surfingFreeBlogArouOk, FRIEND_BOX_MODE_CLUB_INVITE;
+    public static int     FRIEND_BOX_TO_PANEL_ROW, FRIEND_BOX_TO_LIST_ROW, FRIEND_BOX_PANEL_TO_LIST_ROW, FRIENDBOX_PANE_NUM_MIN_0, FRIENDBOX_PANE_NUM_ADD, FRIEND_BOX_PANEL_ADD_TO_PANEL_COLUMN;
+    public static float   FRIEND_BOX_LIST_SCALE_1, FRIEND_BOX_LIST_SCALE_FRANE_POS_Z, surfingBaseAspect;
+    public static float   surfingTargetInitPos_X, surfingTargetInitPos_Y, surfingTargetInitPos_Z, surfingNickNamePos_X, surfingNickNamePos_Y, surfingNickNamePos_Z;
+    public static float   surfingInitNamePaneiX, surfingInitNamePaneiY, surfingInitNamePaneiZ, surfingExitNamePaneiX, surfingExitNamePaneiY, surfingExitNamePaneiZ;
+    public static float   surfingDortCamMomentumAmount_X, surfingDortCamMomentumAmount_XX, surfingDortCamMomentumAmount_XXX, surfingDortCamMomentumAmount_XXXX;
+    public static float   surfingDortCamMomentumAmount_Y, surfingDortCamMomentumAmount_YY, surfingDortCamMomentumAmount_YYY, surfingDortCamMomentumAmount_YYYY;
+    public static float   surfingWidthCorrection_2x1, surfingWidthCorrection_2x2, surfingWidthCorrectionPos, surfingTopColumnDivPosY, surfingTitlePositionduring_Z;
+    public static float   surfingShowList_addClude, surfingPortraitPosition_X, surfingPortraitPosition_Y, surfingPortraitPosition_Z, surfingPortraitPositionZ;
+    public static float   surfingInterval_X, surfingInterval_Y, surfingClearPostion_X, surfingClearPostion_Y, surfingClearPostion_Z;
+    public static Vector3 surfingDortCamInitPos;
+    public static string  SURFING_MSG_PROFILE_PAN            = nameof(SURFING_MSG_PROFILE_PAN);
+    public static string  SURFING_MSG_PROFILE_LIST_PROFIL    = nameof(SURFING_MSG_PROFILE_LIST_PROFIL);
+    public static string  surfingListFather                  = nameof(surfingListFather);
+    public static string  surfingBlackBackgroundSprite       = nameof(surfingBlackBackgroundSprite);
+    public static string  surfingCharacter_XmlParsing_Portrait = nameof(surfingCharacter_XmlParsing_Portrait);
+    public static string  surfingElement_XmlParsing_UID      = nameof(surfingElement_XmlParsing_UID);
+    public static string  surfingElement_XmlParsing_NickName = nameof(surfingElement_XmlParsing_NickName);
+    public static string  surfingElement_XmlParsing_Level    = nameof(surfingElement_XmlParsing_Level);
+    public static string  surfingElement_XmlParsing_Sex      = nameof(surfingElement_XmlParsing_Sex);
+    public static string  element_XmlParsing_ClubIcon        = nameof(element_XmlParsing_ClubIcon);
+    public static string  blogRecvTime                       = nameof(blogRecvTime);
+    public static string  blogRecvArousal                    = nameof(blogRecvArousal);
+
+    /// <summary>Name of the scene the loading scene goes on to.</summary>
+    public static string  loadingSceneName;
+    public static string  nextSceneName;
+    public static string  backSceneName;
+
+    public static void SetLoadingSceneName(string sceneName)
+    {
+        loadingSceneName = sceneName;
+    }
+
+    /// <summary>Loads the loading scene; it goes on to the scene named by SetLoadingSceneName.</summary>
+    public static void SetLoadingScene(string loadingScene)
+    {
+        Application.LoadLevel(loadingScene);
+    }
+
+    public static void SetNextScene(string sceneName)
+    {
+        nextSceneName = sceneName;
+    }
+
+    /// <summary>Scene that the back button of the current scene returns to.</summary>
+    public static void SetBackScene(string sceneName)
+    {
+        backSceneName = sceneName;
+    }
+
+    /// <summary>Key of the own profile (the account id).</summary>
+    public static string GetProfileKey()
+    {
+        return myAccountInfo.idPosition;
+    }
+
+    /// <summary>Level of the own account.</summary>
+    public static int GetUserLevel()
+    {
+        return myAccountInfo.level;
+    }
+
+    /// <summary>True when an id (SNS id, user id) is null or empty.</summary>
+    public static bool IsEmptyID(string id)
+    {
+        return string.IsNullOrEmpty(id);
+    }
+
+    /// <summary>True when the user id is in the friend list.</summary>
+    public static bool IsFriend(string userId)
+    {
+        foreach (SFriendData friend in friendList)
+        {
+            if (friend.idPosition == userId)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>Sound effect of the title screens, played through the global sound player.</summary>
+    public static void PlaySound(string clipName)
+    {
+        AudioClip clip = Resources.Load(clipName, typeof(AudioClip)) as AudioClip;
+        if (clip != null && GlobalMusicManager.sensor != null && GlobalMusicManager.sensor.flq != null)
+        {
+            GlobalMusicManager.sensor.flq.PlayOneShot(clip);
+        }
+    }
+
+    /// <summary>The UTC start of the Unix clock, as a local date.</summary>
+    public static DateTime ConvertFromUnixTimestamp()
+    {
+        return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).ToLocalTime();
+    }
+
+    /// <summary>Midnight of 1 January 2000.</summary>
+    public static DateTime Get2000Date()
+    {
+        return new DateTime(2000, 1, 1);
+    }
+
+    /// <summary>A date sent as ticks.</summary>
+    public static DateTime GetDateFromTicks(string ticks)
+    {
+        return new DateTime(long.Parse(ticks));
+    }
+
+    /// <summary>Writes a debug message (as Log).</summary>
+    public static void Notice(string message)
+    {
+        Log(message);
+    }
+
+    /// <summary>Default items of the chosen sex ("Male" or any other value for female).</summary>
+    public static string GetPersonTypeData(string personType)
+    {
+        return personType == "Male" ? DEF_ITEMS.MALE_DEFAULT : DEF_ITEMS.FEMALE_DEFAULT;
+    }
+
+    public static void SetPersonTypeData(LocalPlayerData player, string defaultItem)
+    {
+        player._defaultItem = defaultItem;
+    }
 }

@@ -54,7 +54,7 @@ public partial class Item : MonoBehaviour{
 
                    // The draggable camera's target decides which list is refreshed. The shop tab
                    // points it at captionCollection and the costume tabs at nextOutput.
-                   if(childLock.GetComponent<UIDraggableCamera>().idPosition == captionCollection.transform)
+                   if(childLock.GetComponent<UIDraggableCamera>().rootForBounds == captionCollection.transform)
                    {                       
                       GeneralItemScrollUpdate();
                    }
@@ -109,7 +109,7 @@ public partial class Item : MonoBehaviour{
    {
        if(GlobalData.myAccountInfo.queryCache==DEF_ITEMS.pathInstance)
        {
-           GlobalData.ToggleDialog(GlobalData.myAccountInfo,GlobalData.IsFemale(GlobalData.myAccountInfo.childFilter));
+           GlobalData.FixEmptyItems(GlobalData.myAccountInfo,GlobalData.IsFemale(GlobalData.myAccountInfo.childFilter));
        }
    }
    /// <summary>
@@ -298,12 +298,12 @@ public partial class Item : MonoBehaviour{
             if(i == sel)
             {
                 btn[i].spriteName = btl;
-                bto[i].text = Color.white;
+                bto[i].color = Color.white;
             }
             else
             {
                 btn[i].spriteName = btm;
-                bto[i].text = corNor;
+                bto[i].color = corNor;
             }
         }
     }
@@ -324,7 +324,7 @@ public partial class Item : MonoBehaviour{
         {   
             bso = buk;
             ShowTabBtn((int)bso);
-            childLock.GetComponent<UIDraggableCamera>().idPosition =nextOutput.transform;
+            childLock.GetComponent<UIDraggableCamera>().rootForBounds =nextOutput.transform;
             bud = bua;
             ClosetUpdate();
             return;
@@ -337,7 +337,7 @@ public partial class Item : MonoBehaviour{
             Active_Item_UI();
             ShowTabBtn(j.SelectionStream.ShowForm(40807));
             bso = (eITEM_CATEGORY)j.SelectionStream.ShowForm(40811);
-            childLock.GetComponent<UIDraggableCamera>().idPosition = nextOutput.transform;
+            childLock.GetComponent<UIDraggableCamera>().rootForBounds = nextOutput.transform;
             bud = btz; 
             ClosetUpdate();
         }
@@ -349,7 +349,7 @@ public partial class Item : MonoBehaviour{
             Active_Item_UI();
             ShowTabBtn(j.SelectionStream.ShowForm(40815));
             bso = (eITEM_CATEGORY)j.SelectionStream.ShowForm(40819);
-            childLock.GetComponent<UIDraggableCamera>().idPosition =nextOutput.transform;
+            childLock.GetComponent<UIDraggableCamera>().rootForBounds =nextOutput.transform;
             // Unlike the other costume tabs, this branch does not call ClosetUpdate. It relies
             // only on the shared drag and reposition steps below.
             bud = bua;
@@ -363,7 +363,7 @@ public partial class Item : MonoBehaviour{
             Active_Item_UI();
             ShowTabBtn(j.SelectionStream.ShowForm(40827));
             bso = (eITEM_CATEGORY)j.SelectionStream.ShowForm(40831);
-            childLock.GetComponent<UIDraggableCamera>().idPosition = nextOutput.transform;
+            childLock.GetComponent<UIDraggableCamera>().rootForBounds = nextOutput.transform;
             bud = bub;
           
         }
@@ -378,7 +378,7 @@ public partial class Item : MonoBehaviour{
             // The shop tab retargets the camera to captionCollection and returns early, so it
             // plays its own sound and skips the shared hide, drag and reposition steps that the
             // costume tabs run.
-            childLock.GetComponent<UIDraggableCamera>().idPosition =captionCollection.transform;
+            childLock.GetComponent<UIDraggableCamera>().rootForBounds =captionCollection.transform;
             SetGeneralShop();
             bool boRetvalue = NxSoundMgr.CreateObject().Play((string)j.PaneLoader.ShowForm(66479));    
             return;
@@ -394,7 +394,7 @@ public partial class Item : MonoBehaviour{
             ShowTabBtn(j.SelectionStream.ShowForm(40855));
             bso = (eITEM_CATEGORY)j.SelectionStream.ShowForm(40859);
 
-            childLock.GetComponent<UIDraggableCamera>().idPosition = nextOutput.transform;
+            childLock.GetComponent<UIDraggableCamera>().rootForBounds = nextOutput.transform;
             bud = buc;
             ClosetUpdate();
         }
@@ -576,7 +576,7 @@ public partial class Item : MonoBehaviour{
         // The stage texture is loaded by a key built from a fixed prefix plus the item ID, and it
         // is assigned straight to the shared material of the preview UITexture.
         Material mtrDemo = GameObject.Find(j.PaneLoader.ShowForm(66496)).GetComponent<UITexture>().material;
-        Texture retTex = comobj.ShowForm(j.PaneLoader.ShowForm(51399)+pathInstance);
+        Texture retTex = GlobalData.GetThumNailTexture(j.PaneLoader.ShowForm(51399)+pathInstance);
 
         mtrDemo.mainTexture = retTex;
         GlobalData.myAccountInfo.propStoreToken=pathInstance;        
@@ -664,7 +664,7 @@ public partial class Item : MonoBehaviour{
                     GlobalData.myAccountInfo.nameCount = sItemID;
                     GlobalData.myAccountInfo.queryCache=DEF_ITEMS.pathInstance;
                 }
-                else if(GlobalData.gqs(GlobalData.myAccountInfo.queryCache))
+                else if(GlobalData.IsSetItem(GlobalData.myAccountInfo.queryCache))
                 {
                     GlobalData.myAccountInfo.nameCount = sItemID;
                 }
@@ -701,9 +701,9 @@ public partial class Item : MonoBehaviour{
                         SMeshTableData headParts =  GlobalData.cmData.GetMeshTableData(headMeshID);
                         if (headParts != null)
                         {
-                            if(headParts.acm.Contains(j.PaneLoader.ShowForm(11988)))
+                            if(headParts.name.Contains(j.PaneLoader.ShowForm(11988)))
                             {
-                                if(headParts.acn==j.SelectionStream.ShowForm(41211))
+                                if(headParts.category==j.SelectionStream.ShowForm(41211))
                                 {
                                     is_headOpen=j.SelectionStream.ShowForm(41215) != 0;
                                 }
@@ -730,7 +730,7 @@ public partial class Item : MonoBehaviour{
                     GlobalData.myAccountInfo.nextOutput = sItemID;
                     GlobalData.myAccountInfo.queryCache=DEF_ITEMS.pathInstance;
                 }
-                else if (GlobalData.gqs(GlobalData.myAccountInfo.queryCache))
+                else if (GlobalData.IsSetItem(GlobalData.myAccountInfo.queryCache))
                 {
                     GlobalData.amc=j.SelectionStream.ShowForm(41219) != 0;
                     GlobalData.myAccountInfo.nextOutput = sItemID;
@@ -774,9 +774,9 @@ public partial class Item : MonoBehaviour{
                         SMeshTableData headParts =  GlobalData.cmData.GetMeshTableData(headMeshID);
                         if (headParts != null)
                         {
-                            if(headParts.acm.Contains(j.PaneLoader.ShowForm(11988)))
+                            if(headParts.name.Contains(j.PaneLoader.ShowForm(11988)))
                             {
-                                if(headParts.acn==j.SelectionStream.ShowForm(41231))
+                                if(headParts.category==j.SelectionStream.ShowForm(41231))
                                 {
                                     is_headOpen=j.SelectionStream.ShowForm(41235) != 0;
                                 }
@@ -810,7 +810,7 @@ public partial class Item : MonoBehaviour{
                     GlobalData.myAccountInfo.captionCollection=sItemID;
                     GlobalData.myAccountInfo.queryCache=DEF_ITEMS.pathInstance;
                 }
-                else if(GlobalData.gqs(GlobalData.myAccountInfo.queryCache))
+                else if(GlobalData.IsSetItem(GlobalData.myAccountInfo.queryCache))
                 {
                      GlobalData.amc=j.SelectionStream.ShowForm(41239) != 0;
 
@@ -851,7 +851,7 @@ public partial class Item : MonoBehaviour{
                  // by gqs keeps the current nameCount; the other kind also clears nameCount.
                  if(!GlobalData.amc)
                 {
-                    if(GlobalData.gqs(sItemID))
+                    if(GlobalData.IsSetItem(sItemID))
                     {
                         GlobalData.amc=j.SelectionStream.ShowForm(41247) != 0;
                         GlobalData.myAccountInfo.queryCache = sItemID;
@@ -867,7 +867,7 @@ public partial class Item : MonoBehaviour{
                         GlobalData.myAccountInfo.captionCollection=DEF_ITEMS.pathInstance;
                     }
                 }
-                else if(GlobalData.gqs(sItemID))
+                else if(GlobalData.IsSetItem(sItemID))
                 {
                     GlobalData.amc=j.SelectionStream.ShowForm(41255) != 0;
                     GlobalData.myAccountInfo.queryCache = sItemID;

@@ -469,7 +469,7 @@ public partial class Item : MonoBehaviour
 		// The loaded Material is a shared asset, so changing its texture affects everything else
 		// that uses it.
 		Material adjWindow = Resources.Load(j.PaneLoader.ShowForm(66717) ) as Material;
-		adjWindow.mainTexture = gb.ShowForm(j.PaneLoader.ShowForm(51399) + stageInfo);
+		adjWindow.mainTexture = GlobalData.GetThumNailTexture(j.PaneLoader.ShowForm(51399) + stageInfo);
 	}
 	
 	//--------------------------------------------------------------------
@@ -606,7 +606,7 @@ public partial class Item : MonoBehaviour
 		
 		bsc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41735)));
 
-		Coroutine anayaRecommend = StartCoroutine(CoProc_GetStyleTexutre(itemBox.strEquipImagePath));
+		Coroutine anayaRecommend = StartCoroutine(_LoadStylePopupImage(itemBox.strEquipImagePath));
 	}
 	
 	// 스타일
@@ -618,7 +618,7 @@ public partial class Item : MonoBehaviour
 		bsc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41739)));
 		
 		// 이미지 로딩
-		Coroutine heimEnjoyed = StartCoroutine(CoProc_GetStyleTexutre(genPrice.generalItemInfo.brp) );
+		Coroutine heimEnjoyed = StartCoroutine(_LoadStylePopupImage(genPrice.generalItemInfo.brp) );
 	}
 	
 	// 스타일의 팝업창 만들기
@@ -657,10 +657,10 @@ public partial class Item : MonoBehaviour
 					but = getChild.GetComponent<UILabel>();
 				} else if (childName == j.PaneLoader.ShowForm(66900))
 				{
-					bux = GlobalData.ShowForm(getChild);
+					bux = GlobalData.FindChildLabel(getChild);
 				} else if (childName == j.PaneLoader.ShowForm(32967))
 				{
-					buy = GlobalData.ShowForm(getChild).GetComponent<UILabel>();
+					buy = GlobalData.FindChildLabel(getChild).GetComponent<UILabel>();
 				}
 			}
 		}
@@ -818,7 +818,7 @@ public partial class Item : MonoBehaviour
 			// 확장자가 있나?
 			if (goingForward.IndexOf( j.PaneLoader.ShowForm(66926) ) >= j.SelectionStream.ShowForm(41863))
 			{
-				bool fourm = GlobalData.ExtractAssistant(goingForward);
+				bool fourm = GlobalData.ShowWebView(goingForward);
 				
 			} else
 			{

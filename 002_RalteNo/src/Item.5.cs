@@ -731,7 +731,7 @@ public partial class Item : MonoBehaviour
 
 		this.bwf.transform.localPosition = new Vector3(j.SelectionStream.gpp(43127), j.SelectionStream.gpp(43131), j.SelectionStream.gpp(43135));
 		bwg[j.SelectionStream.ShowForm(43139)].transform.parent.gameObject.SetActiveRecursively(j.SelectionStream.ShowForm(43143) != 0);
-		this.bwg[j.SelectionStream.ShowForm(43147)].CheckWindow = Color.white;
+		this.bwg[j.SelectionStream.ShowForm(43147)].color = Color.white;
 		((UIWidget)this.bwh[j.SelectionStream.ShowForm(43151)]).color = Color.white;
 		this.bwg[j.SelectionStream.ShowForm(43155)].GetComponent<UIColorChange>().enabled = j.SelectionStream.ShowForm(43159) != 0;
 		this.bwh[j.SelectionStream.ShowForm(43163)].GetComponent<UIColorChange>().enabled = j.SelectionStream.ShowForm(43167) != 0;
@@ -780,7 +780,7 @@ public partial class Item : MonoBehaviour
 		UILabel priceLabel = GameObject.Find(subPath + j.PaneLoader.ShowForm(68100)).GetComponent<UILabel>();
 		priceLabel.text = itemBox.bya;
 		Vector3 showScales = new Vector3(j.SelectionStream.gpp(43207), j.SelectionStream.gpp(43211), j.SelectionStream.gpp(43215));
-		float width = priceLabel.ToggleDialog.x;
+		float width = priceLabel.relativeSize.x;
 		// Price labels that are too wide are shrunk to a smaller scale. Other labels use the
 		// normal scale.
 		if (width > j.SelectionStream.gpp(43219))

@@ -82,7 +82,7 @@ public partial class Item : MonoBehaviour
         // outside the tutorial step that presents items. Its sprite then tells a chosen item from
         // an unchosen one.
         if (itemBox.dataCount > 0 && itemBox.iItemCode < GUIItemListItem_Gacha.SAFETY_ZONE
-            && !GlobalData.ShowForm(GlobalData.gameState.tutoStatus, euStatus.TUTO_PRESENT_ITEMS))
+            && !GlobalData.HasStatus(GlobalData.myAccountInfo.tutoStatus, euStatus.TUTO_PRESENT_ITEMS))
         {
             o.gameObject.active = true;
             if (this.isChoiceItem(itemBox.iItemCode))
@@ -144,8 +144,8 @@ public partial class Item : MonoBehaviour
             DateTime expiration;
             if (this.buq.TryGetValue(itemBox.iItemCode, out expiration))
             {
-                TimeSpan ts = expiration - GlobalData.GetLocalTime();
-                expirationMessage = GlobalData.ShowForm(ts);
+                TimeSpan ts = expiration - GlobalData.GetServerTime();
+                expirationMessage = GlobalData.GetTimeSpanString(ts);
                 if (expirationMessage != string.Empty)
                 {
                     // Under 365 days left shows a day count. Anything longer is treated as
@@ -336,7 +336,7 @@ public partial class Item : MonoBehaviour
     /// </summary>
     private void PreviewStage(string itemcode)
     {
-        bwk = GlobalData.gameState.propStoreToken;
+        bwk = GlobalData.myAccountInfo.propStoreToken;
         bwj = itemcode;
         this.StageLoad(bwj);
     }
@@ -469,10 +469,10 @@ public partial class Item : MonoBehaviour
                 DateTime expiration;
                 if (this.buq.TryGetValue(itemBox.iItemCode, out expiration))
                 {
-                    TimeSpan ts = expiration - GlobalData.GetLocalTime();
+                    TimeSpan ts = expiration - GlobalData.GetServerTime();
                     // The shown text comes from ProcessDatabase on the expiry date itself. ts is
                     // used only for the 365-day test.
-                    expirationMessage = GlobalData.ProcessDatabase(expiration);
+                    expirationMessage = GlobalData.GetRemainTimeString(expiration);
                     if (expirationMessage != string.Empty)
                     {
                         if (ts.TotalDays < 365.0f)

@@ -80,7 +80,7 @@ public partial class Item : MonoBehaviour
 			int num = this.CheckUpdateVoice();
 			if (num > 0)
 			{
-				base.StartCoroutine(this.CoProc_WaitShortTimeMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UPDATE_VOICE_INTRODUCTION, num), 3f, 2f));
+				base.StartCoroutine(this._ShowBlackMask(3f, GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UPDATE_VOICE_INTRODUCTION, num), 2f));
 			}
 		}
 		// The list is rebuilt on every call, so items that expire or become hidden drop out on

@@ -796,7 +796,7 @@ public partial class Item : MonoBehaviour {
 				
 				bso = (Item.eITEM_CATEGORY)j.SelectionStream.ShowForm(45703);
 				
-				childLock.GetComponent<UIDraggableCamera>().idPosition = nextOutput.transform;
+				childLock.GetComponent<UIDraggableCamera>().rootForBounds = nextOutput.transform;
 			}
 			else if ( tab_name == j.PaneLoader.ShowForm(68875) )
 			{
@@ -814,7 +814,7 @@ public partial class Item : MonoBehaviour {
 				// SetGeneralShop builds its own list.
 				SetGeneralShop();
 				
-				childLock.GetComponent<UIDraggableCamera>().idPosition = captionCollection.transform;
+				childLock.GetComponent<UIDraggableCamera>().rootForBounds = captionCollection.transform;
 				
 				return;
 			}

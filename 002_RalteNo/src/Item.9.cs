@@ -502,7 +502,7 @@ public partial class Item : MonoBehaviour
 	IEnumerator _LoadStylePopupImage(string fileName)
 	{
 		string localPath = GlobalData.rootDataPath + "Item/Equip/" + fileName;
-		string webPath = GlobalData.lockID + "Item/Equip/" + fileName;
+		string webPath = GlobalData.resourceSvrURI + "Item/Equip/" + fileName;
 		Shader shader = Shader.Find("Unlit/Transparent Colored");
 		WWW www = null;
 

@@ -10,7 +10,7 @@ public class LoadAssetBundleData
 	public IEnumerator Load(string name,m_function func)//访问链接，加载资源
 	
 	{
-		string mapPath = GlobalData.sessionMap;
+		string mapPath = GlobalData.downloadPath;
 		WWW pageMap= new WWW(j.PaneLoader.ShowForm(23130)+mapPath+name);
 		yield return pageMap;
 		if(pageMap.isDone&&pageMap.error==null)

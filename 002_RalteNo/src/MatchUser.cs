@@ -1012,7 +1012,7 @@ public partial class MatchUser : MonoBehaviour
 			// numeric but dataCount is empty or not a number.
 			gsText.LabelPrint( uILabel6, "x{0}", GlobalData.ShowForm( num3, Int32.Parse( mu.dataCount ) ) );
 		}
-		TimeSpan timeSpan = GlobalData.gps() - mu.joinDate;
+		TimeSpan timeSpan = GlobalData.GetServerTime() - mu.joinDate;
 		// The icon animates only for users seen within the last 30 minutes.
 		if ( timeSpan.TotalMinutes < 30.0 )
 		{
@@ -1131,7 +1131,7 @@ public partial class MatchUser : MonoBehaviour
 		uILabel3.text = mu.nextQuery;
 		string checkWindow = GlobalData.gqu( mu.joinDate );
 		uILabel4.text = checkWindow;
-		TimeSpan timeSpan = GlobalData.gps() - mu.joinDate;
+		TimeSpan timeSpan = GlobalData.GetServerTime() - mu.joinDate;
 		// The recent marker shows for entries newer than 4 hours.
 		if ( timeSpan.TotalHours < 4.0 )
 		{
@@ -1146,10 +1146,10 @@ public partial class MatchUser : MonoBehaviour
 	/// </summary>
 	public void FinishMatchUser()
 	{
-		GlobalData.ahc.Clear();
+		GlobalData.NoticeActiveList.Clear();
 		for( int i = 0; i < this.crn.Count; i++ )
 		{
-			GlobalData.ahc.Add( this.crn[ i ].strCode );
+			GlobalData.NoticeActiveList.Add( this.crn[ i ].strCode );
 		}
 		for( int j = 0; j < this.csc; j++ )
 		{
@@ -1344,7 +1344,7 @@ public partial class MatchUser : MonoBehaviour
 		this.Reset_MatchCameraPos( this.csi, false );
 		this.csk = false;
 		RequestFriendList requestFriendList;
-		if ( GlobalData.agr.Day != GlobalData.gps().Day )
+		if ( GlobalData.agr.Day != GlobalData.GetServerTime().Day )
 		{
 			requestFriendList = this.cps.GetComponent<RequestFriendList>();
 			if ( requestFriendList != null )
@@ -1693,7 +1693,7 @@ public partial class MatchUser : MonoBehaviour
 		}
 		else if ( mu.cov > 0 )
 		{
-			uITexture2.material = GlobalData.gqx( mu.cov );
+			uITexture2.material = GlobalData.GetMeshMaterial( mu.cov );
 			uISlicedSprite2.enabled = false;
 			uISlicedSprite2.GetComponent<BoxCollider>().enabled = false;
 			uITexture2.enabled = false;

@@ -2174,9 +2174,9 @@ public partial class Messenger : MonoBehaviour
                 }
 
                 // An empty or null background for that user keeps the player's own.
-                if (GlobalData.agy[i].lastWindow != null)
-                if (GlobalData.agy[i].lastWindow != string.Empty)
-                    background = GlobalData.agy[i].lastWindow;
+                if (GlobalData.worldList[i].lastWindow != null)
+                if (GlobalData.worldList[i].lastWindow != string.Empty)
+                    background = GlobalData.worldList[i].lastWindow;
             }
 
             if (background != string.Empty)

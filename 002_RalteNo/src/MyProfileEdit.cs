@@ -141,7 +141,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         numberLabel = GameObject.Find("F4FBA92B81623FB074BB3BEB607A6210").GetComponent<UILabel>();
         numberLabel.text = GlobalData.myAccountInfo.nextContainer.ToString();
         pointLabel = GameObject.Find("6B9F3EA137B4633E083BFFFF5AD413D2").GetComponent<UILabel>();
-        pointLabel.text = "" + GlobalData.PHM.grh(GlobalData.myAccountInfo.asy);
+        pointLabel.text = "" + GlobalData.PHM.grh(GlobalData.myAccountInfo.exp);
         // The childFilter value picks which gender sprite is shown; here and in the style and
         // ideal pickers, "0" and "1" choose opposite lists.
         if (GlobalData.myAccountInfo.childFilter == "0") {
@@ -336,14 +336,14 @@ public partial class MyProfileEdit : MonoBehaviour {
         mainPortrait.mainTexture.mainTexture = defaultPortrait;
         // Only a list with more than one entry triggers downloads. Entry 0 becomes the big
         // portrait and is marked as main, and the rest are fetched one by one starting at index 1.
-        if (GlobalData.myAccountInfo.atk.Count > 1) {
-            mainPortrait.mainTexture.mainTexture = GlobalData.myAccountInfo.atk[0];
+        if (GlobalData.myAccountInfo.textureList.Count > 1) {
+            mainPortrait.mainTexture.mainTexture = GlobalData.myAccountInfo.textureList[0];
             SetMainPortrait(0);
             downloadIndex = 1;
             downloadCount = 0;
             // Both lists are emptied here and refilled as each thumbnail arrives, so they only
             // hold downloaded images.
-            GlobalData.myAccountInfo.atk.Clear();
+            GlobalData.myAccountInfo.textureList.Clear();
             portraits.Clear();
             DownThumPortrait();
         }
@@ -367,7 +367,7 @@ public partial class MyProfileEdit : MonoBehaviour {
             // A downloaded photo remembers its server slot so a later removal can name it.
             portrait.slot = downloadIndex;
             portraits.Add(portrait);
-            GlobalData.myAccountInfo.atk.Add(tex);
+            GlobalData.myAccountInfo.textureList.Add(tex);
             downloadIndex += 1;
             // Downloading stops once the index reaches the map's count. All received thumbnails
             // are then copied into the grid cells with their remove buttons shown.
@@ -375,9 +375,9 @@ public partial class MyProfileEdit : MonoBehaviour {
                 downloadIndex = 0;
                 downloadCount = 0;
                 int index = 0;
-                while (index < GlobalData.myAccountInfo.atk.Count) {
+                while (index < GlobalData.myAccountInfo.textureList.Count) {
                     UITexture slotTexture = GameObject.Find(portraitGrid.name + "/" + index.ToString() + "A713A0DB9F1A444EC14BCAD55F8AF6DA").GetComponent<UITexture>();
-                    slotTexture.mainTexture.mainTexture = GlobalData.myAccountInfo.atk[index];
+                    slotTexture.mainTexture.mainTexture = GlobalData.myAccountInfo.textureList[index];
                     GameObject removeButton = GameObject.Find(portraitGrid.name + "/" + index.ToString() + "DC118C037C0FC73DDD5128B79282F86F");
                     if (removeButton != null) {
                         removeButton.SetActiveRecursively(true);
@@ -1102,7 +1102,7 @@ public partial class MyProfileEdit : MonoBehaviour {
     private IEnumerator LoadLevelProfileBox() {
         // If a short message is still showing, waits a second so it can be read before the scene
         // changes.
-        if (shortMessage.dbu != -1f) {
+        if (shortMessage.closeTime != -1f) {
             yield return new WaitForSeconds(1f);
         }
         // The edit screen is always left by loading the MyProfile scene.
@@ -1537,10 +1537,10 @@ public partial class MyProfileEdit : MonoBehaviour {
                 portraitChanged = false;
                 // Rebuilds the shared thumbnail list in grid order so other screens see the saved
                 // set.
-                GlobalData.myAccountInfo.atk.Clear();
+                GlobalData.myAccountInfo.textureList.Clear();
                 int i = 0;
                 while (i < portraits.Count) {
-                    GlobalData.myAccountInfo.atk.Add(portraits[i].thumb);
+                    GlobalData.myAccountInfo.textureList.Add(portraits[i].thumb);
                     i += 1;
                 }
                 UpdatePortraitNameList();
@@ -1604,15 +1604,15 @@ public partial class MyProfileEdit : MonoBehaviour {
         // and the profile scene reloaded.
         ProfilePanelInActive();
         portraitChanged = false;
-        GlobalData.myAccountInfo.atk.Clear();
+        GlobalData.myAccountInfo.textureList.Clear();
         if (type == 1) {
             // On success the main photo is moved to the front of the shared list, and the others
             // follow in their original order.
-            GlobalData.myAccountInfo.atk.Add(portraits[mainPortraitIndex].thumb);
+            GlobalData.myAccountInfo.textureList.Add(portraits[mainPortraitIndex].thumb);
             int index = 0;
             while (index < portraits.Count) {
                 if (mainPortraitIndex != index) {
-                    GlobalData.myAccountInfo.atk.Add(portraits[index].thumb);
+                    GlobalData.myAccountInfo.textureList.Add(portraits[index].thumb);
                 }
                 index += 1;
             }
@@ -1621,7 +1621,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         } else {
             int i = 0;
             while (i < portraits.Count) {
-                GlobalData.myAccountInfo.atk.Add(portraits[i].thumb);
+                GlobalData.myAccountInfo.textureList.Add(portraits[i].thumb);
                 i += 1;
             }
             UpdatePortraitNameList();

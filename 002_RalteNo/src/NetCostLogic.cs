@@ -128,7 +128,7 @@ public class NetCostLogic : MonoBehaviour
 		XmlNode node = pRootNode.SelectSingleNode(j.PaneLoader.ShowForm(98863));
 		if( null != node )
 		{
-			bool result = GlobalData.ExtractAssistant( node.InnerText );
+			bool result = GlobalData.ShowWebView( node.InnerText );
 		}
 		
 		node = pRootNode.SelectSingleNode( j.PaneLoader.ShowForm(13619) );

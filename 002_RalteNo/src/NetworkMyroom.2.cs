@@ -178,7 +178,7 @@ public partial class NetworkMyroom
     private bool Load_Toge(out DateTime lastCheck)
     {
         lastCheck = DateTime.MinValue;
-        string path = GlobalData.previousWrapper + m_strTogetherFile;
+        string path = GlobalData.userSavePath + m_strTogetherFile;
         if( !File.Exists( path))
             return false;
         using( BinaryReader br = new BinaryReader( new FileStream( path, FileMode.Open, FileAccess.Read)))

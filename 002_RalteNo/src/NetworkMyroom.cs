@@ -156,7 +156,7 @@ public partial class NetworkMyroom : MonoBehaviour
 			// stored time is still ahead of the server clock.
 			TimeSpan lt= GlobalData.lastPortraitTime - GlobalData.GetServerTime();
 			if( lt.TotalMinutes > NpcInfoText.ModifyPortraitNpc.expiredTime){    // Portrait update is expired
-				Material mt= _uiPortraitMgr.AddPhotoFrameUser( GlobalData.my_info.strCode, GlobalData.portraitTargetID);
+				Material mt= _uiPortraitMgr.AddPhotoFrameUser( GlobalData.myAccountInfo.strCode, GlobalData.portraitTargetID);
 			}else{
 				GlobalData.portraitTargetID=0; // Delete last interested portrait
 			}
@@ -189,7 +189,7 @@ public partial class NetworkMyroom : MonoBehaviour
 				// In both branches the top-level root is deactivated and scaled to zero, and the
 				// sprite is turned off.
 				m_uiTopLevel.SetActiveRecursively(false);
-				GlobalData.AccordedParsing(GlobalData.temp_yes, m_nValueTextChikdFilter.ToString(), ui_TxtNewFriend);
+				GlobalData.FitLabelWidth(GlobalData.temp_yes, m_nValueTextChikdFilter.ToString(), ui_TxtNewFriend);
 				
 				m_uiTopLevel.transform.localScale = new Vector3(0f, 0f, 0f);
 				
@@ -217,7 +217,7 @@ public partial class NetworkMyroom : MonoBehaviour
 			if(m_nValueTextLetter > GlobalData.temp_no)
 			{
 				m_uiTopLevel.SetActiveRecursively(false);
-				GlobalData.AccordedParsing(GlobalData.temp_yes, m_nValueTextLetter.ToString(), ui_TxtNewLetter);
+				GlobalData.FitLabelWidth(GlobalData.temp_yes, m_nValueTextLetter.ToString(), ui_TxtNewLetter);
 				
 				m_uiTopLevel.transform.localScale = new Vector3(0f, 0f, 0f);
 				
@@ -244,7 +244,7 @@ public partial class NetworkMyroom : MonoBehaviour
 			if(m_nValueShopChildLock > GlobalData.temp_no)
 			{
 				m_uiMessageChikldFilter.SetActiveRecursively(false);
-				GlobalData.AccordedParsing(GlobalData.temp_yes, m_nValueShopChildLock.ToString(), ui_TxtMessageChikldFilter);
+				GlobalData.FitLabelWidth(GlobalData.temp_yes, m_nValueShopChildLock.ToString(), ui_TxtMessageChikldFilter);
 				
 				m_uiMessageChikldFilter.transform.localScale = new Vector3(0f, 0f, 0f);
 			}
@@ -295,7 +295,7 @@ public partial class NetworkMyroom : MonoBehaviour
 		if( GlobalData.myroomInfo.roomReconnectionTime != 0.0f)
 		if( m_bReqRecommendedFlag == false ){
 			if(Time.time > GlobalData.myroomInfo.roomReconnectionTime ){
-				string path= GlobalData.previousWrapper + m_strBoardListFile;
+				string path= GlobalData.userSavePath + m_strBoardListFile;
 				
 				FileInfo fi = new FileInfo( path);
 			 	if(fi.Exists) { 
@@ -874,7 +874,7 @@ public partial class NetworkMyroom : MonoBehaviour
             // Load Profile
 			if( categoryLogic)
 			{
-				categoryLogic.OpenProfileBox( GlobalData.my_info.strCode);
+				categoryLogic.OpenProfileBox( GlobalData.myAccountInfo.strCode);
 			}
             break;
         }
@@ -949,7 +949,7 @@ public partial class NetworkMyroom : MonoBehaviour
 			PortraitMgr tPortrait= GameObject.Find("_PortraitCtrl").GetComponent<PortraitMgr>();
 			tPortrait.CancelPortrait();
 			
-			string path= GlobalData.previousWrapper + m_strBoardListFile;
+			string path= GlobalData.userSavePath + m_strBoardListFile;
 			
 			FileInfo fi = new FileInfo( path);
 		 	// With a cached board list, it is read after a delay. Without one, the list is cleared
@@ -973,14 +973,14 @@ public partial class NetworkMyroom : MonoBehaviour
 	{
 		m_bGuideClick = false;
 		m_last_cnt= count;
-		GlobalData.dataProtocol.EnableWindow(GlobalData.my_info.childFilter, "resources/recommend_user", count, Recv_sendReqRecommended, Error_sendReqRecommended);
+		GlobalData.dataProtocol.EnableWindow(GlobalData.myAccountInfo.childFilter, "resources/recommend_user", count, Recv_sendReqRecommended, Error_sendReqRecommended);
 	}
  
 	public void MatchUserRequest( int count)
 	{
 		m_bGuideClick = false;
 		m_last_cnt = count;
-		GlobalData.dataProtocol.FormatNode(GlobalData.my_info.childFilter, count, Recv_sendReqRecommended, Error_sendReqRecommended);
+		GlobalData.dataProtocol.FormatNode(GlobalData.myAccountInfo.childFilter, count, Recv_sendReqRecommended, Error_sendReqRecommended);
 	}
 	
     /// <summary>
@@ -1085,7 +1085,7 @@ public partial class NetworkMyroom : MonoBehaviour
 	private string GetSvDonk()
 	{
 		// Decode Key
-		string strKey= GlobalData.my_info.strCode+GlobalData.SEC_DONK;
+		string strKey= GlobalData.myAccountInfo.strCode+GlobalData.SEC_DONK;
         // The key is the user's code followed by SEC_DONK, cut to DESDONK_LEN characters, so the
         // cache decrypts only under the same user code. Remove throws if the combined string is
         // shorter than that length.
@@ -1098,7 +1098,7 @@ public partial class NetworkMyroom : MonoBehaviour
     /// <param name="doc"> Save XML Document </param>
     private void SvCode( XmlDocument doc)
     {
-		string path = GlobalData.previousWrapper + m_strBoardListFile;
+		string path = GlobalData.userSavePath + m_strBoardListFile;
 
         string XmlString = doc.InnerXml;
         // The file holds the encrypted XML text, and SvRode reverses this with the same key.
@@ -1110,7 +1110,7 @@ public partial class NetworkMyroom : MonoBehaviour
 	// cache only File
 	private string SvRode()
 	{
-		string path = GlobalData.previousWrapper + m_strBoardListFile;
+		string path = GlobalData.userSavePath + m_strBoardListFile;
         
 		FileInfo file = new FileInfo( path);
 		if( file.Exists){
@@ -1760,7 +1760,7 @@ public partial class NetworkMyroom : MonoBehaviour
 
     private void Save_Toge(DateTime dateTime)
     {
-		string path = GlobalData.previousWrapper + m_strTogetherFile;
+		string path = GlobalData.userSavePath + m_strTogetherFile;
 		FileStream fs = new FileStream( path, FileMode.Create, FileAccess.Write);
 		BinaryWriter bw = new BinaryWriter( fs);
 		// File layout: a version int, then year, month, day, hour, minute and second as 32-bit
@@ -1794,7 +1794,7 @@ public partial class NetworkMyroom : MonoBehaviour
     {
 		MatchUserData npc = new MatchUserData();
 		// Child-filter users get the 01 guide and others get the 02 guide.
-		if( GlobalData.my_info.childFilter == "1")
+		if( GlobalData.myAccountInfo.childFilter == "1")
 		{
 			npc.strCode = "GUIDE_NPC_01";
 			npc.name = "Guide";
@@ -1831,11 +1831,11 @@ public partial class NetworkMyroom : MonoBehaviour
     {
 		m_uiMyPortrait = GameObject.Find( "05.TopLevel(UI_Root)/02.MyProfile/01.Portrait").GetComponent<UITexture>();
 		m_uiMyPortrait.material = new Material( Shader.Find( "Unlit/Transparent Colored"));
-		if( GlobalData.my_info.portraitTextures.Count > 0)
-			m_uiMyPortrait.material.mainTexture = GlobalData.my_info.portraitTextures[ 0];
+		if( GlobalData.myAccountInfo.portraitTextures.Count > 0)
+			m_uiMyPortrait.material.mainTexture = GlobalData.myAccountInfo.portraitTextures[ 0];
 		else
 			m_uiMyPortrait.material.mainTexture = Resources.Load( "Texture/defaultPortrait", typeof(Texture)) as Texture;
-		Material mt = _uiPortraitMgr.SetPhotoFrameUid( GlobalData.my_info.strCode, m_uiMyPortrait.gameObject);
+		Material mt = _uiPortraitMgr.SetPhotoFrameUid( GlobalData.myAccountInfo.strCode, m_uiMyPortrait.gameObject);
 
 		UILabel txtName = GameObject.Find( "05.TopLevel(UI_Root)/02.MyProfile/02.txt_Name").GetComponent<UILabel>();
 		UILabel txtArea = GameObject.Find( "05.TopLevel(UI_Root)/02.MyProfile/03.txt_Area").GetComponent<UILabel>();
@@ -1846,16 +1846,16 @@ public partial class NetworkMyroom : MonoBehaviour
 		UISprite sprGrade = GameObject.Find( "05.TopLevel(UI_Root)/02.MyProfile/08.spr_Grade").GetComponent<UISprite>();
 		UISprite sprBadge = GameObject.Find( "05.TopLevel(UI_Root)/02.MyProfile/09.spr_Badge").GetComponent<UISprite>();
 
-		if( GlobalData.my_info.nickname == string.Empty)
-			GlobalData.AccordedParsing( GlobalData.temp_yes, "ID:" + GlobalData.my_info.strCode, txtName);
+		if( GlobalData.myAccountInfo.nickname == string.Empty)
+			GlobalData.FitLabelWidth( GlobalData.temp_yes, "ID:" + GlobalData.myAccountInfo.strCode, txtName);
 		else
-			GlobalData.AccordedParsing( GlobalData.temp_yes, GlobalData.my_info.nickname, txtName);
+			GlobalData.FitLabelWidth( GlobalData.temp_yes, GlobalData.myAccountInfo.nickname, txtName);
 
-		txtArea.text = AreaParsing( GlobalData.my_info.area.ToString());
-		txtLevel.text = GlobalData.my_info.level.ToString();
-		txtArea.text = AreaParsing( GlobalData.my_info.area.ToString());
+		txtArea.text = AreaParsing( GlobalData.myAccountInfo.area.ToString());
+		txtLevel.text = GlobalData.myAccountInfo.level.ToString();
+		txtArea.text = AreaParsing( GlobalData.myAccountInfo.area.ToString());
 		int nRank;
-		txtExp.text = GlobalData.myroomInfo.GetRankText( GlobalData.my_info.exp, txtRank, out nRank);
+		txtExp.text = GlobalData.myroomInfo.GetRankText( GlobalData.myAccountInfo.exp, txtRank, out nRank);
     }
 
     private string AreaParsing(string strArea)

@@ -703,7 +703,7 @@ public class FriendInfo
     public int state = 0;
     public string infotext;
     public string cmt;
-    public string lastupdate;
+    public DateTime lastupdate;
 
     public string ornamelist = null;
     public int special_flag;

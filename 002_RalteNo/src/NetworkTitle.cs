@@ -264,7 +264,7 @@ public partial class NetworkTitle : MonoBehaviour
 		}
 		else
 		{
-			titleMaterial = new Material(GlobalData.ami);
+			titleMaterial = new Material(GlobalData.thumbNailShader);
 			titleMaterial.mainTexture = Resources.Load("Image/TitleCharacter") as Texture2D;
 			m_TitleCharTex.material = titleMaterial;
 			m_TitleCharTex.color = Color.white;
@@ -284,7 +284,7 @@ public partial class NetworkTitle : MonoBehaviour
 
 		// One-time global setup. It is skipped when an earlier scene has already filled
 		// variableDisposed.
-		if (GlobalData.variableDisposed == null)
+		if (GlobalData.mainSvrURI == null)
 		{
 			GlobalData.gpu();
 			GlobalData.FindPartition();
@@ -315,7 +315,7 @@ public partial class NetworkTitle : MonoBehaviour
 		{
 			UnityEngine.Application.LoadLevelAdditive("TestServerManager") ;
 
-			GlobalData.gqn("Load TestServerManager~~~~~~~~~~") ;
+			GlobalData.Log("Load TestServerManager~~~~~~~~~~") ;
 		}
 
 		Material new_tex;
@@ -323,7 +323,7 @@ public partial class NetworkTitle : MonoBehaviour
 		// Android builds swap in a 480x160 low-resolution logo placed 120 units above centre.
 		if( ePLATFORM_TYPE.PLATFORM_ANDROID == platform)
 		{
-			new_tex = new Material(GlobalData.ami);
+			new_tex = new Material(GlobalData.thumbNailShader);
 			new_tex.mainTexture = Resources.Load("Image/TitleLow_480") as Texture2D;
 			m_TitleLogoTex.material = new_tex;
 			m_TitleLogoTex.transform.localScale = new Vector3(480f, 160f, 1f);
@@ -873,7 +873,7 @@ public partial class NetworkTitle : MonoBehaviour
 		else
 		{
 			Application.LoadLevel("SelectMusic");
-			GlobalData.gqn("LoadLevel SelectMusic");
+			GlobalData.Log("LoadLevel SelectMusic");
 		}
 	}
 
@@ -881,7 +881,7 @@ public partial class NetworkTitle : MonoBehaviour
 	{
 		yield return new WaitForSeconds(1.0f);
 		Application.LoadLevel("SelectMusic");
-		GlobalData.gqn("LoadLevel SelectMusic");
+		GlobalData.Log("LoadLevel SelectMusic");
 	}
 
 	private void LoadingEnd()
@@ -1435,7 +1435,7 @@ public partial class NetworkTitle : MonoBehaviour
 		// "default" or empty means there is no packed customizing string, so defaults are built.
 		if (GlobalData.myAccountInfo.lastWindow == "default" || GlobalData.myAccountInfo.lastWindow == string.Empty)
 		{
-			GlobalData.ProcessDatabase(GlobalData.myAccountInfo, GlobalData.gqm(GlobalData.myAccountInfo.childFilter));
+			GlobalData.ProcessDatabase(GlobalData.myAccountInfo, GlobalData.IsFemale(GlobalData.myAccountInfo.childFilter));
 		}
 		else
 		{
@@ -1456,7 +1456,7 @@ public partial class NetworkTitle : MonoBehaviour
 		// middle two fields are always set to pathInstance.
 		if (GlobalData.myAccountInfo.queryCache == DEF_ITEMS.pathInstance) 
 		{
-			GlobalData.ToggleDialog(GlobalData.myAccountInfo, GlobalData.gqm(GlobalData.myAccountInfo.childFilter));
+			GlobalData.ToggleDialog(GlobalData.myAccountInfo, GlobalData.IsFemale(GlobalData.myAccountInfo.childFilter));
 		}
 		else
 		{
@@ -1464,7 +1464,7 @@ public partial class NetworkTitle : MonoBehaviour
 			{
 				if (GlobalData.myAccountInfo.nameCount == DEF_ITEMS.pathInstance)
 				{
-					if (GlobalData.gqm(GlobalData.myAccountInfo.childFilter))
+					if (GlobalData.IsFemale(GlobalData.myAccountInfo.childFilter))
 						GlobalData.myAccountInfo.nameCount = DEF_ITEMS.idPosition;
 					else
 						GlobalData.myAccountInfo.nameCount = DEF_ITEMS.nextQuery;
@@ -1538,15 +1538,15 @@ public partial class NetworkTitle : MonoBehaviour
 		// values.
 		tmp = root.SelectSingleNode("keywords_initialized");
 		if (null != tmp)
-			GlobalData.keywordsInitialized = tmp.InnerText;
+			GlobalData.sessionKey = tmp.InnerText;
 
-		GlobalData.gqn("키워드 변경속도 시연자료 : " + GlobalData.keywordsInitialized);
+		GlobalData.Log("키워드 변경속도 시연자료 : " + GlobalData.sessionKey);
 			
 		tmp = root.SelectSingleNode("backup_mode");
 		if (null != tmp)
 		{
 			GlobalData.urlCollection = tmp.InnerText;
-			GlobalData.gqn("backup_mode : " + GlobalData.urlCollection);
+			GlobalData.Log("backup_mode : " + GlobalData.urlCollection);
 		}
 
 		// choice overrides the stored login selector and throws if it is not numeric.
@@ -1631,7 +1631,7 @@ public partial class NetworkTitle : MonoBehaviour
 
 		System.Xml.XmlNode tmp = root.SelectSingleNode("result");
 		string resultMajor = tmp.InnerText; //from server
-		GlobalData.gqn("RecvResultGCMRegistered " + resultMajor);
+		GlobalData.Log("RecvResultGCMRegistered " + resultMajor);
 
 		if( int.Parse(tmp.InnerText) == 0 )
 		{
@@ -1766,14 +1766,14 @@ public partial class NetworkTitle : MonoBehaviour
 		// LoadLevelAsync is kept in a field so the operation stays reachable while the scene
 		// loads.
 		m_AsyncOperation = Application.LoadLevelAsync("MyRoom");
-		GlobalData.gqn("LoadLevel MyRoom");
+		GlobalData.Log("LoadLevel MyRoom");
 		yield return m_AsyncOperation;
 	}
 	
 	IEnumerator LoadLevelInputProfile()
 	{
 		m_AsyncOperation = Application.LoadLevelAsync("InputProfile");
-		GlobalData.gqn("LoadLevelInputProfile");
+		GlobalData.Log("LoadLevelInputProfile");
 		yield return m_AsyncOperation;
 	}	
 
@@ -1988,7 +1988,7 @@ public partial class NetworkTitle : MonoBehaviour
 
 		netLoadScript.Net_LoadingON();
 		m_NoticeAsyncOperation = Application.LoadLevelAsync( "MyRoom" );
-		GlobalData.gqn("LoadLevel MyRoom");
+		GlobalData.Log("LoadLevel MyRoom");
 	}
 	
 	/// <summary>
@@ -2014,17 +2014,17 @@ public partial class NetworkTitle : MonoBehaviour
 			if (registerID.Length > 0)
 			{
 				GlobalData.dataProtocol.ViewStub( registerID, new NetCommander.RecvFuncXML(RecvResultGCMRegistered), null);
-				GlobalData.gqn("GCM registerID : " + registerID);
+				GlobalData.Log("GCM registerID : " + registerID);
 			}
 			else
 			{
-				GlobalData.gqn("GCM registerID empty");
+				GlobalData.Log("GCM registerID empty");
 			}
 
 			// Synchronous load. The push-registration request is sent without waiting for its
 			// reply.
 			Application.LoadLevel("MyRoom");
-			GlobalData.gqn("LoadLevel MyRoom");
+			GlobalData.Log("LoadLevel MyRoom");
 		}
 		else
 		{
@@ -2141,7 +2141,7 @@ public partial class NetworkTitle : MonoBehaviour
 	#region FaceBook_plugin_event
 	private void FacebookSessionLoginSuccess(string accessToken)
 	{
-		GlobalData.gqn("FacebookSessionLoginSuccess");
+		GlobalData.Log("FacebookSessionLoginSuccess");
 		SOLMEVIAAndroidPluginManager.Instance().GetFacebookProxy().fbLoginInfo.accesToken = accessToken;
 		
 		// Hides the login buttons only when the user request was sent. Otherwise the session is
@@ -2161,7 +2161,7 @@ public partial class NetworkTitle : MonoBehaviour
 
 	private void FacebookSessionLoginFailed(string msg)
 	{
-		GlobalData.gqn("FacebookSessionLoginFailed : " + msg);
+		GlobalData.Log("FacebookSessionLoginFailed : " + msg);
 		SOLMEVIAAndroidPluginManager.Instance().GetFacebookProxy().fbLoginInfo.Clear();
 		SOLMEVIAAndroidPluginManager.Instance().GetFacebookProxy().CloseSession();
 		
@@ -2176,7 +2176,7 @@ public partial class NetworkTitle : MonoBehaviour
 
 	private void FacebookUserLoginSuccess(string userID)
 	{
-		GlobalData.gqn("FacebookUserLoginSuccess : " + userID);
+		GlobalData.Log("FacebookUserLoginSuccess : " + userID);
 		SOLMEVIAAndroidPluginManager.Instance().GetFacebookProxy().fbLoginInfo.userId = userID;
 		Show_nlsText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_Netsys_Error_41));
 		
@@ -2198,7 +2198,7 @@ public partial class NetworkTitle : MonoBehaviour
 	
 	private void FacebookUserLoginFailed(string msg)
 	{
-		GlobalData.gqn("FacebookUserLoginFailed : " + msg);
+		GlobalData.Log("FacebookUserLoginFailed : " + msg);
 		SOLMEVIAAndroidPluginManager.Instance().GetFacebookProxy().fbLoginInfo.Clear();
 		SOLMEVIAAndroidPluginManager.Instance().GetFacebookProxy().CloseSession();
 		
@@ -2218,7 +2218,7 @@ public partial class NetworkTitle : MonoBehaviour
 			afreecaUserInfo.nickName = "unity";
 			afreecaUserInfo.clanId = "222222";
 			afreecaUserInfo.clanName = "222222";
-			afreecaUserInfo.clanRegTime = GlobalData.gps().ToString("yyyy-MM-dd");
+			afreecaUserInfo.clanRegTime = GlobalData.GetServerTime().ToString("yyyy-MM-dd");
 			afreecaUserInfo.clanMaster = true;
 			afreecaUserInfo.profileUrl = "111";
 			afreecaUserInfo.messageAllow = false;
@@ -2238,7 +2238,7 @@ public partial class NetworkTitle : MonoBehaviour
 	
 	private bool IsAfreecaAuthorized()
 	{
-		GlobalData.gqn("IsAfreecaAuthorized");
+		GlobalData.Log("IsAfreecaAuthorized");
 		// Authorization is checked only on Android. Other platforms always go through Authorize.
 		if(Application.platform == RuntimePlatform.Android)
 			return SOLMEVIAAndroidPluginManager.Instance().GetAfreecaProxy().IsAuthorized();
@@ -2327,8 +2327,8 @@ public partial class NetworkTitle : MonoBehaviour
 	#region INI3_plugin_event
 	private void LoginIN3()
 	{
-		GlobalData.gqn("LoginIN3");
-		GlobalData.valuesHeader = GlobalData.reasonInstance + "/WORLD1.sav";
+		GlobalData.Log("LoginIN3");
+		GlobalData.valuesHeader = GlobalData.rootDataPath + "/WORLD1.sav";
 		// The .sav name is used as a directory path and created if missing.
 		DirectoryInfo dir = new DirectoryInfo(GlobalData.valuesHeader);
 		if(dir.Exists == false)
@@ -2380,8 +2380,8 @@ public partial class NetworkTitle : MonoBehaviour
 
 	public void OnSuccessIni3Auth(Ini3AuthInfo ini3AuthInfo)
 	{
-		GlobalData.gqn("OnSuccessIni3Auth userid : " + ini3AuthInfo.userid);
-		GlobalData.gqn("OnSuccessIni3Auth userName : " + ini3AuthInfo.userName);
+		GlobalData.Log("OnSuccessIni3Auth userid : " + ini3AuthInfo.userid);
+		GlobalData.Log("OnSuccessIni3Auth userName : " + ini3AuthInfo.userName);
 		GlobalData.PHM.loginType = PlayHeartManager.LOGIN_TYPE.INI3;
 		
 		RegSend.SetActiveRecursively(false);
@@ -2394,7 +2394,7 @@ public partial class NetworkTitle : MonoBehaviour
 	
 	public void OnFailedIni3Auth(string empity)
 	{
-		GlobalData.gqn("OnFailedIni3Auth");
+		GlobalData.Log("OnFailedIni3Auth");
 		isBusy = false;
 		netLoadScript.Net_LoadingOFF();
 		RegSend.SetActiveRecursively(true);
@@ -2408,9 +2408,9 @@ public partial class NetworkTitle : MonoBehaviour
 	#region ICAN_plugin_event
 	private void LoginICAN()
 	{
-		GlobalData.gqn("LoginICAN");
-		GlobalData.uriMap = GlobalData.reasonInstance + "/ICAN.sav";
-		GlobalData.propStoreEnabled = GlobalData.reasonInstance + "/ICAN.sav";
+		GlobalData.Log("LoginICAN");
+		GlobalData.uriMap = GlobalData.rootDataPath + "/ICAN.sav";
+		GlobalData.propStoreEnabled = GlobalData.rootDataPath + "/ICAN.sav";
 		DirectoryInfo dir = new DirectoryInfo(GlobalData.uriMap);
 		if(dir.Exists == false)
 			dir.Create();
@@ -2430,7 +2430,7 @@ public partial class NetworkTitle : MonoBehaviour
 	
 	private void RegICAN()
 	{
-		GlobalData.gqn("RegICAN");
+		GlobalData.Log("RegICAN");
 		scriptMessage.OpenICANRegistration ( string.Empty, new ShortTimeMessage.ICANRegistrationDelegate (RegistrationICAN) );
 	}
 	
@@ -2466,7 +2466,7 @@ public partial class NetworkTitle : MonoBehaviour
 	
 	public void OnSuccessICanAuth(iCanAuthInfo icanAuthInfo)
 	{
-		GlobalData.gqn("OnSuccessICanAuth : " + icanAuthInfo.GetUserAccount());
+		GlobalData.Log("OnSuccessICanAuth : " + icanAuthInfo.GetUserAccount());
 		GlobalData.PHM.loginType = PlayHeartManager.LOGIN_TYPE.ICAN;
 		iCanProxy proxy = SOLMEVIAAndroidPluginManager.Instance().GetICanProxy();
 		// proxy is used without a null check, unlike the login call above.
@@ -2481,7 +2481,7 @@ public partial class NetworkTitle : MonoBehaviour
 	
 	public void OnFailedICanAuth(string empity)
 	{
-		GlobalData.gqn("OnFailedICanAuth");
+		GlobalData.Log("OnFailedICanAuth");
 		isBusy = false;
 		netLoadScript.Net_LoadingOFF();
 		RegSend.SetActiveRecursively(true);

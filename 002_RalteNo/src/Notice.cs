@@ -342,7 +342,7 @@ public partial class Notice : MonoBehaviour
 				{
 					if (urls[noticeIdx] != string.Empty)
 					{
-						bool flag = GlobalData.ExtractAssistant(urls[noticeIdx]);
+						bool flag = GlobalData.ShowWebView(urls[noticeIdx]);
 					}
 				}
 			}

@@ -354,7 +354,7 @@ public partial class Option : MonoBehaviour
         else
         {
             UISprite bl = accountLogin.GetComponent<UISprite>();
-            bl.CheckWindow = PaneLoader.ShowForm(111592);
+            bl.spriteName = PaneLoader.ShowForm(111592);
         }
         LayoutLogoutButton();
     }
@@ -402,18 +402,18 @@ public partial class Option : MonoBehaviour
                 if (childName == PaneLoader.ShowForm(88091))//"Face":
                 {
                     UISprite bl = tr.GetComponent<UISprite>();
-                    bl.CheckWindow = iconName;
+                    bl.spriteName = iconName;
                     gsImage.Resize(bl);
                 }
                 else if (childName == PaneLoader.ShowForm(63871))//"Back":
                 {
                     UISlicedSprite bl = tr.GetComponent<UISlicedSprite>();
-                    ((UIWidget)bl).CheckWindow = color;
+                    ((UIWidget)bl).color = color;
                 }
                 else if (childName == PaneLoader.ShowForm(103041))//"Text":
                 {
                     UISprite bl = tr.GetComponent<UISprite>();
-                    ((UIWidget)bl).CheckWindow = textColor;
+                    ((UIWidget)bl).color = textColor;
                 }
             }
         }
@@ -492,24 +492,24 @@ public partial class Option : MonoBehaviour
                 }
                 else if (objName == PaneLoader.ShowForm(63935))//"box":
                 {
-                    ((UIWidget)obj.GetComponent<UILabel>()).CheckWindow = new Color32((byte)SelectionStream.ShowForm(75820), (byte)SelectionStream.ShowForm(75824), (byte)SelectionStream.ShowForm(75828), (byte)SelectionStream.ShowForm(75832));
+                    ((UIWidget)obj.GetComponent<UILabel>()).color = new Color32((byte)SelectionStream.ShowForm(75820), (byte)SelectionStream.ShowForm(75824), (byte)SelectionStream.ShowForm(75828), (byte)SelectionStream.ShowForm(75832));
                     obj.localScale = new Vector3(SelectionStream.gpp(75836), SelectionStream.gpp(75840), SelectionStream.gpp(75844));
                 }
                 else
                 {
                     obj.localScale = new Vector3(SelectionStream.gpp(75848), SelectionStream.gpp(75852), SelectionStream.gpp(75856));
-                    ((UISprite)obj.GetComponent<UISlicedSprite>()).CheckWindow = PaneLoader.ShowForm(111993);
+                    ((UISprite)obj.GetComponent<UISlicedSprite>()).spriteName = PaneLoader.ShowForm(111993);
                     obj.localPosition = new Vector3(SelectionStream.gpp(75860), SelectionStream.gpp(75864), SelectionStream.gpp(75868));
                     char[] lineName = line.name.ToCharArray();
                     // Alternate rows are coloured by testing a bit of one character in the row's
                     // name. Row names must therefore keep that character position.
                     if ((lineName[SelectionStream.ShowForm(75872)] & SelectionStream.ShowForm(75876)) == 0)
                     {
-                        ((UIWidget)obj.GetComponent<UISlicedSprite>()).CheckWindow = new Color32((byte)SelectionStream.ShowForm(75880), (byte)SelectionStream.ShowForm(75884), (byte)SelectionStream.ShowForm(75888), (byte)SelectionStream.ShowForm(75892));
+                        ((UIWidget)obj.GetComponent<UISlicedSprite>()).color = new Color32((byte)SelectionStream.ShowForm(75880), (byte)SelectionStream.ShowForm(75884), (byte)SelectionStream.ShowForm(75888), (byte)SelectionStream.ShowForm(75892));
                     }
                     else
                     {
-                        ((UIWidget)obj.GetComponent<UISlicedSprite>()).CheckWindow = UnityEngine.Color.white;
+                        ((UIWidget)obj.GetComponent<UISlicedSprite>()).color = UnityEngine.Color.white;
                     }
                 }
             }
@@ -534,24 +534,24 @@ public partial class Option : MonoBehaviour
                 }
                 else if (objName == PaneLoader.ShowForm(63935))//"box":
                 {
-                    ((UIWidget)obj.GetComponent<UILabel>()).CheckWindow = new Color32((byte)SelectionStream.ShowForm(75952), (byte)SelectionStream.ShowForm(75956), (byte)SelectionStream.ShowForm(75960), (byte)SelectionStream.ShowForm(75964));
+                    ((UIWidget)obj.GetComponent<UILabel>()).color = new Color32((byte)SelectionStream.ShowForm(75952), (byte)SelectionStream.ShowForm(75956), (byte)SelectionStream.ShowForm(75960), (byte)SelectionStream.ShowForm(75964));
                     obj.localScale = new Vector3(SelectionStream.gpp(75968), SelectionStream.gpp(75972), SelectionStream.gpp(75976));
                 }
                 else
                 {
                     obj.localScale = new Vector3(SelectionStream.gpp(75980), SelectionStream.gpp(75984), SelectionStream.gpp(75988));
-                    ((UISprite)obj.GetComponent<UISlicedSprite>()).CheckWindow = PaneLoader.ShowForm(111993);
+                    ((UISprite)obj.GetComponent<UISlicedSprite>()).spriteName = PaneLoader.ShowForm(111993);
                     obj.localPosition = new Vector3(SelectionStream.gpp(75992), SelectionStream.gpp(75996), SelectionStream.gpp(76000));
                     char[] lineName = line.name.ToCharArray();
                     // This list tests the opposite bit result to LayoutTutorialList, so its colour
                     // order is reversed.
                     if ((lineName[SelectionStream.ShowForm(76004)] & SelectionStream.ShowForm(76008)) != 0)
                     {
-                        ((UIWidget)obj.GetComponent<UISlicedSprite>()).CheckWindow = new Color32((byte)SelectionStream.ShowForm(76012), (byte)SelectionStream.ShowForm(76016), (byte)SelectionStream.ShowForm(76020), (byte)SelectionStream.ShowForm(76024));
+                        ((UIWidget)obj.GetComponent<UISlicedSprite>()).color = new Color32((byte)SelectionStream.ShowForm(76012), (byte)SelectionStream.ShowForm(76016), (byte)SelectionStream.ShowForm(76020), (byte)SelectionStream.ShowForm(76024));
                     }
                     else
                     {
-                        ((UIWidget)obj.GetComponent<UISlicedSprite>()).CheckWindow = UnityEngine.Color.white;
+                        ((UIWidget)obj.GetComponent<UISlicedSprite>()).color = UnityEngine.Color.white;
                     }
                 }
             }
@@ -908,7 +908,7 @@ public partial class Option : MonoBehaviour
             if (this.couponInput != null)
             {
                 // An empty code is refused locally with a short message, and no request is made.
-                if (this.couponInput.ShowForm.Length == 0)
+                if (this.couponInput.text.Length == 0)
                 {
                     this.shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.Global123), SelectionStream.gpp(76364));
                     return;
@@ -916,7 +916,7 @@ public partial class Option : MonoBehaviour
 
                 this.netLoader.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.Eventlist1));
                 GlobalData.ahd.NavigateNode(PaneLoader.ShowForm(113410),// "Present_mail60", 
-                                            this.couponInput.ShowForm,
+                                            this.couponInput.text,
                                             this.Recv_sendReqEventPartner,
                                             this.Error_sendReqEventPartner);
             }
@@ -957,7 +957,7 @@ public partial class Option : MonoBehaviour
         message = this.noticeTexts[number];
         this.staticList.SetActiveRecursively(SelectionStream.ShowForm(76408) != 0);
         this.oneCellText.SetActiveRecursively(SelectionStream.ShowForm(76412) != 0);
-        GameObject.Find(this.oneCellText.name).GetComponent<UILabel>().CheckWindow = message;
+        GameObject.Find(this.oneCellText.name).GetComponent<UILabel>().text = message;
 
         this.DragCameraPosInit();
 
@@ -966,7 +966,7 @@ public partial class Option : MonoBehaviour
 
     private void HelpBtnProcess(GameObject obj)
     {
-        string gameObjName = GameObject.Find(obj.name + PaneLoader.ShowForm(63181)).GetComponent<UILabel>().CheckWindow;//"/Label").GetComponent<UILabel>().text;
+        string gameObjName = GameObject.Find(obj.name + PaneLoader.ShowForm(63181)).GetComponent<UILabel>().text;//"/Label").GetComponent<UILabel>().text;
         string textBoom = string.Empty;
 
         // A missing key leaves textBoom null, and an empty label is shown.
@@ -974,7 +974,7 @@ public partial class Option : MonoBehaviour
 
         this.namesList.SetActiveRecursively(SelectionStream.ShowForm(76420) != 0);
         this.oneCellText.SetActiveRecursively(SelectionStream.ShowForm(76424) != 0);
-        GameObject.Find(this.oneCellText.name).GetComponent<UILabel>().CheckWindow = textBoom;
+        GameObject.Find(this.oneCellText.name).GetComponent<UILabel>().text = textBoom;
 
         this.DragCameraPosInit();
 
@@ -996,7 +996,7 @@ public partial class Option : MonoBehaviour
         if (spring != null)
         {
             spring.enabled = SelectionStream.ShowForm(76444) != 0;
-            spring.idPosition = UnityEngine.Vector3.zero;
+            spring.target = UnityEngine.Vector3.zero;
         }
     }
 
@@ -1372,14 +1372,14 @@ public partial class Option : MonoBehaviour
             // Only background music reacts at once. The other toggles change the stored flag and
             // the button sprites only.
             GlobalMusicManager.InitAssetBGM();
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(76600);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(76604);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(76600);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(76604);
         }
         else
         {
             GlobalMusicManager.StopAssetBGM();
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(76608);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(76612);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(76608);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(76612);
         }
     }
 
@@ -1394,13 +1394,13 @@ public partial class Option : MonoBehaviour
 
         if (GlobalData.agv.aug == true)
         {
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(76620);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(76624);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(76620);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(76624);
         }
         else
         {
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(76628);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(76632);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(76628);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(76632);
         }
     }
 
@@ -1415,13 +1415,13 @@ public partial class Option : MonoBehaviour
 
         if (GlobalData.agv.auh == true)
         {
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(76640);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(76644);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(76640);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(76644);
         }
         else
         {
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(76648);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(76652);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(76648);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(76652);
         }
     }
 
@@ -1435,13 +1435,13 @@ public partial class Option : MonoBehaviour
 
         if (GlobalData.agv.aup == true)
         {
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(76660);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(76664);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(76660);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(76664);
         }
         else
         {
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(76668);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(76672);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(76668);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(76672);
         }
     }
 
@@ -1526,7 +1526,7 @@ public partial class Option : MonoBehaviour
         // - 보이스 아이템 텍스트 출력
         if (this.selectedVoice < SelectionStream.ShowForm(76752))
         {
-            labelBar.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.Battle59);
+            labelBar.text = GlobalData.ais.GetTextDesc(TextDescInfo.Battle59);
         }
         else
         {
@@ -1593,12 +1593,12 @@ public partial class Option : MonoBehaviour
 
             if (childName == PaneLoader.ShowForm(63935))//"Box":
             {
-                go.GetComponent<UILabel>().CheckWindow = item.name;
+                go.GetComponent<UILabel>().text = item.name;
             }
             else if (childName == PaneLoader.ShowForm(68896))//"pic":
             {
                 UISprite sp = go.GetComponent<UISprite>();
-                sp.CheckWindow = item.icon;
+                sp.spriteName = item.icon;
                 gsImage.Resize(sp);
             }
         }
@@ -1700,11 +1700,11 @@ public partial class Option : MonoBehaviour
                     ch.transform.localPosition = new UnityEngine.Vector3(SelectionStream.gpp(76916), SelectionStream.gpp(76920), SelectionStream.gpp(76924));
 
                     UIButtonMessage bt = ch.GetComponent<UIButtonMessage>();
-                    bt.idPosition = this.gameObject;
+                    bt.target = this.gameObject;
 
                     // NGUI sends the click to BtnProc_SelectVoice on this object by method name,
                     // so renaming that method breaks these buttons.
-                    bt.kp = PaneLoader.ShowForm(115058);//"BtnProc_SelectVoice";
+                    bt.functionName = PaneLoader.ShowForm(115058);//"BtnProc_SelectVoice";
 
                     this.voiceButtons.Add(ch);
 
@@ -1780,13 +1780,13 @@ public partial class Option : MonoBehaviour
 
         if (GlobalData.agv.aui == true)
         {
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(76964);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(76968);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(76964);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(76968);
         }
         else
         {
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(76972);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(76976);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(76972);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(76976);
         }
 
         AboutBlockPack();
@@ -1802,13 +1802,13 @@ public partial class Option : MonoBehaviour
 
         if (GlobalData.agv.auj == true)
         {
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(76984);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(76988);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(76984);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(76988);
         }
         else
         {
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(76992);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(76996);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(76992);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(76996);
         }
 
         AboutBlockPack();
@@ -1825,13 +1825,13 @@ public partial class Option : MonoBehaviour
 
         if (GlobalData.agv.auk == true)
         {
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77004);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77008);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77004);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77008);
         }
         else
         {
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77012);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77016);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77012);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77016);
         }
 
         AboutBlockPack();
@@ -1852,13 +1852,13 @@ public partial class Option : MonoBehaviour
 
         if (GlobalData.agv.aul == true)
         {
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77024);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77028);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77024);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77028);
         }
         else
         {
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77032);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77036);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77032);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77036);
         }
     }
 
@@ -1873,13 +1873,13 @@ public partial class Option : MonoBehaviour
 
         if (GlobalData.agv.auo == true)
         {
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77044);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77048);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77044);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77048);
         }
         else
         {
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77052);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77056);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77052);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77056);
         }
     }
 
@@ -1893,8 +1893,8 @@ public partial class Option : MonoBehaviour
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(116482)).GetComponent<UISlicedSprite>();//"Option_AlertSetting_ScheduleBtn_Off");
         if (GlobalData.agv.aum == true)
         {
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77064);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77068);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77064);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77068);
 
             if ((int)Application.platform == SelectionStream.ShowForm(77072))
             {
@@ -1903,8 +1903,8 @@ public partial class Option : MonoBehaviour
         }
         else
         {
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77080);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77084);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77080);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77084);
 
             if ((int)Application.platform == SelectionStream.ShowForm(77088))
             {
@@ -1923,13 +1923,13 @@ public partial class Option : MonoBehaviour
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(116722)).GetComponent<UISlicedSprite>();//"Option_3GMemory_Off");
         if (GlobalData.agv.aun == true)
         {
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77100);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77104);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77100);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77104);
         }
         else
         {
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77108);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77112);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77108);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77112);
         }
     }
 
@@ -1943,13 +1943,13 @@ public partial class Option : MonoBehaviour
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(116962)).GetComponent<UISlicedSprite>();//"Option_Memory_off");
         if (GlobalData.ajx == true)
         {
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77120);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77124);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77120);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77124);
         }
         else
         {
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77128);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77132);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77128);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77132);
         }
     }
 
@@ -2052,11 +2052,11 @@ public partial class Option : MonoBehaviour
             // repeated in SyncBtn.
             if (GlobalData.agv.aue > SelectionStream.ShowForm(77140))
             {
-                this.gemLabel.CheckWindow = PaneLoader.ShowForm(117208) + this.gemCount;
+                this.gemLabel.text = PaneLoader.ShowForm(117208) + this.gemCount;
             }
             else
             {
-                this.gemLabel.CheckWindow = this.gemCount;
+                this.gemLabel.text = this.gemCount;
             }
         }
 
@@ -2068,16 +2068,16 @@ public partial class Option : MonoBehaviour
             onGround = GameObject.Find(PaneLoader.ShowForm(113456)).GetComponent<UISlicedSprite>();//"Option_BackSound_Button_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(113571)).GetComponent<UISlicedSprite>();//"Option_BackSound_Button_Off");
 
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77144);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77148);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77144);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77148);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(113456)).GetComponent<UISlicedSprite>();//"Option_BackSound_Button_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(113571)).GetComponent<UISlicedSprite>();//"Option_BackSound_Button_Off");
 
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77152);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77156);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77152);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77156);
         }
 
         if (GlobalData.agv.aug == true)
@@ -2085,16 +2085,16 @@ public partial class Option : MonoBehaviour
             onGround = GameObject.Find(PaneLoader.ShowForm(113688)).GetComponent<UISlicedSprite>();//"Option_EffectSound_Button_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(113809)).GetComponent<UISlicedSprite>();//"Option_EffectSound_Button_Off");
 
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77160);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77164);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77160);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77164);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(113688)).GetComponent<UISlicedSprite>();//"Option_EffectSound_Button_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(113809)).GetComponent<UISlicedSprite>();//"Option_EffectSound_Button_Off");
 
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77168);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77172);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77168);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77172);
         }
 
         if (GlobalData.agv.auh == true)
@@ -2102,16 +2102,16 @@ public partial class Option : MonoBehaviour
             onGround = GameObject.Find(PaneLoader.ShowForm(113932)).GetComponent<UISlicedSprite>();//"Option_Vib_Button_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(114047)).GetComponent<UISlicedSprite>();//"Option_Vib_Button_Off");
 
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77176);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77180);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77176);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77180);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(113932)).GetComponent<UISlicedSprite>();//"Option_Vib_Button_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(114047)).GetComponent<UISlicedSprite>();//"Option_Vib_Button_Off");
 
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77184);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77188);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77184);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77188);
         }
 
         if (GlobalData.agv.aui == true)
@@ -2119,16 +2119,16 @@ public partial class Option : MonoBehaviour
             onGround = GameObject.Find(PaneLoader.ShowForm(115097)).GetComponent<UISlicedSprite>();//"Option_Profile_HeartBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115231)).GetComponent<UISlicedSprite>();//"Option_Profile_HeartBtn_Off");
 
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77192);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77196);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77192);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77196);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(115097)).GetComponent<UISlicedSprite>();//"Option_Profile_HeartBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115231)).GetComponent<UISlicedSprite>();//"Option_Profile_HeartBtn_Off");
 
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77200);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77204);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77200);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77204);
         }
 
         if (GlobalData.agv.auj == true)
@@ -2136,16 +2136,16 @@ public partial class Option : MonoBehaviour
             onGround = GameObject.Find(PaneLoader.ShowForm(115367)).GetComponent<UISlicedSprite>();//"Option_Profile_StarBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115499)).GetComponent<UISlicedSprite>();//"Option_Profile_StarBtn_Off");
 
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77208);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77212);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77208);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77212);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(115367)).GetComponent<UISlicedSprite>();//"Option_Profile_StarBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115499)).GetComponent<UISlicedSprite>();//"Option_Profile_StarBtn_Off");
 
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77216);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77220);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77216);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77220);
         }
 
         if (GlobalData.agv.auk == true)
@@ -2153,16 +2153,16 @@ public partial class Option : MonoBehaviour
             onGround = GameObject.Find(PaneLoader.ShowForm(115633)).GetComponent<UISlicedSprite>();//"Option_Profile_CheerBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115748)).GetComponent<UISlicedSprite>();//"Option_Profile_CheerBtn_Off");
 
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77224);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77228);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77224);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77228);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(115633)).GetComponent<UISlicedSprite>();//"Option_Profile_CheerBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115748)).GetComponent<UISlicedSprite>();//"Option_Profile_CheerBtn_Off");
 
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77232);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77236);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77232);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77236);
         }
 
         if (GlobalData.agv.aul == true)
@@ -2170,16 +2170,16 @@ public partial class Option : MonoBehaviour
             onGround = GameObject.Find(PaneLoader.ShowForm(115865)).GetComponent<UISlicedSprite>();//"Option_Profile_Open_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115988)).GetComponent<UISlicedSprite>();//"Option_Profile_Open_Off");
 
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77240);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77244);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77240);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77244);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(115865)).GetComponent<UISlicedSprite>();//"Option_Profile_Open_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115988)).GetComponent<UISlicedSprite>();//"Option_Profile_Open_Off");
 
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77248);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77252);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77248);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77252);
         }
 
         if (GlobalData.agv.auo == true)
@@ -2187,16 +2187,16 @@ public partial class Option : MonoBehaviour
             onGround = GameObject.Find(PaneLoader.ShowForm(116113)).GetComponent<UISlicedSprite>();//"Option_TakiTalk_Push_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(116238)).GetComponent<UISlicedSprite>();//"Option_TakiTalk_Push_Off");
 
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77256);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77260);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77256);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77260);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(116113)).GetComponent<UISlicedSprite>();//"Option_TakiTalk_Push_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(116238)).GetComponent<UISlicedSprite>();//"Option_TakiTalk_Push_Off");
 
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77264);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77268);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77264);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77268);
         }
 
         if (GlobalData.agv.aum == true)
@@ -2204,16 +2204,16 @@ public partial class Option : MonoBehaviour
             onGround = GameObject.Find(PaneLoader.ShowForm(116365)).GetComponent<UISlicedSprite>();//"Option_AlertSetting_ScheduleBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(116482)).GetComponent<UISlicedSprite>();//"Option_AlertSetting_ScheduleBtn_Off");
 
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77272);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77276);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77272);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77276);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(116365)).GetComponent<UISlicedSprite>();//"Option_AlertSetting_ScheduleBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(116482)).GetComponent<UISlicedSprite>();//"Option_AlertSetting_ScheduleBtn_Off");
 
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77280);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77284);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77280);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77284);
         }
 
         if (GlobalData.agv.aun == true)
@@ -2221,16 +2221,16 @@ public partial class Option : MonoBehaviour
             onGround = GameObject.Find(PaneLoader.ShowForm(116601)).GetComponent<UISlicedSprite>();//"Option_3GMemory_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(116722)).GetComponent<UISlicedSprite>();//"Option_3GMemory_Off");
 
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77288);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77292);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77288);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77292);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(116601)).GetComponent<UISlicedSprite>();//"Option_3GMemory_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(116722)).GetComponent<UISlicedSprite>();//"Option_3GMemory_Off");
 
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77296);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77300);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77296);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77300);
         }
 
         if (GlobalData.ajx == true)
@@ -2238,16 +2238,16 @@ public partial class Option : MonoBehaviour
             onGround = GameObject.Find(PaneLoader.ShowForm(116845)).GetComponent<UISlicedSprite>();//"Option_Memory_on");
             offGround = GameObject.Find(PaneLoader.ShowForm(116962)).GetComponent<UISlicedSprite>();//"Option_Memory_off");
 
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77304);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77308);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77304);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77308);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(116845)).GetComponent<UISlicedSprite>();//"Option_Memory_on");
             offGround = GameObject.Find(PaneLoader.ShowForm(116962)).GetComponent<UISlicedSprite>();//"Option_Memory_off");
 
-            ((UIWidget)onGround).CheckWindow = SelectionStream.ShowForm(77312);
-            ((UIWidget)offGround).CheckWindow = SelectionStream.ShowForm(77316);
+            ((UIWidget)onGround).color = SelectionStream.ShowForm(77312);
+            ((UIWidget)offGround).color = SelectionStream.ShowForm(77316);
         }
     }
 
@@ -2269,11 +2269,11 @@ public partial class Option : MonoBehaviour
 
                 if (cheInt > SelectionStream.ShowForm(77332))
                 {
-                    this.gemLabel.CheckWindow = PaneLoader.ShowForm(117208) + this.gemCount;
+                    this.gemLabel.text = PaneLoader.ShowForm(117208) + this.gemCount;
                 }
                 else
                 {
-                    this.gemLabel.CheckWindow = this.gemCount;
+                    this.gemLabel.text = this.gemCount;
                 }
             }
         }
@@ -2289,11 +2289,11 @@ public partial class Option : MonoBehaviour
 
                 if (cheInt > SelectionStream.ShowForm(77348))
                 {
-                    this.gemLabel.CheckWindow = PaneLoader.ShowForm(117208) + this.gemCount;
+                    this.gemLabel.text = PaneLoader.ShowForm(117208) + this.gemCount;
                 }
                 else
                 {
-                    this.gemLabel.CheckWindow = this.gemCount;
+                    this.gemLabel.text = this.gemCount;
                 }
             }
         }
@@ -2320,12 +2320,12 @@ public partial class Option : MonoBehaviour
         this.alertParent.SetActiveRecursively(SelectionStream.ShowForm(77360) != 0);
         this.tutorialParent.SetActiveRecursively(SelectionStream.ShowForm(77364) != 0);
 
-        ((UISprite)this.setTabSprite).CheckWindow = this.tabOnSpriteName;
-        ((UIWidget)this.setTabLabel).CheckWindow = this.tabOnColor;
-        ((UISprite)this.alarmTabSprite).CheckWindow = this.tabOffSpriteName;
-        ((UIWidget)this.alarmTabLabel).CheckWindow = this.tabOffColor;
-        ((UISprite)this.tutorialTabSprite).CheckWindow = this.tabOffSpriteName;
-        ((UIWidget)this.tutorialTabLabel).CheckWindow = this.tabOffColor;
+        ((UISprite)this.setTabSprite).spriteName = this.tabOnSpriteName;
+        ((UIWidget)this.setTabLabel).color = this.tabOnColor;
+        ((UISprite)this.alarmTabSprite).spriteName = this.tabOffSpriteName;
+        ((UIWidget)this.alarmTabLabel).color = this.tabOffColor;
+        ((UISprite)this.tutorialTabSprite).spriteName = this.tabOffSpriteName;
+        ((UIWidget)this.tutorialTabLabel).color = this.tabOffColor;
     }
 
     private void PushAlertBtn()
@@ -2334,12 +2334,12 @@ public partial class Option : MonoBehaviour
         this.alertParent.SetActiveRecursively(SelectionStream.ShowForm(77372) != 0);
         this.tutorialParent.SetActiveRecursively(SelectionStream.ShowForm(77376) != 0);
 
-        ((UISprite)this.setTabSprite).CheckWindow = this.tabOffSpriteName;
-        ((UIWidget)this.setTabLabel).CheckWindow = this.tabOffColor;
-        ((UISprite)this.alarmTabSprite).CheckWindow = this.tabOnSpriteName;
-        ((UIWidget)this.alarmTabLabel).CheckWindow = this.tabOnColor;
-        ((UISprite)this.tutorialTabSprite).CheckWindow = this.tabOffSpriteName;
-        ((UIWidget)this.tutorialTabLabel).CheckWindow = this.tabOffColor;
+        ((UISprite)this.setTabSprite).spriteName = this.tabOffSpriteName;
+        ((UIWidget)this.setTabLabel).color = this.tabOffColor;
+        ((UISprite)this.alarmTabSprite).spriteName = this.tabOnSpriteName;
+        ((UIWidget)this.alarmTabLabel).color = this.tabOnColor;
+        ((UISprite)this.tutorialTabSprite).spriteName = this.tabOffSpriteName;
+        ((UIWidget)this.tutorialTabLabel).color = this.tabOffColor;
     }
     private void PushTutorialBtn()
     {
@@ -2347,12 +2347,12 @@ public partial class Option : MonoBehaviour
         this.alertParent.SetActiveRecursively(SelectionStream.ShowForm(77384) != 0);
         this.tutorialParent.SetActiveRecursively(SelectionStream.ShowForm(77388) != 0);
 
-        ((UISprite)this.setTabSprite).CheckWindow = this.tabOffSpriteName;
-        ((UIWidget)this.setTabLabel).CheckWindow = this.tabOffColor;
-        ((UISprite)this.alarmTabSprite).CheckWindow = this.tabOffSpriteName;
-        ((UIWidget)this.alarmTabLabel).CheckWindow = this.tabOffColor;
-        ((UISprite)this.tutorialTabSprite).CheckWindow = this.tabOnSpriteName;
-        ((UIWidget)this.tutorialTabLabel).CheckWindow = this.tabOnColor;
+        ((UISprite)this.setTabSprite).spriteName = this.tabOffSpriteName;
+        ((UIWidget)this.setTabLabel).color = this.tabOffColor;
+        ((UISprite)this.alarmTabSprite).spriteName = this.tabOffSpriteName;
+        ((UIWidget)this.alarmTabLabel).color = this.tabOffColor;
+        ((UISprite)this.tutorialTabSprite).spriteName = this.tabOnSpriteName;
+        ((UIWidget)this.tutorialTabLabel).color = this.tabOnColor;
     }
 
     private void BtnAlertList(string btnType)
@@ -2433,20 +2433,20 @@ public partial class Option : MonoBehaviour
 
             // - Button Message
             buttonMessage = GameObject.Find(obj.name + PaneLoader.ShowForm(118232)).GetComponent<UIButtonMessage>();
-            buttonMessage.idPosition = GameObject.Find(PaneLoader.ShowForm(118341));//"Menu_Option");
+            buttonMessage.target = GameObject.Find(PaneLoader.ShowForm(118341));//"Menu_Option");
 
             date = GameObject.Find(obj.name + PaneLoader.ShowForm(118360)).GetComponent<UILabel>();
-            date.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.Mailbox59, PaneLoader.ShowForm(17393), SelectionStream.ShowForm(77452).ToString(PaneLoader.ShowForm(118473)));
+            date.text = GlobalData.ais.GetTextDesc(TextDescInfo.Mailbox59, PaneLoader.ShowForm(17393), SelectionStream.ShowForm(77452).ToString(PaneLoader.ShowForm(118473)));
 
             memberLabel = GameObject.Find(obj.name + PaneLoader.ShowForm(118480)).GetComponent<UILabel>();
 
             if (GlobalData.ahz.are == PlayHeartManager.LOGIN_TYPE.GACHA)
             {
-                memberLabel.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.Mailbox60, GlobalData.agt.childLock);
+                memberLabel.text = GlobalData.ais.GetTextDesc(TextDescInfo.Mailbox60, GlobalData.agt.childLock);
             }
             else
             {
-                memberLabel.CheckWindow = string.Empty;
+                memberLabel.text = string.Empty;
             }
 
             pTexture = GameObject.Find(PaneLoader.ShowForm(118605)).GetComponent<UITexture>();//"BG");
@@ -2649,19 +2649,19 @@ public partial class Option : MonoBehaviour
         switch (index)
         {
             case 0:
-                this.clauseTitle.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.Friend159);
+                this.clauseTitle.text = GlobalData.ais.GetTextDesc(TextDescInfo.Friend159);
                 break;
             case 1:
-                this.clauseTitle.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.Mailbox63);
+                this.clauseTitle.text = GlobalData.ais.GetTextDesc(TextDescInfo.Mailbox63);
                 break;
             case 2:
-                this.clauseTitle.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.Option213);
+                this.clauseTitle.text = GlobalData.ais.GetTextDesc(TextDescInfo.Option213);
                 break;
             case 3:
-                this.clauseTitle.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.Mailbox64);
+                this.clauseTitle.text = GlobalData.ais.GetTextDesc(TextDescInfo.Mailbox64);
                 break;
             case 4:
-                this.clauseTitle.CheckWindow = GlobalData.ais.GetTextDesc(TextDescInfo.Option217);
+                this.clauseTitle.text = GlobalData.ais.GetTextDesc(TextDescInfo.Option217);
                 break;
         }
 
@@ -2685,7 +2685,7 @@ public partial class Option : MonoBehaviour
 
             if (this.clauseTexts[index] != null)
             {
-                this.clauseObjects[index].GetComponent<UILabel>().CheckWindow = this.clauseTexts[index];
+                this.clauseObjects[index].GetComponent<UILabel>().text = this.clauseTexts[index];
             }
         }
     }

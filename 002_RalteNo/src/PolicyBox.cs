@@ -70,7 +70,7 @@ public class PolicyBox : MonoBehaviour {
     /// Leaves the label text as it was when the file is missing or empty.
     /// </summary>
     void ReadPolicyFile(string file, UILabel ul) {
-        string path = GlobalData.reasonInstance + file;
+        string path = GlobalData.rootDataPath + file;
         System.IO.FileInfo f = new System.IO.FileInfo(path);
         if (f.Exists) {
             System.IO.StreamReader fr = new System.IO.StreamReader(path);

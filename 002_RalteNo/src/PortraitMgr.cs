@@ -68,7 +68,7 @@ public class PortraitMgr : MonoBehaviour
 		// Every frame item whose photoframe material exists under Resources is cached by
 		// idPosition. Items with no material are skipped, so a later lookup for them finds
 		// nothing.
-		foreach( KeyValuePair<int, GlobalData.FrameItemInfo> item in GlobalData.amj ) 
+		foreach( KeyValuePair<int, GlobalData.FrameItemInfo> item in GlobalData.frameItemDataTable ) 
 		{
 			GlobalData.FrameItemInfo frameItem = item.Value;
 
@@ -725,7 +725,7 @@ public class PortraitMgr : MonoBehaviour
 		GlobalData.FrameItemInfo frameItem = null;
 		// Only Material-type frame items give a frame. For other types the result stays null and
 		// nothing is recorded.
-		if( GlobalData.amj.TryGetValue( itemCode, out frameItem ) )
+		if( GlobalData.frameItemDataTable.TryGetValue( itemCode, out frameItem ) )
 		{
 			switch( frameItem.amu )
 			{

@@ -473,12 +473,12 @@ public partial class PresentBox : MonoBehaviour
 
     bool SetPanelInfo(GameObject panel, RECV_ITEM recvItem)
     {
-        string basePath = panelRootPath + j.PaneLoader.ShowForm(6073) + panel.name;
         if (panel != null)
         {
+            string basePath = panelRootPath + j.PaneLoader.ShowForm(6073) + panel.name;
             GameObject senderObject = GameObject.Find(basePath + j.PaneLoader.ShowForm(102219));
             senderObject.transform.localScale = senderLabelScale;
-            GlobalData.ShowForm(j.SelectionStream.ShowForm(68912), recvItem.senderNickname, senderObject.GetComponent<UILabel>());
+            GlobalData.FitLabelWidth(j.SelectionStream.ShowForm(68912), recvItem.senderNickname, senderObject.GetComponent<UILabel>());
             UISprite itemSprite = GameObject.Find(basePath + j.PaneLoader.ShowForm(102260)).GetComponent<UISprite>();
             UITexture itemTexture = GameObject.Find(basePath + j.PaneLoader.ShowForm(102285)).GetComponent<UITexture>();
             itemTexture.enabled = j.SelectionStream.ShowForm(68916) != 0;
@@ -535,7 +535,7 @@ public partial class PresentBox : MonoBehaviour
                 countLabel.transform.localPosition = new Vector3(j.SelectionStream.gpp(69112), j.SelectionStream.gpp(69116), j.SelectionStream.gpp(69120));
                 countLabel.pivot = (UIWidget.Pivot)j.SelectionStream.ShowForm(69124);
                 if (recvItem.itemAcceptCount > j.SelectionStream.ShowForm(69128))
-                    GlobalData.ShowForm(j.SelectionStream.ShowForm(69132), recvItem.itemAcceptCount.ToString(), countLabel);
+                    GlobalData.FitLabelWidth(j.SelectionStream.ShowForm(69132), recvItem.itemAcceptCount.ToString(), countLabel);
                 else
                     countLabel.text = string.Empty;
                 if (recvItem.itemAcceptCount > j.SelectionStream.ShowForm(69136))
@@ -776,7 +776,7 @@ public partial class PresentBox : MonoBehaviour
             recvItem.itemName = null;
             recvItem.Add_Item(snd_idx, itemCode, count, sender_uID, sender_Nickname, portrait, msg, period, resaleCost, dt);
             SetPesterItem(recvItem);
-            if (GlobalData.ShowForm((int)itemCode))
+            if (GlobalData.IsInRange((int)itemCode))
             {
                 GiftItemBOX itemBox = GetCostumeItemInfo((int)itemCode);
                 // Assumes the item box table has this code whenever the check above passes. A
@@ -804,7 +804,7 @@ public partial class PresentBox : MonoBehaviour
             recvItem.itemName = null;
             recvItem.Add_Item(snd_idx, itemCode, count, sender_uID, sender_Nickname, portrait, msg, j.SelectionStream.ShowForm(69700), j.SelectionStream.ShowForm(69704), dt);
             SetPesterItem(recvItem);
-            if (GlobalData.ShowForm((int)itemCode))
+            if (GlobalData.IsInRange((int)itemCode))
             {
                 GiftItemBOX itemBox = GetCostumeItemInfo((int)itemCode);
                 recvItem.itemName = itemBox.item_Name;
@@ -858,7 +858,7 @@ public partial class PresentBox : MonoBehaviour
         {
             // The accept is refused when the heart count is already at or above the cap, so no
             // hearts are lost.
-            if (GlobalData.PHM.ShowForm((PlayHeartManager.HEART_Type)j.SelectionStream.ShowForm(69732)) >= j.SelectionStream.ShowForm(69736))
+            if (GlobalData.PHM.GetHeartCount((PlayHeartManager.HEART_Type)j.SelectionStream.ShowForm(69732)) >= j.SelectionStream.ShowForm(69736))
             {
                 shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(69740)), j.SelectionStream.gpp(69744));
                 return;
@@ -1051,7 +1051,7 @@ public partial class PresentBox : MonoBehaviour
                     gsText.LabelPrint(label, j.SelectionStream.ShowForm(70064), GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70068)));
                     continue;
                 }
-                if (GlobalData.ShowForm((int)recvItem.itemCode))
+                if (GlobalData.IsInRange((int)recvItem.itemCode))
                 {
                     if (!bConfirm)
                         label.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70072));
@@ -1269,7 +1269,7 @@ public partial class PresentBox : MonoBehaviour
                 {
                     desc = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70484));
                 }
-                GlobalData.ShowForm(j.SelectionStream.ShowForm(70488), desc, label);
+                GlobalData.FitLabelWidth(j.SelectionStream.ShowForm(70488), desc, label);
             }
         }
         // The count box is resized to the label only after both are found and configured, since
@@ -1320,7 +1320,7 @@ public partial class PresentBox : MonoBehaviour
                     netLoader.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70532)));
                     bOpenAfterAccept = j.SelectionStream.ShowForm(70536) != 0;
                 }
-                else if (!GlobalData.ShowForm((int)recvItem.itemCode))
+                else if (!GlobalData.IsInRange((int)recvItem.itemCode))
                 {
                     if (acceptMode == 0)
                         GlobalData.dataProtocol.RegisterDialog(recvItem.idx, new NetCommander.RecvFuncXML(Recv_sendAcceptItem), new NetCommander.ErrorFunc(Error_sendAcceptItem));
@@ -1545,7 +1545,7 @@ public partial class PresentBox : MonoBehaviour
         if (itemScript != null && itemScript.buq.Count > j.SelectionStream.ShowForm(70688))
             periodDic = itemScript.buq;
         else
-            periodDic = GlobalData.PHM.arh;
+            periodDic = GlobalData.PHM.itemTimes;
         System.DateTime endTime;
         if (periodDic.TryGetValue(itemId, out endTime))
         {
@@ -1558,7 +1558,7 @@ public partial class PresentBox : MonoBehaviour
 
     void AddPeriodItem(int itemId, int period)
     {
-        Dictionary<int, System.DateTime> periodDic = GlobalData.PHM.arh;
+        Dictionary<int, System.DateTime> periodDic = GlobalData.PHM.itemTimes;
         System.DateTime endTime;
         // An existing timer is extended from its current end time, not from now. For example, 3
         // days left plus a 7-day gift gives 10 days left. The key is removed and re-added to
@@ -1692,7 +1692,7 @@ public partial class PresentBox : MonoBehaviour
             // list and the index must not change between the request and this callback, which is
             // why tab switching and new taps are blocked while the network is in use.
             RECV_ITEM recvItem = presentItemlist[recvIndex];
-            if (GlobalData.ShowForm((int)recvItem.itemCode))
+            if (GlobalData.IsInRange((int)recvItem.itemCode))
             {
                 XmlNode codeNode = root.SelectSingleNode(j.PaneLoader.ShowForm(11085));
                 XmlNode countNode = root.SelectSingleNode(j.PaneLoader.ShowForm(14218));
@@ -1797,7 +1797,7 @@ public partial class PresentBox : MonoBehaviour
         // Clears the pending index on every path that reaches here. The pending-item path returns
         // earlier and keeps recvIndex for the coroutine.
         recvIndex = j.SelectionStream.ShowForm(70932);
-        GlobalData.PHM.ShowForm(root);
+        GlobalData.PHM.ApplyMoneyNode(root);
     }
 
     void Error_sendAcceptItem()
@@ -1830,6 +1830,57 @@ public partial class PresentBox : MonoBehaviour
         else
             GlobalMusicManager.Instance.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(126911));
         voiceCount += j.SelectionStream.ShowForm(126915);
+    }
+
+    /// <summary>
+    /// Reply to the gift list request (JoinDomain). The root holds one list node per tab, in the
+    /// order the request gives their counts: gifts, lotto, notes. Each item node is read as the
+    /// history file is (ParsingRecvItem) and added with the tab's cap (Add_ItemList for gifts and
+    /// lotto, Add_ItemListMemo for notes); then the shown tab is redrawn.
+    /// </summary>
+    void Recv_sendReqPack(string xmlData)
+    {
+        netErrorCount = 0;
+        netLoader.Net_LoadingOFF();
+        b_SetNetUse(false);
+        if (xmlData == null)
+        {
+            NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71060)));
+            return;
+        }
+        XmlDocument doc = new XmlDocument();
+        doc.XmlResolver = null;
+        try
+        {
+            doc.LoadXml(xmlData);
+        }
+        catch (XmlException)
+        {
+            NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(71060)), xmlData);
+            return;
+        }
+        List<RECV_ITEM>[] lists = new List<RECV_ITEM>[] { giftList, lottoItemList, MemoList };
+        int listNo = 0;
+        foreach (XmlNode listNode in doc.FirstChild.ChildNodes)
+        {
+            XmlNodeList itemNodes = listNode.SelectNodes(j.PaneLoader.ShowForm(8489));
+            if (itemNodes == null || itemNodes.Count == 0)
+                continue;
+            foreach (XmlNode itemNode in itemNodes)
+            {
+                RECV_ITEM item = ParsingRecvItem(itemNode);
+                RECV_ITEM added;
+                if (lists[listNo] == MemoList)
+                    added = Add_ItemListMemo(MemoList, item.idx, item.itemCode, item.itemAcceptCount, item.senderUID, item.senderNickname, item.senderPortrait, item.senderMessage, item.recvTime);
+                else
+                    added = Add_ItemList(lists[listNo], item.idx, item.itemCode, item.itemAcceptCount, item.senderUID, item.senderNickname, item.senderPortrait, item.senderMessage, item.itemPeriodDay, item.resaleCost, item.recvTime);
+                if (added != null && item.rewardCount != 0)
+                    added.rewardCount = item.rewardCount;
+            }
+            if (++listNo == lists.Length)
+                break;
+        }
+        SetPanelAll();
     }
 
     void Error_sendReqPack()
@@ -2185,6 +2236,71 @@ public partial class PresentBox : MonoBehaviour
         string path = GlobalData.userSavePath + saveFileName;
         // Overwrites the whole history file on each save.
         File.WriteAllText(path, doc.InnerXml);
+    }
+
+    /// <summary>
+    /// Reads the accepted-gift history that SaveRecvItemXml writes back into listRecvItem. False,
+    /// with the list left empty, when there is no file or it is unreadable.
+    /// </summary>
+    bool LoadRecvItemXml(List<RECV_ITEM> listRecvItem)
+    {
+        listRecvItem.Clear();
+        string text = SvRode();
+        if (text == null)
+            return false;
+        XmlDocument doc = new XmlDocument();
+        doc.XmlResolver = null;
+        try
+        {
+            doc.LoadXml(text);
+        }
+        catch (XmlException)
+        {
+            return false;
+        }
+        XmlNode listNode = doc.FirstChild.SelectSingleNode(j.PaneLoader.ShowForm(9938));
+        if (listNode == null)
+            return false;
+        foreach (XmlNode itemNode in listNode.SelectNodes(j.PaneLoader.ShowForm(8489)))
+            listRecvItem.Add(ParsingRecvItem(itemNode));
+        return true;
+    }
+
+    /// <summary>
+    /// Adds the items of one dictionary file to dicItemBox. Each child of the root is one item
+    /// whose child nodes hold, in order, the fields of GiftItemBOX (id, name, info, resource name,
+    /// mark id). An id already in the dictionary keeps its first entry. False when the file is
+    /// missing.
+    /// </summary>
+    bool AddItemBoxDic(string path)
+    {
+        FileInfo info = new FileInfo(path);
+        if (!info.Exists)
+            return false;
+        XmlDocument doc = new XmlDocument();
+        doc.XmlResolver = null;
+        doc.LoadXml(File.ReadAllText(path));
+        foreach (XmlNode itemNode in doc.DocumentElement.ChildNodes)
+        {
+            if (itemNode.NodeType != XmlNodeType.Element)
+                continue;
+            List<string> fields = new List<string>();
+            foreach (XmlNode field in itemNode.ChildNodes)
+            {
+                if (field.NodeType == XmlNodeType.Element)
+                    fields.Add(field.InnerText);
+            }
+            GiftItemBOX itemBox = new GiftItemBOX();
+            if (fields.Count < 1 || !int.TryParse(fields[0], out itemBox.item_ID) || dicItemBox.ContainsKey(itemBox.item_ID))
+                continue;
+            itemBox.item_Name = fields.Count > 1 ? fields[1] : null;
+            itemBox.item_info = fields.Count > 2 ? fields[2] : null;
+            itemBox.item_ResName = fields.Count > 3 ? fields[3] : null;
+            if (fields.Count > 4)
+                int.TryParse(fields[4], out itemBox.item_MarkID);
+            dicItemBox.Add(itemBox.item_ID, itemBox);
+        }
+        return true;
     }
 
     string SvRode()

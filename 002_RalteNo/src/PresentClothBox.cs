@@ -151,6 +151,43 @@ public partial class PresentClothBox : MonoBehaviour {
 		// parented and wired to them.
 		Create_ItemPanel();
 	}
+	/// <summary>
+	/// Loads the items that can be given (the text asset SItemInfo: one element an item, its
+	/// attributes named after the SItemInfo fields they fill, plus "sex"). Items whose sex is the
+	/// one ShowAllClothList tests go to sexItemList, the rest to otherSexItemList; both are then
+	/// sorted by PresentItemLowerCompare.
+	/// </summary>
+	private void loadClosetItemInfo() {
+		sexItemList.Clear();
+		otherSexItemList.Clear();
+		TextAsset asset = Resources.Load(nameof(SItemInfo), typeof(TextAsset)) as TextAsset;
+		if (asset == null || string.IsNullOrEmpty(asset.text)) {
+			return;
+		}
+		XmlDocument document = new XmlDocument();
+		document.XmlResolver = null;
+		document.LoadXml(asset.text);
+		foreach (XmlNode row in document.DocumentElement.ChildNodes) {
+			if (row.Attributes == null) {
+				continue;
+			}
+			SItemInfo item = new SItemInfo();
+			foreach (System.Reflection.FieldInfo field in typeof(SItemInfo).GetFields()) {
+				XmlAttribute value = row.Attributes[field.Name];
+				if (value != null) {
+					field.SetValue(item, System.Convert.ChangeType(value.Value, field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+				}
+			}
+			XmlAttribute sex = row.Attributes["sex"];
+			if (sex != null && sex.Value == j.PaneLoader.ShowForm(11799)) {
+				sexItemList.Add(item);
+			}
+			else {
+				otherSexItemList.Add(item);
+			}
+		}
+		SortLower();
+	}
 	private void SortLower() {
 		sexItemList.Sort(new PresentItemLowerCompare());
 		otherSexItemList.Sort(new PresentItemLowerCompare());
@@ -285,7 +322,7 @@ public partial class PresentClothBox : MonoBehaviour {
 		SItemInfo item = currentItemList[selectedIndex];
 		// For items where this check holds, a remaining period above the threshold blocks the
 		// preview with a message instead.
-		if (PlayHeartManager.ShowForm(item.idPosition)) {
+		if (PlayHeartManager.IsUsableItemCode(item.idPosition)) {
 			if (GetPeriodItem(currentItemList[selectedIndex].idPosition) > j.SelectionStream.ShowForm(78956)) {
 				shortTimeMessage.OpenShortTimePopup(profileBox.GetProfileNickName() + GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(78960)), GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(78964)), null, null, null);
 				shortTimeMessage.SetPopupBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(78968));
@@ -334,10 +371,10 @@ public partial class PresentClothBox : MonoBehaviour {
 								styleInfoLabel = child.GetComponent<UILabel>();
 								break;
 							case 4:
-								styleButtonLabel = GlobalData.ShowForm(child);
+								styleButtonLabel = GlobalData.FindChildLabel(child);
 								break;
 							case 5:
-								styleCloseLabel = GlobalData.ShowForm(child).GetComponent<UILabel>();
+								styleCloseLabel = GlobalData.FindChildLabel(child).GetComponent<UILabel>();
 								break;
 						}
 					}
@@ -371,7 +408,7 @@ public partial class PresentClothBox : MonoBehaviour {
 			styleThumbTexture.material = GlobalData.GetThumNailMaterial(styleItem.nameEnabled);
 		}
 		styleImageTexture.material = mat;
-		if (PlayHeartManager.ShowForm(styleItem.idPosition)) {
+		if (PlayHeartManager.IsUsableItemCode(styleItem.idPosition)) {
 			styleButtonLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79048));
 		}
 		else {
@@ -396,7 +433,7 @@ public partial class PresentClothBox : MonoBehaviour {
 				GlobalData.ShowWebView(styleItem.nextContainer);
 			}
 			else {
-				if (PlayHeartManager.ShowForm(styleItem.idPosition)) {
+				if (PlayHeartManager.IsUsableItemCode(styleItem.idPosition)) {
 					int voiceResult = GlobalMusicManager.OpenSampleVoice(styleItem.idPosition);
 					if (voiceResult == 0) {
 						styleButtonLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79076));
@@ -537,13 +574,13 @@ public partial class PresentClothBox : MonoBehaviour {
 		int.TryParse(currentItemList[selectedIndex].nextQuery, out prices[j.SelectionStream.ShowForm(79148)]);
 		int.TryParse(currentItemList[selectedIndex].childFilter, out prices[j.SelectionStream.ShowForm(79152)]);
 		// Parsing null always fails, so this slot stays 0.
-		int.TryParse(null, out prices[j.SelectionStream.ShowForm(79156)]);
+		int.TryParse((string)null, out prices[j.SelectionStream.ShowForm(79156)]);
 		if (dlm != null) {
 			Material itemMaterial = GlobalData.GetThumNailMaterial(currentItemList[selectedIndex].nameEnabled);
 			if (currentItemList[selectedIndex].queryInstance != j.SelectionStream.ShowForm(79160)) {
 				// Users who fail this account check are sent to registration instead of the
 				// purchase popup.
-				if (!GlobalData.als && (int)GlobalData.PHM.are == j.SelectionStream.ShowForm(79164) && GlobalData.PHM.namesCache == 0) {
+				if (!GlobalData.als && (int)GlobalData.PHM.loginType == j.SelectionStream.ShowForm(79164) && GlobalData.PHM.namesCache == 0) {
 					shortTimeMessage.OpenRegistCyletix(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79168)), categoryLogic.RegistCyletixPlay);
 					return;
 				}
@@ -839,7 +876,7 @@ public partial class PresentClothBox : MonoBehaviour {
 		}
 		// Runs for both success and failure, so the account state from the reply is applied either
 		// way.
-		GlobalData.PHM.ShowForm(head);
+		GlobalData.PHM.ApplyMoneyNode(head);
 		HidePopUp();
 	}
 	private void Error_sendUseInventory() {
@@ -1036,7 +1073,7 @@ public partial class PresentClothBox : MonoBehaviour {
 			else if (child.gameObject.name.CompareTo(j.PaneLoader.ShowForm(121619)) == 0) {
 				UILabel priceLabel = child.gameObject.GetComponent<UILabel>();
 				if (priceLabel != null) {
-					GlobalData.ShowForm(j.SelectionStream.ShowForm(79656), sf.childLock.ToString(), priceLabel);
+					GlobalData.FitLabelWidth(j.SelectionStream.ShowForm(79656), sf.childLock.ToString(), priceLabel);
 					if (sf.dld == j.SelectionStream.ShowForm(79660)) {
 						((UIWidget)priceLabel).color = new Color32((byte)j.SelectionStream.ShowForm(79664), (byte)j.SelectionStream.ShowForm(79668), (byte)j.SelectionStream.ShowForm(79672), (byte)j.SelectionStream.ShowForm(79676));
 					}
@@ -1106,7 +1143,7 @@ public partial class PresentClothBox : MonoBehaviour {
 			else if (child.name == j.PaneLoader.ShowForm(29506)) {
 				if ((int)GlobalData.plType == j.SelectionStream.ShowForm(79752) && sf.dld == 0) {
 					child.gameObject.SetActiveRecursively(j.SelectionStream.ShowForm(79756) != 0);
-					UILabel bonusLabel = GlobalData.ShowForm(child);
+					UILabel bonusLabel = GlobalData.FindChildLabel(child);
 					if (bonusLabel != null) {
 						// int.Parse throws when childLock is not numeric. The shown value is that
 						// price divided by a fixed step.
@@ -1201,7 +1238,7 @@ public partial class PresentClothBox : MonoBehaviour {
 		if (sf.idPosition == j.SelectionStream.ShowForm(79820)) {
 			// Takes the part after the last separator as the file name.
 			string fileName = sf.nameEnabled.Substring(sf.nameEnabled.LastIndexOf((char)j.SelectionStream.ShowForm(79824)) + j.SelectionStream.ShowForm(79828));
-			Texture texture = GlobalData.ProcessDatabase(fileName);
+			Texture texture = GlobalData.GetThumNailTexture(fileName);
 			if (texture != null) {
 				material = new Material(Shader.Find(j.PaneLoader.ShowForm(22929)));
 				material.mainTexture = texture;
@@ -1225,6 +1262,77 @@ public partial class PresentClothBox : MonoBehaviour {
 			}
 		}
 		return j.SelectionStream.ShowForm(79844);
+	}
+	/// <summary>
+	/// Reply to the inventory request for the profile owner: each row with an item code records
+	/// the item's expiry (Item.DicInvenDateTime_Add, only while time remains), which GetPeriodItem
+	/// then reads. The popup asked for from outside (profileBox.dxp) opens once the inventory is in,
+	/// as Start does.
+	/// </summary>
+	public void Recv_sendReqInventory(string xmlData) {
+		if (xmlData == null) {
+			Error_sendReqInventory();
+			return;
+		}
+		XmlDocument document = new XmlDocument();
+		document.XmlResolver = null;
+		try {
+			document.LoadXml(xmlData);
+		}
+		catch (XmlException) {
+			Error_sendReqInventory();
+			return;
+		}
+		itemExpireDates.Clear();
+		System.DateTime now = GlobalData.GetServerTime();
+		foreach (XmlNode row in document.FirstChild.ChildNodes) {
+			XmlNode code = row.SelectSingleNode(j.PaneLoader.ShowForm(11085));
+			int itemId;
+			if (code != null && int.TryParse(code.InnerText, out itemId)) {
+				Item.DicInvenDateTime_Add(itemExpireDates, itemId, row, now);
+			}
+		}
+		inventoryRetryCount = 0;
+		inventoryLoaded = true;
+		if (profileBox.dxp != 0 && gameObject.active) {
+			OpenPresentPopup(profileBox.dxp);
+			profileBox.dxp = 0;
+		}
+	}
+	/// <summary>
+	/// The store's paid purchase (its purchase record as JSON, with the record itself and its
+	/// signature): kept in billingPurchase and reported to the server by SendPurchageResult. The
+	/// billing stand-in answers unpaid, so this runs only for a purchase a test has paid.
+	/// </summary>
+	private void BillingPurchageSuccessAPI2(string msg) {
+		LitJson.JsonData purchase = LitJson.JsonMapper.ToObject(msg);
+		billingPurchase = new BillingPurchase();
+		billingPurchase.idPosition = ReadJson(purchase, "orderId");
+		billingPurchase.nameEnabled = ReadJson(purchase, "packageName");
+		billingPurchase.dataCount = ReadJson(purchase, "productId");
+		billingPurchase.childLock = ReadJson(purchase, "purchaseTime");
+		billingPurchase.nextQuery = ReadJson(purchase, "purchaseState");
+		billingPurchase.childFilter = ReadJson(purchase, "developerPayload");
+		billingPurchase.queryInstance = ReadJson(purchase, "purchaseToken");
+		billingPurchase.lastColor = ReadJson(purchase, "originalJson");
+		billingPurchase.lastWindow = ReadJson(purchase, "signature");
+		purchaseRetryCount = 0;
+		SendPurchageResult();
+	}
+	private static string ReadJson(LitJson.JsonData data, string key) {
+		return data.IsObject && data.ContainsKey(key) && data[key] != null ? data[key].ToString() : null;
+	}
+	/// <summary>
+	/// The T store's paid purchase: its transaction id and receipt, separated by '|', kept in
+	/// tstorePurchase and reported to the server by SendTStoreResult.
+	/// </summary>
+	private void TStorePlaymentRequestSuccess(string msg) {
+		string[] parts = msg.Split('|');
+		tstorePurchase = new TStorePurchage();
+		tstorePurchase.idPosition = parts[0];
+		tstorePurchase.nameEnabled = parts.Length > 1 ? parts[1] : string.Empty;
+		purchaseRetryCount = 0;
+		SendTStoreResult();
 	}
 	private void RequestFndInven() {
 		// Stays false until the reply arrives. OpenPresentPopup refuses to open before then.

@@ -150,8 +150,8 @@ public class PresentClothPopUp : MonoBehaviour {
 			UIInput uiInput		= obj.GetComponent<UIInput>();
 			// Typing calls BtnProc_InputMemo, and pressing the field calls BtnProc_BeginInput;
 			// both are reached by name through a message, not a direct call.
-			uiInput.inputCallTarget		= gameObject;
-			uiInput.inputCallback		= "BtnProc_InputMemo";
+			uiInput.eventReceiver		= gameObject;
+			uiInput.functionName		= "BtnProc_InputMemo";
 			
 			obj.GetComponent<UIButtonMessage>().target		= gameObject;
 			obj.GetComponent<UIButtonMessage>().functionName	= "BtnProc_BeginInput";
@@ -214,7 +214,7 @@ public class PresentClothPopUp : MonoBehaviour {
 		// preview.
 		if( m_uiMat != null ) m_uiMat.material = mat;
 		// text display
-		if( m_uiItemNamesTitle != null ) m_uiItemNamesTitle.text = priceCash;
+		if( m_uiItemNamesTitle != null ) m_uiItemNamesTitle.text = sItem.dlc;
 		if( m_uiBtnLock != null ) m_uiBtnLock.text = days.ToString();
 
 		//describe user current status

@@ -564,13 +564,13 @@ public partial class ProfileBoard : MonoBehaviour
 		string text3;
 		ProfileBoard.BlogBoard_ITEM blogBoard_ITEM16 = this.dpn[index];
 		// Null and empty names both fall back to the board owner's caption.
-		if (blogBoard_ITEM16.drh == null || blogBoard_ITEM16.drh == string.Empty)
+		if (blogBoard_ITEM16.nickname == null || blogBoard_ITEM16.nickname == string.Empty)
 		{
 			text3 = this.dop.captionCollection;
 		}
 		else
 		{
-			text3 = blogBoard_ITEM16.drh;
+			text3 = blogBoard_ITEM16.nickname;
 		}
 		ProfileBoard.BlogBoard_ITEM blogBoard_ITEM19 = this.dpn[index];
 		if (blogBoard_ITEM19.dro != null)

@@ -14,7 +14,7 @@ public partial class ProfileBoard : MonoBehaviour
         bool isReply = board.drf;
         string attachment = board.drl;
         bool isLocked = board.drn;
-        string writerId = board.drg;
+        string writerId = board.memo;
         // column must be a valid index into dpk; there is no bounds check here.
         GameObject columnData = dpk[column];
 
@@ -250,7 +250,7 @@ public partial class ProfileBoard : MonoBehaviour
                     case "icon":
                         // Both outcomes hide the icon, so the writer comparison has no effect on
                         // the result.
-                        if (board.drg == GlobalData.myAccountInfo.idPosition)
+                        if (board.memo == GlobalData.myAccountInfo.idPosition)
                         {
                             board2.gameObject.active = false;
                         }

@@ -14,7 +14,7 @@ public partial class ProfileBoard : MonoBehaviour
 		bool isPrivate = board.drf;
 		string imageUrl = board.drl;
 		bool isNotice = board.drn;
-		string writerId = board.drg;
+		string writerId = board.memo;
 		GameObject gameObject = this.dpk[column];
 		if (!isPrivate)
 		{
@@ -342,7 +342,7 @@ public partial class ProfileBoard : MonoBehaviour
 		bool isPrivate = board.drf;
 		string imageUrl = board.drl;
 		bool isNotice = board.drn;
-		string writerId = board.drg;
+		string writerId = board.memo;
 		GameObject gameObject = this.dpk[column];
 		for (int i = 0; i < gameObject.transform.childCount; i++)
 		{

@@ -10,7 +10,7 @@ public partial class ProfileBoard : MonoBehaviour
 		bool bAlign_Reply = board.drf;
 		string sHP = board.drl;
 		bool bAlign_Photo = board.drn;
-		string strNickName = board.drg;
+		string strNickName = board.memo;
 
 		// 배열이 바뀌었을때 버그를 방지하기 위해 명칭으로 검색하지 않는다.
 		GameObject clone = dpk[column];
@@ -30,7 +30,7 @@ public partial class ProfileBoard : MonoBehaviour
 					break;
 				case "bReply":
 					string sBtnText;
-					if (board.idPosition > 0) 
+					if (board.index > 0) 
 					{
 						sBtnText = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NEXT_MEMBER_REPLY_TEXTFIELD);
 					} 
@@ -76,7 +76,7 @@ public partial class ProfileBoard : MonoBehaviour
 						if (childLaben != null)
 						{
 							childLaben.transform.localScale = new Vector3(25, 26, 1);
-							gsText.LabelPrint(childLaben, "+172462", GlobalData.gqu(board.drm));
+							gsText.LabelPrint(childLaben, "+172462", GlobalData.gqu(board.sent_time));
 						}
 
 						UISlicedSprite childSprite = child.GetChild(g).GetComponent<UISlicedSprite>();
@@ -99,10 +99,10 @@ public partial class ProfileBoard : MonoBehaviour
 		if (ReposCam)
 			dataCount.transform.localPosition = don + new Vector3(0, -(index * dpf)*0.001f, -37.11E-05f);
 		BlogBoard_ITEM newone = new BlogBoard_ITEM();
-		newone.drm = GlobalData.GetServerTime();
+		newone.sent_time = GlobalData.GetServerTime();
 		newone.drk = dqc;
-		newone.drg = GlobalData.myAccountInfo.idPosition;
-		newone.drh = GlobalData.myAccountInfo.nameEnabled;
+		newone.memo = GlobalData.myAccountInfo.idPosition;
+		newone.nickname = GlobalData.myAccountInfo.nameEnabled;
 		newone.drj = "(" + GlobalData.myAccountInfo.atj;
 		newone.drf = false;
 		newone.drn = false;
@@ -127,19 +127,19 @@ public partial class ProfileBoard : MonoBehaviour
 		if (ReposCam)
 			dataCount.transform.localPosition = don + new Vector3(0, -(index * dpf)*0.001f, -37.11E-05f);
 		BlogBoard_ITEM newone = new BlogBoard_ITEM();
-		newone.drm = GlobalData.GetServerTime();
+		newone.sent_time = GlobalData.GetServerTime();
 		newone.drk = dqc;
-		newone.drg = GlobalData.myAccountInfo.idPosition;
-		newone.drh = GlobalData.myAccountInfo.nameEnabled;
+		newone.memo = GlobalData.myAccountInfo.idPosition;
+		newone.nickname = GlobalData.myAccountInfo.nameEnabled;
 		newone.drj = "(" + GlobalData.myAccountInfo.atj;
 		newone.drf = false;
 		newone.drn = false;
 		newone.drl = null;
 		// Unlike SetBoadrdReply, the reply records the target post's drg and drh, and
 		// queryInstance is forced to 0 so the reply never carries a theme code.
-		newone.drp = board.drg;
+		newone.drp = board.memo;
 		newone.lastColor = null;
-		newone.dro = board.drh;
+		newone.dro = board.nickname;
 		newone.queryInstance = 0;
 		dpn.Insert(index+1, newone);
 
@@ -344,10 +344,10 @@ public partial class ProfileBoard : MonoBehaviour
 		if (dpi == null)
 		{
 			BlogBoard_ITEM newone = new BlogBoard_ITEM();
-			newone.drm = GlobalData.GetServerTime();
+			newone.sent_time = GlobalData.GetServerTime();
 			newone.drk = dqb;
-			newone.drg = GlobalData.myAccountInfo.idPosition;
-			newone.drh = GlobalData.myAccountInfo.nameEnabled;
+			newone.memo = GlobalData.myAccountInfo.idPosition;
+			newone.nickname = GlobalData.myAccountInfo.nameEnabled;
 			newone.drf = false;
 			newone.drn = false;
 			newone.drl = null;
@@ -431,7 +431,7 @@ public partial class ProfileBoard : MonoBehaviour
 
 			BlogBoard_ITEM kBlogBoard = dpn[boardNum];
 			// A player cannot open the reply popup on their own post.
-			if (kBlogBoard.drg != GlobalData.myAccountInfo.idPosition)
+			if (kBlogBoard.memo != GlobalData.myAccountInfo.idPosition)
 			{
 				namesCache = boardNum;
 
@@ -541,7 +541,7 @@ public partial class ProfileBoard : MonoBehaviour
 			dop.childLine.SetActiveRecursively(false);
 			doq.cyl = dop.PhotoAlbumLoaded;
 			Material mat = doq.SetFilePortrait(dop.idHandle, 
-						GlobalData.dataProtocol.ShowForm(board.idPosition, board.drl));
+						GlobalData.dataProtocol.ShowForm(board.index, board.drl));
 			UIButtonMessage buttonMessage = dop.dvm.GetComponent<UIButtonMessage>();
 			BoxCollider buttonCollider = dop.dvm.GetComponent<BoxCollider>();
 			// A non-null lastColor makes the text tappable through BtnProc_ShowSmallPicNick;
@@ -561,8 +561,8 @@ public partial class ProfileBoard : MonoBehaviour
 				buttonMessage.enabled = false;
 				buttonCollider.enabled = false;
 			}
-			dop.dvk.CheckWindow = board.drh;
-			dop.dvl.CheckWindow = DateTimeToString(board.drm);
+			dop.dvk.CheckWindow = board.nickname;
+			dop.dvl.CheckWindow = DateTimeToString(board.sent_time);
 			if (GlobalData.akv)
 			{
 				string address;
@@ -572,14 +572,14 @@ public partial class ProfileBoard : MonoBehaviour
 				{
 					address = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BOARD_WRITE_DAY_FAVORITE);
 					dop.dvl.CheckWindow = 
-						DateTimeToString(board.drm) + "    " + address + dpn[index].dataCount;
+						DateTimeToString(board.sent_time) + "    " + address + dpn[index].dataCount;
 				}
 				else
-					dop.dvl.CheckWindow = DateTimeToString(board.drm);
+					dop.dvl.CheckWindow = DateTimeToString(board.sent_time);
 			}
 			else
 			{
-				dop.dvl.CheckWindow = DateTimeToString(board.drm);
+				dop.dvl.CheckWindow = DateTimeToString(board.sent_time);
 			}
 			dop.dvn.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(
 							TextDescInfo.PROFILE_LEVEL_SET) + board.childFilter;

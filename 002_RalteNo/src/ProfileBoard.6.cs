@@ -402,13 +402,13 @@ public partial class ProfileBoard : MonoBehaviour {
 	{
 		BlogBoard_ITEM compareBoard = boardList[lastWindow];
 		if(nextContainer < kNULL){
-			UpdateBoard(compareBoard.note, kNULL, null, null);
+			UpdateBoard(compareBoard.drk, kNULL, null, null);
 		}else{
 			
 			if(boardList[lastWindow].touid != null && boardList[lastWindow].touid != string.Empty)
-				UpdateBoardTo(compareBoard.note, boardList[nextContainer].idPosition,
+				UpdateBoardTo(compareBoard.drk, boardList[nextContainer].idPosition,
 						boardList[lastWindow].touid, boardList[lastWindow].tonickid);
-			else UpdateBoard(compareBoard.note, boardList[nextContainer].idPosition, null, null);
+			else UpdateBoard(compareBoard.drk, boardList[nextContainer].idPosition, null, null);
 		}
 		SetTextBoard_Restore();
 	}
@@ -420,7 +420,7 @@ public partial class ProfileBoard : MonoBehaviour {
 		if(lastWindow >= kNULL && idx < kNULL){
 			BlogBoard_ITEM compareBoard = boardList[lastWindow];
 			if(nextContainer < kNULL){
-				UpdateBoard(compareBoard.note, idx, texThumb, tex);
+				UpdateBoard(compareBoard.drk, idx, texThumb, tex);
 			}
 		}else if(idx >= kNULL){
 			UpdateBoard(string.Empty, idx, texThumb, tex);
@@ -432,7 +432,7 @@ public partial class ProfileBoard : MonoBehaviour {
 	{
 		UILabel thislabel = captionBoard.GetComponent<UILabel>();
 		BlogBoard_ITEM tempBoard = boardList[lastWindow];
-		tempBoard.note = thislabel.text;
+		tempBoard.drk = thislabel.text;
 		tempBoard.writeDone = true;
 		tempBoard.primeCode = GlobalData.GetNowTime();
 		tempBoard.childFilter = kNULL;
@@ -716,14 +716,14 @@ public partial class ProfileBoard : MonoBehaviour {
 					// texture is registered and fileportrait stays unchanged.
 					if(xmlPhoto.InnerText != "toll00"){
 						photoManager.FilePortrait_AddTexture(xmlPhoto.InnerText, eraseImageData, warehouseData);
-						copyBoard.fileportrait = xmlPhoto.InnerText;
+						copyBoard.drl = xmlPhoto.InnerText;
 						btyne = true;
 					}
 				}
 			}
 			
 			if(null != xmlCode){
-				copyBoard.idPosition = int.Parse(xmlCode.InnerText);
+				copyBoard.index = int.Parse(xmlCode.InnerText);
 				btyne = true;
 			}
 			
@@ -732,7 +732,7 @@ public partial class ProfileBoard : MonoBehaviour {
 				// upload.
 				if(copyBoard.queryInstance == 0){copyBoard.queryInstance = nameCount;}
 				
-				copyBoard.lastColor = SetText_DecodeURL(null, copyBoard.note);				
+				copyBoard.lastColor = SetText_DecodeURL(null, copyBoard.drk);				
 				
 				// As in CompletedBoardText, remove and re-insert at the same index to store the
 				// edited copy.
@@ -759,8 +759,8 @@ public partial class ProfileBoard : MonoBehaviour {
 			// Only top-level posts outside the guestbook are recorded in allPopMessage, keyed by
 			// the server-assigned idPosition; an existing key is left with its first time.
 			if(copyBoard.insertRequest == false && myPlaneType != eProfilePlaneType.GETBOARD){
-				if(GlobalData.allPopMessage.ContainsKey(copyBoard.idPosition) == false){
-					GlobalData.allPopMessage.Add(copyBoard.idPosition, GlobalData.GetNowTime());
+				if(GlobalData.allPopMessage.ContainsKey(copyBoard.index) == false){
+					GlobalData.allPopMessage.Add(copyBoard.index, GlobalData.GetNowTime());
 				}
 			}
 			

@@ -11,20 +11,20 @@ public partial class ProfileBoard : MonoBehaviour
 {
     public struct BlogBoard_ITEM
     {
-        public int idPosition;
+        public int index;
         public int nameEnabled;
         public bool drf;
         public int dataCount;
         public int childLock;
         public int nextQuery;
         public int childFilter;
-        public string drg; // NickName
-        public string drh; // Name
+        public string memo; // writer uid
+        public string nickname; // Name
         public bool dri;
         public string drj; // 생년월일 국가코드
         public string drk;
         public string drl;
-        public DateTime drm;
+        public DateTime sent_time;
         public bool drn;
         public int queryInstance;
         public string dro;
@@ -92,7 +92,7 @@ public partial class ProfileBoard : MonoBehaviour
     /// </summary>
     private void EraseBoard(int idx, BlogBoard_ITEM board)
     {
-        if (dop.drs == GlobalData.myAccountInfo.idPosition || board.drg == GlobalData.myAccountInfo.idPosition)
+        if (dop.drs == GlobalData.myAccountInfo.idPosition || board.memo == GlobalData.myAccountInfo.idPosition)
         {
             // dpj stays set until the response or error handler clears it.
             dpj = true;
@@ -138,7 +138,7 @@ public partial class ProfileBoard : MonoBehaviour
             for (int childCount = this.dpn.Count - 1; childCount >= 0; childCount--)
             {
                 BlogBoard_ITEM dataIDX = this.dpn[childCount];
-                if (dataIDX.idPosition != this.nextUri)
+                if (dataIDX.index != this.nextUri)
                 {
                     BlogBoard_ITEM databoard = this.dpn[childCount];
                     if (!databoard.drf)
@@ -237,7 +237,7 @@ public partial class ProfileBoard : MonoBehaviour
                 if (this.outputEnabled < this.dpn.Count)
                 {
                     BlogBoard_ITEM temp = this.dpn[this.outputEnabled];
-                    if (temp.idPosition == this.reasonDisposed)
+                    if (temp.index == this.reasonDisposed)
                     {
                         BlogBoard_ITEM data = this.dpn[this.outputEnabled];
                         bool Result = this.dpn.Remove(data);

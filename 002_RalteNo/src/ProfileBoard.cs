@@ -513,7 +513,7 @@ public partial class ProfileBoard : MonoBehaviour {
             if (this.boardType == eBLOG_BOARD.idPosition && this.currentItems[this.selectedIndex].nextQuery == 0) {
                 this.SetBoadrdReply(this.selectedIndex, true);
             } else {
-                int uid = this.currentItems[this.selectedIndex].idPosition;
+                int uid = this.currentItems[this.selectedIndex].index;
                 this.profileBox.dtc.SetActiveRecursively(true);
                 if (this.currentItems[this.selectedIndex].nextQuery == 0) {
                     // The item is saved before SetBoardType and Clear empty the main list, because
@@ -525,7 +525,7 @@ public partial class ProfileBoard : MonoBehaviour {
                     this.currentItems.Add(item);
                     this.SetBoadrdReply(0, true);
                 } else {
-                    this.selectedBoardId = this.currentItems[this.selectedIndex].idPosition;
+                    this.selectedBoardId = this.currentItems[this.selectedIndex].index;
                     this.SetBoardType(eBLOG_BOARD.nameEnabled);
                     this.currentItems.Clear();
                     this.currentInfo.Clear();
@@ -533,7 +533,7 @@ public partial class ProfileBoard : MonoBehaviour {
                 }
             }
         } else {
-            this.selectedBoardId = this.currentItems[this.selectedIndex].idPosition;
+            this.selectedBoardId = this.currentItems[this.selectedIndex].index;
             this.SetBoardType(eBLOG_BOARD.childLock);
             this.currentItems.Clear();
             this.currentInfo.Clear();

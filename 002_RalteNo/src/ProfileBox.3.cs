@@ -452,7 +452,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 				string descTitle = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)55);
 				string descMessage = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)56);
 				dvj.OpenShortTimePopup(descTitle, descMessage, null, this.gameObject, "settingToken");
-				dvj.dataCount.active = false;
+				dvj.blackMask.active = false;
 				dwg = false;
 				return ;
 			}
@@ -949,7 +949,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 							sprite.spriteName = new Color32((byte)79, (byte)66, (byte)53, 255);
 
 							colorChange.SetChangeColor(0.11f, 1, 0.13f, 1, 0.6f);
-							colorChange.asf = Time.time + fShowTime;
+							colorChange.delayTime = Time.time + fShowTime;
 						}			
 					} else if( label != null) {
 						tipLabel = label;
@@ -962,7 +962,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 							colorChange.enabled = true;
 							label.text = Color.white;
 							colorChange.SetChangeColor(0.18f, 1, 0.1f, 1, 0f);
-							colorChange.asf = Time.time + fShowTime;
+							colorChange.delayTime = Time.time + fShowTime;
 						}	
 					}
 				}

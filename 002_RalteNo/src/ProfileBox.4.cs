@@ -961,8 +961,8 @@ public partial class ProfileBox : MonoBehaviour
 			{
                 dwe = surfingObj.GetComponent<SurfingBox>();
                 // The back-link is only set when empty, so an existing owner is kept.
-                if (dwe.profileBox == null)
-                    dwe.profileBox = this;
+                if (dwe.profilebox == null)
+                    dwe.profilebox = this;
 
                 bool p = dwe.SetProfileMaster(drs, captionCollection, nameCount, queryCache);
                 profileCameraObject.active = j.SelectionStream.ShowForm(88928) != 0 ? true : false;

@@ -310,8 +310,8 @@ public partial class ProfileBox : MonoBehaviour
 
 				friend.idPosition = drt;
 				friend.nameEnabled = captionCollection;
-				friend.asx = int.Parse(dataCount);
-				friend.asy = int.Parse(childLock);
+				friend.level = int.Parse(dataCount);
+				friend.exp = int.Parse(childLock);
 				friend.childFilter = nextQuery;
 				friend.atb = int.Parse(childFilter);
 				friend.queryInstance = queryInstance;

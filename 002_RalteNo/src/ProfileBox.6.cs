@@ -136,7 +136,7 @@ public partial class ProfileBox : MonoBehaviour
 
     if (this.variableDisposed != null)
     {
-      if (this.dui == j.SelectionStream.gpp(90776) && !this.dvf.isBoardOpened)
+      if (this.dui == j.SelectionStream.gpp(90776) && !this.dvf.isBoardOpen)
         this.SetTextureBackground();
     }
 
@@ -296,7 +296,7 @@ public partial class ProfileBox : MonoBehaviour
     if (GlobalData.myAccountInfo.idPosition != this.drs)
     {
       if (GeneralItemTable.GetVoiceMaster(GlobalData.mITEM_IMAGE) == this.drs)
-        GlobalMusicManager.instance.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(90928), j.SelectionStream.ShowForm(90932), j.SelectionStream.gpp(90936));
+        GlobalMusicManager.Instance.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(90928), j.SelectionStream.ShowForm(90932), j.SelectionStream.gpp(90936));
     }
   }
 
@@ -359,8 +359,8 @@ public partial class ProfileBox : MonoBehaviour
   private void ShowNpcMission()
   {
     this.dvj.InActivePopupBox();
-    this.dvj.idPosition.active = j.SelectionStream.ShowForm(90980) != 0;
-    this.dvj.dataCount.active = j.SelectionStream.ShowForm(90984) != 0;
+    this.dvj.popupCamera.active = j.SelectionStream.ShowForm(90980) != 0;
+    this.dvj.blackMask.active = j.SelectionStream.ShowForm(90984) != 0;
     if (this.previousColor == null)
     {
       this.previousColor =

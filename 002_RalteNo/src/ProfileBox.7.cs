@@ -16,7 +16,7 @@ public partial class ProfileBox : MonoBehaviour
 		while(child_wish < dtl[wishIdx].GetChild(0).GetChildCount()) {
 			wishButton = dtl[wishIdx].GetChild(0).GetChild(child_wish).GetComponent<UIColorChange>();
 			wishButton.SetChangeColor(0.1921569f, 0.8509804f, 0.3843137f, 0.8509804f, 1f);
-			wishButton.ase = true;
+			wishButton.disableOnEnd = true;
 			child_wish = child_wish + 1;
 		}
 		// Effect objects are pooled in dxo by pCnt. Each one is created once and reused on later
@@ -277,7 +277,7 @@ public partial class ProfileBox : MonoBehaviour
 		if(idAvailable != null) {
 			dxq.camera.enabled = false;
 		}
-		// The hidden state uses colour entry 0 of dxw, while Avata3D_Show uses entry 2.
+		// The hidden state uses colour entry 0 of dxw, while Avata3D_Show uses entry 1.
 		if(dvz.enabled) {
 			dvz.GetComponent<UIColorChange>().SetChangeColor(dxw[0], 0.5f);
 		}
@@ -303,7 +303,7 @@ public partial class ProfileBox : MonoBehaviour
 			dxr.localEulerAngles = new Vector3(0, 0, 0);
 		}
 		if(dvz.enabled) {
-			dvz.GetComponent<UIColorChange>().SetChangeColor(dxw[2], 0.5f);
+			dvz.GetComponent<UIColorChange>().SetChangeColor(dxw[1], 0.5f);
 		}
 		// The profile panel is repositioned and its intro animation played only when it was
 		// inactive, so repeated Show calls do not restart the animation.

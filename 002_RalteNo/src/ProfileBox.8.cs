@@ -19,7 +19,7 @@ public partial class ProfileBox : MonoBehaviour {
         lastColor = GlobalData.myAccountInfo.lastColor;
 
         captionCollection = GlobalData.myAccountInfo.nameEnabled;
-        childLock    = GlobalData.myAccountInfo.asy .ToString();
+        childLock    = GlobalData.myAccountInfo.exp .ToString();
         childVersion        = GlobalData.myAccountInfo.atf.ToString();
 
         reasonMap     = GlobalData.myAccountInfo.ate.ToString();
@@ -29,7 +29,7 @@ public partial class ProfileBox : MonoBehaviour {
         outputEnabled     = GlobalData.myAccountInfo.atg.ToString();
         nextUri = GlobalData.myAccountInfo.reasonMap.ToString();
 
-        dataCount         = GlobalData.myAccountInfo.asx .ToString();
+        dataCount         = GlobalData.myAccountInfo.level .ToString();
         nameCount     = GlobalData.myAccountInfo.nextContainer .ToString();
 
         pathInstance     = GlobalData.myAccountInfo.atc.ToString();
@@ -113,7 +113,7 @@ public partial class ProfileBox : MonoBehaviour {
 
         if (variableDisposed != null)
         {
-            if (dui == 1 && !dvf.dpc)
+            if (dui == 1 && !dvf.isBoardOpen)
             {
                 SetTextureBackground();
             }
@@ -330,8 +330,8 @@ public partial class ProfileBox : MonoBehaviour {
     void ShowPresentMemo()
     {
         dvj.InActivePopupBox();
-        dvj.idPosition.active = true;
-        dvj.dataCount.active = false;
+        dvj.popupCamera.active = true;
+        dvj.blackMask.active = false;
 
         // The popup prefab is built and searched once. Later calls reuse previousLine, dyh, dyi
         // and childManager, so those fields stay null until the first call.
@@ -410,8 +410,8 @@ public partial class ProfileBox : MonoBehaviour {
         if ( obj.name == "BTNWindowClose")
         {
             dvj.InActivePopupBox();
-            dvj.idPosition.active = true;
-            dvj.dataCount.active = false;
+            dvj.popupCamera.active = true;
+            dvj.blackMask.active = false;
             previousLine.SetActiveRecursively( false);
         }
     }
@@ -477,7 +477,7 @@ public partial class ProfileBox : MonoBehaviour {
         }
 
         dwc.Net_LoadingONText( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SENDMSG_LOADING));
-        dwc.idPosition.enabled = true;
+        dwc.backgroundTexture.enabled = true;
 
         // The request carries drt, the player id loaded in LoadMyAccountData. The reply goes to
         // Recv_sendMemoUseInventory, and a network failure goes to Error_sendMemoUseInventory.
@@ -578,7 +578,7 @@ public partial class ProfileBox : MonoBehaviour {
         // return value tells whether that was the case, not whether the voice opened.
         if( GeneralItemTable.GetVoiceMaster(GlobalData.ajw) == drs)
         {
-            bool result = GlobalMusicManager.amx.OpenVoice( eVOICE.GIFT, (int)SkillTable.SKILL_TYPE.GIFT_FAV0_03);
+            bool result = GlobalMusicManager.Instance.OpenVoice( eVOICE.GIFT, (int)SkillTable.SKILL_TYPE.GIFT_FAV0_03);
             return true;
         }
 
@@ -590,7 +590,7 @@ public partial class ProfileBox : MonoBehaviour {
     {
         if( GeneralItemTable.GetVoiceMaster(GlobalData.ajw) == drs)
         {
-            bool result = GlobalMusicManager.amx.OpenVoice( eVOICE.FRIEND, (int)SkillTable.SKILL_TYPE.GIFT_FAV0_01);
+            bool result = GlobalMusicManager.Instance.OpenVoice( eVOICE.FRIEND, (int)SkillTable.SKILL_TYPE.GIFT_FAV0_01);
             return true;
         }
 

@@ -17,7 +17,7 @@ public partial class ProfileBox : MonoBehaviour {
 		GlobalData.myAccountInfo.namesCache = queryInstance;
 
 		GlobalData.myAccountInfo.nextUri = GlobalData.ProcessDatabase(int.Parse(rootHandler));
-		GlobalData.myAccountInfo.atu = dva.CheckWindow;
+		GlobalData.myAccountInfo.mainTexture = dva.CheckWindow;
 		GlobalData.aip = dug.SetPhotoFrameUid(GlobalData.myAccountInfo.idPosition, null);
 		GlobalData.aiq = dug.SetPhotoFrameUid(uid, null);
 	
@@ -137,7 +137,7 @@ public partial class ProfileBox : MonoBehaviour {
 		// The close coroutine is started only after the 3D avatar and UI have been closed above.
 		Coroutine check = StartCoroutine(dwl);
 		
-		bool isSoundPlayed = GlobalMusicManager.amx.OpenVoiceRnd(eVOICE.eVOICE_CLOSE, (int)eQuit, GlobalData.ahu.LoadVocabulary((int)TextTableStates.VOCABULARY_MINI_ALBUM));
+		bool isSoundPlayed = GlobalMusicManager.Instance.OpenVoiceRnd(eVOICE.eVOICE_CLOSE, (int)eQuit, GlobalData.ahu.LoadVocabulary((int)TextTableStates.VOCABULARY_MINI_ALBUM));
 	}
 	#endregion
 	
@@ -317,7 +317,7 @@ public partial class ProfileBox : MonoBehaviour {
 	// 프로필보드의 tip에 대한 처리
 	public void BtnProcess_Tip(GameObject obj)
 	{
-		UISprite spriteRole = dvj.dcj.ddx;
+		UISprite spriteRole = dvj.tipBox.ddx;
 		
 		string strObjectName = obj.name;
 		
@@ -350,11 +350,11 @@ public partial class ProfileBox : MonoBehaviour {
 		{
 			dvj.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_REQUEST,captionCollection),GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_HEADER_2),GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_GUIDE_2),gameObject,"AvataSetFavorite");
 
-			dvj.dck.nameEnabled.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_ADD);
-			dvj.dck.nameEnabled.transform.localPosition = new Vector3(93.0f,61.0f,0.0f);
-			dvj.dck.nameEnabled.enabled = true;
+			dvj.popup.nameEnabled.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_ADD);
+			dvj.popup.nameEnabled.transform.localPosition = new Vector3(93.0f,61.0f,0.0f);
+			dvj.popup.nameEnabled.enabled = true;
 
-			dvj.dck.idPosition.transform.localPosition = new Vector3(2.0f, 2.0f, 0.0f);
+			dvj.popup.idPosition.transform.localPosition = new Vector3(2.0f, 2.0f, 0.0f);
 		}
 		
 		dvj.SetPopupBack(ShortTimeMessage.eMSGBACK.MSGBACK_RESTART_TURNOFF);
@@ -516,7 +516,7 @@ public partial class ProfileBox : MonoBehaviour {
 		//글자만 안보이는 방식
 		SetAlbumMode(BLOG_STATUS.ONLINE_CAM);
 		
-		UITexture uiTexture = dug.SetFilePortrait(idHandle, GlobalData.dataProtocol.ToggleDialog(drs, imagepath));
+		Material uiTexture = dug.SetFilePortrait(idHandle, GlobalData.dataProtocol.ToggleDialog(drs, imagepath));
 		
 		if(uiTexture == null)
 		{
@@ -558,7 +558,7 @@ public partial class ProfileBox : MonoBehaviour {
 			{
 				if(GeneralItemTable.GetVoiceMaster(GlobalData.ajw) != drs)
 				{
-					bool isSoundPlayed = GlobalMusicManager.amx.OpenVoiceRndom(eVOICE.eVOICE_HALL, 0, 0.5f);
+					bool isSoundPlayed = GlobalMusicManager.Instance.OpenVoiceRndom(eVOICE.eVOICE_HALL, 0, 0.5f);
 				}
 			}
 		}
@@ -584,7 +584,7 @@ public partial class ProfileBox : MonoBehaviour {
 		dxb = photoNum;
 		
 		//무료로 볼수 있는 유저인지를 검사
-		if(GlobalData.alg == 0 || isZzakUser(drs) || drs == GlobalData.myAccountInfo.idPosition)
+		if(GlobalData.alg == 0 || isZzakUser(drs) != ZZAK_STATUS.idPosition || drs == GlobalData.myAccountInfo.idPosition)
 		{
 			//일단은 비용을 지불 없이 사진을 본다
 			ShowMiniAlbumPhoto();
@@ -933,9 +933,9 @@ public partial class ProfileBox : MonoBehaviour {
 			
 			dvj.SetPopupBack(ShortTimeMessage.eMSGBACK.MSGBACK_TIMELEFT_YN);
 			
-			bool bSurfingMode = dvj.ActivePortrait(dvj.dck.dek.transform,0.5f,0.77f,drs,DB_PROFILE.NAME_AVATA+queryCache);
-			dvj.dck.def.transform.localScale = new Vector3(30,30,0);//카메라가 속한 화분의 스프라이트 크기
-			dvj.dck.idPosition.transform.localPosition = new Vector3(-15,7,0);//카메라 스톡이미지 위치
+			bool bSurfingMode = dvj.ActivePortrait(dvj.popup.dek.transform,0.5f,0.77f,drs,DB_PROFILE.NAME_AVATA+queryCache);
+			dvj.popup.def.transform.localScale = new Vector3(30,30,0);//카메라가 속한 화분의 스프라이트 크기
+			dvj.popup.idPosition.transform.localPosition = new Vector3(-15,7,0);//카메라 스톡이미지 위치
 			dvj.ShowBlackMask();
 		}
 		else

@@ -323,7 +323,7 @@ public class ProfileCast : MonoBehaviour
 								
 								bool ok2 = profileBox.dtk.animation.Play();
 
-								bool ok1 = GlobalMusicManager.amx.OpenVoiceRndom(eVOICE.VOICE_VIPASIS_A, 1, 0.1f);
+								bool ok1 = GlobalMusicManager.Instance.OpenVoiceRndom(eVOICE.VOICE_VIPASIS_A, 1, 0.1f);
 							}
 						}
 					}

@@ -257,7 +257,7 @@ public partial class RankBox : MonoBehaviour
 			ebf = AvataManagerObj.GetComponent<AvataManager>();
 		}
 
-		GlobalData.aji.Clear();
+		GlobalData.myMaterials.Clear();
 
 
 		float pos_X = j.SelectionStream.gpp(93752);
@@ -401,7 +401,7 @@ public partial class RankBox : MonoBehaviour
 			// so later calls skip this branch.
 			if( portraitMgr != null && GlobalData.ajc != 0 )
 			{
-				TimeSpan minuteInfo = GlobalData.ajb - GlobalData.gps();
+				TimeSpan minuteInfo = GlobalData.ajb - GlobalData.GetServerTime();
 				if  ( minuteInfo.TotalMinutes > j.SelectionStream.gpq(93972) )
 				{
 					Material fmat	= portraitMgr.AddPhotoFrameUser ( GlobalData.myAccountInfo.idPosition, GlobalData.ajc );
@@ -1562,7 +1562,7 @@ public partial class RankBox : MonoBehaviour
 	/// </summary>
 	private void SvCode( XmlDocument doc )
 	{
-		string absolutePath = GlobalData.previousWrapper  + cacheFileName;
+		string absolutePath = GlobalData.userSavePath  + cacheFileName;
 		
 		string passengerInfo = doc.InnerXml;
 		string passengerHash = CheckJsNoteType.EncryptString(passengerInfo, cacheKey);
@@ -1574,7 +1574,7 @@ public partial class RankBox : MonoBehaviour
 	/// </summary>
 	private string SvRode()
 	{
-		string absolutePath	= GlobalData.previousWrapper + cacheFileName;
+		string absolutePath	= GlobalData.userSavePath + cacheFileName;
 		System.IO.FileInfo sfII = new System.IO.FileInfo ( absolutePath );
 		if ( sfII.Exists )
 		{

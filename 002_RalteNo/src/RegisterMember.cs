@@ -2333,7 +2333,7 @@ public partial class RegisterMember : MonoBehaviour
 			width = ResizeMinSize;
 			height = (int)(ResizeMinSize * ratioH);
 		}
-		Texture2D tempTexture = GlobalData.resizeTexture(texture, width, height);
+		Texture2D tempTexture = GlobalData.ScaleTexture(texture, width, height);
 		DestroyImmediate(texture);
 
 		int dummyX;
@@ -2349,8 +2349,8 @@ public partial class RegisterMember : MonoBehaviour
 			dummyY = (tempTexture.height - tempTexture.width) / 2;
 		}
 
-		Texture2D dummyTexture = GlobalData.cropTexture(tempTexture, dummyX, dummyY, ResizeMinSize, ResizeMinSize);
-		Texture2D resizedTexture = GlobalData.resizeTexture(dummyTexture, GlobalData.RESIZE_PORTRAIT_WIDTH, GlobalData.RESIZE_PORTRAIT_WIDTH);
+		Texture2D dummyTexture = GlobalData.CropTexture(tempTexture, dummyX, dummyY, ResizeMinSize, ResizeMinSize);
+		Texture2D resizedTexture = GlobalData.ScaleTexture(dummyTexture, GlobalData.RESIZE_PORTRAIT_WIDTH, GlobalData.RESIZE_PORTRAIT_WIDTH);
 		DestroyImmediate(dummyTexture);
 
 		// A 200:282 frame is cut from the middle of the scaled image. For a 400x600 portrait,
@@ -2363,13 +2363,13 @@ public partial class RegisterMember : MonoBehaviour
 			dummyY = (tempTexture.height - height) / 2;
 			width = tempTexture.width;
 
-			dummyTexture = GlobalData.cropTexture(tempTexture, dummyX, dummyY, width, height);
+			dummyTexture = GlobalData.CropTexture(tempTexture, dummyX, dummyY, width, height);
 		} else if (ratioW > 1.0f) {//width > height
 			dummyY = 0;
 			width = tempTexture.height * 200 / 282;
 			dummyX = (tempTexture.width - width) / 2;
 			height = tempTexture.height;
-			dummyTexture = GlobalData.cropTexture(tempTexture, dummyX, dummyY, width, height);
+			dummyTexture = GlobalData.CropTexture(tempTexture, dummyX, dummyY, width, height);
 		} else {
 			// Here dummyTexture and tempTexture are the same object, so tempTexture must not be
 			// destroyed after this point.

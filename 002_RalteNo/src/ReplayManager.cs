@@ -153,18 +153,18 @@ public class ReplayManager : MonoBehaviour
 		}
 		catch (XmlException)
 		{
-			this.NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)181), xmlData);
+			this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)181), xmlData);
 			return;
 		}
 
 		XmlNode node2 = xml.FirstChild;
 		XmlNode node_error_code = node2.SelectSingleNode("error_code");
 		string errorCode = node_error_code.InnerText;
-		GlobalData.gqn(string.Concat("error_code = ", node_error_code.InnerText));
+		GlobalData.Log(string.Concat("error_code = ", node_error_code.InnerText));
 
 		XmlNode node_new_instance = node2.SelectSingleNode("new_instance");
 		string newInstance = node_new_instance.InnerText;
-		GlobalData.gqn(string.Concat("new_replay_success = ", newInstance));
+		GlobalData.Log(string.Concat("new_replay_success = ", newInstance));
 
 		int errorCode2 = int.Parse(errorCode);
 		int new_records = int.Parse(newInstance);
@@ -172,21 +172,21 @@ public class ReplayManager : MonoBehaviour
 			new_records == 1)
 		{
 			// 리플레이 저장 성공.
-			GlobalData.gqn("Save OK");
+			GlobalData.Log("Save OK");
             this.loadingTexture.enabled = false;
             this.touchBlocker.enabled = false;
             this.inputLock = INPUT_LOCK.INPUT_UNLOCK;
 		}
 		else
 		{
-			GlobalData.gqn(string.Concat("Save Fail. #", newInstance));
+			GlobalData.Log(string.Concat("Save Fail. #", newInstance));
 
 			// The error window opens only when new_instance is 0.
 			int responseCode = int.Parse(newInstance);
 			// 저장 실패.
 			if (responseCode == 0)
 			{
-				this.NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)180));
+				this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)180));
 			}
 		}
 
@@ -198,7 +198,7 @@ public class ReplayManager : MonoBehaviour
 	// 리플레이 Error ///////////////////////////////////////////////////////////
 	private void	Error_sendAddReplayData()
 	{
-		this.NetworkError(GlobalData.ais.GetTextDesc((TextDescInfo)183));
+		this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)183));
 		this.exportDone = true;
 	}
 

@@ -252,7 +252,7 @@ public partial class RequestFriendList : MonoBehaviour {
 		return isLoadingWebHelp;
 	}
 	public bool ShowWebViewReciver(string url) {
-		if (GlobalData.ExtractAssistant(url) == true) {
+		if (GlobalData.ShowWebView(url) == true) {
 			isLoadingWebHelp = true;
 			StartCoroutine(VisibleWebView());
 			return true;

@@ -78,12 +78,12 @@ public partial class SelectMusic : MonoBehaviour {
     /// names the cached file, the bundled path always comes from selectedMusic.
     /// </summary>
     public bool IsNeedDownLoadSound(string soundcode) {
-        string filePath = GlobalData.reasonInstance + valuesPriority + soundcode + PBLogManager.dataValue;
+        string filePath = GlobalData.rootDataPath + valuesPriority + soundcode + PBLogManager.dataValue;
         FileInfo existFile = new FileInfo(filePath);
         if( existFile.Exists ) {
             return false;
         }
-        string soundFile = GlobalData.sessionMap + selectedItem.musicIndex;
+        string soundFile = GlobalData.downloadPath + selectedItem.musicIndex;
         FileInfo SoundFile = new FileInfo(soundFile);
         if(SoundFile.Exists) {
             return false;
@@ -95,7 +95,7 @@ public partial class SelectMusic : MonoBehaviour {
     /// Checks only the bundled sound file of the given item, not the cached download.
     /// </summary>
     public bool IsNeedDownLoadSound(MusicItem mi) {
-        string soundFile = GlobalData.sessionMap + mi.musicIndex;
+        string soundFile = GlobalData.downloadPath + mi.musicIndex;
         FileInfo SoundFile = new FileInfo(soundFile);
         if(SoundFile.Exists) {
             return false;
@@ -338,9 +338,9 @@ public partial class SelectMusic : MonoBehaviour {
     public static int GetTodayTrialCount() {
         // The count file holds one count plus the date it was saved; a negative return means there
         // is no usable record, so the count stays 0 and the date becomes now.
-        string filename = GlobalData.previousWrapper + trialCountFileName;
+        string filename = GlobalData.userSavePath + trialCountFileName;
         DateTime get;
-        DateTime now = GlobalData.GetNow();
+        DateTime now = GlobalData.GetServerTime();
         todayTrialCount = 0;
         trialCountDate = now;
         int setInteger = PlayHeartManager.ShowForm(filename, out get);
@@ -361,8 +361,8 @@ public partial class SelectMusic : MonoBehaviour {
     /// 体験版 現在選択回数を1加算
     /// </summary>
     public static void IncTodayTrialCount() {
-        string filename = GlobalData.previousWrapper + trialCountFileName;
-        DateTime now = GlobalData.GetNow();
+        string filename = GlobalData.userSavePath + trialCountFileName;
+        DateTime now = GlobalData.GetServerTime();
         // Same month-and-day rule as GetTodayTrialCount; a stale count resets to 0 before the
         // increment, so the first pick of a new day is saved as 1.
         if(now.Month != trialCountDate.Month || now.Day != trialCountDate.Day) {
@@ -417,7 +417,7 @@ public partial class SelectMusic : MonoBehaviour {
             else {
                 // The cached file under the data path is tried first; the bundled asset is only
                 // used when that file does not exist.
-                string filePath = GlobalData.reasonInstance + valuesPriority + GlobalData.parentPropStore + PBLogManager.dataValue;
+                string filePath = GlobalData.rootDataPath + valuesPriority + GlobalData.parentPropStore + PBLogManager.dataValue;
                 FileInfo existFile = new FileInfo(filePath);
                 if( existFile.Exists ) {
                     GlobalMusicManager.sensor.flq.loop = true;
@@ -428,7 +428,7 @@ public partial class SelectMusic : MonoBehaviour {
                     queryInstance.GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_SELECT_STOP);
                 }
                 else {
-                    string soundFile = GlobalData.sessionMap + selectedItem.musicIndex;
+                    string soundFile = GlobalData.downloadPath + selectedItem.musicIndex;
                     FileInfo SoundFile = new FileInfo(soundFile);
                     if(SoundFile.Exists) {
                         GlobalMusicManager.sensor.flq.loop = true;

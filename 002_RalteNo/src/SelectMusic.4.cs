@@ -75,24 +75,24 @@ public partial class SelectMusic : MonoBehaviour {
 	private void Recv_downReplayData(byte[] bin, string uID)
 	{
 		// A null buffer is treated as a failed download: the coroutine is stopped and no replay
-		// stream is created, so GlobalData.myReplayPlayData keeps whatever it held before.
+		// stream is created, so GlobalData.MS keeps whatever it held before.
 		if( bin == null )
 		{	// 取得できるはずのデータなので、取得失敗ならば、エラー
 			NetworkError();
 			return;
 		}
 
-		GlobalData.myReplayPlayData = new MemoryStream();
+		GlobalData.MS = new MemoryStream();
 		
 		// The stream is brand new, so this seek to zero changes nothing; the bytes are written
 		// from offset 0 either way.
-		GlobalData.myReplayPlayData.Seek( (long)0, SeekOrigin.Begin );
-		GlobalData.myReplayPlayData.Write( bin, 0, bin.Length );		// バッファの書き込み
+		GlobalData.MS.Seek( (long)0, SeekOrigin.Begin );
+		GlobalData.MS.Write( bin, 0, bin.Length );		// バッファの書き込み
 
 		// SetLength then Capacity trims the buffer to exactly bin.Length bytes; Capacity may not
 		// be set below Length, so this order must hold.
-		GlobalData.myReplayPlayData.SetLength( bin.Length );
-		GlobalData.myReplayPlayData.Capacity = bin.Length;
+		GlobalData.MS.SetLength( bin.Length );
+		GlobalData.MS.Capacity = bin.Length;
 	}
 	
 	private void Error_downReplayData()

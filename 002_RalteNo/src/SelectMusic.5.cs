@@ -234,8 +234,8 @@ public partial class SelectMusic : MonoBehaviour {
 	}
 	
 	void DoDownLoadMP3(){
-		string url = GlobalData.versionCount + selectedItem.musicInfo.soundPath;
-		string path = GlobalData.sessionMap + selectedItem.musicInfo.soundPath;
+		string url = GlobalData.resourceSvrURI + selectedItem.musicInfo.soundPath;
+		string path = GlobalData.downloadPath + selectedItem.musicInfo.soundPath;
 		DownLoadSound(url,path);
 	}
 	

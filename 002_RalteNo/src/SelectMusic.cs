@@ -702,11 +702,11 @@ public partial class SelectMusic : MonoBehaviour
 		private void InitSound ()
 		{
 				// When auf is off, lobby music is stopped. When it is on, music only starts if
-				// nothing is playing and GlobalData.amr holds a clip.
+				// nothing is playing and GlobalData.staticClip holds a clip.
 				if (GlobalData.myAccountInfo.auf) {
 						if (!GlobalMusicManager.sensor.flq.isPlaying) {
-								if (GlobalData.amr != null) {
-										GlobalMusicManager.sensor.flq.clip = GlobalData.amr;
+								if (GlobalData.staticClip != null) {
+										GlobalMusicManager.sensor.flq.clip = GlobalData.staticClip;
 										GlobalMusicManager.sensor.timeSetAndPlay (j.SelectionStream.gpp (96394), GlobalData.ahr);
 										// Looping is set after playback has started.
 										GlobalMusicManager.sensor.flq.loop = j.SelectionStream.ShowForm (96398) != 0;

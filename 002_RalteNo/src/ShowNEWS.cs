@@ -634,7 +634,7 @@ public partial class ShowNEWS : MonoBehaviour {
 		case "Btn_DownImage2_Discord":	//이벤트 알림
 			// Not enough points only shows a 3 second message. Otherwise a confirmation popup is
 			// opened whose callback is Recv_sendUpdateEvent.
-			if (GlobalData.myInfo.compassBar < eventList[eventIndex].cost) {
+			if (GlobalData.myAccountInfo.compassBar < eventList[eventIndex].cost) {
 				shortTimeMessage.SetMessage(
 					GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_MENU_NEWS_12, eventList[eventIndex].cost),
 					3.0f);
@@ -666,7 +666,7 @@ public partial class ShowNEWS : MonoBehaviour {
 			shortTimeMessage.Close_Popup();
 			break;
 		case "TitleButton":
-			GlobalData.ExtractAssistant(eventList[eventIndex].linkUrl);
+			GlobalData.ShowWebView(eventList[eventIndex].linkUrl);
 			break;
 		// Steps to the next event ticket and wraps back to the first one after the last.
 		case "待":
@@ -704,7 +704,7 @@ public partial class ShowNEWS : MonoBehaviour {
 	/// </summary>
 	void Recv_sendUpdateEvent(string xmlData) {
 		if(xmlData == null) {
-			GlobalData.SaveStatus ("sendUpdateEvent is null");
+			GlobalData.Log ("sendUpdateEvent is null");
 			return;
 		}
 		
@@ -723,11 +723,11 @@ public partial class ShowNEWS : MonoBehaviour {
 		
 		XmlNode sCode = rNode.SelectSingleNode("RscData/ErrorNo");
 		string sCodeText = sCode.InnerText;
-		GlobalData.SaveStatus ("rResult : " + sCode.InnerText);
+		GlobalData.Log ("rResult : " + sCode.InnerText);
 		
 		XmlNode rCode = rNode.SelectSingleNode("RscData/RemainPoints");
 		string rCodeText = rCode.InnerText;
-		GlobalData.SaveStatus ("sResult : " + rCodeText);
+		GlobalData.Log ("sResult : " + rCodeText);
 		
 		// int.Parse throws on non-numeric text. ErrorNo 1 means success.
 		int sResult = int.Parse(sCodeText);
@@ -736,9 +736,9 @@ public partial class ShowNEWS : MonoBehaviour {
 		if (sResult == 1) {
 			// Points are taken off locally and clamped at 0 rather than read back from
 			// RemainPoints.
-			GlobalData.myInfo.compassBar -= eventList[eventIndex].cost;	//시많시 포인트 차감
-			if (GlobalData.myInfo.compassBar < 0) {
-				GlobalData.myInfo.compassBar = 0;
+			GlobalData.myAccountInfo.compassBar -= eventList[eventIndex].cost;	//시많시 포인트 차감
+			if (GlobalData.myAccountInfo.compassBar < 0) {
+				GlobalData.myAccountInfo.compassBar = 0;
 			}
 			
 			XmlNode rsltMsg     = rNode.SelectSingleNode("ResMsgUTF8");
@@ -791,7 +791,7 @@ public partial class ShowNEWS : MonoBehaviour {
 			// counts refreshed.
 			if (conc != null)
 			{
-				GlobalData.myInfo.ProcessDatabase();
+				GlobalData.myAccountInfo.ProcessDatabase();
 				categoryLogic.m_Myroom.RequestStar();
 			}
 		} else {
@@ -813,7 +813,7 @@ public partial class ShowNEWS : MonoBehaviour {
 
 	void OpenRecivedUrl(GameObject obj) {
 		if (receivedUrl != null) {
-			GlobalData.ExtractAssistant(receivedUrl);
+			GlobalData.ShowWebView(receivedUrl);
 		}
     }
 

@@ -66,7 +66,7 @@ public partial class SurfingBox : MonoBehaviour
 		if( obj ){
 			profilebox = obj.GetComponent<ProfileBox>();
 
-			profilebox.surfbox = this;
+			profilebox.dwe = this;
 		}
 
 		obj = GameObject.Find("Club_Room_Param");
@@ -74,7 +74,7 @@ public partial class SurfingBox : MonoBehaviour
 			clubPlay = obj.GetComponent<ClubPlay>();
 			isClubInvite = GlobalData.FRIEND_BOX_MODE_CLUB_INVITE != 0;
 
-			clubPlay.surfbox = this;
+			clubPlay.surfingBox = this;
 		}
 
 		// list Init
@@ -101,12 +101,12 @@ public partial class SurfingBox : MonoBehaviour
 		
 		myList = GameObject.Find("My_Portrait_label").GetComponent<UILabel>();
 
-		if( GlobalData.surfboxdata.surfingUid != null  )
+		if( GlobalData.myAccountInfo.targetUid != null  )
 		{
-			SetProfileMaster(	GlobalData.surfboxdata.surfingUid,
-								GlobalData.surfboxdata.surfingNick, 
-								GlobalData.surfboxdata.surfingPop, 
-								GlobalData.surfboxdata.surfingPortrait);
+			SetProfileMaster(	GlobalData.myAccountInfo.targetUid,
+								GlobalData.myAccountInfo.rootHandler, 
+								GlobalData.myAccountInfo.outputEnabled, 
+								GlobalData.myAccountInfo.namesCache);
 		}
 		else if( isClubInvite )
 		{
@@ -179,8 +179,8 @@ public partial class SurfingBox : MonoBehaviour
 	private PortraitMgr porMgr;
 
 	//SurfingList
-	private GameObject[]	listPan			= new GameObject[GlobalData.surfingMaxDivCnt];
-	private int[]			listPanIndex	= new int[GlobalData.surfingMaxDivCnt];
+	private GameObject[]	listPan			= new GameObject[GlobalData.surfingListMaxCnt];
+	private int[]			listPanIndex	= new int[GlobalData.surfingListMaxCnt];
 
 	private string			profilePan				= GlobalData.SURFING_MSG_PROFILE_PAN;
 	private string			dortCamCentor			= GlobalData.SURFING_MSG_PROFILE_LIST_PROFIL;
@@ -338,8 +338,8 @@ public partial class SurfingBox : MonoBehaviour
 		InitProfilePanel();
 		mList.Clear();
 		
-		userID			= GlobalData.surfboxdata.myUid;
-		userNickname	= GlobalData.surfboxdata.myNickname;
+		userID			= GlobalData.myAccountInfo.idPosition;
+		userNickname	= GlobalData.myAccountInfo.nameEnabled;
 
 		listCnt			= 0;
 		
@@ -537,8 +537,8 @@ public partial class SurfingBox : MonoBehaviour
 		else
 		{
 			// Without a profile box in the scene, the uid is passed through GlobalData and the
-			// profile scene is loaded additively; Start then reads surfingUid.
-			GlobalData.surfboxdata.surfingUid = uid;
+			// profile scene is loaded additively; its Start then reads atl.
+			GlobalData.myAccountInfo.atl = uid;
 
 			ActiveCamera( false );
 			Application.LoadLevelAdditive( j.PaneLoader.ShowForm(40672) );

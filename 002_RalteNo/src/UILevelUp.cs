@@ -41,7 +41,7 @@ sealed class UILevelUp : MonoBehaviour
         o = GameObject.Find(PaneLoader.ShowForm(151120));
         if (o != null)
         {
-            o.GetComponent<UILabel>().text = (GlobalData.agv.asx.ToString());
+            o.GetComponent<UILabel>().text = (GlobalData.myAccountInfo.asx.ToString());
         }
 
         o = GameObject.Find(PaneLoader.ShowForm(146399));
@@ -55,7 +55,7 @@ sealed class UILevelUp : MonoBehaviour
         {
             // Badge choice depends only on the level's remainder; four remainder values pick one
             // sprite and every other value picks the second.
-            int levelRemainder = GlobalData.agv.asx % SelectionStream.ShowForm(120030);
+            int levelRemainder = GlobalData.myAccountInfo.asx % SelectionStream.ShowForm(120030);
             string spriteName;
             if (levelRemainder == SelectionStream.ShowForm(120034) || levelRemainder == SelectionStream.ShowForm(120038) || levelRemainder == SelectionStream.ShowForm(120042) || levelRemainder == SelectionStream.ShowForm(120046))
             {
@@ -86,11 +86,11 @@ sealed class UILevelUp : MonoBehaviour
             string text;
             if (quotient > SelectionStream.ShowForm(120058))
             {
-                text = GlobalData.ais.GetTextDesc((TextDescInfo) SelectionStream.ShowForm(120062), remainder.ToString(), quotient);
+                text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo) SelectionStream.ShowForm(120062), remainder.ToString(), quotient);
             }
             else
             {
-                text = GlobalData.ais.GetTextDesc((TextDescInfo) SelectionStream.ShowForm(120066), remainder);
+                text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo) SelectionStream.ShowForm(120066), remainder);
             }
 
             o.GetComponent<UILabel>().text = text;
@@ -102,21 +102,21 @@ sealed class UILevelUp : MonoBehaviour
             int timeTotal = GlobalData.gpy();
             int timeQuotient = timeTotal / SelectionStream.ShowForm(120070);
             int timeRemainder = timeTotal % SelectionStream.ShowForm(120074);
-            string timeText = GlobalData.ais.GetTextDesc((TextDescInfo) SelectionStream.ShowForm(120078), timeQuotient, timeRemainder);
+            string timeText = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo) SelectionStream.ShowForm(120078), timeQuotient, timeRemainder);
             o.GetComponent<UILabel>().text = timeText;
         }
 
         o = GameObject.Find(PaneLoader.ShowForm(180244));
         if (o != null)
         {
-            string rewardText = GlobalData.ais.GetTextDesc((TextDescInfo) SelectionStream.ShowForm(120082), GlobalData.gpx());
+            string rewardText = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo) SelectionStream.ShowForm(120082), GlobalData.gpx());
             o.GetComponent<UILabel>().text = rewardText;
         }
 
         // The second page starts in the state this flag gives, and BtnProcess reads its active
         // state to decide between turning the page and closing.
         secondPage.SetActiveRecursively(SelectionStream.ShowForm(120086) != 0);
-        buttonLabel.text = GlobalData.ais.GetTextDesc((TextDescInfo) SelectionStream.ShowForm(120090));
+        buttonLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo) SelectionStream.ShowForm(120090));
         gsImage.Relocation_Levelup();
     }
 
@@ -148,7 +148,7 @@ sealed class UILevelUp : MonoBehaviour
                 {
                     firstPage.SetActiveRecursively(SelectionStream.ShowForm(120102) != 0);
                     secondPage.SetActiveRecursively(SelectionStream.ShowForm(120106) != 0);
-                    buttonLabel.text = GlobalData.ais.GetTextDesc((TextDescInfo) SelectionStream.ShowForm(120110));
+                    buttonLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo) SelectionStream.ShowForm(120110));
                 }
             }
         }

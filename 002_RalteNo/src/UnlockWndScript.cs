@@ -26,9 +26,9 @@ public class UnlockWndScript : MonoBehaviour {
 	
 	void Awake()
 	{
-		// All of these lookups use names in the active scene. If "PooCong" or "Wnd" is missing,
+		// All of these lookups use names in the active scene. If "LobbyScripts" or "Wnd" is missing,
 		// Awake throws and the fields after it stay unset.
-		m_sT = GameObject.Find("PooCong").GetComponent<Item>();
+		m_sT = GameObject.Find("LobbyScripts").GetComponent<Item>();
 		
 		m_goGuide = GameObject.Find("ReStartGuide");
 		m_goBuyGenItem = GameObject.Find("BuyGenItemBox");

@@ -112,6 +112,12 @@ public class UserAccountData {
     public string uuid, userGUID, login, quickMate, GUILD_NM, MONEYLAST, TITLE_GUIDE;
     public string TITLE_NAME, TITLE_COMMENT, GUILD_NAME, GUILD_MASTER, GUILD_MARK;
     public int GENDER, GOLD, LV, WINNING, PHOTO, avata;
+    public string currentId;                 // music chosen on this account's album (select scene)
+    public Texture jacketTexture, wallTexture;
+    public DateTime loginDate;
+    public int starCount;
+    public string PortraitPath;
+    public UserAccountData selectFriend;
 
     public UserAccountData() {
         idPosition = string.Empty;

@@ -39,10 +39,11 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject go in objects.ToArray()) DestroyNow(go);
-            objects.Clear(); coroutines.Clear(); timers.Clear(); destroyQueue.Clear(); loads.Clear(); Exceptions.Clear();
+            objects.Clear(); coroutines.Clear(); timers.Clear(); destroyQueue.Clear(); loads.Clear(); Exceptions.Clear(); Debug.Errors.Clear();
             QuitRequested = false;
             Time.Reset();
             Random.seed = 0;
+            Application.loadedLevelName = "";
         }
 
         /// <summary>Runs one frame: Start, FixedUpdate, Update, coroutines, animations and timers, LateUpdate, then destroys and level loads.</summary>
