@@ -346,14 +346,14 @@ public void ProvokeAnimation() {
 
     public void Awake(){
         InitAnimationList ();
-        musicPlayer = GlobalMusicManager.amz;
+        musicPlayer = GlobalMusicManager.sensor;
     }
 
     void Start () {
         AddClips ();
         // The player is fetched again in Start in case the music manager had not yet been assigned
         // during Awake.
-        musicPlayer = GlobalMusicManager.amz;
+        musicPlayer = GlobalMusicManager.sensor;
         if(musicPlayer == null){
             GlobalData.Log(j.PaneLoader.ShowForm(11516));
         }

@@ -209,7 +209,7 @@ public class ClanManager : MonoBehaviour {
 		if (m_GroupeMemoTimes == null)
 		{
 			// 리스트 파일 로드.
-			_loginInfoServerFilePath = GlobalData.logon_LoginPath + j.PaneLoader.ShowForm(124337);
+			_loginInfoServerFilePath = GlobalData.loginIdPath + j.PaneLoader.ShowForm(124337);
 			
 			m_GroupeMemoTimes = new List<DateTime>();
 			bool bPBLog = PBLogManager.LoadDateTimeList(_loginInfoServerFilePath, m_GroupeMemoTimes, limitMinutes);

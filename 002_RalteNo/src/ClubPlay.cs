@@ -217,10 +217,10 @@ public partial class ClubPlay : MonoBehaviour{
 				SetBtnName(noFriendBtn.transform, GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.POPUP_CLOSE));
 			}
 
-			clubLabel.text = string.Concat(TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_CLUBCHIEF.ToString(), ua.asx, TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_CLUBNAME.ToString(), ua.nameEnabled);
+			clubLabel.text = string.Concat(TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_CLUBCHIEF.ToString(), ua.level, TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_CLUBNAME.ToString(), ua.nameEnabled);
 			nameLabel.text = ua.queryInstance;
 			levelLabel.text = ua.nextContainer.ToString();
-			classLabel.text = string.Concat(GlobalData.ProcessDatabase(ua.pathInstance), TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_LEVELCLASS.ToString(), GlobalData.grc(ua.atb.ToString()));
+			classLabel.text = string.Concat(GlobalData.ProcessDatabase(ua.pathInstance), TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_LEVELCLASS.ToString(), GlobalData.GetAgeGroupText(ua.atb.ToString()));
 			recordLabel.text = GlobalData.ShowForm(ua.atf, ua.atb);
 
 			popup.SetActiveRecursively(true);
@@ -388,7 +388,7 @@ public partial class ClubPlay : MonoBehaviour{
 			avataMgr = avataObj.GetComponent<AvataManager>();
 			avataMgr.aas = false;
 		}
-		GlobalData.aji.Clear();
+		GlobalData.myMaterials.Clear();
 		listMode = 0;
 		filterSprite = GameObject.Find("FilterSprite").GetComponent<UISprite>();
 		bFilterWaiting = false;
@@ -438,13 +438,13 @@ public partial class ClubPlay : MonoBehaviour{
 		modifyRoomPopup.SetActiveRecursively(false);
 		SetBackground(false);
 		StartCoroutine(CoProc_ChatRecver());
-		GlobalData.amk = new List<UserAccountData>();
+		GlobalData.EpisodeHightRankingList = new List<UserAccountData>();
 		GlobalData.parentPropStore = null;
 		// The return-from-game flag is set only when the previous scene name holds "GamePlayScene"
 		// and a room id was kept. Any other scene clears the stored room so the lobby opens.
 		if(GlobalData.messageMap == null || GlobalData.messageMap.IndexOf("GamePlayScene") < 0) {
-			GlobalData.aml = null;
-		} else if(GlobalData.aml != null) {
+			GlobalData.myTransferData = null;
+		} else if(GlobalData.myTransferData != null) {
 			bReturnGame = true;
 		}
 		GlobalData.messageMap = "club";
@@ -466,7 +466,7 @@ public partial class ClubPlay : MonoBehaviour{
 	/// </summary>
 	private void SetBackground(bool bEntry) {
 		if(bgMaterial == null) {
-			bgMaterial = new Material(GlobalData.ami);
+			bgMaterial = new Material(GlobalData.thumbNailShader);
 			bgTextures = new Texture2D[2];
 			bgTextures[0] = Resources.Load("Texture/ClubLobbyBg") as Texture2D;
 			bgTextures[1] = Resources.Load("Texture/ClubRoomBg") as Texture2D;
@@ -705,7 +705,7 @@ public partial class ClubPlay : MonoBehaviour{
 			shortTimeMsg.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.USE_ITEM_FAIL), 0.45f);
 		}
 
-		GlobalData.PHM.ShowForm(root);
+		GlobalData.PHM.ApplyMoneyNode(root);
 	}
 
 	public void Error_sendUseInventory2() {
@@ -740,7 +740,7 @@ public partial class ClubPlay : MonoBehaviour{
 			createRoomPopup.SetActiveRecursively(true);
 			clubCreate.SetDefault();
 			clubCreate.UpdateMenu();
-			musicInfo.edz = null;
+			musicInfo.themeName = null;
 			soundMgr.Play("popup_open");
 			break;
 		case "Btn_QuickJoin":
@@ -808,7 +808,7 @@ public partial class ClubPlay : MonoBehaviour{
 		accounts.Clear();
 
 		if(bReturnGame) {
-			clubList.SvClubRoomInfo.childFilter = GlobalData.amm;
+			clubList.SvClubRoomInfo.childFilter = GlobalData.myTransferCode;
 			SendEndGame(roomId);
 		} else {
 			UpdateRoomInfo(roomId);
@@ -946,7 +946,7 @@ public partial class ClubPlay : MonoBehaviour{
 			this.loadingAccount = ca;
 			this.bAvataLoading = true;
 			this.AddDebugChat("start avata char load success!" + ca.account.nameEnabled);
-			GlobalData.aia.dataCount = new CharacterPartsManager.ExcuteCall(EventFunc_LoadAvataParts);
+			GlobalData.CPM.dataCount = new CharacterPartsManager.ExcuteCall(EventFunc_LoadAvataParts);
 			ca.avata = this.avataMgr.OpenCharacter(ca.account);
 			if(ca.avata != null) {
 				int i = this.clubList.SvClubRoomInfo.GetPositionNum(ca.account.idPosition);
@@ -956,7 +956,7 @@ public partial class ClubPlay : MonoBehaviour{
 
 				ca.avata.name = ca.account.idPosition;
 
-				ca.attachMenu = AttachUserInfo(ca.avata.transform, TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_CLUBCHIEF.ToString() + ca.account.asx + TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_CLUBNAME.ToString() + ca.account.nameEnabled, false);
+				ca.attachMenu = AttachUserInfo(ca.avata.transform, TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_CLUBCHIEF.ToString() + ca.account.level + TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_CLUBNAME.ToString() + ca.account.nameEnabled, false);
 			} else {
 				this.bAvataLoading = false;
 				this.AddDebugChat("avata char load failed!");
@@ -978,7 +978,7 @@ public partial class ClubPlay : MonoBehaviour{
 
 		if(ca.attachMenu == null) {
 			if(ca.avata != null) {
-				ca.attachMenu = AttachUserInfo(ca.avata.transform, TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_CLUBCHIEF.ToString() + ca.account.asx + TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_CLUBNAME.ToString() + ca.account.nameEnabled, false);
+				ca.attachMenu = AttachUserInfo(ca.avata.transform, TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_CLUBCHIEF.ToString() + ca.account.level + TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_CLUBNAME.ToString() + ca.account.nameEnabled, false);
 			}
 		}
 
@@ -1181,13 +1181,13 @@ public partial class ClubPlay : MonoBehaviour{
 			return;
 		}
 
-		GlobalData.aia.dataCount = null;
+		GlobalData.CPM.dataCount = null;
 		GameObject avata = avataMgr.OpenCharacter(GlobalData.myAccountInfo);
 		if(avata != null) {
 			avata.transform.localPosition = avataPositions[0];
 			avata.transform.localEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
 
-			AttachUserInfo(avata.transform, TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_CLUBCHIEF.ToString() + GlobalData.myAccountInfo.asx + TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_CLUBNAME.ToString() + GlobalData.myAccountInfo.nameEnabled, false);
+			AttachUserInfo(avata.transform, TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_CLUBCHIEF.ToString() + GlobalData.myAccountInfo.level + TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_CLUBNAME.ToString() + GlobalData.myAccountInfo.nameEnabled, false);
 		}
 	}
 
@@ -1292,8 +1292,8 @@ public partial class ClubPlay : MonoBehaviour{
 		}
 
 		/* 입장시 */
-		SetClubEntry(GlobalData.aml);
-		if(GlobalData.aml != null) {
+		SetClubEntry(GlobalData.myTransferData);
+		if(GlobalData.myTransferData != null) {
 			while(this.bEntered == false) {
 				yield return new WaitForSeconds(0.5f);
 			}
@@ -1413,7 +1413,7 @@ public partial class ClubPlay : MonoBehaviour{
 			return;
 		}
 
-		if(GlobalData.gqb(text) == true) {
+		if(GlobalData.IsBadWord(text) == true) {
 			shortTimeMsg.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ILLEGAL_STRING), 0.35f);
 			return;
 		}
@@ -1778,10 +1778,10 @@ public partial class ClubPlay : MonoBehaviour{
 		GlobalData.myAccountInfo.rootHandler = GlobalData.myAccountInfo.nameEnabled;
 		GlobalData.myAccountInfo.namesCache = GlobalData.myAccountInfo.queryInstance;
 		GlobalData.myAccountInfo.outputEnabled = GlobalData.myAccountInfo.nextContainer.ToString();
-		if(GlobalData.myAccountInfo.atk.Count > 0) {
-			GlobalData.myAccountInfo.atu = GlobalData.myAccountInfo.atk[0];
+		if(GlobalData.myAccountInfo.textureList.Count > 0) {
+			GlobalData.myAccountInfo.mainTexture = GlobalData.myAccountInfo.textureList[0];
 		} else {
-			GlobalData.myAccountInfo.atu = portraitMgr.defaultMat.mainTexture;
+			GlobalData.myAccountInfo.mainTexture = portraitMgr.defaultMat.mainTexture;
 		}
 
 		// The song selection scene is loaded additively only once. Later opens just reactivate its
@@ -1802,8 +1802,8 @@ public partial class ClubPlay : MonoBehaviour{
 	/// room; create mode leaves it in GlobalData for the create dialog.
 	/// </summary>
 	public void Return_SelectMusic() {
-		if(musicInfo.edz != null) {
-			GlobalData.parentPropStore = musicInfo.dataCount;
+		if(musicInfo.themeName != null) {
+			GlobalData.parentPropStore = musicInfo.displayOrder;
 			if(selectMusicType == SELECTMUSIC_TYPE.MODIFYROOM) {
 				SetClubMusic(GlobalData.parentPropStore);
 				clubModifyRoom.ChangeMusic();
@@ -1870,7 +1870,7 @@ public partial class ClubPlay : MonoBehaviour{
 	/// </summary>
 	public void PlayStart() {
 		controlPanel.SetActiveRecursively(false);
-		GlobalData.amk.Clear();
+		GlobalData.EpisodeHightRankingList.Clear();
 
 		if(GlobalData.parentPropStore == null || GlobalData.parentPropStore == string.Empty) {
 			SetClubMusic(GetRandomSong());
@@ -1895,17 +1895,17 @@ public partial class ClubPlay : MonoBehaviour{
 					} else if(other == null) {
 						other = ua;
 					}
-					GlobalData.amk.Add(ua);
+					GlobalData.EpisodeHightRankingList.Add(ua);
 				}
 			}
 		}
 
-		GlobalData.agw = other;
-		GlobalData.myAccountInfo.atl = GlobalData.agw.idPosition;
-		GlobalData.myAccountInfo.rootHandler = GlobalData.agw.nameEnabled;
-		GlobalData.myAccountInfo.outputEnabled = GlobalData.agw.nextContainer.ToString();
-		GlobalData.aml = roomId;
-		GlobalData.amm = clubList.SvClubRoomInfo.childFilter;
+		GlobalData.listAccountInfo = other;
+		GlobalData.myAccountInfo.atl = GlobalData.listAccountInfo.idPosition;
+		GlobalData.myAccountInfo.rootHandler = GlobalData.listAccountInfo.nameEnabled;
+		GlobalData.myAccountInfo.outputEnabled = GlobalData.listAccountInfo.nextContainer.ToString();
+		GlobalData.myTransferData = roomId;
+		GlobalData.myTransferCode = clubList.SvClubRoomInfo.childFilter;
 
 		// Only a room mode equal to SYNCHRO (21) selects synchro play. Any other value, including
 		// unset, falls back to NORMAL (11).
@@ -1978,8 +1978,8 @@ public partial class ClubPlay : MonoBehaviour{
 		string loadingText = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLUBPLAY_SOUND_LOADING);
 		netLoading.Net_LoadingONText(loadingText);
 
-		soundPath = string.Concat(GlobalData.sessionMap, musicInfo.eek);
-		soundUrl = string.Concat(GlobalData.versionCount, musicInfo.eek);
+		soundPath = string.Concat(GlobalData.downloadPath, musicInfo.soundPath);
+		soundUrl = string.Concat(GlobalData.resourceSvrURI, musicInfo.soundPath);
 
 		FileInfo file = new FileInfo(soundPath);
 		// A song file missing from the local path is fetched first. The counter keeps ticking
@@ -2038,8 +2038,8 @@ public partial class ClubPlay : MonoBehaviour{
 			// This keeps the old scene's avatars and music out of memory while GamePlayScene
 			// loads.
 			ReleaseAsset();
-			GlobalData.aia.idPosition = null;
-			GlobalData.aia.CoercionExcuteGarbageCollect();
+			GlobalData.CPM.idPosition = null;
+			GlobalData.CPM.CoercionExcuteGarbageCollect();
 			GlobalMusicManager.StopAssetBGM();
 			PBLogManager.Clear();
 			GlobalMusicManager.Instance.OpenVoice(eVOICE.GAME_START, 1.0f);
@@ -2085,20 +2085,20 @@ public partial class ClubPlay : MonoBehaviour{
 	/// check.
 	/// </summary>
 	private MusicLoadManager.MusicInfo GetMusicInfo(string code) {
-		for(int i = 0; i < musicLoadMgr.edy.Count; i++) {
-			if(musicLoadMgr.edy[i].dataCount == code) {
-				return musicLoadMgr.edy[i];
+		for(int i = 0; i < musicLoadMgr.mMusics.Count; i++) {
+			if(musicLoadMgr.mMusics[i].displayOrder == code) {
+				return musicLoadMgr.mMusics[i];
 			}
 		}
 
-		return new MusicLoadManager.MusicInfo(){dataCount = null};
+		return new MusicLoadManager.MusicInfo(){displayOrder = null};
 	}
 
 	private MusicLoadManager.MusicInfo GetMusicName(string code, out string singer, out string music) {
 		MusicLoadManager.MusicInfo info = GetMusicInfo(code);
-		if(info.dataCount != null) {
-			singer = info.nameEnabled;
-			music = info.edz;
+		if(info.displayOrder != null) {
+			singer = info.compositerName;
+			music = info.themeName;
 			return info;
 		}
 
@@ -2109,8 +2109,8 @@ public partial class ClubPlay : MonoBehaviour{
 
 	public int GetMusicLevel(string code) {
 		MusicLoadManager.MusicInfo info = GetMusicInfo(code);
-		if(info.dataCount != null) {
-			return info.eec;
+		if(info.displayOrder != null) {
+			return info.levelNum;
 		}
 
 		return 0;
@@ -2122,11 +2122,11 @@ public partial class ClubPlay : MonoBehaviour{
 	/// </summary>
 	public string FindMusicLevel(string code, int playLevel) {
 		MusicLoadManager.MusicInfo info = GetMusicInfo(code);
-		if(info.dataCount != null) {
-			for(int i = 0; i < musicLoadMgr.edy.Count; i++) {
-				MusicLoadManager.MusicInfo item = musicLoadMgr.edy[i];
-				if(item.eec == playLevel && item.edz == info.edz && item.nameEnabled == info.nameEnabled) {
-					return item.dataCount;
+		if(info.displayOrder != null) {
+			for(int i = 0; i < musicLoadMgr.mMusics.Count; i++) {
+				MusicLoadManager.MusicInfo item = musicLoadMgr.mMusics[i];
+				if(item.levelNum == playLevel && item.themeName == info.themeName && item.compositerName == info.compositerName) {
+					return item.displayOrder;
 				}
 			}
 		}
@@ -2138,8 +2138,8 @@ public partial class ClubPlay : MonoBehaviour{
 	/// Throws when the song list is empty, since Range(0, 0) returns 0.
 	/// </summary>
 	private string GetRandomSong() {
-		int index = UnityEngine.Random.Range(0, musicLoadMgr.edy.Count);
-		return musicLoadMgr.edy[index].dataCount;
+		int index = UnityEngine.Random.Range(0, musicLoadMgr.mMusics.Count);
+		return musicLoadMgr.mMusics[index].displayOrder;
 	}
 
 	/// <summary>
@@ -2158,22 +2158,22 @@ public partial class ClubPlay : MonoBehaviour{
 			singerLabel.transform.localPosition = new Vector3(0.0f, -20.0f, 0.0f);
 			musicLabel.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
 
-			GlobalData.parentPropStore = musicInfo.dataCount;
-			GlobalData.windowHeader = musicInfo.childLock;
+			GlobalData.parentPropStore = musicInfo.displayOrder;
+			GlobalData.windowHeader = musicInfo.musicIndex;
 			GlobalData.ahf = musicInfo.eea;
-			GlobalData.currentAddress = musicInfo.edz;
+			GlobalData.currentAddress = musicInfo.themeName;
 			GlobalData.ahg = musicInfo.eed;
 			GlobalData.ahh = musicInfo.eef;
 			GlobalData.ahi = musicInfo.eeg;
 			GlobalData.ahj = musicInfo.eei;
 			GlobalData.idHandle = musicInfo.childFilter;
-			GlobalData.ahk = musicInfo.eec;
+			GlobalData.ahk = musicInfo.levelNum;
 			GlobalData.ahl = musicInfo.eee;
 			GlobalData.ahn = musicInfo.pathInstance;
 			GlobalData.aho = musicInfo.reasonMap;
 
 			// Levels 0 and 5 both show the random icon. Other values keep the previous sprite.
-			switch(musicInfo.eec) {
+			switch(musicInfo.levelNum) {
 			case 1:
 				levelSprite.spriteName = "Level_Easy";
 				break;

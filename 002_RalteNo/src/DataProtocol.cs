@@ -849,14 +849,14 @@ public class DataProtocol : MonoBehaviour {
 		if( (object)temp != null )
 		{
 			string num = temp.InnerText;
-			GlobalData.myAccountInfo.asy = int.Parse(num);
+			GlobalData.myAccountInfo.exp = int.Parse(num);
 		}
 		
 		temp = root.SelectSingleNode ( j.PaneLoader.ShowForm(13818) );
 		if( (object)temp != null )
 		{
 			string num = temp.InnerText;
-			GlobalData.myAccountInfo.asx = int.Parse(num);
+			GlobalData.myAccountInfo.level = int.Parse(num);
 		}
 		
 		temp = root.SelectSingleNode ( j.PaneLoader.ShowForm(13829) );

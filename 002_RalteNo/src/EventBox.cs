@@ -61,7 +61,7 @@ public partial class EventBox : MonoBehaviour
 		bfm = GameObject.Find("ShortMSG/NetLoadCircleObject").GetComponent<NetLoadScript>();
 		ScreenSet();
 		CreateRollPanel();
-		shortMessage.ddi = true;
+		shortMessage.keepAdAsset = true;
 	}
 
 	private void Start()
@@ -300,8 +300,8 @@ public partial class EventBox : MonoBehaviour
 	private void OpenPopupRegistRecomm(string msg)
 	{
 		shortMessage.InActivePopupBox();
-		shortMessage.idPosition.active = false;
-		shortMessage.dataCount.active = false;
+		shortMessage.popupCamera.active = false;
+		shortMessage.blackMask.active = false;
 		if (recommPopup == null)
 		{
 			UILabel uILabel;

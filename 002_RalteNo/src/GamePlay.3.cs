@@ -429,8 +429,8 @@ public partial class GamePlay : MonoBehaviour {
 		
 		FileInfo soundfile = new FileInfo(localpath);
 		
-		if(soundfile.Exists)	GlobalMusicManager.Instance.StartSound_JDH(localpath);
-		else					GlobalMusicManager.Instance.StartSoundAsset(GlobalData.windowHeader + StrCol.COL_UIPLAY_BGM2);
+		if(soundfile.Exists)	GlobalMusicManager.sensor.StartSound_JDH(localpath);
+		else					GlobalMusicManager.sensor.StartSoundAsset(GlobalData.windowHeader + StrCol.COL_UIPLAY_BGM2);
 		
 	}
 	

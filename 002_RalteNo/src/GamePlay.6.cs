@@ -157,7 +157,7 @@ public partial class GamePlay : MonoBehaviour
         _NoteJudge.fPushTime = 0;
         _nResendRestartID = 21;
 
-        GlobalMusicManager.Instance.Stop();
+        GlobalMusicManager.sensor.Stop();
 
         if (GlobalData.IsEmptyID(GlobalData.g_stUserInfo.snsID) || GlobalData.g_stUserInfo.userID.ToCharArray()[0] == 'G')
             _bGuestPlay = true;
@@ -247,7 +247,7 @@ public partial class GamePlay : MonoBehaviour
             Time.timeScale = 0;
 
             _bPause = true;
-            GlobalMusicManager.Instance.Stop();
+            GlobalMusicManager.sensor.Stop();
             // The pause moment is recorded against Time.time so the music position can be
             // realigned on resume.
             _fMusicTimeCheck = Time.time;
@@ -281,7 +281,7 @@ public partial class GamePlay : MonoBehaviour
             if (_nClubPlayerStatus == 1)
             {
                 Time.timeScale = 0;
-                GlobalMusicManager.Instance.Stop();
+                GlobalMusicManager.sensor.Stop();
                 // Backdating the check by 0.1 seconds lets club play resume almost at once. Unlike
                 // a normal pause, _bPause is cleared here, so the caller never waits for the
                 // player to tap.
@@ -672,7 +672,7 @@ public partial class GamePlay : MonoBehaviour
                     _PopupComplete.localPosition = _vOutPosition;
                     // Result sounds are released after the next step opens, so that step cannot
                     // use them.
-                    GlobalMusicManager.Instance.UnloadAllSoundAsset();
+                    GlobalMusicManager.sensor.UnloadAllSoundAsset();
                     ReleaseMobileSoundEffectAsset();
 
                     if (GlobalData.g_stUserInfo.objectID.Length > 0)

@@ -97,7 +97,7 @@ public partial class GamePlay : MonoBehaviour
 		// 1. Wait for gameplay ready (note loading)
 		if (autoPlay_during != 0f)
 		{
-			if (GlobalMusicManager.Instance.isLoaded && play_playableTrack && play_playableAddress && isActive)
+			if (GlobalMusicManager.sensor.flm && play_playableTrack && play_playableAddress && isActive)
 			{
 				if ((autoPlay_during < Time.time) || (gameTell != null))
 				{
@@ -125,7 +125,7 @@ public partial class GamePlay : MonoBehaviour
 				if (gamePlay_during <= 0f)
 					return;
 
-				if (evn == GAMESTATE.INIT && GlobalMusicManager.Instance.isLoaded && play_playableTrack && play_playableAddress && isActive)
+				if (evn == GAMESTATE.INIT && GlobalMusicManager.sensor.flm && play_playableTrack && play_playableAddress && isActive)
 				{
 					ChangeState(GAMESTATE.READY);
 				}
@@ -136,9 +136,9 @@ public partial class GamePlay : MonoBehaviour
 				{
 					MusicPlay(0f, bgmVolume);
 
-					if (eso.endTime > (GlobalMusicManager.Instance.curSource.clip.length - 4f))
+					if (eso.endTime > (GlobalMusicManager.sensor.flq.clip.length - 4f))
 					{
-						eso.endTime = GlobalMusicManager.Instance.curSource.clip.length - 4f;
+						eso.endTime = GlobalMusicManager.sensor.flq.clip.length - 4f;
 					}
 
 					data_initialized = releaseFlag ^ ReleaseGameBerry();
@@ -151,7 +151,7 @@ public partial class GamePlay : MonoBehaviour
 
 				if (isMusicPlay)
 				{
-					music_during = GlobalMusicManager.Instance.curSource.time;
+					music_during = GlobalMusicManager.sensor.flq.time;
 				}
 
 				if (evn == GAMESTATE.PLAY)
@@ -302,9 +302,9 @@ public partial class GamePlay : MonoBehaviour
 			if (((pause_during_point - System.DateTime.UtcNow).TotalMilliseconds) < 0.0)
 			{
 				isGMode_Edit = false;
-				if (GlobalMusicManager.Instance.curBGMnum != 0f)
+				if (GlobalMusicManager.sensor.flx != 0f)
 				{
-					GlobalMusicManager.Instance.stop_re_play();
+					GlobalMusicManager.sensor.stop_re_play();
 				}
 				float curTime = Time.time - pause_during;
 				gameStep += curTime;
@@ -415,7 +415,7 @@ public partial class GamePlay : MonoBehaviour
 					switch (currentGoState)
 					{
 						case EXIT_TARGET.EXIT_TO_MAIN:
-							GlobalMusicManager.Instance.UnloadAllSoundAsset();
+							GlobalMusicManager.sensor.UnloadAllSoundAsset();
 							Application.LoadLevel("EndingScene");
 							GlobalData.ShowLoadingMessage("Now Loading");
 							break;
@@ -498,7 +498,7 @@ public partial class GamePlay : MonoBehaviour
 			{
 				szType = "Note(" + calculationContrast + ")";
 			}
-			float BaseTime = GlobalMusicManager.Instance.curSource.time;
+			float BaseTime = GlobalMusicManager.sensor.flq.time;
 
 			// cutScene : time when retreat music
 			if (cutScene != 0f)
@@ -508,7 +508,7 @@ public partial class GamePlay : MonoBehaviour
 					Edit_SkipPlayAudio(0f);
 					cutScene = 0f;
 				}
-				BaseTime = seekRatio * GlobalMusicManager.Instance.curSource.clip.length;
+				BaseTime = seekRatio * GlobalMusicManager.sensor.flq.clip.length;
 			}
 
 			DebuggingBoard.text = "Time:" + (int)BaseTime + " Type:" + szType
@@ -574,7 +574,7 @@ public partial class GamePlay : MonoBehaviour
 	{
 		if (isGMode_Edit || (evn != GAMESTATE.PLAY))
 			return;
-		float remainTime = GlobalMusicManager.Instance.curSource.time;
+		float remainTime = GlobalMusicManager.sensor.flq.time;
 		float timeError;
 		if (skipStartTime != 0f)
 		{
@@ -591,7 +591,7 @@ public partial class GamePlay : MonoBehaviour
 		int iCurTime = (int)(remainTime);
 		if (iLastMusicTimer == iCurTime) return;
 		iLastMusicTimer = iCurTime;
-		iMusicTotalTime = (int)(GlobalMusicManager.Instance.curSource.clip.length - timeError);
+		iMusicTotalTime = (int)(GlobalMusicManager.sensor.flq.clip.length - timeError);
 		int min = iCurTime / 60;
 		int sec = iCurTime % 60;
 		string szSec = sec.ToString("00");
@@ -685,7 +685,7 @@ public partial class GamePlay : MonoBehaviour
 				bgmVolume -= Time.deltaTime * bgmVolumeSpeed;
 				if (bgmVolume < targetBgmVolume) { bgmVolume = targetBgmVolume; targetBgmVolume = -1f; }
 			}
-			GlobalMusicManager.Instance.curSource.volume = bgmVolume;
+			GlobalMusicManager.sensor.flq.volume = bgmVolume;
 		}
 
 		if (targetEffectVolume >= 0f)

@@ -129,9 +129,9 @@ public partial class GamePlay : MonoBehaviour {
 		if (enabled == false) {
 			// On resume, stop_re_play runs only when the editor was paused and a loop exit point
 			// is set.
-			if (GlobalMusicManager.Instance.loopingExitPlay != 0.0f) {
+			if (GlobalMusicManager.sensor.flx != 0.0f) {
 				if (fdr) {
-					GlobalMusicManager.Instance.stop_re_play();
+					GlobalMusicManager.sensor.stop_re_play();
 				}
 			}
 
@@ -144,7 +144,7 @@ public partial class GamePlay : MonoBehaviour {
 		} else {
 			// The music is stopped only if it is not already paused. Time.timeScale 0 freezes
 			// time-scaled updates while editing.
-			if (fdr == false) GlobalMusicManager.Instance.Stop();
+			if (fdr == false) GlobalMusicManager.sensor.Stop();
 			Time.timeScale = 0.0f;
 
 			if (fej >= 0) {
@@ -176,17 +176,17 @@ public partial class GamePlay : MonoBehaviour {
 		// other value is a relative offset. A result below 0 starts at 0, and a result past the
 		// end ignores the jump.
 		if (SkipTime == -10.0f) {
-			startSec = fdu * GlobalMusicManager.Instance.mainSource.clip.length;
+			startSec = fdu * GlobalMusicManager.sensor.flq.clip.length;
 		} else {
-			startSec = GlobalMusicManager.Instance.mainSource.time + SkipTime;
+			startSec = GlobalMusicManager.sensor.flq.time + SkipTime;
 			if (startSec < 0.0f) {
 				startSec = 0.0f;
-			} else if (startSec >= GlobalMusicManager.Instance.mainSource.clip.length) {
+			} else if (startSec >= GlobalMusicManager.sensor.flq.clip.length) {
 				return;
 			}
 		}
 
-		GlobalMusicManager.Instance.mainSource.time = startSec;
+		GlobalMusicManager.sensor.flq.time = startSec;
 		if (feu) feu.enabled = false;
 
 		//////////////////////////// 배경 판정 /////////////////////////////////
@@ -255,7 +255,7 @@ public partial class GamePlay : MonoBehaviour {
 		if (fdt == 0.0f) {
 			if (GetTouchCount() == 0) {
 				if (Input.GetMouseButton(0) == false) {
-					esm.value = GlobalMusicManager.Instance.mainSource.time / GlobalMusicManager.Instance.mainSource.clip.length;
+					esm.value = GlobalMusicManager.sensor.flq.time / GlobalMusicManager.sensor.flq.clip.length;
 					fdv = esm.value;
 				}
 			}
@@ -286,11 +286,11 @@ public partial class GamePlay : MonoBehaviour {
 		}
 
 		// Clamped 0.6 s before the clip end so that playback can still start after the jump.
-		float limitTime = GlobalMusicManager.Instance.mainSource.clip.length - 0.6f;
+		float limitTime = GlobalMusicManager.sensor.flq.clip.length - 0.6f;
 		if (audioTime > limitTime) audioTime = limitTime;
 
-		GlobalMusicManager.Instance.mainSource.time = audioTime;
-		GlobalMusicManager.Instance.mainSource.Play();
+		GlobalMusicManager.sensor.flq.time = audioTime;
+		GlobalMusicManager.sensor.flq.Play();
 
 		if (feu) {
 			feu.enabled = false;

@@ -563,7 +563,7 @@ public partial class GamePlay : MonoBehaviour
 				leftPanel.localPosition	= hidePosition;
 				rightPanel.localPosition	= hidePosition;
 				notePanel.localPosition	= hidePosition;
-				GlobalMusicManager.Instance.Stop();
+				GlobalMusicManager.sensor.Stop();
 				esn.cmrParty.ActiveCam( 7, beatTime * 0.6f );
 				savedPlayState	= variableDisposed;
 				SetCharacters_AnimationState( EAniState.RESULT );

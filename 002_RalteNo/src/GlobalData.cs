@@ -2394,7 +2394,8 @@ public partial class GlobalData : MonoBehaviour
     public static float   playStartRate, notMusicLV;
     public static int     myscoreMax, maxOpenRank, lineSet, lastCategory;
     public static bool    isActiveEnermy, _isUseCountryBox;
-    public static int     gameMode, g_nServiceResult, childTimer, cancelHandle, _previousRoom, NowPlayHeartMinutes;
+    public static int     gameMode, g_nServiceResult, cancelHandle, _previousRoom, NowPlayHeartMinutes;
+    public static string  childTimer;           // name put into the not-enough-stars tip
     public static float   eventType, ajustedPlaySceneTime, ajustedPlaySceneSkip;
     public static string  ITEM_PURCHASE_NONE;
 
@@ -2570,15 +2571,18 @@ public partial class GlobalData : MonoBehaviour
     public static List<string>          musicList      = new List<string>();            // play list of the room music
 
     // Music chosen in the select scene.
-    public static string  difficult, category, token, path, difName, id_cash, lastWindow;
+    public static string  category, token, path, difName, lastWindow;
+    public static int     difficult, id_cash;
     public static int     arch, methodHandle, playerState, nextGameState, originalRow;
     public static int     STATE_GAME, STATE_TIME_RANKING;
     public static float   playScrollSpeed, playSpeed, flags, ahr;
     public static bool    tutorialComponent;
     public static string  ahh, ahi, ahj;
-    public static int     ahn, aho, aip, aiq, alq;
+    public static int     ahn, aho;
+    public static Material aip, aiq;
+    public static bool    alq;
     public static object  resultBuffer, replayBuffer;
-    public enum DIFFICULTY { EASY, NORMAL, HARD, FREAK }
+    public static class DIFFICULTY { public const int EASY = 0, NORMAL = 1, HARD = 2, FREAK = 3; }   // play types of a song
 
     // Flags and values that one scene sets and another reads.
     public static bool    isUserDataChange, isStarted, isOnline, isLimitedMenu, isArcadePlay, hideWishItem, tintPortraits;
@@ -2588,7 +2592,8 @@ public partial class GlobalData : MonoBehaviour
     public static int     selectMusicMode, profileState, popUpUrl, messengerEnterType, five_star, currentWorkStatus;
     public static int     networkNRetryCount, g_nRequireLevel, firstUserData, photoFrame_Cooldown, evUserStat1_checkCreatePresentObj;
     public static float   gamePauseTime, eventBeginTime, touchWomb, playCheckValue, fateTime, activeAddress, currentContainer;
-    public static string  propStoreEnabled, myRoomLastUpdated, story_version, filename, gongAn, serverAddr, addressInstance;
+    public static double  story_version;
+    public static string  propStoreEnabled, myRoomLastUpdated, filename, gongAn, serverAddr, addressInstance;
     public static string  privateScene, privateBackScene, surfingBackScene;
     public static DateTime lastPortraitTime;
     public static Material imp, imp2;
@@ -2597,7 +2602,7 @@ public partial class GlobalData : MonoBehaviour
     public static List<string> aje;
     public static int     previousMessage;          // sale mode the present popup opens in
     public static List<string> myRoomBoards = new List<string>();
-    public static Dictionary<string, DateTime> allPopMessage = new Dictionary<string, DateTime>();
+    public static Dictionary<int, DateTime> allPopMessage = new Dictionary<int, DateTime>();
     public static Dictionary<int, string> m_effectDict;
     public static string[] picSearch = new string[0];
 
@@ -2616,9 +2621,10 @@ public partial class GlobalData : MonoBehaviour
     public const  string  ITEM_IMAGE_NAME     = nameof(ITEM_IMAGE_NAME);
     public static int     START_TITLE_NAME, LEN_TITLE_NAME, START_TITLE_ABOUT, LEN_TITLE_ABOUT;
     public static int     START_GUILD_NAME, LEN_GUILD_NAME, START_GUILD_MASTER_NAME, LEN_GUILD_MASTER_NAME, START_GUILD_MARK, LEN_GUILD_MARK;
-    // Case labels of the club list and of the friend box: numbered in the order they are named.
-    public const  int     GAME_MODE_MONEY = 0, GAME_MODE_ENERGY = 1, GAME_MODE_MESSAGE = 2, GAME_MODE_SELECT_ENERGY = 3, GAME_MODE_SELECT_MONEY = 4;
-    public const  int     FRIENDBOX_PANEL_NICK = 0, FRIENDBOX_PANEL_CHARA = 1, FRIENDBOX_PANEL_GENDER = 2, FRIENDBOX_PANEL_CLUB_ICON = 3;
+    // Case labels of the club list (numbered in the order they are named) and of the friend box.
+    public const  int     GAME_MODE_MONEY = 1, GAME_MODE_ENERGY = 2, GAME_MODE_MESSAGE = 3, GAME_MODE_SELECT_ENERGY = 4, GAME_MODE_SELECT_MONEY = 5;   // 0 is a case of its own
+    public const  string  FRIENDBOX_PANEL_NICK = nameof(FRIENDBOX_PANEL_NICK), FRIENDBOX_PANEL_CHARA = nameof(FRIENDBOX_PANEL_CHARA);
+    public const  string  FRIENDBOX_PANEL_GENDER = nameof(FRIENDBOX_PANEL_GENDER), FRIENDBOX_PANEL_CLUB_ICON = nameof(FRIENDBOX_PANEL_CLUB_ICON);
     public static float   SvViewTime, SvRoomListDealy;
 
     // SurfingBox (friend surfing) layout, camera and parsing names.
@@ -2754,5 +2760,25 @@ public partial class GlobalData : MonoBehaviour
     public static void SetPersonTypeData(LocalPlayerData player, string defaultItem)
     {
         player._defaultItem = defaultItem;
+    }
+
+    /// <summary>Shows the network loading panel with this message.</summary>
+    public static void ShowLoadingMessage(string message)
+    {
+        GameObject.Find("NetLoading").GetComponent<NetLoadScript>().Net_LoadingONText(message);
+    }
+
+    /// <summary>Shows or hides the network loading panel.</summary>
+    public static void ShowWaitNetworkUI(bool show)
+    {
+        NetLoadScript netLoad = GameObject.Find("NetLoading").GetComponent<NetLoadScript>();
+        if (show)
+        {
+            netLoad.Net_LoadingON();
+        }
+        else
+        {
+            netLoad.Net_LoadingOFF();
+        }
     }
 }

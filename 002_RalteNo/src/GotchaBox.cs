@@ -2829,7 +2829,7 @@ public partial class GotchaBox : MonoBehaviour
 
 			avataControl = avatDummy.GetComponent<AvataControl>();
 
-			avataControl.nameEnabled = backgroundRoot;
+			avataControl.nameGroup = backgroundRoot;
 			avataControl.childLock = new Vector3(-0.1f, 0f, -0.3f);
 
 			avataControl.dataCount = new Vector3(contentX, 0f, 0);
@@ -2885,7 +2885,7 @@ public partial class GotchaBox : MonoBehaviour
 
             bool cnt = avataMgr.ShowYou(m_Value, isModify);
 
-            avataControl.cil = SelectionStream.ShowForm(34696) != 0;
+            avataControl.swipeZoomEnabled = SelectionStream.ShowForm(34696) != 0;
 
 			avataControl.SetZoomFixed(SelectionStream.gpp(34700));
 
@@ -2955,7 +2955,7 @@ public partial class GotchaBox : MonoBehaviour
 
 			avataToken.SetActiveRecursively(false);
 
-			avataControl.cil = SelectionStream.ShowForm(34784) != 0;
+			avataControl.swipeZoomEnabled = SelectionStream.ShowForm(34784) != 0;
 			avataControl.SetZoomFixed(SelectionStream.gpp(34788));
 
 			avataCamera.enabled = false;
@@ -3546,7 +3546,7 @@ public partial class GotchaBox : MonoBehaviour
             XmlNode xProcNo = rootNode.SelectSingleNode(PaneLoader.ShowForm(47251));
             if (xProcNo != null)
             {
-				GlobalData.PHM.ProcessDatabase();
+				GlobalData.PHM.RequestGameMoney();
             }
 
             XmlNode xCashNode = rootNode.SelectSingleNode(PaneLoader.ShowForm(52813));

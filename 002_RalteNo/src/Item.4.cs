@@ -11,40 +11,40 @@ public partial class Item : MonoBehaviour
     {
         // Computed before the isNetLoading check so that the same flag can be passed to either
         // popup below.
-        bool bWearItem = CheckWearCostume(itemBox.uid.ToString(DEF_ITEMS.EMPTY));
+        bool bWearItem = CheckWearCostume(itemBox.iItemCode.ToString(DEF_ITEMS.EMPTY));
 
         // While a network request is running, the popup does not open, so a second purchase or
         // request cannot begin.
-        if (surfActiveIconDisplay.isNetLoading)
+        if (bsc.isLoading)
             return;
 
-        bool bErrorPlay = btAsSound.Play(LocalizedString.asset.NET_ERROR_SOUND);
+        bool bErrorPlay = btk.Play(LocalizedString.asset.NET_ERROR_SOUND);
 
         // Items with a uid at or above this threshold use the buy-costume popup, which has its own
         // wear preview. The pester popup steps below are skipped for them.
-        if (itemBox.uid >= VALUE.ITEM_UID_FOR_BUY_COSTUME)
+        if (itemBox.iItemCode >= VALUE.ITEM_UID_FOR_BUY_COSTUME)
         {
             OpenBuyCostumePopup(itemBox,bWearItem);
             return;
         }
         
         goPester.SetActiveRecursively(true);
-        if (itemBox.boxType == LocalizedString.asset.COSTUME_TYPE_BACKGROUND)
+        if (itemBox.byb == LocalizedString.asset.COSTUME_TYPE_BACKGROUND)
             pesterPopup.ShowPester(VALUE.ACTIVE_VALUE == VALUE.BUY_CLOTH_LIFETIME);
         else
             pesterPopup.ShowPester(VALUE.ACTIVE_VALUE == VALUE.OPEN_TIMER);
-        pesterPopup.costLabel.text = LocalizedString.asset.COST_PREFIX + itemBox.cost;
+        pesterPopup.costLabel.text = LocalizedString.asset.COST_PREFIX + itemBox.dataCount;
         pesterPopup.nickname.text = LocalizedString.asset.NICKNAME_PREFIX + strMyNickname;
 
         pesterPopup.bubleText.enabled = VALUE.ACTIVE_VALUE == VALUE.BUBBLE_FLAG_TRUE;
 
-        if (itemBox.payment == ITEM.PAYMENT_GOLD)
+        if (itemBox.nameEnabled == ITEM.PAYMENT_GOLD)
         {
             UISprite sprite = pesterPopup.pesterSprite;
             sprite.spriteName = LocalizedString.asset.PESTER_MBTN_COIN_ON;
             sprite.transform.localScale = new Vector2(sprite.sprite.inner.width,sprite.sprite.inner.height);
         }
-        else if (itemBox.payment == ITEM.PAYMENT_CASH)
+        else if (itemBox.nameEnabled == ITEM.PAYMENT_CASH)
         {
             UISprite sprite = pesterPopup.pesterSprite;
             sprite.spriteName = LocalizedString.asset.PESTER_MBTN_CASH_ON;
@@ -83,22 +83,22 @@ public partial class Item : MonoBehaviour
                 if(!bChangeItem) SaveEquipInfos();
                 PreEquip(itemBox);
             }
-            else if(itemBox.boxType.CompareTo(LocalizedString.asset.COSTUME_TYPE_BACKGROUND)==0)
+            else if(itemBox.byb.CompareTo(LocalizedString.asset.COSTUME_TYPE_BACKGROUND)==0)
             {
-                PreviewStage(itemBox.uid.ToString());
+                PreviewStage(itemBox.iItemCode.ToString());
             }
-            else if (itemBox.boxType == LocalizedString.asset.COSTUME_TYPE_PROFILE)
+            else if (itemBox.byb == LocalizedString.asset.COSTUME_TYPE_PROFILE)
             {
                 // Unlike costume items, profile items save the equip state unconditionally before
                 // previewing.
                 SaveEquipInfos();
                 EquipItemInfo equipInfo = new EquipItemInfo();
-                if (equipInfo.Parsing(itemBox.path))
+                if (equipInfo.Parsing(itemBox.pathInstance))
                 {
                     PreEquip(equipInfo);
                 }
 
-                bool bSetMode = avataControl.SetMode(AvataControl.eAvataMODE.PREVIEW);
+                bool bSetMode = btc.SetMode(AvataControl.eAvataMODE.PREVIEW);
 
             }
         }
@@ -118,15 +118,15 @@ public partial class Item : MonoBehaviour
     {
         SetPesterToday();
 
-        shortTimePopup.InActivePopupBox();
-        shortTimePopup.ActiveCam();
-        shortTimePopup.popupBox.transform.localScale = popupLocalScale;
+        bsz.InActivePopupBox();
+        bsz.ActiveCam();
+        bsz.popupBox.transform.localScale = popupLocalScale;
         // The prefab is built once, and its child references are cached by child name. Later calls
         // only refresh the labels, icons and preview.
         if (null == contentInstance)
         {
             UILabel btnLabel;
-            contentInstance = shortTimePopup.Add_ShortTimePrefab(LocalizedString.asset.BUY_CLOTH_PATH, gameObject, LocalizedString.asset.BUY_CLOTH_POPUP_NAME, out btnLabel);
+            contentInstance = bsz.Add_ShortTimePrefab(LocalizedString.asset.BUY_CLOTH_PATH, gameObject, LocalizedString.asset.BUY_CLOTH_POPUP_NAME, out btnLabel);
             // Only direct children are searched. A button nested deeper stays unassigned, and the
             // code that uses it would then fail.
             for (int i = 0; i < contentInstance.transform.GetChildCount(); ++i)
@@ -165,16 +165,16 @@ public partial class Item : MonoBehaviour
         }
 
         selectContentBox = itemBox;
-        SetBuyBtnIcon(costumeBuyBtns[BUY_BTN_COIN], itemBox.cost, itemBox.payment);
-        SetBuyBtnIcon(costumeBuyBtns[BUY_BTN_CHILD_FILTER], itemBox.childFilter, itemBox.payment);
-        SetBuyBtnIcon(costumeBuyBtns[BUY_BTN_GOLD], itemBox.gold, itemBox.payment);
+        SetBuyBtnIcon(costumeBuyBtns[BUY_BTN_COIN], itemBox.dataCount, itemBox.nameEnabled);
+        SetBuyBtnIcon(costumeBuyBtns[BUY_BTN_CHILD_FILTER], itemBox.childFilter, itemBox.nameEnabled);
+        SetBuyBtnIcon(costumeBuyBtns[BUY_BTN_GOLD], itemBox.iBuyPriceGold, itemBox.nameEnabled);
 
         // A buyPopupType of 0 uses the default cash and gold texts on the cancel and OK buttons.
         // Any other value changes only their masks.
         if(GlobalData.buyPopupType == 0)
         {
-            SetBuyBtnIcon(costumeBuyBtns[BUY_BTN_CANCEL], LocalizedString.asset.DEFAULT_BUY_WINDOW_CASH, itemBox.payment);
-            SetBuyBtnIcon(costumeBuyBtns[BUY_BTN_OK], LocalizedString.asset.DEFAULT_BUY_WINDOW_GOLD, itemBox.payment);
+            SetBuyBtnIcon(costumeBuyBtns[BUY_BTN_CANCEL], LocalizedString.asset.DEFAULT_BUY_WINDOW_CASH, itemBox.nameEnabled);
+            SetBuyBtnIcon(costumeBuyBtns[BUY_BTN_OK], LocalizedString.asset.DEFAULT_BUY_WINDOW_GOLD, itemBox.nameEnabled);
             PresentClothPopUp.ButtonMask(costumeBuyBtns[BUY_BTN_CANCEL], LocalizedString.asset.BUY_BUTTON_CANCEL);
             PresentClothPopUp.ButtonMask(costumeBuyBtns[BUY_BTN_OK], LocalizedString.asset.BUY_BUTTON_OK);
         }
@@ -198,8 +198,8 @@ public partial class Item : MonoBehaviour
             }
         }
 
-        explainText.text = itemBox.itemName;
-        explainTexture.mainTexture = GlobalData.GetMakeTexture2D(itemBox.icon);
+        explainText.text = itemBox.strName;
+        explainTexture.mainTexture = GlobalData.GetMakeTexture2D(itemBox.strIcon_Path);
 
         contentInstance.SetActiveRecursively(true);        
         bool bAnimationPlay = contentInstance.GetComponent<Animation>().Play();
@@ -269,10 +269,10 @@ public partial class Item : MonoBehaviour
 
     private bool isCostumeItem(ItemBOX itemBox)
     {
-        if (itemBox.boxType.CompareTo(LocalizedString.asset.COSTUME_TYPE_HEADEAR) == 0 ||
-            itemBox.boxType.CompareTo(LocalizedString.asset.COSTUME_TYPE_HEADBAND) == 0 ||
-            itemBox.boxType.CompareTo(LocalizedString.asset.COSTUME_TYPE_FACEACC) == 0 ||
-            itemBox.boxType.CompareTo(LocalizedString.asset.COSTUME_TYPE_CLOTH) == 0 )            
+        if (itemBox.byb.CompareTo(LocalizedString.asset.COSTUME_TYPE_HEADEAR) == 0 ||
+            itemBox.byb.CompareTo(LocalizedString.asset.COSTUME_TYPE_HEADBAND) == 0 ||
+            itemBox.byb.CompareTo(LocalizedString.asset.COSTUME_TYPE_FACEACC) == 0 ||
+            itemBox.byb.CompareTo(LocalizedString.asset.COSTUME_TYPE_CLOTH) == 0 )            
             return true;
         else
             return false;
@@ -297,7 +297,7 @@ public partial class Item : MonoBehaviour
     {
         // The popup closes before the button name is checked, so every branch, including the
         // unknown ones, leaves it closed.
-        shortTimePopup.Close_Popup();
+        bsz.Close_Popup();
 
         string message = null;
         // Matched as a substring, so any button whose name contains this text reverts the preview
@@ -356,20 +356,20 @@ public partial class Item : MonoBehaviour
         {
             string titleName = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BUY_TITLE);
             string btnOkName = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BUY_OK);
-            shortTimePopup.OpenShortTimePopup(message, titleName, btnOkName,
+            bsz.OpenShortTimePopup(message, titleName, btnOkName,
                                                   gameObject, LocalizedString.asset.BUY_CLOTH_POPUP_NAME);
 
-            shortTimePopup.SetPopupBack(ShortTimeMessage.eMSGBACK.Custom);
+            bsz.SetPopupBack(ShortTimeMessage.eMSGBACK.Custom);
 
-            shortTimePopup.okButton.active = true;
+            bsz.okButton.active = true;
         }
     }
 
     private void ClearPortrait()
     {
-        if (photoIconCacheMgr.GetPortraitCount() > 0)
+        if (bwr.GetPortraitCount() > 0)
         {
-            int removeCount = photoIconCacheMgr.ClearMaterial(friendListMgr.delegateCheckUid.isPresentIconUser);
+            int removeCount = bwr.ClearMaterial(friendListMgr.delegateCheckUid.isPresentIconUser);
         }
     }
 
@@ -416,8 +416,8 @@ public partial class Item : MonoBehaviour
             // Builds a temporary box holding only the uid and name. Other fields keep their
             // default values.
             ItemBOX itemBox = new ItemBOX();
-            itemBox.uid = m_SingleItemBox.uid;
-            itemBox.itemName = m_SingleItemBox.name;
+            itemBox.iItemCode = m_SingleItemBox.uid;
+            itemBox.strName = m_SingleItemBox.name;
             m_SingleItemTexture = m_SingleItemBox.texture;
             if (m_SingleItemTexture == null)
             {
@@ -459,18 +459,18 @@ public partial class Item : MonoBehaviour
 
     private void OpenPesterGiftPopup(ItemBOX itemBox)
     {
-        shortTimePopup.InActivePopupBox();
-        shortTimePopup.ActiveCam();
-        shortTimePopup.ShowBlackMask();
+        bsz.InActivePopupBox();
+        bsz.ActiveCam();
+        bsz.ShowBlackMask();
         // Both prefab variants are built only once. The first generatorAvailable value decides
         // which prefab stays in use.
         if (null == reasonInstance)
         {
             UILabel btn_label;
             if(GlobalData.generatorAvailable==0)
-                reasonInstance = shortTimePopup.Add_ShortTimePrefab(LocalizedString.asset.PESTER_TYPE_PATH, gameObject, LocalizedString.asset.PESTER_TYPE_POPUP_NAME, out btn_label); //이전 펜팔기능
+                reasonInstance = bsz.Add_ShortTimePrefab(LocalizedString.asset.PESTER_TYPE_PATH, gameObject, LocalizedString.asset.PESTER_TYPE_POPUP_NAME, out btn_label); //이전 펜팔기능
             else
-                reasonInstance = shortTimePopup.Add_ShortTimePrefab(LocalizedString.asset.PESTER_TYPE_PATH_GENERATOR, gameObject, LocalizedString.asset.PESTER_TYPE_POPUP_NAME, out btn_label); // 범용 펜팔기능
+                reasonInstance = bsz.Add_ShortTimePrefab(LocalizedString.asset.PESTER_TYPE_PATH_GENERATOR, gameObject, LocalizedString.asset.PESTER_TYPE_POPUP_NAME, out btn_label); // 범용 펜팔기능
             for (int i = 0; i < reasonInstance.transform.GetChildCount(); ++i)
             {
                 Transform t = reasonInstance.transform.GetChild(i);
@@ -503,8 +503,8 @@ public partial class Item : MonoBehaviour
         }
 
         m_ItemBox = itemBox;        
-        friendNickname.text = PBLogManager.Replace_LF(itemBox.itemName);
-        friendPhoto.mainTexture = GlobalData.GetItemIconTexture(itemBox.uid);
+        friendNickname.text = PBLogManager.Replace_LF(itemBox.strName);
+        friendPhoto.mainTexture = GlobalData.GetItemIconTexture(itemBox.iItemCode);
         // If no icon is known for this uid, the texture saved by the single-item path is used.
         if (null == friendPhoto.mainTexture)
         {
@@ -516,7 +516,7 @@ public partial class Item : MonoBehaviour
             friendNickname2.text = strFriendNickname;
             pesterInputTransText.text = strFriendNickname + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PESTER_MESSAGE_TO);//이전 펜팔기능
 
-            Material portraitMat = photoIconCacheMgr.SetPortrait(strFriendUid, friendPhoto2.gameObject, LocalizedString.asset.MAXCACHING_PROFILE_URL + strFriendProfile);
+            Material portraitMat = bwr.SetPortrait(strFriendUid, friendPhoto2.gameObject, LocalizedString.asset.MAXCACHING_PROFILE_URL + strFriendProfile);
         }
         else
         {
@@ -540,13 +540,13 @@ public partial class Item : MonoBehaviour
         reasonInstance.SetActiveRecursively(true);
         bool bAnimationPlay = reasonInstance.animation.Play();
         
-        bool ret = btAsSound.Play(LocalizedString.asset.MENU_POPUP_CLOSE);
+        bool ret = btk.Play(LocalizedString.asset.MENU_POPUP_CLOSE);
     }
         
     private void SetPesterToday()
     {
         // When generatorAvailable is 0 this returns at once, so curPesterCount is not recomputed
-        // here and no timeList is created.
+        // here and no bvp is created.
         if (GlobalData.generatorAvailable == 0 )
             return;
 
@@ -557,23 +557,23 @@ public partial class Item : MonoBehaviour
 
         // The list is loaded from the file only once; later calls reuse it in memory and rely on
         // Recv_sendPesterGift to add each confirmed send.
-        if (null == timeList)
+        if (null == bvp)
         {
             listFileName = GlobalData.filename + LocalizedString.asset.PESTER_TIMELIST_NAME;
-            timeList = new List<DateTime>();
-            bool ret = PBLogManager.LoadDateTimeList(listFileName, timeList,sendAvailableTime);
+            bvp = new List<DateTime>();
+            bool ret = PBLogManager.LoadDateTimeList(listFileName, bvp,sendAvailableTime);
         }
         
         // Recounted from zero on every call, so the count always reflects the current time and not
         // a value kept from an earlier call.
         curPesterCount = 0;
-        for (int i = 0; i < timeList.Count; ++i)
+        for (int i = 0; i < bvp.Count; ++i)
         {
             // Counts only sends whose age in minutes is under the minutes elapsed since midnight,
             // so the window is today. Example: at 14:30 the bound is 870, so a send made at 09:00
             // (330 minutes ago) counts, while one made at 23:00 yesterday (930 minutes ago) does
             // not.
-            if ((time - timeList[i]).TotalMinutes < sendAvailableTime)
+            if ((time - bvp[i]).TotalMinutes < sendAvailableTime)
             {
                 ++curPesterCount;
             }
@@ -582,7 +582,7 @@ public partial class Item : MonoBehaviour
 
     private void BtnProc_Pester(GameObject obj)
     {
-        shortTimePopup.Close_Popup();  
+        bsz.Close_Popup();  
         
         // The preview is reverted whether the message is sent or cancelled.
         PreUnEquip();
@@ -613,7 +613,7 @@ public partial class Item : MonoBehaviour
             return;
         }
 
-        surfActiveIconDisplay.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PESTER_SENDING));
+        bsc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PESTER_SENDING));
         
         if (GlobalData.generatorAvailable == 0)
         {
@@ -644,28 +644,28 @@ public partial class Item : MonoBehaviour
 
     private void WarningPesterText(string text)
     {
-        shortTimePopup.OpenShortTimePopup(text, null, LocalizedString.asset.BTN_OK_TEXT, gameObject, LocalizedString.asset.BTN_PESTER_GIFT);
-        shortTimePopup.SetPopupBack(ShortTimeMessage.eMSGBACK.Custom);        
+        bsz.OpenShortTimePopup(text, null, LocalizedString.asset.BTN_OK_TEXT, gameObject, LocalizedString.asset.BTN_PESTER_GIFT);
+        bsz.SetPopupBack(ShortTimeMessage.eMSGBACK.Custom);        
     }
 
     private void BtnProc_RetryPester(GameObject obj)
     {
-        shortTimePopup.Close_Popup();
-        shortTimePopup.InActivePopupBox();
-        shortTimePopup.ActiveCam();
-        shortTimePopup.ShowBlackMask();
+        bsz.Close_Popup();
+        bsz.InActivePopupBox();
+        bsz.ActiveCam();
+        bsz.ShowBlackMask();
 
         reasonInstance.SetActiveRecursively(true);
         bool bAnimationPlay = reasonInstance.animation.Play();
 
-        bool ret = btAsSound.Play(LocalizedString.asset.MENU_POPUP_CLOSE);
+        bool ret = btk.Play(LocalizedString.asset.MENU_POPUP_CLOSE);
     }
 
     private void Recv_sendPesterGift(string xmlData)
     {
         // The loading indicator is turned off first so that every path below, including the error
         // returns, leaves it off.
-        surfActiveIconDisplay.Net_LoadingOFF();
+        bsc.Net_LoadingOFF();
 
         // A null reply means the request failed at the transport level. It is reported the same
         // way as a reply that is not well-formed XML.
@@ -712,28 +712,28 @@ public partial class Item : MonoBehaviour
         
         if (errCode == ERROR.SUCCESS_)
         {
-            // timeList exists only after SetPesterToday has loaded it, so a send made when
+            // bvp exists only after SetPesterToday has loaded it, so a send made when
             // generatorAvailable is 0 is not recorded or saved.
-            if (timeList != null)
+            if (bvp != null)
             {
-                timeList.Add(GlobalData.GetServerTime());
-                PBLogManager.SaveDateTimeList(listFileName, timeList);
+                bvp.Add(GlobalData.GetServerTime());
+                PBLogManager.SaveDateTimeList(listFileName, bvp);
             }
             // When the server sends its own message, that message is shown instead of the default
             // text, and the local pester log entry is not written.
             if (message != null)
             {
-                shortTimePopup.SetMessage(message, RESUME_TYPE.STANDBY);
+                bsz.SetMessage(message, RESUME_TYPE.STANDBY);
             }
             else
             {
                 if (GlobalData.generatorAvailable == 0)
                 {
-                    shortTimePopup.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PESTER_SEND_SUCCESS), RESUME_TYPE.ALLFRIENDLIST);
+                    bsz.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PESTER_SEND_SUCCESS), RESUME_TYPE.ALLFRIENDLIST);
                 }
                 else
                 {
-                    shortTimePopup.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PESTER_SEND_SUCCESS_GENERATOR), RESUME_TYPE.ALLFRIENDLIST);
+                    bsz.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PESTER_SEND_SUCCESS_GENERATOR), RESUME_TYPE.ALLFRIENDLIST);
                 }
 
                 PBLogManager.Add_Pester(strFriendUid, strFriendNickname, m_ItemBox.itemName);
@@ -747,18 +747,18 @@ public partial class Item : MonoBehaviour
         {
             if (message != null)
             {
-                shortTimePopup.SetMessage(message, RESUME_TYPE.STANDBY);
+                bsz.SetMessage(message, RESUME_TYPE.STANDBY);
             }
             else
             {
-                shortTimePopup.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PESTER_SEND_FAIL), RESUME_TYPE.STANDBY);
+                bsz.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PESTER_SEND_FAIL), RESUME_TYPE.STANDBY);
             }
         }
     }
 
     private void Error_sendPesterGift()
     {
-        surfActiveIconDisplay.Net_LoadingOFF();
+        bsc.Net_LoadingOFF();
         NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NETWORK_ERROR));
     }
 
@@ -786,18 +786,18 @@ public partial class Item : MonoBehaviour
 
     private void SaveEquipInfos()
     {
-        orgEquipInfo.head = GlobalData.myAccountInfo.equipHead;
-        orgEquipInfo.headband = GlobalData.myAccountInfo.equipHeadband;
-        orgEquipInfo.cloth = GlobalData.myAccountInfo.equipCloth;
-        orgEquipInfo.acc = GlobalData.myAccountInfo.equipAcc;
+        bvx.head = GlobalData.myAccountInfo.equipHead;
+        bvx.headband = GlobalData.myAccountInfo.equipHeadband;
+        bvx.cloth = GlobalData.myAccountInfo.equipCloth;
+        bvx.acc = GlobalData.myAccountInfo.equipAcc;
     }
 
     private void ClearEquipInfos()
     {
-        orgEquipInfo.head= DEF_ITEMS.EMPTY;
-        orgEquipInfo.headband = DEF_ITEMS.EMPTY;
-        orgEquipInfo.cloth = DEF_ITEMS.EMPTY;
-        orgEquipInfo.acc = DEF_ITEMS.EMPTY;
+        bvx.head= DEF_ITEMS.EMPTY;
+        bvx.headband = DEF_ITEMS.EMPTY;
+        bvx.cloth = DEF_ITEMS.EMPTY;
+        bvx.acc = DEF_ITEMS.EMPTY;
 
         bChangeItem = false;
     }
@@ -809,7 +809,7 @@ public partial class Item : MonoBehaviour
     public void PreUnEquip()
     {        
         bChangeItem = true;
-        PreEquip(orgEquipInfo);
+        PreEquip(bvx);
         ClearEquipInfos();
     }
 
@@ -825,12 +825,12 @@ public partial class Item : MonoBehaviour
             button.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_EQUIP);
 
         ItemBOX box;
-        // int.Parse throws when the code is not numeric. A code that is not in dicUnlock leaves
+        // int.Parse throws when the code is not numeric. A code that is not in btw leaves
         // the remaining-count label unchanged.
-        if (dicUnlock.TryGetValue(int.Parse(code), out box))
+        if (btw.TryGetValue(int.Parse(code), out box))
         {
             // A cost of 0 shows the no-remaining text.
-            if (box.cost == 0)
+            if (box.dataCount == 0)
                 showCount.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_REMAIN_NONE);
             else
                 showCount.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ITEM_REMAIN);

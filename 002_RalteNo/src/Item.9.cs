@@ -461,7 +461,7 @@ public partial class Item : MonoBehaviour
 				GlobalMusicManager.sensor.flq.Stop();
 				
 				GlobalData.aic = 1;
-				GlobalData.gpr();
+				GlobalData.ResetLoginData();
 				GameObject maindata = GameObject.Find("MyPageTabDetail");
 				if(maindata != null)
 				{

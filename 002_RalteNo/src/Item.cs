@@ -241,7 +241,7 @@ public partial class Item : MonoBehaviour{
             nextQuery = GameObject.Find("HUD/Item/ItemBG/RearDrive");
             childFilter = GameObject.Find("HUD/Item/ItemBG");
             childLock.transform.localPosition = bth;
-            childLock.GetComponent<UISpringKiller>().asn = GameObject.Find("HUD/Item/BGCamera").GetComponent<UIDragCamera>();
+            childLock.GetComponent<UISpringKiller>().m_CameraDrag = GameObject.Find("HUD/Item/BGCamera").GetComponent<UIDragCamera>();
             nextOutput = GameObject.Find("HUD/Item/ItemBG/RearDrive/DrvClpPCR");
             captionCollection = GameObject.Find("HUD/Item/ItemBG/LettingFlag");
             queryCache = GameObject.Find("HUD/Item/LottingOff");

@@ -395,7 +395,7 @@ public partial class Messenger : MonoBehaviour
             avataManager = avataObject.GetComponent<AvataManager>();
         }
         // aji is cleared on every entry to the messenger.
-        GlobalData.aji.Clear();
+        GlobalData.myMaterials.Clear();
     }
 
     private void Start()
@@ -769,7 +769,7 @@ public partial class Messenger : MonoBehaviour
         }
 
         //. 공백 체크하여, 전송하지 않는다~
-        if (!GlobalData.gqb(chatInput.text))
+        if (!GlobalData.IsBadWord(chatInput.text))
         {
             pendingChatText = chatInput.text;
             Coroutine writeRoutine = StartCoroutine( WaitAndWriteText() );
@@ -846,8 +846,8 @@ public partial class Messenger : MonoBehaviour
 
         // Uses the first loaded texture when there is one. Otherwise the message material is
         // replaced by the shared tile material.
-        if (GlobalData.myAccountInfo.atk.Count > 0)
-            messageMaterial.mainTexture = GlobalData.myAccountInfo.atk[0];
+        if (GlobalData.myAccountInfo.textureList.Count > 0)
+            messageMaterial.mainTexture = GlobalData.myAccountInfo.textureList[0];
         else
             messageMaterial = tileMaterial;
     }
@@ -1124,7 +1124,7 @@ public partial class Messenger : MonoBehaviour
        profileFriend = GetList()[friendIndex];
 
         // Profiles of this user type, or uids matched by gqz, never open.
-        if (profileFriend.ccu == FriendInfo.eUSER_TYPE.CYLETIX_PLAY || GlobalData.gqz(profileFriend.userkey))
+        if (profileFriend.ccu == FriendInfo.eUSER_TYPE.CYLETIX_PLAY || GlobalData.IsGuideID(profileFriend.userkey))
         {
             return;
         }
@@ -1162,7 +1162,7 @@ public partial class Messenger : MonoBehaviour
                 break;
             case 1:
                 UID = GlobalData.gpy();
-                GlobalData.PHM.ShowForm(UID, new NetCommander.RecvFuncXML(Recv_UseHeartDate), new NetCommander.ErrorFunc(Error_UseHeartDate));
+                GlobalData.PHM.SendUseHeart(UID, new NetCommander.RecvFuncXML(Recv_UseHeartDate), new NetCommander.ErrorFunc(Error_UseHeartDate));
                 break;
         }
     }
@@ -1453,7 +1453,7 @@ public partial class Messenger : MonoBehaviour
                 break;
 
             case "InviteButton_UI": //. 채팅 초대
-                if(GlobalData.PHM.are == 1)
+                if((int)GlobalData.PHM.loginType == 1)
                 {
                     shortTimeMessage.OpenRegistCyletix2(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToPopup_InviteCanlePopupMessage), new ShortTimeMessage.funcPopupConfirm(RegistCyletixPlay));
                 }

@@ -153,7 +153,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         }
         profileObject = GameObject.Find("6F6E17895E7117D69BD8DDCB63BDD476");
         areaLabel = GameObject.Find("F62544C6B4DD03663DF8624C59676D78").GetComponent<UILabel>();
-        GlobalData.ShowForm(0, GetProfileText_NodeArea(GlobalData.myAccountInfo.pathInstance.ToString()), areaLabel);
+        GlobalData.FitLabelWidth(0, GetProfileText_NodeArea(GlobalData.myAccountInfo.pathInstance.ToString()), areaLabel);
         commentLabel = GameObject.Find("A907B87BBB1A1427D220279EC50AED32").GetComponent<UILabel>();
         commentLabel.text = GlobalData.myAccountInfo.queryInstance;
         commentLabel.GetComponent<UIInput>().wk = GlobalData.addressInstance;
@@ -220,8 +220,8 @@ public partial class MyProfileEdit : MonoBehaviour {
         }
         UITexture paper = GameObject.Find("24CC172FCC0EED9C9047D48A50BEDB93").GetComponent<UITexture>();
         paper.mainTexture = new UnityEngine.Material(GlobalData.ami);
-        paper.mainTexture.mainTexture = Resources.Load("httpServer_image_ProfilePaperBg.jpg") as Texture2D;
-        paper.mainTexture.mainTextureScale = textureScale;
+        paper.material.mainTexture = Resources.Load("httpServer_image_ProfilePaperBg.jpg") as Texture2D;
+        paper.material.mainTextureScale = textureScale;
         // The current id is copied before any request in this screen uses it.
         GlobalData.myAccountInfo.atl = GlobalData.myAccountInfo.idPosition;
         dragCamera = GameObject.Find("AE5E33BEA64950BB1FEEA142ABD3E60D");
@@ -329,15 +329,15 @@ public partial class MyProfileEdit : MonoBehaviour {
     private void InitPortrait() {
         portraitPanel.active = false;
         mainPortrait = GameObject.Find("19A086F5E3E3DED3C73C63D5647201E1").GetComponent<UITexture>();
-        mainPortrait.mainTexture = new Material(Shader.Find("5655A4A7998CC69F8372CE577212729D"));
+        mainPortrait.material = new Material(Shader.Find("5655A4A7998CC69F8372CE577212729D"));
         if (defaultPortrait == null) {
             defaultPortrait = Resources.Load("httpServer_image_EditProfileImage_Img2.png") as Texture2D;
         }
-        mainPortrait.mainTexture.mainTexture = defaultPortrait;
+        mainPortrait.material.mainTexture = defaultPortrait;
         // Only a list with more than one entry triggers downloads. Entry 0 becomes the big
         // portrait and is marked as main, and the rest are fetched one by one starting at index 1.
         if (GlobalData.myAccountInfo.textureList.Count > 1) {
-            mainPortrait.mainTexture.mainTexture = GlobalData.myAccountInfo.textureList[0];
+            mainPortrait.material.mainTexture = GlobalData.myAccountInfo.textureList[0];
             SetMainPortrait(0);
             downloadIndex = 1;
             downloadCount = 0;
@@ -377,7 +377,7 @@ public partial class MyProfileEdit : MonoBehaviour {
                 int index = 0;
                 while (index < GlobalData.myAccountInfo.textureList.Count) {
                     UITexture slotTexture = GameObject.Find(portraitGrid.name + "/" + index.ToString() + "A713A0DB9F1A444EC14BCAD55F8AF6DA").GetComponent<UITexture>();
-                    slotTexture.mainTexture.mainTexture = GlobalData.myAccountInfo.textureList[index];
+                    slotTexture.material.mainTexture = GlobalData.myAccountInfo.textureList[index];
                     GameObject removeButton = GameObject.Find(portraitGrid.name + "/" + index.ToString() + "DC118C037C0FC73DDD5128B79282F86F");
                     if (removeButton != null) {
                         removeButton.SetActiveRecursively(true);
@@ -941,7 +941,7 @@ public partial class MyProfileEdit : MonoBehaviour {
             GlobalData.Log("CN BtnProcess: account.Country :" + GlobalData.myAccountInfo.pathInstance);
             areaText = GetProfileText_NodeArea(countryText);
             areaLabel.transform.localScale = new Vector3(33.3f, 40f, 1f);
-            GlobalData.ShowForm(0, areaText, areaLabel);
+            GlobalData.FitLabelWidth(0, areaText, areaLabel);
             blockPanel.active = false;
         }
     }
@@ -1245,7 +1245,7 @@ public partial class MyProfileEdit : MonoBehaviour {
             width = size;
             height = (int)(size * heightRatio);
         }
-        Texture2D resized = GlobalData.ShowForm(texture, width, height);
+        Texture2D resized = GlobalData.ScaleTexture(texture, width, height);
         // The source texture is destroyed immediately after resizing to release its memory before
         // the next allocation.
         Object.DestroyImmediate(texture);
@@ -1257,11 +1257,11 @@ public partial class MyProfileEdit : MonoBehaviour {
             left = 0;
             top = (resized.height - resized.width) / 2;
         }
-        Texture2D cropped = GlobalData.ProcessDatabase(resized, left, top, size, size);
-        Texture2D thumb = GlobalData.ShowForm(cropped, 256, 256);
+        Texture2D cropped = GlobalData.CropTexture(resized, left, top, size, size);
+        Texture2D thumb = GlobalData.ScaleTexture(cropped, 256, 256);
         Object.DestroyImmediate(resized);
         if (selectedSlot == 0) {
-            mainPortrait.mainTexture.mainTexture = thumb;
+            mainPortrait.material.mainTexture = thumb;
         }
         // This branch appends when the tapped cell is the next empty one.
         if (selectedSlot == portraits.Count) {
@@ -1270,14 +1270,14 @@ public partial class MyProfileEdit : MonoBehaviour {
             newPortrait.slot = 0;
             portraits.Add(newPortrait);
             UITexture slotTexture = GameObject.Find(portraitGrid.name + "/" + selectedSlot.ToString() + "A713A0DB9F1A444EC14BCAD55F8AF6DA").GetComponent<UITexture>();
-            slotTexture.mainTexture.mainTexture = thumb;
+            slotTexture.material.mainTexture = thumb;
         } else if (selectedSlot > portraits.Count) {
             newPortrait.original = cropped;
             newPortrait.thumb = thumb;
             newPortrait.slot = 0;
             portraits.Add(newPortrait);
             UITexture lastTexture = GameObject.Find(portraitGrid.name + "/" + (portraits.Count - 1).ToString() + "A713A0DB9F1A444EC14BCAD55F8AF6DA").GetComponent<UITexture>();
-            lastTexture.mainTexture.mainTexture = thumb;
+            lastTexture.material.mainTexture = thumb;
         } else if (selectedSlot < portraits.Count) {
             portraits.RemoveAt(selectedSlot);
             newPortrait.original = cropped;
@@ -1285,7 +1285,7 @@ public partial class MyProfileEdit : MonoBehaviour {
             newPortrait.slot = 0;
             portraits.Insert(selectedSlot, newPortrait);
             UITexture replacedTexture = GameObject.Find(portraitGrid.name + "/" + selectedSlot.ToString() + "A713A0DB9F1A444EC14BCAD55F8AF6DA").GetComponent<UITexture>();
-            replacedTexture.mainTexture.mainTexture = texture;
+            replacedTexture.material.mainTexture = texture;
         }
         ProfilePanelInActive();
         ProfilePanelActive();
@@ -1321,7 +1321,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         int i = 0;
         while (i < portraits.Count) {
             UITexture slotTexture = GameObject.Find(portraitGrid.name + "/" + i.ToString() + "A713A0DB9F1A444EC14BCAD55F8AF6DA").GetComponent<UITexture>();
-            slotTexture.mainTexture.mainTexture = portraits[i].thumb;
+            slotTexture.material.mainTexture = portraits[i].thumb;
             i += 1;
         }
         PortraitUpdate();
@@ -1340,7 +1340,7 @@ public partial class MyProfileEdit : MonoBehaviour {
             if (i < portraits.Count) {
                 PORTRAIT_Tex portrait = portraits[i];
                 if (portrait.thumb != null) {
-                    portraitTextures[i].mainTexture.mainTexture = portraits[i].thumb;
+                    portraitTextures[i].material.mainTexture = portraits[i].thumb;
                     portraitRemoveButtons[i].SetActiveRecursively(true);
                     continue ;
                 }
@@ -1437,16 +1437,16 @@ public partial class MyProfileEdit : MonoBehaviour {
         }
         // With no photos left, the big portrait falls back to the default image.
         if (portraits.Count == 0) {
-            mainPortrait.mainTexture.mainTexture = Resources.Load("httpServer_image_EditProfileImage_Img2.png", typeof(Texture)) as Texture;
+            mainPortrait.material.mainTexture = Resources.Load("httpServer_image_EditProfileImage_Img2.png", typeof(Texture)) as Texture;
         }
     }
     private void PortraitPanelExitBtn() {
         ProfilePanelInActive();
         // A main index outside the list shows the default image instead of indexing past the end.
         if (mainPortraitIndex >= 0 && mainPortraitIndex < portraits.Count) {
-            mainPortrait.mainTexture.mainTexture = portraits[mainPortraitIndex].thumb;
+            mainPortrait.material.mainTexture = portraits[mainPortraitIndex].thumb;
         } else {
-            mainPortrait.mainTexture.mainTexture = defaultPortrait;
+            mainPortrait.material.mainTexture = defaultPortrait;
         }
     }
     /// <summary>
@@ -1653,7 +1653,7 @@ public partial class MyProfileEdit : MonoBehaviour {
             width = size;
             height = (int)(size * heightRatio);
         }
-        Texture2D resized = GlobalData.ShowForm(texture, width, height);
+        Texture2D resized = GlobalData.ScaleTexture(texture, width, height);
         Object.DestroyImmediate(texture);
         int left, top;
         if (heightRatio < 1f) {
@@ -1663,26 +1663,26 @@ public partial class MyProfileEdit : MonoBehaviour {
             left = 0;
             top = (resized.height - resized.width) / 2;
         }
-        Texture2D cropped = GlobalData.ProcessDatabase(resized, left, top, size, size);
-        Texture2D thumb = GlobalData.ShowForm(cropped, 256, 128);
+        Texture2D cropped = GlobalData.CropTexture(resized, left, top, size, size);
+        Texture2D thumb = GlobalData.ScaleTexture(cropped, 256, 128);
         Object.DestroyImmediate(cropped);
         if (heightRatio > 1.3f) {
             left = 0;
             height = resized.width * 2 / 1;
             top = (resized.height - height) / 2;
             width = resized.width;
-            cropped = GlobalData.ProcessDatabase(resized, left, top, width, height);
+            cropped = GlobalData.CropTexture(resized, left, top, width, height);
         } else if (widthRatio > 1.8f) {
             top = 0;
             width = resized.height * 1 / 3;
             left = (resized.width - width) / 2;
             height = resized.height;
-            cropped = GlobalData.ProcessDatabase(resized, left, top, width, height);
+            cropped = GlobalData.CropTexture(resized, left, top, width, height);
         } else {
             cropped = resized;
         }
         if (selectedSlot == 0) {
-            mainPortrait.mainTexture.mainTexture = thumb;
+            mainPortrait.material.mainTexture = thumb;
             SetMainPortrait(0);
         }
         if (selectedSlot == portraits.Count) {
@@ -1691,14 +1691,14 @@ public partial class MyProfileEdit : MonoBehaviour {
             newPortrait.slot = 0;
             portraits.Add(newPortrait);
             UITexture slotTexture = GameObject.Find(portraitGrid.name + "/" + selectedSlot.ToString() + "A713A0DB9F1A444EC14BCAD55F8AF6DA").GetComponent<UITexture>();
-            slotTexture.mainTexture.mainTexture = thumb;
+            slotTexture.material.mainTexture = thumb;
         } else if (selectedSlot > portraits.Count) {
             newPortrait.original = cropped;
             newPortrait.thumb = thumb;
             newPortrait.slot = 0;
             portraits.Add(newPortrait);
             UITexture lastTexture = GameObject.Find(portraitGrid.name + "/" + (portraits.Count - 1).ToString() + "A713A0DB9F1A444EC14BCAD55F8AF6DA").GetComponent<UITexture>();
-            lastTexture.mainTexture.mainTexture = thumb;
+            lastTexture.material.mainTexture = thumb;
         } else if (selectedSlot < portraits.Count) {
             portraits.RemoveAt(selectedSlot);
             newPortrait.original = cropped;
@@ -1706,7 +1706,7 @@ public partial class MyProfileEdit : MonoBehaviour {
             newPortrait.slot = 0;
             portraits.Insert(selectedSlot, newPortrait);
             UITexture replacedTexture = GameObject.Find(portraitGrid.name + "/" + selectedSlot.ToString() + "A713A0DB9F1A444EC14BCAD55F8AF6DA").GetComponent<UITexture>();
-            replacedTexture.mainTexture.mainTexture = texture;
+            replacedTexture.material.mainTexture = texture;
         }
         ProfilePanelInActive();
         ProfilePanelActive();
@@ -1742,7 +1742,7 @@ public partial class MyProfileEdit : MonoBehaviour {
                 width = size;
                 height = (int)(size * heightRatio);
             }
-            Texture2D resized = GlobalData.ShowForm(source, width, height);
+            Texture2D resized = GlobalData.ScaleTexture(source, width, height);
             Object.DestroyImmediate(source);
             int left;
             int top;
@@ -1753,8 +1753,8 @@ public partial class MyProfileEdit : MonoBehaviour {
                 left = 0;
                 top = (resized.height - resized.width) / 2;
             }
-            Texture2D cropped = GlobalData.ProcessDatabase(resized, left, top, size, size);
-            Texture2D thumb = GlobalData.ShowForm(cropped, 256, 256);
+            Texture2D cropped = GlobalData.CropTexture(resized, left, top, size, size);
+            Texture2D thumb = GlobalData.ScaleTexture(cropped, 256, 256);
             // The square crop is freed once the thumbnail has been made from it. The original
             // comes from resized in the branches below.
             Object.DestroyImmediate(cropped);
@@ -1766,20 +1766,20 @@ public partial class MyProfileEdit : MonoBehaviour {
                 height = resized.width * 2 / 1;
                 top = (resized.height - height) / 2;
                 width = resized.width;
-                cropped = GlobalData.ProcessDatabase(resized, left, top, width, height);
+                cropped = GlobalData.CropTexture(resized, left, top, width, height);
             } else if (widthRatio > 1.8f) {
                 top = 0;
                 width = resized.height * 1 / 3;
                 left = (resized.width - width) / 2;
                 height = resized.height;
-                cropped = GlobalData.ProcessDatabase(resized, left, top, width, height);
+                cropped = GlobalData.CropTexture(resized, left, top, width, height);
             } else {
                 cropped = resized;
             }
             // Filling cell 0 also makes the new photo the main one and shows it as the big
             // portrait.
             if (selectedSlot == 0) {
-                mainPortrait.mainTexture.mainTexture = thumb;
+                mainPortrait.material.mainTexture = thumb;
                 SetMainPortrait(0);
             }
             if (selectedSlot == portraits.Count) {
@@ -1788,14 +1788,14 @@ public partial class MyProfileEdit : MonoBehaviour {
                 newPortrait.slot = 0;
                 portraits.Add(newPortrait);
                 UITexture slotTexture = GameObject.Find(portraitGrid.name + "/" + selectedSlot.ToString() + "A713A0DB9F1A444EC14BCAD55F8AF6DA").GetComponent<UITexture>();
-                slotTexture.mainTexture.mainTexture = thumb;
+                slotTexture.material.mainTexture = thumb;
             } else if (selectedSlot > portraits.Count) {
                 newPortrait.original = cropped;
                 newPortrait.thumb = thumb;
                 newPortrait.slot = 0;
                 portraits.Add(newPortrait);
                 UITexture lastTexture = GameObject.Find(portraitGrid.name + "/" + (portraits.Count - 1).ToString() + "A713A0DB9F1A444EC14BCAD55F8AF6DA").GetComponent<UITexture>();
-                lastTexture.mainTexture.mainTexture = thumb;
+                lastTexture.material.mainTexture = thumb;
             } else if (selectedSlot < portraits.Count) {
                 portraits.RemoveAt(selectedSlot);
                 newPortrait.original = cropped;
@@ -1803,7 +1803,7 @@ public partial class MyProfileEdit : MonoBehaviour {
                 newPortrait.slot = 0;
                 portraits.Insert(selectedSlot, newPortrait);
                 UITexture replacedTexture = GameObject.Find(portraitGrid.name + "/" + selectedSlot.ToString() + "A713A0DB9F1A444EC14BCAD55F8AF6DA").GetComponent<UITexture>();
-                replacedTexture.mainTexture.mainTexture = source;
+                replacedTexture.material.mainTexture = source;
             }
             ProfilePanelInActive();
             ProfilePanelActive();
@@ -2017,7 +2017,7 @@ public partial class MyProfileEdit : MonoBehaviour {
             GlobalData.myAccountInfo.pathInstance = countryCode;
             string areaText = GetProfileText_NodeArea(countryCode.ToString());
             areaLabel.transform.localScale = new Vector3(33.3f, 40f, 1f);
-            GlobalData.ShowForm(0, areaText, areaLabel);
+            GlobalData.FitLabelWidth(0, areaText, areaLabel);
         }
         blockPanel.active = false;
     }

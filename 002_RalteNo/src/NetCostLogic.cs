@@ -32,7 +32,7 @@ public class NetCostLogic : MonoBehaviour
 	// Use this for initialization
 	private void Start()
 	{
-		GlobalData.ProcessDatabase();
+		GlobalData.InitDataPath();
 		
 		gsResources.Init(j.PaneLoader.ShowForm(16038), j.SelectionStream.ShowForm(65920) != 0);
 				

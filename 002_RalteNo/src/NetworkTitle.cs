@@ -287,7 +287,7 @@ public partial class NetworkTitle : MonoBehaviour
 		if (GlobalData.mainSvrURI == null)
 		{
 			GlobalData.gpu();
-			GlobalData.FindPartition();
+			GlobalData.LoadBeginInfo();
 		}
 
 		// Starts the title BGM only if nothing is playing, so music carried over from a previous
@@ -301,8 +301,8 @@ public partial class NetworkTitle : MonoBehaviour
 		}
 		
 		GlobalMusicManager.InitVoice();
-		GlobalData.PHM.grm();
-		GlobalData.PHM.grp();
+		GlobalData.PHM.LoadLoginType();
+		GlobalData.PHM.LoadQuickOption();
 
 		updateApkMaterial = Resources.Load("Image/UpdateApk") as Material;
 		disableAPKMaterial = Resources.Load("Image/DisableAPK") as Material;
@@ -821,8 +821,8 @@ public partial class NetworkTitle : MonoBehaviour
 	private void OpenTrialLoginPopup()
 	{
 		scriptMessage.InActivePopupBox();
-		scriptMessage.idPosition.active = true;
-		scriptMessage.dataCount.active = true;
+		scriptMessage.popupCamera.active = true;
+		scriptMessage.blackMask.active = true;
 
 		// The trial popup is built once and reused on later opens.
 		if (null == m_TrialPopup)
@@ -1202,11 +1202,11 @@ public partial class NetworkTitle : MonoBehaviour
 		// present. appver and KeyChangeType throw if they are not numeric.
 		tmp = root.SelectSingleNode("nx_id");
 		if( null != tmp )
-			GlobalData.dataProtocol.idPosition.aem = tmp.InnerText;
+			GlobalData.dataProtocol.idPosition.fullPath = tmp.InnerText;
 
 		tmp = root.SelectSingleNode("appver");
 		if( null != tmp )
-			GlobalData.dataProtocol.idPosition.idPosition = float.Parse(tmp.InnerText);
+			GlobalData.dataProtocol.idPosition.delay = float.Parse(tmp.InnerText);
 
 		tmp = root.SelectSingleNode("adminact");
 		if( null != tmp )
@@ -1435,7 +1435,7 @@ public partial class NetworkTitle : MonoBehaviour
 		// "default" or empty means there is no packed customizing string, so defaults are built.
 		if (GlobalData.myAccountInfo.lastWindow == "default" || GlobalData.myAccountInfo.lastWindow == string.Empty)
 		{
-			GlobalData.ProcessDatabase(GlobalData.myAccountInfo, GlobalData.IsFemale(GlobalData.myAccountInfo.childFilter));
+			GlobalData.SetDefaultAvatar(GlobalData.myAccountInfo, GlobalData.IsFemale(GlobalData.myAccountInfo.childFilter));
 		}
 		else
 		{
@@ -1456,11 +1456,11 @@ public partial class NetworkTitle : MonoBehaviour
 		// middle two fields are always set to pathInstance.
 		if (GlobalData.myAccountInfo.queryCache == DEF_ITEMS.pathInstance) 
 		{
-			GlobalData.ToggleDialog(GlobalData.myAccountInfo, GlobalData.IsFemale(GlobalData.myAccountInfo.childFilter));
+			GlobalData.SetDefaultItems(GlobalData.myAccountInfo, GlobalData.IsFemale(GlobalData.myAccountInfo.childFilter));
 		}
 		else
 		{
-			if (GlobalData.gqs(GlobalData.myAccountInfo.queryCache)) 
+			if (GlobalData.IsSetItem(GlobalData.myAccountInfo.queryCache)) 
 			{
 				if (GlobalData.myAccountInfo.nameCount == DEF_ITEMS.pathInstance)
 				{
@@ -1520,11 +1520,11 @@ public partial class NetworkTitle : MonoBehaviour
 
 		tmp = root.SelectSingleNode("nx_id");
 		if(null!=tmp)
-			GlobalData.dataProtocol.idPosition.aem = tmp.InnerText;
+			GlobalData.dataProtocol.idPosition.fullPath = tmp.InnerText;
 
 		tmp = root.SelectSingleNode("appver");
 		if(null!=tmp)
-			GlobalData.dataProtocol.idPosition.idPosition = float.Parse(tmp.InnerText);
+			GlobalData.dataProtocol.idPosition.delay = float.Parse(tmp.InnerText);
 
 		tmp = root.SelectSingleNode("adminact");
 		if(null!=tmp)
@@ -1689,7 +1689,7 @@ public partial class NetworkTitle : MonoBehaviour
 		if (null != tex)
 		{
 			m_UserTex.material.mainTexture = tex;
-			GlobalData.myAccountInfo.atk.Add(tex);
+			GlobalData.myAccountInfo.textureList.Add(tex);
 		}
 
 		isBusy = false;
@@ -2442,8 +2442,8 @@ public partial class NetworkTitle : MonoBehaviour
 		{
 			return ;
 		}
-		GlobalData.gqw(name);
-		GlobalData.gra(password);
+		GlobalData.SaveLoginId(name);
+		GlobalData.SavePassword(password);
 		
 		if(Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer
 		|| Application.platform == RuntimePlatform.OSXEditor)

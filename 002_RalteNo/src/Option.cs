@@ -124,6 +124,9 @@ public partial class Option : MonoBehaviour
     private UILabel clauseTitle;
     private int noticeDownloadCount = 0;
 
+    // - 서버와 통신 안될때 임시 공지 (shown in the notice list when the notice request fails)
+    private string serverCheckNotice;
+
 
     public Option()
         :
@@ -164,12 +167,12 @@ public partial class Option : MonoBehaviour
         // The array is indexed by voice code. Codes past its end fall back to voiceItems in
         // BtnProc_SelectVoice.
         string[] b = new string[SelectionStream.ShowForm(77936)];
-        b[SelectionStream.ShowForm(77940)] = GlobalData.ais.GetTextDesc(TextDescInfo.Friend241);
-        b[SelectionStream.ShowForm(77948)] = GlobalData.ais.GetTextDesc(TextDescInfo.Friend242);
-        b[SelectionStream.ShowForm(77956)] = GlobalData.ais.GetTextDesc(TextDescInfo.Friend243);
-        b[SelectionStream.ShowForm(77964)] = GlobalData.ais.GetTextDesc(TextDescInfo.Friend244);
-        b[SelectionStream.ShowForm(77972)] = GlobalData.ais.GetTextDesc(TextDescInfo.Friend245);
-        b[SelectionStream.ShowForm(77980)] = GlobalData.ais.GetTextDesc(TextDescInfo.Friend246);
+        b[SelectionStream.ShowForm(77940)] = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Friend241);
+        b[SelectionStream.ShowForm(77948)] = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Friend242);
+        b[SelectionStream.ShowForm(77956)] = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Friend243);
+        b[SelectionStream.ShowForm(77964)] = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Friend244);
+        b[SelectionStream.ShowForm(77972)] = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Friend245);
+        b[SelectionStream.ShowForm(77980)] = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Friend246);
         voiceNames = b;
 
         tabOnSpriteName = PaneLoader.ShowForm(36120);
@@ -256,10 +259,10 @@ public partial class Option : MonoBehaviour
         this.infoParent = GameObject.Find(PaneLoader.ShowForm(110897));//"Option_Info_Parent_G");
 
         // - 알림설정창
-        this.alertParent = GameObject.Find(PaneLoader.ShowForm(111087));//"Option_ButtonCube_Parent");
+        this.alertParent = GameObject.Find(PaneLoader.ShowForm(110957));//"Option_Alert_Parent_G");
 
         // - 튜토리얼 메뉴
-        this.tutorialParent = GameObject.Find(PaneLoader.ShowForm(110957));//"Option_Tutorial_Parent_G");
+        this.tutorialParent = GameObject.Find(PaneLoader.ShowForm(111025));//"Option_Tutorial_Parent_G");
 
         // - Account 초기화
         this.accountParent = GameObject.Find(PaneLoader.ShowForm(111210));//"Option_Account_Parent");
@@ -335,7 +338,7 @@ public partial class Option : MonoBehaviour
         soundMgr.Play(PaneLoader.ShowForm(40460));//"EffectSound/IGEFFT_OPTION_OPEN");
 
         // - 서버와 통신 안될때 임시 공지 
-        GlobalData.messageMap = PaneLoader.ShowForm(111462);// "원활한 서버점검을 진행중입니다.\n재접속 후 이용해주세요.";
+        this.serverCheckNotice = PaneLoader.ShowForm(111462);// "원활한 서버점검을 진행중입니다.\n재접속 후 이용해주세요.";
 
         // - 팝업 메시지 초기화
         shortTimeMessage = GameObject.Find(PaneLoader.ShowForm(16005)).GetComponent<ShortTimeMessage>();      //"ShortTimeMsgRoot").GetComponent<ShortTimeMessage> ();
@@ -346,7 +349,7 @@ public partial class Option : MonoBehaviour
         GameObject accountLogin = GameObject.Find(PaneLoader.ShowForm(111475));//"Menu_Account_Login");
         // The account-login menu is hidden for Korean builds, for one platform and for guests.
         // Otherwise its sprite is set to the linked-account image.
-        if (GlobalData.als || (int)Application.platform == SelectionStream.ShowForm(75648) || GlobalData.ahz.are == PlayHeartManager.LOGIN_TYPE.GUEST)
+        if (GlobalData.als || (int)Application.platform == SelectionStream.ShowForm(75648) || GlobalData.PHM.loginType == PlayHeartManager.LOGIN_TYPE.GUEST)
         {
             accountLogin.SetActiveRecursively(SelectionStream.ShowForm(75656) != 0);
             accountLogin.active = SelectionStream.ShowForm(75660) != 0;
@@ -361,7 +364,7 @@ public partial class Option : MonoBehaviour
 
     private void LayoutLogoutButton()
     {
-        switch (GlobalData.ahz.are)
+        switch (GlobalData.PHM.loginType)
         {
             case PlayHeartManager.LOGIN_TYPE.GUEST:
                 LayoutLogoutButton(
@@ -724,7 +727,7 @@ public partial class Option : MonoBehaviour
         }
         else if (btnName == PaneLoader.ShowForm(112445))//"NoticeSetBtn":
         {
-            GlobalData.ExtractAssistant(GlobalData.queryCache);
+            GlobalData.ShowWebView(GlobalData.queryCache);
         }
         // - 알림센터
         else if (btnName == PaneLoader.ShowForm(112476))//"PushAlertBtn":
@@ -780,23 +783,23 @@ public partial class Option : MonoBehaviour
         }
         else if (btnName == PaneLoader.ShowForm(112756))
         {
-            this.tutorial.GetComponent<Tutorial>().Init(TUTORIALSCENESTATE.TSS_BUGSETUP);
+            this.tutorial.GetComponent<Tutorial>().Init(TUTORIALSCENESTATE.MENUCATEGORY);
         }
         else if (btnName == PaneLoader.ShowForm(112787))
         {
-            this.tutorial.GetComponent<Tutorial>().Init(TUTORIALSCENESTATE.TSS_BUGSETUP);
+            this.tutorial.GetComponent<Tutorial>().Init(TUTORIALSCENESTATE.MENUMUSIC);
         }
         else if (btnName == PaneLoader.ShowForm(112812))
         {
-            this.tutorial.GetComponent<Tutorial>().Init(TUTORIALSCENESTATE.TSS_BUGSETUP);
+            this.tutorial.GetComponent<Tutorial>().Init(TUTORIALSCENESTATE.BACK);
         }
         else if (btnName == PaneLoader.ShowForm(112839))
         {
-            this.tutorial.GetComponent<Tutorial>().Init(TUTORIALSCENESTATE.TSS_BUGSETUP);
+            this.tutorial.GetComponent<Tutorial>().Init(TUTORIALSCENESTATE.PAYMENTSTATUS);
         }
         else if (btnName == PaneLoader.ShowForm(112870))
         {
-            this.tutorial.GetComponent<Tutorial>().Init(TUTORIALSCENESTATE.TSS_BUGSETUP);
+            this.tutorial.GetComponent<Tutorial>().Init(TUTORIALSCENESTATE.CHILDLOCK);
         }
         // - 약관의 상세설명 팝업을 닫는다.
         else if (btnName == PaneLoader.ShowForm(32967))//"MenuClauseCloseBtn":
@@ -847,13 +850,13 @@ public partial class Option : MonoBehaviour
             // registration popup.
             if (this.buttonDelay < Time.time)
             {
-                if (GlobalData.ahz.are == PlayHeartManager.LOGIN_TYPE.GUEST)
+                if (GlobalData.PHM.loginType == PlayHeartManager.LOGIN_TYPE.GUEST)
                 {
-                    shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.Mailbox8), SelectionStream.gpp(76328));
+                    shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Mailbox8), SelectionStream.gpp(76328));
                 }
                 else
                 {
-                    this.shortTimeMessage.OpenRegistCyletix2(GlobalData.ais.GetTextDesc(TextDescInfo.Congress1), this.RegistCyletixPlay);
+                    this.shortTimeMessage.OpenRegistCyletix2(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Congress1), this.RegistCyletixPlay);
                 }
             }
         }
@@ -863,14 +866,14 @@ public partial class Option : MonoBehaviour
 
     private void RegistCyletixPlay()
     {
-        this.shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.Congress2), SelectionStream.gpp(76340));
+        this.shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Congress2), SelectionStream.gpp(76340));
     }
 
     private void OpenInCouponPopupPopup()
     {
         shortTimeMessage.InActivePopupBox();
-        this.shortTimeMessage.idPosition.active = SelectionStream.ShowForm(76344) != 0;
-        this.shortTimeMessage.dataCount.active = SelectionStream.ShowForm(76348) != 0;
+        this.shortTimeMessage.popupCamera.active = SelectionStream.ShowForm(76344) != 0;
+        this.shortTimeMessage.blackMask.active = SelectionStream.ShowForm(76348) != 0;
 
 
         // The coupon popup and its input are created once and reused on later opens. If the input
@@ -910,12 +913,12 @@ public partial class Option : MonoBehaviour
                 // An empty code is refused locally with a short message, and no request is made.
                 if (this.couponInput.text.Length == 0)
                 {
-                    this.shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.Global123), SelectionStream.gpp(76364));
+                    this.shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Global123), SelectionStream.gpp(76364));
                     return;
                 }
 
-                this.netLoader.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.Eventlist1));
-                GlobalData.ahd.NavigateNode(PaneLoader.ShowForm(113410),// "Present_mail60", 
+                this.netLoader.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Eventlist1));
+                GlobalData.dataProtocol.NavigateNode(PaneLoader.ShowForm(113410),// "Present_mail60", 
                                             this.couponInput.text,
                                             this.Recv_sendReqEventPartner,
                                             this.Error_sendReqEventPartner);
@@ -1018,7 +1021,7 @@ public partial class Option : MonoBehaviour
             // This flag must be set before the request is sent, because the reply callbacks clear
             // it and the loop below polls it.
             this.isUpdatingUserData = SelectionStream.ShowForm(127415) != 0;
-            GlobalData.ahd.ShowForm(action, new NetCommander.RecvFuncXML(this.Recv_sendUpdateUserData), new NetCommander.ErrorFunc(this.Error_sendUpdateUserData));
+            GlobalData.dataProtocol.ShowForm(action, new NetCommander.RecvFuncXML(this.Recv_sendUpdateUserData), new NetCommander.ErrorFunc(this.Error_sendUpdateUserData));
         }
         else
         {
@@ -1040,7 +1043,7 @@ public partial class Option : MonoBehaviour
         }
 
         this.asyncOperation = Application.LoadLevelAsync(PaneLoader.ShowForm(41152));//"MyRoom");
-        GlobalData.gqn(PaneLoader.ShowForm(41165));//"MainScene Start");
+        GlobalData.Log(PaneLoader.ShowForm(41165));//"MainScene Start");
         yield return this.asyncOperation;
 
         yield break;
@@ -1077,12 +1080,12 @@ public partial class Option : MonoBehaviour
                 action = (int)ActionState.DISABLE_LOGIN;
 
             this.isUpdatingUserData = SelectionStream.ShowForm(76464) != 0;
-            GlobalData.ahd.ShowForm(action, new NetCommander.RecvFuncXML(this.Recv_sendUpdateUserData), new NetCommander.ErrorFunc(this.Error_sendUpdateUserData));
+            GlobalData.dataProtocol.ShowForm(action, new NetCommander.RecvFuncXML(this.Recv_sendUpdateUserData), new NetCommander.ErrorFunc(this.Error_sendUpdateUserData));
 
         }
 
-        this.netLoader.Net_LoadingONText(GlobalData.ais.GetTextDesc(TextDescInfo.Option296));
-        GlobalData.ahd.ToggleDialog(Recv_sendLogOutDevice, Error_sendLogOutDevice);
+        this.netLoader.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Option296));
+        GlobalData.dataProtocol.ToggleDialog(Recv_sendLogOutDevice, Error_sendLogOutDevice);
     }
 
     // - 부모계정 로그아웃
@@ -1093,8 +1096,8 @@ public partial class Option : MonoBehaviour
 
         if (xmlData == null)
         {
-            this.NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.Dialog93));
-            GlobalData.gqn(PaneLoader.ShowForm(9771));//"recv to null xmlData");
+            this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Dialog93));
+            GlobalData.Log(PaneLoader.ShowForm(9771));//"recv to null xmlData");
             return;
         }
 
@@ -1108,7 +1111,7 @@ public partial class Option : MonoBehaviour
         }
         catch (System.Xml.XmlException)
         {
-            this.NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.Dialog94), xmlData);
+            this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Dialog94), xmlData);
             return;
         }
 
@@ -1117,10 +1120,10 @@ public partial class Option : MonoBehaviour
         System.Xml.XmlNode root = xmlDoc.FirstChild;
         System.Xml.XmlNode actions = root.SelectSingleNode(PaneLoader.ShowForm(9891));//"actions");
         string strActions = actions.InnerText;
-        GlobalData.gqn(PaneLoader.ShowForm(33228)+actions.InnerText);//"actions " + 
+        GlobalData.Log(PaneLoader.ShowForm(33228)+actions.InnerText);//"actions " + 
         System.Xml.XmlNode flag = root.SelectSingleNode(PaneLoader.ShowForm(9931));//"flag");
         string strFlag = flag.InnerText;
-        GlobalData.gqn(PaneLoader.ShowForm(33304) + strFlag);//"flag " + 
+        GlobalData.Log(PaneLoader.ShowForm(33304) + strFlag);//"flag " + 
 
         int actionNumber = Int32.Parse(strActions);
         int flagNumber = Int32.Parse(strFlag);
@@ -1131,12 +1134,12 @@ public partial class Option : MonoBehaviour
         {
             // Each login type releases its own provider session. The Facebook session is then
             // closed whatever the login type was.
-            if (GlobalData.ahz.are == PlayHeartManager.LOGIN_TYPE.GACHA)
+            if (GlobalData.PHM.loginType == PlayHeartManager.LOGIN_TYPE.GACHA)
             {
                 SOLMEVIAAndroidPluginManager.Instance().NXUnregister();
             }
 
-            if (GlobalData.ahz.are == PlayHeartManager.LOGIN_TYPE.AFREECA)
+            if (GlobalData.PHM.loginType == PlayHeartManager.LOGIN_TYPE.AFREECA)
             {
                 SOLMEVIAAndroidPluginManager.Instance().GetAfreecaProxy().UnAuthorize();
             }
@@ -1145,15 +1148,15 @@ public partial class Option : MonoBehaviour
                     
             // The account falls back to guest and the stored user identifiers are cleared before
             // the title scene loads, so nothing from the old account carries over.
-            GlobalData.ahz.are = PlayHeartManager.LOGIN_TYPE.GUEST;
-            GlobalData.ahz.EnableWindow();
+            GlobalData.PHM.loginType = PlayHeartManager.LOGIN_TYPE.GUEST;
+            GlobalData.PHM.SaveLoginType();
 
-            GlobalData.agv.idPosition = string.Empty;
-            GlobalData.agv.nameEnabled = string.Empty;
-            GlobalData.agv.dataCount = string.Empty;
+            GlobalData.myAccountInfo.idPosition = string.Empty;
+            GlobalData.myAccountInfo.nameEnabled = string.Empty;
+            GlobalData.myAccountInfo.dataCount = string.Empty;
 
             this.MoveSceneTitle();
-            GlobalMusicManager.amz.flq.Stop();
+            GlobalMusicManager.sensor.flq.Stop();
 
             GlobalData.aic = SelectionStream.ShowForm(76504);
         }
@@ -1166,13 +1169,13 @@ public partial class Option : MonoBehaviour
         if (this.retryCount < this.maxRetryCount)
         {
             this.retryCount += SelectionStream.ShowForm(76508);
-            GlobalData.ahd.ToggleDialog(Recv_sendLogOutDevice, Error_sendLogOutDevice);
+            GlobalData.dataProtocol.ToggleDialog(Recv_sendLogOutDevice, Error_sendLogOutDevice);
 
         }
         else
         {
             this.netLoader.Net_LoadingOFF();
-            this.NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.Dialog96));
+            this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Dialog96));
         }
     }
 
@@ -1183,8 +1186,8 @@ public partial class Option : MonoBehaviour
 
         if (xmlData == null)
         {
-            this.NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.Dialog93));
-            GlobalData.gqn(PaneLoader.ShowForm(9771));//"recv to null xmlData");
+            this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Dialog93));
+            GlobalData.Log(PaneLoader.ShowForm(9771));//"recv to null xmlData");
             return;
         }
 
@@ -1197,18 +1200,18 @@ public partial class Option : MonoBehaviour
         }
         catch (System.Xml.XmlException)
         {
-            this.NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.Dialog94));
+            this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Dialog94));
             return;
         }
 
         System.Xml.XmlNode root = xmlDoc.FirstChild;
         System.Xml.XmlNode actions = root.SelectSingleNode(PaneLoader.ShowForm(9891));//"actions");
         string strActions = actions.InnerText;
-        GlobalData.gqn(PaneLoader.ShowForm(33228) + actions.InnerText);//"actions " + 
+        GlobalData.Log(PaneLoader.ShowForm(33228) + actions.InnerText);//"actions " + 
 
         System.Xml.XmlNode flag = root.SelectSingleNode(PaneLoader.ShowForm(9931));//"flag");
         string strFlag = flag.InnerText;
-        GlobalData.gqn(PaneLoader.ShowForm(33304) + strFlag);//"flag " + 
+        GlobalData.Log(PaneLoader.ShowForm(33304) + strFlag);//"flag " + 
 
         int actionNumber = Int32.Parse(strActions);
         int flagNumber = Int32.Parse(strFlag);
@@ -1216,8 +1219,8 @@ public partial class Option : MonoBehaviour
         // - 계정 제거
         if (actionNumber == (int)ReturnToAction.Success)
         {
-            string title = GlobalData.ais.GetTextDesc(TextDescInfo.Option216);
-            string msg = GlobalData.ais.GetTextDesc(TextDescInfo.Option217);
+            string title = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Option216);
+            string msg = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Option217);
             // The result popup routes its button to a handler on this object by name. The back
             // type and black mask make it modal.
             this.shortTimeMessage.OpenShortTimePopup(title, msg, null, this.gameObject, PaneLoader.ShowForm(113423));
@@ -1226,14 +1229,14 @@ public partial class Option : MonoBehaviour
         }
         else
         {
-            this.shortTimeMessage.SetMessage(GlobalData.ais.GetTextDesc(TextDescInfo.Option218), SelectionStream.gpp(76548));
+            this.shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Option218), SelectionStream.gpp(76548));
         }
     }
 
     private void Error_sendAccountLeave()
     {
         this.netLoader.Net_LoadingOFF();
-        this.NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.Dialog95));
+        this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Dialog95));
     }
 
     private void Recv_sendReqEventPartner(string xmlData)
@@ -1248,7 +1251,7 @@ public partial class Option : MonoBehaviour
 
         if (xmlData == null)
         {
-            this.NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.ShortMsg5));
+            this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ShortMsg5));
             return;
         }
 
@@ -1261,18 +1264,18 @@ public partial class Option : MonoBehaviour
         }
         catch (System.Xml.XmlException)
         {
-            this.NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.Dialog94), xmlData);
+            this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Dialog94), xmlData);
             return;
         }
 
         System.Xml.XmlNode root = xmlDoc.FirstChild;
         System.Xml.XmlNode actions = root.SelectSingleNode(PaneLoader.ShowForm(9891));// "actions");
         string strActions = actions.InnerText;
-        GlobalData.gqn(PaneLoader.ShowForm(33228) + actions.InnerText); //"actions " + actions.InnerText );
+        GlobalData.Log(PaneLoader.ShowForm(33228) + actions.InnerText); //"actions " + actions.InnerText );
 
         System.Xml.XmlNode flag = root.SelectSingleNode(PaneLoader.ShowForm(9931));//"flag");
         string strFlag = flag.InnerText;
-        GlobalData.gqn(PaneLoader.ShowForm(33304) + strFlag);//"flag " + 
+        GlobalData.Log(PaneLoader.ShowForm(33304) + strFlag);//"flag " + 
 
         int actionNumber = Int32.Parse(strActions);
         int flagNumber = Int32.Parse(strFlag);
@@ -1287,7 +1290,7 @@ public partial class Option : MonoBehaviour
             System.Xml.XmlNode registData = root.SelectSingleNode(PaneLoader.ShowForm(14097));//"registDate");
             if (registData != null)
             {
-                GlobalData.ExtractAssistant(registData.InnerText);
+                GlobalData.ShowWebView(registData.InnerText);
             }
             back = ShortTimeMessage.eMSGBACK.CLOSE;
         }
@@ -1298,22 +1301,32 @@ public partial class Option : MonoBehaviour
         if (message != null)
         {
             shortTimeMessage.OpenShortTimePopup(message.InnerText, null,
-                                   GlobalData.ais.GetTextDesc(TextDescInfo.Option213),
+                                   GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Option213),
                                    null, null);
             this.shortTimeMessage.SetPopupBack(back);
-            this.shortTimeMessage.dataCount.active = SelectionStream.ShowForm(76588) != 0;
+            this.shortTimeMessage.blackMask.active = SelectionStream.ShowForm(76588) != 0;
         }
     }
 
     private void Error_sendReqEventPartner()
     {
-        // A failed coupon request only sets the cooldown. No message is shown.
+        // A failed coupon request sets the cooldown and takes the loading indicator down. No
+        // message is shown.
         this.buttonDelay = Time.time + SelectionStream.gpp(76592);
+        this.netLoader.Net_LoadingOFF();
     }
 
 
     private void NetworkError(string desc)
     {
+        this.netLoader.Net_LoadingOFF();
+
+        GameObject reloadController = GameObject.Find(PaneLoader.ShowForm(27508));//"NetReloadController");
+
+        if (reloadController != null)
+        {
+            reloadController.GetComponent<ShortTimeMessage>().OpenNetworkError(desc);
+        }
     }
 
     private void NetworkError(string desc, string xmlError)
@@ -1332,7 +1345,7 @@ public partial class Option : MonoBehaviour
 
     public void MoveSceneTitle()
     {
-        GlobalData.gpr();
+        GlobalData.ResetLoginData();
 
         this.tutorial.GetComponent<Tutorial>().ReleaseTurorial();     // - 튜토리얼 메모리 해제
 
@@ -1342,7 +1355,7 @@ public partial class Option : MonoBehaviour
     private IEnumerator LoadLevelTitle()
     {
         this.asyncOperation = Application.LoadLevelAsync(PaneLoader.ShowForm(16833));//"TitleScene");
-        GlobalData.gqn(PaneLoader.ShowForm(16844));//"before load title1");
+        GlobalData.Log(PaneLoader.ShowForm(16844));//"before load title1");
         yield return this.asyncOperation;
 
         yield break;
@@ -1357,91 +1370,91 @@ public partial class Option : MonoBehaviour
     private void BackBGMOnOff()
     {
         // The flag is turned into 0 or 1 and compared with a constant, and the comparison result
-        // becomes the new flag. The string field then holds bool.ToString, which is "True" or
-        // "False", and SaveUserGameOption writes it as it is.
-        GlobalData.agv.auf = (GlobalData.agv.auf ? 1 : 0) == SelectionStream.ShowForm(76596);
-        // The string copy is what SaveUserGameOption writes. GlobalData.agv.auf alone would not
+        // becomes the new flag. The string field then holds the flag as the file stores it
+        // (OnOffText), and SaveUserGameOption writes it as it is.
+        GlobalData.myAccountInfo.auf = (GlobalData.myAccountInfo.auf ? 1 : 0) == SelectionStream.ShowForm(76596);
+        // The string copy is what SaveUserGameOption writes. GlobalData.myAccountInfo.auf alone would not
         // reach the file.
-        this.bgmState = GlobalData.agv.auf.ToString();
+        this.bgmState = OnOffText(GlobalData.myAccountInfo.auf);
 
         UISlicedSprite onGround = GameObject.Find(PaneLoader.ShowForm(113456)).GetComponent<UISlicedSprite>();//"Option_BackSound_Button_On");
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(113571)).GetComponent<UISlicedSprite>();//"Option_BackSound_Button_Off");
 
-        if (GlobalData.agv.auf == true)
+        if (GlobalData.myAccountInfo.auf == true)
         {
             // Only background music reacts at once. The other toggles change the stored flag and
             // the button sprites only.
             GlobalMusicManager.InitAssetBGM();
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(76600);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(76604);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(76600);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(76604);
         }
         else
         {
             GlobalMusicManager.StopAssetBGM();
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(76608);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(76612);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(76608);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(76612);
         }
     }
 
     // - [연출음] On/Off
     private void EffectBGMOnOff()
     {
-        GlobalData.agv.aug = (GlobalData.agv.aug ? 1 : 0) == SelectionStream.ShowForm(76616);
-        this.effectSoundState = GlobalData.agv.aug.ToString();
+        GlobalData.myAccountInfo.aug = (GlobalData.myAccountInfo.aug ? 1 : 0) == SelectionStream.ShowForm(76616);
+        this.effectSoundState = OnOffText(GlobalData.myAccountInfo.aug);
 
         UISlicedSprite onGround = GameObject.Find(PaneLoader.ShowForm(113688)).GetComponent<UISlicedSprite>();//"Option_EffectSound_Button_On");
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(113809)).GetComponent<UISlicedSprite>();//"Option_EffectSound_Button_Off");
 
-        if (GlobalData.agv.aug == true)
+        if (GlobalData.myAccountInfo.aug == true)
         {
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(76620);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(76624);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(76620);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(76624);
         }
         else
         {
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(76628);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(76632);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(76628);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(76632);
         }
     }
 
     // - [진동] On/Off
     private void VibOnOff()
     {
-        GlobalData.agv.auh = (GlobalData.agv.auh ? 1 : 0) == SelectionStream.ShowForm(76636);
-        this.vibrationState = GlobalData.agv.auh.ToString();
+        GlobalData.myAccountInfo.auh = (GlobalData.myAccountInfo.auh ? 1 : 0) == SelectionStream.ShowForm(76636);
+        this.vibrationState = OnOffText(GlobalData.myAccountInfo.auh);
 
         UISlicedSprite onGround = GameObject.Find(PaneLoader.ShowForm(113932)).GetComponent<UISlicedSprite>();//"Option_Vib_Button_On");
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(114047)).GetComponent<UISlicedSprite>();//"Option_Vib_Button_Off");
 
-        if (GlobalData.agv.auh == true)
+        if (GlobalData.myAccountInfo.auh == true)
         {
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(76640);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(76644);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(76640);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(76644);
         }
         else
         {
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(76648);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(76652);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(76648);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(76652);
         }
     }
 
     private void LowModeOnOff()
     {
-        GlobalData.agv.aup = (GlobalData.agv.aup ? 1 : 0) == SelectionStream.ShowForm(76656);
-        this.lowModeState = GlobalData.agv.aup.ToString();
+        GlobalData.myAccountInfo.aup = (GlobalData.myAccountInfo.aup ? 1 : 0) == SelectionStream.ShowForm(76656);
+        this.lowModeState = OnOffText(GlobalData.myAccountInfo.aup);
 
         UISlicedSprite onGround = GameObject.Find(PaneLoader.ShowForm(114164)).GetComponent<UISlicedSprite>();//"Option_LowMode_Button_On");
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(114281)).GetComponent<UISlicedSprite>();//"Option_LowMode_Button_Off");
 
-        if (GlobalData.agv.aup == true)
+        if (GlobalData.myAccountInfo.aup == true)
         {
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(76660);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(76664);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(76660);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(76664);
         }
         else
         {
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(76668);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(76672);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(76668);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(76672);
         }
     }
 
@@ -1504,8 +1517,8 @@ public partial class Option : MonoBehaviour
             // downloaded, and CompletedVoicePack finishes the switch.
             if (GlobalMusicManager.SetVoiceItem(this.selectedVoice))
             {
-                GlobalMusicManager.ana.Stop();
-                GlobalMusicManager.amx.OpenVoice(eVOICE.FIRST, SelectionStream.gpp(76736));
+                GlobalMusicManager.musicBack_.Stop();
+                GlobalMusicManager.Instance.OpenVoice(eVOICE.FIRST, SelectionStream.gpp(76736));
             }
             else
             {
@@ -1526,7 +1539,7 @@ public partial class Option : MonoBehaviour
         // - 보이스 아이템 텍스트 출력
         if (this.selectedVoice < SelectionStream.ShowForm(76752))
         {
-            labelBar.text = GlobalData.ais.GetTextDesc(TextDescInfo.Battle59);
+            labelBar.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Battle59);
         }
         else
         {
@@ -1570,7 +1583,7 @@ public partial class Option : MonoBehaviour
 
     private void CompletedVoicePack(bool sucess)
     {
-        GlobalMusicManager.amx.CompletedVoicePack(sucess, this.selectedVoice, this.shortTimeMessage);
+        GlobalMusicManager.Instance.CompletedVoicePack(sucess, this.selectedVoice, this.shortTimeMessage);
     }
 
     // - [라인] 셋팅
@@ -1633,7 +1646,7 @@ public partial class Option : MonoBehaviour
         {
             this.ownedVoices = new List<int>();
 
-            foreach (KeyValuePair<int, DateTime> kv in GlobalData.ahz.arh)
+            foreach (KeyValuePair<int, DateTime> kv in GlobalData.PHM.itemTimes)
             {
                 if (PlayHeartManager.ShowForm(kv.Key))
                 {
@@ -1723,9 +1736,9 @@ public partial class Option : MonoBehaviour
     /// </summary>
     public static bool LoadGenericOption()
     {
-        // The path is GlobalData.previousWrapper plus a fixed file name. This binary file is
+        // The path is GlobalData.userSavePath plus a fixed file name. This binary file is
         // separate from the XML option file, and it holds only the selected voice.
-        string fileName = GlobalData.previousWrapper + genericOptionFileName;
+        string fileName = GlobalData.userSavePath + genericOptionFileName;
         FileInfo fi = new FileInfo(fileName);
 
         if (fi.Exists)
@@ -1753,7 +1766,7 @@ public partial class Option : MonoBehaviour
 
     public static void SaveGenericOption()
     {
-        string fileName = GlobalData.previousWrapper + genericOptionFileName;
+        string fileName = GlobalData.userSavePath + genericOptionFileName;
 
         // OpenOrCreate writes from offset zero and does not truncate. If a longer file is already
         // there, any bytes past the version and the voice code stay on disk, so the record layout
@@ -1772,21 +1785,21 @@ public partial class Option : MonoBehaviour
 
     private void HeartPresentOnOff()
     {
-        GlobalData.agv.aui = (GlobalData.agv.aui ? 1 : 0) == SelectionStream.ShowForm(76960);
-        this.heartPresentState = GlobalData.agv.aui.ToString();
+        GlobalData.myAccountInfo.aui = (GlobalData.myAccountInfo.aui ? 1 : 0) == SelectionStream.ShowForm(76960);
+        this.heartPresentState = OnOffText(GlobalData.myAccountInfo.aui);
 
         UISlicedSprite onGround = GameObject.Find(PaneLoader.ShowForm(115097)).GetComponent<UISlicedSprite>();//"Option_Profile_HeartBtn_On");
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(115231)).GetComponent<UISlicedSprite>();//"Option_Profile_HeartBtn_Off");
 
-        if (GlobalData.agv.aui == true)
+        if (GlobalData.myAccountInfo.aui == true)
         {
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(76964);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(76968);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(76964);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(76968);
         }
         else
         {
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(76972);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(76976);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(76972);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(76976);
         }
 
         AboutBlockPack();
@@ -1794,21 +1807,21 @@ public partial class Option : MonoBehaviour
 
     private void StarPresentOnOff()
     {
-        GlobalData.agv.auj = (GlobalData.agv.auj ? 1 : 0) == SelectionStream.ShowForm(76980);
-        this.starPresentState = GlobalData.agv.auj.ToString();
+        GlobalData.myAccountInfo.auj = (GlobalData.myAccountInfo.auj ? 1 : 0) == SelectionStream.ShowForm(76980);
+        this.starPresentState = OnOffText(GlobalData.myAccountInfo.auj);
 
         UISlicedSprite onGround = GameObject.Find(PaneLoader.ShowForm(115367)).GetComponent<UISlicedSprite>();//"Option_Profile_StarBtn_On");
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(115499)).GetComponent<UISlicedSprite>();//"Option_Profile_StarBtn_Off");
 
-        if (GlobalData.agv.auj == true)
+        if (GlobalData.myAccountInfo.auj == true)
         {
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(76984);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(76988);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(76984);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(76988);
         }
         else
         {
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(76992);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(76996);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(76992);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(76996);
         }
 
         AboutBlockPack();
@@ -1817,21 +1830,21 @@ public partial class Option : MonoBehaviour
     // - [응원 메시지] On/Off
     private void MsgOnOff()
     {
-        GlobalData.agv.auk = (GlobalData.agv.auk ? 1 : 0) == SelectionStream.ShowForm(77000);
-        this.messageState = GlobalData.agv.auk.ToString();
+        GlobalData.myAccountInfo.auk = (GlobalData.myAccountInfo.auk ? 1 : 0) == SelectionStream.ShowForm(77000);
+        this.messageState = OnOffText(GlobalData.myAccountInfo.auk);
 
         UISlicedSprite onGround = GameObject.Find(PaneLoader.ShowForm(115633)).GetComponent<UISlicedSprite>();//"Option_Profile_CheerBtn_On");
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(115748)).GetComponent<UISlicedSprite>();//"Option_Profile_CheerBtn_Off");
 
-        if (GlobalData.agv.auk == true)
+        if (GlobalData.myAccountInfo.auk == true)
         {
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77004);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77008);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77004);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77008);
         }
         else
         {
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77012);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77016);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77012);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77016);
         }
 
         AboutBlockPack();
@@ -1844,57 +1857,57 @@ public partial class Option : MonoBehaviour
     // - [프로필] On/Off
     private void ProfileOnOff()
     {
-        GlobalData.agv.aul = (GlobalData.agv.aul ? 1 : 0) == SelectionStream.ShowForm(77020);
-        this.profileState = GlobalData.agv.aul.ToString();
+        GlobalData.myAccountInfo.aul = (GlobalData.myAccountInfo.aul ? 1 : 0) == SelectionStream.ShowForm(77020);
+        this.profileState = OnOffText(GlobalData.myAccountInfo.aul);
 
         UISlicedSprite onGround = GameObject.Find(PaneLoader.ShowForm(115865)).GetComponent<UISlicedSprite>();//"Option_Profile_Open_On");
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(115988)).GetComponent<UISlicedSprite>();//"Option_Profile_Open_Off");
 
-        if (GlobalData.agv.aul == true)
+        if (GlobalData.myAccountInfo.aul == true)
         {
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77024);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77028);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77024);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77028);
         }
         else
         {
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77032);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77036);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77032);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77036);
         }
     }
 
     // - [타키톡] On/Off
     private void RythmtokReplyOnOff()
     {
-        GlobalData.agv.auo = (GlobalData.agv.auo ? 1 : 0) == SelectionStream.ShowForm(77040);
-        this.talkReplyState = GlobalData.agv.auo.ToString();
+        GlobalData.myAccountInfo.auo = (GlobalData.myAccountInfo.auo ? 1 : 0) == SelectionStream.ShowForm(77040);
+        this.talkReplyState = OnOffText(GlobalData.myAccountInfo.auo);
 
         UISlicedSprite onGround = GameObject.Find(PaneLoader.ShowForm(116113)).GetComponent<UISlicedSprite>();//"Option_TakiTalk_Push_On");
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(116238)).GetComponent<UISlicedSprite>();//"Option_TakiTalk_Push_Off");
 
-        if (GlobalData.agv.auo == true)
+        if (GlobalData.myAccountInfo.auo == true)
         {
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77044);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77048);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77044);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77048);
         }
         else
         {
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77052);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77056);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77052);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77056);
         }
     }
 
     // - [스케쥴링 알림]설정 ON/OFF
     private void PushOnOff()
     {
-        GlobalData.agv.aum = (GlobalData.agv.aum ? 1 : 0) == SelectionStream.ShowForm(77060);
-        this.pushState = GlobalData.agv.aum.ToString();
+        GlobalData.myAccountInfo.aum = (GlobalData.myAccountInfo.aum ? 1 : 0) == SelectionStream.ShowForm(77060);
+        this.pushState = OnOffText(GlobalData.myAccountInfo.aum);
 
         UISlicedSprite onGround = GameObject.Find(PaneLoader.ShowForm(116365)).GetComponent<UISlicedSprite>();//"Option_AlertSetting_ScheduleBtn_On");
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(116482)).GetComponent<UISlicedSprite>();//"Option_AlertSetting_ScheduleBtn_Off");
-        if (GlobalData.agv.aum == true)
+        if (GlobalData.myAccountInfo.aum == true)
         {
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77064);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77068);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77064);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77068);
 
             if ((int)Application.platform == SelectionStream.ShowForm(77072))
             {
@@ -1903,8 +1916,8 @@ public partial class Option : MonoBehaviour
         }
         else
         {
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77080);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77084);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77080);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77084);
 
             if ((int)Application.platform == SelectionStream.ShowForm(77088))
             {
@@ -1916,20 +1929,20 @@ public partial class Option : MonoBehaviour
     // - [통신사 데이터 사용] 설정 ON/OFF
     private void Data3gOnOff()
     {
-        GlobalData.agv.aun = (GlobalData.agv.aun ? 1 : 0) == SelectionStream.ShowForm(77096);
-        this.data3gState = GlobalData.agv.aun.ToString();
+        GlobalData.myAccountInfo.aun = (GlobalData.myAccountInfo.aun ? 1 : 0) == SelectionStream.ShowForm(77096);
+        this.data3gState = OnOffText(GlobalData.myAccountInfo.aun);
 
         UISlicedSprite onGround = GameObject.Find(PaneLoader.ShowForm(116601)).GetComponent<UISlicedSprite>();//"Option_3GMemory_On");
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(116722)).GetComponent<UISlicedSprite>();//"Option_3GMemory_Off");
-        if (GlobalData.agv.aun == true)
+        if (GlobalData.myAccountInfo.aun == true)
         {
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77100);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77104);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77100);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77104);
         }
         else
         {
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77108);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77112);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77108);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77112);
         }
     }
 
@@ -1937,19 +1950,19 @@ public partial class Option : MonoBehaviour
     private void MemoOnOff()
     {
         GlobalData.ajx = (GlobalData.ajx ? 1 : 0) == SelectionStream.ShowForm(77116);
-        this.memoryState = GlobalData.ajx.ToString();
+        this.memoryState = OnOffText(GlobalData.ajx);
 
         UISlicedSprite onGround = GameObject.Find(PaneLoader.ShowForm(116845)).GetComponent<UISlicedSprite>();//"Option_Memory_on");
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(116962)).GetComponent<UISlicedSprite>();//"Option_Memory_off");
         if (GlobalData.ajx == true)
         {
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77120);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77124);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77120);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77124);
         }
         else
         {
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77128);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77132);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77128);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77132);
         }
     }
 
@@ -2009,6 +2022,10 @@ public partial class Option : MonoBehaviour
         profile.InnerText = this.profileState;
         System.Xml.XmlNode jpPart = element.AppendChild(profile);
 
+        System.Xml.XmlElement profileFriend = doc.CreateElement(PaneLoader.ShowForm(84723));
+        profileFriend.InnerText = this.profileFriendState;
+        element.AppendChild(profileFriend);
+
         System.Xml.XmlElement profileLog = doc.CreateElement(PaneLoader.ShowForm(84674));
         profileLog.InnerText = this.pushState;
         System.Xml.XmlNode clipButton = element.AppendChild(profileLog);
@@ -2041,16 +2058,84 @@ public partial class Option : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The text an on/off option is stored as in the option file: "1" on, "0" off, as the default
+    /// file writes them and NetCostLogic reads them.
+    /// </summary>
+    private static string OnOffText(bool isOn)
+    {
+        return isOn ? PaneLoader.ShowForm(84525) : PaneLoader.ShowForm(84581);
+    }
+
+    private static string ReadOptionText(System.Xml.XmlNode game, string elementName, string current)
+    {
+        System.Xml.XmlNode node = (game != null) ? game.SelectSingleNode(elementName) : null;
+        return (node != null) ? node.InnerText : current;
+    }
+
+    /// <summary>
+    /// Reads the option file (root, platform node, game node, one element per option, as
+    /// SaveUserGameOption writes it) into the state texts that the save writes back and into the
+    /// account flags that InitOption shows. Without a file the defaults are written first. An
+    /// element missing from the file keeps the current flag.
+    /// </summary>
+    private void LoadUserGameOption()
+    {
+        if (!File.Exists(optionFilePath))
+        {
+            SaveUserGameOptionDefault(optionFilePath, SelectionStream.ShowForm(77140) != 0);
+        }
+
+        System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+        doc.XmlResolver = null;
+        doc.Load(optionFilePath);
+
+        System.Xml.XmlNode game = doc.DocumentElement.SelectSingleNode(PaneLoader.ShowForm(84495) + "/" + PaneLoader.ShowForm(41152));
+        UserAccountData account = GlobalData.myAccountInfo;
+
+        int gem;
+        if (int.TryParse(ReadOptionText(game, PaneLoader.ShowForm(84516), account.aue.ToString()), out gem))
+        {
+            account.aue = gem;
+        }
+        this.bgmState = ReadOptionText(game, PaneLoader.ShowForm(6062), OnOffText(account.auf));
+        account.auf = this.bgmState == OnOffText(true);
+        this.effectSoundState = ReadOptionText(game, PaneLoader.ShowForm(84534), OnOffText(account.aug));
+        account.aug = this.effectSoundState == OnOffText(true);
+        this.vibrationState = ReadOptionText(game, PaneLoader.ShowForm(84547), OnOffText(account.auh));
+        account.auh = this.vibrationState == OnOffText(true);
+        this.lowModeState = ReadOptionText(game, PaneLoader.ShowForm(84566), OnOffText(account.aup));
+        account.aup = this.lowModeState == OnOffText(true);
+        this.heartPresentState = ReadOptionText(game, PaneLoader.ShowForm(84592), OnOffText(account.aui));
+        account.aui = this.heartPresentState == OnOffText(true);
+        this.starPresentState = ReadOptionText(game, PaneLoader.ShowForm(84619), OnOffText(account.auj));
+        account.auj = this.starPresentState == OnOffText(true);
+        this.messageState = ReadOptionText(game, PaneLoader.ShowForm(84644), OnOffText(account.auk));
+        account.auk = this.messageState == OnOffText(true);
+        this.profileState = ReadOptionText(game, PaneLoader.ShowForm(84659), OnOffText(account.aul));
+        account.aul = this.profileState == OnOffText(true);
+        // This element has no toggle on this screen; its text is only carried over to the save.
+        this.profileFriendState = ReadOptionText(game, PaneLoader.ShowForm(84723), OnOffText(true));
+        this.pushState = ReadOptionText(game, PaneLoader.ShowForm(84674), OnOffText(account.aum));
+        account.aum = this.pushState == OnOffText(true);
+        this.data3gState = ReadOptionText(game, PaneLoader.ShowForm(84683), OnOffText(account.aun));
+        account.aun = this.data3gState == OnOffText(true);
+        this.memoryState = ReadOptionText(game, PaneLoader.ShowForm(84736), OnOffText(GlobalData.ajx));
+        GlobalData.ajx = this.memoryState == OnOffText(true);
+        this.talkReplyState = ReadOptionText(game, PaneLoader.ShowForm(84696), OnOffText(account.auo));
+        account.auo = this.talkReplyState == OnOffText(true);
+    }
+
     private void InitOption()
     {
-        this.gemCount = GlobalData.agv.aue.ToString();  // - 보석 상태
+        this.gemCount = GlobalData.myAccountInfo.aue.ToString();  // - 보석 상태
 
         {
             GameObject po = GameObject.Find(PaneLoader.ShowForm(117081));
             this.gemLabel = po.GetComponent<UILabel>();//"Option_Box_TitleBar_GemText");
             // Values above the threshold get a prefix in front of the number. The same rule is
             // repeated in SyncBtn.
-            if (GlobalData.agv.aue > SelectionStream.ShowForm(77140))
+            if (GlobalData.myAccountInfo.aue > SelectionStream.ShowForm(77140))
             {
                 this.gemLabel.text = PaneLoader.ShowForm(117208) + this.gemCount;
             }
@@ -2063,174 +2148,174 @@ public partial class Option : MonoBehaviour
         UISlicedSprite onGround;
         UISlicedSprite offGround;
 
-        if (GlobalData.agv.auf == true)
+        if (GlobalData.myAccountInfo.auf == true)
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(113456)).GetComponent<UISlicedSprite>();//"Option_BackSound_Button_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(113571)).GetComponent<UISlicedSprite>();//"Option_BackSound_Button_Off");
 
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77144);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77148);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77144);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77148);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(113456)).GetComponent<UISlicedSprite>();//"Option_BackSound_Button_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(113571)).GetComponent<UISlicedSprite>();//"Option_BackSound_Button_Off");
 
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77152);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77156);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77152);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77156);
         }
 
-        if (GlobalData.agv.aug == true)
+        if (GlobalData.myAccountInfo.aug == true)
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(113688)).GetComponent<UISlicedSprite>();//"Option_EffectSound_Button_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(113809)).GetComponent<UISlicedSprite>();//"Option_EffectSound_Button_Off");
 
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77160);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77164);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77160);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77164);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(113688)).GetComponent<UISlicedSprite>();//"Option_EffectSound_Button_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(113809)).GetComponent<UISlicedSprite>();//"Option_EffectSound_Button_Off");
 
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77168);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77172);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77168);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77172);
         }
 
-        if (GlobalData.agv.auh == true)
+        if (GlobalData.myAccountInfo.auh == true)
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(113932)).GetComponent<UISlicedSprite>();//"Option_Vib_Button_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(114047)).GetComponent<UISlicedSprite>();//"Option_Vib_Button_Off");
 
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77176);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77180);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77176);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77180);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(113932)).GetComponent<UISlicedSprite>();//"Option_Vib_Button_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(114047)).GetComponent<UISlicedSprite>();//"Option_Vib_Button_Off");
 
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77184);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77188);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77184);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77188);
         }
 
-        if (GlobalData.agv.aui == true)
+        if (GlobalData.myAccountInfo.aui == true)
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(115097)).GetComponent<UISlicedSprite>();//"Option_Profile_HeartBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115231)).GetComponent<UISlicedSprite>();//"Option_Profile_HeartBtn_Off");
 
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77192);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77196);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77192);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77196);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(115097)).GetComponent<UISlicedSprite>();//"Option_Profile_HeartBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115231)).GetComponent<UISlicedSprite>();//"Option_Profile_HeartBtn_Off");
 
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77200);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77204);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77200);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77204);
         }
 
-        if (GlobalData.agv.auj == true)
+        if (GlobalData.myAccountInfo.auj == true)
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(115367)).GetComponent<UISlicedSprite>();//"Option_Profile_StarBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115499)).GetComponent<UISlicedSprite>();//"Option_Profile_StarBtn_Off");
 
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77208);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77212);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77208);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77212);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(115367)).GetComponent<UISlicedSprite>();//"Option_Profile_StarBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115499)).GetComponent<UISlicedSprite>();//"Option_Profile_StarBtn_Off");
 
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77216);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77220);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77216);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77220);
         }
 
-        if (GlobalData.agv.auk == true)
+        if (GlobalData.myAccountInfo.auk == true)
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(115633)).GetComponent<UISlicedSprite>();//"Option_Profile_CheerBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115748)).GetComponent<UISlicedSprite>();//"Option_Profile_CheerBtn_Off");
 
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77224);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77228);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77224);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77228);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(115633)).GetComponent<UISlicedSprite>();//"Option_Profile_CheerBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115748)).GetComponent<UISlicedSprite>();//"Option_Profile_CheerBtn_Off");
 
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77232);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77236);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77232);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77236);
         }
 
-        if (GlobalData.agv.aul == true)
+        if (GlobalData.myAccountInfo.aul == true)
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(115865)).GetComponent<UISlicedSprite>();//"Option_Profile_Open_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115988)).GetComponent<UISlicedSprite>();//"Option_Profile_Open_Off");
 
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77240);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77244);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77240);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77244);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(115865)).GetComponent<UISlicedSprite>();//"Option_Profile_Open_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115988)).GetComponent<UISlicedSprite>();//"Option_Profile_Open_Off");
 
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77248);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77252);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77248);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77252);
         }
 
-        if (GlobalData.agv.auo == true)
+        if (GlobalData.myAccountInfo.auo == true)
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(116113)).GetComponent<UISlicedSprite>();//"Option_TakiTalk_Push_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(116238)).GetComponent<UISlicedSprite>();//"Option_TakiTalk_Push_Off");
 
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77256);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77260);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77256);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77260);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(116113)).GetComponent<UISlicedSprite>();//"Option_TakiTalk_Push_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(116238)).GetComponent<UISlicedSprite>();//"Option_TakiTalk_Push_Off");
 
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77264);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77268);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77264);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77268);
         }
 
-        if (GlobalData.agv.aum == true)
+        if (GlobalData.myAccountInfo.aum == true)
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(116365)).GetComponent<UISlicedSprite>();//"Option_AlertSetting_ScheduleBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(116482)).GetComponent<UISlicedSprite>();//"Option_AlertSetting_ScheduleBtn_Off");
 
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77272);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77276);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77272);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77276);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(116365)).GetComponent<UISlicedSprite>();//"Option_AlertSetting_ScheduleBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(116482)).GetComponent<UISlicedSprite>();//"Option_AlertSetting_ScheduleBtn_Off");
 
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77280);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77284);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77280);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77284);
         }
 
-        if (GlobalData.agv.aun == true)
+        if (GlobalData.myAccountInfo.aun == true)
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(116601)).GetComponent<UISlicedSprite>();//"Option_3GMemory_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(116722)).GetComponent<UISlicedSprite>();//"Option_3GMemory_Off");
 
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77288);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77292);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77288);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77292);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(116601)).GetComponent<UISlicedSprite>();//"Option_3GMemory_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(116722)).GetComponent<UISlicedSprite>();//"Option_3GMemory_Off");
 
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77296);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77300);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77296);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77300);
         }
 
         if (GlobalData.ajx == true)
@@ -2238,16 +2323,16 @@ public partial class Option : MonoBehaviour
             onGround = GameObject.Find(PaneLoader.ShowForm(116845)).GetComponent<UISlicedSprite>();//"Option_Memory_on");
             offGround = GameObject.Find(PaneLoader.ShowForm(116962)).GetComponent<UISlicedSprite>();//"Option_Memory_off");
 
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77304);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77308);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77304);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77308);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(116845)).GetComponent<UISlicedSprite>();//"Option_Memory_on");
             offGround = GameObject.Find(PaneLoader.ShowForm(116962)).GetComponent<UISlicedSprite>();//"Option_Memory_off");
 
-            ((UIWidget)onGround).color = SelectionStream.ShowForm(77312);
-            ((UIWidget)offGround).color = SelectionStream.ShowForm(77316);
+            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77312);
+            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77316);
         }
     }
 
@@ -2376,12 +2461,12 @@ public partial class Option : MonoBehaviour
             }
             else
             {
-                GlobalData.ExtractAssistant(GlobalData.outputEnabled);
+                GlobalData.ShowWebView(GlobalData.outputEnabled);
             }
         }
         else if (btnType == PaneLoader.ShowForm(113186))
         {
-            GlobalData.ExtractAssistant(GlobalData.nameCount);
+            GlobalData.ShowWebView(GlobalData.nameCount);
         }
         else if (btnType == PaneLoader.ShowForm(113203))
         {
@@ -2436,13 +2521,13 @@ public partial class Option : MonoBehaviour
             buttonMessage.target = GameObject.Find(PaneLoader.ShowForm(118341));//"Menu_Option");
 
             date = GameObject.Find(obj.name + PaneLoader.ShowForm(118360)).GetComponent<UILabel>();
-            date.text = GlobalData.ais.GetTextDesc(TextDescInfo.Mailbox59, PaneLoader.ShowForm(17393), SelectionStream.ShowForm(77452).ToString(PaneLoader.ShowForm(118473)));
+            date.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Mailbox59, PaneLoader.ShowForm(17393), SelectionStream.ShowForm(77452).ToString(PaneLoader.ShowForm(118473)));
 
             memberLabel = GameObject.Find(obj.name + PaneLoader.ShowForm(118480)).GetComponent<UILabel>();
 
-            if (GlobalData.ahz.are == PlayHeartManager.LOGIN_TYPE.GACHA)
+            if (GlobalData.PHM.loginType == PlayHeartManager.LOGIN_TYPE.GACHA)
             {
-                memberLabel.text = GlobalData.ais.GetTextDesc(TextDescInfo.Mailbox60, GlobalData.agt.childLock);
+                memberLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Mailbox60, GlobalData.personalInfo.childLock);
             }
             else
             {
@@ -2460,26 +2545,26 @@ public partial class Option : MonoBehaviour
             StringBuilder domain = new StringBuilder();
             iCanProxy proxy = SOLMEVIAAndroidPluginManager.Instance().GetICanProxy();
             title = proxy.UserSupportURL(GlobalData.urlCollection);
-            GlobalData.ExtractAssistant(title);
+            GlobalData.ShowWebView(title);
         }
         else if (btnType == PaneLoader.ShowForm(75307))
         {
-            GlobalData.ExtractAssistant(GlobalData.captionCollection);
+            GlobalData.ShowWebView(GlobalData.captionCollection);
         }
         else if (btnType == PaneLoader.ShowForm(113304))
         {
-            string totalMsg = GlobalData.ais.GetTextDesc(TextDescInfo.Mailbox49);
-            string subMsg = GlobalData.ais.GetTextDesc(TextDescInfo.Mailbox50);
-            string boldMsg = GlobalData.ais.GetTextDesc(TextDescInfo.Mailbox51);
+            string totalMsg = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Mailbox49);
+            string subMsg = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Mailbox50);
+            string boldMsg = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Mailbox51);
 
             this.shortTimeMessage.OpenShortTimePopup(totalMsg, subMsg, boldMsg, this.gameObject, PaneLoader.ShowForm(118759));
             this.shortTimeMessage.SetPopupBack(ShortTimeMessage.eMSGBACK.NONE);
 
             // - pop-up depth
-            this.shortTimeMessage.dck.idPosition.transform.localScale = new UnityEngine.Vector3(SelectionStream.gpp(77484), SelectionStream.gpp(77488), SelectionStream.gpp(77492));
-            this.shortTimeMessage.dck.idPosition.JoinDomain = SelectionStream.ShowForm(77496);
-            this.shortTimeMessage.dck.idPosition.CheckWindow = SelectionStream.ShowForm(77500);
-            this.shortTimeMessage.dck.def.transform.localScale = new UnityEngine.Vector3(SelectionStream.gpp(77504), SelectionStream.gpp(77508), SelectionStream.gpp(77512));
+            this.shortTimeMessage.popup.infoLabel.transform.localScale = new UnityEngine.Vector3(SelectionStream.gpp(77484), SelectionStream.gpp(77488), SelectionStream.gpp(77492));
+            this.shortTimeMessage.popup.infoLabel.maxLineCount = SelectionStream.ShowForm(77496);
+            this.shortTimeMessage.popup.infoLabel.lineWidth = SelectionStream.ShowForm(77500);
+            this.shortTimeMessage.popup.frameSprite.transform.localScale = new UnityEngine.Vector3(SelectionStream.gpp(77504), SelectionStream.gpp(77508), SelectionStream.gpp(77512));
 
             this.shortTimeMessage.ShowBlackMask();
         }
@@ -2498,18 +2583,18 @@ public partial class Option : MonoBehaviour
         // BtnProc_RevmoeAccount2.
         if (obj.name.IndexOf(PaneLoader.ShowForm(40862)) >= SelectionStream.ShowForm(77516))
         {
-            string totalMsg = GlobalData.ais.GetTextDesc(TextDescInfo.Mailbox54);
-            string subMsg = GlobalData.ais.GetTextDesc(TextDescInfo.Mailbox55);
-            string boldMsg = GlobalData.ais.GetTextDesc(TextDescInfo.Mailbox56);
+            string totalMsg = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Mailbox54);
+            string subMsg = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Mailbox55);
+            string boldMsg = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Mailbox56);
 
             this.shortTimeMessage.OpenShortTimePopup(totalMsg, subMsg, boldMsg, this.gameObject, PaneLoader.ShowForm(118802));//"BtnProc_RevmoeAccount2");
             this.shortTimeMessage.SetPopupBack(ShortTimeMessage.eMSGBACK.NONE);
 
             // - pop-up depth
-            this.shortTimeMessage.dck.idPosition.transform.localScale = new UnityEngine.Vector3(SelectionStream.gpp(77536), SelectionStream.gpp(77540), SelectionStream.gpp(77544));
-            this.shortTimeMessage.dck.idPosition.JoinDomain = SelectionStream.ShowForm(77548);
-            this.shortTimeMessage.dck.idPosition.CheckWindow = SelectionStream.ShowForm(77552);
-            this.shortTimeMessage.dck.def.transform.localScale = new UnityEngine.Vector3(SelectionStream.gpp(77556), SelectionStream.gpp(77560), SelectionStream.gpp(77564));
+            this.shortTimeMessage.popup.infoLabel.transform.localScale = new UnityEngine.Vector3(SelectionStream.gpp(77536), SelectionStream.gpp(77540), SelectionStream.gpp(77544));
+            this.shortTimeMessage.popup.infoLabel.maxLineCount = SelectionStream.ShowForm(77548);
+            this.shortTimeMessage.popup.infoLabel.lineWidth = SelectionStream.ShowForm(77552);
+            this.shortTimeMessage.popup.frameSprite.transform.localScale = new UnityEngine.Vector3(SelectionStream.gpp(77556), SelectionStream.gpp(77560), SelectionStream.gpp(77564));
 
             this.shortTimeMessage.ShowBlackMask();
         }
@@ -2524,7 +2609,7 @@ public partial class Option : MonoBehaviour
         if (obj.name.IndexOf(PaneLoader.ShowForm(40862)) >= SelectionStream.ShowForm(77568))
         {
             this.netLoader.Net_LoadingON();
-            GlobalData.ahd.SaveAction((int)ActionState.ENABLE_JOIN, new NetCommander.RecvFuncXML(Recv_sendAccountLeave), new NetCommander.ErrorFunc(Error_sendAccountLeave));
+            GlobalData.dataProtocol.SaveAction((int)ActionState.ENABLE_JOIN, new NetCommander.RecvFuncXML(Recv_sendAccountLeave), new NetCommander.ErrorFunc(Error_sendAccountLeave));
         }
     }
 
@@ -2536,9 +2621,8 @@ public partial class Option : MonoBehaviour
 
 
     /// <summary>
-    /// This writes a first-run option file with fixed values. Its element set differs from
-    /// SaveUserGameOption: it has no element for the star-present or memory state and has one
-    /// element name of its own. Readers must handle both layouts.
+    /// This writes a first-run option file with fixed values, in the same layout as
+    /// SaveUserGameOption (the same elements in the same order, "1"/"0" for on/off).
     /// </summary>
     public static void SaveUserGameOptionDefault(string path, bool bData3G)
     {
@@ -2581,6 +2665,10 @@ public partial class Option : MonoBehaviour
         innerId.InnerText = PaneLoader.ShowForm(84525);//"1";
         System.Xml.XmlNode chestPart = element.AppendChild(innerId);
 
+        System.Xml.XmlElement star = doc.CreateElement(PaneLoader.ShowForm(84619));
+        star.InnerText = PaneLoader.ShowForm(84525);//"1";
+        element.AppendChild(star);
+
         System.Xml.XmlElement msg = doc.CreateElement(PaneLoader.ShowForm(84644));
         msg.InnerText = PaneLoader.ShowForm(84525);//"1";
         System.Xml.XmlNode idPart = element.AppendChild(msg);
@@ -2608,6 +2696,10 @@ public partial class Option : MonoBehaviour
             tokLog.InnerText = PaneLoader.ShowForm(84581);//"0";
         }
         System.Xml.XmlNode loginOption = element.AppendChild(tokLog);
+
+        System.Xml.XmlElement memory = doc.CreateElement(PaneLoader.ShowForm(84736));
+        memory.InnerText = PaneLoader.ShowForm(84581);//"0";
+        element.AppendChild(memory);
 
         System.Xml.XmlElement push = doc.CreateElement(PaneLoader.ShowForm(84696));
         push.InnerText = PaneLoader.ShowForm(84525);//"1";
@@ -2649,19 +2741,19 @@ public partial class Option : MonoBehaviour
         switch (index)
         {
             case 0:
-                this.clauseTitle.text = GlobalData.ais.GetTextDesc(TextDescInfo.Friend159);
+                this.clauseTitle.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Friend159);
                 break;
             case 1:
-                this.clauseTitle.text = GlobalData.ais.GetTextDesc(TextDescInfo.Mailbox63);
+                this.clauseTitle.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Mailbox63);
                 break;
             case 2:
-                this.clauseTitle.text = GlobalData.ais.GetTextDesc(TextDescInfo.Option213);
+                this.clauseTitle.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Option213);
                 break;
             case 3:
-                this.clauseTitle.text = GlobalData.ais.GetTextDesc(TextDescInfo.Mailbox64);
+                this.clauseTitle.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Mailbox64);
                 break;
             case 4:
-                this.clauseTitle.text = GlobalData.ais.GetTextDesc(TextDescInfo.Option217);
+                this.clauseTitle.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Option217);
                 break;
         }
 
@@ -2754,7 +2846,7 @@ public partial class Option : MonoBehaviour
     private void ServerDownNotice()
     {
         this.netLoader.Net_LoadingON();
-        GlobalData.ahd.ProcessMenuItem(SelectionStream.ShowForm(77844), Recv_sendReqNotice, Error_sendReqNotice);
+        GlobalData.dataProtocol.ProcessMenuItem(SelectionStream.ShowForm(77844), Recv_sendReqNotice, Error_sendReqNotice);
     }
 
     private void CreateNoticeMenu()
@@ -2776,7 +2868,7 @@ public partial class Option : MonoBehaviour
         noticeDownloadCount = SelectionStream.ShowForm(77884);
         foreach (string noticeText in this.noticeUrls)
         {
-            GlobalData.ahd.JoinDomain(noticeText, Recv_downTextDataPath, Error_downTextDataPath);
+            GlobalData.dataProtocol.JoinDomain(noticeText, Recv_downTextDataPath, Error_downTextDataPath);
         }
     }
     
@@ -2810,7 +2902,7 @@ public partial class Option : MonoBehaviour
         System.Xml.XmlNode root = xmlDoc.FirstChild;
         System.Xml.XmlNode actions = root.SelectSingleNode(PaneLoader.ShowForm(9891));//"actions");
         string strActions = actions.InnerText;
-        GlobalData.gqn(PaneLoader.ShowForm(33228) + actions.InnerText);//"actions " + actions.InnerText );
+        GlobalData.Log(PaneLoader.ShowForm(33228) + actions.InnerText);//"actions " + actions.InnerText );
 
         int actionNumber = Int32.Parse(actions.InnerText);
 
@@ -2829,12 +2921,12 @@ public partial class Option : MonoBehaviour
         if (retryCount < maxRetryCount)
         {
             this.retryCount += SelectionStream.ShowForm(77896);
-            GlobalData.ahd.ViewStub(SOLMEVIAAndroidPluginManager.getRegisterID(), Recv_SendUpdRegID, Error_Reg);
+            GlobalData.dataProtocol.ViewStub(SOLMEVIAAndroidPluginManager.getRegisterID(), Recv_SendUpdRegID, Error_Reg);
 
         }
         else
         {
-            this.NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.Dialog98));
+            this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Dialog98));
         }
     }
 
@@ -2844,14 +2936,13 @@ public partial class Option : MonoBehaviour
         if (retryCount < maxRetryCount)
         {
             this.retryCount += SelectionStream.ShowForm(77904);
-            // Unregistering resends with an empty ID. Its retries go through Error_Reg, which
-            // sends the real ID.
-            GlobalData.ahd.ViewStub(string.Empty, Recv_SendUpdRegID, Error_Reg);
+            // Unregistering resends with an empty ID, and its retries stay on Error_UnReg.
+            GlobalData.dataProtocol.ViewStub(string.Empty, Recv_SendUpdRegID, Error_UnReg);
 
         }
         else
         {
-            this.NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.Dialog99));
+            this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Dialog99));
         }
     }
 
@@ -2883,12 +2974,12 @@ public partial class Option : MonoBehaviour
             this.retryCount += SelectionStream.ShowForm(77916);
 
             // Retries resend the same block range that was read in the constructor.
-            GlobalData.ahd.FreeEditor(this.blockPackStart, this.blockPackEnd, Recv_sendUpdBlockPack, Error_sendUpdBlockPack);
+            GlobalData.dataProtocol.FreeEditor(this.blockPackStart, this.blockPackEnd, Recv_sendUpdBlockPack, Error_sendUpdBlockPack);
 
         }
         else
         {
-            this.NetworkError(GlobalData.ais.GetTextDesc(TextDescInfo.Dialog99));
+            this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Dialog99));
         }
     }
 

@@ -182,13 +182,13 @@ public partial class PBLogManager : MonoBehaviour {
 	/// Overwrites the whole file each time; nothing is appended.
 	/// </summary>
 	private static void SvCode(XmlDocument doc) {
-		string path = GlobalData.logon_LoginPath + FileName;
+		string path = GlobalData.loginIdPath + FileName;
 		
 		File.WriteAllText(path, doc.InnerXml);
 	}
 
 	private static string SvRode() {
-		string path = GlobalData.logon_LoginPath + FileName;
+		string path = GlobalData.loginIdPath + FileName;
 		FileInfo f = new FileInfo(path);
 		// A missing file gives null, not an empty string.
 		if (f.Exists)

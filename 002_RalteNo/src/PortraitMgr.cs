@@ -182,7 +182,7 @@ public class PortraitMgr : MonoBehaviour
 	bool CheckUsingPortrait( Texture tex )
 	{
 		// The current user's own texture is shared elsewhere, so clearing must not destroy it.
-		if( GlobalData.myAccountInfo.atu == tex )
+		if( GlobalData.myAccountInfo.mainTexture == tex )
             return true;
         else
             return false;

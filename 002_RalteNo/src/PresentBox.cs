@@ -1385,7 +1385,7 @@ public partial class PresentBox : MonoBehaviour
 
     void OpenBlog_SendItem(RECV_ITEM recvItem)
     {
-        CategoryLogic_Script.ckf = recvItem.pesterItemID;
+        CategoryLogic_Script.presentClothIndex = recvItem.pesterItemID;
         CategoryLogic_Script.cke = j.SelectionStream.ShowForm(70620);
         CategoryLogic_Script.OpenProfileBox(recvItem.senderUID);
     }
@@ -1518,7 +1518,7 @@ public partial class PresentBox : MonoBehaviour
         {
             GlobalData.ajc = (int)RecvItem.itemCode;
             GlobalData.ajb = GlobalData.GetServerTime().AddDays((double)RecvItem.itemPeriodDay);
-            GlobalData.PHM.ProcessDatabase();
+            GlobalData.PHM.RequestGameMoney();
             portraitMgr.AddPhotoFrameUser(GlobalData.myAccountInfo.idPosition, (int)RecvItem.itemCode);
             CategoryLogic_Script.m_Myroom.UpdateMyProfile();
             audio_03.Play();

@@ -9,8 +9,8 @@ public partial class PresentClothBox : MonoBehaviour {
 	private List<SItemInfo> otherSexItemList = new List<SItemInfo>();
 	private List<SItemInfo> currentItemList;
 	private ProfileBox profileBox;
-	public PresentClothPopUp dlm;
-	public PresentClothPopUp dln;
+	public PresentClothPopUp boxOpener;
+	public PresentClothPopUp materialized;
 	private ShortTimeMessage shortTimeMessage;
 	private int purchaseRetryCount;
 	private int selectedIndex = j.SelectionStream.ShowForm(80208);
@@ -18,12 +18,12 @@ public partial class PresentClothBox : MonoBehaviour {
 	private bool resetCameraPosition;
 	private int reservedIndex = j.SelectionStream.ShowForm(80212);
 	private int reservedCount = j.SelectionStream.ShowForm(80216);
-	public GameObject dlu;
+	public GameObject wearOnPresent;
 	private GameObject dragCamera;
 	private string itemRootName = j.PaneLoader.ShowForm(122439);
 	private GameObject itemRoot;
 	private GameObject itemPanelPrefab;
-	public List<int> dlz = new List<int>();
+	public List<int> resWishItem = new List<int>();
 	private bool openedFromWish;
 	private UILabel starLabel;
 	private UILabel cashLabel;
@@ -98,7 +98,7 @@ public partial class PresentClothBox : MonoBehaviour {
 		itemRoot = UnityEngine.GameObject.Find(itemRootName);
 		itemPanelPrefab = gsResources.Load(j.PaneLoader.ShowForm(120688));
 		dragCamera = UnityEngine.GameObject.Find(j.PaneLoader.ShowForm(120783));
-		dlu = UnityEngine.GameObject.Find(j.PaneLoader.ShowForm(120913));
+		wearOnPresent = UnityEngine.GameObject.Find(j.PaneLoader.ShowForm(120913));
 		GameObject profileObject = UnityEngine.GameObject.Find(j.PaneLoader.ShowForm(40672));
 		if (profileObject) {
 			profileBox = profileObject.GetComponent<ProfileBox>();
@@ -109,16 +109,16 @@ public partial class PresentClothBox : MonoBehaviour {
 		GameObject popupObject = Instantiate(popupPrefab, new Vector3(j.SelectionStream.gpp(78656), j.SelectionStream.gpp(78660), j.SelectionStream.gpp(78664)), Quaternion.identity) as GameObject;
 		if (popupObject != null) {
 			popupObject.name = j.PaneLoader.ShowForm(121077);
-			dlm = popupObject.GetComponent<PresentClothPopUp>();
-			dlm.InitControls();
+			boxOpener = popupObject.GetComponent<PresentClothPopUp>();
+			boxOpener.InitControls();
 			popupObject.SetActiveRecursively(j.SelectionStream.ShowForm(78668) != 0);
 		}
 		popupPrefab = gsResources.Load(j.PaneLoader.ShowForm(121112));
 		popupObject = Instantiate(popupPrefab, new Vector3(j.SelectionStream.gpp(78672), j.SelectionStream.gpp(78676), j.SelectionStream.gpp(78680)), Quaternion.identity) as GameObject;
 		if (popupObject != null) {
 			popupObject.name = j.PaneLoader.ShowForm(121209);
-			dln = popupObject.GetComponent<PresentClothPopUp>();
-			dln.InitControls();
+			materialized = popupObject.GetComponent<PresentClothPopUp>();
+			materialized.InitControls();
 			popupObject.SetActiveRecursively(j.SelectionStream.ShowForm(78684) != 0);
 		}
 		loadClosetItemInfo();
@@ -138,13 +138,13 @@ public partial class PresentClothBox : MonoBehaviour {
 		if (aspectDiff < j.SelectionStream.gpp(78692)) {
 			float scaleX = aspect / baseAspect;
 			Vector3 scale = new Vector3(scaleX, j.SelectionStream.gpp(78700), j.SelectionStream.gpp(78704));
-			dlu.transform.localScale = scale;
+			wearOnPresent.transform.localScale = scale;
 			itemRoot.transform.localScale = scale;
-			if (dlm != null) {
-				dlm.transform.GetChild(j.SelectionStream.ShowForm(78708)).localScale = scale;
+			if (boxOpener != null) {
+				boxOpener.transform.GetChild(j.SelectionStream.ShowForm(78708)).localScale = scale;
 			}
-			if (dln != null) {
-				dln.transform.GetChild(j.SelectionStream.ShowForm(78712)).localScale = scale;
+			if (materialized != null) {
+				materialized.transform.GetChild(j.SelectionStream.ShowForm(78712)).localScale = scale;
 			}
 		}
 		// Must run after itemRoot, the prefab and dragCamera are found above. Each panel is
@@ -220,7 +220,7 @@ public partial class PresentClothBox : MonoBehaviour {
 			RequestFndInven();
 		}
 		// The list of gifts sent this session is cleared on every open, even for the same user.
-		dlz.Clear();
+		resWishItem.Clear();
 	}
 	private void ShowAllClothList() {
 		if (profileBox.GetProfileSex() == j.PaneLoader.ShowForm(11799)) {
@@ -251,7 +251,7 @@ public partial class PresentClothBox : MonoBehaviour {
 		gameObject.SetActiveRecursively(j.SelectionStream.ShowForm(78900) != 0);
 		itemRoot.SetActiveRecursively(j.SelectionStream.ShowForm(78904) != 0);
 		dragCamera.SetActiveRecursively(j.SelectionStream.ShowForm(78908) != 0);
-		dlu.SetActiveRecursively(j.SelectionStream.ShowForm(78912) != 0);
+		wearOnPresent.SetActiveRecursively(j.SelectionStream.ShowForm(78912) != 0);
 		SetPorifleUser();
 		ShowAllClothList();
 		SetPresentClothCameraPosition();
@@ -269,7 +269,7 @@ public partial class PresentClothBox : MonoBehaviour {
 		else {
 			openedFromWish = j.SelectionStream.ShowForm(78928) != 0;
 		}
-		GlobalData.PHM.FindPartition();
+		GlobalData.PHM.RequestGameMoney();
 	}
 	public void OnHidePresentClosetList(GameObject obj) {
 		GlobalData.Log(j.PaneLoader.ShowForm(121425));
@@ -289,10 +289,10 @@ public partial class PresentClothBox : MonoBehaviour {
 	public void Hide() {
 		if (itemRoot.active) {
 			if (dragCamera.active) {
-				if (dlu.active) {
+				if (wearOnPresent.active) {
 					itemRoot.SetActiveRecursively(j.SelectionStream.ShowForm(78940) != 0);
 					dragCamera.SetActiveRecursively(j.SelectionStream.ShowForm(78944) != 0);
-					dlu.SetActiveRecursively(j.SelectionStream.ShowForm(78948) != 0);
+					wearOnPresent.SetActiveRecursively(j.SelectionStream.ShowForm(78948) != 0);
 					profileBox.CombackBlog();
 				}
 			}
@@ -383,7 +383,7 @@ public partial class PresentClothBox : MonoBehaviour {
 		}
 		// The popup's position and collider center follow whether the aspect scaling in Awake
 		// shrank the grid.
-		if (dlu.transform.localScale.x < j.SelectionStream.gpp(79012)) {
+		if (wearOnPresent.transform.localScale.x < j.SelectionStream.gpp(79012)) {
 			stylePopup.transform.localPosition = Vector3.zero;
 			stylePopup.GetComponent<BoxCollider>().center = Vector3.zero;
 		}
@@ -461,7 +461,7 @@ public partial class PresentClothBox : MonoBehaviour {
 	/// </summary>
 	private IEnumerator CoProc_GetStyleTexutre(string filename) {
 		string localPath = GlobalData.rootDataPath + j.PaneLoader.ShowForm(184512) + filename;
-		string remoteUrl = GlobalData.lockID + j.PaneLoader.ShowForm(184512) + filename;
+		string remoteUrl = GlobalData.resourceSvrURI + j.PaneLoader.ShowForm(184512) + filename;
 		Shader shader = Shader.Find(j.PaneLoader.ShowForm(22929));
 		WWW www = null;
 		FileInfo localFile = new FileInfo(localPath);
@@ -575,7 +575,7 @@ public partial class PresentClothBox : MonoBehaviour {
 		int.TryParse(currentItemList[selectedIndex].childFilter, out prices[j.SelectionStream.ShowForm(79152)]);
 		// Parsing null always fails, so this slot stays 0.
 		int.TryParse((string)null, out prices[j.SelectionStream.ShowForm(79156)]);
-		if (dlm != null) {
+		if (boxOpener != null) {
 			Material itemMaterial = GlobalData.GetThumNailMaterial(currentItemList[selectedIndex].nameEnabled);
 			if (currentItemList[selectedIndex].queryInstance != j.SelectionStream.ShowForm(79160)) {
 				// Users who fail this account check are sent to registration instead of the
@@ -584,16 +584,16 @@ public partial class PresentClothBox : MonoBehaviour {
 					shortTimeMessage.OpenRegistCyletix(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79168)), categoryLogic.RegistCyletixPlay);
 					return;
 				}
-				dlm.Show(currentItemList[selectedIndex], itemMaterial, profileBox.GetProfileNickName(), j.SelectionStream.ShowForm(79172), GlobalData.previousMessage, SendPresentRuby, HidePopUp);
+				boxOpener.Show(currentItemList[selectedIndex], itemMaterial, profileBox.GetProfileNickName(), j.SelectionStream.ShowForm(79172), GlobalData.previousMessage, SendPresentRuby, HidePopUp);
 			}
 			else {
-				// The period popup (dln) is used only when a period price exists. Otherwise the
+				// The period popup (materialized) is used only when a period price exists. Otherwise the
 				// plain popup gets a fixed period.
-				if (dln != null && (prices[j.SelectionStream.ShowForm(79176)] > j.SelectionStream.ShowForm(79180) || prices[j.SelectionStream.ShowForm(79184)] > j.SelectionStream.ShowForm(79188))) {
-					dln.Show(currentItemList[selectedIndex], itemMaterial, profileBox.GetProfileNickName(), GetPeriodItem(currentItemList[selectedIndex].idPosition), GlobalData.previousMessage, SendPresent, HidePopUp);
+				if (materialized != null && (prices[j.SelectionStream.ShowForm(79176)] > j.SelectionStream.ShowForm(79180) || prices[j.SelectionStream.ShowForm(79184)] > j.SelectionStream.ShowForm(79188))) {
+					materialized.Show(currentItemList[selectedIndex], itemMaterial, profileBox.GetProfileNickName(), GetPeriodItem(currentItemList[selectedIndex].idPosition), GlobalData.previousMessage, SendPresent, HidePopUp);
 				}
 				else {
-					dlm.Show(currentItemList[selectedIndex], itemMaterial, profileBox.GetProfileNickName(), j.SelectionStream.ShowForm(79192), GlobalData.previousMessage, SendPresent, HidePopUp);
+					boxOpener.Show(currentItemList[selectedIndex], itemMaterial, profileBox.GetProfileNickName(), j.SelectionStream.ShowForm(79192), GlobalData.previousMessage, SendPresent, HidePopUp);
 				}
 			}
 			profileBox.dwf.Play(j.PaneLoader.ShowForm(40460));
@@ -805,7 +805,7 @@ public partial class PresentClothBox : MonoBehaviour {
 				shortTimeMessage.SetPopupBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(79428));
 				profileBox.dwf.Play(j.PaneLoader.ShowForm(66649));
 			}
-			dlz.Add(currentItemList[selectedIndex].idPosition);
+			resWishItem.Add(currentItemList[selectedIndex].idPosition);
 			if (categoryLogic != null && categoryLogic.ckh != null) {
 				if (categoryLogic.ckh.idPosition == profileBox.drs) {
 					if (categoryLogic.ckh.cov == currentItemList[selectedIndex].idPosition) {
@@ -950,11 +950,11 @@ public partial class PresentClothBox : MonoBehaviour {
 		if (isSending) {
 			return;
 		}
-		if (dlm != null) {
-			dlm.Hide();
+		if (boxOpener != null) {
+			boxOpener.Hide();
 		}
-		if (dln != null) {
-			dln.Hide();
+		if (materialized != null) {
+			materialized.Hide();
 		}
 		OnEnableItemCollider();
 		selectedIndex = j.SelectionStream.ShowForm(79568);
@@ -963,7 +963,7 @@ public partial class PresentClothBox : MonoBehaviour {
 	private void BtnProc_SucessWish(GameObject obj) {
 		shortTimeMessage.Close_Popup();
 		OnHidePresentClosetList(null);
-		dlz.Clear();
+		resWishItem.Clear();
 	}
 	private void ShowMessage(string msg, float fTime) {
 		if (shortTimeMessage != null) {

@@ -449,7 +449,7 @@ public partial class ProfileBoard : MonoBehaviour
             subLen = (int)(controlType * heightLen);
         }
 
-        Texture2D sendCenterX = GlobalData.ShowForm(texture, imageRateLen, subLen);
+        Texture2D sendCenterX = GlobalData.ScaleTexture(texture, imageRateLen, subLen);
         // The source is destroyed right after resizing so only one large texture is held at a
         // time; texture must not be used after this line.
         UnityEngine.Object.DestroyImmediate(texture);
@@ -473,7 +473,7 @@ public partial class ProfileBoard : MonoBehaviour
             offsetY = ((sendCenterX.height - sendCenterX.width) / 2);
         }
 
-        Texture2D tempGage = GlobalData.ProcessDatabase(sendCenterX, offsetX, offsetY, controlType, controlType);
+        Texture2D tempGage = GlobalData.CropTexture(sendCenterX, offsetX, offsetY, controlType, controlType);
         // The square crop is resized again to sessionHandle on both sides, so the thumbnail size
         // is set by sessionHandle, not by controlType.
         Texture2D textureThumb = GlobalData.ShowForm(tempGage, this.sessionHandle, this.sessionHandle);
@@ -493,7 +493,7 @@ public partial class ProfileBoard : MonoBehaviour
             subLen = (sendCenterX.width * 10 / 16);
             offsetY = (sendCenterX.height - subLen) / 2;
             imageRateLen = sendCenterX.width;
-            textureCenter = GlobalData.ProcessDatabase(sendCenterX, offsetX, offsetY, imageRateLen, subLen);
+            textureCenter = GlobalData.CropTexture(sendCenterX, offsetX, offsetY, imageRateLen, subLen);
         }
         else if (widthLen > 1.1f)	// 16:9.. 비율의 포트레이트 선택하면 1.0보다 살짝 큰경우가 있더라..
         {
@@ -503,7 +503,7 @@ public partial class ProfileBoard : MonoBehaviour
             imageRateLen = sendCenterX.height * 16 / 10;
             offsetX = (sendCenterX.width - imageRateLen) / 2;
             subLen = sendCenterX.height;
-            textureCenter = GlobalData.ProcessDatabase(sendCenterX, offsetX, offsetY, imageRateLen, subLen);
+            textureCenter = GlobalData.CropTexture(sendCenterX, offsetX, offsetY, imageRateLen, subLen);
         }
         else
         {
@@ -645,7 +645,7 @@ public partial class ProfileBoard : MonoBehaviour
                 subLen = (int)(controlType * heightLen);
             }
 
-            Texture2D sendCenter = GlobalData.ShowForm(tempTex, imageRateLen, subLen);
+            Texture2D sendCenter = GlobalData.ScaleTexture(tempTex, imageRateLen, subLen);
 
             // 고해상도 리사이즈
             UnityEngine.Object.DestroyImmediate(tempTex);
@@ -667,7 +667,7 @@ public partial class ProfileBoard : MonoBehaviour
                 offsetY = ((sendCenter.height - sendCenter.width) / 2);
             }
 
-            Texture2D tempGage = GlobalData.ProcessDatabase(sendCenter, offsetX, offsetY, controlType, controlType);
+            Texture2D tempGage = GlobalData.CropTexture(sendCenter, offsetX, offsetY, controlType, controlType);
             Texture2D textureThumb = GlobalData.ShowForm(tempGage, this.sessionHandle, this.sessionHandle);
             
             // 고해상도 리사이즈
@@ -686,7 +686,7 @@ public partial class ProfileBoard : MonoBehaviour
                 offsetY = (sendCenter.height - subLen) / 2;
                 imageRateLen = sendCenter.width;
 
-                textureCenter = GlobalData.ProcessDatabase(sendCenter, offsetX, offsetY, imageRateLen, subLen);
+                textureCenter = GlobalData.CropTexture(sendCenter, offsetX, offsetY, imageRateLen, subLen);
             }
             else if (widthLen > 1.1f)	// 16:9.. 비율의 포트레이트 선택하면 1.0보다 살짝 큰경우가 있더라..
             {
@@ -695,7 +695,7 @@ public partial class ProfileBoard : MonoBehaviour
                 offsetX = (sendCenter.width - imageRateLen) / 2;
                 subLen = sendCenter.height;
 
-                textureCenter = GlobalData.ProcessDatabase(sendCenter, offsetX, offsetY, imageRateLen, subLen);
+                textureCenter = GlobalData.CropTexture(sendCenter, offsetX, offsetY, imageRateLen, subLen);
             }
             else
             {

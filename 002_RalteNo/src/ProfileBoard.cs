@@ -208,7 +208,7 @@ public partial class ProfileBoard : MonoBehaviour {
                 // The guest book keeps a full white background, while the photo and log boards use
                 // fadedColor; backgroundSprite is assigned only in SetGuestBookBG, so that has to
                 // run first.
-                this.backgroundSprite.spriteName = Color.white;
+                this.backgroundSprite.color = Color.white;
                 if (false == this.currentInfo.drq) {
                     this.guestItems.Clear();
                     this.currentInfo.Clear();
@@ -233,7 +233,7 @@ public partial class ProfileBoard : MonoBehaviour {
             case ProfileBoard.eBLOG_BOARD.dataCount:
                 this.boardCamera.transform.localPosition = this.cameraBasePos;
                 this.profileBox.parentPropStore.SetActiveRecursively(true);
-                this.backgroundSprite.spriteName = this.fadedColor;
+                this.backgroundSprite.color = this.fadedColor;
                 if (false == this.currentInfo.drq) {
                     this.photoItems.Clear();
                     this.currentInfo.Clear();
@@ -258,7 +258,7 @@ public partial class ProfileBoard : MonoBehaviour {
             case ProfileBoard.eBLOG_BOARD.nextQuery:
                 this.boardCamera.transform.localPosition = this.cameraBasePos;
                 this.profileBox.parentPropStore.SetActiveRecursively(true);
-                this.backgroundSprite.spriteName = this.fadedColor;
+                this.backgroundSprite.color = this.fadedColor;
                 // The activity log is requested only once; later opens reuse the loaded log and
                 // only reset the camera bounds.
                 if (false == this.isUserLogLoaded) {
@@ -300,13 +300,13 @@ public partial class ProfileBoard : MonoBehaviour {
     public void AlbumBackMode() {
         if (this.boardType == eBLOG_BOARD.dataCount) {
             this.profileBox.parentPropStore.SetActiveRecursively(true);
-            this.backgroundSprite.spriteName = this.fadedColor;
+            this.backgroundSprite.color = this.fadedColor;
         } else if (this.boardType == eBLOG_BOARD.nameEnabled) {
             this.profileBox.parentPropStore.SetActiveRecursively(true);
-            this.backgroundSprite.spriteName = Color.white;
+            this.backgroundSprite.color = Color.white;
         } else if (this.boardType == eBLOG_BOARD.MAKE_BG_SEQ) {
             this.profileBox.parentPropStore.SetActiveRecursively(true);
-            this.backgroundSprite.spriteName = this.normalColor;
+            this.backgroundSprite.color = this.normalColor;
         } else {
             this.profileBox.parentPropStore.SetActiveRecursively(false);
         }

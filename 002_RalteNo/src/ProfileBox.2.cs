@@ -90,7 +90,7 @@ public partial class ProfileBox : MonoBehaviour
 		this.dsb = GameObject.Find(PaneLoader.ShowForm(129987));
 		this.dsz = GameObject.Find(PaneLoader.ShowForm(130042));
 		this.dta = GameObject.Find(PaneLoader.ShowForm(130079));
-		this.drx.GetComponent<UISpringKiller>().tiltTarget = GameObject.Find(PaneLoader.ShowForm(130124)).GetComponent<UIDragCamera>();
+		this.drx.GetComponent<UISpringKiller>().m_CameraDrag = GameObject.Find(PaneLoader.ShowForm(130124)).GetComponent<UIDragCamera>();
 		this.dsn = GameObject.Find(PaneLoader.ShowForm(130189));
 		this.dso = GameObject.Find(PaneLoader.ShowForm(130220));
 		this.dsq = GameObject.Find(PaneLoader.ShowForm(130237));
@@ -316,7 +316,7 @@ public partial class ProfileBox : MonoBehaviour
 			dvj = ShortTimeMessage.LoadResource();
 		}
 		// dvj must be set before the cast component uses it; both branches above assign it.
-		dvg.testUi = dvj;
+		dvg.dyw = dvj;
 		if (dty)
 		{
 			GameObject gameObject6 = GameObject.Find(PaneLoader.ShowForm(131159));
@@ -445,7 +445,7 @@ public partial class ProfileBox : MonoBehaviour
 					{
 						ClosePopupWindow();
 					}
-					else if (dwe != null && dwe.swait.active)
+					else if (dwe != null && dwe.SurfingCamera.active)
 					{
 						dwe.ComebackBlog();
 					}
@@ -540,7 +540,7 @@ public partial class ProfileBox : MonoBehaviour
 			if (vFontScale != Vector3.zero && Text != string.Empty)
 			{
 				value.transform.localScale = vFontScale;
-				GlobalData.ShowForm(lineWidth, Text, value);
+				GlobalData.FitLabelWidth(lineWidth, Text, value);
 			}
 			else
 			{

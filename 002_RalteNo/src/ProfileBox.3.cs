@@ -457,7 +457,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 				return ;
 			}
 
-			if(GlobalData.ShowForm(dru, (euStatus)53))
+			if(GlobalData.HasStatus(dru, (euStatus)53))
 			{
 				drw = true;
 			}
@@ -818,7 +818,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 
 		if(drs == GlobalData.myAccountInfo.idPosition)
 		{
-			if(GlobalData.ShowForm(GlobalData.myAccountInfo.atq, (euStatus)0))
+			if(GlobalData.HasStatus(GlobalData.myAccountInfo.atq, (euStatus)0))
 			{
 				dsu.transform.localPosition = new Vector3(-80.5f, posY, -10);
 				posX = 48.5f;
@@ -946,7 +946,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 						} else {
 							sprite.enabled = true;
 							colorChange.enabled = true;
-							sprite.spriteName = new Color32((byte)79, (byte)66, (byte)53, 255);
+							sprite.color = new Color32((byte)79, (byte)66, (byte)53, 255);
 
 							colorChange.SetChangeColor(0.11f, 1, 0.13f, 1, 0.6f);
 							colorChange.delayTime = Time.time + fShowTime;
@@ -960,7 +960,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 						} else {
 							label.enabled = true;
 							colorChange.enabled = true;
-							label.text = Color.white;
+							label.color = Color.white;
 							colorChange.SetChangeColor(0.18f, 1, 0.1f, 1, 0f);
 							colorChange.delayTime = Time.time + fShowTime;
 						}	
@@ -973,7 +973,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 					{
 						// The background is sized to the printed label width plus a margin of 50,
 						// clamped to 115..350. For example, 40 gives 115 and 400 gives 350.
-						float width = tipLabel.text.CalculatePrintedSize(tipLabel.text, tipLabel.JoinDomain, tipLabel.text).x * tipLabel.transform.localScale.x;
+						float width = tipLabel.font.CalculatePrintedSize(tipLabel.text, tipLabel.supportEncoding, tipLabel.symbolStyle).x * tipLabel.transform.localScale.x;
 						width += 50f;
 						if(width < 115f)
 						{

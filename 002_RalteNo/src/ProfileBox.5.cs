@@ -187,13 +187,13 @@ public partial class ProfileBox : MonoBehaviour
 			//Label 색상 조정
 			if (label != null)
 			{
-				label.text = col;
+				label.color = col;
 			}
 
 			//Sprite 색상 조정
 			if (sprite != null)
 			{
-				sprite.spriteName = col;
+				sprite.color = col;
 			}
 
 			if (slicedSprite != null)
@@ -201,7 +201,7 @@ public partial class ProfileBox : MonoBehaviour
 				// Only sliced sprites are rescaled, to 90 or 110 units square to match the
 				// collider width.
 				child.localScale = removeEtc;		// 크기 조정
-				slicedSprite.spriteName = col;
+				slicedSprite.color = col;
 			}
 		}
 	}
@@ -220,7 +220,7 @@ public partial class ProfileBox : MonoBehaviour
 		//활성화
 		if (active)
 		{
-			dwp.text = new Color(1.0f, 1.0f, 1.0f);
+			dwp.color = new Color(1.0f, 1.0f, 1.0f);
 			uiBtnScale.enabled = true;
 
 			dsp.GetComponent<BoxCollider>().size = new Vector3(110.0f, 110.0f);
@@ -230,7 +230,7 @@ public partial class ProfileBox : MonoBehaviour
 		{
 			// The disabled heart keeps full red and dims green and blue to 122/255, so the tint
 			// shifts toward red; the collider size stays the same in both states.
-			dwp.text = new Color(1.0f, 122 / 255.0f, 122 / 255.0f);
+			dwp.color = new Color(1.0f, 122 / 255.0f, 122 / 255.0f);
 			uiBtnScale.enabled = false;
 
 			dsp.GetComponent<BoxCollider>().size = new Vector3(110.0f, 110.0f);

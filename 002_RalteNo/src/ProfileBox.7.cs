@@ -130,13 +130,13 @@ public partial class ProfileBox : MonoBehaviour
 				if(dyr.TryGetValue(name, out intName)) {
 					switch(intName) {
 					case 0:
-						GlobalData.ShowForm(148, count, uilabel);
+						GlobalData.FitLabelWidth(148, count, uilabel);
 						break;
 					case 1:
 						// A null weekcount hides both the weekly label and its background, so the
 						// weekly count only appears when one is supplied.
 						if(weekcount != null) {
-							GlobalData.ShowForm(149, weekcount, uilabel);
+							GlobalData.FitLabelWidth(149, weekcount, uilabel);
 							uilabel.enabled = true;
 						} else {
 							uilabel.enabled = false;
@@ -178,9 +178,9 @@ public partial class ProfileBox : MonoBehaviour
 		// in the order dve, dvh, dvi, dws supplies dxs.
 		if(idAvailable == null) {
 			if(dve != null) {
-				dxs = dve.ckz;
+				dxs = dve.m_avataManager;
 			} else if(dvh != null) {
-				dxs = dvh.cgk;
+				dxs = dvh.avataManager;
 			} else if(dvi != null) {
 				dxs = dvi.ebf;
 			} else if(dws != null) {

@@ -89,7 +89,7 @@ public partial class ProfileBox : MonoBehaviour {
         // In broadcast state the poster fields are copied from GlobalData.BroadCastInfo, and a missing
         // poster URL falls back to the default poster. drw set here later switches SetProfileAtlas
         // to the broadcast look.
-        if ( GlobalData.ShowForm( dru, euStatus.BROAD_GET_DONE) )
+        if ( GlobalData.HasStatus( dru, euStatus.BROAD_GET_DONE) )
         {
             drw = true;
 
@@ -129,7 +129,7 @@ public partial class ProfileBox : MonoBehaviour {
             return path;
         }
 
-        return GlobalData.namesCache + GlobalData.dataProtocol.ToggleDialog(uid, path);
+        return GlobalData.resourceSvrURI + GlobalData.dataProtocol.ToggleDialog(uid, path);
     }
 
     public static string GetPosterDefaultUrl()
@@ -578,7 +578,7 @@ public partial class ProfileBox : MonoBehaviour {
         // return value tells whether that was the case, not whether the voice opened.
         if( GeneralItemTable.GetVoiceMaster(GlobalData.ajw) == drs)
         {
-            bool result = GlobalMusicManager.Instance.OpenVoice( eVOICE.GIFT, (int)SkillTable.SKILL_TYPE.GIFT_FAV0_03);
+            bool result = GlobalMusicManager.Instance.OpenVoice( eVOICE.GIFT);
             return true;
         }
 
@@ -590,7 +590,7 @@ public partial class ProfileBox : MonoBehaviour {
     {
         if( GeneralItemTable.GetVoiceMaster(GlobalData.ajw) == drs)
         {
-            bool result = GlobalMusicManager.Instance.OpenVoice( eVOICE.FRIEND, (int)SkillTable.SKILL_TYPE.GIFT_FAV0_01);
+            bool result = GlobalMusicManager.Instance.OpenVoice( eVOICE.FRIEND);
             return true;
         }
 

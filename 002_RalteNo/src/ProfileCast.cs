@@ -62,7 +62,7 @@ public class ProfileCast : MonoBehaviour
 		{
 			if(broadcastInfo != null)
 				if(broadcastInfo.childLock != null)
-					GlobalData.ExtractAssistant(broadcastInfo.childLock);
+					GlobalData.ShowWebView(broadcastInfo.childLock);
 		}
 	}
 	//################################################################
@@ -155,7 +155,7 @@ public class ProfileCast : MonoBehaviour
 		case "Bt_Button03":
 			if(broadcastInfo != null)
 				if(broadcastInfo.childLock != null)
-					GlobalData.ExtractAssistant(broadcastInfo.childLock);
+					GlobalData.ShowWebView(broadcastInfo.childLock);
 			break;
 		default:
 			dyw.Close_Popup();
@@ -271,7 +271,7 @@ public class ProfileCast : MonoBehaviour
 		// The cache file is named only after the last path segment of the URL, so two URLs ending
 		// in the same file name share one cached file.
 		string filename	= url.Substring(url.LastIndexOf("/") + 1);
-		string cachePath			= GlobalData.reasonInstance + "/Poster/" + filename;
+		string cachePath			= GlobalData.rootDataPath + "/Poster/" + filename;
 		string downloadUrl = url;
 		WWW cache = null;
 		
@@ -291,7 +291,7 @@ public class ProfileCast : MonoBehaviour
 			yield return cache;
 
 			//File IO
-			DirectoryInfo di = new DirectoryInfo(GlobalData.reasonInstance + "/Poster");
+			DirectoryInfo di = new DirectoryInfo(GlobalData.rootDataPath + "/Poster");
 			
 			if(!di.Exists)
 				di.Create();
@@ -338,8 +338,8 @@ public class ProfileCast : MonoBehaviour
 		Shader shader = Shader.Find("Unlit/Transparent Colored");
 		Material material = new Material(shader);
 		material.mainTexture = tex;
-		PosterTex.mainTexture = material;
-		PosterTex.CheckWindow = Color.white;
+		PosterTex.material = material;
+		PosterTex.color = Color.white;
 		PosterTex.enabled = true;
 
 		//Ballon
@@ -473,7 +473,7 @@ public class ProfileCast : MonoBehaviour
 				need_height = (int)(height * fromAspect);
 			}
 
-			Texture2D toSizetex = GlobalData.ShowForm(tex, width, need_height);
+			Texture2D toSizetex = GlobalData.ScaleTexture(tex, width, need_height);
 			
 			// The source texture is destroyed right after resizing, so only toSizetex is used from
 			// here on.
@@ -492,7 +492,7 @@ public class ProfileCast : MonoBehaviour
 				cutY = (toSizetex.height - toSizetex.width) / 2;
 			}
 			
-			Texture2D cutTex = GlobalData.ProcessDatabase(toSizetex, cutX, cutY, height, height);
+			Texture2D cutTex = GlobalData.CropTexture(toSizetex, cutX, cutY, height, height);
 
     		GameObject.DestroyImmediate(cutTex);
 
@@ -503,7 +503,7 @@ public class ProfileCast : MonoBehaviour
 				need_height = toSizetex.width * 773 / 1200;
 				cutY = (toSizetex.height - need_height) / 2;
 				width = toSizetex.width;
-				cutTex = GlobalData.ProcessDatabase(toSizetex, cutX, cutY, width, need_height);     
+				cutTex = GlobalData.CropTexture(toSizetex, cutX, cutY, width, need_height);     
 			}
 			else if(toAspect > 1.579f)
 			{
@@ -511,7 +511,7 @@ public class ProfileCast : MonoBehaviour
 				width = toSizetex.height * 1195 / 1200;
 				cutX = (toSizetex.width - width) / 2;
 				need_height = toSizetex.height;
-				cutTex = GlobalData.ProcessDatabase(toSizetex, cutX, cutY, width, need_height);
+				cutTex = GlobalData.CropTexture(toSizetex, cutX, cutY, width, need_height);
 			}
 			else
 			{

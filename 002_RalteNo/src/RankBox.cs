@@ -865,8 +865,8 @@ public partial class RankBox : MonoBehaviour
 	private void OpenPopupLessStar()
 	{
 		shortTimeMessage.InActivePopupBox();
-		shortTimeMessage.idPosition.active = j.SelectionStream.ShowForm(94396) != 0;
-		shortTimeMessage.dataCount.active = j.SelectionStream.ShowForm(94400) != 0;
+		shortTimeMessage.popupCamera.active = j.SelectionStream.ShowForm(94396) != 0;
+		shortTimeMessage.blackMask.active = j.SelectionStream.ShowForm(94400) != 0;
 		
 		// The popup is built on first use and reused after that.
 		if( lessStarPopup == null )
@@ -947,7 +947,7 @@ public partial class RankBox : MonoBehaviour
 			shortTimeMessage.SetMessage( GlobalData.ResultTextLoad.GetTextDesc( (TextDescInfo)j.SelectionStream.ShowForm(94428) ),j.SelectionStream.gpp(94432));
 		}
 		
-		GlobalData.PHM.ShowForm( root );
+		GlobalData.PHM.ApplyMoneyNode( root );
 
 	}
 	

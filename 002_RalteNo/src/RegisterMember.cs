@@ -1683,10 +1683,10 @@ public partial class RegisterMember : MonoBehaviour
 
 		_netLoadScript.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_MODIFICATION));
 		if((int)GlobalData._loginServerResultClass._registerType == (int)eRequestType.Type_PRIVATE) {
-			GlobalData.dataProtocol.sendUpdateAccountData(_label_Confirm.text, _strNickName, _strLoginCode,
+			GlobalData.dataProtocol.ToggleDialog(_label_Confirm.text, _strNickName, _strLoginCode,
 				GlobalData._loginUserData._accountID, GlobalData._loginUserData._accountPassword, Recv_sendUpdateAccountData, Error_sendUpdateAccountData);
 		} else {
-			GlobalData.dataProtocol.sendUpdateAccountData(_label_Confirm.text, _strNickName, _strLoginCode,
+			GlobalData.dataProtocol.ToggleDialog(_label_Confirm.text, _strNickName, _strLoginCode,
 				null, null, Recv_sendUpdateAccountData, Error_sendUpdateAccountData);
 		}
 	}
@@ -1853,7 +1853,7 @@ public partial class RegisterMember : MonoBehaviour
 	void RemoveServerPhoto()
 	{
 		_upLoadPhase = eUPLOAD_PHASE.RemoveServerPhoto;
-		GlobalData.dataProtocol.sendRemovePortrait("TOP_Modify", Recv_sendRemovePortrait, Error_sendRemovePortrait);
+		GlobalData.dataProtocol.FormatNode("TOP_Modify", Recv_sendRemovePortrait, Error_sendRemovePortrait);
 	}
 
 	/// <summary>
@@ -2036,8 +2036,8 @@ public partial class RegisterMember : MonoBehaviour
 	private void OpenPopupRegistRecomm()
 	{
 		_shortTimeMessage.InActivePopupBox();
-		_shortTimeMessage.PopupBackGround_BG.active = true;
-		_shortTimeMessage.PopupBackGround_Dark.active = false;
+		_shortTimeMessage.popupCamera.active = true;
+		_shortTimeMessage.blackMask.active = false;
 
 		if (_recommWindow == null) {
 			UILabel tempLabel;

@@ -138,7 +138,7 @@ public partial class SelectMusic : MonoBehaviour {
             if(GlobalData.ShowForm(TUTORIALSCENESTATE.TS_AUTOPLAY)) {
                 // A run needs at least one normal heart, except in the trial version, which is
                 // never blocked here.
-                if(GlobalData.PHM.ShowForm(PlayHeartManager.HEART_Type.HEART_Base) <= 0 && !isGuestMode) {
+                if(GlobalData.PHM.GetHeartCount(PlayHeartManager.HEART_Type.HEART_Base) <= 0 && !isGuestMode) {
                     if(messagePopup == null) {
                         messagePopup = ShortTimeMessage.LoadResource();
                     }
@@ -172,7 +172,7 @@ public partial class SelectMusic : MonoBehaviour {
             GlobalData.nextGameState = GlobalData.STATE_TIME_RANKING;
 
             if(GlobalData.ShowForm(TUTORIALSCENESTATE.TS_TIMERANKING)) {
-                if(GlobalData.PHM.ShowForm(PlayHeartManager.HEART_Type.HEART_Base) <= 0 && !isGuestMode) {
+                if(GlobalData.PHM.GetHeartCount(PlayHeartManager.HEART_Type.HEART_Base) <= 0 && !isGuestMode) {
                     if(messagePopup == null) {
                         messagePopup = ShortTimeMessage.LoadResource();
                     }
@@ -217,7 +217,7 @@ public partial class SelectMusic : MonoBehaviour {
                 if(hasNextAlbum) {
                     messagePopup.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_ALBUM_NEXT), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_ALBUM_NEXT_YES), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_ALBUM_NEXT_NO), base.gameObject, "TrialCompletePopup");
                     messagePopup.SetPopupBack(ShortTimeMessage.eMSGBACK.POPUP_BACK_IS_NONE);
-                    messagePopup.dataCount.active = true;
+                    messagePopup.blackMask.active = true;
                 }
                 else {
                     ListMusicPlayEnd();
@@ -267,10 +267,10 @@ public partial class SelectMusic : MonoBehaviour {
     void OpenQuitGameBox() {
         messagePopup.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_GAMEEND), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_GAMEEND_YES), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_GAMEEND_NO), base.gameObject, "QuitGamePopup");
         messagePopup.SetPopupBack(ShortTimeMessage.eMSGBACK.POPUP_BACK_IS_NONE);
-        messagePopup.popupParts.checkSprite.CheckWindow = "Common_Check";
-        messagePopup.popupParts.checkSprite.enabled = false;
-        messagePopup.dataCount.active = true;
-        messagePopup.popupParts.idPosition.transform.localPosition = new Vector3(0.0f, -20.0f, 0.0f);
+        messagePopup.popup.iconSprite.spriteName = "Common_Check";
+        messagePopup.popup.iconSprite.enabled = false;
+        messagePopup.blackMask.active = true;
+        messagePopup.popup.infoLabel.transform.localPosition = new Vector3(0.0f, -20.0f, 0.0f);
     }
 
     /// <summary>
@@ -296,8 +296,8 @@ public partial class SelectMusic : MonoBehaviour {
         // The shared popup box and its parts are hidden first so the trial popup is the only one
         // shown.
         messagePopup.InActivePopupBox();
-        messagePopup.idPosition.active = false;
-        messagePopup.dataCount.active = false;
+        messagePopup.popupCamera.active = false;
+        messagePopup.blackMask.active = false;
         // The popup prefab is built once and cached in parentOptions; later calls only reactivate
         // and replay it, so the label text is set on first build only.
         if (parentOptions == null) {
@@ -343,7 +343,7 @@ public partial class SelectMusic : MonoBehaviour {
         DateTime now = GlobalData.GetServerTime();
         todayTrialCount = 0;
         trialCountDate = now;
-        int setInteger = PlayHeartManager.ShowForm(filename, out get);
+        int setInteger = PlayHeartManager.LoadDateFile(filename, out get);
         if(setInteger >= 0) {
             trialCountDate = get; // 日付を格納
             // Only month and day are compared, not the year, so a record from the same day of an
@@ -371,7 +371,7 @@ public partial class SelectMusic : MonoBehaviour {
         todayTrialCount += 1;
         // Saving now's date with the count lets the next GetTodayTrialCount read it back as
         // today's value.
-        PlayHeartManager.ShowForm(filename, now, todayTrialCount);
+        PlayHeartManager.SaveDateFile(filename, now, todayTrialCount);
     }
 
     void BtnProc_PlayListQuit(GameObject obj) {

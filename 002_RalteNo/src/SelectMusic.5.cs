@@ -18,7 +18,7 @@ public partial class SelectMusic : MonoBehaviour {
 			string subTittle = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(98398));
 			messagePopup.OpenShortTimePopup( messageText, null, subTittle, null,null);
 			messagePopup.SetPopupBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(98402));
-			messagePopup.dataCount.active = j.SelectionStream.ShowForm(98406) != 0;
+			messagePopup.blackMask.active = j.SelectionStream.ShowForm(98406) != 0;
 			return;
 		}
 		
@@ -45,8 +45,8 @@ public partial class SelectMusic : MonoBehaviour {
 			}
 			
 			messagePopup.SetMessageBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(98474));
-			messagePopup.nameEnabled.GetComponent<BoxCollider>().enabled = j.SelectionStream.ShowForm(98478) != 0;
-			messagePopup.dataCount.active = j.SelectionStream.ShowForm(98482) != 0;
+			messagePopup.messageBox.GetComponent<BoxCollider>().enabled = j.SelectionStream.ShowForm(98478) != 0;
+			messagePopup.blackMask.active = j.SelectionStream.ShowForm(98482) != 0;
 			
 			// Save only after ahv has been refilled so the stored list matches what was shown.
 			GlobalMusicManager.SaveMusicPlayList();
@@ -79,15 +79,15 @@ public partial class SelectMusic : MonoBehaviour {
 			string subTittle = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(98526));
 			messagePopup.OpenShortTimePopup( messageText, subTittle, null,null,null);
 			messagePopup.SetPopupBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(98530));
-			messagePopup.dataCount.active = j.SelectionStream.ShowForm(98534) != 0;
+			messagePopup.blackMask.active = j.SelectionStream.ShowForm(98534) != 0;
 		}
 		SetPlayInfoBox(null);
 	}
 	
 	void OpenMusicSortPopup (){
 		messagePopup.InActivePopupBox();
-		messagePopup.idPosition.active = j.SelectionStream.ShowForm(98538) != 0;
-		messagePopup.dataCount.active = j.SelectionStream.ShowForm(98542) != 0;
+		messagePopup.popupCamera.active = j.SelectionStream.ShowForm(98538) != 0;
+		messagePopup.blackMask.active = j.SelectionStream.ShowForm(98542) != 0;
 	
 		//Prefabチェック
 		if( null == lockID ){
@@ -367,8 +367,8 @@ public partial class SelectMusic : MonoBehaviour {
 		
 		messagePopup.InActivePopupBox();
 		
-		messagePopup.idPosition.active = j.SelectionStream.ShowForm(98806) != 0;
-		messagePopup.dataCount.active = j.SelectionStream.ShowForm(98810) != 0;
+		messagePopup.popupCamera.active = j.SelectionStream.ShowForm(98806) != 0;
+		messagePopup.blackMask.active = j.SelectionStream.ShowForm(98810) != 0;
 		
 		//Prefabチェック
 		if( nextLine == null ){

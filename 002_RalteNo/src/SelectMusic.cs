@@ -596,8 +596,8 @@ public partial class SelectMusic : MonoBehaviour
 														// Places the confirmation popup at queryCache's
 														// position and stops its animation so the popup
 														// stays in place.
-														messagePopup.dck.dek.transform.localPosition = queryCache.transform.localPosition;
-														messagePopup.dck.dek.GetComponent<Animation> ().Stop ();
+														messagePopup.popup.root.transform.localPosition = queryCache.transform.localPosition;
+														messagePopup.popup.root.GetComponent<Animation> ().Stop ();
 												} else if (detailPanel.active) {
 														GlobalData.parentPropStore = string.Empty;
 														detailPanel.SetActiveRecursively (j.SelectionStream.ShowForm (96294) != 0);

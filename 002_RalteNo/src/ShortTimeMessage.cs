@@ -1053,7 +1053,7 @@ public partial class ShortTimeMessage : MonoBehaviour
         Close_Popup();
         if (obj.name == "IkM4Kz8uNCo8MSkXMSI=")
         {
-            if (GlobalData.PHM.ShowForm(((PlayHeartManager.HEART_Type)(int)gsResources.SoSakPrice("ZACJKA==")))
+            if (GlobalData.PHM.GetHeartCount(((PlayHeartManager.HEART_Type)(int)gsResources.SoSakPrice("ZACJKA==")))
                         == 0)
             {
                 recvPopupResult((int)gsResources.SoSakPrice("ZACJKg=="));

@@ -72,4 +72,5 @@ public partial class SurfingBox : MonoBehaviour
 		SetFriendSelect( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_CLUB_INVITE) );
 		SetListFriend();
 	}
+
 }

@@ -148,7 +148,7 @@ public partial class SurfingBox : MonoBehaviour
 	private List<SURFING_INFO> mList = new List<SURFING_INFO>();
 
 	// 投げ輪 / リスト
-	private	GameObject SurfingCamera;
+	public	GameObject SurfingCamera;
 	private	Transform surfingList;
 	public	GameObject surfPar;
 	private	GameObject surfList;
@@ -198,7 +198,7 @@ public partial class SurfingBox : MonoBehaviour
 		drag = SurfingCamera.GetComponent<UIDraggableCamera>();
 		switch( CamMode )
 		{
-		case eFixedDragCam.PORTRAIT:
+		case eFixedDragCam.idPosition:
 			if( param < GlobalData.surfingRowAindividual ) {
 				drag.scale.x	= GlobalData.surfingDortCamMomentumAmount_X;
 				drag.scale.y	= GlobalData.surfingDortCamMomentumAmount_Y;
@@ -209,12 +209,12 @@ public partial class SurfingBox : MonoBehaviour
 				drag.dragEffect			= UIDragObject.DragEffect.MomentumAndSpring;
 			}
 			break;
-		case eFixedDragCam.NAME:
+		case eFixedDragCam.nameEnabled:
 			drag.scale.x		= GlobalData.surfingDortCamMomentumAmount_XXX;
 			drag.scale.y		= GlobalData.surfingDortCamMomentumAmount_YYY;
 			drag.dragEffect				= UIDragObject.DragEffect.MomentumAndSpring;
 			break;
-		case eFixedDragCam.LIST:
+		case eFixedDragCam.dataCount:
 			drag.scale.x		= GlobalData.surfingDortCamMomentumAmount_XXXX;
 			drag.scale.y		= GlobalData.surfingDortCamMomentumAmount_YYYY;
 			drag.dragEffect				= UIDragObject.DragEffect.MomentumAndSpring;
@@ -279,7 +279,7 @@ public partial class SurfingBox : MonoBehaviour
 			isRecvFriend	= false;
 			// The reply comes back later through Recv_sendReqFriend, so the list is cleared first
 			// and the grid stays empty until it arrives.
-			GlobalData.dataProtocol.SendReqFriend( userID, new NetCommander.RecvFuncXML(Recv_sendReqFriend), new NetCommander.ErrorFunc(Error_sendReqFriend)  );	// 選んだ人のフレンドリストを取得
+			GlobalData.dataProtocol.ProcessDatabase( userID, new NetCommander.RecvFuncXML(Recv_sendReqFriend), new NetCommander.ErrorFunc(Error_sendReqFriend)  );	// 選んだ人のフレンドリストを取得
 			
 			WarningIconText( surfingList, 1 );
 
@@ -415,7 +415,7 @@ public partial class SurfingBox : MonoBehaviour
 			Vector3	pos = _initLocalPos;
 			surfingList.localPosition = new Vector3( pos.x + GlobalData.surfingShowList_addClude, pos.y, pos.z );
 		} else {
-			FixedCamera( eFixedDragCam.LIST, listCnt );
+			FixedCamera( eFixedDragCam.dataCount, listCnt );
 		}
 
 		for( int i = 0 ; i < noSopCnt ; i++ ) {
@@ -561,7 +561,7 @@ public partial class SurfingBox : MonoBehaviour
 			break;
 		case ShortTimeMessage.SELECT_YES:
 			//はい
-			int my_time = GlobalData.surfingFreeBlogTime();
+			int my_time = GlobalData.gpy();
 			bool tempBool;
 			
 			// The profile is opened right away, and again in Recv_UseHeartDate if the server
@@ -617,7 +617,7 @@ public partial class SurfingBox : MonoBehaviour
 		if( (ret_time == GlobalData.surfingFreeBlogTimeOk)
 			&& (ret_arousal == GlobalData.surfingFreeBlogArouOk) )
 		{
-			int freeTime = GlobalData.surfingFreeBlogTime();		// 無料ブログ時間
+			int freeTime = GlobalData.gpy();		// 無料ブログ時間
 			GlobalData.surfing_LimitHeart.UseFreeTime( (float)freeTime );
 			//プロフィールボックスを開く
 			OpenProfileBox(blogUid);
@@ -650,11 +650,11 @@ public partial class SurfingBox : MonoBehaviour
 				return;
 			}
 			if( !profilePester ) {
-				if( !(GlobalData.IsFreeBlog( uid, si.nickname) ) ) {
+				if( !(GlobalData.ToggleDialog( uid, si.nickname) ) ) {
 					blogUid = uid;
 					
 					//無料ブログポップアップを表示
-					if( profilebox.dataBaseButton.CheckFreeBlogPopup( new ShortTimeMessage.funcRecvPopupReult( RecvFreeBlogPopup ) ) ) {
+					if( profilebox.dvj.CheckFreeBlogPopup( new ShortTimeMessage.funcRecvPopupReult( RecvFreeBlogPopup ) ) ) {
 						return;
 					}
 				}
