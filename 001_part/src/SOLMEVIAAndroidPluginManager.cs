@@ -2,9 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// Single bridge between the game and the Android activity. Calls go out through _plugin; results
-/// come back as Unity messages sent to this object by name, each re-raised as a static event. Every
-/// outbound call dereferences _plugin, which is set only on Android, so off Android those calls
-/// throw a null reference.
+/// come back as Unity messages sent to this object by name, each re-raised as a static event.
+/// _plugin is set only on Android. Off Android, the calls a player reaches there (closing the
+/// session, the market links, a notice link) do nothing; the other outbound calls throw.
 /// </summary>
 public class SOLMEVIAAndroidPluginManager : MonoBehaviour
 {
@@ -789,6 +789,7 @@ public class SOLMEVIAAndroidPluginManager : MonoBehaviour
 	
 	public void CloseFacebookSession()
 	{
+		if (_plugin == null) return;
 		_plugin.Call("RequestCloseSession");		
 	}
 	
@@ -951,11 +952,13 @@ public class SOLMEVIAAndroidPluginManager : MonoBehaviour
 	
 	public void TStoreMaketLink()
 	{
+		if (_plugin == null) return;
 		_plugin.Call("TStoreMaketLink");
 	}
 	
 	public void GoogleMaketLink()
 	{
+		if (_plugin == null) return;
 		_plugin.Call("GoogleMaketLink");
 	}
 	
@@ -1040,6 +1043,7 @@ public class SOLMEVIAAndroidPluginManager : MonoBehaviour
 	
 	public void ShowNotifyCation(string url)
 	{
+		if (_plugin == null) return;
 		_plugin.Call("ShowNotifyCation",url);
 	}
 	

@@ -62,7 +62,7 @@ public class AddFriend : MonoBehaviour
 		///아이디 바로 받고 친구 추가
 
 		///네트워크로 연결
-		GlobalData.ShowForm(GlobalData.myAccountInfo.MenuControlText, Recv_sendUpFriendState, Error_sendUpFriendState) ;
+		GlobalData.dataProtocol.sendUpFriendState(GlobalData.myAccountInfo.MenuControlText, Recv_sendUpFriendState, Error_sendUpFriendState) ;
     }
 	void Recv_sendUpFriendState(string xmlData)
 	{

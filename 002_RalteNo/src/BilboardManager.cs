@@ -21,8 +21,8 @@ public partial class BilboardManager : MonoBehaviour
 
 	private void Awake()
 	{
-		shopInventory = GameObject.Find( "ShopInventoryManager" ).GetComponent<Item>();
-		netLoad = GameObject.Find( "NetLoadPrefab" ).GetComponent<NetLoadScript>();
+		shopInventory = GameObject.Find( "LobbyScripts" ).GetComponent<Item>();
+		netLoad = GameObject.Find( "NetLoading" ).GetComponent<NetLoadScript>();
 		msgLabel = GameObject.Find( "MsgBoardWindowLabel" ).GetComponent<UILabel>();
 		textLength = msgLabel.text.Length;
 		// The first request is sent before the label text is cleared and measured.

@@ -96,7 +96,7 @@ public partial class CashShop : MonoBehaviour
 		
 		#region 카테고리 메뉴
 		shortTimePopup =
-			UnityEngine.GameObject.Find( "CategoryMenu" );
+			UnityEngine.GameObject.Find( "ContainerBase" );
 		if( shortTimePopup  )
 		{
 			_categoryLogic = shortTimePopup.GetComponent<CategoryLogic>();
@@ -266,7 +266,7 @@ public partial class CashShop : MonoBehaviour
 		awq = gsResources.Load( "Prf_NewShop_CashShopItem" );
 		
 		// 기타 메세지 불러오기
-		_networkAlertManager = UnityEngine.GameObject.Find("NetworkAlert").GetComponent<NetworkAlertManager>();
+		_networkAlertManager = UnityEngine.GameObject.Find("NetworkAlertManager").GetComponent<NetworkAlertManager>();
 		
 		// 데이터베이스 셋팅
 		ShowForm();

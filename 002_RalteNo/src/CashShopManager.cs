@@ -10,7 +10,7 @@ public class CashShopManager : MonoBehaviour {
     {
         gameLink = GameObject.Find("MenuPostion");
         cam = GameObject.Find("Main Cam").GetComponent<Camera>();
-        category = GameObject.Find("CategoryPosition").GetComponent<CategoryLogic>();
+        category = GameObject.Find("ContainerBase").GetComponent<CategoryLogic>();
     }
 
     /// <summary>
@@ -19,8 +19,8 @@ public class CashShopManager : MonoBehaviour {
     /// </summary>
     public bool OpenCashShop(GameObject gameObject)
     {
-        if( category.idleTiming > Time.time ) return false;
-        if( category.detail.popup.isDestroy ) return false;
+        if( category.m_fTouchElapsed > Time.time ) return false;
+        if( category.m_ShortTimeMessage.isPopup() ) return false;
 
 
 
@@ -29,7 +29,7 @@ public class CashShopManager : MonoBehaviour {
         {
             // Even a failed lookup sets a two second cooldown, so repeated taps while "Menu" is
             // absent are ignored.
-            category.idleTiming = Time.time + 2.0f;
+            category.m_fTouchElapsed = Time.time + 2.0f;
             return false;
         }
 
@@ -59,7 +59,7 @@ public class CashShopManager : MonoBehaviour {
                 _news.NEWS_Actived( false );
             }
 
-            category.bgm.Play("Lobby");
+            category.m_SoundMgr.Play("Lobby");
 			
             // This first ProcessDatabase(true) call runs for every caller; the switch below may
             // run a second, parameterless load.
@@ -89,11 +89,11 @@ public class CashShopManager : MonoBehaviour {
             if( _diamondGlow ) _diamondGlow.GetComponent<UISprite>().enabled = false;
 
             // A one second cooldown after a successful open blocks a double tap from reopening.
-            category.idleTiming = Time.time + 1.0f;
+            category.m_fTouchElapsed = Time.time + 1.0f;
             return true;
         }
 
-        category.idleTiming = Time.time + 2.0f;
+        category.m_fTouchElapsed = Time.time + 2.0f;
         return false;
     }
 }

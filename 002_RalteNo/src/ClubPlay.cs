@@ -2350,7 +2350,7 @@ public partial class ClubPlay : MonoBehaviour{
 	private void SendRequestFriend(string uid) {
 		targetUid = uid;
 		netLoading.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLUBPLAY_WAITING_MEMBERS));
-		GlobalData.ShowForm(uid, new NetCommander.RecvFuncXML(Recv_sendUpFriendState), new NetCommander.ErrorFunc(Error_sendUpFriendState));
+		GlobalData.dataProtocol.sendUpFriendState(uid, new NetCommander.RecvFuncXML(Recv_sendUpFriendState), new NetCommander.ErrorFunc(Error_sendUpFriendState));
 	}
 
 	private void Recv_sendUpFriendState(string xmlData) {

@@ -1181,6 +1181,22 @@ public class DataProtocol : MonoBehaviour {
 		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14295), form, childLock, nextQuery));
 	}
 
+	/// <summary>
+	/// Friend request to the user uid (AddFriend, ClubPlay, ProfileBox): the same friend-state post
+	/// that the messenger sends for a request (NetworkOrigin.FriendManager).
+	/// </summary>
+	public void sendUpFriendState( string uid, NetCommander.RecvFuncXML onRecv, NetCommander.ErrorFunc onError ){
+		ProcessMenuItem( uid, "transactionmstate", "friend_request_use_heart", onRecv, onError );
+	}
+
+	/// <summary>
+	/// Product name that goes with a coin use request (GamePlay.InsertFeverCoin), so the server
+	/// knows which application spends the coin.
+	/// </summary>
+	public string InitProductName(){
+		return Application.productName;
+	}
+
 	public void ToggleDialog( string idPosition, string nameEnabled, string dataCount, int childLock, NetCommander.RecvFuncXML nextQuery, NetCommander.ErrorFunc childFilter ){
 		WWWForm form = new WWWForm();
 		

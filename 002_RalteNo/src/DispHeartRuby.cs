@@ -121,7 +121,7 @@ public class DispHeartRuby : MonoBehaviour {
 		spriteMatchFrame = GameObject.Find(j.PaneLoader.ShowForm(87054)).GetComponent<UISprite>();
 		
 		effectObject = GameObject.Find(j.PaneLoader.ShowForm(87119));
-		VariableMirror.ResizeChild(effectObject.transform, j.PaneLoader.ShowForm(87150));
+		gsImage.ResizeChild(effectObject.transform, j.PaneLoader.ShowForm(87150));
 		
 		if(GlobalData.NowMatchUserData == null){
 			spriteMatchFrame.enabled = j.SelectionStream.ShowForm(57476) != 0;
@@ -130,7 +130,7 @@ public class DispHeartRuby : MonoBehaviour {
 		}
 		
 		playHeartManager = GlobalData.PHM;
-		playHeartManager.CheckPlayHeart();
+		playHeartManager.UpdateHeartRecovery();
 		spriteHeartFull.enabled = j.SelectionStream.ShowForm(57484) != 0;
 		timePrevious = Time.time;
 		spriteHeart1.spriteName = spriteNameOff;
@@ -190,7 +190,7 @@ public class DispHeartRuby : MonoBehaviour {
 				}
                 // After a long absence the local countdown is stale because Update only subtracts
                 // in-game frame time, so it is re-read from the manager.
-                recoveryTime = playHeartManager.GetRecoveryTime();
+                recoveryTime = playHeartManager.UpdateHeartRecovery();
 
 			}
 		}
@@ -204,9 +204,9 @@ public class DispHeartRuby : MonoBehaviour {
 	/// </summary>
 	private void Update(){
 		int tempLimitTime, minuteLimitTime, secondLimitTime;
-		int tempHeartCount = playHeartManager.heartCount;
-		int tempRubyCount = playHeartManager.rubyCount;
-		int tempItemCount = playHeartManager.itemCount;
+		int tempHeartCount = playHeartManager.baseHeart;
+		int tempRubyCount = playHeartManager.cashCount;
+		int tempItemCount = playHeartManager.itemHeart;
 		int tempMegaItemCount = playHeartManager.megaItemCount;
 		float timeGap_ = Time.time - timePrevious;
 		
@@ -280,7 +280,7 @@ public class DispHeartRuby : MonoBehaviour {
 			// Once the countdown runs out, it is reloaded from the manager instead of going
 			// further negative.
 			if(recoveryTime < j.SelectionStream.ShowFloat(57604)){
-				recoveryTime = playHeartManager.GetRecoveryTime();
+				recoveryTime = playHeartManager.UpdateHeartRecovery();
 			}
 			recoveryTime -= timeGap_;
 			
@@ -351,7 +351,7 @@ public class DispHeartRuby : MonoBehaviour {
 		
 		// ルビー数の表示
 		if(tempRubyCount != currentRubyCount){
-			if(playHeartManager.rubyCount > j.SelectionStream.ShowForm(57676)){
+			if(playHeartManager.cashCount > j.SelectionStream.ShowForm(57676)){
 				labelRuby.text = tempRubyCount.ToString();
 				labelRuby.color = new Color(j.SelectionStream.ShowFloat(57680), j.SelectionStream.ShowFloat(57684), j.SelectionStream.ShowFloat(57688), j.SelectionStream.ShowFloat(57692));
 				spriteRuby.spriteName = spriteNameOn;

@@ -201,7 +201,7 @@ public partial class GamePlay : MonoBehaviour
     private IEnumerator LoadWiiBackgroundTexture(string file)
     {
         string str = GlobalData.rootDataPath + "/background/" + file + ".png";
-        string lockID = GlobalData.lockID + "/background/" + file + ".png";
+        string lockID = GlobalData.resourceSvrURI + "/background/" + file + ".png";
         Shader b = Shader.Find("Unlit/Transparent Colored");
         WWW www = null;
         FileInfo fileInfo = new FileInfo(str);

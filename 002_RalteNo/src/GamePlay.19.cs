@@ -14,9 +14,9 @@ public partial class GamePlay : MonoBehaviour
 	{
 		Shader shader = Shader.Find("Sprite/Background/Texture");
 		string text = GlobalData.rootDataPath + "/Development2/DataCommon/Banner/Selected" + bannerId + ".png";
-		string text2 = GlobalData.lockID + "/Development2/DataCommon/Banner/Selected" + bannerId + ".png";
+		string text2 = GlobalData.resourceSvrURI + "/Development2/DataCommon/Banner/Selected" + bannerId + ".png";
 		string text3 = GlobalData.rootDataPath + "/Development2/DataCommon/Banner/Background" + bannerId + ".png";
-		string text4 = GlobalData.lockID + "/Development2/DataCommon/Banner/Background" + bannerId + ".png";
+		string text4 = GlobalData.resourceSvrURI + "/Development2/DataCommon/Banner/Background" + bannerId + ".png";
 		FileInfo fileInfo = new FileInfo(text);
 		WWW www;
 		if (fileInfo.Exists)
@@ -81,7 +81,7 @@ public partial class GamePlay : MonoBehaviour
 	{
 		Shader shader = Shader.Find("Sprite/Background/Texture");
 		string dataPath = GlobalData.rootDataPath + "/Development2/DataCommon/Banner/Selected" + bannerId + ".png";
-		string streamingAssetsPath = GlobalData.lockID + "/Development2/DataCommon/Banner/Selected" + bannerId + ".png";
+		string streamingAssetsPath = GlobalData.resourceSvrURI + "/Development2/DataCommon/Banner/Selected" + bannerId + ".png";
 		FileInfo fileInfo = new FileInfo(dataPath);
 		WWW www;
 		if (fileInfo.Exists)
@@ -327,7 +327,7 @@ public partial class GamePlay : MonoBehaviour
 		GC.Collect();
 		GC.WaitForPendingFinalizers();
 		yield return new WaitForSeconds(0.033333335f);
-		GlobalData.ShowForm(true);
+		GlobalData.SetAutoRotate(true);
 	}
 
 	/// <summary>

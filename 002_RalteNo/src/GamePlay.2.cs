@@ -495,16 +495,16 @@ public partial class GamePlay : MonoBehaviour
 
 		// If no mp3data texture is available, a bundled background texture is used for the first
 		// profile picture.
-		if ( GlobalData.purchase.mp3data.Count > 0 )
+		if ( GlobalData.purchase.textureList.Count > 0 )
 		{
-			img_01 = GlobalData.purchase.mp3data[0];
+			img_01 = GlobalData.purchase.textureList[0];
 		}
 		else
 		{
 			img_01 = Resources.Load ( "UI/Ingame_Mass_Background" ) as Texture;
 		}
 
-		img_02 = GlobalData.purchase.app;
+		img_02 = GlobalData.purchase.mainTexture;
 
 		m_ProfileTexture = GameObject.Find ( "tx_profilepic" ).GetComponent< UITexture > ();
 		// Each profile texture gets its own new Material, so setting mainTexture on one does not

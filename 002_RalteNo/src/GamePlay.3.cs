@@ -90,7 +90,7 @@ public partial class GamePlay : MonoBehaviour {
 			}
 
 			usingClub	= j.SelectionStream.ShowForm(105644) != 0;
-		}else	clubPlayReference	= null;
+		}else	fbu	= null;
 
 		ChangeState( (GAMESTATE) j.SelectionStream.ShowForm(105648) );
 		

@@ -635,8 +635,8 @@ public partial class GamePlay : MonoBehaviour {
 					} else if (info.idPosition.PortraitPath != null && info.idPosition.PortraitPath.Length > 5) {
 						fdy.SetPortrait(info.idPosition.idPosition, uiPortrait.gameObject, GlobalData.serverAddr + info.idPosition.PortraitPath);
 					} else {
-						if (fdy.guestMaterial == null) fdy.LoadGuestMaterial();
-						uiTexture.material = fdy.guestMaterial;
+						if (fdy.defaultMat == null) fdy.LoadGuestMaterial();
+						uiTexture.material = fdy.defaultMat;
 					}
 				}
 			} else {

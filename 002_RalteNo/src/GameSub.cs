@@ -41,7 +41,7 @@ public class GameSub : MonoBehaviour
 		else
 		{
 			// AUTOBOT
-			int levelF = userAccount.asx * 5;
+			int levelF = userAccount.level * 5;
 
 			// Lower bound is -asx*5, so a higher asx adds more PERFECT outcomes. For example, asx
 			// 100 draws from -500..1999 and 670 of those 2500 values are PERFECT.
@@ -89,7 +89,7 @@ public class GameSub : MonoBehaviour
 			{
 				// profit is 9.3, so asx 10 gives level 94.
 				float profit = 930000.0f / 100000f;
-				int level = (int)(userAccount.asx * profit) + 1;
+				int level = (int)(userAccount.level * profit) + 1;
 				if (UnityEngine.Random.Range(iTableLoadError[Mathf.Min(playLevel, iTableLoadError.Length - 1)], level) == 1)
 				{
 					result = (byte)KeyNote.JUDGE_COLOR.PLUGIN_ERROR;
@@ -173,7 +173,7 @@ public class GameSub : MonoBehaviour
 
 					case 1:
 					{
-						GlobalData.ShowForm(79403, GlobalData.currentAddress, txt);
+						GlobalData.FitLabelWidth(79403, GlobalData.currentAddress, txt);
 						continue;
 					}
 

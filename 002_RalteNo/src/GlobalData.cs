@@ -2325,9 +2325,10 @@ public partial class GlobalData : MonoBehaviour
     public static int     aga;
     public static bool    agb;
     public static bool    agc;                  // camera/gallery chooser shown
-    public static string  agp;                  // mesh name part
+    public static string  agp = nameof(agp);    // mesh name part
     public static DateTime agr;
-    public static string  ags;                  // mesh name part
+    public static string  ags = nameof(ags);    // mesh name part
+    public static string  agt = nameof(agt);    // mesh name part
     public static string  agu;                  // portrait folder
     public static int     ahe;
     public static float   ahf;                  // beats per minute of the song
@@ -2562,6 +2563,7 @@ public partial class GlobalData : MonoBehaviour
     public static UserAccountData ROOM_OWNER_INFO    = new UserAccountData();
     public static UserAccountData userInfo           = new UserAccountData();
     public static UserAccountData g_UserAccountData_B = new UserAccountData();
+    public static UserAccountData purchase           = new UserAccountData();   // owner of the room being played
     public static UserAccountData NowMatchUserData;
     public static List<SelectMusic.PlayScoreInfo> TARGET_FRIEND_RECORD = new List<SelectMusic.PlayScoreInfo>();
     public static List<SelectMusic.PlayScoreInfo> albumRecordIndex     = new List<SelectMusic.PlayScoreInfo>();
@@ -2581,7 +2583,7 @@ public partial class GlobalData : MonoBehaviour
     public static int     ahn, aho;
     public static Material aip, aiq;
     public static bool    alq;
-    public static object  resultBuffer, replayBuffer;
+    public static byte[]  resultBuffer, replayBuffer;   // result and replay data of the last play, dropped on leaving the select scene
     public static class DIFFICULTY { public const int EASY = 0, NORMAL = 1, HARD = 2, FREAK = 3; }   // play types of a song
 
     // Flags and values that one scene sets and another reads.
@@ -2598,7 +2600,8 @@ public partial class GlobalData : MonoBehaviour
     public static DateTime lastPortraitTime;
     public static Material imp, imp2;
     public static AudioClip backgroundMusic_;
-    public static Material faceSpriteMaterial, PLAYER_MATERIAL;
+    public static Material faceSpriteMaterial = new Material(thumbNailShader);   // shared face material, built as GetThumNailMaterial builds its own
+    public static Material PLAYER_MATERIAL;
     public static List<string> aje;
     public static int     previousMessage;          // sale mode the present popup opens in
     public static List<string> myRoomBoards = new List<string>();
@@ -2780,5 +2783,38 @@ public partial class GlobalData : MonoBehaviour
         {
             netLoad.Net_LoadingOFF();
         }
+    }
+
+    public static int FADE_IN;
+
+    /// <summary>Fades the loading curtain in (FADE_IN) or out while a scene loads.</summary>
+    public static void fadeMng(int mode)
+    {
+        GameObject.Find("LoadingUI").GetComponent<LoadingUI>().ActiveLoading(mode == FADE_IN);
+    }
+
+    /// <summary>Address of a folder (asset bundles ...) on the resource server.</summary>
+    public static string CreateUrl(string folder)
+    {
+        return resourceSvrURI + folder + "/";
+    }
+
+    /// <summary>A texture of the resources, by its path.</summary>
+    public static Texture2D GetMakeTexture2D(string path)
+    {
+        return Resources.Load(path, typeof(Texture2D)) as Texture2D;
+    }
+
+    /// <summary>True while the device can reach a network.</summary>
+    public static bool CheckNetworkState()
+    {
+        return Application.internetReachability != NetworkReachability.NotReachable;
+    }
+
+    /// <summary>The account of this id among the known accounts (worldList), null when unknown.</summary>
+    public static UserAccountData SearchUserAccountData(string userId)
+    {
+        int index = gqa(userId);
+        return index >= 0 ? worldList[index] : null;
     }
 }

@@ -79,11 +79,11 @@ public partial class Item : MonoBehaviour{
                    nameEnabled.SetActiveRecursively(j.SelectionStream.ShowForm(40627) != 0);
                    dataCount.SetActiveRecursively(j.SelectionStream.ShowForm(40631) != 0);
                    bsp=(eITEM_STATE)j.SelectionStream.ShowForm(40635);
-                   // The sound on bsq.cjd is started only if bsq.ckn is not already playing, so
+                   // The sound on bsq.m_SoundMgr is started only if bsq.m_SoundMgr.ReservationSoundTrack is not already playing, so
                    // re-entering this state does not stack audio.
-                   if(!bsq.ckn.isPlaying ) 
+                   if(!bsq.m_SoundMgr.ReservationSoundTrack.isPlaying ) 
                    {
-                       bool boRetvalue = bsq.cjd.Play(j.PaneLoader.ShowForm(66367));
+                       bool boRetvalue = bsq.m_SoundMgr.Play(j.PaneLoader.ShowForm(66367));
                    }
                    break;
 
@@ -623,8 +623,8 @@ public partial class Item : MonoBehaviour{
                     if(isUnlimitedPackageItem(packageInfo))
                     {
                         bsz.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41055)), null, GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41059)), null, null);
-                        bsz.popup.idPosition.CheckWindow = j.SelectionStream.ShowForm(41063);
-                        bsz.popup.def.transform.localScale = new Vector3(j.SelectionStream.gpp(41067), j.SelectionStream.gpp(41071), j.SelectionStream.gpp(41075));
+                        bsz.popup.infoLabel.maxLineCount = j.SelectionStream.ShowForm(41063);
+                        bsz.popup.root.transform.localScale = new Vector3(j.SelectionStream.gpp(41067), j.SelectionStream.gpp(41071), j.SelectionStream.gpp(41075));
                         bsz.SetPopupBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(41079));
                         bsz.ShowBlackMask();
                         return;    

@@ -301,7 +301,7 @@ public partial class Item : MonoBehaviour
 				                           GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CONFIRM),gameObject,"Back_Next3");
 
 				// Shrinks the popup to 0.9 so the longer confirmation text with the nickname fits.
-				bsz.popup.def.transform.localScale = new Vector3(0.9f,0.9f,0.9f);
+				bsz.popup.root.transform.localScale = new Vector3(0.9f,0.9f,0.9f);
 				bsz.SetPopupBack (ShortTimeMessage.eMSGBACK.BACK_NON);
 				bsz.ShowBlackMask();
 			}
@@ -388,12 +388,12 @@ public partial class Item : MonoBehaviour
 		bsz.ShowBlackMask();
 		bsz.SetPopupBack (ShortTimeMessage.eMSGBACK.BACK_NON);
 
-		GameObject mainObject = GameObject.Find("MyPageTabDetail");
+		GameObject mainObject = GameObject.Find("ContainerBase");
 
 		if(mainObject!=null)
 		{
 			// Sets the CategoryLogic timer on the My Page tab to two seconds from now.
-			mainObject.GetComponent<CategoryLogic>().ckb = Time.time + 2.0f;
+			mainObject.GetComponent<CategoryLogic>().m_fTouchElapsed = Time.time + 2.0f;
 		}
 	}
 
@@ -462,14 +462,14 @@ public partial class Item : MonoBehaviour
 				
 				GlobalData.aic = 1;
 				GlobalData.ResetLoginData();
-				GameObject maindata = GameObject.Find("MyPageTabDetail");
+				GameObject maindata = GameObject.Find("ContainerBase");
 				if(maindata != null)
 				{
 					// Assets are released before the scene loads, while the My Page object can
 					// still be found.
 					maindata.GetComponent<CategoryLogic>().ReleaseAsset();
 				}
-				Application.LoadLevel( "Scene_Character_Selection" );
+				Application.LoadLevel( NxLevelDefinition.SceneName_Title );
 				
 				GlobalData.Log("Scene_Character_Selection");
 			}

@@ -215,14 +215,14 @@ public partial class Item : MonoBehaviour{
     void Awake()
     {
         {
-            bsq = GameObject.Find("GUI/LeftTopMenus").GetComponent<CategoryLogic>();
+            bsq = GameObject.Find("ContainerBase").GetComponent<CategoryLogic>();
             variableDisposed = GameObject.Find("UnlockList_Spr");
             bsr = variableDisposed.GetComponent<UnlockWndScript>();
             rootHandler = GameObject.Find("UnlockList_Spr_Frame");
             bss = rootHandler.GetComponent<UnlockWndScript_Frame>();
             nextUri = GameObject.Find("UnlockList_Spr_Billboard");
             bst = nextUri.GetComponent<UnlockWndScript_Billboard>();
-            bsc = GameObject.Find("Net/NetLoadPanel").GetComponent<NetLoadScript>();
+            bsc = GameObject.Find("NetLoading").GetComponent<NetLoadScript>();
             nameCount = GameObject.Find("HUD/Item");
             outputEnabled = GameObject.Find("DestructiveDecoyRig/FaceActor/faceCenterBone/VaccineAnchor");
             outputEnabled.camera.enabled = false;
@@ -311,7 +311,7 @@ public partial class Item : MonoBehaviour{
         nameEnabled.SetActiveRecursively(false);
         dataCount.SetActiveRecursively(false);
         // game data
-        GameObject globalObj = GameObject.Find("NetGameGlobalData");
+        GameObject globalObj = GameObject.Find("appManager");
         if((bool)globalObj)
         {
             globalObj.GetComponent<GlobalData>().EnableWindow();
@@ -325,7 +325,7 @@ public partial class Item : MonoBehaviour{
     {
         btc = GameObject.Find("TtFullHitRig/TtFrameAnchor").GetComponent<AvataControl>();
         {
-            GameObject go = GameObject.Find("HUD/Caution");
+            GameObject go = GameObject.Find("ShortTimeMessage");
             if ((bool)go)
             {
                 bsz = go.GetComponent<ShortTimeMessage>();

@@ -176,7 +176,7 @@ public partial class MatchUser : MonoBehaviour
 	{
 		string[] textArr = cqz;
 		float num = 1.2f;
-		if ( GlobalData.ShowForm( uStatus, euStatus.BLOCK_FRIEND ) )
+		if ( GlobalData.HasStatus( uStatus, euStatus.BLOCK_FRIEND ) )
 		{
 			textArr = cra;
 			num = 1f;
@@ -467,7 +467,7 @@ public partial class MatchUser : MonoBehaviour
 		variableDisposed = GameObject.Find( "MatchUserProfileInfo" );
 		pathInstance.SetActiveRecursively( false );
 		crc = GameObject.Find( "HilightHelpText" ).GetComponent<UILabel>();
-		lockID.GetComponent<UISpringKiller>().asn = GameObject.Find( "Dragable_CameraController" ).GetComponent<UIDragCamera>();
+		lockID.GetComponent<UISpringKiller>().m_CameraDrag = GameObject.Find( "Dragable_CameraController" ).GetComponent<UIDragCamera>();
 		cqj = GameObject.Find( "HartCountText" ).GetComponent<UILabel>();
 		cqj.color = new Color( 1f, 0.7647059f, 0.02352941f, 1f );
 		cql = GameObject.Find( "HartCountText2" ).GetComponent<UILabel>();
@@ -576,7 +576,7 @@ public partial class MatchUser : MonoBehaviour
 						}
 						UIColorChange component = this.crc.GetComponent<UIColorChange>();
 						component.SetColor( new Color32( 255, 255, 255, 0 ) );
-						component.arx = 0.5f;
+						component.speed = 0.5f;
 						this.cps.m_bottomTipAnimation.gameObject.SetActiveRecursively( false );
 						this.cps.m_bottomTipAnimation.Play( "Hilight_helptext_appear" );
 						base.StartCoroutine( "ShowHelpBoxText" );
@@ -609,7 +609,7 @@ public partial class MatchUser : MonoBehaviour
 				}
 			}
 		}
-		else if ( this.lockID.active && Input.GetKeyDown( KeyCode.Escape ) && !this.cps.m_ShortTimeMessage.isPopup() && this.cps.cjb == null && this.cpr.apb == 0f )
+		else if ( this.lockID.active && Input.GetKeyDown( KeyCode.Escape ) && !this.cps.m_ShortTimeMessage.isPopup() && this.cps.m_async == null && this.cpr.loadStartTime == 0f )
 		{
 			this.Close_Match_UI();
 		}
@@ -659,7 +659,7 @@ public partial class MatchUser : MonoBehaviour
 	/// </summary>
 	public void Update_DateProfileTime()
 	{
-		float num = GlobalData.PHM.ard - Time.time;
+		float num = GlobalData.PHM.playEndRealtime - Time.time;
 		if ( num < 0f )
 		{
 			num = 0f;
@@ -703,7 +703,7 @@ public partial class MatchUser : MonoBehaviour
 	/// </summary>
 	private void Update_DateMatchTime()
 	{
-		int num = ( int )( GlobalData.PHM.arc - Time.time );
+		int num = ( int )( GlobalData.PHM.freeEndRealtime - Time.time );
 		if ( num < 0 )
 		{
 			num = 0;
@@ -791,7 +791,7 @@ public partial class MatchUser : MonoBehaviour
 		{
 			base.StopCoroutine( "ShowHelpBoxText" );
 			this.cps.InActive_Match_UI();
-			if ( this.cpr.aoz )
+			if ( this.cpr.isLoading )
 				this.cpr.Net_LoadingSetText( GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.DESC_CONFIRM_ERROR ) );
 		}
 	}
@@ -932,7 +932,7 @@ public partial class MatchUser : MonoBehaviour
 			this.cpp.SetPortraitGuest( mu.strCode, uITexture.gameObject );
 		}
 		MatchUser.SetSpriteGender( mu, uISprite );
-		bool flag = GlobalData.JoinDomain( mu.name );
+		bool flag = GlobalData.HasPrefix( mu.name );
 		for( int j = 0; j < uIButtonMessage.transform.GetChildCount(); j++ )
 		{
 			Transform child2 = uIButtonMessage.transform.GetChild( j );
@@ -979,7 +979,7 @@ public partial class MatchUser : MonoBehaviour
 				}
 			}
 		}
-		GlobalData.ShowForm( 62824813, mu.name, uILabel );
+		GlobalData.FitLabelWidth( 62824813, mu.name, uILabel );
 		uILabel3.text = mu.childLock;
 		if ( mu.dataCount == string.Empty )
 		{
@@ -987,7 +987,7 @@ public partial class MatchUser : MonoBehaviour
 		}
 		else
 		{
-			uILabel4.text = GlobalData.grc( mu.dataCount );
+			uILabel4.text = GlobalData.GetAgeGroupText( mu.dataCount );
 		}
 		int num2;
 		// A non-numeric value leaves the label blank instead of throwing.
@@ -1126,10 +1126,10 @@ public partial class MatchUser : MonoBehaviour
 			}
 		}
 		uILabel2.transform.localScale = new Vector3( 0.31f, 0.31f, 0.31f );
-		GlobalData.ShowForm( 62824813, mu.name, uILabel );
-		GlobalData.ShowForm( 62824813, mu.childLock, uILabel2 );
+		GlobalData.FitLabelWidth( 62824813, mu.name, uILabel );
+		GlobalData.FitLabelWidth( 62824813, mu.childLock, uILabel2 );
 		uILabel3.text = mu.nextQuery;
-		string checkWindow = GlobalData.gqu( mu.joinDate );
+		string checkWindow = GlobalData.GetElapsedTimeString( mu.joinDate );
 		uILabel4.text = checkWindow;
 		TimeSpan timeSpan = GlobalData.GetServerTime() - mu.joinDate;
 		// The recent marker shows for entries newer than 4 hours.
@@ -1590,9 +1590,9 @@ public partial class MatchUser : MonoBehaviour
 			uILabel4.transform.localPosition = new Vector3( 134f, 228f, 0f );
 			uILabel2.depth = 14;
 		}
-		GlobalData.ShowForm( 62824813, mu.name, uILabel );
+		GlobalData.FitLabelWidth( 62824813, mu.name, uILabel );
 		uILabel2.text = mu.childLock;
-		uILabel3.text = GlobalData.gqu( mu.joinDate );
+		uILabel3.text = GlobalData.GetElapsedTimeString( mu.joinDate );
 		uILabel4.text = mu.boardMessage;
 		uILabel5.text = mu.boardIndex;
 	}
@@ -1731,9 +1731,9 @@ public partial class MatchUser : MonoBehaviour
 			uILabel2.maxLineCount = 1;
 			uILabel2.transform.localPosition = new Vector3( 12f, 19f, 0f );
 		}
-		GlobalData.ShowForm( 62824813, mu.name, uILabel );
+		GlobalData.FitLabelWidth( 62824813, mu.name, uILabel );
 		uILabel2.text = mu.childLock;
-		uILabel3.text = GlobalData.gqu( mu.joinDate );
+		uILabel3.text = GlobalData.GetElapsedTimeString( mu.joinDate );
 		uILabel5.text = mu.boardIndex;
 		// The current player's own post also reports its value and time to GlobalData.
 		if ( GlobalData.myAccountInfo.idPosition == mu.strCode )
@@ -2148,7 +2148,7 @@ public partial class MatchUser : MonoBehaviour
 	{
 		string text = obj.name;
 		int num = this.csq;
-		if ( this.cpr.aoz )
+		if ( this.cpr.isLoading )
 		{
 			return;
 		}
@@ -2285,7 +2285,7 @@ public partial class MatchUser : MonoBehaviour
 	{
 		int num = this.csq;
 		int num2 = this.csr;
-		if ( this.cpr.aoz )
+		if ( this.cpr.isLoading )
 		{
 			return;
 		}
@@ -2380,7 +2380,7 @@ public partial class MatchUser : MonoBehaviour
 	private void BtnProc_FriendSection( GameObject obj )
 	{
 		int num = this.csv;
-		if ( this.cpr.aoz )
+		if ( this.cpr.isLoading )
 		{
 			return;
 		}
@@ -2478,7 +2478,7 @@ public partial class MatchUser : MonoBehaviour
 	private void BtnProc_RecomSection( GameObject obj )
 	{
 		int num = this.csx;
-		if ( this.cpr.aoz )
+		if ( this.cpr.isLoading )
 		{
 			return;
 		}

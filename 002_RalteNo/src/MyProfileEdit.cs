@@ -219,7 +219,7 @@ public partial class MyProfileEdit : MonoBehaviour {
             textureScale = new Vector2(ratio * 0.54f, 1f);
         }
         UITexture paper = GameObject.Find("24CC172FCC0EED9C9047D48A50BEDB93").GetComponent<UITexture>();
-        paper.mainTexture = new UnityEngine.Material(GlobalData.ami);
+        paper.material = new UnityEngine.Material(GlobalData.thumbNailShader);
         paper.material.mainTexture = Resources.Load("httpServer_image_ProfilePaperBg.jpg") as Texture2D;
         paper.material.mainTextureScale = textureScale;
         // The current id is copied before any request in this screen uses it.

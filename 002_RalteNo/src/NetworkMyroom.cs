@@ -128,7 +128,7 @@ public partial class NetworkMyroom : MonoBehaviour
 		ui_TxtNewLetter = GameObject.Find( "05.TopLevel(UI_Root)/10.txt_unRcvLetter").GetComponent<UILabel>();
 		ui_TxtMessageChikldFilter = GameObject.Find( "05.TopLevel(UI_Root)/03.Message Chikld Filter").GetComponent<UILabel>();
  
-		g_networkScript = GameObject.Find("00.GameRoot/02.NetWork").GetComponent<NetLoadScript>();
+		g_networkScript = GameObject.Find("NetLoading").GetComponent<NetLoadScript>();
 		
 		g_objFeverZone = GameObject.Find( "02.MyroomScene/09.FeverMyroom/12.FeverObjecZone");
 		g_objPresentZone = GameObject.Find( "02.MyroomScene/09.FeverMyroom/09.PresentZone");
@@ -149,7 +149,7 @@ public partial class NetworkMyroom : MonoBehaviour
         GameObject tMatchObj = GameObject.Find("CamMatchBox");
         m_scriptMatchUser = tMatchObj.GetComponent<MatchUser>();
 		
-		_uiPortraitMgr = GameObject.Find("_PortraitCtrl").GetComponent<PortraitMgr>();
+		_uiPortraitMgr = GameObject.Find("PortraitMgr").GetComponent<PortraitMgr>();
 	  // UI Portrait Update
 		if( GlobalData.portraitTargetID!=0){
 			// lt is the last portrait time minus the server time. It is positive only while the
@@ -375,7 +375,7 @@ public partial class NetworkMyroom : MonoBehaviour
     {
         // While m_bNextQueryActivator is set, no gift list request is sent.
         if( !m_bNextQueryActivator){
-            GlobalData.dataProtocol.FormatNode("", 0UL, 20, "resources/goodnode", Recv_sendReqPack, Error_sendReqPack);
+            GlobalData.dataProtocol.ShowForm("", 0UL, 20, "resources/goodnode", Recv_sendReqPack, Error_sendReqPack);
         }
     }
 
@@ -702,7 +702,7 @@ public partial class NetworkMyroom : MonoBehaviour
         if( m_nNetCounter < m_nRepeatNetLimit)
         {
 			m_nNetCounter += 1;
-            GlobalData.dataProtocol.FormatNode("", 0UL, 20, "resources/goodnode", Recv_sendReqPack, Error_sendReqPack);
+            GlobalData.dataProtocol.ShowForm("", 0UL, 20, "resources/goodnode", Recv_sendReqPack, Error_sendReqPack);
         }
         else
         {
@@ -887,7 +887,7 @@ public partial class NetworkMyroom : MonoBehaviour
 		
         m_ePhase = eScene_Phase.NET_ERROR;
 
-		GameObject g_sceneChanger = GameObject.Find("22.ShortTimeMessage");
+		GameObject g_sceneChanger = GameObject.Find("ShortTimeMessage");
 		if( g_sceneChanger != null){
 			ShortTimeMessage shortMsg= g_sceneChanger.GetComponent<ShortTimeMessage>();
             shortMsg.OpenNetworkError(desc);
@@ -900,7 +900,7 @@ public partial class NetworkMyroom : MonoBehaviour
 
         m_ePhase = eScene_Phase.NET_ERROR;
 
-		GameObject g_sceneChanger = GameObject.Find("22.ShortTimeMessage");
+		GameObject g_sceneChanger = GameObject.Find("ShortTimeMessage");
 		if( g_sceneChanger != null){
 	 		ShortTimeMessage shortMsg= g_sceneChanger.GetComponent<ShortTimeMessage>();
 	    	shortMsg.OpenNetworkError(desc, xmlError);
@@ -915,7 +915,7 @@ public partial class NetworkMyroom : MonoBehaviour
 	
      IEnumerator LoadLevelTitle()
     {
-        m_mainAsync = Application.LoadLevelAsync("t01.TitleScene");
+        m_mainAsync = Application.LoadLevelAsync(NxLevelDefinition.SceneName_Title);
         GlobalData.fadeMng(GlobalData.FADE_IN);
         yield return m_mainAsync;
     }
@@ -935,7 +935,7 @@ public partial class NetworkMyroom : MonoBehaviour
         if (m_bMatchBoxOpened == false)
 		{
 			// Network loading batch
-			if( g_networkScript.isExcute == false)
+			if( g_networkScript.isLoading == false)
 			{
 				g_networkScript.Net_LoadingPosition( 42,52);
 				g_networkScript.Net_LoadingON_White();
@@ -946,7 +946,7 @@ public partial class NetworkMyroom : MonoBehaviour
 			m_bMatchBoxOpened = true;
 	
 			// Portrait Result Initialize
-			PortraitMgr tPortrait= GameObject.Find("_PortraitCtrl").GetComponent<PortraitMgr>();
+			PortraitMgr tPortrait= GameObject.Find("PortraitMgr").GetComponent<PortraitMgr>();
 			tPortrait.CancelPortrait();
 			
 			string path= GlobalData.userSavePath + m_strBoardListFile;
@@ -1271,7 +1271,7 @@ public partial class NetworkMyroom : MonoBehaviour
     {
         yield return new WaitForSeconds(1.0f);
 
-		GameObject g_sceneChanger = GameObject.Find("22.ShortTimeMessage");
+		GameObject g_sceneChanger = GameObject.Find("ShortTimeMessage");
 		if( g_sceneChanger != null && count > 0){
 			ShortTimeMessage shortMsg= g_sceneChanger.GetComponent<ShortTimeMessage>();
 			// The message names one user and counts the rest. For example, count 4 shows the name
@@ -1443,7 +1443,7 @@ public partial class NetworkMyroom : MonoBehaviour
 		if( m_bMatchBoxOpened == false)
 		{
 			// Network loading batch
-			if( g_networkScript.isExcute == false)
+			if( g_networkScript.isLoading == false)
 			{
 				g_networkScript.Net_LoadingPosition( 42,52);
 				g_networkScript.Net_LoadingON_White();
@@ -1462,7 +1462,7 @@ public partial class NetworkMyroom : MonoBehaviour
 			}
 
 			// Portrait Result Initialize
-			PortraitMgr tPortrait= GameObject.Find("_PortraitCtrl").GetComponent<PortraitMgr>();
+			PortraitMgr tPortrait= GameObject.Find("PortraitMgr").GetComponent<PortraitMgr>();
 			tPortrait.CancelPortrait();
 
 			m_nBoardDirection = reqDirection;
@@ -1513,7 +1513,7 @@ public partial class NetworkMyroom : MonoBehaviour
 
     public void RequestZBoard()
     {
-		if( g_networkScript.isExcute == false)
+		if( g_networkScript.isLoading == false)
 		{
 			g_networkScript.Net_LoadingPosition( 42,52);
 			g_networkScript.Net_LoadingON_White();
@@ -1663,7 +1663,7 @@ public partial class NetworkMyroom : MonoBehaviour
     #region Together
     public bool RequestUserTogether()
     {
-		if( g_networkScript.isExcute == false)
+		if( g_networkScript.isLoading == false)
 		{
 			g_networkScript.Net_LoadingPosition( 42,52);
 			g_networkScript.Net_LoadingON_White();
@@ -1831,8 +1831,8 @@ public partial class NetworkMyroom : MonoBehaviour
     {
 		m_uiMyPortrait = GameObject.Find( "05.TopLevel(UI_Root)/02.MyProfile/01.Portrait").GetComponent<UITexture>();
 		m_uiMyPortrait.material = new Material( Shader.Find( "Unlit/Transparent Colored"));
-		if( GlobalData.myAccountInfo.portraitTextures.Count > 0)
-			m_uiMyPortrait.material.mainTexture = GlobalData.myAccountInfo.portraitTextures[ 0];
+		if( GlobalData.myAccountInfo.textureList.Count > 0)
+			m_uiMyPortrait.material.mainTexture = GlobalData.myAccountInfo.textureList[ 0];
 		else
 			m_uiMyPortrait.material.mainTexture = Resources.Load( "Texture/defaultPortrait", typeof(Texture)) as Texture;
 		Material mt = _uiPortraitMgr.SetPhotoFrameUid( GlobalData.myAccountInfo.strCode, m_uiMyPortrait.gameObject);
@@ -1855,7 +1855,7 @@ public partial class NetworkMyroom : MonoBehaviour
 		txtLevel.text = GlobalData.myAccountInfo.level.ToString();
 		txtArea.text = AreaParsing( GlobalData.myAccountInfo.area.ToString());
 		int nRank;
-		txtExp.text = GlobalData.myroomInfo.GetRankText( GlobalData.myAccountInfo.exp, txtRank, out nRank);
+		txtExp.text = GlobalData.PHM.GetLevelProgressText( GlobalData.myAccountInfo.exp, txtRank, out nRank);
     }
 
     private string AreaParsing(string strArea)
@@ -1898,7 +1898,7 @@ public partial class NetworkMyroom : MonoBehaviour
     #region Scene Moving
     private IEnumerator LoadLevelInputProfile()
     {
-        m_mainAsync = Application.LoadLevelAsync("m05.InputProfileScene");
+        m_mainAsync = Application.LoadLevelAsync("InputProfile");
         GlobalData.fadeMng(GlobalData.FADE_IN);
         yield return m_mainAsync;
     }
@@ -1950,7 +1950,7 @@ public partial class NetworkMyroom : MonoBehaviour
 
     private IEnumerator LoadLevelSelectMusic()
     {
-        m_mainAsync = Application.LoadLevelAsync("m02.SelectMusicScene");
+        m_mainAsync = Application.LoadLevelAsync("SelectMusic");
         GlobalData.fadeMng(GlobalData.FADE_IN);
         yield return m_mainAsync;
     }

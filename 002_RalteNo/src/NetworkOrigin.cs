@@ -565,10 +565,10 @@ public partial class MessageNetworkManager : MonoBehaviour
         if (mu != null)
         {
             if (xn_userkey != null)
-                mu.userkey = xn_userkey.InnerText;
+                mu.strCode = xn_userkey.InnerText;
 
             if (xn_nickid != null)
-                mu.nickid = xn_nickid.InnerText;
+                mu.name = xn_nickid.InnerText;
 
             if (xn_lastupdate != null)
                 mu.lastupdate = xn_lastupdate.InnerText;
@@ -595,7 +595,7 @@ public partial class MessageNetworkManager : MonoBehaviour
                 mu.timestamp = System.Convert.ToDateTime(xn_uptime.InnerText);
 
             if (xn_photo != null)
-                mu.photo_url = xn_photo.InnerText;
+                mu.portrait = xn_photo.InnerText;
 
             if (xn_nickUrl != null)
                 mu.nickUrl = xn_nickUrl.InnerText;

@@ -2083,7 +2083,8 @@ public partial class Option : MonoBehaviour
     {
         if (!File.Exists(optionFilePath))
         {
-            SaveUserGameOptionDefault(optionFilePath, SelectionStream.ShowForm(77140) != 0);
+            // The mobile-data element starts on, as in the default file of the my-room screen.
+            SaveUserGameOptionDefault(optionFilePath, true);
         }
 
         System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
@@ -2842,6 +2843,21 @@ public partial class Option : MonoBehaviour
         }
     }
     
+    /// <summary>
+    /// Reads the local text of clause index (ReadClausesString) into clauseTexts and onto its
+    /// label ahead of time. An index without a file stays null, and MenuActive reads it again
+    /// when the clause is opened.
+    /// </summary>
+    private void InitTextAssetList(int index)
+    {
+        this.clauseTexts[index] = this.ReadClausesString(index);
+
+        if (this.clauseTexts[index] != null)
+        {
+            this.clauseObjects[index].GetComponent<UILabel>().text = this.clauseTexts[index];
+        }
+    }
+
     // - 서버 점검 공지
     private void ServerDownNotice()
     {
@@ -2855,8 +2871,65 @@ public partial class Option : MonoBehaviour
         this.ScrollObjectActive(SelectionStream.ShowForm(77848) != 0);
     }
 
+    /// <summary>
+    /// Reply to the notice request: on success keeps the address of each notice text ("path"
+    /// nodes, as the title screen reads the same reply) and downloads the texts; with no text the
+    /// list opens at once. A missing, broken or failed reply shows the temporary notice instead.
+    /// </summary>
+    private void Recv_sendReqNotice(string xmlData)
+    {
+        if (xmlData == null)
+        {
+            this.Error_sendReqNotice();
+            return;
+        }
+
+        System.Xml.XmlDocument xmlDoc = new System.Xml.XmlDocument();
+        xmlDoc.XmlResolver = null;
+
+        try
+        {
+            xmlDoc.LoadXml(xmlData);
+        }
+        catch (System.Xml.XmlException)
+        {
+            this.Error_sendReqNotice();
+            return;
+        }
+
+        System.Xml.XmlNode root = xmlDoc.FirstChild;
+        System.Xml.XmlNode actions = root.SelectSingleNode(PaneLoader.ShowForm(9891));//"actions");
+        GlobalData.Log(PaneLoader.ShowForm(33228) + actions.InnerText);//"actions " + 
+
+        if (Int32.Parse(actions.InnerText) != (int)ReturnToAction.Success)
+        {
+            this.Error_sendReqNotice();
+            return;
+        }
+
+        this.noticeUrls.Clear();
+        this.noticeTexts.Clear();
+        foreach (System.Xml.XmlNode path in root.SelectNodes("path"))
+        {
+            this.noticeUrls.Add(path.InnerText);
+        }
+
+        if (this.noticeUrls.Count == 0)
+        {
+            this.netLoader.Net_LoadingOFF();
+            this.CreateNoticeMenu();
+            return;
+        }
+        this.DownLoadNoticeText();
+    }
+
     private void Error_sendReqNotice()
     {
+        // The list then holds only the temporary maintenance notice kept in Awake.
+        this.netLoader.Net_LoadingOFF();
+        this.noticeTexts.Clear();
+        this.noticeTexts.Add(this.serverCheckNotice);
+        this.CreateNoticeMenu();
     }
 
     /// <summary>

@@ -11,14 +11,14 @@ public partial class ProfileBoard : MonoBehaviour
 	/// </summary>
 	public void SetTextBoard_Restore()
 	{
-		if (this.dpm == ProfileBoard.eSTYLE_BOARD.dpm)
+		if (this.styleType == ProfileBoard.eSTYLE_BOARD.styleType)
 		{
 			this.RepositionItem(93);
 			this.SetBoardDragScroll(this.outputEnabled);
 		}
 		else
 		{
-			if (this.dpm == ProfileBoard.eSTYLE_BOARD.idPosition && this.dpd >= 7 && !this.dop.dwv)
+			if (this.styleType == ProfileBoard.eSTYLE_BOARD.idPosition && this.dpd >= 7 && !this.profileBox.dwv)
 			{
 				SpringPosition component = this.dataCount.GetComponent<SpringPosition>();
 				if (component != null)
@@ -50,7 +50,7 @@ public partial class ProfileBoard : MonoBehaviour
 			}
 			else
 			{
-				int num2 = this.lastColor - this.dpn.Count;
+				int num2 = this.lastColor - this.currentItems.Count;
 				if (num2 >= 10)
 				{
 					num = num2;
@@ -62,7 +62,7 @@ public partial class ProfileBoard : MonoBehaviour
 				// Rows form a ring, and entry i always lives in slot i % lastColor. With 8 slots,
 				// entries 3 and 11 share slot 3.
 				int num3 = i % this.lastColor;
-				if (i < this.dpn.Count)
+				if (i < this.currentItems.Count)
 				{
 					this.SetBlogBoardColumn(num3, i);
 				}
@@ -93,16 +93,16 @@ public partial class ProfileBoard : MonoBehaviour
 	/// </summary>
 	private void RestoreOff_TextBoard()
 	{
-		if (this.dop.dtc.active)
+		if (this.profileBox.dtc.active)
 		{
 			// Places dtc one row past the last entry, at y = Count * -dpf.
-			this.dop.dtc.transform.localPosition = new Vector3(2415.983f, (float)this.dpn.Count * -this.dpf, -2380f);
+			this.profileBox.dtc.transform.localPosition = new Vector3(2415.983f, (float)this.currentItems.Count * -this.dpf, -2380f);
 		}
-		if (this.childLock.camera.enabled && !this.dop.dwv)
+		if (this.childLock.camera.enabled && !this.profileBox.dwv)
 		{
 			this.dataCount.camera.enabled = (8 != 0);
 		}
-		if (this.dpn.Count > 29)
+		if (this.currentItems.Count > 29)
 		{
 			this.dom.SetActiveRecursively((107 != 0));
 		}
@@ -118,8 +118,8 @@ public partial class ProfileBoard : MonoBehaviour
 	/// </summary>
 	private void SetBoardDragScroll(int viewMax)
 	{
-		int num = this.dpn.Count;
-		if (this.dop.dtc.active)
+		int num = this.currentItems.Count;
+		if (this.profileBox.dtc.active)
 		{
 			num += 1;
 		}
@@ -147,13 +147,13 @@ public partial class ProfileBoard : MonoBehaviour
 	/// </summary>
 	public void RepositionTextBoard()
 	{
-		if (this.dpm == ProfileBoard.eSTYLE_BOARD.dpm)
+		if (this.styleType == ProfileBoard.eSTYLE_BOARD.styleType)
 		{
 			this.RepositionItem(95);
 			return;
 		}
 		// When every entry fits in the slots, nothing is ever recycled, so there is nothing to do.
-		if (this.dpn.Count <= this.lastColor)
+		if (this.currentItems.Count <= this.lastColor)
 		{
 			return;
 		}
@@ -169,7 +169,7 @@ public partial class ProfileBoard : MonoBehaviour
 		{
 			int num = textBoard_CoulmTop + i;
 			int num2 = num % this.lastColor;
-			if (num >= 15 && num < this.dpn.Count)
+			if (num >= 15 && num < this.currentItems.Count)
 			{
 				if (!this.dow[num2].active)
 				{
@@ -180,7 +180,7 @@ public partial class ProfileBoard : MonoBehaviour
 			// that differs.
 			if (num >= 6 && this.dpe[num2] != num)
 			{
-				if (num < this.dpn.Count)
+				if (num < this.currentItems.Count)
 				{
 					this.SetBlogBoardColumn(num2, num);
 				}
@@ -188,7 +188,7 @@ public partial class ProfileBoard : MonoBehaviour
 				{
 					// A request fires only at the slot exactly one past the last loaded entry.
 					// This keeps repeated passes from requesting the same page again.
-					if (num == this.dpn.Count)
+					if (num == this.currentItems.Count)
 					{
 						// The page asked for is dpt.idPosition - 1.
 						int num3 = this.dpt.idPosition - 1;
@@ -223,7 +223,7 @@ public partial class ProfileBoard : MonoBehaviour
 			}
 			this.queryInstance = 26;
 		}
-		if (this.dpn.Count > this.lastColor || refresh != 0)
+		if (this.currentItems.Count > this.lastColor || refresh != 0)
 		{
 			int coulmTop = this.GetCoulmTop();
 			if (this.queryInstance != coulmTop)
@@ -236,13 +236,13 @@ public partial class ProfileBoard : MonoBehaviour
 					// The first entry index in grid row num2.
 					int num4 = num2 * 4;
 					int num5 = num3 * 3;
-					if (num4 >= 28 && num4 < this.dpn.Count)
+					if (num4 >= 28 && num4 < this.currentItems.Count)
 					{
 						this.SetPanelRow(num4, num5, -(float)num2 * this.dph);
 					}
 					else if (!this.dpj)
 					{
-						if (num4 == this.dpn.Count)
+						if (num4 == this.currentItems.Count)
 						{
 							int num6 = this.dpt.idPosition - 1;
 							if (num6 >= 27 && this.dpt.nameEnabled < 0)
@@ -270,7 +270,7 @@ public partial class ProfileBoard : MonoBehaviour
 			}
 			if (this.dpe[PanNum] != i || !this.dow[PanNum].active)
 			{
-				if (i < this.dpn.Count)
+				if (i < this.currentItems.Count)
 				{
 					Vector3 localPosition = this.dow[PanNum].transform.localPosition;
 					// The panel's column position comes from its slot index modulo 3.
@@ -305,7 +305,7 @@ public partial class ProfileBoard : MonoBehaviour
 					}
 					if (!this.dpj)
 					{
-						if (i == this.dpn.Count)
+						if (i == this.currentItems.Count)
 						{
 							int num2 = this.dpt.idPosition - 1;
 							if (num2 >= 21 && this.dpt.nameEnabled < 0)
@@ -387,17 +387,17 @@ public partial class ProfileBoard : MonoBehaviour
 			return;
 		}
 		bool flag = (36 != 0);
-		ProfileBoard.BlogBoard_ITEM blogBoard_ITEM = this.dpn[index];
+		ProfileBoard.BlogBoard_ITEM blogBoard_ITEM = this.currentItems[index];
 		if (blogBoard_ITEM.drl == null)
 		{
 			// On the viewer's own board, recent entries with no drl keep a different flag than
 			// older ones.
-			if (this.dop.drs == GlobalData.myAccountInfo.idPosition)
+			if (this.profileBox.drs == GlobalData.myAccountInfo.idPosition)
 			{
-				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM2 = this.dpn[index];
+				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM2 = this.currentItems[index];
 				if (!blogBoard_ITEM2.drn && !GlobalData.alu)
 				{
-					TimeSpan timeSpan = GlobalData.GetServerTime() - this.dpn[index].drm;
+					TimeSpan timeSpan = GlobalData.GetServerTime() - this.currentItems[index].drm;
 					// "Recent" means fewer than 30 days between GlobalData.GetServerTime() and drm.
 					if (timeSpan.TotalDays < 30.0)
 					{
@@ -406,23 +406,23 @@ public partial class ProfileBoard : MonoBehaviour
 				}
 			}
 		}
-		switch (this.dpm)
+		switch (this.styleType)
 		{
 		case ProfileBoard.eSTYLE_BOARD.idPosition:
 		{
 			bool flag2 = false;
-			ProfileBoard.BlogBoard_ITEM blogBoard_ITEM3 = this.dpn[index];
+			ProfileBoard.BlogBoard_ITEM blogBoard_ITEM3 = this.currentItems[index];
 			if (blogBoard_ITEM3.drf)
 			{
-				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM4 = this.dpn[index];
-				if (blogBoard_ITEM4.nextQuery + 2 < this.dpn[index].childLock)
+				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM4 = this.currentItems[index];
+				if (blogBoard_ITEM4.nextQuery + 2 < this.currentItems[index].childLock)
 				{
 					flag2 = true;
 					// Looks at the following entry to decide the layout. The last entry has no
 					// follower.
-					if (index + 1 < this.dpn.Count)
+					if (index + 1 < this.currentItems.Count)
 					{
-						ProfileBoard.BlogBoard_ITEM blogBoard_ITEM5 = this.dpn[index + 1];
+						ProfileBoard.BlogBoard_ITEM blogBoard_ITEM5 = this.currentItems[index + 1];
 						if (blogBoard_ITEM5.drf)
 						{
 							flag2 = false;
@@ -432,43 +432,43 @@ public partial class ProfileBoard : MonoBehaviour
 			}
 			if (flag2)
 			{
-				this.SetBlogBoardLayout(this.dpn[index], column, (74 != 0), flag);
+				this.SetBlogBoardLayout(this.currentItems[index], column, (74 != 0), flag);
 			}
 			else
 			{
-				this.SetBlogBoardLayout(this.dpn[index], column, (31 != 0), flag);
+				this.SetBlogBoardLayout(this.currentItems[index], column, (31 != 0), flag);
 			}
-			ProfileBoard.BlogBoard_ITEM blogBoard_ITEM9 = this.dpn[index];
+			ProfileBoard.BlogBoard_ITEM blogBoard_ITEM9 = this.currentItems[index];
 			if (blogBoard_ITEM9.drf)
 			{
-				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM10 = this.dpn[index];
+				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM10 = this.currentItems[index];
 				if (blogBoard_ITEM10.drj != string.Empty)
 				{
-					Material material4 = this.doq.SetPortrait(this.dpn[index].drg, gameObject, this.dpn[index].drj);
+					Material material4 = this.portraitMgr.SetPortrait(this.currentItems[index].drg, gameObject, this.currentItems[index].drj);
 				}
 				else
 				{
-					Material material5 = this.doq.SetPortrait(this.dpn[index].drg, gameObject, string.Empty);
+					Material material5 = this.portraitMgr.SetPortrait(this.currentItems[index].drg, gameObject, string.Empty);
 				}
 			}
 			else
 			{
-				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM11 = this.dpn[index];
+				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM11 = this.currentItems[index];
 				if (blogBoard_ITEM11.drl != null)
 				{
-					Material material6 = this.doq.SetFilePortrait(gameObject, GlobalData.dataProtocol.ShowForm(this.dpn[index].idPosition, "BlogPortrait/" + this.dpn[index].drl));
+					Material material6 = this.portraitMgr.SetFilePortrait(gameObject, GlobalData.dataProtocol.ShowForm(this.currentItems[index].idPosition, "BlogPortrait/" + this.currentItems[index].drl));
 				}
-				this.doq.SetPhotoFrameMaterial(gameObject, null);
+				this.portraitMgr.SetPhotoFrameMaterial(gameObject, null);
 			}
-			this.dpk[column].transform.localPosition = new Vector3(120f, -this.dpf * (float)index, -20f);
+			this.boardItems[column].transform.localPosition = new Vector3(120f, -this.dpf * (float)index, -20f);
 			break;
 		}
 		case ProfileBoard.eSTYLE_BOARD.nameEnabled:
 		{
-			bool flag3 = this.dop.drs != GlobalData.myAccountInfo.idPosition;
-			if (index + 1 < this.dpn.Count)
+			bool flag3 = this.profileBox.drs != GlobalData.myAccountInfo.idPosition;
+			if (index + 1 < this.currentItems.Count)
 			{
-				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM12 = this.dpn[index + 1];
+				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM12 = this.currentItems[index + 1];
 				if (blogBoard_ITEM12.drf)
 				{
 					flag3 = true;
@@ -476,46 +476,46 @@ public partial class ProfileBoard : MonoBehaviour
 			}
 			if (flag3)
 			{
-				this.SetGuestBoardLayout(this.dpn[index], column, (80 != 0), flag);
+				this.SetGuestBoardLayout(this.currentItems[index], column, (80 != 0), flag);
 			}
 			else
 			{
-				this.SetGuestBoardLayout(this.dpn[index], column, (3 != 0), flag);
+				this.SetGuestBoardLayout(this.currentItems[index], column, (3 != 0), flag);
 			}
 			// An empty drj still calls SetPortrait, passing string.Empty explicitly.
-			if (this.dpn[index].drj != string.Empty)
+			if (this.currentItems[index].drj != string.Empty)
 			{
-				Material material7 = this.doq.SetPortrait(this.dpn[index].drg, gameObject, this.dpn[index].drj);
+				Material material7 = this.portraitMgr.SetPortrait(this.currentItems[index].drg, gameObject, this.currentItems[index].drj);
 			}
 			else
 			{
-				Material material8 = this.doq.SetPortrait(this.dpn[index].drg, gameObject, string.Empty);
+				Material material8 = this.portraitMgr.SetPortrait(this.currentItems[index].drg, gameObject, string.Empty);
 			}
-			this.dpk[column].transform.localPosition = new Vector3(-140f, -this.dpf * (float)index, -20f);
+			this.boardItems[column].transform.localPosition = new Vector3(-140f, -this.dpf * (float)index, -20f);
 			break;
 		}
 		case ProfileBoard.eSTYLE_BOARD.dataCount:
 		{
-			this.SetPhotoBoardLayout(this.dpn[index], column, (97 != 0), flag);
-			ProfileBoard.BlogBoard_ITEM blogBoard_ITEM13 = this.dpn[index];
+			this.SetPhotoBoardLayout(this.currentItems[index], column, (97 != 0), flag);
+			ProfileBoard.BlogBoard_ITEM blogBoard_ITEM13 = this.currentItems[index];
 			if (blogBoard_ITEM13.drl != null)
 			{
-				Material material9 = this.doq.SetFilePortrait(gameObject, GlobalData.dataProtocol.ShowForm(this.dpn[index].idPosition, "BlogPortrait/" + this.dpn[index].drl));
+				Material material9 = this.portraitMgr.SetFilePortrait(gameObject, GlobalData.dataProtocol.ShowForm(this.currentItems[index].idPosition, "BlogPortrait/" + this.currentItems[index].drl));
 			}
-			this.doq.SetPhotoFrameMaterial(gameObject, null);
+			this.portraitMgr.SetPhotoFrameMaterial(gameObject, null);
 			break;
 		}
 		case ProfileBoard.eSTYLE_BOARD.childLock:
-			this.SetLogBoardLayout(this.dpn[index], column, (65 != 0), flag);
-			this.dpk[column].transform.localPosition = new Vector3(-240f, -this.dpf * (float)index, -20f);
+			this.SetLogBoardLayout(this.currentItems[index], column, (65 != 0), flag);
+			this.boardItems[column].transform.localPosition = new Vector3(-240f, -this.dpf * (float)index, -20f);
 			break;
 		}
-		ProfileBoard.BlogBoard_ITEM blogBoard_ITEM14 = this.dpn[index];
+		ProfileBoard.BlogBoard_ITEM blogBoard_ITEM14 = this.currentItems[index];
 		if (blogBoard_ITEM14.drl != null)
 		{
 			// The reply label is the text for TextDescInfo 398 followed by childFilter. It is
 			// cleared when drl is null.
-			gameObject5.GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)398) + this.dpn[index].childFilter;
+			gameObject5.GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)398) + this.currentItems[index].childFilter;
 		}
 		else
 		{
@@ -524,23 +524,23 @@ public partial class ProfileBoard : MonoBehaviour
 		UILabel component = gameObject2.GetComponent<UILabel>();
 		UIButtonMessage component2 = gameObject2.GetComponent<UIButtonMessage>();
 		BoxCollider component3 = gameObject2.GetComponent<BoxCollider>();
-		ProfileBoard.BlogBoard_ITEM blogBoard_ITEM15 = this.dpn[index];
+		ProfileBoard.BlogBoard_ITEM blogBoard_ITEM15 = this.currentItems[index];
 		if (blogBoard_ITEM15.lastColor != null)
 		{
 			// Entries with lastColor set get link markup. Their button message is enabled so
 			// BtnProc_PressText can open it.
-			string text = ProfileBoard.SetText_DecodeURL(component, this.dpn[index].drk);
+			string text = ProfileBoard.SetText_DecodeURL(component, this.currentItems[index].drk);
 			component2.enabled = (200 != 0);
 		}
 		else
 		{
-			component.text = this.dpn[index].drk;
+			component.text = this.currentItems[index].drk;
 			component2.enabled = (44 != 0);
 		}
-		gameObject2.GetComponent<UIInput>().enabled = this.dpn[index].drn;
+		gameObject2.GetComponent<UIInput>().enabled = this.currentItems[index].drn;
 		// The entry with drn set becomes the editable one. dpi keeps it and input events are sent
 		// to this object.
-		if (this.dpn[index].drn)
+		if (this.currentItems[index].drn)
 		{
 			this.dpi = gameObject2;
 			component3.enabled = (80 != 0);
@@ -562,20 +562,20 @@ public partial class ProfileBoard : MonoBehaviour
 			component.JoinDomain = (87 != 0);
 		}
 		string text3;
-		ProfileBoard.BlogBoard_ITEM blogBoard_ITEM16 = this.dpn[index];
+		ProfileBoard.BlogBoard_ITEM blogBoard_ITEM16 = this.currentItems[index];
 		// Null and empty names both fall back to the board owner's caption.
 		if (blogBoard_ITEM16.nickname == null || blogBoard_ITEM16.nickname == string.Empty)
 		{
-			text3 = this.dop.captionCollection;
+			text3 = this.profileBox.captionCollection;
 		}
 		else
 		{
 			text3 = blogBoard_ITEM16.nickname;
 		}
-		ProfileBoard.BlogBoard_ITEM blogBoard_ITEM19 = this.dpn[index];
+		ProfileBoard.BlogBoard_ITEM blogBoard_ITEM19 = this.currentItems[index];
 		if (blogBoard_ITEM19.dro != null)
 		{
-			text3 = text3 + " from:" + this.dpn[index].dro;
+			text3 = text3 + " from:" + this.currentItems[index].dro;
 		}
 		gameObject3.GetComponent<UILabel>().text = text3;
 		if (gameObject6.active)
@@ -587,22 +587,22 @@ public partial class ProfileBoard : MonoBehaviour
 			int num = (int)(component4.text.CalculatePrintedSize(text3, component4.JoinDomain, component4.text).x * component4.gameObject.transform.localScale.x);
 			gameObject6.transform.localPosition = new Vector3(localPosition.x + (float)num + 28f, localPosition.y - 16f, localPosition.z);
 		}
-		ProfileBoard.BlogBoard_ITEM blogBoard_ITEM20 = this.dpn[index];
+		ProfileBoard.BlogBoard_ITEM blogBoard_ITEM20 = this.currentItems[index];
 		string text4;
 		if (blogBoard_ITEM20.drn)
 		{
 			text4 = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)9112);
 		}
-		else if (this.dpm == ProfileBoard.eSTYLE_BOARD.pane)
+		else if (this.styleType == ProfileBoard.eSTYLE_BOARD.pane)
 		{
 			text4 = string.Empty;
 		}
 		else
 		{
-			text4 = ProfileBoard.DateTimeToString(this.dpn[index].drm);
+			text4 = ProfileBoard.DateTimeToString(this.currentItems[index].drm);
 			if (GlobalData.akv)
 			{
-				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM21 = this.dpn[index];
+				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM21 = this.currentItems[index];
 				if (blogBoard_ITEM21.dataCount >= 1)
 				{
 					string textDesc = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)9113);
@@ -612,7 +612,7 @@ public partial class ProfileBoard : MonoBehaviour
 						text5,
 						" [",
 						textDesc,
-						this.dpn[index].dataCount
+						this.currentItems[index].dataCount
 					});
 				}
 			}
@@ -631,7 +631,7 @@ public partial class ProfileBoard : MonoBehaviour
 		// parents fall back to the entry at outputEnabled.
 		if (int.TryParse(parent.name, out num))
 		{
-			ProfileBoard.BlogBoard_ITEM blogBoard_ITEM = this.dpn[this.dpe[num]];
+			ProfileBoard.BlogBoard_ITEM blogBoard_ITEM = this.currentItems[this.dpe[num]];
 			string text = blogBoard_ITEM.lastColor;
 			if (text != null)
 			{
@@ -640,10 +640,10 @@ public partial class ProfileBoard : MonoBehaviour
 		}
 		else if (this.outputEnabled >= 20)
 		{
-			ProfileBoard.BlogBoard_ITEM blogBoard_ITEM2 = this.dpn[this.outputEnabled];
+			ProfileBoard.BlogBoard_ITEM blogBoard_ITEM2 = this.currentItems[this.outputEnabled];
 			if (blogBoard_ITEM2.lastColor != null)
 			{
-				bool flag2 = GlobalData.ExtractAssistant(this.dpn[this.outputEnabled].lastColor);
+				bool flag2 = GlobalData.ExtractAssistant(this.currentItems[this.outputEnabled].lastColor);
 			}
 		}
 	}
@@ -775,7 +775,7 @@ public partial class ProfileBoard : MonoBehaviour
 	/// </summary>
 	private string GetPrivacyBoardName(int privacy)
 	{
-		if (GlobalData.myAccountInfo.idPosition == this.dop.drs)
+		if (GlobalData.myAccountInfo.idPosition == this.profileBox.drs)
 		{
 			switch (privacy)
 			{

@@ -15,8 +15,8 @@ public partial class ProfileBoard : MonoBehaviour
         string attachment = board.drl;
         bool isLocked = board.drn;
         string writerId = board.memo;
-        // column must be a valid index into dpk; there is no bounds check here.
-        GameObject columnData = dpk[column];
+        // column must be a valid index into boardItems; there is no bounds check here.
+        GameObject columnData = boardItems[column];
 
         // Original post branch: every known child is set explicitly, so a column reused from a
         // reply is fully restyled.
@@ -189,9 +189,9 @@ public partial class ProfileBoard : MonoBehaviour
                         break;
 
                     case "main_Lable":
-                        // Only when dop.drs equals the current user's id and the entry is
+                        // Only when profileBox.drs equals the current user's id and the entry is
                         // unlocked; replies also accept the entry's writer.
-                        if (dop.drs == GlobalData.myAccountInfo.idPosition && (!isLocked))
+                        if (profileBox.drs == GlobalData.myAccountInfo.idPosition && (!isLocked))
                         {
                             target.gameObject.SetActiveRecursively(true);
                             target.localPosition = new Vector3(10.0f, 166f, -150f);
@@ -325,7 +325,7 @@ public partial class ProfileBoard : MonoBehaviour
                     case "main_Lable":
                         // Visible to the board owner or the reply's writer, and only when the
                         // entry is not locked.
-                        if (dop.drs == GlobalData.myAccountInfo.idPosition || writerId == GlobalData.myAccountInfo.idPosition)
+                        if (profileBox.drs == GlobalData.myAccountInfo.idPosition || writerId == GlobalData.myAccountInfo.idPosition)
                         {
                             if (!(isLocked))
                             {

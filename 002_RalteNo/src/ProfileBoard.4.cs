@@ -4,7 +4,7 @@ using UnityEngine;
 public partial class ProfileBoard : MonoBehaviour
 {
 	/// <summary>
-	/// Lays out one board row at dpk[column] for a guest or private-board message. Children are
+	/// Lays out one board row at boardItems[column] for a guest or private-board message. Children are
 	/// matched by name, and any child whose name is not in the table is left as it was. Every
 	/// listed child is reset on each call, so a reused row keeps nothing from the post it showed
 	/// before.
@@ -15,7 +15,7 @@ public partial class ProfileBoard : MonoBehaviour
 		string imageUrl = board.drl;
 		bool isNotice = board.drn;
 		string writerId = board.memo;
-		GameObject gameObject = this.dpk[column];
+		GameObject gameObject = this.boardItems[column];
 		if (!isPrivate)
 		{
 			for (int i = 0; i < gameObject.transform.childCount; i++)
@@ -133,9 +133,9 @@ public partial class ProfileBoard : MonoBehaviour
 							break;
 						case 11:
 							// The writer code is shown only when the viewer owns the board
-							// (dop.drs) or wrote the post, and never on a notice. Anyone else gets
+							// (profileBox.drs) or wrote the post, and never on a notice. Anyone else gets
 							// it hidden.
-							if (this.dop.drs != GlobalData.myAccountInfo.idPosition && writerId != GlobalData.myAccountInfo.idPosition)
+							if (this.profileBox.drs != GlobalData.myAccountInfo.idPosition && writerId != GlobalData.myAccountInfo.idPosition)
 							{
 								child.gameObject.SetActiveRecursively(false);
 							}
@@ -303,7 +303,7 @@ public partial class ProfileBoard : MonoBehaviour
 							// On a private board only the board owner sees the writer code, and
 							// never on a notice. Unlike the guest branch, the post's writer does
 							// not qualify.
-							if (this.dop.drs == GlobalData.myAccountInfo.idPosition && !isNotice)
+							if (this.profileBox.drs == GlobalData.myAccountInfo.idPosition && !isNotice)
 							{
 								child.gameObject.SetActiveRecursively(true);
 								child.transform.localPosition = new Vector3(55f, 15f, 0f);
@@ -334,7 +334,7 @@ public partial class ProfileBoard : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Lays out one board row at dpk[column] for a photo post. Children are matched by name through
+	/// Lays out one board row at boardItems[column] for a photo post. Children are matched by name through
 	/// the cached table, and unknown names are skipped.
 	/// </summary>
 	private void SetPhotoBoardLayout(ProfileBoard.BlogBoard_ITEM board, int column, bool bReplyBtn, bool bPhotoBtn)
@@ -343,7 +343,7 @@ public partial class ProfileBoard : MonoBehaviour
 		string imageUrl = board.drl;
 		bool isNotice = board.drn;
 		string writerId = board.memo;
-		GameObject gameObject = this.dpk[column];
+		GameObject gameObject = this.boardItems[column];
 		for (int i = 0; i < gameObject.transform.childCount; i++)
 		{
 			Transform child = gameObject.transform.GetChild(i);

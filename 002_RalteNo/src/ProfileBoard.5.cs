@@ -13,7 +13,7 @@ public partial class ProfileBoard : MonoBehaviour
 		string strNickName = board.memo;
 
 		// 배열이 바뀌었을때 버그를 방지하기 위해 명칭으로 검색하지 않는다.
-		GameObject clone = dpk[column];
+		GameObject clone = boardItems[column];
 		for (int i = 0; i < clone.transform.childCount; i++)
 		{
 			Transform child = clone.transform.GetChild (i);
@@ -110,9 +110,9 @@ public partial class ProfileBoard : MonoBehaviour
 		newone.drp = null;
 		newone.dro = null;
 		newone.lastColor = null;
-		// The reply is inserted directly after the post at index, so every later entry in dpn
-		// shifts down by one; any stored index into dpn past index is stale after this call.
-		dpn.Insert(index+1, newone);
+		// The reply is inserted directly after the post at index, so every later entry in currentItems
+		// shifts down by one; any stored index into currentItems past index is stale after this call.
+		currentItems.Insert(index+1, newone);
 
 		// lastWindow marks the row being edited; BtnProcess_BlogBoardText returns early while it
 		// is zero or more, so only one draft can be open at a time.
@@ -141,7 +141,7 @@ public partial class ProfileBoard : MonoBehaviour
 		newone.lastColor = null;
 		newone.dro = board.nickname;
 		newone.queryInstance = 0;
-		dpn.Insert(index+1, newone);
+		currentItems.Insert(index+1, newone);
 
 		lastWindow = index+1;
 		nextContainer = index;
@@ -152,7 +152,7 @@ public partial class ProfileBoard : MonoBehaviour
 	public void BtnProcess_BlogBoardComent(GameObject obj)
 	{
 		// The parent object's name is the visible row number, and dpe maps that row to an index in
-		// dpn; int.Parse throws if the parent is not named with a number.
+		// currentItems; int.Parse throws if the parent is not named with a number.
 		int iNum = int.Parse(obj.transform.parent.gameObject.name);
 		int BoardNum = dpe[iNum];
 
@@ -217,14 +217,14 @@ public partial class ProfileBoard : MonoBehaviour
 
 	void PopupSelectTalk()
 	{
-		dor.InActivePopupBox();
-		dor.idPosition.active = true;
-		dor.dataCount.active = false;
+		shortTimeMessage.InActivePopupBox();
+		shortTimeMessage.popupCamera.active = true;
+		shortTimeMessage.blackMask.active = false;
 
 		if (dqd == null)
 		{
 			UILabel kLabel;
-			dqd = dor.Add_ShortTimePrefab("Blog/BlogWrite/PopUp_Talk", gameObject, "ShortTimeMessageBox", out kLabel);
+			dqd = shortTimeMessage.Add_ShortTimePrefab("Blog/BlogWrite/PopUp_Talk", gameObject, "ShortTimeMessageBox", out kLabel);
 		}
 
 		dqd.SetActiveRecursively(true);
@@ -248,7 +248,7 @@ public partial class ProfileBoard : MonoBehaviour
 
 		// Any button that is not a theme radio closes the popup before acting; BtnTalkNotice
 		// clears the theme code and opens no writer.
-		dor.Close_Popup();
+		shortTimeMessage.Close_Popup();
 
 		switch (obj.name)
 		{
@@ -269,14 +269,14 @@ public partial class ProfileBoard : MonoBehaviour
 
 	void PopupThemeBoard()
 	{
-		dor.InActivePopupBox();
-		dor.idPosition.active = true;
-		dor.dataCount.active = false;
+		shortTimeMessage.InActivePopupBox();
+		shortTimeMessage.popupCamera.active = true;
+		shortTimeMessage.blackMask.active = false;
 
 		if (dqe == null)
 		{
 			UILabel kLabel;
-			dqe = dor.Add_ShortTimePrefab("Blog/BlogWrite/PopUP_Theme", gameObject, "ShortTimeMessageBox", out kLabel);
+			dqe = shortTimeMessage.Add_ShortTimePrefab("Blog/BlogWrite/PopUP_Theme", gameObject, "ShortTimeMessageBox", out kLabel);
 
 			// The radio transforms are cached once, when the popup is first created; dqf must have
 			// room for six entries, matching the six names read from dqg.
@@ -301,7 +301,7 @@ public partial class ProfileBoard : MonoBehaviour
 		dqe.SetActiveRecursively(true);
 		dqe.GetComponent<Animation>().Play();
 
-		dop.dwf.Play("Alpha");
+		profileBox.dwf.Play("Alpha");
 		// The radio and theme code are restored from rootHandler, so reopening the popup shows the
 		// last theme chosen.
 		PopupThemeBoard_SetRadio(rootHandler);
@@ -360,7 +360,7 @@ public partial class ProfileBoard : MonoBehaviour
 				newone.drj = "(" + GlobalData.myAccountInfo.atj;
 			}
 			// A new post always goes to the top of the list, so it is edited at row 0.
-			dpn.Insert(0, newone);
+			currentItems.Insert(0, newone);
 
 			lastWindow = 0;
 			nextContainer = 0;
@@ -376,8 +376,8 @@ public partial class ProfileBoard : MonoBehaviour
 		int num = int.Parse(obj.transform.parent.gameObject.name);
 		int boardNum = dpe[num];
 
-		dop.dww = dpn[boardNum].idPosition;
-		dop.SetProfile(dpn[boardNum].drg);
+		profileBox.dww = currentItems[boardNum].idPosition;
+		profileBox.SetProfile(currentItems[boardNum].drg);
 	}
 
 	public void BtnProc_ReplyTo(GameObject obj)
@@ -387,21 +387,21 @@ public partial class ProfileBoard : MonoBehaviour
 		if (dpl == eBLOG_BOARD.FRIEND_DEVOTEE)
 			return;
 
-		// namesCache holds the dpn index of the post picked in the last reply popup; popup buttons
+		// namesCache holds the currentItems index of the post picked in the last reply popup; popup buttons
 		// are handled only while it is zero or more.
 		if (namesCache >= 0)
 		{
 			if (obj.name.IndexOf("bPopupClose") >= 0)
 			{
-				dor.Close_Popup();
+				shortTimeMessage.Close_Popup();
 
 				int iReplyLowerNum = -1;
-				for (int i=0; i<dpn.Count; i++)
+				for (int i=0; i<currentItems.Count; i++)
 				{
 					// Finds the entry whose idPosition equals the picked post's nameEnabled, and
 					// the reply is placed right after that entry; nothing is inserted when no
 					// entry matches.
-					if (dpn[i].idPosition == dpn[namesCache].nameEnabled)
+					if (currentItems[i].idPosition == currentItems[namesCache].nameEnabled)
 					{
 						iReplyLowerNum = i;
 						break;
@@ -410,7 +410,7 @@ public partial class ProfileBoard : MonoBehaviour
 
 				if (iReplyLowerNum >= 0)
 				{
-					SetBoadrdReplyTo(dpn[namesCache], iReplyLowerNum, true);
+					SetBoadrdReplyTo(currentItems[namesCache], iReplyLowerNum, true);
 				}
 				return;
 			}
@@ -419,7 +419,7 @@ public partial class ProfileBoard : MonoBehaviour
 		{
 			if (obj.name.IndexOf("wCopyClose") >= 0)
 			{
-				dor.Close_Popup();
+				shortTimeMessage.Close_Popup();
 				return;
 			}
 		}
@@ -429,26 +429,26 @@ public partial class ProfileBoard : MonoBehaviour
 		{
 			int boardNum = dpe[num];
 
-			BlogBoard_ITEM kBlogBoard = dpn[boardNum];
+			BlogBoard_ITEM kBlogBoard = currentItems[boardNum];
 			// A player cannot open the reply popup on their own post.
 			if (kBlogBoard.memo != GlobalData.myAccountInfo.idPosition)
 			{
 				namesCache = boardNum;
 
 				if (kBlogBoard.dri)
-					dor.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(
-							TextDescInfo.GET_DONATION_DESCRIPTION, dpn[boardNum].drh), 
+					shortTimeMessage.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(
+							TextDescInfo.GET_DONATION_DESCRIPTION, currentItems[boardNum].drh), 
 							GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLAN_ANCIENT_RECRUIT_OK_BUTTON), 
 							GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.GET_CASH_DIALOG_CASH_BUTTON_AMBIGUOUS_CANCEL), 
 							gameObject, "BtnProc_Reply");
 				else
-					dor.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(
-							TextDescInfo.BOARD_TO_GET_COUPON, dpn[boardNum].drh), 
+					shortTimeMessage.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(
+							TextDescInfo.BOARD_TO_GET_COUPON, currentItems[boardNum].drh), 
 							GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.TEXT_BUY), 
 							GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.TEXT_CANCEL), 
 							gameObject, "BtnProc_Reply");
 
-				dor.SetPopupBack(ShortTimeMessage.eMSGBACK.NONE);
+				shortTimeMessage.SetPopupBack(ShortTimeMessage.eMSGBACK.NONE);
 			}
 		}
 	}
@@ -458,7 +458,7 @@ public partial class ProfileBoard : MonoBehaviour
 		int num = int.Parse(obj.transform.parent.gameObject.name);
 		int boardNum = dpe[num];
 		pathInstance = boardNum;
-		RequestBoardReply(dpn[boardNum].nameEnabled);
+		RequestBoardReply(currentItems[boardNum].nameEnabled);
 		NxSoundMgr.CreateObject().Play(strOptionSoundList[(int)eSoundDefaultPortrait.BTN_COMMON]);
 	}
 
@@ -471,7 +471,7 @@ public partial class ProfileBoard : MonoBehaviour
 				// another erase request is ignored.
 				if (nextUri >= 0) return;
 				// With a draft open, the erase button cancels the draft and deletes nothing.
-				if (dop.dwv == false && lastWindow >= 0)
+				if (profileBox.dwv == false && lastWindow >= 0)
 				{
 					CancelInputBoard();
 					return;
@@ -479,39 +479,39 @@ public partial class ProfileBoard : MonoBehaviour
 				
 				int num = int.Parse(obj.transform.parent.gameObject.name);
 				int boardNum = dpe[num];
-				nextUri = dpn[boardNum].idPosition;
-				// The item is saved along with its id, because the dpn index may no longer be
+				nextUri = currentItems[boardNum].idPosition;
+				// The item is saved along with its id, because the currentItems index may no longer be
 				// valid by the time the confirm button is pressed.
-				dqh = dpn[boardNum];
+				dqh = currentItems[boardNum];
 
 				string strEraseBoard = string.Empty;
 				// The confirmation text depends on the post: one text when drf is false, another
 				// when it is the player's own post, and a third that includes the author's name
 				// otherwise.
-				if (dpn[boardNum].drf == false)
+				if (currentItems[boardNum].drf == false)
 				{
 					strEraseBoard = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BOARD_TO_RECEIVE_THIS_COUPON);
 				}
-				else if (dpn[boardNum].drg == GlobalData.myAccountInfo.idPosition)
+				else if (currentItems[boardNum].drg == GlobalData.myAccountInfo.idPosition)
 				{
 					strEraseBoard = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.LOOK_OF_DONATION_DESCRIPTION);
 				}
 				else
 				{
-					strEraseBoard = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BOARD_TO_DONATION_THIS, dpn[boardNum].drh);
+					strEraseBoard = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BOARD_TO_DONATION_THIS, currentItems[boardNum].drh);
 				}
-				dor.OpenShortTimePopup(strEraseBoard, 
+				shortTimeMessage.OpenShortTimePopup(strEraseBoard, 
 						GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLAN_ANCIENT_RECRUIT_OK_BUTTON), 
 						GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.TEXT_CANCEL), 
 								gameObject, "BtnProc_Erase");
 				break;
 			case "bEraseOK_Erase":
 				EraseBoard(nextUri, dqh);
-				dor.Close_Popup();
+				shortTimeMessage.Close_Popup();
 				break;
 			case "bEraseOK_Remain":
 				nextUri = -1;
-				dor.Close_Popup();
+				shortTimeMessage.Close_Popup();
 				break;
                 }
 
@@ -530,26 +530,26 @@ public partial class ProfileBoard : MonoBehaviour
 
 	void ShowBoardPhoto(int index)
 	{
-		BlogBoard_ITEM board = dpn[index];
+		BlogBoard_ITEM board = currentItems[index];
 
 		outputEnabled = index;
 		// Posts without a photo value in drl show nothing, so no album state changes.
 		if(board.drl != null)
 		{
-			dop.dtv = false;
-			dop.SetAlbumMode(BLOG_STATUS.PHOTO);
-			dop.childLine.SetActiveRecursively(false);
-			doq.cyl = dop.PhotoAlbumLoaded;
-			Material mat = doq.SetFilePortrait(dop.idHandle, 
+			profileBox.dtv = false;
+			profileBox.SetAlbumMode(BLOG_STATUS.PHOTO);
+			profileBox.childLine.SetActiveRecursively(false);
+			portraitMgr.cyl = profileBox.PhotoAlbumLoaded;
+			Material mat = portraitMgr.SetFilePortrait(profileBox.idHandle, 
 						GlobalData.dataProtocol.ShowForm(board.index, board.drl));
-			UIButtonMessage buttonMessage = dop.dvm.GetComponent<UIButtonMessage>();
-			BoxCollider buttonCollider = dop.dvm.GetComponent<BoxCollider>();
+			UIButtonMessage buttonMessage = profileBox.dvm.GetComponent<UIButtonMessage>();
+			BoxCollider buttonCollider = profileBox.dvm.GetComponent<BoxCollider>();
 			// A non-null lastColor makes the text tappable through BtnProc_ShowSmallPicNick;
 			// otherwise drk is shown as plain text and the button is disabled.
 			if (board.lastColor != null)
 			{
-				string smallNick = SetText_DecodeURL(dop.dvm, board.drk);
-				dop.dvm.JoinDomain = false;
+				string smallNick = SetText_DecodeURL(profileBox.dvm, board.drk);
+				profileBox.dvm.JoinDomain = false;
 				buttonMessage.enabled = true;
 				buttonMessage.target = gameObject;
 				buttonMessage.functionName = "BtnProc_ShowSmallPicNick";
@@ -557,62 +557,62 @@ public partial class ProfileBoard : MonoBehaviour
 			}
 			else
 			{
-				dop.dvm.CheckWindow = board.drk;
+				profileBox.dvm.text = board.drk;
 				buttonMessage.enabled = false;
 				buttonCollider.enabled = false;
 			}
-			dop.dvk.CheckWindow = board.nickname;
-			dop.dvl.CheckWindow = DateTimeToString(board.sent_time);
+			profileBox.dvk.text = board.nickname;
+			profileBox.dvl.text = DateTimeToString(board.sent_time);
 			if (GlobalData.akv)
 			{
 				string address;
 				// The favorite count is added to the date line only when akv is set and the count
 				// is at least 1.
-				if(dpn[index].dataCount >= 1)
+				if(currentItems[index].dataCount >= 1)
 				{
 					address = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BOARD_WRITE_DAY_FAVORITE);
-					dop.dvl.CheckWindow = 
-						DateTimeToString(board.sent_time) + "    " + address + dpn[index].dataCount;
+					profileBox.dvl.text = 
+						DateTimeToString(board.sent_time) + "    " + address + currentItems[index].dataCount;
 				}
 				else
-					dop.dvl.CheckWindow = DateTimeToString(board.sent_time);
+					profileBox.dvl.text = DateTimeToString(board.sent_time);
 			}
 			else
 			{
-				dop.dvl.CheckWindow = DateTimeToString(board.sent_time);
+				profileBox.dvl.text = DateTimeToString(board.sent_time);
 			}
-			dop.dvn.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(
+			profileBox.dvn.text = GlobalData.ResultTextLoad.GetTextDesc(
 							TextDescInfo.PROFILE_LEVEL_SET) + board.childFilter;
-			dop.dvo.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(
+			profileBox.dvo.text = GlobalData.ResultTextLoad.GetTextDesc(
 							TextDescInfo.RANK_OF_LOOKUP) + board.nextQuery;
 			if (board.nextQuery == 0)
 			{
-				dop.dvr.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(
+				profileBox.dvr.text = GlobalData.ResultTextLoad.GetTextDesc(
 								TextDescInfo.FOR_RANK_OF_FRIENDS_AND_FAMILY);
-				dop.dvs.CheckWindow = "btn_depth01_brd_2x2";
+				profileBox.dvs.spriteName = "btn_depth01_brd_2x2";
 			}
 			else
 			{
-				dop.dvr.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(
+				profileBox.dvr.text = GlobalData.ResultTextLoad.GetTextDesc(
 								TextDescInfo.RANK_OF_PLAY_PEOPLE_WORLD_RANK);
-				dop.dvs.CheckWindow = "btn_depth01_brd_2x2";
+				profileBox.dvs.spriteName = "btn_depth01_brd_2x2";
 			}
 
 			// The stamp and theme name are shown only for codes that isThemeTalkCode accepts;
 			// other codes hide both widgets.
 			if (isThemeTalkCode(board.queryInstance))
 			{
-				dop.dvp.CheckWindow = GetPrivacyBoardName(board.queryInstance);
-				dop.dvq.CheckWindow = "commu_stamp";
-				dop.dvp.enabled = true;
-				dop.dvq.enabled = true;
+				profileBox.dvp.text = GetPrivacyBoardName(board.queryInstance);
+				profileBox.dvq.spriteName = "commu_stamp";
+				profileBox.dvp.enabled = true;
+				profileBox.dvq.enabled = true;
 			}
 			else
 			{
-				dop.dvp.enabled = false;
-				dop.dvq.enabled = false;
+				profileBox.dvp.enabled = false;
+				profileBox.dvq.enabled = false;
 			}
-			dop.parentPropStore.SetActiveRecursively(false);
+			profileBox.parentPropStore.SetActiveRecursively(false);
 		}
 	}
 }

@@ -9,45 +9,45 @@ public partial class ProfileBoard : MonoBehaviour {
 		int nEncoding = lightBox[offset];
 
 		if(eProfilePlaneType.GETBOARD == myPlaneType){
-			if(boardList[nEncoding].insertRequest == false){
-				if(boardList[nEncoding].no != gBeta.playerUI){			
-					if( !GlobalData.ToggleDialog( boardList[nEncoding].no, gBeta.captionCollection) ){
-						reasonCode = boardList[nEncoding].no;
+			if(currentItems[nEncoding].drf == false){
+				if(currentItems[nEncoding].no != profileBox.drs){			
+					if( !GlobalData.ToggleDialog( currentItems[nEncoding].no, profileBox.captionCollection) ){
+						reasonCode = currentItems[nEncoding].no;
 						
 						// When CheckFreeBlogPopup returns true, the profile is opened later from
 						// the popup result through reasonCode.
-						if( gContext.CheckFreeBlogPopup(this.RecvFreeBlogPopup) ){
+						if( shortTimeMessage.CheckFreeBlogPopup(this.RecvFreeBlogPopup) ){
 							
 							return;
 						}
 					}
 					
-					bool bRES = gBeta.SetProfile(boardList[nEncoding].no);
+					bool bRES = profileBox.SetProfile(currentItems[nEncoding].no);
 				}
 			}
 		}else{
 			// Outside the guestbook, tapping a reply (insertRequest) opens the author's profile
 			// instead of the photo.
-			if(boardList[nEncoding].insertRequest){				
-				if(boardList[nEncoding].no != gBeta.playerUI){			
-					if( !GlobalData.ToggleDialog( boardList[nEncoding].no, gBeta.captionCollection) ){
-						reasonCode = boardList[nEncoding].no;
+			if(currentItems[nEncoding].drf){				
+				if(currentItems[nEncoding].no != profileBox.drs){			
+					if( !GlobalData.ToggleDialog( currentItems[nEncoding].no, profileBox.captionCollection) ){
+						reasonCode = currentItems[nEncoding].no;
 						
-						if( gContext.CheckFreeBlogPopup(this.RecvFreeBlogPopup) ){
+						if( shortTimeMessage.CheckFreeBlogPopup(this.RecvFreeBlogPopup) ){
 							
 							return;
 						}
 					}
 					
-					bool bRES = gBeta.SetProfile(boardList[nEncoding].no);
+					bool bRES = profileBox.SetProfile(currentItems[nEncoding].no);
 					return;
 				}
 			}
-			if(boardList[nEncoding].fileportrait != null){
+			if(currentItems[nEncoding].fileportrait != null){
 			
 				// Tapping a photo while a new entry is still being written, with dsBlockWatch
 				// false, cancels that draft instead of showing the photo.
-				if(!gBeta.dsBlockWatch && lastWindow >= dBoardAllWriteWindow){
+				if(!profileBox.dsBlockWatch && lastWindow >= dBoardAllWriteWindow){
 					CancelInputBoard();return;
 				}
 				ShowBoardPhoto(nEncoding);
@@ -61,7 +61,7 @@ public partial class ProfileBoard : MonoBehaviour {
 		{
 		case 0:		// 셋업 창으로 이동
 			{
-				gBeta.OpenPopupWindow( POPUP_STATUS.BLOG );
+				profileBox.OpenPopupWindow( POPUP_STATUS.BLOG );
 			}break;
 		
 		case 1:		// 취소
@@ -106,7 +106,7 @@ public partial class ProfileBoard : MonoBehaviour {
 			
 			// 하트 회원 정보를 갱신했다면 재시도
 			if(null != reasonCode){
-				bool bRES = gBeta.SetProfile(reasonCode);
+				bool bRES = profileBox.SetProfile(reasonCode);
 			}
 		}
 	}
@@ -131,7 +131,7 @@ public partial class ProfileBoard : MonoBehaviour {
 			if(captionBoard != null){
 				UILabel kLabel = captionBoard.GetComponent<UILabel>();
 				if( GlobalData.CheckSnsText( kLabel.text ) ){
-					gContext.SetMessage( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CHECK_SNS), globalData.COLOR_RED);
+					shortTimeMessage.SetMessage( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CHECK_SNS), globalData.COLOR_RED);
 					
 					captionBoard.GetComponent<UIInput>().selected = true;
 					kLabel.color = new Color(globalData.COLOR_WHITE,globalData.COLOR_WHITE,globalData.COLOR_WHITE,globalData.COLOR_WHITE);
@@ -148,7 +148,7 @@ public partial class ProfileBoard : MonoBehaviour {
 				
 					if(nextContainer < kNULL){
 						if(myPlaneType == eProfilePlaneType.GETBOARD){
-							gContext.OpenShortTimePopup(	GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REG_GUEST_BOOK), 
+							shortTimeMessage.OpenShortTimePopup(	GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REG_GUEST_BOOK), 
 															GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REG_POP_DESC1), 
 															GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REGISTRATION), 
 															this.gameObject, 
@@ -163,7 +163,7 @@ public partial class ProfileBoard : MonoBehaviour {
 									PopupPrivacyBoard();
 								}
 								else{
-									gContext.OpenShortTimePopup(	GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REG_BULLETIN_BOARD), 
+									shortTimeMessage.OpenShortTimePopup(	GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REG_BULLETIN_BOARD), 
 																	GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REG_POP_DESC2), 
 																	GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REGISTRATION), 
 																	this.gameObject, 
@@ -172,22 +172,22 @@ public partial class ProfileBoard : MonoBehaviour {
 								
 								NxSoundMgr.CreateObject().Play( "PopupOpen" );
 							}else{
-								gContext.OpenShortTimePopup(	GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REG_BULLETIN_BOARD), 
+								shortTimeMessage.OpenShortTimePopup(	GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REG_BULLETIN_BOARD), 
 																GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REG_POP_DESC2), 
 																GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REGISTRATION), 
 																this.gameObject, 
 																"BtnProcess_BoardPhoto" );
 							
 								// 강제 설정
-								gContext.shortTime.nameEnabled.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ALL_SEE);
-								gContext.shortTime.nameEnabled.transform.localPosition = new Vector3(0,globalData.SHORT_Y+32,0);
-								gContext.shortTime.nameEnabled.enabled = false;
-								gContext.shortTime.idPosition.transform.localPosition = new Vector3(0,0,0);
+								shortTimeMessage.shortTime.nameEnabled.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ALL_SEE);
+								shortTimeMessage.shortTime.nameEnabled.transform.localPosition = new Vector3(0,globalData.SHORT_Y+32,0);
+								shortTimeMessage.shortTime.nameEnabled.enabled = false;
+								shortTimeMessage.shortTime.idPosition.transform.localPosition = new Vector3(0,0,0);
 							}
 						}
 					}
 					else{
-							gContext.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.INFO_MSG), 
+							shortTimeMessage.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.INFO_MSG), 
 															GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.COMMENT_GUIDE_MSG), 
 															GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REGISTRATION), 
 															this.gameObject, "BtnProcess_BoardPhoto" );
@@ -201,12 +201,12 @@ public partial class ProfileBoard : MonoBehaviour {
 	{
 		eraseSwitch = 0;
 		eraseGlobal = false;
-		gContext.Close_Popup();
-		gContext.SetMessage( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CANCELED_MSG), globalData.COLOR_RED );
+		shortTimeMessage.Close_Popup();
+		shortTimeMessage.SetMessage( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CANCELED_MSG), globalData.COLOR_RED );
 		
 		// The placeholder row added for the draft at lastWindow is removed; lastWindow must still
 		// be valid here.
-		boardList.RemoveAt(lastWindow);			
+		currentItems.RemoveAt(lastWindow);			
 		captionBoard = null;
 		lastWindow = kINVALID;
 		
@@ -216,7 +216,7 @@ public partial class ProfileBoard : MonoBehaviour {
 	
 	private void BtnProcess_HidePhoto(GameObject obj)
 	{
-		gContext.Close_Popup();
+		shortTimeMessage.Close_Popup();
 		if(obj.name == "confirm"){
 			UploadBoardText();
 		}
@@ -230,7 +230,7 @@ public partial class ProfileBoard : MonoBehaviour {
 	{
 		warehouseData = null;
 		eraseImageData = null;
-		gContext.Close_Popup();
+		shortTimeMessage.Close_Popup();
 		if(obj.name == "confirm"){
 			PortraitBtnProc(obj);
 		}
@@ -253,7 +253,7 @@ public partial class ProfileBoard : MonoBehaviour {
 			// Replies are always sent with EVERY_SEE, whatever privacy was chosen earlier.
 			nameCount = (int)ePrivacy.EVERY_SEE;
 			UploadBoardText();
-			gContext.Close_Popup();
+			shortTimeMessage.Close_Popup();
 		}
 		else if(obj.name == "deny"){
 			CancelInputBoard();
@@ -272,7 +272,7 @@ public partial class ProfileBoard : MonoBehaviour {
 		// upload goes out with the current nameCount.
 		if(nameCount != 0)
 		{
-			if(lastWindow >= kNULL && isThemeTalkCode(boardList[lastWindow].queryInstance)){
+			if(lastWindow >= kNULL && isThemeTalkCode(currentItems[lastWindow].queryInstance)){
 				if(warehouseData == null){
 					UploadBoardText();
 				}else{
@@ -283,16 +283,16 @@ public partial class ProfileBoard : MonoBehaviour {
 		}
 		
 		
-		gContext.InActivePopupBox();
-		gContext.idPosition.active = true;
-		gContext.dataCount.active = true;
+		shortTimeMessage.InActivePopupBox();
+		shortTimeMessage.popupCamera.active = true;
+		shortTimeMessage.blackMask.active = true;
 		
 		// The privacy prefab is built once and reused; PBDisplay is filled by matching child names
 		// against indexSet.
 		if (null == PBLabel)
 		{
 			UILabel prefabLabel;
-			PBLabel = gContext.Add_ShortTimePrefab(	"PsBoard_Privacy",
+			PBLabel = shortTimeMessage.Add_ShortTimePrefab(	"PsBoard_Privacy",
 										this.gameObject, 
 										"BtnProc_PrivacyBoard", out prefabLabel );
 		
@@ -369,7 +369,7 @@ public partial class ProfileBoard : MonoBehaviour {
 				UploadBoardPhoto(kNULL, eraseImageData, warehouseData);
 			}
 			
-			gContext.Close_Popup();
+			shortTimeMessage.Close_Popup();
 			return;
 		}else if(obj.name == "btn_cancel"){
 			CancelInputBoard();
@@ -400,15 +400,15 @@ public partial class ProfileBoard : MonoBehaviour {
 	
 	private void UploadBoardText()
 	{
-		BlogBoard_ITEM compareBoard = boardList[lastWindow];
+		BlogBoard_ITEM compareBoard = currentItems[lastWindow];
 		if(nextContainer < kNULL){
 			UpdateBoard(compareBoard.drk, kNULL, null, null);
 		}else{
 			
-			if(boardList[lastWindow].touid != null && boardList[lastWindow].touid != string.Empty)
-				UpdateBoardTo(compareBoard.drk, boardList[nextContainer].idPosition,
-						boardList[lastWindow].touid, boardList[lastWindow].tonickid);
-			else UpdateBoard(compareBoard.drk, boardList[nextContainer].idPosition, null, null);
+			if(currentItems[lastWindow].touid != null && currentItems[lastWindow].touid != string.Empty)
+				UpdateBoardTo(compareBoard.drk, currentItems[nextContainer].idPosition,
+						currentItems[lastWindow].touid, currentItems[lastWindow].tonickid);
+			else UpdateBoard(compareBoard.drk, currentItems[nextContainer].idPosition, null, null);
 		}
 		SetTextBoard_Restore();
 	}
@@ -418,7 +418,7 @@ public partial class ProfileBoard : MonoBehaviour {
 		// Photo with text uses idx below kNULL and is sent only for a new post, not a reply; a
 		// non-negative idx sends the photo with an empty note.
 		if(lastWindow >= kNULL && idx < kNULL){
-			BlogBoard_ITEM compareBoard = boardList[lastWindow];
+			BlogBoard_ITEM compareBoard = currentItems[lastWindow];
 			if(nextContainer < kNULL){
 				UpdateBoard(compareBoard.drk, idx, texThumb, tex);
 			}
@@ -431,22 +431,22 @@ public partial class ProfileBoard : MonoBehaviour {
 	private void CompletedBoardText()
 	{
 		UILabel thislabel = captionBoard.GetComponent<UILabel>();
-		BlogBoard_ITEM tempBoard = boardList[lastWindow];
+		BlogBoard_ITEM tempBoard = currentItems[lastWindow];
 		tempBoard.drk = thislabel.text;
 		tempBoard.writeDone = true;
 		tempBoard.primeCode = GlobalData.GetNowTime();
 		tempBoard.childFilter = kNULL;
 		if(nextContainer >= kNULL){
-			tempBoard.nameEnabled = boardList[nextContainer].idPosition;
-			tempBoard.childLock = boardList[nextContainer].childLock;
+			tempBoard.nameEnabled = currentItems[nextContainer].idPosition;
+			tempBoard.childLock = currentItems[nextContainer].childLock;
 			tempBoard.nextQuery = kNULL;
 		}
 	
 		// The item is read out, changed, then removed and re-inserted at the same index, so the
 		// list holds the edited copy and its position does not change.
-		boardList.RemoveAt(lastWindow);
+		currentItems.RemoveAt(lastWindow);
 		
-		boardList.Insert(lastWindow, tempBoard);
+		currentItems.Insert(lastWindow, tempBoard);
 
 		captionBoard.GetComponent<UIInput>().enabled = false;		
 		captionBoard.GetComponent<BoxCollider>().enabled = false;
@@ -459,7 +459,7 @@ public partial class ProfileBoard : MonoBehaviour {
 	
 	public bool RequestBoard(int idx, int type)
 	{
-		if(netLoad)  return false;
+		if(isRefreshing)  return false;
 		
 		// With no index given and doneImage above kNULL, paging continues from doneImage;
 		// otherwise idx is used as the start.
@@ -490,7 +490,7 @@ public partial class ProfileBoard : MonoBehaviour {
 			optionCode = kEMPTY;
 		}
 		
-		GlobalData.dataProtocol.ReplaceStream(gBeta.playerUI, 
+		GlobalData.dataProtocol.ReplaceStream(profileBox.drs, 
 									backupIndex, 
 									sortingKey, 
 									kNULL, 
@@ -501,9 +501,9 @@ public partial class ProfileBoard : MonoBehaviour {
 									this.Recv_sendReqBoard, 
 									this.Error_sendReqBoard );
 		
-		// netLoad stays set until a receive handler or the last retry clears it; while it is set,
+		// isRefreshing stays set until a receive handler or the last retry clears it; while it is set,
 		// RequestBoard returns false and other requests are skipped.
-		netLoad = true;
+		isRefreshing = true;
 		requestCount = kNULL;
 		
 		return true;
@@ -527,7 +527,7 @@ public partial class ProfileBoard : MonoBehaviour {
 		{
 			requestCount++;
 
-			GlobalData.dataProtocol.ReplaceStream(gBeta.playerUI, 
+			GlobalData.dataProtocol.ReplaceStream(profileBox.drs, 
 										backupIndex, 
 										sortingKey, 
 										kNULL, 
@@ -541,29 +541,29 @@ public partial class ProfileBoard : MonoBehaviour {
 			return;
 		}
 		
-		gContext.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SER_RECEV_FAIL), globalData.COLOR_RED);
-		netLoad = false;
+		shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SER_RECEV_FAIL), globalData.COLOR_RED);
+		isRefreshing = false;
 	}
 	
 	// 댓글을 위한 게시물 재검색
 	private void RequestBoardReply(int idx)
 	{
-		if(netLoad) return;
+		if(isRefreshing) return;
 		
 		int lastIndex = 0;
-		for(;lastIndex < boardList.Count; lastIndex++){
-			if(	boardList[lastIndex].idPosition == idx && boardList[lastIndex].insertRequest == false ){
+		for(;lastIndex < currentItems.Count; lastIndex++){
+			if(	currentItems[lastIndex].idPosition == idx && currentItems[lastIndex].drf == false ){
 				break;
 			}
 		}
-		if(lastIndex == boardList.Count)return;
+		if(lastIndex == currentItems.Count)return;
 		
 		int lastNext = kNULL;
 		int lastBoard= kNULL;
 		int offset = lastIndex+1;
-		for(; offset < boardList.Count; offset++){
-			if(	boardList[offset].nameEnabled == idx && boardList[offset].insertRequest == true){
-				lastNext = boardList[offset].nextQuery;
+		for(; offset < currentItems.Count; offset++){
+			if(	currentItems[offset].nameEnabled == idx && currentItems[offset].drf == true){
+				lastNext = currentItems[offset].nextQuery;
 				lastBoard= offset;
 				// Only entries directly after the parent that are replies to it (nameEnabled ==
 				// idx, insertRequest true) are scanned; the first non-matching entry ends the run,
@@ -581,7 +581,7 @@ public partial class ProfileBoard : MonoBehaviour {
 		backupIndex = idx;
 		
 		cameraEnabled = variableDisposed;
-		GlobalData.dataProtocol.ReplaceStream(gBeta.playerUI, 
+		GlobalData.dataProtocol.ReplaceStream(profileBox.drs, 
 									backupIndex, 
 									nameNext, 
 									captionSnippet, 
@@ -594,7 +594,7 @@ public partial class ProfileBoard : MonoBehaviour {
 		
 
 		requestCount = kNULL;
-		netLoad = true;
+		isRefreshing = true;
 	}
 
 	private void Error_sendReqBoardReply()
@@ -604,7 +604,7 @@ public partial class ProfileBoard : MonoBehaviour {
 			requestCount++;
 			// This retry passes captionCollection where the first request passed queryCache, so a
 			// retried request is not guaranteed to match the first one.
-			GlobalData.dataProtocol.ReplaceStream(gBeta.playerUI, 
+			GlobalData.dataProtocol.ReplaceStream(profileBox.drs, 
 										backupIndex, 
 										nameNext, 
 										captionSnippet, 
@@ -618,8 +618,8 @@ public partial class ProfileBoard : MonoBehaviour {
 			return;
 		}
 
-		gContext.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SER_RECEV_FAIL), globalData.COLOR_RED);
-		netLoad = false;
+		shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SER_RECEV_FAIL), globalData.COLOR_RED);
+		isRefreshing = false;
 	}
 	// 댓글을 위한 게시물 재검색 끝
 	
@@ -627,17 +627,17 @@ public partial class ProfileBoard : MonoBehaviour {
 	
 	private void UpdateBoard(string note, int idx, Texture2D texThumb, Texture2D tex)
 	{
-		if(netLoad) return;
+		if(isRefreshing) return;
 		
-		netLoad = true;	
-		gBeta.wideScreen.Net_LoadingONText(
+		isRefreshing = true;	
+		profileBox.wideScreen.Net_LoadingONText(
 
 			GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UPLOADING_WAIT));
 
 		// Both textures are required to take the photo upload path; with either one null, only
 		// text is sent.
 		if(null != texThumb && null != tex){
-			GlobalData.dataProtocol.AllocateTreeNode(gBeta.playerUI, note, idx, 
+			GlobalData.dataProtocol.AllocateTreeNode(profileBox.drs, note, idx, 
 										GlobalData.t_playerBlogData.primeCode, 
 										GlobalData.t_playerBlogData.childFilter,
 										nameCount, 
@@ -645,7 +645,7 @@ public partial class ProfileBoard : MonoBehaviour {
 										this.Recv_sendUpdateBoard, 
 										this.Error_sendUpdateBoard );
 		}else{
-			GlobalData.dataProtocol.BatchBuildBitmap(gBeta.playerUI, note, idx, 
+			GlobalData.dataProtocol.BatchBuildBitmap(profileBox.drs, note, idx, 
 										GlobalData.t_playerBlogData.primeCode, 
 										GlobalData.t_playerBlogData.childFilter,
 										nameCount, 
@@ -656,14 +656,14 @@ public partial class ProfileBoard : MonoBehaviour {
 	}
 	
 	private void UpdateBoardTo(string note, int idx, string touid, string tonickid){
-		if(netLoad) return;
+		if(isRefreshing) return;
 		
-		netLoad = true;
-		gBeta.wideScreen.Net_LoadingONText(
+		isRefreshing = true;
+		profileBox.wideScreen.Net_LoadingONText(
 			
 			GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UPLOADING_WAIT));
 		
-		GlobalData.dataProtocol.LoadAssistant(gBeta.playerUI, note, idx, touid, tonickid,
+		GlobalData.dataProtocol.LoadAssistant(profileBox.drs, note, idx, touid, tonickid,
 										GlobalData.t_playerBlogData.primeCode, 
 										GlobalData.t_playerBlogData.childFilter,
 										nameCount, 
@@ -673,8 +673,8 @@ public partial class ProfileBoard : MonoBehaviour {
 	}
 
 	private void Recv_sendUpdateBoard(string xmlData){
-		netLoad = false;
-		gBeta.wideScreen.Net_LoadingOFF();
+		isRefreshing = false;
+		profileBox.wideScreen.Net_LoadingOFF();
 		requestCount = kNULL;
 		
 		if(null == xmlData){
@@ -707,7 +707,7 @@ public partial class ProfileBoard : MonoBehaviour {
 			if(lastWinIDX < kNULL)lastWinIDX = lastWindow;
 			
 			bool btyne = false;
-			BlogBoard_ITEM copyBoard = boardList[lastWinIDX];
+			BlogBoard_ITEM copyBoard = currentItems[lastWinIDX];
 			
 			if(null != xmlPhoto)
 			{
@@ -736,8 +736,8 @@ public partial class ProfileBoard : MonoBehaviour {
 				
 				// As in CompletedBoardText, remove and re-insert at the same index to store the
 				// edited copy.
-				boardList.RemoveAt(lastWinIDX);
-				boardList.Insert(lastWinIDX, copyBoard);
+				currentItems.RemoveAt(lastWinIDX);
+				currentItems.Insert(lastWinIDX, copyBoard);
 				
 				SetTextBoard_Restore();
 			}
@@ -751,44 +751,44 @@ public partial class ProfileBoard : MonoBehaviour {
 			
 			lastWindow = kINVALID;
 			childVersion=kNULL;
-			if(gBeta.inst_ProfileBoard != null){
-				gBeta.inst_ProfileBoard.displayUpdate = false;
+			if(profileBox.dvf != null){
+				profileBox.dvf.displayUpdate = false;
 			}
-			gContext.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BULLETIN_REPORT), globalData.COLOR_GREEN);
+			shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BULLETIN_REPORT), globalData.COLOR_GREEN);
 			
 			// Only top-level posts outside the guestbook are recorded in allPopMessage, keyed by
 			// the server-assigned idPosition; an existing key is left with its first time.
-			if(copyBoard.insertRequest == false && myPlaneType != eProfilePlaneType.GETBOARD){
+			if(copyBoard.drf == false && myPlaneType != eProfilePlaneType.GETBOARD){
 				if(GlobalData.allPopMessage.ContainsKey(copyBoard.index) == false){
 					GlobalData.allPopMessage.Add(copyBoard.index, GlobalData.GetNowTime());
 				}
 			}
 			
 			if(myPlaneType == eProfilePlaneType.GETBOARD){
-				PBLogManager.Add_GuestBoard(gBeta.playerUI, gBeta.GetProfileNickName());
+				PBLogManager.Add_GuestBoard(profileBox.drs, profileBox.GetProfileNickName());
 			}else{
-				if(copyBoard.insertRequest == true && nextContainer >= kNULL){
-					PBLogManager.Add_Reply(gBeta.playerUI, gBeta.GetProfileNickName(), boardList[nextContainer].idPosition);
+				if(copyBoard.drf == true && nextContainer >= kNULL){
+					PBLogManager.Add_Reply(profileBox.drs, profileBox.GetProfileNickName(), currentItems[nextContainer].idPosition);
 				}	
 			}
 		}else{
 			//ERROR
 			if(memberListID == 0){
-				gContext.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UPLOAD_FAIL), globalData.COLOR_RED);
+				shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UPLOAD_FAIL), globalData.COLOR_RED);
 			}
 			else if(memberListID == 5){
-				gContext.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BLOG_GRADE_CHANGED), globalData.COLOR_RED);				
+				shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BLOG_GRADE_CHANGED), globalData.COLOR_RED);				
 			}
 			else if(memberListID == 9){
-				gContext.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CONTENTS_ENCORED), globalData.COLOR_RED);
+				shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CONTENTS_ENCORED), globalData.COLOR_RED);
 			}
 			else{
-				gContext.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.HAS_FAIL), globalData.COLOR_RED);
+				shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.HAS_FAIL), globalData.COLOR_RED);
 			}
 			
 			// On a server-side failure the pending local entry at lastWindow is dropped so the
 			// list matches the server again.
-			boardList.RemoveAt(lastWindow);
+			currentItems.RemoveAt(lastWindow);
 			captionBoard = null;
 			lastWindow = kINVALID;
 			childVersion = kINVALID;
@@ -806,8 +806,8 @@ public partial class ProfileBoard : MonoBehaviour {
 		
 	private void Error_sendUpdateBoard()
 	{
-		netLoad = false;
-		gBeta.wideScreen.Net_LoadingOFF();
+		isRefreshing = false;
+		profileBox.wideScreen.Net_LoadingOFF();
 				
 		NetworkError( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REGISTREAD_FAIL) );
 	}

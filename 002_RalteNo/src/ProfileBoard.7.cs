@@ -80,9 +80,9 @@ public partial class ProfileBoard : MonoBehaviour
             return false;
         }
         // The warning is enlarged and tinted red before true is returned.
-        dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7939), 2.0f);
-        dor.dbs.transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
-        dor.dbs.CheckWindow = new Color32(255, 150, 150, 255);
+        shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7939), 2.0f);
+        shortTimeMessage.messageLabel.transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
+        shortTimeMessage.messageLabel.color = new Color32(255, 150, 150, 255);
         return true;
     }
 
@@ -92,11 +92,11 @@ public partial class ProfileBoard : MonoBehaviour
     /// </summary>
     private void EraseBoard(int idx, BlogBoard_ITEM board)
     {
-        if (dop.drs == GlobalData.myAccountInfo.idPosition || board.memo == GlobalData.myAccountInfo.idPosition)
+        if (profileBox.drs == GlobalData.myAccountInfo.idPosition || board.memo == GlobalData.myAccountInfo.idPosition)
         {
             // dpj stays set until the response or error handler clears it.
             dpj = true;
-            dop.dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)1253));
+            profileBox.dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)1253));
             GlobalData.dataProtocol.ProcessDatabase(this.nextUri, board.drf, this.variableDisposed, this.Recv_sendEraseBoard, this.Error_sendEraseBoard);
         }
 
@@ -105,7 +105,7 @@ public partial class ProfileBoard : MonoBehaviour
     private void Recv_sendEraseBoard(string xmlData)
     {
         dpj = false;
-        dop.dwc.Net_LoadingOFF();
+        profileBox.dwc.Net_LoadingOFF();
         // dos is reset before the null and parse checks so every response path clears it.
         dos = -1;
         if (xmlData == null)
@@ -135,30 +135,30 @@ public partial class ProfileBoard : MonoBehaviour
             // Walks backwards so Remove does not shift the entries still to be visited. An entry
             // is removed when its idPosition equals nextUri, or when drf is set and nameEnabled
             // equals nextUri, which also removes items linked to the deleted post.
-            for (int childCount = this.dpn.Count - 1; childCount >= 0; childCount--)
+            for (int childCount = this.currentItems.Count - 1; childCount >= 0; childCount--)
             {
-                BlogBoard_ITEM dataIDX = this.dpn[childCount];
+                BlogBoard_ITEM dataIDX = this.currentItems[childCount];
                 if (dataIDX.index != this.nextUri)
                 {
-                    BlogBoard_ITEM databoard = this.dpn[childCount];
+                    BlogBoard_ITEM databoard = this.currentItems[childCount];
                     if (!databoard.drf)
                         continue;
-                    else if (this.dpn[childCount].nameEnabled != this.nextUri)
+                    else if (this.currentItems[childCount].nameEnabled != this.nextUri)
                         continue;
                 }
 
-                bool Result = this.dpn.Remove(this.dpn[childCount]);
+                bool Result = this.currentItems.Remove(this.currentItems[childCount]);
             }
-            if(!dop.dwv)
+            if(!profileBox.dwv)
                 this.SetTextBoard_Restore();
 
-            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7504), 2.0f);
-            if (this.dop.dve != null)
-                this.dop.dve.cku = true; // 동일인물의 조각도감 등록 신청 활성화
+            shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7504), 2.0f);
+            if (this.profileBox.dve != null)
+                this.profileBox.dve.cku = true; // 동일인물의 조각도감 등록 신청 활성화
         }
         else
         {
-            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)226), 2.0f);
+            shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)226), 2.0f);
         }
         // nextUri is cleared only after the list scan, because the scan compares against it.
         nextUri = -1;
@@ -166,7 +166,7 @@ public partial class ProfileBoard : MonoBehaviour
     private void Error_sendEraseBoard()
     {
         this.dpj = false;
-        this.dop.dwc.Net_LoadingOFF();
+        this.profileBox.dwc.Net_LoadingOFF();
         nextUri = -1;
         this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)308));
     }
@@ -179,11 +179,11 @@ public partial class ProfileBoard : MonoBehaviour
         {
             return;
         }
-        if (this.dop.drs == GlobalData.myAccountInfo.idPosition)
+        if (this.profileBox.drs == GlobalData.myAccountInfo.idPosition)
         {
             // 본인의 글은 추천불가
-            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7522), 2.0f);
-            dor.SetMessageBack(ShortTimeMessage.eMSGBACK.dht);
+            shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7522), 2.0f);
+            shortTimeMessage.SetMessageBack(ShortTimeMessage.eMSGBACK.dht);
             return;
         }
         // dqo keeps the ids already recommended in this session, so each post is sent at most
@@ -196,8 +196,8 @@ public partial class ProfileBoard : MonoBehaviour
         }
         else
         {
-            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7520), 2.0f);
-            dor.SetMessageBack(ShortTimeMessage.eMSGBACK.dht);
+            shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7520), 2.0f);
+            shortTimeMessage.SetMessageBack(ShortTimeMessage.eMSGBACK.dht);
         }
     }
 
@@ -228,22 +228,22 @@ public partial class ProfileBoard : MonoBehaviour
         int dataSecond = int.Parse(stringData1);
         if (dataFirst == 0)
         {
-            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7523), 2.0f);
-            dor.SetMessageBack(ShortTimeMessage.eMSGBACK.dht);        
+            shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7523), 2.0f);
+            shortTimeMessage.SetMessageBack(ShortTimeMessage.eMSGBACK.dht);        
             // The list holds structs, so the count is changed on a copy and put back at the same
             // index to keep the order.
             if (this.outputEnabled > -1)
             {
-                if (this.outputEnabled < this.dpn.Count)
+                if (this.outputEnabled < this.currentItems.Count)
                 {
-                    BlogBoard_ITEM temp = this.dpn[this.outputEnabled];
+                    BlogBoard_ITEM temp = this.currentItems[this.outputEnabled];
                     if (temp.index == this.reasonDisposed)
                     {
-                        BlogBoard_ITEM data = this.dpn[this.outputEnabled];
-                        bool Result = this.dpn.Remove(data);
+                        BlogBoard_ITEM data = this.currentItems[this.outputEnabled];
+                        bool Result = this.currentItems.Remove(data);
                         data.childFilter = data.childFilter + 1;
-                        this.dpn.Insert(this.outputEnabled, data);
-                        ((global::UILabel)this.dop.dvn.GetComponent(typeof(global::UILabel))).CheckWindow = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7528) + this.dpn[this.outputEnabled].childFilter;
+                        this.currentItems.Insert(this.outputEnabled, data);
+                        ((global::UILabel)this.profileBox.dvn.GetComponent(typeof(global::UILabel))).text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7528) + this.currentItems[this.outputEnabled].childFilter;
                         this.SetTextBoard_Restore();
                     }
 
@@ -252,12 +252,12 @@ public partial class ProfileBoard : MonoBehaviour
         }
         else if (dataSecond == 1)
         {
-            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7521), 2.0f);
+            shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7521), 2.0f);
         }
         else
         {
-            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7521), 2.0f);
-            dor.SetMessageBack(ShortTimeMessage.eMSGBACK.dht);
+            shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7521), 2.0f);
+            shortTimeMessage.SetMessageBack(ShortTimeMessage.eMSGBACK.dht);
         }
         // The id is recorded as recommended whatever the result code, so a refused post is not
         // sent again.
@@ -279,15 +279,15 @@ public partial class ProfileBoard : MonoBehaviour
 
     public void PortraitBtnProc(GameObject obj)
     {
-        dor.InActivePopupBox();
-        dor.idPosition.active = false;
+        shortTimeMessage.InActivePopupBox();
+        shortTimeMessage.popupCamera.active = false;
 
         if (GlobalData.agc == true)
         {
             if (this.dqp == null)
             {
                 // The popup is built once and reused, and is shown again on later taps.
-                this.dqp = PhotoLoadingPopup(dor.dbx, true, base.gameObject, "SelPhotoBtnProc");
+                this.dqp = PhotoLoadingPopup(shortTimeMessage.dbx, true, base.gameObject, "SelPhotoBtnProc");
             }
             dqp.SetActiveRecursively(true);
         }
@@ -347,20 +347,20 @@ public partial class ProfileBoard : MonoBehaviour
     /// <param name="obj"></param>
     private void SelPhotoBtnProc(GameObject obj)
     {
-        dor.Close_Popup();
+        shortTimeMessage.Close_Popup();
 
         // The popup's cancel button name; it plays the sound and goes through the cancel path
         // without opening the camera.
         if (obj != null && obj.name == "DF_LoginMenu")
         {
-            bool isPlaySet = dop.dwf.Play("UI_GalaxyPhotoLoadingPop_Select");
+            bool isPlaySet = profileBox.dwf.Play("UI_GalaxyPhotoLoadingPop_Select");
             photoCancel(string.Empty);
             return;
         }
 
         // Cached file materials and unused assets are released before the large camera or gallery
         // image arrives.
-        doq.ClearFileMaterialSizeOver(1);
+        portraitMgr.ClearFileMaterialSizeOver(1);
 
         AsyncOperation result = Resources.UnloadUnusedAssets();
         GC.Collect();
@@ -533,12 +533,12 @@ public partial class ProfileBoard : MonoBehaviour
         {
             this.dqq = textureCenter;
             this.dqr = textureThumb;
-            this.UploadBoardPhoto(this.dpn[this.childVersion].idPosition, textureThumb, textureCenter);
+            this.UploadBoardPhoto(this.currentItems[this.childVersion].idPosition, textureThumb, textureCenter);
 
         }
         else
         {
-            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7516), 2.0f);
+            shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7516), 2.0f);
         }
     }
 
@@ -548,7 +548,7 @@ public partial class ProfileBoard : MonoBehaviour
         // handled here.
         if (this.dol == true)
         {
-            this.dop.dvg.photoLoaded(msg);
+            this.profileBox.dvg.photoLoaded(msg);
             return;
         }
 
@@ -568,7 +568,7 @@ public partial class ProfileBoard : MonoBehaviour
     {
         if (this.dol == true)
         {
-            this.dop.dvg.photoCancel(msg);
+            this.profileBox.dvg.photoCancel(msg);
             return;
         }
 
@@ -576,17 +576,17 @@ public partial class ProfileBoard : MonoBehaviour
         // only shows a message.
         if (this.lastWindow >= 0)
         {
-            dor.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)8055), GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7545), GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)1904), base.gameObject, "photoCanel_BtnProc");
+            shortTimeMessage.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)8055), GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7545), GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)1904), base.gameObject, "photoCanel_BtnProc");
         }
         else
         {
-            dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7517), 2.0f);
+            shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7517), 2.0f);
         }
     }
 
     private void photoCanel_BtnProc(GameObject obj)
     {
-        dor.Close_Popup();
+        shortTimeMessage.Close_Popup();
 
         // The popup's EditCancel button returns to the privacy step; any other button cancels the
         // post.
@@ -604,8 +604,8 @@ public partial class ProfileBoard : MonoBehaviour
 
     private IEnumerator SetFileTexutre(string filename)
     {
-        dop.dwc.dataCount.active = true;
-        dop.dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)17));
+        profileBox.dwc.inputBlocker.active = true;
+        profileBox.dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)17));
 
         // Waits briefly so the loading text can show before the file load and resize begin.
         yield return new WaitForSeconds(0.1f);
@@ -724,11 +724,11 @@ public partial class ProfileBoard : MonoBehaviour
             {
                 this.dqq = textureCenter;
                 this.dqr = textureThumb;
-                this.UploadBoardPhoto(this.dpn[this.childVersion].idPosition, textureThumb, textureCenter);
+                this.UploadBoardPhoto(this.currentItems[this.childVersion].idPosition, textureThumb, textureCenter);
             }
             else
             {
-                dor.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7516), 2.0f);
+                shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7516), 2.0f);
             }
 
             #endregion
@@ -736,7 +736,7 @@ public partial class ProfileBoard : MonoBehaviour
 
         // Runs on both the success and the failed-decode paths so the loading overlay is always
         // closed.
-        this.dop.dwc.Net_LoadingOFF();
+        this.profileBox.dwc.Net_LoadingOFF();
     }
 
     private bool TestImageLoader(string filename)
@@ -770,7 +770,7 @@ public partial class ProfileBoard : MonoBehaviour
 
     void NetworkError(string desc)
     {
-        dor.OpenNetworkError(desc);
+        shortTimeMessage.OpenNetworkError(desc);
     }
 
     void NetworkError(string desc, string xmlError)
@@ -790,12 +790,12 @@ public partial class ProfileBoard : MonoBehaviour
 
     private void ReqUserLog()
     {
-        dqs = true;
+        isUserLogLoaded = true;
         GlobalData.dataProtocol.QuoteActivity(Recv_sendReqPBLog, Error_sendReqPBLog);
     }
 
     private void Error_sendReqPBLog()
     {
-        dqs = false;
+        isUserLogLoaded = false;
     }
 }

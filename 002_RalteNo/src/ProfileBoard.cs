@@ -252,7 +252,7 @@ public partial class ProfileBoard : MonoBehaviour {
                     springKiller.KillSpring(this.cameraBasePos, morePos);
                     // Keeps the spring killer active for half a second after the jump back to the
                     // base position.
-                    springKiller.ask = Time.time + 0.5f;
+                    springKiller.m_killSpring = Time.time + 0.5f;
                 }
                 break;
             case ProfileBoard.eBLOG_BOARD.nextQuery:
@@ -271,7 +271,7 @@ public partial class ProfileBoard : MonoBehaviour {
                     morePos2 = new Vector2(816f, 464f);
                 }
                 springKiller.KillSpring(this.cameraBasePos, morePos2);
-                springKiller.ask = Time.time + 0.5f;
+                springKiller.m_killSpring = Time.time + 0.5f;
                 break;
         }
         this.SetTextBoard_Restore();

@@ -26,7 +26,7 @@ public partial class ProfileBox : MonoBehaviour
 		// board. Unlisted boards fall through to the same text as idPosition.
 		if(isAlbumView == false)
 		{
-			switch (dvf.currentBoard)
+			switch (dvf.boardType)
 			{
 			case ProfileBoard.eBLOG_BOARD.nameEnabled:
 				strTitle = GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm(88000));
@@ -116,23 +116,23 @@ public partial class ProfileBox : MonoBehaviour
 	/// </summary>
 	void SetProfileMode( bool profileMode, ProfileBoard.eBLOG_BOARD boardType )
 	{
-		SpringPosition springPos = profileCameraObject.GetComponent<SpringPosition>();
+		SpringPosition springPos = drx.GetComponent<SpringPosition>();
 		if (springPos != null)
 		{
 			springPos.enabled = (j.SelectionStream.ShowForm(88068) != 0) ? true : false;
 			springPos.target = new Vector3(j.SelectionStream.ShowFloat(88072), j.SelectionStream.ShowFloat(88076), j.SelectionStream.ShowFloat(88080));
 		}
 
-		UIDraggableCamera camera = profileCameraObject.GetComponent<UIDraggableCamera>();
+		UIDraggableCamera camera = drx.GetComponent<UIDraggableCamera>();
 
 		camera.enabled = (j.SelectionStream.ShowForm(88084) != 0) ? true : false;
-		profileCameraObject.camera.enabled = (j.SelectionStream.ShowForm(88088) != 0) ? true : false;
+		drx.camera.enabled = (j.SelectionStream.ShowForm(88088) != 0) ? true : false;
 
 		if (profileMode == false)
 		{
 			// The spring is stopped at the board target before the camera is re-targeted, so an
 			// unfinished spring does not pull the view back.
-			profileCameraObject.GetComponent<UISpringKiller>().KillSpring( boardSpringTarget );
+			drx.GetComponent<UISpringKiller>().KillSpring( boardSpringTarget );
 
 			camera.rootForBounds	= rootLock.transform;
 
@@ -156,7 +156,7 @@ public partial class ProfileBox : MonoBehaviour
 		}
 		else
 		{
-			profileCameraObject.GetComponent<UISpringKiller>().KillSpring( Vector3.zero );
+			drx.GetComponent<UISpringKiller>().KillSpring( Vector3.zero );
 
 			camera.rootForBounds	= messageMap.transform;
 			// camera.scale.y is written twice in this branch; the second write is the value that
@@ -187,7 +187,7 @@ public partial class ProfileBox : MonoBehaviour
 			parentColor.GetComponent<UIDragCamera>().draggableCamera = null;
 
 			parentPropStore.SetActiveRecursively(j.SelectionStream.ShowForm(88124) != 0 ? true : false );
-			profileCameraObject.camera.enabled = (j.SelectionStream.ShowForm(88128) != 0) ? true : false;
+			drx.camera.enabled = (j.SelectionStream.ShowForm(88128) != 0) ? true : false;
 
 			SetTitleTop(j.SelectionStream.ShowForm(88132) != 0 ? true : false );
 		}
@@ -207,7 +207,7 @@ public partial class ProfileBox : MonoBehaviour
 
 		// The previous load routine is stopped first, so its results cannot land on the new
 		// member.
-		StopCoroutine( loadingRoutine );
+		StopCoroutine( dwl );
 
 		PlayCloseAnimation(j.SelectionStream.ShowForm(88140) != 0 ? true : false );
 
@@ -229,7 +229,7 @@ public partial class ProfileBox : MonoBehaviour
 		bool f = closeAnimation.Play("Base");
 
 
-		closeTime = Time.time + j.SelectionStream.ShowFloat(88160);
+		dui = Time.time + j.SelectionStream.ShowFloat(88160);
 
 
 
@@ -279,13 +279,13 @@ public partial class ProfileBox : MonoBehaviour
 		// table.
 		for (int i = j.SelectionStream.ShowForm(88212); i < j.SelectionStream.ShowForm(88232); i += j.SelectionStream.ShowForm(88228))
 		{
-			Material m = dataManager.SetPortrait_Shadow(shadowPortraits[i].gameObject);
+			Material m = dataManager.SetPortrait_Shadow(dvb[i].gameObject);
 
-			((UIWidget)shadowFrames[i]).CheckWindow = Color.white;
+			((UIWidget)dvc[i]).color = Color.white;
 
-			shadowPortraits[i].enabled = (j.SelectionStream.ShowForm(88216) != 0) ? true : false;
-			shadowFrames[i].enabled = (j.SelectionStream.ShowForm(88220) != 0) ? true : false;
-			shadowAlphas[i] = j.SelectionStream.ShowFloat(88224);
+			dvb[i].enabled = (j.SelectionStream.ShowForm(88216) != 0) ? true : false;
+			dvc[i].enabled = (j.SelectionStream.ShowForm(88220) != 0) ? true : false;
+			dvd[i] = j.SelectionStream.ShowFloat(88224);
 		}
 
 		Material material = dataManager.SetPortrait(szUid, portraitRenderer.gameObject, "");
@@ -562,7 +562,7 @@ public partial class ProfileBox : MonoBehaviour
 
 		popupAddZzak.transform.localPosition		= new Vector3(j.SelectionStream.ShowFloat(88512), j.SelectionStream.ShowFloat(88516), j.SelectionStream.ShowFloat(88520));
 
-		popupAddZzak.GetComponent<BoxCollider>().size		= popupColliderSize;
+		popupAddZzak.GetComponent<BoxCollider>().size		= dvy;
 
 		bool f2 = popupAddZzak.GetComponent<Animation>().Play("kim202_popup_send_eff");
 		popupAddZzak.GetComponent<AudioSource>().Play();
@@ -591,7 +591,7 @@ public partial class ProfileBox : MonoBehaviour
 	public void OpenPopupWindow( POPUP_STATUS type )
 	{
 		// This is the normal collider size; each opened popup gets it back.
-		Vector3		zeroPos		= popupColliderSize;
+		Vector3		zeroPos		= dvy;
 
 		switch (dsm)
 		{
@@ -792,9 +792,9 @@ public partial class ProfileBox : MonoBehaviour
 		case BLOG_STATUS.NORMAL:
 			{
 				dtu = (BLOG_STATUS)j.SelectionStream.ShowForm(88724);
-				profileCameraObject.active = j.SelectionStream.ShowForm(88728) != 0 ? true : false;
+				drx.active = j.SelectionStream.ShowForm(88728) != 0 ? true : false;
 
-				currentAddress.transform.localPosition	= boxPositionNormal;
+				currentAddress.transform.localPosition	= dud;
 
 				windowHeader.SetActiveRecursively(j.SelectionStream.ShowForm(88732) != 0 ? true : false );
 				// The album frame is parented back under albumFrameParent here. Only the
@@ -807,10 +807,10 @@ public partial class ProfileBox : MonoBehaviour
 		case BLOG_STATUS.PRESENT_CLOTH:
 			{
 				windowHeader.SetActiveRecursively(j.SelectionStream.ShowForm(88760) != 0 ? true : false );
-				profileCameraObject.active = j.SelectionStream.ShowForm(88764) != 0 ? true : false;
+				drx.active = j.SelectionStream.ShowForm(88764) != 0 ? true : false;
 				dtu = (BLOG_STATUS)j.SelectionStream.ShowForm(88768);
 
-				currentAddress.transform.localPosition	= boxPositionNormal;
+				currentAddress.transform.localPosition	= dud;
 				Avata3D_Hide();
 				ShowCommunityBtn(j.SelectionStream.ShowForm(88772) != 0 ? true : false );
 
@@ -824,11 +824,11 @@ public partial class ProfileBox : MonoBehaviour
 				// Enters avatar mode before the frame and camera are placed for this page.
 				SetProfileMode(j.SelectionStream.ShowForm(88800) != 0 ? true : false );
 
-				profileCameraObject.active = j.SelectionStream.ShowForm(88804) != 0 ? true : false;
+				drx.active = j.SelectionStream.ShowForm(88804) != 0 ? true : false;
 
 				dtu = (BLOG_STATUS)j.SelectionStream.ShowForm(88808);
 
-				currentAddress.transform.localPosition	= boxPositionAvatar;
+				currentAddress.transform.localPosition	= due;
 
 				windowHeader.SetActiveRecursively(j.SelectionStream.ShowForm(88812) != 0 ? true : false );
 
@@ -851,10 +851,10 @@ public partial class ProfileBox : MonoBehaviour
 													, new NetCommander.ErrorFunc(Error_sendReqPortrait));
 					portraitRequested = (j.SelectionStream.ShowForm(88848) != 0) ? true : false;
 
-					for(int i = j.SelectionStream.ShowForm(88852); i < portraitSlots.Length; i += j.SelectionStream.ShowForm(88864))
+					for(int i = j.SelectionStream.ShowForm(88852); i < dvb.Length; i += j.SelectionStream.ShowForm(88864))
 					{
-						portraitSlots[i].enabled = (j.SelectionStream.ShowForm(88856) != 0) ? true : false;
-						portraitSlotFrames[i].enabled = (j.SelectionStream.ShowForm(88860) != 0) ? true : false;
+						dvb[i].enabled = (j.SelectionStream.ShowForm(88856) != 0) ? true : false;
+						dvc[i].enabled = (j.SelectionStream.ShowForm(88860) != 0) ? true : false;
 					}
 				}
 			}
@@ -862,15 +862,15 @@ public partial class ProfileBox : MonoBehaviour
 		case BLOG_STATUS.PHOTO:
 			{
 				dtu = (BLOG_STATUS)j.SelectionStream.ShowForm(88868);
-				profileCameraObject.active = j.SelectionStream.ShowForm(88872) != 0 ? true : false;
+				drx.active = j.SelectionStream.ShowForm(88872) != 0 ? true : false;
 
-				currentAddress.transform.localPosition	= boxPositionNormal;
+				currentAddress.transform.localPosition	= dud;
 
 				windowHeader.SetActiveRecursively(j.SelectionStream.ShowForm(88876) != 0 ? true : false );
 
 				// The frame is parented under the camera object, so it moves with the camera in
 				// this mode.
-				albumFrame.transform.parent			= profileCameraObject.transform;
+				albumFrame.transform.parent			= drx.transform;
 				albumFrame.transform.localPosition	= new Vector3(j.SelectionStream.ShowFloat(88880), j.SelectionStream.ShowFloat(88884), j.SelectionStream.ShowFloat(88888));
 				albumFrame.transform.localScale		= new Vector3(j.SelectionStream.ShowFloat(88892), j.SelectionStream.ShowFloat(88896), j.SelectionStream.ShowFloat(88900));
 
@@ -925,7 +925,7 @@ public partial class ProfileBox : MonoBehaviour
 
 		GlobalData.Log("ProfileBox.LoadLevelInputProfile() isdone");
 
-		profileCameraObject.active = this.LoadLevelInputProfile_U00() == 1 ? true : false;
+		drx.active = this.LoadLevelInputProfile_U00() == 1 ? true : false;
 	}
 
 	/// <summary>
@@ -955,7 +955,7 @@ public partial class ProfileBox : MonoBehaviour
 
 				GlobalData.Log("ProfileBox.SurfingZzakMode() {to Surfing}");
 
-				profileCameraObject.active = j.SelectionStream.ShowForm(88924) != 0 ? true : false;
+				drx.active = j.SelectionStream.ShowForm(88924) != 0 ? true : false;
 			}
 			else
 			{
@@ -965,7 +965,7 @@ public partial class ProfileBox : MonoBehaviour
                     dwe.profilebox = this;
 
                 bool p = dwe.SetProfileMaster(drs, captionCollection, nameCount, queryCache);
-                profileCameraObject.active = j.SelectionStream.ShowForm(88928) != 0 ? true : false;
+                drx.active = j.SelectionStream.ShowForm(88928) != 0 ? true : false;
 			}
 
 			if (boxCollider != null)

@@ -14,8 +14,8 @@ public partial class ProfileBox : MonoBehaviour
   private void SetProfileLabelText()
   {
     string quantityText;
-    this.SetProfileText(j.PaneLoader.ShowForm(93643), this.GetProfileText_NodeStyle(this.pathInstance));
-    this.SetProfileText(j.PaneLoader.ShowForm(93688), this.GetProfileText_NodeIdeal(this.nextUri));
+    this.SetProfileText(j.PaneLoader.ShowForm(93643), GetProfileText_NodeStyle(this.pathInstance));
+    this.SetProfileText(j.PaneLoader.ShowForm(93688), GetProfileText_NodeIdeal(this.nextUri));
     this.SetProfileText(j.PaneLoader.ShowForm(134052), this.nameCount, new Vector3(j.SelectionStream.gpp(90620), j.SelectionStream.gpp(90624), j.SelectionStream.gpp(90628)), j.SelectionStream.ShowForm(90632));
     this.SetProfileText(j.PaneLoader.ShowForm(134093), this.nameCount, new Vector3(j.SelectionStream.gpp(90636), j.SelectionStream.gpp(90640), j.SelectionStream.gpp(90644)), j.SelectionStream.ShowForm(90648));
     // int.Parse throws if childLock is null or not an integer, and then none of the fields below

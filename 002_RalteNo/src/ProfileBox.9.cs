@@ -3,12 +3,8 @@ using System.Collections;
 
 public partial class ProfileBox : MonoBehaviour
 {
-	enum enumQuit
-	{
-		MyProfile,
-		QuitGame
-	}
-	
+	// enumQuit, the quit target, is declared in ProfileBox_SelectAvata beside QuitProfile.
+
 	// 포지션 열림 //
 	IEnumerator Process_LoadingPositionWindow(string idPosition)
 	{

@@ -17,7 +17,7 @@ public partial class ProfileBox : MonoBehaviour {
 		GlobalData.myAccountInfo.namesCache = queryInstance;
 
 		GlobalData.myAccountInfo.nextUri = GlobalData.ProcessDatabase(int.Parse(rootHandler));
-		GlobalData.myAccountInfo.mainTexture = dva.CheckWindow;
+		GlobalData.myAccountInfo.mainTexture = dva.mainTexture;
 		GlobalData.aip = dug.SetPhotoFrameUid(GlobalData.myAccountInfo.idPosition, null);
 		GlobalData.aiq = dug.SetPhotoFrameUid(uid, null);
 	
@@ -350,11 +350,11 @@ public partial class ProfileBox : MonoBehaviour {
 		{
 			dvj.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_REQUEST,captionCollection),GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_HEADER_2),GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_GUIDE_2),gameObject,"AvataSetFavorite");
 
-			dvj.popup.nameEnabled.CheckWindow = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_ADD);
-			dvj.popup.nameEnabled.transform.localPosition = new Vector3(93.0f,61.0f,0.0f);
-			dvj.popup.nameEnabled.enabled = true;
+			dvj.popup.titleLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_ADD);
+			dvj.popup.titleLabel.transform.localPosition = new Vector3(93.0f,61.0f,0.0f);
+			dvj.popup.titleLabel.enabled = true;
 
-			dvj.popup.idPosition.transform.localPosition = new Vector3(2.0f, 2.0f, 0.0f);
+			dvj.popup.infoLabel.transform.localPosition = new Vector3(2.0f, 2.0f, 0.0f);
 		}
 		
 		dvj.SetPopupBack(ShortTimeMessage.eMSGBACK.MSGBACK_RESTART_TURNOFF);
@@ -453,7 +453,7 @@ public partial class ProfileBox : MonoBehaviour {
 			{
 				dvj.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_ADD_SUCESS),1.5f);
 				GlobalData.ajs.Add(drs);
-				GlobalData.ExtractAssistant();
+				GlobalData.ShowWebView();
 				SetSpriteFavorite(true);
 			}
 			else//삭제
@@ -462,7 +462,7 @@ public partial class ProfileBox : MonoBehaviour {
 				// and RemoveAt(-1) throws.
 				int nFindIdx = GlobalData.ajs.IndexOf(drs);
 				GlobalData.ajs.RemoveAt(nFindIdx);
-				GlobalData.ExtractAssistant();
+				GlobalData.ShowWebView();
 				dvj.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_CANCLE_SUCESS),1.5f);
 				SetSpriteFavorite(false);
 			}
@@ -935,7 +935,7 @@ public partial class ProfileBox : MonoBehaviour {
 			
 			bool bSurfingMode = dvj.ActivePortrait(dvj.popup.dek.transform,0.5f,0.77f,drs,DB_PROFILE.NAME_AVATA+queryCache);
 			dvj.popup.def.transform.localScale = new Vector3(30,30,0);//카메라가 속한 화분의 스프라이트 크기
-			dvj.popup.idPosition.transform.localPosition = new Vector3(-15,7,0);//카메라 스톡이미지 위치
+			dvj.popup.infoLabel.transform.localPosition = new Vector3(-15,7,0);//카메라 스톡이미지 위치
 			dvj.ShowBlackMask();
 		}
 		else

@@ -1704,7 +1704,7 @@ public partial class RankBox : MonoBehaviour
 		Transform root = photoPanels[PanNum].transform;
 		UISprite spr=null;
 		UILabel lab=null;
-		bool isME = GlobalData.ShowForm( rankInfo.ustatus, (euStatus)j.SelectionStream.ShowForm(95064) );
+		bool isME = GlobalData.HasStatus( rankInfo.ustatus, (euStatus)j.SelectionStream.ShowForm(95064) );
 		for (int ix = j.SelectionStream.ShowForm(95068); ix < root.GetChildCount(); ix += j.SelectionStream.ShowForm(95128))
 		{
 			Transform temp = root.GetChild(ix);

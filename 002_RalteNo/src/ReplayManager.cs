@@ -78,7 +78,7 @@ public class ReplayManager : MonoBehaviour
 		this.touchBlocker.enabled = false;
 		this.inputLock = INPUT_LOCK.INPUT_UNLOCK;
 
-		GameObject gameObject = GameObject.Find("log_widget");
+		GameObject gameObject = GameObject.Find("ShortTimeMessage");
 		if (gameObject != null)
 		{
 			ShortTimeMessage component = gameObject.GetComponent<ShortTimeMessage>();

@@ -22,7 +22,7 @@ public partial class RequestFriendList : MonoBehaviour {
 
 	private static Vector3 messagePosition = new Vector3(0f, 58f, 0f);
 	void Start() {
-		alert = GameObject.Find("RecvPopup").GetComponent<NetworkAlertManager>();
+		alert = GameObject.Find("NetworkAlertManager").GetComponent<NetworkAlertManager>();
 		GetFriendListFromServer();
 		dataCount = 0;
 		childLock = 0;
@@ -374,7 +374,7 @@ public partial class RequestFriendList : MonoBehaviour {
 							text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NoticeVote, name.InnerText);
 						}
 						sender.SetMessage(text, 3f, consent.InnerText);
-						sender.txtCommnet.transform.localPosition = messagePosition;
+						sender.messageLabel.transform.localPosition = messagePosition;
 					}
 					break;
 				case "COMMENT" :
@@ -390,7 +390,7 @@ public partial class RequestFriendList : MonoBehaviour {
 								messageComment = body.InnerText.Remove(8) + "...";
 
 	                        sender.SetMessage(name.InnerText + "："  + messageComment, 3f, consent.InnerText);
-							sender.txtCommnet.transform.localPosition = messagePosition;
+							sender.messageLabel.transform.localPosition = messagePosition;
 						}
 					}
 					break;
@@ -398,21 +398,21 @@ public partial class RequestFriendList : MonoBehaviour {
 					// Unlike VOTE and COMMENT, this does not check sender for null.
 					if (GlobalData.globalMe.forceNoticeStart) {
 						sender.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NoticeFollow, name.InnerText), 3f, consent.InnerText);
-						sender.txtCommnet.transform.localPosition = messagePosition;
+						sender.messageLabel.transform.localPosition = messagePosition;
 					}
 					break;
 
 				case "ASSISTANT" :
 					if (GlobalData.globalMe.forceNoticeStart && body != null) {
 						sender.SetMessage(body.InnerText, 3f, consent.InnerText);
-						sender.txtCommnet.transform.localPosition = messagePosition;
+						sender.messageLabel.transform.localPosition = messagePosition;
 					}
 					break;
 				case "NOTICE" :
 					if (body != null) {
 						if (sender != null) {
 							sender.SetMessage(body.InnerText, 3f, consent.InnerText);
-							sender.txtCommnet.transform.localPosition = messagePosition;
+							sender.messageLabel.transform.localPosition = messagePosition;
 						}
 					}
 					break;
@@ -420,7 +420,7 @@ public partial class RequestFriendList : MonoBehaviour {
 					if (body != null) {
 						if (sender != null) {
 							sender.SetMessage(body.InnerText, 3f, consent.InnerText);
-							sender.txtCommnet.transform.localPosition = messagePosition;
+							sender.messageLabel.transform.localPosition = messagePosition;
 						}
 					}
                     // Runs even when there is no body, or no ShortTimeMessage to display it.

@@ -1118,6 +1118,11 @@ public partial class ShortTimeMessage : MonoBehaviour
         popupCamera.transform.localScale = Vector3.one;
 
     }
+    //! Button of the star, benefit and teach boxes (CategoryLogic): closes them with the popup.
+    private void BtnProcess_Recharge(GameObject obj)
+    {
+        Close_Popup();
+    }
     private void BtnProc_ClosePopup()
     {
         Close_Popup();

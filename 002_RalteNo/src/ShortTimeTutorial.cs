@@ -88,7 +88,7 @@ public class ShortTimeTutorial : MonoBehaviour
 		m_TouchMask = GameObject.Find("TutorialMaks").GetComponent<BoxCollider>();
 		m_Target = m_RightArrow.GetComponent<BoxCollider>();
 		
-		m_Content = GameObject.Find("CategoryContainer").GetComponent<CategoryLogic>();
+		m_Content = GameObject.Find("ContainerBase").GetComponent<CategoryLogic>();
 
 		CollectInfo();
 
@@ -132,7 +132,7 @@ public class ShortTimeTutorial : MonoBehaviour
 		// instead of fading.
 		SetAlpha(0.0f, 0.0f);
 
-        m_TutorialPopupBox = m_Content.box_ShortTimeMessage;
+        m_TutorialPopupBox = m_Content.m_ShortTimeMessage;
 
 		StartCoroutine(WaitOpenGuideTip());
 	}
@@ -166,7 +166,7 @@ public class ShortTimeTutorial : MonoBehaviour
         {
             UILabel Label_Name;
             mPrefab_ShortTutorialBox = m_TutorialPopupBox.Add_ShortTimePrefab(PRE.POPUP_SHORT_TUTORIAL_BOX, gameObject, "prefabPict_item menu03", out Label_Name);
-            Label_Name.text = GlobalData.TextDesc.GetTextDesc(TextDescInfo.POPUP_SHOP_TOOLTIP_MENU_TITLE_RECOMMENDED);
+            Label_Name.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.POPUP_SHOP_TOOLTIP_MENU_TITLE_RECOMMENDED);
 
             for (int i = 0; i < mPrefab_ShortTutorialBox.transform.childCount; ++i)
             {
@@ -239,11 +239,11 @@ public class ShortTimeTutorial : MonoBehaviour
             {
                 string rewardText = string.Empty;
                 if (GlobalData.TutorialRewardType == 1 || GlobalData.TutorialRewardType == 2)
-                    rewardText = GlobalData.TextDesc.GetTextDesc(TextDescInfo.TUTORIAL_ENDMESSAGE_TEXT2, GlobalData.TutorialRewardValue);
+                    rewardText = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.TUTORIAL_ENDMESSAGE_TEXT2, GlobalData.TutorialRewardValue);
                 else
-                    rewardText = GlobalData.TextDesc.GetTextDesc(TextDescInfo.TUTORIAL_ENDMESSAGE_TEXT3);
+                    rewardText = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.TUTORIAL_ENDMESSAGE_TEXT3);
 
-                Label_Name.text = GlobalData.TextDesc.GetTextDesc(TextDescInfo.TUTORIAL_ENDMESSAGE_TEXT, rewardText);
+                Label_Name.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.TUTORIAL_ENDMESSAGE_TEXT, rewardText);
             }
 
             for (int i = 0; i < findObj.transform.childCount; ++i)
@@ -388,7 +388,7 @@ public class ShortTimeTutorial : MonoBehaviour
 	}
 
     /// <summary>
-    /// _popupWindow 기준으로 체크 - 상점인경우 m_Content.m_ShopPacket 기준
+    /// _popupWindow 기준으로 체크 - 상점인경우 m_Content.m_CashShop 기준
     /// </summary>
     /// <param name="popName"></param>
     /// <returns></returns>
@@ -398,11 +398,11 @@ public class ShortTimeTutorial : MonoBehaviour
 		{
 	        // The shop, rhythm lobby and profile may not exist yet, so they are null-checked. The
 	        // other windows are assumed to exist.
-	        case ePopupWIN.SHOP:	if(m_Content.m_ShopPacket != null  && m_Content.m_ShopPacket._popupWindow.active) return true; break;
-	        case ePopupWIN.MYROOM:	if(m_Content.m_ROOM_MY.popupWindow.active) return true; break;
+	        case ePopupWIN.SHOP:	if(m_Content.m_CashShop != null  && m_Content.m_CashShop._popupWindow.active) return true; break;
+	        case ePopupWIN.MYROOM:	if(m_Content.m_Myroom.popupWindow.active) return true; break;
 	        case ePopupWIN.CAPTION:	if(m_Content.m_CaptionPacket.popupWindow.active) return true; break;
             case ePopupWIN.RHYTHM_GAME: if ( m_Content.m_RythmLobby != null && m_Content.m_RythmLobby.popupLockWindow.active) return true; break;
-	        case ePopupWIN.SOCIAL:	if(m_Content.m_Profile != null && m_Content.m_Profile._popupWindow.active) return true; break;
+	        case ePopupWIN.SOCIAL:	if(m_Content.m_ProfileBox != null && m_Content.m_ProfileBox._popupWindow.active) return true; break;
 	        case ePopupWIN.SHORT_TUTORIAL:	if(m_Content.shortTutorialWindow.active) return true; break;
 		}
 
@@ -502,13 +502,13 @@ public class ShortTimeTutorial : MonoBehaviour
 		else
 		{
             // 내 프로필인지 체크
-            if (m_Content.m_Profile != null && m_Content.m_Profile.owner_Profile_Key == GlobalData.GetProfileKey())
+            if (m_Content.m_ProfileBox != null && m_Content.m_ProfileBox.owner_Profile_Key == GlobalData.GetProfileKey())
             {
                 // 프로필 창이 열려 있다면
                 if (isPopupWindow(ePopupWIN.SOCIAL))
                 {
 				    // 튜토리얼 한번도 클릭한 적이 없다면
-                    if (nPrevTutoStep != 3 && !m_Content.m_Profile.IsMyRoom)
+                    if (nPrevTutoStep != 3 && !m_Content.m_ProfileBox.IsMyRoom)
                         SetTutorial_Blog1();
                 }
 				else if (isActiveObject(PRE.PANEL_MUSICSELECT) && nPrevTutoStep != 4)
@@ -546,7 +546,7 @@ public class ShortTimeTutorial : MonoBehaviour
 		// to it.
 		float vx = offsetX / (1.0f / 720.0f);
         Vector3 arrowObj = m_LeftArrow.transform.localScale;
-        SetMessage(GlobalData.TextDesc.GetTextDesc(TextDescInfo.TUTORIAL_MYROOM_TEXT), 0, -vx + 165.0f + arrowObj.x / 2.0f, 145.0f);
+        SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.TUTORIAL_MYROOM_TEXT), 0, -vx + 165.0f + arrowObj.x / 2.0f, 145.0f);
         SetTarget(-vx + 15.0f, 0.0f, 120.0f, 60.0f);
         showStartTime = Time.time;
 		SetAlpha(1.0f, 5.0f);
@@ -578,11 +578,11 @@ public class ShortTimeTutorial : MonoBehaviour
 
 		if(GlobalData.SceneInfo.curCategory == "RHYTHMGAME")
 		{
-            SetMessage(GlobalData.TextDesc.GetTextDesc(TextDescInfo.TUTORIAL_MYROOM_TEXT2), 1, 10.0f, 110.0f);
+            SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.TUTORIAL_MYROOM_TEXT2), 1, 10.0f, 110.0f);
         }
 		else
 		{
-			SetMessage(GlobalData.TextDesc.GetTextDesc(TextDescInfo.TUTORIAL_MYROOM_TEXT2_B), 1, -34.0f, 110.0f);
+			SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.TUTORIAL_MYROOM_TEXT2_B), 1, -34.0f, 110.0f);
 		}
 
 		SetTarget(-130.0f, -210.0f, 80.0f, 160.0f);
@@ -610,11 +610,11 @@ public class ShortTimeTutorial : MonoBehaviour
         Vector3 arrowObj = m_LeftArrow.transform.localScale;
         if( GlobalData.SceneInfo.curCategory == "RHYTHMGAME" )
         {
-			SetMessage(GlobalData.TextDesc.GetTextDesc(TextDescInfo.TUTORIAL_MYROOM_TEXT3), 2, -vx + 120.0f + arrowObj.x / 2.0f, 180.0f);
+			SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.TUTORIAL_MYROOM_TEXT3), 2, -vx + 120.0f + arrowObj.x / 2.0f, 180.0f);
 		}
 		else
 		{
-			SetMessage(GlobalData.TextDesc.GetTextDesc(TextDescInfo.TUTORIAL_MYROOM_TEXT3_B), 2, -vx + 80.0f + arrowObj.x / 2.0f, 180.0f);
+			SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.TUTORIAL_MYROOM_TEXT3_B), 2, -vx + 80.0f + arrowObj.x / 2.0f, 180.0f);
 		}
 		SetTarget(-vx + 40.0f, -240.0f, 120.0f, 60.0f);
         showStartTime = Time.time;
@@ -653,7 +653,7 @@ public class ShortTimeTutorial : MonoBehaviour
 		if(bOpenMusicTutorial)
 			return;
 
-		SetMessage(GlobalData.TextDesc.GetTextDesc(TextDescInfo.TUTORIAL_MYROOM_TEXT4), 0, 165f, 145f);
+		SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.TUTORIAL_MYROOM_TEXT4), 0, 165f, 145f);
         SetTarget(15f, 0f, 120f, 60f);
         showStartTime = Time.time;
         SetAlpha(1.0f, 5.0f);
@@ -672,7 +672,7 @@ public class ShortTimeTutorial : MonoBehaviour
 		if(bOpenMusicTutorial)
 			return;
 
-		SetMessage(GlobalData.TextDesc.GetTextDesc(TextDescInfo.TUTORIAL_MYROOM_TEXT5), 0, 10f, 250f);
+		SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.TUTORIAL_MYROOM_TEXT5), 0, 10f, 250f);
         SetTarget(-60f, 155f, 120f, 60f);
         showStartTime = Time.time;
         SetAlpha(1.0f, 5.0f);

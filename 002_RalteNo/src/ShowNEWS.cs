@@ -226,7 +226,7 @@ public partial class ShowNEWS : MonoBehaviour {
         closeTime = 0.0f;
         hideTime = 0.0f;
 
-        GameObject obj = GameObject.Find("Dont_Destroy");
+        GameObject obj = GameObject.Find("ShortTimeMessage");
         if ((bool)obj)
         {
             shortTimeMessage = obj.GetComponent<ShortTimeMessage>();
@@ -301,12 +301,12 @@ public partial class ShowNEWS : MonoBehaviour {
 		yield return new UnityEngine.WaitForSeconds(0.52f);
 		
 		while(true) {
-			if (!shortTimeMessage.msgPopup.active) {
-				if (noticeMessage != null && categoryLogic.loadingPopup == null) {
+			if (!shortTimeMessage.noticeBoard.active) {
+				if (noticeMessage != null && categoryLogic.m_async == null) {
 					shortTimeMessage.OpenShortTimeNotice(noticeMessage);
 					yield return new UnityEngine.WaitForSeconds(0.6f);
 
-					if (shortTimeMessage.msgPopup.active && shortTimeMessage.popBtnTitle.active) {
+					if (shortTimeMessage.noticeBoard.active && shortTimeMessage.popupCamera.active) {
 						GlobalData.popUpUrl = noticePopupIndex;
 					}
 				}
@@ -645,14 +645,14 @@ public partial class ShowNEWS : MonoBehaviour {
 					GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_MENU_NEWS_10),
 					gameObject,
 					"Recv_sendUpdateEvent");
-				shortTimeMessage.shBox.popUpImgIcon.transform.localPosition = new Vector3(-190.0f, -50.0f, 0);
-				shortTimeMessage.shBox.popUpTop.transform.localScale = new Vector3(0.8f,0.8f,0.8f); 
+				shortTimeMessage.popup.iconSprite.transform.localPosition = new Vector3(-190.0f, -50.0f, 0);
+				shortTimeMessage.popup.root.transform.localScale = new Vector3(0.8f,0.8f,0.8f); 
 				shortTimeMessage.SetPopupBack(ShortTimeMessage.eMSGBACK.eMSGBACK_YELLOW);
-				shortTimeMessage.shBox.popUpImg.spriteName = "Part_Cookie";
-				shortTimeMessage.shBox.popUpImg.transform.localPosition = new Vector3(-180.0f, -29.0f, 0);
-				shortTimeMessage.shBox.popUpMsg.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.EXTRA_STAIR_UP_COUNT);
-				shortTimeMessage.shBox.popUpMsg.transform.localPosition = new Vector3(-118.0f, -50.0f, 0);
-				shortTimeMessage.shBox.popUpMsg.enabled = true;
+				shortTimeMessage.popup.iconSprite.spriteName = "Part_Cookie";
+				shortTimeMessage.popup.iconSprite.transform.localPosition = new Vector3(-180.0f, -29.0f, 0);
+				shortTimeMessage.popup.infoLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.EXTRA_STAIR_UP_COUNT);
+				shortTimeMessage.popup.infoLabel.transform.localPosition = new Vector3(-118.0f, -50.0f, 0);
+				shortTimeMessage.popup.infoLabel.enabled = true;
 			}
 			break;
 		case "EPD_Holder":
@@ -910,10 +910,10 @@ public partial class ShowNEWS : MonoBehaviour {
 			musicLoadManager.LoadSoundXML();
 		}
 		
-		for (int i = 0; i < musicLoadManager.musicInfoList.Count; ++i) {
-			MusicLoadManager.MusicInfo info = musicLoadManager.musicInfoList[i];
-			if (info.code == code) {
-				string cm = musicLoadManager.musicInfoList[i].title;
+		for (int i = 0; i < musicLoadManager.mMusics.Count; ++i) {
+			MusicLoadManager.MusicInfo info = musicLoadManager.mMusics[i];
+			if (info.displayOrder == code) {
+				string cm = musicLoadManager.mMusics[i].themeName;
 				if (cm.Length >= 6) {
 					return cm.Remove(5) + "..";
 				} else {
@@ -935,13 +935,13 @@ public partial class ShowNEWS : MonoBehaviour {
 			musicLoadManager.LoadSoundXML();
 		}
 		
-		for (int i = 0; i < musicLoadManager.musicInfoList.Count; ++i) {
-			MusicLoadManager.MusicInfo info = musicLoadManager.musicInfoList[i];
-			if (info.code == code) {
-				MusicLoadManager.MusicInfo mi = musicLoadManager.musicInfoList[i];
-				string cm = mi.title;
+		for (int i = 0; i < musicLoadManager.mMusics.Count; ++i) {
+			MusicLoadManager.MusicInfo info = musicLoadManager.mMusics[i];
+			if (info.displayOrder == code) {
+				MusicLoadManager.MusicInfo mi = musicLoadManager.mMusics[i];
+				string cm = mi.themeName;
 
-				artist = musicLoadManager.musicInfoList[i].artist;
+				artist = musicLoadManager.mMusics[i].compositerName;
 				return cm;
 			}
 		}

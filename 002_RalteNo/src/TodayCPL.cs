@@ -32,7 +32,7 @@ public partial class TodayCPL : MonoBehaviour {
         widthBox = maxWH / minWH * 90;
         todayCPL = this.gameObject;
         npCamera = GameObject.Find("FlipCamera");
-        networkManager = GameObject.Find("NetworkingManager").GetComponent<NetworkAlertManager>();
+        networkManager = GameObject.Find("NetworkAlertManager").GetComponent<NetworkAlertManager>();
         rotationPanel = GameObject.Find("BasePanel").GetComponent<Transform>();
         bgPortrait = GameObject.Find("PortalPicture").GetComponent<UITexture>();
         // This material is created per instance and destroyed together with the card, along with
@@ -244,12 +244,12 @@ public partial class TodayCPL : MonoBehaviour {
     }
 
     public void DownloadPortraitFromServer(string filename, string uid) {
-        DirectoryInfo dirInfo = new DirectoryInfo(GlobalData.versionInstance);
+        DirectoryInfo dirInfo = new DirectoryInfo(GlobalData.photoPath);
         if (!dirInfo.Exists) {
             dirInfo.Create();
         }
 
-        string file = GlobalData.versionInstance + filename;
+        string file = GlobalData.photoPath + filename;
         FileInfo titlePNG = new FileInfo(file);
         // The network is contacted only when no cached copy with this file name exists. The file
         // name and uid are kept so Error_DownloadPortrait can repeat the same request.
@@ -272,7 +272,7 @@ public partial class TodayCPL : MonoBehaviour {
                 // The cache is written under previousWrapper, not under the requested file name.
                 // When previousWrapper is null nothing is stored, and GetTextureFromDevice then
                 // loads nothing.
-                File.WriteAllBytes(GlobalData.versionInstance + "/" + recommdInfo.previousWrapper, bytesImage);
+                File.WriteAllBytes(GlobalData.photoPath + "/" + recommdInfo.previousWrapper, bytesImage);
             }
 
             DestroyImmediate(tex);
@@ -297,7 +297,7 @@ public partial class TodayCPL : MonoBehaviour {
 
     public IEnumerator GetTextureFromDevice() {
         if (recommdInfo.previousWrapper != null) {
-            string url = "file:///" + GlobalData.versionInstance + "/" + recommdInfo.previousWrapper;
+            string url = "file:///" + GlobalData.photoPath + "/" + recommdInfo.previousWrapper;
             WWW www = new WWW(url);
             yield return www;
             // Swaps the portrait to the cached file. WWW errors are not checked here.

@@ -169,7 +169,7 @@ public partial class Tutorial : MonoBehaviour {
         m_objects.SetActiveRecursively(SelectionStream.ShowForm(104832) != 0);
 
 		GameObject v;
-        switch(GlobalData.aim)
+        switch(GlobalData.tutorial_sceneState)
         {
             case TUTORIALSCENESTATE.HOME:
 				///defHomeAniReset
@@ -254,7 +254,7 @@ public partial class Tutorial : MonoBehaviour {
 
     void SetTexture()
     {
-        GlobalData.gqn("7w8rWk4XlrL9y3seDZCYGzsnyHPRkaTv");
+        GlobalData.Log("7w8rWk4XlrL9y3seDZCYGzsnyHPRkaTv");
         // Needs both the bundle loaded and checkPosition within the range of assets; otherwise
         // this line throws.
         Texture texture = InstructionAssets.Load(assets[checkPosition].Main_image_tutorial) as Texture;
@@ -268,7 +268,7 @@ public partial class Tutorial : MonoBehaviour {
     /// </summary>
     void LoadTutorialResources(WWW www)
     {
-        GlobalData.gqn("YkUWwdhP5BIyITXrNf0VHxei1Omcxjqa");
+        GlobalData.Log("YkUWwdhP5BIyITXrNf0VHxei1Omcxjqa");
         InstructionAssets = www.assetBundle;
 
         //On/Off형식 튜토리얼을 요청시

@@ -1,5 +1,6 @@
 /// <summary>
-/// Default instance has idPosition equal to the member valued 0 and both strings null.
+/// One tutorial page: its state, its text (enu) and the bundle name of its picture. The default
+/// instance has idPosition equal to the member valued 0 and both strings null.
 /// </summary>
 public struct TutorialInstruction
 {
@@ -7,5 +8,5 @@ public struct TutorialInstruction
 
     public string enu;
 
-    public string nameEnabled;
+    public string Main_image_tutorial;
 }

@@ -41,7 +41,7 @@ sealed class UILevelUp : MonoBehaviour
         o = GameObject.Find(PaneLoader.ShowForm(151120));
         if (o != null)
         {
-            o.GetComponent<UILabel>().text = (GlobalData.myAccountInfo.asx.ToString());
+            o.GetComponent<UILabel>().text = (GlobalData.myAccountInfo.level.ToString());
         }
 
         o = GameObject.Find(PaneLoader.ShowForm(146399));
@@ -55,7 +55,7 @@ sealed class UILevelUp : MonoBehaviour
         {
             // Badge choice depends only on the level's remainder; four remainder values pick one
             // sprite and every other value picks the second.
-            int levelRemainder = GlobalData.myAccountInfo.asx % SelectionStream.ShowForm(120030);
+            int levelRemainder = GlobalData.myAccountInfo.level % SelectionStream.ShowForm(120030);
             string spriteName;
             if (levelRemainder == SelectionStream.ShowForm(120034) || levelRemainder == SelectionStream.ShowForm(120038) || levelRemainder == SelectionStream.ShowForm(120042) || levelRemainder == SelectionStream.ShowForm(120046))
             {

@@ -31,6 +31,7 @@ public class audio_play : MonoBehaviour {
     public int flu = j.SelectionStream.ShowForm( 120878 );
     public int flv = j.SelectionStream.ShowForm( 120882 );
     public float flx;
+    public bool _isPause;           // set when a play restarts (GamePlay.RestartGame)
 
     public void SetNomoreEndCheck()
     {

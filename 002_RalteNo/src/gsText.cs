@@ -314,6 +314,15 @@ public class gsText
 	}
 
 	/// <summary>
+	/// Re-anchors the label: each TextAnchor has the widget pivot of the same place (MiddleLeft
+	/// gives Left), in the same order.
+	/// </summary>
+	public static void ResizeLabel(UILabel ul, TextAnchor anchor)
+	{
+		ul.pivot = (UIWidget.Pivot)(int)anchor;
+	}
+
+	/// <summary>
 	/// Like ResizeLabel but shrinks x and y together.
 	/// </summary>
 	public static void ResizeLabel2(UILabel ul, float lineWidth)
@@ -347,6 +356,14 @@ public class gsText
 		// The label keeps any scale it had before; this call only ever lowers the scale and never
 		// raises it back.
 		label.text = text;
+	}
+
+	/// <summary>
+	/// Sets the label to format with text in place of {0} (for example "x{0}" and "3" give "x3").
+	/// </summary>
+	public static void LabelPrint(UILabel label, string format, string text)
+	{
+		label.text = string.Format(format, text);
 	}
 
 	/// <summary>

@@ -1,0 +1,171 @@
+using System;
+using System.Xml;
+using UnityEngine;
+
+// The reply handlers of the board requests (RequestBoard, RequestBoardReply, ReqUserLog) and the
+// request state that those senders keep.
+public partial class ProfileBoard : MonoBehaviour
+{
+    // Board cursor values: kNULL is the start and "no entry", kINVALID the closed edit row, kEMPTY
+    // the empty request option.
+    private const int kNULL = 0;
+    private const int kINVALID = -1;
+    private const string kEMPTY = "";
+    // Retries made for the request in flight.
+    private int requestCount;
+    // Start index (or parent post for replies) of the request in flight.
+    private int backupIndex;
+
+    // Reads the board entries of a reply: every element that carries a "secretcode" is one entry,
+    // with its photo file in "fileportrait" as Recv_sendUpdateBoard reads them. Returns the count.
+    private int ReadBoardItems(XmlNode root, int insertAt, int parent)
+    {
+        int count = 0;
+        foreach (XmlNode node in root.ChildNodes)
+        {
+            XmlNode code = node.SelectSingleNode("secretcode");
+            if (code == null)
+            {
+                continue;
+            }
+            BlogBoard_ITEM item = default(BlogBoard_ITEM);
+            item.index = int.Parse(code.InnerText);
+            XmlNode photo = node.SelectSingleNode("fileportrait");
+            if (photo != null && photo.InnerText != string.Empty && photo.InnerText != "toll00")
+            {
+                item.drl = photo.InnerText;
+            }
+            item.drf = parent != kINVALID;
+            item.nameEnabled = (parent != kINVALID) ? parent : kNULL;
+            currentItems.Insert(insertAt + count, item);
+            count++;
+        }
+        return count;
+    }
+
+    // Parses the common head of a board reply; null when the request failed.
+    private XmlNode ReadBoardReply(string xmlData)
+    {
+        isRefreshing = false;
+        requestCount = kNULL;
+        if (xmlData == null)
+        {
+            NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SER_RECEV_FAIL));
+            return null;
+        }
+        XmlDocument xmlDoc = new XmlDocument();
+        xmlDoc.XmlResolver = null;
+        try
+        {
+            xmlDoc.LoadXml(xmlData);
+        }
+        catch (XmlException)
+        {
+            NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SERVERREADMORE), xmlData);
+            return null;
+        }
+        XmlNode xmlRoot = xmlDoc.FirstChild;
+        XmlNode errorCode = (xmlRoot != null) ? xmlRoot.SelectSingleNode("ErrorCode") : null;
+        if (errorCode == null || errorCode.InnerText != "1")
+        {
+            shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SER_RECEV_FAIL));
+            return null;
+        }
+        return xmlRoot;
+    }
+
+    // Reply to RequestBoard: the page's posts follow the ones already held, the paging cursor
+    // (currentInfo) moves to the last post, and the board is laid out again.
+    private void Recv_sendReqBoard(string xmlData)
+    {
+        XmlNode xmlRoot = ReadBoardReply(xmlData);
+        boardCamera.camera.enabled = true;
+        if (xmlRoot == null)
+        {
+            return;
+        }
+        int added = ReadBoardItems(xmlRoot, currentItems.Count, kINVALID);
+        currentInfo.nameEnabled = currentItems.Count;
+        if (added > 0)
+        {
+            currentInfo.idPosition = currentItems[currentItems.Count - 1].index;
+        }
+        RepositionItem(1);
+    }
+
+    // Reply to RequestBoardReply: the replies of post backupIndex go in after the replies of that
+    // post already held.
+    private void Recv_sendReqBoardReply(string xmlData)
+    {
+        XmlNode xmlRoot = ReadBoardReply(xmlData);
+        if (xmlRoot == null)
+        {
+            return;
+        }
+        int at = 0;
+        while (at < currentItems.Count && !(currentItems[at].index == backupIndex && !currentItems[at].drf))
+        {
+            at++;
+        }
+        if (at == currentItems.Count)
+        {
+            return;
+        }
+        at++;
+        while (at < currentItems.Count && currentItems[at].drf && currentItems[at].nameEnabled == backupIndex)
+        {
+            at++;
+        }
+        int added = ReadBoardItems(xmlRoot, at, backupIndex);
+        if (added > 0)
+        {
+            RepositionItem(1);
+        }
+    }
+
+    // Reply to ReqUserLog: each visit in the reply (uid, nickname, index, sent time, read as
+    // PBLogManager reads its log entries) is merged into the saved log and the log board.
+    private void Recv_sendReqPBLog(string xmlData)
+    {
+        if (xmlData == null)
+        {
+            isUserLogLoaded = false;
+            return;
+        }
+        XmlDocument xmlDoc = new XmlDocument();
+        xmlDoc.XmlResolver = null;
+        try
+        {
+            xmlDoc.LoadXml(xmlData);
+        }
+        catch (XmlException)
+        {
+            isUserLogLoaded = false;
+            NetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SERVERREADMORE), xmlData);
+            return;
+        }
+        XmlNode xmlRoot = xmlDoc.FirstChild;
+        if (xmlRoot == null)
+        {
+            return;
+        }
+        foreach (XmlNode n in xmlRoot.SelectNodes(j.PaneLoader.ShowForm(8489)))
+        {
+            PBLogManager.PBlog_ITEM item = default(PBLogManager.PBlog_ITEM);
+            XmlNode child = n.SelectSingleNode(j.PaneLoader.ShowForm(9945));
+            if (child != null) item.index = int.Parse(child.InnerText);
+            child = n.SelectSingleNode(j.PaneLoader.ShowForm(15501));
+            if (child != null) item.uid = child.InnerText;
+            child = n.SelectSingleNode(j.PaneLoader.ShowForm(9974));
+            if (child != null) item.nickname = child.InnerText;
+            child = n.SelectSingleNode(j.PaneLoader.ShowForm(14656));
+            item.sent_time = (child != null) ? Convert.ToDateTime(child.InnerText) : GlobalData.GetServerTime();
+            PBLogManager.Insert(item, logItems);
+        }
+        PBLogManager.Save();
+        if (currentItems == logItems)
+        {
+            RepositionItem(1);
+        }
+    }
+}
