@@ -166,7 +166,7 @@ public partial class CashShop : MonoBehaviour
 		Material portraitMat = null;
 		
 		
-		UnityEngine.GameObject _myRoom = UnityEngine.GameObject.Find( "MyRoomBG" );
+		UnityEngine.GameObject _myRoom = UnityEngine.GameObject.Find( "PortraitMgr" );
 		if( _myRoom )
 		{
 			portraitMgr = _myRoom.GetComponent<PortraitMgr>();
@@ -314,7 +314,7 @@ public partial class CashShop : MonoBehaviour
 		awl.localPosition = _dragbarPosition;
 		
 		// 포트레이트 매니저를 캐쉬에 가져온다
-		_myRoom = UnityEngine.GameObject.Find("MyRoomBG");
+		_myRoom = UnityEngine.GameObject.Find("PortraitMgr");
 		if( _myRoom != null )
 		{
 			_portraitMgr = _myRoom.GetComponent<PortraitMgr>();
@@ -561,7 +561,7 @@ public partial class CashShop : MonoBehaviour
 			ProcessDatabase( true );
 			
 			UnityEngine.GameObject cashshopManager =
-				UnityEngine.GameObject.Find("CashShopManager");
+				UnityEngine.GameObject.Find(j.PaneLoader.ShowForm(33413));
 			if( cashshopManager )
 			{
 				cashshopManager.GetComponent<CashShopManager>().
@@ -937,7 +937,7 @@ public partial class CashShop : MonoBehaviour
 				}
 				
 				// 유저 정보 갱신
-				UnityEngine.GameObject getMyroomObj = UnityEngine.GameObject.Find("MyRoomBG");
+				UnityEngine.GameObject getMyroomObj = UnityEngine.GameObject.Find(j.PaneLoader.ShowForm(33735));
 				if( getMyroomObj != null )
 				{
 					getMyroomObj.GetComponent<NetworkMyroom>().

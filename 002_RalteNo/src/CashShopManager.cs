@@ -52,7 +52,7 @@ public class CashShopManager : MonoBehaviour {
             GameObject _giftBox = GameObject.Find("GiftBox");
             if( _giftBox ) _giftBox.GetComponent<PresentBox>().ClosePresentBox();
 
-            GameObject _newsManager = GameObject.Find("NewsManager");
+            GameObject _newsManager = GameObject.Find("LayerDialog");
             if( _newsManager )
             {
                 ShowNEWS _news = _newsManager.GetComponent<ShowNEWS>();

@@ -1059,7 +1059,7 @@ public partial class CharacterData : MonoBehaviour {
     void CheckBlinkEye()
     {
         bool bBlink = false;
-        GameObject canvasGameObj = GameObject.Find("Canvas");
+        GameObject canvasGameObj = GameObject.Find("_GamePlay");
         if (canvasGameObj != null)
         {
             GamePlay gameplay = canvasGameObj.GetComponent<GamePlay>();

@@ -331,7 +331,7 @@ public partial class ClubList : MonoBehaviour {
 			if(spliters[1] == "M"){ userGender = true; }
 		}
 		// The local player sitting in a non-master slot with ready 0 enables auto-accept.
-		if(uid == GlobalData.SvUserAccount.uuid && !bMaster && userReady == 0){ SvClubPlay.isUserAutoAccept = true; }
+		if(uid == GlobalData.myAccountInfo.idPosition && !bMaster && userReady == 0){ SvClubPlay.isUserAutoAccept = true; }
 		UserAccountData userExist = null;
 		// Lookup order is the cache, then the local account, then the global search, then a server
 		// request. The server reply fills the cache through Recv_sendReqUserData.
@@ -339,8 +339,8 @@ public partial class ClubList : MonoBehaviour {
 			SvClubPlay.SetLoadAvata(userExist);
 		}else{
 			userExist = null;
-			if(uid == GlobalData.SvUserAccount.uuid){
-				userExist = GlobalData.SvUserAccount;
+			if(uid == GlobalData.myAccountInfo.idPosition){
+				userExist = GlobalData.myAccountInfo;
 			}else{
 				userExist = GlobalData.SearchUserAccountData(uid);
 			}
@@ -351,7 +351,7 @@ public partial class ClubList : MonoBehaviour {
 					Material mat = SvClubPlay.portraitMgr.AddPhotoFrameUser(uid, userExist.PHOTO);
 				}
 			}else{
-				GlobalData.SvAccount.sendReqUserData(uid, "CLUBLIST", Recv_sendReqUserData, Error_sendReqUserData);
+				GlobalData.dataProtocol.ShowForm(uid, "CLUBLIST", Recv_sendReqUserData, Error_sendReqUserData);
 			}
 		}
 	}

@@ -50,6 +50,12 @@ public class MatchUserData
     public int cou;                 // hearts that can be sent to this user
     public int cov;                 // friend number, 0 when not a friend
     public int cow;                 // user status bits
+
+    /* friend-list rows (MessageNetworkManager.FriendList_XmlParsing), kept as the reply gives them */
+    public string lastupdate, infotext, ornamelist, special_flag, comment, new_msg_yn, nickUrl;
+    public DateTime showtime;       // "lines"
+    public DateTime timestamp;      // "uptime", the portrait's upload time
+    public int msg_num;             // "m_id"
 }
 	
 

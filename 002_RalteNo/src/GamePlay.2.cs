@@ -8,7 +8,7 @@ public partial class GamePlay : MonoBehaviour
 	// Fields this piece reads and writes under its own names; the first commit declares no other name for them.
 	private string Save, m_ComboText, m_EffectPath1, m_EffectPath2, m_EffectPath3, m_ResultName1, m_ResultName2;
 	private string m_ResultName3, m_ResultName4, m_ResultName5, m_SaveName, room_mode, room_pic, room_title, roomid;
-	private string tagname, time_string;
+	private string memberID, time_string;
 	private AssetBundle asset;
 	private GameObject backgroundPrefab, idIndex, instance, instanceID, m_Charactor_Light, m_EndingTextureParent, waveNode;
 	private UILabel comparisonResult, fpsDisposed, m_RankLabel, m_ResultLabel, timerResult;
@@ -25,7 +25,7 @@ public partial class GamePlay : MonoBehaviour
 	private int m_BulletMax, m_JudgeCount, m_JudgeIndex, m_LoadCount, m_LongNoteCount, m_LongNoteIndex, m_LongNoteLane;
 	private int m_LongNoteMax, m_MaxCombo, m_MissCount, m_NoteMax, m_PerfectCount, m_PlayOption, m_RankObjectCount;
 	private int m_ResultRank, m_ResultScore, m_ResultStep, m_SaveIndex, m_ScoreTarget, m_SkipScore, m_SliderCount;
-	private int m_SoundChannelCount, m_SpeedLevel, memberID, skip_after;
+	private int m_SoundChannelCount, m_SpeedLevel, tagname, skip_after;
 	private Vector3[] m_CameraPositions, m_CameraRotations, m_CharacterPositions, m_CharacterRotations, m_EffectPositions;
 	private Vector3[] m_LanePositions;
 	private string[] m_DataLIst;

@@ -712,10 +712,10 @@ public partial class GamePlay : MonoBehaviour
         if (isZzak(string.Empty)){
             return true;
         }
-        else if(GlobalData.GetSavedTime("ZZAK_REQUEST_TIME") >= GlobalData.GetNowTime()){
+        else if(GlobalData.GetSavedTime("ZZAK_REQUEST_TIME") >= GlobalData.GetServerTime()){
             return true;
         }
-        else if ( GlobalData.IsEmptyID(GlobalData.g_stUserInfo.snsID) || (GlobalData.JoinDomain(GlobalData.g_stUserInfo.userID) && GlobalData.GetUserLevel() >= GlobalData.g_nRequireLevel) )  
+        else if ( GlobalData.IsEmptyID(GlobalData.g_stUserInfo.snsID) || (GlobalData.HasPrefix(GlobalData.g_stUserInfo.userID) && GlobalData.GetUserLevel() >= GlobalData.g_nRequireLevel) )  
         {
             return true;
         }
@@ -813,9 +813,9 @@ public partial class GamePlay : MonoBehaviour
 
         // The roulette item list is static and is built only once per process, so later games
         // reuse it.
-        if (UIRoulette.ROULETTE_ITEMS == null)
+        if (UIRoulette.rouletteItemList == null)
         {
-            UIRoulette.ROULETTE_ITEMS = new BetterList<UIRoulette.RouletteItem>();
+            UIRoulette.rouletteItemList = new BetterList<UIRoulette.RouletteItem>();
 			int textNext = 1701;
             // The loop builds four items with IDs 4, 6, 0 and 2, from 1700 to 1706 in steps of 2,
             // modulo 8. Every item except ID 0 takes text from the entries numbered 1701, 1703 and
@@ -823,44 +823,44 @@ public partial class GamePlay : MonoBehaviour
             for (int i = 1700; i < 1700+8; i += 2)
             {
                 UIRoulette.RouletteItem item = new UIRoulette.RouletteItem();
-                item.m_nID = i % 8;
-                if (item.m_nID == 0)
-                    item.szText = String.Empty;
+                item.nameStringKey = i % 8;
+                if (item.nameStringKey == 0)
+                    item.nameString = String.Empty;
                 else
                 {
-                    item.szText = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ROULETTE, textNext);
+                    item.nameString = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ROULETTE, textNext);
                     textNext += 2;
                 }
 
-                switch (item.m_nID)
+                switch (item.nameStringKey)
                 {
                     case 0:
                         {
-                            item.szTexture = "ButtonReward_buff";
+                            item.itemUrl = "ButtonReward_buff";
                             break;
                         }
                     case 1:
                         {
-                            item.szTexture = "ButtonReward_item1";
+                            item.itemUrl = "ButtonReward_item1";
                             break;
                         }
                     case 2:
                         {
-                            item.szTexture = "ButtonReward_item2";
+                            item.itemUrl = "ButtonReward_item2";
                             break;
                         }
                     case 3:
                         {
-                            item.szTexture = null;
+                            item.itemUrl = null;
                             break;
                         }
                 }
                 
 
-                UIRoulette.ROULETTE_ITEMS.Add(item);
+                UIRoulette.rouletteItemList.Add(item);
             }
-            UIRoulette.g_szROULETTE = "ButtonReward_item2";
-            UIRoulette.g_szLastGYOOBEE_CHEER_MSG = "Roulette_Gyoobee_Cheer";
+            UIRoulette.rouletteExclusiveItemURL = "ButtonReward_item2";
+            UIRoulette.rouletteExclusiveTextNick = "Roulette_Gyoobee_Cheer";
         }
         Application.LoadLevelAdditive("NextAni");
 

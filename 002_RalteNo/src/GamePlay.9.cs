@@ -448,7 +448,7 @@ public partial class GamePlay : MonoBehaviour
 				{
 					StartCoroutine( "SyncTimerExitMessage" );
 				}
-				GlobalData.ShowForm( false );
+				GlobalData.SetAutoRotate( false );
 				// Unused assets are released and the heap is collected here, while the stage is
 				// shown and before play starts, so the cost does not land during play.
 				AsyncOperation	LoadAssetOperation	= Resources.UnloadUnusedAssets();

@@ -2565,6 +2565,7 @@ public partial class GlobalData : MonoBehaviour
     public static UserAccountData g_UserAccountData_B = new UserAccountData();
     public static UserAccountData purchase           = new UserAccountData();   // owner of the room being played
     public static UserAccountData NowMatchUserData;
+    public static PlayerBlogData  t_playerBlogData = new PlayerBlogData();
     public static List<SelectMusic.PlayScoreInfo> TARGET_FRIEND_RECORD = new List<SelectMusic.PlayScoreInfo>();
     public static List<SelectMusic.PlayScoreInfo> albumRecordIndex     = new List<SelectMusic.PlayScoreInfo>();
     public static List<UserAccountData> friendListData = new List<UserAccountData>();   // friends that accepted
@@ -2584,12 +2585,13 @@ public partial class GlobalData : MonoBehaviour
     public static Material aip, aiq;
     public static bool    alq;
     public static byte[]  resultBuffer, replayBuffer;   // result and replay data of the last play, dropped on leaving the select scene
+    public static class FrameItemType { public const int Material = 0, Texture = 1; }   // kinds of FrameItemInfo.rarelityType, in the order named
     public static class DIFFICULTY { public const int EASY = 0, NORMAL = 1, HARD = 2, FREAK = 3; }   // play types of a song
 
     // Flags and values that one scene sets and another reads.
     public static bool    isUserDataChange, isStarted, isOnline, isLimitedMenu, isArcadePlay, hideWishItem, tintPortraits;
     public static bool    showFavoriteInfo, someEffect, useFavoriteInterest, network_use_flag, noBonusMode, transFlag;
-    public static bool    instSystem, bPesterEnable, CommunityMention, PROFILE_3D_MODE;
+    public static bool    instSystem, bPesterEnable, CommunityMention, PROFILE_3D_MODE, isAppInstalled;
     public static int     userDataCache, isDownload, propStoreCache, eventShop, buyPopupType, commonCount, loginType;
     public static int     selectMusicMode, profileState, popUpUrl, messengerEnterType, five_star, currentWorkStatus;
     public static int     networkNRetryCount, g_nRequireLevel, firstUserData, photoFrame_Cooldown, evUserStat1_checkCreatePresentObj;
@@ -2604,6 +2606,7 @@ public partial class GlobalData : MonoBehaviour
     public static Material PLAYER_MATERIAL;
     public static List<string> aje;
     public static int     previousMessage;          // sale mode the present popup opens in
+    public static int     previousColor;            // group memos allowed a day (ProfileBox)
     public static List<string> myRoomBoards = new List<string>();
     public static Dictionary<int, DateTime> allPopMessage = new Dictionary<int, DateTime>();
     public static Dictionary<int, string> m_effectDict;
@@ -2612,7 +2615,7 @@ public partial class GlobalData : MonoBehaviour
     // Numbers of the room, news and friend-box layouts.
     public static int     MAXCNT_MATCHUSER_MYROOM, MAXCNT_BOARD_USER, MAX_ITEM_ICON, DESDONK_LEN, MATCHUSER_SAVED_TIME;
     public static float   DEFALT_RESOLUTION_WIDTH, EVENT_MESSAGE_WIDTH, EVENT_MESSAGE_HEIGHT;
-    public static float   HORIZON_SPACE, HORIZON_OFFSET, VERTICAL_SPACE, VERTICAL_RANDOM, STAR_OBJECT_WIDTH, STAR_OBJECT_HEIGHT;
+    public static float   HORIZON_SPACE, HORIZON_OFFSET, VERTICAL_SPACE, VERTICAL_RANDOM, INTERVER_VERTICAL, STAR_OBJECT_WIDTH, STAR_OBJECT_HEIGHT;
     public static float   STAR_OBJECT_OFFSET_X, STAR_OBJECT_OFFSET_Y, STAR_OBJECT_OFFSET_Z, STAR_Z_OFFSET, STAR_Z_OFFSET_CONST;
     public static float   DEALT_OBJECT_WIDTH, DEALT_OBJECT_HEIGHT, DEALT_OBJECT_DEPTH, PARTICLE_FX_WIDTH, PARTICLE_FX_HEIGHT, PARTICLE_FX_DEPTH;
     public static string  PREFIX_TEX_PORTRAIT = nameof(PREFIX_TEX_PORTRAIT);

@@ -129,4 +129,16 @@ public partial class Item : MonoBehaviour
 		PreEquip(bvx);
 		ClearEquipInfos();
 	}
+
+	// 버튼 글자: the first direct child that has a UILabel, or null when none has one.
+	public static UILabel GetBtnLabel(Transform trans)
+	{
+		for (int i = 0; i < trans.GetChildCount(); ++i)
+		{
+			UILabel label = trans.GetChild(i).GetComponent<UILabel>();
+			if (label != null)
+				return label;
+		}
+		return null;
+	}
 }

@@ -253,12 +253,12 @@ public partial class Item : MonoBehaviour
 						if (GlobalData.frameItemDataTable.TryGetValue(sgeneralItemInfo.idPosition, out value))
 						{
 							Material frameMaterial = null;
-							switch (value.amu)
+							switch (value.rarelityType)
 							{
 							case 0:
 								break;
 							case 1:
-								this.bwr.m_PhotoFrameMaterial.TryGetValue(value.idPosition, out frameMaterial);
+								this.bwr.m_PhotoFrameMaterial.TryGetValue(value.textureData, out frameMaterial);
 								break;
 							}
 							if (frameMaterial != null)
@@ -433,9 +433,9 @@ public partial class Item : MonoBehaviour
 			if (GlobalData.frameItemDataTable.TryGetValue(genPrice.idPosition, out frameItemInfo))
 			{
 				Material material = null;
-				if (frameItemInfo.amu == 1)
+				if (frameItemInfo.rarelityType == 1)
 				{
-					this.bwr.m_PhotoFrameMaterial.TryGetValue(frameItemInfo.idPosition, out material);
+					this.bwr.m_PhotoFrameMaterial.TryGetValue(frameItemInfo.textureData, out material);
 				}
 				if (this.bsl != null)
 				{

@@ -2193,7 +2193,7 @@ public partial class Messenger : MonoBehaviour
         if (slot != string.Empty)
         {
             Material material = cacheBackground.material;
-            Texture texture = globalData.ShowForm("UI/GamePlay/BackGround/" + slot);
+            Texture texture = globalData.GetMyRoomStageBgTexture("UI/GamePlay/BackGround/" + slot);
 
             if (texture != null)
             {

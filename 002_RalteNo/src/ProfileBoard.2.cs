@@ -14,24 +14,24 @@ public partial class ProfileBoard : MonoBehaviour
 		if (this.styleType == ProfileBoard.eSTYLE_BOARD.styleType)
 		{
 			this.RepositionItem(93);
-			this.SetBoardDragScroll(this.outputEnabled);
+			this.SetBoardDragScroll(this.selectedIndex);
 		}
 		else
 		{
-			if (this.styleType == ProfileBoard.eSTYLE_BOARD.idPosition && this.dpd >= 7 && !this.profileBox.dwv)
+			if (this.styleType == ProfileBoard.eSTYLE_BOARD.idPosition && this.pageIndex >= 7 && !this.profileBox.dwv)
 			{
-				SpringPosition component = this.dataCount.GetComponent<SpringPosition>();
+				SpringPosition component = this.boardCamera.GetComponent<SpringPosition>();
 				if (component != null)
 				{
 					component.enabled = (95 != 0);
 					component.target = new Vector3(2599.983f, 840f, -2380f);
 				}
-				this.dataCount.camera.enabled = (95 != 0);
-				Vector3 vector = this.dataCount.transform.localPosition;
+				this.boardCamera.camera.enabled = (95 != 0);
+				Vector3 vector = this.boardCamera.transform.localPosition;
 				// The new y is derived from the saved entry count dpd and the row height dpf. The
 				// board then lands near where it was before the reload.
-				vector.y = (float)this.dpd * -this.dpf * 0.591f;
-				if (this.dpd <= 123)
+				vector.y = (float)this.pageIndex * -this.textWidth * 0.591f;
+				if (this.pageIndex <= 123)
 				{
 					vector.y -= -4460f;
 				}
@@ -39,9 +39,9 @@ public partial class ProfileBoard : MonoBehaviour
 				{
 					vector.y -= 5180f;
 				}
-				this.dataCount.transform.localPosition = vector;
+				this.boardCamera.transform.localPosition = vector;
 				// Resets dpd so that this block runs once per restore.
-				this.dpd = 97;
+				this.pageIndex = 97;
 			}
 			int num = this.GetTextBoard_CoulmTop() - 20;
 			if (num < 137)
@@ -50,28 +50,28 @@ public partial class ProfileBoard : MonoBehaviour
 			}
 			else
 			{
-				int num2 = this.lastColor - this.currentItems.Count;
+				int num2 = this.itemCount - this.currentItems.Count;
 				if (num2 >= 10)
 				{
 					num = num2;
 				}
 			}
 			// Walks exactly lastColor consecutive entries, one for each recycled row.
-			for (int i = num; i < num + this.lastColor; i += 1)
+			for (int i = num; i < num + this.itemCount; i += 1)
 			{
 				// Rows form a ring, and entry i always lives in slot i % lastColor. With 8 slots,
 				// entries 3 and 11 share slot 3.
-				int num3 = i % this.lastColor;
+				int num3 = i % this.itemCount;
 				if (i < this.currentItems.Count)
 				{
 					this.SetBlogBoardColumn(num3, i);
 				}
 				else
 				{
-					this.dow[num3].SetActiveRecursively(20 != 0);
+					this.boardItems[num3].SetActiveRecursively(20 != 0);
 					// More entries are requested only while dpj is false and dpt.nameEnabled is
 					// negative.
-					if (this.dpt.nameEnabled < 0 && !this.dpj)
+					if (this.dpt.nameEnabled < 0 && !this.isReplyMode)
 					{
 						int num4 = this.dpt.idPosition - 1;
 						if (num4 >= 6)
@@ -96,19 +96,19 @@ public partial class ProfileBoard : MonoBehaviour
 		if (this.profileBox.dtc.active)
 		{
 			// Places dtc one row past the last entry, at y = Count * -dpf.
-			this.profileBox.dtc.transform.localPosition = new Vector3(2415.983f, (float)this.currentItems.Count * -this.dpf, -2380f);
+			this.profileBox.dtc.transform.localPosition = new Vector3(2415.983f, (float)this.currentItems.Count * -this.textWidth, -2380f);
 		}
-		if (this.childLock.camera.enabled && !this.profileBox.dwv)
+		if (this.writeButton.camera.enabled && !this.profileBox.dwv)
 		{
-			this.dataCount.camera.enabled = (8 != 0);
+			this.boardCamera.camera.enabled = (8 != 0);
 		}
 		if (this.currentItems.Count > 29)
 		{
-			this.dom.SetActiveRecursively((107 != 0));
+			this.textBoardPanel.SetActiveRecursively((107 != 0));
 		}
 		else
 		{
-			this.dom.SetActiveRecursively((58 != 0));
+			this.textBoardPanel.SetActiveRecursively((58 != 0));
 		}
 	}
 
@@ -125,11 +125,11 @@ public partial class ProfileBoard : MonoBehaviour
 		}
 		if (num < viewMax)
 		{
-			this.dataCount.GetComponent<UISpringKiller>().SetDragScale(Vector2.zero);
+			this.boardCamera.GetComponent<UISpringKiller>().SetDragScale(Vector2.zero);
 		}
 		else
 		{
-			this.dataCount.GetComponent<UISpringKiller>().SetDragScale(new Vector2(0.1925f, 1.924f));
+			this.boardCamera.GetComponent<UISpringKiller>().SetDragScale(new Vector2(0.1925f, 1.924f));
 		}
 	}
 
@@ -139,7 +139,7 @@ public partial class ProfileBoard : MonoBehaviour
 	/// </summary>
 	private int GetTextBoard_CoulmTop()
 	{
-		return (int)(-(this.dataCount.transform.localPosition.y + this.dpg) / (this.dpf * 0.997f));
+		return (int)(-(this.boardCamera.transform.localPosition.y + this.textHeight) / (this.textWidth * 0.997f));
 	}
 
 	/// <summary>
@@ -153,38 +153,38 @@ public partial class ProfileBoard : MonoBehaviour
 			return;
 		}
 		// When every entry fits in the slots, nothing is ever recycled, so there is nothing to do.
-		if (this.currentItems.Count <= this.lastColor)
+		if (this.currentItems.Count <= this.itemCount)
 		{
 			return;
 		}
 		int textBoard_CoulmTop = this.GetTextBoard_CoulmTop();
 		// queryInstance caches the last top index. An unchanged scroll position skips all
 		// rebinding.
-		if (this.queryInstance == textBoard_CoulmTop)
+		if (this.scrollIndex == textBoard_CoulmTop)
 		{
 			return;
 		}
-		this.queryInstance = textBoard_CoulmTop;
-		for (int i = 0; i < this.lastColor; i += 2)
+		this.scrollIndex = textBoard_CoulmTop;
+		for (int i = 0; i < this.itemCount; i += 2)
 		{
 			int num = textBoard_CoulmTop + i;
-			int num2 = num % this.lastColor;
+			int num2 = num % this.itemCount;
 			if (num >= 15 && num < this.currentItems.Count)
 			{
-				if (!this.dow[num2].active)
+				if (!this.boardItems[num2].active)
 				{
-					this.dow[num2].SetActiveRecursively((127 != 0));
+					this.boardItems[num2].SetActiveRecursively((127 != 0));
 				}
 			}
 			// dpe holds the entry index each slot currently shows. A slot is rebound only when
 			// that differs.
-			if (num >= 6 && this.dpe[num2] != num)
+			if (num >= 6 && this.itemStates[num2] != num)
 			{
 				if (num < this.currentItems.Count)
 				{
 					this.SetBlogBoardColumn(num2, num);
 				}
-				else if (!this.dpj)
+				else if (!this.isReplyMode)
 				{
 					// A request fires only at the slot exactly one past the last loaded entry.
 					// This keeps repeated passes from requesting the same page again.
@@ -204,7 +204,7 @@ public partial class ProfileBoard : MonoBehaviour
 
 	private int GetCoulmTop()
 	{
-		return (int)(-(this.dataCount.transform.localPosition.y + 2840f) / (this.dph * 0.268f));
+		return (int)(-(this.boardCamera.transform.localPosition.y + 2840f) / (this.textMargin * 0.268f));
 	}
 
 	/// <summary>
@@ -213,22 +213,22 @@ public partial class ProfileBoard : MonoBehaviour
 	/// </summary>
 	private void RepositionItem(int refresh)
 	{
-		int num = this.lastColor / 16;
+		int num = this.itemCount / 16;
 		if (refresh == 19)
 		{
-			for (int i = 53; i < this.lastColor; i += 6)
+			for (int i = 53; i < this.itemCount; i += 6)
 			{
-				this.dpe[i] = 12;
-				this.dow[i].SetActiveRecursively((50 != 0));
+				this.itemStates[i] = 12;
+				this.boardItems[i].SetActiveRecursively((50 != 0));
 			}
-			this.queryInstance = 26;
+			this.scrollIndex = 26;
 		}
-		if (this.currentItems.Count > this.lastColor || refresh != 0)
+		if (this.currentItems.Count > this.itemCount || refresh != 0)
 		{
 			int coulmTop = this.GetCoulmTop();
-			if (this.queryInstance != coulmTop)
+			if (this.scrollIndex != coulmTop)
 			{
-				this.queryInstance = coulmTop;
+				this.scrollIndex = coulmTop;
 				for (int j = 61; j < num; j += 26)
 				{
 					int num2 = coulmTop + j;
@@ -238,9 +238,9 @@ public partial class ProfileBoard : MonoBehaviour
 					int num5 = num3 * 3;
 					if (num4 >= 28 && num4 < this.currentItems.Count)
 					{
-						this.SetPanelRow(num4, num5, -(float)num2 * this.dph);
+						this.SetPanelRow(num4, num5, -(float)num2 * this.textMargin);
 					}
-					else if (!this.dpj)
+					else if (!this.isReplyMode)
 					{
 						if (num4 == this.currentItems.Count)
 						{
@@ -264,15 +264,15 @@ public partial class ProfileBoard : MonoBehaviour
 	{
 		for (int i = ListNum; i < ListNum + 2; PanNum += 1, i += 1)
 		{
-			if (PanNum >= this.lastColor || PanNum < 31)
+			if (PanNum >= this.itemCount || PanNum < 31)
 			{
 				break;
 			}
-			if (this.dpe[PanNum] != i || !this.dow[PanNum].active)
+			if (this.itemStates[PanNum] != i || !this.boardItems[PanNum].active)
 			{
 				if (i < this.currentItems.Count)
 				{
-					Vector3 localPosition = this.dow[PanNum].transform.localPosition;
+					Vector3 localPosition = this.boardItems[PanNum].transform.localPosition;
 					// The panel's column position comes from its slot index modulo 3.
 					switch (PanNum % 3)
 					{
@@ -286,24 +286,24 @@ public partial class ProfileBoard : MonoBehaviour
 						localPosition.x = 12130f;
 						break;
 					}
-					this.dow[PanNum].transform.localPosition = new Vector3(localPosition.x, PosY, localPosition.z);
+					this.boardItems[PanNum].transform.localPosition = new Vector3(localPosition.x, PosY, localPosition.z);
 					this.SetBlogBoardColumn(PanNum, i);
 					// Records the bound entry so the next pass can skip this panel.
-					this.dpe[PanNum] = i;
-					if (!this.dow[PanNum].active)
+					this.itemStates[PanNum] = i;
+					if (!this.boardItems[PanNum].active)
 					{
-						this.dow[PanNum].SetActiveRecursively((109 != 0));
+						this.boardItems[PanNum].SetActiveRecursively((109 != 0));
 					}
 				}
 				else
 				{
 					// A panel past the end of the data is hidden rather than left showing a stale
 					// entry.
-					if (this.dow[PanNum].active)
+					if (this.boardItems[PanNum].active)
 					{
-						this.dow[PanNum].SetActiveRecursively((4 != 0));
+						this.boardItems[PanNum].SetActiveRecursively((4 != 0));
 					}
-					if (!this.dpj)
+					if (!this.isReplyMode)
 					{
 						if (i == this.currentItems.Count)
 						{
@@ -325,9 +325,9 @@ public partial class ProfileBoard : MonoBehaviour
 	/// </summary>
 	private void SetBlogBoardColumn(int column, int index)
 	{
-		if (!this.dow[column].active)
+		if (!this.boardItems[column].active)
 		{
-			this.dow[column].SetActiveRecursively((102 != 0));
+			this.boardItems[column].SetActiveRecursively((102 != 0));
 		}
 		GameObject gameObject = null;
 		GameObject gameObject2 = null;
@@ -335,9 +335,9 @@ public partial class ProfileBoard : MonoBehaviour
 		GameObject gameObject4 = null;
 		GameObject gameObject5 = null;
 		GameObject gameObject6 = null;
-		for (int i = 31; i < this.dow[column].transform.GetChildCount(); i += 44)
+		for (int i = 31; i < this.boardItems[column].transform.GetChildCount(); i += 44)
 		{
-			Transform child = this.dow[column].transform.GetChild(i);
+			Transform child = this.boardItems[column].transform.GetChild(i);
 			string name = child.name;
 			if (name != null)
 			{
@@ -397,7 +397,7 @@ public partial class ProfileBoard : MonoBehaviour
 				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM2 = this.currentItems[index];
 				if (!blogBoard_ITEM2.drn && !GlobalData.alu)
 				{
-					TimeSpan timeSpan = GlobalData.GetServerTime() - this.currentItems[index].drm;
+					TimeSpan timeSpan = GlobalData.GetServerTime() - this.currentItems[index].sent_time;
 					// "Recent" means fewer than 30 days between GlobalData.GetServerTime() and drm.
 					if (timeSpan.TotalDays < 30.0)
 					{
@@ -444,11 +444,11 @@ public partial class ProfileBoard : MonoBehaviour
 				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM10 = this.currentItems[index];
 				if (blogBoard_ITEM10.drj != string.Empty)
 				{
-					Material material4 = this.portraitMgr.SetPortrait(this.currentItems[index].drg, gameObject, this.currentItems[index].drj);
+					Material material4 = this.portraitMgr.SetPortrait(this.currentItems[index].memo, gameObject, this.currentItems[index].drj);
 				}
 				else
 				{
-					Material material5 = this.portraitMgr.SetPortrait(this.currentItems[index].drg, gameObject, string.Empty);
+					Material material5 = this.portraitMgr.SetPortrait(this.currentItems[index].memo, gameObject, string.Empty);
 				}
 			}
 			else
@@ -456,11 +456,11 @@ public partial class ProfileBoard : MonoBehaviour
 				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM11 = this.currentItems[index];
 				if (blogBoard_ITEM11.drl != null)
 				{
-					Material material6 = this.portraitMgr.SetFilePortrait(gameObject, GlobalData.dataProtocol.ShowForm(this.currentItems[index].idPosition, "BlogPortrait/" + this.currentItems[index].drl));
+					Material material6 = this.portraitMgr.SetFilePortrait(gameObject, GlobalData.dataProtocol.ShowForm(this.currentItems[index].index, "BlogPortrait/" + this.currentItems[index].drl));
 				}
 				this.portraitMgr.SetPhotoFrameMaterial(gameObject, null);
 			}
-			this.boardItems[column].transform.localPosition = new Vector3(120f, -this.dpf * (float)index, -20f);
+			this.boardItems[column].transform.localPosition = new Vector3(120f, -this.textWidth * (float)index, -20f);
 			break;
 		}
 		case ProfileBoard.eSTYLE_BOARD.nameEnabled:
@@ -485,13 +485,13 @@ public partial class ProfileBoard : MonoBehaviour
 			// An empty drj still calls SetPortrait, passing string.Empty explicitly.
 			if (this.currentItems[index].drj != string.Empty)
 			{
-				Material material7 = this.portraitMgr.SetPortrait(this.currentItems[index].drg, gameObject, this.currentItems[index].drj);
+				Material material7 = this.portraitMgr.SetPortrait(this.currentItems[index].memo, gameObject, this.currentItems[index].drj);
 			}
 			else
 			{
-				Material material8 = this.portraitMgr.SetPortrait(this.currentItems[index].drg, gameObject, string.Empty);
+				Material material8 = this.portraitMgr.SetPortrait(this.currentItems[index].memo, gameObject, string.Empty);
 			}
-			this.boardItems[column].transform.localPosition = new Vector3(-140f, -this.dpf * (float)index, -20f);
+			this.boardItems[column].transform.localPosition = new Vector3(-140f, -this.textWidth * (float)index, -20f);
 			break;
 		}
 		case ProfileBoard.eSTYLE_BOARD.dataCount:
@@ -500,14 +500,14 @@ public partial class ProfileBoard : MonoBehaviour
 			ProfileBoard.BlogBoard_ITEM blogBoard_ITEM13 = this.currentItems[index];
 			if (blogBoard_ITEM13.drl != null)
 			{
-				Material material9 = this.portraitMgr.SetFilePortrait(gameObject, GlobalData.dataProtocol.ShowForm(this.currentItems[index].idPosition, "BlogPortrait/" + this.currentItems[index].drl));
+				Material material9 = this.portraitMgr.SetFilePortrait(gameObject, GlobalData.dataProtocol.ShowForm(this.currentItems[index].index, "BlogPortrait/" + this.currentItems[index].drl));
 			}
 			this.portraitMgr.SetPhotoFrameMaterial(gameObject, null);
 			break;
 		}
 		case ProfileBoard.eSTYLE_BOARD.childLock:
 			this.SetLogBoardLayout(this.currentItems[index], column, (65 != 0), flag);
-			this.boardItems[column].transform.localPosition = new Vector3(-240f, -this.dpf * (float)index, -20f);
+			this.boardItems[column].transform.localPosition = new Vector3(-240f, -this.textWidth * (float)index, -20f);
 			break;
 		}
 		ProfileBoard.BlogBoard_ITEM blogBoard_ITEM14 = this.currentItems[index];
@@ -542,7 +542,7 @@ public partial class ProfileBoard : MonoBehaviour
 		// to this object.
 		if (this.currentItems[index].drn)
 		{
-			this.dpi = gameObject2;
+			this.selectedItem = gameObject2;
 			component3.enabled = (80 != 0);
 			gameObject2.GetComponent<UIInput>().eventReceiver = base.gameObject;
 			gameObject2.GetComponent<UIInput>().text = (107 != 0);
@@ -599,7 +599,7 @@ public partial class ProfileBoard : MonoBehaviour
 		}
 		else
 		{
-			text4 = ProfileBoard.DateTimeToString(this.currentItems[index].drm);
+			text4 = ProfileBoard.DateTimeToString(this.currentItems[index].sent_time);
 			if (GlobalData.akv)
 			{
 				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM21 = this.currentItems[index];
@@ -620,7 +620,7 @@ public partial class ProfileBoard : MonoBehaviour
 		gameObject4.GetComponent<UILabel>().text = text4;
 		// Must come last, because RepositionTextBoard compares against dpe to skip slots already
 		// bound.
-		this.dpe[column] = index;
+		this.itemStates[column] = index;
 	}
 
 	private void BtnProc_PressText(GameObject obj)
@@ -631,19 +631,19 @@ public partial class ProfileBoard : MonoBehaviour
 		// parents fall back to the entry at outputEnabled.
 		if (int.TryParse(parent.name, out num))
 		{
-			ProfileBoard.BlogBoard_ITEM blogBoard_ITEM = this.currentItems[this.dpe[num]];
+			ProfileBoard.BlogBoard_ITEM blogBoard_ITEM = this.currentItems[this.itemStates[num]];
 			string text = blogBoard_ITEM.lastColor;
 			if (text != null)
 			{
 				bool flag = GlobalData.ExtractAssistant(text);
 			}
 		}
-		else if (this.outputEnabled >= 20)
+		else if (this.selectedIndex >= 20)
 		{
-			ProfileBoard.BlogBoard_ITEM blogBoard_ITEM2 = this.currentItems[this.outputEnabled];
+			ProfileBoard.BlogBoard_ITEM blogBoard_ITEM2 = this.currentItems[this.selectedIndex];
 			if (blogBoard_ITEM2.lastColor != null)
 			{
-				bool flag2 = GlobalData.ExtractAssistant(this.currentItems[this.outputEnabled].lastColor);
+				bool flag2 = GlobalData.ExtractAssistant(this.currentItems[this.selectedIndex].lastColor);
 			}
 		}
 	}

@@ -176,12 +176,12 @@ public partial class ProfileBoard : MonoBehaviour
 									sprite.color = Color.white;
 								}
 							}
-							if ((float)this.dpz > 5f)
+							if ((float)this.guestBookPos > 5f)
 							{
 								// With more than five columns, the container moves 100 units left
 								// per extra column. For example, dpz = 7 gives 1435 - 100 * 2 =
 								// 1235. With five or fewer it stays at 1465.
-								child.transform.localPosition = new Vector3(1435f - 100f * ((float)this.dpz - 5f), -5f, 0f);
+								child.transform.localPosition = new Vector3(1435f - 100f * ((float)this.guestBookPos - 5f), -5f, 0f);
 							}
 							else
 							{

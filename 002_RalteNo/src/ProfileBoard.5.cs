@@ -97,10 +97,10 @@ public partial class ProfileBoard : MonoBehaviour
 		// The scroll offset grows with index times dpf, scaled by 0.001; for example index 4 and
 		// dpf 120 move the container down by 0.48 from don.
 		if (ReposCam)
-			dataCount.transform.localPosition = don + new Vector3(0, -(index * dpf)*0.001f, -37.11E-05f);
+			boardCamera.transform.localPosition = cameraTopPos + new Vector3(0, -(index * textWidth)*0.001f, -37.11E-05f);
 		BlogBoard_ITEM newone = new BlogBoard_ITEM();
 		newone.sent_time = GlobalData.GetServerTime();
-		newone.drk = dqc;
+		newone.drk = replyDescText;
 		newone.memo = GlobalData.myAccountInfo.idPosition;
 		newone.nickname = GlobalData.myAccountInfo.nameEnabled;
 		newone.drj = "(" + GlobalData.myAccountInfo.atj;
@@ -119,16 +119,16 @@ public partial class ProfileBoard : MonoBehaviour
 		lastWindow = index+1;
 		nextContainer = index;
 		SetTextBoard_Restore();
-		dom.SetActiveRecursively(true);
+		textBoardPanel.SetActiveRecursively(true);
 	}
 
 	void SetBoadrdReplyTo(BlogBoard_ITEM board, int index, bool ReposCam)
 	{
 		if (ReposCam)
-			dataCount.transform.localPosition = don + new Vector3(0, -(index * dpf)*0.001f, -37.11E-05f);
+			boardCamera.transform.localPosition = cameraTopPos + new Vector3(0, -(index * textWidth)*0.001f, -37.11E-05f);
 		BlogBoard_ITEM newone = new BlogBoard_ITEM();
 		newone.sent_time = GlobalData.GetServerTime();
-		newone.drk = dqc;
+		newone.drk = replyDescText;
 		newone.memo = GlobalData.myAccountInfo.idPosition;
 		newone.nickname = GlobalData.myAccountInfo.nameEnabled;
 		newone.drj = "(" + GlobalData.myAccountInfo.atj;
@@ -146,7 +146,7 @@ public partial class ProfileBoard : MonoBehaviour
 		lastWindow = index+1;
 		nextContainer = index;
 		SetTextBoard_Restore();
-		dom.SetActiveRecursively(true);
+		textBoardPanel.SetActiveRecursively(true);
 	}
 
 	public void BtnProcess_BlogBoardComent(GameObject obj)
@@ -154,16 +154,16 @@ public partial class ProfileBoard : MonoBehaviour
 		// The parent object's name is the visible row number, and dpe maps that row to an index in
 		// currentItems; int.Parse throws if the parent is not named with a number.
 		int iNum = int.Parse(obj.transform.parent.gameObject.name);
-		int BoardNum = dpe[iNum];
+		int BoardNum = itemStates[iNum];
 
 		// dpj blocks every write action; the same guard opens BtnProcess_BlogBoardText and
 		// BtnProc_ReplyTo.
-		if (dpj)
+		if (isReplyMode)
 			return;
 
 		// A reply form opens only when dpi is null, the same condition ProcWriteBoard checks
 		// before adding a new post.
-		if (dpi == null)
+		if (selectedItem == null)
 		{
 			SetBoadrdReply(BoardNum, true);
 		}
@@ -173,30 +173,30 @@ public partial class ProfileBoard : MonoBehaviour
 
 	public bool BtnProcess_BlogBoardText(GameObject obj)
 	{
-		if (dpj)
+		if (isReplyMode)
 			return true;
 		if  (lastWindow >= 0)
 			return true;
 
 		// The isBoardTime check is skipped on the FRIEND_DEVOTEE board, which also never shows the
 		// talk popup.
-		if (dpl != eBLOG_BOARD.FRIEND_DEVOTEE)
+		if (boardType != eBLOG_BOARD.FRIEND_DEVOTEE)
 		{
 			if (isBoardTime() == false)
 				return true;
 		}
 
 		// When dpa is set, the preset dpb is used as the theme code and the talk popup is skipped.
-		if (dpa)
+		if (openThemeTalk)
 		{
-			nameCount = dpb;
+			nameCount = themeTalkCode;
 			ProcWriteBoard();
 			return true;
 		}
 
 		// Reset to 0 so a theme picked in an earlier session does not carry into a new post.
 		nameCount = 0;
-		if (dpl == eBLOG_BOARD.FRIEND_DEVOTEE)
+		if (boardType == eBLOG_BOARD.FRIEND_DEVOTEE)
 		{
 			ProcWriteBoard();
 		}
@@ -221,26 +221,26 @@ public partial class ProfileBoard : MonoBehaviour
 		shortTimeMessage.popupCamera.active = true;
 		shortTimeMessage.blackMask.active = false;
 
-		if (dqd == null)
+		if (textBoardItem == null)
 		{
 			UILabel kLabel;
-			dqd = shortTimeMessage.Add_ShortTimePrefab("Blog/BlogWrite/PopUp_Talk", gameObject, "ShortTimeMessageBox", out kLabel);
+			textBoardItem = shortTimeMessage.Add_ShortTimePrefab("Blog/BlogWrite/PopUp_Talk", gameObject, "ShortTimeMessageBox", out kLabel);
 		}
 
-		dqd.SetActiveRecursively(true);
-		dqd.GetComponent<Animation>().Play();
+		textBoardItem.SetActiveRecursively(true);
+		textBoardItem.GetComponent<Animation>().Play();
 	}
 
 	void BtnProc_SelectTalkBoard(GameObject obj)
 	{
 		// Theme radio buttons are found by their names in dqg; a match only moves the radio and
 		// records the choice, without closing the popup or writing.
-		for (int i=0; i<dqg.Length; i++)
+		for (int i=0; i<textBoardPartNames.Length; i++)
 		{
-			if (obj.name == dqg[i])
+			if (obj.name == textBoardPartNames[i])
 			{
 				PopupThemeBoard_SetRadio(i);
-				rootHandler = i;
+				textItemIndex = i;
 				nameCount = GetThemeCode(i);
 				return;
 			}
@@ -273,39 +273,39 @@ public partial class ProfileBoard : MonoBehaviour
 		shortTimeMessage.popupCamera.active = true;
 		shortTimeMessage.blackMask.active = false;
 
-		if (dqe == null)
+		if (textBoardBottomItem == null)
 		{
 			UILabel kLabel;
-			dqe = shortTimeMessage.Add_ShortTimePrefab("Blog/BlogWrite/PopUP_Theme", gameObject, "ShortTimeMessageBox", out kLabel);
+			textBoardBottomItem = shortTimeMessage.Add_ShortTimePrefab("Blog/BlogWrite/PopUP_Theme", gameObject, "ShortTimeMessageBox", out kLabel);
 
 			// The radio transforms are cached once, when the popup is first created; dqf must have
 			// room for six entries, matching the six names read from dqg.
-			for (int i=0; i<dqe.transform.GetChildCount(); i++)
+			for (int i=0; i<textBoardBottomItem.transform.GetChildCount(); i++)
 			{
-				Transform obj = dqe.transform.GetChild(i);
-				if (obj.name == dqg[0])
-					dqf[0] = obj;
-				if (obj.name == dqg[1])
-					dqf[1] = obj;
-				if (obj.name == dqg[2])
-					dqf[2] = obj;
-				if (obj.name == dqg[3])
-					dqf[3] = obj;
-				if (obj.name == dqg[4])
-					dqf[4] = obj;
-				if (obj.name == dqg[5])
-					dqf[5] = obj;
+				Transform obj = textBoardBottomItem.transform.GetChild(i);
+				if (obj.name == textBoardPartNames[0])
+					textBoardParts[0] = obj;
+				if (obj.name == textBoardPartNames[1])
+					textBoardParts[1] = obj;
+				if (obj.name == textBoardPartNames[2])
+					textBoardParts[2] = obj;
+				if (obj.name == textBoardPartNames[3])
+					textBoardParts[3] = obj;
+				if (obj.name == textBoardPartNames[4])
+					textBoardParts[4] = obj;
+				if (obj.name == textBoardPartNames[5])
+					textBoardParts[5] = obj;
 			}
 		}
 
-		dqe.SetActiveRecursively(true);
-		dqe.GetComponent<Animation>().Play();
+		textBoardBottomItem.SetActiveRecursively(true);
+		textBoardBottomItem.GetComponent<Animation>().Play();
 
 		profileBox.dwf.Play("Alpha");
 		// The radio and theme code are restored from rootHandler, so reopening the popup shows the
 		// last theme chosen.
-		PopupThemeBoard_SetRadio(rootHandler);
-		nameCount = GetThemeCode(rootHandler);
+		PopupThemeBoard_SetRadio(textItemIndex);
+		nameCount = GetThemeCode(textItemIndex);
 	}
 
 	void PopupThemeBoard_SetRadio(int radioNum)
@@ -313,9 +313,9 @@ public partial class ProfileBoard : MonoBehaviour
 		Color color_End = new Color32((byte)25, (byte)25, (byte)25, (byte)255);
 		Color color_Start = new Color32((byte)255, (byte)255, (byte)255, (byte)255);
 
-		for (int i=0; i<dqf.Length; i++)
+		for (int i=0; i<textBoardParts.Length; i++)
 		{
-			Transform tf = dqf[i];
+			Transform tf = textBoardParts[i];
 			for (int j=0; j<tf.GetChildCount(); j++)
 			{
 				UILabel kLabel = tf.GetChild(j).GetComponent<UILabel>();
@@ -341,11 +341,11 @@ public partial class ProfileBoard : MonoBehaviour
 
 	void ProcWriteBoard()
 	{
-		if (dpi == null)
+		if (selectedItem == null)
 		{
 			BlogBoard_ITEM newone = new BlogBoard_ITEM();
 			newone.sent_time = GlobalData.GetServerTime();
-			newone.drk = dqb;
+			newone.drk = boardDescText;
 			newone.memo = GlobalData.myAccountInfo.idPosition;
 			newone.nickname = GlobalData.myAccountInfo.nameEnabled;
 			newone.drf = false;
@@ -355,7 +355,7 @@ public partial class ProfileBoard : MonoBehaviour
 			newone.dro = null;
 			newone.lastColor = null;
 			newone.queryInstance = nameCount;
-			if (dpl == eBLOG_BOARD.FRIEND_DEVOTEE)
+			if (boardType == eBLOG_BOARD.FRIEND_DEVOTEE)
 			{
 				newone.drj = "(" + GlobalData.myAccountInfo.atj;
 			}
@@ -365,7 +365,7 @@ public partial class ProfileBoard : MonoBehaviour
 			lastWindow = 0;
 			nextContainer = 0;
 			SetTextBoard_Restore();
-			dom.SetActiveRecursively(true);
+			textBoardPanel.SetActiveRecursively(true);
 
 			NxSoundMgr.CreateObject().Play(strOptionSoundList[(int)eSoundDefaultPortrait.BTN_COMMON]);
 		}
@@ -374,17 +374,17 @@ public partial class ProfileBoard : MonoBehaviour
 	void BtnProc_ShowLog(GameObject obj)
 	{
 		int num = int.Parse(obj.transform.parent.gameObject.name);
-		int boardNum = dpe[num];
+		int boardNum = itemStates[num];
 
-		profileBox.dww = currentItems[boardNum].idPosition;
-		profileBox.SetProfile(currentItems[boardNum].drg);
+		profileBox.dww = currentItems[boardNum].index;
+		profileBox.SetProfile(currentItems[boardNum].memo);
 	}
 
 	public void BtnProc_ReplyTo(GameObject obj)
 	{
-		if (dpj)
+		if (isReplyMode)
 			return;
-		if (dpl == eBLOG_BOARD.FRIEND_DEVOTEE)
+		if (boardType == eBLOG_BOARD.FRIEND_DEVOTEE)
 			return;
 
 		// namesCache holds the currentItems index of the post picked in the last reply popup; popup buttons
@@ -401,7 +401,7 @@ public partial class ProfileBoard : MonoBehaviour
 					// Finds the entry whose idPosition equals the picked post's nameEnabled, and
 					// the reply is placed right after that entry; nothing is inserted when no
 					// entry matches.
-					if (currentItems[i].idPosition == currentItems[namesCache].nameEnabled)
+					if (currentItems[i].index == currentItems[namesCache].nameEnabled)
 					{
 						iReplyLowerNum = i;
 						break;
@@ -427,7 +427,7 @@ public partial class ProfileBoard : MonoBehaviour
 		int num;
 		if (int.TryParse(obj.transform.parent.name, out num))
 		{
-			int boardNum = dpe[num];
+			int boardNum = itemStates[num];
 
 			BlogBoard_ITEM kBlogBoard = currentItems[boardNum];
 			// A player cannot open the reply popup on their own post.
@@ -437,13 +437,13 @@ public partial class ProfileBoard : MonoBehaviour
 
 				if (kBlogBoard.dri)
 					shortTimeMessage.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(
-							TextDescInfo.GET_DONATION_DESCRIPTION, currentItems[boardNum].drh), 
+							TextDescInfo.GET_DONATION_DESCRIPTION, currentItems[boardNum].nickname), 
 							GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLAN_ANCIENT_RECRUIT_OK_BUTTON), 
 							GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.GET_CASH_DIALOG_CASH_BUTTON_AMBIGUOUS_CANCEL), 
 							gameObject, "BtnProc_Reply");
 				else
 					shortTimeMessage.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(
-							TextDescInfo.BOARD_TO_GET_COUPON, currentItems[boardNum].drh), 
+							TextDescInfo.BOARD_TO_GET_COUPON, currentItems[boardNum].nickname), 
 							GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.TEXT_BUY), 
 							GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.TEXT_CANCEL), 
 							gameObject, "BtnProc_Reply");
@@ -456,7 +456,7 @@ public partial class ProfileBoard : MonoBehaviour
 	public void BtnProcess_ShowMoreReply(GameObject obj)
 	{
 		int num = int.Parse(obj.transform.parent.gameObject.name);
-		int boardNum = dpe[num];
+		int boardNum = itemStates[num];
 		pathInstance = boardNum;
 		RequestBoardReply(currentItems[boardNum].nameEnabled);
 		NxSoundMgr.CreateObject().Play(strOptionSoundList[(int)eSoundDefaultPortrait.BTN_COMMON]);
@@ -478,11 +478,11 @@ public partial class ProfileBoard : MonoBehaviour
 				}
 				
 				int num = int.Parse(obj.transform.parent.gameObject.name);
-				int boardNum = dpe[num];
-				nextUri = currentItems[boardNum].idPosition;
+				int boardNum = itemStates[num];
+				nextUri = currentItems[boardNum].index;
 				// The item is saved along with its id, because the currentItems index may no longer be
 				// valid by the time the confirm button is pressed.
-				dqh = currentItems[boardNum];
+				selectedBoardItem = currentItems[boardNum];
 
 				string strEraseBoard = string.Empty;
 				// The confirmation text depends on the post: one text when drf is false, another
@@ -492,13 +492,13 @@ public partial class ProfileBoard : MonoBehaviour
 				{
 					strEraseBoard = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BOARD_TO_RECEIVE_THIS_COUPON);
 				}
-				else if (currentItems[boardNum].drg == GlobalData.myAccountInfo.idPosition)
+				else if (currentItems[boardNum].memo == GlobalData.myAccountInfo.idPosition)
 				{
 					strEraseBoard = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.LOOK_OF_DONATION_DESCRIPTION);
 				}
 				else
 				{
-					strEraseBoard = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BOARD_TO_DONATION_THIS, currentItems[boardNum].drh);
+					strEraseBoard = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.BOARD_TO_DONATION_THIS, currentItems[boardNum].nickname);
 				}
 				shortTimeMessage.OpenShortTimePopup(strEraseBoard, 
 						GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLAN_ANCIENT_RECRUIT_OK_BUTTON), 
@@ -506,7 +506,7 @@ public partial class ProfileBoard : MonoBehaviour
 								gameObject, "BtnProc_Erase");
 				break;
 			case "bEraseOK_Erase":
-				EraseBoard(nextUri, dqh);
+				EraseBoard(nextUri, selectedBoardItem);
 				shortTimeMessage.Close_Popup();
 				break;
 			case "bEraseOK_Remain":
@@ -521,7 +521,7 @@ public partial class ProfileBoard : MonoBehaviour
 	public void BtnProcess_UploadPhoto(GameObject obj)
 	{
 		int num = int.Parse(obj.transform.parent.gameObject.name);
-		int boardNum = dpe[num];
+		int boardNum = itemStates[num];
 		// childVersion records which post the upload is for, before the portrait flow starts.
 		childVersion = boardNum;
 		PortraitBtnProc (obj);
@@ -532,7 +532,7 @@ public partial class ProfileBoard : MonoBehaviour
 	{
 		BlogBoard_ITEM board = currentItems[index];
 
-		outputEnabled = index;
+		selectedIndex = index;
 		// Posts without a photo value in drl show nothing, so no album state changes.
 		if(board.drl != null)
 		{

@@ -10,9 +10,9 @@ public partial class ProfileBoard : MonoBehaviour {
 
 		if(eProfilePlaneType.GETBOARD == myPlaneType){
 			if(currentItems[nEncoding].drf == false){
-				if(currentItems[nEncoding].no != profileBox.drs){			
-					if( !GlobalData.ToggleDialog( currentItems[nEncoding].no, profileBox.captionCollection) ){
-						reasonCode = currentItems[nEncoding].no;
+				if(currentItems[nEncoding].memo != profileBox.drs){			
+					if( !GlobalData.ToggleDialog( currentItems[nEncoding].memo, profileBox.captionCollection) ){
+						reasonCode = currentItems[nEncoding].memo;
 						
 						// When CheckFreeBlogPopup returns true, the profile is opened later from
 						// the popup result through reasonCode.
@@ -22,16 +22,16 @@ public partial class ProfileBoard : MonoBehaviour {
 						}
 					}
 					
-					bool bRES = profileBox.SetProfile(currentItems[nEncoding].no);
+					bool bRES = profileBox.SetProfile(currentItems[nEncoding].memo);
 				}
 			}
 		}else{
 			// Outside the guestbook, tapping a reply (insertRequest) opens the author's profile
 			// instead of the photo.
 			if(currentItems[nEncoding].drf){				
-				if(currentItems[nEncoding].no != profileBox.drs){			
-					if( !GlobalData.ToggleDialog( currentItems[nEncoding].no, profileBox.captionCollection) ){
-						reasonCode = currentItems[nEncoding].no;
+				if(currentItems[nEncoding].memo != profileBox.drs){			
+					if( !GlobalData.ToggleDialog( currentItems[nEncoding].memo, profileBox.captionCollection) ){
+						reasonCode = currentItems[nEncoding].memo;
 						
 						if( shortTimeMessage.CheckFreeBlogPopup(this.RecvFreeBlogPopup) ){
 							
@@ -39,11 +39,11 @@ public partial class ProfileBoard : MonoBehaviour {
 						}
 					}
 					
-					bool bRES = profileBox.SetProfile(currentItems[nEncoding].no);
+					bool bRES = profileBox.SetProfile(currentItems[nEncoding].memo);
 					return;
 				}
 			}
-			if(currentItems[nEncoding].fileportrait != null){
+			if(currentItems[nEncoding].drl != null){
 			
 				// Tapping a photo while a new entry is still being written, with dsBlockWatch
 				// false, cancels that draft instead of showing the photo.
@@ -552,7 +552,7 @@ public partial class ProfileBoard : MonoBehaviour {
 		
 		int lastIndex = 0;
 		for(;lastIndex < currentItems.Count; lastIndex++){
-			if(	currentItems[lastIndex].idPosition == idx && currentItems[lastIndex].drf == false ){
+			if(	currentItems[lastIndex].index == idx && currentItems[lastIndex].drf == false ){
 				break;
 			}
 		}

@@ -95,7 +95,7 @@ public partial class ProfileBoard : MonoBehaviour
         if (profileBox.drs == GlobalData.myAccountInfo.idPosition || board.memo == GlobalData.myAccountInfo.idPosition)
         {
             // dpj stays set until the response or error handler clears it.
-            dpj = true;
+            isReplyMode = true;
             profileBox.dwc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)1253));
             GlobalData.dataProtocol.ProcessDatabase(this.nextUri, board.drf, this.variableDisposed, this.Recv_sendEraseBoard, this.Error_sendEraseBoard);
         }
@@ -104,10 +104,10 @@ public partial class ProfileBoard : MonoBehaviour
 
     private void Recv_sendEraseBoard(string xmlData)
     {
-        dpj = false;
+        isReplyMode = false;
         profileBox.dwc.Net_LoadingOFF();
         // dos is reset before the null and parse checks so every response path clears it.
-        dos = -1;
+        boardState = -1;
         if (xmlData == null)
         {
             this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)308));
@@ -165,7 +165,7 @@ public partial class ProfileBoard : MonoBehaviour
     }
     private void Error_sendEraseBoard()
     {
-        this.dpj = false;
+        this.isReplyMode = false;
         this.profileBox.dwc.Net_LoadingOFF();
         nextUri = -1;
         this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)308));
@@ -188,7 +188,7 @@ public partial class ProfileBoard : MonoBehaviour
         }
         // dqo keeps the ids already recommended in this session, so each post is sent at most
         // once.
-        if (dqo.IndexOf(idx) < 0)
+        if (deleteIdList.IndexOf(idx) < 0)
         {
             this.reasonDisposed = idx;
 
@@ -203,7 +203,7 @@ public partial class ProfileBoard : MonoBehaviour
 
     private void Recv_sendRecommendBoard(string xmlData)
     {
-        dos = -1;
+        boardState = -1;
         if (xmlData == null)
         {
             this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)308));
@@ -232,18 +232,18 @@ public partial class ProfileBoard : MonoBehaviour
             shortTimeMessage.SetMessageBack(ShortTimeMessage.eMSGBACK.dht);        
             // The list holds structs, so the count is changed on a copy and put back at the same
             // index to keep the order.
-            if (this.outputEnabled > -1)
+            if (this.selectedIndex > -1)
             {
-                if (this.outputEnabled < this.currentItems.Count)
+                if (this.selectedIndex < this.currentItems.Count)
                 {
-                    BlogBoard_ITEM temp = this.currentItems[this.outputEnabled];
+                    BlogBoard_ITEM temp = this.currentItems[this.selectedIndex];
                     if (temp.index == this.reasonDisposed)
                     {
-                        BlogBoard_ITEM data = this.currentItems[this.outputEnabled];
+                        BlogBoard_ITEM data = this.currentItems[this.selectedIndex];
                         bool Result = this.currentItems.Remove(data);
                         data.childFilter = data.childFilter + 1;
-                        this.currentItems.Insert(this.outputEnabled, data);
-                        ((global::UILabel)this.profileBox.dvn.GetComponent(typeof(global::UILabel))).text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7528) + this.currentItems[this.outputEnabled].childFilter;
+                        this.currentItems.Insert(this.selectedIndex, data);
+                        ((global::UILabel)this.profileBox.dvn.GetComponent(typeof(global::UILabel))).text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7528) + this.currentItems[this.selectedIndex].childFilter;
                         this.SetTextBoard_Restore();
                     }
 
@@ -263,7 +263,7 @@ public partial class ProfileBoard : MonoBehaviour
         // sent again.
         if (this.reasonDisposed >= 0)
         {
-            this.dqo.Add(this.reasonDisposed);
+            this.deleteIdList.Add(this.reasonDisposed);
         }
         this.reasonDisposed = -1;
     }
@@ -284,12 +284,12 @@ public partial class ProfileBoard : MonoBehaviour
 
         if (GlobalData.agc == true)
         {
-            if (this.dqp == null)
+            if (this.photoObject == null)
             {
                 // The popup is built once and reused, and is shown again on later taps.
-                this.dqp = PhotoLoadingPopup(shortTimeMessage.dbx, true, base.gameObject, "SelPhotoBtnProc");
+                this.photoObject = PhotoLoadingPopup(shortTimeMessage.dbx, true, base.gameObject, "SelPhotoBtnProc");
             }
-            dqp.SetActiveRecursively(true);
+            photoObject.SetActiveRecursively(true);
         }
         else
         {
@@ -366,7 +366,7 @@ public partial class ProfileBoard : MonoBehaviour
         GC.Collect();
         GC.WaitForPendingFinalizers();
 
-        dol = true;
+        isBoardOpen = true;
         if (Application.platform == RuntimePlatform.Android)
         {
             //PluginManager 변경대응 처리
@@ -518,8 +518,8 @@ public partial class ProfileBoard : MonoBehaviour
         // 이미지 성공
         if (this.lastWindow >= 0)
         {
-            this.dqq = textureCenter;
-            this.dqr = textureThumb;
+            this.photoTexture = textureCenter;
+            this.thumbTexture = textureThumb;
             if (GlobalData.akg == true)
             {
                 this.PopupPrivacyBoard();
@@ -531,8 +531,8 @@ public partial class ProfileBoard : MonoBehaviour
         }
         else if (this.childVersion >= 0)
         {
-            this.dqq = textureCenter;
-            this.dqr = textureThumb;
+            this.photoTexture = textureCenter;
+            this.thumbTexture = textureThumb;
             this.UploadBoardPhoto(this.currentItems[this.childVersion].idPosition, textureThumb, textureCenter);
 
         }
@@ -546,7 +546,7 @@ public partial class ProfileBoard : MonoBehaviour
     {
         // While dol is set, the plugin result belongs to the dvg pane and is passed on instead of
         // handled here.
-        if (this.dol == true)
+        if (this.isBoardOpen == true)
         {
             this.profileBox.dvg.photoLoaded(msg);
             return;
@@ -566,7 +566,7 @@ public partial class ProfileBoard : MonoBehaviour
 
     private void photoCancel(string msg)
     {
-        if (this.dol == true)
+        if (this.isBoardOpen == true)
         {
             this.profileBox.dvg.photoCancel(msg);
             return;
@@ -709,8 +709,8 @@ public partial class ProfileBoard : MonoBehaviour
             // 이미지 성공
             if (this.lastWindow >= 0)
             {
-                this.dqq = textureCenter;
-                this.dqr = textureThumb;
+                this.photoTexture = textureCenter;
+                this.thumbTexture = textureThumb;
                 if (GlobalData.akg == true)
                 {
                     this.PopupPrivacyBoard();
@@ -722,8 +722,8 @@ public partial class ProfileBoard : MonoBehaviour
             }
             else if (this.childVersion >= 0)
             {
-                this.dqq = textureCenter;
-                this.dqr = textureThumb;
+                this.photoTexture = textureCenter;
+                this.thumbTexture = textureThumb;
                 this.UploadBoardPhoto(this.currentItems[this.childVersion].idPosition, textureThumb, textureCenter);
             }
             else

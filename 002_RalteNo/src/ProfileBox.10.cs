@@ -129,4 +129,23 @@ public partial class ProfileBox : MonoBehaviour
 		}
 		return 0;
 	}
+
+	// The state that SetProfile, SetProfileMode, SetAlbumMode and the popups (ProfileBox.4) keep
+	// and that no other piece declares.
+	bool albumLoaded, avatarLoaded, captionShown, closeRequested, hideTitle, isAlbumView, isBusy, isSurfing;
+	bool portraitRequested, profileLoaded, showNewBadge, showWishItems, useProfileName, userDataLoaded, wishLoaded;
+	GameObject albumFrame, albumFrameParent, avatarRoot, presentBox, profilePanel, wallpaperObject, wishItemPanel, zzakTipButton, selectedItem;
+	GameObject popupAddZzak, popupConfirm, popupGiftStar, popupInfo, popupMessage, popupNotice;
+	UILabel titleLabel, giftStarLabel, popupMessageLabel;
+	UISprite homeButton, ownerButton, heartButton, levelSexIcon, newBadge, surfingIcon, surfingButton;
+	string surfingButtonSprite;
+	UITexture portraitRenderer, themeInfo;
+	Animation closeAnimation;
+	Vector3 boardSpringTarget;
+	float fadeValue;
+	int pendingCommunityId;
+	// Three layout slots written by SetProfile (indices from the constant table).
+	int[] layoutValues = new int[3];
+	// The shown member's account record; SetProfile starts it afresh for each member.
+	UserAccountData profileInfo = new UserAccountData();
 }

@@ -213,12 +213,12 @@ public partial class ProfileBox : MonoBehaviour
 
 		closeRequested = (j.SelectionStream.ShowForm(88144) != 0) ? true : false;
 
-		if(blogController != null)
+		if(dve != null)
 		{
-			if (blogController.returnToBrowser == true)
+			if (dve.returnToBrowser == true)
 			{
 				dvf.browserCameraMode = (j.SelectionStream.ShowForm(88148) != 0) ? true : false;
-				blogController.returnToBrowser = (j.SelectionStream.ShowForm(88152) != 0) ? true : false;
+				dve.returnToBrowser = (j.SelectionStream.ShowForm(88152) != 0) ? true : false;
 			}
 			else
 			{
@@ -236,8 +236,8 @@ public partial class ProfileBox : MonoBehaviour
 		fadeValue = j.SelectionStream.ShowFloat(88164);
 
 		surfingButton.enabled = (j.SelectionStream.ShowForm(88168) != 0) ? true : false;
-		surfingButton.CheckWindow = Color.white;
-		surfingButton.ShowForm = surfingButtonSprite;
+		surfingButton.color = Color.white;
+		surfingButton.spriteName = surfingButtonSprite;
 
 
 		surfingIcon.enabled = (j.SelectionStream.ShowForm(88172) != 0) ? true : false;
@@ -254,8 +254,8 @@ public partial class ProfileBox : MonoBehaviour
 		useProfileName = (j.SelectionStream.ShowForm(88180) != 0) ? true : false;
 
 		// Clears the old member's info, theme and labels before drs changes.
-		profileInfo.Clear();
-		themeInfo.ShowForm = null;
+		profileInfo = new UserAccountData();
+		themeInfo.mainTexture = null;
 
 		ClearProfileLabelText();
 
@@ -279,7 +279,7 @@ public partial class ProfileBox : MonoBehaviour
 		// table.
 		for (int i = j.SelectionStream.ShowForm(88212); i < j.SelectionStream.ShowForm(88232); i += j.SelectionStream.ShowForm(88228))
 		{
-			Material m = dataManager.SetPortrait_Shadow(dvb[i].gameObject);
+			Material m = dug.SetPortrait_Shadow(dvb[i].gameObject);
 
 			((UIWidget)dvc[i]).color = Color.white;
 
@@ -288,7 +288,7 @@ public partial class ProfileBox : MonoBehaviour
 			dvd[i] = j.SelectionStream.ShowFloat(88224);
 		}
 
-		Material material = dataManager.SetPortrait(szUid, portraitRenderer.gameObject, "");
+		Material material = dug.SetPortrait(szUid, portraitRenderer.gameObject, "");
 
 		ActiveCamera(j.SelectionStream.ShowForm(88236) != 0 ? true : false);
 
@@ -350,28 +350,28 @@ public partial class ProfileBox : MonoBehaviour
 		dvf.openThemeTalk = (j.SelectionStream.ShowForm(88284) != 0) ? true : false;
 
 		ProfileBoard.eBLOG_BOARD boardType = (ProfileBoard.eBLOG_BOARD)j.SelectionStream.ShowForm(88288);
-		// A pending category from blogController overrides the default board. It is reset after
+		// A pending category from dve overrides the default board. It is reset after
 		// use so it applies to one SetProfile call only.
-		if (blogController != null)
+		if (dve != null)
 		{
-			if (blogController.pendingCategory >= j.SelectionStream.ShowForm(88292))
+			if (dve.pendingCategory >= j.SelectionStream.ShowForm(88292))
 			{
 				isCommunity = (j.SelectionStream.ShowForm(88296) != 0) ? true : false;
 
-				dvf.categoryId = blogController.pendingCategory;
+				dvf.categoryId = dve.pendingCategory;
 				dvf.pageIndex = j.SelectionStream.ShowForm(88300);
-				blogController.pendingCategory = j.SelectionStream.ShowForm(88304);
+				dve.pendingCategory = j.SelectionStream.ShowForm(88304);
 
 				boardType = (ProfileBoard.eBLOG_BOARD)j.SelectionStream.ShowForm(88308);
 			}
-			else if (blogController.pendingCategory == j.SelectionStream.ShowForm(88312))
+			else if (dve.pendingCategory == j.SelectionStream.ShowForm(88312))
 			{
 				isCommunity = (j.SelectionStream.ShowForm(88316) != 0) ? true : false;
 
 				dvf.openThemeTalk = (j.SelectionStream.ShowForm(88320) != 0) ? true : false;
-				dvf.themeTalkCode = blogController.listManager.GetThemeTalkCode();
+				dvf.themeTalkCode = dve.m_MatchUser.GetThemeTalkCode();
 
-				blogController.pendingCategory = j.SelectionStream.ShowForm(88324);
+				dve.pendingCategory = j.SelectionStream.ShowForm(88324);
 			}
 		}
 
@@ -503,7 +503,7 @@ public partial class ProfileBox : MonoBehaviour
 
 		// The cache flag sent to the server depends on the target: the own account, the two listed
 		// ZZAK_STATUS values, or a friend. Friends are split by whether they are in
-		// blogController's list.
+		// the category list.
 		if (uid == GlobalData.myAccountInfo.idPosition)			// me	
 		{
 			cacheExists = j.SelectionStream.ShowForm(88460);
@@ -514,7 +514,7 @@ public partial class ProfileBox : MonoBehaviour
 		}
 		else			// friend ( request FriendList )
 		{
-			if (blogController != null && blogController.listManager.isListMatchUser(uid) == true)
+			if (dve != null && dve.m_MatchUser.isListMatchUser(uid) == true)
 			{
 				cacheExists = j.SelectionStream.ShowForm(88476);
 			}
@@ -557,7 +557,7 @@ public partial class ProfileBox : MonoBehaviour
 		GameObject profileImgPanelE = GameObject.Find("profile_img_panel_E");
 		if (profileImgPanelE != null)
 		{
-			Material m = dataManager.SetPortrait(drs, profileImgPanelE, null);
+			Material m = dug.SetPortrait(drs, profileImgPanelE, null);
 		}
 
 		popupAddZzak.transform.localPosition		= new Vector3(j.SelectionStream.ShowFloat(88512), j.SelectionStream.ShowFloat(88516), j.SelectionStream.ShowFloat(88520));

@@ -566,8 +566,8 @@ public partial class SelectMusic : MonoBehaviour {
         
         // Buffers and other scenes' assets are freed and the log cleared before the game scene
         // coroutine starts.
-        GlobalData.imageManager.idPosition = null;
-        GlobalData.imageManager.CoercionExcuteGarbageCollect();
+        GlobalData.CPM.idPosition = null;
+        GlobalData.CPM.CoercionExcuteGarbageCollect();
         GlobalData.replayBuffer = null;
         GlobalData.resultBuffer = null;
         ReleaseAssets();

@@ -162,8 +162,8 @@ public partial class SelectMusic : MonoBehaviour {
 	{
 		TimeSpan t_span;
 		// GetNowTime is called twice, and only the second value is used.
-		DateTime dt = GlobalData.GetNowTime();
-		dt = GlobalData.GetNowTime();
+		DateTime dt = GlobalData.GetServerTime();
+		dt = GlobalData.GetServerTime();
 		t_span = (dt - playedTime);
 
 		// The result is in fractional hours; for example, 90 minutes gives 1.5. A playedTime in
@@ -229,7 +229,7 @@ public partial class SelectMusic : MonoBehaviour {
 				
 				// 48時間以内なら経過時間を表示
 				if( GetMusicCompTime(scoreList[ i ].eja) < 48 ){
-					elapsedText = GlobalData.GetElapssedTime( ps.eja );
+					elapsedText = GlobalData.GetElapsedTimeString( ps.eja );
 				}
 				sessionHandle.GetComponent<UILabel>().text = ps.eiz.ToString();
 				
@@ -591,7 +591,7 @@ public partial class SelectMusic : MonoBehaviour {
 			// the scene with the same name could be matched instead.
 			GameObject.Find( tempObj.name+"/Rank"  ).GetComponent<UILabel>().text = list[it].name;						// ﾕｰｻﾞ情報
 			GameObject.Find( tempObj.name+"/AverageData"  ).GetComponent<UILabel>().text = list[it].strIntroduction.ToString();			// 最近
-			GameObject.Find( tempObj.name+"/Ranking"    ).GetComponent<UILabel>().text = GlobalData.GetElapssedTime( list[it].dateTime );		// いつ
+			GameObject.Find( tempObj.name+"/Ranking"    ).GetComponent<UILabel>().text = GlobalData.GetElapsedTimeString( list[it].dateTime );		// いつ
 			Material material = portraitMgr.SetPortrait( list[it].id, GameObject.Find( tempObj.name+"/Obj_PortraitPos" ), "NumberCountImage"+list[it].code );							// ｱｲｺﾝ
 
 						

@@ -46,7 +46,7 @@ public partial class SelectMusicNetworkManager : MonoBehaviour
         // nothing is delivered if it is missing.
         if (GlobalData.loginInfo.ID.Length == 0)
 		{
-            string userXMLPath = GlobalData.PlayerFolderPath + PaneLoader.ShowForm(17559) + uid + PaneLoader.ShowForm(149387);
+            string userXMLPath = GlobalData.rootDataPath + PaneLoader.ShowForm(17559) + uid + PaneLoader.ShowForm(149387);
             FileInfo xmlFile = new FileInfo(userXMLPath);
 
             if (xmlFile.Exists) {

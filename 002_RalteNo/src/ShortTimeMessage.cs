@@ -825,7 +825,7 @@ public partial class ShortTimeMessage : MonoBehaviour
                             GameObject obNetLoad = GameObject.Find("IkUFDyM=");
                             if (obNetLoad)
                                 obNetLoad.GetComponent<NetLoadScript>().Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";6")));
-                            GlobalData.dataProtocol.FreeEditor(FileHashUtil.Md5Sum(passwordInput.text), new NetCommander.RecvFuncXML(GlobalData.PHM.ShowForm), new NetCommander.ErrorFunc(GlobalData.PHM.SplitMemory));
+                            GlobalData.dataProtocol.FreeEditor(FileHashUtil.Md5Sum(passwordInput.text), new NetCommander.RecvFuncXML(GlobalData.PHM.Recv_sendReqReward), new NetCommander.ErrorFunc(GlobalData.PHM.Error_sendReqReward));
                         }
                         break;
                     }

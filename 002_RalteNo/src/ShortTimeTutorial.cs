@@ -165,7 +165,7 @@ public class ShortTimeTutorial : MonoBehaviour
         if (mPrefab_ShortTutorialBox == null)
         {
             UILabel Label_Name;
-            mPrefab_ShortTutorialBox = m_TutorialPopupBox.Add_ShortTimePrefab(PRE.POPUP_SHORT_TUTORIAL_BOX, gameObject, "prefabPict_item menu03", out Label_Name);
+            mPrefab_ShortTutorialBox = m_TutorialPopupBox.Add_ShortTimePrefab(PRE.POPUP_SHORT_TUTORIAL_BOX, gameObject, "BtnProcTip", out Label_Name);
             Label_Name.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.POPUP_SHOP_TOOLTIP_MENU_TITLE_RECOMMENDED);
 
             for (int i = 0; i < mPrefab_ShortTutorialBox.transform.childCount; ++i)
@@ -227,7 +227,7 @@ public class ShortTimeTutorial : MonoBehaviour
         if (findObj == null)
         {
             UILabel Label_Name;
-            findObj = sm.Add_ShortTimePrefab(PRE.POPUP_SHORT_TUTORIAL_BOX, sm.gameObject, "time_tooltip tit", out Label_Name);
+            findObj = sm.Add_ShortTimePrefab(PRE.POPUP_SHORT_TUTORIAL_BOX, sm.gameObject, "BtnProc_ClosePopup", out Label_Name);
 
             // A ready-made end message replaces the built text. Otherwise reward types 1 and 2
             // show the reward value, and any other type uses the text without a value.

@@ -107,7 +107,7 @@ public partial class TodayCPL : MonoBehaviour {
             case "SubPortrait":
             case "PickerLabel":
             case "PortalPicture": {
-                    GameObject gProfile = GameObject.Find("ProfilePanel");
+                    GameObject gProfile = GameObject.Find(j.PaneLoader.ShowForm(40672));
                     // Reuses an open profile panel if one exists. Otherwise it stores the uid for
                     // the panel to read and loads the panel scene additively.
                     if (gProfile) {
@@ -119,8 +119,8 @@ public partial class TodayCPL : MonoBehaviour {
                     else {
                         GlobalData.globalMatchUser.profileUID = recommdInfo.idPosition;
                         ActiveCamera(false);
-                        Application.LoadLevelAdditive("ProfilePanel");
-                        GlobalData.SetNextScene("_scenes/ta3_profilepanel");
+                        Application.LoadLevelAdditive(j.PaneLoader.ShowForm(40672));
+                        GlobalData.SetNextScene(j.PaneLoader.ShowForm(40672));
                     }
                     bool result = ins.m_SoundMgr.Play("Sound/Button024");
                 }

@@ -9,8 +9,11 @@ public class UITable_Expand : UITable
 	public void Reposition(string frameName)
 	{
 		float y = 0f;
-		foreach (Transform row in children)
+		for (int k = 0; k < transform.childCount; k++)
 		{
+			Transform row = transform.GetChild(k);
+			if (!row.gameObject.activeSelf)
+				continue;
 			Transform frame = row;
 			for (int i = 0; i < row.childCount; i++)
 			{

@@ -11,10 +11,6 @@ public class UIAtlas : MonoBehaviour
 		public string name = "Unity Bug";
 		public Rect outer = new Rect(0f, 0f, 1f, 1f);
 		public Rect inner = new Rect(0f, 0f, 1f, 1f);
-		public float paddingLeft = 0f;
-		public float paddingRight = 0f;
-		public float paddingTop = 0f;
-		public float paddingBottom = 0f;
 	}
 
 	[SerializeField] Material material;

@@ -1,13 +1,10 @@
-// Stand-in for NGUI's UIButtonScale (NGUI is not in the first commit): scales its target while hovered or pressed.
+// Stand-in for NGUI's UIButtonScale (NGUI is not in the first commit): scales its button up while hovered or pressed.
 using UnityEngine;
 
 public class UIButtonScale : MonoBehaviour
 {
-	public Transform tweenTarget;
-	public Vector3 hover = new Vector3(1.1f, 1.1f, 1.1f);
-	public Vector3 pressed = new Vector3(1.05f, 1.05f, 1.05f);
-	public float duration = 0.2f;
-
+	Vector3 hover = new Vector3(1.1f, 1.1f, 1.1f);
+	Vector3 pressed = new Vector3(1.05f, 1.05f, 1.05f);
 	Vector3 mScale;
 	bool mStarted = false;
 	bool mHighlighted = false;
@@ -16,27 +13,26 @@ public class UIButtonScale : MonoBehaviour
 	{
 		if (mStarted) return;
 		mStarted = true;
-		if (tweenTarget == null) tweenTarget = transform;
-		mScale = tweenTarget.localScale;
+		mScale = transform.localScale;
 	}
 
 	void OnDisable()
 	{
-		if (mStarted && tweenTarget != null) tweenTarget.localScale = mScale;
+		if (mStarted) transform.localScale = mScale;
 	}
 
 	void OnPress(bool isPressed)
 	{
 		if (!enabled) return;
 		Start();
-		tweenTarget.localScale = isPressed ? Vector3.Scale(mScale, pressed) : (mHighlighted ? Vector3.Scale(mScale, hover) : mScale);
+		transform.localScale = isPressed ? Vector3.Scale(mScale, pressed) : (mHighlighted ? Vector3.Scale(mScale, hover) : mScale);
 	}
 
 	void OnHover(bool isOver)
 	{
 		if (!enabled) return;
 		Start();
-		tweenTarget.localScale = isOver ? Vector3.Scale(mScale, hover) : mScale;
+		transform.localScale = isOver ? Vector3.Scale(mScale, hover) : mScale;
 		mHighlighted = isOver;
 	}
 }

@@ -8,7 +8,6 @@ public class UIDraggableCamera : MonoBehaviour
 	public Transform rootForBounds;
 	public Vector2 scale = Vector2.one;
 	public UIDragObject.DragEffect dragEffect = UIDragObject.DragEffect.MomentumAndSpring;
-	public float momentumAmount = 35f;
 
 	Vector3 mMomentum = Vector3.zero;
 	bool mPressed = false;
@@ -16,7 +15,7 @@ public class UIDraggableCamera : MonoBehaviour
 	public Vector2 currentMomentum { get { return mMomentum; } set { mMomentum = value; } }
 
 	/// <summary>How far the view (the camera's orthographic rectangle) lies outside rootForBounds.</summary>
-	public Vector2 CalculateConstrainOffset()
+	Vector2 CalculateConstrainOffset()
 	{
 		if (rootForBounds == null || rootForBounds.childCount == 0) return Vector2.zero;
 		Camera cam = GetComponent<Camera>();
@@ -39,7 +38,7 @@ public class UIDraggableCamera : MonoBehaviour
 	}
 
 	/// <summary>Moves the view back inside the bounds, at once or by a spring.</summary>
-	public bool ConstrainToBounds(bool immediate)
+	bool ConstrainToBounds(bool immediate)
 	{
 		Vector2 offset = CalculateConstrainOffset();
 		if (offset.sqrMagnitude <= 0f) return false;
@@ -63,7 +62,7 @@ public class UIDraggableCamera : MonoBehaviour
 		foreach (SpringPosition sp in GetComponents<SpringPosition>()) sp.enabled = false;
 		Vector3 offset = Vector3.Scale(new Vector3(delta.x, delta.y, 0f), new Vector3(-scale.x, -scale.y, 0f));
 		transform.localPosition += offset;
-		mMomentum = Vector3.Lerp(mMomentum, offset * (Time.deltaTime * momentumAmount), 0.5f);
+		mMomentum = Vector3.Lerp(mMomentum, offset * (Time.deltaTime * 35f), 0.5f);
 	}
 
 	void Update()

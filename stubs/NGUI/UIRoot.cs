@@ -6,24 +6,10 @@ public class UIRoot : MonoBehaviour
 {
 	public bool automatic = true;
 	public int manualHeight = 800;
-	public int minimumHeight = 320;
-	public int maximumHeight = 1536;
-
-	public int activeHeight
-	{
-		get
-		{
-			int height = Mathf.Max(2, Screen.height);
-			if (automatic) return Mathf.Clamp(height, minimumHeight, maximumHeight);
-			return manualHeight;
-		}
-	}
-
-	public float pixelSizeAdjustment { get { return (float)activeHeight / Mathf.Max(2, Screen.height); } }
 
 	void Update()
 	{
-		float size = 2f / activeHeight;
+		float size = 2f / (automatic ? Mathf.Max(2, Screen.height) : manualHeight);
 		transform.localScale = new Vector3(size, size, size);
 	}
 }

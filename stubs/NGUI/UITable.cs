@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UITable (NGUI is not in the first commit): lays its children out in rows and columns,
+// Stand-in for NGUI's UITable (NGUI is not in the first commit): lays its active children out in rows and columns,
 // each taking the room of its widgets' bounds plus padding.
 using System.Collections.Generic;
 using UnityEngine;
@@ -7,9 +7,7 @@ public class UITable : MonoBehaviour
 {
 	public int columns = 0;
 	public Vector2 padding = Vector2.zero;
-	public bool sorted = false;
-	public bool hideInactive = true;
-	public bool repositionNow = false;
+	bool repositionNow = false;
 
 	bool mStarted = false;
 
@@ -20,25 +18,12 @@ public class UITable : MonoBehaviour
 		if (repositionNow) { repositionNow = false; Reposition(); }
 	}
 
-	public List<Transform> children
-	{
-		get
-		{
-			List<Transform> list = new List<Transform>();
-			for (int i = 0; i < transform.childCount; ++i)
-			{
-				Transform t = transform.GetChild(i);
-				if (t != null && t.gameObject != null && (!hideInactive || t.gameObject.activeSelf)) list.Add(t);
-			}
-			if (sorted) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
-			return list;
-		}
-	}
-
 	public void Reposition()
 	{
 		if (!mStarted) { repositionNow = true; return; }
-		List<Transform> list = children;
+		List<Transform> list = new List<Transform>();
+		for (int i = 0; i < transform.childCount; ++i)
+			if (transform.GetChild(i).gameObject.activeSelf) list.Add(transform.GetChild(i));
 		int cols = columns > 0 ? columns : list.Count;
 		if (cols == 0) return;
 		int rows = (list.Count + cols - 1) / cols;

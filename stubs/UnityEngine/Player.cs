@@ -12,6 +12,8 @@ namespace UnityEngine
         WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WP8Player = 20
     }
 
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
     public static class Application
     {
         static string data = Path.Combine(Directory.GetCurrentDirectory(), "Data");
@@ -23,6 +25,13 @@ namespace UnityEngine
         public static string loadedLevelName { get; internal set; } = "";
         public static string dataPath { get { return data; } set { data = value; } }
         public static string persistentDataPath { get { return persistent; } set { persistent = value; } }
+        /// <summary>The player's product name: a setting of the build, given by the host (blank by default).</summary>
+        public static string productName { get; set; } = "";
+        /// <summary>A desktop on a local network when this machine has a network interface up.</summary>
+        public static NetworkReachability internetReachability
+        {
+            get { return System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable() ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; }
+        }
 
         public static void LoadLevel(string name) { Engine.QueueLoad(name, false); }
         public static void LoadLevelAdditive(string name) { Engine.QueueLoad(name, true); }
