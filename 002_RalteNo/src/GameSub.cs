@@ -65,7 +65,7 @@ public class GameSub : MonoBehaviour
 		}
 
 		//20131115 Model Error 대책.
-		if (userAccount.atl == GlobalData.gpw())
+		if (userAccount.atl == GlobalData.GetGuideID())
 		{
 			// Half of these notes are replaced by MODELER_ERROR, whatever judgement was drawn
 			// above.

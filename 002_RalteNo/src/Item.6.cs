@@ -82,7 +82,7 @@ public partial class Item : MonoBehaviour
         // outside the tutorial step that presents items. Its sprite then tells a chosen item from
         // an unchosen one.
         if (itemBox.dataCount > 0 && itemBox.iItemCode < GUIItemListItem_Gacha.SAFETY_ZONE
-            && !GlobalData.HasStatus(GlobalData.myAccountInfo.tutoStatus, euStatus.TUTO_PRESENT_ITEMS))
+            && !GlobalData.HasStatus(GlobalData.myAccountInfo.counterL, euStatus.TUTO_PRESENT_ITEMS))
         {
             o.gameObject.active = true;
             if (this.isChoiceItem(itemBox.iItemCode))

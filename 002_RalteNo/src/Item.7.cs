@@ -478,7 +478,7 @@ public partial class Item : MonoBehaviour
 		if (genPrice.idPosition == 1040000)
 		{
 			this.bwz.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_12_ITEM_DESC_ABLE_LEVEL, genPrice.childLock);
-			this.bwx.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_10_10_ITEM_TEXT_INFO_ITEM_PRICE_NUMBER, GlobalData.gpx() + 1);
+			this.bwx.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_10_10_ITEM_TEXT_INFO_ITEM_PRICE_NUMBER, GlobalData.GetMaxPoint() + 1);
 		}
 		else if (genPrice.idPosition == 1042511)
 		{

@@ -997,7 +997,7 @@ public partial class MatchUser : MonoBehaviour
 		}
 		else
 		{
-			uILabel2.text = GlobalData.ProcessDatabase( num2 );
+			uILabel2.text = GlobalData.GetItemName( num2 );
 		}
 		uILabel5.text = mu.nextQuery;
 		int num3;
@@ -1010,7 +1010,7 @@ public partial class MatchUser : MonoBehaviour
 			uILabel6.transform.localScale = new Vector3( 0.34f, 0.34f, 0.34f );
 			// This path parses dataCount with Int32.Parse, so it throws when queryInstance is
 			// numeric but dataCount is empty or not a number.
-			gsText.LabelPrint( uILabel6, "x{0}", GlobalData.ShowForm( num3, Int32.Parse( mu.dataCount ) ) );
+			gsText.LabelPrint( uILabel6, "x{0}", GlobalData.GetGradeText( num3, Int32.Parse( mu.dataCount ) ) );
 		}
 		TimeSpan timeSpan = GlobalData.GetServerTime() - mu.joinDate;
 		// The icon animates only for users seen within the last 30 minutes.

@@ -1132,7 +1132,7 @@ public partial class NetworkMyroom : MonoBehaviour
     public bool LoadMatchNpc(List<MatchUserData> listMu)
     {
         // The NPC list is read as-is and handed to ParsingMuList without decryption.
-        string fileDirectory = GlobalData.parentOptions + m_strNpcListFile;
+        string fileDirectory = GlobalData.downloadPath + m_strNpcListFile;
 
   		FileInfo file = new FileInfo( fileDirectory);
 		if( file.Exists)

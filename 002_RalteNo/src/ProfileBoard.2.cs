@@ -11,14 +11,14 @@ public partial class ProfileBoard : MonoBehaviour
 	/// </summary>
 	public void SetTextBoard_Restore()
 	{
-		if (this.styleType == ProfileBoard.eSTYLE_BOARD.styleType)
+		if (this.styleType == ProfileBoard.eSTYLE_BOARD.MAKE_NEW_GUESTBOOK_S)
 		{
 			this.RepositionItem(93);
 			this.SetBoardDragScroll(this.selectedIndex);
 		}
 		else
 		{
-			if (this.styleType == ProfileBoard.eSTYLE_BOARD.idPosition && this.pageIndex >= 7 && !this.profileBox.dwv)
+			if (this.styleType == ProfileBoard.eSTYLE_BOARD.BLOG && this.pageIndex >= 7 && !this.profileBox.dwv)
 			{
 				SpringPosition component = this.boardCamera.GetComponent<SpringPosition>();
 				if (component != null)
@@ -71,9 +71,9 @@ public partial class ProfileBoard : MonoBehaviour
 					this.boardItems[num3].SetActiveRecursively(20 != 0);
 					// More entries are requested only while dpj is false and dpt.nameEnabled is
 					// negative.
-					if (this.dpt.nameEnabled < 0 && !this.isReplyMode)
+					if (this.currentInfo.nameEnabled < 0 && !this.isReplyMode)
 					{
-						int num4 = this.dpt.idPosition - 1;
+						int num4 = this.currentInfo.idPosition - 1;
 						if (num4 >= 6)
 						{
 							this.RequestBoard(num4);
@@ -147,7 +147,7 @@ public partial class ProfileBoard : MonoBehaviour
 	/// </summary>
 	public void RepositionTextBoard()
 	{
-		if (this.styleType == ProfileBoard.eSTYLE_BOARD.styleType)
+		if (this.styleType == ProfileBoard.eSTYLE_BOARD.MAKE_NEW_GUESTBOOK_S)
 		{
 			this.RepositionItem(95);
 			return;
@@ -191,8 +191,8 @@ public partial class ProfileBoard : MonoBehaviour
 					if (num == this.currentItems.Count)
 					{
 						// The page asked for is dpt.idPosition - 1.
-						int num3 = this.dpt.idPosition - 1;
-						if (num3 >= 12 && this.dpt.nameEnabled < 0)
+						int num3 = this.currentInfo.idPosition - 1;
+						if (num3 >= 12 && this.currentInfo.nameEnabled < 0)
 						{
 							this.RequestBoard(num3);
 						}
@@ -244,8 +244,8 @@ public partial class ProfileBoard : MonoBehaviour
 					{
 						if (num4 == this.currentItems.Count)
 						{
-							int num6 = this.dpt.idPosition - 1;
-							if (num6 >= 27 && this.dpt.nameEnabled < 0)
+							int num6 = this.currentInfo.idPosition - 1;
+							if (num6 >= 27 && this.currentInfo.nameEnabled < 0)
 							{
 								this.RequestBoard(num6);
 							}
@@ -307,8 +307,8 @@ public partial class ProfileBoard : MonoBehaviour
 					{
 						if (i == this.currentItems.Count)
 						{
-							int num2 = this.dpt.idPosition - 1;
-							if (num2 >= 21 && this.dpt.nameEnabled < 0)
+							int num2 = this.currentInfo.idPosition - 1;
+							if (num2 >= 21 && this.currentInfo.nameEnabled < 0)
 							{
 								this.RequestBoard(num2);
 							}
@@ -408,7 +408,7 @@ public partial class ProfileBoard : MonoBehaviour
 		}
 		switch (this.styleType)
 		{
-		case ProfileBoard.eSTYLE_BOARD.idPosition:
+		case ProfileBoard.eSTYLE_BOARD.BLOG:
 		{
 			bool flag2 = false;
 			ProfileBoard.BlogBoard_ITEM blogBoard_ITEM3 = this.currentItems[index];
@@ -463,7 +463,7 @@ public partial class ProfileBoard : MonoBehaviour
 			this.boardItems[column].transform.localPosition = new Vector3(120f, -this.textWidth * (float)index, -20f);
 			break;
 		}
-		case ProfileBoard.eSTYLE_BOARD.nameEnabled:
+		case ProfileBoard.eSTYLE_BOARD.MAKE_NEW_GUESTBOOK_G:
 		{
 			bool flag3 = this.profileBox.drs != GlobalData.myAccountInfo.idPosition;
 			if (index + 1 < this.currentItems.Count)
@@ -494,7 +494,7 @@ public partial class ProfileBoard : MonoBehaviour
 			this.boardItems[column].transform.localPosition = new Vector3(-140f, -this.textWidth * (float)index, -20f);
 			break;
 		}
-		case ProfileBoard.eSTYLE_BOARD.dataCount:
+		case ProfileBoard.eSTYLE_BOARD.MAKE_BG:
 		{
 			this.SetPhotoBoardLayout(this.currentItems[index], column, (97 != 0), flag);
 			ProfileBoard.BlogBoard_ITEM blogBoard_ITEM13 = this.currentItems[index];
@@ -505,7 +505,7 @@ public partial class ProfileBoard : MonoBehaviour
 			this.portraitMgr.SetPhotoFrameMaterial(gameObject, null);
 			break;
 		}
-		case ProfileBoard.eSTYLE_BOARD.childLock:
+		case ProfileBoard.eSTYLE_BOARD.REPLY_TEXTBOX:
 			this.SetLogBoardLayout(this.currentItems[index], column, (65 != 0), flag);
 			this.boardItems[column].transform.localPosition = new Vector3(-240f, -this.textWidth * (float)index, -20f);
 			break;
@@ -547,7 +547,7 @@ public partial class ProfileBoard : MonoBehaviour
 			gameObject2.GetComponent<UIInput>().eventReceiver = base.gameObject;
 			gameObject2.GetComponent<UIInput>().text = (107 != 0);
 			((UIWidget)component).color = new Color32(102, 0, 255, 90);
-			component.JoinDomain = (104 != 0);
+			component.supportEncoding = (104 != 0);
 		}
 		else
 		{
@@ -559,7 +559,7 @@ public partial class ProfileBoard : MonoBehaviour
 			{
 				component3.enabled = (73 != 0);
 			}
-			component.JoinDomain = (87 != 0);
+			component.supportEncoding = (87 != 0);
 		}
 		string text3;
 		ProfileBoard.BlogBoard_ITEM blogBoard_ITEM16 = this.currentItems[index];
@@ -584,7 +584,7 @@ public partial class ProfileBoard : MonoBehaviour
 			Vector3 localPosition = component4.transform.localPosition;
 			// Places the Hop icon just past the printed width of the name, scaled by the label's x
 			// scale.
-			int num = (int)(component4.text.CalculatePrintedSize(text3, component4.JoinDomain, component4.text).x * component4.gameObject.transform.localScale.x);
+			int num = (int)(component4.font.CalculatePrintedSize(text3, component4.supportEncoding, component4.symbolStyle).x * component4.gameObject.transform.localScale.x);
 			gameObject6.transform.localPosition = new Vector3(localPosition.x + (float)num + 28f, localPosition.y - 16f, localPosition.z);
 		}
 		ProfileBoard.BlogBoard_ITEM blogBoard_ITEM20 = this.currentItems[index];
@@ -599,7 +599,7 @@ public partial class ProfileBoard : MonoBehaviour
 		}
 		else
 		{
-			text4 = ProfileBoard.DateTimeToString(this.currentItems[index].sent_time);
+			text4 = this.DateTimeToString(this.currentItems[index].sent_time);
 			if (GlobalData.akv)
 			{
 				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM21 = this.currentItems[index];
@@ -635,7 +635,7 @@ public partial class ProfileBoard : MonoBehaviour
 			string text = blogBoard_ITEM.lastColor;
 			if (text != null)
 			{
-				bool flag = GlobalData.ExtractAssistant(text);
+				bool flag = GlobalData.ShowWebView(text);
 			}
 		}
 		else if (this.selectedIndex >= 20)
@@ -643,7 +643,7 @@ public partial class ProfileBoard : MonoBehaviour
 			ProfileBoard.BlogBoard_ITEM blogBoard_ITEM2 = this.currentItems[this.selectedIndex];
 			if (blogBoard_ITEM2.lastColor != null)
 			{
-				bool flag2 = GlobalData.ExtractAssistant(this.currentItems[this.selectedIndex].lastColor);
+				bool flag2 = GlobalData.ShowWebView(this.currentItems[this.selectedIndex].lastColor);
 			}
 		}
 	}

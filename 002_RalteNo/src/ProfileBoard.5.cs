@@ -76,7 +76,7 @@ public partial class ProfileBoard : MonoBehaviour
 						if (childLaben != null)
 						{
 							childLaben.transform.localScale = new Vector3(25, 26, 1);
-							gsText.LabelPrint(childLaben, "+172462", GlobalData.gqu(board.sent_time));
+							gsText.LabelPrint(childLaben, "+172462", GlobalData.GetElapsedTimeString(board.sent_time));
 						}
 
 						UISlicedSprite childSprite = child.GetChild(g).GetComponent<UISlicedSprite>();
@@ -549,7 +549,7 @@ public partial class ProfileBoard : MonoBehaviour
 			if (board.lastColor != null)
 			{
 				string smallNick = SetText_DecodeURL(profileBox.dvm, board.drk);
-				profileBox.dvm.JoinDomain = false;
+				profileBox.dvm.supportEncoding = false;
 				buttonMessage.enabled = true;
 				buttonMessage.target = gameObject;
 				buttonMessage.functionName = "BtnProc_ShowSmallPicNick";

@@ -6,9 +6,9 @@ using LitJson;
 public partial class ProfileBoard : MonoBehaviour {
 	public void MessageBoard_Phtoback(GameObject obj){
 		int offset = int.Parse(obj.transform.parent.gameObject.name);
-		int nEncoding = lightBox[offset];
+		int nEncoding = itemStates[offset];
 
-		if(eProfilePlaneType.GETBOARD == myPlaneType){
+		if(eBLOG_BOARD.nameEnabled == boardType){
 			if(currentItems[nEncoding].drf == false){
 				if(currentItems[nEncoding].memo != profileBox.drs){			
 					if( !GlobalData.ToggleDialog( currentItems[nEncoding].memo, profileBox.captionCollection) ){
@@ -130,7 +130,7 @@ public partial class ProfileBoard : MonoBehaviour {
 		if(name == CommonWord.EN_BOARDINPUT){
 			if(captionBoard != null){
 				UILabel kLabel = captionBoard.GetComponent<UILabel>();
-				if( GlobalData.CheckSnsText( kLabel.text ) ){
+				if( GlobalData.IsBadWord( kLabel.text ) ){
 					shortTimeMessage.SetMessage( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CHECK_SNS), globalData.COLOR_RED);
 					
 					captionBoard.GetComponent<UIInput>().selected = true;
@@ -147,7 +147,7 @@ public partial class ProfileBoard : MonoBehaviour {
 					CompletedBoardText();
 				
 					if(nextContainer < kNULL){
-						if(myPlaneType == eProfilePlaneType.GETBOARD){
+						if(boardType == eBLOG_BOARD.nameEnabled){
 							shortTimeMessage.OpenShortTimePopup(	GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REG_GUEST_BOOK), 
 															GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REG_POP_DESC1), 
 															GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REGISTRATION), 
@@ -289,33 +289,33 @@ public partial class ProfileBoard : MonoBehaviour {
 		
 		// The privacy prefab is built once and reused; PBDisplay is filled by matching child names
 		// against indexSet.
-		if (null == PBLabel)
+		if (null == replyBoardItem)
 		{
 			UILabel prefabLabel;
-			PBLabel = shortTimeMessage.Add_ShortTimePrefab(	"PsBoard_Privacy",
+			replyBoardItem = shortTimeMessage.Add_ShortTimePrefab(	"PsBoard_Privacy",
 										this.gameObject, 
 										"BtnProc_PrivacyBoard", out prefabLabel );
 		
-			for(int i = 0; i < PBLabel.transform.GetChildCount(); i++)
+			for(int i = 0; i < replyBoardItem.transform.GetChildCount(); i++)
 			{
-				Transform child = PBLabel.transform.GetChild(i);
-				if(child.name == indexSet[0]){
-					PBDisplay[0] = child;
+				Transform child = replyBoardItem.transform.GetChild(i);
+				if(child.name == replyPartNames[0]){
+					replyParts[0] = child;
 				}
-				if(child.name == indexSet[1]){
-					PBDisplay[1] = child;
+				if(child.name == replyPartNames[1]){
+					replyParts[1] = child;
 				}
-				if(child.name == indexSet[2]){
-					PBDisplay[2] = child;
+				if(child.name == replyPartNames[2]){
+					replyParts[2] = child;
 				}
-				if(child.name == indexSet[3]){
-					PBDisplay[3] = child;
+				if(child.name == replyPartNames[3]){
+					replyParts[3] = child;
 				}
 			}
 		}
 		
-		for(int j = 0; j < PBDisplay[0].GetChildCount(); j++){
-			UILabel tgLabel = PBDisplay[0].transform.GetChild(j).GetComponent<UILabel>();
+		for(int j = 0; j < replyParts[0].GetChildCount(); j++){
+			UILabel tgLabel = replyParts[0].transform.GetChild(j).GetComponent<UILabel>();
 			
 			if(null != tgLabel){
 				if(GlobalData.t_playerBlogData.primeCode >= 1){
@@ -326,8 +326,8 @@ public partial class ProfileBoard : MonoBehaviour {
 			}
 		}
 		
-		PBLabel.SetActiveRecursively(true);
-		PBLabel.GetComponent<Animation>().Play();
+		replyBoardItem.SetActiveRecursively(true);
+		replyBoardItem.GetComponent<Animation>().Play();
 
 		PopupPrivacyBoard_SetRadio( (int)ePrivacy.EVERY_SEE);
 		// After the popup opens, nameCount is set to PREMIUM, so the next call with nameCount
@@ -342,7 +342,7 @@ public partial class ProfileBoard : MonoBehaviour {
 		// The radio loop runs over PBDisplay indices from PREMIUM to SPECIFIED_FRIENDS, so those
 		// enum values must be valid PBDisplay indices.
 		for(int i = (int)ePrivacy.PREMIUM; i <= (int)ePrivacy.SPECIFIED_FRIENDS; i++){
-			Transform parentChild = PBDisplay[i];
+			Transform parentChild = replyParts[i];
 			
 			for(int j = 0; j < parentChild.GetChildCount(); j++){
 				UILabel label = parentChild.GetChild(j).GetComponent<UILabel>();
@@ -378,9 +378,9 @@ public partial class ProfileBoard : MonoBehaviour {
 		
 		// A tap on any other button is taken as a radio choice, and the button's indexSet position
 		// is mapped to a privacy code.
-		for(int i = 0; i < indexSet.Length; i++)
+		for(int i = 0; i < replyPartNames.Length; i++)
 		{
-			if(obj.name == indexSet[i]){
+			if(obj.name == replyPartNames[i]){
 				PopupPrivacyBoard_SetRadio(i);
 				
 				nameCount = (int)GetPrivateCode(i);
@@ -434,7 +434,7 @@ public partial class ProfileBoard : MonoBehaviour {
 		BlogBoard_ITEM tempBoard = currentItems[lastWindow];
 		tempBoard.drk = thislabel.text;
 		tempBoard.writeDone = true;
-		tempBoard.primeCode = GlobalData.GetNowTime();
+		tempBoard.primeCode = GlobalData.GetServerTime();
 		tempBoard.childFilter = kNULL;
 		if(nextContainer >= kNULL){
 			tempBoard.nameEnabled = currentItems[nextContainer].idPosition;
@@ -512,7 +512,7 @@ public partial class ProfileBoard : MonoBehaviour {
 	public bool RequestBoard(int idx)
 	{
 		int type = (int)eTheme.BOARD;
-		if(myPlaneType == eProfilePlaneType.GETBOARD){
+		if(boardType == eBLOG_BOARD.nameEnabled){
 			type = (int)eTheme.GUEST;
 		}
 		
@@ -630,7 +630,7 @@ public partial class ProfileBoard : MonoBehaviour {
 		if(isRefreshing) return;
 		
 		isRefreshing = true;	
-		profileBox.wideScreen.Net_LoadingONText(
+		profileBox.dwc.Net_LoadingONText(
 
 			GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UPLOADING_WAIT));
 
@@ -659,7 +659,7 @@ public partial class ProfileBoard : MonoBehaviour {
 		if(isRefreshing) return;
 		
 		isRefreshing = true;
-		profileBox.wideScreen.Net_LoadingONText(
+		profileBox.dwc.Net_LoadingONText(
 			
 			GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UPLOADING_WAIT));
 		
@@ -674,7 +674,7 @@ public partial class ProfileBoard : MonoBehaviour {
 
 	private void Recv_sendUpdateBoard(string xmlData){
 		isRefreshing = false;
-		profileBox.wideScreen.Net_LoadingOFF();
+		profileBox.dwc.Net_LoadingOFF();
 		requestCount = kNULL;
 		
 		if(null == xmlData){
@@ -715,7 +715,7 @@ public partial class ProfileBoard : MonoBehaviour {
 					// An empty filename or the literal "toll00" means no photo was stored, so no
 					// texture is registered and fileportrait stays unchanged.
 					if(xmlPhoto.InnerText != "toll00"){
-						photoManager.FilePortrait_AddTexture(xmlPhoto.InnerText, eraseImageData, warehouseData);
+						portraitMgr.FilePortrait_AddTexture(xmlPhoto.InnerText, eraseImageData, warehouseData);
 						copyBoard.drl = xmlPhoto.InnerText;
 						btyne = true;
 					}
@@ -742,7 +742,7 @@ public partial class ProfileBoard : MonoBehaviour {
 				SetTextBoard_Restore();
 			}
 			
-			if(myPlaneType == eProfilePlaneType.WRITEBOARD){
+			if(boardType == eProfilePlaneType.WRITEBOARD){
 				paintCount.Clear();
 				strokeArray.Clear();
 				eraseCount.Clear();
@@ -758,13 +758,13 @@ public partial class ProfileBoard : MonoBehaviour {
 			
 			// Only top-level posts outside the guestbook are recorded in allPopMessage, keyed by
 			// the server-assigned idPosition; an existing key is left with its first time.
-			if(copyBoard.drf == false && myPlaneType != eProfilePlaneType.GETBOARD){
+			if(copyBoard.drf == false && boardType != eBLOG_BOARD.nameEnabled){
 				if(GlobalData.allPopMessage.ContainsKey(copyBoard.index) == false){
-					GlobalData.allPopMessage.Add(copyBoard.index, GlobalData.GetNowTime());
+					GlobalData.allPopMessage.Add(copyBoard.index, GlobalData.GetServerTime());
 				}
 			}
 			
-			if(myPlaneType == eProfilePlaneType.GETBOARD){
+			if(boardType == eBLOG_BOARD.nameEnabled){
 				PBLogManager.Add_GuestBoard(profileBox.drs, profileBox.GetProfileNickName());
 			}else{
 				if(copyBoard.drf == true && nextContainer >= kNULL){
@@ -807,7 +807,7 @@ public partial class ProfileBoard : MonoBehaviour {
 	private void Error_sendUpdateBoard()
 	{
 		isRefreshing = false;
-		profileBox.wideScreen.Net_LoadingOFF();
+		profileBox.dwc.Net_LoadingOFF();
 				
 		NetworkError( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.REGISTREAD_FAIL) );
 	}

@@ -47,12 +47,12 @@ public partial class ProfileBoard : MonoBehaviour
 
     public enum eBLOG_BOARD
     {
-        idPosition, nameEnabled, dataCount, childLock, nextQuery,
+        idPosition, nameEnabled, dataCount, childLock, nextQuery, MAKE_BG_SEQ, FRIEND_DEVOTEE,
     }
 
     public enum eSTYLE_BOARD
     {
-        idPosition, nameEnabled, dataCount, childLock,
+        BLOG, MAKE_NEW_GUESTBOOK_G, MAKE_BG, REPLY_TEXTBOX, MAKE_NEW_GUESTBOOK_S, pane,
     }
 
     /// <summary>
@@ -476,7 +476,7 @@ public partial class ProfileBoard : MonoBehaviour
         Texture2D tempGage = GlobalData.CropTexture(sendCenterX, offsetX, offsetY, controlType, controlType);
         // The square crop is resized again to sessionHandle on both sides, so the thumbnail size
         // is set by sessionHandle, not by controlType.
-        Texture2D textureThumb = GlobalData.ShowForm(tempGage, this.sessionHandle, this.sessionHandle);
+        Texture2D textureThumb = GlobalData.ScaleTexture(tempGage, this.sessionHandle, this.sessionHandle);
         UnityEngine.Object.DestroyImmediate(tempGage);
         tempGage = null;
         AsyncOperation result2 = Resources.UnloadUnusedAssets();
@@ -533,7 +533,7 @@ public partial class ProfileBoard : MonoBehaviour
         {
             this.photoTexture = textureCenter;
             this.thumbTexture = textureThumb;
-            this.UploadBoardPhoto(this.currentItems[this.childVersion].idPosition, textureThumb, textureCenter);
+            this.UploadBoardPhoto(this.currentItems[this.childVersion].index, textureThumb, textureCenter);
 
         }
         else
@@ -668,7 +668,7 @@ public partial class ProfileBoard : MonoBehaviour
             }
 
             Texture2D tempGage = GlobalData.CropTexture(sendCenter, offsetX, offsetY, controlType, controlType);
-            Texture2D textureThumb = GlobalData.ShowForm(tempGage, this.sessionHandle, this.sessionHandle);
+            Texture2D textureThumb = GlobalData.ScaleTexture(tempGage, this.sessionHandle, this.sessionHandle);
             
             // 고해상도 리사이즈
             UnityEngine.Object.DestroyImmediate(tempGage);
@@ -724,7 +724,7 @@ public partial class ProfileBoard : MonoBehaviour
             {
                 this.photoTexture = textureCenter;
                 this.thumbTexture = textureThumb;
-                this.UploadBoardPhoto(this.currentItems[this.childVersion].idPosition, textureThumb, textureCenter);
+                this.UploadBoardPhoto(this.currentItems[this.childVersion].index, textureThumb, textureCenter);
             }
             else
             {
@@ -741,7 +741,7 @@ public partial class ProfileBoard : MonoBehaviour
 
     private bool TestImageLoader(string filename)
     {
-        string fullname = GlobalData.versionInstance + filename;
+        string fullname = GlobalData.photoPath + filename;
         FileInfo fileInfo = new FileInfo(fullname);
         if (fileInfo.Exists)
         {
@@ -785,7 +785,7 @@ public partial class ProfileBoard : MonoBehaviour
 
     private string DateTimeToString(DateTime dateTime)
     {
-        return GlobalData.gqu(dateTime);
+        return GlobalData.GetElapsedTimeString(dateTime);
     }
 
     private void ReqUserLog()

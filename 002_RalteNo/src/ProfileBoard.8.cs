@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Xml;
 using UnityEngine;
 
@@ -15,6 +16,37 @@ public partial class ProfileBoard : MonoBehaviour
     private int requestCount;
     // Start index (or parent post for replies) of the request in flight.
     private int backupIndex;
+
+    // Set by ProfileBox.SetProfile from a pending category: a preset theme talk (themeTalkCode)
+    // replaces the talk popup of the next write; categoryId is the board category asked for and
+    // browserCameraMode tells the board to come back to the browser camera.
+    public bool openThemeTalk;
+    public int themeTalkCode;
+    public int categoryId;
+    public bool browserCameraMode;
+    // Child-name lookups of the board layouts (ProfileBoard.2/.4), built on first use.
+    private static Dictionary<string, int> dqv, dqy, dqz, dra;
+    // The draft being written: its row in currentItems (lastWindow), the post it answers
+    // (nextContainer, kINVALID for a new post), its theme/privacy code (nameCount), the post a
+    // photo upload is for (childVersion) and the board owner's code sent with each request.
+    public int lastWindow = kINVALID;
+    private int nextContainer = kINVALID, nameCount, childVersion = kINVALID, variableDisposed;
+    // Post picked in the last reply popup, last pressed row, post waiting for erase confirmation,
+    // post being recommended (kINVALID when none).
+    private int namesCache = kINVALID, pathInstance, nextUri = kINVALID, reasonDisposed = kINVALID;
+    // Side of the square photo thumbnail; counter of the editor's test photo loader.
+    private int sessionHandle = 256, previousWrapper;
+
+    // The write and request state of ProfileBoard.6: the input row of the draft (captionBoard),
+    // the draft photo pair (eraseImageData thumbnail, warehouseData picture), the member whose
+    // profile waits for a heart (reasonCode) and the paging values sent with RequestBoard and
+    // RequestBoardReply (ReplaceStream's arguments, in its order).
+    private GameObject captionBoard;
+    private Texture2D eraseImageData, warehouseData;
+    private int eraseSwitch, doneImage, refreshOption, cameraEnabled, captionSnippet;
+    private int presetQuery, sortingKey, nameNext, captionCollection, queryCache;
+    private bool eraseGlobal, removeFlag;
+    private string reasonCode, optionCode;
 
     // Reads the board entries of a reply: every element that carries a "secretcode" is one entry,
     // with its photo file in "fileportrait" as Recv_sendUpdateBoard reads them. Returns the count.

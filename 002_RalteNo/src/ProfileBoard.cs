@@ -285,12 +285,12 @@ public partial class ProfileBoard : MonoBehaviour {
     private bool isUseGuestBoard() {
         if (this.profileBox.drs != GlobalData.myAccountInfo.idPosition) {
             if (false == GlobalData.IsGuideID(this.profileBox.drs)) {
-                if (false == GlobalData.JoinDomain(this.profileBox.captionCollection)) {
+                if (false == GlobalData.HasPrefix(this.profileBox.captionCollection)) {
                     return false;
                 }
             }
         }
-        return !GlobalData.JoinDomain(GlobalData.myAccountInfo.nameEnabled) && !GlobalData.IsGuideID(GlobalData.myAccountInfo.idPosition);
+        return !GlobalData.HasPrefix(GlobalData.myAccountInfo.nameEnabled) && !GlobalData.IsGuideID(GlobalData.myAccountInfo.idPosition);
     }
 
     /// <summary>

@@ -88,7 +88,7 @@ public partial class ProfileBox : MonoBehaviour
 		titleLabel.transform.localScale =	new Vector3(j.SelectionStream.ShowFloat(88040)
 															, j.SelectionStream.ShowFloat(88044)
 															, j.SelectionStream.ShowFloat(88048) );
-		GlobalData.ShowForm(j.SelectionStream.ShowForm(88052)
+		GlobalData.FitLabelWidth(j.SelectionStream.ShowForm(88052)
 							,t
 							,titleLabel );
 

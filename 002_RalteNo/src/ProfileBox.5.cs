@@ -19,7 +19,7 @@ public partial class ProfileBox : MonoBehaviour
 			// and delete bookkeeping.
 			dxc = 0;
 
-			GlobalData.ShowForm(drs, new NetCommander.RecvFuncXML(Recv_sendUpFriendState), new NetCommander.ErrorFunc(Error_sendUpFriendState));
+			GlobalData.RequestNotice(drs, new NetCommander.RecvFuncXML(Recv_sendUpFriendState), new NetCommander.ErrorFunc(Error_sendUpFriendState));
 
 			// This flag marks a request in flight; every receive and error callback for it clears
 			// it again.

@@ -134,7 +134,7 @@ public partial class ProfileBox : MonoBehaviour {
 
     public static string GetPosterDefaultUrl()
     {
-        return GlobalData.lockID + GlobalData.alr;
+        return GlobalData.resourceSvrURI + GlobalData.alr;
     }
 
     //---------------------------------
@@ -186,7 +186,7 @@ public partial class ProfileBox : MonoBehaviour {
             ((UISprite)dxz[8]).spriteName = "img_sns_bg1";
             ((UISprite)dxz[9]).spriteName = "img_sns_bg3";
 
-            dvf.dou                      = new Color32(52, 177, 114, 255);
+            dvf.fadedColor                      = new Color32(52, 177, 114, 255);
             ((UIWidget)dyf).color        = new Color32(52, 177, 114, 255);
         }
         else
@@ -205,7 +205,7 @@ public partial class ProfileBox : MonoBehaviour {
             ((UISprite)dxz[8]).spriteName = "wzr_02_popup_img_m_5";
             ((UISprite)dxz[9]).spriteName = "wzr_02_popup_img_m_9";
 
-            dvf.dou                      = new Color32(142, 224, 148, 255);
+            dvf.fadedColor                      = new Color32(142, 224, 148, 255);
             ((UIWidget)dyf).color        = new Color32(142, 224, 148, 255);
         }
 

@@ -393,7 +393,7 @@ public class ProfileCast : MonoBehaviour
 		System.GC.WaitForPendingFinalizers();
 		
 		// This flag is set before the gallery opens.
-		profileBox.dvf.dol = true;
+		profileBox.dvf.isBoardOpen = true;
 		
 		if(Application.platform == RuntimePlatform.Android)
 		{

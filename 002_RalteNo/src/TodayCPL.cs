@@ -139,7 +139,7 @@ public partial class TodayCPL : MonoBehaviour {
 
     void SetInfo() {
         GameObject.Find("ageLabel").GetComponent<UILabel>().value = recommdInfo.age.ToString() + "세" ;
-        GameObject.Find("profileLabel").GetComponent<UILabel>().value = GlobalData.ShowForm(recommdInfo.country, 2);
+        GameObject.Find("profileLabel").GetComponent<UILabel>().value = GlobalData.GetGradeText(recommdInfo.country, 2);
         GameObject.Find("Label").GetComponent<UILabel>().value = recommdInfo.nameEnabled;
 
         RequestPortraitName(recommdInfo.idPosition);

@@ -80,7 +80,7 @@ sealed class UILevelUp : MonoBehaviour
         {
             // The total is split into a quotient and a remainder, and the text format changes once
             // the quotient passes a threshold.
-            int total = (int) GlobalData.gpt();
+            int total = (int) GlobalData.GetChargeTime();
             int quotient = total / SelectionStream.ShowForm(120050);
             int remainder = total % SelectionStream.ShowForm(120054);
             string text;
@@ -99,7 +99,7 @@ sealed class UILevelUp : MonoBehaviour
         o = GameObject.Find(PaneLoader.ShowForm(180215));
         if (o != null)
         {
-            int timeTotal = GlobalData.gpy();
+            int timeTotal = GlobalData.GetBonusPoint();
             int timeQuotient = timeTotal / SelectionStream.ShowForm(120070);
             int timeRemainder = timeTotal % SelectionStream.ShowForm(120074);
             string timeText = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo) SelectionStream.ShowForm(120078), timeQuotient, timeRemainder);
@@ -109,7 +109,7 @@ sealed class UILevelUp : MonoBehaviour
         o = GameObject.Find(PaneLoader.ShowForm(180244));
         if (o != null)
         {
-            string rewardText = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo) SelectionStream.ShowForm(120082), GlobalData.gpx());
+            string rewardText = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo) SelectionStream.ShowForm(120082), GlobalData.GetMaxPoint());
             o.GetComponent<UILabel>().text = rewardText;
         }
 
