@@ -806,7 +806,7 @@ public partial class GlobalData : MonoBehaviour
     {
         string name;
         // A missing key leaves name null, so the value falls through to the built-in names below.
-        myAccountInfo.aud.TryGetValue(index.ToString(), out name);
+        myAccountInfo.stringMapC.TryGetValue(index.ToString(), out name);
         if (name != null)
         {
             // Only indices below the configured bound are shortened, and only when the name is
@@ -1710,14 +1710,14 @@ public partial class GlobalData : MonoBehaviour
     {
         // The derived value combines the base option, the level from PHM, and two weighted PHM
         // counters.
-        return optionInt14 - j.SelectionStream.ShowForm(17107) + PHM.GetLevel(myAccountInfo.exp) + PHM.variableDisposed * j.SelectionStream.ShowForm(17111) + PHM.valuesMap * j.SelectionStream.ShowForm(17115);
+        return optionInt14 - j.SelectionStream.ShowForm(17107) + PHM.GetLevel(myAccountInfo.valueY) + PHM.variableDisposed * j.SelectionStream.ShowForm(17111) + PHM.valuesMap * j.SelectionStream.ShowForm(17115);
     }
 
     public static int GetBonusPoint()
     {
-        UnityEngine.Debug.Log(j.PaneLoader.ShowForm(22431) + myAccountInfo.exp);
+        UnityEngine.Debug.Log(j.PaneLoader.ShowForm(22431) + myAccountInfo.valueY);
         // Adds a configured amount per level above a base, on top of the perfect count.
-        return tutoPlayPerfectNum + (PHM.GetLevel(myAccountInfo.exp) - j.SelectionStream.ShowForm(17119)) * j.SelectionStream.ShowForm(17123);
+        return tutoPlayPerfectNum + (PHM.GetLevel(myAccountInfo.valueY) - j.SelectionStream.ShowForm(17119)) * j.SelectionStream.ShowForm(17123);
     }
 
     public static float GetChargeTime()
@@ -1725,7 +1725,7 @@ public partial class GlobalData : MonoBehaviour
         // The time drops by a fixed step per level and is clamped at the configured floor. For
         // example, with a base of 60, a step of 2 and a floor of 10, level 30 above base gives 10,
         // not 0.
-        int time = j.SelectionStream.ShowForm(17127) - (PHM.GetLevel(myAccountInfo.exp) - j.SelectionStream.ShowForm(17131)) * j.SelectionStream.ShowForm(17135);
+        int time = j.SelectionStream.ShowForm(17127) - (PHM.GetLevel(myAccountInfo.valueY) - j.SelectionStream.ShowForm(17131)) * j.SelectionStream.ShowForm(17135);
         if (time < j.SelectionStream.ShowForm(17139))
         {
             time = j.SelectionStream.ShowForm(17143);
@@ -1735,7 +1735,7 @@ public partial class GlobalData : MonoBehaviour
 
     public static int GetLevelGroup()
     {
-        int level = PHM.GetLevel(myAccountInfo.exp);
+        int level = PHM.GetLevel(myAccountInfo.valueY);
         return GetLevelGroup(level);
     }
 
@@ -2375,7 +2375,6 @@ public partial class GlobalData : MonoBehaviour
     public static int     portraitTargetID;
     public static int     pesterStarCost;
     public static string  parentColor;
-    public static string  outputEnabled;
     public static int     nameHandle;
     public static int     memberIdAdd, memberID;
     public static int     currentOutput;
@@ -2701,7 +2700,7 @@ public partial class GlobalData : MonoBehaviour
     /// <summary>Level of the own account.</summary>
     public static int GetUserLevel()
     {
-        return myAccountInfo.level;
+        return myAccountInfo.valueX;
     }
 
     /// <summary>True when an id (SNS id, user id) is null or empty.</summary>
@@ -2819,5 +2818,44 @@ public partial class GlobalData : MonoBehaviour
     {
         int index = gqa(userId);
         return index >= 0 ? worldList[index] : null;
+    }
+
+    // ---------------------------------------------------------------------------------------
+    // Records that callers set and read under these names; nothing in the first commit holds them.
+
+    /// <summary>The lobby scene now shown: its category (compared with "RHYTHMGAME" by the tutorial).</summary>
+    public class SceneState { public string curCategory; }
+    public static SceneState SceneInfo = new SceneState();
+
+    /// <summary>Switches of the sound player: the character voice kind, the user name it keys on, and
+    /// whether the room music stays stopped.</summary>
+    public class OtherSettings { public string charFlag = string.Empty; public string userName = string.Empty; public bool auxiliveBGM; }
+    public static OtherSettings others = new OtherSettings();
+
+    /// <summary>Notice switches of the own account, read when the friend requests and notices arrive.</summary>
+    public class NoticeSettings { public bool forceNoticeCheckRejectLikeGood, ignoreNoticeExpiredLikeGood, forceNoticeReadingBoard, forceNoticeStart; }
+    public static NoticeSettings globalMe = new NoticeSettings();
+
+    /// <summary>User whose profile the free-blog popup is about (news user number and name).</summary>
+    public class PopUpState { public string popUpUserNo; public string rootHandler; }
+    public static PopUpState popUpInfo = new PopUpState();
+
+    /// <summary>Location of the device sent with the user data request: its state and value.</summary>
+    public class LocationState { public float state; public float value; }
+    public static LocationState locationInfo = new LocationState();
+
+    /// <summary>The recommended user the match request asks about.</summary>
+    public static UserAccountData globalMatchUser = new UserAccountData();
+
+    /// <summary>Play option of the song being played (sent with the play result), and the club
+    /// members playing along (null outside a club play).</summary>
+    public static int playOption;
+    public static List<UserAccountData> networkTable;
+
+    /// <summary>True while the account signed in as a guest; the tutorial tips of the lobby scene
+    /// (sceneCategory) use their guest layout then.</summary>
+    public static bool IsGuestLoginMode(string sceneCategory)
+    {
+        return PHM != null && PHM.loginType == PlayHeartManager.LOGIN_TYPE.GUEST;
     }
 }

@@ -98,47 +98,4 @@ public partial class Item : MonoBehaviour
 		if (info.strEquipType != DEF_ITEMS.pathInstance)
 			SetEquipPartsInfo(info.strEquipType, j.PaneLoader.ShowForm(11997));
 	}
-
-	// 의상 종류: the four part types SetEquipPartsInfo puts on the avatar.
-	private bool isCostumeItem(ItemBOX itemBox)
-	{
-		return itemBox.byb == j.PaneLoader.ShowForm(12006) || itemBox.byb == j.PaneLoader.ShowForm(11988)
-			|| itemBox.byb == j.PaneLoader.ShowForm(11997) || itemBox.byb == j.PaneLoader.ShowForm(11981);
-	}
-
-	// 입고 있던 옷을 기억한다: the worn parts go into bvx, slot for slot as PreEquip(EquipItemInfo) reads them.
-	private void SaveEquipInfos()
-	{
-		bvx.strBase = GlobalData.myAccountInfo.nameCount;
-		bvx.strEquipIndex = GlobalData.myAccountInfo.nextOutput;
-		bvx.strEquipType = GlobalData.myAccountInfo.captionCollection;
-		bvx.strLevel = GlobalData.myAccountInfo.queryCache;
-	}
-
-	private void ClearEquipInfos()
-	{
-		bvx.strBase = DEF_ITEMS.pathInstance;
-		bvx.strEquipIndex = DEF_ITEMS.pathInstance;
-		bvx.strEquipType = DEF_ITEMS.pathInstance;
-		bvx.strLevel = DEF_ITEMS.pathInstance;
-	}
-
-	// 미리 입어 보기를 끝낸다: the kept parts go back on, then the kept record is emptied.
-	private void PreUnEquip()
-	{
-		PreEquip(bvx);
-		ClearEquipInfos();
-	}
-
-	// 버튼 글자: the first direct child that has a UILabel, or null when none has one.
-	public static UILabel GetBtnLabel(Transform trans)
-	{
-		for (int i = 0; i < trans.GetChildCount(); ++i)
-		{
-			UILabel label = trans.GetChild(i).GetComponent<UILabel>();
-			if (label != null)
-				return label;
-		}
-		return null;
-	}
 }

@@ -480,9 +480,9 @@ public partial class Item : MonoBehaviour{
 									}
 								}
 
-								// When the web view is open and can go back, the back key goes
-								// back in it instead of closing the item screen.
-								if (bsn == null || !bsn.ekd.active || bsn.ejq == false) {
+								// When the item screen was opened as a pester from the surfing box,
+								// the back key goes back there instead of closing the item screen.
+								if (bsn == null || !bsn.SurfingCamera.active || bsn.profilePester == false) {
 									InActive_Item_UI();
 									// bud is pointed at the list for the current tab. The general
 									// and voice tabs share bxe.

@@ -141,7 +141,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         numberLabel = GameObject.Find("F4FBA92B81623FB074BB3BEB607A6210").GetComponent<UILabel>();
         numberLabel.text = GlobalData.myAccountInfo.nextContainer.ToString();
         pointLabel = GameObject.Find("6B9F3EA137B4633E083BFFFF5AD413D2").GetComponent<UILabel>();
-        pointLabel.text = "" + GlobalData.PHM.grh(GlobalData.myAccountInfo.exp);
+        pointLabel.text = "" + GlobalData.PHM.GetLevel(GlobalData.myAccountInfo.exp);
         // The childFilter value picks which gender sprite is shown; here and in the style and
         // ideal pickers, "0" and "1" choose opposite lists.
         if (GlobalData.myAccountInfo.childFilter == "0") {
@@ -177,7 +177,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         interestLabel = GameObject.Find("B6D0072F1247BB1D722C2CEEEFA6E552").GetComponent<UILabel>();
         interestLabel.text = GetProfileText_NodeInterest(GlobalData.myAccountInfo.atf.ToString());
         birthLabel = GameObject.Find("96B2F6FEA8E8B539E0B71FE259A1D7E4").GetComponent<UILabel>();
-        birthLabel.text = GlobalData.FormatNode(GlobalData.myAccountInfo.ati, false);
+        birthLabel.text = GlobalData.GetAgeGroupTextFromBirthday(GlobalData.myAccountInfo.ati, false);
         netLoading = GameObject.Find("NetLoading").GetComponent<NetLoadScript>();
         blockPanel = GameObject.Find("BC206BD9BC5C08CFC17AC665B935B974");
         blockPanel.active = false;
@@ -301,8 +301,8 @@ public partial class MyProfileEdit : MonoBehaviour {
         int sign = GetBirthSign(GlobalData.myAccountInfo.ati);
         icon.spriteName = "134E7AE5978A00FDFB2D65F19FBC8B90" + sign.ToString("0");
         // The icon is drawn at 77% of its atlas size; the z scale uses the same factor.
-        float width = (float)icon.spriteName.inner.width * 0.77f;
-        float height = (float)icon.spriteName.inner.height * 0.77f;
+        float width = (float)icon.sprite.inner.width * 0.77f;
+        float height = (float)icon.sprite.inner.height * 0.77f;
         icon.transform.localScale = new Vector3(width, height, 0.77f);
         icon.enabled = true;
     }
@@ -956,7 +956,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         GlobalData.myAccountInfo.ati = birthYear.ToString() + "." + BirthDate.GetHiddenMonth(sign, month).ToString("0") + "26AF518577F14C42754096C85C55E058";
         GlobalData.myAccountInfo.atb = BirthDate.GetHiddenAge(age);
         SetProfile_BloodIcon(GlobalData.myAccountInfo.ati);
-        birthLabel.text = GlobalData.FormatNode(GlobalData.myAccountInfo.ati, false);
+        birthLabel.text = GlobalData.GetAgeGroupTextFromBirthday(GlobalData.myAccountInfo.ati, false);
         // The interest label depends on the stored age, so it is rebuilt after the birthday
         // changes.
         interestLabel.text = GetProfileText_NodeInterest(GlobalData.myAccountInfo.atf.ToString());
@@ -1111,7 +1111,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         yield return loadOperation;
     }
     private void InputProc() {
-        string inputName = UIInput.idPosition.name;
+        string inputName = UIInput.current.name;
         switch (inputName) {
         case "A907B87BBB1A1427D220279EC50AED32":
             // A comment containing a forbidden word is reverted to the last accepted text. An
@@ -1812,7 +1812,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         netLoading.Net_LoadingOFF();
     }
     private void TestImageLoader(string filename) {
-        string path = GlobalData.versionInstance + filename;
+        string path = GlobalData.photoPath + filename;
         FileInfo file = new FileInfo(path);
         if (file.Exists) {
             Coroutine routine = StartCoroutine(SetFileTexutre(("file://" + path)));
@@ -1863,10 +1863,10 @@ public partial class MyProfileEdit : MonoBehaviour {
     private void ViewAreaSet(Transform transOffset) {
         Vector3 itemScale = new Vector3(40f, 50f, 1f);
         UIGrid grid = transOffset.GetComponent<UIGrid>();
-        grid.oa = 60f;
-        grid.nameEnabled = 80f;
-        grid.nz = 1;
-        grid.oc = false;
+        grid.cellWidth = 60f;
+        grid.cellHeight = 80f;
+        grid.maxPerLine = 1;
+        grid.sorted = false;
         transOffset.localScale = Vector3.one;
         transOffset.localPosition = new Vector3(80f, 540f, -20f);
         int itemIndex = 0;
@@ -1882,7 +1882,7 @@ public partial class MyProfileEdit : MonoBehaviour {
                 Transform child = item.GetChild(childIndex);
                 if (child.name == "80BEEC8A1DF6E80B0B759851E6783F78") {
                     UISlicedSprite sprite = child.GetComponent<UISlicedSprite>();
-                    (sprite as UISprite).spriteName = ctm;
+                    (sprite as UISprite).atlas = ctm;
                     (sprite as UISprite).spriteName = "C994ACF94510CC513EE878B22AE9F2BE";
                     (sprite as UIWidget).color = 1;
                     child.localScale = itemScale;

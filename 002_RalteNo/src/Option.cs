@@ -727,7 +727,7 @@ public partial class Option : MonoBehaviour
         }
         else if (btnName == PaneLoader.ShowForm(112445))//"NoticeSetBtn":
         {
-            GlobalData.ShowWebView(GlobalData.queryCache);
+            GlobalData.ShowWebView(GlobalData.webLinkURL6);
         }
         // - 알림센터
         else if (btnName == PaneLoader.ShowForm(112476))//"PushAlertBtn":
@@ -1372,15 +1372,15 @@ public partial class Option : MonoBehaviour
         // The flag is turned into 0 or 1 and compared with a constant, and the comparison result
         // becomes the new flag. The string field then holds the flag as the file stores it
         // (OnOffText), and SaveUserGameOption writes it as it is.
-        GlobalData.myAccountInfo.auf = (GlobalData.myAccountInfo.auf ? 1 : 0) == SelectionStream.ShowForm(76596);
-        // The string copy is what SaveUserGameOption writes. GlobalData.myAccountInfo.auf alone would not
+        GlobalData.myAccountInfo.optionA = (GlobalData.myAccountInfo.optionA ? 1 : 0) == SelectionStream.ShowForm(76596);
+        // The string copy is what SaveUserGameOption writes. GlobalData.myAccountInfo.optionA alone would not
         // reach the file.
-        this.bgmState = OnOffText(GlobalData.myAccountInfo.auf);
+        this.bgmState = OnOffText(GlobalData.myAccountInfo.optionA);
 
         UISlicedSprite onGround = GameObject.Find(PaneLoader.ShowForm(113456)).GetComponent<UISlicedSprite>();//"Option_BackSound_Button_On");
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(113571)).GetComponent<UISlicedSprite>();//"Option_BackSound_Button_Off");
 
-        if (GlobalData.myAccountInfo.auf == true)
+        if (GlobalData.myAccountInfo.optionA == true)
         {
             // Only background music reacts at once. The other toggles change the stored flag and
             // the button sprites only.
@@ -1399,13 +1399,13 @@ public partial class Option : MonoBehaviour
     // - [연출음] On/Off
     private void EffectBGMOnOff()
     {
-        GlobalData.myAccountInfo.aug = (GlobalData.myAccountInfo.aug ? 1 : 0) == SelectionStream.ShowForm(76616);
-        this.effectSoundState = OnOffText(GlobalData.myAccountInfo.aug);
+        GlobalData.myAccountInfo.optionB = (GlobalData.myAccountInfo.optionB ? 1 : 0) == SelectionStream.ShowForm(76616);
+        this.effectSoundState = OnOffText(GlobalData.myAccountInfo.optionB);
 
         UISlicedSprite onGround = GameObject.Find(PaneLoader.ShowForm(113688)).GetComponent<UISlicedSprite>();//"Option_EffectSound_Button_On");
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(113809)).GetComponent<UISlicedSprite>();//"Option_EffectSound_Button_Off");
 
-        if (GlobalData.myAccountInfo.aug == true)
+        if (GlobalData.myAccountInfo.optionB == true)
         {
             ((UIWidget)onGround).depth = SelectionStream.ShowForm(76620);
             ((UIWidget)offGround).depth = SelectionStream.ShowForm(76624);
@@ -1420,13 +1420,13 @@ public partial class Option : MonoBehaviour
     // - [진동] On/Off
     private void VibOnOff()
     {
-        GlobalData.myAccountInfo.auh = (GlobalData.myAccountInfo.auh ? 1 : 0) == SelectionStream.ShowForm(76636);
-        this.vibrationState = OnOffText(GlobalData.myAccountInfo.auh);
+        GlobalData.myAccountInfo.optionC = (GlobalData.myAccountInfo.optionC ? 1 : 0) == SelectionStream.ShowForm(76636);
+        this.vibrationState = OnOffText(GlobalData.myAccountInfo.optionC);
 
         UISlicedSprite onGround = GameObject.Find(PaneLoader.ShowForm(113932)).GetComponent<UISlicedSprite>();//"Option_Vib_Button_On");
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(114047)).GetComponent<UISlicedSprite>();//"Option_Vib_Button_Off");
 
-        if (GlobalData.myAccountInfo.auh == true)
+        if (GlobalData.myAccountInfo.optionC == true)
         {
             ((UIWidget)onGround).depth = SelectionStream.ShowForm(76640);
             ((UIWidget)offGround).depth = SelectionStream.ShowForm(76644);
@@ -1440,13 +1440,13 @@ public partial class Option : MonoBehaviour
 
     private void LowModeOnOff()
     {
-        GlobalData.myAccountInfo.aup = (GlobalData.myAccountInfo.aup ? 1 : 0) == SelectionStream.ShowForm(76656);
-        this.lowModeState = OnOffText(GlobalData.myAccountInfo.aup);
+        GlobalData.myAccountInfo.optionK = (GlobalData.myAccountInfo.optionK ? 1 : 0) == SelectionStream.ShowForm(76656);
+        this.lowModeState = OnOffText(GlobalData.myAccountInfo.optionK);
 
         UISlicedSprite onGround = GameObject.Find(PaneLoader.ShowForm(114164)).GetComponent<UISlicedSprite>();//"Option_LowMode_Button_On");
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(114281)).GetComponent<UISlicedSprite>();//"Option_LowMode_Button_Off");
 
-        if (GlobalData.myAccountInfo.aup == true)
+        if (GlobalData.myAccountInfo.optionK == true)
         {
             ((UIWidget)onGround).depth = SelectionStream.ShowForm(76660);
             ((UIWidget)offGround).depth = SelectionStream.ShowForm(76664);
@@ -1648,7 +1648,7 @@ public partial class Option : MonoBehaviour
 
             foreach (KeyValuePair<int, DateTime> kv in GlobalData.PHM.itemTimes)
             {
-                if (PlayHeartManager.ShowForm(kv.Key))
+                if (PlayHeartManager.IsUsableItemCode(kv.Key))
                 {
                     this.ownedVoices.Add(kv.Key);
                 }
@@ -1785,13 +1785,13 @@ public partial class Option : MonoBehaviour
 
     private void HeartPresentOnOff()
     {
-        GlobalData.myAccountInfo.aui = (GlobalData.myAccountInfo.aui ? 1 : 0) == SelectionStream.ShowForm(76960);
-        this.heartPresentState = OnOffText(GlobalData.myAccountInfo.aui);
+        GlobalData.myAccountInfo.optionD = (GlobalData.myAccountInfo.optionD ? 1 : 0) == SelectionStream.ShowForm(76960);
+        this.heartPresentState = OnOffText(GlobalData.myAccountInfo.optionD);
 
         UISlicedSprite onGround = GameObject.Find(PaneLoader.ShowForm(115097)).GetComponent<UISlicedSprite>();//"Option_Profile_HeartBtn_On");
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(115231)).GetComponent<UISlicedSprite>();//"Option_Profile_HeartBtn_Off");
 
-        if (GlobalData.myAccountInfo.aui == true)
+        if (GlobalData.myAccountInfo.optionD == true)
         {
             ((UIWidget)onGround).depth = SelectionStream.ShowForm(76964);
             ((UIWidget)offGround).depth = SelectionStream.ShowForm(76968);
@@ -1807,13 +1807,13 @@ public partial class Option : MonoBehaviour
 
     private void StarPresentOnOff()
     {
-        GlobalData.myAccountInfo.auj = (GlobalData.myAccountInfo.auj ? 1 : 0) == SelectionStream.ShowForm(76980);
-        this.starPresentState = OnOffText(GlobalData.myAccountInfo.auj);
+        GlobalData.myAccountInfo.optionE = (GlobalData.myAccountInfo.optionE ? 1 : 0) == SelectionStream.ShowForm(76980);
+        this.starPresentState = OnOffText(GlobalData.myAccountInfo.optionE);
 
         UISlicedSprite onGround = GameObject.Find(PaneLoader.ShowForm(115367)).GetComponent<UISlicedSprite>();//"Option_Profile_StarBtn_On");
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(115499)).GetComponent<UISlicedSprite>();//"Option_Profile_StarBtn_Off");
 
-        if (GlobalData.myAccountInfo.auj == true)
+        if (GlobalData.myAccountInfo.optionE == true)
         {
             ((UIWidget)onGround).depth = SelectionStream.ShowForm(76984);
             ((UIWidget)offGround).depth = SelectionStream.ShowForm(76988);
@@ -1830,13 +1830,13 @@ public partial class Option : MonoBehaviour
     // - [응원 메시지] On/Off
     private void MsgOnOff()
     {
-        GlobalData.myAccountInfo.auk = (GlobalData.myAccountInfo.auk ? 1 : 0) == SelectionStream.ShowForm(77000);
-        this.messageState = OnOffText(GlobalData.myAccountInfo.auk);
+        GlobalData.myAccountInfo.optionF = (GlobalData.myAccountInfo.optionF ? 1 : 0) == SelectionStream.ShowForm(77000);
+        this.messageState = OnOffText(GlobalData.myAccountInfo.optionF);
 
         UISlicedSprite onGround = GameObject.Find(PaneLoader.ShowForm(115633)).GetComponent<UISlicedSprite>();//"Option_Profile_CheerBtn_On");
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(115748)).GetComponent<UISlicedSprite>();//"Option_Profile_CheerBtn_Off");
 
-        if (GlobalData.myAccountInfo.auk == true)
+        if (GlobalData.myAccountInfo.optionF == true)
         {
             ((UIWidget)onGround).depth = SelectionStream.ShowForm(77004);
             ((UIWidget)offGround).depth = SelectionStream.ShowForm(77008);
@@ -1857,13 +1857,13 @@ public partial class Option : MonoBehaviour
     // - [프로필] On/Off
     private void ProfileOnOff()
     {
-        GlobalData.myAccountInfo.aul = (GlobalData.myAccountInfo.aul ? 1 : 0) == SelectionStream.ShowForm(77020);
-        this.profileState = OnOffText(GlobalData.myAccountInfo.aul);
+        GlobalData.myAccountInfo.optionG = (GlobalData.myAccountInfo.optionG ? 1 : 0) == SelectionStream.ShowForm(77020);
+        this.profileState = OnOffText(GlobalData.myAccountInfo.optionG);
 
         UISlicedSprite onGround = GameObject.Find(PaneLoader.ShowForm(115865)).GetComponent<UISlicedSprite>();//"Option_Profile_Open_On");
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(115988)).GetComponent<UISlicedSprite>();//"Option_Profile_Open_Off");
 
-        if (GlobalData.myAccountInfo.aul == true)
+        if (GlobalData.myAccountInfo.optionG == true)
         {
             ((UIWidget)onGround).depth = SelectionStream.ShowForm(77024);
             ((UIWidget)offGround).depth = SelectionStream.ShowForm(77028);
@@ -1878,13 +1878,13 @@ public partial class Option : MonoBehaviour
     // - [타키톡] On/Off
     private void RythmtokReplyOnOff()
     {
-        GlobalData.myAccountInfo.auo = (GlobalData.myAccountInfo.auo ? 1 : 0) == SelectionStream.ShowForm(77040);
-        this.talkReplyState = OnOffText(GlobalData.myAccountInfo.auo);
+        GlobalData.myAccountInfo.optionJ = (GlobalData.myAccountInfo.optionJ ? 1 : 0) == SelectionStream.ShowForm(77040);
+        this.talkReplyState = OnOffText(GlobalData.myAccountInfo.optionJ);
 
         UISlicedSprite onGround = GameObject.Find(PaneLoader.ShowForm(116113)).GetComponent<UISlicedSprite>();//"Option_TakiTalk_Push_On");
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(116238)).GetComponent<UISlicedSprite>();//"Option_TakiTalk_Push_Off");
 
-        if (GlobalData.myAccountInfo.auo == true)
+        if (GlobalData.myAccountInfo.optionJ == true)
         {
             ((UIWidget)onGround).depth = SelectionStream.ShowForm(77044);
             ((UIWidget)offGround).depth = SelectionStream.ShowForm(77048);
@@ -1899,12 +1899,12 @@ public partial class Option : MonoBehaviour
     // - [스케쥴링 알림]설정 ON/OFF
     private void PushOnOff()
     {
-        GlobalData.myAccountInfo.aum = (GlobalData.myAccountInfo.aum ? 1 : 0) == SelectionStream.ShowForm(77060);
-        this.pushState = OnOffText(GlobalData.myAccountInfo.aum);
+        GlobalData.myAccountInfo.optionH = (GlobalData.myAccountInfo.optionH ? 1 : 0) == SelectionStream.ShowForm(77060);
+        this.pushState = OnOffText(GlobalData.myAccountInfo.optionH);
 
         UISlicedSprite onGround = GameObject.Find(PaneLoader.ShowForm(116365)).GetComponent<UISlicedSprite>();//"Option_AlertSetting_ScheduleBtn_On");
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(116482)).GetComponent<UISlicedSprite>();//"Option_AlertSetting_ScheduleBtn_Off");
-        if (GlobalData.myAccountInfo.aum == true)
+        if (GlobalData.myAccountInfo.optionH == true)
         {
             ((UIWidget)onGround).depth = SelectionStream.ShowForm(77064);
             ((UIWidget)offGround).depth = SelectionStream.ShowForm(77068);
@@ -1929,12 +1929,12 @@ public partial class Option : MonoBehaviour
     // - [통신사 데이터 사용] 설정 ON/OFF
     private void Data3gOnOff()
     {
-        GlobalData.myAccountInfo.aun = (GlobalData.myAccountInfo.aun ? 1 : 0) == SelectionStream.ShowForm(77096);
-        this.data3gState = OnOffText(GlobalData.myAccountInfo.aun);
+        GlobalData.myAccountInfo.optionI = (GlobalData.myAccountInfo.optionI ? 1 : 0) == SelectionStream.ShowForm(77096);
+        this.data3gState = OnOffText(GlobalData.myAccountInfo.optionI);
 
         UISlicedSprite onGround = GameObject.Find(PaneLoader.ShowForm(116601)).GetComponent<UISlicedSprite>();//"Option_3GMemory_On");
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(116722)).GetComponent<UISlicedSprite>();//"Option_3GMemory_Off");
-        if (GlobalData.myAccountInfo.aun == true)
+        if (GlobalData.myAccountInfo.optionI == true)
         {
             ((UIWidget)onGround).depth = SelectionStream.ShowForm(77100);
             ((UIWidget)offGround).depth = SelectionStream.ShowForm(77104);
@@ -2099,32 +2099,32 @@ public partial class Option : MonoBehaviour
         {
             account.aue = gem;
         }
-        this.bgmState = ReadOptionText(game, PaneLoader.ShowForm(6062), OnOffText(account.auf));
-        account.auf = this.bgmState == OnOffText(true);
-        this.effectSoundState = ReadOptionText(game, PaneLoader.ShowForm(84534), OnOffText(account.aug));
-        account.aug = this.effectSoundState == OnOffText(true);
-        this.vibrationState = ReadOptionText(game, PaneLoader.ShowForm(84547), OnOffText(account.auh));
-        account.auh = this.vibrationState == OnOffText(true);
-        this.lowModeState = ReadOptionText(game, PaneLoader.ShowForm(84566), OnOffText(account.aup));
-        account.aup = this.lowModeState == OnOffText(true);
-        this.heartPresentState = ReadOptionText(game, PaneLoader.ShowForm(84592), OnOffText(account.aui));
-        account.aui = this.heartPresentState == OnOffText(true);
-        this.starPresentState = ReadOptionText(game, PaneLoader.ShowForm(84619), OnOffText(account.auj));
-        account.auj = this.starPresentState == OnOffText(true);
-        this.messageState = ReadOptionText(game, PaneLoader.ShowForm(84644), OnOffText(account.auk));
-        account.auk = this.messageState == OnOffText(true);
-        this.profileState = ReadOptionText(game, PaneLoader.ShowForm(84659), OnOffText(account.aul));
-        account.aul = this.profileState == OnOffText(true);
+        this.bgmState = ReadOptionText(game, PaneLoader.ShowForm(6062), OnOffText(account.optionA));
+        account.optionA = this.bgmState == OnOffText(true);
+        this.effectSoundState = ReadOptionText(game, PaneLoader.ShowForm(84534), OnOffText(account.optionB));
+        account.optionB = this.effectSoundState == OnOffText(true);
+        this.vibrationState = ReadOptionText(game, PaneLoader.ShowForm(84547), OnOffText(account.optionC));
+        account.optionC = this.vibrationState == OnOffText(true);
+        this.lowModeState = ReadOptionText(game, PaneLoader.ShowForm(84566), OnOffText(account.optionK));
+        account.optionK = this.lowModeState == OnOffText(true);
+        this.heartPresentState = ReadOptionText(game, PaneLoader.ShowForm(84592), OnOffText(account.optionD));
+        account.optionD = this.heartPresentState == OnOffText(true);
+        this.starPresentState = ReadOptionText(game, PaneLoader.ShowForm(84619), OnOffText(account.optionE));
+        account.optionE = this.starPresentState == OnOffText(true);
+        this.messageState = ReadOptionText(game, PaneLoader.ShowForm(84644), OnOffText(account.optionF));
+        account.optionF = this.messageState == OnOffText(true);
+        this.profileState = ReadOptionText(game, PaneLoader.ShowForm(84659), OnOffText(account.optionG));
+        account.optionG = this.profileState == OnOffText(true);
         // This element has no toggle on this screen; its text is only carried over to the save.
         this.profileFriendState = ReadOptionText(game, PaneLoader.ShowForm(84723), OnOffText(true));
-        this.pushState = ReadOptionText(game, PaneLoader.ShowForm(84674), OnOffText(account.aum));
-        account.aum = this.pushState == OnOffText(true);
-        this.data3gState = ReadOptionText(game, PaneLoader.ShowForm(84683), OnOffText(account.aun));
-        account.aun = this.data3gState == OnOffText(true);
+        this.pushState = ReadOptionText(game, PaneLoader.ShowForm(84674), OnOffText(account.optionH));
+        account.optionH = this.pushState == OnOffText(true);
+        this.data3gState = ReadOptionText(game, PaneLoader.ShowForm(84683), OnOffText(account.optionI));
+        account.optionI = this.data3gState == OnOffText(true);
         this.memoryState = ReadOptionText(game, PaneLoader.ShowForm(84736), OnOffText(GlobalData.ajx));
         GlobalData.ajx = this.memoryState == OnOffText(true);
-        this.talkReplyState = ReadOptionText(game, PaneLoader.ShowForm(84696), OnOffText(account.auo));
-        account.auo = this.talkReplyState == OnOffText(true);
+        this.talkReplyState = ReadOptionText(game, PaneLoader.ShowForm(84696), OnOffText(account.optionJ));
+        account.optionJ = this.talkReplyState == OnOffText(true);
     }
 
     private void InitOption()
@@ -2149,7 +2149,7 @@ public partial class Option : MonoBehaviour
         UISlicedSprite onGround;
         UISlicedSprite offGround;
 
-        if (GlobalData.myAccountInfo.auf == true)
+        if (GlobalData.myAccountInfo.optionA == true)
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(113456)).GetComponent<UISlicedSprite>();//"Option_BackSound_Button_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(113571)).GetComponent<UISlicedSprite>();//"Option_BackSound_Button_Off");
@@ -2166,7 +2166,7 @@ public partial class Option : MonoBehaviour
             ((UIWidget)offGround).depth = SelectionStream.ShowForm(77156);
         }
 
-        if (GlobalData.myAccountInfo.aug == true)
+        if (GlobalData.myAccountInfo.optionB == true)
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(113688)).GetComponent<UISlicedSprite>();//"Option_EffectSound_Button_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(113809)).GetComponent<UISlicedSprite>();//"Option_EffectSound_Button_Off");
@@ -2183,7 +2183,7 @@ public partial class Option : MonoBehaviour
             ((UIWidget)offGround).depth = SelectionStream.ShowForm(77172);
         }
 
-        if (GlobalData.myAccountInfo.auh == true)
+        if (GlobalData.myAccountInfo.optionC == true)
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(113932)).GetComponent<UISlicedSprite>();//"Option_Vib_Button_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(114047)).GetComponent<UISlicedSprite>();//"Option_Vib_Button_Off");
@@ -2200,7 +2200,7 @@ public partial class Option : MonoBehaviour
             ((UIWidget)offGround).depth = SelectionStream.ShowForm(77188);
         }
 
-        if (GlobalData.myAccountInfo.aui == true)
+        if (GlobalData.myAccountInfo.optionD == true)
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(115097)).GetComponent<UISlicedSprite>();//"Option_Profile_HeartBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115231)).GetComponent<UISlicedSprite>();//"Option_Profile_HeartBtn_Off");
@@ -2217,7 +2217,7 @@ public partial class Option : MonoBehaviour
             ((UIWidget)offGround).depth = SelectionStream.ShowForm(77204);
         }
 
-        if (GlobalData.myAccountInfo.auj == true)
+        if (GlobalData.myAccountInfo.optionE == true)
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(115367)).GetComponent<UISlicedSprite>();//"Option_Profile_StarBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115499)).GetComponent<UISlicedSprite>();//"Option_Profile_StarBtn_Off");
@@ -2234,7 +2234,7 @@ public partial class Option : MonoBehaviour
             ((UIWidget)offGround).depth = SelectionStream.ShowForm(77220);
         }
 
-        if (GlobalData.myAccountInfo.auk == true)
+        if (GlobalData.myAccountInfo.optionF == true)
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(115633)).GetComponent<UISlicedSprite>();//"Option_Profile_CheerBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115748)).GetComponent<UISlicedSprite>();//"Option_Profile_CheerBtn_Off");
@@ -2251,7 +2251,7 @@ public partial class Option : MonoBehaviour
             ((UIWidget)offGround).depth = SelectionStream.ShowForm(77236);
         }
 
-        if (GlobalData.myAccountInfo.aul == true)
+        if (GlobalData.myAccountInfo.optionG == true)
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(115865)).GetComponent<UISlicedSprite>();//"Option_Profile_Open_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115988)).GetComponent<UISlicedSprite>();//"Option_Profile_Open_Off");
@@ -2268,7 +2268,7 @@ public partial class Option : MonoBehaviour
             ((UIWidget)offGround).depth = SelectionStream.ShowForm(77252);
         }
 
-        if (GlobalData.myAccountInfo.auo == true)
+        if (GlobalData.myAccountInfo.optionJ == true)
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(116113)).GetComponent<UISlicedSprite>();//"Option_TakiTalk_Push_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(116238)).GetComponent<UISlicedSprite>();//"Option_TakiTalk_Push_Off");
@@ -2285,7 +2285,7 @@ public partial class Option : MonoBehaviour
             ((UIWidget)offGround).depth = SelectionStream.ShowForm(77268);
         }
 
-        if (GlobalData.myAccountInfo.aum == true)
+        if (GlobalData.myAccountInfo.optionH == true)
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(116365)).GetComponent<UISlicedSprite>();//"Option_AlertSetting_ScheduleBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(116482)).GetComponent<UISlicedSprite>();//"Option_AlertSetting_ScheduleBtn_Off");
@@ -2302,7 +2302,7 @@ public partial class Option : MonoBehaviour
             ((UIWidget)offGround).depth = SelectionStream.ShowForm(77284);
         }
 
-        if (GlobalData.myAccountInfo.aun == true)
+        if (GlobalData.myAccountInfo.optionI == true)
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(116601)).GetComponent<UISlicedSprite>();//"Option_3GMemory_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(116722)).GetComponent<UISlicedSprite>();//"Option_3GMemory_Off");
@@ -2453,7 +2453,7 @@ public partial class Option : MonoBehaviour
         {
             // When no support address is set, only Android shows a notice. Other platforms do
             // nothing.
-            if (GlobalData.outputEnabled == null || GlobalData.outputEnabled.Length == 0)
+            if (GlobalData.webLinkURL2 == null || GlobalData.webLinkURL2.Length == 0)
             {
                 if ((int)Application.platform == SelectionStream.ShowForm(77432))
                 {
@@ -2462,12 +2462,12 @@ public partial class Option : MonoBehaviour
             }
             else
             {
-                GlobalData.ShowWebView(GlobalData.outputEnabled);
+                GlobalData.ShowWebView(GlobalData.webLinkURL2);
             }
         }
         else if (btnType == PaneLoader.ShowForm(113186))
         {
-            GlobalData.ShowWebView(GlobalData.nameCount);
+            GlobalData.ShowWebView(GlobalData.webLinkURL3);
         }
         else if (btnType == PaneLoader.ShowForm(113203))
         {
@@ -2475,7 +2475,7 @@ public partial class Option : MonoBehaviour
             // local clause text through MenuActive.
             if (GlobalData.agb)
             {
-                EtceteraAndroid.showWebView(GlobalData.nextOutput);
+                EtceteraAndroid.showWebView(GlobalData.webLinkURL4);
             }
             else
             {
@@ -2500,7 +2500,7 @@ public partial class Option : MonoBehaviour
         {
             if (GlobalData.agb)
             {
-                EtceteraAndroid.showWebView(GlobalData.propStoreToken);
+                EtceteraAndroid.showWebView(GlobalData.webLinkURL7);
             }
             else
             {
@@ -2550,7 +2550,7 @@ public partial class Option : MonoBehaviour
         }
         else if (btnType == PaneLoader.ShowForm(75307))
         {
-            GlobalData.ShowWebView(GlobalData.captionCollection);
+            GlobalData.ShowWebView(GlobalData.webLinkURL5);
         }
         else if (btnType == PaneLoader.ShowForm(113304))
         {

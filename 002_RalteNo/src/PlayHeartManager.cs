@@ -740,7 +740,7 @@ public partial class PlayHeartManager : MonoBehaviour
 
 	public int GetExpToNextLevel()
 	{
-		int exp = GlobalData.myAccountInfo.exp;
+		int exp = GlobalData.myAccountInfo.valueY;
 		return GetExpToNextLevel(exp);
 	}
 
@@ -767,7 +767,7 @@ public partial class PlayHeartManager : MonoBehaviour
 			int limit = GlobalData.expTable.idPosition[level] - j.SelectionStream.ShowForm(24692);
 			amount = limit - exp;
 		}
-		GlobalData.myAccountInfo.exp = exp + amount;
+		GlobalData.myAccountInfo.valueY = exp + amount;
 		// The applied amount, after any cut, is published for display.
 		GlobalData.aiy = amount;
 	}

@@ -1588,7 +1588,7 @@ public partial class PresentBox : MonoBehaviour
             else if ((int)code == j.SelectionStream.ShowForm(70736))
             {
                 if (!bOpenAfterAccept)
-                    shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70740), GlobalData.gpx()), j.SelectionStream.gpp(70744));
+                    shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(70740), GlobalData.GetMaxPoint()), j.SelectionStream.gpp(70744));
             }
             else
             {

@@ -861,7 +861,7 @@ public partial class PresentClothBox : MonoBehaviour {
 				}
 			}
 			if (point > j.SelectionStream.ShowForm(79484)) {
-				GlobalData.ShowForm(profileBox.GetProfileNickName(), point);
+				GlobalData.AddChannelUser(profileBox.GetProfileNickName(), point);
 			}
 		}
 		else {
@@ -1448,7 +1448,7 @@ public partial class PresentClothBox : MonoBehaviour {
 			}
 		}
 		if (bonus > j.SelectionStream.ShowForm(80012)) {
-			GlobalData.ShowForm(profileBox.GetProfileNickName(), bonus);
+			GlobalData.AddChannelUser(profileBox.GetProfileNickName(), bonus);
 		}
 		XmlNode newsNode = head.SelectSingleNode(j.PaneLoader.ShowForm(34713));
 		if (newsNode != null) {
@@ -1565,7 +1565,7 @@ public partial class PresentClothBox : MonoBehaviour {
 			bonus = j.SelectionStream.ShowForm(80144);
 		}
 		if (bonus > j.SelectionStream.ShowForm(80148)) {
-			GlobalData.ShowForm(profileBox.GetProfileNickName(), bonus);
+			GlobalData.AddChannelUser(profileBox.GetProfileNickName(), bonus);
 		}
 		shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80152)), j.SelectionStream.gpp(80156));
 		tstorePurchase = null;

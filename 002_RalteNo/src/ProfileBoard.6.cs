@@ -69,9 +69,9 @@ public partial class ProfileBoard : MonoBehaviour {
 		
 		case 2:		// 하트사용
 			{ 
-				int uid = GlobalData.GetMyUid();
+				int uid = GlobalData.GetBonusPoint();
 				
-				bool bReq = GlobalData.PHM.UseHeart(	uid,
+				bool bReq = GlobalData.PHM.SendUseHeart(	uid,
 														this.Recv_UseHeartDate,
 														this.Error_UseHeartDate );
 
@@ -100,9 +100,9 @@ public partial class ProfileBoard : MonoBehaviour {
 		// The profile is retried only when both ErrorCode and MemberList are 1; any other result
 		// leaves reasonCode unused.
 		if(1 == errorID && 1 == memberListID){
-			int uid = GlobalData.GetMyUid();
+			int uid = GlobalData.GetBonusPoint();
 			
-			GlobalData.PHM.ProcessDatabase((float)uid);
+			GlobalData.PHM.SetFreeTime((float)uid);
 			
 			// 하트 회원 정보를 갱신했다면 재시도
 			if(null != reasonCode){
@@ -116,7 +116,7 @@ public partial class ProfileBoard : MonoBehaviour {
 	}
 	
 	
-	private void InputProc(){ InputBoard(UIInput.idPosition.name);}
+	private void InputProc(){ InputBoard(UIInput.current.name);}
 	private void BtnProcess_BlogBoardInput(GameObject obj){
 		if(lastWindow >= dBoardAllWriteWindow) {
 			InputBoard(CommonWord.EN_BOARDINPUT);
@@ -128,19 +128,19 @@ public partial class ProfileBoard : MonoBehaviour {
 		if(null == name){return;}
 		
 		if(name == CommonWord.EN_BOARDINPUT){
-			if(captionBoard != null){
-				UILabel kLabel = captionBoard.GetComponent<UILabel>();
+			if(selectedItem != null){
+				UILabel kLabel = selectedItem.GetComponent<UILabel>();
 				if( GlobalData.IsBadWord( kLabel.text ) ){
 					shortTimeMessage.SetMessage( GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CHECK_SNS), globalData.COLOR_RED);
 					
-					captionBoard.GetComponent<UIInput>().selected = true;
+					selectedItem.GetComponent<UIInput>().selected = true;
 					kLabel.color = new Color(globalData.COLOR_WHITE,globalData.COLOR_WHITE,globalData.COLOR_WHITE,globalData.COLOR_WHITE);
 					return;
 				}
 				// && binds tighter than ||, so an empty label cancels in both the post and reply
 				// cases, and unchanged text cancels only against the template for its own case
 				// (tempBoard for posts, tempReply for replies).
-				if(nextContainer < kNULL && kLabel.text == tempBoard || (nextContainer >= kNULL && kLabel.text == tempReply || kLabel.text == string.Empty)){
+				if(nextContainer < kNULL && kLabel.text == boardDescText || (nextContainer >= kNULL && kLabel.text == replyDescText || kLabel.text == string.Empty)){
 					CancelInputBoard();
 				}
 				else{
@@ -179,10 +179,10 @@ public partial class ProfileBoard : MonoBehaviour {
 																"BtnProcess_BoardPhoto" );
 							
 								// 강제 설정
-								shortTimeMessage.shortTime.nameEnabled.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ALL_SEE);
-								shortTimeMessage.shortTime.nameEnabled.transform.localPosition = new Vector3(0,globalData.SHORT_Y+32,0);
-								shortTimeMessage.shortTime.nameEnabled.enabled = false;
-								shortTimeMessage.shortTime.idPosition.transform.localPosition = new Vector3(0,0,0);
+								shortTimeMessage.popup.titleLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ALL_SEE);
+								shortTimeMessage.popup.titleLabel.transform.localPosition = new Vector3(0,globalData.SHORT_Y+32,0);
+								shortTimeMessage.popup.titleLabel.enabled = false;
+								shortTimeMessage.popup.infoLabel.transform.localPosition = new Vector3(0,0,0);
 							}
 						}
 					}
@@ -207,7 +207,7 @@ public partial class ProfileBoard : MonoBehaviour {
 		// The placeholder row added for the draft at lastWindow is removed; lastWindow must still
 		// be valid here.
 		currentItems.RemoveAt(lastWindow);			
-		captionBoard = null;
+		selectedItem = null;
 		lastWindow = kINVALID;
 		
 		SetTextBoard_Restore();
@@ -405,10 +405,10 @@ public partial class ProfileBoard : MonoBehaviour {
 			UpdateBoard(compareBoard.drk, kNULL, null, null);
 		}else{
 			
-			if(currentItems[lastWindow].touid != null && currentItems[lastWindow].touid != string.Empty)
-				UpdateBoardTo(compareBoard.drk, currentItems[nextContainer].idPosition,
-						currentItems[lastWindow].touid, currentItems[lastWindow].tonickid);
-			else UpdateBoard(compareBoard.drk, currentItems[nextContainer].idPosition, null, null);
+			if(currentItems[lastWindow].drp != null && currentItems[lastWindow].drp != string.Empty)
+				UpdateBoardTo(compareBoard.drk, currentItems[nextContainer].index,
+						currentItems[lastWindow].drp, currentItems[lastWindow].dro);
+			else UpdateBoard(compareBoard.drk, currentItems[nextContainer].index, null, null);
 		}
 		SetTextBoard_Restore();
 	}
@@ -430,14 +430,14 @@ public partial class ProfileBoard : MonoBehaviour {
 	
 	private void CompletedBoardText()
 	{
-		UILabel thislabel = captionBoard.GetComponent<UILabel>();
+		UILabel thislabel = selectedItem.GetComponent<UILabel>();
 		BlogBoard_ITEM tempBoard = currentItems[lastWindow];
 		tempBoard.drk = thislabel.text;
 		tempBoard.writeDone = true;
-		tempBoard.primeCode = GlobalData.GetServerTime();
+		tempBoard.sent_time = GlobalData.GetServerTime();
 		tempBoard.childFilter = kNULL;
 		if(nextContainer >= kNULL){
-			tempBoard.nameEnabled = currentItems[nextContainer].idPosition;
+			tempBoard.nameEnabled = currentItems[nextContainer].index;
 			tempBoard.childLock = currentItems[nextContainer].childLock;
 			tempBoard.nextQuery = kNULL;
 		}
@@ -448,13 +448,13 @@ public partial class ProfileBoard : MonoBehaviour {
 		
 		currentItems.Insert(lastWindow, tempBoard);
 
-		captionBoard.GetComponent<UIInput>().enabled = false;		
-		captionBoard.GetComponent<BoxCollider>().enabled = false;
-		captionBoard.GetComponent<UILabel>().color = new Color(	globalData.COLOR_GRAY,
+		selectedItem.GetComponent<UIInput>().enabled = false;		
+		selectedItem.GetComponent<BoxCollider>().enabled = false;
+		selectedItem.GetComponent<UILabel>().color = new Color(	globalData.COLOR_GRAY,
 																globalData.COLOR_GRAY, 
 																globalData.COLOR_GRAY, 
 																globalData.COLOR_GRAY);
-		captionBoard = null;
+		selectedItem = null;
 	}
 	
 	public bool RequestBoard(int idx, int type)
@@ -768,7 +768,7 @@ public partial class ProfileBoard : MonoBehaviour {
 				PBLogManager.Add_GuestBoard(profileBox.drs, profileBox.GetProfileNickName());
 			}else{
 				if(copyBoard.drf == true && nextContainer >= kNULL){
-					PBLogManager.Add_Reply(profileBox.drs, profileBox.GetProfileNickName(), currentItems[nextContainer].idPosition);
+					PBLogManager.Add_Reply(profileBox.drs, profileBox.GetProfileNickName(), currentItems[nextContainer].index);
 				}	
 			}
 		}else{
@@ -789,7 +789,7 @@ public partial class ProfileBoard : MonoBehaviour {
 			// On a server-side failure the pending local entry at lastWindow is dropped so the
 			// list matches the server again.
 			currentItems.RemoveAt(lastWindow);
-			captionBoard = null;
+			selectedItem = null;
 			lastWindow = kINVALID;
 			childVersion = kINVALID;
 			

@@ -30,6 +30,8 @@ public partial class ProfileBoard : MonoBehaviour
         public string dro;
         public string drp;
         public string lastColor;
+        // Set when the draft's text is completed (CompletedBoardText).
+        public bool writeDone;
     }
 
     private sealed class BlogBOARD_INFO
@@ -61,7 +63,7 @@ public partial class ProfileBoard : MonoBehaviour
     /// </summary>
     private bool isBoardTime()
     {
-        Dictionary<int, DateTime> UserBoardLog = GlobalData.ajg;
+        Dictionary<int, DateTime> UserBoardLog = GlobalData.requestChangeTable;
         DateTime NowTime = GlobalData.GetServerTime();
         if (UserBoardLog.Count < 1000)
         {

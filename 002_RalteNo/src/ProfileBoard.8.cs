@@ -37,16 +37,28 @@ public partial class ProfileBoard : MonoBehaviour
     // Side of the square photo thumbnail; counter of the editor's test photo loader.
     private int sessionHandle = 256, previousWrapper;
 
-    // The write and request state of ProfileBoard.6: the input row of the draft (captionBoard),
-    // the draft photo pair (eraseImageData thumbnail, warehouseData picture), the member whose
+    // The write and request state of ProfileBoard.6: the draft photo pair (eraseImageData thumbnail, warehouseData picture), the member whose
     // profile waits for a heart (reasonCode) and the paging values sent with RequestBoard and
     // RequestBoardReply (ReplaceStream's arguments, in its order).
-    private GameObject captionBoard;
     private Texture2D eraseImageData, warehouseData;
     private int eraseSwitch, doneImage, refreshOption, cameraEnabled, captionSnippet;
     private int presetQuery, sortingKey, nameNext, captionCollection, queryCache;
     private bool eraseGlobal, removeFlag;
     private string reasonCode, optionCode;
+
+    // Retries of a failed board request, as CategoryLogic and RegisterMember retry theirs.
+    private const int dRETRY = 3;
+    // A draft row exists while lastWindow is at or above this.
+    private const int dBoardAllWriteWindow = kNULL;
+    // Board list kinds sent with RequestBoard: the same codes SetBoardType keeps in requestType
+    // for the main (2), guest (3) and photo (4) boards.
+    private enum eTheme { BOARD = 2, GUEST = 3, PICTURE = 4 }
+    // Option sent with a photo-board request.
+    private string userHisValue = kEMPTY;
+    // Cleared when an upload is done, so that the board is laid out again.
+    public bool displayUpdate;
+    // The blog panel that plays the open and close animations (ProfileBox_SelectAvata).
+    public GameObject childFilter;
 
     // Reads the board entries of a reply: every element that carries a "secretcode" is one entry,
     // with its photo file in "fileportrait" as Recv_sendUpdateBoard reads them. Returns the count.

@@ -143,6 +143,8 @@ public partial class ProfileBox : MonoBehaviour
 	Animation closeAnimation;
 	Vector3 boardSpringTarget;
 	float fadeValue;
+	// While set, tapping a board photo shows it even with a draft open (ProfileBoard.6).
+	public bool dsBlockWatch;
 	int pendingCommunityId;
 	// Three layout slots written by SetProfile (indices from the constant table).
 	int[] layoutValues = new int[3];

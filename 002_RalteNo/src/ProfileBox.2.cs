@@ -289,7 +289,7 @@ public partial class ProfileBox : MonoBehaviour
 		else
 		{
 			Application.LoadLevelAdditive(PaneLoader.ShowForm(39034));
-			GlobalData.LoadCommonObject(PaneLoader.ShowForm(39053));
+			GlobalData.Log(PaneLoader.ShowForm(39053));
 			this.duh = null;
 		}
 

@@ -497,7 +497,7 @@ public partial class ProfileBox : MonoBehaviour
 
 			int tmSec = duc.grq();
 
-			GlobalData.gqd(captionCollection);
+			GlobalData.AddChannelUser(captionCollection);
 
 			if ((int)isZzakUser(drs) == 1)
 			{
@@ -573,7 +573,7 @@ public partial class ProfileBox : MonoBehaviour
 
 			int tmSec = duc.grn();
 
-			GlobalData.gqd(captionCollection);
+			GlobalData.AddChannelUser(captionCollection);
 
 			if ((int)isZzakUser(drs) == 1)
 			{
@@ -651,11 +651,11 @@ public partial class ProfileBox : MonoBehaviour
 
 			OpenPopupWindow(POPUP_STATUS.HEART_CERTIFY_VIP);
 
-			GlobalData.gqd(captionCollection);
+			GlobalData.AddChannelUser(captionCollection);
 
 			// A non-negative index refers to a friend entry, and its atm value is cleared at once
 			// so the result applies without waiting.
-			int val = GlobalData.EnableWindow(drs);			//내가 아닌지 체크하여 친구들에게 보낸 중이면 즉시 결과를 적용해 준다.(시간 단축 효과)
+			int val = GlobalData.GetIdType(drs);			//내가 아닌지 체크하여 친구들에게 보낸 중이면 즉시 결과를 적용해 준다.(시간 단축 효과)
 
 			if (val >= 0)
 			{
@@ -664,8 +664,8 @@ public partial class ProfileBox : MonoBehaviour
 
 			if (dve != null)
 			{
-				dve.cjg.cvw = false;											//읽기 방지기능 수정
-				dve.cjf.RefreshTodayStar(false);
+				dve.m_Myroom.cvw = false;											//읽기 방지기능 수정
+				dve.m_MatchUser.RefreshTodayStar(false);
 			}
 		}
 		else if (GlobalData.childManager > 0)

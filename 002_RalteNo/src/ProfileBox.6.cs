@@ -73,7 +73,7 @@ public partial class ProfileBox : MonoBehaviour
       sprite.enabled = j.SelectionStream.ShowForm(90716) != 0;
     }
 
-    this.SetProfileText(j.PaneLoader.ShowForm(93872), GlobalData.FormatNode(this.nextOutput, j.SelectionStream.ShowForm(90720) != 0));
+    this.SetProfileText(j.PaneLoader.ShowForm(93872), GlobalData.GetAgeGroupTextFromBirthday(this.nextOutput, j.SelectionStream.ShowForm(90720) != 0));
     this.SetProfileText(j.PaneLoader.ShowForm(134224), this.captionCollection, Vector3.zero, j.SelectionStream.ShowForm(90724));
     this.SetProfileText(j.PaneLoader.ShowForm(134275), this.captionCollection, Vector3.zero, j.SelectionStream.ShowForm(90728));
     this.SetLabel_LevelSex(this.nextQuery);

@@ -229,7 +229,7 @@ public partial class ProfileBox : MonoBehaviour
 			GlobalData.CPM.dataCount = EventFunc_LoadAvataParts;
 			duz = false;
 			bool ul = dxs.ShowYou(variableDisposed, default_visible);
-			dxt.cil = false;
+			dxt.swipeZoomEnabled = false;
 			dxt.SetZoomFixed(2.59999990463257f);
 			// While the callback is still registered, the camera stays off so a half-built avatar
 			// is not rendered.
@@ -265,7 +265,7 @@ public partial class ProfileBox : MonoBehaviour
 			dxr.localPosition = new Vector3(0, 0, 5f);
 			dxr.localEulerAngles = new Vector3(0, 0, 0);
 			idAvailable.SetActiveRecursively(false);
-			dxt.cil = true;
+			dxt.swipeZoomEnabled = true;
 			dxt.SetZoomFixed(1.29999995231628f);
 			dxq.camera.enabled = false;
 		}

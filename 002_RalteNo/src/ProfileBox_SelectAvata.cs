@@ -16,7 +16,7 @@ public partial class ProfileBox : MonoBehaviour {
 		GlobalData.myAccountInfo.outputEnabled = nameCount;
 		GlobalData.myAccountInfo.namesCache = queryInstance;
 
-		GlobalData.myAccountInfo.nextUri = GlobalData.ProcessDatabase(int.Parse(rootHandler));
+		GlobalData.myAccountInfo.nextUri = GlobalData.GetItemName(int.Parse(rootHandler));
 		GlobalData.myAccountInfo.mainTexture = dva.mainTexture;
 		GlobalData.aip = dug.SetPhotoFrameUid(GlobalData.myAccountInfo.idPosition, null);
 		GlobalData.aiq = dug.SetPhotoFrameUid(uid, null);
@@ -97,11 +97,11 @@ public partial class ProfileBox : MonoBehaviour {
 		// again for the upload-box match case.
 		if(eQuit == enumQuit.QUIT_LOBBY)
 		{
-			dvf.dpa = true;
+			dvf.openThemeTalk = true;
 		}
 		else
 		{
-			dvf.dpa = false;
+			dvf.openThemeTalk = false;
 		}
 		
 		if(dtb.active)
@@ -168,19 +168,19 @@ public partial class ProfileBox : MonoBehaviour {
 			
 			if(dve.cku)
 			{
-				if(dve.cjf.nextLine)
+				if(dve.m_MatchUser.nextLine)
 				{
 					// The match-board request is resent only when the pending upload matches the
 					// current upload path; cku is cleared only then.
-					if(dve.cjf.csi == UploadBox.Instance.PathID)
+					if(dve.m_MatchUser.csi == UploadBox.Instance.PathID)
 					{
-						if(dve.cjg != null)
+						if(dve.m_Myroom != null)
 						{
-							dve.cjg.cvv = false;
-							dve.cjg.MatchPlayBoarderRequest(true);
+							dve.m_Myroom.cvv = false;
+							dve.m_Myroom.MatchPlayBoarderRequest(true);
 						}
 						
-						dvf.dpa = false;
+						dvf.openThemeTalk = false;
 						
 						dve.cku = false;
 					}
@@ -329,7 +329,7 @@ public partial class ProfileBox : MonoBehaviour {
 				dvj.OpenTipBox(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL),PlayTooltip.Tex_Medal, GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL_DES1), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL_DES2), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL_DES3),null);
 				spriteRole.spriteName = PlayTooltip.Spr_Footer;
 
-				spriteRole.transform.localScale = new Vector3(spriteRole.spriteName.inner.width*0.55f,spriteRole.spriteName.inner.height*0.6f,1.0f);
+				spriteRole.transform.localScale = new Vector3(spriteRole.sprite.inner.width*0.55f,spriteRole.sprite.inner.height*0.6f,1.0f);
 				
 			}
 			break;
@@ -475,7 +475,7 @@ public partial class ProfileBox : MonoBehaviour {
 			
 			if(dvh != null)
 			{
-				dvh.chl = false;
+				dvh.favoriteRefreshed = false;
 			}
 			
 			if(dve != null)
@@ -523,7 +523,7 @@ public partial class ProfileBox : MonoBehaviour {
 			if(drs != GlobalData.myAccountInfo.idPosition)
 			{
 				DateTime dtTime;
-				if(GlobalData.ajo.TryGetValue(imagepath,out dtTime))
+				if(GlobalData.makeQueueDateTimeTable.TryGetValue(imagepath,out dtTime))
 				{
 					// A portrait that failed to load is not requested again within 10 minutes; at
 					// 9.9 minutes the method returns before the voice check below, and at 10 or
@@ -535,17 +535,17 @@ public partial class ProfileBox : MonoBehaviour {
 					}
 					else
 					{
-						GlobalData.ajo.Remove(imagepath);
+						GlobalData.makeQueueDateTimeTable.Remove(imagepath);
 					}
 				}
 				// 카메라 갱신 대기시간이 30개 넘어가면 수거한다
-				if(GlobalData.ajo.Count > 30)
+				if(GlobalData.makeQueueDateTimeTable.Count > 30)
 				{
-					GlobalData.ajo.Clear();
+					GlobalData.makeQueueDateTimeTable.Clear();
 				}
 				
 				// 카메라 갱신 대기시간에 올려놓느다
-				GlobalData.ajo.Add(imagepath, GlobalData.GetServerTime());
+				GlobalData.makeQueueDateTimeTable.Add(imagepath, GlobalData.GetServerTime());
 				
 				GlobalData.dataProtocol.FindPartition(drs,dxb, Recv_sendUpdPortrait, Error_sendsendUpdPortrait);
 			}
@@ -594,7 +594,7 @@ public partial class ProfileBox : MonoBehaviour {
 		DateTime dtTime;
 		// ajn maps a uid to the time its paid viewing ends, so a negative elapsed time means the
 		// paid period is still running.
-		if(GlobalData.ajn.TryGetValue(drs,out dtTime))
+		if(GlobalData.baseConectDateTimeTable.TryGetValue(drs,out dtTime))
 		{
 			DateTime dtCurrentTime = GlobalData.GetServerTime();
 			TimeSpan timeSpan = dtCurrentTime - dtTime;
@@ -619,7 +619,7 @@ public partial class ProfileBox : MonoBehaviour {
 			
 			foreach(string key in arrUid)
 			{
-				GlobalData.ajn.Remove(key);
+				GlobalData.baseConectDateTimeTable.Remove(key);
 			}
 			
 		}
@@ -727,7 +727,7 @@ public partial class ProfileBox : MonoBehaviour {
 			GlobalData.PHM.lastWindow -= GlobalData.alf;
 			
 			//강제 비용지불 대기
-			GlobalData.ajn.Add(drs,GlobalData.GetServerTime().AddMinutes(GlobalData.alg));
+			GlobalData.baseConectDateTimeTable.Add(drs,GlobalData.GetServerTime().AddMinutes(GlobalData.alg));
 		}
 		else
 		{
@@ -909,7 +909,7 @@ public partial class ProfileBox : MonoBehaviour {
 			}
 			else
 			{
-				if(GlobalData.JoinDomain(captionCollection))
+				if(GlobalData.HasPrefix(captionCollection))
 				{
 					// When the friend count is at or above aki, a cap of zero shows a different
 					// message than a positive cap.

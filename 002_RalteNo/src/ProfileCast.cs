@@ -309,7 +309,7 @@ public class ProfileCast : MonoBehaviour
 							SetBallonPoster(profileBox.dto, cache.texture);
 
 							if(profileBox.dwb != null)
-								if(profileBox.dwb.dlu.active)
+								if(profileBox.dwb.wearOnPresent.active)
 									showBallon = true;
 
 							if(profileBox.dwv && showBallon)
@@ -663,7 +663,7 @@ public class ProfileCast : MonoBehaviour
 	//Test
 	private void TestImageLoader(string filename)
 	{		
-		string filepath	 = GlobalData.versionInstance + filename;
+		string filepath	 = GlobalData.photoPath + filename;
 		FileInfo fi;
 		
 		fi = new FileInfo(filepath);

@@ -561,12 +561,12 @@ public partial class SurfingBox : MonoBehaviour
 			break;
 		case ShortTimeMessage.SELECT_YES:
 			//はい
-			int my_time = GlobalData.gpy();
+			int my_time = GlobalData.GetBonusPoint();
 			bool tempBool;
 			
 			// The profile is opened right away, and again in Recv_UseHeartDate if the server
 			// accepts the free time, so it may be opened twice.
-			tempBool = GlobalData.surfing_LimitHeart.UseHeartDate( my_time,
+			tempBool = GlobalData.PHM.SendUseHeart( my_time,
 							new NetCommander.RecvFuncXML( Recv_UseHeartDate ),
 							new NetCommander.ErrorFunc( Error_UseHeartDate ) );
 			OpenProfileBox(blogUid);
@@ -617,8 +617,8 @@ public partial class SurfingBox : MonoBehaviour
 		if( (ret_time == GlobalData.surfingFreeBlogTimeOk)
 			&& (ret_arousal == GlobalData.surfingFreeBlogArouOk) )
 		{
-			int freeTime = GlobalData.gpy();		// 無料ブログ時間
-			GlobalData.surfing_LimitHeart.UseFreeTime( (float)freeTime );
+			int freeTime = GlobalData.GetBonusPoint();		// 無料ブログ時間
+			GlobalData.PHM.SetFreeTime( (float)freeTime );
 			//プロフィールボックスを開く
 			OpenProfileBox(blogUid);
 		}

@@ -89,19 +89,47 @@ public class UserAccountData {
     public bool optionK;
     
     // Members that callers read and write and that the fields above do not hold.
-    public int level;
-    public int exp;
     public int hp, maxHP, speed, collectPercent, atkAll, atkCount, defCount, newcollectFlag, new_setting, isFirst;
     public float attack, defense;
     public string uid, name, comment, nowText;
     public DateTime datetime;
-    public DateTime att;
-    public int atb, atc, ate, atf, atg, ath, atm, atn, ato, atp, atq, aue;
-    public float asz, ata, playSpeed;
-    public string ati, atj, atl;
-    public bool auf, aug, auh, aui, auj, auk, aul, aum, aun, auo, aup, isLoveLove, soundHitDisable;
-    public Dictionary<int, string> aub = new Dictionary<int, string>();
-    public Dictionary<string, string> aud = new Dictionary<string, string>();
+    public float playSpeed;
+    public bool isLoveLove, soundHitDisable;
+    // Other names of the fields above (the obfuscated names in their field order, level/exp for
+    // valueX/valueY): one field each; callers are to move to the first names.
+    public int level { get { return valueX; } set { valueX = value; } }
+    public int exp { get { return valueY; } set { valueY = value; } }
+    public float asz { get { return floatValueX; } set { floatValueX = value; } }
+    public float ata { get { return floatValueY; } set { floatValueY = value; } }
+    public int atb { get { return counterA; } set { counterA = value; } }
+    public int atc { get { return counterB; } set { counterB = value; } }
+    public int ate { get { return counterD; } set { counterD = value; } }
+    public int atf { get { return counterE; } set { counterE = value; } }
+    public int atg { get { return counterF; } set { counterF = value; } }
+    public int ath { get { return counterG; } set { counterG = value; } }
+    public string ati { get { return textA; } set { textA = value; } }
+    public string atj { get { return textB; } set { textB = value; } }
+    public string atl { get { return textC; } set { textC = value; } }
+    public int atm { get { return counterH; } set { counterH = value; } }
+    public int atn { get { return counterI; } set { counterI = value; } }
+    public int ato { get { return counterJ; } set { counterJ = value; } }
+    public int atp { get { return counterK; } set { counterK = value; } }
+    public int atq { get { return counterL; } set { counterL = value; } }
+    public DateTime att { get { return timeC; } set { timeC = value; } }
+    public Dictionary<int, string> aub { get { return indexedMapA; } set { indexedMapA = value; } }
+    public Dictionary<string, string> aud { get { return stringMapC; } set { stringMapC = value; } }
+    public int aue { get { return counterN; } set { counterN = value; } }
+    public bool auf { get { return optionA; } set { optionA = value; } }
+    public bool aug { get { return optionB; } set { optionB = value; } }
+    public bool auh { get { return optionC; } set { optionC = value; } }
+    public bool aui { get { return optionD; } set { optionD = value; } }
+    public bool auj { get { return optionE; } set { optionE = value; } }
+    public bool auk { get { return optionF; } set { optionF = value; } }
+    public bool aul { get { return optionG; } set { optionG = value; } }
+    public bool aum { get { return optionH; } set { optionH = value; } }
+    public bool aun { get { return optionI; } set { optionI = value; } }
+    public bool auo { get { return optionJ; } set { optionJ = value; } }
+    public bool aup { get { return optionK; } set { optionK = value; } }
     public List<string> MenuCategory = new List<string>();
     public string MenuControlText;
     public string userId, targetUid, nickname, strCode, ridx, iconName, userChannelKey;
