@@ -126,7 +126,7 @@ public partial class ClubList : MonoBehaviour {
 		// 네트워크 로딩화면 설정
 		SvNetLoad = GameObject.Find("NetLoading").GetComponent<NetLoadScript>();
 		SvClubPlay = GameObject.Find("_ClubBase").GetComponent<ClubPlay>();
-		SvScrollPanel = SvClubPlay.SvProfileChatBase.transform;
+		SvScrollPanel = SvClubPlay.uiCamera.transform;
 	}
 	// Update is called once per frame
 	void Update () {
@@ -200,7 +200,7 @@ public partial class ClubList : MonoBehaviour {
 		if(GlobalData.isUserDataChange){
 			RefreshListPage(SvCurPage);
 		}else{
-			if(SvLock || SvClubPlay.SvPersonStream == null){ return; }
+			if(SvLock || SvClubPlay.avataMgr == null){ return; }
 			string louts = null;
 			SvNextCnt = 0;
 			foreach(ClubRoom room in SvRoomList){
@@ -222,7 +222,7 @@ public partial class ClubList : MonoBehaviour {
 		}
 	}
 	public void RefreshListPage(int page){
-		if(SvLock || SvClubPlay.SvPersonStream == null){ return; }
+		if(SvLock || SvClubPlay.avataMgr == null){ return; }
 		SvNextCnt = 0;
 		AccountManager.LOBBY_TYPE _type;
 		if(SvQuick){
@@ -255,9 +255,9 @@ public partial class ClubList : MonoBehaviour {
 		string token = innText.Substring(innText.LastIndexOf(GlobalData.spec_splits)+1);
 		int ret = 0;
 		if(token == "M"){
-			return ClubRoom.Person.MASTER;
+			return ClubRoom.Person.entry;
 		}else{
-			return ClubRoom.Person.USER;
+			return ClubRoom.Person.dataCount;
 		}
 	}
 	public class ClubRooomInfo{
@@ -280,6 +280,8 @@ public partial class ClubList : MonoBehaviour {
 		// The room's chat filter that joining gives (ClubPlay), and the room's song code.
 		public string childFilter;
 		public string bae;
+		// The room's title (room info reply); ClubModifyRoom starts its edit from it.
+		public string title;
 		public int GetPositionNum(string uuid){
 			// Slot positions start at SLOT_START and step by SLOT_MOVE per player index. An
 			// unknown uuid gives -1.
@@ -435,7 +437,7 @@ public partial class ClubList : MonoBehaviour {
 			// from the first card list. Otherwise the fields are cut from fixed offsets in one
 			// string.
 			if(userCondition == GlobalData.ITEM_PURCHASE_NONE || userCondition == string.Empty){
-				GlobalData.ProcessDatabase(userAccount, GlobalData.GetFirstCardList(userAccount.quickMate));
+				GlobalData.SetDefaultAvatar(userAccount, GlobalData.IsFemale(userAccount.quickMate));
 			}else{
 				userAccount.TITLE_NAME = userCondition.Substring(GlobalData.START_TITLE_NAME, GlobalData.LEN_TITLE_NAME);
 				userAccount.TITLE_COMMENT = userCondition.Substring(GlobalData.START_TITLE_ABOUT, GlobalData.LEN_TITLE_ABOUT);

@@ -101,7 +101,7 @@ public class ClubModifyRoom : MonoBehaviour
 		// To Check Password & Music Information
 		_clubPlay.Return_SelectMusic();
 		
-		titleName = _clubPlay.roomInfo.title;
+		titleName = _clubPlay.clubList.SvClubRoomInfo.title;
 		musicMode = (ClubPlay.GameMode)_clubPlay.clubList.SvClubRoomInfo.SetGameMode;
 		password = _clubPlay.password;
 		if( password != null )

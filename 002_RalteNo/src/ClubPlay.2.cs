@@ -8,6 +8,29 @@ using System.Xml;
 /// </summary>
 public partial class ClubPlay
 {
+	// Set by the room info (ClubList.SetClubPerson) when the local player sits in a member seat
+	// that is not yet ready (ready code 0).
+	public bool isUserAutoAccept;
+
+	/// <summary>
+	/// A random stage for the round: the room background (propStoreToken, the stage CategoryLogic
+	/// shows behind a room) of one of the seated members whose account is loaded; the local
+	/// player's own when none is.
+	/// </summary>
+	private string GetRandomStage() {
+		List<string> stages = new List<string>();
+		foreach(string uid in clubList.SvClubRoomInfo.PlayerNM) {
+			UserAccountData ua = null;
+			if(uid != null && clubList.AccountBook.TryGetValue(uid, out ua) && ua != null && !string.IsNullOrEmpty(ua.propStoreToken)) {
+				stages.Add(ua.propStoreToken);
+			}
+		}
+		if(stages.Count == 0) {
+			return GlobalData.myAccountInfo.propStoreToken;
+		}
+		return stages[UnityEngine.Random.Range(0, stages.Count)];
+	}
+
 	/// <summary>Opens the profile of uid (OpenProfileBox hands profileUid over).</summary>
 	private void OpenProfileBox(string uid) {
 		profileUid = uid;

@@ -220,8 +220,8 @@ public partial class ClubPlay : MonoBehaviour{
 			clubLabel.text = string.Concat(TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_CLUBCHIEF.ToString(), ua.level, TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_CLUBNAME.ToString(), ua.nameEnabled);
 			nameLabel.text = ua.queryInstance;
 			levelLabel.text = ua.nextContainer.ToString();
-			classLabel.text = string.Concat(GlobalData.ProcessDatabase(ua.pathInstance), TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_LEVELCLASS.ToString(), GlobalData.GetAgeGroupText(ua.atb.ToString()));
-			recordLabel.text = GlobalData.ShowForm(ua.atf, ua.atb);
+			classLabel.text = string.Concat(GlobalData.GetItemName(ua.pathInstance), TextDesc.HeaderTextId.CLUBPLAY_USER_INFO_LEVELCLASS.ToString(), GlobalData.GetAgeGroupText(ua.atb.ToString()));
+			recordLabel.text = GlobalData.GetGradeText(ua.atf, ua.atb);
 
 			popup.SetActiveRecursively(true);
 			popup.GetComponent<Animation>().Play();
@@ -251,11 +251,11 @@ public partial class ClubPlay : MonoBehaviour{
 		/// the limit.
 		/// </summary>
 		private bool isRequestZzak(string uid) {
-			if(GlobalData.grb(uid) != 0) {
+			if(GlobalData.GetIdType(uid) != 0) {
 				return false;
 			}
 
-			if(GlobalData.gqv(DeckData._friend) >= GlobalData.gqj()) {
+			if(GlobalData.friendList.Count >= GlobalData.GetMaxPoint()) {
 				return false;
 			}
 
@@ -2328,7 +2328,7 @@ public partial class ClubPlay : MonoBehaviour{
 		if(resultInt == 1) {
 			shortTimeMsg.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SUCCESS_FAVORITE), 0.35f);
 			GlobalData.ajs.Add(targetUid);
-			GlobalData.ExtractAssistant();
+			GlobalData.SaveSongColorList();
 			shortTimeMsg.SetMessageBack(ShortTimeMessage.eMSGBACK.GOTO_CLUB_MENU);
 			MessageNetworkManager.DelCode(1);
 		} else {

@@ -250,6 +250,8 @@ public partial class GamePlay : MonoBehaviour
         public int queryInstance;
         public float fif = 1f;
         public int nextQuery = -1;
+        // The live score (fie) the members are ranked by; the best one wins the club play.
+        public int syncCount { get { return fie; } }
     }
 
     private struct LONGNOTE_Slider

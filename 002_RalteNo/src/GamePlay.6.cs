@@ -32,7 +32,11 @@ public partial class GamePlay : MonoBehaviour
 	private float[] _fJudgeTimes;
 	private System.DateTime _fResumeTimePoint;
 	private UILabel _labelBonus, _labelJudge, _labelScore, _nCheckedSync_LabelSync;
-	private System.Collections.Generic.List<GameObject> _listNotePanelParticle;
+	private System.Collections.Generic.List<NotePanelParticle> _listNotePanelParticle = new System.Collections.Generic.List<NotePanelParticle>();
+	// The judge state of the note being pressed: fPushTime is when the press began.
+	private struct NoteJudge { public float fPushTime; }
+	private NoteJudge _NoteJudge;
+	private WebDialog _WebDialog = new WebDialog();
 	private Vector3 _vInnerPosition, _vOutPosition, _vParticleOutPosition;
 	private Vector3[] _vRoulette4PosList;
 	private GamePlay.ClubPlayInfo _winPlayer;
@@ -706,6 +710,12 @@ public partial class GamePlay : MonoBehaviour
         }
     }
     
+    // A partner (짝) is a user on the player's friend list, as ProfileBox.isZzakUser tells.
+    private bool isZzak(string uid)
+    {
+        return GlobalData.hasFriendUID.Contains(uid);
+    }
+
     private bool isRequestZzak()
     {
         // Returning true means the request button stays hidden. Returning false enables it.

@@ -2827,11 +2827,6 @@ public partial class GlobalData : MonoBehaviour
     public class SceneState { public string curCategory; }
     public static SceneState SceneInfo = new SceneState();
 
-    /// <summary>Switches of the sound player: the character voice kind, the user name it keys on, and
-    /// whether the room music stays stopped.</summary>
-    public class OtherSettings { public string charFlag = string.Empty; public string userName = string.Empty; public bool auxiliveBGM; }
-    public static OtherSettings others = new OtherSettings();
-
     /// <summary>Notice switches of the own account, read when the friend requests and notices arrive.</summary>
     public class NoticeSettings { public bool forceNoticeCheckRejectLikeGood, ignoreNoticeExpiredLikeGood, forceNoticeReadingBoard, forceNoticeStart; }
     public static NoticeSettings globalMe = new NoticeSettings();

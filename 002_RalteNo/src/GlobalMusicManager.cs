@@ -94,7 +94,7 @@ public class GlobalMusicManager : MonoBehaviour
     /// </summary>
     public static void InitVoice()
     {
-        string path = GlobalData.engine + childFilter;
+        string path = GlobalData.rootDataPath + childFilter;
 
         DirectoryInfo di = new DirectoryInfo(path);
         if (di.Exists)
@@ -102,7 +102,7 @@ public class GlobalMusicManager : MonoBehaviour
             nextQuery = path;
         }
 
-        path = GlobalData.engine + voiceColor;
+        path = GlobalData.rootDataPath + voiceColor;
         di = new DirectoryInfo(path);
         if (di.Exists)
         {
@@ -120,8 +120,8 @@ public class GlobalMusicManager : MonoBehaviour
         FileInfo fileSeek;
         DirectoryInfo di;
 
-        string sourcePath = GlobalData.engine + defaultVoiceFile;
-        string destPath = GlobalData.engine + childFilter;
+        string sourcePath = GlobalData.rootDataPath + defaultVoiceFile;
+        string destPath = GlobalData.rootDataPath + childFilter;
 
 
         fileSeek = new FileInfo(sourcePath);
@@ -416,7 +416,7 @@ public class GlobalMusicManager : MonoBehaviour
             return true;
         }
 
-        string path = GlobalData.engine + childFilter + itemId;
+        string path = GlobalData.rootDataPath + childFilter + itemId;
         DirectoryInfo di = new DirectoryInfo(path);
         if (di.Exists)
         {
@@ -474,7 +474,7 @@ public class GlobalMusicManager : MonoBehaviour
     }
     public string GetVoiceHash(int vItem)	//다운로드한 보이스 팩의 해시값을 확인
     {
-        string fromFile = GlobalData.engine + voiceUrl[0].Replace(@".unity3d", vItem.ToString());
+        string fromFile = GlobalData.rootDataPath + voiceUrl[0].Replace(@".unity3d", vItem.ToString());
 
         FileInfo fileSeek = new FileInfo(fromFile);
         if (fileSeek.Exists)
@@ -487,13 +487,13 @@ public class GlobalMusicManager : MonoBehaviour
     }
     public bool isVoiceDirectory(int vItem)
     {
-        string path = GlobalData.engine + childFilter + vItem;
+        string path = GlobalData.rootDataPath + childFilter + vItem;
         DirectoryInfo fileSeek = new DirectoryInfo(path);
         return fileSeek.Exists;
     }
     public bool UninstallVoicePack(int vItem)
     {
-        string path = GlobalData.engine + voiceUrl[1].Replace(@".unity3d", vItem.ToString());
+        string path = GlobalData.rootDataPath + voiceUrl[1].Replace(@".unity3d", vItem.ToString());
         // The folder path is the file path cut at its last slash, so both the file and its
         // containing folder are removed.
         string pathDir = path.Remove(path.LastIndexOf(@"/"));
@@ -518,8 +518,8 @@ public class GlobalMusicManager : MonoBehaviour
     /// <param name="itemId">보이스 아이템 id</param>
     public static int OpenSampleVoice(int itemId)
     {
-        string path = GlobalData.engine + childFilter + itemId + ".mp3";
-        string dirPath = GlobalData.engine + childFilter + itemId + "/";
+        string path = GlobalData.rootDataPath + childFilter + itemId + ".mp3";
+        string dirPath = GlobalData.rootDataPath + childFilter + itemId + "/";
 
         // The file list is read again only when a different item is chosen, and the play position
         // then restarts at 0.
@@ -1023,14 +1023,14 @@ public class GlobalMusicManager : MonoBehaviour
     // 플레이리스트의 저장/로드
     public static void SaveMusicPlayList()
     {
-        string path = GlobalData.engine + pathInstance;
-        GlobalData.SaveMusicList(path, GlobalData.musicList);
+        string path = GlobalData.rootDataPath + pathInstance;
+        GlobalData.WriteLines(path, GlobalData.musicList);
     }
 
     public static bool LoadMusicPlayList()
     {
-        string path = GlobalData.engine + pathInstance;
-        List<string> musicList = GlobalData.GetMusicList(path);
+        string path = GlobalData.rootDataPath + pathInstance;
+        List<string> musicList = GlobalData.ReadLines(path);
         // A null list leaves the current playlist unchanged.
         if (musicList != null)
         {

@@ -265,11 +265,11 @@ public partial class Messenger
             }
         }
 
-        if (Directory.Exists(GlobalData.reasonDisposed))
+        if (Directory.Exists(GlobalData.userDataPath))
         {
-            foreach (string path in Directory.GetFiles(GlobalData.reasonDisposed))
+            foreach (string path in Directory.GetFiles(GlobalData.userDataPath))
             {
-                string uid = path.Substring(GlobalData.reasonDisposed.Length);
+                string uid = path.Substring(GlobalData.userDataPath.Length);
                 BetterList<MessageSet> pack = new BetterList<MessageSet>();
                 ImportMSG(uid, ref pack);
                 messagePacks[uid] = pack;
@@ -317,14 +317,14 @@ public partial class Messenger
     /// </summary>
     private void ExportMessagePackToClient()
     {
-        if (!Directory.Exists(GlobalData.reasonDisposed))
-            Directory.CreateDirectory(GlobalData.reasonDisposed);
+        if (!Directory.Exists(GlobalData.userDataPath))
+            Directory.CreateDirectory(GlobalData.userDataPath);
 
         foreach (KeyValuePair<string, BetterList<MessageSet>> pair in messagePacks)
         {
             if (pair.Value.buffer == null)
                 continue;
-            using (FileStream file = new FileStream(GlobalData.reasonDisposed + pair.Key, FileMode.Create, FileAccess.Write))
+            using (FileStream file = new FileStream(GlobalData.userDataPath + pair.Key, FileMode.Create, FileAccess.Write))
             using (BinaryWriter writer = new BinaryWriter(file))
             {
                 writer.Write(pair.Value.size);

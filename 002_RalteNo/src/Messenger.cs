@@ -869,10 +869,10 @@ public partial class Messenger : MonoBehaviour
     //. 저장된 메세지 팩 불러오기
     private void ImportMSG(string uid, ref BetterList<MessageSet> msgSet)
     {
-        System.IO.FileInfo file = new System.IO.FileInfo(GlobalData.reasonDisposed + uid);
+        System.IO.FileInfo file = new System.IO.FileInfo(GlobalData.userDataPath + uid);
         if (file.Exists)
         {
-            System.IO.FileStream files = new System.IO.FileStream(GlobalData.reasonDisposed + uid, System.IO.FileMode.Open, System.IO.FileAccess.Read);
+            System.IO.FileStream files = new System.IO.FileStream(GlobalData.userDataPath + uid, System.IO.FileMode.Open, System.IO.FileAccess.Read);
             System.IO.BinaryReader bReader = new System.IO.BinaryReader(files);
 
             // The file layout is an Int32 count, then one record per message: the id as a string,
@@ -918,11 +918,11 @@ public partial class Messenger : MonoBehaviour
             }
         }
         
-        string[] fphs = System.IO.Directory.GetFiles(GlobalData.reasonDisposed);
+        string[] fphs = System.IO.Directory.GetFiles(GlobalData.userDataPath);
         for (int i = 0; i < fphs.Length; ++i)
         {
             // Only the file whose full path equals the storage path plus the uid is deleted.
-            if (fphs[i] == GlobalData.reasonDisposed + uid)
+            if (fphs[i] == GlobalData.userDataPath + uid)
             {
                 //. File Delete.
                 System.IO.FileInfo file = new System.IO.FileInfo(fphs[i]);
@@ -1161,7 +1161,7 @@ public partial class Messenger : MonoBehaviour
             case 0:
                 break;
             case 1:
-                UID = GlobalData.gpy();
+                UID = GlobalData.GetBonusPoint();
                 GlobalData.PHM.SendUseHeart(UID, new NetCommander.RecvFuncXML(Recv_UseHeartDate), new NetCommander.ErrorFunc(Error_UseHeartDate));
                 break;
         }
@@ -1248,9 +1248,9 @@ public partial class Messenger : MonoBehaviour
         // Mode 1.
         if (result == 0 && mode == 1)
         {
-            int UID = GlobalData.gpy();
+            int UID = GlobalData.GetBonusPoint();
             // gpy is also passed to ProcessDatabase once the heart is confirmed.
-            GlobalData.PHM.ProcessDatabase((float)UID);
+            GlobalData.PHM.SetFreeTime((float)UID);
             OpenProfileBox(profileFriend.userkey);
         }
     }
@@ -1301,7 +1301,7 @@ public partial class Messenger : MonoBehaviour
         switch (name)
         {
              case "spr_MID_CHECK": //. 프로필 보기
-                if (GlobalData.JoinDomain(GetList()[index].nickid))
+                if (GlobalData.HasPrefix(GetList()[index].nickid))
                 {
                     shortTimeMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Tsundere7), 2f);
                     return;
@@ -1319,7 +1319,7 @@ public partial class Messenger : MonoBehaviour
                 break;
             case "AddButton_UI":     //. 추가
                 // A request is sent only while friendCount is below the cap from gpx.
-                if (friendCount < GlobalData.gpx())
+                if (friendCount < GlobalData.GetMaxPoint())
                 {
                     bool requested = networkManager.FriendManager(currentFriends[index].userkey, "friend_request_use_heart", string.Empty);
                 }
@@ -1476,7 +1476,7 @@ public partial class Messenger : MonoBehaviour
         notifyFriend = friendInfo;
         // The current block state is saved here, because the confirm handler and the result
         // handler both read it later.
-        isNotifyBlocked = GlobalData.FindPartition(friendInfo.userkey);
+        isNotifyBlocked = GlobalData.IsSongChecked(friendInfo.userkey);
 
         if (isNotifyBlocked == false)
         {
@@ -1542,13 +1542,13 @@ public partial class Messenger : MonoBehaviour
                 {
                     string canceledText = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CANCELED_NOTIFICATION_BLOCKED, notifyFriend.nickid);
                     shortTimeMessage.SetMessage(canceledText, 2.5f);
-                    GlobalData.ShowForm(notifyFriend.userkey, false);
+                    GlobalData.SetSongChecked(notifyFriend.userkey, false);
                 }
                 else
                 {
                     string activatedText = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ACTIVATED_NOTIFICATION_BLOCKED, notifyFriend.nickid);
                     shortTimeMessage.SetMessage(activatedText, 2.5f);
-                    GlobalData.ShowForm(notifyFriend.userkey, true);
+                    GlobalData.SetSongChecked(notifyFriend.userkey, true);
                 }
                 shortTimeMessage.SetMessageBack(ShortTimeMessage.eMSGBACK.eMSGBACK_COMMAND2);
                 InitFriendListObject(false);
@@ -1756,7 +1756,7 @@ public partial class Messenger : MonoBehaviour
             // local list is updated.
             int idx = GlobalData.ajs.IndexOf(currentFriends[commandIndex].userkey);
             GlobalData.ajs.RemoveAt(idx);
-            GlobalData.ExtractAssistant();
+            GlobalData.SaveSongColorList();
             MessageNetworkManager.DelCode(7);
 
 

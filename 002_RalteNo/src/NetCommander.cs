@@ -16,6 +16,14 @@ public class NetCommander
 	public delegate void RecvFuncXML(string xmlText);
 	public delegate void RecvFuncXMLwithUID(string xmlText, string uID);
 
+	// Replay types of a recorded play (SelectMusic.ReqReplayData, DataProtocol's replay file name):
+	// auto play and time ranking, each in intro (level 0) or full (level 1) form. The numbers are
+	// not in the first commit; each reads 1, the number the constant-table stand-in gives for any id.
+	public const int TYPE_GAME_PLAY_AUTO_LEVEL_0 = 1;
+	public const int TYPE_GAME_PLAY_AUTO_LEVEL_1 = 1;
+	public const int TYPE_GAME_PLAY_RANK_TIME_LEVEL_0 = 1;
+	public const int TYPE_GAME_PLAY_RANK_TIME_LEVEL_1 = 1;
+
 	/// <summary>
 	/// 클라이언트가 서버에 보내는 명칭들. POST로 보낼 때 명칭을 설정할 때 쓴다.
 	/// </summary>

@@ -174,7 +174,7 @@ public class NetLoadScript : MonoBehaviour
 	private IEnumerator CoProc_Download(string path, string localPath, string msg, NetLoadScript.funcCompleted func)
 	{
 		string localFile = GlobalData.rootDataPath + localPath;
-		string url = GlobalData.lockID + path;
+		string url = GlobalData.resourceSvrURI + path;
 		WWW www = null;
 		bool completed = (System.Convert.ToInt32(j.SelectionStream.ShowForm(124059)) != 0);
 		yield return new WaitForSeconds(j.SelectionStream.gpp(124063));

@@ -260,7 +260,7 @@ public partial class MessageNetworkManager : MonoBehaviour
         // "transactionmstate" update carrying the action text.
         if (action == "del")
         {
-            GlobalData.RegistDrawing(uid, Recv_sendUpdFriendState, Error_sendUpdFriendState);
+            GlobalData.RequestNotice(uid, Recv_sendUpdFriendState, Error_sendUpdFriendState);
         }
         else
         {
@@ -297,7 +297,7 @@ public partial class MessageNetworkManager : MonoBehaviour
         {
             if (m_TargetText == "del")
             {
-                GlobalData.RegistDrawing(m_UserID, Recv_sendUpdFriendState, Error_sendUpdFriendState);
+                GlobalData.RequestNotice(m_UserID, Recv_sendUpdFriendState, Error_sendUpdFriendState);
             }
             else
             {

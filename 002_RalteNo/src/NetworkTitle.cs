@@ -286,7 +286,7 @@ public partial class NetworkTitle : MonoBehaviour
 		// variableDisposed.
 		if (GlobalData.mainSvrURI == null)
 		{
-			GlobalData.gpu();
+			GlobalData.InitDataPath();
 			GlobalData.LoadBeginInfo();
 		}
 
@@ -2356,7 +2356,7 @@ public partial class NetworkTitle : MonoBehaviour
 		{
 			return ;
 		}
-		GlobalData.gqt(name);
+		GlobalData.SaveLoginId(name);
 		
 		// Windows and macOS editor or player builds skip the plugin and fake a successful auth.
 		if(Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer

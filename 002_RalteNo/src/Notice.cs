@@ -103,7 +103,7 @@ public partial class Notice : MonoBehaviour
 		alphaCutiong = GameObject.Find(j.PaneLoader.ShowForm(120135));
 
 		Material mat = (Resources.Load(j.PaneLoader.ShowForm(66717)) as Material);
-		mat.mainTexture = GlobalData.serverData.ShowForm(j.PaneLoader.ShowForm(51399) + GlobalData.myAccountInfo.propStoreToken);
+		mat.mainTexture = GlobalData.instance.GetMyRoomStageBgTexture(j.PaneLoader.ShowForm(51399) + GlobalData.myAccountInfo.propStoreToken);
 	}
 
 	private void OnEnable()
@@ -329,7 +329,7 @@ public partial class Notice : MonoBehaviour
 						loadingImage.enabled = (j.SelectionStream.ShowForm(78224) != 0);
 						Coroutine coroutine = StartCoroutine(loadingRoutineName);
 						m_async = Application.LoadLevelAsync(j.PaneLoader.ShowForm(41152));
-						GlobalData.SetStage(j.PaneLoader.ShowForm(41165));
+						GlobalData.Log(j.PaneLoader.ShowForm(41165));
 						return;
 					case 2:
 						break;
@@ -407,7 +407,7 @@ public partial class Notice : MonoBehaviour
 		loadingImage.enabled = (j.SelectionStream.ShowForm(78280) != 0);
 		Coroutine coroutine = StartCoroutine(loadingRoutineName);
 		m_async = Application.LoadLevelAsync(j.PaneLoader.ShowForm(41152));
-		GlobalData.SetStage(j.PaneLoader.ShowForm(41165));
+		GlobalData.Log(j.PaneLoader.ShowForm(41165));
 	}
 
 	/// <summary>

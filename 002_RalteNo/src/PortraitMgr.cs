@@ -72,11 +72,11 @@ public class PortraitMgr : MonoBehaviour
 		{
 			GlobalData.FrameItemInfo frameItem = item.Value;
 
-			string path = "Textures/photoframe_" + frameItem.idPosition;
+			string path = "Textures/photoframe_" + frameItem.textureData;
 			Material mat = Resources.Load( path, typeof(Material) ) as Material;
 
 			if( mat != null )
-				m_PhotoFrameMaterial.Add( frameItem.idPosition, mat );
+				m_PhotoFrameMaterial.Add( frameItem.textureData, mat );
 		}
 	} // Awake()
 
@@ -303,7 +303,7 @@ public class PortraitMgr : MonoBehaviour
     {
         // Protected users always get the blocked image and no photo frame, before any cache
         // lookup.
-        if (GlobalData.FindPartition(uid) == true)
+        if (GlobalData.IsSongChecked(uid) == true)
         {
             if (PortraitObj != null)
             {
@@ -384,7 +384,7 @@ public class PortraitMgr : MonoBehaviour
 				if(bFind == false)
 				{
 					// 물리적 파일 체크
-					string newFileName = GlobalData.versionInstance + filename;
+					string newFileName = GlobalData.photoPath + filename;
 					FileInfo info = new FileInfo(newFileName);
 
 					if(info.Exists)
@@ -628,7 +628,7 @@ public class PortraitMgr : MonoBehaviour
 					if(bFind == false)
 					{
 						// 물리적 파일 체크
-						string newFileName = GlobalData.versionInstance + filename;
+						string newFileName = GlobalData.photoPath + filename;
 						FileInfo info = new FileInfo(newFileName);
 
 						if(info.Exists)
@@ -727,11 +727,11 @@ public class PortraitMgr : MonoBehaviour
 		// nothing is recorded.
 		if( GlobalData.frameItemDataTable.TryGetValue( itemCode, out frameItem ) )
 		{
-			switch( frameItem.amu )
+			switch( frameItem.rarelityType )
 			{
 				case GlobalData.FrameItemType.Material:
 					{
-						m_PhotoFrameMaterial.TryGetValue( frameItem.idPosition, out material );
+						m_PhotoFrameMaterial.TryGetValue( frameItem.textureData, out material );
 					} break;
 				case GlobalData.FrameItemType.Texture:
 					{
@@ -1029,7 +1029,7 @@ public class PortraitMgr : MonoBehaviour
         if (tex != null)
         {
             // 폴더 체크 및 폴더 생성 
-            DirectoryInfo di = new DirectoryInfo(GlobalData.versionInstance);
+            DirectoryInfo di = new DirectoryInfo(GlobalData.photoPath);
 
             // The folder is created before writing, because WriteAllBytes fails when the folder
             // does not exist.
@@ -1048,7 +1048,7 @@ public class PortraitMgr : MonoBehaviour
                 // PNG
                 byte[] bytes = tex.EncodeToPNG();
 
-                System.IO.File.WriteAllBytes(GlobalData.versionInstance + fileName, bytes);
+                System.IO.File.WriteAllBytes(GlobalData.photoPath + fileName, bytes);
             } // if
             else if (extension == ".JPG")
             {   // JPG
@@ -1057,7 +1057,7 @@ public class PortraitMgr : MonoBehaviour
 
                 byte[] bytes = encoder.GetBytes();
 
-                System.IO.File.WriteAllBytes(GlobalData.versionInstance + fileName, bytes);
+                System.IO.File.WriteAllBytes(GlobalData.photoPath + fileName, bytes);
             } // else
         } // if
     }

@@ -545,7 +545,7 @@ public partial class ProfileBoard : MonoBehaviour
 			this.selectedItem = gameObject2;
 			component3.enabled = (80 != 0);
 			gameObject2.GetComponent<UIInput>().eventReceiver = base.gameObject;
-			gameObject2.GetComponent<UIInput>().text = (107 != 0);
+			gameObject2.GetComponent<UIInput>().selected = (107 != 0);
 			((UIWidget)component).color = new Color32(102, 0, 255, 90);
 			component.supportEncoding = (104 != 0);
 		}

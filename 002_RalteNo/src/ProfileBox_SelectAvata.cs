@@ -607,7 +607,7 @@ public partial class ProfileBox : MonoBehaviour {
 			
 			// 비용지불 유지대기시간에서 유효기간이 지난 유저를 삭제 처리
 			List<string> arrUid = new List<string>();
-			foreach(KeyValuePair<string, DateTime> val in GlobalData.ajn)
+			foreach(KeyValuePair<string, DateTime> val in GlobalData.baseConectDateTimeTable)
 			{
 				timeSpan = dtCurrentTime - val.Value;
 				
@@ -855,7 +855,7 @@ public partial class ProfileBox : MonoBehaviour {
 		
 		// This finds the ProfileBox by name, which can be this same object, so its ReleaseAsset
 		// may run twice.
-		GameObject profile = GameObject.Find(ProfileBox.Name);
+		GameObject profile = GameObject.Find(j.PaneLoader.ShowForm(40672));
 		if(profile != null)
 		{
 			ProfileBox script = profile.GetComponent<ProfileBox>();

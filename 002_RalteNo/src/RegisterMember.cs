@@ -551,7 +551,7 @@ public partial class RegisterMember : MonoBehaviour
 		// An interest area of 0 has an age-dependent description, so it is refreshed whenever the
 		// age changes.
 		if(_comeArea == 0) {
-			_label_Interest.text = GlobalData.GetInterestAreaDesc(_comeArea, _age);
+			_label_Interest.text = GlobalData.GetGradeText(_comeArea, _age);
 		}
 	}
 
@@ -834,7 +834,7 @@ public partial class RegisterMember : MonoBehaviour
 		_label_Region = GameObject.Find("area_text").GetComponent<UILabel>();
 		_region_value = GlobalData._localPlayerData._region;
 		if (GlobalData._localPlayerData._nickName != string.Empty) {
-			_label_Region.text = GlobalData.GetRegionName(GlobalData._localPlayerData._region);
+			_label_Region.text = GlobalData.GetItemName(GlobalData._localPlayerData._region);
 		}
 		_region = GameObject.Find("Region");
 		_regionGuide = GameObject.Find("Region_Guide");
@@ -1399,7 +1399,7 @@ public partial class RegisterMember : MonoBehaviour
 		_interestState = eINTEREST_STATE.Type_IDLE;
 		_label_InterestAreaTxt = GameObject.Find("InterestAreaTxt").GetComponent<UILabel>();
 		if(GlobalData._localPlayerData._nickName != string.Empty) {
-			_label_Interest.text = GlobalData.GetInterestAreaDesc(GlobalData._localPlayerData._comeArea, GlobalData._localPlayerData._age);
+			_label_Interest.text = GlobalData.GetGradeText(GlobalData._localPlayerData._comeArea, GlobalData._localPlayerData._age);
 			_comeArea = GlobalData._localPlayerData._comeArea;
 		}
 
@@ -1451,7 +1451,7 @@ public partial class RegisterMember : MonoBehaviour
 			_comeArea = interestNum;
 		}
 
-		_label_Interest.text = GlobalData.GetInterestAreaDesc(interestNum, GlobalData._localPlayerData._age);
+		_label_Interest.text = GlobalData.GetGradeText(interestNum, GlobalData._localPlayerData._age);
 
 		InterestInActive();
 		SetInputBoxColor(_interestBG, false);
@@ -1461,7 +1461,7 @@ public partial class RegisterMember : MonoBehaviour
 	{
 		_interestState = eINTEREST_STATE.Type_LOADING;
 		_DownObject.SetActiveRecursively(false);
-		_label_InterestAreaTxt.text = GlobalData.GetInterestAreaDesc(GlobalData.MULTI_INTEREST_AREA_DESC, GlobalData._localPlayerData._age);
+		_label_InterestAreaTxt.text = GlobalData.GetGradeText(GlobalData.MULTI_INTEREST_AREA_DESC, GlobalData._localPlayerData._age);
 	}
 
 	void InterestInActive()

@@ -303,7 +303,7 @@ public partial class SelectMusic : MonoBehaviour
             }
             else if (!GlobalData.isGameLocked(GlobalData.ROOM_OWNER_INFO.rootHandler))
             {
-                if (!GlobalData.FRIEND_FLAG(GlobalData.ROOM_OWNER_INFO.userId))
+                if (!GlobalData.IsFriend(GlobalData.ROOM_OWNER_INFO.userId))
                 {
                     string music_mark = null;
                     // When several entries match, the last one's name is used.
@@ -324,7 +324,7 @@ public partial class SelectMusic : MonoBehaviour
 
                     string artist = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.SELECT_FRIEND_MUSIC);
                     string music = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.FOR_TEXT_CS);
-                    stat = GlobalData.TARGET_FRIEND_INFO.rootHandler + artist + music_mark + "\n" + GlobalData.GetComment(psInfo.eja) + music;
+                    stat = GlobalData.TARGET_FRIEND_INFO.rootHandler + artist + music_mark + "\n" + GlobalData.GetElapsedTimeString(psInfo.eja) + music;
                 }
             }
         }
@@ -559,7 +559,7 @@ public partial class SelectMusic : MonoBehaviour
         }
 
         efw.transform.localScale = new Vector3(SoundConstants.SEL_MENU_COUNT_9, SoundConstants.SEL_MENU_COUNT_10, SoundConstants.SEL_MENU_COUNT_11);
-        GlobalData.DRAW_FONT(SoundConstants.SEL_MENU_MUSIC_SCORE_ART_THRESHOLD, selectedItem.themeName, efw);
+        GlobalData.FitLabelWidth(SoundConstants.SEL_MENU_MUSIC_SCORE_ART_THRESHOLD, selectedItem.themeName, efw);
 
         egp.text = selectedItem.compositerName;
 
@@ -732,7 +732,7 @@ public partial class SelectMusic : MonoBehaviour
                     // otherwise the no-record text stays.
                     if(GetMusicCompTime(result.eja) < SoundConstants.SEL_MENU_COUNT_16)
                     {
-                        d_message = GlobalData.GetComment(result.eja);
+                        d_message = GlobalData.GetElapsedTimeString(result.eja);
                     }
 
                     break;

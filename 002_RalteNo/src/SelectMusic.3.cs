@@ -590,7 +590,7 @@ public partial class SelectMusic : MonoBehaviour {
         // メッセージ
         if (categoryLogic != null) {
             categoryLogic.ReleaseAsset();
-            GlobalData.JoinDomain();
+            GlobalData.UnloadThumNailAsset();
         }
         GameObject goMessageWait = GameObject.Find("MessageWaitUI");
         if ( goMessageWait != null ) {

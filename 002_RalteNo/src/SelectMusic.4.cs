@@ -146,14 +146,14 @@ public partial class SelectMusic : MonoBehaviour {
 			InitPlayRecords();
 		}else{
 			// 自分のスコア取得
-			if( 15105 > GlobalData.commonCount || GlobalData.myScoreInfo == null ){
-				if( GlobalData.showMusicInfo.itemID != GlobalData.showMusicInfo.idPosition ){
-					GlobalData.dataProtocol.AttachSolution( GlobalData.showMusicInfo.idPosition, new NetCommander.RecvFuncXML(Recv_sendReqMyScore), new NetCommander.ErrorFunc(Error_sendReqScore));
+			if( 15105 > GlobalData.commonCount || myScoreInfo == null ){
+				if( GlobalData.selectInfo.currentId != GlobalData.selectInfo.idPosition ){
+					GlobalData.dataProtocol.AttachSolution( GlobalData.selectInfo.idPosition, new NetCommander.RecvFuncXML(Recv_sendReqMyScore), new NetCommander.ErrorFunc(Error_sendReqScore));
 				}
 			}
 			
 			// 全体のスコア取得
-			GlobalData.dataProtocol.AttachSolution( GlobalData.showMusicInfo.itemID, new NetCommander.RecvFuncXML(Recv_sendReqScore), new NetCommander.ErrorFunc(Error_sendReqScore));
+			GlobalData.dataProtocol.AttachSolution( GlobalData.selectInfo.currentId, new NetCommander.RecvFuncXML(Recv_sendReqScore), new NetCommander.ErrorFunc(Error_sendReqScore));
 
 		}
 	}
@@ -536,7 +536,7 @@ public partial class SelectMusic : MonoBehaviour {
 		propStoreEnabled.GetComponent<UIButtonMessage>().functionName = "Btn_BreakIn";
 		
 		// マイスコア情報の表示
-		if( GlobalData.showMusicInfo.itemID == GlobalData.showMusicInfo.idPosition && (false == (bool)clubPlay) ){
+		if( GlobalData.selectInfo.currentId == GlobalData.selectInfo.idPosition && (false == (bool)clubPlay) ){
 				
 			GameObject.Find( "TEXT_PlayMydataStart" ).GetComponent<UILabel>().enabled = true;
 			GameObject.Find( "TEXT_MyStart" ).GetComponent<UILabel>().enabled = true;

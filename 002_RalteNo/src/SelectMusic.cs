@@ -391,7 +391,7 @@ public partial class SelectMusic : MonoBehaviour
 						// The extra object is only created when GlobalData.ShowForm returns false
 						// for the empty key list. Otherwise it is found by the same name after
 						// this block.
-						if (GlobalData.ShowForm (keyList) == false) {
+						if (GlobalData.CheckTutorialRemain (keyList) == false) {
 								Music = gsResources.Load (j.PaneLoader.ShowForm (81846));
 								reasonInstance = Instantiate (Music, new Vector3 (j.SelectionStream.gpp (96182), j.SelectionStream.gpp (96186), j.SelectionStream.gpp (96190)), Quaternion.identity) as GameObject;
 								reasonInstance.name = j.PaneLoader.ShowForm (18493);

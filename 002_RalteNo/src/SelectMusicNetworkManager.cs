@@ -44,7 +44,7 @@ public partial class SelectMusicNetworkManager : MonoBehaviour
 
         // An empty login ID means no server session. Only the saved local file is read, and
         // nothing is delivered if it is missing.
-        if (GlobalData.loginInfo.ID.Length == 0)
+        if (GlobalData.myAccountInfo.idPosition.Length == 0)
 		{
             string userXMLPath = GlobalData.rootDataPath + PaneLoader.ShowForm(17559) + uid + PaneLoader.ShowForm(149387);
             FileInfo xmlFile = new FileInfo(userXMLPath);

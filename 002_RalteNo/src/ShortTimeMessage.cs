@@ -1018,7 +1018,7 @@ public partial class ShortTimeMessage : MonoBehaviour
     //! 무료충전소. 2013.12.2
     public bool CheckFreeBlogPopup(funcRecvPopupReult recvFunc)
     {
-        float remainHeart = GlobalData.PHM.grj();
+        float remainHeart = GlobalData.PHM.GetPlayRemainSeconds();
 
         if (remainHeart == (float)gsResources.SoSakPrice("ZACJIw=="))
         {
@@ -1032,7 +1032,7 @@ public partial class ShortTimeMessage : MonoBehaviour
             }
             int h = 0;
             int m = 0;
-            int second = GlobalData.gpy();
+            int second = GlobalData.GetBonusPoint();
             h = second / (int)gsResources.SoSakPrice("ZACJJQ==");
             second %= (int)gsResources.SoSakPrice("ZACJJg==");
             m = second;
@@ -1062,7 +1062,7 @@ public partial class ShortTimeMessage : MonoBehaviour
             {
                 int h = 0;
                 int m = 0;
-                int second = GlobalData.gpy();
+                int second = GlobalData.GetBonusPoint();
                 h = second / (int)gsResources.SoSakPrice("ZACJLA==");
                 second %= (int)gsResources.SoSakPrice("ZACJLQ==");
                 m = second;
@@ -1441,7 +1441,7 @@ public partial class ShortTimeMessage : MonoBehaviour
             if (singleEventList[0].nextQuery != null)
                 ShowWebViewReciver(singleEventList[0].nextQuery);
             if (singleEventList[0].aap == (int)gsResources.SoSakPrice("ZACJcw==")) // PARAM URI
-                GlobalData.PHM.ProcessDatabase();
+                GlobalData.PHM.RequestGameMoney();
             else if (singleEventList[0].aap == (int)gsResources.SoSakPrice("ZACJdA==")) // PARAM GPRC
             {
                 if (null != netLoad)
@@ -1481,7 +1481,7 @@ public partial class ShortTimeMessage : MonoBehaviour
                 if (eventList[0].nextQuery != null)
                     ShowWebViewReciver(eventList[0].nextQuery);
                 if (eventList[0].aap == (int)gsResources.SoSakPrice("ZACJeg==")) // PARAM URI
-                    GlobalData.PHM.ProcessDatabase();
+                    GlobalData.PHM.RequestGameMoney();
                 else if (eventList[0].aap == (int)gsResources.SoSakPrice("ZACJfA==")) // PARAM GPRC
                 {
                     if (null != netLoad)
@@ -1791,12 +1791,12 @@ public partial class ShortTimeMessage : MonoBehaviour
                 }
             case "IkQwLCwlPyYy":
                 {
-                    bool b = GlobalData.ShowWebView(GlobalData.propStoreToken);
+                    bool b = GlobalData.ShowWebView(GlobalData.webLinkURL8);
                     break;
                 }
             case "IkRCPzEgMw==":
                 {
-                    bool b = GlobalData.ShowWebView(GlobalData.nextOutput);
+                    bool b = GlobalData.ShowWebView(GlobalData.webLinkURL5);
                     break;
                 }
         }

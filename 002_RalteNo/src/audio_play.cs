@@ -377,7 +377,7 @@ public class audio_play : MonoBehaviour {
         flq.clip = www.audioClip;
         GlobalData.Log( j.PaneLoader.ShowForm( 185958 ) + www.audioClip.length );
         GlobalData.Log( j.PaneLoader.ShowForm( 186005 ) + soundFile + j.PaneLoader.ShowForm( 186072 ) );
-        GlobalData.gqy(flq.clip.frequency);
+        GlobalData.Log(flq.clip.frequency);
         flm = j.SelectionStream.ShowForm( 130443 ) != 0;
     }
     // -----------------------------------------------------------------
