@@ -51,7 +51,8 @@ public partial class ClubList {
 			room.roomText = NodeText(roomNode, "TITLE");
 			string pw = NodeText(roomNode, "PASSWORD");
 			room.isCloseRoom = pw != null && pw != string.Empty && pw != GlobalData.ITEM_PURCHASE_NONE;
-			room.rule = (ClubPlay.GameMode)int.Parse(NodeText(roomNode, "MODE"));
+			string mode = NodeText(roomNode, "MODE");
+			if(mode != null){ room.rule = (ClubPlay.GameMode)int.Parse(mode); }
 			XmlNodeList players = roomNode.SelectNodes("PLAYER");
 			room.entryNum = players.Count;
 			room.entry = players.Count > 0;
@@ -84,7 +85,8 @@ public partial class ClubList {
 		ClubRooomInfo info = SvClubRoomInfo;
 		info.title = NodeText(root, "TITLE");
 		info.RoomCode = NodeText(root, "ROOMCODE");
-		info.SetGameMode = int.Parse(NodeText(root, "MODE"));
+		string mode = NodeText(root, "MODE");
+		if(mode != null){ info.SetGameMode = int.Parse(mode); }
 		info.SetMapNM = NodeText(root, "MAP");
 		info.bae = NodeText(root, "SONG");
 		string pw = NodeText(root, "PASSWORD");
@@ -109,6 +111,10 @@ public partial class ClubList {
 		}
 		info.SetMasterNM = info.PlayerNM[0];
 		SvClubPlay.SetClubTitle(info.title);
+		// The room's password, as ClubModifyRoom reads it: null when the room has none.
+		if(pw != null){
+			SvClubPlay.password = (pw == string.Empty || pw == GlobalData.ITEM_PURCHASE_NONE) ? null : pw;
+		}
 		if(info.bae != null && info.bae != string.Empty){
 			SvClubPlay.SetClubMusic(info.bae);
 		}

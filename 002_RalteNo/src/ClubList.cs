@@ -254,6 +254,7 @@ public partial class ClubList : MonoBehaviour {
 		// whole string is compared. Anything other than "M" counts as a plain user.
 		string token = innText.Substring(innText.LastIndexOf(GlobalData.spec_splits)+1);
 		int ret = 0;
+		// The room tile's member icons: the host takes ClubRoom's second icon (entry), others the third.
 		if(token == "M"){
 			return ClubRoom.Person.entry;
 		}else{

@@ -156,7 +156,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         GlobalData.FitLabelWidth(0, GetProfileText_NodeArea(GlobalData.myAccountInfo.pathInstance.ToString()), areaLabel);
         commentLabel = GameObject.Find("A907B87BBB1A1427D220279EC50AED32").GetComponent<UILabel>();
         commentLabel.text = GlobalData.myAccountInfo.queryInstance;
-        commentLabel.GetComponent<UIInput>().wk = GlobalData.addressInstance;
+        commentLabel.GetComponent<UIInput>().defaultText = GlobalData.addressInstance;
         bloodLabel = GameObject.Find("B1F0A37BEA57E54F1ED130A6D16CFC93").GetComponent<UILabel>();
         if (GlobalData.myAccountInfo.lastColor == string.Empty) {
             bloodLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ProfileBloodNone);
@@ -1156,10 +1156,10 @@ public partial class MyProfileEdit : MonoBehaviour {
         return ProfileBox.GetProfileText_NodeJob(text);
     }
     public string GetProfileText_NodeInterest(int text) {
-        return GlobalData.ShowForm(text, GlobalData.myAccountInfo.atb);
+        return GlobalData.GetGradeText(text, GlobalData.myAccountInfo.atb);
     }
     public string GetProfileText_NodeInterest(string text) {
-        return GlobalData.ShowForm(int.Parse(text), GlobalData.myAccountInfo.atb);
+        return GlobalData.GetGradeText(int.Parse(text), GlobalData.myAccountInfo.atb);
     }
     private void PortraitBtnProc(GameObject obj) {
         selectedSlot = int.Parse(obj.name);

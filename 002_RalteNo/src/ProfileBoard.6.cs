@@ -742,7 +742,7 @@ public partial class ProfileBoard : MonoBehaviour {
 				SetTextBoard_Restore();
 			}
 			
-			if(boardType == eProfilePlaneType.WRITEBOARD){
+			if(myPlaneType == eProfilePlaneType.WRITEBOARD){
 				paintCount.Clear();
 				strokeArray.Clear();
 				eraseCount.Clear();

@@ -1,3 +1,4 @@
+using System.Collections;
 using System;
 using System.Collections.Generic;
 using System.Xml;
@@ -212,4 +213,31 @@ public partial class ProfileBoard : MonoBehaviour
             RepositionItem(1);
         }
     }
+
+    // Names that ProfileBoard.3/.5/.6 read and the first commit defines nowhere else. Their values are
+    // not in the first commit: a string is its own name, a number a plain field, an enum is numbered
+    // in declaration order.
+    // Message durations, colour channels and the popup title's height (InputBoard, the reply handlers).
+    private static class globalData
+    {
+        public static readonly float COLOR_RED, COLOR_GREEN, COLOR_WHITE, COLOR_GRAY, SHORT_Y;
+    }
+    // Privacy of a post (nameCount); PopupPrivacyBoard_SetRadio paints the rows PREMIUM..SPECIFIED_FRIENDS.
+    private enum ePrivacy { EVERY_SEE, PREMIUM, SPECIFIED_FRIENDS }
+    // Request kind sent with photo posts and replies (presetQuery).
+    private enum BOARD_REQUEST { BOARD_LIST_FRESH }
+    // Range of the theme-talk codes (isThemeTalkCode).
+    private static readonly int kMIRROR_THEME_INSTANT, kMIRROR_BIRTHDAY_GET;
+    // Button sound of the board popups.
+    private enum eSoundDefaultPortrait { BTN_COMMON }
+    private static readonly string[] strOptionSoundList = { nameof(eSoundDefaultPortrait.BTN_COMMON) };
+    // Board plane: the paint lists of a drawn post are cleared after an upload on the write plane.
+    // Nothing in the first commit sets the plane or fills the lists (the drawing part is absent).
+    private enum eProfilePlaneType { GETBOARD, WRITEBOARD }
+    private eProfilePlaneType myPlaneType;
+    private readonly List<int> paintCount = new List<int>(), eraseCount = new List<int>();
+    private readonly ArrayList strokeArray = new ArrayList(), kernelArray = new ArrayList();
+    // Reply button size test (ProfileBoard.3): a profile flag and the id the blog was first opened for.
+    private static class json { public static class Profile { public static bool glr; } }
+    private static class MultiBlogStatus { public static string UserBlogInitID; }
 }

@@ -709,7 +709,7 @@ public partial class ProfileBox : MonoBehaviour
 			UILabel label2 = SetProfileText(dxe[1], GetProfileText_NodeHeight(reasonMap), dxf[1]);
 			UILabel label3 = SetProfileText(dxe[2], GetProfileText_NodeJob(valuesMap), dxf[2]);
 			UILabel label4 = SetProfileText(dxe[3], GetProfileText_NodeHobby(outputEnabled), dxf[3]);
-			UILabel label5 = SetProfileText(dxe[4], GlobalData.ShowForm(int.Parse(childVersion), childFilter), dxf[4]);
+			UILabel label5 = SetProfileText(dxe[4], GlobalData.GetGradeText(int.Parse(childVersion), childFilter), dxf[4]);
 		}
 		dxh = bCast;
 	}

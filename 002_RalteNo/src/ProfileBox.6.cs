@@ -295,7 +295,7 @@ public partial class ProfileBox : MonoBehaviour
     // master of the current item image.
     if (GlobalData.myAccountInfo.idPosition != this.drs)
     {
-      if (GeneralItemTable.GetVoiceMaster(GlobalData.mITEM_IMAGE) == this.drs)
+      if (GeneralItemTable.GetVoiceMaster(GlobalData.ajw) == this.drs)
         GlobalMusicManager.Instance.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(90928), j.SelectionStream.ShowForm(90932), j.SelectionStream.gpp(90936));
     }
   }

@@ -170,9 +170,9 @@ public partial class ProfileBox : MonoBehaviour {
 			{
 				if(dve.m_MatchUser.nextLine)
 				{
-					// The match-board request is resent only when the pending upload matches the
-					// current upload path; cku is cleared only then.
-					if(dve.m_MatchUser.csi == UploadBox.Instance.PathID)
+					// The match-board request is resent only when the match list shows the board
+					// (csi MATCH_BOARD, as MatchUser tests it); cku is cleared only then.
+					if(dve.m_MatchUser.csi == eSORT_TYPE.MATCH_BOARD)
 					{
 						if(dve.m_Myroom != null)
 						{
@@ -341,7 +341,7 @@ public partial class ProfileBox : MonoBehaviour {
 	//즐겨찾기에 대한 동작 구현
 	private void RegistFavorite()
 	{
-		int nFindIdx = GlobalData.ajs.IndexOf(drs);
+		int nFindIdx = GlobalData.constSetSongColorFilesName.IndexOf(drs);
 		if(nFindIdx >= 0)
 		{
 			dvj.OpenShortTimePopup(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_CANCLE,captionCollection),GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_HEADER),GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_GUIDE),gameObject,"AvataDeleteFavorite");
@@ -363,7 +363,7 @@ public partial class ProfileBox : MonoBehaviour {
 	//팝업의 버튼 동작을 처리
 	void BtnProc_RegistFavorite(GameObject obj)
 	{
-		int nFindIdx = GlobalData.ajs.IndexOf(drs);
+		int nFindIdx = GlobalData.constSetSongColorFilesName.IndexOf(drs);
 		
 		//패널 닫기
 		dvj.Close_Popup();
@@ -390,7 +390,7 @@ public partial class ProfileBox : MonoBehaviour {
 	}
 	private void SetSpriteFavorite()
 	{
-		int nFindIdx = GlobalData.ajs.IndexOf(drs);
+		int nFindIdx = GlobalData.constSetSongColorFilesName.IndexOf(drs);
 		if(nFindIdx >= 0)
 		{
 			SetSpriteFavorite(true);
@@ -452,17 +452,17 @@ public partial class ProfileBox : MonoBehaviour {
 			if(dxa == "1")//추가
 			{
 				dvj.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_ADD_SUCESS),1.5f);
-				GlobalData.ajs.Add(drs);
-				GlobalData.ShowWebView();
+				GlobalData.constSetSongColorFilesName.Add(drs);
+				GlobalData.SaveSongColorList();
 				SetSpriteFavorite(true);
 			}
 			else//삭제
 			{
 				// IndexOf returns -1 if drs was removed from ajs while the request was pending,
 				// and RemoveAt(-1) throws.
-				int nFindIdx = GlobalData.ajs.IndexOf(drs);
-				GlobalData.ajs.RemoveAt(nFindIdx);
-				GlobalData.ShowWebView();
+				int nFindIdx = GlobalData.constSetSongColorFilesName.IndexOf(drs);
+				GlobalData.constSetSongColorFilesName.RemoveAt(nFindIdx);
+				GlobalData.SaveSongColorList();
 				dvj.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_ROOK_CANCLE_SUCESS),1.5f);
 				SetSpriteFavorite(false);
 			}
@@ -735,7 +735,7 @@ public partial class ProfileBox : MonoBehaviour {
 		}
 		
 		//최신화
-		GlobalData.PHM.ShowForm(root);
+		GlobalData.PHM.ApplyMoneyNode(root);
 	}
 	
 	public void Error_sendUseInventory_AlbumPay()
@@ -829,7 +829,7 @@ public partial class ProfileBox : MonoBehaviour {
 		if(dve != null)
 		{
 			dve.ReleaseAsset();
-			GlobalData.JoinDomain();
+			GlobalData.UnloadThumNailAsset();
 		}
 		
 		GameObject objScene18 = GameObject.Find(Messenger.Name);

@@ -1,20 +1,16 @@
-// Stand-in for NGUI's UIGrid (NGUI is not in the first commit): lays its children out in cells of
-// cellWidth x cellHeight, maxPerLine to a line (0: one line), optionally sorted by name.
+// Stand-in for NGUI's UIGrid (NGUI is not in the first commit): lays its active children out in cells of
+// cellWidth x cellHeight, left to right, maxPerLine to a row (0: one row), optionally sorted by name.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement { Horizontal, Vertical }
-
-	public Arrangement arrangement = Arrangement.Horizontal;
 	public int maxPerLine = 0;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	public bool repositionNow = false;
 	public bool sorted = false;
-	public bool hideInactive = true;
 
+	bool repositionNow = false;
 	bool mStarted = false;
 
 	void Start() { mStarted = true; Reposition(); }
@@ -31,7 +27,7 @@ public class UIGrid : MonoBehaviour
 		for (int i = 0; i < transform.childCount; ++i)
 		{
 			Transform t = transform.GetChild(i);
-			if (t != null && (!hideInactive || t.gameObject.activeSelf)) list.Add(t);
+			if (t.gameObject.activeSelf) list.Add(t);
 		}
 		if (sorted) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
 
@@ -39,9 +35,7 @@ public class UIGrid : MonoBehaviour
 		foreach (Transform t in list)
 		{
 			float depth = t.localPosition.z;
-			t.localPosition = (arrangement == Arrangement.Horizontal)
-				? new Vector3(cellWidth * x, -cellHeight * y, depth)
-				: new Vector3(cellWidth * y, -cellHeight * x, depth);
+			t.localPosition = new Vector3(cellWidth * x, -cellHeight * y, depth);
 			if (++x >= maxPerLine && maxPerLine > 0) { x = 0; ++y; }
 		}
 	}

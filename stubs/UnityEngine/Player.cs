@@ -1,4 +1,4 @@
-// Stand-in for Unity's player services: Application, Debug, Screen, Input, SystemInfo, Handheld and the script attributes.
+// Stand-in for Unity's player services: Application, PlayerPrefs, Debug, Screen, Input, SystemInfo, Handheld and the script attributes.
 // There is no device here: input has no touches or keys unless a caller sets them, and Handheld does nothing.
 using System;
 using System.Collections.Generic;
@@ -39,6 +39,14 @@ namespace UnityEngine
         public static AsyncOperation LoadLevelAdditiveAsync(string name) { return Engine.QueueLoad(name, true); }
         public static void Quit() { Engine.QuitRequested = true; }
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
+    }
+
+    /// <summary>The player's preferences, kept in memory for the run (a fresh install has none).</summary>
+    public static class PlayerPrefs
+    {
+        static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
+        public static int GetInt(string key, int defaultValue) { return ints.TryGetValue(key, out int v) ? v : defaultValue; }
+        public static void SetInt(string key, int value) { ints[key] = value; }
     }
 
     public static class Debug
