@@ -91,16 +91,18 @@ public partial class ClubList {
 		info.bae = NodeText(root, "SONG");
 		string pw = NodeText(root, "PASSWORD");
 		XmlNodeList players = root.SelectNodes("PLAYER");
-		bool seated = false;
+		// All seats are filled first: SetClubPerson's avatar load keeps only uids already seated.
+		string rest;
 		for(int i = 0; i < info.PlayerNM.Length; i++){
-			info.PlayerNM[i] = null;
+			info.PlayerNM[i] = i < players.Count ? SplashClubPerson(players[i].InnerText, out rest) : null;
 			info.PlayerReady[i] = false;
-			if(i >= players.Count){ continue; }
+		}
+		bool seated = false;
+		for(int i = 0; i < info.PlayerNM.Length && i < players.Count; i++){
 			string uid;
 			int ready;
 			bool gender;
 			SetClubPerson(players[i].InnerText, i == 0, out uid, out ready, out gender);
-			info.PlayerNM[i] = uid;
 			// ClubPlay sends 12 for ready and 11 for not ready.
 			info.PlayerReady[i] = ready == 12;
 			if(uid == GlobalData.myAccountInfo.idPosition){ seated = true; }

@@ -183,7 +183,7 @@ public partial class GamePlay : MonoBehaviour
 
     void RestartGame() 
     {
-		GlobalMusicManager.Instance._isPause = true;
+		GlobalMusicManager.sensor._isPause = true;
 
         SetGame();
 

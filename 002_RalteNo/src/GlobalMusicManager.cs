@@ -757,7 +757,7 @@ public class GlobalMusicManager : MonoBehaviour
     public static void PlayBgm()
     {
         // auxiliveBGM true means music is enabled; false unloads all sound assets.
-        bool bStoped = GlobalData.others.auxiliveBGM;
+        bool bStoped = GlobalData.myAccountInfo.optionA;
         if (bStoped == false)
         {
             StopAssetBGM();
@@ -770,7 +770,7 @@ public class GlobalMusicManager : MonoBehaviour
 
     public static void ContBgm()
     {
-        bool bStoped = GlobalData.others.auxiliveBGM;
+        bool bStoped = GlobalData.myAccountInfo.optionA;
         if (bStoped == false)
         {
             StopAssetBGM();

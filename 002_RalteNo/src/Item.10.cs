@@ -204,6 +204,15 @@ public partial class Item : MonoBehaviour
 	/// 구매 버튼: the button's price label shows the cost, or the free text when there is none, and its
 	/// sprite the icon of the currency, cash or else gold, the icons BuyGenItemBox uses.
 	/// </summary>
+	public static void SetBuyBtnIcon(Transform trans, string cost, int payment)
+	{
+		// A cost that is not a number is shown as free.
+		int costValue;
+		if (!int.TryParse(cost, out costValue))
+			costValue = 0;
+		SetBuyBtnIcon(trans, costValue, payment);
+	}
+
 	public static void SetBuyBtnIcon(Transform trans, int cost, int payment)
 	{
 		for (int i = 0; i < trans.GetChildCount(); ++i)
@@ -231,10 +240,11 @@ public partial class Item : MonoBehaviour
 	}
 
 	// The friend is picked in the surfing list (scene "Surfing"), which answers with OpenPester(uid, name,
-	// portrait). A player without the stars a pester costs gets the less-star popup instead.
+	// portrait). A player without the stars a pester costs (PHM.lastWindow, the balance UnlockItem checks
+	// before the same popup) gets the less-star popup instead.
 	private void OpenPester(ItemBOX itemBox)
 	{
-		if (GlobalData.userInfo.starCount < GlobalData.pesterStarCost)
+		if (GlobalData.PHM.lastWindow < GlobalData.pesterStarCost)
 		{
 			OpenPopupLessStar();
 			return;
@@ -319,7 +329,8 @@ public partial class Item : MonoBehaviour
 			return;
 		}
 		PBLogManager.Add_Pester(strFriendUid, strFriendNickname, m_ItemBox.strName);
-		GlobalData.userInfo.starCount -= GlobalData.pesterStarCost;
+		// Taken from the balance as the memo reply takes its cost (ProfileBox.Recv_sendMemoUseInventory).
+		GlobalData.PHM.lastWindow -= GlobalData.pesterStarCost;
 		bsz.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PESTER_SEND_SUCCESS));
 	}
 

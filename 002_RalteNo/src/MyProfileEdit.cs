@@ -1846,7 +1846,7 @@ public partial class MyProfileEdit : MonoBehaviour {
                 if (child.name == "80BEEC8A1DF6E80B0B759851E6783F78") {
                     UISlicedSprite sprite = child.GetComponent<UISlicedSprite>();
                     (sprite as UISprite).spriteName = "C994ACF94510CC513EE878B22AE9F2BE";
-                    (sprite as UIWidget).color = 1;
+                    (sprite as UIWidget).depth = 1;
                     child.localScale = itemScale;
                     child.localPosition = Vector3.zero;
                 } else if (child.name == "F715CA28BE4C2FC22F797C22A50616FC") {
@@ -1884,7 +1884,7 @@ public partial class MyProfileEdit : MonoBehaviour {
                     UISlicedSprite sprite = child.GetComponent<UISlicedSprite>();
                     (sprite as UISprite).atlas = ctm;
                     (sprite as UISprite).spriteName = "C994ACF94510CC513EE878B22AE9F2BE";
-                    (sprite as UIWidget).color = 1;
+                    (sprite as UIWidget).depth = 1;
                     child.localScale = itemScale;
                     child.localPosition = Vector3.zero;
                 } else if (child.name == "F715CA28BE4C2FC22F797C22A50616FC") {

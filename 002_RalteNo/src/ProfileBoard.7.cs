@@ -336,7 +336,7 @@ public partial class ProfileBoard : MonoBehaviour
             if (pBox.name.Equals("BitmapLabel"))
             {
                 pBox.GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)1525);
-                pBox.GetComponent<UILabel>().JoinDomain = 24;
+                pBox.GetComponent<UILabel>().maxLineCount = 24;
             }
         }
         return myObject;

@@ -300,7 +300,7 @@ public partial class ProfileBox : MonoBehaviour
 			//친구삭제
 			else if (dxc == 1)
 			{
-				int friendCount = GlobalData.PHM.grn();
+				int friendCount = GlobalData.PHM.UseBaseHeart();
 			}
 
 			//짝 여부 체크
@@ -495,7 +495,7 @@ public partial class ProfileBox : MonoBehaviour
 
 			OpenPopupWindow(POPUP_STATUS.RESULT_HEART_GOLD);
 
-			int tmSec = duc.grq();
+			int tmSec = duc.AddItemHeart();
 
 			GlobalData.AddChannelUser(captionCollection);
 
@@ -571,7 +571,7 @@ public partial class ProfileBox : MonoBehaviour
 
 			OpenPopupWindow(POPUP_STATUS.HEART_CERTIFY);
 
-			int tmSec = duc.grn();
+			int tmSec = duc.UseBaseHeart();
 
 			GlobalData.AddChannelUser(captionCollection);
 

@@ -222,7 +222,7 @@ public partial class ProfileBox : MonoBehaviour {
 			
 			// A y offset of exactly -100 on the draggable camera selects the top variant of the
 			// blog close animation.
-			if(drx.GetComponent<UIDraggableCamera>().mz.y == -100)
+			if(drx.GetComponent<UIDraggableCamera>().scale.y == -100)
 			{
 				//블로그 close 에니메이션
 				bool bResult5 = dvf.childFilter.GetComponent<Animation>().Play("SST_blog_Close_Top");

@@ -1,3 +1,4 @@
+// File name differs from the class: ITEM.cs and Item.cs are one file name on case-insensitive systems.
 /// <summary>
 /// Item codes shared by the shop and the club: song levels as MusicInfo.levelNum gives them
 /// (ClubPlay.SetClubMusic: 1 easy, 2 normal, 3 hard), the currency types of a price as the shops
