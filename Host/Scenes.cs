@@ -5,7 +5,7 @@
 using System;
 using UnityEngine;
 
-static class Scenes
+public static class Scenes
 {
     /// <summary>The first scene: the logo, with the objects that Unity's first scene keeps for the whole run.</summary>
     public const string First = "LogoFade";

@@ -2853,4 +2853,157 @@ public partial class GlobalData : MonoBehaviour
     {
         return PHM != null && PHM.loginType == PlayHeartManager.LOGIN_TYPE.GUEST;
     }
+
+    // ---------------------------------------------------------------------------------------
+    // Members callers use that no name in the first commit holds, written from their call sites.
+
+    /// <summary>True when the user of this name is in the channel table, that is, a heart has
+    /// already been spent on them (AddChannelUser after a free heart or a paid profile view).</summary>
+    public static bool CheckWindow(string name)
+    {
+        return name != null && totalChannelUserTable != null && totalChannelUserTable.ContainsKey(name);
+    }
+
+    /// <summary>True when this profile opens without the free-blog popup: the own profile, a
+    /// friend, or a user a heart was already spent on (CheckWindow).</summary>
+    public static bool ToggleDialog(string uid, string nickName)
+    {
+        return uid == myAccountInfo.idPosition || IsFriend(uid) || CheckWindow(nickName);
+    }
+
+    /// <summary>Free stars left today: the day's maximum (aik) less the stars sent (aij), as the
+    /// free-heart reply sets them before RefreshTodayStar reads this.</summary>
+    public static int gpv()
+    {
+        return aik - aij;
+    }
+
+    /// <summary>Number of friends whose name carries the prefix (HasPrefix); compared with their cap aki.</summary>
+    public static int gqo()
+    {
+        int count = 0;
+        foreach (SFriendData friend in friendList)
+        {
+            if (HasPrefix(friend.nameEnabled))
+            {
+                count++;
+            }
+        }
+        return count;
+    }
+
+    /// <summary>True when the profile caption (nickname) is set.</summary>
+    public static bool IsValidCaptionIndex(string caption)
+    {
+        return !string.IsNullOrEmpty(caption);
+    }
+
+    /// <summary>Room owners (by nickname) whose games are locked; isGameLocked reads it.</summary>
+    public static List<string> lockedGameNames = new List<string>();
+    public static bool isGameLocked(string ownerName)
+    {
+        return lockedGameNames.Contains(ownerName);
+    }
+
+    /// <summary>True when the user status holds the given status flag (as HasStatus).</summary>
+    public static bool isMaintainPowerUser(int userStatus, int statusFlag)
+    {
+        return (userStatus & statusFlag) != 0;
+    }
+
+    /// <summary>Price codes of the gifts only test (developer) accounts may send.</summary>
+    public static List<int> testAccountCodes = new List<int>();
+    public static bool isTestAccount(int priceCode)
+    {
+        return testAccountCodes.Contains(priceCode);
+    }
+
+    /// <summary>Thumbnail texture of an item id, through its mesh material (GetMeshMaterial); null when unknown.</summary>
+    public static Texture GetVertex(int itemId)
+    {
+        Material material = GetMeshMaterial(itemId);
+        return material != null ? material.mainTexture : null;
+    }
+
+    /// <summary>Texture name of a friend's frame (ornament) item, null when the code is no frame item.</summary>
+    public static string GetFriendOrname(int itemCode)
+    {
+        FrameItemInfo frameItem;
+        if (frameItemDataTable != null && frameItemDataTable.TryGetValue(itemCode, out frameItem))
+        {
+            return frameItem.textureData;
+        }
+        return null;
+    }
+
+    /// <summary>Puts the name of a news item (event or ad, newsType) into the label.</summary>
+    public static void SetNewsIcon(int newsType, string name, UILabel label)
+    {
+        label.text = name;
+    }
+
+    /// <summary>Sex of a known user (1 female, 0 male) for their portrait; -1 when the user is unknown.</summary>
+    public static int global_GetPortraitSex(string uid)
+    {
+        UserAccountData account = SearchUserAccountData(uid);
+        if (account == null)
+        {
+            return -1;
+        }
+        return IsFemale(account.childFilter) ? 1 : 0;
+    }
+
+    public static QuantityCalculator VIRUS_QUANTITY_PRIME_D = new QuantityCalculator();
+    public static VocabularyTable ahu = new VocabularyTable();
+
+    /// <summary>Menu to open on returning to the room (GlobalData.aid): NONE is the 0 that CategoryLogic reads as no request.</summary>
+    public enum eEndGame { NONE, RE_MYROOM_CENTER }
+
+    // Play of the gameplay scene: the level and the rival's level, the player's parameters, the
+    // room, the item effects on offer and the last one used, the user, and the bundle loader.
+    public static PlayLevelData    playLevel      = new PlayLevelData();
+    public static PlayLevelData    rivalLevel     = new PlayLevelData();
+    public static PlayerParamData  playerData     = new PlayerParamData();
+    public static PlayRoomInfo     vote           = new PlayRoomInfo();
+    public static List<ItemEffectInfo> comuEffect = new List<ItemEffectInfo>();
+    public static ItemEffectInfo   lastItemEffect = new ItemEffectInfo();
+    public static StUserInfo       g_stUserInfo   = new StUserInfo();
+    public static LoadAssetBundleData assetLoader = new LoadAssetBundleData();
+    public static string           gameStateName;                       // state named by ChangeState
+    public static int              bonusRate;                           // own score bonus rate (per 50)
+    public static Dictionary<string, int> episodeCountTable = new Dictionary<string, int>();      // episodes seen per item code
+    public static Dictionary<string, DateTime> savedTimeTable = new Dictionary<string, DateTime>(); // times saved by key
+    public static List<string> clearedLevelCodes = new List<string>();  // levels already reported
+
+    public static void ChangeState(string stateName)
+    {
+        gameStateName = stateName;
+    }
+
+    public static int GetBonusRate()
+    {
+        return bonusRate;
+    }
+
+    /// <summary>Episodes seen for an item code (0 when none).</summary>
+    public static int GetEpisodeCount(string itemCode)
+    {
+        int count;
+        episodeCountTable.TryGetValue(itemCode ?? string.Empty, out count);
+        return count;
+    }
+
+    /// <summary>Time saved under the key (DateTime.MinValue when none).</summary>
+    public static DateTime GetSavedTime(string key)
+    {
+        DateTime time;
+        savedTimeTable.TryGetValue(key, out time);
+        return time;
+    }
+
+    /// <summary>True when the level is new: not among the levels already reported.</summary>
+    public static bool SplitMemory(string levelCode)
+    {
+        return !clearedLevelCodes.Contains(levelCode);
+    }
 }

@@ -309,6 +309,15 @@ public partial class PlayHeartManager : MonoBehaviour
 			freeEndRealtime = j.SelectionStream.gpp(24268);
 	}
 
+	/// <summary>
+	/// Sets the wait left on the free time, in minutes (0 ends it). CategoryLogic calls it with 0
+	/// once the stars and hearts paid to skip the wait are taken off.
+	/// </summary>
+	public void ToggleDialog(int remainMinutes)
+	{
+		SetFreeTime(remainMinutes);
+	}
+
 	public void SetFreeExpireTime(DateTime expireTime)
 	{
 		freeExpireTime = expireTime;
