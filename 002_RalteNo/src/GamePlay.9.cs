@@ -25,7 +25,8 @@ public partial class GamePlay : MonoBehaviour
 	private Vector3 frameScaleA, frameScaleAEnd, frameScaleB, frameScaleBEnd, frameScaleC, frameScaleCEnd, showPosition;
 	private Vector3 titleScale, titleScaleEnd;
 	private UISlider lifeGaugeSlider;
-	private string myResultIcon, playRecordKey, playRoomId, rivalResultIcon, startMessage;
+	private string myResultIcon, playRecordKey, rivalResultIcon, startMessage;
+	private int playRoomId;
 	private Texture myResultLevel, rivalResultLevel;
 	private AssetBundle resultSoundBundle;
 	private GamePlay.EResultSoundLoadState resultSoundLoadState;
