@@ -10,8 +10,12 @@ public static class Scenes
     /// <summary>The first scene: the logo, with the objects that Unity's first scene keeps for the whole run.</summary>
     public const string First = "LogoFade";
 
+    static bool registered;
+
     public static void Register()
     {
+        if (registered) return;
+        registered = true;
         Engine.RegisterScene(First, "appManager", typeof(GlobalData));
         Engine.RegisterScene(First, "GlobalMusicManager", typeof(AudioSource), typeof(audio_play), typeof(GlobalMusicManager));
         Engine.RegisterScene(First, "SOLMEVIAAndroidPluginManager", typeof(SOLMEVIAAndroidPluginManager));

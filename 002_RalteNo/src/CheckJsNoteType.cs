@@ -17,6 +17,11 @@ public class CheckJsNoteType : MonoBehaviour
 	public const int queryInstance = 19;
 	
 	public const int lastColor = 3;
+
+	// Masks that callers pass to CheckCharType. Nicknames (RegisterMember) take digits, letters and
+	// CJK (queryInstance, 1|2|16); passwords (ShortTimeMessage) take digits and letters (lastColor, 1|2).
+	public enum jsValidateType { noCharSpace = queryInstance }
+	public enum TypeStatic { ALLKR = lastColor }
 	
 	#region 静态方法
 	public static bool CheckCharType(string sStr, int Type)

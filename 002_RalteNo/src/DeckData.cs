@@ -5,4 +5,5 @@
 public static class DeckData
 {
 	public const string _friend = "_friend";
+	public const string atk = "atk";
 }

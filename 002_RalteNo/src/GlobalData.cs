@@ -2878,6 +2878,21 @@ public partial class GlobalData : MonoBehaviour
         return aik - aij;
     }
 
+    /// <summary>Number of accounts in worldList tagged with this relation key in nextQuery (ClubPlay
+    /// tags a new friend with DeckData._friend before adding it); the own profile shows it.</summary>
+    public static int gqv(string key)
+    {
+        int count = 0;
+        for (int i = 0; i < worldList.size; i++)
+        {
+            if (worldList[i].nextQuery == key)
+            {
+                count++;
+            }
+        }
+        return count;
+    }
+
     /// <summary>Number of friends whose name carries the prefix (HasPrefix); compared with their cap aki.</summary>
     public static int gqo()
     {

@@ -165,23 +165,23 @@ public class GlobalMusicManager : MonoBehaviour
         // last call; queryPosition caches the last value used.
         if (queryPosition != GlobalData.activeForm)
         {
-            // When no voice is set, one is derived: 4 for a "dependent" charFlag, otherwise 8,
-            // plus 1 if the last character code of userName is even. For example, "dependent" with
+            // When no voice is set, one is derived: 4 for a female account (IsFemale of childFilter), otherwise 8,
+            // plus 1 if the last character code of idPosition is even. For example, a female account with
             // a name ending in 'b' (0x62) gives 5.
             if (GlobalData.activeForm == 0)
             {
                 int x;
-                if (GlobalData.others.charFlag == "dependent")
+                if (GlobalData.IsFemale(GlobalData.myAccountInfo.childFilter))
                     x = 4;
                 else
                     x = 8;
 
-                if (GlobalData.others.userName.Length > 0)
+                if (GlobalData.myAccountInfo.idPosition.Length > 0)
                 {
-                    char[] c = GlobalData.others.userName.ToCharArray();
+                    char[] c = GlobalData.myAccountInfo.idPosition.ToCharArray();
                     // Indexing the last character is guarded by the length check above, so an
-                    // empty userName keeps the base value.
-                    if ((c[GlobalData.others.userName.Length - 1] & 0x1) == 0x0)
+                    // empty idPosition keeps the base value.
+                    if ((c[GlobalData.myAccountInfo.idPosition.Length - 1] & 0x1) == 0x0)
                         x = x + 1;
                 }
 
@@ -208,9 +208,9 @@ public class GlobalMusicManager : MonoBehaviour
                     childLock = voice_list[4];
                     break;
                 default:
-                    // Ids outside 1 to 5 set a numbered pack folder only when Checking passes;
+                    // Ids outside 1 to 5 set a numbered pack folder only when IsUsableItemCode passes;
                     // otherwise childLock keeps its previous folder.
-                    if (PlayHeartManager.Checking(GlobalData.activeForm) == true)
+                    if (PlayHeartManager.IsUsableItemCode(GlobalData.activeForm) == true)
                     {
                         childLock = GlobalData.activeForm.ToString() + "/";
                     }
@@ -408,9 +408,9 @@ public class GlobalMusicManager : MonoBehaviour
     /// </summary>
     public static bool SetVoiceItem(int itemId)
     {
-        // Ids that Checking rejects need no installed folder and are accepted directly. The others
+        // Ids that IsUsableItemCode rejects need no installed folder and are accepted directly. The others
         // are accepted only when their folder exists.
-        if (PlayHeartManager.Checking(itemId) == false)
+        if (PlayHeartManager.IsUsableItemCode(itemId) == false)
         {
             GlobalData.activeForm = itemId;
             return true;

@@ -685,7 +685,7 @@ public partial class NetworkTitle : MonoBehaviour
 		if (null != inputText)
 		{
 			GlobalData.PHM.loginType = PlayHeartManager.LOGIN_TYPE.GUEST;
-			GlobalData.dataProtocol.ProcessDatabase( GlobalData.PHM.namesCache, inputText, new NetCommander.RecvFuncXML(Recv_sendLogin), new NetCommander.ErrorFunc(Error_sendLogin) );
+			GlobalData.dataProtocol.ProcessDatabase( GlobalData.PHM.rewardState, inputText, new NetCommander.RecvFuncXML(Recv_sendLogin), new NetCommander.ErrorFunc(Error_sendLogin) );
 			// 0.4392157 is 112/255, which dims the auto-login button while the request is in
 			// flight.
 			m_BtnAutoLogin.color = new Color(1f, 1f, 1f, 0.4392157f);
@@ -1553,8 +1553,8 @@ public partial class NetworkTitle : MonoBehaviour
 		tmp = root.SelectSingleNode("choice");
 		if (null != tmp)
 		{
-			GlobalData.PHM.namesCache = int.Parse(tmp.InnerText);
-			GlobalData.PHM.CheckWindow();
+			GlobalData.PHM.rewardState = int.Parse(tmp.InnerText);
+			GlobalData.PHM.SaveRewardState();
 		}
 
 		// Login reply: 1 goes to MyRoom, 2 loads account data, 6 asks for a password, 8 offers a

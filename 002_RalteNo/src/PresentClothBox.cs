@@ -580,7 +580,7 @@ public partial class PresentClothBox : MonoBehaviour {
 			if (currentItemList[selectedIndex].queryInstance != j.SelectionStream.ShowForm(79160)) {
 				// Users who fail this account check are sent to registration instead of the
 				// purchase popup.
-				if (!GlobalData.als && (int)GlobalData.PHM.loginType == j.SelectionStream.ShowForm(79164) && GlobalData.PHM.namesCache == 0) {
+				if (!GlobalData.als && (int)GlobalData.PHM.loginType == j.SelectionStream.ShowForm(79164) && GlobalData.PHM.rewardState == 0) {
 					shortTimeMessage.OpenRegistCyletix(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79168)), categoryLogic.RegistCyletixPlay);
 					return;
 				}

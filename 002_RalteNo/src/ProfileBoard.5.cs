@@ -539,7 +539,7 @@ public partial class ProfileBoard : MonoBehaviour
 			profileBox.dtv = false;
 			profileBox.SetAlbumMode(BLOG_STATUS.PHOTO);
 			profileBox.childLine.SetActiveRecursively(false);
-			portraitMgr.cyl = profileBox.PhotoAlbumLoaded;
+			portraitMgr.FuncAlbumLoaded = profileBox.PhotoAlbumLoaded;
 			Material mat = portraitMgr.SetFilePortrait(profileBox.idHandle, 
 						GlobalData.dataProtocol.ShowForm(board.index, board.drl));
 			UIButtonMessage buttonMessage = profileBox.dvm.GetComponent<UIButtonMessage>();

@@ -289,7 +289,7 @@ public partial class ProfileBoard : MonoBehaviour
             if (this.photoObject == null)
             {
                 // The popup is built once and reused, and is shown again on later taps.
-                this.photoObject = PhotoLoadingPopup(shortTimeMessage.dbx, true, base.gameObject, "SelPhotoBtnProc");
+                this.photoObject = PhotoLoadingPopup(shortTimeMessage.popupRoot, true, base.gameObject, "SelPhotoBtnProc");
             }
             photoObject.SetActiveRecursively(true);
         }

@@ -48,7 +48,7 @@ public partial class ProfileBox : MonoBehaviour {
 
         dru = GlobalData.myAccountInfo.atq;
 
-        parentOptions = GlobalData.gqv(PaneLoader.atk).ToString();
+        parentOptions = GlobalData.gqv(DeckData.atk).ToString();
         reasonDisposed = GlobalData.ags.ToString();
 
         uriMap     = null;
@@ -64,7 +64,7 @@ public partial class ProfileBox : MonoBehaviour {
         // With no "cp" entry, the cached tag is cleared. An empty "cp" keeps the old value. A new
         // non-empty value replaces the cache and drops the cached portrait for drt so it is built
         // again.
-        if ( !GlobalData.myAccountInfo.aub.TryGetValue("cp", out tagValue) )
+        if ( !GlobalData.myAccountInfo.stringMapA.TryGetValue("cp", out tagValue) )
         {
             queryCache = string.Empty;
             GlobalData.myAccountInfo.atj = queryCache;

@@ -198,7 +198,7 @@ public partial class ProfileBox : MonoBehaviour
     /// These dictionaries are created per instance and start empty. dwj has no initialiser, so it
     /// stays null until something assigns it.
     /// </summary>
-    private Dictionary<string, string> dwh = new Dictionary<string, string>();
+    public Dictionary<string, string> dwh = new Dictionary<string, string>();
     private Dictionary<string, GameObject> dwi = new Dictionary<string, GameObject>();
     private Dictionary<string, GameObject> dwj;
     private string lastColor;

@@ -176,8 +176,8 @@ public partial class ProfileBox : MonoBehaviour {
 					{
 						if(dve.m_Myroom != null)
 						{
-							dve.m_Myroom.cvv = false;
-							dve.m_Myroom.MatchPlayBoarderRequest(true);
+							dve.m_Myroom.m_bMatchBoxOpened = false;
+							dve.m_Myroom.MatchPlayBoarderRequest(0);
 						}
 						
 						dvf.openThemeTalk = false;
@@ -317,7 +317,7 @@ public partial class ProfileBox : MonoBehaviour {
 	// 프로필보드의 tip에 대한 처리
 	public void BtnProcess_Tip(GameObject obj)
 	{
-		UISprite spriteRole = dvj.tipBox.ddx;
+		UISprite spriteRole = dvj.tipBox.tipSprite;
 		
 		string strObjectName = obj.name;
 		
@@ -326,7 +326,7 @@ public partial class ProfileBox : MonoBehaviour {
 		case DB_PROFILE.NAME_MANDU:
 			{
 				//AR, AP포인트에 대해 설명해준다
-				dvj.OpenTipBox(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL),PlayTooltip.Tex_Medal, GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL_DES1), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL_DES2), GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL_DES3),null);
+				dvj.OpenTipBox(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL),PlayTooltip.Tex_Medal, GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL_DES1) + "\n" + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL_DES2) + "\n" + GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MSG_TIP_MEDAL_DES3),null,null,null);
 				spriteRole.spriteName = PlayTooltip.Spr_Footer;
 
 				spriteRole.transform.localScale = new Vector3(spriteRole.sprite.inner.width*0.55f,spriteRole.sprite.inner.height*0.6f,1.0f);
@@ -898,9 +898,9 @@ public partial class ProfileBox : MonoBehaviour {
 	
 	private void AddFriendPopup()
 	{
-		// The friend count must be below the limit from gqj before any other check runs; otherwise
+		// The friend count must be below the limit from GetMaxPoint before any other check runs; otherwise
 		// the fourth failure message is shown.
-		if(GlobalData.gqv(DB_PROFILE.NAME_FRIEND) < GlobalData.gqj())
+		if(GlobalData.friendList.Count < GlobalData.GetMaxPoint())
 		{
 			if(GlobalData.IsGuideID(drs))
 			{
@@ -933,8 +933,8 @@ public partial class ProfileBox : MonoBehaviour {
 			
 			dvj.SetPopupBack(ShortTimeMessage.eMSGBACK.MSGBACK_TIMELEFT_YN);
 			
-			bool bSurfingMode = dvj.ActivePortrait(dvj.popup.dek.transform,0.5f,0.77f,drs,DB_PROFILE.NAME_AVATA+queryCache);
-			dvj.popup.def.transform.localScale = new Vector3(30,30,0);//카메라가 속한 화분의 스프라이트 크기
+			bool bSurfingMode = dvj.ActivePortrait(dvj.popup.root.transform,0.5f,0.77f,drs,DB_PROFILE.NAME_AVATA+queryCache);
+			dvj.popup.iconSprite.transform.localScale = new Vector3(30,30,0);//카메라가 속한 화분의 스프라이트 크기
 			dvj.popup.infoLabel.transform.localPosition = new Vector3(-15,7,0);//카메라 스톡이미지 위치
 			dvj.ShowBlackMask();
 		}

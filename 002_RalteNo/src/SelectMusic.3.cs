@@ -642,7 +642,7 @@ public partial class SelectMusic : MonoBehaviour {
         GameObject go = GameObject.Find("ProfileBox");
         if (go) {
             ProfileBox box = go.GetComponent<ProfileBox>();
-            box.userDataList.Clear();
+            box.dwh.Clear();
             if (box.SetProfile(szUid)) {
                 ActiveCamera(false);
             }

@@ -35,9 +35,9 @@ public partial class SelectMusicNetworkManager : MonoBehaviour
         if (targetGameObject)
         {
             ProfileBox prof = targetGameObject.GetComponent<ProfileBox>();
-            if (prof.currentPlayerUserId == uid && prof.myInfo_fileName != null)
+            if (prof.drs == uid && prof.keywordsInitialized != null)
             {
-                Recv_sendReqMatchUserInfo(prof.myInfo_fileName, uid);
+                Recv_sendReqMatchUserInfo(prof.keywordsInitialized, uid);
                 return;
             }
         }

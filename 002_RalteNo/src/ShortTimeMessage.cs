@@ -32,6 +32,9 @@ public partial class ShortTimeMessage : MonoBehaviour
     private PortraitMgr portraitMgr;
     //! 노란색 알림판 ().
     public GameObject noticeBoard;
+    //! 튜토리얼 팝업의 두 루트 (ShortTimeTutorial 이 켜고 끈다). 코드에서 찾지 않으니 프리팹에서 지정된다.
+    public GameObject tutorialRoot;
+    public GameObject dataRoot;
     private UILabel noticeLabel;
     //! 사운드.
     private NxSoundMgr soundMgr;

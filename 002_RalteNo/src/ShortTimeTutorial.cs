@@ -402,7 +402,7 @@ public class ShortTimeTutorial : MonoBehaviour
 	        case ePopupWIN.MYROOM:	if(m_Content.m_Myroom.popupWindow.active) return true; break;
 	        case ePopupWIN.CAPTION:	if(m_Content.m_CaptionPacket.popupWindow.active) return true; break;
             case ePopupWIN.RHYTHM_GAME: if ( m_Content.m_RythmLobby != null && m_Content.m_RythmLobby.popupLockWindow.active) return true; break;
-	        case ePopupWIN.SOCIAL:	if(m_Content.m_ProfileBox != null && m_Content.m_ProfileBox._popupWindow.active) return true; break;
+	        case ePopupWIN.SOCIAL:	if(m_Content.m_ProfileBox != null && m_Content.m_ProfileBox.dry.active) return true; break;
 	        case ePopupWIN.SHORT_TUTORIAL:	if(m_Content.shortTutorialWindow.active) return true; break;
 		}
 
@@ -502,13 +502,13 @@ public class ShortTimeTutorial : MonoBehaviour
 		else
 		{
             // 내 프로필인지 체크
-            if (m_Content.m_ProfileBox != null && m_Content.m_ProfileBox.owner_Profile_Key == GlobalData.GetProfileKey())
+            if (m_Content.m_ProfileBox != null && m_Content.m_ProfileBox.drs == GlobalData.GetProfileKey())
             {
                 // 프로필 창이 열려 있다면
                 if (isPopupWindow(ePopupWIN.SOCIAL))
                 {
 				    // 튜토리얼 한번도 클릭한 적이 없다면
-                    if (nPrevTutoStep != 3 && !m_Content.m_ProfileBox.IsMyRoom)
+                    if (nPrevTutoStep != 3 && !m_Content.m_ProfileBox.dwv)
                         SetTutorial_Blog1();
                 }
 				else if (isActiveObject(PRE.PANEL_MUSICSELECT) && nPrevTutoStep != 4)
