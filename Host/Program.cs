@@ -15,8 +15,8 @@ static class Program
         Application.persistentDataPath = Path.Combine(root, "Persistent");
         Directory.CreateDirectory(Application.dataPath);
         Directory.CreateDirectory(Application.persistentDataPath);
-        // A desktop player of the kind the game's own paths know.
-        Application.platform = RuntimePlatform.WindowsPlayer;
+        // A desktop player.
+        Application.platform = RuntimePlatform.OSXPlayer;
 
         Scenes.Register();
         Engine.SceneLoaded += name => Console.WriteLine("scene loaded: " + name);

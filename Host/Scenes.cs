@@ -18,6 +18,7 @@ public static class Scenes
         registered = true;
         Engine.RegisterScene(First, "appManager", typeof(GlobalData));
         Engine.RegisterScene(First, "GlobalMusicManager", typeof(AudioSource), typeof(audio_play), typeof(GlobalMusicManager));
+        Engine.RegisterScene(First, "GlobalMusicManager/musicBack", typeof(AudioSource));
         Engine.RegisterScene(First, "SOLMEVIAAndroidPluginManager", typeof(SOLMEVIAAndroidPluginManager));
         Engine.RegisterScene(First, "LogoFade", typeof(LogoFade));
         Engine.RegisterScene(NxLevelDefinition.SceneName_Title, "MainLogic", typeof(NetCostLogic));
@@ -26,7 +27,27 @@ public static class Scenes
         Engine.RegisterScene("InputProfile", "InputProfile", typeof(InputProfile));
         Engine.RegisterScene("InputProfile", j.PaneLoader.ShowForm(13885), typeof(RegisterMember));
         Engine.RegisterScene("InputProfile", "NetTimeChecker", typeof(NetTimeChecker));
+        Engine.RegisterScene("MyRoom", "ContainerBase", typeof(CategoryLogic), typeof(RequestFriendList));
+        Engine.RegisterScene("MyRoom", j.PaneLoader.ShowForm(33735), typeof(NetworkMyroom));
+        Engine.RegisterScene("MyRoom", "CamMatchBox", typeof(MatchUser));
+        Engine.RegisterScene("MyRoom", "LayerDialog", typeof(ShowNEWS));
+        Engine.RegisterScene("MyRoom", j.PaneLoader.ShowForm(64348), typeof(BilboardManager));
+        Engine.RegisterScene("MyRoom", "AvataManager", typeof(AvataManager));
+        Engine.RegisterScene("MyRoom", "DispHeartRuby", typeof(DispHeartRuby));
+        Engine.RegisterScene("MyRoom", "TodayCPL", typeof(TodayCPL));
+        Engine.RegisterScene("MyRoom", "LobbyScripts", typeof(Item));
         Engine.RegisterScene("SelectMusic", "SelectMusic", typeof(SelectMusic));
+        Engine.RegisterScene("GamePlay", "_GamePlay", typeof(GamePlay));
+        Engine.RegisterScene("LevelUpAni", "UILevelUp", typeof(GlobalData).Assembly.GetType("UILevelUp"));
+        Engine.RegisterScene("NextAni", "UIRoulette", typeof(UIRoulette));
         Engine.RegisterScene("m04.RankScene", "RankBox", typeof(RankBox));
+        Engine.RegisterScene(j.PaneLoader.ShowForm(40672), j.PaneLoader.ShowForm(40672), typeof(ProfileBox));
+        Engine.RegisterScene("m03.MessengerScene", j.PaneLoader.ShowForm(75012), typeof(Messenger));
+        Engine.RegisterScene("club", "_ClubBase", typeof(ClubPlay));
+        Engine.RegisterScene("Surfing", "Surfing", typeof(SurfingBox));
+        Engine.RegisterScene("PresentBoxPage", "GiftBox", typeof(PresentBox));
+        Engine.RegisterScene("MusicPage", j.PaneLoader.ShowForm(33413), typeof(CashShopManager));
+        Engine.RegisterScene("EventPage", "EventBox", typeof(EventBox));
+        Engine.RegisterScene("Option_page", "Option", typeof(Option));
     }
 }

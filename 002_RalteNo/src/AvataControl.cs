@@ -15,8 +15,8 @@ public class AvataControl : MonoBehaviour
 	public Vector3				 iconBaseOffset = new Vector3( -0.5f, -0.25f, 0.1f );
 	public Vector3				 nameScaleBase = new Vector3( 0.1f, 0.05f, 0.05f );
 	public Vector3				 nameBaseOffset = new Vector3( -5f, -0.17f, 0.1f );
-	private Vector3				 nameZoomOffset = new Vector3( 0.1f, 0f, 0f );
-	private Vector3				 nameFixedOffset = new Vector3( 45f, 90f, -21f );
+	public Vector3				 nameZoomOffset = new Vector3( 0.1f, 0f, 0f );
+	public Vector3				 nameFixedOffset = new Vector3( 45f, 90f, -21f );
 	public float				zoom;
 	public float				targetZoom;
 	private float				 lastTouchTime;

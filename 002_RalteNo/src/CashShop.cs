@@ -369,13 +369,13 @@ public partial class CashShop : MonoBehaviour
 		if( itemCount <= 0 )
 		{
 			awl.localPosition = _dragbarPosition;
-			awl.gameObject.GetComponent<UIDraggableCamera>().mz =
+			awl.gameObject.GetComponent<UIDraggableCamera>().scale =
 				new Vector2( -200.0f,200.0f );
 		}
 		else
 		{
 			awl.localPosition = _dragbarPosition + new Vector3(35.0f, 55.0f, 0.0f);;
-			awl.gameObject.GetComponent<UIDraggableCamera>().mz =
+			awl.gameObject.GetComponent<UIDraggableCamera>().scale =
 				new Vector2( -200.0f,270.0f );
 		}
 		

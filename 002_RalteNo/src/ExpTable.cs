@@ -3,7 +3,7 @@ using System.Xml;
 
 /// <summary>
 /// The experience table (GlobalData.expTable), made once in GlobalData.Awake from the table file
-/// that GlobalData.MakeExpTableXml writes: one row a level, each with the running exp total.
+/// in the layout that GlobalData.MakeExpTableXml writes: one row a level, each with the running exp total.
 /// </summary>
 public class ExpTable
 {
@@ -17,14 +17,14 @@ public class ExpTable
 	}
 
 	/// <summary>
-	/// Reads the rows of the table file, writing the file first when it is not there yet.
+	/// Reads the rows of the table file; with no file the table stays empty.
 	/// </summary>
 	public void LoadExpTable()
 	{
 		string path = GlobalData.rootDataPath + j.PaneLoader.ShowForm(18426);
 		if (!File.Exists(path))
 		{
-			GlobalData.MakeExpTableXml();
+			return;
 		}
 		XmlDocument doc = new XmlDocument();
 		doc.XmlResolver = null;

@@ -2830,20 +2830,20 @@ public partial class GotchaBox : MonoBehaviour
 			avataControl = avatDummy.GetComponent<AvataControl>();
 
 			avataControl.nameGroup = backgroundRoot;
-			avataControl.childLock = new Vector3(-0.1f, 0f, -0.3f);
+			avataControl.iconBaseOffset = new Vector3(-0.1f, 0f, -0.3f);
 
-			avataControl.dataCount = new Vector3(contentX, 0f, 0);
+			avataControl.iconZoomOffset = new Vector3(contentX, 0f, 0);
 
 			if (m_Shop == "shop_m")
 			{
-				avataControl.chy = new Vector3(0f, 0f, -180f);
+				avataControl.nameZoomOffset = new Vector3(0f, 0f, -180f);
 			}
 			else
 			{
-				avataControl.chy = new Vector3(0f, 0f, 0);
+				avataControl.nameZoomOffset = new Vector3(0f, 0f, 0);
 			}
 
-			avataControl.chz = new Vector3(0f, 180f, 0f);
+			avataControl.nameFixedOffset = new Vector3(0f, 180f, 0f);
 
 			avataCamera.enabled = false;
 
@@ -3896,7 +3896,7 @@ public partial class GotchaBox : MonoBehaviour
                     UITexture uit = SetBackground(0);
                 }
 
-                avataControl.cib = SelectionStream.gpp(34280);
+                avataControl.targetZoom = SelectionStream.gpp(34280);
 
                 isAvataVerticalPosTrget = isChangeAvataInidVerticalPos;
 

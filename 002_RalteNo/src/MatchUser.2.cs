@@ -80,4 +80,21 @@ public partial class MatchUser
 		}
 		this.csa = null;
 	}
+
+	/// <summary>
+	/// Fills the help lines shown in turn (cre) and the bottom tip lines CategoryLogic picks from
+	/// (crf). Their text ids are hidden, so each list takes the line the help label has in the prefab.
+	/// </summary>
+	public void InitHelpBoxText()
+	{
+		string prefabText = GameObject.Find( "HilightHelpText" ).GetComponent<UILabel>().text;
+		if ( this.cre.Count == 0 )
+		{
+			this.cre.Add( prefabText );
+		}
+		if ( this.crf.Count == 0 )
+		{
+			this.crf.Add( prefabText );
+		}
+	}
 }

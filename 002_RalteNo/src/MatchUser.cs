@@ -1706,7 +1706,7 @@ public partial class MatchUser : MonoBehaviour
 			uISlicedSprite2.spriteName = "Default_W_Minigame";
 			uILabel4.transform.localPosition = new Vector3( 71f, -28f, 0f );
 			uILabel4.pivot = UIWidget.Pivot.Left;
-			string text = GlobalData.FindPartition( mu.cov );
+			string text = GlobalData.GetMeshRightName( mu.cov );
 			if ( text != null )
 			{
 				uILabel4.text = string.Concat( "       ", text );
@@ -1738,7 +1738,7 @@ public partial class MatchUser : MonoBehaviour
 		// The current player's own post also reports its value and time to GlobalData.
 		if ( GlobalData.myAccountInfo.idPosition == mu.strCode )
 		{
-			GlobalData.ShowForm( int.Parse( mu.boardIndex ), mu.joinDate );
+			GlobalData.CheckChangeRequest( int.Parse( mu.boardIndex ), mu.joinDate );
 		}
 		// Counts the board rows built since the last FinishMatchBlog. Update waits for this to
 		// return to zero before re-enabling the camera after a board load.

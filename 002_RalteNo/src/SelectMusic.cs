@@ -581,7 +581,7 @@ public partial class SelectMusic : MonoBehaviour
 				// inputBlockTime forward to debounce it.
 				if (inputBlockTime < Time.time) {
 						if (Input.GetKeyDown ((KeyCode)j.SelectionStream.ShowForm (96270))) {
-								if (categoryLogic == null || categoryLogic.cjb == null) {
+								if (categoryLogic == null || categoryLogic.m_async == null) {
 										inputBlockTime = Time.time + j.SelectionStream.gpp (96274);
 
 										// Back-key priority: an open popup is closed first. Then

@@ -337,7 +337,13 @@ namespace UnityEngine
             }
             deferredAwake = new List<MonoBehaviour>();
             if (scenes.TryGetValue(load.name, out var list))
-                foreach (var entry in list) new GameObject(entry.Key, entry.Value);
+                foreach (var entry in list)
+                {
+                    // "Parent/Child" names a child object of the scene's object Parent.
+                    int slash = entry.Key.LastIndexOf('/');
+                    var go = new GameObject(entry.Key.Substring(slash + 1), entry.Value);
+                    if (slash > 0) go.transform.parent = GameObject.Find(entry.Key.Substring(0, slash)).transform;
+                }
             else Debug.Log("Scene '" + load.name + "' has no entry in the scene registry: loaded empty");
             List<MonoBehaviour> awake = deferredAwake;
             deferredAwake = null;

@@ -200,6 +200,8 @@ namespace UnityEngine
         public Transform transform { get { return owner?.transform; } }
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
         public override string name { get { return owner?.name; } set { owner.name = value; } }
+        /// <summary>Unity 3's alias of gameObject.active.</summary>
+        public bool active { get { return owner.active; } set { owner.active = value; } }
 
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T GetComponent<T>() where T : class { return owner.GetComponent<T>(); }
