@@ -78,7 +78,7 @@ public class CashShopManager : MonoBehaviour {
                 default: script.ToggleDialog(); break;
             }
 			
-            GlobalData.tjoy.FindPartition();
+            GlobalData.PHM.RequestInventory();
 
             ADBrix.Retention(ADBrix.EADBrixRetention.Buy_Item); // 아이템구매페이지 접속
 

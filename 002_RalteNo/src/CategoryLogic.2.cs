@@ -10,6 +10,26 @@ public partial class CategoryLogic
     /// <summary>Cleared by NetworkMyroom whenever it opens a list in place of a profile.</summary>
     public bool isProfileOpened;
 
+    // Read or cleared by the profile, present and tutorial pages. No step of the first commit sets
+    // them, so they keep these values until one does.
+    /// <summary>Set with presentClothIndex when a present opens its sender's profile.</summary>
+    public int cke;
+    /// <summary>Cleared when the avatar page closes (ProfileBox_SelectAvata).</summary>
+    public bool ckf;
+    /// <summary>Cleared when the avatar-info code is dropped after a favourite change.</summary>
+    public bool clz;
+    /// <summary>The wish a present answers; PresentClothBox sends its image path and clears it.</summary>
+    public WishGift ckh;
+    /// <summary>The open category panel; the profile takes the back key only while it is null.</summary>
+    public GameObject ctab_Panel;
+    /// <summary>The profile closes back to the browser camera once when this is set.</summary>
+    public bool returnToBrowser;
+    /// <summary>The board category the next profile opens on; -1 when none is pending.</summary>
+    public int pendingCategory = -1;
+    /// <summary>The caption and rhythm-lobby windows ShortTimeTutorial waits on.</summary>
+    public PopupPacket m_CaptionPacket;
+    public PopupPacket m_RythmLobby;
+
     /// <summary>The clips of the appearing character (m_appearCharacter) that the news plays.</summary>
     public Animation characterAnimation
     {

@@ -741,7 +741,7 @@ public partial class CharacterData : MonoBehaviour {
         {
             if (adg)
             {
-                strIdle = GlobalData.ahb;
+                strIdle = GlobalData.defaultIdleAnimation;
             }
             else
             {

@@ -791,7 +791,7 @@ public partial class GamePlay : MonoBehaviour
 		{
             // The local coin count is reduced by captionPosition only after the server confirms
             // success.
-            GlobalData.g_ItemInventory.lastWindow -= GlobalData.captionPosition;
+            GlobalData.PHM.lastWindow -= GlobalData.captionPosition;
 		}
 		
 		// 액션 스트링 보고 메세지 출력

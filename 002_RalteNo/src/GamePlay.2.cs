@@ -488,7 +488,7 @@ public partial class GamePlay : MonoBehaviour
 		// The room title is appended as a query string without escaping, so spaces or '&' in the
 		// title pass into the URL unchanged.
 		room_pic = GlobalData.purchase.nextUri + "?" + room_title;
-		time_string = GlobalData.ShowForm ( GlobalData.vote.mediaBytes, GlobalData.vote.mediaSize );
+		time_string = GlobalData.GetGradeText ( GlobalData.vote.mediaBytes, GlobalData.vote.mediaSize );
 		// int.Parse throws if outputEnabled is empty or not numeric.
 		skip_after = int.Parse(GlobalData.purchase.outputEnabled);
 		tagname = GlobalData.purchase.nextContainer;

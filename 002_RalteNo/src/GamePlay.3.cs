@@ -127,7 +127,7 @@ public partial class GamePlay : MonoBehaviour {
 
 	void InsertPlaytem(){
 
-		var rankStatus		= GlobalData.cacheNetworkMgr.GetMethodMode();
+		var rankStatus		= GlobalData.PHM.GetUsableHeartType();
 		string pathName;
 
 		if(GlobalData.eventType != j.SelectionStream.ShowFloat(105716)) pathName = GlobalData.parentPropStore+StrCol.COL_UI_ALERT_AGREE; 
@@ -151,19 +151,19 @@ public partial class GamePlay : MonoBehaviour {
 			
 			GlobalData.dataProtocol.SplitMemory(j.SelectionStream.ShowForm(105736), j.SelectionStream.ShowForm(105740), StrCol.COL_ARTICLE_PLAY_KEYNOTE, pathName,
 												GlobalData.myAccountInfo.lastWindow, bonusRank[j.SelectionStream.ShowForm(105744)], bonusRank[j.SelectionStream.ShowForm(105748)], bonusRank[j.SelectionStream.ShowForm(105752)], bonusRank[j.SelectionStream.ShowForm(105756)],
-												GlobalData.cacheNetworkMgr.GetSumCompart(j.SelectionStream.ShowForm(105760)), gameCode, Recv_Playtem, Error_Playtem);
+												GlobalData.PHM.GetSumCompart(j.SelectionStream.ShowForm(105760)), gameCode, Recv_Playtem, Error_Playtem);
 		}else{
 			
 			GlobalData.dataProtocol.CheckWindow(rankStatus, j.SelectionStream.ShowForm(105764),StrCol.COL_ARTICLE_PLAY_KEYNOTE_SINGLE,pathName,
 												GlobalData.myAccountInfo.lastWindow,GlobalData.myAccountInfo.lastWindow,
-												GlobalData.cacheNetworkMgr.GetSumCompart(j.SelectionStream.ShowForm(105768)),gameCode,Recv_Playtem,Error_Playtem);		
+												GlobalData.PHM.GetSumCompart(j.SelectionStream.ShowForm(105768)),gameCode,Recv_Playtem,Error_Playtem);		
 		}
 		
 		// With no tipScore, the count of the matching rank mode is reduced locally once the
 		// request has been sent.
 		if(tipScore == 0){
-			if(rankStatus == j.SelectionStream.ShowForm(105772))  			GlobalData.cacheNetworkMgr.lastColor				-= j.SelectionStream.ShowForm(105776);
-			else if(rankStatus == j.SelectionStream.ShowForm(105780)) 		GlobalData.cacheNetworkMgr.childFilter	-= j.SelectionStream.ShowForm(105784);
+			if(rankStatus == j.SelectionStream.ShowForm(105772))  			GlobalData.PHM.lastColor				-= j.SelectionStream.ShowForm(105776);
+			else if(rankStatus == j.SelectionStream.ShowForm(105780)) 		GlobalData.PHM.childFilter	-= j.SelectionStream.ShowForm(105784);
 		}
 	}
 	/******************************   InitSoundEffect  ******************************/

@@ -138,7 +138,7 @@ public partial class GamePlay : MonoBehaviour
 			// The bonus is myScore times the rate divided by 50, in integer math, e.g. 80000 * 5 /
 			// 50 = 8000.
 			myBonusScore	= eue * myBonusScore / 50;
-			rivalBonusScore	= GlobalData.EnableWindow( GlobalData.playerData.GetRivalBonusRate( GlobalData.rivalLevel.characterId ) );
+			rivalBonusScore	= GlobalData.playerData.GetRivalBonusRate( GlobalData.rivalLevel.characterId );
 			rivalBonusScore	= rivalScore * rivalBonusScore / 50;
 		}
 		else

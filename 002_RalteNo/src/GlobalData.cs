@@ -2333,6 +2333,7 @@ public partial class GlobalData : MonoBehaviour
     public static int     ahe;
     public static float   ahf;                  // beats per minute of the song
     public static string  ahg;
+    public static string  defaultIdleAnimation = nameof(defaultIdleAnimation);  // idle clip when adg and no part maps one (CharacterData; ahb is BroadCastInfo)
     public static int     ahk;
     public static float   ahl;
     public static Dictionary<int, int> aht;     // score by music id

@@ -305,7 +305,7 @@ public partial class Item : MonoBehaviour
         UILabel tl = GameObject.Find(baseName + "/TL(Clone)").GetComponent<UILabel>();
         tl.text = itemBox.bya;
 
-        Material materialFrame = GlobalData.ReturnItemRare(itemBox.strIcon_Path);
+        Material materialFrame = GlobalData.GetThumNailMaterial(itemBox.strIcon_Path);
 
         UITexture frameLable = GameObject.Find(baseName + "/Frame Lable").GetComponent<UITexture>();
         frameLable.material = materialFrame;

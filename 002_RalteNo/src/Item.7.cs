@@ -403,7 +403,7 @@ public partial class Item : MonoBehaviour
 		else if (GlobalData.frameItemDataTable.ContainsKey(genPrice.idPosition) && genPrice.generalItemInfo.dataCount != 0 && genPrice.generalItemInfo.nextQuery != 0 && genPrice.generalItemInfo.queryInstance != 0)
 		{
 			this.rootHandler.SetActiveRecursively(true);
-			if (PlayHeartManager.FormatNode(genPrice.idPosition))
+			if (PlayHeartManager.IsEventItemCode(genPrice.idPosition))
 			{
 				this.bss.ShowPester(true);
 			}
@@ -454,7 +454,7 @@ public partial class Item : MonoBehaviour
 		else
 		{
 			this.variableDisposed.SetActiveRecursively(true);
-			if (PlayHeartManager.FormatNode(genPrice.idPosition))
+			if (PlayHeartManager.IsEventItemCode(genPrice.idPosition))
 			{
 				this.bsr.ShowPester(true);
 			}

@@ -314,7 +314,7 @@ public partial class Item : MonoBehaviour{
         GameObject globalObj = GameObject.Find("appManager");
         if((bool)globalObj)
         {
-            globalObj.GetComponent<GlobalData>().EnableWindow();
+            globalObj.GetComponent<GlobalData>().LoadThumNailAsset();
         }
 
         btp = Shader.Find("NGUI/UI-2sided-AlphaSmoothMask");
@@ -606,7 +606,7 @@ public partial class Item : MonoBehaviour{
             bool play = GlobalMusicManager.Instance.OpenVoice(eVOICE.MUSIC, 0.05f);
             ADBrix.Retention(ADBrix.EADBrixRetention.Retention03Day);
 
-            GlobalData.PHM.FindPartition();
+            GlobalData.PHM.RequestInventory();
         }
     }
 

@@ -19,6 +19,14 @@ public partial class MatchUser
 	/// <summary>Cleared when a board request ends without the blog being shown.</summary>
 	public bool isMatchBlogOpened;
 
+	/// <summary>The rhythm room state ShortTimeTutorial tests; the room hint needs WAIT_ROOM.</summary>
+	public enum MATCH_STATE { NONE, WAIT_ROOM }
+	public MATCH_STATE matchState = MATCH_STATE.NONE;
+
+	/// <summary>The room's user list panel and its users; the first user is the room owner.</summary>
+	public GameObject userListPanel;
+	public List<UserAccountData> userList = new List<UserAccountData>();
+
 	/// <summary>
 	/// Shows the list of a tab and asks NetworkMyroom for its rows. False, and nothing changes,
 	/// while another list request is in flight or the name is no tab.

@@ -11,6 +11,12 @@ using System.Xml;
 /// </summary>
 public partial class NetworkMyroom
 {
+    /// <summary>Cleared by the profile once a friend's result is applied at once (the read guard).</summary>
+    public bool cvw;
+
+    /// <summary>The my-room popup ShortTimeTutorial waits on before it shows a hint.</summary>
+    public GameObject popupWindow;
+
     /// <summary>
     /// Asks for the recommended users once the my room is shown: Update sends the request when
     /// m_useSecondTouchTime passes. False while another list request is in flight.

@@ -292,9 +292,9 @@ public partial class NetworkMyroom : MonoBehaviour
             }
         }
 		// 불러온 목록을 사용했을 경우, 수동으로 재로드 하기
-		if( GlobalData.myroomInfo.roomReconnectionTime != 0.0f)
+		if( GlobalData.PHM.freeEndRealtime != 0.0f)
 		if( m_bReqRecommendedFlag == false ){
-			if(Time.time > GlobalData.myroomInfo.roomReconnectionTime ){
+			if(Time.time > GlobalData.PHM.freeEndRealtime ){
 				string path= GlobalData.userSavePath + m_strBoardListFile;
 				
 				FileInfo fi = new FileInfo( path);

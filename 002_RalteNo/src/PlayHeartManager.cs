@@ -601,6 +601,15 @@ public partial class PlayHeartManager : MonoBehaviour
 		return itemHeart;
 	}
 
+	/// <summary>
+	/// Hearts held in one compartment, in HEART_Type order (base, item, or both summed), after
+	/// pending refills. GamePlay's play request sends it beside the heart type it uses.
+	/// </summary>
+	public int GetSumCompart(int compart)
+	{
+		return GetHeartCount((HEART_Type)compart);
+	}
+
 	public int GetUsableHeartType()
 	{
 		UpdateHeartRecovery();

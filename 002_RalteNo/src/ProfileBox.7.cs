@@ -51,7 +51,7 @@ public partial class ProfileBox : MonoBehaviour
 			}
 			screen_child = screen_child + 1;
 		}
-		bool pressResult = dve.ckl.Play("MapIcon_Noti_Ok");
+		bool pressResult = dve.m_iconsAnimation.Play("MapIcon_Noti_Ok");
 	}
 	
 	/// <summary>Determines whether the specified item code is one of the wish items.</summary>

@@ -186,7 +186,7 @@ public partial class RequestFriendList : MonoBehaviour {
 				friend.new_setting = int.Parse(up.InnerText );
 		}
 
-		GlobalData.CheckSFriendData(friend);
+		GlobalData.ParseAvatarCode(friend);
 
 		// This uses the UID node without a null check, so an IsFriend entry is expected to carry a
 		// UID.
@@ -424,7 +424,7 @@ public partial class RequestFriendList : MonoBehaviour {
 						}
 					}
                     // Runs even when there is no body, or no ShortTimeMessage to display it.
-                    GlobalData.notify.ProcessDatabase();
+                    GlobalData.PHM.RequestGameMoney();
 					break;
 				default :
 					break;

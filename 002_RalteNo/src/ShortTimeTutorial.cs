@@ -398,12 +398,12 @@ public class ShortTimeTutorial : MonoBehaviour
 		{
 	        // The shop, rhythm lobby and profile may not exist yet, so they are null-checked. The
 	        // other windows are assumed to exist.
-	        case ePopupWIN.SHOP:	if(m_Content.m_CashShop != null  && m_Content.m_CashShop._popupWindow.active) return true; break;
+	        case ePopupWIN.SHOP:	if(m_Content.m_CashShop != null  && m_Content.m_CashShop.queryInstance.active) return true; break;
 	        case ePopupWIN.MYROOM:	if(m_Content.m_Myroom.popupWindow.active) return true; break;
 	        case ePopupWIN.CAPTION:	if(m_Content.m_CaptionPacket.popupWindow.active) return true; break;
             case ePopupWIN.RHYTHM_GAME: if ( m_Content.m_RythmLobby != null && m_Content.m_RythmLobby.popupLockWindow.active) return true; break;
 	        case ePopupWIN.SOCIAL:	if(m_Content.m_ProfileBox != null && m_Content.m_ProfileBox.dry.active) return true; break;
-	        case ePopupWIN.SHORT_TUTORIAL:	if(m_Content.shortTutorialWindow.active) return true; break;
+	        case ePopupWIN.SHORT_TUTORIAL:	if(mPrefab_ShortTutorialBox.active) return true; break;
 		}
 
 		return false;
@@ -464,14 +464,14 @@ public class ShortTimeTutorial : MonoBehaviour
 
                 // The user list panel counts as settled only while its local y is within ±10 of 0.
                 // This avoids firing during its slide animation.
-                if (friendClass.matchState == MATCH_STATE.WAIT_ROOM && friendClass.userListPanel.camera.enabled)
+                if (friendClass.matchState == MatchUser.MATCH_STATE.WAIT_ROOM && friendClass.userListPanel.camera.enabled)
                 {
                     Vector3 listPos = friendClass.userListPanel.transform.localPosition;
                     if (listPos.y > -10.0f && friendClass.userListPanel.transform.localPosition.y < 10.0f)
                     {
                         // The room counts as mine when the first listed user's profile key equals
                         // the local profile key.
-                        if (friendClass.userList.Count > 0 && friendClass.userList[0].profileKey == GlobalData.GetProfileKey())
+                        if (friendClass.userList.Count > 0 && friendClass.userList[0].idPosition == GlobalData.GetProfileKey())
                             isMyMatchRoom = true;
                     }
                 }

@@ -791,7 +791,7 @@ public partial class ShowNEWS : MonoBehaviour {
 			// counts refreshed.
 			if (conc != null)
 			{
-				GlobalData.myAccountInfo.ProcessDatabase();
+				GlobalData.PHM.RequestGameMoney();
 				categoryLogic.m_Myroom.RequestStar();
 			}
 		} else {

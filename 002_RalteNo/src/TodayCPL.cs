@@ -117,7 +117,7 @@ public partial class TodayCPL : MonoBehaviour {
                         }
                     }
                     else {
-                        GlobalData.globalMatchUser.profileUID = recommdInfo.idPosition;
+                        GlobalData.globalMatchUser.idPosition = recommdInfo.idPosition;
                         ActiveCamera(false);
                         Application.LoadLevelAdditive(j.PaneLoader.ShowForm(40672));
                         GlobalData.SetNextScene(j.PaneLoader.ShowForm(40672));

@@ -47,7 +47,7 @@ sealed class UILevelUp : MonoBehaviour
         o = GameObject.Find(PaneLoader.ShowForm(146399));
         if (o != null)
         {
-            o.GetComponent<UILabel>().text = (GlobalData.gqg().ToString());
+            o.GetComponent<UILabel>().text = (GlobalData.GetLevelGroup().ToString());
         }
 
         o = GameObject.Find(PaneLoader.ShowForm(150995));

@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Runs the game on the engine stand-in the way the host does: its scenes, its data folder, a desktop player.</summary>
+static class EngineRun
+{
+    public static readonly List<string> Loaded = new List<string>();
+
+    static EngineRun()
+    {
+        Scenes.Register();
+        Engine.SceneLoaded += Loaded.Add;
+    }
+
+    /// <summary>A fresh player with the shipped data folder (run/ at the repository root) and no objects.</summary>
+    public static void Start()
+    {
+        Engine.Reset();
+        Loaded.Clear();
+        string dir = Path.GetDirectoryName(TestsFolder());
+        string run = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(run);
+        foreach (string f in Directory.GetFiles(Path.Combine(dir, "run"))) File.Copy(f, Path.Combine(run, Path.GetFileName(f)));
+        Application.dataPath = Path.Combine(run, "Data");
+        Application.persistentDataPath = Path.Combine(run, "Persistent");
+        Directory.CreateDirectory(Application.dataPath);
+        Directory.CreateDirectory(Application.persistentDataPath);
+        Application.platform = RuntimePlatform.OSXPlayer;
+    }
+
+    static string TestsFolder([CallerFilePath] string file = "") { return Path.GetDirectoryName(file); }
+
+    /// <summary>The game's global object, as the first scene holds it.</summary>
+    public static void Global()
+    {
+        new GameObject("appManager", typeof(GlobalData));
+    }
+
+    public static void Frames(int count)
+    {
+        for (int i = 0; i < count && !Engine.QuitRequested; i++) Engine.Frame();
+    }
+}
