@@ -26,7 +26,7 @@ namespace UnityEngine
             foreach (var f in files)
             {
                 var part = new ByteArrayContent(f.Item2);
-                part.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue(f.Item4);
+                part.Headers.TryAddWithoutValidation("Content-Type", f.Item4);
                 multi.Add(part, f.Item1, f.Item3);
             }
             return multi;
