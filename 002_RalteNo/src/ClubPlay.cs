@@ -623,7 +623,7 @@ public partial class ClubPlay : MonoBehaviour{
 		} else if(bProfileLoading == false) {
 			bProfileLoading = true;
 			GlobalData.myAccountInfo.atl = profileUid;
-			Application.LoadLevelAdditive("ProfileBox");
+			Application.LoadLevelAdditive(j.PaneLoader.ShowForm(40672));
 			GlobalData.Log("LoadLevelAdditive ProfileBox");
 		}
 	}
@@ -1790,7 +1790,7 @@ public partial class ClubPlay : MonoBehaviour{
 			Active_SelectMusic(true);
 			selectMusicPanel.GetComponent<SelectMusic>().ShowClub_SelectMusic();
 		} else {
-			Application.LoadLevelAdditive("SelectMusicScene");
+			Application.LoadLevelAdditive("SelectMusic");
 		}
 
 		ActiveCamera(false);
@@ -2046,7 +2046,7 @@ public partial class ClubPlay : MonoBehaviour{
 
 			yield return new WaitForSeconds(0.5f);
 
-			asyncLoad = Application.LoadLevelAsync("GamePlayScene");
+			asyncLoad = Application.LoadLevelAsync("GamePlay");
 			GlobalData.Log("LoadLevelAsync GamePlayScene");
 			yield return asyncLoad;
 		}

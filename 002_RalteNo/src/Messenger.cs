@@ -985,7 +985,7 @@ public partial class Messenger : MonoBehaviour
         if (loadingUI != null)
         { loadingUI.ActiveLoading(true); }
 
-        Application.LoadLevel("MyRoomScene");
+        Application.LoadLevel("MyRoom");
         GlobalData.Log("MyRoomScene");
     }
 
@@ -1211,7 +1211,7 @@ public partial class Messenger : MonoBehaviour
                 this.isProfileLoading = true;
 
                 GlobalData.myAccountInfo.atl = uid;
-                Application.LoadLevelAdditive("ContainerProfile");
+                Application.LoadLevelAdditive(j.PaneLoader.ShowForm(40672));
                 GlobalData.Log("Bundle_Profile_Scene");
             }
         }
@@ -1870,7 +1870,7 @@ public partial class Messenger : MonoBehaviour
     //... 비동기 로딩으로 마이룸 씬을 불러온다.... 
     private IEnumerator LoadLevelMyRoom()
     {
-        loadOperation = Application.LoadLevelAsync("MyRoomScene");
+        loadOperation = Application.LoadLevelAsync("MyRoom");
         GlobalData.Log("MyRoomScene");
         // The coroutine ends once the async scene load completes.
         yield return loadOperation;
