@@ -1007,7 +1007,7 @@ public partial class GotchaBox : MonoBehaviour
 	/// </summary>
 	UITexture SetBackground(int itemId)
     {
-        GameObject objGlobalData = GameObject.Find("UI Root (2D)");
+        GameObject objGlobalData = GameObject.Find("appManager");
 
         if (objGlobalData == null)
         {

@@ -2143,7 +2143,7 @@ public partial class Messenger : MonoBehaviour
     //. 배경 텍스쳐를 변경한다.
     private bool SetTextureBackground(string uid)
     {
-        GameObject dialogManager = GameObject.Find("GameDialogManager");
+        GameObject dialogManager = GameObject.Find("appManager");
         if (dialogManager == null)
         {
             return false;
