@@ -2053,26 +2053,12 @@ public partial class GotchaBox : MonoBehaviour
 	/// </summary>
 	private bool AddItemBoxDic(string path)
 	{
-		FileInfo fileInfo = new FileInfo(path);
-		if (!fileInfo.Exists)
+		List<List<string>> rows = PresentBox.ReadItemRows(path);
+		if (rows == null)
 			return false;
 
-		StreamReader reader = new StreamReader(path);
-		XmlDocument doc = new XmlDocument();
-		doc.XmlResolver = null;
-		doc.LoadXml(reader.ReadToEnd());
-		reader.Close();
-
-		foreach (XmlNode itemNode in doc.DocumentElement.ChildNodes)
+		foreach (List<string> fields in rows)
 		{
-			if (itemNode.NodeType != XmlNodeType.Element)
-				continue;
-			List<string> fields = new List<string>();
-			foreach (XmlNode field in itemNode.ChildNodes)
-			{
-				if (field.NodeType == XmlNodeType.Element)
-					fields.Add(field.InnerText);
-			}
 			GiftItemBOX item = new GiftItemBOX();
 			if (fields.Count < 1 || !int.TryParse(fields[0], out item.itemId) || m_dEquipitemBox7.ContainsKey(item.itemId))
 				continue;

@@ -2274,22 +2274,11 @@ public partial class PresentBox : MonoBehaviour
     /// </summary>
     bool AddItemBoxDic(string path)
     {
-        FileInfo info = new FileInfo(path);
-        if (!info.Exists)
+        List<List<string>> rows = ReadItemRows(path);
+        if (rows == null)
             return false;
-        XmlDocument doc = new XmlDocument();
-        doc.XmlResolver = null;
-        doc.LoadXml(File.ReadAllText(path));
-        foreach (XmlNode itemNode in doc.DocumentElement.ChildNodes)
+        foreach (List<string> fields in rows)
         {
-            if (itemNode.NodeType != XmlNodeType.Element)
-                continue;
-            List<string> fields = new List<string>();
-            foreach (XmlNode field in itemNode.ChildNodes)
-            {
-                if (field.NodeType == XmlNodeType.Element)
-                    fields.Add(field.InnerText);
-            }
             GiftItemBOX itemBox = new GiftItemBOX();
             if (fields.Count < 1 || !int.TryParse(fields[0], out itemBox.item_ID) || dicItemBox.ContainsKey(itemBox.item_ID))
                 continue;
@@ -2301,6 +2290,33 @@ public partial class PresentBox : MonoBehaviour
             dicItemBox.Add(itemBox.item_ID, itemBox);
         }
         return true;
+    }
+
+    /// <summary>
+    /// The rows of an item dictionary file: each element child of the root is one item, and the
+    /// texts of its element children are its fields in order. Null when the file is missing.
+    /// </summary>
+    internal static List<List<string>> ReadItemRows(string path)
+    {
+        if (!File.Exists(path))
+            return null;
+        XmlDocument doc = new XmlDocument();
+        doc.XmlResolver = null;
+        doc.LoadXml(File.ReadAllText(path));
+        List<List<string>> rows = new List<List<string>>();
+        foreach (XmlNode itemNode in doc.DocumentElement.ChildNodes)
+        {
+            if (itemNode.NodeType != XmlNodeType.Element)
+                continue;
+            List<string> fields = new List<string>();
+            foreach (XmlNode field in itemNode.ChildNodes)
+            {
+                if (field.NodeType == XmlNodeType.Element)
+                    fields.Add(field.InnerText);
+            }
+            rows.Add(fields);
+        }
+        return rows;
     }
 
     string SvRode()
