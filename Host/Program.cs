@@ -15,8 +15,8 @@ static class Program
         Application.persistentDataPath = Path.Combine(root, "Persistent");
         Directory.CreateDirectory(Application.dataPath);
         Directory.CreateDirectory(Application.persistentDataPath);
-        // A desktop player.
-        Application.platform = RuntimePlatform.OSXPlayer;
+        // A desktop player of a kind that the code's own desktop checks name (NetCostLogic, GlobalData, DownProgress).
+        Application.platform = RuntimePlatform.OSXEditor;
 
         Scenes.Register();
         Engine.SceneLoaded += name => Console.WriteLine("scene loaded: " + name);

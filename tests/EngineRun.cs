@@ -31,7 +31,7 @@ static class EngineRun
         Application.persistentDataPath = Path.Combine(run, "Persistent");
         Directory.CreateDirectory(Application.dataPath);
         Directory.CreateDirectory(Application.persistentDataPath);
-        Application.platform = RuntimePlatform.OSXPlayer;
+        Application.platform = RuntimePlatform.OSXEditor;
     }
 
     static string TestsFolder([CallerFilePath] string file = "") { return Path.GetDirectoryName(file); }

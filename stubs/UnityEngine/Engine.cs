@@ -69,6 +69,7 @@ namespace UnityEngine
             destroyQueue.Clear();
             foreach (PendingLoad load in loads.ToArray()) { loads.Remove(load); Load(load); }
             Input.EndFrame();
+            WWW.AwaitInFlight();
             Time.Advance();
         }
 

@@ -1,4 +1,6 @@
 // Stand-in for UnityEngine.WWW and WWWForm: real HTTP through HttpClient (which honours http_proxy) and file:// reads.
+// An address that is not absolute (the code builds them from hidden tables) is resolved against the setting
+// GAME_SERVER where it is set. The simulated clock waits for requests in flight (Engine.Frame).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -36,6 +38,7 @@ namespace UnityEngine
     public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+        static readonly List<Task> inFlight = new List<Task>();
         readonly Task<byte[]> task;
         string failure;
         public string url { get; private set; }
@@ -44,7 +47,24 @@ namespace UnityEngine
         public WWW(string url, WWWForm form)
         {
             this.url = url;
-            task = Fetch(url, form == null ? null : form.ToContent());
+            task = Fetch(Resolve(url), form == null ? null : form.ToContent());
+            lock (inFlight) inFlight.Add(task);
+        }
+
+        static string Resolve(string address)
+        {
+            string server = Environment.GetEnvironmentVariable("GAME_SERVER");
+            if (string.IsNullOrEmpty(server) || address == null || Uri.IsWellFormedUriString(address, UriKind.Absolute)) return address;
+            return new Uri(new Uri(server), address).ToString();
+        }
+
+        /// <summary>The frame waits for the answers of requests in flight (up to the client's timeout), so that game time
+        /// does not run on while the network answers and a run repeats exactly.</summary>
+        internal static void AwaitInFlight()
+        {
+            Task[] pending;
+            lock (inFlight) { pending = inFlight.ToArray(); inFlight.Clear(); }
+            Task.WaitAll(pending, client.Timeout + TimeSpan.FromSeconds(1));
         }
 
         async Task<byte[]> Fetch(string address, HttpContent content)
