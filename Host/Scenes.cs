@@ -49,5 +49,8 @@ public static class Scenes
         Engine.RegisterScene("MusicPage", j.PaneLoader.ShowForm(33413), typeof(CashShopManager));
         Engine.RegisterScene("EventPage", "EventBox", typeof(EventBox));
         Engine.RegisterScene("Option_page", "Option", typeof(Option));
+        // my room hub: the tab buttons under the match box's menu camera, that MatchUser.Awake sorts by name
+        foreach (string tab in new[] { "btn0", "btn1", "btn2", "btn3", "btn4", "latelyChrasu", "usechrase", "MatchUserBtn_Sub_USER", "MatchUserBtn_Sub_VISIT", "MatchUserBtn_Sub_VISITING", "MatchUserBtn_Sub_friend", "MyBlogBtn", "MatchUserBtn_Sub_FRIENDING", "OtherBlogBtn", "OtherListTogeBtn", "OtherBoardBtn", "OtherListBtnStarQuery", "OtherListBtnItemCount", "OtherListBtnRankingFull" })
+            Engine.RegisterScene("MyRoom", "Camera_Menu_Sub/" + tab);
     }
 }

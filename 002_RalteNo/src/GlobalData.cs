@@ -2613,7 +2613,8 @@ public partial class GlobalData : MonoBehaviour
     public static string[] picSearch = new string[0];
 
     // Numbers of the room, news and friend-box layouts.
-    public static int     MAXCNT_MATCHUSER_MYROOM, MAXCNT_BOARD_USER, MAX_ITEM_ICON, DESDONK_LEN, MATCHUSER_SAVED_TIME;
+    public static int     MAXCNT_MATCHUSER_MYROOM, MAXCNT_BOARD_USER, DESDONK_LEN, MATCHUSER_SAVED_TIME;
+    public static int     MAX_ITEM_ICON = 30;       // the gift-icon pool's size (NetworkMyroom.m_max_list_item_cnt)
     public static float   DEFALT_RESOLUTION_WIDTH, EVENT_MESSAGE_WIDTH, EVENT_MESSAGE_HEIGHT;
     public static float   HORIZON_SPACE, HORIZON_OFFSET, VERTICAL_SPACE, VERTICAL_RANDOM, INTERVER_VERTICAL, STAR_OBJECT_WIDTH, STAR_OBJECT_HEIGHT;
     public static float   STAR_OBJECT_OFFSET_X, STAR_OBJECT_OFFSET_Y, STAR_OBJECT_OFFSET_Z, STAR_Z_OFFSET, STAR_Z_OFFSET_CONST;

@@ -113,7 +113,7 @@ public partial class PlayHeartManager : MonoBehaviour
 
 	// Balances and counters that callers keep under these names.
 	public int lastWindow;
-	public int queryInstance;
+	public int queryInstance { get { return cashCount; } set { cashCount = value; } }
 	public int lastColor;
 	public int childFilter;
 	public int pathInstance;
@@ -990,6 +990,10 @@ public partial class PlayHeartManager : MonoBehaviour
 		node = root.SelectSingleNode(j.PaneLoader.ShowForm(28390));
 		if (node != null)
 			pointCount = int.Parse(node.InnerText);
+
+		node = root.SelectSingleNode(j.PaneLoader.ShowForm(52813));
+		if (node != null)
+			lastWindow = int.Parse(node.InnerText);
 	}
 
 	public void RequestGameMoney()
