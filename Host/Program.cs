@@ -1,6 +1,7 @@
 // The start: does what the Unity player does for the game and no more. It names the data folders, fills the
 // engine stand-in's scene registry, loads the first scene and runs frames at a fixed step until the game quits
-// or the frame count given on the command line is reached. It prints each scene that it loads.
+// or the frame count given on the command line is reached, playing the player's actions from the actions file
+// named after the count (Actions.cs). It prints each scene that it loads.
 using System;
 using System.IO;
 using UnityEngine;
@@ -21,13 +22,9 @@ static class Program
         Scenes.Register();
         Engine.SceneLoaded += name => Console.WriteLine("scene loaded: " + name);
         Application.LoadLevel(Scenes.First);
-        int frame = 0;
-        while (frame < frames && !Engine.QuitRequested)
-        {
-            Engine.Frame();
-            frame++;
-        }
-        Console.WriteLine("ran " + frame + " frames in scene " + Application.loadedLevelName + (Engine.QuitRequested ? " (quit)" : "") +
+        var player = new Actions(frames, Console.Out);
+        player.Run(args.Length > 1 ? File.ReadAllLines(args[1]) : new string[0]);
+        Console.WriteLine("ran " + player.Frame + " frames in scene " + Application.loadedLevelName + (Engine.QuitRequested ? " (quit)" : "") +
                           "; exceptions: " + Engine.Exceptions.Count);
         return Engine.Exceptions.Count == 0 ? 0 : 1;
     }
