@@ -49,5 +49,7 @@ public static class Scenes
         Engine.RegisterScene("MusicPage", j.PaneLoader.ShowForm(33413), typeof(CashShopManager));
         Engine.RegisterScene("EventPage", "EventBox", typeof(EventBox));
         Engine.RegisterScene("Option_page", "Option", typeof(Option));
+        // sign-up (issue 28): the clause texts sit under the table that ClausesInit scales (RegisterMember.cs:644)
+        Engine.RegisterScene("InputProfile", "Clause/Pop_service");
     }
 }

@@ -2675,10 +2675,10 @@ public partial class GlobalData : MonoBehaviour
         loadingSceneName = sceneName;
     }
 
-    /// <summary>Loads the loading scene; it goes on to the scene named by SetLoadingSceneName.</summary>
+    /// <summary>Records the loading scene's name beside the scene load its caller has just started.</summary>
     public static void SetLoadingScene(string loadingScene)
     {
-        Application.LoadLevel(loadingScene);
+        loadingSceneName = loadingScene;
     }
 
     public static void SetNextScene(string sceneName)
