@@ -1,0 +1,86 @@
+// sign-up (issue 28): a new account's profile entered on the profile scene (RegisterMember) against the server's
+// stand-in: a taken nickname, then a free one that reaches my room; the nickname and gender checks.
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class SignUpTests
+{
+    static readonly string Member = j.PaneLoader.ShowForm(13885);
+
+    static void Texts()
+    {
+        GlobalData.ResultTextLoad = new TextLoad { dicLabelInfo = new System.Collections.Generic.Dictionary<TextDescInfo, string>() };
+        foreach (TextDescInfo id in Enum.GetValues(typeof(TextDescInfo))) GlobalData.ResultTextLoad.dicLabelInfo[id] = "text " + id;
+    }
+
+    static void Send(string method, string arg = null)
+    {
+        GameObject.Find(Member).SendMessage(method, arg == null ? null : GameObject.Find(arg));
+    }
+
+    static void Type(string nickname) { GameObject.Find("confirm_Text").GetComponent<UIInput>().text = nickname; }
+
+    static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+
+    static void InputProfile()
+    {
+        EngineRun.Start();
+        Texts();
+        Application.LoadLevel(Scenes.First);
+        EngineRun.Frames(3);
+        Application.LoadLevel("InputProfile");
+        EngineRun.Frames(3);
+    }
+
+    [Fact]
+    public void NewAccountTakesAFreeNicknameAfterATakenOneAndReachesMyRoom()
+    {
+        using (var server = GameServer.Server.Start(0))
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
+            try
+            {
+                InputProfile();
+                Type("Mira");
+                Send("SelectGender", "gender_Boy");
+                Send("RegionBtnProc", "regionSelect_Region3");
+                Send("BasicInfoFinish");
+                Send("FinishBtnProc");
+                EngineRun.Frames(10);
+                Assert.True(GameObject.Find("LockID").activeSelf);
+                Assert.Equal("text " + TextDescInfo.ELanguageTable_INDEX_WRONG_NICKNAME_OVERLAP, Label("ReInput_text"));
+
+                Type("Nova");
+                EngineRun.Frames(30);
+                Send("BasicInfoFinish");
+                Send("FinishBtnProc");
+                EngineRun.Frames(120);
+
+                Assert.Contains("MyRoom", EngineRun.Loaded);
+                Assert.DoesNotContain(Engine.Exceptions, e => e.StackTrace.Contains("RegisterMember"));
+                var account = server.World.List("accounts").Select(a => a.AsObject()).Single(a => (string)a["nickname"] == "Nova");
+                Assert.Equal("Male", (string)account["profile"]["gender"]);
+                Assert.Equal("2", (string)account["profile"]["region"]);
+                Assert.Equal("Nova", GlobalData._localPlayerData._nickName);
+            }
+            finally { Environment.SetEnvironmentVariable("GAME_SERVER", null); }
+        }
+    }
+
+    [Theory]
+    [InlineData("M", true, TextDescInfo.ELanguageTable_INDEX_NICKNAME_SMALL, "")]
+    [InlineData("Nova", false, TextDescInfo.ELanguageTable_INDEX_CHOOSE_GENDER, "Nova")]
+    public void FinishShowsTheCodesWarningForAShortNicknameOrNoGender(string nickname, bool gender, TextDescInfo warning, string left)
+    {
+        InputProfile();
+        Type(nickname);
+        if (gender) Send("SelectGender", "gender_Boy");
+        Send("BasicInfoFinish");
+
+        Assert.Equal("text " + warning, Label("Window/AlertWnd_text"));
+        Assert.Equal(left, Label("confirm_Text"));
+        Assert.Empty(Engine.Exceptions);
+    }
+}
