@@ -52,5 +52,7 @@ public static class Scenes
         // my room hub: the tab buttons under the match box's menu camera, that MatchUser.Awake sorts by name
         foreach (string tab in new[] { "btn0", "btn1", "btn2", "btn3", "btn4", "latelyChrasu", "usechrase", "MatchUserBtn_Sub_USER", "MatchUserBtn_Sub_VISIT", "MatchUserBtn_Sub_VISITING", "MatchUserBtn_Sub_friend", "MyBlogBtn", "MatchUserBtn_Sub_FRIENDING", "OtherBlogBtn", "OtherListTogeBtn", "OtherBoardBtn", "OtherListBtnStarQuery", "OtherListBtnItemCount", "OtherListBtnRankingFull" })
             Engine.RegisterScene("MyRoom", "Camera_Menu_Sub/" + tab);
+        // sign-up (issue 28): the clause texts sit under the table that ClausesInit scales (RegisterMember.cs:644)
+        Engine.RegisterScene("InputProfile", "Clause/Pop_service");
     }
 }
