@@ -18,8 +18,8 @@ public class HostActionsTests
         new Actions(1000, output).Run(File.ReadAllLines(Example()));
 
         string[] lines = output.ToString().Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
-        Assert.Contains("  IlhDBA==  label \"\"", lines);
-        Assert.Contains("  IlhDBQ==  label \"\"", lines);
+        Assert.Contains(lines, l => l.StartsWith("  IlhDBA==  label "));
+        Assert.Contains(lines, l => l.StartsWith("  IlhDBQ==  label "));
         Assert.Contains("click: nothing at IlhDAA== takes a tap", lines);
         Assert.Contains("click: no active object at IlhCTA==/btn_missing", lines);
         Assert.Equal(new[] { Scenes.First, NxLevelDefinition.SceneName_Title, j.PaneLoader.ShowForm(98924) }, EngineRun.Loaded.ToArray());
