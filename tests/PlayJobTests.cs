@@ -1,0 +1,50 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Playing a song: song select hands over the song code and loads GamePlay; the chart is read from the data folder,
+// and the result leads on to the level-up and bonus wheel scenes, loaded beside the play scene.
+public class PlayJobTests
+{
+    // The song select hand-over (SelectMusic.2.cs:532, SelectMusic.4.cs:46), then the level-up scene that the result
+    // adds (GamePlay.6.cs:774): it closes through the play scene's own GamePlay, not a second one.
+    [Fact]
+    public void LevelUpAfterASongClosesThroughThePlaySceneItself()
+    {
+        EngineRun.Start();
+        Application.LoadLevel(Scenes.First);
+        EngineRun.Frames(5);
+        GlobalData.parentPropStore = "1";
+        Application.LoadLevel("GamePlay");
+        EngineRun.Frames(3);
+
+        Application.LoadLevelAdditive("LevelUpAni");
+        EngineRun.Frames(3);
+
+        Assert.Single(Object.FindObjectsOfType<GamePlay>());
+        var levelUp = GameObject.Find("UILevelUp").GetComponent("UILevelUp");
+        var taken = levelUp.GetType().GetField("gamePlay", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        Assert.Same(GameObject.Find("_GamePlay").GetComponent<GamePlay>(), taken.GetValue(levelUp));
+    }
+
+    // The shipped chart of song 1 stands where LoadKeynote (GamePlay.3.cs:239) reads it: a few seconds, a handful of
+    // notes in every difficulty.
+    [Fact]
+    public void ShippedChartOfSongOneIsShortAndFilled()
+    {
+        EngineRun.Start();
+        Application.LoadLevel(Scenes.First);
+        EngineRun.Frames(5);
+        var sheet = new NoteSheet();
+
+        Assert.True(new SFParser().LoadSFData(GlobalData.rootDataPath + StrCol.COL_UI_BLANK + "1" + StrCol.COL_UIPLAY_SNAKE, ref sheet));
+
+        Assert.True(sheet._totalBeat * 60f / sheet.bpm <= 5f);
+        for (var d = EKeyNoteDifficulty.Easy; d < EKeyNoteDifficulty.Max; d++)
+        {
+            int notes = 0;
+            foreach (KeyNoteNode node in sheet.GetNodeArray(d)) notes += node.GetKeyNoteArray().Count;
+            Assert.Equal(6, notes);
+        }
+    }
+}
