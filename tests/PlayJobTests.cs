@@ -47,4 +47,34 @@ public class PlayJobTests
             Assert.Equal(6, notes);
         }
     }
+
+    // The replay of a played song (GamePlay.19.cs:346) goes up to the server stand-in, which keeps it; a reply of
+    // success (error_code 0, new_instance 1) unlocks the result screen.
+    [Fact]
+    public void ReplayOfAPlayedSongIsUploaded()
+    {
+        using (var server = GameServer.Server.Start(0))
+        {
+            try
+            {
+                EngineRun.Start();
+                Application.LoadLevel(Scenes.First);
+                EngineRun.Frames(5);
+                GlobalData.mainSvrURI = server.Address;
+                var replay = new GameObject("_GamePlay").AddComponent<ReplayManager>();
+                EngineRun.Frames(1);
+
+                replay.ExportReplayToServer(1, 3, 9000, 6, 6, 0, 0, 0, 0, new byte[6], 0, 0, 0, 0);
+                for (int i = 0; i < 600 && !replay.exportDone; i++) EngineRun.Frames(1);
+
+                Assert.True(replay.exportDone);
+                Assert.Equal(ReplayManager.INPUT_LOCK.INPUT_UNLOCK, replay.inputLock);
+                Assert.Single(server.World.List("replays"));
+            }
+            finally
+            {
+                GlobalData.mainSvrURI = null;
+            }
+        }
+    }
 }
