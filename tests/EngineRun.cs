@@ -18,7 +18,7 @@ static class EngineRun
         Engine.SceneLoaded += Loaded.Add;
     }
 
-    /// <summary>A fresh player with the shipped data folder (run/ at the repository root) and no objects.</summary>
+    /// <summary>A fresh player with the shipped data folder (run/ at the repository root, its files and Resources) and no objects.</summary>
     public static void Start()
     {
         Engine.Reset();
@@ -27,6 +27,8 @@ static class EngineRun
         string run = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(run);
         foreach (string f in Directory.GetFiles(Path.Combine(dir, "run"))) File.Copy(f, Path.Combine(run, Path.GetFileName(f)));
+        Directory.CreateDirectory(Path.Combine(run, "Resources"));
+        foreach (string f in Directory.GetFiles(Path.Combine(dir, "run", "Resources"))) File.Copy(f, Path.Combine(run, "Resources", Path.GetFileName(f)));
         Application.dataPath = Path.Combine(run, "Data");
         Application.persistentDataPath = Path.Combine(run, "Persistent");
         Directory.CreateDirectory(Application.dataPath);

@@ -12,6 +12,7 @@ public class ShopTests
     {
         EngineRun.Start();
         EngineRun.Global();
+        new GameObject("LobbyScripts", typeof(Item)); // the hub's inventory, which the buy box looks up (MyRoom holds it)
         var shop = new GameObject("CashShop").AddComponent<CashShop>();
         EngineRun.Frames(2);
         GlobalData.PHM.queryInstance = balance;

@@ -1,5 +1,6 @@
 // Stand-in for Unity's assets (Texture2D, Material, Shader, AudioClip, TextAsset, Mesh, AssetBundle) and Resources.
-// There is no art in the project: a loaded asset is a blank placeholder of the asked type. Texture2D keeps its pixels
+// There is no art in the project: a loaded asset is a blank placeholder of the asked type; a text asset is read from
+// the resources folder beside the data folder where its file is there. Texture2D keeps its pixels
 // (row 0 at the bottom, as in Unity); PNG/JPEG coding is handed to the StbImageSharp packages.
 using System;
 using System.Collections.Generic;
@@ -128,13 +129,13 @@ namespace UnityEngine
         public void Clear() { vertices = new Vector3[0]; }
     }
 
-    /// <summary>Gives a blank placeholder of the asked type for any path: the project holds no art.</summary>
+    /// <summary>Gives a blank placeholder of the asked type for any path (the project holds no art); a text asset from its file.</summary>
     public static class Resources
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static Object Load(string path) { return Placeholder.Make(Placeholder.AskedType(new StackFrame(1), MethodBase.GetCurrentMethod()), path); }
-        public static Object Load(string path, Type systemTypeInstance) { return Placeholder.Make(systemTypeInstance, path); }
-        public static T Load<T>(string path) where T : Object { return (T)Placeholder.Make(typeof(T), path); }
+        public static Object Load(string path) { return Load(path, Placeholder.AskedType(new StackFrame(1), MethodBase.GetCurrentMethod())); }
+        public static Object Load(string path, Type systemTypeInstance) { return systemTypeInstance == typeof(TextAsset) ? Placeholder.Text(path) : Placeholder.Make(systemTypeInstance, path); }
+        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
     }
 
@@ -150,6 +151,22 @@ namespace UnityEngine
 
     static class Placeholder
     {
+        /// <summary>The resources folder beside the data folder (&lt;root&gt;/Resources for &lt;root&gt;/Data): a text asset
+        /// of a path is the file of that path there, with any extension; blank where there is none.</summary>
+        internal static TextAsset Text(string path)
+        {
+            var asset = new TextAsset { name = Path.GetFileName(path ?? "") };
+            string file = Path.Combine(Path.GetDirectoryName(Application.dataPath), "Resources", path ?? "");
+            string dir = Path.GetDirectoryName(file);
+            if (!File.Exists(file)) file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(file) + ".*").OrderBy(f => f).FirstOrDefault() : null;
+            if (file != null)
+            {
+                asset.bytes = File.ReadAllBytes(file);
+                asset.text = File.ReadAllText(file);
+            }
+            return asset;
+        }
+
         /// <summary>An untyped load is asked for the type that its caller casts the result to (`as T` or `(T)`), read
         /// from the caller's instruction after the call; a GameObject (a prefab) where there is no cast.</summary>
         internal static Type AskedType(StackFrame caller, MethodBase callee)
@@ -185,7 +202,7 @@ namespace UnityEngine
             if (typeof(Component).IsAssignableFrom(type))
             {
                 var go = (GameObject)Make(typeof(GameObject), path);
-                return go.GetComponent(type);
+                return go.GetComponent(type) ?? Engine.Attach(go, Engine.Create(type), true);
             }
             if (type.IsAbstract) return null;
             var asset = (Object)Activator.CreateInstance(type, true);

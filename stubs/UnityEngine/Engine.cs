@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -19,6 +20,9 @@ namespace UnityEngine
         internal static readonly List<Object> destroyQueue = new List<Object>();
         static readonly List<PendingLoad> loads = new List<PendingLoad>();
         static readonly Dictionary<string, List<KeyValuePair<string, Type[]>>> scenes = new Dictionary<string, List<KeyValuePair<string, Type[]>>>();
+        static readonly HashSet<string> sceneObjects = new HashSet<string>();
+        static readonly HashSet<Type> controllers = new HashSet<Type>();
+        static readonly Dictionary<Module, HashSet<int>> fieldsSetByCode = new Dictionary<Module, HashSet<int>>();
         static readonly Dictionary<string, Type> typesByName = new Dictionary<string, Type>();
         static List<MonoBehaviour> deferredAwake;
 
@@ -33,7 +37,14 @@ namespace UnityEngine
         {
             if (!scenes.TryGetValue(scene, out var list)) scenes[scene] = list = new List<KeyValuePair<string, Type[]>>();
             list.Add(new KeyValuePair<string, Type[]>(objectName, components));
+            sceneObjects.Add(objectName.Substring(objectName.LastIndexOf('/') + 1));
+            foreach (Type t in components) if (typeof(MonoBehaviour).IsAssignableFrom(t)) controllers.Add(t);
         }
+
+        /// <summary>An object that the registry places in a scene: absent unless its scene made it.</summary>
+        internal static bool IsSceneObject(string name) { return sceneObjects.Contains(name); }
+        /// <summary>A script that the registry places on a scene's object: never added on demand.</summary>
+        internal static bool IsController(Type type) { return controllers.Contains(type); }
 
         /// <summary>Clears every object, coroutine and timer and resets the clock, as a fresh start of the player.</summary>
         public static void Reset()
@@ -85,16 +96,73 @@ namespace UnityEngine
         }
         static void Report(Exception e) { Exceptions.Add(e); Debug.LogException(e); }
 
-        internal static Component Attach(GameObject go, Component c)
+        /// <summary>Makes a component as Unity does: an exception thrown by its constructor (its field initialisers) is
+        /// logged and counted, and the component is made all the same, its engine part (enabled ...) as always.</summary>
+        internal static Component Create(Type type)
+        {
+            var c = (Component)RuntimeHelpers.GetUninitializedObject(type);
+            if (!Guard(() => Constructor(type).Invoke(c, null)))
+            {
+                Type engineType = type;
+                while (engineType.Assembly != typeof(Engine).Assembly) engineType = engineType.BaseType;
+                Constructor(engineType).Invoke(c, null);
+            }
+            return c;
+        }
+        static ConstructorInfo Constructor(Type type)
+        {
+            return type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+        }
+
+        /// <summary>Adds the component; one that stands in for what a scene or prefab held (fillReferences) first gets
+        /// the references that its inspector set.</summary>
+        internal static Component Attach(GameObject go, Component c, bool fillReferences = false)
         {
             c.owner = go;
             go.components.Add(c);
+            if (fillReferences && c is MonoBehaviour script) Guard(() => FillReferences(script));
             if (c is MonoBehaviour mb && go.activeInHierarchy && !go.transform.root.gameObject.isAsset)
             {
                 if (deferredAwake != null) deferredAwake.Add(mb); else Awake(mb);
             }
             return c;
         }
+        /// <summary>A public field of a GameObject, Transform or component type that no code sets was set in the scene's
+        /// inspector: while still null it gets an empty child object of that type, named after the field. Scripts that
+        /// the registry places in scenes are left out (they stay in their own scene).</summary>
+        static void FillReferences(MonoBehaviour mb)
+        {
+            foreach (FieldInfo f in mb.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                Type t = f.FieldType;
+                bool component = typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour);
+                if ((t != typeof(GameObject) && !component) || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) ||
+                    f.GetValue(mb) != null || IsController(t) || SetByCode(f)) continue;
+                Transform child = mb.transform.MakeChild(f.Name);
+                f.SetValue(mb, t == typeof(GameObject) ? child.gameObject : t == typeof(Transform) ? child : Attach(child.gameObject, Create(t)));
+            }
+        }
+        static bool SetByCode(FieldInfo field)
+        {
+            if (!fieldsSetByCode.TryGetValue(field.Module, out HashSet<int> set))
+            {
+                fieldsSetByCode[field.Module] = set = new HashSet<int>();
+                Type[] types;
+                try { types = field.Module.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(x => x != null).ToArray(); }
+                const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+                foreach (Type t in types)
+                    foreach (MethodBase m in t.GetMethods(all).Concat<MethodBase>(t.GetConstructors(all)))
+                    {
+                        byte[] il = m.GetMethodBody()?.GetILAsByteArray();
+                        if (il == null) continue;
+                        // stfld or ldflda (a store or a ref/out) of a field defined in this module.
+                        for (int i = 0; i + 4 < il.Length; i++)
+                            if ((il[i] == 0x7D || il[i] == 0x7C) && il[i + 4] == 0x04) set.Add(BitConverter.ToInt32(il, i + 1));
+                    }
+            }
+            return set.Contains(field.MetadataToken);
+        }
+
         static void Awake(MonoBehaviour mb)
         {
             if (mb.awoken || mb.destroyed) return;
@@ -181,7 +249,7 @@ namespace UnityEngine
             copy.transform.localRotation = source.transform.localRotation;
             copy.transform.localScale = source.transform.localScale;
             foreach (Component c in source.components.ToArray())
-                if (!(c is Transform)) map[c] = Attach(copy, (Component)Activator.CreateInstance(c.GetType(), true));
+                if (!(c is Transform)) map[c] = Attach(copy, Create(c.GetType()));
             foreach (Transform child in source.transform.children.ToArray()) CloneTree(child.gameObject, child.name, copy.transform, map);
             return copy;
         }
@@ -342,8 +410,9 @@ namespace UnityEngine
                 {
                     // "Parent/Child" names a child object of the scene's object Parent.
                     int slash = entry.Key.LastIndexOf('/');
-                    var go = new GameObject(entry.Key.Substring(slash + 1), entry.Value);
+                    var go = new GameObject(entry.Key.Substring(slash + 1));
                     if (slash > 0) go.transform.parent = GameObject.Find(entry.Key.Substring(0, slash)).transform;
+                    foreach (Type t in entry.Value) Attach(go, Create(t), true);
                 }
             else Debug.Log("Scene '" + load.name + "' has no entry in the scene registry: loaded empty");
             List<MonoBehaviour> awake = deferredAwake;

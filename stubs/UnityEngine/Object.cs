@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Object, GameObject, Component, Behaviour and MonoBehaviour.
-// There are no scenes or prefabs: a looked-up object that does not exist is made empty on demand.
+// There are no scenes or prefabs: a looked-up object that does not exist is made empty on demand, and a component
+// that it lacks is added, except what the host's scene registry places in a scene (see Engine.RegisterScene).
 // Activity is Unity 4's: `active` reads activeInHierarchy and sets the object's own flag.
 using System;
 using System.Collections;
@@ -114,15 +115,17 @@ namespace UnityEngine
             SetActive(state);
         }
 
-        public Component AddComponent(Type componentType) { return Engine.Attach(this, (Component)Activator.CreateInstance(componentType, true)); }
+        public Component AddComponent(Type componentType) { return Engine.Attach(this, Engine.Create(componentType)); }
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(string className) { return AddComponent(Engine.FindType(className)); }
 
+        /// <summary>A component that the object lacks is added, as the scene or prefab would have held it; not a script
+        /// that the scene registry places on a scene's object.</summary>
         public Component GetComponent(Type type)
         {
             foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-            if (type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type)) return null;
-            return AddComponent(type);
+            if (type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type) || Engine.IsController(type)) return null;
+            return Engine.Attach(this, Engine.Create(type), true);
         }
         public T GetComponent<T>() where T : class { return GetComponent(typeof(T)) as T; }
         public Component GetComponent(string type) { Type t = Engine.FindType(type); return t == null ? null : GetComponent(t); }
@@ -183,13 +186,14 @@ namespace UnityEngine
             string path = name.TrimStart('/');
             int slash = path.IndexOf('/');
             string rootName = slash < 0 ? path : path.Substring(0, slash);
-            // An active object first (as Unity finds), else the scene's inactive one, else a new one.
+            // An active object first (as Unity finds), else the scene's inactive one, else a new one; but an object that
+            // the scene registry places in a scene is there only when its scene made it.
             GameObject found = Engine.objects.FirstOrDefault(g => g.name == rootName && g.transform.parent == null && g.activeInHierarchy)
                 ?? (slash < 0 ? Engine.objects.FirstOrDefault(g => g.name == rootName && g.activeInHierarchy) : null)
                 ?? Engine.objects.FirstOrDefault(g => g.name == rootName && g.transform.parent == null)
                 ?? (slash < 0 ? Engine.objects.FirstOrDefault(g => g.name == rootName) : null)
-                ?? new GameObject(rootName);
-            return slash < 0 ? found : found.transform.Find(path.Substring(slash + 1)).gameObject;
+                ?? (Engine.IsSceneObject(rootName) ? null : new GameObject(rootName));
+            return slash < 0 || found == null ? found : found.transform.Find(path.Substring(slash + 1)).gameObject;
         }
     }
 

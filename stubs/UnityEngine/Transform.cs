@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Transform: the parent/child tree with local and world position, rotation and scale.
-// A child looked up by name that does not exist is made empty on demand, as the scene would have held it.
+// A child looked up by name or index that does not exist is made empty on demand, as the scene would have held it.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -39,7 +39,12 @@ namespace UnityEngine
         public Transform root { get { Transform t = this; while (t.parentValue != null) t = t.parentValue; return t; } }
         public int childCount { get { return children.Count; } }
         public int GetChildCount() { return children.Count; }
-        public Transform GetChild(int index) { return children[index]; }
+        /// <summary>An index past the children that exist makes empty children up to it, as the prefab would have held them.</summary>
+        public Transform GetChild(int index)
+        {
+            while (index >= children.Count) MakeChild("New Game Object");
+            return children[index];
+        }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         public Transform Find(string name)
@@ -48,18 +53,19 @@ namespace UnityEngine
             foreach (string part in name.Split('/'))
             {
                 if (part.Length == 0) continue;
-                Transform next = t.children.Find(c => c.name == part);
-                if (next == null)
-                {
-                    next = new GameObject(part).transform;
-                    next.SetParentKeepLocal(t);
-                    if (root.gameObject.isAsset) { Engine.objects.Remove(next.gameObject); next.gameObject.isAsset = true; }
-                }
-                t = next;
+                t = t.children.Find(c => c.name == part) ?? t.MakeChild(part);
             }
             return t;
         }
         public Transform FindChild(string name) { return Find(name); }
+        /// <summary>An empty child; under a prefab it is part of the prefab (kept out of the scene).</summary>
+        internal Transform MakeChild(string name)
+        {
+            var child = new GameObject(name).transform;
+            child.SetParentKeepLocal(this);
+            if (root.gameObject.isAsset) { Engine.objects.Remove(child.gameObject); child.gameObject.isAsset = true; }
+            return child;
+        }
 
         public Vector3 position
         {
