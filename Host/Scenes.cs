@@ -54,5 +54,20 @@ public static class Scenes
             Engine.RegisterScene("MyRoom", "Camera_Menu_Sub/" + tab);
         // sign-up (issue 28): the clause texts sit under the table that ClausesInit scales (RegisterMember.cs:644)
         Engine.RegisterScene("InputProfile", "Clause/Pop_service");
+        // Issue 33 (gacha, gift box, clothing gift). The gacha's objects that GotchaBox.Awake reaches through parents
+        // and a child (CE_GotchaRoot's stage and its camera root two levels up, the chance timer's and effect's and
+        // the background's parents) stand in the scene under names that nothing reads.
+        foreach (string scene in new[] { "photo", j.PaneLoader.ShowForm(82763) })
+        {
+            Engine.RegisterScene(scene, "GotchaBox", typeof(GotchaBox));
+            Engine.RegisterScene(scene, "GotchaCamera", typeof(Camera));
+            Engine.RegisterScene(scene, "GotchaCamera/GotchaStage");
+            Engine.RegisterScene(scene, "GotchaCamera/GotchaStage/CE_GotchaRoot");
+            Engine.RegisterScene(scene, "GotchaCamera/GotchaStage/CE_GotchaRoot/BoxStage");
+            Engine.RegisterScene(scene, "GotchaChance/TEXT_Timer");
+            Engine.RegisterScene(scene, "GotchaChanceEffect/" + j.PaneLoader.ShowForm(48953));
+            Engine.RegisterScene(scene, "GotchaBackground/" + j.PaneLoader.ShowForm(47745));
+        }
+        Engine.RegisterScene("LT_PresentClothUI", "PresentClothBox", typeof(PresentClothBox));
     }
 }
