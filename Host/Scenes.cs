@@ -69,5 +69,7 @@ public static class Scenes
             Engine.RegisterScene(scene, "GotchaBackground/" + j.PaneLoader.ShowForm(47745));
         }
         Engine.RegisterScene("LT_PresentClothUI", "PresentClothBox", typeof(PresentClothBox));
+        // the gift box's tab bar, whose children gsText.SetTabButton_PresentBox labels (PresentBox.cs:193)
+        Engine.RegisterScene("PresentBoxPage", "PresentTabs/" + j.PaneLoader.ShowForm(101757));
     }
 }
