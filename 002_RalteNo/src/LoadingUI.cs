@@ -63,7 +63,7 @@ public class LoadingUI : MonoBehaviour {
 		if(mTimer != 0)
 		{
 			float time = mTimer - Time.time;
-			if(time <= 0)
+			if(time <= 0 && mApha == 0)
 			{
 				mLoadingGo.SetActiveRecursively(false);
 				mTimer = 0;
