@@ -96,23 +96,23 @@ public partial class SelectMusic : MonoBehaviour {
 			
 			for(int i = j.SelectionStream.ShowForm(98546); i < lockID.transform.GetChildCount();i += j.SelectionStream.ShowForm(98598)){
 				Transform child = lockID.transform.GetChild(i);
-				if(child.name == eic[j.SelectionStream.ShowForm(98550)]){
-					eib[j.SelectionStream.ShowForm(98554)] = child;
+				if(child.name == rabiLatelyConditionObjPathFormat[j.SelectionStream.ShowForm(98550)]){
+					rabiTransforms[j.SelectionStream.ShowForm(98554)] = child;
 				}
-				if(child.name == eic[j.SelectionStream.ShowForm(98558)]){
-					eib[j.SelectionStream.ShowForm(98562)] = child;
+				if(child.name == rabiLatelyConditionObjPathFormat[j.SelectionStream.ShowForm(98558)]){
+					rabiTransforms[j.SelectionStream.ShowForm(98562)] = child;
 				}
-				if(child.name == eic[j.SelectionStream.ShowForm(98566)]){
-					eib[j.SelectionStream.ShowForm(98570)] = child;
+				if(child.name == rabiLatelyConditionObjPathFormat[j.SelectionStream.ShowForm(98566)]){
+					rabiTransforms[j.SelectionStream.ShowForm(98570)] = child;
 				}
-				if(child.name == eic[j.SelectionStream.ShowForm(98574)]){
-					eib[j.SelectionStream.ShowForm(98578)] = child;
+				if(child.name == rabiLatelyConditionObjPathFormat[j.SelectionStream.ShowForm(98574)]){
+					rabiTransforms[j.SelectionStream.ShowForm(98578)] = child;
 				}
-				if(child.name == eic[j.SelectionStream.ShowForm(98582)]){
-					eib[j.SelectionStream.ShowForm(98586)] = child;
+				if(child.name == rabiLatelyConditionObjPathFormat[j.SelectionStream.ShowForm(98582)]){
+					rabiTransforms[j.SelectionStream.ShowForm(98586)] = child;
 				}
-				if(child.name == eic[j.SelectionStream.ShowForm(98590)]){
-					eib[j.SelectionStream.ShowForm(98594)] = child;
+				if(child.name == rabiLatelyConditionObjPathFormat[j.SelectionStream.ShowForm(98590)]){
+					rabiTransforms[j.SelectionStream.ShowForm(98594)] = child;
 				}
 			}
 		}
@@ -136,12 +136,12 @@ public partial class SelectMusic : MonoBehaviour {
 		Color	black	= new Color32( (byte)j.SelectionStream.ShowForm(98606), (byte)j.SelectionStream.ShowForm(98610), (byte)j.SelectionStream.ShowForm(98614), (byte)j.SelectionStream.ShowForm(98618) );
 		Color	white	= new Color32( (byte)j.SelectionStream.ShowForm(98622), (byte)j.SelectionStream.ShowForm(98626), (byte)j.SelectionStream.ShowForm(98630), (byte)j.SelectionStream.ShowForm(98634) );
 		
-		for(int col = j.SelectionStream.ShowForm(98638); col < eib.Length; col+= j.SelectionStream.ShowForm(98650)){
-			Transform	radioGroup	= eib[col];
+		for(int col = j.SelectionStream.ShowForm(98638); col < rabiTransforms.Length; col+= j.SelectionStream.ShowForm(98650)){
+			Transform	radioGroup	= rabiTransforms[col];
 			for(int k = j.SelectionStream.ShowForm(98642); k < radioGroup.GetChildCount(); k += j.SelectionStream.ShowForm(98646)){
 				UILabel		label	= radioGroup.GetChild(k).GetComponent<UILabel>();
 				UISprite	sprite		= radioGroup.GetChild(k).GetComponent<UISprite>();
-				// radioNum is compared with the index into eib, so eib and eic must keep the same
+				// radioNum is compared with the index into rabiTransforms, so rabiTransforms and rabiLatelyConditionObjPathFormat must keep the same
 				// order.
 				if( col == radioNum ){
 					if(label != null){
@@ -177,9 +177,9 @@ public partial class SelectMusic : MonoBehaviour {
 			return;
 		}
 		
-		// A button whose name matches no entry in eic changes nothing.
-		for(int i = j.SelectionStream.ShowForm(98654); i < eic.Length; i += j.SelectionStream.ShowForm(98658)){
-			if(obj.name == eic[i]){
+		// A button whose name matches no entry in rabiLatelyConditionObjPathFormat changes nothing.
+		for(int i = j.SelectionStream.ShowForm(98654); i < rabiLatelyConditionObjPathFormat.Length; i += j.SelectionStream.ShowForm(98658)){
+			if(obj.name == rabiLatelyConditionObjPathFormat[i]){
 				PopupMusicSort_SetRadio(i);
 				// The chosen order is stored but applied only when the sort button is pressed.
 				GlobalData.nameHandle = i;
@@ -254,8 +254,8 @@ public partial class SelectMusic : MonoBehaviour {
 	void SetAlbums(){
 		// Fill at most as many tiles as exist, even when more songs are shown.
 		int pageLength = visibleMusicCount;
-		if(pageLength > eii){
-			pageLength = eii;
+		if(pageLength > nCaseRabiCount){
+			pageLength = nCaseRabiCount;
 		}
 		GlobalData.Log(j.PaneLoader.ShowForm(148676) + pageLength);
 		for(int index = j.SelectionStream.ShowForm(98690); index < pageLength; index += j.SelectionStream.ShowForm(98702)){
@@ -264,7 +264,7 @@ public partial class SelectMusic : MonoBehaviour {
 				SetAlbumImage(albumItems[index].GetComponent<MusicItem>(),index);
 			}
 			// Remember that panel index holds song index, matching the initial layout.
-			eij[index] = index;
+			rabiLineIndex[index] = index;
 		}
 	}
 	
@@ -306,7 +306,7 @@ public partial class SelectMusic : MonoBehaviour {
 		@return     	まだプレイしていない曲数
 	*/
 	int GetPlayYetCount(string strPath, int lockLevel){
-		// While egn is set the count comes from a fixed value and eie is not refreshed.
+		// While egn is set the count comes from a fixed value and rabiLatelyChecked is not refreshed.
 		if(null !=clubPlay)
 		{
 			return j.SelectionStream.ShowForm(98726);
@@ -315,7 +315,7 @@ public partial class SelectMusic : MonoBehaviour {
 		int notPlayedCount = j.SelectionStream.ShowForm(98730);
 		int playedCount = j.SelectionStream.ShowForm(98734);
 		// Clear the per-level flags before counting so flags from an earlier song do not remain.
-		eie[j.SelectionStream.ShowForm(98738)] = eie[j.SelectionStream.ShowForm(98742)] = eie[j.SelectionStream.ShowForm(98746)] = eie[j.SelectionStream.ShowForm(98750)] =  eie[j.SelectionStream.ShowForm(98754)] = j.SelectionStream.ShowForm(98758) != 0;
+		rabiLatelyChecked[j.SelectionStream.ShowForm(98738)] = rabiLatelyChecked[j.SelectionStream.ShowForm(98742)] = rabiLatelyChecked[j.SelectionStream.ShowForm(98746)] = rabiLatelyChecked[j.SelectionStream.ShowForm(98750)] =  rabiLatelyChecked[j.SelectionStream.ShowForm(98754)] = j.SelectionStream.ShowForm(98758) != 0;
 		
 		for(int index = j.SelectionStream.ShowForm(98762); index  < musicList.Count; index += j.SelectionStream.ShowForm(98802)){
 			MusicLoadManager.MusicInfo info = musicList[index];
@@ -341,7 +341,7 @@ public partial class SelectMusic : MonoBehaviour {
 							if(score>=needScore){
 								playedCount+=j.SelectionStream.ShowForm(98782);
 							}else{
-								eie[info.levelNum] = j.SelectionStream.ShowForm(98786) != 0;
+								rabiLatelyChecked[info.levelNum] = j.SelectionStream.ShowForm(98786) != 0;
 								notPlayedCount+=j.SelectionStream.ShowForm(98790);
 							}
 							// A song with a stored high score has already been counted, so the
@@ -351,7 +351,7 @@ public partial class SelectMusic : MonoBehaviour {
 					}
 					// Reached when the id cannot be parsed or no score exists; such a song counts
 					// as not played.
-					eie[info.levelNum] = j.SelectionStream.ShowForm(98794) != 0;
+					rabiLatelyChecked[info.levelNum] = j.SelectionStream.ShowForm(98794) != 0;
 					notPlayedCount+=j.SelectionStream.ShowForm(98798);
 				}
 			}		
@@ -362,7 +362,7 @@ public partial class SelectMusic : MonoBehaviour {
 	
 	private void MusicLockPopup(MusicItem musicItem)
 	{
-		// Must run before the icons below, since it fills eie which decides which icons are shown.
+		// Must run before the icons below, since it fills rabiLatelyChecked which decides which icons are shown.
 		int notPlayedCount = GetPlayYetCount(musicItem.musicIndex, musicItem.saveHighScore);
 		
 		messagePopup.InActivePopupBox();
@@ -391,15 +391,15 @@ public partial class SelectMusic : MonoBehaviour {
 		// spriteCount packs the icons for unmet levels to the front of boxElements, in level
 		// order.
 		int spriteCount = j.SelectionStream.ShowForm(98854);
-		if( false ==  eie[j.SelectionStream.ShowForm(98858)] ){
+		if( false ==  rabiLatelyChecked[j.SelectionStream.ShowForm(98858)] ){
 			boxElements[spriteCount].spriteName = j.PaneLoader.ShowForm(142602);
 			spriteCount += j.SelectionStream.ShowForm(98862);
 		}
-		if( false ==  eie[j.SelectionStream.ShowForm(98866)] ){
+		if( false ==  rabiLatelyChecked[j.SelectionStream.ShowForm(98866)] ){
 			boxElements[spriteCount].spriteName = j.PaneLoader.ShowForm(142657);
 			spriteCount += j.SelectionStream.ShowForm(98870);
 		}
-		if( false ==  eie[j.SelectionStream.ShowForm(98874)] ){
+		if( false ==  rabiLatelyChecked[j.SelectionStream.ShowForm(98874)] ){
 			boxElements[spriteCount].spriteName = j.PaneLoader.ShowForm(142716);
 			spriteCount += j.SelectionStream.ShowForm(98878);
 		}
@@ -422,11 +422,11 @@ public partial class SelectMusic : MonoBehaviour {
 			//位置調整
 			float x = j.SelectionStream.gpp(98930)* (notPlayedCount-j.SelectionStream.ShowForm(98934)) +  j.SelectionStream.gpp(98938);
 			string message = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(98942));
-			if(!eie[j.SelectionStream.ShowForm(98946)]){
+			if(!rabiLatelyChecked[j.SelectionStream.ShowForm(98946)]){
 				message += GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(98950));
-			}else if(!eie[j.SelectionStream.ShowForm(98954)]){
+			}else if(!rabiLatelyChecked[j.SelectionStream.ShowForm(98954)]){
 				message += GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(98958));
-			}else if(!eie[j.SelectionStream.ShowForm(98962)]){
+			}else if(!rabiLatelyChecked[j.SelectionStream.ShowForm(98962)]){
 				message += GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(98966));
 			}
 			if( eif != null ){
@@ -461,27 +461,27 @@ public partial class SelectMusic : MonoBehaviour {
 		
 		// Clamp the tile count to the number of songs available so fewer tiles are built than
 		// there are songs.
-		if(eez<eii){
-			eii = eez;
+		if(loadedMusicCount<nCaseRabiCount){
+			nCaseRabiCount = loadedMusicCount;
 		}
-		// Loop runs to eii inclusive, making one extra tile; that last tile is split off below as
+		// Loop runs to nCaseRabiCount inclusive, making one extra tile; that last tile is split off below as
 		// the standalone item and removed from the grid list.
-		for(int i = j.SelectionStream.ShowForm(99022); i <= eii; i += j.SelectionStream.ShowForm(99038)){
+		for(int i = j.SelectionStream.ShowForm(99022); i <= nCaseRabiCount; i += j.SelectionStream.ShowForm(99038)){
 			GameObject item = Instantiate(nextQuery, Vector3.zero, Quaternion.identity) as GameObject;
 			item.transform.parent = childFilter.GetComponent<Transform>();
 			item.transform.localScale = Vector3.one;
 			// Tiles are laid out column-major: i divided by the row count gives the column (times
-			// eig), i modulo the row count gives the row (times eih, downward).
-			item.transform.localPosition = new Vector3(i / j.SelectionStream.ShowForm(99026) * eig, -(i % j.SelectionStream.ShowForm(99030)) * eih, j.SelectionStream.gpp(99034));
+			// rabiLatelyFactorHold), i modulo the row count gives the row (times rabiLatelyFactorCommon, downward).
+			item.transform.localPosition = new Vector3(i / j.SelectionStream.ShowForm(99026) * rabiLatelyFactorHold, -(i % j.SelectionStream.ShowForm(99030)) * rabiLatelyFactorCommon, j.SelectionStream.gpp(99034));
 			item.name = i.ToString();
 			albumItems.Add(item);
 		}
-		// Take the extra tile before RemoveAt so efa keeps exactly eii grid tiles afterwards.
-		keywordsInitialized = albumItems[eii];
+		// Take the extra tile before RemoveAt so efa keeps exactly nCaseRabiCount grid tiles afterwards.
+		keywordsInitialized = albumItems[nCaseRabiCount];
 		// Reparent the extra tile one level up so it is no longer part of the scrolling grid.
 		keywordsInitialized.transform.parent = keywordsInitialized.transform.parent.parent;
 		keywordsInitialized.transform.localPosition = new Vector3(j.SelectionStream.gpp(99042), j.SelectionStream.gpp(99046), j.SelectionStream.gpp(99050));
-		albumItems.RemoveAt(eii);
+		albumItems.RemoveAt(nCaseRabiCount);
 	}
 	
 	/*
@@ -491,8 +491,8 @@ public partial class SelectMusic : MonoBehaviour {
 		albumBundle = www.assetBundle;
 		// Panels whose recorded song index is below the threshold hold no song and get no
 		// material.
-		for(int panel = j.SelectionStream.ShowForm(99054); panel < eii; panel += j.SelectionStream.ShowForm(99062)){
-			int index = eij[panel];
+		for(int panel = j.SelectionStream.ShowForm(99054); panel < nCaseRabiCount; panel += j.SelectionStream.ShowForm(99062)){
+			int index = rabiLineIndex[panel];
 			if(index >= j.SelectionStream.ShowForm(99058)){
 				 UnityEngine.Material material;
 				// Materials are cached by texture name in efg, so each album texture is loaded and
@@ -557,13 +557,13 @@ public partial class SelectMusic : MonoBehaviour {
 			
 			// Stop once the panel index leaves the tile pool, so a column near the end of efa is
 			// cut short instead of indexing past it.
-			if((PanNum >= eii) || (PanNum < j.SelectionStream.ShowForm(99074)))
+			if((PanNum >= nCaseRabiCount) || (PanNum < j.SelectionStream.ShowForm(99074)))
 			{
 				break;
 			}
 			// A panel that already shows this song and is active needs no rebuild; skipping it
 			// avoids reloading its material on every scroll step.
-			if(eij[PanNum] == i)
+			if(rabiLineIndex[PanNum] == i)
 			{
 				if(albumItems[PanNum].active)
 				{
@@ -583,9 +583,9 @@ public partial class SelectMusic : MonoBehaviour {
 					albumItems[PanNum].GetComponent<MusicItem>().Set(musicList[i], j.SelectionStream.ShowForm(99086) != 0, i, i*j.SelectionStream.ShowForm(99090), this);
 					SetAlbumImage(albumItems[PanNum].GetComponent<MusicItem>(),i);
 				}
-				// Record which song this panel now shows; eij is what the skip check above and
+				// Record which song this panel now shows; rabiLineIndex is what the skip check above and
 				// LoadAlbumImages read.
-				eij[PanNum] = i;
+				rabiLineIndex[PanNum] = i;
 			}else if(albumItems[PanNum].active){
 				albumItems[PanNum].SetActiveRecursively(j.SelectionStream.ShowForm(99094) != 0);
 			}
@@ -593,8 +593,8 @@ public partial class SelectMusic : MonoBehaviour {
 	}
 	
 	private int GetCoulmTopLeft(){
-		// Converts the camera's x offset into a column number by dividing by the column width eig.
-		return (int)((albumCamera.transform.localPosition.x - j.SelectionStream.gpp(99110)) / eig);
+		// Converts the camera's x offset into a column number by dividing by the column width rabiLatelyFactorHold.
+		return (int)((albumCamera.transform.localPosition.x - j.SelectionStream.gpp(99110)) / rabiLatelyFactorHold);
 	}
 	
 	/*
@@ -605,7 +605,7 @@ public partial class SelectMusic : MonoBehaviour {
 	{
 		// Number of tile columns in the pool; columns are recycled modulo this count as the view
 		// scrolls.
-		int count = eii / j.SelectionStream.ShowForm(99114);
+		int count = nCaseRabiCount / j.SelectionStream.ShowForm(99114);
 		int range = GetCoulmTopLeft();
 		
 		// Rebuild only when the leftmost visible column changes, so small drags within a column
@@ -621,7 +621,7 @@ public partial class SelectMusic : MonoBehaviour {
 				int num = col % count;
 				int num2 = col * j.SelectionStream.ShowForm(99122);					// List
 				int num3 = num * j.SelectionStream.ShowForm(99126);					// Pan
-				SetPanelRow(num2, num3, col * eig);
+				SetPanelRow(num2, num3, col * rabiLatelyFactorHold);
 			}
 		}
 	}
@@ -651,7 +651,7 @@ public partial class SelectMusic : MonoBehaviour {
 		for(int i=j.SelectionStream.ShowForm(99158); i<albumItems.Count;i+=j.SelectionStream.ShowForm(99166)){
 			// Mark every panel as showing no song so the skip check in SetPanelRow cannot keep an
 			// old tile after a new song list.
-			eij[i] = j.SelectionStream.ShowForm(99162);
+			rabiLineIndex[i] = j.SelectionStream.ShowForm(99162);
 		}
 		
 		UIDraggableCamera drag = albumCamera.GetComponent<UIDraggableCamera>();
@@ -674,7 +674,7 @@ public partial class SelectMusic : MonoBehaviour {
 			}
 			eeq.GetComponent<UIDragCamera>().enabled = j.SelectionStream.ShowForm(99210) != 0;
 		}
-		// Must run after eil and eij are reset, otherwise stale panels would be kept.
+		// Must run after eil and rabiLineIndex are reset, otherwise stale panels would be kept.
 		RepositionItems();
 		
 		albumCamera.camera.enabled = j.SelectionStream.ShowForm(99214) != 0;

@@ -168,7 +168,6 @@ public partial class SelectMusic : MonoBehaviour
 		private UITexture eew;
 		private UITexture eex;
 		private UITexture eey;
-		private int eez;
 		private GameObject efc;
 		private GameObject efe;
 		private int efi;
@@ -195,15 +194,8 @@ public partial class SelectMusic : MonoBehaviour
 		private Vector3 ehw;
 		private string ehx;
 		private bool eia;
-		private Transform[] eib;
-		private string[] eic;
 		private bool eid;
-		private bool[] eie;
 		private UILabel eif;
-		private float eig;
-		private float eih;
-		private int eii;
-		private int[] eij;
 		private int eil;
 		private string[] eim;
 		private string ein;
@@ -287,6 +279,9 @@ public partial class SelectMusic : MonoBehaviour
 						GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (99862)),
 						GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (99870)),
 				};
+				// The category texts are read as eim[5] to eim[15] (SelectMusicCategory).
+				eim = new string[5 + rabiLineString.Length];
+				rabiLineString.CopyTo (eim, 5);
 		}
 
 		private static string defaultAlbumPath = j.PaneLoader.ShowForm (149368);
