@@ -1,0 +1,31 @@
+// Trial play without an account: the title's trial button, its popup and the fade lead to song select in guest mode;
+// a pick past the trial limit is refused there. The loading overlay's fade callback is what starts the trial.
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class TrialTests
+{
+    static object Field(object target, string name)
+    {
+        return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+    }
+
+    [Fact]
+    public void FadeCallbackRunsOnceWhenTheFadeEndsThoughItsDeadlineIsShorter()
+    {
+        EngineRun.Start();
+        var loading = new GameObject("LoadingUI").AddComponent<LoadingUI>();
+        EngineRun.Frames(1);
+        int calls = 0;
+        loading.ActiveLoadingFunc(0.5f, 1.0f, () => calls++);
+        EngineRun.Frames(54);
+        Assert.Equal(0, calls);
+        EngineRun.Frames(12);
+        Assert.Equal(1, calls);
+        EngineRun.Frames(60);
+        Assert.Equal(1, calls);
+        Assert.False(loading.mLoadingGo.activeSelf);
+    }
+}
