@@ -13,6 +13,33 @@ public class TrialTests
     }
 
     [Fact]
+    public void TrialButtonOpensGuestSongSelectAndRefusesAPickPastTheLimit()
+    {
+        EngineRun.Start();
+        Application.LoadLevel(Scenes.First);
+        EngineRun.Frames(2);
+        Application.LoadLevel("Main1");
+        EngineRun.Frames(2);
+        var title = GameObject.Find("NetworkTitle");
+        title.SendMessage("BtnProcess", new GameObject("Btn_TrialLogin"));
+        Assert.True(((GameObject)Field(title.GetComponent<NetworkTitle>(), "m_TrialPopup")).activeSelf);
+
+        title.SendMessage("BtnProc_TrialPopup", new GameObject("Btn_right"));
+        EngineRun.Frames(200);
+        Assert.Equal("Main1", Application.loadedLevelName);
+
+        title.SendMessage("BtnProc_TrialPopup", new GameObject("Btn_left"));
+        for (int i = 0; i < 300 && Application.loadedLevelName != "SelectMusic"; i++) EngineRun.Frames(1);
+        Assert.Equal("SelectMusic", Application.loadedLevelName);
+        var select = GameObject.Find("SelectMusic").GetComponent<SelectMusic>();
+        Assert.True((bool)Field(select, "isGuestMode"));
+
+        Engine.Exceptions.Clear();
+        select.gameObject.SendMessage("ControlMenu", new GameObject("Button_Start"));
+        Assert.Contains(Engine.Exceptions, e => e.StackTrace.Contains("SelectMusic.OpenTrialCompletePopup"));
+    }
+
+    [Fact]
     public void FadeCallbackRunsOnceWhenTheFadeEndsThoughItsDeadlineIsShorter()
     {
         EngineRun.Start();
