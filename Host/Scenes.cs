@@ -12,6 +12,14 @@ public static class Scenes
 
     static bool registered;
 
+    /// <summary>My room, under its name and under the table name that the code's returns to it load
+    /// (RankBox.BackToMyroom and GotchaBox.BackToMyroom, Option, Notice: j.PaneLoader.ShowForm(41152)).</summary>
+    static void MyRoom(string objectName, params Type[] components)
+    {
+        Engine.RegisterScene("MyRoom", objectName, components);
+        Engine.RegisterScene(j.PaneLoader.ShowForm(41152), objectName, components);
+    }
+
     public static void Register()
     {
         if (registered) return;
@@ -27,15 +35,15 @@ public static class Scenes
         Engine.RegisterScene("InputProfile", "InputProfile", typeof(InputProfile));
         Engine.RegisterScene("InputProfile", j.PaneLoader.ShowForm(13885), typeof(RegisterMember));
         Engine.RegisterScene("InputProfile", "NetTimeChecker", typeof(NetTimeChecker));
-        Engine.RegisterScene("MyRoom", "ContainerBase", typeof(CategoryLogic), typeof(RequestFriendList));
-        Engine.RegisterScene("MyRoom", j.PaneLoader.ShowForm(33735), typeof(NetworkMyroom));
-        Engine.RegisterScene("MyRoom", "CamMatchBox", typeof(MatchUser));
-        Engine.RegisterScene("MyRoom", "LayerDialog", typeof(ShowNEWS));
-        Engine.RegisterScene("MyRoom", j.PaneLoader.ShowForm(64348), typeof(BilboardManager));
-        Engine.RegisterScene("MyRoom", "AvataManager", typeof(AvataManager));
-        Engine.RegisterScene("MyRoom", "DispHeartRuby", typeof(DispHeartRuby));
-        Engine.RegisterScene("MyRoom", "TodayCPL", typeof(TodayCPL));
-        Engine.RegisterScene("MyRoom", "LobbyScripts", typeof(Item));
+        MyRoom("ContainerBase", typeof(CategoryLogic), typeof(RequestFriendList));
+        MyRoom(j.PaneLoader.ShowForm(33735), typeof(NetworkMyroom));
+        MyRoom("CamMatchBox", typeof(MatchUser));
+        MyRoom("LayerDialog", typeof(ShowNEWS));
+        MyRoom(j.PaneLoader.ShowForm(64348), typeof(BilboardManager));
+        MyRoom("AvataManager", typeof(AvataManager));
+        MyRoom("DispHeartRuby", typeof(DispHeartRuby));
+        MyRoom("TodayCPL", typeof(TodayCPL));
+        MyRoom("LobbyScripts", typeof(Item));
         Engine.RegisterScene("SelectMusic", "SelectMusic", typeof(SelectMusic));
         Engine.RegisterScene("GamePlay", "_GamePlay", typeof(GamePlay));
         Engine.RegisterScene("LevelUpAni", "UILevelUp", typeof(GlobalData).Assembly.GetType("UILevelUp"));
@@ -51,7 +59,7 @@ public static class Scenes
         Engine.RegisterScene("Option_page", "Option", typeof(Option));
         // my room hub: the tab buttons under the match box's menu camera, that MatchUser.Awake sorts by name
         foreach (string tab in new[] { "btn0", "btn1", "btn2", "btn3", "btn4", "latelyChrasu", "usechrase", "MatchUserBtn_Sub_USER", "MatchUserBtn_Sub_VISIT", "MatchUserBtn_Sub_VISITING", "MatchUserBtn_Sub_friend", "MyBlogBtn", "MatchUserBtn_Sub_FRIENDING", "OtherBlogBtn", "OtherListTogeBtn", "OtherBoardBtn", "OtherListBtnStarQuery", "OtherListBtnItemCount", "OtherListBtnRankingFull" })
-            Engine.RegisterScene("MyRoom", "Camera_Menu_Sub/" + tab);
+            MyRoom("Camera_Menu_Sub/" + tab);
         // sign-up (issue 28): the clause texts sit under the table that ClausesInit scales (RegisterMember.cs:644)
         Engine.RegisterScene("InputProfile", "Clause/Pop_service");
         // Issue 33 (gacha, gift box, clothing gift). The gacha's objects that GotchaBox.Awake reaches through parents
