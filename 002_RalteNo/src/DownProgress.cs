@@ -80,6 +80,7 @@ public class DownProgress : MonoBehaviour
 	void Awake()
     {
         //--暗黙的にサーバーのパスを作る--
+        GlobalData.LoadBeginInfo();
         string root = GlobalData.CreateUrl("assetbundle");
         verInfo.downProgress = this.GetComponent<DownProgress>();
         hash_Down.downProgress = verInfo.downProgress;

@@ -61,7 +61,7 @@ public static class FileHashUtil {
 	/// Reads the hash table that DownProgress downloaded (hash_&lt;platform&gt;.xml in the local
 	/// AssetBundles folder): each element under the root names a bundle file in its "name"
 	/// attribute and holds the file's SHA-1 as its text. Both tables are refilled: fileHashTable for
-	/// the hash checks, nameEnabled for the list of bundles to check.
+	/// the hash checks, nameEnabled for the names of the bundles to check.
 	/// </summary>
 	public static void LoadHashTable ()
 	{
@@ -82,7 +82,7 @@ public static class FileHashUtil {
 			if (name == null)
 				continue;
 			fileHashTable [name.Value] = node.InnerText.Trim ();
-			nameEnabled [name.Value] = node.InnerText.Trim ();
+			nameEnabled [name.Value] = name.Value;
 		}
 	}
 
