@@ -39,7 +39,11 @@ public class DownloadTests
             server.Log = log;
             Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
             try { EngineRun.Start(); run(server, log); }
-            finally { Environment.SetEnvironmentVariable("GAME_SERVER", null); }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_SERVER", null);
+                GlobalData.mainSvrURI = GlobalData.loginSvrURI = GlobalData.resourceSvrURI = GlobalData.chatSvrURI = GlobalData.subChatSvrURI = null;
+            }
         }
     }
 

@@ -1,0 +1,113 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The log-in at the title ("Main1", NetworkTitle) against the game server's stand-in, from the start: the password
+// log-in into my room, a wrong password, an account without a profile and a sign-in service.
+public class LoginTests
+{
+    static void Send(string method, object arg) { GameObject.Find("NetworkTitle").SendMessage(method, arg); }
+
+    static void Tap(string button) { Send("BtnProcess", new GameObject(button)); }
+
+    static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+
+    /// <summary>From the logo through the download to the log-in scene, then the password log-in button: the first
+    /// request goes without a password, and the reply asks for one.</summary>
+    static void ToPasswordLogin(GameServer.Server server)
+    {
+        Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
+        EngineRun.Start();
+        Application.LoadLevel(Scenes.First);
+        for (int i = 0; i < 300 && Application.loadedLevelName != "Main1"; i++)
+        {
+            Engine.Frame();
+            DownProgress download = UnityEngine.Object.FindObjectsOfType<DownProgress>().FirstOrDefault();
+            if (download != null && download.phase == DownProgress.SCENE_PHASE.CheckExtMemory)
+                download.gameObject.SendMessage("BtnProc_CheckExtMemory", new GameObject("dialog_ok"));
+        }
+        GlobalData.ResultTextLoad.dicLabelInfo[TextDescInfo.MSG_GateWaitShow] = "welcome " + j.PaneLoader.ShowForm(23145);
+        EngineRun.Frames(200);
+        Tap("Btn_PassLogin");
+        EngineRun.Frames(40);
+    }
+
+    static void WithServer(Action<GameServer.Server, StringWriter> run)
+    {
+        TextLoad kept = GlobalData.ResultTextLoad;
+        var log = new StringWriter();
+        using (var server = GameServer.Server.Start(0))
+        {
+            server.Log = log;
+            try { run(server, log); }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_SERVER", null);
+                GlobalData.ResultTextLoad = kept;
+                GlobalData.mainSvrURI = GlobalData.loginSvrURI = GlobalData.resourceSvrURI = GlobalData.chatSvrURI = GlobalData.subChatSvrURI = null;
+            }
+        }
+    }
+
+    [Fact]
+    public void PasswordLogInAfterAWrongOneActivatesThisDeviceAndEntersMyRoomWithTheAccountsData()
+    {
+        WithServer((server, log) =>
+        {
+            ToPasswordLogin(server);
+            Assert.Contains("-> 200 Login.LogIn", log.ToString());
+
+            Send("InputPassLogin", FileHashUtil.Md5Sum("wrong"));
+            EngineRun.Frames(10);
+            Assert.Equal("The password does not match an account.", Label("IlhDBQ=="));
+
+            Send("InputPassLogin", FileHashUtil.Md5Sum("dance123"));
+            EngineRun.Frames(10);
+            Tap("Btn_ActiveDevice");
+            EngineRun.Frames(10);
+            Assert.Equal("welcome Mira", Label("ctrolLogin_Dynamic_01_Text"));
+            EngineRun.Frames(120);
+
+            Assert.Equal("MyRoom", EngineRun.Loaded.SkipWhile(s => s != "Main1").Skip(1).First());
+            Assert.Equal("Mira", GlobalData.myAccountInfo.nameEnabled);
+            Assert.Equal("1001", GlobalData.myAccountInfo.idPosition);
+            Assert.Equal(12, GlobalData.myAccountInfo.level);
+            Assert.Equal(3400, GlobalData.myAccountInfo.exp);
+        });
+    }
+
+    [Fact]
+    public void AccountWithoutAProfileGoesToInputProfile()
+    {
+        WithServer((server, log) =>
+        {
+            ToPasswordLogin(server);
+            Send("InputPassLogin", FileHashUtil.Md5Sum("start123"));
+            EngineRun.Frames(10);
+            Tap("Btn_ActiveDevice");
+            EngineRun.Frames(30);
+
+            Assert.Equal("InputProfile", EngineRun.Loaded.SkipWhile(s => s != "Main1").Skip(1).First());
+            Assert.DoesNotContain("Login.UserData", log.ToString());
+        });
+    }
+
+    [Fact]
+    public void SignInServiceThatSignsNobodyInLeavesTheLogInButtonsAndSendsNothing()
+    {
+        WithServer((server, log) =>
+        {
+            ToPasswordLogin(server);
+            int requests = log.ToString().Split('\n').Length;
+            Tap("Btn_FacebookLogin");
+            EngineRun.Frames(30);
+
+            Assert.False(SOLMEVIAAndroidPluginManager.Instance().GetFacebookProxy().fbLoginInfo.IsLogin());
+            Assert.True(GameObject.Find("RegSend").activeSelf);
+            Assert.Equal(requests, log.ToString().Split('\n').Length);
+            Assert.Equal("Main1", Application.loadedLevelName);
+        });
+    }
+}
