@@ -17,7 +17,8 @@
 //   - The most specific reply answers: an exact path before a '*' path before any path, then the one that names more
 //     fields, then the longer path. Two replies that match a request equally well are an error (HTTP 500, logged),
 //     and two with the same path and field names are refused at start: where two requests send the same field
-//     names, one reply carries what each of their handlers reads.
+//     names, one reply carries what each of their handlers reads: the same field names on the same path (a null
+//     path is every path) are refused at start too; declare one Reply whose answer is Reply.Join(answerA, answerB).
 //   - A request that no reply matches gets 404 and a log line with its path and plain field names.
 using System;
 using System.Collections.Generic;
@@ -49,6 +50,15 @@ namespace GameServer
         /// <summary>An element named as the client's code looks it up under a table id (j.PaneLoader.ShowForm(id)).</summary>
         public static XElement Node(int id, params object[] content) { return new XElement(j.PaneLoader.ShowForm(id), content); }
 
+        /// <summary>One answer that carries what the handlers of several requests read, for requests that send the same
+        /// field names: the elements of each answer in turn under one root.</summary>
+        public static Func<Request, World, object> Join(params Func<Request, World, object>[] answers)
+        {
+            return (request, world) => Xml(answers.Select(a => a(request, world)).OfType<XElement>().SelectMany(x => x.Elements()).ToArray());
+        }
+
+        internal bool Meets(Reply other) { return Path == null || other.Path == null || Path == other.Path; }
+
         internal bool Matches(Request request)
         {
             if (Path != null && (Path.EndsWith("*") ? !request.Path.StartsWith(Path.TrimEnd('*'), StringComparison.Ordinal) : request.Path != Path)) return false;
@@ -79,12 +89,12 @@ namespace GameServer
                 {
                     if (field.FieldType != typeof(Reply) || !(field.GetValue(null) is Reply reply)) continue;
                     reply.Name = type.Name + "." + field.Name;
-                    if (seen.TryGetValue(reply.Pattern, out Reply other))
-                    {
-                        if (other.Answer.Method == reply.Answer.Method) continue;
+                    if (seen.TryGetValue(reply.Pattern, out Reply other) && other.Answer.Method == reply.Answer.Method) continue;
+                    // The same field names on the same path (a null path is every path) are one request to the server.
+                    other = replies.FirstOrDefault(r => r.Fields.OrderBy(f => f, StringComparer.Ordinal).SequenceEqual(reply.Fields.OrderBy(f => f, StringComparer.Ordinal), StringComparer.Ordinal) && r.Meets(reply));
+                    if (other != null)
                         throw new InvalidOperationException("two replies for one request: " + other.Name + " and " + reply.Name +
-                                                            " (" + reply.Pattern + "); write one reply that carries both");
-                    }
+                                                            " (" + reply.Pattern + "); write one reply that carries both (Reply.Join)");
                     seen[reply.Pattern] = reply;
                     replies.Add(reply);
                 }

@@ -20,7 +20,8 @@ namespace GameServer.Replies
         static readonly string Command = F(8494), Session = F(12879), Password = F(13217), User = F(13725), Version = F(13557);
 
         public static readonly Reply LogIn = new Reply(null, new[] { Command, Session, Version, F(13564), F(13581), F(13598), F(13619), F(13632) }, AnswerLogIn);
-        public static readonly Reply AccountData = new Reply(null, new[] { Command, Session }, AnswerAccountData);
+        /// <summary>The ranking list (Ranking.cs) sends the same field names: one reply carries what both handlers read.</summary>
+        public static readonly Reply AccountData = new Reply(null, new[] { Command, Session }, Reply.Join(AnswerAccountData, Ranking.Answer));
         public static readonly Reply UserData = new Reply(null, new[] { Command, Session, User, Version }, AnswerUserData);
         public static readonly Reply Portrait = new Reply(null, new[] { Command, Session, User }, AnswerPortrait);
 
