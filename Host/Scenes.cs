@@ -54,5 +54,7 @@ public static class Scenes
             Engine.RegisterScene("MyRoom", "Camera_Menu_Sub/" + tab);
         // sign-up (issue 28): the clause texts sit under the table that ClausesInit scales (RegisterMember.cs:644)
         Engine.RegisterScene("InputProfile", "Clause/Pop_service");
+        // Cash shop (issue 32): the shop that the music page's CashShopManager finds under "Menu" (CashShopManager.cs:27).
+        Engine.RegisterScene("MusicPage", "Menu", typeof(CashShop));
     }
 }

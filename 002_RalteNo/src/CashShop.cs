@@ -863,6 +863,7 @@ public partial class CashShop : MonoBehaviour
 			
 			GlobalData.PHM.
 				RequestInventory();
+			GlobalData.PHM.ApplyMoneyNode( itemSet );
 		}
 		else
 		{
@@ -871,8 +872,6 @@ public partial class CashShop : MonoBehaviour
 				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_PURCHASE_FAIL ),
 				0.5f );
 		}
-		
-		GlobalData.PHM.ApplyMoneyNode( itemSet );
 	}
 	
 	/// <summary>
@@ -947,6 +946,7 @@ public partial class CashShop : MonoBehaviour
 				// 이펙트
 				bool ret1 = GlobalMusicManager.Instance.OpenVoice( eVOICE.PURCHASE, 0.3f );
 			}
+			GlobalData.PHM.ApplyMoneyNode( itemSet );
 		}
 		else
 		{
@@ -955,8 +955,6 @@ public partial class CashShop : MonoBehaviour
 				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_PURCHASE_FAIL ),
 				0.5f );
 		}
-		
-		GlobalData.PHM.ApplyMoneyNode( itemSet );
 	}
 	
 	/// <summary>

@@ -71,9 +71,9 @@ public partial class Item : MonoBehaviour{
     UILabel[] bto = new UILabel[5];
     Shader btp;
     Vector3 btq = Vector3.one;
-    float[] btr = new float[2]{ 0.0f, 0.0f};
-    float[] bts = new float[2]{ 0.0f, 0.0f};
-    float[] btt = new float[2]{ 0.0f, 0.0f};
+    float[] btr = new float[5];
+    float[] bts = new float[5];
+    float[] btt = new float[5];
     string btu = string.Empty;
     public GeneralPrice btv;
     Dictionary<int, ItemBOX> btw = new Dictionary<int, ItemBOX>();

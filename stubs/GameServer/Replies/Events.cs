@@ -1,7 +1,7 @@
 // Stand-in for the game server's event replies (EventBox, issue 29): the event list (DataProtocol.JoinDevice,
 // DataProtocol.cs:2319 -> EventBox.Recv_sendReqEventList) and accepting one (DataProtocol.DeleteActivator,
 // DataProtocol.cs:2335 -> EventBox.Recv_sendUpdateEvent). The list is the world's "events"; an accepted event leaves
-// it. An event that the world no longer holds is refused (R 0).
+// it. An event that the world no longer holds is refused (R 0). The closet list sends the same fields: ItemShop.Closet.
 using System.Linq;
 using System.Xml.Linq;
 
@@ -19,7 +19,7 @@ namespace GameServer.Replies
             return Reply.Xml(world.List("events").Select(e => new XElement("event",
                 new[] { "idx", "uid", "nick", "talk", "alert", "item", "link", "action" }
                     .Where(name => e[name] != null && e[name].ToString() != "" && e[name].ToString() != "0")
-                    .Select(name => new XElement(name, e[name].ToString())))));
+                    .Select(name => new XElement(name, e[name].ToString())))), ItemShop.Closet(world));
         }
 
         static object AnswerAccept(Request request, World world)

@@ -1,0 +1,50 @@
+// Stand-in for the game server's item shop replies (Item, issue 31). The closet list (DataProtocol.CloseServer,
+// DataProtocol.cs:1559 -> Item.Recv_sendReqInventory, Item.10.cs:17, and PlayHeartManager.Recv_sendReqInventory) sends
+// the same fields as the event list, so Events.List carries its rows (Closet below): the world's items as "item" rows
+// with their id in "code", and the balances. A buy (DataProtocol.AttachSolution, DataProtocol.cs:1607 ->
+// Item.Recv_sendUseInventory2, Item.8.cs:14, and CashShop.Recv_sendUseInventory, CashShop.cs:849) takes the price from
+// the balance of its currency (1 stars, 2 rubies) and adds the item, or the hearts where it names a count; a price
+// above that balance is refused.
+using System.Linq;
+using System.Text.Json.Nodes;
+using System.Xml.Linq;
+
+namespace GameServer.Replies
+{
+    static class ItemShop
+    {
+        const int Stars = 1, Rubies = 2;
+
+        static string F(int id) { return j.PaneLoader.ShowForm(id); }
+
+        public static readonly Reply Buy = new Reply(null, new[] { F(12879), F(8494), F(11085), F(14218), F(14433), F(14444), F(13557), F(13564) }, AnswerBuy);
+
+        /// <summary>The closet rows and the balances, as the closet list's handlers read them.</summary>
+        public static object[] Closet(World world)
+        {
+            return world.List("items").Select(i => (object)new XElement("item", new XElement("code", i["id"].ToString()))).Concat(Money(world)).ToArray();
+        }
+
+        /// <summary>The balances under the names PlayHeartManager.ApplyMoneyNode reads.</summary>
+        public static XElement[] Money(World world)
+        {
+            JsonObject money = world.Section("money");
+            return new[] { Reply.Node(28278, (int)money["gold"]), Reply.Node(28295, (int)money["rubies"]), Reply.Node(28312, (int)money["hearts"]),
+                           Reply.Node(52813, (int)money["stars"]) };
+        }
+
+        static object AnswerBuy(Request request, World world)
+        {
+            JsonObject money = world.Section("money");
+            int.TryParse(request[F(11085)], out int currency);
+            int.TryParse(request[F(14218)], out int price);
+            string balance = currency == Stars ? "stars" : currency == Rubies ? "rubies" : null;
+            if (balance != null && price > (int)money[balance])
+                return Reply.Xml(Reply.Node(9891, 0), Reply.Node(9931, 0), Money(world));
+            if (balance != null) money[balance] = (int)money[balance] - price;
+            if (int.TryParse(request[F(14444)], out int hearts)) money["hearts"] = (int)money["hearts"] + hearts;
+            else if (int.TryParse(request[F(14433)], out int id)) world.List("items").Add(new JsonObject { ["id"] = id, ["count"] = 1, ["worn"] = false });
+            return Reply.Xml(Reply.Node(9891, 1), Reply.Node(9931, 1), Money(world));
+        }
+    }
+}
