@@ -79,5 +79,7 @@ public static class Scenes
         Engine.RegisterScene("LT_PresentClothUI", "PresentClothBox", typeof(PresentClothBox));
         // the gift box's tab bar, whose children gsText.SetTabButton_PresentBox labels (PresentBox.cs:193)
         Engine.RegisterScene("PresentBoxPage", "PresentTabs/" + j.PaneLoader.ShowForm(101757));
+        // Cash shop (issue 32): the shop that the music page's CashShopManager finds under "Menu" (CashShopManager.cs:27).
+        Engine.RegisterScene("MusicPage", "Menu", typeof(CashShop));
     }
 }

@@ -14,8 +14,8 @@
 //     take the document's first child as the root; Reply.Xml makes one, Reply.Node names an element by
 //     its table id), a string, or a byte[]; null answers 404. A log-in reply that gives the client a field key takes it
 //     from request.HandOutKey(): the client's later fields are encrypted with it and read back with it (Keys.cs).
-//   - The most specific reply answers: an exact path before a '*' path before any path, then the one that names more
-//     fields, then the longer path. Two replies that match a request equally well are an error (HTTP 500, logged),
+//   - The most specific reply answers: the one that names more fields, then an exact path before a '*' path before any
+//     path, then the longer path. Two replies that match a request equally well are an error (HTTP 500, logged),
 //     and two with the same path and field names are refused at start: where two requests send the same field
 //     names, one reply carries what each of their handlers reads: the same field names on the same path (a null
 //     path is every path) are refused at start too; declare one Reply whose answer is Reply.Join(answerA, answerB).
@@ -65,10 +65,10 @@ namespace GameServer
             return Fields.All(request.Fields.ContainsKey);
         }
 
-        /// <summary>How specific the reply is: path kind, then field count, then path length.</summary>
+        /// <summary>How specific the reply is: field count, then path kind, then path length.</summary>
         internal (int, int, int) Rank
         {
-            get { return (Path == null ? 0 : Path.EndsWith("*") ? 1 : 2, Fields.Count, Path == null ? 0 : Path.Length); }
+            get { return (Fields.Count, Path == null ? 0 : Path.EndsWith("*") ? 1 : 2, Path == null ? 0 : Path.Length); }
         }
 
         internal string Pattern { get { return (Path ?? "*any*") + " [" + string.Join(", ", Fields.OrderBy(f => f, StringComparer.Ordinal)) + "]"; } }
