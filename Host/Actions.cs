@@ -91,6 +91,7 @@ public class Actions
     {
         if (w.Length < 2) { output.WriteLine("send: OBJECT METHOD [ARG]"); return; }
         GameObject target = GameObject.Find(w[0]);
+        if (target == null) { output.WriteLine("send: no object " + w[0] + " in this scene"); return; }
         object value = w.Length > 2 ? w[2] : null;
         if (Handlers(target, w[1]).Any(m => m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(GameObject)))
             value = w.Length < 3 ? target : target.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject).FirstOrDefault(g => g.name == w[2]) ?? new GameObject(w[2]);
