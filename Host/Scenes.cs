@@ -54,5 +54,8 @@ public static class Scenes
             Engine.RegisterScene("MyRoom", "Camera_Menu_Sub/" + tab);
         // sign-up (issue 28): the clause texts sit under the table that ClausesInit scales (RegisterMember.cs:644)
         Engine.RegisterScene("InputProfile", "Clause/Pop_service");
+        // friend surfing (issue 34): the member's name label sits two levels under the list parts that SurfingBox moves
+        Engine.RegisterScene("Surfing", "Surfing/ListParts");
+        Engine.RegisterScene("Surfing", "ListParts/label_UserID");
     }
 }

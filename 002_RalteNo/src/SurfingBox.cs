@@ -69,7 +69,7 @@ public partial class SurfingBox : MonoBehaviour
 			profilebox.dwe = this;
 		}
 
-		obj = GameObject.Find("Club_Room_Param");
+		obj = GameObject.Find("_ClubBase");
 		if( obj != null ){
 			clubPlay = obj.GetComponent<ClubPlay>();
 			isClubInvite = GlobalData.FRIEND_BOX_MODE_CLUB_INVITE != 0;

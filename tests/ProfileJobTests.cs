@@ -1,0 +1,52 @@
+// profile job (issue 34): friend surfing from a member's profile against the server's stand-in. The member's friend
+// list comes from the world; a member with none gets the code's empty-list text.
+using System;
+using UnityEngine;
+using Xunit;
+
+public class ProfileJobTests
+{
+    static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+
+    // The profile hands its member to the Surfing scene through myAccountInfo (ProfileBox.SurfingZzakMode) and loads it
+    // additively; the player is signed in as the log-in leaves it.
+    static void Surf(string uid, string nickname)
+    {
+        using (var server = GameServer.Server.Start(0))
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
+            try
+            {
+                EngineRun.Start();
+                GlobalData.ResultTextLoad = new TextLoad { dicLabelInfo = new System.Collections.Generic.Dictionary<TextDescInfo, string>() };
+                foreach (TextDescInfo id in Enum.GetValues(typeof(TextDescInfo))) GlobalData.ResultTextLoad.dicLabelInfo[id] = "text " + id;
+                Application.LoadLevel(Scenes.First);
+                EngineRun.Frames(3);
+                GlobalData.sessionKey = "k";
+                GlobalData.myAccountInfo.idPosition = "1001";
+                GlobalData.myAccountInfo.targetUid = uid;
+                GlobalData.myAccountInfo.rootHandler = nickname;
+                Application.LoadLevelAdditive("Surfing");
+                EngineRun.Frames(30);
+            }
+            finally { Environment.SetEnvironmentVariable("GAME_SERVER", null); }
+        }
+    }
+
+    [Fact]
+    public void SurfingAMembersFriendsFromTheirProfileListsTheWorldsFriends()
+    {
+        Surf("2001", "Tobi");
+
+        Assert.Equal("Tobi" + "text " + TextDescInfo.FRIENDBOX_POST_SURFLIST, Label("label_UserID"));
+        Assert.Equal("", Label("My_Portrait_label"));
+    }
+
+    [Fact]
+    public void AMemberWithoutFriendsGetsTheEmptyListText()
+    {
+        Surf("2999", "Nobody");
+
+        Assert.Equal("text " + TextDescInfo.FRIENDBOX_EMPTY, Label("My_Portrait_label"));
+    }
+}
