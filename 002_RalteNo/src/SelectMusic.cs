@@ -165,27 +165,26 @@ public partial class SelectMusic : MonoBehaviour
 		private GameObject ees;
 		private GameObject eet;
 		private Texture eev;
-		private UITexture eew;
-		private UITexture eex;
-		private UITexture eey;
-		private int eez;
-		private GameObject efc;
+		public UITexture eew;
+		public UITexture eex;
+		public UITexture eey;
+		public GameObject efc;
 		private GameObject efe;
 		private int efi;
-		private UILabel efv;
-		private UILabel efw;
-		private Transform ega;
+		public UILabel efv;
+		public UILabel efw;
+		public Transform ega;
 		private IEnumerator egg;
 		private UILabel ego;
-		private UILabel egp;
-		private UILabel egq;
-		private UILabel egr;
+		public UILabel egp;
+		public UILabel egq;
+		public UILabel egr;
 		private UISprite egs;
-		private UILabel egt;
-		private Transform egu;
-		private Transform egv;
-		private UILabel egy;
-		private UISprite egz;
+		public UILabel egt;
+		public Transform egu;
+		public Transform egv;
+		public UILabel egy;
+		public UISprite egz;
 		private float ehj;
 		private UISprite ehm;
 		private UISprite ehn;
@@ -195,15 +194,8 @@ public partial class SelectMusic : MonoBehaviour
 		private Vector3 ehw;
 		private string ehx;
 		private bool eia;
-		private Transform[] eib;
-		private string[] eic;
 		private bool eid;
-		private bool[] eie;
 		private UILabel eif;
-		private float eig;
-		private float eih;
-		private int eii;
-		private int[] eij;
 		private int eil;
 		private string[] eim;
 		private string ein;
@@ -212,7 +204,7 @@ public partial class SelectMusic : MonoBehaviour
 		private Dictionary<string, int> eiq;
 		private Dictionary<string, int> eix;
 		private Dictionary<string, int> eiy;
-		private GameObject BGCamera;
+		public GameObject BGCamera;
 		private float cameraResumeTime;
 		private bool isCameraActive;
 		private string cooperContainer;
@@ -224,15 +216,15 @@ public partial class SelectMusic : MonoBehaviour
 		private bool isPreviewPlaying;
 		private bool needDownload;
 		private bool waitingStoragePermission;
-		private UISprite introIcon;
-		private UILabel introLabel;
-		private UILabel introStateLabel;
-		private UILabel playTimeLabel;
-		private UISprite startButtonSprite;
-		private UITexture jacketLoader;
+		public UISprite introIcon;
+		public UILabel introLabel;
+		public UILabel introStateLabel;
+		public UILabel playTimeLabel;
+		public UISprite startButtonSprite;
+		public UITexture jacketLoader;
 		private Vector3 loadingAreaPosition;
-		private GameObject musicInfoPanel;
-		private GameObject musicListPanel;
+		public GameObject musicInfoPanel;
+		public GameObject musicListPanel;
 		private float nextInputTime;
 		private string reasonCode;
 		private List<PlayScoreInfo> recordIndex;
@@ -287,6 +279,9 @@ public partial class SelectMusic : MonoBehaviour
 						GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (99862)),
 						GlobalData.ResultTextLoad.GetTextDesc ((TextDescInfo)j.SelectionStream.ShowForm (99870)),
 				};
+				// The category texts are read as eim[5] to eim[15] (SelectMusicCategory).
+				eim = new string[5 + rabiLineString.Length];
+				rabiLineString.CopyTo (eim, 5);
 		}
 
 		private static string defaultAlbumPath = j.PaneLoader.ShowForm (149368);
