@@ -81,5 +81,8 @@ public static class Scenes
         Engine.RegisterScene("PresentBoxPage", "PresentTabs/" + j.PaneLoader.ShowForm(101757));
         // Cash shop (issue 32): the shop that the music page's CashShopManager finds under "Menu" (CashShopManager.cs:27).
         Engine.RegisterScene("MusicPage", "Menu", typeof(CashShop));
+        // friend surfing (issue 34): the member's name label sits two levels under the list parts that SurfingBox moves
+        Engine.RegisterScene("Surfing", "Surfing/ListParts");
+        Engine.RegisterScene("Surfing", "ListParts/label_UserID");
     }
 }

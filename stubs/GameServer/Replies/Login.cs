@@ -22,7 +22,8 @@ namespace GameServer.Replies
         public static readonly Reply LogIn = new Reply(null, new[] { Command, Session, Version, F(13564), F(13581), F(13598), F(13619), F(13632) }, AnswerLogIn);
         /// <summary>The ranking list (Ranking.cs) sends the same field names: one reply carries what both handlers read.</summary>
         public static readonly Reply AccountData = new Reply(null, new[] { Command, Session }, Reply.Join(AnswerAccountData, Ranking.Answer));
-        public static readonly Reply UserData = new Reply(null, new[] { Command, Session, User, Version }, AnswerUserData);
+        /// <summary>The friend list (Surfing.cs) sends the same field names: one reply carries what both handlers read.</summary>
+        public static readonly Reply UserData = new Reply(null, new[] { Command, Session, User, Version }, Reply.Join(AnswerUserData, Surfing.Friends));
         public static readonly Reply Portrait = new Reply(null, new[] { Command, Session, User }, AnswerPortrait);
 
         static object Result(int major, int minor, params object[] content)
