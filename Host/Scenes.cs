@@ -71,5 +71,9 @@ public static class Scenes
         Engine.RegisterScene("LT_PresentClothUI", "PresentClothBox", typeof(PresentClothBox));
         // the gift box's tab bar, whose children gsText.SetTabButton_PresentBox labels (PresentBox.cs:193)
         Engine.RegisterScene("PresentBoxPage", "PresentTabs/" + j.PaneLoader.ShowForm(101757));
+        // options (issue 39): the voice grid three levels under the voice box (Option.Awake, Option.cs:280-283), whose
+        // levels the code does not name; the title that log-out returns to (Option.LoadLevelTitle, Option.cs:1357)
+        Engine.RegisterScene("Option_page", "voiceBox/voiceBox1/voiceBox2/voiceGridParent/" + j.PaneLoader.ShowForm(111402));
+        Engine.RegisterScene(j.PaneLoader.ShowForm(16833), "MainLogic", typeof(NetCostLogic));
     }
 }
