@@ -1,9 +1,5 @@
 // Stand-in for the game server's option-screen replies (issue 39):
-// - log out (DataProtocol.ToggleDialog, DataProtocol.cs:365 -> Option.Recv_sendLogOutDevice, Option.cs:1092): the
-//   request carries only the command and session key, as several other requests do, so this reply answers all of
-//   them (and no request that carries more) with the result elements their handlers read (actions and flag 1:
-//   success) and changes nothing;
-// - a coupon (DataProtocol.NavigateNode, DataProtocol.cs:2371 -> Option.Recv_sendReqEventPartner, Option.cs:1242):
+// a coupon (DataProtocol.NavigateNode, DataProtocol.cs:2371 -> Option.Recv_sendReqEventPartner, Option.cs:1242):
 //   the world's "coupons" hold the codes; a known unused code is marked used (actions 1), an unknown or used one is
 //   refused (actions 0). The message that the popup shows is the world's.
 using System.Linq;
@@ -15,14 +11,7 @@ namespace GameServer.Replies
     {
         static string F(int id) { return j.PaneLoader.ShowForm(id); }
 
-        public static readonly Reply Session = new Reply(null, new[] { F(8494), F(12879) }, AnswerSession);
-        public static readonly Reply Coupon = new Reply(null, new[] { F(12879), F(8494), F(15372), F(14218), F(13557), F(13564), F(13619) }, AnswerCoupon);
-
-        static object AnswerSession(Request request, World world)
-        {
-            if (request.Fields.Count != 2) return null;
-            return Reply.Xml(Reply.Node(9891, 1), Reply.Node(9931, 1));
-        }
+        public static readonly Reply Coupon = new Reply(F(15640), new[] { F(12879), F(8494), F(15372), F(14218), F(13557), F(13564), F(13619) }, AnswerCoupon);
 
         static object AnswerCoupon(Request request, World world)
         {
