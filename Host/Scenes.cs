@@ -84,5 +84,9 @@ public static class Scenes
         // friend surfing (issue 34): the member's name label sits two levels under the list parts that SurfingBox moves
         Engine.RegisterScene("Surfing", "Surfing/ListParts");
         Engine.RegisterScene("Surfing", "ListParts/label_UserID");
+        // options (issue 39): the voice grid three levels under the voice box (Option.Awake, Option.cs:280-283), whose
+        // levels the code does not name; the title that log-out returns to (Option.LoadLevelTitle, Option.cs:1357)
+        Engine.RegisterScene("Option_page", "voiceBox/voiceBox1/voiceBox2/voiceGridParent/" + j.PaneLoader.ShowForm(111402));
+        Engine.RegisterScene(j.PaneLoader.ShowForm(16833), "MainLogic", typeof(NetCostLogic));
     }
 }

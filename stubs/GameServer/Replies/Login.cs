@@ -22,8 +22,10 @@ namespace GameServer.Replies
         public static readonly Reply LogIn = new Reply(null, new[] { Command, Session, Version, F(13564), F(13581), F(13598), F(13619), F(13632) }, AnswerLogIn);
         /// <summary>The ranking list (Ranking.cs) sends the same field names: one reply carries what both handlers read.</summary>
         public static readonly Reply AccountData = new Reply(null, new[] { Command, Session }, Reply.Join(AnswerAccountData, Ranking.Answer));
-        /// <summary>The friend list (Surfing.cs) sends the same field names: one reply carries what both handlers read.</summary>
-        public static readonly Reply UserData = new Reply(null, new[] { Command, Session, User, Version }, Reply.Join(AnswerUserData, Surfing.Friends));
+        /// <summary>The friend list (Surfing.cs) sends the same field names: the log-in asks it with no member, the friend
+        /// list for a member.</summary>
+        public static readonly Reply UserData = new Reply(null, new[] { Command, Session, User, Version },
+            (request, world) => string.IsNullOrEmpty(request[User]) ? AnswerUserData(request, world) : Surfing.Friends(request, world));
         public static readonly Reply Portrait = new Reply(null, new[] { Command, Session, User }, AnswerPortrait);
 
         static object Result(int major, int minor, params object[] content)
