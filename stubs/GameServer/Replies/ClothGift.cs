@@ -12,7 +12,7 @@ namespace GameServer.Replies
     static class ClothGift
     {
         public static readonly Reply Inventory = new Reply(j.PaneLoader.ShowForm(15640),
-            new[] { j.PaneLoader.ShowForm(13725), j.PaneLoader.ShowForm(13619) }, AnswerInventory);
+            new[] { j.PaneLoader.ShowForm(12879), j.PaneLoader.ShowForm(8494), j.PaneLoader.ShowForm(13725), j.PaneLoader.ShowForm(13619) }, AnswerInventory);
 
         public static readonly Reply Gift = new Reply(j.PaneLoader.ShowForm(15640),
             new[] { j.PaneLoader.ShowForm(11085), j.PaneLoader.ShowForm(14218), j.PaneLoader.ShowForm(14433), j.PaneLoader.ShowForm(14444),

@@ -4,6 +4,7 @@
 // Recv_sendUseInventory_Cookie). The item-use request carries the same field names as a clothing gift sent without a
 // message (DataProtocol.ShowForm, PresentClothBox), so this one reply answers both: a type of 1002 is the gacha's.
 // The world's "gacha" section holds the prices (stars, and the cash that the client keeps as its rubies), the three lists (dragon, costume, toy) and the items the next draws give.
+// Replies with few fields also name the session key and command that every request carries (s12879, s8494), so that they outrank a reply naming only those two.
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Xml.Linq;
@@ -14,7 +15,7 @@ namespace GameServer.Replies
     {
         const string DrawToken = "50003753";
 
-        public static readonly Reply List = new Reply(j.PaneLoader.ShowForm(15640), new[] { j.PaneLoader.ShowForm(15477) }, AnswerList);
+        public static readonly Reply List = new Reply(j.PaneLoader.ShowForm(15640), new[] { j.PaneLoader.ShowForm(12879), j.PaneLoader.ShowForm(8494), j.PaneLoader.ShowForm(15477) }, AnswerList);
 
         public static readonly Reply UseItem = new Reply(j.PaneLoader.ShowForm(15640),
             new[] { j.PaneLoader.ShowForm(11085), j.PaneLoader.ShowForm(14218), j.PaneLoader.ShowForm(14433), j.PaneLoader.ShowForm(14444) },

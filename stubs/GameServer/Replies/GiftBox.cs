@@ -15,7 +15,7 @@ namespace GameServer.Replies
             new[] { j.PaneLoader.ShowForm(13725), j.PaneLoader.ShowForm(9945), j.PaneLoader.ShowForm(8489), j.PaneLoader.ShowForm(14280),
                     j.PaneLoader.ShowForm(14287), j.PaneLoader.ShowForm(2383) }, AnswerList);
 
-        public static readonly Reply Accept = new Reply(j.PaneLoader.ShowForm(15640), new[] { j.PaneLoader.ShowForm(9945) }, AnswerAccept);
+        public static readonly Reply Accept = new Reply(j.PaneLoader.ShowForm(15640), new[] { j.PaneLoader.ShowForm(12879), j.PaneLoader.ShowForm(8494), j.PaneLoader.ShowForm(9945) }, AnswerAccept);
 
         static object AnswerList(Request request, World world)
         {
