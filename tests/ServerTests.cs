@@ -28,7 +28,7 @@ public class ServerTests
                 Assert.Contains(server.Address, settings);
 
                 GlobalData.LoadBeginInfo();
-                Assert.Equal(new[] { server.Address, server.Address, server.Address, server.Address },
+                Assert.Equal(new[] { server.Address, server.Address + GameServer.Replies.Login.Folder, server.Address, server.Address },
                              new[] { GlobalData.mainSvrURI, GlobalData.loginSvrURI, GlobalData.resourceSvrURI, GlobalData.chatSvrURI });
             }
             finally

@@ -13,15 +13,19 @@ using System.Xml.Linq;
 
 namespace GameServer.Replies
 {
-    static class Login
+    public static class Login
     {
         static string F(int id) { return j.PaneLoader.ShowForm(id); }
 
         static readonly string Command = F(8494), Session = F(12879), Password = F(13217), User = F(13725), Version = F(13557);
 
         public static readonly Reply LogIn = new Reply(null, new[] { Command, Session, Version, F(13564), F(13581), F(13598), F(13619), F(13632) }, AnswerLogIn);
-        /// <summary>The ranking list (Ranking.cs) sends the same field names: one reply carries what both handlers read.</summary>
-        public static readonly Reply AccountData = new Reply(null, new[] { Command, Session }, Reply.Join(AnswerAccountData, Ranking.Answer));
+        /// <summary>The log-in server's folder under the stand-in's address (named in the version check's reply).</summary>
+        public const string Folder = "login/";
+
+        /// <summary>The log-out (Options.cs) sends the same field names to the log-in server: one reply carries what both
+        /// handlers read. The ranking list sends them to the main server (Ranking.cs).</summary>
+        public static readonly Reply AccountData = new Reply(Folder + F(15640), new[] { Command, Session }, Reply.Join(AnswerAccountData, Options.LogOut));
         /// <summary>The friend list (Surfing.cs) sends the same field names: the log-in asks it with no member, the friend
         /// list for a member.</summary>
         public static readonly Reply UserData = new Reply(null, new[] { Command, Session, User, Version },

@@ -2,6 +2,9 @@
 // a coupon (DataProtocol.NavigateNode, DataProtocol.cs:2371 -> Option.Recv_sendReqEventPartner, Option.cs:1242):
 //   the world's "coupons" hold the codes; a known unused code is marked used (actions 1), an unknown or used one is
 //   refused (actions 0). The message that the popup shows is the world's.
+// the log-out (DataProtocol.ToggleDialog(recv, error), DataProtocol.cs:365 -> Option.Recv_sendLogOutDevice, Option.cs:1092):
+//   actions and flag 1; it sends the log-in's account-data field names to the log-in server, so Login.AccountData
+//   carries it.
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -12,6 +15,11 @@ namespace GameServer.Replies
         static string F(int id) { return j.PaneLoader.ShowForm(id); }
 
         public static readonly Reply Coupon = new Reply(F(15640), new[] { F(12879), F(8494), F(15372), F(14218), F(13557), F(13564), F(13619) }, AnswerCoupon);
+
+        internal static object LogOut(Request request, World world)
+        {
+            return Reply.Xml(Reply.Node(9891, 1), Reply.Node(9931, 1));
+        }
 
         static object AnswerCoupon(Request request, World world)
         {

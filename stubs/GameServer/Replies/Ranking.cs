@@ -14,8 +14,10 @@ namespace GameServer.Replies
         static readonly int[] Groups = { 9938, 140508, 140522, 140515 };
         static readonly string[] GroupNames = { null, "friends", "photo", "weekly" };
 
-        /// <summary>The request sends the same field names as the log-in's account data: Login.AccountData carries both.</summary>
-        internal static object Answer(Request request, World world)
+        public static readonly Reply List = new Reply(j.PaneLoader.ShowForm(15640),
+            new[] { j.PaneLoader.ShowForm(8494), j.PaneLoader.ShowForm(12879) }, Answer);
+
+        static object Answer(Request request, World world)
         {
             var reply = Reply.Xml(Reply.Node(9891, 1), Reply.Node(9931, 0));
             string me = world.Player["uid"].ToString();
