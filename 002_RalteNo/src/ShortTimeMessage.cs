@@ -57,9 +57,9 @@ public partial class ShortTimeMessage : MonoBehaviour
             GameObject tipBoxNewContainer = GameObject.Find("TipBox");
             root = tipBoxNewContainer;
             buttonLabel = null;
-            for (int ifoo = 0; ifoo < root.transform.GetChildCount(); ++ifoo)
+            foreach (string part in new[] { "BoxUp", "BoxTip", "Popup_Info_Text", "Popup_Title_Text", "Popup_Title_Sprite", "Popup_Title" })
             {
-                Transform _childObj = root.transform.GetChild(ifoo);
+                Transform _childObj = root.transform.Find(part);
                
                 switch (_childObj.name)
                 {
@@ -67,31 +67,15 @@ public partial class ShortTimeMessage : MonoBehaviour
                         {
                             GameObject tipBoxTipContainer = _childObj.gameObject;
                             confirmButton = tipBoxTipContainer;
-                            for (int jfoo = 0; jfoo < _childObj.GetChildCount(); ++jfoo)
-                            {
-                                
-                                Transform childOfChildObj = _childObj.GetChild(jfoo);
-                                if (null == buttonLabel)
-                                {
-                                    UILabel tipBoxTipLabel = childOfChildObj.GetComponent<UILabel>();
-                                    buttonLabel = tipBoxTipLabel;
-                                }
-                            }
+                            buttonLabel = _childObj.GetComponentInChildren<UILabel>();
                             break;
                         }
                     case "BoxTip":
                         {
                             GameObject tipBoxTipContainer = _childObj.gameObject;
                             boxTip = tipBoxTipContainer;
-                            for (int jfoo = 0; jfoo < _childObj.GetChildCount(); ++jfoo)
-                            {
-                                Transform childOfChildObj = _childObj.GetChild(jfoo);
-                                if (childOfChildObj.name == "Sprite")
-                                {
-                                    UISprite tipBoxTipWindow = childOfChildObj.GetComponent<UISprite>();
-                                    tipSprite = tipBoxTipWindow;
-                                }
-                            }
+                            UISprite tipBoxTipWindow = _childObj.Find("Sprite").GetComponent<UISprite>();
+                            tipSprite = tipBoxTipWindow;
                             break;
                         }
                     case "Popup_Info_Text":
@@ -133,9 +117,9 @@ public partial class ShortTimeMessage : MonoBehaviour
         {
             GameObject popupContainer = GameObject.Find("Popup_Mask");
             root = popupContainer;
-            for (int ifoo = 0; ifoo < root.transform.GetChildCount(); ++ifoo)
+            foreach (string part in new[] { "btn_1", "btn_2", "Popup_BG", "Popup_Frame", "Popup_Info" })
             {
-                Transform _childObj = root.transform.GetChild(ifoo);
+                Transform _childObj = root.transform.Find(part);
                 switch (_childObj.name)
                 {
                     case "btn_1":
@@ -166,9 +150,9 @@ public partial class ShortTimeMessage : MonoBehaviour
                         }
                     case "Popup_Info":
                         {
-                            for (int jfoo = 0; jfoo < _childObj.GetChildCount(); ++jfoo)
+                            foreach (string label in new[] { "Popup_Info_Text", "Popup_Info_Title" })
                             {
-                                UILabel popupInfoText = _childObj.GetChild(jfoo).GetComponent<UILabel>();
+                                UILabel popupInfoText = _childObj.Find(label).GetComponent<UILabel>();
                                 if (popupInfoText != null)
                                 {
                                     switch (popupInfoText.name)
@@ -299,16 +283,8 @@ public partial class ShortTimeMessage : MonoBehaviour
     private AssetBundle adBundle;
     public static void FindObjectUI_BtnChild(Transform trans, out UILabel ul, out UISlicedSprite us)
     {
-        ul = null;
-        us = null;
-        for (int ifoo = 0; ifoo < trans.GetChildCount(); ++ifoo)
-        {
-            Transform _childObj = trans.GetChild(ifoo);
-            if (null == ul)
-                ul = _childObj.GetComponent<UILabel>();
-            if (null == us)
-                us = _childObj.GetComponent<UISlicedSprite>();
-        };
+        ul = trans.GetComponentInChildren<UILabel>();
+        us = trans.GetComponentInChildren<UISlicedSprite>();
     }
     void Awake()
     {
@@ -945,7 +921,7 @@ public partial class ShortTimeMessage : MonoBehaviour
     }
     public UILabel SetUiBtnMsg(Transform trans, GameObject target, string funcName)
     {
-        UILabel uiText = null;
+        UILabel uiText = trans.GetComponentInChildren<UILabel>();
         for (int ifoo = 0; ifoo < trans.GetChildCount(); ++ifoo)
         {
             Transform uiBottom = trans.GetChild(ifoo);
@@ -955,8 +931,6 @@ public partial class ShortTimeMessage : MonoBehaviour
                 uiBtnMsg.target = target;
                 uiBtnMsg.functionName = funcName;
             }
-            if (uiText == null)
-                uiText = uiBottom.GetComponent<UILabel>();
         };
         return uiText;
     }

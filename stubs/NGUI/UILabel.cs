@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UILabel (NGUI is not in the first commit): a widget printing text in a font.
-// It keeps the text and print settings, wraps the text to lineWidth and reports its printed size; nothing is drawn.
+// It keeps the text and print settings (a label given no font has a blank one), wraps the text to lineWidth and reports its printed size; nothing is drawn.
 using System.Text;
 using UnityEngine;
 
@@ -14,7 +14,12 @@ public class UILabel : UIWidget
 	[SerializeField] NGUIText.Alignment mAlignment = NGUIText.Alignment.Automatic;
 	[SerializeField] bool mPassword = false;
 
-	public UIFont font { get { return mFont; } set { mFont = value; } }
+	/// <summary>The scene gave each label a font: a label given none prints in a blank font asset.</summary>
+	public UIFont font
+	{
+		get { if (mFont == null) mFont = Resources.Load("UIFont", typeof(UIFont)) as UIFont; return mFont; }
+		set { mFont = value; }
+	}
 
 	public string text
 	{
@@ -35,7 +40,7 @@ public class UILabel : UIWidget
 	/// <summary>A password label prints one '*' for each character of its text.</summary>
 	public bool password { get { return mPassword; } set { mPassword = value; } }
 
-	public override Material material { get { return mFont != null ? mFont.material : base.material; } set { base.material = value; } }
+	public override Material material { get { return font.material ?? base.material; } set { base.material = value; } }
 
 	/// <summary>The text as printed: starred when a password, wrapped to lineWidth and cut to maxLineCount lines.</summary>
 	public string processedText { get { return Wrap(mPassword ? new string('*', mText.Length) : mText); } }
@@ -45,8 +50,7 @@ public class UILabel : UIWidget
 	{
 		get
 		{
-			if (mFont == null) return Vector2.one;
-			Vector2 size = mFont.CalculatePrintedSize(processedText, mEncoding, mSymbols);
+			Vector2 size = font.CalculatePrintedSize(processedText, mEncoding, mSymbols);
 			size.x = Mathf.Max(size.x, 0.01f);
 			size.y = Mathf.Max(size.y, 1f);
 			return size;
