@@ -1,8 +1,8 @@
 // Stand-in for the game server's gacha: the draw list (GotchaBox.Start → DataProtocol.RegisterDialog(int), field
 // s15477 = 409; read by GotchaBox.Recv_sendReqGotcha) and the item-use request that a draw and the costume buy send
 // (DataProtocol.AttachSolution(int, int, string, string); read by GotchaBox.Recv_sendUseInventory and
-// Recv_sendUseInventory_Cookie). The item-use request carries the same field names as a clothing gift sent without a
-// message (DataProtocol.ShowForm, PresentClothBox), so this one reply answers both: a type of 1002 is the gacha's.
+// Recv_sendUseInventory_Cookie). The shops' buys send the same request (ItemShop.cs), so this one reply answers
+// them all: a type of 1002 is the gacha's, the others are the shops' buys.
 // The world's "gacha" section holds the prices (stars, and the cash that the client keeps as its rubies), the three lists (dragon, costume, toy) and the items the next draws give.
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -39,7 +39,7 @@ namespace GameServer.Replies
 
         static object AnswerUseItem(Request request, World world)
         {
-            if (request[j.PaneLoader.ShowForm(11085)] != "1002") return ClothGift.Send(request, world);
+            if (request[j.PaneLoader.ShowForm(11085)] != "1002") return ItemShop.AnswerBuy(request, world);
             JsonObject gacha = world.Section("gacha"), money = world.Section("money");
             int price = int.Parse(request[j.PaneLoader.ShowForm(14218)]);
             string token = request[j.PaneLoader.ShowForm(14433)];
