@@ -105,26 +105,16 @@ public class DownloadTests
     [Fact]
     public void FileTheServerCannotGiveOpensTheNetworkErrorAndStaysInTheDownload()
     {
-        TextLoad kept = GlobalData.ResultTextLoad;
-        GlobalData.ResultTextLoad = new TextLoad();
-        GlobalData.ResultTextLoad.dicLabelInfo = new System.Collections.Generic.Dictionary<TextDescInfo, string>
+        WithServer((server, log) =>
         {
-            [TextDescInfo.s_msg_E000021] = "text E000021", [TextDescInfo.s_button_Exit] = "text Exit"
-        };
-        try
-        {
-            WithServer((server, log) =>
-            {
-                server.World.Section("resources")["files"].AsArray().Add(new JsonObject { ["name"] = "lost.unity3d", ["hash"] = "00" });
+            server.World.Section("resources")["files"].AsArray().Add(new JsonObject { ["name"] = "lost.unity3d", ["hash"] = "00" });
 
-                Start(60);
+            Start(60);
 
-                Assert.Equal(DownloadScene, Application.loadedLevelName);
-                Assert.Equal("text E000021", GameObject.Find("IlhDBQ==").GetComponent<UILabel>().text);
-                Assert.Equal("text Exit", GameObject.Find("IlhDBA==").GetComponent<UILabel>().text);
-                Assert.False(File.Exists(Bundles + "lost.unity3d"));
-            });
-        }
-        finally { GlobalData.ResultTextLoad = kept; }
+            Assert.Equal(DownloadScene, Application.loadedLevelName);
+            Assert.Equal(nameof(TextDescInfo.s_msg_E000021), GameObject.Find("IlhDBQ==").GetComponent<UILabel>().text);
+            Assert.Equal(nameof(TextDescInfo.s_button_Exit), GameObject.Find("IlhDBA==").GetComponent<UILabel>().text);
+            Assert.False(File.Exists(Bundles + "lost.unity3d"));
+        });
     }
 }

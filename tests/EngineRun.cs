@@ -22,6 +22,7 @@ static class EngineRun
     public static void Start()
     {
         Engine.Reset();
+        GlobalData.ResultTextLoad = null;
         Loaded.Clear();
         string dir = Path.GetDirectoryName(TestsFolder());
         string run = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));

@@ -14,7 +14,7 @@
 //     take the document's first child as the root; Reply.Xml makes one, Reply.Node names an element by
 //     its table id), a string, or a byte[]; null answers 404. A log-in reply that gives the client a field key takes it
 //     from request.HandOutKey(): the client's later fields are encrypted with it and read back with it (Keys.cs).
-//   - The most specific reply answers: the one that names more fields, then an exact path before a '*' path before any
+//   - The most specific reply answers: the one that names every field the request sends, then the one that names more fields, then an exact path before a '*' path before any
 //     path, then the longer path. Two replies that match a request equally well are an error (HTTP 500, logged),
 //     and two with the same path and field names are refused at start: where two requests send the same field
 //     names, one reply carries what each of their handlers reads: the same field names on the same path (a null
@@ -106,9 +106,9 @@ namespace GameServer
         /// <summary>The reply that answers the request, or null where none matches. Throws where two match equally well.</summary>
         public Reply Find(Request request)
         {
-            var matching = replies.Where(r => r.Matches(request)).OrderByDescending(r => r.Rank).ToList();
+            var matching = replies.Where(r => r.Matches(request)).OrderByDescending(r => r.Fields.Count == request.Fields.Count).ThenByDescending(r => r.Rank).ToList();
             if (matching.Count == 0) return null;
-            if (matching.Count > 1 && matching[0].Rank.Equals(matching[1].Rank))
+            if (matching.Count > 1 && matching[0].Rank.Equals(matching[1].Rank) && matching[0].Fields.Count != request.Fields.Count)
                 throw new InvalidOperationException("replies " + matching[0].Name + " and " + matching[1].Name + " match the request equally well");
             return matching[0];
         }

@@ -15,7 +15,7 @@ namespace GameServer.Replies
     {
         const string DrawToken = "50003753";
 
-        public static readonly Reply List = new Reply(j.PaneLoader.ShowForm(15640), new[] { j.PaneLoader.ShowForm(12879), j.PaneLoader.ShowForm(8494), j.PaneLoader.ShowForm(15477) }, AnswerList);
+        public static readonly Reply List = new Reply(j.PaneLoader.ShowForm(15640), new[] { j.PaneLoader.ShowForm(12879), j.PaneLoader.ShowForm(8494), j.PaneLoader.ShowForm(15477), j.PaneLoader.ShowForm(13557), j.PaneLoader.ShowForm(13564), j.PaneLoader.ShowForm(13619) }, AnswerList);
 
         public static readonly Reply UseItem = new Reply(j.PaneLoader.ShowForm(15640),
             new[] { j.PaneLoader.ShowForm(11085), j.PaneLoader.ShowForm(14218), j.PaneLoader.ShowForm(14433), j.PaneLoader.ShowForm(14444) },
