@@ -54,5 +54,15 @@ public static class Scenes
             Engine.RegisterScene("MyRoom", "Camera_Menu_Sub/" + tab);
         // sign-up (issue 28): the clause texts sit under the table that ClausesInit scales (RegisterMember.cs:644)
         Engine.RegisterScene("InputProfile", "Clause/Pop_service");
+        // messenger: the left menu's numbered buttons (0-19) that Messenger.Awake reads into menuButtons, under the menu root
+        // (the container's parent); buttons 0 and 3 hold the labels that it names, after their background as NGUI buttons hold them
+        Engine.RegisterScene("m03.MessengerScene", "GameObjects");
+        Engine.RegisterScene("m03.MessengerScene", "GameObjects/GameObjects_Container");
+        for (int i = 0; i < 20; i++) Engine.RegisterScene("m03.MessengerScene", "GameObjects/GameObjects_Container/" + i);
+        foreach (string button in new[] { "0", "3" })
+        {
+            Engine.RegisterScene("m03.MessengerScene", "GameObjects/GameObjects_Container/" + button + "/Background", typeof(UISlicedSprite));
+            Engine.RegisterScene("m03.MessengerScene", "GameObjects/GameObjects_Container/" + button + "/Label", typeof(UILabel));
+        }
     }
 }

@@ -7,4 +7,13 @@ using UnityEngine;
 public class FriendItem : MonoBehaviour
 {
 	public int caa;
+
+	// The friend of the item's row.
+	public FriendInfo friend;
+
+	/// <summary>A button of the item (the item prefab wires them here): the messenger's command of that button for this row.</summary>
+	void OnItemButton(GameObject button)
+	{
+		GameObject.Find(Messenger.Name).GetComponent<Messenger>().FriendItemCommand(friend, button.name, caa);
+	}
 }

@@ -17,6 +17,8 @@ public partial class MessageNetworkManager
         BetterList<FriendInfo> list = new BetterList<FriendInfo>();
         foreach (UserAccountData account in GlobalData.friendListData)
         {
+            if (account.uid == null)
+                continue;
             FriendInfo fi = null;
             int index = m_Messenger.FindIndexFromUID(account.uid, m_FriendList);
             if (index >= 0)
@@ -32,6 +34,7 @@ public partial class MessageNetworkManager
             m_Messenger.FillFriendList(fi);
         }
         m_FriendList = list;
+        m_Messenger.ImportRequests();
         m_Messenger.chg = true;
     }
 
@@ -97,8 +100,8 @@ public partial class MessageNetworkManager
     }
 
     /// <summary>
-    /// A friend state change went through: its success text is shown (and kept for the heart
-    /// popup when a product came with the request), and the friend list is read again.
+    /// A friend state change went through: the friend list is read again, and its success text is
+    /// shown (and kept for the heart popup when a product came with the request).
     /// </summary>
     void Recv_sendUpdFriendState(string xmlData)
     {
@@ -110,12 +113,12 @@ public partial class MessageNetworkManager
             return;
         }
 
+        GetFriendListFromServer();
+
         if (m_Etc != null)
             m_ResultMsg = m_SucessMsg;
         if (!string.IsNullOrEmpty(m_SucessMsg))
             ShortTimeMessage(m_SucessMsg, 2.5f);
-
-        GetFriendListFromServer();
     }
 
     /// <summary>

@@ -27,6 +27,13 @@ public partial class Messenger
             chg = false;
             InitFriendListObject(false);
         }
+        //..The camera wait of a menu change ends: the menu takes clicks again..
+        if (cameraWaitTime != 0f && cameraWaitTime < Time.time)
+        {
+            cameraWaitTime = 0f;
+            preloadContainer.SetActiveRecursively(false);
+            ((Behaviour)mainCamera.camera).enabled = true;
+        }
     }
 
     /// <summary>Index of the friend with this uid in list, or -1.</summary>
@@ -92,6 +99,8 @@ public partial class Messenger
         sceneState = SCENE_STATE.Manager;
         messageBackground.active = false;
         profileBackground.active = true;
+        //..The request tab shows the requests, the others the friends..
+        currentFriends = (managerState == MANAGER_STATE.Request) ? requestFriends : allFriends;
         InitFriendListObject(true);
     }
 
@@ -146,10 +155,12 @@ public partial class Messenger
         for (int i = 0; i < count; ++i)
         {
             GameObject item = Instantiate(friendListGridPrefab) as GameObject;
+            item.name = i.ToString();
             item.transform.parent = friendListGrid.transform;
             item.transform.localScale = Vector3.one;
             item.GetComponent<FriendItem>().caa = i;
-            UILabel label = GlobalData.FindChildLabel(item.transform);
+            item.GetComponent<FriendItem>().friend = list[i];
+            UILabel label = item.GetComponentInChildren<UILabel>();
             if (label != null)
                 label.text = list[i].nickid;
             friendItemObjects.Add(item);
@@ -241,6 +252,8 @@ public partial class Messenger
         {
             foreach (UserAccountData account in GlobalData.friendListData)
             {
+                if (account.uid == null)
+                    continue;
                 FriendInfo friend = new FriendInfo();
                 friend.userkey = account.uid;
                 friend.nickid = account.name;
@@ -265,6 +278,8 @@ public partial class Messenger
             }
         }
 
+        ImportRequests();
+
         if (Directory.Exists(GlobalData.userDataPath))
         {
             foreach (string path in Directory.GetFiles(GlobalData.userDataPath))
@@ -280,6 +295,33 @@ public partial class Messenger
                     PutFriend(chatFriends, allFriends[index]);
             }
         }
+    }
+
+    /// <summary>
+    /// The requests to be friends that the lobby's friend list held (GlobalData.consentList) become
+    /// the request list, in place, so a view of it shows the new ones.
+    /// </summary>
+    public void ImportRequests()
+    {
+        requestFriends.Clear();
+        foreach (UserAccountData account in GlobalData.consentList)
+        {
+            FriendInfo friend = new FriendInfo();
+            friend.idPosition = requestFriends.size;
+            friend.userkey = account.uid;
+            friend.nickid = account.name;
+            friend.cmt = account.comment;
+            requestFriends.Add(friend);
+        }
+    }
+
+    /// <summary>
+    /// The add-friend input's submit (ADD_FRIND_TEXT; the scene wired it): the users of the typed
+    /// nickname are asked for, and shown to be asked as friends.
+    /// </summary>
+    private void SearchFriend()
+    {
+        networkManager.SearchUserIDbyNickname(addFriendInput.text);
     }
 
     /// <summary>

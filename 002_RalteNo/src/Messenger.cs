@@ -1618,8 +1618,8 @@ public partial class Messenger : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the None and Messenger scene states have a list. In the Manager state this returns
-    /// null, and callers that index into the result need a non-null list.
+    /// The None and Messenger scene states have a list of their own; the Manager state lists the
+    /// list that its view shows (currentFriends).
     /// </summary>
     private BetterList<FriendInfo> GetList()
     {
@@ -1655,7 +1655,7 @@ public partial class Messenger : MonoBehaviour
                 break;
         }
 
-        return null;
+        return currentFriends;
     }
     //.. 각종 팝업 공통 응답 처리..
     private void Recv_ShortTimePopup(GameObject obj)
