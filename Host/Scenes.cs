@@ -64,5 +64,11 @@ public static class Scenes
             Engine.RegisterScene("m03.MessengerScene", "GameObjects/GameObjects_Container/" + button + "/Background", typeof(UISlicedSprite));
             Engine.RegisterScene("m03.MessengerScene", "GameObjects/GameObjects_Container/" + button + "/Label", typeof(UILabel));
         }
+        // club: the member panel beside the start and control panels and the invite button (ClubPlay.Awake finds them under
+        // its parent), the lobby background beside its caption, the page scroll bar beside its page labels, and the six room tiles of a list page (ClubList.listout_seq) under the room list
+        Engine.RegisterScene("club", "RoomPanels/MemberPanel");
+        Engine.RegisterScene("club", "Background/ClubBackground");
+        Engine.RegisterScene("club", "Scroll/matching_Stroll");
+        for (int i = 0; i < 6; i++) Engine.RegisterScene("club", "ClubList/Rooms/" + i, typeof(ClubRoom));
     }
 }
