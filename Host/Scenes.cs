@@ -88,5 +88,21 @@ public static class Scenes
         // levels the code does not name; the title that log-out returns to (Option.LoadLevelTitle, Option.cs:1357)
         Engine.RegisterScene("Option_page", "voiceBox/voiceBox1/voiceBox2/voiceGridParent/" + j.PaneLoader.ShowForm(111402));
         Engine.RegisterScene(j.PaneLoader.ShowForm(16833), "MainLogic", typeof(NetCostLogic));
+        // messenger: the left menu's numbered buttons (0-19) that Messenger.Awake reads into menuButtons, under the menu root
+        // (the container's parent); buttons 0 and 3 hold the labels that it names, after their background as NGUI buttons hold them
+        Engine.RegisterScene("m03.MessengerScene", "GameObjects");
+        Engine.RegisterScene("m03.MessengerScene", "GameObjects/GameObjects_Container");
+        for (int i = 0; i < 20; i++) Engine.RegisterScene("m03.MessengerScene", "GameObjects/GameObjects_Container/" + i);
+        foreach (string button in new[] { "0", "3" })
+        {
+            Engine.RegisterScene("m03.MessengerScene", "GameObjects/GameObjects_Container/" + button + "/Background", typeof(UISlicedSprite));
+            Engine.RegisterScene("m03.MessengerScene", "GameObjects/GameObjects_Container/" + button + "/Label", typeof(UILabel));
+        }
+        // club: the member panel beside the start and control panels and the invite button (ClubPlay.Awake finds them under
+        // its parent), the lobby background beside its caption, the page scroll bar beside its page labels, and the six room tiles of a list page (ClubList.listout_seq) under the room list
+        Engine.RegisterScene("club", "RoomPanels/MemberPanel");
+        Engine.RegisterScene("club", "Background/ClubBackground");
+        Engine.RegisterScene("club", "Scroll/matching_Stroll");
+        for (int i = 0; i < 6; i++) Engine.RegisterScene("club", "ClubList/Rooms/" + i, typeof(ClubRoom));
     }
 }

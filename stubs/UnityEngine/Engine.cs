@@ -37,7 +37,10 @@ namespace UnityEngine
         {
             if (!scenes.TryGetValue(scene, out var list)) scenes[scene] = list = new List<KeyValuePair<string, Type[]>>();
             list.Add(new KeyValuePair<string, Type[]>(objectName, components));
-            sceneObjects.Add(objectName.Substring(objectName.LastIndexOf('/') + 1));
+            // A scene's controller objects are its roots with scripts; "Parent/Child" entries and bare roots are content
+            // that the scene held.
+            if (objectName.Contains("/") || components.Length == 0) return;
+            sceneObjects.Add(objectName);
             foreach (Type t in components) if (typeof(MonoBehaviour).IsAssignableFrom(t)) controllers.Add(t);
         }
 

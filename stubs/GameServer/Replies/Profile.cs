@@ -17,7 +17,6 @@ namespace GameServer.Replies
         static string F(int id) { return j.PaneLoader.ShowForm(id); }
 
         public static readonly Reply UserData = new Reply(F(15640), new[] { F(8494), F(12879), F(13725), F(13752), F(13766), F(12886) }, AnswerUserData);
-        public static readonly Reply FriendRequest = new Reply(null, new[] { F(8494), F(12879), F(13725), F(2383), F(14151) }, AnswerFriendRequest);
 
         /// <summary>The member of this uid: its "profiles" entry, or the player's account with its profile.</summary>
         internal static JsonObject Member(World world, string uid)
@@ -45,12 +44,12 @@ namespace GameServer.Replies
                     .Select(n => new XElement(n, 0)));
         }
 
-        static object AnswerFriendRequest(Request request, World world)
+        /// <summary>A friend request sends the messenger's friend-state field names: Messenger.FriendState records it in the
+        /// world and carries these nodes too.</summary>
+        internal static object AnswerFriendRequest(Request request, World world)
         {
             JsonObject m = Member(world, request[F(13725)]);
             if (m == null) return Reply.Xml(new XElement("COMMAND", 0), new XElement("RETURN", 1));
-            if (!(m["friendRequests"] is JsonArray requests)) m["friendRequests"] = requests = new JsonArray();
-            requests.Add(world.Player["uid"].DeepClone());
             return Reply.Xml(new XElement("COMMAND", FriendRequested), new XElement("RETURN", 0));
         }
     }
