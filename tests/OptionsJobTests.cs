@@ -1,6 +1,6 @@
 // options (issue 39): my room's way into the option screen against the server's stand-in, where a voice pack picked
-// is the one GlobalMusicManager plays from; the log-out reply's success makes the account a guest and leads to the
-// title, its refusal keeps the account.
+// is the one GlobalMusicManager plays from, and the log-out's request reaches the log-in server, whose success makes
+// the account a guest before the title; a refused log-out keeps the account.
 using System;
 using System.IO;
 using UnityEngine;
@@ -25,46 +25,51 @@ public class OptionsJobTests
     }
 
     [Fact]
-    public void VoicePackPickedOnTheOptionScreenIsTheOnePlayed()
+    public void VoicePackPickedIsPlayedAndLogOutThroughTheLogInServerEndsAtTheTitle()
     {
+        var log = new StringWriter();
         using (var server = GameServer.Server.Start(0))
         {
-            server.Log = null;
+            server.Log = log;
             Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
             try
             {
                 GameObject option = OptionScreen();
+                GlobalData.loginSvrURI = server.Address + GameServer.Replies.Login.Folder;
                 string pack = Path.Combine(GlobalData.rootDataPath + "Assets/Sound/Voice/7", "PointAit00");
                 Directory.CreateDirectory(pack);
                 File.WriteAllBytes(Path.Combine(pack, "hello.ogg"), new byte[1]);
 
                 option.SendMessage("BtnProc_SelectVoice", new GameObject("7"));
                 GlobalMusicManager.InitVoice();
-
                 Assert.EndsWith("7/PointAit00/hello.ogg", GlobalMusicManager.GetVoicePath("PointAit00"));
+
+                // the guest's save stops on the table's file mode (PlayHeartManager.cs:510), before the title
+                option.SendMessage("BtnProcess", new GameObject(j.PaneLoader.ShowForm(112153)));
+                EngineRun.Frames(10);
+                Assert.Contains("POST /login/", log.ToString());
+                Assert.Equal(PlayHeartManager.LOGIN_TYPE.GUEST, GlobalData.PHM.loginType);
+                option.SendMessage("MoveSceneTitle");
+                EngineRun.Frames(2);
+                Assert.Equal(j.PaneLoader.ShowForm(16833), Application.loadedLevelName);
             }
-            finally { Environment.SetEnvironmentVariable("GAME_SERVER", null); GlobalMusicManager.nextQuery = null; }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_SERVER", null);
+                GlobalMusicManager.nextQuery = null;
+                GlobalData.loginSvrURI = GlobalData.sessionKey = null;
+            }
         }
     }
 
-    static string LogOutReply(int actions)
-    {
-        return "<r><" + j.PaneLoader.ShowForm(9891) + ">" + actions + "</" + j.PaneLoader.ShowForm(9891) + "><" +
-               j.PaneLoader.ShowForm(9931) + ">1</" + j.PaneLoader.ShowForm(9931) + "></r>";
-    }
-
     [Fact]
-    public void LogOutReplyMakesAGuestAtTheTitleOrKeepsTheAccount()
+    public void RefusedLogOutKeepsTheAccount()
     {
         GameObject option = OptionScreen();
+        string actions = j.PaneLoader.ShowForm(9891), flag = j.PaneLoader.ShowForm(9931);
 
-        option.SendMessage("Recv_sendLogOutDevice", LogOutReply(0));
+        option.SendMessage("Recv_sendLogOutDevice", "<r><" + actions + ">0</" + actions + "><" + flag + ">1</" + flag + "></r>");
+
         Assert.Equal(PlayHeartManager.LOGIN_TYPE.FACEBOOK, GlobalData.PHM.loginType);
-
-        option.SendMessage("Recv_sendLogOutDevice", LogOutReply(1));
-        Assert.Equal(PlayHeartManager.LOGIN_TYPE.GUEST, GlobalData.PHM.loginType);
-        option.SendMessage("MoveSceneTitle");
-        EngineRun.Frames(2);
-        Assert.Equal(j.PaneLoader.ShowForm(16833), Application.loadedLevelName);
     }
 }

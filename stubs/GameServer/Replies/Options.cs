@@ -4,7 +4,8 @@
 //   refused (actions 0). The message that the popup shows is the world's.
 // the log-out (DataProtocol.ToggleDialog(recv, error), DataProtocol.cs:365 -> Option.Recv_sendLogOutDevice, Option.cs:1092):
 //   actions and flag 1; it sends the log-in's account-data field names to the log-in server, so Login.AccountData
-//   carries it.
+//   carries it. Its values are the account data's too (a table command and the session key), so the reply cannot
+//   tell a log-out from a log-in and leaves the world as it is.
 using System.Linq;
 using System.Text.Json.Nodes;
 
