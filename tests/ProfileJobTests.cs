@@ -1,5 +1,6 @@
-// profile job (issue 34): friend surfing from a member's profile against the server's stand-in. The member's friend
-// list comes from the world; a member with none gets the code's empty-list text.
+// profile job (issue 34): a member's profile opened from my room, and friend surfing from it, against the server's
+// stand-in. The profile's Awake and Start stop on table values (ProfileBox.2.cs:62, :319), so its buttons act on what
+// they leave; the member's friend list comes from the world; a member with none gets the code's empty-list text.
 using System;
 using UnityEngine;
 using Xunit;
@@ -48,5 +49,37 @@ public class ProfileJobTests
         Surf("2999", "Nobody");
 
         Assert.Equal("text " + TextDescInfo.FRIENDBOX_EMPTY, Label("My_Portrait_label"));
+    }
+
+    // The friend request button and the memo's OK with no text, sent to the profile as its buttons do: the request
+    // reaches the world's profiles (Profile.FriendRequest), the memo stops at the code's warning before any request.
+    [Fact]
+    public void AProfilesFriendRequestReachesTheWorldAndAnEmptyMemoGetsTheWarning()
+    {
+        var log = new System.IO.StringWriter();
+        using (var server = GameServer.Server.Start(0))
+        {
+            server.Log = log;
+            Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
+            try
+            {
+                EngineRun.Start();
+                Application.LoadLevel(Scenes.First);
+                EngineRun.Frames(3);
+                GlobalData.sessionKey = "k";
+                Application.LoadLevelAdditive(j.PaneLoader.ShowForm(40672));
+                EngineRun.Frames(2);
+                GameObject box = GameObject.Find(j.PaneLoader.ShowForm(40672));
+
+                box.SendMessage("BtnProc_AddFriend", new GameObject("친구"));
+                EngineRun.Frames(30);
+                box.SendMessage("SendPresentMemo", "");
+                EngineRun.Frames(2);
+            }
+            finally { Environment.SetEnvironmentVariable("GAME_SERVER", null); }
+        }
+
+        Assert.Contains("-> 200 Profile.FriendRequest", log.ToString());
+        Assert.Equal(TextDescInfo.MESSAGE_UNLEGAL_1.ToString(), Label("Popup_Mask/Popup_Info/Popup_Info_Text"));
     }
 }

@@ -3,7 +3,8 @@
 // ProfileBox.Recv_sendReqUserData (ProfileBox.3.cs:12) reads, from the member's entry in the world's "profiles"
 // (the player's from its account). A friend request (GlobalData.RequestNotice -> DataProtocol.ToggleDialog,
 // DataProtocol.cs:1200) is kept in the member's "friendRequests" and answered with what
-// ProfileBox.Recv_sendUpFriendState (ProfileBox.5.cs:241) takes for success.
+// ProfileBox.Recv_sendUpFriendState (ProfileBox.5.cs:241) takes for success; a uid that no member has gets the
+// server's text (CHAR_INFORM), which the handler shows as its message.
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Xml.Linq;
@@ -16,8 +17,8 @@ namespace GameServer.Replies
 
         static string F(int id) { return j.PaneLoader.ShowForm(id); }
 
-        public static readonly Reply UserData = new Reply(F(15640), new[] { F(8494), F(12879), F(13725), F(13752), F(13766), F(12886) }, AnswerUserData);
-        public static readonly Reply FriendRequest = new Reply(null, new[] { F(8494), F(12879), F(13725), F(2383), F(14151) }, AnswerFriendRequest);
+        public static readonly Reply UserData = new Reply(F(15640), new[] { F(8494), F(12879), F(13725), F(13752), F(13766), F(12886), F(13557) }, AnswerUserData);
+        public static readonly Reply FriendRequest = new Reply(null, new[] { F(8494), F(12879), F(13725), F(2383), F(14151), F(14168) }, AnswerFriendRequest);
 
         /// <summary>The member of this uid: its "profiles" entry, or the player's account with its profile.</summary>
         internal static JsonObject Member(World world, string uid)
@@ -48,7 +49,7 @@ namespace GameServer.Replies
         static object AnswerFriendRequest(Request request, World world)
         {
             JsonObject m = Member(world, request[F(13725)]);
-            if (m == null) return Reply.Xml(new XElement("COMMAND", 0), new XElement("RETURN", 1));
+            if (m == null) return Reply.Xml(new XElement("COMMAND", 0), new XElement("RETURN", 1), new XElement("CHAR_INFORM", "No member has this number."));
             if (!(m["friendRequests"] is JsonArray requests)) m["friendRequests"] = requests = new JsonArray();
             requests.Add(world.Player["uid"].DeepClone());
             return Reply.Xml(new XElement("COMMAND", FriendRequested), new XElement("RETURN", 0));
