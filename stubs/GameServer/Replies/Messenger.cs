@@ -24,8 +24,7 @@ namespace GameServer.Replies
         // The message list names its path: the gift list's reply (MyRoom.GiftIcons) names the same path and four of its fields.
         static readonly string Path = F(15640);
 
-        /// <summary>The profile's friend request is the same request: one reply carries what both handlers read.</summary>
-        public static readonly Reply FriendState = new Reply(null, new[] { F(12879), F(8494), F(13725), F(2383), F(14151) }, Reply.Join(AnswerFriendState, Profile.AnswerFriendRequest));
+        public static readonly Reply FriendState = new Reply(null, new[] { F(12879), F(8494), F(13725), F(2383), F(14151) }, AnswerFriendState);
         public static readonly Reply Search = new Reply(null, new[] { F(12879), F(8494), F(13065) }, AnswerSearch);
         public static readonly Reply Messages = new Reply(Path, new[] { F(12879), F(8494), F(13725), F(9945), F(8489), F(2383), F(14271) }, AnswerMessages);
         public static readonly Reply DeleteRead = new Reply(null, new[] { F(12879), F(8494), F(14336), F(2383), F(8489), F(13557), F(13564) }, AnswerDeleteRead);
