@@ -139,6 +139,7 @@ public class Actions
 
     static string PathOf(Transform t)
     {
-        return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+        Transform parent = SceneQuery.ParentOf(t);
+        return parent == null ? t.name : PathOf(parent) + "/" + t.name;
     }
 }

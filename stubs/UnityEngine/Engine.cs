@@ -158,9 +158,11 @@ namespace UnityEngine
                     {
                         byte[] il = m.GetMethodBody()?.GetILAsByteArray();
                         if (il == null) continue;
-                        // stfld or ldflda (a store or a ref/out) of a field defined in this module.
+                        // stfld or ldflda (a store or a ref/out) of a field defined in this module; a store of null
+                        // (ldnull, stfld: clearing a reference after use) does not stand for the inspector's object.
                         for (int i = 0; i + 4 < il.Length; i++)
-                            if ((il[i] == 0x7D || il[i] == 0x7C) && il[i + 4] == 0x04) set.Add(BitConverter.ToInt32(il, i + 1));
+                            if ((il[i] == 0x7D || il[i] == 0x7C) && il[i + 4] == 0x04 && !(il[i] == 0x7D && i > 0 && il[i - 1] == 0x14))
+                                set.Add(BitConverter.ToInt32(il, i + 1));
                     }
             }
             return set.Contains(field.MetadataToken);
@@ -403,7 +405,7 @@ namespace UnityEngine
             if (!load.additive)
             {
                 foreach (GameObject go in objects.ToArray())
-                    if (go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
+                    if (go.transform.parentValue == null && !go.keepOnLoad) DestroyNow(go);
                 coroutines.RemoveAll(c => c.owner.destroyed);
                 Application.loadedLevelName = load.name;
             }

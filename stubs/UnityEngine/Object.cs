@@ -72,6 +72,12 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool keepOnLoad;
+        /// <summary>Made when it was looked up by name: the missing scene held it under a parent that the code never names.</summary>
+        internal bool madeOnDemand;
+        /// <summary>A parent made for an object made on demand (Transform.parent): it stands for no name.</summary>
+        internal bool madeParent;
+        /// <summary>At the top of the scene as the code names it: a root, or under parents that were only made for it.</summary>
+        internal bool AtTop { get { Transform p = transform.parentValue; return p == null || p.gameObject.madeParent && p.gameObject.AtTop; } }
         /// <summary>A prefab or asset: kept out of the scene, its scripts not woken until it is instantiated.</summary>
         internal bool isAsset;
         bool activeSelfValue = true;
@@ -96,7 +102,7 @@ namespace UnityEngine
             get
             {
                 if (destroyed || !activeSelfValue) return false;
-                Transform p = transform.parent;
+                Transform p = transform.parentValue;
                 return p == null || p.gameObject.activeInHierarchy;
             }
         }
@@ -188,11 +194,11 @@ namespace UnityEngine
             string rootName = slash < 0 ? path : path.Substring(0, slash);
             // An active object first (as Unity finds), else the scene's inactive one, else a new one; but an object that
             // the scene registry places in a scene is there only when its scene made it.
-            GameObject found = Engine.objects.FirstOrDefault(g => g.name == rootName && g.transform.parent == null && g.activeInHierarchy)
+            GameObject found = Engine.objects.FirstOrDefault(g => g.name == rootName && g.AtTop && g.activeInHierarchy)
                 ?? (slash < 0 ? Engine.objects.FirstOrDefault(g => g.name == rootName && g.activeInHierarchy) : null)
-                ?? Engine.objects.FirstOrDefault(g => g.name == rootName && g.transform.parent == null)
+                ?? Engine.objects.FirstOrDefault(g => g.name == rootName && g.AtTop)
                 ?? (slash < 0 ? Engine.objects.FirstOrDefault(g => g.name == rootName) : null)
-                ?? (Engine.IsSceneObject(rootName) ? null : new GameObject(rootName));
+                ?? (Engine.IsSceneObject(rootName) ? null : new GameObject(rootName) { madeOnDemand = true });
             return slash < 0 || found == null ? found : found.transform.Find(path.Substring(slash + 1)).gameObject;
         }
     }

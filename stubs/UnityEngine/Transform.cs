@@ -8,7 +8,7 @@ namespace UnityEngine
     public class Transform : Component, IEnumerable
     {
         internal readonly List<Transform> children = new List<Transform>();
-        Transform parentValue;
+        internal Transform parentValue;
         public Vector3 localPosition = Vector3.zero;
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
@@ -16,9 +16,20 @@ namespace UnityEngine
         /// <summary>Setting the parent keeps the world position, rotation and scale, as in Unity.</summary>
         public Transform parent
         {
-            get { return parentValue; }
+            get
+            {
+                // An object made on demand when it was looked up by name stood under a parent in the missing scene: the
+                // code that reads that parent gets an empty one, made on demand in turn.
+                if (parentValue == null && gameObject.madeOnDemand && !gameObject.destroyed)
+                {
+                    var made = new GameObject("(parent of " + name + ")") { madeOnDemand = true, madeParent = true, keepOnLoad = gameObject.keepOnLoad };
+                    SetParentKeepLocal(made.transform);
+                }
+                return parentValue;
+            }
             set
             {
+                gameObject.madeOnDemand = false;
                 Vector3 p = position, s = lossyScale;
                 Quaternion r = rotation;
                 SetParentKeepLocal(value);
