@@ -30,11 +30,10 @@ public partial class GamePlay : MonoBehaviour
 	private Vector3[] m_CameraPositions, m_CameraRotations, m_CharacterPositions, m_CharacterRotations, m_EffectPositions;
 	private string[] m_DataLIst;
 	private UITexture m_EndingTexture, m_ProfileTexture, m_ProfileTexture1, m_ProfileTexture2, m_ProfileTexture3, m_RankTexture;
-	private UISprite[] m_RankSprites, skipResource;
+	private UISprite[] skipResource;
 	private int[] m_LongNoteStates;
 	private Vector3 m_NoteScale;
 	private Animation m_RankAnimation, m_ResultAnimation;
-	private UILabel[] m_RankLabels;
 	private UISprite m_RankSprite;
 	private Transform m_ResultRoot, result, root;
 	private NxSoundMgr m_SoundMgr;
@@ -50,8 +49,8 @@ public partial class GamePlay : MonoBehaviour
 		m_NoteMax = 9;
 		m_BulletMax = 0;
 		m_BubbleMax = 0;
-		m_RankLabels = new UILabel[8];
-		m_RankSprites = new UISprite[8];
+		tempGr = new UILabel[8];
+		accum = new UISprite[8];
 		m_SoundChannelCount = 4;
 		etr = new Dictionary<int, AudioSource>();
 		m_NoteSpeed = 0.0f;

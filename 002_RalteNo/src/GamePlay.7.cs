@@ -21,7 +21,8 @@ public partial class GamePlay : MonoBehaviour
 	private UILabel DebuggingBoard, GAMEPLAY_Text_AudioCurrentValue, countLabel, gameCenterMsg;
 	private Color FITIN_COLOR;
 	private bool addFriendWscene_check, addLevelUpScene_check, currentActive, isActive, isAutoPlay, isGMode_Edit;
-	private bool isMusicPlay, isNoteEdited, isStarted, lastState, myUseBackgroundMove, play_playableAddress, play_playableTrack;
+	private bool isMusicPlay { get { return eqm; } }
+	private bool isNoteEdited, isStarted, lastState, myUseBackgroundMove, play_playableAddress, play_playableTrack;
 	private UISprite back_ground_node, g_GameCenterBlack, m_FEVERColOnOff, m_FEVERFitFlash, m_FEVERFlash;
 	private AudioSource breakSoundSource;
 	private int calculationContrast, data_initialized, data_note, displayCount, editNoteIndex, fps, gIndex, iLastMusicTimer;

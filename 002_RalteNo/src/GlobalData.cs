@@ -2563,7 +2563,7 @@ public partial class GlobalData : MonoBehaviour
     public static UserAccountData ROOM_OWNER_INFO    = new UserAccountData();
     public static UserAccountData userInfo           = new UserAccountData();
     public static UserAccountData g_UserAccountData_B = new UserAccountData();
-    public static UserAccountData purchase           = new UserAccountData();   // owner of the room being played
+    public static UserAccountData purchase { get { return myAccountInfo; } }   // the account song select fills for the play
     public static UserAccountData NowMatchUserData;
     public static PlayerBlogData  t_playerBlogData = new PlayerBlogData();
     public static List<SelectMusic.PlayScoreInfo> TARGET_FRIEND_RECORD = new List<SelectMusic.PlayScoreInfo>();
