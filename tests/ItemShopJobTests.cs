@@ -1,0 +1,45 @@
+// item shop job (issue 31): the shop's list holds the world's items (the shipped GeneralItemTable); a buy dearer than its
+// balance shows the code's not-enough message and sends nothing, one that the balance covers is bought from the world.
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class ItemShopJobTests
+{
+    static bool Shown(string text)
+    {
+        return Object.FindObjectsOfType<UILabel>().Any(l => l.gameObject.activeInHierarchy && l.text == text);
+    }
+
+    [Fact]
+    public void ShopListsTheWorldsItemsAndBuysOnlyWhatTheBalanceCovers()
+    {
+        var server = CashShopJobTests.MyRoom();
+        var log = new StringWriter();
+        server.Log = log;
+        try
+        {
+            Item item = GameObject.Find("LobbyScripts").GetComponent<Item>();
+            item.SetGeneralShop();
+            var list = (List<GeneralPrice>)typeof(Item).GetField("bwn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(item);
+            Assert.Equal(new[] { 205, 310, 601 }, list.Select(p => p.idPosition));
+
+            // the buy box's sound is the one part Awake did not reach (Item.5.cs:383), so the box's setup ends there
+            Assert.ThrowsAny<System.Exception>(() => item.BuyGenItem(list[1]));
+            item.Btn_BuyGenItem();
+            EngineRun.Frames(10);
+            Assert.True(Shown("text UI_COMMON_SOME_THING_IS_INSUFFICIENCY"));
+            Assert.DoesNotContain("Gacha.UseItem", log.ToString());
+
+            Assert.ThrowsAny<System.Exception>(() => item.BuyGenItem(list[0]));
+            item.Btn_BuyGenItem();
+            EngineRun.Frames(30);
+            Assert.Contains("Gacha.UseItem", log.ToString());
+            Assert.Equal(2, server.World.List("items").Count(i => (int)i["id"] == 205));
+        }
+        finally { CashShopJobTests.Close(server); }
+    }
+}
