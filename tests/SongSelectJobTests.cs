@@ -1,8 +1,13 @@
-// Song select and ranking against the game server's stand-in: the shipped song list loads, and the ranking reply's
-// groups come from the world. Start stops early in both scenes on table values (SelectMusic.5.cs:480,
-// RankBox.cs:1457), so the ranking request is sent as the next step of its Start would send it.
+// Song select and ranking from my room against the game server's stand-in: the shipped song list loads with its names
+// and levels, my records come from the world's songs and the room owner's nickname goes on the wall; the ranking
+// reply's groups come from the world (the ranking scene loaded as my room's GoToRank loads it; ranking.txt plays that
+// from my room). Start stops early in both scenes on table values (SelectMusic.5.cs:480, RankBox.cs:1457), so the
+// ranking request is sent as the next step of its Start would send it.
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -14,26 +19,49 @@ public class SongSelectJobTests
         return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
     }
 
-    [Fact]
-    public void SongListLoadsAndRankingShowsTheWorldsGroups()
+    /// <summary>From the start through the download and the password log-in into my room, as login.txt plays it.</summary>
+    static void LogInToMyRoom()
     {
+        EngineRun.Start();
+        Application.LoadLevel(Scenes.First);
+        for (int i = 0; i < 300 && Application.loadedLevelName != "Main1"; i++)
+        {
+            Engine.Frame();
+            DownProgress download = UnityEngine.Object.FindObjectsOfType<DownProgress>().FirstOrDefault();
+            if (download != null && download.phase == DownProgress.SCENE_PHASE.CheckExtMemory)
+                download.gameObject.SendMessage("BtnProc_CheckExtMemory", new GameObject("dialog_ok"));
+        }
+        EngineRun.Frames(200);
+        var title = GameObject.Find("NetworkTitle");
+        title.SendMessage("BtnProcess", new GameObject("Btn_PassLogin"));
+        EngineRun.Frames(40);
+        title.SendMessage("InputPassLogin", FileHashUtil.Md5Sum("dance123"));
+        EngineRun.Frames(10);
+        title.SendMessage("BtnProcess", new GameObject("Btn_ActiveDevice"));
+        for (int i = 0; i < 300 && Application.loadedLevelName != "MyRoom"; i++) Engine.Frame();
+        EngineRun.Frames(10);
+    }
+
+    [Fact]
+    public void SongSelectAndRankingFromMyRoomShowTheSongListAndTheWorldsRecords()
+    {
+        TextLoad kept = GlobalData.ResultTextLoad;
         using (var server = GameServer.Server.Start(0))
         {
-            server.Log = System.IO.TextWriter.Null;
+            server.Log = TextWriter.Null;
             Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
             try
             {
-                EngineRun.Start();
-                Application.LoadLevel(Scenes.First);
-                EngineRun.Frames(2);
-                GlobalData.mainSvrURI = server.Address;
-
-                Application.LoadLevel("SelectMusic");
-                EngineRun.Frames(2);
-                var songs = (System.Collections.Generic.List<MusicLoadManager.MusicInfo>)Field(GameObject.Find("SelectMusic").GetComponent<SelectMusic>(), "musicList");
-                var names = songs.ConvertAll(s => s.themeName);
-                names.Sort(StringComparer.Ordinal);
-                Assert.Equal(new[] { "Song 901", "Song 902" }, names.ToArray());
+                LogInToMyRoom();
+                GameObject.Find(j.PaneLoader.ShowForm(33735)).SendMessage("GoToSelectMusic");
+                WaitFor("SelectMusic");
+                EngineRun.Frames(20);
+                var select = GameObject.Find("SelectMusic").GetComponent<SelectMusic>();
+                var songs = (List<MusicLoadManager.MusicInfo>)Field(select, "musicList");
+                Assert.Equal(new[] { "Song 901:1:1", "Song 902:2:2" }, songs.Select(s => s.themeName + ":" + s.levelNum + ":" + s.displayOrder).OrderBy(s => s, StringComparer.Ordinal));
+                var records = ((List<SelectMusic.PlayScoreInfo>)Field(select, "scoreList")).Where(r => r.idPosition != null);
+                Assert.Equal(new[] { "1:2", "2:1" }, records.Select(r => r.idPosition + ":" + r.nameEnabled).OrderBy(s => s, StringComparer.Ordinal));
+                Assert.Equal("Mira", GameObject.Find("GONAME_SEL_KABE_TEXT").GetComponent<UILabel>().text);
 
                 Application.LoadLevel("m04.RankScene");
                 EngineRun.Frames(2);
@@ -43,13 +71,21 @@ public class SongSelectJobTests
                 var box = rank.GetComponent<RankBox>();
                 Assert.Equal(3, ((ICollection)Field(box, "normalRankList")).Count);
                 Assert.Equal(2, ((ICollection)Field(box, "secondRankList")).Count);
-                Assert.Equal(1, ((ICollection)Field(box, "photoRankList")).Count);
+                Assert.Single((ICollection)Field(box, "photoRankList"));
                 Assert.Equal(2, ((ICollection)Field(box, "fourthRankList")).Count);
             }
             finally
             {
                 Environment.SetEnvironmentVariable("GAME_SERVER", null);
+                GlobalData.ResultTextLoad = kept;
+                GlobalData.mainSvrURI = GlobalData.loginSvrURI = GlobalData.resourceSvrURI = GlobalData.chatSvrURI = GlobalData.subChatSvrURI = null;
             }
         }
+    }
+
+    static void WaitFor(string scene)
+    {
+        for (int i = 0; i < 60 && Application.loadedLevelName != scene; i++) Engine.Frame();
+        EngineRun.Frames(2);
     }
 }

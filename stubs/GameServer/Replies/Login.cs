@@ -26,11 +26,12 @@ namespace GameServer.Replies
         /// <summary>The log-out (Options.cs) sends the same field names to the log-in server: one reply carries what both
         /// handlers read. The ranking list sends them to the main server (Ranking.cs).</summary>
         public static readonly Reply AccountData = new Reply(Folder + F(15640), new[] { Command, Session }, Reply.Join(AnswerAccountData, Options.LogOut));
-        /// <summary>The friend list (Surfing.cs) sends the same field names: the log-in asks it with no member, the friend
-        /// list for a member.</summary>
+        /// <summary>The friend list (Surfing.cs) and song select's room owner (SongSelect.cs) send the same field names: the
+        /// log-in (and my own room's owner) asks it with no member, the others for a member.</summary>
         public static readonly Reply UserData = new Reply(null, new[] { Command, Session, User, Version },
-            (request, world) => string.IsNullOrEmpty(request[User]) ? AnswerUserData(request, world) : Surfing.Friends(request, world));
-        public static readonly Reply Portrait = new Reply(null, new[] { Command, Session, User }, AnswerPortrait);
+            (request, world) => Reply.Join(string.IsNullOrEmpty(request[User]) ? AnswerUserData : Surfing.Friends, SongSelect.RoomOwner)(request, world));
+        /// <summary>Song select's records (SongSelect.cs) send the same field names.</summary>
+        public static readonly Reply Portrait = new Reply(null, new[] { Command, Session, User }, Reply.Join(AnswerPortrait, SongSelect.Records));
 
         static object Result(int major, int minor, params object[] content)
         {
