@@ -26,13 +26,14 @@ namespace GameServer.Replies
         /// <summary>The log-out (Options.cs) sends the same field names to the log-in server: one reply carries what both
         /// handlers read. The ranking list sends them to the main server (Ranking.cs).</summary>
         public static readonly Reply AccountData = new Reply(Folder + F(15640), new[] { Command, Session }, Reply.Join(AnswerAccountData, Options.LogOut));
-        /// <summary>The friend lists send the same field names: asked for the player (no member, or the player's uid), one
-        /// reply carries the user data and the player's friends and requests (Messenger.cs); asked for another member,
-        /// that member's friends (Surfing.cs).</summary>
+        /// <summary>The friend lists and song select's room owner (SongSelect.cs) send the same field names: asked for the
+        /// player (no member, or the player's uid), one reply carries the user data and the player's friends and requests
+        /// (Messenger.cs); asked for another member, that member's friends (Surfing.cs); the room owner's nodes in both.</summary>
         public static readonly Reply UserData = new Reply(null, new[] { Command, Session, User, Version },
-            (request, world) => string.IsNullOrEmpty(request[User]) || request[User] == world.Player["uid"].ToString()
-                ? Reply.Join(AnswerUserData, Messenger.FriendListAnswer)(request, world) : Surfing.Friends(request, world));
-        public static readonly Reply Portrait = new Reply(null, new[] { Command, Session, User }, AnswerPortrait);
+            (request, world) => (string.IsNullOrEmpty(request[User]) || request[User] == world.Player["uid"].ToString()
+                ? Reply.Join(AnswerUserData, Messenger.FriendListAnswer, SongSelect.RoomOwner) : Reply.Join(Surfing.Friends, SongSelect.RoomOwner))(request, world));
+        /// <summary>Song select's records (SongSelect.cs) send the same field names.</summary>
+        public static readonly Reply Portrait = new Reply(null, new[] { Command, Session, User }, Reply.Join(AnswerPortrait, SongSelect.Records));
 
         static object Result(int major, int minor, params object[] content)
         {
