@@ -20,11 +20,11 @@ public class GachaJobTests
             {
                 EngineRun.Start();
                 EngineRun.Global();
-                // the log-in's state: server addresses, session, the gacha's ruby price and the cash balance
+                // the log-in's state: server addresses, session, the gacha's ruby price and the ruby balance
                 GlobalData.mainSvrURI = GlobalData.loginSvrURI = GlobalData.resourceSvrURI = server.Address;
                 GlobalData.sessionKey = "k";
                 GlobalData.aks = 10;
-                GlobalData.PHM.queryInstance = 300;
+                GlobalData.PHM.queryInstance = 40;
                 Application.LoadLevel("photo");
                 EngineRun.Frames(10);
                 GameObject gacha = GameObject.Find("GotchaBox");
@@ -33,7 +33,7 @@ public class GachaJobTests
                 gacha.SendMessage("BtnProcess", new GameObject("CSET_OkBTN_LABEL"));
                 EngineRun.Frames(10);
 
-                Assert.Equal("290", balance.text);
+                Assert.Equal("30", balance.text);
                 Assert.Contains(server.World.List("items"), i => (int)i["id"] == 701);
 
                 GlobalData.PHM.queryInstance = 5;

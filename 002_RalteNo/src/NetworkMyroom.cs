@@ -156,7 +156,7 @@ public partial class NetworkMyroom : MonoBehaviour
 			// stored time is still ahead of the server clock.
 			TimeSpan lt= GlobalData.lastPortraitTime - GlobalData.GetServerTime();
 			if( lt.TotalMinutes > NpcInfoText.ModifyPortraitNpc.expiredTime){    // Portrait update is expired
-				Material mt= _uiPortraitMgr.AddPhotoFrameUser( GlobalData.myAccountInfo.strCode, GlobalData.portraitTargetID);
+				Material mt= _uiPortraitMgr.AddPhotoFrameUser( GlobalData.myAccountInfo.idPosition, GlobalData.portraitTargetID);
 			}else{
 				GlobalData.portraitTargetID=0; // Delete last interested portrait
 			}
@@ -874,7 +874,7 @@ public partial class NetworkMyroom : MonoBehaviour
             // Load Profile
 			if( categoryLogic)
 			{
-				categoryLogic.OpenProfileBox( GlobalData.myAccountInfo.strCode);
+				categoryLogic.OpenProfileBox( GlobalData.myAccountInfo.idPosition);
 			}
             break;
         }
@@ -1085,7 +1085,7 @@ public partial class NetworkMyroom : MonoBehaviour
 	private string GetSvDonk()
 	{
 		// Decode Key
-		string strKey= GlobalData.myAccountInfo.strCode+GlobalData.SEC_DONK;
+		string strKey= GlobalData.myAccountInfo.idPosition+GlobalData.SEC_DONK;
         // The key is the user's code followed by SEC_DONK, cut to DESDONK_LEN characters, so the
         // cache decrypts only under the same user code. Remove throws if the combined string is
         // shorter than that length.
@@ -1835,7 +1835,7 @@ public partial class NetworkMyroom : MonoBehaviour
 			m_uiMyPortrait.material.mainTexture = GlobalData.myAccountInfo.textureList[ 0];
 		else
 			m_uiMyPortrait.material.mainTexture = Resources.Load( "Texture/defaultPortrait", typeof(Texture)) as Texture;
-		Material mt = _uiPortraitMgr.SetPhotoFrameUid( GlobalData.myAccountInfo.strCode, m_uiMyPortrait.gameObject);
+		Material mt = _uiPortraitMgr.SetPhotoFrameUid( GlobalData.myAccountInfo.idPosition, m_uiMyPortrait.gameObject);
 
 		UILabel txtName = GameObject.Find( "05.TopLevel(UI_Root)/02.MyProfile/02.txt_Name").GetComponent<UILabel>();
 		UILabel txtArea = GameObject.Find( "05.TopLevel(UI_Root)/02.MyProfile/03.txt_Area").GetComponent<UILabel>();
@@ -1847,7 +1847,7 @@ public partial class NetworkMyroom : MonoBehaviour
 		UISprite sprBadge = GameObject.Find( "05.TopLevel(UI_Root)/02.MyProfile/09.spr_Badge").GetComponent<UISprite>();
 
 		if( GlobalData.myAccountInfo.nickname == string.Empty)
-			GlobalData.FitLabelWidth( GlobalData.temp_yes, "ID:" + GlobalData.myAccountInfo.strCode, txtName);
+			GlobalData.FitLabelWidth( GlobalData.temp_yes, "ID:" + GlobalData.myAccountInfo.idPosition, txtName);
 		else
 			GlobalData.FitLabelWidth( GlobalData.temp_yes, GlobalData.myAccountInfo.nickname, txtName);
 

@@ -3,7 +3,7 @@
 // (DataProtocol.AttachSolution(int, int, string, string); read by GotchaBox.Recv_sendUseInventory and
 // Recv_sendUseInventory_Cookie). The shops' buys send the same request (ItemShop.cs), so this one reply answers
 // them all: a type of 1002 is the gacha's, the others are the shops' buys.
-// The world's "gacha" section holds the prices (stars, and the cash that the client keeps as its rubies), the three lists (dragon, costume, toy) and the items the next draws give.
+// The world's "gacha" section holds the prices (stars, and rubies, which the client keeps as its cash), the three lists (dragon, costume, toy) and the items the next draws give.
 // Replies with few fields also name the session key and command that every request carries (s12879, s8494), so that they outrank a reply naming only those two.
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -52,7 +52,7 @@ namespace GameServer.Replies
                 gacha["next"] = next + 1;
                 int id = (int)draws[next % draws.Count];
                 item = new[] { "dragon", "costume", "toy" }.SelectMany(l => gacha[l].AsArray()).First(i => (int)i["id"] == id).AsObject();
-                string currency = price == (int)gacha["rubyPrice"] ? "cash" : "stars";
+                string currency = price == (int)gacha["rubyPrice"] ? "rubies" : "stars";
                 money[currency] = (int)money[currency] - price;
             }
             else
@@ -63,7 +63,7 @@ namespace GameServer.Replies
             world.List("items").Add(new JsonObject { ["id"] = (int)item["id"], ["count"] = 1, ["worn"] = false });
             return Reply.Xml(Reply.Node(9891, 1002), Reply.Node(9931, 0), Reply.Node(11085, (int)item["id"]),
                              Reply.Node(14329, (string)item["name"]), Reply.Node(51459, (int)item["period"]),
-                             Reply.Node(52813, (int)money["stars"]), Reply.Node(28295, (int)money["cash"]));
+                             Reply.Node(52813, (int)money["stars"]), Reply.Node(28295, (int)money["rubies"]));
         }
     }
 }

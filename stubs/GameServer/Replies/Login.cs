@@ -26,11 +26,14 @@ namespace GameServer.Replies
         /// <summary>The log-out (Options.cs) sends the same field names to the log-in server: one reply carries what both
         /// handlers read. The ranking list sends them to the main server (Ranking.cs).</summary>
         public static readonly Reply AccountData = new Reply(Folder + F(15640), new[] { Command, Session }, Reply.Join(AnswerAccountData, Options.LogOut));
-        /// <summary>The friend list (Surfing.cs) sends the same field names: the log-in asks it with no member, the friend
-        /// list for a member.</summary>
+        /// <summary>The friend lists (Surfing.cs, MyRoom.cs) and today's couple's record (MyRoom.cs) send the same field names:
+        /// the log-in and my room's friend list ask it with no member, friend surfing and the couple for a member.</summary>
         public static readonly Reply UserData = new Reply(null, new[] { Command, Session, User, Version },
-            (request, world) => string.IsNullOrEmpty(request[User]) ? AnswerUserData(request, world) : Surfing.Friends(request, world));
-        public static readonly Reply Portrait = new Reply(null, new[] { Command, Session, User }, AnswerPortrait);
+            (request, world) => string.IsNullOrEmpty(request[User]) ? Reply.Join(AnswerUserData, MyRoom.Friends)(request, world)
+                                                                    : Reply.Join(Surfing.Friends, MyRoom.Member)(request, world));
+        /// <summary>Today's couple's portrait name (MyRoom.cs) is asked with the same fields, for a member.</summary>
+        public static readonly Reply Portrait = new Reply(null, new[] { Command, Session, User },
+            (request, world) => string.IsNullOrEmpty(request[User]) ? AnswerPortrait(request, world) : MyRoom.PortraitName(request, world));
 
         static object Result(int major, int minor, params object[] content)
         {

@@ -1,7 +1,7 @@
 // Stand-in for the game server's ranking list (DataProtocol.ProcessDatabase(recv, error), DataProtocol.cs:1865): the
 // command and the session key only. RankBox.Recv_sendReqRankList (RankBox.cs:432) reads the result and error code,
 // the player's rank text per tab (s140493 + tab) and four groups of entries (s9938, s140508, s140515, s140522),
-// each entry's values in plain child elements (RankBox.RankParseNode). The groups come from the world's ranking
+// each entry's values in plain child elements (RankBox.RankParseNode). My room's message counts are the same request (MyRoom.cs). The groups come from the world's ranking
 // (the first group) and rankingGroups (the others); the player's rank is the player's row in each group.
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -15,7 +15,7 @@ namespace GameServer.Replies
         static readonly string[] GroupNames = { null, "friends", "photo", "weekly" };
 
         public static readonly Reply List = new Reply(j.PaneLoader.ShowForm(15640),
-            new[] { j.PaneLoader.ShowForm(8494), j.PaneLoader.ShowForm(12879) }, Answer);
+            new[] { j.PaneLoader.ShowForm(8494), j.PaneLoader.ShowForm(12879) }, Reply.Join(Answer, MyRoom.MessageCount));
 
         static object Answer(Request request, World world)
         {
