@@ -1,31 +1,70 @@
-// myroom job: the gift icons of the gift list reply are laid out in the room; the balances a shop reply carries
-// reach the stars and rubies that the shops check and the room shows.
+// myroom job (issue 30): after the log-in, my room's parts ask the server stand-in for their lists and show the world's
+// news, billboard, gift icons, friends and their counts, today's couple and, once the money is asked, the rubies;
+// the friend list reply sorts friend requests apart and skips nameless rows; a money reply fills stars and rubies.
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class MyRoomJobTests
 {
-    const string Gifts = "<r><item><itemIndex>7</itemIndex><send_d>u2</send_d><icon_no>1</icon_no><icon_param>0</icon_param><sPortrait>p2</sPortrait><childLock>0</childLock></item>" +
-                         "<item><itemIndex>8</itemIndex><send_d>u3</send_d><icon_no>2</icon_no><icon_param>0</icon_param><sPortrait>p3</sPortrait><childLock>0</childLock></item></r>";
+    static string Label(string name) { return GameObject.Find(name).GetComponent<UILabel>().text; }
 
     [Fact]
-    public void GiftListReplyPutsOneIconPerGiftInTheRoom()
+    public void MyRoomShowsTheWorldsNewsFriendsGiftsCoupleAndRubies()
+    {
+        using (var server = GameServer.Server.Start(0))
+        {
+            server.Log = new System.IO.StringWriter();
+            Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
+            string[] addresses = { GlobalData.mainSvrURI, GlobalData.loginSvrURI, GlobalData.resourceSvrURI };
+            try
+            {
+                EngineRun.Start();
+                Application.LoadLevel(Scenes.First);
+                EngineRun.Frames(1);
+                // the log-in's state: server addresses, the session tied to the world's player, the player's uid
+                GlobalData.mainSvrURI = GlobalData.loginSvrURI = GlobalData.resourceSvrURI = server.Address;
+                GlobalData.sessionKey = "k";
+                server.World.Player["device"] = "k";
+                GlobalData.myAccountInfo.idPosition = "1001";
+                Application.LoadLevel("MyRoom");
+                EngineRun.Frames(700);
+
+                Assert.Equal("Rena cleared a new song.", Label("_NewsMessage"));
+                Assert.Contains(Label("MsgBoardWindowLabel"), server.World.Section("myRoom")["billboard"].AsArray().Select(m => m.ToString()));
+                Assert.Equal(new[] { "Tobi", "Rena" }, GlobalData.friendListData.Where(f => f.name != null).Select(f => f.name));
+                Assert.Equal(new[] { "Kai", "Luz" }, GlobalData.consentList.Select(f => f.name));
+                Assert.Equal((1, 2), (RequestFriendList.dataCount, RequestFriendList.childLock));
+                Assert.Equal(4, GameObject.Find("_RootPresentObj").transform.GetComponentsInChildren<Transform>(true).Count(t => t.parent != null && t.parent.parent != null && t.parent.parent.name == "_RootPresentObj"));
+                Assert.Equal(("Kai", "19\uc138"), (Label("Label"), Label("ageLabel")));
+                Assert.Contains("GET /" + j.PaneLoader.ShowForm(14115) + "2003.png -> 200", server.Log.ToString());
+
+                GlobalData.PHM.RequestInventory();
+                EngineRun.Frames(5);
+                Assert.Equal("40", Label(j.PaneLoader.ShowForm(86306)));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_SERVER", null);
+                (GlobalData.mainSvrURI, GlobalData.loginSvrURI, GlobalData.resourceSvrURI) = (addresses[0], addresses[1], addresses[2]);
+            }
+        }
+    }
+
+    [Fact]
+    public void FriendListReplyPutsRequestsApartAndSkipsNamelessRows()
     {
         EngineRun.Start();
-        Application.LoadLevel(Scenes.First);
+        EngineRun.Global();
+        RequestFriendList list = new GameObject("NetworkAlertManager", typeof(NetworkAlertManager), typeof(RequestFriendList)).GetComponent<RequestFriendList>();
         EngineRun.Frames(1);
-        GlobalData.sessionKey = "k";
-        GlobalData.myAccountInfo.idPosition = "u1";
-        Application.LoadLevel("MyRoom");
-        EngineRun.Frames(2);
+        string ok = "<" + j.PaneLoader.ShowForm(9891) + ">1</" + j.PaneLoader.ShowForm(9891) + "><" + j.PaneLoader.ShowForm(9931) + ">0</" + j.PaneLoader.ShowForm(9931) + ">";
 
-        GameObject.Find(j.PaneLoader.ShowForm(33735)).SendMessage("Recv_sendReqPack", Gifts);
+        Assert.True(list.Recv_ReqFriendList("<r>" + ok + "<f><UID>1</UID><Name>Tobi</Name></f><f><UID>2</UID><Name></Name></f><f><UID>3</UID><Name>Kai</Name><Request>1</Request></f></r>"));
 
-        string[] icons = Object.FindObjectsOfType<GameObject>()
-            .Where(o => o.transform.parent != null && o.transform.parent.parent != null && o.transform.parent.parent.name == "_RootPresentObj")
-            .Select(o => o.name).OrderBy(n => n).ToArray();
-        Assert.Equal(new[] { "7", "8" }, icons);
+        Assert.Equal(new[] { "Tobi" }, GlobalData.friendListData.Where(f => f.uid != null).Select(f => f.name));
+        Assert.Equal(new[] { "Kai" }, GlobalData.consentList.Select(f => f.name));
     }
 
     [Fact]

@@ -1,5 +1,5 @@
 // Stand-in for the game server's my-room replies, from the world's gifts, friends, messages, profiles and its "myRoom"
-// section (recommended and favourite uids, today's couple, news rows, billboard messages):
+// section (recommended and favourite uids, today's couple with its portrait image, news rows, billboard messages):
 // - the gift list (NetworkMyroom.RequestStar, NetworkMyroom.cs:378, sent by DataProtocol.cs:1393): the player's gifts as
 //   the "item" rows that NetworkMyroom.Recv_sendReqPack (NetworkMyroom.2.cs:76) reads; each becomes an icon in the room;
 // - the recommended users (NetworkMyroom.MatchUserRequestLast and TodayCPL.RecommandCPL send the same fields,
@@ -27,6 +27,9 @@ namespace GameServer.Replies
         public static readonly Reply Favorites = new Reply(F(15640), new[] { F(12879), F(8494), F(2383) }, AnswerFavorites);
         public static readonly Reply News = new Reply(F(15640),
             new[] { F(12879), F(8494), F(15147), F(15154), F(15161), F(15168), F(13557), F(13564), F(13619) }, AnswerNews);
+        /// <summary>The couple's portrait file (TodayCPL.DownloadPortraitFromServer, DataProtocol.ToggleDialog(string, string)
+        /// builds the path s14115 + file name).</summary>
+        public static readonly Reply PortraitFile = new Reply(F(14115) + "*", null, AnswerPortraitFile);
         public static readonly Reply Billboard = new Reply(F(15640), new[] { F(12879), F(8494), F(14546), F(13557), F(13564) }, AnswerBillboard);
 
         static JsonObject Room(World world) { return world.Section("myRoom"); }
@@ -64,6 +67,12 @@ namespace GameServer.Replies
             if (request[F(15147)] != "0") return null;
             return Reply.Xml(Room(world)["news"].AsArray().Select(n => new XElement("news",
                 n.AsObject().Select(field => new XElement(field.Key, field.Value.ToString())))));
+        }
+
+        static object AnswerPortraitFile(Request request, World world)
+        {
+            JsonObject couple = Room(world)["couple"].AsObject();
+            return request.Path == F(14115) + couple["portrait"] ? System.Convert.FromBase64String(couple["image"].ToString()) : null;
         }
 
         static object AnswerBillboard(Request request, World world)
