@@ -14,10 +14,10 @@ namespace GameServer.Replies
 
         static string F(int id) { return j.PaneLoader.ShowForm(id); }
 
-        public static readonly Reply Nickname = new Reply(null, new[] { F(8494), F(12879), F(13065), F(13078), F(13095) }, AnswerNickname);
-        public static readonly Reply UserData = new Reply(null, new[] { F(8494), F(12879), F(12886), F(12893), F(12900), F(12911), F(12920),
+        public static readonly Reply Nickname = new Reply(F(15640), new[] { F(8494), F(12879), F(13065), F(13078), F(13095) }, AnswerNickname);
+        public static readonly Reply UserData = new Reply(F(15640), new[] { F(8494), F(12879), F(12886), F(12893), F(12900), F(12911), F(12920),
             F(12929), F(12942), F(12953), F(12962), F(12969), F(12980), F(12997), F(13008), F(13017), F(13026) }, AnswerUserData);
-        public static readonly Reply Photos = new Reply(null, new[] { F(8494), F(12879), F(13836) }, AnswerPhotos);
+        public static readonly Reply Photos = new Reply(F(15640), new[] { F(8494), F(12879), F(13836) }, AnswerPhotos);
 
         static JsonObject NewAccount(World world)
         {
