@@ -9,7 +9,7 @@ public class SignUpTests
 {
     static readonly string Member = j.PaneLoader.ShowForm(13885);
 
-    static void Texts()
+    internal static void Texts()
     {
         GlobalData.ResultTextLoad = new TextLoad { dicLabelInfo = new System.Collections.Generic.Dictionary<TextDescInfo, string>() };
         foreach (TextDescInfo id in Enum.GetValues(typeof(TextDescInfo))) GlobalData.ResultTextLoad.dicLabelInfo[id] = "text " + id;
@@ -48,12 +48,11 @@ public class SignUpTests
                 Send("RegionBtnProc", "regionSelect_Region3");
                 Send("BasicInfoFinish");
                 Send("FinishBtnProc");
-                EngineRun.Frames(10);
+                EngineRun.Frames(4);
                 Assert.True(GameObject.Find("LockID").activeSelf);
                 Assert.Equal("text " + TextDescInfo.ELanguageTable_INDEX_WRONG_NICKNAME_OVERLAP, Label("ReInput_text"));
 
                 Type("Nova");
-                EngineRun.Frames(30);
                 Send("BasicInfoFinish");
                 Send("FinishBtnProc");
                 EngineRun.Frames(120);

@@ -11,8 +11,8 @@ namespace GameServer.Replies
     {
         static string F(int id) { return j.PaneLoader.ShowForm(id); }
 
-        public static readonly Reply List = new Reply(null, new[] { F(12879), F(8494), F(13557), F(13564), F(13619) }, AnswerList);
-        public static readonly Reply Accept = new Reply(null, new[] { F(12879), F(8494), F(9945), F(13557), F(13564), F(13619) }, AnswerAccept);
+        public static readonly Reply List = new Reply(F(15640), new[] { F(12879), F(8494), F(13557), F(13564), F(13619) }, AnswerList);
+        public static readonly Reply Accept = new Reply(F(15640), new[] { F(12879), F(8494), F(9945), F(13557), F(13564), F(13619) }, AnswerAccept);
 
         static object AnswerList(Request request, World world)
         {
