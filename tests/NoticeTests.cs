@@ -1,5 +1,6 @@
-// notices and events (issue 29): the event page's list from the world, an accepted event gone from the next list,
-// and a second tap on the same event refused by the server with the code's EVENT_ERROR_UPDATE toast.
+// notices and events (issue 29): the notice list read from the world, then the notice leaves for my room (the table's
+// "seen today" answer, Notice.cs:452); the event page's list from the world, an accepted event gone from the next
+// list, and a second tap on the same event refused by the server with the code's EVENT_ERROR_UPDATE toast.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -15,6 +16,27 @@ public class NoticeTests
     }
 
     static void Accept() { GameObject.Find("EventBox").SendMessage("BtnProcess", GameObject.Find("temp_talk/0/ItemGrid")); }
+
+    [Fact]
+    public void NoticeReadsTheWorldsNoticesAndLeavesForMyRoom()
+    {
+        using (var server = GameServer.Server.Start(0))
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
+            try
+            {
+                EngineRun.Start();
+                Application.LoadLevel(Scenes.First);
+                EngineRun.Frames(3);
+                Notice notice = new GameObject(j.PaneLoader.ShowForm(120531), typeof(Notice)).GetComponent<Notice>();
+                EngineRun.Frames(5);
+
+                Assert.Equal(new[] { "notice/notice1.png", "notice/notice2.png" }, notice.images);
+                Assert.Equal(j.PaneLoader.ShowForm(41152), EngineRun.Loaded.Last());
+            }
+            finally { Environment.SetEnvironmentVariable("GAME_SERVER", null); }
+        }
+    }
 
     [Fact]
     public void EventPageListsTheWorldsEventsAndAnAcceptedOneLeavesTheList()
