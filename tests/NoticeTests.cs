@@ -23,6 +23,7 @@ public class NoticeTests
         using (var server = GameServer.Server.Start(0))
         {
             Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
+            GlobalData.mainSvrURI = GlobalData.loginSvrURI = GlobalData.resourceSvrURI = server.Address;
             try
             {
                 EngineRun.Start();
@@ -44,6 +45,7 @@ public class NoticeTests
         using (var server = GameServer.Server.Start(0))
         {
             Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
+            GlobalData.mainSvrURI = GlobalData.loginSvrURI = GlobalData.resourceSvrURI = server.Address;
             try
             {
                 EngineRun.Start();

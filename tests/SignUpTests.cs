@@ -40,6 +40,7 @@ public class SignUpTests
         using (var server = GameServer.Server.Start(0))
         {
             Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
+            GlobalData.mainSvrURI = GlobalData.loginSvrURI = GlobalData.resourceSvrURI = server.Address;
             try
             {
                 InputProfile();
