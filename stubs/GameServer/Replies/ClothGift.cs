@@ -1,8 +1,7 @@
 // Stand-in for the game server's clothing gift: the profile owner's inventory (PresentClothBox.RequestFndInven →
 // DataProtocol.DeleteActivator(string); read by PresentClothBox.Recv_sendReqInventory) and the gift itself
 // (PresentClothBox.SendPresent → DataProtocol.ShowForm(int, int, string, string, string, bool, string); read by
-// PresentClothBox.Recv_sendUseInventory). A gift without a message carries the item-use request's field names and is
-// answered through Gacha.UseItem. The gift goes into the world's "sentGifts" and its price comes off the stars.
+// PresentClothBox.Recv_sendUseInventory). The gift goes into the world's "sentGifts" and its price comes off the stars.
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Xml.Linq;
@@ -12,7 +11,7 @@ namespace GameServer.Replies
     static class ClothGift
     {
         public static readonly Reply Inventory = new Reply(j.PaneLoader.ShowForm(15640),
-            new[] { j.PaneLoader.ShowForm(13725), j.PaneLoader.ShowForm(13619) }, AnswerInventory);
+            new[] { j.PaneLoader.ShowForm(12879), j.PaneLoader.ShowForm(8494), j.PaneLoader.ShowForm(13725), j.PaneLoader.ShowForm(13619) }, AnswerInventory);
 
         public static readonly Reply Gift = new Reply(j.PaneLoader.ShowForm(15640),
             new[] { j.PaneLoader.ShowForm(11085), j.PaneLoader.ShowForm(14218), j.PaneLoader.ShowForm(14433), j.PaneLoader.ShowForm(14444),

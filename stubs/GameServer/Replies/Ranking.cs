@@ -11,11 +11,11 @@ namespace GameServer.Replies
 {
     static class Ranking
     {
-        public static readonly Reply List = new Reply(j.PaneLoader.ShowForm(15640),
-            new[] { j.PaneLoader.ShowForm(8494), j.PaneLoader.ShowForm(12879) }, Answer);
-
         static readonly int[] Groups = { 9938, 140508, 140522, 140515 };
         static readonly string[] GroupNames = { null, "friends", "photo", "weekly" };
+
+        public static readonly Reply List = new Reply(j.PaneLoader.ShowForm(15640),
+            new[] { j.PaneLoader.ShowForm(8494), j.PaneLoader.ShowForm(12879) }, Answer);
 
         static object Answer(Request request, World world)
         {
