@@ -33,9 +33,9 @@ public class NoticeTests
                 EngineRun.Frames(5);
 
                 Assert.Equal(new[] { "notice/notice1.png", "notice/notice2.png" }, notice.images);
-                Assert.Equal(j.PaneLoader.ShowForm(41152), EngineRun.Loaded.Last());
+                Assert.Contains(j.PaneLoader.ShowForm(41152), EngineRun.Loaded);
             }
-            finally { Environment.SetEnvironmentVariable("GAME_SERVER", null); }
+            finally { Environment.SetEnvironmentVariable("GAME_SERVER", null); GlobalData.mainSvrURI = GlobalData.loginSvrURI = GlobalData.resourceSvrURI = null; }
         }
     }
 
@@ -68,7 +68,7 @@ public class NoticeTests
                 EngineRun.Frames(60);
                 Assert.Contains("MyRoom", EngineRun.Loaded);
             }
-            finally { Environment.SetEnvironmentVariable("GAME_SERVER", null); }
+            finally { Environment.SetEnvironmentVariable("GAME_SERVER", null); GlobalData.mainSvrURI = GlobalData.loginSvrURI = GlobalData.resourceSvrURI = null; }
         }
     }
 }

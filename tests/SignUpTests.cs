@@ -65,7 +65,7 @@ public class SignUpTests
                 Assert.Equal("2", (string)account["profile"]["region"]);
                 Assert.Equal("Nova", GlobalData._localPlayerData._nickName);
             }
-            finally { Environment.SetEnvironmentVariable("GAME_SERVER", null); }
+            finally { Environment.SetEnvironmentVariable("GAME_SERVER", null); GlobalData.mainSvrURI = GlobalData.loginSvrURI = GlobalData.resourceSvrURI = null; }
         }
     }
 
