@@ -40,7 +40,8 @@ public class SignUpTests
         using (var server = GameServer.Server.Start(0))
         {
             Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
-            GlobalData.mainSvrURI = GlobalData.loginSvrURI = GlobalData.resourceSvrURI = server.Address;
+            GlobalData.mainSvrURI = GlobalData.resourceSvrURI = server.Address;
+            GlobalData.loginSvrURI = server.Address + GameServer.Replies.Login.Folder;
             try
             {
                 InputProfile();

@@ -2,7 +2,8 @@
 // (DataProtocol.ToggleDialog, DataProtocol.cs:316 -> RegisterMember.Recv_sendUpdateAccountData), the user data
 // (the fifteen-string DataProtocol.ShowForm, DataProtocol.cs:228 -> Recv_sendUpdateUserData) and the photo step
 // (DataProtocol.FormatNode(string), DataProtocol.cs:874 -> Recv_sendRemovePortrait). The account that signs up is the
-// world's first account without a profile. A nickname that another account holds gets the code's taken-name result.
+// world's first account without a profile. The first two go to the log-in server (its folder, Login.Folder), the
+// photo step to the main server. A nickname that another account holds gets the code's taken-name result.
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -14,8 +15,8 @@ namespace GameServer.Replies
 
         static string F(int id) { return j.PaneLoader.ShowForm(id); }
 
-        public static readonly Reply Nickname = new Reply(F(15640), new[] { F(8494), F(12879), F(13065), F(13078), F(13095) }, AnswerNickname);
-        public static readonly Reply UserData = new Reply(F(15640), new[] { F(8494), F(12879), F(12886), F(12893), F(12900), F(12911), F(12920),
+        public static readonly Reply Nickname = new Reply(Login.Folder + F(15640), new[] { F(8494), F(12879), F(13065), F(13078), F(13095) }, AnswerNickname);
+        public static readonly Reply UserData = new Reply(Login.Folder + F(15640), new[] { F(8494), F(12879), F(12886), F(12893), F(12900), F(12911), F(12920),
             F(12929), F(12942), F(12953), F(12962), F(12969), F(12980), F(12997), F(13008), F(13017), F(13026) }, AnswerUserData);
         public static readonly Reply Photos = new Reply(F(15640), new[] { F(8494), F(12879), F(13836) }, AnswerPhotos);
 
