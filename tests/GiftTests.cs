@@ -8,7 +8,7 @@ public class GiftTests
     static WWW Fetch(string path)
     {
         var www = new WWW("file://" + path);
-        while (!www.isDone) System.Threading.Thread.Sleep(5);
+        EngineRun.Frames(1);
         return www;
     }
 

@@ -7,7 +7,7 @@ public class TitleTests
 {
     static void Run(System.Collections.IEnumerator routine)
     {
-        while (routine.MoveNext()) System.Threading.Thread.Sleep(1);
+        while (routine.MoveNext()) EngineRun.Frames(1);
     }
 
     static string BundleFolder()

@@ -40,6 +40,7 @@ namespace UnityEngine
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         static readonly List<Task> inFlight = new List<Task>();
         readonly Task<byte[]> task;
+        readonly int frameMade = Time.frameCount;
         string failure;
         public string url { get; private set; }
 
@@ -90,7 +91,8 @@ namespace UnityEngine
 
         /// <summary>Blocks the caller until the transfer ends (a coroutine yields on isDone instead).</summary>
         byte[] Result { get { return task.GetAwaiter().GetResult(); } }
-        public bool isDone { get { return task.IsCompleted; } }
+        /// <summary>Done from the frame after it was made, when the frame has waited for it: a run repeats exactly.</summary>
+        public bool isDone { get { return Time.frameCount > frameMade && task.IsCompleted; } }
         public float progress { get { return isDone ? 1f : 0f; } }
         public string error { get { return isDone ? failure : null; } }
         public byte[] bytes { get { return Result; } }
