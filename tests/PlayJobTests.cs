@@ -6,6 +6,40 @@ using Xunit;
 // and the result leads on to the level-up and bonus wheel scenes, loaded beside the play scene.
 public class PlayJobTests
 {
+    // From my room into song select, then what song select hands over for song 1 (SelectMusic.2.cs:532, the song list's
+    // displayOrder; the profile's avatar, ProfileBox_SelectAvata.cs:16) and the load of "GamePlay" (SelectMusic.4.cs:50).
+    // Awake builds the play screen; Start stops at a table value (GamePlay.5.cs:340), so its next step, the play-item
+    // use, is sent as Start sends it: the log-in server's world spends a heart and the reply is taken without fault.
+    [Fact]
+    public void SongFromSongSelectOpensThePlayAndSpendsAHeartInTheWorld()
+    {
+        var server = CashShopJobTests.MyRoom();
+        try
+        {
+            GameObject.Find(j.PaneLoader.ShowForm(33735)).SendMessage("GoToSelectMusic");
+            for (int i = 0; i < 60 && Application.loadedLevelName != "SelectMusic"; i++) Engine.Frame();
+            GlobalData.loginSvrURI = server.Address + GameServer.Replies.Login.Folder;
+            GlobalData.parentPropStore = "1";
+            GlobalData.myAccountInfo.outputEnabled = GlobalData.myAccountInfo.nextContainer.ToString();
+            Application.LoadLevel("GamePlay");
+            EngineRun.Frames(3);
+            var play = GameObject.Find("_GamePlay");
+            Assert.NotNull(GameObject.Find("gplay_scene/content/Background"));
+
+            int faults = Engine.Exceptions.Count;
+            play.SendMessage("InsertPlaytem");
+            EngineRun.Frames(30);
+
+            Assert.Equal(4, (int)server.World.Section("money")["hearts"]);
+            Assert.Equal(faults, Engine.Exceptions.Count);
+        }
+        finally
+        {
+            GlobalData.parentPropStore = string.Empty;
+            CashShopJobTests.Close(server);
+        }
+    }
+
     // The song select hand-over (SelectMusic.2.cs:532, SelectMusic.4.cs:46), then the level-up scene that the result
     // adds (GamePlay.6.cs:774): it closes through the play scene's own GamePlay, not a second one.
     [Fact]

@@ -9,7 +9,8 @@ using j;
 public partial class GamePlay : MonoBehaviour
 {
 	// Fields this piece reads and writes under its own names; the first commit declares no other name for them.
-	private GameObject End_Label, cuObject;
+	private GameObject cuObject;
+	public GameObject End_Label; // the scene set it
 	private Transform TRText, TUText, bomb, bridge, cm, ev, fgEffect, girlPopup, item, leftItemPane, pgu, pgu2, rightItemPane;
 	private Transform sale, textBase, title, transNU, trans_Obstacle;
 	private GameObject[] UndiFloor;

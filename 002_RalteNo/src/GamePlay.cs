@@ -442,7 +442,7 @@ public partial class GamePlay : MonoBehaviour {
 	private UILabel fgo;
 	private GameObject fgp;
 	private Material fgq;
-	private UITexture fgr;
+	public UITexture fgr;
 	private float generatorCount;
 	private GameObject fgs;
 	private int fgt;
