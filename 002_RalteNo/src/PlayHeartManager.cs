@@ -114,8 +114,8 @@ public partial class PlayHeartManager : MonoBehaviour
 	// Balances and counters that callers keep under these names.
 	public int lastWindow;
 	public int queryInstance { get { return cashCount; } set { cashCount = value; } }
-	public int lastColor;
-	public int childFilter;
+	public int lastColor { get { return itemHeart; } set { itemHeart = value; } }
+	public int childFilter { get { return baseHeart; } set { baseHeart = value; } }
 	public int pathInstance;
 	public int nextContainer;
 	public int variableDisposed;
