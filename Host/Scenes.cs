@@ -99,10 +99,16 @@ public static class Scenes
             Engine.RegisterScene("m03.MessengerScene", "GameObjects/GameObjects_Container/" + button + "/Label", typeof(UILabel));
         }
         // club: the member panel beside the start and control panels and the invite button (ClubPlay.Awake finds them under
-        // its parent), the lobby background beside its caption, the page scroll bar beside its page labels, and the six room tiles of a list page (ClubList.listout_seq) under the room list
+        // its parent), the lobby background beside its caption, the page scroll bar beside its page labels, and the six room tiles of a list page (ClubList.listout_seq) under the room list,
+        // each named as ClubPlay.BtnProcess takes a tile, the list under the club's base whose BtnProcess the tiles send to
         Engine.RegisterScene("club", "RoomPanels/MemberPanel");
         Engine.RegisterScene("club", "Background/ClubBackground");
         Engine.RegisterScene("club", "Scroll/matching_Stroll");
-        for (int i = 0; i < 6; i++) Engine.RegisterScene("club", "ClubList/Rooms/" + i, typeof(ClubRoom));
+        for (int i = 0; i < 6; i++) Engine.RegisterScene("club", "_ClubBase/ClubList/Rooms/ClubRoom", typeof(ClubRoom));
+        // club: the avatar manager (ClubPlay.Awake finds it; the room's avatars come from it), and the create and modify
+        // dialogs on their same-named objects, each under the panel that its cancel closes (ClubCreate.cs, ClubModifyRoom)
+        Engine.RegisterScene("club", "AvataManager", typeof(AvataManager));
+        Engine.RegisterScene("club", "CreateRoomPanel/ClubCreate", typeof(ClubCreate));
+        Engine.RegisterScene("club", "ModifyRoomPanel/ClubModifyRoom", typeof(ClubModifyRoom));
     }
 }

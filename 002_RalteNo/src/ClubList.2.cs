@@ -32,7 +32,7 @@ public partial class ClubList {
 	/// <summary>
 	/// Room list reply of a page request or of a refresh of the shown rooms: the lock taken by the
 	/// request is released, TOTAL (rooms in all) sets the page count, and each ROOM fills the next
-	/// room tile in order; tiles left over are hidden.
+	/// room tile in order; tiles left over are hidden, and the tiles show their rooms last.
 	/// </summary>
 	private void Recv_sendReqRoomList(string xmlData){
 		SvLock = false;
@@ -60,13 +60,17 @@ public partial class ClubList {
 				room.person[i] = i < players.Count ? GetClubPerson(players[i].InnerText) : ClubRoom.Person.position;
 			}
 			room.gameObject.SetActiveRecursively(true);
-			room.UpdateRoom();
 		}
+		int filled = pos;
 		for(; pos < SvRoomList.Length; pos++){
 			SvRoomList[pos].idPosition = null;
 			SvRoomList[pos].gameObject.SetActiveRecursively(false);
 		}
 		SetScrollDefault();
+		// The tiles' widgets last, once every tile holds its room.
+		for(int i = 0; i < filled; i++){
+			SvRoomList[i].UpdateRoom();
+		}
 	}
 	/// <summary>
 	/// Room info reply (UpdateRoomInfo): fills SvClubRoomInfo, seats each PLAYER ("uid;ready;gender",

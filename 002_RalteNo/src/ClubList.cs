@@ -120,11 +120,11 @@ public partial class ClubList : MonoBehaviour {
 		SvScrollBar.transform.parent.FindChild("ScrollTotal").GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_TOT_PAGENO);
 		SvBottomMenu = new BottomMenu();
 		SvBottomMenu.Init();
+		// 네트워크 로딩화면 설정
+		SvNetLoad = GameObject.Find("NetLoading").GetComponent<NetLoadScript>();
 	}
 	// Use this for initialization
 	void Start () {
-		// 네트워크 로딩화면 설정
-		SvNetLoad = GameObject.Find("NetLoading").GetComponent<NetLoadScript>();
 		SvClubPlay = GameObject.Find("_ClubBase").GetComponent<ClubPlay>();
 		SvScrollPanel = SvClubPlay.uiCamera.transform;
 	}

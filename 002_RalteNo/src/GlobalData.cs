@@ -2361,7 +2361,7 @@ public partial class GlobalData : MonoBehaviour
     public static int     activeForm;           // item code in use
     public static int     nowMusicIndex;
     public static int     generatorAvailable;
-    public static string  spec_splits;
+    public static string  spec_splits = ";";
     public static bool    isLocalized;
     public static string  idHandle;
     public static int     gameModeValue;
