@@ -9,7 +9,7 @@ public class SignUpTests
 {
     static readonly string Member = j.PaneLoader.ShowForm(13885);
 
-    static void Texts()
+    internal static void Texts()
     {
         GlobalData.ResultTextLoad = new TextLoad { dicLabelInfo = new System.Collections.Generic.Dictionary<TextDescInfo, string>() };
         foreach (TextDescInfo id in Enum.GetValues(typeof(TextDescInfo))) GlobalData.ResultTextLoad.dicLabelInfo[id] = "text " + id;
@@ -40,6 +40,8 @@ public class SignUpTests
         using (var server = GameServer.Server.Start(0))
         {
             Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
+            GlobalData.mainSvrURI = GlobalData.resourceSvrURI = server.Address;
+            GlobalData.loginSvrURI = server.Address + GameServer.Replies.Login.Folder;
             try
             {
                 InputProfile();
@@ -48,12 +50,11 @@ public class SignUpTests
                 Send("RegionBtnProc", "regionSelect_Region3");
                 Send("BasicInfoFinish");
                 Send("FinishBtnProc");
-                EngineRun.Frames(10);
+                EngineRun.Frames(4);
                 Assert.True(GameObject.Find("LockID").activeSelf);
                 Assert.Equal("text " + TextDescInfo.ELanguageTable_INDEX_WRONG_NICKNAME_OVERLAP, Label("ReInput_text"));
 
                 Type("Nova");
-                EngineRun.Frames(30);
                 Send("BasicInfoFinish");
                 Send("FinishBtnProc");
                 EngineRun.Frames(120);
@@ -65,7 +66,7 @@ public class SignUpTests
                 Assert.Equal("2", (string)account["profile"]["region"]);
                 Assert.Equal("Nova", GlobalData._localPlayerData._nickName);
             }
-            finally { Environment.SetEnvironmentVariable("GAME_SERVER", null); }
+            finally { Environment.SetEnvironmentVariable("GAME_SERVER", null); GlobalData.mainSvrURI = GlobalData.loginSvrURI = GlobalData.resourceSvrURI = null; }
         }
     }
 

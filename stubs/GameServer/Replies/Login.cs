@@ -26,13 +26,18 @@ namespace GameServer.Replies
         /// <summary>The log-out (Options.cs) sends the same field names to the log-in server: one reply carries what both
         /// handlers read. The ranking list sends them to the main server (Ranking.cs).</summary>
         public static readonly Reply AccountData = new Reply(Folder + F(15640), new[] { Command, Session }, Reply.Join(AnswerAccountData, Options.LogOut));
-        /// <summary>The friend lists send the same field names: asked for the player (no member, or the player's uid), one
-        /// reply carries the user data and the player's friends and requests (Messenger.cs); asked for another member,
-        /// that member's friends (Surfing.cs).</summary>
+        /// <summary>The friend lists (Messenger.cs, Surfing.cs), today's couple's record (MyRoom.cs) and song select's room
+        /// owner (SongSelect.cs) send the same field names: asked for the player (no member, or the player's uid), one reply
+        /// carries the user data, the player's friends and requests and the room owner; asked for another member, that
+        /// member's friends, the couple's record and the room owner.</summary>
         public static readonly Reply UserData = new Reply(null, new[] { Command, Session, User, Version },
-            (request, world) => string.IsNullOrEmpty(request[User]) || request[User] == world.Player["uid"].ToString()
-                ? Reply.Join(AnswerUserData, Messenger.FriendListAnswer)(request, world) : Surfing.Friends(request, world));
-        public static readonly Reply Portrait = new Reply(null, new[] { Command, Session, User }, AnswerPortrait);
+            (request, world) => (string.IsNullOrEmpty(request[User]) || request[User] == world.Player["uid"].ToString()
+                ? Reply.Join(AnswerUserData, Messenger.FriendListAnswer, SongSelect.RoomOwner)
+                : Reply.Join(Surfing.Friends, MyRoom.Member, SongSelect.RoomOwner))(request, world));
+        /// <summary>Today's couple's portrait name (MyRoom.cs, for a member) and song select's records (SongSelect.cs) are
+        /// asked with the same fields.</summary>
+        public static readonly Reply Portrait = new Reply(null, new[] { Command, Session, User },
+            (request, world) => Reply.Join(string.IsNullOrEmpty(request[User]) ? AnswerPortrait : MyRoom.PortraitName, SongSelect.Records)(request, world));
 
         static object Result(int major, int minor, params object[] content)
         {
