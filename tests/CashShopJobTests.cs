@@ -1,5 +1,6 @@
 // cash shop (issue 32): the heart list that my room's cash button opens; a heart dearer than the rubies sends
-// nothing, one that they cover is bought from the world's rubies.
+// nothing, one that they cover is bought from the world's rubies; the cookie transfer adds what the server moved; a
+// ruby purchase off Android asks no store.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -7,7 +8,12 @@ using Xunit;
 
 public class CashShopJobTests
 {
-    static string Label(string name) { return GameObject.Find(name).GetComponent<UILabel>().text; }
+    static string Rubies() { return GameObject.Find(j.PaneLoader.ShowForm(86306)).GetComponent<UILabel>().text; }
+
+    internal static bool Shown(string text)
+    {
+        return UnityEngine.Object.FindObjectsOfType<UILabel>().Any(l => l.gameObject.activeInHierarchy && l.text == text);
+    }
 
     internal static GameServer.Server MyRoom()
     {
@@ -62,7 +68,66 @@ public class CashShopJobTests
             EngineRun.Frames(30);
             Assert.Equal(6, (int)server.World.Section("money")["rubies"]);
             Assert.Equal(6, (int)server.World.Section("money")["hearts"]);
+            Assert.Equal("6", Rubies());
+            Assert.True(Shown("text TEXT_LOVEROOM_TITLE_011"));
         }
         finally { Close(server); }
+    }
+
+    [Fact]
+    public void CookieTransferAddsTheMovedCookiesOnceThenShowsTheShortage()
+    {
+        var server = MyRoom();
+        try
+        {
+            GameObject shop = GameObject.Find("Menu");
+            GlobalData.PHM.RequestInventory();
+            EngineRun.Frames(30);
+            shop.SendMessage("ControlMenu", new GameObject("sideBtnCS"));
+            Assert.True(Shown("text TEXT_COOKIE_TRANS_TITLE"));
+
+            shop.SendMessage("Btn_CookieTransOK", new GameObject("Yes"));
+            EngineRun.Frames(30);
+            Assert.Equal("90", Rubies());
+            Assert.True(Shown("text TEXT_EVENT_CLEAR_PURCHASE_MSG2"));
+
+            shop.SendMessage("Btn_CookieTransOK", new GameObject("Yes"));
+            EngineRun.Frames(30);
+            Assert.Equal("90", Rubies());
+            Assert.True(Shown("쿠키 부족 메세지란다 얘들아~~"));
+        }
+        finally { Close(server); }
+    }
+
+    [Fact]
+    public void RubyPurchaseOffAndroidAsksNoStoreAndChangesNothing()
+    {
+        var server = MyRoom();
+        var log = new System.IO.StringWriter();
+        bool asked = false;
+        Action<string> onStore = m => asked = true;
+        SOLMEVIAAndroidPluginManager.billingPurchageAPI2SuccessEvent += onStore;
+        SOLMEVIAAndroidPluginManager.billingPurchageAPI2FailEvent += onStore;
+        try
+        {
+            CashShop shop = GameObject.Find("Menu").GetComponent<CashShop>();
+            GlobalData.PHM.RequestInventory();
+            EngineRun.Frames(30);
+            server.Log = log;
+            // a ruby row's count popup: the stand-in's prefab has no "IconLock" child (CashShop.cs:1039)
+            Assert.ThrowsAny<Exception>(() => shop.ShowForm(0, new GameObject("row").AddComponent<UISprite>(), 10f));
+            Assert.True(Shown("text TEXT_BUY_GOODS_DESC"));
+            shop.SendMessage("BtnProc_BillingPopup", new GameObject("Yes"));
+            EngineRun.Frames(30);
+            Assert.False(asked);
+            Assert.Equal("", log.ToString());
+            Assert.Equal("40", Rubies());
+        }
+        finally
+        {
+            SOLMEVIAAndroidPluginManager.billingPurchageAPI2SuccessEvent -= onStore;
+            SOLMEVIAAndroidPluginManager.billingPurchageAPI2FailEvent -= onStore;
+            Close(server);
+        }
     }
 }

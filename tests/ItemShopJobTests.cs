@@ -9,11 +9,6 @@ using Xunit;
 
 public class ItemShopJobTests
 {
-    static bool Shown(string text)
-    {
-        return Object.FindObjectsOfType<UILabel>().Any(l => l.gameObject.activeInHierarchy && l.text == text);
-    }
-
     [Fact]
     public void ShopListsTheWorldsItemsAndBuysOnlyWhatTheBalanceCovers()
     {
@@ -31,7 +26,7 @@ public class ItemShopJobTests
             Assert.ThrowsAny<System.Exception>(() => item.BuyGenItem(list[1]));
             item.Btn_BuyGenItem();
             EngineRun.Frames(10);
-            Assert.True(Shown("text UI_COMMON_SOME_THING_IS_INSUFFICIENCY"));
+            Assert.True(CashShopJobTests.Shown("text UI_COMMON_SOME_THING_IS_INSUFFICIENCY"));
             Assert.DoesNotContain("Gacha.UseItem", log.ToString());
 
             Assert.ThrowsAny<System.Exception>(() => item.BuyGenItem(list[0]));

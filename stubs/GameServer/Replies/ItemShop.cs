@@ -4,7 +4,8 @@
 // with their id in "code", and the balances. A buy (DataProtocol.AttachSolution, DataProtocol.cs:1607 ->
 // Item.Recv_sendUseInventory2, Item.8.cs:14, and CashShop.Recv_sendUseInventory, CashShop.cs:849) takes the price from
 // the balance of its currency (1 stars, 2 rubies) and adds the item, or the hearts where it names a count; a price
-// above that balance is refused.
+// above that balance is refused. The buy goes to the log-in server (DataProtocol.cs:1622), where BuyOnLogIn hands it to
+// the item-use answer (Gacha.UseItem).
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Xml.Linq;
@@ -16,6 +17,9 @@ namespace GameServer.Replies
         const int Stars = 1, Rubies = 2;
 
         static string F(int id) { return j.PaneLoader.ShowForm(id); }
+
+        public static readonly Reply BuyOnLogIn = new Reply(Login.Folder + F(15640),
+            new[] { F(12879), F(8494), F(11085), F(14218), F(14433), F(14444), F(13557), F(13564) }, (r, w) => Gacha.UseItem.Answer(r, w));
 
         /// <summary>The closet rows and the balances, as the closet list's handlers read them.</summary>
         public static object[] Closet(World world)
