@@ -20,7 +20,7 @@ public class ItemShopJobTests
             Item item = GameObject.Find("LobbyScripts").GetComponent<Item>();
             item.SetGeneralShop();
             var list = (List<GeneralPrice>)typeof(Item).GetField("bwn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(item);
-            Assert.Equal(new[] { 205, 310, 601 }, list.Select(p => p.idPosition));
+            Assert.Equal(new[] { 205, 310, 601, 1050000, 1020000 }, list.Select(p => p.idPosition));
 
             // the buy box's sound is the one part Awake did not reach (Item.5.cs:383), so the box's setup ends there
             Assert.ThrowsAny<System.Exception>(() => item.BuyGenItem(list[1]));
@@ -34,6 +34,31 @@ public class ItemShopJobTests
             EngineRun.Frames(30);
             Assert.Contains("Gacha.UseItem", log.ToString());
             Assert.Equal(2, server.World.List("items").Count(i => (int)i["id"] == 205));
+        }
+        finally { CashShopJobTests.Close(server); }
+    }
+
+    [Fact]
+    public void BillboardRowOpensTheBoardAndAnEmptyMessageOnlyWarns()
+    {
+        var server = CashShopJobTests.MyRoom();
+        var log = new StringWriter();
+        try
+        {
+            Item item = GameObject.Find("LobbyScripts").GetComponent<Item>();
+            item.SetGeneralShop();
+            var list = (List<GeneralPrice>)typeof(Item).GetField("bwn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(item);
+            // the board opens (Item.7.cs:386); the buy box's label after it is one Awake did not set (Item.7.cs:492)
+            Assert.ThrowsAny<System.Exception>(() => item.BuyGenItem(list.Single(p => p.idPosition == 1050000)));
+            GameObject board = GameObject.Find("UnlockList_Spr_Billboard");
+            Assert.True(board.activeInHierarchy);
+            Assert.Same(list.Single(p => p.idPosition == 1050000), item.btv);
+
+            server.Log = log;
+            board.SendMessage("BtnProc_Billboard", new GameObject("BtnSend"));
+            EngineRun.Frames(10);
+            Assert.True(CashShopJobTests.Shown(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41299))));
+            Assert.Equal("", log.ToString());
         }
         finally { CashShopJobTests.Close(server); }
     }
