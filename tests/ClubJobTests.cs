@@ -82,12 +82,7 @@ public class ClubJobTests
                     "send _ClubBase BtnProcess QuestionButton", "wait 60");
                 Assert.Equal("Tiny IslandNight owls:1", Tiles().Last());
 
-                // The player's own room: a change of its title, then the start, which loads club play.
-                string songs = Path.Combine(Path.GetDirectoryName(Application.dataPath), "Resources", "MusicLoadManager.xml");
-                File.WriteAllText(songs, File.ReadAllText(songs).Replace("albumPath=", "soundPath=\"club.mp3\" albumPath="));
-                Directory.CreateDirectory(GlobalData.downloadPath);
-                File.WriteAllBytes(GlobalData.downloadPath + "club.mp3", new byte[1]);
-                Club.musicLoadMgr.LoadSoundXML();
+                // The player's own room: a change of its title, then the start, which fetches the song's sound file and loads club play.
                 Run("send _ClubBase BtnProcess ClubRoom", "wait 60", "send _ClubBase BtnProcess Btn_ModifyRoom",
                     "type ModifyRoomPanel/ClubModifyRoom/TitleInput Mira's club", "send ModifyRoomPanel/ClubModifyRoom BtnProcess Btn_UpdateRoomInfo", "wait 60");
                 Assert.Equal("Mira's club", GameObject.Find("ClubTitleLabel").GetComponent<UILabel>().text);
@@ -96,6 +91,7 @@ public class ClubJobTests
                 Assert.Equal(1, (int)server.World.List("clubRooms")[0]["start"]);
                 Assert.Equal("1", GlobalData.myTransferData);
                 Assert.Same(members["2003"], GlobalData.listAccountInfo);
+                Assert.Contains("-> 200 Sounds.SoundFile", server.Log.ToString());
                 Assert.Contains("GamePlay", EngineRun.Loaded);
             }
             finally { Leave(); }
