@@ -1,5 +1,5 @@
 // sign-up (issue 28): a new account's profile entered on the profile scene (RegisterMember) against the server's
-// stand-in: a taken nickname, then a free one that reaches my room; the nickname and gender checks.
+// stand-in: a taken nickname, then a free one that reaches my room, and its next log-in goes to my room; the nickname and gender checks.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -34,8 +34,30 @@ public class SignUpTests
         EngineRun.Frames(3);
     }
 
+    /// <summary>From the logo to the title again and the password log-in there (its popup sends the password's MD5).</summary>
+    static void LogIn(string password)
+    {
+        EngineRun.Start();
+        Application.LoadLevel(Scenes.First);
+        for (int i = 0; i < 300 && Application.loadedLevelName != "Main1"; i++)
+        {
+            Engine.Frame();
+            DownProgress download = UnityEngine.Object.FindObjectsOfType<DownProgress>().FirstOrDefault();
+            if (download != null && download.phase == DownProgress.SCENE_PHASE.CheckExtMemory)
+                download.gameObject.SendMessage("BtnProc_CheckExtMemory", new GameObject("dialog_ok"));
+        }
+        EngineRun.Frames(200);
+        GameObject title = GameObject.Find("NetworkTitle");
+        title.SendMessage("BtnProcess", new GameObject("Btn_PassLogin"));
+        EngineRun.Frames(40);
+        title.SendMessage("InputPassLogin", FileHashUtil.Md5Sum(password));
+        EngineRun.Frames(10);
+        title.SendMessage("BtnProcess", new GameObject("Btn_ActiveDevice"));
+        EngineRun.Frames(150);
+    }
+
     [Fact]
-    public void NewAccountTakesAFreeNicknameAfterATakenOneAndReachesMyRoom()
+    public void NewAccountTakesAFreeNicknameAfterATakenOneReachesMyRoomAndLogsInThereNext()
     {
         using (var server = GameServer.Server.Start(0))
         {
@@ -65,6 +87,10 @@ public class SignUpTests
                 Assert.Equal("Male", (string)account["profile"]["gender"]);
                 Assert.Equal("2", (string)account["profile"]["region"]);
                 Assert.Equal("Nova", GlobalData._localPlayerData._nickName);
+
+                LogIn("start123");
+                Assert.Equal("MyRoom", EngineRun.Loaded.SkipWhile(s => s != "Main1").Skip(1).First());
+                Assert.Equal("Nova", GlobalData.myAccountInfo.nameEnabled);
             }
             finally { Environment.SetEnvironmentVariable("GAME_SERVER", null); GlobalData.mainSvrURI = GlobalData.loginSvrURI = GlobalData.resourceSvrURI = null; }
         }

@@ -47,7 +47,7 @@ namespace GameServer.Replies
             account["profile"] = new JsonObject
             {
                 ["gender"] = request[F(12886)], ["age"] = request[F(12893)], ["birthday"] = request[F(12900)], ["region"] = request[F(12920)],
-                ["message"] = request[F(12911)],
+                ["message"] = request[F(12911)], ["level"] = 1, ["exp"] = 0,
             };
             return Result(UserUpdate, ResultSuccess, new System.Xml.Linq.XElement(kNET_KEY.UID, account["uid"].ToString()),
                           Reply.Node(9891, 1), Reply.Node(12886, request[F(12886)]), Reply.Node(13008, "default"));
