@@ -1,5 +1,6 @@
 // sign-up (issue 28): a new account's profile entered on the profile scene (RegisterMember) against the server's
-// stand-in: a taken nickname, then a free one that reaches my room, and its next log-in goes to my room; the nickname and gender checks.
+// stand-in: a taken nickname, then a free one that reaches my room, and its next log-in goes to my room; a picked
+// birth date; the nickname and gender checks.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -93,6 +94,42 @@ public class SignUpTests
                 Assert.Equal("Nova", GlobalData.myAccountInfo.nameEnabled);
             }
             finally { Environment.SetEnvironmentVariable("GAME_SERVER", null); GlobalData.mainSvrURI = GlobalData.loginSvrURI = GlobalData.resourceSvrURI = null; }
+        }
+    }
+
+    [Fact]
+    public void PickedBirthDateShowsAsAgeAndSignAndGoesIntoTheUserDataRequest()
+    {
+        using (var server = GameServer.Server.Start(0))
+        {
+            GlobalData.mainSvrURI = GlobalData.resourceSvrURI = server.Address;
+            GlobalData.loginSvrURI = server.Address + GameServer.Replies.Login.Folder;
+            try
+            {
+                InputProfile();
+                GlobalData.ResultTextLoad.dicLabelInfo[TextDescInfo.ELanguageTable_INDEX_REGISTER_YEARS] = "age " + j.PaneLoader.ShowForm(23145) + ", ";
+                GameObject picker = GameObject.Find("BirthDate");
+                picker.GetComponent<BirthDate>(); // the picker prefab carries its script, started before any button
+                EngineRun.Frames(1);
+                Send("BirthBtn");
+                EngineRun.Frames(5);
+                float rest = Math.Max(Screen.width, Screen.height) * 800f / Math.Min(Screen.width, Screen.height);
+                GameObject.Find("birthCenter/birthYear").transform.localPosition = new Vector3(0, rest - (1995 - 1869) * 200 - 100, 0);
+                GameObject.Find("birthCenter/birthMonth").transform.localPosition = new Vector3(0, rest - 7 * 200 - 100, 0);
+                GameObject.Find("birthCenter/birthDay").transform.localPosition = new Vector3(0, rest - 25 * 200 - 100, 0);
+                EngineRun.Frames(2);
+                picker.SendMessage("BirthBtnOK");
+
+                Assert.Equal("age " + (GlobalData.GetServerTime().Year - 1995) + ", text " + TextDescInfo.ELanguageTable_INDEX_DRAGON, Label("birthday_text"));
+                Type("Nova");
+                Send("SelectGender", "gender_Boy");
+                Send("BasicInfoFinish");
+                Send("FinishBtnProc");
+                EngineRun.Frames(60);
+                var account = server.World.List("accounts").Select(a => a.AsObject()).Single(a => (string)a["nickname"] == "Nova");
+                Assert.Equal("1995-07-15", (string)account["profile"]["birthday"]);
+            }
+            finally { GlobalData.mainSvrURI = GlobalData.loginSvrURI = GlobalData.resourceSvrURI = null; }
         }
     }
 

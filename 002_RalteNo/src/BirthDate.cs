@@ -336,7 +336,7 @@ public class BirthDate : MonoBehaviour {
 		// the index stays the same.
 		if( _temp != camMon ) 
 		{
-			GameObject _item = GameObject.Find( "birthCenter/birthMonth/m" + _temp );
+			GameObject _item = GameObject.Find( "birthCenter/birthMonth/" + _temp );
 			
 			if( _item != null ) 
 			{
@@ -374,7 +374,7 @@ public class BirthDate : MonoBehaviour {
 		
 		if( _temp != camYear ) 
 		{
-			GameObject _item = GameObject.Find( "birthCenter/birthYear/y" + _temp );
+			GameObject _item = GameObject.Find( "birthCenter/birthYear/" + _temp );
 			
 			if( _item != null ) 
 			{
@@ -408,7 +408,7 @@ public class BirthDate : MonoBehaviour {
 		
 		if( _temp != camDay ) 
 		{
-			GameObject _item = GameObject.Find( "birthCenter/birthDay/d" + _temp );
+			GameObject _item = GameObject.Find( "birthCenter/birthDay/" + _temp );
 			
 			if( _item != null ) 
 			{
