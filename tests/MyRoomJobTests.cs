@@ -1,6 +1,7 @@
 // myroom job (issue 30): after the log-in, my room's parts ask the server stand-in for their lists and show the world's
 // news, billboard, gift icons, friends and their counts, today's couple and, once the money is asked, the rubies;
-// the friend list reply sorts friend requests apart and skips nameless rows; a money reply fills stars and rubies.
+// the friend list reply sorts friend requests apart and skips nameless rows; a money reply fills stars and rubies, and
+// the money request brings the world's hearts and rubies.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -82,5 +83,19 @@ public class MyRoomJobTests
         Assert.Equal(40, phm.queryInstance);
         phm.queryInstance -= 5;
         Assert.Equal(35, phm.cashCount);
+    }
+
+    [Fact]
+    public void MoneyRequestBringsTheWorldsHeartsAndRubies()
+    {
+        var server = CashShopJobTests.MyRoom();
+        try
+        {
+            GlobalData.PHM.RequestGameMoney();
+            EngineRun.Frames(5);
+            var money = server.World.Section("money");
+            Assert.Equal(((int)money["hearts"], (int)money["rubies"]), (GlobalData.PHM.baseHeart, GlobalData.PHM.cashCount));
+        }
+        finally { CashShopJobTests.Close(server); }
     }
 }
