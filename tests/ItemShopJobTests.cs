@@ -1,5 +1,6 @@
 // item shop job (issue 31): the shop's list holds the world's items (the shipped GeneralItemTable); a buy dearer than its
-// balance shows the code's not-enough message and sends nothing, one that the balance covers is bought from the world.
+// balance shows the code's not-enough message and sends nothing, one that the balance covers is bought from the world;
+// a pester to a friend picked in the surfing list is kept in the world.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -59,6 +60,35 @@ public class ItemShopJobTests
             EngineRun.Frames(10);
             Assert.True(CashShopJobTests.Shown(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41299))));
             Assert.Equal("", log.ToString());
+        }
+        finally { CashShopJobTests.Close(server); }
+    }
+
+    [Fact]
+    public void PesterToAPickedFriendIsKeptInTheWorld()
+    {
+        var server = CashShopJobTests.MyRoom();
+        try
+        {
+            Item item = GameObject.Find("LobbyScripts").GetComponent<Item>();
+            // the unlock window's item (its rows stay empty in the stand-in, see itemshop.txt)
+            object box = System.Activator.CreateInstance(typeof(Item).GetNestedType("ItemBOX", BindingFlags.NonPublic), true);
+            box.GetType().GetField("iItemCode").SetValue(box, 205);
+            box.GetType().GetField("strName").SetValue(box, "Cap");
+            typeof(Item).GetField("selectContentBox", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(item, box);
+            GlobalData.PHM.RequestGameMoney();
+            EngineRun.Frames(5);
+            GlobalData.loginSvrURI = server.Address + "login/";
+
+            item.OpenPester();
+            EngineRun.Frames(5);
+            Assert.Contains("Surfing", EngineRun.Loaded);
+            item.OpenPester("2001", "Tobi", null);
+            item.SendMessage("BtnProc_Pester", new GameObject("BTN_Ok"));
+            EngineRun.Frames(10);
+
+            Assert.Equal(new[] { "2001:205" }, server.World.List("pesters").Select(p => p["to"] + ":" + p["item"]));
+            // the reply's log entry stops on the table's 1 as the insert index (PBLogManager.cs:54)
         }
         finally { CashShopJobTests.Close(server); }
     }

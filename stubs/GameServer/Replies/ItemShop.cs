@@ -5,7 +5,9 @@
 // Item.Recv_sendUseInventory2, Item.8.cs:14, and CashShop.Recv_sendUseInventory, CashShop.cs:849) takes the price from
 // the balance of its currency (1 stars, 2 rubies) and adds the item, or the hearts where it names a count; a price
 // above that balance is refused. The buy goes to the log-in server (DataProtocol.cs:1622), where BuyOnLogIn hands it to
-// the item-use answer (Gacha.UseItem).
+// the item-use answer (Gacha.UseItem). A pester (DataProtocol.FreeControl, DataProtocol.cs:1625, from Item.BtnProc_Pester,
+// Item.10.cs:295 -> Item.Recv_sendPesterGift) goes to the log-in server too: it is kept in the world's "pesters" (the
+// friend, the item) and its stars come off the balance; Status 0 answers it.
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Xml.Linq;
@@ -20,6 +22,17 @@ namespace GameServer.Replies
 
         public static readonly Reply BuyOnLogIn = new Reply(Login.Folder + F(15640),
             new[] { F(12879), F(8494), F(11085), F(14218), F(14433), F(14444), F(13557), F(13564) }, (r, w) => Gacha.UseItem.Answer(r, w));
+
+        public static readonly Reply Pester = new Reply(Login.Folder + F(15640),
+            new[] { F(12879), F(8494), F(11085), F(14218), F(14433), F(14444), F(14329), F(13557), F(13564) }, AnswerPester);
+
+        static object AnswerPester(Request request, World world)
+        {
+            JsonObject money = world.Section("money");
+            money["stars"] = (int)money["stars"] - int.Parse(request[F(14218)]);
+            world.List("pesters").Add(new JsonObject { ["to"] = request[F(14444)], ["item"] = request[F(14329)] });
+            return Reply.Xml(new XElement("Status", 0));
+        }
 
         /// <summary>The closet rows and the balances, as the closet list's handlers read them.</summary>
         public static object[] Closet(World world)
