@@ -31,7 +31,8 @@ namespace GameServer.Replies
             JsonObject money = world.Section("money");
             money["stars"] = (int)money["stars"] - int.Parse(request[F(14218)]);
             world.List("pesters").Add(new JsonObject { ["to"] = request[F(14444)], ["item"] = request[F(14329)] });
-            return Reply.Xml(new XElement("Status", 0));
+            // The profile's memo (ProfileBox.SendPresentMemo) sends the same field names: its handler reads Token too.
+            return Reply.Xml(new XElement("Status", 0), new XElement("Token", 0));
         }
 
         /// <summary>The closet rows and the balances, as the closet list's handlers read them.</summary>
