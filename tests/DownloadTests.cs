@@ -33,18 +33,7 @@ public class DownloadTests
 
     static void WithServer(Action<GameServer.Server, StringWriter> run)
     {
-        var log = new StringWriter();
-        using (var server = GameServer.Server.Start(0))
-        {
-            server.Log = log;
-            Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
-            try { EngineRun.Start(); run(server, log); }
-            finally
-            {
-                Environment.SetEnvironmentVariable("GAME_SERVER", null);
-                GlobalData.mainSvrURI = GlobalData.loginSvrURI = GlobalData.resourceSvrURI = GlobalData.chatSvrURI = GlobalData.subChatSvrURI = null;
-            }
-        }
+        EngineRun.WithServer((server, log) => { EngineRun.Start(); run(server, log); });
     }
 
     static string Bundles { get { return Application.dataPath + "/AssetBundles/"; } }

@@ -45,6 +45,24 @@ static class EngineRun
         new GameObject("appManager", typeof(GlobalData));
     }
 
+    /// <summary>The game server's stand-in on a free port with GAME_SERVER pointing at it and its log kept; afterwards the
+    /// setting and the server addresses that the client read are cleared.</summary>
+    public static void WithServer(Action<GameServer.Server, StringWriter> run)
+    {
+        var log = new StringWriter();
+        using (var server = GameServer.Server.Start(0))
+        {
+            server.Log = log;
+            Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
+            try { run(server, log); }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_SERVER", null);
+                GlobalData.mainSvrURI = GlobalData.loginSvrURI = GlobalData.resourceSvrURI = GlobalData.chatSvrURI = GlobalData.subChatSvrURI = null;
+            }
+        }
+    }
+
     public static void Frames(int count)
     {
         for (int i = 0; i < count && !Engine.QuitRequested; i++) Engine.Frame();

@@ -37,18 +37,8 @@ public class LoginTests
     static void WithServer(Action<GameServer.Server, StringWriter> run)
     {
         TextLoad kept = GlobalData.ResultTextLoad;
-        var log = new StringWriter();
-        using (var server = GameServer.Server.Start(0))
-        {
-            server.Log = log;
-            try { run(server, log); }
-            finally
-            {
-                Environment.SetEnvironmentVariable("GAME_SERVER", null);
-                GlobalData.ResultTextLoad = kept;
-                GlobalData.mainSvrURI = GlobalData.loginSvrURI = GlobalData.resourceSvrURI = GlobalData.chatSvrURI = GlobalData.subChatSvrURI = null;
-            }
-        }
+        try { EngineRun.WithServer(run); }
+        finally { GlobalData.ResultTextLoad = kept; }
     }
 
     [Fact]

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -10,32 +9,21 @@ public class ServerTests
     [Fact]
     public void VersionCheckSavesTheStandInsAddressesAndLoadsTheDownloadScene()
     {
-        var log = new StringWriter();
-        using (var server = GameServer.Server.Start(0))
+        EngineRun.WithServer((server, log) =>
         {
-            server.Log = log;
-            Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
-            try
-            {
-                EngineRun.Start();
-                Application.LoadLevel(Scenes.First);
-                EngineRun.Frames(900);
+            EngineRun.Start();
+            Application.LoadLevel(Scenes.First);
+            EngineRun.Frames(900);
 
-                Assert.Equal(new[] { Scenes.First, NxLevelDefinition.SceneName_Title, j.PaneLoader.ShowForm(98924) }, EngineRun.Loaded.ToArray());
-                Assert.Empty(Engine.Exceptions);
-                Assert.Single(log.ToString().Split('\n'), line => line.Contains("Version.ServerInfo"));
-                string settings = File.ReadAllText(Application.dataPath + j.PaneLoader.ShowForm(8403) + j.PaneLoader.ShowForm(18643));
-                Assert.Contains(server.Address, settings);
+            Assert.Equal(new[] { Scenes.First, NxLevelDefinition.SceneName_Title, j.PaneLoader.ShowForm(98924) }, EngineRun.Loaded.ToArray());
+            Assert.Empty(Engine.Exceptions);
+            Assert.Single(log.ToString().Split('\n'), line => line.Contains("Version.ServerInfo"));
+            string settings = File.ReadAllText(Application.dataPath + j.PaneLoader.ShowForm(8403) + j.PaneLoader.ShowForm(18643));
+            Assert.Contains(server.Address, settings);
 
-                GlobalData.LoadBeginInfo();
-                Assert.Equal(new[] { server.Address, server.Address + GameServer.Replies.Login.Folder, server.Address, server.Address },
-                             new[] { GlobalData.mainSvrURI, GlobalData.loginSvrURI, GlobalData.resourceSvrURI, GlobalData.chatSvrURI });
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("GAME_SERVER", null);
-                GlobalData.mainSvrURI = GlobalData.loginSvrURI = GlobalData.resourceSvrURI = GlobalData.chatSvrURI = GlobalData.subChatSvrURI = null;
-            }
-        }
+            GlobalData.LoadBeginInfo();
+            Assert.Equal(new[] { server.Address, server.Address + GameServer.Replies.Login.Folder, server.Address, server.Address },
+                         new[] { GlobalData.mainSvrURI, GlobalData.loginSvrURI, GlobalData.resourceSvrURI, GlobalData.chatSvrURI });
+        });
     }
 }
