@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
@@ -60,6 +61,21 @@ static class EngineRun
                 Environment.SetEnvironmentVariable("GAME_SERVER", null);
                 GlobalData.mainSvrURI = GlobalData.loginSvrURI = GlobalData.resourceSvrURI = GlobalData.chatSvrURI = GlobalData.subChatSvrURI = null;
             }
+        }
+    }
+
+    /// <summary>A fresh start from the logo through the download (its storage question answered as the player would) to
+    /// the log-in scene.</summary>
+    public static void ToLogInScene()
+    {
+        Start();
+        Application.LoadLevel(Scenes.First);
+        for (int i = 0; i < 300 && Application.loadedLevelName != "Main1"; i++)
+        {
+            Engine.Frame();
+            DownProgress download = UnityEngine.Object.FindObjectsOfType<DownProgress>().FirstOrDefault();
+            if (download != null && download.phase == DownProgress.SCENE_PHASE.CheckExtMemory)
+                download.gameObject.SendMessage("BtnProc_CheckExtMemory", new GameObject("dialog_ok"));
         }
     }
 

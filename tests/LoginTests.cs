@@ -19,15 +19,7 @@ public class LoginTests
     static void ToPasswordLogin(GameServer.Server server)
     {
         Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
-        EngineRun.Start();
-        Application.LoadLevel(Scenes.First);
-        for (int i = 0; i < 300 && Application.loadedLevelName != "Main1"; i++)
-        {
-            Engine.Frame();
-            DownProgress download = UnityEngine.Object.FindObjectsOfType<DownProgress>().FirstOrDefault();
-            if (download != null && download.phase == DownProgress.SCENE_PHASE.CheckExtMemory)
-                download.gameObject.SendMessage("BtnProc_CheckExtMemory", new GameObject("dialog_ok"));
-        }
+        EngineRun.ToLogInScene();
         GlobalData.ResultTextLoad.dicLabelInfo[TextDescInfo.MSG_GateWaitShow] = "welcome " + j.PaneLoader.ShowForm(23145);
         EngineRun.Frames(200);
         Tap("Btn_PassLogin");

@@ -38,15 +38,7 @@ public class SignUpTests
     /// <summary>From the logo to the title again and the password log-in there (its popup sends the password's MD5).</summary>
     static void LogIn(string password)
     {
-        EngineRun.Start();
-        Application.LoadLevel(Scenes.First);
-        for (int i = 0; i < 300 && Application.loadedLevelName != "Main1"; i++)
-        {
-            Engine.Frame();
-            DownProgress download = UnityEngine.Object.FindObjectsOfType<DownProgress>().FirstOrDefault();
-            if (download != null && download.phase == DownProgress.SCENE_PHASE.CheckExtMemory)
-                download.gameObject.SendMessage("BtnProc_CheckExtMemory", new GameObject("dialog_ok"));
-        }
+        EngineRun.ToLogInScene();
         EngineRun.Frames(200);
         GameObject title = GameObject.Find("NetworkTitle");
         title.SendMessage("BtnProcess", new GameObject("Btn_PassLogin"));

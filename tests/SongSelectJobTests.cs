@@ -22,15 +22,7 @@ public class SongSelectJobTests
     /// <summary>From the start through the download and the password log-in into my room, as login.txt plays it.</summary>
     static void LogInToMyRoom()
     {
-        EngineRun.Start();
-        Application.LoadLevel(Scenes.First);
-        for (int i = 0; i < 300 && Application.loadedLevelName != "Main1"; i++)
-        {
-            Engine.Frame();
-            DownProgress download = UnityEngine.Object.FindObjectsOfType<DownProgress>().FirstOrDefault();
-            if (download != null && download.phase == DownProgress.SCENE_PHASE.CheckExtMemory)
-                download.gameObject.SendMessage("BtnProc_CheckExtMemory", new GameObject("dialog_ok"));
-        }
+        EngineRun.ToLogInScene();
         EngineRun.Frames(200);
         var title = GameObject.Find("NetworkTitle");
         title.SendMessage("BtnProcess", new GameObject("Btn_PassLogin"));
