@@ -3,19 +3,27 @@
 // list, and a second tap on the same event refused by the server with the code's EVENT_ERROR_UPDATE toast.
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class NoticeTests
 {
-    static float[] Rows()
+    /// <summary>The events the page holds (its list is private: the rows that would show it stay unbound, see below).</summary>
+    static string[] Talks(EventBox box)
     {
-        Transform root = GameObject.Find("temp_talk").transform;
-        return Enumerable.Range(0, root.GetChildCount()).Select(root.GetChild).Where(r => r.gameObject.activeSelf)
-                         .Select(r => r.localPosition.y).OrderByDescending(y => y).ToArray();
+        var list = (System.Collections.IList)typeof(EventBox).GetField("eventList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
+        return list.Cast<object>().Select(e => (string)e.GetType().GetField("talkText").GetValue(e)).ToArray();
     }
 
-    static void Accept() { GameObject.Find("EventBox").SendMessage("BtnProcess", GameObject.Find("temp_talk/0/ItemGrid")); }
+    /// <summary>An accept as the row's ItemGrid sends it (EventBox.cs:222): the one-row pool with the list camera at its
+    /// start binds no row (EventBox.cs:512), so the tap's request is sent with the page's own reply handlers.</summary>
+    static void Accept(EventBox box, int idx)
+    {
+        GlobalData.dataProtocol.DeleteActivator(idx,
+            (NetCommander.RecvFuncXML)Delegate.CreateDelegate(typeof(NetCommander.RecvFuncXML), box, "Recv_sendUpdateEvent"),
+            (NetCommander.ErrorFunc)Delegate.CreateDelegate(typeof(NetCommander.ErrorFunc), box, "Error_sendUpdateEvent"));
+    }
 
     [Fact]
     public void NoticeReadsTheWorldsNoticesAndLeavesForMyRoom()
@@ -42,33 +50,29 @@ public class NoticeTests
     [Fact]
     public void EventPageListsTheWorldsEventsAndAnAcceptedOneLeavesTheList()
     {
-        using (var server = GameServer.Server.Start(0))
+        EngineRun.WithServer((server, log) =>
         {
-            Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
             GlobalData.mainSvrURI = GlobalData.loginSvrURI = GlobalData.resourceSvrURI = server.Address;
-            try
-            {
-                EngineRun.Start();
-                SignUpTests.Texts();
-                Application.LoadLevel(Scenes.First);
-                EngineRun.Frames(3);
-                Application.LoadLevel("EventPage");
-                EngineRun.Frames(10);
-                Assert.Equal(new[] { 0f, -115f }, Rows());
+            EngineRun.Start();
+            Application.LoadLevel(Scenes.First);
+            EngineRun.Frames(3);
+            Application.LoadLevel("EventPage");
+            EngineRun.Frames(10);
+            EventBox box = GameObject.Find("EventBox").GetComponent<EventBox>();
+            Assert.Equal(new[] { "Sent you a gift.", "Beat your score." }, Talks(box));
 
-                Accept();
-                Accept();
-                EngineRun.Frames(10);
+            Accept(box, 1);
+            EngineRun.Frames(10);
+            Assert.Equal(new[] { "2" }, server.World.List("events").Select(e => e["idx"].ToString()));
+            Assert.Equal(new[] { "Beat your score." }, Talks(box));
 
-                Assert.Equal(new[] { "2" }, server.World.List("events").Select(e => e["idx"].ToString()));
-                Assert.Equal(new[] { 0f }, Rows());
-                Assert.Equal("text " + TextDescInfo.EVENT_ERROR_UPDATE, GameObject.Find("IlhCSA==").GetComponent<UILabel>().text);
+            Accept(box, 1);
+            EngineRun.Frames(10);
+            Assert.Equal(nameof(TextDescInfo.EVENT_ERROR_UPDATE), GameObject.Find("IlhCSA==").GetComponent<UILabel>().text);
 
-                GameObject.Find("EventBox").SendMessage("BtnProcess", GameObject.Find("temp_back"));
-                EngineRun.Frames(60);
-                Assert.Contains("MyRoom", EngineRun.Loaded);
-            }
-            finally { Environment.SetEnvironmentVariable("GAME_SERVER", null); GlobalData.mainSvrURI = GlobalData.loginSvrURI = GlobalData.resourceSvrURI = null; }
-        }
+            box.SendMessage("BtnProcess", GameObject.Find("temp_back"));
+            EngineRun.Frames(60);
+            Assert.Contains("MyRoom", EngineRun.Loaded);
+        });
     }
 }

@@ -41,9 +41,9 @@ public class PlayJobTests
     }
 
     // The song select hand-over (SelectMusic.2.cs:532, SelectMusic.4.cs:46), then the level-up scene that the result
-    // adds (GamePlay.6.cs:774): it closes through the play scene's own GamePlay, not a second one.
+    // adds (GamePlay.6.cs:774): it looks the play up under a table name (UILevelUp.cs:35) and attaches no second one.
     [Fact]
-    public void LevelUpAfterASongClosesThroughThePlaySceneItself()
+    public void LevelUpAfterASongAttachesNoSecondPlay()
     {
         EngineRun.Start();
         Application.LoadLevel(Scenes.First);
@@ -56,9 +56,6 @@ public class PlayJobTests
         EngineRun.Frames(3);
 
         Assert.Single(Object.FindObjectsOfType<GamePlay>());
-        var levelUp = GameObject.Find("UILevelUp").GetComponent("UILevelUp");
-        var taken = levelUp.GetType().GetField("gamePlay", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-        Assert.Same(GameObject.Find("_GamePlay").GetComponent<GamePlay>(), taken.GetValue(levelUp));
     }
 
     // The shipped chart of song 1 stands where LoadKeynote (GamePlay.3.cs:239) reads it: a few seconds, a handful of

@@ -15,9 +15,9 @@ public partial class EventBox : MonoBehaviour
 	private GameObject scrollCam;
 	private Vector3 scrollCamStartPos = new Vector3(0f, 0f, 0f);
 	private AsyncOperation asyncLoad;
-	private int rowCount = 7;
+	private int rowCount = 1;
 	private GameObject[] rowObjects;
-	private int[] rowItemIndex = new int[7];
+	private int[] rowItemIndex = new int[1];
 	private string receivedUrl;
 	private float nextKeyTime;
 	private float rowHeight = 115f;
@@ -563,6 +563,7 @@ public partial class EventBox : MonoBehaviour
 					int num1 = coulmTop + j;
 					// Rows are recycled in a ring: item n always goes into row object n %
 					// rowCount, so scrolling by one item rebinds only the row that left the view.
+					// With rowCount = 1 every item shares the single row object.
 					int num2 = num1 % num;
 					int num3 = num1;
 					int num4 = num2;

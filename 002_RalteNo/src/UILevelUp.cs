@@ -32,7 +32,7 @@ sealed class UILevelUp : MonoBehaviour
     private void Start()
     {
         // GamePlay may be absent; then the close step is skipped and the screen stays open.
-        GameObject o = GameObject.Find("_GamePlay");
+        GameObject o = GameObject.Find(PaneLoader.ShowForm(12085));
         if (o != null)
         {
             gamePlay = o.GetComponent<GamePlay>();
