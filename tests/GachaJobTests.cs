@@ -11,11 +11,8 @@ public class GachaJobTests
     [Fact]
     public void DrawIsSentAndPaidAndTooLittleMoneySendsNothing()
     {
-        var log = new StringWriter();
-        using (var server = GameServer.Server.Start(0))
+        EngineRun.WithServer((server, log) =>
         {
-            server.Log = log;
-            Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
             try
             {
                 EngineRun.Start();
@@ -45,10 +42,9 @@ public class GachaJobTests
             }
             finally
             {
-                Environment.SetEnvironmentVariable("GAME_SERVER", null);
-                GlobalData.mainSvrURI = GlobalData.loginSvrURI = GlobalData.resourceSvrURI = GlobalData.sessionKey = null;
+                GlobalData.sessionKey = null;
                 GlobalData.aks = 0;
             }
-        }
+        });
     }
 }

@@ -19,11 +19,8 @@ public class GiftBoxJobTests
     [Fact]
     public void GiftsAreListedOnTheirTabsAndAnAcceptedOneLeaves()
     {
-        var log = new StringWriter();
-        using (var server = GameServer.Server.Start(0))
+        EngineRun.WithServer((server, log) =>
         {
-            server.Log = log;
-            Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
             try
             {
                 EngineRun.Start();
@@ -55,10 +52,9 @@ public class GiftBoxJobTests
             }
             finally
             {
-                Environment.SetEnvironmentVariable("GAME_SERVER", null);
-                GlobalData.mainSvrURI = GlobalData.loginSvrURI = GlobalData.resourceSvrURI = GlobalData.sessionKey = null;
+                GlobalData.sessionKey = null;
                 GlobalData.aka = GlobalData.akb = 0;
             }
-        }
+        });
     }
 }
