@@ -3,7 +3,7 @@
 //   wait N                       run N frames
 //   click PATH                   a tap as NGUI's camera gives it: OnPress(true), OnPress(false), OnClick
 //   send OBJECT METHOD [ARG]     SendMessage, as a button that the missing scene wired would send it
-//   type PATH TEXT               typing into the UIInput at PATH, then its submit where the code set one
+//   type PATH TEXT               typing into the UIInput at PATH (\b a backspace), then its submit where the code set one
 //   show [PATH]                  each active object under PATH (or every root) that shows something
 using System;
 using System.Collections.Generic;
@@ -115,7 +115,7 @@ public class Actions
         UIInput input = go.GetComponents<UIInput>().FirstOrDefault();
         if (input == null) { output.WriteLine("type: no input at " + w[0]); return; }
         go.SendMessage("OnSelect", true, Quiet);
-        go.SendMessage("OnInput", w.Length > 1 ? w[1] : "", Quiet);
+        go.SendMessage("OnInput", w.Length > 1 ? w[1].Replace("\\b", "\b") : "", Quiet);
         if (input.eventReceiver != null) input.Submit();
         else go.SendMessage("OnSelect", false, Quiet);
     }

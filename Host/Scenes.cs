@@ -62,6 +62,9 @@ public static class Scenes
             MyRoom("Camera_Menu_Sub/" + tab);
         // sign-up (issue 28): the clause texts sit under the table that ClausesInit scales (RegisterMember.cs:644)
         Engine.RegisterScene("InputProfile", "Clause/Pop_service");
+        // the nickname field: the input that InputProc and CheckNickname name, its label under it (RegisterMember.cs:302/2434/2476)
+        Engine.RegisterScene("InputProfile", "Nickname/confirm_input", typeof(UIInput));
+        Engine.RegisterScene("InputProfile", "Nickname/confirm_input/confirm_Text", typeof(UILabel));
         // Issue 33 (gacha, gift box, clothing gift). The gacha's objects that GotchaBox.Awake reaches through parents
         // and a child (CE_GotchaRoot's stage and its camera root two levels up, the chance timer's and effect's and
         // the background's parents) stand in the scene under names that nothing reads.

@@ -21,7 +21,8 @@ public class SignUpTests
         GameObject.Find(Member).SendMessage(method, arg == null ? null : GameObject.Find(arg));
     }
 
-    static void Type(string nickname) { GameObject.Find("confirm_Text").GetComponent<UIInput>().text = nickname; }
+    /// <summary>Types into the scene's nickname field (the registry's input, whose label is confirm_Text).</summary>
+    static void Type(string nickname) { GameObject.Find("confirm_input").GetComponents<UIInput>().Single().text = nickname; }
 
     static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
@@ -137,6 +138,7 @@ public class SignUpTests
 
         Assert.Equal("text " + warning, Label("Window/AlertWnd_text"));
         Assert.Equal(left, Label("confirm_Text"));
+        Assert.Equal(left, GameObject.Find("confirm_input").GetComponent<UIInput>().text);
         Assert.Empty(Engine.Exceptions);
     }
 }
