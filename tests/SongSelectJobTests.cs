@@ -1,5 +1,6 @@
 // Song select and ranking from my room against the game server's stand-in: the shipped song list loads with its names
-// and levels, my records come from the world's songs and the room owner's nickname goes on the wall; the ranking
+// and levels, my records come from the world's songs, the room owner that the hand-over names (another member) goes on
+// the wall and time ranking asks for that owner's replay; the ranking
 // reply's groups come from the world (the ranking scene loaded as my room's GoToRank loads it; ranking.txt plays that
 // from my room). Start stops early in both scenes on table values (SelectMusic.5.cs:480, RankBox.cs:1457), so the
 // ranking request is sent as the next step of its Start would send it.
@@ -40,11 +41,17 @@ public class SongSelectJobTests
         TextLoad kept = GlobalData.ResultTextLoad;
         using (var server = GameServer.Server.Start(0))
         {
-            server.Log = TextWriter.Null;
+            var log = new StringWriter();
+            server.Log = log;
             Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
             try
             {
                 LogInToMyRoom();
+                GameObject.Find("appManager").SendMessage("RequestGameMoney");
+                EngineRun.Frames(10);
+                // another member's room: the room's profile button names its owner, as songselect.txt plays it
+                GameObject.Find("ContainerBase").SendMessage("OpenProfileBox", "2001");
+                EngineRun.Frames(20);
                 GameObject.Find(j.PaneLoader.ShowForm(33735)).SendMessage("GoToSelectMusic");
                 WaitFor("SelectMusic");
                 EngineRun.Frames(20);
@@ -53,7 +60,11 @@ public class SongSelectJobTests
                 Assert.Equal(new[] { "Song 901:1:1", "Song 902:2:2" }, songs.Select(s => s.themeName + ":" + s.levelNum + ":" + s.displayOrder).OrderBy(s => s, StringComparer.Ordinal));
                 var records = ((List<SelectMusic.PlayScoreInfo>)Field(select, "scoreList")).Where(r => r.idPosition != null);
                 Assert.Equal(new[] { "1:2", "2:1" }, records.Select(r => r.idPosition + ":" + r.nameEnabled).OrderBy(s => s, StringComparer.Ordinal));
-                Assert.Equal("Mira", GameObject.Find("GONAME_SEL_KABE_TEXT").GetComponent<UILabel>().text);
+                Assert.Equal("Tobi", GameObject.Find("GONAME_SEL_KABE_TEXT").GetComponent<UILabel>().text);
+                // time ranking asks for the owner's replay, which the stand-in does not hold
+                GameObject.Find("SelectMusic").SendMessage("ControlMenu", new GameObject("Button_TimeRanking"));
+                EngineRun.Frames(10);
+                Assert.Contains(log.ToString().Split('\n'), line => line.StartsWith("GET ") && line.Contains(j.PaneLoader.ShowForm(12774) + "2001") && line.Contains("404"));
 
                 Application.LoadLevel("m04.RankScene");
                 EngineRun.Frames(2);

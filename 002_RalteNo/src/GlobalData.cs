@@ -2557,7 +2557,7 @@ public partial class GlobalData : MonoBehaviour
     public static string  TEXTURE_NULL = nameof(TEXTURE_NULL);
 
     // Accounts the music select, the play and the room scenes pass to each other.
-    public static UserAccountData selectInfo         = new UserAccountData();
+    public static UserAccountData selectInfo { get { return myAccountInfo; } }   // the player's account, whose atl names the room owner
     public static UserAccountData prevSelectInfo     = new UserAccountData();
     public static UserAccountData TARGET_FRIEND_INFO = new UserAccountData();
     public static UserAccountData ROOM_OWNER_INFO    = new UserAccountData();

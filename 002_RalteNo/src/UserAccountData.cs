@@ -140,7 +140,7 @@ public class UserAccountData {
     public string uuid, userGUID, login, quickMate, GUILD_NM, MONEYLAST, TITLE_GUIDE;
     public string TITLE_NAME, TITLE_COMMENT, GUILD_NAME, GUILD_MASTER, GUILD_MARK;
     public int GENDER, GOLD, LV, WINNING, PHOTO, avata;
-    public string currentId;                 // music chosen on this account's album (select scene)
+    public string currentId { get { return atl; } set { atl = value; } }   // the room owner whose album song select shows
     public Texture jacketTexture, wallTexture;
     public DateTime loginDate;
     public int starCount;

@@ -106,11 +106,12 @@ namespace GameServer.Replies
         }
 
         /// <summary>The name of a member's portrait file (TodayCPL.Recv_sendReqPortraitName); the log-in's portrait check
-        /// sends the same fields with no member (Login.Portrait).</summary>
+        /// sends the same fields with no member (Login.Portrait). Another member has none here: nothing is added, and the
+        /// status is that of song select's records (SongSelect.Records), which ask with the same fields.</summary>
         internal static object PortraitName(Request request, World world)
         {
             JsonObject couple = Room(world)["couple"].AsObject();
-            if (couple["uid"].ToString() != request[F(13725)]) return Reply.Xml(Reply.Node(9891, 0), Reply.Node(9931, 1));
+            if (couple["uid"].ToString() != request[F(13725)]) return null;
             XElement reply = Ok();
             reply.Add(new XElement("Portrait", couple["portrait"].ToString()));
             return reply;
