@@ -7,7 +7,9 @@ using UnityEngine;
 
 public static class Scenes
 {
-    /// <summary>The first scene: the logo, with the objects that Unity's first scene keeps for the whole run.</summary>
+    /// <summary>The first scene: the logo, with the objects that Unity's first scene holds. Off Android the plug-in
+    /// manager's Awake returns before its DontDestroyOnLoad (first-commit order), so that object is gone once the title
+    /// loads and the SDK stand-ins' answers find no receiver.</summary>
     public const string First = "LogoFade";
 
     static bool registered;
