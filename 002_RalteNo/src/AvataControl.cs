@@ -94,7 +94,7 @@ public class AvataControl : MonoBehaviour
 			UpdateAvata();
 		}
 	}
-	void FixedUpdate()
+	void LateUpdate()
 	{
 		int eventNum = 1;
 		bool touched = Input.GetMouseButtonDown( 0 );
@@ -144,7 +144,7 @@ public class AvataControl : MonoBehaviour
 				released = true;
 			}
 		}
-		if ( touchIndex >= 0 ) {
+		if ( touchIndex >= 0 && touchIndex < Input.touchCount ) {
 			Touch touch = Input.GetTouch( touchIndex );
 			// For touches, a finger that has stopped moving counts as the release point of the
 			// swipe.
