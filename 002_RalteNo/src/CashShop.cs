@@ -310,7 +310,7 @@ public partial class CashShop : MonoBehaviour
 			
 		}
 		
-		_scroller.localPosition = _dragbar_originRatio;
+		_scroller.localScale = _dragbar_originRatio;
 		awl.localPosition = _dragbarPosition;
 		
 		// 포트레이트 매니저를 캐쉬에 가져온다
