@@ -339,9 +339,10 @@ public void SetAnimation(string aniName) {
 }
 
 public void ProvokeAnimation() {
-    // This throws if danceClips is shorter than provokeIndex, which SetProvoke only sets from a
-    // matching entry.
-    animation.PlayQueued(danceClips[provokeIndex]);
+    // A stale provokeIndex from a longer list falls back to the same fixed slot as StartAnimation;
+    // SetProvoke only sets it from a matching entry.
+    if (provokeIndex < danceClips.Count){ animation.PlayQueued(danceClips[provokeIndex]); }
+    else{ animation.PlayQueued(danceClips[j.SelectionStream.ShowForm(12109)]); }
 }
 
     public void Awake(){
