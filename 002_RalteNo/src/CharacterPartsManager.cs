@@ -49,6 +49,10 @@ public class CharacterPartsManager : MonoBehaviour
 
 	private List<string> downloadPartsNames;
 
+	private List<string> pendingPartsNames;
+	private ExcuteCall pendingAfterCall;
+	private bool hasPendingLoad;
+
 	public CharacterPartsManager()
 	{
 		partsBundles                 = new Dictionary<string, AssetBundle>();
@@ -60,6 +64,7 @@ public class CharacterPartsManager : MonoBehaviour
 		recentlyParts                = new List<string>();
 
 		downloadPartsNames           = new List<string>();
+		pendingPartsNames            = new List<string>();
 	}
 	
 
@@ -84,10 +89,16 @@ public class CharacterPartsManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Collection waits until no load is running, so a bundle is never unloaded during a load pass.
+	/// A queued request and collection both wait until no load is running, so a bundle is never
+	/// unloaded during a load pass.
 	/// </summary>
 	private void		FixedUpdate()
 	{
+		if (isLoading == false && hasPendingLoad == true)
+		{
+			RunPendingLoad();
+		}
+		
 		if(needGarbageCollect == false)
 		{
 			return;
@@ -101,6 +112,18 @@ public class CharacterPartsManager : MonoBehaviour
 		}
 	}
 
+	private void RunPendingLoad()
+	{
+		string[] names              = pendingPartsNames.ToArray();
+		ExcuteCall afterCall        = pendingAfterCall;
+		
+		pendingPartsNames.Clear();
+		pendingAfterCall            = null;
+		hasPendingLoad              = false;
+		
+		LoadPartsObjects(names, afterCall);
+	}
+	
 	public void ClearLoadAfterDelegate()
 	{
 		if(loadAfterCall != null)
@@ -121,10 +144,10 @@ public class CharacterPartsManager : MonoBehaviour
 
 		if (loadPartsNames.Count > 0)
 		{
+			isLoading                          = true;
 			loadingPartsName                   = loadPartsNames[loadPartsNames.Count - 1];
 
-			assetBundleLoader                 = new LoadAssetBundleData();
-			Coroutine coroutine = StartCoroutine(assetBundleLoader.Load(loadingPartsName + ClientConstString.AssetBundleExtension, SetLoadPartsObject));
+			Coroutine coroutine = StartCoroutine(LoadPartsBundle(loadingPartsName));
 		}
 	}
 	
@@ -180,10 +203,26 @@ public class CharacterPartsManager : MonoBehaviour
 	
 	/// <summary>
 	/// Empty names and already loaded parts are skipped; if nothing is left, callbacks fire at once
-	/// and a collection is requested.
+	/// and a collection is requested. A call during a running load is queued (names merged,
+	/// callbacks combined) and starts from FixedUpdate when that load ends.
 	/// </summary>
 	public void LoadPartsObjects(string[] partsNames, ExcuteCall loadAfterCallFun)
 	{
+		if (isLoading == true || hasPendingLoad == true)
+		{
+			for (int i = 0; i < partsNames.Length; i += 1)
+			{
+				if (pendingPartsNames.Contains(partsNames[i]) == false)
+				{
+					pendingPartsNames.Add(partsNames[i]);
+				}
+			}
+			
+			pendingAfterCall      += loadAfterCallFun;
+			hasPendingLoad         = true;
+			return;
+		}
+		
 		SetRecentlyParts(partsNames);
 		loadPartsNames.Clear();
 		
@@ -289,6 +328,7 @@ public class CharacterPartsManager : MonoBehaviour
 	{
 		if (downloadPartsNames.Count > 0)
 		{
+			isLoading            = true;
 			Coroutine coroutine  = StartCoroutine(Do_DownloadParts(downloadPartsNames[downloadPartsNames.Count - 1]));
 		}
 		else
@@ -349,6 +389,7 @@ public class CharacterPartsManager : MonoBehaviour
 				{
 					loadPartsNames.Clear();
 					downloadPartsNames.Clear();
+					isLoading         = false;
 					
 					if (dataCount != null)
 					{
@@ -362,6 +403,7 @@ public class CharacterPartsManager : MonoBehaviour
 			{
 				loadPartsNames.Clear();
 				downloadPartsNames.Clear();
+				isLoading         = false;
 				
 				if (dataCount != null)
 				{
@@ -375,6 +417,7 @@ public class CharacterPartsManager : MonoBehaviour
 		{
 			loadPartsNames.Clear();
 			downloadPartsNames.Clear();
+			isLoading         = false;
 			
 			if (dataCount != null)
 			{
@@ -407,8 +450,7 @@ public class CharacterPartsManager : MonoBehaviour
 			
 			if(localPartsFile.Exists == true)
 			{
-				assetBundleLoader         = new LoadAssetBundleData();
-				Coroutine coroutine = StartCoroutine(assetBundleLoader.Load(loadingPartsName + ClientConstString.AssetBundleExtension, SetLoadPartsObject));
+				Coroutine coroutine = StartCoroutine(LoadPartsBundle(loadingPartsName));
 			}
 			else
 			{
@@ -463,8 +505,7 @@ public class CharacterPartsManager : MonoBehaviour
 				localCacheFile.Write(download.bytes, 0, download.bytes.Length);
 				localCacheFile.Close();
 				
-				assetBundleLoader         = new LoadAssetBundleData();
-				Coroutine coroutine = StartCoroutine(assetBundleLoader.Load(parsName + ClientConstString.AssetBundleExtension, SetLoadPartsObject));
+				Coroutine coroutine = StartCoroutine(LoadPartsBundle(parsName));
 			}
 			else
 			{
@@ -490,6 +531,23 @@ public class CharacterPartsManager : MonoBehaviour
 				dataCount               = null;
 				tempCall();
 			}
+		}
+	}
+
+	/// <summary>
+	/// LoadAssetBundleData calls back only on success, so a bundle that fails to load ends the pass
+	/// here, as a failed download does; otherwise isLoading would hold back every later request.
+	/// </summary>
+	private IEnumerator LoadPartsBundle(string partsName)
+	{
+		LoadAssetBundleData loader  = new LoadAssetBundleData();
+		assetBundleLoader           = loader;
+		yield return StartCoroutine(loader.Load(partsName + ClientConstString.AssetBundleExtension, SetLoadPartsObject));
+		
+		if (loader.idPosition == false)
+		{
+			loadPartsNames.Clear();
+			isLoading               = false;
 		}
 	}
 
