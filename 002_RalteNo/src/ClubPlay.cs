@@ -437,7 +437,6 @@ public partial class ClubPlay : MonoBehaviour{
 		createRoomPopup.SetActiveRecursively(false);
 		modifyRoomPopup.SetActiveRecursively(false);
 		SetBackground(false);
-		StartCoroutine(CoProc_ChatRecver());
 		GlobalData.EpisodeHightRankingList = new List<UserAccountData>();
 		GlobalData.parentPropStore = null;
 		// The return-from-game flag is set only when the previous scene name holds "GamePlayScene"
@@ -447,6 +446,7 @@ public partial class ClubPlay : MonoBehaviour{
 		} else if(GlobalData.myTransferData != null) {
 			bReturnGame = true;
 		}
+		StartCoroutine(CoProc_ChatRecver());
 		GlobalData.messageMap = "club";
 		GlobalMusicManager.PlayBgm();
 		// A timed photo frame is shown only while its end time is still ahead; an expired one is
@@ -1698,7 +1698,7 @@ public partial class ClubPlay : MonoBehaviour{
 	/// reuses the start handler to refresh the room and take the new chat id.
 	/// </summary>
 	private void SendEndGame(string roomid) {
-		this.bReturnGame = true;
+		this.bReturnGame = false;
 		this.netLoading.Net_LoadingON_White();
 
 		GlobalData.dataProtocol.QuoteEmulator(roomid, new NetCommander.RecvFuncXML(Recv_sendStartGameRoom), new NetCommander.ErrorFunc(Error_sendStartGameRoom));
@@ -1707,13 +1707,14 @@ public partial class ClubPlay : MonoBehaviour{
 
 	/// <summary>
 	/// Shared reply for start and end-game requests. bEntered is set whatever the result, including
-	/// a parse failure with valid XML, so the chat loop waiting on it always goes on. A null or
-	/// malformed reply returns early and leaves it unset.
+	/// a parse failure with valid XML or a null reply, so the chat loop waiting on it always goes
+	/// on. A malformed reply returns early and leaves it unset.
 	/// </summary>
 	public void Recv_sendStartGameRoom(string xmlData) {
 		this.netLoading.Net_LoadingOFF();
 
 		if(xmlData == null) {
+			this.bEntered = true;
 			return;
 		}
 
@@ -1748,6 +1749,7 @@ public partial class ClubPlay : MonoBehaviour{
 	}
 
 	public void Error_sendStartGameRoom() {
+		this.bEntered = true;
 		this.netLoading.Net_LoadingOFF();
 		this.shortTimeMsg.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.CLUBPLAY_RECV_READY_ERROR), 0.45f);
 	}
