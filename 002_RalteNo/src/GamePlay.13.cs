@@ -133,7 +133,7 @@
    /// </summary>
    private void SetNoteHole(int index, bool sameHole)
    {
-    int subHole = 0;
+    int subHole = -1;
     int mainHole;
     if (this.err[index].holeIndex >= 0)
     {
@@ -154,7 +154,7 @@
       {
        subHole = mainHole + 3;
       }
-      else if (mainHole <= 13 || mainHole == 17)
+      else if ((mainHole <= 13 && mainHole != 9 && mainHole != 10) || mainHole == 17)
       {
        subHole = mainHole - 3;
       }
@@ -228,8 +228,8 @@
      this.err[index].holeIndex = mainHole;
      this.ffn = mainHole;
     }
-    // subHole is never negative on any path here, so the pair branch always runs. For unpaired
-    // notes it also resets hole 0.
+    // subHole is negative only for unpaired notes, so the pair branch runs only for paired
+    // notes.
     if (subHole >= 0)
     {
      this.fes[mainHole] = 0;
