@@ -271,7 +271,7 @@ public partial class GamePlay : MonoBehaviour
         eyt += 1;
 		eyu = heartCount;
 
-        lockLength.SetActiveRecursively(false);
+        lockLength.SetActiveRecursively(true);
 
         int num = SetCoupleTime_Heart(COUNT.ZERO);
 
@@ -419,7 +419,7 @@ public partial class GamePlay : MonoBehaviour
 					
 					if (eze < eyx.Length)
 					{
-						eyx[eze].enabled = false;
+						eyx[eze].enabled = true;
 					}
 					
 					eze += 1;	
