@@ -127,8 +127,8 @@ public partial class GamePlay : MonoBehaviour
 		}
 		yield return new WaitForSeconds(0.75f);
 		// gameObject comes from the lookup above. If "playCamera_parts" was not found, this branch
-		// dereferences null whenever eze is positive.
-		if (this.eze > 0)
+		// is skipped.
+		if (this.eze > 0 && gameObject != null)
 		{
 			Transform labels = ProfileBox.FindChildObject(gameObject.transform, "Labels");
 			Color startColor = new Color32(255, 255, 255, 255);
