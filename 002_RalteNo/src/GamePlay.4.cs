@@ -56,9 +56,8 @@ public partial class GamePlay : MonoBehaviour
 					HideNoteMesh(noteIndex);
 				}
 				
-				// The step of 2 resets only the even indices of fep and its parallel arrays, up to
-				// fff.
-				for(int spriteIndex = 0; spriteIndex < fff; spriteIndex += 2)
+				// Every index of fep and its parallel arrays is reset, up to fff.
+				for(int spriteIndex = 0; spriteIndex < fff; spriteIndex += 1)
 				{
 					fep[spriteIndex].enabled = 1 != 0;
 					
