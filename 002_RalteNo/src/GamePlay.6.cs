@@ -470,13 +470,14 @@ public partial class GamePlay : MonoBehaviour
                         }
                     }
 
-                    // Once every star is shown, this branch runs again on every later pass past
-                    // the time point. Each pass moves the time point on by 1 second and re-arms
-                    // the sync step. With zero combos, the sync step is armed on the first pass.
-                    if (_nResultStarIndex >= _nNowCombo)
+                    // Once every star is shown, this branch runs a single time. It moves the time
+                    // point on by 1 second and arms the sync step. With zero combos, the sync step
+                    // is armed on the first pass.
+                    if (_nResultStarIndex == _nNowCombo)
                     {
                         _fResultScorePlusTimePoint = _fResultScorePlusTimePoint + 1.0f;
                         _fResultSyncTimePoint = endTime;
+                        _nResultStarIndex += 1;
                     }
                 }
 
