@@ -597,9 +597,12 @@ public partial class GlobalData : MonoBehaviour
 
     public void UnloadMyRoomStageBgs()
     {
-        // Requires SetMyRoomStageBgs to have delivered a bundle. UnloadAllAssetBundles calls this
-        // first, before the null-checked unloads.
-        MyRoomStageBgsBundle.Unload(j.SelectionStream.ShowForm(16003) != 0);
+        // Unloads only when SetMyRoomStageBgs has delivered a bundle. UnloadAllAssetBundles calls
+        // this first, before the other null-checked unloads.
+        if (MyRoomStageBgsBundle != null)
+        {
+            MyRoomStageBgsBundle.Unload(j.SelectionStream.ShowForm(16003) != 0);
+        }
         MyRoomStageBgsBundle = null;
         LoadMyRoomStageBgs = null;
     }
@@ -677,9 +680,12 @@ public partial class GlobalData : MonoBehaviour
 
     public static void UnloadThumNailAsset()
     {
-        // Requires a loaded bundle. Clearing thumbNailLoadData lets LoadThumNailAsset start a new
-        // download.
-        bundle.Unload(j.SelectionStream.ShowForm(16023) != 0);
+        // Unloads only a loaded bundle, so a second call does nothing. Clearing thumbNailLoadData
+        // lets LoadThumNailAsset start a new download.
+        if (bundle != null)
+        {
+            bundle.Unload(j.SelectionStream.ShowForm(16023) != 0);
+        }
         bundle = null;
         thumbNailLoadData = null;
     }
