@@ -32,7 +32,7 @@ public class GlobalMusicManager : MonoBehaviour
     AudioSource sound;
 
     public static string dataCount = null;	//마지막으로 재생된 보이스 파일 이름
-    public static string childLock = "Voice00";	//선택된 보이스 팩 폴더
+    public static string childLock = "Voice00/";	//선택된 보이스 팩 폴더
     public static string nextQuery = null; //보이스 팩 루트 경로
     static int queryPosition = -1;
     static float prevTime_ = 0.0f;
@@ -41,7 +41,7 @@ public class GlobalMusicManager : MonoBehaviour
 
     public static List<string> excludeVoiceNames = new List<string>();	//보이스 선택에서 제외할 파일 이름
 
-    static string[] voice_list = { "Voice00", "Random", "Voice95", "Voice96", "Voice97" };
+    static string[] voice_list = { "Voice00/", "Random", "Voice95/", "Voice96/", "Voice97/" };
 
     static string childFilter = "Assets/Sound/Voice/";
 
@@ -149,9 +149,9 @@ public class GlobalMusicManager : MonoBehaviour
     /// </summary>
     public static void InitRandomVoice()
     {
-        // The exclusive upper bound of 4 means only the first four voice_list entries can be
-        // chosen.
-        childLock = voice_list[UnityEngine.Random.Range(0, 4)];
+        // Index 1 holds the Random label rather than a folder, so it stands for the first entry.
+        int pick = UnityEngine.Random.Range(1, voice_list.Length);
+        childLock = voice_list[pick == 1 ? 0 : pick];
     }
 
     /// <summary>
@@ -494,9 +494,8 @@ public class GlobalMusicManager : MonoBehaviour
     public bool UninstallVoicePack(int vItem)
     {
         string path = GlobalData.rootDataPath + voiceUrl[1].Replace(@".unity3d", vItem.ToString());
-        // The folder path is the file path cut at its last slash, so both the file and its
-        // containing folder are removed.
-        string pathDir = path.Remove(path.LastIndexOf(@"/"));
+        // Both the downloaded file and the pack's installed folder are removed.
+        string pathDir = GlobalData.rootDataPath + childFilter + vItem;
 
         FileInfo fileSeek = new FileInfo(path);
         if (fileSeek.Exists)
@@ -673,10 +672,14 @@ public class GlobalMusicManager : MonoBehaviour
                     {
                         find = count.ToString("00") + ".mp3";
                     }
-                    // Copy followed by delete acts as a rename. CopyTo without overwrite throws if
-                    // the target name already exists.
-                    FileInfo video = temp.CopyTo(di.FullName + "/" + dirName + "_" + find);
-                    temp.Delete();
+                    // Copy followed by delete acts as a rename. A file is left as it is when the
+                    // target name already exists.
+                    string target = di.FullName + "/" + dirName + "_" + find;
+                    if (File.Exists(target) == false)
+                    {
+                        FileInfo video = temp.CopyTo(target);
+                        temp.Delete();
+                    }
                     ++count;
                 }
 
