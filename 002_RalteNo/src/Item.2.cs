@@ -254,10 +254,11 @@ public partial class Item : MonoBehaviour{
    {   
        // Retries reuse the payload cached in bsu and buj by InActive_Item_UI, so a retry resends
        // exactly the look captured on exit even if state changed since. Recv_sendUpdateUserData
-       // sets bsd, and only while bsd stays below bse is another request sent; otherwise the
-       // player gets a network error instead of an endless loop.
+       // resets bsd, each retry raises it, and only while bsd stays below bse is another request
+       // sent; otherwise the player gets a network error instead of an endless loop.
        if(bsd < bse)
        {
+           bsd++;
            GlobalData.dataProtocol.ProcessDatabase(string.Empty
                                                             , string.Empty
                                                             , string.Empty
