@@ -229,9 +229,9 @@ public partial class Item : MonoBehaviour {
 		
 	}
 	/// <summary>
-	/// Frame variant of the retry. The resent value comes from btv.awk through bxb, but the error
-	/// callback passed on is Error_sendUseInventory2. Later failures therefore resend
-	/// btv.nameEnabled instead of the frame duration.
+	/// Frame variant of the retry. The resent amount is the chosen period's price (btv.generalItemInfo
+	/// through bxb, as Btn_BuyDayFrame sends it), and the error callback passed on is this method.
+	/// Later failures therefore resend that price as well.
 	/// </summary>
 	private void Error_sendUseInventory2ForFrame() {
 		bww += j.SelectionStream.ShowForm(45043);
@@ -267,7 +267,7 @@ public partial class Item : MonoBehaviour {
 										btv.idPosition.ToString(),
 										string.Empty,
 										Recv_sendUseInventory2,
-										Error_sendUseInventory2);
+										Error_sendUseInventory2ForFrame);
 	}
 	
 	/// <summary>
