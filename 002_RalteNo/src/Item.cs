@@ -245,8 +245,8 @@ public partial class Item : MonoBehaviour{
             nextOutput = GameObject.Find("HUD/Item/ItemBG/RearDrive/DrvClpPCR");
             captionCollection = GameObject.Find("HUD/Item/ItemBG/LettingFlag");
             queryCache = GameObject.Find("HUD/Item/LottingOff");
-            // LottingOff may be absent, so it is resized only if found. OpenItemShop later uses it
-            // without a check.
+            // LottingOff may be absent, so it is resized only if found. OpenItemShop later checks
+            // it as well.
             if (queryCache != null)
             {
                 gsImage.ResizeChild(queryCache.transform, "LT_downbtnline_sp");
@@ -409,8 +409,8 @@ public partial class Item : MonoBehaviour{
                             }
                             else
                             {
-                                childLock.camera.enabled = false;
-                                nextQuery.camera.enabled = false;
+                                childLock.camera.enabled = true;
+                                nextQuery.camera.enabled = true;
                                 if (queryCache != null)
                                 {
                                     if (queryCache.transform.localScale == Vector3.zero)
@@ -454,9 +454,9 @@ public partial class Item : MonoBehaviour{
 					if (Input.GetKeyDown(KeyCode.Escape))
 					{
 						// While a short-time popup is showing, the back key does nothing here. bsz
-						// is null when HUD/Caution was not found in Start, and this line
-						// dereferences it without a check.
-						if (!bsz.isPopup() ) 
+						// is null when no ShortTimeMessage object was found in Start, and then the
+						// popup test is skipped.
+						if (bsz == null || !bsz.isPopup() ) 
 						{
 							// Windows close in a fixed priority: unlock list, then unlock frame,
 							// then billboard, then the item screen itself. Only the topmost open
@@ -513,7 +513,7 @@ public partial class Item : MonoBehaviour{
 
     /// <summary>
     /// Hides both item cameras and schedules the Update step ftime seconds from now. That step
-    /// turns the cameras off again when it runs.
+    /// turns the cameras back on when it runs.
     /// </summary>
     public void SetCamera_OnAirTime(float ftime)
     {
@@ -551,7 +551,8 @@ public partial class Item : MonoBehaviour{
             dataCount.SetActiveRecursively(false);
             // A zero scale marks the footer as hidden. The idle transition in Update replays its
             // animation only when it sees this zero scale.
-            queryCache.transform.localScale = Vector3.zero;
+            if (queryCache != null)
+                queryCache.transform.localScale = Vector3.zero;
             // clear objects
             HideAllSubMenugGameObj();
             // Stored in bte, not bsp, so Update applies it one step before rebuilding the tab.
@@ -592,7 +593,7 @@ public partial class Item : MonoBehaviour{
             int max = qry.Length;
             if (max > 16)
                 max = 16;
-            for (int i = 0; i < max; i += 2)
+            for (int i = 0; i + 1 < max; i += 2)
             {
                 string ch = qry.Substring(i, 2);
                 int result;
