@@ -123,7 +123,7 @@ public class LoadingUI : MonoBehaviour {
 			mLoadingGo.SetActiveRecursively(true);
 			mBlack.color = Color.white;
 
-			mTimer = 2f;
+			mTimer = Time.time + 2f;
 		}
 		else
 		{
@@ -190,8 +190,15 @@ public class LoadingUI : MonoBehaviour {
 		
 		mFadeTimer = fadeTime;
 		mFadeSpeed = 1f / mFadeTimer;
-		// Replaces any callback that has not run yet.
-		m_FadeFunc = func;
+		// Replaces any callback that has not run yet; with no fade-in running it runs at once.
+		if(mApha != 0)
+			m_FadeFunc = func;
+		else
+		{
+			m_FadeFunc = null;
+			if(func != null)
+				func();
+		}
 
 	}
 }
