@@ -1837,7 +1837,7 @@ public partial class Messenger : MonoBehaviour
         GameObject.Find("UItable_Container_Friend_Confirm").GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MessageInfoTitle03);   
         
         tempVector.Set(leftEdgeX, mainCamera.localPosition.y, 0.1f);
-        onOffContainer.localPosition = hiddenPopupPosition;
+        onOffContainer.localPosition = tempVector;
         tempVector.Set(screenWidth, 1f, -3f);
         ((Component)onOffContainer).gameObject.GetComponent<UnityEngine.BoxCollider>().size = tempVector;
 
