@@ -176,6 +176,7 @@ public class MusicItem : MonoBehaviour
                     {
                         if (isRewardExist)
                         {
+                            trans.gameObject.SetActiveRecursively(true);
                             for (int j = 0; j < trans.transform.childCount; j++)
                             {
                                 if (trans.GetChild(j).name == "Reward_count")
