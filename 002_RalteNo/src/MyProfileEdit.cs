@@ -1428,7 +1428,9 @@ public partial class MyProfileEdit : MonoBehaviour {
                     removedSlots.Add(portraits[4].slot);
                     portraits.RemoveAt(4);
                     PortraitUpdate();
-                    if (mainPortraitIndex == 4) {
+                    if (mainPortraitIndex > 4) {
+                        SetMainPortrait(mainPortraitIndex - 1);
+                    } else if (mainPortraitIndex == 4) {
                         SetMainPortrait(0);
                     }
                 }
@@ -1507,6 +1509,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         }
     }
     private void Error_RemovePortrait() {
+        PhotoSaveError();
     }
     /// <summary>
     /// Uploads one pending photo per call, starting from uploadIndex so photos already sent are not
@@ -1574,12 +1577,21 @@ public partial class MyProfileEdit : MonoBehaviour {
             AddPortrait_Sv();
         }
         if (int.Parse(typeNode.InnerText) == 1) {
+            PORTRAIT_Tex uploaded = portraits[uploadIndex];
+            uploaded.original = null;
+            portraits[uploadIndex] = uploaded;
             uploadIndex += 1;
             AddPortrait_Sv();
             showSaveMessage = true;
         }
     }
     private void Error_AddPortrait() {
+        PhotoSaveError();
+    }
+    private void PhotoSaveError() {
+        shortMessage.OpenNetworkError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NetworkError));
+        netLoading.Net_LoadingOFF();
+        blockPanel.active = false;
     }
     private void Recv_OderPortrait(string xmlString) {
         retryCount = 0;
@@ -1632,6 +1644,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         Coroutine routine = StartCoroutine(LoadLevelProfileBox());
     }
     private void Error_OderPortrait() {
+        PhotoSaveError();
     }
     public void NetError(string desc) {
         GameObject.Find("EA79DDA1F76DE74DC49EF53D2707BEB6").GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.NetErrorTitle) + desc;
