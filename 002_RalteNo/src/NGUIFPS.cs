@@ -24,7 +24,7 @@ public class NGUIFPS : MonoBehaviour{
 		timeLeft -= Time.deltaTime;
 		// Scaled by timeScale, so slowed game time lowers the reading and a paused game (timeScale
 		// 0) adds nothing.
-		fpsSum += Time.timeScale / Time.deltaTime;
+		if (Time.deltaTime > 0f) fpsSum += Time.timeScale / Time.deltaTime;
 		frameCount += j.SelectionStream.ShowForm(23660);
 		
 		if (timeLeft <= j.SelectionStream.gpq(23664))
