@@ -12,7 +12,7 @@ public class PolicyBox : MonoBehaviour {
     private GameObject oActivePolicy;
     private Transform tPolicy;
     private ShortTimeMessage shortMessage;
-    private GameObject[] policyTypes = new GameObject[7];
+    private GameObject[] policyTypes = new GameObject[3];
     /// <summary>
     /// Confirming needs this many ticked check marks, counted from those the user has toggled at
     /// least once.
