@@ -1400,11 +1400,20 @@ public partial class PresentBox : MonoBehaviour
         if (pendingItem == null)
         {
             GiftPackAni.Play(j.PaneLoader.ShowForm(185080));
-            // Waits with the looping animation until the server reply fills pendingItem. If the
-            // reply never comes, this coroutine keeps polling.
-            while (pendingItem == null)
+            // Waits with the looping animation until the server reply fills pendingItem. It stops
+            // waiting once the request has ended without filling it.
+            while (pendingItem == null && b_GetNetUse())
                 yield return new WaitForSeconds(j.SelectionStream.gpp(126791));
             GiftPackAni.Stop();
+        }
+        if (pendingItem == null)
+        {
+            soundEffect.Stop(j.PaneLoader.ShowForm(185057));
+            GiftPackAni.transform.localPosition = new Vector3(j.SelectionStream.gpp(126819), j.SelectionStream.gpp(126823), j.SelectionStream.gpp(126827));
+            GiftPackAni.transform.localScale = new Vector3(j.SelectionStream.gpp(126831), j.SelectionStream.gpp(126835), j.SelectionStream.gpp(126839));
+            if (openPopup.active)
+                shortTimeMessage.Close_Popup();
+            yield break;
         }
 
         // The closing animation plays only for certain item codes or when the server reported more
