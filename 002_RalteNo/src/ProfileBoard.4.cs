@@ -359,16 +359,16 @@ public partial class ProfileBoard : MonoBehaviour
 						{ "writer_label", 2 },
 						{ "diary_title", 3 },
 						{ "content_label", 4 },
-						{ "date_label", 5 },
+						{ "date_label", 6 },
 						{ "delete_btn", 6 },
-						{ "gauge", 7 },
-						{ "suspension", 8 },
-						{ "block_label", 9 },
-						{ "line", 10 },
-						{ "idcode_label", 11 },
-						{ "support_comment", 12 },
-						{ "support_label", 13 },
-						{ "Container", 14 }
+						{ "gauge", 5 },
+						{ "suspension", 6 },
+						{ "block_label", 7 },
+						{ "line", 8 },
+						{ "idcode_label", 9 },
+						{ "support_comment", 10 },
+						{ "support_label", 11 },
+						{ "Container", 12 }
 					};
 				}
 				int index;
