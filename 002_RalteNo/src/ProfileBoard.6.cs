@@ -415,9 +415,9 @@ public partial class ProfileBoard : MonoBehaviour {
 	
 	private void UploadBoardPhoto(int idx, Texture2D texThumb, Texture2D tex)
 	{		
-		// Photo with text uses idx below kNULL and is sent only for a new post, not a reply; a
-		// non-negative idx sends the photo with an empty note.
-		if(lastWindow >= kNULL && idx < kNULL){
+		// Photo with text uses idx at or below kNULL and is sent only for a new post, not a reply; an
+		// idx above kNULL sends the photo with an empty note.
+		if(lastWindow >= kNULL && idx <= kNULL){
 			BlogBoard_ITEM compareBoard = currentItems[lastWindow];
 			if(nextContainer < kNULL){
 				UpdateBoard(compareBoard.drk, idx, texThumb, tex);
@@ -703,7 +703,7 @@ public partial class ProfileBoard : MonoBehaviour {
 			
 			int lastWinIDX = childVersion;
 			// childVersion, when set, overrides lastWindow as the entry to update; it is reset to
-			// kNULL on success and kINVALID on failure.
+			// kINVALID on success and on failure.
 			if(lastWinIDX < kNULL)lastWinIDX = lastWindow;
 			
 			bool btyne = false;
@@ -750,7 +750,7 @@ public partial class ProfileBoard : MonoBehaviour {
 			}
 			
 			lastWindow = kINVALID;
-			childVersion=kNULL;
+			childVersion=kINVALID;
 			if(profileBox.dvf != null){
 				profileBox.dvf.displayUpdate = false;
 			}
