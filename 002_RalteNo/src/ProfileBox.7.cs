@@ -315,7 +315,7 @@ public partial class ProfileBox : MonoBehaviour
 		ShowCommunityBtn(true);
 		ShowWishItem();
 		ShowPartBalloon();
-		dxv = false;
+		dxv = (idAvailable != null && duz == false);
 	}
 	
 	/// <summary>Sets the level and ID label backgrounds for the given sex.</summary>
