@@ -129,6 +129,7 @@ public partial class RegisterMember : MonoBehaviour
 
 	UILabel _label_Login;
 	int _photoCount = 0;
+	int _addPhotoCount = 0;
 	bool isUploading = false;
 	Vector3 _topMyRoomSpotLocalPos;
 	Vector3 _bottomMyRoomSpotLocalPos;
@@ -1890,12 +1891,15 @@ public partial class RegisterMember : MonoBehaviour
 			RemoveServerPhoto();
 		} else if(ncmdCode == 0) {
 			RegistPhoto();
+		} else {
+			_netLoadScript.Net_LoadingOFF();
+			NetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_CLAUSE_FAIL));
 		}
 	}
 
 	/// <summary>
-	/// Retries share the _photoCount counter with the other requests. Every successful reply resets
-	/// it to 0, so the limit applies to consecutive failures only.
+	/// Retries share the _photoCount counter with the profile update request. Every successful
+	/// reply resets it to 0, so the limit applies to consecutive failures only.
 	/// </summary>
 	public void Error_sendRemovePortrait(){
 		if(_photoCount < _maxRetryCount){
@@ -1944,8 +1948,8 @@ public partial class RegisterMember : MonoBehaviour
 	/// failed.
 	/// </summary>
 	void Error_sendAddPortrait(){
-		if(_photoCount < _maxRetryCount){
-			_photoCount += 1;
+		if(_addPhotoCount < _maxRetryCount){
+			_addPhotoCount += 1;
 			isUploading = false;
 			RecvRegisterMember();
 		} else {
@@ -1966,6 +1970,7 @@ public partial class RegisterMember : MonoBehaviour
 	{
 		isUploading = false;
 		_photoCount = 0;
+		_addPhotoCount = 0;
 		XmlDocument xmlDoc = new XmlDocument();
 		try {
 			xmlDoc.LoadXml(xmlString);
@@ -2128,6 +2133,7 @@ public partial class RegisterMember : MonoBehaviour
 
 	void Error_sendReqsendReqFriendUIDbyNickID()
 	{
+		_netLoadScript.Net_LoadingOFF();
 		PopupPasswordError("Flush_recommend_FGwJeoaqWkqhem");
 	}
 
@@ -2354,17 +2360,17 @@ public partial class RegisterMember : MonoBehaviour
 		DestroyImmediate(dummyTexture);
 
 		// A 200:282 frame is cut from the middle of the scaled image. For a 400x600 portrait,
-		// height = 400*200/282 = 283 (integer division), and dummyY = (600-283)/2 = 158. The
-		// landscape branch cuts a width of the same proportion from the height. A square image
-		// falls through to the else branch and is uploaded uncropped.
-		if (ratioH > 1.0f) { //width < height
+		// height = 400*282/200 = 564, and dummyY = (600-564)/2 = 18. Any image wider than
+		// 200:282 has a width of that proportion cut from its height. An image already at
+		// 200:282 falls through to the else branch and is uploaded uncropped.
+		if (ratioH > 282.0f / 200.0f) { //taller than 200:282
 			dummyX = 0;
-			height = tempTexture.width * 200 / 282;
+			height = tempTexture.width * 282 / 200;
 			dummyY = (tempTexture.height - height) / 2;
 			width = tempTexture.width;
 
 			dummyTexture = GlobalData.CropTexture(tempTexture, dummyX, dummyY, width, height);
-		} else if (ratioW > 1.0f) {//width > height
+		} else if (ratioW > 200.0f / 282.0f) {//wider than 200:282
 			dummyY = 0;
 			width = tempTexture.height * 200 / 282;
 			dummyX = (tempTexture.width - width) / 2;
