@@ -191,7 +191,7 @@ public partial class SelectMusic : MonoBehaviour {
 				c_star = ps.nameEnabled;
 				
 				// With five stars the three star sprites are moved 34 units left and right of the
-				// centre sprite, and then all three are hidden.
+				// centre sprite, and then all three are shown.
 				if( c_star == 5 ){
 					
 					// 星の表示位置を調整
@@ -199,9 +199,9 @@ public partial class SelectMusic : MonoBehaviour {
 					ehm.transform.localPosition = new Vector3( ppv.x - 34.0f, ppv.y, ppv.z );		// 左側
 					eho.transform.localPosition = new Vector3( ppv.x + 34.0f, ppv.y, ppv.z );		// 右側
 	
-					ehn.enabled = false;
-					ehm.enabled = false;
-					eho.enabled= false;
+					ehn.enabled = true;
+					ehm.enabled = true;
+					eho.enabled= true;
 				}else{
 					Vector3 ppv = ehn.transform.localPosition;					
 					ehm.transform.localPosition = new Vector3( ppv.x - 25.0f, ppv.y, ppv.z );
