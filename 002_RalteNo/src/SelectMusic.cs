@@ -628,7 +628,7 @@ public partial class SelectMusic : MonoBehaviour
 						if (startTime < Time.time) {
 								if (startCount < j.SelectionStream.ShowForm (96322)) {
 										startTime = Time.time + j.SelectionStream.gpp (96326);
-										startCount = j.SelectionStream.ShowForm (96330);
+										startCount += j.SelectionStream.ShowForm (96330);
 								} else {
 										startTime = j.SelectionStream.gpp (96334);
 										OpenGamePlay ();
