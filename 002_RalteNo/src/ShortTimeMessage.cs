@@ -1745,7 +1745,11 @@ public partial class ShortTimeMessage : MonoBehaviour
                                 {
                                     if (regPasswordConfirmInput != null)
                                     {
-                                        if (true == agreementChecked)
+                                        if (regPasswordInput.text != regPasswordConfirmInput.text)
+                                        {
+                                            PopupPasswordError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";2")));
+                                        }
+                                        else if (true == agreementChecked)
                                         {
                                             registrationCallback(regIdInput.text, regPasswordInput.text);
                                         }
