@@ -419,7 +419,7 @@ public class ShortTimeTutorial : MonoBehaviour
             return;
 
         // 팝업이 열려 있는 상태에서는 튜토리얼 진행을 차단
-        if (m_TutorialPopupBox.tutorialRoot.active && mPrefab_ShortTutorialBox != null && mPrefab_ShortTutorialBox.active)
+        if (mPrefab_ShortTutorialBox != null && mPrefab_ShortTutorialBox.active)
 			return;
 		
 		// 메인 화면이 활성화 되어 있는 경우
