@@ -81,10 +81,13 @@ public partial class TodayCPL : MonoBehaviour {
         CategoryLogic ins = GameObject.Find("ContainerBase").GetComponent<CategoryLogic>();
         switch (gameObject.name) {
             case "LeftButton": {
+                    // recommdInfo is null until the match-user response has arrived; a tap before
+                    // that does nothing.
+                    if (recommdInfo == null) {
+                        break;
+                    }
                     subPortait.localPosition = new Vector3(218, -100, -39.90551f);
                     GameObject.Find("SubPortrait_tmp").GetComponent<UITexture>().material = portraitMaterial;
-                    // The name is read from recommdInfo, which is null until the match-user
-                    // response has arrived.
                     GameObject.Find("HeartLabel").GetComponent<UILabel>().value = recommdInfo.nameEnabled + "님께 자동 하트가 발송되었습니다" ;
                     AddFriend(recommdInfo.idPosition);
                     ins = GameObject.Find("ContainerBase").GetComponent<CategoryLogic>();
@@ -107,6 +110,9 @@ public partial class TodayCPL : MonoBehaviour {
             case "SubPortrait":
             case "PickerLabel":
             case "PortalPicture": {
+                    if (recommdInfo == null) {
+                        break;
+                    }
                     GameObject gProfile = GameObject.Find(j.PaneLoader.ShowForm(40672));
                     // Reuses an open profile panel if one exists. Otherwise it stores the uid for
                     // the panel to read and loads the panel scene additively.
