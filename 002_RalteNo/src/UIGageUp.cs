@@ -54,7 +54,7 @@ public class UIGageUp : MonoBehaviour {
 				cur_scale.y = cur_scale.y - 0.1f;
 				spr_spark.transform.localPosition = child_pos;
 				spr_spark.transform.localScale = cur_scale;
-				spr_spark.enabled = false;
+				spr_spark.enabled = true;
 			}
 		}
 	}
