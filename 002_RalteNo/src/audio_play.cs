@@ -200,8 +200,16 @@ public class audio_play : MonoBehaviour {
 
     void LoadSoundAsset2( string filename )
     {
-        // assetLoader is guaranteed non-null here because CoProc_StartSoundAsset creates it before
-        // calling this.
+        // CoProc_StartSoundAsset creates assetLoader before calling this, but a load that completes
+        // during its final delay discards it: its clip is then used, and only a missing one is loaded.
+        if( assetLoader == null )
+        {
+            if( soundCache.ContainsKey( soundName ) )
+            {
+                return;
+            }
+            assetLoader = new LoadAssetBundleData();
+        }
         StartCoroutine(assetLoader.Load(filename, SoundAssetLoad));
     }
 
