@@ -269,13 +269,16 @@ public partial class gsResources : MonoBehaviour
             for (int i = 0; i < lLabel.Count; ++i)
             {
                 string path = lLabel[i].name;
-                Transform tfParent = lLabel[i].transform;
+                Transform tfParent = lLabel[i].transform.parent;
                 while (tfParent != trans)
                 {
-                    tfParent = tfParent.parent;
                     path = tfParent.name + "/" + path;
+                    tfParent = tfParent.parent;
                 }
-                dicTexLabel.Add(path, lLabel[i].text);
+                if (!dicTexLabel.ContainsKey(path))
+                {
+                    dicTexLabel.Add(path, lLabel[i].text);
+                }
             }
 
             //BUG #P476 游戏语言切换设定
