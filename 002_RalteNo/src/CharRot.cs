@@ -63,7 +63,7 @@ public class CharRot : MonoBehaviour {
 		}
 		return j.SelectionStream.ShowForm(57400) != 0;
 	}
-	private void FixedUpdate(){
+	private void LateUpdate(){
 		if (enabled == false){
 			return;
 		}
@@ -105,7 +105,7 @@ public class CharRot : MonoBehaviour {
 				}
 			}
 			// The previous position is updated every frame, so dif is the movement since the last
-			// FixedUpdate rather than since the button went down.
+			// frame rather than since the button went down.
 			if(isMouseRotating){
 				mousePosNow = Input.mousePosition;
 				Vector3 dif = mousePosNow - mousePosPrev;
