@@ -98,6 +98,30 @@ public class ClubJobTests
         }
     }
 
+    // Back from a game in a room: the round is reported once, on the return, and the room's chat is polled; a later join
+    // asks for the room's info.
+    [Fact]
+    public void ReturnFromAGameReportsTheRoundOnceAndPollsTheChat()
+    {
+        using (var server = Start())
+        {
+            try
+            {
+                EnterClub(server);
+                GlobalData.messageMap = "GamePlayScene";
+                GlobalData.myTransferData = "1";
+                Run("wait 100");
+                Func<string, int> sent = field => server.Log.ToString().Split('\n').Count(l => l.Contains(field));
+                Assert.Equal(1, sent(j.PaneLoader.ShowForm(15594)));
+                Assert.True(sent(j.PaneLoader.ShowForm(14546)) > 0);
+
+                Run("send _ClubBase BtnProcess QuestionButton", "wait 60", "send _ClubBase BtnProcess ClubRoom", "wait 60");
+                Assert.Equal(1, sent(j.PaneLoader.ShowForm(15594)));
+            }
+            finally { Leave(); GlobalData.myTransferData = null; }
+        }
+    }
+
     // ClubPlay.SendInputChat: an empty line sends nothing, and a line holding "/b" clears the input without sending.
     [Fact]
     public void EmptyChatIsIgnoredAndSlashBClearsTheInput()

@@ -32,4 +32,15 @@ public class GlobalTests
             GlobalData.ClearChannelUsers();
         }
     }
+
+    // Leaving a screen unloads the shop's thumbnails (CategoryLogic.Btn_Shop before the options, song select, the avatar
+    // pick); a second leave finds them unloaded already and goes on.
+    [Fact]
+    public void ThumbnailsUnloadTwiceWithoutALoadBetween()
+    {
+        EngineRun.Start();
+        EngineRun.Global();
+        GlobalData.UnloadThumNailAsset();
+        GlobalData.UnloadThumNailAsset();
+    }
 }

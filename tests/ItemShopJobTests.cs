@@ -92,4 +92,46 @@ public class ItemShopJobTests
         }
         finally { CashShopJobTests.Close(server); }
     }
+
+    // An opened shop turns its two cameras on again once the opening's wait is over.
+    [Fact]
+    public void OpenedShopTurnsItsCamerasOn()
+    {
+        var server = CashShopJobTests.MyRoom();
+        try
+        {
+            Item item = GameObject.Find("LobbyScripts").GetComponent<Item>();
+            item.bsw.Add(205);
+            // the costume panel is one that Awake did not reach (Item.5.cs:445); the cameras' switch-off and wait come first
+            Assert.ThrowsAny<System.Exception>(() => item.OpenItemShop());
+            EngineRun.Frames(300);
+            var f = BindingFlags.NonPublic | BindingFlags.Instance;
+            Assert.True(((GameObject)typeof(Item).GetField("childLock", f).GetValue(item)).camera.enabled);
+            Assert.True(((GameObject)typeof(Item).GetField("nextQuery", f).GetValue(item)).camera.enabled);
+        }
+        finally { CashShopJobTests.Close(server); }
+    }
+
+    // The look's upload after the shop is retried a bounded number of times while the server is down.
+    [Fact]
+    public void LookUploadStopsRetryingWhileTheServerIsDown()
+    {
+        var server = CashShopJobTests.MyRoom();
+        var down = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        try
+        {
+            Item item = GameObject.Find("LobbyScripts").GetComponent<Item>();
+            down.Start();
+            int tries = 0;
+            new System.Threading.Thread(() => { try { while (true) { down.AcceptTcpClient().Close(); System.Threading.Interlocked.Increment(ref tries); } } catch { } }) { IsBackground = true }.Start();
+            GlobalData.loginSvrURI = "http://127.0.0.1:" + ((System.Net.IPEndPoint)down.LocalEndpoint).Port + "/";
+            EngineRun.Frames(30);
+            int before = tries;
+            // the first upload's failure (InActive_Item_UI stops on Item.5.cs:383 before it sends)
+            item.Error_sendUpdateUserData();
+            EngineRun.Frames(600);
+            Assert.InRange(tries - before, 1, 10);
+        }
+        finally { down.Stop(); CashShopJobTests.Close(server); }
+    }
 }

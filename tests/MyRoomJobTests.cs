@@ -32,6 +32,7 @@ public class MyRoomJobTests
                 Application.LoadLevel("MyRoom");
                 EngineRun.Frames(700);
 
+                Assert.DoesNotContain(Engine.Exceptions, e => e.StackTrace != null && e.StackTrace.Contains("AvataControl"));
                 Assert.Equal("Rena cleared a new song.", Label("_NewsMessage"));
                 Assert.Contains(Label("MsgBoardWindowLabel"), server.World.Section("myRoom")["billboard"].AsArray().Select(m => m.ToString()));
                 Assert.Equal(new[] { "Tobi", "Rena" }, GlobalData.friendListData.Where(f => f.name != null).Select(f => f.name));

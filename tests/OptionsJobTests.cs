@@ -62,6 +62,24 @@ public class OptionsJobTests
         }
     }
 
+    // The title's start renames the downloaded voice files (NetworkTitle.Start); at the next start they carry their names.
+    [Fact]
+    public void VoiceFilesRenamedAtTheFirstStartKeepTheirNamesAtTheNext()
+    {
+        EngineRun.Start();
+        EngineRun.Global();
+        string pack = GlobalData.rootDataPath + "Voice/Voice00";
+        Directory.CreateDirectory(pack);
+        File.WriteAllBytes(Path.Combine(pack, "hello.ogg"), new byte[1]);
+        try
+        {
+            GlobalMusicManager.InitVoice();
+            GlobalMusicManager.InitVoice();
+            Assert.Equal(new[] { "Voice00_00.ogg" }, Array.ConvertAll(Directory.GetFiles(pack), Path.GetFileName));
+        }
+        finally { GlobalMusicManager.nextQuery = null; }
+    }
+
     [Fact]
     public void RefusedLogOutKeepsTheAccount()
     {

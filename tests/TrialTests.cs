@@ -55,4 +55,21 @@ public class TrialTests
         Assert.Equal(1, calls);
         Assert.False(loading.mLoadingGo.activeSelf);
     }
+
+    [Fact]
+    public void FadeCallbackAskedDuringTheEntryFadeOutStillRunsAndAShownOverlayStays()
+    {
+        EngineRun.Start();
+        var loading = new GameObject("LoadingUI").AddComponent<LoadingUI>();
+        EngineRun.Frames(1);
+        loading.ActiveLoading(false);
+        int calls = 0;
+        loading.ActiveLoadingFunc(0.5f, 0.5f, () => calls++);
+        EngineRun.Frames(180);
+        Assert.Equal(1, calls);
+
+        loading.ActiveLoading(true);
+        EngineRun.Frames(60);
+        Assert.True(loading.mLoadingGo.activeSelf);
+    }
 }
