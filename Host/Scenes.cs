@@ -62,12 +62,12 @@ public static class Scenes
         // my room hub: the tab buttons under the match box's menu camera, that MatchUser.Awake sorts by name
         foreach (string tab in new[] { "btn0", "btn1", "btn2", "btn3", "btn4", "latelyChrasu", "usechrase", "MatchUserBtn_Sub_USER", "MatchUserBtn_Sub_VISIT", "MatchUserBtn_Sub_VISITING", "MatchUserBtn_Sub_friend", "MyBlogBtn", "MatchUserBtn_Sub_FRIENDING", "OtherBlogBtn", "OtherListTogeBtn", "OtherBoardBtn", "OtherListBtnStarQuery", "OtherListBtnItemCount", "OtherListBtnRankingFull" })
             MyRoom("Camera_Menu_Sub/" + tab);
-        // sign-up (issue 28): the clause texts sit under the table that ClausesInit scales (RegisterMember.cs:644)
+        // sign-up: the clause texts sit under the table that ClausesInit scales (RegisterMember.cs:644)
         Engine.RegisterScene("InputProfile", "Clause/Pop_service");
         // the nickname field: the input that InputProc and CheckNickname name, its label under it (RegisterMember.cs:302/2434/2476)
         Engine.RegisterScene("InputProfile", "Nickname/confirm_input", typeof(UIInput));
         Engine.RegisterScene("InputProfile", "Nickname/confirm_input/confirm_Text", typeof(UILabel));
-        // Issue 33 (gacha, gift box, clothing gift). The gacha's objects that GotchaBox.Awake reaches through parents
+        // Gacha, gift box, clothing gift. The gacha's objects that GotchaBox.Awake reaches through parents
         // and a child (CE_GotchaRoot's stage and its camera root two levels up, the chance timer's and effect's and
         // the background's parents) stand in the scene under names that nothing reads.
         foreach (string scene in new[] { "photo", j.PaneLoader.ShowForm(82763) })
@@ -84,12 +84,12 @@ public static class Scenes
         Engine.RegisterScene("LT_PresentClothUI", "PresentClothBox", typeof(PresentClothBox));
         // the gift box's tab bar, whose children gsText.SetTabButton_PresentBox labels (PresentBox.cs:193)
         Engine.RegisterScene("PresentBoxPage", "PresentTabs/" + j.PaneLoader.ShowForm(101757));
-        // Cash shop (issue 32): the shop that the music page's CashShopManager finds under "Menu" (CashShopManager.cs:27).
+        // Cash shop: the shop that the music page's CashShopManager finds under "Menu" (CashShopManager.cs:27).
         Engine.RegisterScene("MusicPage", "Menu", typeof(CashShop));
-        // friend surfing (issue 34): the member's name label sits two levels under the list parts that SurfingBox moves
+        // friend surfing: the member's name label sits two levels under the list parts that SurfingBox moves
         Engine.RegisterScene("Surfing", "Surfing/ListParts");
         Engine.RegisterScene("Surfing", "ListParts/label_UserID");
-        // options (issue 39): the voice grid three levels under the voice box (Option.Awake, Option.cs:280-283), whose
+        // options: the voice grid three levels under the voice box (Option.Awake, Option.cs:280-283), whose
         // levels the code does not name; the title that log-out returns to (Option.LoadLevelTitle, Option.cs:1357)
         Engine.RegisterScene("Option_page", "voiceBox/voiceBox1/voiceBox2/voiceGridParent/" + j.PaneLoader.ShowForm(111402));
         Engine.RegisterScene(j.PaneLoader.ShowForm(16833), "MainLogic", typeof(NetCostLogic));

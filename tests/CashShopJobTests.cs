@@ -1,4 +1,4 @@
-// cash shop (issue 32): the heart list that my room's cash button opens; a heart dearer than the rubies sends
+// cash shop: the heart list that my room's cash button opens; a heart dearer than the rubies sends
 // nothing, one that they cover is bought from the world's rubies; the cookie transfer adds what the server moved; a
 // ruby purchase off Android asks no store.
 using System;

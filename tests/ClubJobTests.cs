@@ -1,4 +1,4 @@
-// club job (issue 38): from my room into the club against the game server's stand-in, played with the host's actions
+// club job: from my room into the club against the game server's stand-in, played with the host's actions
 // through ClubPlay's own handlers.
 using System;
 using System.IO;

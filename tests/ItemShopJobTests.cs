@@ -1,4 +1,4 @@
-// item shop job (issue 31): the shop's list holds the world's items (the shipped GeneralItemTable); a buy dearer than its
+// item shop job: the shop's list holds the world's items (the shipped GeneralItemTable); a buy dearer than its
 // balance shows the code's not-enough message and sends nothing, one that the balance covers is bought from the world;
 // a pester to a friend picked in the surfing list is kept in the world.
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// messenger job (issue 35): from my room (whose friend list reply the messenger reads) into the messenger against the
+// messenger job: from my room (whose friend list reply the messenger reads) into the messenger against the
 // game server's stand-in, played with the host's actions.
 using System;
 using System.IO;

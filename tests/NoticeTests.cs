@@ -1,4 +1,4 @@
-// notices and events (issue 29): the notice list read from the world, then the notice leaves for my room (the table's
+// notices and events: the notice list read from the world, then the notice leaves for my room (the table's
 // "seen today" answer, Notice.cs:452); the event page's list from the world, an accepted event gone from the next
 // list, and a second tap on the same event refused by the server with the code's EVENT_ERROR_UPDATE toast.
 using System;

@@ -1,4 +1,4 @@
-// options (issue 39): my room's way into the option screen against the server's stand-in, where a voice pack picked
+// options: my room's way into the option screen against the server's stand-in, where a voice pack picked
 // is the one GlobalMusicManager plays from, and the log-out's request reaches the log-in server, whose success makes
 // the account a guest before the title; a refused log-out keeps the account.
 using System;

@@ -1,4 +1,4 @@
-// sign-up (issue 28): a new account's profile entered on the profile scene (RegisterMember) against the server's
+// sign-up: a new account's profile entered on the profile scene (RegisterMember) against the server's
 // stand-in: a taken nickname, then a free one that reaches my room, and its next log-in goes to my room; a picked
 // birth date; the nickname and gender checks.
 using System;

@@ -1,4 +1,4 @@
-// tutorials (issue 40): option's tutorial button asks Tutorial.Init for the room's first tutorial; its pages come from a
+// tutorials: option's tutorial button asks Tutorial.Init for the room's first tutorial; its pages come from a
 // bundle whose address is a table token (LoadAssetBundleData.cs:14), so none shows; while a tutorial shows
 // (eom false, as Init leaves it with pages), leaving option is refused.
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the game server's cash shop replies (CashShop, issue 32). Hearts and licences are bought through the
+// Stand-in for the game server's cash shop replies (CashShop). Hearts and licences are bought through the
 // item shop's buy reply (ItemShop.Buy). The cookie transfer (DataProtocol.AllocateTreeNode, DataProtocol.cs:2022 ->
 // CashShop.recv_PurchaseResultSuccessForCookie, CashShop.cs:457) moves the world's cookies into rubies and answers
 // with the amount moved in "cash"; with no cookies left it answers the code's shortage error (201).

@@ -1,4 +1,4 @@
-// Stand-in for the game server's club replies (issue 38): the chat server's room list, rooms, members and chat, from
+// Stand-in for the game server's club replies: the chat server's room list, rooms, members and chat, from
 // the world's "clubRooms" (each room: id, name, host, song, max, locked, password, mode, start, players {uid, ready}
 // with the host first, chat {id, from, text}). The club's requests go to the chat server (the stand-in's root).
 //   - the room list (ClubList.UpdateList: DataProtocol.DeleteActivator / AttachSolution; its polling through

@@ -1,4 +1,4 @@
-// Stand-in for the game server's event replies (EventBox, issue 29): the event list (DataProtocol.JoinDevice,
+// Stand-in for the game server's event replies (EventBox): the event list (DataProtocol.JoinDevice,
 // DataProtocol.cs:2319 -> EventBox.Recv_sendReqEventList) and accepting one (DataProtocol.DeleteActivator,
 // DataProtocol.cs:2335 -> EventBox.Recv_sendUpdateEvent). The list is the world's "events"; an accepted event leaves
 // it. An event that the world no longer holds is refused (R 0). The closet list sends the same fields: ItemShop.Closet.

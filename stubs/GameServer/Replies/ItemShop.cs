@@ -1,4 +1,4 @@
-// Stand-in for the game server's item shop replies (Item, issue 31). The closet list (DataProtocol.CloseServer,
+// Stand-in for the game server's item shop replies (Item). The closet list (DataProtocol.CloseServer,
 // DataProtocol.cs:1559 -> Item.Recv_sendReqInventory, Item.10.cs:17, and PlayHeartManager.Recv_sendReqInventory) sends
 // the same fields as the event list, so Events.List carries its rows (Closet below): the world's items as "item" rows
 // with their id in "code", and the balances. A buy (DataProtocol.AttachSolution, DataProtocol.cs:1607 ->

@@ -1,4 +1,4 @@
-// Stand-in for the game server's messenger and friend replies (issue 35). Every reply carries the result pair that
+// Stand-in for the game server's messenger and friend replies. Every reply carries the result pair that
 // NetworkAlertManager.CheckResponse reads (s9891 the success value, s9931 a number).
 //   - the friend list (DataProtocol.cs:602, RequestFriendList and MessageNetworkManager.GetFriendListFromServer, both
 //     read by RequestFriendList.Recv_ReqFriendList, RequestFriendList.2.cs:13): the world's friends, then its requests

@@ -1,4 +1,4 @@
-// Stand-in for the game server's notice replies (Notice, issue 29): the notice list (DataProtocol.ProcessMenuItem(int),
+// Stand-in for the game server's notice replies (Notice): the notice list (DataProtocol.ProcessMenuItem(int),
 // DataProtocol.cs:1488 -> Notice.Recv_sendReqNotice) and each notice's image, fetched from the resource server
 // (DataProtocol.ProcessDatabase(string, ...), DataProtocol.cs:1062 -> Notice.recvImageFile). The list is the world's
 // "notices"; an image is a small PNG, one size per notice, so the shown image tells which notice it is. The title's

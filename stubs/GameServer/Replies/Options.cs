@@ -1,4 +1,4 @@
-// Stand-in for the game server's option-screen replies (issue 39):
+// Stand-in for the game server's option-screen replies:
 // a coupon (DataProtocol.NavigateNode, DataProtocol.cs:2371 -> Option.Recv_sendReqEventPartner, Option.cs:1242):
 //   the world's "coupons" hold the codes; a known unused code is marked used (actions 1), an unknown or used one is
 //   refused (actions 0). The message that the popup shows is the world's.

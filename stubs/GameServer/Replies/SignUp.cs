@@ -1,4 +1,4 @@
-// Stand-in for the game server's sign-up replies (RegisterMember, issue 28): the nickname request
+// Stand-in for the game server's sign-up replies (RegisterMember): the nickname request
 // (DataProtocol.ToggleDialog, DataProtocol.cs:316 -> RegisterMember.Recv_sendUpdateAccountData), the user data
 // (the fifteen-string DataProtocol.ShowForm, DataProtocol.cs:228 -> Recv_sendUpdateUserData) and the photo step
 // (DataProtocol.FormatNode(string), DataProtocol.cs:874 -> Recv_sendRemovePortrait). The account that signs up is the
