@@ -20,7 +20,7 @@ public class AccountNp : MonoBehaviour
 	    // Stored before the flow starts because every later plugin event reports its result
 	    // through this callback.
 	    idPosition = resultFunc;
-	    bool success = GetNPAccount();
+	    GetNPAccount();
 	}
 	public delegate void funcRecvRegNexon(bool result, string msg);
 

@@ -101,7 +101,7 @@ public class AddFriend : MonoBehaviour
         GlobalData.Log("result2/ntbrickPrice = " + result_scoreString);
 
 		int memberId = int.Parse(result_member_idString) ;
-		int score = int.Parse(result_scoreString);
+		int.Parse(result_scoreString);
 
 		// Only a matching member id adds the friend to the list and plays the popup animation; any
 		// other id leaves no visible result.
@@ -112,7 +112,7 @@ public class AddFriend : MonoBehaviour
 			///화면에 잠시 친구 녀석 보여주기
 			///친구 정보 씌우기
 
-			bool played = GameObject.Find(PaneLoader.ShowForm(160488)).GetComponent<Animation>().Play(PaneLoader.ShowForm(27489));
+			GameObject.Find(PaneLoader.ShowForm(160488)).GetComponent<Animation>().Play(PaneLoader.ShowForm(27489));
 
             // The collider width scales by the long/short ratio, like the tutorial panels.
             GameObject.Find(PaneLoader.ShowForm(160488)).GetComponent<BoxCollider>().size = new Vector3(screenLong / screenShort * SelectionStream.gpp(105140), SelectionStream.gpp(105144), SelectionStream.gpp(105148));

@@ -443,7 +443,7 @@ public class BirthDate : MonoBehaviour {
 		nextQuery.SetActiveRecursively( true );
 		CamBonth.SetActiveRecursively( true );
 		
-		bool a =  CamBonth.animation.Play() ;
+		CamBonth.animation.Play();
 		childFilter.SetActiveRecursively( false );
 		
 		queryInstance.transform.localScale = Vector3.zero;
@@ -456,7 +456,7 @@ public class BirthDate : MonoBehaviour {
 		
 		// The wheels are placed after a short wait, once the activated objects and the opening
 		// animation have started.
-		Coroutine c = StartCoroutine( WaitBirthCameraShow( year, month, day ) );
+		StartCoroutine( WaitBirthCameraShow( year, month, day ) );
 		
 		func = fresult;
 	}
@@ -514,9 +514,9 @@ public class BirthDate : MonoBehaviour {
 		
 		childFilter.SetActiveRecursively( true );
 		
-		bool _a = childFilter.GetComponent<Animation>().Play();
-		bool _b = queryInstance.GetComponent<Animation>().Play();
-		bool _c = lastColor.GetComponent<Animation>().Play();
+		childFilter.GetComponent<Animation>().Play();
+		queryInstance.GetComponent<Animation>().Play();
+		lastColor.GetComponent<Animation>().Play();
 		
 		unlockUIUpdate_num1.GetComponent<UIColorChange>().SetChangeColor( 255, 255, 255, 1.0f, 4.0f );
 		unlockUIUpdate_num2.GetComponent<UIColorChange>().SetChangeColor( 255, 255, 255, 1.0f, 4.0f );
@@ -543,7 +543,7 @@ public class BirthDate : MonoBehaviour {
 			if ( a.isPlaying ) {
 				a.Rewind();
 			} else {
-				bool _t = a.Play();
+				a.Play();
 			}
 		}
 		
@@ -568,7 +568,7 @@ public class BirthDate : MonoBehaviour {
 			Animation a = signSprite.transform.parent.GetComponent<Animation>();
 			if ( !a.isPlaying ) 
 			{
-				bool _t = a.Play();
+				a.Play();
 			}
 		}
 	}

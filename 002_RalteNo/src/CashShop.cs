@@ -334,17 +334,17 @@ public partial class CashShop : MonoBehaviour
 				if( _unlockBox.transform.GetChild(0).gameObject.active == true )
 				{
 					_unlockBox.SetActiveRecursively( false );
-					bool ret = _effectSound.Play( "UI_ESC" );
+					_effectSound.Play( "UI_ESC" );
 				}
 				else if( _normalBox.transform.GetChild(0).gameObject.active == true )
 				{
 					_normalBox.SetActiveRecursively( false );
-					bool ret = _effectSound.Play( "UI_ESC" );
+					_effectSound.Play( "UI_ESC" );
 				}
 				else if( _childLockBox.transform.GetChild(0).gameObject.active == true )
 				{
 					_childLockBox.SetActiveRecursively( false );
-					bool ret = _effectSound.Play( "UI_ESC" );
+					_effectSound.Play( "UI_ESC" );
 				}
 			}
 		}
@@ -390,22 +390,22 @@ public partial class CashShop : MonoBehaviour
 		case "sideBtnDB":
 			ProcessDatabase();
 			// SIDEBTN MUSIC
-			bool ret0 = _effectSound.Play( "UI_SIDE" );
+			_effectSound.Play( "UI_SIDE" );
 			break;
 		case "sideBtnIAP":
 			ToggleDialog();
 			// SIDEBTN MUSIC
-			bool ret1 = _effectSound.Play( "UI_SIDE" );
+			_effectSound.Play( "UI_SIDE" );
 			break;
 		case "sideBtnCode":
 			ShowForm();
 			// SIDEBTN MUSIC
-			bool ret2 = _effectSound.Play( "UI_SIDE" );
+			_effectSound.Play( "UI_SIDE" );
 			break;
 		case "sideBtnReload":
 			FormatNode();
 			// SIDEBTN MUSIC
-			bool ret3 = _effectSound.Play( "UI_SIDE" );
+			_effectSound.Play( "UI_SIDE" );
 			break;
 		case "sideBtnSound":
 			EnableWindow();
@@ -417,7 +417,7 @@ public partial class CashShop : MonoBehaviour
 			Coroutine _goScenario =
 				StartCoroutine(WaitAndCameraON());
 			// SIDEBTN MUSIC
-			bool ret5 = _effectSound.Play( "UI_SIDE" );
+			_effectSound.Play( "UI_SIDE" );
 			break;
 		case "sideBtnCS":
 			GlobalData.Log( "ControlMenu - sideBtnCS" );
@@ -570,7 +570,7 @@ public partial class CashShop : MonoBehaviour
 					enabled = true;
 			}
 			
-			bool ret = _effectSound.Play( "UI_BTN" );
+			_effectSound.Play( "UI_BTN" );
 		}
 	}
 	
@@ -693,7 +693,7 @@ public partial class CashShop : MonoBehaviour
 				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_NEED_LICENSE_INFO3 );
 			
 			//이펙트
-			bool ret = _effectSound.Play( "UI_BTN" );
+			_effectSound.Play( "UI_BTN" );
 		}
 	}
 	
@@ -728,7 +728,7 @@ public partial class CashShop : MonoBehaviour
 		}
 		
 		_ShortTimeMessage.Close_Popup();
-		bool ret = _effectSound.Play( "UI_SIDE" );
+		_effectSound.Play( "UI_SIDE" );
 	}
 	
 	void BuyGenItemBox( GeneralPrice genPrice )
@@ -803,7 +803,7 @@ public partial class CashShop : MonoBehaviour
 		temp.text = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.TEXT_NEED_LICENSE_INFO3 );
 		
 		//이펙트
-		bool ret = _effectSound.Play( "UI_BTN" );
+		_effectSound.Play( "UI_BTN" );
 	}
 	
 	/// <summary>
@@ -944,7 +944,7 @@ public partial class CashShop : MonoBehaviour
 				}
 				
 				// 이펙트
-				bool ret1 = GlobalMusicManager.Instance.OpenVoice( eVOICE.PURCHASE, 0.3f );
+				GlobalMusicManager.Instance.OpenVoice( eVOICE.PURCHASE, 0.3f );
 			}
 			GlobalData.PHM.ApplyMoneyNode( itemSet );
 		}
@@ -1322,9 +1322,9 @@ public partial class CashShop : MonoBehaviour
 		this._newsLabel.text = serverMsg;
 		
 		this._newsPopup.SetActiveRecursively( true );
-		bool ret0 = this._newsPopup.GetComponent<Animation>().Play();
+		this._newsPopup.GetComponent<Animation>().Play();
 		
-		bool ret = _effectSound.Play( "UI_BTN" );
+		_effectSound.Play( "UI_BTN" );
 
 
 	}
@@ -1339,7 +1339,7 @@ public partial class CashShop : MonoBehaviour
 			0.5f );
 		
 		// 이펙트
-		bool ret1 = GlobalMusicManager.Instance.OpenVoice( eVOICE.PURCHASE, 0.3f );
+		GlobalMusicManager.Instance.OpenVoice( eVOICE.PURCHASE, 0.3f );
 	}
 	
 	/// <summary>

@@ -86,7 +86,7 @@ public partial class ChangePartsItemMeshTalbe
 	public SChangeSetData GetChangePartsData(int changeSet)
 	{
 		SChangeSetData result                   = null;
-		bool isExist                            = idPosition.TryGetValue(changeSet, out result);
+		idPosition.TryGetValue(changeSet, out result);
 		return result;
 	}
 
@@ -97,7 +97,7 @@ public partial class ChangePartsItemMeshTalbe
 	public bool IsChangeParsData(int chageSet)
 	{
 		SChangeSetData result                   = null;
-		bool isExist                            = idPosition.TryGetValue(chageSet, out result);
+		idPosition.TryGetValue(chageSet, out result);
 		
 		if (result != null) 
 		{

@@ -731,7 +731,7 @@ public partial class CharacterData : MonoBehaviour {
             {
                 if(partsIndex[i] >= 0)
                 {
-                    bool test = GlobalData.characterMeshModelTable.TryGetValue(partsIndex[i], out strIdle);
+                    GlobalData.characterMeshModelTable.TryGetValue(partsIndex[i], out strIdle);
                     break;
                 }
             }
@@ -1083,7 +1083,7 @@ public partial class CharacterData : MonoBehaviour {
             {
                 // Started by name so StopBlinkEye can stop it by name. isBlinking stops a second
                 // loop starting on the same face.
-                Coroutine coroutine = StartCoroutine ("LoopBlinkEye");
+                StartCoroutine ("LoopBlinkEye");
                 isBlinking = true;
             }
         }
@@ -1101,7 +1101,7 @@ public partial class CharacterData : MonoBehaviour {
 
     public void BlinkEye()
     {
-        Coroutine coroutine = StartCoroutine (OnceBlinkEye ());
+        StartCoroutine (OnceBlinkEye ());
     }
 
     IEnumerator LoopBlinkEye()

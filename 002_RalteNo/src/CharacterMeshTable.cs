@@ -49,7 +49,7 @@ public partial class CharacterMeshTable
 	public SMeshTableData GetMeshTableData(int a_Index)
 	{
 		SMeshTableData result;
-		bool isExist = idPosition.TryGetValue(a_Index, out result);
+		idPosition.TryGetValue(a_Index, out result);
 		return result;
 	}
 }

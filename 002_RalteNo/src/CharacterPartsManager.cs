@@ -329,7 +329,7 @@ public class CharacterPartsManager : MonoBehaviour
 		if (downloadPartsNames.Count > 0)
 		{
 			isLoading            = true;
-			Coroutine coroutine  = StartCoroutine(Do_DownloadParts(downloadPartsNames[downloadPartsNames.Count - 1]));
+			StartCoroutine(Do_DownloadParts(downloadPartsNames[downloadPartsNames.Count - 1]));
 		}
 		else
 		{
@@ -505,7 +505,7 @@ public class CharacterPartsManager : MonoBehaviour
 				localCacheFile.Write(download.bytes, 0, download.bytes.Length);
 				localCacheFile.Close();
 				
-				Coroutine coroutine = StartCoroutine(LoadPartsBundle(parsName));
+				StartCoroutine(LoadPartsBundle(parsName));
 			}
 			else
 			{
@@ -642,7 +642,7 @@ public class CharacterPartsManager : MonoBehaviour
 
 			if (returnValue.idPosition <= 0)
 			{
-				bool isRemove         = partsRefCounts.Remove(partsName);
+				partsRefCounts.Remove(partsName);
 			}
 		}
 	}

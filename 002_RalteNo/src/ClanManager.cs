@@ -84,8 +84,8 @@ public class ClanManager : MonoBehaviour {
 		isBeginInput = j.SelectionStream.ShowForm(80804) != 0;
 		m_GroupeObj.SetActiveRecursively(j.SelectionStream.ShowForm(80808) != 0);
 
-		bool bRet = m_GroupeObj.GetComponent<Animation>().Play();
-		bool bPlayed = NxSoundMgr.CreateObject().Play(j.PaneLoader.ShowForm(33589));
+		m_GroupeObj.GetComponent<Animation>().Play();
+		NxSoundMgr.CreateObject().Play(j.PaneLoader.ShowForm(33589));
 	}
 	
 	private void BtnProc_GroupeMemo(GameObject obj) {
@@ -212,7 +212,7 @@ public class ClanManager : MonoBehaviour {
 			_loginInfoServerFilePath = GlobalData.loginIdPath + j.PaneLoader.ShowForm(124337);
 			
 			m_GroupeMemoTimes = new List<DateTime>();
-			bool bPBLog = PBLogManager.LoadDateTimeList(_loginInfoServerFilePath, m_GroupeMemoTimes, limitMinutes);
+			PBLogManager.LoadDateTimeList(_loginInfoServerFilePath, m_GroupeMemoTimes, limitMinutes);
 		}
 
 		int cnt = j.SelectionStream.ShowForm(80896);

@@ -15,7 +15,7 @@ public partial class ClientStringTable
     public string getString(int Key)
     {
         StringTableData getData;
-        bool returnValue    = idPosition.TryGetValue(Key, out getData);
+        idPosition.TryGetValue(Key, out getData);
         return getData.aeh;
     }
     /// <summary>

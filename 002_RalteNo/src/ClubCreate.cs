@@ -262,7 +262,7 @@ public partial class ClubCreate : MonoBehaviour {
         // Result and State must be integers, or Parse throws; State is parsed but not used after
         // this.
         int result = Int32.Parse(retCode);
-        int point = Int32.Parse(retPoint);
+        Int32.Parse(retPoint);
 
 
         if (result == 0)

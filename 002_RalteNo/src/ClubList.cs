@@ -401,7 +401,7 @@ public partial class ClubList : MonoBehaviour {
 		XmlNode objErrorNode = objRootNode.SelectSingleNode("ERROR_TYPE");
 		string strError = objErrorNode.InnerText;
 		int nResult = int.Parse(strResult);
-		int nError = int.Parse(strError);
+		int.Parse(strError);
 		
 		if(nResult == 1)		// login successed
 		{
@@ -432,7 +432,7 @@ public partial class ClubList : MonoBehaviour {
 			if(node != null) userAccount.exp = int.Parse(node.InnerText);
 			node = objRootNode.SelectSingleNode("LV");
 			if(node != null) userAccount.LV = int.Parse(node.InnerText);
-			Material photoFrame = SvClubPlay.portraitMgr.AddPhotoFrameXML(objRootNode, "PUUID");
+			SvClubPlay.portraitMgr.AddPhotoFrameXML(objRootNode, "PUUID");
 			string userCondition = userAccount.TITLE_GUIDE;
 			// With no title data, either the none marker or an empty string, the profile is built
 			// from the first card list. Otherwise the fields are cut from fixed offsets in one

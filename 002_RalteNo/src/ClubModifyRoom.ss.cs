@@ -434,7 +434,7 @@ public class ClubModifyRoom : MonoBehaviour
 
 		// Convert string To int;
 		int result_flag = int.Parse(resultString);
-		int result_implements = int.Parse(impString);
+		int.Parse(impString);
 		
 		// Only an OK flag refreshes the room and closes the screen; any other flag leaves the
 		// screen open with no message.

@@ -1604,7 +1604,7 @@ public partial class ClubPlay : MonoBehaviour{
 		string failReasonStr = reasonNode.InnerText;
 
 		int resultInt = int.Parse(resultStr);
-		int failReasonInt = int.Parse(failReasonStr);
+		int.Parse(failReasonStr);
 
 		if(resultInt == 1) {
 			this.clubList.UpdateRoomInfo(this.roomId);
@@ -1661,7 +1661,7 @@ public partial class ClubPlay : MonoBehaviour{
 		string failReasonStr = reasonNode.InnerText;
 
 		int resultInt = int.Parse(resultStr);
-		int failReasonInt = int.Parse(failReasonStr);
+		int.Parse(failReasonStr);
 
 		if(resultInt == 1) {
 			SetClubEntry(null);
@@ -1734,7 +1734,7 @@ public partial class ClubPlay : MonoBehaviour{
 		string failReasonStr = reasonNode.InnerText;
 
 		int resultInt = int.Parse(resultStr);
-		int failReasonInt = int.Parse(failReasonStr);
+		int.Parse(failReasonStr);
 
 		if(resultInt == 1) {
 			this.clubList.UpdateRoomInfo(this.roomId);
@@ -2323,7 +2323,7 @@ public partial class ClubPlay : MonoBehaviour{
 		string failReasonStr = reasonNode.InnerText;
 
 		int resultInt = int.Parse(resultStr);
-		int failReasonInt = int.Parse(failReasonStr);
+		int.Parse(failReasonStr);
 
 		// On success the uid is added to the local favorites list so the card masks the favorite
 		// button next time.
@@ -2382,7 +2382,7 @@ public partial class ClubPlay : MonoBehaviour{
 		GlobalData.Log("reason : " + failReasonStr);
 
 		int resultInt = int.Parse(resultStr);
-		int failReasonInt = int.Parse(failReasonStr);
+		int.Parse(failReasonStr);
 
 		// On success the member is added locally as a friend right away, without waiting for a
 		// refresh. Failure results get no message.
@@ -2507,7 +2507,7 @@ public partial class ClubPlay : MonoBehaviour{
 		string failReasonStr = reasonNode.InnerText;
 
 		int resultInt = int.Parse(resultStr);
-		int failReasonInt = int.Parse(failReasonStr);
+		int.Parse(failReasonStr);
 
 		/******************************************/
 		// 초대 성공

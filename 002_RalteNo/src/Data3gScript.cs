@@ -37,7 +37,7 @@ public class Data3gScript : MonoBehaviour
 			if (isPlayed == false)
 			{
 				windowCamera.enabled         = true;
-				bool isPlay                  = windowAnimation.Play();
+				windowAnimation.Play();
 				isPlayed                     = true;
 			}
 		}
@@ -69,7 +69,7 @@ public class Data3gScript : MonoBehaviour
 				if(logicObj != null)
 				{
 					NetCostLogic netCostLogic   = logicObj.GetComponent<NetCostLogic>();
-					bool rt                     = netCostLogic.SaveOption_DataWarnigOff();
+					netCostLogic.SaveOption_DataWarnigOff();
 					netCostLogic.OpenServerInfo();
 				}
 				

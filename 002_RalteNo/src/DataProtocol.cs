@@ -257,7 +257,7 @@ public class DataProtocol : MonoBehaviour {
 			ShowForm(form, j.PaneLoader.ShowForm(13035), j.SelectionStream.ShowForm(13979));
 		}
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(13983), form, nextUri, childVersion));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(13983), form, nextUri, childVersion));
 	}
 	
 	/// <summary>
@@ -289,7 +289,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(12879), key );
 		ShowForm(form, j.PaneLoader.ShowForm(13056), idPosition );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(13999), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(13999), form, nameEnabled, dataCount));
 	}
 
 	/// <summary>
@@ -306,7 +306,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(12879), key );
 		ShowForm(form, idPosition, nameEnabled );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14007), form, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14007), form, dataCount, childLock));
 	}
 
 	/// <summary>
@@ -331,7 +331,7 @@ public class DataProtocol : MonoBehaviour {
 			ShowForm(form, j.PaneLoader.ShowForm(13131), nextQuery );
 		
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14015), form, childFilter, queryInstance));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14015), form, childFilter, queryInstance));
 	}
 
 	/// <summary>
@@ -347,7 +347,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		ShowForm(form, j.PaneLoader.ShowForm(12879), key );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14023), form, idPosition, nameEnabled));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14023), form, idPosition, nameEnabled));
 	}
 
 	public void ProcessDatabase( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -359,7 +359,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		ShowForm(form, j.PaneLoader.ShowForm(12879), key );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14031), form, idPosition, nameEnabled));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14031), form, idPosition, nameEnabled));
 	}
 
 	public void ToggleDialog( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -371,7 +371,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		ShowForm(form, j.PaneLoader.ShowForm(12879), key );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14039), form, idPosition, nameEnabled));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14039), form, idPosition, nameEnabled));
 	}
 
 	/// <summary>
@@ -507,7 +507,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(idPosition, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 		ShowForm(idPosition, j.PaneLoader.ShowForm(13632), j.PaneLoader.ShowForm(13647));
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14075), idPosition, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14075), idPosition, nameEnabled, dataCount));
 	}
 
 	public void FormatNode( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -519,7 +519,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		ShowForm(form, j.PaneLoader.ShowForm(12879), key );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14083), form, idPosition, nameEnabled));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14083), form, idPosition, nameEnabled));
 	}
 
 	/// <summary>
@@ -537,7 +537,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13065), idPosition );
 		ShowForm(form, j.PaneLoader.ShowForm(13078), nameEnabled );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14091), form, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14091), form, dataCount, childLock));
 	}
 
 	/// <summary>
@@ -571,7 +571,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 		ShowForm(form, j.PaneLoader.ShowForm(13632), j.PaneLoader.ShowForm(13647));
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14099), form, childFilter, queryInstance));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14099), form, childFilter, queryInstance));
 	}
 
 	/// <summary>
@@ -593,7 +593,7 @@ public class DataProtocol : MonoBehaviour {
 		if( childLock != null )
 			ShowForm(form, j.PaneLoader.ShowForm(13714), childLock );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14107), form, nextQuery, childFilter));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14107), form, nextQuery, childFilter));
 	}
 
 	/// <summary>
@@ -617,7 +617,7 @@ public class DataProtocol : MonoBehaviour {
 		}
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14115), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14115), form, nameEnabled, dataCount));
 	}
 
 	/// <summary>
@@ -642,7 +642,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13725), string.Empty );
 		ShowForm(form, j.PaneLoader.ShowForm(13056), idPosition );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14123), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14123), form, nameEnabled, dataCount));
 	}
 
 	/// <summary>
@@ -676,7 +676,7 @@ public class DataProtocol : MonoBehaviour {
 		if( nameEnabled != null )
 			ShowForm(form, j.PaneLoader.ShowForm(13734), nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14131), form, idPosition, dataCount, childLock ));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14131), form, idPosition, dataCount, childLock ));
 	}
 
 	/// <summary>
@@ -709,7 +709,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(12886), childLock);
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14139), form, idPosition, nextQuery, childFilter ));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14139), form, idPosition, nextQuery, childFilter ));
 	}
 
 	/// <summary>
@@ -727,7 +727,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13725), idPosition );
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14147), form, idPosition, nameEnabled, dataCount ));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14147), form, idPosition, nameEnabled, dataCount ));
 	}
 
 	/// <summary>
@@ -879,7 +879,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), System.Convert.ToString( j.SelectionStream.ShowForm(14151) ) );
 		ShowForm(form, j.PaneLoader.ShowForm(13836), idPosition );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14155), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14155), form, nameEnabled, dataCount));
 	}
 	
 	public void CheckWindow( int idPosition, int nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -891,7 +891,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13847), idPosition );
 		ShowForm(form, j.PaneLoader.ShowForm(13868), nameEnabled );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14163), form, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14163), form, dataCount, childLock));
 	}
 	
 	/// <summary>
@@ -926,7 +926,7 @@ public class DataProtocol : MonoBehaviour {
 		// throws FormatException here, after both images were already encoded.
 		ShowForm(form, j.PaneLoader.ShowForm(13836), int.Parse ( j.PaneLoader.ShowForm(14021) ));
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14171), form, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14171), form, dataCount, childLock));
 	}
 	
 	/// <summary>
@@ -961,7 +961,7 @@ public class DataProtocol : MonoBehaviour {
 		form.AddBinaryData(j.PaneLoader.ShowForm(13975), fowardJpg, j.PaneLoader.ShowForm(14070), j.PaneLoader.ShowForm(14051));
 		ShowForm(form, j.PaneLoader.ShowForm(13836), int.Parse( j.PaneLoader.ShowForm(14021) ) );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14187), form, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14187), form, dataCount, childLock));
 	}
 	
 	/// <summary>
@@ -979,7 +979,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), System.Convert.ToString( j.SelectionStream.ShowForm(14195) ) );
 		form.AddBinaryData(j.PaneLoader.ShowForm(13914), jpg, j.PaneLoader.ShowForm(14026), j.PaneLoader.ShowForm(14051));
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14199), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14199), form, nameEnabled, dataCount));
 	}
 	
 	public void EnableWindow( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -990,7 +990,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), System.Convert.ToString( j.SelectionStream.ShowForm(14203) ) );
 		ShowForm(form, j.PaneLoader.ShowForm(14097), idPosition );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14207), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14207), form, nameEnabled, dataCount));
 	}
 	
 	/// <summary>
@@ -1009,7 +1009,7 @@ public class DataProtocol : MonoBehaviour {
 		if( nameEnabled )
 			ShowForm(form, j.PaneLoader.ShowForm(14097), j.SelectionStream.ShowForm(14219));
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14223), form, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14223), form, dataCount, childLock));
 	}
 	
 	/// <summary>
@@ -1026,7 +1026,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		ShowForm(form, j.PaneLoader.ShowForm(13725), userId );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14231), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14231), form, nameEnabled, dataCount));
 	}
 
 	/// <summary>
@@ -1044,7 +1044,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		ShowForm(form, j.PaneLoader.ShowForm(13725), userId );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14239), form, userId, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14239), form, userId, nameEnabled, dataCount));
 	}
 
 	/// <summary>
@@ -1053,14 +1053,14 @@ public class DataProtocol : MonoBehaviour {
 	/// path rules above therefore apply to nameEnabled here.
 	/// </summary>
 	public void ShowForm( string idPosition, string nameEnabled, NetCommander.RecvFuncImage dataCount, NetCommander.ErrorFunc childLock ){
-		Coroutine mhrun = StartCoroutine(this.idPosition.ProcessDatabase (GlobalData.resourceSvrURI, GlobalData.subChatSvrURI, ToggleDialog(nameEnabled, idPosition), nameEnabled, dataCount, childLock));
+		StartCoroutine(this.idPosition.ProcessDatabase (GlobalData.resourceSvrURI, GlobalData.subChatSvrURI, ToggleDialog(nameEnabled, idPosition), nameEnabled, dataCount, childLock));
 	}
 
 	/// <summary>
 	/// Same image fetch with the caller's own path in idPosition.
 	/// </summary>
 	public void ProcessDatabase( string idPosition, string nameEnabled, NetCommander.RecvFuncImage dataCount, NetCommander.ErrorFunc childLock ){
-		Coroutine surun = StartCoroutine(this.idPosition.ProcessDatabase(GlobalData.resourceSvrURI, GlobalData.subChatSvrURI, idPosition, nameEnabled, dataCount, childLock));
+		StartCoroutine(this.idPosition.ProcessDatabase(GlobalData.resourceSvrURI, GlobalData.subChatSvrURI, idPosition, nameEnabled, dataCount, childLock));
 	}
 
 	public void ToggleDialog( string idPosition, string nameEnabled, NetCommander.RecvFuncImage dataCount, NetCommander.ErrorFunc childLock ){
@@ -1068,14 +1068,14 @@ public class DataProtocol : MonoBehaviour {
 		// is inserted, so idPosition must already be shaped to join the segment.
 		string url = GlobalData.mainSvrURI + j.PaneLoader.ShowForm(14115) + idPosition;
 
-		Coroutine aunrun = StartCoroutine(this.idPosition.ShowForm(url, nameEnabled, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm(url, nameEnabled, dataCount, childLock));
 	}
 
 	/// <summary>
 	/// idPosition is used as the full URL with no base prepended.
 	/// </summary>
 	public void FormatNode( string idPosition, string nameEnabled, NetCommander.RecvFuncImage dataCount, NetCommander.ErrorFunc childLock ){
-		Coroutine dun = StartCoroutine(this.idPosition.ShowForm(idPosition, nameEnabled, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm(idPosition, nameEnabled, dataCount, childLock));
 	}
 
 	/// <summary>
@@ -1083,7 +1083,7 @@ public class DataProtocol : MonoBehaviour {
 	/// </summary>
 	public void JoinDomain( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
 		string url = GlobalData.mainSvrURI + idPosition;
-		Coroutine crunrun = StartCoroutine(this.idPosition.ShowForm(url, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm(url, nameEnabled, dataCount));
 	}
 
 	public void FindPartition( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -1095,7 +1095,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(12879), key );
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14247), form, idPosition, nameEnabled));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14247), form, idPosition, nameEnabled));
 	}
 
 	public void ProcessDatabase( int idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -1108,7 +1108,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		ShowForm(form, j.PaneLoader.ShowForm(14142), idPosition );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14255), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14255), form, nameEnabled, dataCount));
 	}
 	
 	public void ToggleDialog( int idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -1121,7 +1121,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		ShowForm(form, j.PaneLoader.ShowForm(14142), idPosition );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14263), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14263), form, nameEnabled, dataCount));
 	}
 
 	public void ExtractAssistant( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -1133,7 +1133,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(12879), key );
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14271), form, idPosition, nameEnabled));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14271), form, idPosition, nameEnabled));
 	}
 
 	public void FormatNode( int idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -1146,7 +1146,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		ShowForm(form, j.PaneLoader.ShowForm(2383), idPosition );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14279), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14279), form, nameEnabled, dataCount));
 	}
 
 	/// <summary>
@@ -1163,7 +1163,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13725), idPosition );
 		ShowForm(form, j.PaneLoader.ShowForm(14151), nameEnabled );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14287), form, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14287), form, dataCount, childLock));
 	}
 	
 	public void ProcessMenuItem( string idPosition, string nameEnabled, string dataCount, NetCommander.RecvFuncXML childLock, NetCommander.ErrorFunc nextQuery ){
@@ -1178,7 +1178,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(2383), nameEnabled );
 		ShowForm(form, j.PaneLoader.ShowForm(14151), dataCount );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14295), form, childLock, nextQuery));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14295), form, childLock, nextQuery));
 	}
 
 	/// <summary>
@@ -1212,7 +1212,7 @@ public class DataProtocol : MonoBehaviour {
 		if( childLock != 0 )
 			ShowForm(form, j.PaneLoader.ShowForm(14168), childLock );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14303), form, nextQuery, childFilter));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14303), form, nextQuery, childFilter));
 	}
 
 	public void DeleteActivator( string idPosition, string nameEnabled, string dataCount, string childLock, NetCommander.RecvFuncXML nextQuery, NetCommander.ErrorFunc childFilter ){
@@ -1228,7 +1228,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(14151), dataCount );
 		ShowForm(form, j.PaneLoader.ShowForm(14179), childLock );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14311), form, nextQuery, childFilter));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14311), form, nextQuery, childFilter));
 	}
 
 	/// <summary>
@@ -1260,7 +1260,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(14186), idPosition );
 		ShowForm(form, j.PaneLoader.ShowForm(8489), nameEnabled);
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14319), form, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14319), form, dataCount, childLock));
 	}
 
 	/// <summary>
@@ -1284,7 +1284,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(12886), value );
 		ShowForm(form, j.PaneLoader.ShowForm(8489), j.SelectionStream.ShowForm(14327) );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14331), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14331), form, nameEnabled, dataCount));
 	}
 
 	public void FormatNode( string idPosition, int nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -1305,7 +1305,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(12886), value);
 		ShowForm(form, j.PaneLoader.ShowForm(8489), nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14339), form, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14339), form, dataCount, childLock));
 	}
 
 	public void EnableWindow( string idPosition, string nameEnabled, int dataCount, NetCommander.RecvFuncXML childLock, NetCommander.ErrorFunc nextQuery ){
@@ -1326,7 +1326,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(12886), value);
 		ShowForm(form, j.PaneLoader.ShowForm(8489), dataCount );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14347), form, childLock, nextQuery));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14347), form, childLock, nextQuery));
 	}
 
 	public void EnableWindow( string idPosition, int nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -1340,7 +1340,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13725), idPosition );
 		ShowForm(form, j.PaneLoader.ShowForm(14203), nameEnabled );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14355), form, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14355), form, dataCount, childLock));
 	}
 
 	/// <summary>
@@ -1348,7 +1348,7 @@ public class DataProtocol : MonoBehaviour {
 	/// idPosition doubles as the path source and the tag passed to the callbacks.
 	/// </summary>
 	public void ShowForm( string idPosition, string nameEnabled, int dataCount, NetCommander.RecvFuncBin childLock, NetCommander.ErrorFunc nextQuery ){
-		Coroutine tarun = StartCoroutine(this.idPosition.ShowForm (GlobalData.resourceSvrURI, GlobalData.subChatSvrURI, ShowForm(idPosition, nameEnabled, dataCount), idPosition, childLock, nextQuery));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.resourceSvrURI, GlobalData.subChatSvrURI, ShowForm(idPosition, nameEnabled, dataCount), idPosition, childLock, nextQuery));
 	}
 
 	/// <summary>
@@ -1368,7 +1368,7 @@ public class DataProtocol : MonoBehaviour {
 
 		form.AddBinaryData(j.PaneLoader.ShowForm(13914), dataCount, j.PaneLoader.ShowForm(14229), j.PaneLoader.ShowForm(14250));
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14363), form, childLock, nextQuery));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14363), form, childLock, nextQuery));
 	}
 
 	public void FindPartition( string idPosition, int nameEnabled, int dataCount, NetCommander.RecvFuncXML childLock, NetCommander.ErrorFunc nextQuery ){
@@ -1383,7 +1383,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(9945), nameEnabled );
 		ShowForm(form, j.PaneLoader.ShowForm(8489), dataCount );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14371), form, childLock, nextQuery));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14371), form, childLock, nextQuery));
 	}
 
 	/// <summary>
@@ -1403,7 +1403,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8489), dataCount );
 		ShowForm(form, j.PaneLoader.ShowForm(2383), childLock );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14379), form, nextQuery, childFilter));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14379), form, nextQuery, childFilter));
 	}
 
 	public void CheckWindow( string idPosition, int nameEnabled, int dataCount, string childLock, int nextQuery, NetCommander.RecvFuncXML childFilter, NetCommander.ErrorFunc queryInstance ){
@@ -1420,7 +1420,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(2383), childLock );
 		ShowForm(form, j.PaneLoader.ShowForm(14271), nextQuery );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14387), form, childFilter, queryInstance));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14387), form, childFilter, queryInstance));
 	}
 
 	public void JoinDomain( string idPosition, int nameEnabled, int dataCount, int childLock, int nextQuery, string childFilter, int queryInstance, NetCommander.RecvFuncXML lastColor, NetCommander.ErrorFunc lastWindow ){
@@ -1440,7 +1440,7 @@ public class DataProtocol : MonoBehaviour {
 		if( queryInstance != 0 )
 			ShowForm(form, j.PaneLoader.ShowForm(14294), queryInstance );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14395), form, lastColor, lastWindow));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14395), form, lastColor, lastWindow));
 	}
 
 	public void RegisterDialog( string idPosition, string nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -1458,7 +1458,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14403), form, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14403), form, dataCount, childLock));
 	}
 
 	public void ShowForm( string idPosition, ulong nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -1482,7 +1482,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14419), form, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14419), form, dataCount, childLock));
 	}
 
 	public void ProcessMenuItem( int idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -1498,7 +1498,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14427), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14427), form, nameEnabled, dataCount));
 	}
 
 	public void ExtractAssistant( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -1511,7 +1511,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		ShowForm(form, j.PaneLoader.ShowForm(13065), idPosition );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14435), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14435), form, nameEnabled, dataCount));
 	}
 
 	public void SaveAction( string idPosition, string nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -1528,7 +1528,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14443), form, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14443), form, dataCount, childLock));
 	}
 	
 	public void ViewStub( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -1553,7 +1553,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(14422), idPosition );
 		ShowForm(form, j.PaneLoader.ShowForm(2383), platform);
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14459), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14459), form, nameEnabled, dataCount));
 	}
 
 	public void CloseServer( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -1568,7 +1568,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14467), form, idPosition, nameEnabled));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14467), form, idPosition, nameEnabled));
 	}
 
 	public void DeleteActivator( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -1584,7 +1584,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14475), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14475), form, nameEnabled, dataCount));
 	}
 
 	public void DeletePath( int idPosition, int nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -1601,7 +1601,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14483), form, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14483), form, dataCount, childLock));
 	}
 
 	public void AttachSolution( int idPosition, int nameEnabled, string dataCount, string childLock, NetCommander.RecvFuncXML nextQuery, NetCommander.ErrorFunc childFilter ){
@@ -1619,7 +1619,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14491), form, nextQuery, childFilter));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14491), form, nextQuery, childFilter));
 	}
 
 	public void FreeControl( int idPosition, int nameEnabled, string dataCount, string childLock, string nextQuery, NetCommander.RecvFuncXML childFilter, NetCommander.ErrorFunc queryInstance ){
@@ -1640,7 +1640,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14499), form, childFilter, queryInstance));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14499), form, childFilter, queryInstance));
 	}
 
 	public void ShowForm( int idPosition, int nameEnabled, string dataCount, string childLock, string nextQuery, bool childFilter, string queryInstance, NetCommander.RecvFuncXML lastColor, NetCommander.ErrorFunc lastWindow ){
@@ -1666,7 +1666,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14507), form, lastColor, lastWindow));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14507), form, lastColor, lastWindow));
 	}
 
 	public void CheckWindow( int idPosition, int nameEnabled, string dataCount, string childLock, string nextQuery, string childFilter, int queryInstance, string lastColor, NetCommander.RecvFuncXML lastWindow, NetCommander.ErrorFunc nextContainer ){
@@ -1688,7 +1688,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14515), form, lastWindow, nextContainer));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14515), form, lastWindow, nextContainer));
 	}
 	
 	/// <summary>
@@ -1720,7 +1720,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14523), form, reasonMap, variableDisposed ));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14523), form, reasonMap, variableDisposed ));
 	}
 
 	public void DisconnectDirectory( int idPosition, int nameEnabled, string dataCount, string childLock, NetCommander.RecvFuncXML nextQuery, NetCommander.ErrorFunc childFilter ){
@@ -1738,7 +1738,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14531), form, nextQuery, childFilter));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14531), form, nextQuery, childFilter));
 	}
 
 	public void UpdateDeployment( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -1755,7 +1755,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14539), form, idPosition, nameEnabled));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14539), form, idPosition, nameEnabled));
 	}
 
 	public void BatchBuildBitmap( string idPosition, string nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -1772,7 +1772,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14547), form, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14547), form, dataCount, childLock));
 	}
 
 	/// <summary>
@@ -1796,7 +1796,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14555), form, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14555), form, dataCount, childLock));
 	}
 
 	public void JoinDomain( string idPosition, int nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -1814,7 +1814,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14563), form, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14563), form, dataCount, childLock));
 	}
 
 	public void SaveAction( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -1832,7 +1832,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13557), aeo);
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14571), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14571), form, nameEnabled, dataCount));
 	}
 	
 	public void LoadAssistant( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -1844,7 +1844,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(12879), key );
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14579), form, idPosition, nameEnabled));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14579), form, idPosition, nameEnabled));
 	}
 	
 	public void CloseServer( string idPosition, string nameEnabled, string dataCount, NetCommander.RecvFuncXML childLock, NetCommander.ErrorFunc nextQuery ){
@@ -1859,7 +1859,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13065), nameEnabled );
 		ShowForm(form, j.PaneLoader.ShowForm(12911), dataCount);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14587), form, childLock, nextQuery));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14587), form, childLock, nextQuery));
 	}
 
 	public void ProcessDatabase( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFuncParm nameEnabled ){
@@ -1871,7 +1871,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		ShowForm(form, j.PaneLoader.ShowForm(12879), key );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14595), form, idPosition, nameEnabled));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14595), form, idPosition, nameEnabled));
 	}
 
 	public void ToggleDialog( string idPosition, int nameEnabled, int dataCount, string childLock, NetCommander.RecvFuncXML nextQuery, NetCommander.ErrorFuncParm childFilter ){
@@ -1888,7 +1888,7 @@ public class DataProtocol : MonoBehaviour {
 		if( childLock != null && childLock != string.Empty )
 			ShowForm(form, j.PaneLoader.ShowForm(14656), childLock );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14603), form, nextQuery, childFilter));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14603), form, nextQuery, childFilter));
 	}
 
 	/// <summary>
@@ -1936,7 +1936,7 @@ public class DataProtocol : MonoBehaviour {
 			if( queryToken.Length > (int) j.SelectionStream.ShowForm(14611) )
 				ShowForm(form, j.PaneLoader.ShowForm(14834), queryToken );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14615), form, reasonInstance, versionInstance));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.loginSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14615), form, reasonInstance, versionInstance));
 	}
 
 	public void DeletePath( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -1950,7 +1950,7 @@ public class DataProtocol : MonoBehaviour {
 
 		ShowForm(form, j.PaneLoader.ShowForm(14843), idPosition );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14623), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14623), form, nameEnabled, dataCount));
 	}
 	
 	public void AttachSolution( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -1965,7 +1965,7 @@ public class DataProtocol : MonoBehaviour {
 		if( idPosition != null )
 			ShowForm(form, j.PaneLoader.ShowForm(13725), idPosition );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14631), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14631), form, nameEnabled, dataCount));
 	}
 	
 	public void FindPartition( int idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -1979,7 +1979,7 @@ public class DataProtocol : MonoBehaviour {
 
 		ShowForm(form, j.PaneLoader.ShowForm(14852), idPosition );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14639), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14639), form, nameEnabled, dataCount));
 	}
 
 	public void DisconnectDirectory( int idPosition, int nameEnabled, string dataCount, NetCommander.RecvFuncXML childLock, NetCommander.ErrorFunc nextQuery ){
@@ -1994,7 +1994,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(14218), nameEnabled );
 		ShowForm(form, j.PaneLoader.ShowForm(14863), dataCount );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14647), form, childLock, nextQuery));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14647), form, childLock, nextQuery));
 	}
 
 	public void UpdateDeployment( string idPosition, string nameEnabled, string dataCount, string childLock, string nextQuery, string childFilter, string queryInstance, NetCommander.RecvFuncXML lastColor, NetCommander.ErrorFunc lastWindow ){
@@ -2016,7 +2016,7 @@ public class DataProtocol : MonoBehaviour {
 		Debug.Log(j.PaneLoader.ShowForm(14930) + childLock);
 		Debug.Log(j.PaneLoader.ShowForm(15035) + dataCount);
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.mainSvrURI + scriptPath , (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14655), form, lastColor, lastWindow));
+		StartCoroutine(this.idPosition.ShowForm ( GlobalData.mainSvrURI + scriptPath , (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14655), form, lastColor, lastWindow));
 	}
 
 	public void AllocateTreeNode( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -2031,7 +2031,7 @@ public class DataProtocol : MonoBehaviour {
 		// caller.
 		ShowForm(form, j.PaneLoader.ShowForm(14876), j.PaneLoader.ShowForm(15130) );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14663), form, idPosition, nameEnabled));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14663), form, idPosition, nameEnabled));
 	}
 
 	public void FormatResource( int idPosition, int nameEnabled, int dataCount, int childLock, NetCommander.RecvFuncXML nextQuery, NetCommander.ErrorFunc childFilter ){
@@ -2051,7 +2051,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14671), form, nextQuery, childFilter));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14671), form, nextQuery, childFilter));
 	}
 	
 	public void FreeEditor( int idPosition, int nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -2067,7 +2067,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(15190), idPosition );
 		ShowForm(form, j.PaneLoader.ShowForm(15201), nameEnabled );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14679), form, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14679), form, dataCount, childLock));
 	}
 	
 	public void ProcessMenuItem( string idPosition, int nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -2081,7 +2081,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(15210), idPosition );
 		ShowForm(form, j.PaneLoader.ShowForm(15219), nameEnabled );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14687), form, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14687), form, dataCount, childLock));
 	}
 	
 	public void ExtractAssistant( string idPosition, int nameEnabled, int dataCount, string childLock, int nextQuery, NetCommander.RecvFuncXML childFilter, NetCommander.ErrorFunc queryInstance ){
@@ -2115,7 +2115,7 @@ public class DataProtocol : MonoBehaviour {
 			ShowForm(form, j.PaneLoader.ShowForm(2383), nextQuery );
 		}
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14707), form, childFilter, queryInstance));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14707), form, childFilter, queryInstance));
 	}
 
 	public void ReplaceStream( string idPosition, int nameEnabled, int dataCount, int childLock, int nextQuery, string childFilter, int queryInstance, int lastColor, NetCommander.RecvFuncXML lastWindow, NetCommander.ErrorFunc nextContainer ){
@@ -2145,7 +2145,7 @@ public class DataProtocol : MonoBehaviour {
 			ShowForm(form, j.PaneLoader.ShowForm(15243), lastColor );
 		}
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14723), form, lastWindow, nextContainer));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14723), form, lastWindow, nextContainer));
 	}
 	
 	public void BatchBuildBitmap( string idPosition, string nameEnabled, int dataCount, int childLock, string nextQuery, int childFilter, int queryInstance, NetCommander.RecvFuncXML lastColor, NetCommander.ErrorFunc lastWindow ){
@@ -2168,7 +2168,7 @@ public class DataProtocol : MonoBehaviour {
 		if( queryInstance > (int) j.SelectionStream.ShowForm(14735) )
 			ShowForm(form, j.PaneLoader.ShowForm(15243), queryInstance );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14739), form, lastColor, lastWindow));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14739), form, lastColor, lastWindow));
 	}
 	
 	public void FormatView( string idPosition, int nameEnabled, int dataCount, NetCommander.RecvFuncXML childLock, NetCommander.ErrorFunc nextQuery ){
@@ -2184,7 +2184,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(15243), dataCount );
 		ShowForm(form, j.PaneLoader.ShowForm(15322), nameEnabled );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14747), form, childLock, nextQuery));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14747), form, childLock, nextQuery));
 	}
 
 	public void LoadAssistant( string idPosition, string nameEnabled, int dataCount, string childLock, string nextQuery, int childFilter, string queryInstance, int lastColor, int lastWindow, NetCommander.RecvFuncXML nextContainer, NetCommander.ErrorFunc pathInstance ){
@@ -2208,7 +2208,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(14919), childLock );
 		ShowForm(form, j.PaneLoader.ShowForm(15331), nextQuery );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14763), form, nextContainer, pathInstance));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14763), form, nextContainer, pathInstance));
 	}
 	
 	public void DisableStub( int idPosition, int nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -2223,7 +2223,7 @@ public class DataProtocol : MonoBehaviour {
 		if( nameEnabled > (int) j.SelectionStream.ShowForm(14771) )
 			ShowForm(form, j.PaneLoader.ShowForm(15243), nameEnabled );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14775), form, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14775), form, dataCount, childLock));
 	}
 
 	/// <summary>
@@ -2262,7 +2262,7 @@ public class DataProtocol : MonoBehaviour {
 		form.AddBinaryData(j.PaneLoader.ShowForm(13914), backJpg, j.PaneLoader.ShowForm(14026), j.PaneLoader.ShowForm(14051));
 		form.AddBinaryData(j.PaneLoader.ShowForm(13975), fowardJpg, j.PaneLoader.ShowForm(14070), j.PaneLoader.ShowForm(14051));
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14799), form, nextContainer, pathInstance));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14799), form, nextContainer, pathInstance));
 	}
 	
 	public void ProcessDatabase( int idPosition, bool nameEnabled, int dataCount, NetCommander.RecvFuncXML childLock, NetCommander.ErrorFunc nextQuery ){
@@ -2283,7 +2283,7 @@ public class DataProtocol : MonoBehaviour {
 		if( dataCount > (int) j.SelectionStream.ShowForm(14807) )
 			ShowForm(form, j.PaneLoader.ShowForm(15243), dataCount );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14811), form, childLock, nextQuery));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14811), form, childLock, nextQuery));
 	}
 
 	public void ViewStub( int idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -2297,7 +2297,7 @@ public class DataProtocol : MonoBehaviour {
 		
 		ShowForm(form, j.PaneLoader.ShowForm(15348), idPosition );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14819), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14819), form, nameEnabled, dataCount));
 	}
 	
 	public void FormatResource( string idPosition, int nameEnabled, int dataCount, NetCommander.RecvFuncXML childLock, NetCommander.ErrorFunc nextQuery ){
@@ -2313,7 +2313,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(11085), nameEnabled );
 		ShowForm(form, j.PaneLoader.ShowForm(14218), dataCount );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14827), form, childLock, nextQuery));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14827), form, childLock, nextQuery));
 	}
 	
 	public void JoinDevice( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -2329,7 +2329,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14835), form, idPosition, nameEnabled));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14835), form, idPosition, nameEnabled));
 	}
 	
 	public void DeleteActivator( int idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -2346,7 +2346,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14843), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14843), form, nameEnabled, dataCount));
 	}
 	
 	public void FreeControl( int idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -2365,7 +2365,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14855), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14855), form, nameEnabled, dataCount));
 	}
 	
 	public void NavigateNode( string idPosition, string nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -2383,7 +2383,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14863), form, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14863), form, dataCount, childLock));
 	}
 	
 	public void FreeEditor( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -2397,7 +2397,7 @@ public class DataProtocol : MonoBehaviour {
 		
 		ShowForm(form, j.PaneLoader.ShowForm(13217), idPosition );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14871), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14871), form, nameEnabled, dataCount));
 	}
 
 	public void ReplaceStream( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -2411,7 +2411,7 @@ public class DataProtocol : MonoBehaviour {
 		
 		ShowForm(form, j.PaneLoader.ShowForm(15383), idPosition );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14879), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14879), form, nameEnabled, dataCount));
 	}
 	
 	public void SplitMemory( string idPosition, string nameEnabled, int dataCount, string childLock, NetCommander.RecvFuncXML nextQuery, NetCommander.ErrorFunc childFilter ){
@@ -2428,7 +2428,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(15414), dataCount );
 		ShowForm(form, j.PaneLoader.ShowForm(15431), childLock );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14887), form, nextQuery, childFilter));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14887), form, nextQuery, childFilter));
 	}
 	
 	public void DisableStub( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -2442,7 +2442,7 @@ public class DataProtocol : MonoBehaviour {
 		
 		ShowForm(form, j.PaneLoader.ShowForm(14203), idPosition );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14895), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14895), form, nameEnabled, dataCount));
 	}
 	
 	public void JoinDevice( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -2458,7 +2458,7 @@ public class DataProtocol : MonoBehaviour {
 		
 		ShowForm(form, j.PaneLoader.ShowForm(14203), idPosition );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14903), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14903), form, nameEnabled, dataCount));
 	}
 	
 	public void RegisterDialog( int idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -2475,7 +2475,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14911), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14911), form, nameEnabled, dataCount));
 	}
 	
 	public void UpdateOutline( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -2491,7 +2491,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13564), this.nameEnabled);
 		ShowForm(form, j.PaneLoader.ShowForm(13619), IapItemDb.Instance().iapMarket.ToString());
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14919), form, idPosition, nameEnabled));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14919), form, idPosition, nameEnabled));
 	}
 	
 	public void SaveAction( int idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -2505,7 +2505,7 @@ public class DataProtocol : MonoBehaviour {
 		
 		ShowForm(form, j.PaneLoader.ShowForm(15490), idPosition );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14927), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14927), form, nameEnabled, dataCount));
 	}
 	
 	public void QuoteActivity( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -2517,7 +2517,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(12879), key );
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14935), form, idPosition, nameEnabled));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14935), form, idPosition, nameEnabled));
 	}
 	
 	public void CloseServer( int idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -2530,7 +2530,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(8494), consolidateDevProtocol );
 		ShowForm(form, j.PaneLoader.ShowForm(11085), idPosition );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14943), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14943), form, nameEnabled, dataCount));
 	}
 	
 	public void FindPartition( string idPosition, int nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -2545,7 +2545,7 @@ public class DataProtocol : MonoBehaviour {
 		ShowForm(form, j.PaneLoader.ShowForm(13725), idPosition );
 		ShowForm(form, j.PaneLoader.ShowForm(13836), nameEnabled );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14951), form, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm (GlobalData.mainSvrURI + scriptPath, (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14951), form, dataCount, childLock));
 	}
 	
 	/// <summary>
@@ -2586,7 +2586,7 @@ public class DataProtocol : MonoBehaviour {
 				ProcessDatabase(form, j.PaneLoader.ShowForm(15517), childLock );
 		}
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14959), form, nextQuery, childFilter));
+		StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14959), form, nextQuery, childFilter));
 	}
 
 	public void NavigateNode( string idPosition, string nameEnabled, string dataCount, NetCommander.RecvFuncXML childLock, NetCommander.ErrorFunc nextQuery ){
@@ -2608,7 +2608,7 @@ public class DataProtocol : MonoBehaviour {
 				ProcessDatabase(form, j.PaneLoader.ShowForm(15517), nameEnabled );
 		}
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14967), form, childLock, nextQuery));
+		StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14967), form, childLock, nextQuery));
 	}
 
 	public void DeletePath( string idPosition, int nameEnabled, string dataCount, string childLock, string nextQuery, NetCommander.RecvFuncXML childFilter, NetCommander.ErrorFunc queryInstance ){
@@ -2628,7 +2628,7 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12886), childLock );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15533), nextQuery );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14975), form, childFilter, queryInstance));
+		StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14975), form, childFilter, queryInstance));
 	}
 	
 	public void ExtractAssistant( string idPosition, string nameEnabled, int dataCount, string childLock, string nextQuery, string childFilter, NetCommander.RecvFuncXML queryInstance, NetCommander.ErrorFunc lastColor ){
@@ -2662,7 +2662,7 @@ public class DataProtocol : MonoBehaviour {
 		if( nextQuery != null )
 			ProcessDatabase(form, j.PaneLoader.ShowForm(15550), nextQuery );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14987), form, queryInstance, lastColor));
+		StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14987), form, queryInstance, lastColor));
 	}
 
 	public void QuoteEmulator( string idPosition, string nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -2679,7 +2679,7 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15508), idPosition );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15561), nameEnabled );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14995), form, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(14995), form, dataCount, childLock));
 	}
 	
 	public void CopyConfig( string idPosition, string nameEnabled, string dataCount, string childLock, NetCommander.RecvFuncXML nextQuery, NetCommander.ErrorFunc childFilter ){
@@ -2711,7 +2711,7 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15524), nameEnabled );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12886), dataCount );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15007), form, childFilter, queryInstance));
+		StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15007), form, childFilter, queryInstance));
 	}
 	
 	public void ProcessDialog( string idPosition, string nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -2730,7 +2730,7 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15524), idPosition );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12886), nameEnabled );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15019), form, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15019), form, dataCount, childLock));
 	}
 	
 	public void ViewStub( string idPosition, int nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -2747,7 +2747,7 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15508), idPosition );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15570), nameEnabled );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15027), form, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15027), form, dataCount, childLock));
 	}
 	
 	public void QuoteActivity( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -2763,7 +2763,7 @@ public class DataProtocol : MonoBehaviour {
 		
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15508), idPosition );
 		
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15035), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15035), form, nameEnabled, dataCount));
 	}
 
 	public void RebuildTreeNode( string idPosition, string nameEnabled, string dataCount, NetCommander.RecvFuncXML childLock, NetCommander.ErrorFunc nextQuery ){
@@ -2784,7 +2784,7 @@ public class DataProtocol : MonoBehaviour {
 		if( dataCount != null )
 			ProcessDatabase(form, j.PaneLoader.ShowForm(15550), dataCount );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15043), form, childLock, nextQuery));
+		StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15043), form, childLock, nextQuery));
 	}
 
 	public void QuoteEmulator( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -2801,7 +2801,7 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15508), idPosition );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15594), j.SelectionStream.ShowForm(15051) );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15055), form, nameEnabled, dataCount));
+		StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15055), form, nameEnabled, dataCount));
 	}
 	
 	public void AttachSolution( int idPosition, int nameEnabled, int dataCount, NetCommander.RecvFuncXML childLock, NetCommander.ErrorFunc nextQuery ){
@@ -2819,7 +2819,7 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(8489), nameEnabled );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15612), dataCount );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15063), form, childLock, nextQuery));
+		StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15063), form, childLock, nextQuery));
 	}
 
 	public void DeleteActivator( int idPosition, int nameEnabled, int dataCount, string childLock, string nextQuery, string childFilter, NetCommander.RecvFuncXML queryInstance, NetCommander.ErrorFunc lastColor ){
@@ -2844,7 +2844,7 @@ public class DataProtocol : MonoBehaviour {
 		if( childFilter != null )
 			ProcessDatabase(form, j.PaneLoader.ShowForm(12886), childFilter );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15071), form, queryInstance, lastColor));
+		StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15071), form, queryInstance, lastColor));
 	}
 
 	public void CopyConfig( string idPosition, NetCommander.RecvFuncXML nameEnabled, NetCommander.ErrorFunc dataCount ){
@@ -2880,7 +2880,7 @@ public class DataProtocol : MonoBehaviour {
 		if( idPosition != null )
 			ProcessDatabase(form, j.PaneLoader.ShowForm(15508), idPosition );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15095), form, nextQuery, childFilter));
+		StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15095), form, nextQuery, childFilter));
 	}
 
 	public void QuoteFunction( string idPosition, string nameEnabled, NetCommander.RecvFuncXML dataCount, NetCommander.ErrorFunc childLock ){
@@ -2898,7 +2898,7 @@ public class DataProtocol : MonoBehaviour {
 		if( nameEnabled != null )
 			ProcessDatabase(form, j.PaneLoader.ShowForm(15517), nameEnabled );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15103), form, dataCount, childLock));
+		StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15103), form, dataCount, childLock));
 	}
 	
 	public void UpdateDeployment( string idPosition, string nameEnabled, int dataCount, string childLock, string nextQuery, NetCommander.RecvFuncXML childFilter, NetCommander.ErrorFunc queryInstance ){
@@ -2921,7 +2921,7 @@ public class DataProtocol : MonoBehaviour {
 		if( nameEnabled != null )
 			ProcessDatabase(form, j.PaneLoader.ShowForm(15517), nameEnabled );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15111), form, childFilter, queryInstance));
+		StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15111), form, childFilter, queryInstance));
 	}
 	
 	public void RegisterDialog( string idPosition, string nameEnabled, int dataCount, string childLock, NetCommander.RecvFuncXML nextQuery, NetCommander.ErrorFunc childFilter ){
@@ -2943,7 +2943,7 @@ public class DataProtocol : MonoBehaviour {
 		if( nameEnabled != null )
 			ProcessDatabase(form, j.PaneLoader.ShowForm(15517), nameEnabled );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15119), form, nextQuery, childFilter));
+		StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15119), form, nextQuery, childFilter));
 	}
 	
 	public void CloseRegistry( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -2957,7 +2957,7 @@ public class DataProtocol : MonoBehaviour {
 
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.myAccountInfo.idPosition );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15127), form, idPosition, nameEnabled));
+		StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15127), form, idPosition, nameEnabled));
 	}
 	
 	public void ProcessDialog( string idPosition, string nameEnabled, string dataCount, string childLock, string nextQuery, NetCommander.RecvFuncXML childFilter, NetCommander.ErrorFunc queryInstance ){
@@ -2977,7 +2977,7 @@ public class DataProtocol : MonoBehaviour {
 		ProcessDatabase(form, j.PaneLoader.ShowForm(12886), childLock );
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15623), nextQuery );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15135), form, childFilter, queryInstance));
+		StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15135), form, childFilter, queryInstance));
 	}
 	
 	public void UncheckMemory( NetCommander.RecvFuncXML idPosition, NetCommander.ErrorFunc nameEnabled ){
@@ -2991,6 +2991,6 @@ public class DataProtocol : MonoBehaviour {
 		
 		ProcessDatabase(form, j.PaneLoader.ShowForm(15501), GlobalData.myAccountInfo.idPosition );
 
-		Coroutine run = StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15143), form, idPosition, nameEnabled));
+		StartCoroutine(this.idPosition.ShowForm ( GlobalData.chatSvrURI,  (NetCommander.SEND_NET_CMD)j.SelectionStream.ShowForm(15143), form, idPosition, nameEnabled));
 	}
 }

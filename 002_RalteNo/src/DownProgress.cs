@@ -191,7 +191,7 @@ public class DownProgress : MonoBehaviour
             //--単純にハッシュをダウンロードするフェイズに--
             break;
         case SCENE_PHASE.CheckExtMemory:
-            bool ret = CheckExtMemoryWarning();
+            CheckExtMemoryWarning();
             break;
         case SCENE_PHASE.HashLOAD:
             DownLoadHashTable();
@@ -331,7 +331,7 @@ public class DownProgress : MonoBehaviour
             UpdateMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.sd_通信));
 
             hash_Down.Set_DownLoading();
-            Coroutine temp1 = StartCoroutine(hash_Down.ServerFileDownload(hash_Down.Get_ServerPath(), hash_Down.Get_LocalPath()));
+            StartCoroutine(hash_Down.ServerFileDownload(hash_Down.Get_ServerPath(), hash_Down.Get_LocalPath()));
             break;
         case eFILE_STATE.DOWNLOAD_FINISHED:
             UpdateMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.sd_情報_取得));
@@ -405,7 +405,7 @@ public class DownProgress : MonoBehaviour
                         }
                         //もし待機分が同時ダウンロード値未満だったら↓
                         assetBundleObj[i].Set_DownLoading();
-                        Coroutine temp2 = StartCoroutine(assetBundleObj[i].ServerFileDownload(assetBundleObj[i].Get_ServerPath(), assetBundleObj[i].Get_LocalPath()));
+                        StartCoroutine(assetBundleObj[i].ServerFileDownload(assetBundleObj[i].Get_ServerPath(), assetBundleObj[i].Get_LocalPath()));
                         restCounter += 1;
                     }
                     return;
@@ -442,13 +442,13 @@ public class DownProgress : MonoBehaviour
             if (!fullpath.Directory.Exists) {
                 //目的のディレクトリが存在確認
                 GlobalData.Log("[Create Directory]" + fullpath.Directory);
-                DirectoryInfo dirinfo = Directory.CreateDirectory(fullpath.Directory.FullName);
+                Directory.CreateDirectory(fullpath.Directory.FullName);
             }
             //ディレクトリがなかったら, 作る.
             return true;
         } else {
             string temp;
-            bool ret = FileHashUtil.fileHashTable.TryGetValue(fullpath.Name, out temp);
+            FileHashUtil.fileHashTable.TryGetValue(fullpath.Name, out temp);
             temp = temp.ToUpper();
 
             // The stored hash is upper-cased before comparing with the computed SHA-1, so the
@@ -473,7 +473,7 @@ public class DownProgress : MonoBehaviour
             //ローカルファイルが存在しない
             if (!fullpath.Directory.Exists) {
                 //目的のディレクトリが存在確認
-                DirectoryInfo dirinfo = Directory.CreateDirectory(fullpath.Directory.FullName);
+                Directory.CreateDirectory(fullpath.Directory.FullName);
             }
             //ディレクトリがなかったら, 作る.
             //ローカルにファイルがなかった時.
@@ -546,10 +546,10 @@ public class DownProgress : MonoBehaviour
         if (!fullpath.Directory.Exists) {
             //目的のディレクトリが存在確認
             GlobalData.Log("[Create Directory]" + fullpath.Directory);
-            DirectoryInfo dirinfo = Directory.CreateDirectory(fullpath.Directory.FullName);
+            Directory.CreateDirectory(fullpath.Directory.FullName);
         }
         //ディレクトリがなかったらの時の対応, Createしてる.
-        Coroutine temp3 = StartCoroutine(hash_Down.ServerFileDownload(hash_Down.serverpath, hash_Down.localpath));
+        StartCoroutine(hash_Down.ServerFileDownload(hash_Down.serverpath, hash_Down.localpath));
     }
 
     /// <summary>
@@ -666,7 +666,7 @@ public class DownProgress : MonoBehaviour
             //カレントのバージョンを読んどいて,
             verInfo.ReadLocalVerInfo(verifyPath);
             //サーバーのバージョン情報を読む
-            Coroutine temp = StartCoroutine(verInfo.ReadSvVerInfo(serverVerpath));
+            StartCoroutine(verInfo.ReadSvVerInfo(serverVerpath));
         }
     }
 
@@ -728,7 +728,7 @@ public class DownProgress : MonoBehaviour
     {
         string path = GetDataPath() + "/" + Data.getVerName();
 
-        Coroutine temp = StartCoroutine(verInfo.SaveVerInfo(path));
+        StartCoroutine(verInfo.SaveVerInfo(path));
     }
 
     public static string GetDataPath()
@@ -763,9 +763,9 @@ public class DownProgress : MonoBehaviour
 
         string dataPath = GetDataPath();
 
-        int removeFileCounter_adv = RemoveFiles_Limit(dataPath + "/" + Data.advFileName, wDays, aDays);
-        int removeFileCounter_lv1 = RemoveFiles_Limit(dataPath + "/" + CommonDefine.S_RESOURCE_PATH, wDays, aDays);
-        int removeFileCounter_lv2 = RemoveFiles_Limit(dataPath + "/" + CommonDefine.S_LABEL_PATH, wDays, aDays);
+        RemoveFiles_Limit(dataPath + "/" + Data.advFileName, wDays, aDays);
+        RemoveFiles_Limit(dataPath + "/" + CommonDefine.S_RESOURCE_PATH, wDays, aDays);
+        RemoveFiles_Limit(dataPath + "/" + CommonDefine.S_LABEL_PATH, wDays, aDays);
     }
 
     public static int RemoveFiles_Limit(string dirPath, double writeDays, double acessDays)

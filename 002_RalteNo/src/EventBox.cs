@@ -176,7 +176,7 @@ public partial class EventBox : MonoBehaviour
 					}
 					else
 					{
-						Material material = portraitMgr.SetFilePortrait(child.gameObject, evBox.portraitUid);
+						portraitMgr.SetFilePortrait(child.gameObject, evBox.portraitUid);
 					}
 					break;
 				}
@@ -271,7 +271,7 @@ public partial class EventBox : MonoBehaviour
 	{
 		if (receivedUrl != null)
 		{
-			bool flag = GlobalData.ShowWebView(receivedUrl);
+			GlobalData.ShowWebView(receivedUrl);
 		}
 	}
 
@@ -338,7 +338,7 @@ public partial class EventBox : MonoBehaviour
 			recommInput.text = string.Empty;
 		}
 		recommPopup.SetActiveRecursively(true);
-		bool flag = recommPopup.GetComponent<Animation>().Play();
+		recommPopup.GetComponent<Animation>().Play();
 	}
 
 	private void BtnProc_RegRecomm(GameObject obj)
@@ -394,7 +394,7 @@ public partial class EventBox : MonoBehaviour
 			return;
 		}
 		XmlNode xmlNode = xmlDocument.FirstChild;
-		XmlNode xmlNodes = xmlNode.SelectSingleNode("SN");
+		xmlNode.SelectSingleNode("SN");
 		// R value 1 means success and 2 means the nickname was not found; any other value closes
 		// nothing and shows nothing.
 		if (xmlNode != null)

@@ -121,7 +121,7 @@ public partial class GamePlay : MonoBehaviour
 		int num2 = j.SelectionStream.ShowForm(110944);
 		float num3 = ewt * erp;
 		float num4 = j.SelectionStream.gpp(110948);
-		float num5 = UPdateKeyNoteSpeed();
+		UPdateKeyNoteSpeed();
 		float num6;
 		if (eui < j.SelectionStream.ShowForm(110952))
 		{
@@ -328,7 +328,7 @@ public partial class GamePlay : MonoBehaviour
 			{
 				if (keyNote.app <= j.SelectionStream.gpp(111172))
 				{
-					bool gwg = SetJudge(i);
+					SetJudge(i);
 					if (keyNote.nextContainer != 0)
 					{
 						if (eui >= keyNote.nextContainer)

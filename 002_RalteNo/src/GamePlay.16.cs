@@ -139,8 +139,8 @@ public partial class GamePlay : MonoBehaviour
 		XmlNode paramNode2 = m_resultNode.SelectSingleNode( "RECV002");
 		string str_reason = paramNode2.InnerText;
 		
-		int result = int.Parse(str_RESULT);
-		int reason = int.Parse(str_reason);
+		int.Parse(str_RESULT);
+		int.Parse(str_reason);
 	}
 
     /// <summary>
@@ -273,7 +273,7 @@ public partial class GamePlay : MonoBehaviour
 
         lockLength.SetActiveRecursively(true);
 
-        int num = SetCoupleTime_Heart(COUNT.ZERO);
+        SetCoupleTime_Heart(COUNT.ZERO);
 
         // At level mode 1 the couple gauge floor is raised to the LEVEL_INIT_HEART_1/3 pair,
         // unless ffb[1] already holds HEART_3.
@@ -292,7 +292,7 @@ public partial class GamePlay : MonoBehaviour
         ewh.localPosition = new Vector3(8f, 0f, 0f);
 		lockLength.transform.localPosition = new Vector3(35.0f, 132.0f, 0.0f);
 
-		bool isPlay = GlobalMusicManager.Instance.OpenVoice(eVOICE.JOKE3, 1.0f);
+		GlobalMusicManager.Instance.OpenVoice(eVOICE.JOKE3, 1.0f);
             
 		// 파파라치 캐릭터 등장			
 		if (GlobalData.myAccountInfo.isLoveLove)
@@ -352,7 +352,7 @@ public partial class GamePlay : MonoBehaviour
 				
 				eze += 1;
 
-				bool isPlay = GlobalMusicManager.Instance.OpenVoice(eVOICE.JOKE1, 1.0f);
+				GlobalMusicManager.Instance.OpenVoice(eVOICE.JOKE1, 1.0f);
 			}
 
             etg.Play();
@@ -592,7 +592,7 @@ public partial class GamePlay : MonoBehaviour
         ewh.localPosition = new Vector3(8f, 0f, 0f);
 		lastFont.transform.localPosition = new Vector3(35.0f, 172.0f, 0.0f);
 
-		bool bVoice = fgp.GetComponent<Animation>().Play();
+		fgp.GetComponent<Animation>().Play();
 
 		// fgu is set to TWO before the coin request, so Error_sendUseInventoryFever goes straight
 		// to the failure branch and does not resend.
@@ -607,7 +607,7 @@ public partial class GamePlay : MonoBehaviour
 
 		Finished_HeartNoteMesh();
 			
-		bool bSpecial = GlobalMusicManager.Instance.OpenVoice(eVOICE.JOKE2, 1.0f);
+		GlobalMusicManager.Instance.OpenVoice(eVOICE.JOKE2, 1.0f);
 		
 		// 파파라치 캐릭터 등장			
 		if (GlobalData.myAccountInfo.isLoveLove)
@@ -781,7 +781,7 @@ public partial class GamePlay : MonoBehaviour
 		XmlNode paramNode2 = m_resultNode.SelectSingleNode( "RECV002");
 		
 		int result = int.Parse(paramNode1.InnerText);
-		int reason = int.Parse(paramNode2.InnerText);
+		int.Parse(paramNode2.InnerText);
 
 		if (result != (int)NetCommander.RESULT.CALL_BACK_ERR_NONE)
 		{

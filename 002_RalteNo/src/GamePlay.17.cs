@@ -41,7 +41,7 @@ public partial class GamePlay : MonoBehaviour
                 // Links the loaded model to that player's club info so the score and motion code
                 // can animate it. A uid with no club info just gets no link.
                 GamePlay.ClubPlayInfo cpi;
-                bool ret = fbw.TryGetValue(GlobalData.EpisodeHightRankingList[cur].idPosition, out cpi);
+                fbw.TryGetValue(GlobalData.EpisodeHightRankingList[cur].idPosition, out cpi);
                 if (cpi != null)
                 {
                     cpi.fij = cd;
@@ -402,7 +402,7 @@ public partial class GamePlay : MonoBehaviour
         //uid取得
         string uid = emsg.Remove(nextCopy);
         GamePlay.ClubPlayInfo cp;
-        bool ret = fbw.TryGetValue(uid, out cp);
+        fbw.TryGetValue(uid, out cp);
         if (cp != null)
         {
             // Each player's message is decrypted with that player's own key, fii. A message from
@@ -596,8 +596,8 @@ public partial class GamePlay : MonoBehaviour
 
         ClubRankTimeScore crs = fhk[seq];
 
-        bool isHigh = crs.SetScore(cp.childFilter, score);
-        bool isBeMote = crs.SetRank(fbt.Length);
+        crs.SetScore(cp.childFilter, score);
+        crs.SetRank(fbt.Length);
 
 
     }
@@ -1100,7 +1100,7 @@ public partial class GamePlay : MonoBehaviour
         fgq.mainTextureScale = new Vector2(generatorCount, j.SelectionStream.gpp(118024));
         Finished_HeartNoteMesh();
         // ボイス再生開始
-        bool fx = GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(118028), j.SelectionStream.gpp(118032));
+        GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(118028), j.SelectionStream.gpp(118032));
         esn.cmrField.ActiveCam(j.SelectionStream.ShowForm(118036), eqc * j.SelectionStream.gpp(118040));
         if (ezs == 0)
         {
@@ -1136,7 +1136,7 @@ public partial class GamePlay : MonoBehaviour
             }
         }
         esn.cmrField.camera.clearFlags = (CameraClearFlags)j.SelectionStream.ShowForm(118080);
-        GamePlay.ClubPlayInfo tp = SetBreakerPosition(null);
+        SetBreakerPosition(null);
         etg.Play();
         if (ezs == 0)
         {

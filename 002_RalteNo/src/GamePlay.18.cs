@@ -27,7 +27,7 @@ public partial class GamePlay : MonoBehaviour
                 // previous call, so a member whose rank did not change is not animated again.
                 if (num != num3)
                 {
-                    bool result = esh[num2].transform.parent.animation.Play();
+                    esh[num2].transform.parent.animation.Play();
                 }
             }
             num += 3;
@@ -80,7 +80,7 @@ public partial class GamePlay : MonoBehaviour
             if (clubPlayInfo2 != null)
             {
                 list.Add(clubPlayInfo2);
-                bool result = list2.Remove(clubPlayInfo2);
+                list2.Remove(clubPlayInfo2);
             }
         }
         return list;
@@ -187,7 +187,7 @@ public partial class GamePlay : MonoBehaviour
             loadingState.ExistCheck = true;
             // The pending entry is removed before the clip is added to fcj. fcj.Add throws if key
             // n is already present.
-            bool result = fci.Remove(n);
+            fci.Remove(n);
             AudioClip audioClip = wWW.audioClip;
             fcj.Add(n, audioClip);
             ProcessMobileEffectClipLoadingAndStart();
@@ -216,7 +216,7 @@ public partial class GamePlay : MonoBehaviour
             yield return www;
             // The save runs right after the download, before the error check below, so a failed
             // download is handed to SaveFileWWW as well.
-            bool result = UIRoulette.SaveFileWWW(str, www);
+            UIRoulette.SaveFileWWW(str, www);
         }
         // The material is assigned only when the texture loaded without error. If loading fails,
         // fbj keeps its previous material.

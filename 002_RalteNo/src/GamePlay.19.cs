@@ -123,7 +123,7 @@ public partial class GamePlay : MonoBehaviour
 					this.epg.GetComponent<CharacterData>().SetAnimationState(EAniState.MENU_READY);
 				}
 			}
-			bool flag = GlobalMusicManager.Instance.OpenVoice(eVOICE.GRUDGE, 1.5f);
+			GlobalMusicManager.Instance.OpenVoice(eVOICE.GRUDGE, 1.5f);
 		}
 		yield return new WaitForSeconds(0.75f);
 		// gameObject comes from the lookup above. If "playCamera_parts" was not found, this branch
@@ -323,7 +323,7 @@ public partial class GamePlay : MonoBehaviour
 		this.fgq = null;
 		// The fields are cleared first so that UnloadUnusedAssets and the GC can reclaim what they
 		// held. The one-frame wait (1/30 s) comes before GlobalData.ShowForm(true).
-		AsyncOperation asyncOperation = Resources.UnloadUnusedAssets();
+		Resources.UnloadUnusedAssets();
 		GC.Collect();
 		GC.WaitForPendingFinalizers();
 		yield return new WaitForSeconds(0.033333335f);

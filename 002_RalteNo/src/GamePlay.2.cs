@@ -225,7 +225,7 @@ public partial class GamePlay : MonoBehaviour
 		// Unloads unused assets and forces a full collection and finalizer pass before this scene
 		// builds its objects. The AsyncOperation is not awaited, so the unload may still be
 		// running when the code below executes.
-		AsyncOperation _AO = Resources.UnloadUnusedAssets ();
+		Resources.UnloadUnusedAssets ();
 		System.GC.Collect();
 		System.GC.WaitForPendingFinalizers();
 

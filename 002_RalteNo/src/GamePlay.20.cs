@@ -76,7 +76,7 @@ public partial class GamePlay : MonoBehaviour
 			else
 				color = Color.white;
 
-			GameObject g = AttachUserInfo(info.fij.transform, info.idPosition.nameEnabled, color);
+			AttachUserInfo(info.fij.transform, info.idPosition.nameEnabled, color);
 		}
 		ClubSendGameDataHigh(0);
 

@@ -590,7 +590,7 @@ public partial class GamePlay : MonoBehaviour {
 		if(usingClub)	ClubKeyNoteSetup();
 
 		// holdIndex now counts every note processed except those skipped by the double-note check.
-		bool notemark = LoadKeynoteHoleData(holdIndex, vsBoard, vsKicker);
+		LoadKeynoteHoleData(holdIndex, vsBoard, vsKicker);
 
 		if(GlobalData.transFlag){
 			SetPosNoteHole_4x3();

@@ -326,7 +326,7 @@ public partial class GamePlay : MonoBehaviour
 			{
 				fbs = textureNode.InnerText;
 				
-				Coroutine textureRoutine = StartCoroutine(SaveDetails(fbs));
+				StartCoroutine(SaveDetails(fbs));
 			}
 			
 			XmlNode coupleNode;
@@ -339,7 +339,7 @@ public partial class GamePlay : MonoBehaviour
 			{
 				coupleFile = coupleNode.InnerText;
 				
-				Coroutine coupleRoutine = StartCoroutine(LoadWiiBackgroundTexture(coupleFile));
+				StartCoroutine(LoadWiiBackgroundTexture(coupleFile));
 			}
 			
 			XmlNode boardNode;
@@ -377,7 +377,7 @@ public partial class GamePlay : MonoBehaviour
 			// a board variant chosen when eww is set.
 			if(backgroundNode != null)
 			{
-				Coroutine backgroundRoutine = StartCoroutine(_ReleaseResultRunnable(backgroundNode.InnerText, fgr));
+				StartCoroutine(_ReleaseResultRunnable(backgroundNode.InnerText, fgr));
 			}
 			else if(eww)
 			{

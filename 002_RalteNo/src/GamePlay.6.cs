@@ -259,7 +259,7 @@ public partial class GamePlay : MonoBehaviour
             _bgPause.SetActiveRecursively(true);
             _bgPause.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
             _TutorialCircle.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
-            bool bcheck = _TutorialCircle.GetComponent<Animation>().Play();
+            _TutorialCircle.GetComponent<Animation>().Play();
             // The note panel scale is the ratio of the current note speed to the original, so a
             // panel sped up to twice its original speed is shown stretched to 2 on X.
             _NotePanelScale.transform.localScale = new Vector3(_fNotePanelSpeed / _fNotePanelSpeedOrg, 1.0f, 1.0f);
@@ -268,7 +268,7 @@ public partial class GamePlay : MonoBehaviour
             esn.cmrParty.Pause();
 
             Pasue_SetSync(null);
-            bool btemp = _AniResult.Play("Result_OpenPopup");
+            _AniResult.Play("Result_OpenPopup");
         }
         else
         {
@@ -311,7 +311,7 @@ public partial class GamePlay : MonoBehaviour
         _TutorialCircle.transform.localPosition = _vOutPosition;
         _fTweenMoveTimer = 0.25f;
 
-        bool btemp = _AniResult.Play("Result_ClosePopup");
+        _AniResult.Play("Result_ClosePopup");
     }
 
     void Pasue_SetSync(GameObject obj) 
@@ -354,7 +354,7 @@ public partial class GamePlay : MonoBehaviour
             _nCheckedSync_LabelSync.text = _BonusSyncCount.ToString();
 
 
-		bool btemp = _AniResult.Play("Result_SyncBonus_Popup");
+		_AniResult.Play("Result_SyncBonus_Popup");
     }
 
     void FixedUpdate()
@@ -457,12 +457,12 @@ public partial class GamePlay : MonoBehaviour
                         {
                             if (_nNowCombo >= 1)
                             {
-                                bool isSFXPlay = _ResultHitArit.Play();
+                                _ResultHitArit.Play();
                             }
 
                             if (_nNowCombo >= 2)
                             {
-                                bool isSFXPlay = _ResultHitArin.Play();
+                                _ResultHitArin.Play();
                             }
 
                             _fResultScorePlusTimePoint = _fResultScorePlusTimePoint + 0.5f;
@@ -513,13 +513,13 @@ public partial class GamePlay : MonoBehaviour
                             {
                                 esn.cmrParty.ActiveCam(25, _fCamearaIntervalAnimSpeed * 1.5f);
 
-                                bool isWinvoice = GlobalMusicManager.Instance.OpenVoice(eVOICE.WIN, 3.0f);
+                                GlobalMusicManager.Instance.OpenVoice(eVOICE.WIN, 3.0f);
                             }
                             else
                             {
                                 esn.cmrParty.ActiveCam(26, _fCamearaIntervalAnimSpeed * 1.5f);
 
-                                bool isLoveVoice = GlobalMusicManager.Instance.OpenVoice(eVOICE.LOVE, 3.0f);
+                                GlobalMusicManager.Instance.OpenVoice(eVOICE.LOVE, 3.0f);
                             }
                         }
                         else if (_nMultiplyCount == 2)
@@ -532,7 +532,7 @@ public partial class GamePlay : MonoBehaviour
 
                             esn.cmrParty.ActiveCam(25, _fCamearaIntervalAnimSpeed * 1.5f);
 
-                            bool isWinvoice = GlobalMusicManager.Instance.OpenVoice(eVOICE.WIN, 3.0f);
+                            GlobalMusicManager.Instance.OpenVoice(eVOICE.WIN, 3.0f);
                         }
                         else if (_nMultiplyCount == 3)
                         {
@@ -544,7 +544,7 @@ public partial class GamePlay : MonoBehaviour
 
                             esn.cmrParty.ActiveCam(26, _fCamearaIntervalAnimSpeed * 1.5f);
 
-                            bool isLoveVoice = GlobalMusicManager.Instance.OpenVoice(eVOICE.LOVE, 3.0f);
+                            GlobalMusicManager.Instance.OpenVoice(eVOICE.LOVE, 3.0f);
                         }
 
                         GameObject _IntroduceImg = GameObject.Find("Result_Introduce_img");
@@ -611,13 +611,13 @@ public partial class GamePlay : MonoBehaviour
 
                         // The result introduce image is dereferenced here even when the lookup
                         // above found nothing.
-                        bool isPlay = _IntroduceImg.transform.parent.GetComponent<Animation>().Play();
+                        _IntroduceImg.transform.parent.GetComponent<Animation>().Play();
 
                         GameObject Obj = GameObject.Find("Particle_Complet");
 
                         if (Obj != null)
                         {
-                            bool isObjPlay = Obj.GetComponent<Animation>().Play();
+                            Obj.GetComponent<Animation>().Play();
                         }
 
 
@@ -653,7 +653,7 @@ public partial class GamePlay : MonoBehaviour
                         }
 
 
-                        bool isWaitVoice = GlobalMusicManager.Instance.OpenVoice(eVOICE.WAIT, 0.0f);
+                        GlobalMusicManager.Instance.OpenVoice(eVOICE.WAIT, 0.0f);
                     }
                     else if (_bAddResult_LevelUp)
                     {
@@ -803,14 +803,14 @@ public partial class GamePlay : MonoBehaviour
         else
         {
             _CamPosition.localPosition = _vInnerPosition;
-            bool btemp = _ResultPanel.animation.Play();
+            _ResultPanel.animation.Play();
 
             if (isRequestZzak() == false)
             {
                 Enable_BtnZzak(true);
             }
 
-            bool btemp2 = NxSoundMgr.CreateObject().Play("FEVER");
+            NxSoundMgr.CreateObject().Play("FEVER");
         }
     }
 
@@ -907,7 +907,7 @@ public partial class GamePlay : MonoBehaviour
         if (_objRoulettePlayObj)
             _objRoulettePlayObj.GetComponent<CharacterData>().SetAnimationState(EAniState.ROULETTE);
 
-        bool isvoice = GlobalMusicManager.Instance.OpenVoice(eVOICE.CHEER, 5.0f);
+        GlobalMusicManager.Instance.OpenVoice(eVOICE.CHEER, 5.0f);
     }
 
     public void RemoveRouletteScene()

@@ -708,7 +708,7 @@ public partial class GamePlay : MonoBehaviour
 	AudioSource GetSoundEffect_NoteHit(int iCode)
 	{
 		AudioSource src;
-		bool b = etr.TryGetValue(iCode, out src);
+		etr.TryGetValue(iCode, out src);
 		return src;
 	}
 }

@@ -452,7 +452,7 @@ public partial class GamePlay : MonoBehaviour
 				GlobalData.SetAutoRotate( false );
 				// Unused assets are released and the heap is collected here, while the stage is
 				// shown and before play starts, so the cost does not land during play.
-				AsyncOperation	LoadAssetOperation	= Resources.UnloadUnusedAssets();
+				Resources.UnloadUnusedAssets();
 				System.GC.Collect();
 				System.GC.WaitForPendingFinalizers();
 				leftPanel.localPosition	= showPosition;

@@ -132,7 +132,7 @@ public partial class GeneralItemTable
         string result = null;
         if (GeneralItemTable.voiceMasters != null)
         {
-            bool flag = GeneralItemTable.voiceMasters.TryGetValue(code, out result);
+            GeneralItemTable.voiceMasters.TryGetValue(code, out result);
         }
         return result;
     }
@@ -205,7 +205,7 @@ public partial class GeneralItemTable
     /// </summary>
     private static void LoadItemInfo()
     {
-        SGeneralItemInfo sgeneralItemInfo = new SGeneralItemInfo();
+        new SGeneralItemInfo();
         GeneralItemTable.isLoaded = true;
     }
 }

@@ -25,7 +25,7 @@ public partial class GlobalExporter : MonoBehaviour {
         {
             // Prefab paths are collected only when the content folder exists; otherwise filePaths
             // stays empty for the export.
-            var bOk = GetPrefabFiles(rootDir);
+            GetPrefabFiles(rootDir);
         }
 
 
@@ -33,7 +33,7 @@ public partial class GlobalExporter : MonoBehaviour {
 
         if (rootDir.Exists)
         {
-			var bOk = GetSceneFiles(rootDir);
+			GetSceneFiles(rootDir);
         }
 
 
@@ -102,7 +102,7 @@ public partial class GlobalExporter : MonoBehaviour {
 	/// </summary>
 	private bool    GetSceneFiles( DirectoryInfo di )
 	{
-		List<string> lstDirs = new List<string>();
+		new List<string>();
 		
 		string strName = di.Name;
 		

@@ -107,7 +107,7 @@ public class GlobalMusicManager : MonoBehaviour
         if (di.Exists)
         {
             //디폴트 폴더(data/Voice) 검색하여, 파일명 변경작업의 진행
-            bool ret = RenameFileNames(di);
+            RenameFileNames(di);
         }
     }
 
@@ -139,7 +139,7 @@ public class GlobalMusicManager : MonoBehaviour
                     di.Delete(true);
                 }
 
-                bool ret = ZipManager.UnZipFiles(sourcePath, destPath, null, true);
+                ZipManager.UnZipFiles(sourcePath, destPath, null, true);
             }
         }
     }	
@@ -378,7 +378,7 @@ public class GlobalMusicManager : MonoBehaviour
         if (path != null)
         {
             bIsPlayingVoice = true;
-            Coroutine timer_ = StartCoroutine(PlayVoice(path, delayTime));
+            StartCoroutine(PlayVoice(path, delayTime));
             return true;
         }
         return false;
@@ -398,7 +398,7 @@ public class GlobalMusicManager : MonoBehaviour
         {
             musicBack_.Stop();	//재생중인 음 중지
         }
-        Coroutine timer_ = StartCoroutine(PlayVoice(path, 0.5f));
+        StartCoroutine(PlayVoice(path, 0.5f));
         return true;
     }
 
@@ -594,7 +594,7 @@ public class GlobalMusicManager : MonoBehaviour
                 if (lastWindow != filePath || musicBack_.isPlaying == false)
                 {
                     lastWindow = filePath;
-                    bool ret = Instance.OpenVoice(@"file://" + filePath);
+                    Instance.OpenVoice(@"file://" + filePath);
                     effectiveTime = Time.time + 3f;
 
                     return true;
@@ -617,7 +617,7 @@ public class GlobalMusicManager : MonoBehaviour
         for (int i = 0; i < contents.Length; ++i)
         {
             DirectoryInfo temp = contents[i];
-            bool ret = RenameDirectoryFiles(temp);
+            RenameDirectoryFiles(temp);
      
         }
 
@@ -627,7 +627,7 @@ public class GlobalMusicManager : MonoBehaviour
     public static bool RenameDirectoryFiles(DirectoryInfo di)
     {
         List<string> uiInstance = new List<string>();
-        List<string> hashValues = new List<string>();
+        new List<string>();
 
         string dirName = di.Name;
 
@@ -677,7 +677,7 @@ public class GlobalMusicManager : MonoBehaviour
                     string target = di.FullName + "/" + dirName + "_" + find;
                     if (File.Exists(target) == false)
                     {
-                        FileInfo video = temp.CopyTo(target);
+                        temp.CopyTo(target);
                         temp.Delete();
                     }
                     ++count;
@@ -695,7 +695,7 @@ public class GlobalMusicManager : MonoBehaviour
     public static bool SearchFilesHash(string folderName)
     {
         List<string> uiInstance = new List<string>();
-        List<string> hashValues = new List<string>();
+        new List<string>();
 
         XmlDocument doc = new XmlDocument();
         XmlDeclaration xmldecl;
@@ -738,7 +738,7 @@ public class GlobalMusicManager : MonoBehaviour
 
                     // Files are renamed to bare two-digit numbers with no folder prefix, and the
                     // counter runs across subfolders.
-                    FileInfo video = temp.CopyTo(di.FullName + "/" + find);
+                    temp.CopyTo(di.FullName + "/" + find);
                     temp.Delete();
 
                     ++count;
@@ -795,7 +795,7 @@ public class GlobalMusicManager : MonoBehaviour
         // GlobalData.musicList.
         if (bIsPlayingBGtMusic_ == false)
         {
-            bool ret = LoadMusicPlayList();
+            LoadMusicPlayList();
             bIsPlayingBGtMusic_ = true;
         }
      

@@ -311,7 +311,7 @@ public partial class GotchaBox : MonoBehaviour
     /// </summary>
     void OnApplicationFocus()
     {
-        bool bFlag = SetChanceTimer();
+        SetChanceTimer();
     }
 
     /// <summary>
@@ -320,7 +320,7 @@ public partial class GotchaBox : MonoBehaviour
     /// </summary>
     void OnApplicationPause()
     {
-        bool bFlag = SetChanceTimer();
+        SetChanceTimer();
     }
 
     /// <summary>
@@ -357,7 +357,7 @@ public partial class GotchaBox : MonoBehaviour
         qasiCount_1 = box1;
         qasiCount_2 = box2;
 
-        bool bFlag = SetChanceTimer();
+        SetChanceTimer();
 
         SetChanceBoxSprite(m_ChanceBox_1P, box1);
         SetChanceBoxSprite(m_ChanceBox_2P, box2);
@@ -573,7 +573,7 @@ public partial class GotchaBox : MonoBehaviour
 		isSpecial = GlobalData.alv;
 
         CreateRollPanel();
-        GiftItemBOX firstInfo = GetCostumeItemInfo(SelectionStream.ShowForm(32892));
+        GetCostumeItemInfo(SelectionStream.ShowForm(32892));
 
         InitLoadTextureList();
         InitLoadGotchaBodyTextureList();
@@ -761,10 +761,10 @@ public partial class GotchaBox : MonoBehaviour
         bool bFlag = captionCollectionAnimation.Play(); 
 		
 		// sound
-        bool bFlag2 = soundPlaySound.Play(PaneLoader.ShowForm(33589));
+        soundPlaySound.Play(PaneLoader.ShowForm(33589));
 
 		// Voice
-        bool bFlag3 = GlobalMusicManager.Instance.OpenVoice((eVOICE)SelectionStream.ShowForm(33156), SelectionStream.gpp(33160));
+        GlobalMusicManager.Instance.OpenVoice((eVOICE)SelectionStream.ShowForm(33156), SelectionStream.gpp(33160));
 	}
 
 	void BtnProc_GotchaInfoBox(GameObject obj)
@@ -944,13 +944,13 @@ public partial class GotchaBox : MonoBehaviour
 
         Animation captionCollectionAnimation = popupResult.GetComponent<Animation>();
 
-        bool yy = captionCollectionAnimation.Play();
+        captionCollectionAnimation.Play();
 
-        bool bFlag = soundPlaySound.Play(PaneLoader.ShowForm(33589));
+        soundPlaySound.Play(PaneLoader.ShowForm(33589));
 
         // Shaking again prepares a fresh box behind the popup, so the next draw starts from a
         // reset box.
-        bool bShakeReturn = ShakeGotchaBox(true);
+        ShakeGotchaBox(true);
 
         // Item codes 1 and 4 play a voice chosen at random; every other code plays one fixed
         // voice.
@@ -959,13 +959,13 @@ public partial class GotchaBox : MonoBehaviour
             case 4:
             case 1:
                 {
-                    bool bHoolieCntUp = GlobalMusicManager.Instance.OpenVoiceRndom((eVOICE)SelectionStream.ShowForm(33328), SelectionStream.ShowForm(33332), SelectionStream.gpp(33336));
+                    GlobalMusicManager.Instance.OpenVoiceRndom((eVOICE)SelectionStream.ShowForm(33328), SelectionStream.ShowForm(33332), SelectionStream.gpp(33336));
                 }
                 break;
 
             default:
                 {
-                    bool bVoiceOk = GlobalMusicManager.Instance.OpenVoice((eVOICE)SelectionStream.ShowForm(33340), SelectionStream.gpp(33344));
+                    GlobalMusicManager.Instance.OpenVoice((eVOICE)SelectionStream.ShowForm(33340), SelectionStream.gpp(33344));
                 }
                 break;
         }
@@ -1371,7 +1371,7 @@ public partial class GotchaBox : MonoBehaviour
 	{
         for (int idx = 0; idx < m_SoundPlayTimes.Length; idx++)
         {
-			bool bFlag = SoundPlay(m_SoundSequence[idx]);
+			SoundPlay(m_SoundSequence[idx]);
             yield return new WaitForSeconds(m_SoundPlayTimes[idx]);
         }
 
@@ -1418,11 +1418,11 @@ public partial class GotchaBox : MonoBehaviour
         // that coroutine sets it again after 0.5 s.
         m_bIsReady = false;
         gotchaRoot.SetActiveRecursively(true);
-        Coroutine co = StartCoroutine(PaneLoader.ShowForm(51681));
+        StartCoroutine(PaneLoader.ShowForm(51681));
             
         if (!m_PopupBox.isPopup())
         {
-            bool bFlag = SoundPlay(PaneLoader.ShowForm(51718));
+            SoundPlay(PaneLoader.ShowForm(51718));
         }
 
         CopyBoxTransform(true);
@@ -1900,9 +1900,9 @@ public partial class GotchaBox : MonoBehaviour
 
         Animation captionCollectionAnimation = mDlgPohupStore.GetComponent<Animation>();
 
-        bool cbtrn = captionCollectionAnimation.Play();
+        captionCollectionAnimation.Play();
 
-        bool bFlag2 = soundPlaySound.Play(PaneLoader.ShowForm(33589));
+        soundPlaySound.Play(PaneLoader.ShowForm(33589));
 	}
 
 	/// <summary>
@@ -1996,13 +1996,13 @@ public partial class GotchaBox : MonoBehaviour
 
 		if (!m_bIsPreview)
 		{
-			bool bPreview = SetPreviewScreen();
+			SetPreviewScreen();
 		}
 
 		RepositionItem(SelectionStream.ShowForm(34244));
 
-		bool bFlag = soundPlaySound.Play(PaneLoader.ShowForm(30847));
-		bool bVoice = GlobalMusicManager.Instance.OpenVoiceRnd((eVOICE)SelectionStream.ShowForm(34248), SelectionStream.ShowForm(34252), SelectionStream.gpp(34256));
+		soundPlaySound.Play(PaneLoader.ShowForm(30847));
+		GlobalMusicManager.Instance.OpenVoiceRnd((eVOICE)SelectionStream.ShowForm(34248), SelectionStream.ShowForm(34252), SelectionStream.gpp(34256));
 	}
 
 	/// <summary>
@@ -2034,13 +2034,13 @@ public partial class GotchaBox : MonoBehaviour
             }
    			
             string dicPath = local_path + PaneLoader.ShowForm(53728);
-            bool bAddFirst = AddItemBoxDic(dicPath);
+            AddItemBoxDic(dicPath);
 
             dicPath = local_path + PaneLoader.ShowForm(53775);
-            bool bAddSecond = AddItemBoxDic(dicPath);
+            AddItemBoxDic(dicPath);
 		}
 
-		bool bTry = m_dEquipitemBox7.TryGetValue(itemCode, out info);
+		m_dEquipitemBox7.TryGetValue(itemCode, out info);
 
 		return info;
     }
@@ -2128,7 +2128,7 @@ public partial class GotchaBox : MonoBehaviour
         if (m_sGotchTypeName == PaneLoader.ShowForm(53821))
         {
             catcherObj = spawnObj;
-			bool playone = spawnObj.animation.Play("Get_Body_Idle");
+			spawnObj.animation.Play("Get_Body_Idle");
         }
         else if (m_sGotchTypeName == PaneLoader.ShowForm(53848))
         {
@@ -2159,7 +2159,7 @@ public partial class GotchaBox : MonoBehaviour
         {
             previewCamRoot.camera.enabled = true;
             finishedFlag = true;
-            Coroutine co = StartCoroutine(PaneLoader.ShowForm(51681));
+            StartCoroutine(PaneLoader.ShowForm(51681));
         }
     }
 
@@ -2310,7 +2310,7 @@ public partial class GotchaBox : MonoBehaviour
             GlobalMusicManager.sensor.timeSetAndPlay(0.25f, 1f);
             GlobalMusicManager.sensor.flq.loop = false;
         }
-        bool bShakeReturn = ShakeGotchaBox(true);
+        ShakeGotchaBox(true);
 
         if (!m_PopupBox.isPopup())
         {
@@ -2594,7 +2594,7 @@ public partial class GotchaBox : MonoBehaviour
 
                 if (sqrShake > sqrShakeDetectThreshold)
                 {
-                    bool bShakeReturn = ShakeGotchaBox(true);
+                    ShakeGotchaBox(true);
                 }
                 
                 m_ShakeMinBoundX = m_ShakeMaxBoundX = acc.x;
@@ -2767,7 +2767,7 @@ public partial class GotchaBox : MonoBehaviour
         ReleaseTextureAsset();
         ReleaseGotchaBodyTextureAsset();
 
-        Coroutine co = StartCoroutine(PaneLoader.ShowForm(52849));
+        StartCoroutine(PaneLoader.ShowForm(52849));
     }
 
     /// <summary>
@@ -3436,7 +3436,7 @@ public partial class GotchaBox : MonoBehaviour
     /// </summary>
     IEnumerator CoProc_ChanceStart(int boxCode)
     {
-        bool bFlag = SoundPlay(PaneLoader.ShowForm(54053));
+        SoundPlay(PaneLoader.ShowForm(54053));
 
         chanceEffectRoot.SetActiveRecursively(true);
 
@@ -3485,7 +3485,7 @@ public partial class GotchaBox : MonoBehaviour
 		XmlNode xResNode = rootNode.SelectSingleNode(PaneLoader.ShowForm(9931));
 		string resCode = xResNode.InnerText;
 		int iTranCode = System.Int32.Parse(tranCode);
-		int iResCode = System.Int32.Parse(resCode);
+		System.Int32.Parse(resCode);
 
         if (iTranCode == 1002)
         {
@@ -3581,7 +3581,7 @@ public partial class GotchaBox : MonoBehaviour
 
 					RepositionItem(0);
 
-                    Coroutine co = StartCoroutine(CoProc_ChanceStart(iGOTCHA_NO));
+                    StartCoroutine(CoProc_ChanceStart(iGOTCHA_NO));
                     return;
                 }
 
@@ -3683,7 +3683,7 @@ public partial class GotchaBox : MonoBehaviour
         string resCode = xResNode.InnerText;
 
         int iTranCode = System.Int32.Parse(tranCode);
-        int iResCode = System.Int32.Parse(resCode);
+        System.Int32.Parse(resCode);
 
         if (iTranCode == 1002)
         {
@@ -3727,7 +3727,7 @@ public partial class GotchaBox : MonoBehaviour
 				}
 			}
 
-			bool bFlag = SoundPlay(PaneLoader.ShowForm(52822));
+			SoundPlay(PaneLoader.ShowForm(52822));
 			OpenGotchaResultPopup();
         }
         else
@@ -3783,11 +3783,11 @@ public partial class GotchaBox : MonoBehaviour
                 m_bIsPreview = true;
                 if (UnityEngine.Random.Range(0, 2) == 0)
                 {
-                    bool bFlag = SoundPlay(PaneLoader.ShowForm(52730));
+                    SoundPlay(PaneLoader.ShowForm(52730));
                 }
                 else
                 {
-                    bool bFlag = SoundPlay(PaneLoader.ShowForm(52753));
+                    SoundPlay(PaneLoader.ShowForm(52753));
                 }
             }
             btnSelect.SetActiveRecursively(SelectionStream.ShowForm(34316) != 0);
@@ -3823,18 +3823,18 @@ public partial class GotchaBox : MonoBehaviour
             num2 = GetChatBoxAni(boxCode);
         }
 
-		bool yy = catcherObj.animation.Play(m_CatchAnimNames[num2]);
+		catcherObj.animation.Play(m_CatchAnimNames[num2]);
 
         m_SoundPlayTimes = m_SoundPlayTmp;
         m_SoundSequence = m_SoundNameTmp;
 
-        Coroutine co = StartCoroutine(PaneLoader.ShowForm(52776));
+        StartCoroutine(PaneLoader.ShowForm(52776));
 
         catchCnt++;
 
 		if (firstCatchCount == 0)
 		{
-			bool fisrtChanceStart = GlobalMusicManager.Instance.OpenVoice((eVOICE)SelectionStream.ShowForm(34360), SelectionStream.gpp(34364));
+			GlobalMusicManager.Instance.OpenVoice((eVOICE)SelectionStream.ShowForm(34360), SelectionStream.gpp(34364));
 		}
 
 		firstCatchCount++;
@@ -3858,12 +3858,12 @@ public partial class GotchaBox : MonoBehaviour
 				}
 				else
 				{
-					bool bFlag = boxObj.animation.Play();
+					boxObj.animation.Play();
 				}
 
-				bool bFlag2 = SoundPlay(PaneLoader.ShowForm(51718));
+				SoundPlay(PaneLoader.ShowForm(51718));
 
-                bool yy = boxStage.animation.Play(PaneLoader.ShowForm(52670));
+                boxStage.animation.Play(PaneLoader.ShowForm(52670));
 
                 m_bIsPreview = false;
 
@@ -3879,7 +3879,7 @@ public partial class GotchaBox : MonoBehaviour
 
                 if (isCustomBackground)
                 {
-                    UITexture uit = SetBackground(0);
+                    SetBackground(0);
                 }
 
                 avataControl.targetZoom = SelectionStream.gpp(34280);

@@ -61,7 +61,7 @@ public class ImageProcessor : MonoBehaviour {
 	}
 
 	void Start () {
-		Coroutine coroutine = StartCoroutine (RotateLoadingImage());
+		StartCoroutine (RotateLoadingImage());
 	}
 	
 	void Update () {
@@ -84,7 +84,7 @@ public class ImageProcessor : MonoBehaviour {
 	/// </summary>
 	public void ShowUpdateImage() {
 		ipodGameObject.SetActiveRecursively(j.SelectionStream.ShowForm(32160) != 0);
-		Coroutine coroutine = StartCoroutine (UpdateDotImage());
+		StartCoroutine (UpdateDotImage());
 	}
 
 	//------------------------------------Coroutine Method
@@ -132,7 +132,7 @@ public class ImageProcessor : MonoBehaviour {
 			}
 
 			for (int i=j.SelectionStream.ShowForm(124719); i<j.SelectionStream.ShowForm(124735); i += j.SelectionStream.ShowForm(124731)) {
-				bool noop = dots[i].animation.Play();
+				dots[i].animation.Play();
 				yield return new WaitForSeconds(j.SelectionStream.gpp(124723));
 			}
 			yield return new WaitForSeconds(j.SelectionStream.gpp(124739));

@@ -196,7 +196,7 @@ public partial class Item : MonoBehaviour
 			EquipItemInfo info = new EquipItemInfo();
 			if (info.Parsing(itemBox.pathInstance))
 				PreEquip(info);
-			bool setMode = btc.SetMode((AvataControl.eAvataMODE)j.SelectionStream.ShowForm(41815));
+			btc.SetMode((AvataControl.eAvataMODE)j.SelectionStream.ShowForm(41815));
 		}
 	}
 

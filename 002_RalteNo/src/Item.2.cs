@@ -83,7 +83,7 @@ public partial class Item : MonoBehaviour{
                    // re-entering this state does not stack audio.
                    if(!bsq.m_SoundMgr.ReservationSoundTrack.isPlaying ) 
                    {
-                       bool boRetvalue = bsq.m_SoundMgr.Play(j.PaneLoader.ShowForm(66367));
+                       bsq.m_SoundMgr.Play(j.PaneLoader.ShowForm(66367));
                    }
                    break;
 
@@ -122,7 +122,7 @@ public partial class Item : MonoBehaviour{
        if(btd != j.SelectionStream.gpp(40647))
            return;
        
-       bool boRetvalue = btk.Play(j.PaneLoader.ShowForm(32688));
+       btk.Play(j.PaneLoader.ShowForm(32688));
        InActive_Item_UI();
 
        if((int)bso == j.SelectionStream.ShowForm(40651))
@@ -241,7 +241,7 @@ public partial class Item : MonoBehaviour{
        XmlNode second = root.SelectSingleNode(j.PaneLoader.ShowForm(9931));
        string message = second.InnerText;
        int tmpRetCode = int.Parse(errorCode);
-       int tmpResultCode = int.Parse(message);
+       int.Parse(message);
        
        // Only a matching return code records bsu as the confirmed look. Any other code leaves bta
        // unchanged, and the difference is detected again on the next exit.
@@ -292,7 +292,7 @@ public partial class Item : MonoBehaviour{
     private void ShowTabBtn(int sel)
     {
         Color corNor = new Color32((byte)j.SelectionStream.ShowForm(40703),(byte)j.SelectionStream.ShowForm(40707),(byte)j.SelectionStream.ShowForm(40711),(byte)j.SelectionStream.ShowForm(40715));
-        Color corSel =new Color32((byte)j.SelectionStream.ShowForm(40719),(byte)j.SelectionStream.ShowForm(40723),(byte)j.SelectionStream.ShowForm(40727),(byte)j.SelectionStream.ShowForm(40731));
+        new Color32((byte)j.SelectionStream.ShowForm(40719),(byte)j.SelectionStream.ShowForm(40723),(byte)j.SelectionStream.ShowForm(40727),(byte)j.SelectionStream.ShowForm(40731));
 
         for(int i = j.SelectionStream.ShowForm(40735); i < btn.Length; i += j.SelectionStream.ShowForm(40739))
         {   
@@ -319,8 +319,8 @@ public partial class Item : MonoBehaviour{
         if(btd != j.SelectionStream.gpp(40743)) 
             return;
 
-        Color corNor = new Color32((byte)j.SelectionStream.ShowForm(40747),(byte)j.SelectionStream.ShowForm(40751),(byte)j.SelectionStream.ShowForm(40755),(byte)j.SelectionStream.ShowForm(40759));
-        Color corSel =new Color32((byte)j.SelectionStream.ShowForm(40763),(byte)j.SelectionStream.ShowForm(40767),(byte)j.SelectionStream.ShowForm(40771),(byte)j.SelectionStream.ShowForm(40775));
+        new Color32((byte)j.SelectionStream.ShowForm(40747),(byte)j.SelectionStream.ShowForm(40751),(byte)j.SelectionStream.ShowForm(40755),(byte)j.SelectionStream.ShowForm(40759));
+        new Color32((byte)j.SelectionStream.ShowForm(40763),(byte)j.SelectionStream.ShowForm(40767),(byte)j.SelectionStream.ShowForm(40771),(byte)j.SelectionStream.ShowForm(40775));
         if(obj == null) // 첫시작
         {   
             bso = buk;
@@ -402,7 +402,7 @@ public partial class Item : MonoBehaviour{
 
         bool boRetValue2 = NxSoundMgr.CreateObject().Play((string)j.PaneLoader.ShowForm(66479));    
         HideAllSubMenugGameObj();
-        bool boRetValue = SetItemListDrag(bud.Count);
+        SetItemListDrag(bud.Count);
 
         RepositionItem(j.SelectionStream.ShowForm(40863) != 0);
     }
@@ -472,7 +472,7 @@ public partial class Item : MonoBehaviour{
             return;
         
         InActive_Item_UI();
-        bool boRetValue = bsq.m_CashShopManager.OpenCashShop(obj);
+        bsq.m_CashShopManager.OpenCashShop(obj);
       
     }
 
@@ -567,7 +567,7 @@ public partial class Item : MonoBehaviour{
             return;
         }
 
-        bool boRetValue2 = GlobalMusicManager.Instance.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(41023), j.SelectionStream.ShowForm(41027), j.SelectionStream.gpp(41031));
+        GlobalMusicManager.Instance.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(41023), j.SelectionStream.ShowForm(41027), j.SelectionStream.gpp(41031));
 
         GameObject retobj = GameObject.Find(j.PaneLoader.ShowForm(51338));
         if(retobj==null)return;
@@ -643,7 +643,7 @@ public partial class Item : MonoBehaviour{
             }
             else
             {
-                bool boRetValue = GlobalMusicManager.Instance.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(41083), j.SelectionStream.ShowForm(41087), j.SelectionStream.gpp(41091));
+                GlobalMusicManager.Instance.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(41083), j.SelectionStream.ShowForm(41087), j.SelectionStream.gpp(41091));
                 OpenUnlockWnd(itemBox);
             }
         }

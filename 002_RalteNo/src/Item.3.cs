@@ -161,7 +161,7 @@ public partial class Item : MonoBehaviour
 		string sErrorCode = node2.InnerText;
 		
 		int iResult = int.Parse(sResult);
-		int iErrorCode = int.Parse(sErrorCode);
+		int.Parse(sErrorCode);
 
 		if(iResult == j.SelectionStream.ShowForm(41375))
 		{
@@ -172,7 +172,7 @@ public partial class Item : MonoBehaviour
 			bsz.SetPopupBack((ShortTimeMessage.eMSGBACK)j.SelectionStream.ShowForm(41387));
 			
 			// 캐쉬 소리
-			bool btel = btk.Play(j.PaneLoader.ShowForm(66649));
+			btk.Play(j.PaneLoader.ShowForm(66649));
 			
 			// 차감
 			GlobalData.PHM.queryInstance -= btv.nameEnabled;
@@ -227,7 +227,7 @@ public partial class Item : MonoBehaviour
 		string sErrorCode = node2.InnerText;
 		
 		int iResult = int.Parse(sResult);
-		int iErrorCode = int.Parse(sErrorCode);
+		int.Parse(sErrorCode);
 		
 		if(iResult == j.SelectionStream.ShowForm(41415))
 		{
@@ -264,7 +264,7 @@ public partial class Item : MonoBehaviour
 				if (btw.TryGetValue(bsh, out insideBox))
 				{
 					// 유료 아이템이 있다는 가정하에 만료일을 갱신한다.
-					bool ben = AddItemBoxPeriod(insideBox, bsg);
+					AddItemBoxPeriod(insideBox, bsg);
 				}
 					
 				// ■ 소모 아이템이라면 조금전에 구매한 가격만큼 실제 포인트를 차감시킨다
@@ -295,7 +295,7 @@ public partial class Item : MonoBehaviour
 							StageBtnEach(getObj);
 							
 							// 스테이지 해금 노래
-							bool age = GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(41459), j.SelectionStream.gpp(41463));
+							GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(41459), j.SelectionStream.gpp(41463));
 							
 						}
 					}
@@ -315,14 +315,14 @@ public partial class Item : MonoBehaviour
 					{
 						if (insideBox.byb.CompareTo(j.PaneLoader.ShowForm(12006)) == 0)
 						{
-							bool cnt = GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(41475), j.SelectionStream.gpp(41479));
+							GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(41475), j.SelectionStream.gpp(41479));
 						} else
 						{
-							bool en = GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(41483), j.SelectionStream.gpp(41487));
+							GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(41483), j.SelectionStream.gpp(41487));
 						}
 					} else
 					{
-						bool eo = GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(41483), j.SelectionStream.gpp(41487));
+						GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(41483), j.SelectionStream.gpp(41487));
 					}
 				} else if (insideBox.byb == j.PaneLoader.ShowForm(66567)) 
 				{
@@ -352,10 +352,10 @@ public partial class Item : MonoBehaviour
 						}
 						
 						// 만료시간 적용하기
-						bool cen = AddItemBoxPeriod(int.Parse(value.strBase), bsg);
-						bool cez = AddItemBoxPeriod(int.Parse(value.strEquipIndex), bsg);
-						bool cek = AddItemBoxPeriod(int.Parse(value.strEquipType), bsg);
-						bool ceo = AddItemBoxPeriod(int.Parse(value.strLevel), bsg);
+						AddItemBoxPeriod(int.Parse(value.strBase), bsg);
+						AddItemBoxPeriod(int.Parse(value.strEquipIndex), bsg);
+						AddItemBoxPeriod(int.Parse(value.strEquipType), bsg);
+						AddItemBoxPeriod(int.Parse(value.strLevel), bsg);
 						
 						// ■ 의상 꾸미기에 적당한것 장착
 						SetEquipPartsInfo(value.strLevel, j.PaneLoader.ShowForm(11981) );
@@ -368,7 +368,7 @@ public partial class Item : MonoBehaviour
 						// 장신구는 그냥 선택해 놓는다.
 						SaveEquipInfos();
 
-						bool cep = GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(41495), j.SelectionStream.gpp(41499));
+						GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(41495), j.SelectionStream.gpp(41499));
 					}
 				}
 				
@@ -439,12 +439,12 @@ public partial class Item : MonoBehaviour
 			xmldoc.CreateXmlDeclaration(j.PaneLoader.ShowForm(18451), j.PaneLoader.ShowForm(18458), string.Empty));
 
 		XmlNode nodeDataStatic = xmldoc.CreateElement(string.Empty, j.PaneLoader.ShowForm(8480), string.Empty);
-		XmlNode nodeMailMain = xmldoc.AppendChild(nodeDataStatic);
+		xmldoc.AppendChild(nodeDataStatic);
 
 		// 몇가지 항목을 더 첨부 한다.
 		XmlElement nodeNextEvent = xmldoc.CreateElement(j.PaneLoader.ShowForm(66692));
 		nodeNextEvent.InnerText = brz;
-		XmlNode nodeEFPrimary = nodeDataStatic.AppendChild(nodeNextEvent);
+		nodeDataStatic.AppendChild(nodeNextEvent);
 
 		// Writes a declaration, a root element and one child holding brz to the path in bsb,
 		// replacing any existing file.
@@ -606,7 +606,7 @@ public partial class Item : MonoBehaviour
 		
 		bsc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41735)));
 
-		Coroutine anayaRecommend = StartCoroutine(_LoadStylePopupImage(itemBox.strEquipImagePath));
+		StartCoroutine(_LoadStylePopupImage(itemBox.strEquipImagePath));
 	}
 	
 	// 스타일
@@ -618,7 +618,7 @@ public partial class Item : MonoBehaviour
 		bsc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41739)));
 		
 		// 이미지 로딩
-		Coroutine heimEnjoyed = StartCoroutine(_LoadStylePopupImage(genPrice.generalItemInfo.brp) );
+		StartCoroutine(_LoadStylePopupImage(genPrice.generalItemInfo.brp) );
 	}
 	
 	// 스타일의 팝업창 만들기
@@ -723,7 +723,7 @@ public partial class Item : MonoBehaviour
 				}
 				
 				// 팩 기능
-				bool setMode = btc.SetMode((AvataControl.eAvataMODE)j.SelectionStream.ShowForm(41815));
+				btc.SetMode((AvataControl.eAvataMODE)j.SelectionStream.ShowForm(41815));
 			}
 			
 		} else if (bus != null)
@@ -759,16 +759,16 @@ public partial class Item : MonoBehaviour
 		buw.material = mat;
 		
 		propStoreToken.SetActiveRecursively(j.SelectionStream.ShowForm(41827) != 0);
-		bool cep = propStoreToken.animation.Play();
+		propStoreToken.animation.Play();
 			
-		bool bgchtel = btk.Play(j.PaneLoader.ShowForm(33589));
+		btk.Play(j.PaneLoader.ShowForm(33589));
 		
 		// 전용 보이스가 존재하면 그것을 재생하고, 없으면 기본 설명 소리.
 		if (returnName != null)
 		{
 			if (GeneralItemTable.GetVoiceMaster(GlobalData.ajw) == returnName)
 			{
-				bool voiceBegin = GlobalMusicManager.Instance.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(41831), j.SelectionStream.ShowForm(41835), j.SelectionStream.gpp(41839));
+				GlobalMusicManager.Instance.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(41831), j.SelectionStream.ShowForm(41835), j.SelectionStream.gpp(41839));
 				
 				return;
 			}
@@ -776,7 +776,7 @@ public partial class Item : MonoBehaviour
 		
 		if (bur != null)
 		{
-			bool voiceDefault = GlobalMusicManager.Instance.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(41843), j.SelectionStream.ShowForm(41847), j.SelectionStream.gpp(41851));
+			GlobalMusicManager.Instance.OpenVoiceRnd((eVOICE)j.SelectionStream.ShowForm(41843), j.SelectionStream.ShowForm(41847), j.SelectionStream.gpp(41851));
 		}
 	}
 	
@@ -818,7 +818,7 @@ public partial class Item : MonoBehaviour
 			// 확장자가 있나?
 			if (goingForward.IndexOf( j.PaneLoader.ShowForm(66926) ) >= j.SelectionStream.ShowForm(41863))
 			{
-				bool fourm = GlobalData.ShowWebView(goingForward);
+				GlobalData.ShowWebView(goingForward);
 				
 			} else
 			{
@@ -898,7 +898,7 @@ public partial class Item : MonoBehaviour
 		string sErrorCode = node2.InnerText;
 		
 		int iResult = int.Parse(sResult);
-		int iErrorCode = int.Parse(sErrorCode);
+		int.Parse(sErrorCode);
 
 		if(iResult == j.SelectionStream.ShowForm(41883))
 		{

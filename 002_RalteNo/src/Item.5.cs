@@ -149,7 +149,7 @@ public partial class Item : MonoBehaviour
 					// A positive period extends from the current end date, not from today. For
 					// example, an end date 3 days away plus 7 days ends 10 days from now.
 					endDate = endDate.AddDays(period);
-					bool removItemPeriod = buq.Remove(itemBox.iItemCode);
+					buq.Remove(itemBox.iItemCode);
 					buq.Add(itemBox.iItemCode, endDate);
 				}
 				// 구매 영구 못박기
@@ -157,7 +157,7 @@ public partial class Item : MonoBehaviour
 				{
 					// A non-positive period is treated as permanent. The end date is replaced with
 					// a date years ahead of now, and any remaining time is dropped.
-					bool removItemPeriod = buq.Remove(itemBox.iItemCode);
+					buq.Remove(itemBox.iItemCode);
 					buq.Add(itemBox.iItemCode, GlobalData.GetServerTime().AddYears(j.SelectionStream.ShowForm(42615)));
 				}
 			}
@@ -185,13 +185,13 @@ public partial class Item : MonoBehaviour
 			if (period > j.SelectionStream.ShowForm(42627))
 			{
 				endDate = endDate.AddDays(period);
-				bool removItemPeriod = buq.Remove(itemId);
+				buq.Remove(itemId);
 				buq.Add(itemId, endDate);
 			}
 			// 구매 영구 못박기
 			else
 			{
-				bool removItemPeriod = buq.Remove(itemId);
+				buq.Remove(itemId);
 				buq.Add(itemId, GlobalData.GetServerTime().AddYears(j.SelectionStream.ShowForm(42631)));
 			}
 		}
@@ -335,7 +335,7 @@ public partial class Item : MonoBehaviour
 			}
 			else if (itemID == j.SelectionStream.ShowForm(42755) && count > j.SelectionStream.ShowForm(42759))
 			{
-				int result = GlobalData.PHM.AddItemCount(itemID, count);
+				GlobalData.PHM.AddItemCount(itemID, count);
 			}
 			else if (bwm != null)
 			{
@@ -673,7 +673,7 @@ public partial class Item : MonoBehaviour
 			}
 		}
 		isSelected = (isSelected ? 1 : 0) == j.SelectionStream.ShowForm(43083);
-		bool result = btk.Play(j.PaneLoader.ShowForm(37535));
+		btk.Play(j.PaneLoader.ShowForm(37535));
 		if (isSelected)
 			SetSpriteName(obj.GetComponent<UISprite>(), j.PaneLoader.ShowForm(67903));
 		else
@@ -727,7 +727,7 @@ public partial class Item : MonoBehaviour
 		}
 		bwf.gameObject.SetActiveRecursively(j.SelectionStream.ShowForm(43119) != 0);
 		versionInstance.SetActiveRecursively(j.SelectionStream.ShowForm(43123) != 0);
-		bool playResult = versionInstance.GetComponent<UnityEngine.Animation>().Play();
+		versionInstance.GetComponent<UnityEngine.Animation>().Play();
 
 		this.bwf.transform.localPosition = new Vector3(j.SelectionStream.gpp(43127), j.SelectionStream.gpp(43131), j.SelectionStream.gpp(43135));
 		bwg[j.SelectionStream.ShowForm(43139)].transform.parent.gameObject.SetActiveRecursively(j.SelectionStream.ShowForm(43143) != 0);
@@ -749,8 +749,8 @@ public partial class Item : MonoBehaviour
 		{
 			bwg[i].material = null;
 		}
-		bool result = this.btk.Play(j.PaneLoader.ShowForm(33589));
-		Coroutine cr = StartCoroutine(j.PaneLoader.ShowForm(68063));
+		this.btk.Play(j.PaneLoader.ShowForm(33589));
+		StartCoroutine(j.PaneLoader.ShowForm(68063));
 	}
 
 	/// <summary>

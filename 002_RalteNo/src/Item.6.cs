@@ -295,7 +295,7 @@ public partial class Item : MonoBehaviour
     /// </summary>
     private void SetStageOffset(GameObject rStage, ItemBOX itemBox)
     {
-        string idPosStr = itemBox.iItemCode.ToString();
+        itemBox.iItemCode.ToString();
         UIDragCamera dragScroll = rStage.GetComponent<UIDragCamera>();
         // Dragging an entry drives the list's draggable camera, so the list scrolls from any
         // entry.

@@ -341,7 +341,7 @@ public partial class Item : MonoBehaviour {
 			{	
 				InActive_Item_UI();
 				
-				bool cash_result = bsq.m_CashShopManager.OpenCashShop(obj);
+				bsq.m_CashShopManager.OpenCashShop(obj);
 			}
 		}
 	}
@@ -840,7 +840,7 @@ public partial class Item : MonoBehaviour {
 		}
 		childLock.transform.localPosition = bth;
 		
-		bool set_offset_result = SetItemListDrag(bud.Count);
+		SetItemListDrag(bud.Count);
 		
 		RepositionItem((j.SelectionStream.ShowForm(45727)!=0));
 		
@@ -879,7 +879,7 @@ public partial class Item : MonoBehaviour {
 		
 		bsz.ShowShortTimePrefab(sessionHandle);
 		
-		bool play_result = btk.Play(j.PaneLoader.ShowForm(33589));
+		btk.Play(j.PaneLoader.ShowForm(33589));
 	}
 
 	private void BtnProc_Nickname1( GameObject obj )
@@ -905,7 +905,7 @@ public partial class Item : MonoBehaviour {
 			
 			bsz.ShowShortTimePrefab(previousWrapper);
 			
-			bool play_result = btk.Play(j.PaneLoader.ShowForm(33589));
+			btk.Play(j.PaneLoader.ShowForm(33589));
 		}
 	}
 

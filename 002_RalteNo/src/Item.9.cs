@@ -344,7 +344,7 @@ public partial class Item : MonoBehaviour
 			XmlNode nxResultMessage = xmlResponse.SelectSingleNode("errorCode");
 			//---기본이 되는 변수 선언---
 			int result = Int32.Parse(xmlResult.InnerText);
-			int nxResultCode = Int32.Parse(nxResultMessage.InnerText);
+			Int32.Parse(nxResultMessage.InnerText);
 			
 			if(result == 0)
 			{

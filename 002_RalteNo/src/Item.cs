@@ -495,7 +495,7 @@ public partial class Item : MonoBehaviour{
 									case eITEM_CATEGORY.CSI_VOICE: bud = bxe; break;										
 									}
 								} else {
-									bool result = bsn.ComebackBlog();
+									bsn.ComebackBlog();
 								}
 							}
 						}
@@ -604,7 +604,7 @@ public partial class Item : MonoBehaviour{
             }
         }
         {
-            bool play = GlobalMusicManager.Instance.OpenVoice(eVOICE.MUSIC, 0.05f);
+            GlobalMusicManager.Instance.OpenVoice(eVOICE.MUSIC, 0.05f);
             ADBrix.Retention(ADBrix.EADBrixRetention.Retention03Day);
 
             GlobalData.PHM.RequestInventory();

@@ -925,7 +925,7 @@ public partial class MatchUser : MonoBehaviour
 		// is shown.
 		if ( mu.portrait != null && mu.portrait.Length > 3 )
 		{
-			Material material = this.cpp.SetPortrait( mu.strCode, uITexture.gameObject, "Download/PROFILE/Thumb/" + mu.portrait, false );
+			this.cpp.SetPortrait( mu.strCode, uITexture.gameObject, "Download/PROFILE/Thumb/" + mu.portrait, false );
 		}
 		else
 		{
@@ -1096,7 +1096,7 @@ public partial class MatchUser : MonoBehaviour
 		component.target = uIButtonMessage.target;
 		UIDragCamera component2 = rMatchUser.GetComponent<UIDragCamera>();
 		component2.draggableCamera = this.lockID.GetComponent<UIDraggableCamera>();
-		Material material = this.cpp.SetPortrait( mu.strCode, uITexture.gameObject, "Download/PROFILE/Thumb/" + mu.portrait, false );
+		this.cpp.SetPortrait( mu.strCode, uITexture.gameObject, "Download/PROFILE/Thumb/" + mu.portrait, false );
 		MatchUser.SetSpriteGender( mu, uISprite );
 		if ( GlobalData.aio )
 		{
@@ -1567,13 +1567,13 @@ public partial class MatchUser : MonoBehaviour
 		gameObject2.GetComponent<UIButtonMessage>().target = this.cps.gameObject;
 		UIDragCamera component2 = rMatchUser.GetComponent<UIDragCamera>();
 		component2.draggableCamera = this.lockID.GetComponent<UIDraggableCamera>();
-		Material material = this.cpp.SetPortrait( mu.strCode, uITexture.gameObject, "Download/PROFILE/Thumb/" + mu.portrait, false );
+		this.cpp.SetPortrait( mu.strCode, uITexture.gameObject, "Download/PROFILE/Thumb/" + mu.portrait, false );
 		MatchUser.SetSpriteGender( mu, uISprite );
 		if ( mu.boardImage != null )
 		{
 			// The attachment thumbnail path goes through ahd keyed by the parsed pathInstance, so
 			// pathInstance must be numeric whenever variableDisposed is set.
-			Material material2 = this.cpp.SetFilePortrait( uITexture2.gameObject, GlobalData.dataProtocol.ShowForm( int.Parse( mu.boardIndex ), "Download/PROFILE/Thumb/" + mu.boardImage ) );
+			this.cpp.SetFilePortrait( uITexture2.gameObject, GlobalData.dataProtocol.ShowForm( int.Parse( mu.boardIndex ), "Download/PROFILE/Thumb/" + mu.boardImage ) );
 			uISlicedSprite.enabled = true;
 			uISlicedSprite.GetComponent<BoxCollider>().enabled = true;
 			uITexture2.enabled = true;
@@ -1674,7 +1674,7 @@ public partial class MatchUser : MonoBehaviour
 		MatchUser.SetSpriteGender( mu, uISprite );
 		if ( mu.boardImage != null )
 		{
-			Material material2 = this.cpp.SetFilePortrait( uITexture2.gameObject, GlobalData.dataProtocol.ShowForm( int.Parse( mu.boardIndex ), "Download/PROFILE/Thumb/" + mu.boardImage ) );
+			this.cpp.SetFilePortrait( uITexture2.gameObject, GlobalData.dataProtocol.ShowForm( int.Parse( mu.boardIndex ), "Download/PROFILE/Thumb/" + mu.boardImage ) );
 			uISlicedSprite2.enabled = true;
 			uISlicedSprite2.GetComponent<BoxCollider>().enabled = true;
 			uITexture2.enabled = true;

@@ -403,7 +403,7 @@ public partial class Messenger : MonoBehaviour
         //. 프리로드 컨테이너를 끄고 사용하지 않는 리소스를 해제한다.
         preloadContainer = GameObject.Find("ContainerPreload");
         preloadContainer.SetActiveRecursively(false);
-        AsyncOperation unloadOperation = Resources.UnloadUnusedAssets();
+        Resources.UnloadUnusedAssets();
         tempVector = Vector3.zero;
         messageAreaPosition = Vector3.zero;
         listBackgroundPosition = Vector3.zero;
@@ -525,11 +525,11 @@ public partial class Messenger : MonoBehaviour
         GlobalData.aid = 52;
 
         preloadContainer.SetActiveRecursively(false);
-        Coroutine LoadingRotatingIndicator = StartCoroutine(RotateLoadingTop());
+        StartCoroutine(RotateLoadingTop());
 
         if (!GlobalMusicManager.Instance.OpenVoice(eVOICE.VOICE_MESSENGERLIST, 2f))
         {
-            bool voicePlayed = GlobalMusicManager.Instance.OpenVoice(eVOICE.VOICE_SHARESPEECH, 2f);
+            GlobalMusicManager.Instance.OpenVoice(eVOICE.VOICE_SHARESPEECH, 2f);
         }
     }
 
@@ -649,7 +649,7 @@ public partial class Messenger : MonoBehaviour
         backMaterial.mainTextureScale = new Vector2(baseAspect * 448f, 1f);
         ((Component)listTexture).GetComponent<UITexture>().material = backMaterial;
 
-        bool fadeInPlayed = soundMgr.Play(CommonSe.fadeIn);
+        soundMgr.Play(CommonSe.fadeIn);
     }
 
     //. 이동 제한 카메라 그룹
@@ -772,7 +772,7 @@ public partial class Messenger : MonoBehaviour
         if (!GlobalData.IsBadWord(chatInput.text))
         {
             pendingChatText = chatInput.text;
-            Coroutine writeRoutine = StartCoroutine( WaitAndWriteText() );
+            StartCoroutine( WaitAndWriteText() );
             chatInput.text = string.Empty;
         }
         else
@@ -1021,21 +1021,21 @@ public partial class Messenger : MonoBehaviour
                 CloseItemList();
                 sceneState = SCENE_STATE.Manager;   //. 메시지 창 전환
                 managerState = MANAGER_STATE.Friend;  //. 1:1 대화창 전환
-                bool rightInfoPlayed = GameObject.Find("MessageContainer_Right_Info").GetComponent<Animation>().Play();
+                GameObject.Find("MessageContainer_Right_Info").GetComponent<Animation>().Play();
                 SetCameraOnTime(0.5f);
                 break;
             case "spr_BOT_CHECK":
                 CloseItemList();
                 sceneState = SCENE_STATE.Manager;   //. 메시지 창 전환
                 managerState = MANAGER_STATE.Request;      //. 그룹 대화창 전환
-                bool groupInfoPlayed = GameObject.Find("MessageContainer_Group_Info").GetComponent<Animation>().Play();
+                GameObject.Find("MessageContainer_Group_Info").GetComponent<Animation>().Play();
                 SetCameraOnTime(0.5f);
                 break;
             case "spr_REQUEST_BTN":
                 CloseItemList();
                 sceneState = SCENE_STATE.Manager;   //. 메시지 창 전환
                 managerState = MANAGER_STATE.Group;
-                bool partitionInfoPlayed = GameObject.Find("MessageContainer_Partition_Info").GetComponent<Animation>().Play();
+                GameObject.Find("MessageContainer_Partition_Info").GetComponent<Animation>().Play();
                 SetCameraOnTime(0.5f);
                 break;
             case "spr_sendbtn":
@@ -1044,7 +1044,7 @@ public partial class Messenger : MonoBehaviour
                 managerState = MANAGER_STATE.Chat;   //. 친구 요청창 전환
                 addFriendInput.text = string.Empty;    //. 입력 문자열 공백처리
                 contentsLabel.text = string.Empty;   //. 남은 글자수
-                bool receysInfoPlayed = GameObject.Find("MessageContainer_Receys_Info").GetComponent<Animation>().Play();
+                GameObject.Find("MessageContainer_Receys_Info").GetComponent<Animation>().Play();
                 SetCameraOnTime(0.5f);
                 break;
         }
@@ -1064,7 +1064,7 @@ public partial class Messenger : MonoBehaviour
         
         if(playSound)
         {
-            bool listCheck_Tap = soundMgr.Play(CommonSe.listCheck);
+            soundMgr.Play(CommonSe.listCheck);
         }
     }
 
@@ -1096,7 +1096,7 @@ public partial class Messenger : MonoBehaviour
         CloseItemList();
         sceneState = SCENE_STATE.Manager;   //. 메시지 창 전환
         managerState = MANAGER_STATE.Friend;       //. 1:1 대화창 전환
-        bool c = GameObject.Find("MessageContainer_Right_Info").GetComponent<Animation>().Play();
+        GameObject.Find("MessageContainer_Right_Info").GetComponent<Animation>().Play();
         SetCameraOnTime(0.5f);
         SetSceneMessenger();
 
@@ -1270,14 +1270,14 @@ public partial class Messenger : MonoBehaviour
             // variant is sent. With neither, the too-few-hearts popup opens.
             if (GlobalData.PHM.lastColor > 0)
             {
-                bool packRequested = networkManager.FriendManager(addFriendTarget.userkey, "friend_request_use_heart", GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToMessage_AddFriend_NotifyPackToTheMessanger), "packproduct");
+                networkManager.FriendManager(addFriendTarget.userkey, "friend_request_use_heart", GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToMessage_AddFriend_NotifyPackToTheMessanger), "packproduct");
                 ((Behaviour)((Component)positionTracer).gameObject.GetComponent<UIDraggableCamera>()).enabled = true;
                 ((Behaviour)((Component)messageArea).gameObject.GetComponent<UIDragCamera>()).enabled = true;
             }
             else if (GlobalData.PHM.childFilter > 0)
             {
                 //. 등급제 - 제한
-                bool df = networkManager.FriendManager(addFriendTarget.userkey, "friend_request_use_heart", GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Friend_MaxOver), "PromoteClass_Silver");
+                networkManager.FriendManager(addFriendTarget.userkey, "friend_request_use_heart", GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Friend_MaxOver), "PromoteClass_Silver");
                 ((Behaviour)((Component)positionTracer).gameObject.GetComponent<UIDraggableCamera>()).enabled = true;
                 ((Behaviour)((Component)messageArea).gameObject.GetComponent<UIDragCamera>()).enabled = true;
             }
@@ -1531,7 +1531,7 @@ public partial class Messenger : MonoBehaviour
             XmlNode resultNode = response.SelectSingleNode("Result");
             int result = int.Parse(resultNode.InnerText);
             XmlNode modeNode = response.SelectSingleNode("Mode");
-            int mode = int.Parse(modeNode.InnerText);
+            int.Parse(modeNode.InnerText);
 
             // Only Result 0 updates the local block flag and rebuilds the list. Anything else,
             // including a null response, shows the error text.
@@ -1593,8 +1593,8 @@ public partial class Messenger : MonoBehaviour
         }
 
         inviteBox.SetActiveRecursively(true);
-        bool s = inviteBox.GetComponent<Animation>().Play();
-        bool ple = soundMgr.Play(CommonSe.shareChat);
+        inviteBox.GetComponent<Animation>().Play();
+        soundMgr.Play(CommonSe.shareChat);
     }
 
     private void BtnProc_InviteBox( GameObject obj )
@@ -1686,7 +1686,7 @@ public partial class Messenger : MonoBehaviour
         leftUserContainer.localPosition = hiddenPopupPosition;
         ((Component)leftUserContainer).gameObject.GetComponent<UnityEngine.BoxCollider>().size = Vector3.one;
         ((Component)leftUserContainer).gameObject.SetActiveRecursively(false);
-        bool df = soundMgr.Play(CommonSe.listCheck);
+        soundMgr.Play(CommonSe.listCheck);
     }
 
     private void BtnProc_KickFriend(GameObject obj)
@@ -1700,13 +1700,13 @@ public partial class Messenger : MonoBehaviour
             switch (commandName)
             {
                 case "KickButton_UI":     //. 추방
-                    bool gdfg = networkManager.FriendManager(currentFriends[commandIndex].userkey, "friend_cancel_use_heart", GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToMessage_KickComplete));
+                    networkManager.FriendManager(currentFriends[commandIndex].userkey, "friend_cancel_use_heart", GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToMessage_KickComplete));
                     break;
                 case "CloseButton_UI":     //. 내쫓기
-                    bool df = networkManager.FriendManager(currentFriends[commandIndex].userkey, "friend_cancel_use_heart", GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToMessage_CloseComplete));
+                    networkManager.FriendManager(currentFriends[commandIndex].userkey, "friend_cancel_use_heart", GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToMessage_CloseComplete));
                     break;
                 case "BreakupButton_UI":     //. 해체 알림
-                    bool gsd = networkManager.FriendManager(currentFriends[commandIndex].userkey, "friend_cancel_use_heart", GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.OUT_OF_FRIEND_NEWS_MSG));
+                    networkManager.FriendManager(currentFriends[commandIndex].userkey, "friend_cancel_use_heart", GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.OUT_OF_FRIEND_NEWS_MSG));
                     break;
             }
         }
@@ -1748,7 +1748,7 @@ public partial class Messenger : MonoBehaviour
         string modeText = modeNode.InnerText;
 
         int result = int.Parse(resultText);
-        int mode = int.Parse(modeText);
+        int.Parse(modeText);
 
         if (result == 0)
         {
@@ -1828,7 +1828,7 @@ public partial class Messenger : MonoBehaviour
             default:
                 break;
         }
-        bool gda = soundMgr.Play(CommonSe.listCheck);
+        soundMgr.Play(CommonSe.listCheck);
     }
 
     public void PopupAccenpFriend()
@@ -1841,8 +1841,8 @@ public partial class Messenger : MonoBehaviour
         tempVector.Set(screenWidth, 1f, -3f);
         ((Component)onOffContainer).gameObject.GetComponent<UnityEngine.BoxCollider>().size = tempVector;
 
-        bool fsd = soundMgr.Play(CommonSe.accpetFriend);
-        bool df = GlobalMusicManager.Instance.OpenVoice(eVOICE.VOICE_SHARESPEECHASSERT, 3f);
+        soundMgr.Play(CommonSe.accpetFriend);
+        GlobalMusicManager.Instance.OpenVoice(eVOICE.VOICE_SHARESPEECHASSERT, 3f);
     }
 
     private void PopupGetHeart(GameObject gameObject)
@@ -1865,7 +1865,7 @@ public partial class Messenger : MonoBehaviour
             default:
                 break;
        }
-        bool ffgs = soundMgr.Play(CommonSe.listCheck);
+        soundMgr.Play(CommonSe.listCheck);
     }
     //... 비동기 로딩으로 마이룸 씬을 불러온다.... 
     private IEnumerator LoadLevelMyRoom()
@@ -2386,8 +2386,8 @@ public partial class Messenger : MonoBehaviour
         }
 
         autoFriendPopup.SetActiveRecursively(true);
-        bool df = autoFriendPopup.GetComponent<Animation>().Play();
-        bool ple = soundMgr.Play(CommonSe.shareChat);
+        autoFriendPopup.GetComponent<Animation>().Play();
+        soundMgr.Play(CommonSe.shareChat);
     }
 
     //.. 상단 탭 처리..

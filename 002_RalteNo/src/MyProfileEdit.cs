@@ -308,7 +308,7 @@ public partial class MyProfileEdit : MonoBehaviour {
     }
     private void Start() {
         InitPortrait();
-        Coroutine routine = StartCoroutine(WaitOpenFixText());
+        StartCoroutine(WaitOpenFixText());
     }
     private IEnumerator WaitOpenFixText() {
         yield return new WaitForSeconds(0.3f);
@@ -455,7 +455,7 @@ public partial class MyProfileEdit : MonoBehaviour {
             // Without changes the globals are still restored from the backup before the scene is
             // left.
             RestoreAccountData();
-            Coroutine routine = StartCoroutine(LoadLevelProfileBox());
+            StartCoroutine(LoadLevelProfileBox());
         }
     }
     private void BtnProcess(GameObject obj) {
@@ -1075,7 +1075,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         GlobalData.Log("CN Recv_UpdateUserData: status: " + statusText);
         // int.Parse throws if the node text is not a number.
         int type = int.Parse(typeText);
-        int status = int.Parse(statusText);
+        int.Parse(statusText);
         // Only type 1 goes on to the photo save. Any other type shows a failure and leaves the
         // photos unsent.
         if (type == 1) {
@@ -1189,7 +1189,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         }
         // Unused assets are freed and garbage is collected before the native picker opens, which
         // lowers memory use while the picker runs.
-        AsyncOperation unload = Resources.UnloadUnusedAssets();
+        Resources.UnloadUnusedAssets();
         System.GC.Collect();
         System.GC.WaitForPendingFinalizers();
         if (Application.platform == RuntimePlatform.Android) {
@@ -1301,7 +1301,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         FileInfo file = new FileInfo(path);
         // A path that does not exist is handled the same way as a cancel.
         if (file.Exists) {
-            Coroutine routine = StartCoroutine(SetFileTexutre(("file://" + path)));
+            StartCoroutine(SetFileTexutre(("file://" + path)));
         } else {
             photoCancel(string.Empty);
         }
@@ -1611,7 +1611,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         string statusText = statusNode.InnerText;
         GlobalData.Log("CN Recv_UpdateUserData: status: " + statusText);
         int type = int.Parse(typeText);
-        int status = int.Parse(statusText);
+        int.Parse(statusText);
         // Whether or not the order change succeeded, the panel is closed, the dirty flag cleared
         // and the profile scene reloaded.
         ProfilePanelInActive();
@@ -1641,7 +1641,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         }
         netLoading.Net_LoadingOFF();
         blockPanel.active = false;
-        Coroutine routine = StartCoroutine(LoadLevelProfileBox());
+        StartCoroutine(LoadLevelProfileBox());
     }
     private void Error_OderPortrait() {
         PhotoSaveError();
@@ -1828,7 +1828,7 @@ public partial class MyProfileEdit : MonoBehaviour {
         string path = GlobalData.photoPath + filename;
         FileInfo file = new FileInfo(path);
         if (file.Exists) {
-            Coroutine routine = StartCoroutine(SetFileTexutre(("file://" + path)));
+            StartCoroutine(SetFileTexutre(("file://" + path)));
         }
     }
     private void TestImageLoad() {

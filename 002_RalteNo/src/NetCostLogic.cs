@@ -86,7 +86,7 @@ public class NetCostLogic : MonoBehaviour
 		
 		if(bgTextureObj.GetComponent<FitToScreen>() == null)
 		{
-			FitToScreen fit = bgTextureObj.AddComponent<FitToScreen>();
+			bgTextureObj.AddComponent<FitToScreen>();
 		}
 	}
 	
@@ -128,7 +128,7 @@ public class NetCostLogic : MonoBehaviour
 		XmlNode node = pRootNode.SelectSingleNode(j.PaneLoader.ShowForm(98863));
 		if( null != node )
 		{
-			bool result = GlobalData.ShowWebView( node.InnerText );
+			GlobalData.ShowWebView( node.InnerText );
 		}
 		
 		node = pRootNode.SelectSingleNode( j.PaneLoader.ShowForm(13619) );
@@ -160,7 +160,7 @@ public class NetCostLogic : MonoBehaviour
 		FileInfo l_info = new FileInfo( l_strSaveFilePath );
 		if(!l_info.Directory.Exists )
 		{
-			DirectoryInfo info = Directory.CreateDirectory( l_strSaveFilePath );
+			Directory.CreateDirectory( l_strSaveFilePath );
 		}		
 		
 		//3. save xml file..
@@ -413,11 +413,11 @@ public class NetCostLogic : MonoBehaviour
 			XmlNode node1 = goOption.SelectSingleNode(j.PaneLoader.ShowForm(84683));
 			// Removing the old node and appending a new one moves the node to the end of the
 			// option element.
-			XmlNode removeNode = goOption.RemoveChild(node1);
+			goOption.RemoveChild(node1);
 
 			node1 = doc.CreateElement(j.PaneLoader.ShowForm(84683));
 			node1.InnerText = j.PaneLoader.ShowForm(84581);
-			XmlNode newNode = goOption.AppendChild(node1);
+			goOption.AppendChild(node1);
 
 			doc.Save(l_strFilePath);	
 				

@@ -67,7 +67,7 @@ public class NetworkAlertManager : MonoBehaviour
 		XmlNode xmlNode2 = firstChild.SelectSingleNode(j.PaneLoader.ShowForm(9931));
 		string innerText2 = xmlNode2.InnerText;
 		int num = int.Parse(innerText);
-		int num2 = int.Parse(innerText2);
+		int.Parse(innerText2);
 		if (num == System.Convert.ToInt32(j.SelectionStream.ShowForm(23960)))
 		{
 			return firstChild;

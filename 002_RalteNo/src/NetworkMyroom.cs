@@ -156,7 +156,7 @@ public partial class NetworkMyroom : MonoBehaviour
 			// stored time is still ahead of the server clock.
 			TimeSpan lt= GlobalData.lastPortraitTime - GlobalData.GetServerTime();
 			if( lt.TotalMinutes > NpcInfoText.ModifyPortraitNpc.expiredTime){    // Portrait update is expired
-				Material mt= _uiPortraitMgr.AddPhotoFrameUser( GlobalData.myAccountInfo.idPosition, GlobalData.portraitTargetID);
+				_uiPortraitMgr.AddPhotoFrameUser( GlobalData.myAccountInfo.idPosition, GlobalData.portraitTargetID);
 			}else{
 				GlobalData.portraitTargetID=0; // Delete last interested portrait
 			}
@@ -171,7 +171,7 @@ public partial class NetworkMyroom : MonoBehaviour
 		// Recommendations are only fetched at start-up when no board entries are held globally
 		// yet.
 		if( GlobalData.myRoomBoards.Count==0){
-			bool isOK = SetReqRecommended();
+			SetReqRecommended();
 		}
     }
      
@@ -727,7 +727,7 @@ public partial class NetworkMyroom : MonoBehaviour
         case ( int)EPIcon_ITEM_Code.IGM:
             g_BreakCP = Resources.Load("Prefab/Particle/BreakCP_IGamern") as GameObject;
 			// IGM plays the fever bonus effect instead of the break sound.
-			bool isOK= categoryLogic.m_effectAnimation.Play( "feverGetd");
+			categoryLogic.m_effectAnimation.Play( "feverGetd");
 			break;
         case ( int)EPIcon_ITEM_Code.LTR:
             g_BreakCP = Resources.Load("Prefab/Particle/BreakCP_message") as GameObject;
@@ -1020,16 +1020,16 @@ public partial class NetworkMyroom : MonoBehaviour
 		// Version
 		XmlElement xElement3 = xDoc.CreateElement("version");
 		xElement3.InnerText = "6";
-		XmlNode xEa0 = xRoot.AppendChild( xElement3);
+		xRoot.AppendChild( xElement3);
 		
 		// dateline
 		XmlElement xlastDate = xDoc.CreateElement("Dateline");
 		xlastDate.InnerText = GlobalData.myRoomLastUpdated;
-		XmlNode xEaLast = xRoot.AppendChild( xlastDate);
+		xRoot.AppendChild( xlastDate);
 		
 		// User List
 		XmlElement xEa1 = xDoc.CreateElement("List");
-		XmlNode xEaAdd = xRoot.AppendChild(xEa1);
+		xRoot.AppendChild(xEa1);
 		  
 		int ctr= 0;
         // Entries are written newest-first from the end of the list. The first
@@ -1045,7 +1045,7 @@ public partial class NetworkMyroom : MonoBehaviour
 			}
 				
             XmlElement xElement = xDoc.CreateElement("npc");
-            XmlNode xEa2 = xEa1.AppendChild( xElement);
+            xEa1.AppendChild( xElement);
 			AddMatchUser_XmlNode( mu[i], xDoc, xElement);
         }
 
@@ -1070,7 +1070,7 @@ public partial class NetworkMyroom : MonoBehaviour
 	            for (int i = 0; i < mu.Count; i += 1)
 	            {
 	                XmlElement xElement = doc.CreateElement("npc");
-	                XmlNode xEa2 = xRoot1.AppendChild(xElement);
+	                xRoot1.AppendChild(xElement);
 					AddMatchUser_XmlNode( mu[ i], doc, xElement);
 	            }
 			}
@@ -1150,58 +1150,58 @@ public partial class NetworkMyroom : MonoBehaviour
 	{
 		XmlElement xElement = xml_File.CreateElement("strCode");
         xElement.InnerText = mu.strCode;
-        XmlNode xEa5 = Ea.AppendChild(xElement);
+        Ea.AppendChild(xElement);
 
         xElement = xml_File.CreateElement("name");
         xElement.InnerText = mu.name;
-        XmlNode xEa0 = Ea.AppendChild(xElement);
+        Ea.AppendChild(xElement);
 
         xElement = xml_File.CreateElement("portrait");
         xElement.InnerText = mu.portrait;
-        XmlNode xEa1 = Ea.AppendChild(xElement);
+        Ea.AppendChild(xElement);
 
         xElement = xml_File.CreateElement("area");
         xElement.InnerText = mu.area;
-        XmlNode xEa2 = Ea.AppendChild(xElement);
+        Ea.AppendChild(xElement);
 
         xElement = xml_File.CreateElement("sex");
         xElement.InnerText = mu.sex;
-        XmlNode xEa3 = Ea.AppendChild(xElement);
+        Ea.AppendChild(xElement);
 
         xElement = xml_File.CreateElement("birthday");
         xElement.InnerText = mu.birthday;
-        XmlNode xEa4 = Ea.AppendChild(xElement);
+        Ea.AppendChild(xElement);
 
         xElement = xml_File.CreateElement("childfilter");
         xElement.InnerText = mu.childFilter;
-        XmlNode xEa6 = Ea.AppendChild(xElement);
+        Ea.AppendChild(xElement);
 
         xElement = xml_File.CreateElement("query");
         xElement.InnerText = mu.queryCount;
-        XmlNode xEa7 = Ea.AppendChild(xElement);
+        Ea.AppendChild(xElement);
 
         xElement = xml_File.CreateElement("childlock");
         xElement.InnerText = mu.childLock;
-        XmlNode xEa8 = Ea.AppendChild(xElement);
+        Ea.AppendChild(xElement);
 
         xElement = xml_File.CreateElement("msg_prva");
         xElement.InnerText = mu.momentum.ToString();
-        XmlNode xEa14 = Ea.AppendChild(xElement);
+        Ea.AppendChild(xElement);
 
         xElement = xml_File.CreateElement("rJoinD_f");
         // Written in a format that Convert.ToDateTime reads back in ParsingMatchUser.
         xElement.InnerText = mu.joinDate.ToString("yyyy-MM-dd HH:mm:ss");
-        XmlNode xEa13 = Ea.AppendChild(xElement);
+        Ea.AppendChild(xElement);
 
 		// to-gether parameter
 		if(mu.refique != null){
 	        xElement = xml_File.CreateElement("refique");
 	        xElement.InnerText = mu.refique;
-	        XmlNode xEa11 = Ea.AppendChild(xElement);
+	        Ea.AppendChild(xElement);
 
 	        xElement = xml_File.CreateElement("msg_tmpoo");
 	        xElement.InnerText = mu.effTime.ToString("yyyy-MM-dd HH:mm:ss");
-	        XmlNode xEa12 = Ea.AppendChild(xElement);
+	        Ea.AppendChild(xElement);
 		}
 	}
 
@@ -1383,7 +1383,7 @@ public partial class NetworkMyroom : MonoBehaviour
 
     private void Error_sendReqFavoriteList()
     {
-		bool isOK = GlobalData.CheckNetworkState();
+		GlobalData.CheckNetworkState();
     }
     #endregion
 
@@ -1835,16 +1835,16 @@ public partial class NetworkMyroom : MonoBehaviour
 			m_uiMyPortrait.material.mainTexture = GlobalData.myAccountInfo.textureList[ 0];
 		else
 			m_uiMyPortrait.material.mainTexture = Resources.Load( "Texture/defaultPortrait", typeof(Texture)) as Texture;
-		Material mt = _uiPortraitMgr.SetPhotoFrameUid( GlobalData.myAccountInfo.idPosition, m_uiMyPortrait.gameObject);
+		_uiPortraitMgr.SetPhotoFrameUid( GlobalData.myAccountInfo.idPosition, m_uiMyPortrait.gameObject);
 
 		UILabel txtName = GameObject.Find( "05.TopLevel(UI_Root)/02.MyProfile/02.txt_Name").GetComponent<UILabel>();
 		UILabel txtArea = GameObject.Find( "05.TopLevel(UI_Root)/02.MyProfile/03.txt_Area").GetComponent<UILabel>();
 		UILabel txtLevel = GameObject.Find( "05.TopLevel(UI_Root)/02.MyProfile/04.txt_Level").GetComponent<UILabel>();
 		UILabel txtRank = GameObject.Find( "05.TopLevel(UI_Root)/02.MyProfile/05.txt_Rank").GetComponent<UILabel>();
 		UILabel txtExp = GameObject.Find( "05.TopLevel(UI_Root)/02.MyProfile/06.txt_Exp").GetComponent<UILabel>();
-		UILabel txtTitle = GameObject.Find( "05.TopLevel(UI_Root)/02.MyProfile/07.txt_Title").GetComponent<UILabel>();
-		UISprite sprGrade = GameObject.Find( "05.TopLevel(UI_Root)/02.MyProfile/08.spr_Grade").GetComponent<UISprite>();
-		UISprite sprBadge = GameObject.Find( "05.TopLevel(UI_Root)/02.MyProfile/09.spr_Badge").GetComponent<UISprite>();
+		GameObject.Find( "05.TopLevel(UI_Root)/02.MyProfile/07.txt_Title").GetComponent<UILabel>();
+		GameObject.Find( "05.TopLevel(UI_Root)/02.MyProfile/08.spr_Grade").GetComponent<UISprite>();
+		GameObject.Find( "05.TopLevel(UI_Root)/02.MyProfile/09.spr_Badge").GetComponent<UISprite>();
 
 		if( GlobalData.myAccountInfo.nickname == string.Empty)
 			GlobalData.FitLabelWidth( GlobalData.temp_yes, "ID:" + GlobalData.myAccountInfo.idPosition, txtName);

@@ -174,9 +174,9 @@ public partial class Notice : MonoBehaviour
 	{
 		WaitForSeconds wait = new WaitForSeconds(j.SelectionStream.gpp(127491));
 		yield return wait;
-		bool flag = mNxSoundManager.Play(j.PaneLoader.ShowForm(40460));
+		mNxSoundManager.Play(j.PaneLoader.ShowForm(40460));
 		ShowNoticeCamera();
-		bool result = alphaCutiong.GetComponent<Animation>().Play();
+		alphaCutiong.GetComponent<Animation>().Play();
 		#region Music Setting
 		if (GlobalMusicManager.sensor.flq.isPlaying)
 		{
@@ -320,14 +320,14 @@ public partial class Notice : MonoBehaviour
 						{
 							GoNextScene();
 						}
-						bool num2 = mNxSoundManager.Play(j.PaneLoader.ShowForm(66479));
+						mNxSoundManager.Play(j.PaneLoader.ShowForm(66479));
 						return;
 					case 1:
-						bool num3 = mNxSoundManager.Play(j.PaneLoader.ShowForm(32688));
+						mNxSoundManager.Play(j.PaneLoader.ShowForm(32688));
 						HideNoticeCamera();
 						isLoading = (j.SelectionStream.ShowForm(78220) != 0);
 						loadingImage.enabled = (j.SelectionStream.ShowForm(78224) != 0);
-						Coroutine coroutine = StartCoroutine(loadingRoutineName);
+						StartCoroutine(loadingRoutineName);
 						m_async = Application.LoadLevelAsync(j.PaneLoader.ShowForm(41152));
 						GlobalData.Log(j.PaneLoader.ShowForm(41165));
 						return;
@@ -342,7 +342,7 @@ public partial class Notice : MonoBehaviour
 				{
 					if (urls[noticeIdx] != string.Empty)
 					{
-						bool flag = GlobalData.ShowWebView(urls[noticeIdx]);
+						GlobalData.ShowWebView(urls[noticeIdx]);
 					}
 				}
 			}
@@ -403,9 +403,9 @@ public partial class Notice : MonoBehaviour
 	{
 		HideNoticeCamera();
 		isLoading = (j.SelectionStream.ShowForm(78276) != 0);
-		AsyncOperation asyncOperation = Resources.UnloadUnusedAssets();
+		Resources.UnloadUnusedAssets();
 		loadingImage.enabled = (j.SelectionStream.ShowForm(78280) != 0);
-		Coroutine coroutine = StartCoroutine(loadingRoutineName);
+		StartCoroutine(loadingRoutineName);
 		m_async = Application.LoadLevelAsync(j.PaneLoader.ShowForm(41152));
 		GlobalData.Log(j.PaneLoader.ShowForm(41165));
 	}
@@ -471,12 +471,12 @@ public partial class Notice : MonoBehaviour
 			}
 			xmlTodayChk = text + j.PaneLoader.ShowForm(120376);
 			XmlDocument xmlDocument = new XmlDocument();
-			XmlNode newChild = xmlDocument.AppendChild(xmlDocument.CreateXmlDeclaration(j.PaneLoader.ShowForm(18451), j.PaneLoader.ShowForm(18458), string.Empty));
+			xmlDocument.AppendChild(xmlDocument.CreateXmlDeclaration(j.PaneLoader.ShowForm(18451), j.PaneLoader.ShowForm(18458), string.Empty));
 			XmlNode xmlNode = xmlDocument.CreateElement(string.Empty, j.PaneLoader.ShowForm(8480), string.Empty);
-			XmlNode parent = xmlDocument.AppendChild(xmlNode);
+			xmlDocument.AppendChild(xmlNode);
 			XmlElement xmlElement = xmlDocument.CreateElement(j.PaneLoader.ShowForm(120407));
 			xmlElement.InnerText = DateTime.Today.Day.ToString();
-			XmlNode xmlNode0 = xmlNode.AppendChild(xmlElement);
+			xmlNode.AppendChild(xmlElement);
 			xmlDocument.Save(xmlTodayChk);
 		}
 	}
@@ -487,7 +487,7 @@ public partial class Notice : MonoBehaviour
 		isTodayNoSee = component.isChecked;
 		if (mNxSoundManager != null)
 		{
-			bool flag = mNxSoundManager.Play(j.PaneLoader.ShowForm(37535));
+			mNxSoundManager.Play(j.PaneLoader.ShowForm(37535));
 		}
 	}
 

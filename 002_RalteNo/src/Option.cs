@@ -1214,7 +1214,7 @@ public partial class Option : MonoBehaviour
         GlobalData.Log(PaneLoader.ShowForm(33304) + strFlag);//"flag " + 
 
         int actionNumber = Int32.Parse(strActions);
-        int flagNumber = Int32.Parse(strFlag);
+        Int32.Parse(strFlag);
 
         // - 계정 제거
         if (actionNumber == (int)ReturnToAction.Success)
@@ -1278,7 +1278,7 @@ public partial class Option : MonoBehaviour
         GlobalData.Log(PaneLoader.ShowForm(33304) + strFlag);//"flag " + 
 
         int actionNumber = Int32.Parse(strActions);
-        int flagNumber = Int32.Parse(strFlag);
+        Int32.Parse(strFlag);
 
 
         ShortTimeMessage.eMSGBACK back = ShortTimeMessage.eMSGBACK.NONE;
@@ -1978,49 +1978,49 @@ public partial class Option : MonoBehaviour
         // option. The element order here must match what the loader reads.
         System.Xml.XmlNode root = doc.CreateElement(string.Empty, PaneLoader.ShowForm(8480), string.Empty);
         // - Declare the root element.
-        System.Xml.XmlNode man = doc.AppendChild(root);
+        doc.AppendChild(root);
 
         System.Xml.XmlElement androidDataPath = doc.CreateElement(PaneLoader.ShowForm(84495));    //"android");
-        System.Xml.XmlNode android = root.AppendChild(androidDataPath);
+        root.AppendChild(androidDataPath);
 
         System.Xml.XmlElement element = doc.CreateElement(PaneLoader.ShowForm(41152));
-        System.Xml.XmlNode game = androidDataPath.AppendChild(element);
+        androidDataPath.AppendChild(element);
 
         System.Xml.XmlElement gem = doc.CreateElement(PaneLoader.ShowForm(84516));
         gem.InnerText = this.gemCount;
-        System.Xml.XmlNode gameOption = element.AppendChild(gem);
+        element.AppendChild(gem);
 
         System.Xml.XmlElement data3G = doc.CreateElement(PaneLoader.ShowForm(6062));
         data3G.InnerText = this.bgmState;
-        System.Xml.XmlNode gameOptionItem = element.AppendChild(data3G);
+        element.AppendChild(data3G);
 
         System.Xml.XmlElement vibrate = doc.CreateElement(PaneLoader.ShowForm(84534));
         vibrate.InnerText = this.effectSoundState;
-        System.Xml.XmlNode transformation = element.AppendChild(vibrate);
+        element.AppendChild(vibrate);
 
         System.Xml.XmlElement fact = doc.CreateElement(PaneLoader.ShowForm(84547));
         fact.InnerText = this.vibrationState;
-        System.Xml.XmlNode unlock = element.AppendChild(fact);
+        element.AppendChild(fact);
 
         System.Xml.XmlElement cooltok = doc.CreateElement(PaneLoader.ShowForm(84566));
         cooltok.InnerText = this.lowModeState;
-        System.Xml.XmlNode formAction = element.AppendChild(cooltok);
+        element.AppendChild(cooltok);
 
         System.Xml.XmlElement innerId = doc.CreateElement(PaneLoader.ShowForm(84592));
         innerId.InnerText = this.heartPresentState;
-        System.Xml.XmlNode chestPart = element.AppendChild(innerId);
+        element.AppendChild(innerId);
 
         System.Xml.XmlElement msg = doc.CreateElement(PaneLoader.ShowForm(84619));
         msg.InnerText = this.starPresentState;
-        System.Xml.XmlNode idPart = element.AppendChild(msg);
+        element.AppendChild(msg);
 
         System.Xml.XmlElement msg2 = doc.CreateElement(PaneLoader.ShowForm(84644));
         msg2.InnerText = this.messageState;
-        System.Xml.XmlNode nypart = element.AppendChild(msg2);
+        element.AppendChild(msg2);
 
         System.Xml.XmlElement profile = doc.CreateElement(PaneLoader.ShowForm(84659));
         profile.InnerText = this.profileState;
-        System.Xml.XmlNode jpPart = element.AppendChild(profile);
+        element.AppendChild(profile);
 
         System.Xml.XmlElement profileFriend = doc.CreateElement(PaneLoader.ShowForm(84723));
         profileFriend.InnerText = this.profileFriendState;
@@ -2028,22 +2028,22 @@ public partial class Option : MonoBehaviour
 
         System.Xml.XmlElement profileLog = doc.CreateElement(PaneLoader.ShowForm(84674));
         profileLog.InnerText = this.pushState;
-        System.Xml.XmlNode clipButton = element.AppendChild(profileLog);
+        element.AppendChild(profileLog);
 
         System.Xml.XmlElement tokLog = doc.CreateElement(PaneLoader.ShowForm(84683));
         // This element holds the mobile-data flag, the next one holds the memory-display flag, and
         // the last one holds the reply-alert flag. The variable names above do not match their
         // contents.
         tokLog.InnerText = this.data3gState;
-        System.Xml.XmlNode loginOption = element.AppendChild(tokLog);
+        element.AppendChild(tokLog);
 
         System.Xml.XmlElement tokReply = doc.CreateElement(PaneLoader.ShowForm(84736));
         tokReply.InnerText = memoryState;
-        System.Xml.XmlNode packButton = element.AppendChild(tokReply);
+        element.AppendChild(tokReply);
 
         System.Xml.XmlElement push = doc.CreateElement(PaneLoader.ShowForm(84696));
         push.InnerText = this.talkReplyState;
-        System.Xml.XmlNode behavior = element.AppendChild(push);
+        element.AppendChild(push);
 
         // - Save the document to a file. White space is
         // - preserved (no white space).
@@ -2543,7 +2543,7 @@ public partial class Option : MonoBehaviour
         else if (btnType == PaneLoader.ShowForm(113281))
         {
             string title = string.Empty;
-            StringBuilder domain = new StringBuilder();
+            new StringBuilder();
             iCanProxy proxy = SOLMEVIAAndroidPluginManager.Instance().GetICanProxy();
             title = proxy.UserSupportURL(GlobalData.urlCollection);
             GlobalData.ShowWebView(title);
@@ -2634,37 +2634,37 @@ public partial class Option : MonoBehaviour
 
         System.Xml.XmlNode root = doc.CreateElement(string.Empty, PaneLoader.ShowForm(8480), string.Empty);
         // - Declare the root element.
-        System.Xml.XmlNode man = doc.AppendChild(root);
+        doc.AppendChild(root);
 
         System.Xml.XmlElement androidDataPath = doc.CreateElement(PaneLoader.ShowForm(84495));    //"android");
-        System.Xml.XmlNode android = root.AppendChild(androidDataPath);
+        root.AppendChild(androidDataPath);
 
         System.Xml.XmlElement element = doc.CreateElement(PaneLoader.ShowForm(41152));
-        System.Xml.XmlNode game = androidDataPath.AppendChild(element);
+        androidDataPath.AppendChild(element);
 
         System.Xml.XmlElement gem = doc.CreateElement(PaneLoader.ShowForm(84516));
         gem.InnerText = PaneLoader.ShowForm(15538);//"0";
-        System.Xml.XmlNode gameOption = element.AppendChild(gem);
+        element.AppendChild(gem);
 
         System.Xml.XmlElement data3G = doc.CreateElement(PaneLoader.ShowForm(6062));
         data3G.InnerText = PaneLoader.ShowForm(84525);//"1";
-        System.Xml.XmlNode gameOptionItem = element.AppendChild(data3G);
+        element.AppendChild(data3G);
 
         System.Xml.XmlElement vibrate = doc.CreateElement(PaneLoader.ShowForm(84534));
         vibrate.InnerText = PaneLoader.ShowForm(84525);//"1";
-        System.Xml.XmlNode transformation = element.AppendChild(vibrate);
+        element.AppendChild(vibrate);
 
         System.Xml.XmlElement fact = doc.CreateElement(PaneLoader.ShowForm(84547));
         fact.InnerText = PaneLoader.ShowForm(84525);//"1";
-        System.Xml.XmlNode unlock = element.AppendChild(fact);
+        element.AppendChild(fact);
 
         System.Xml.XmlElement cooltok = doc.CreateElement(PaneLoader.ShowForm(84566));
         cooltok.InnerText = PaneLoader.ShowForm(84581);//"0";
-        System.Xml.XmlNode formAction = element.AppendChild(cooltok);
+        element.AppendChild(cooltok);
 
         System.Xml.XmlElement innerId = doc.CreateElement(PaneLoader.ShowForm(84592));
         innerId.InnerText = PaneLoader.ShowForm(84525);//"1";
-        System.Xml.XmlNode chestPart = element.AppendChild(innerId);
+        element.AppendChild(innerId);
 
         System.Xml.XmlElement star = doc.CreateElement(PaneLoader.ShowForm(84619));
         star.InnerText = PaneLoader.ShowForm(84525);//"1";
@@ -2672,19 +2672,19 @@ public partial class Option : MonoBehaviour
 
         System.Xml.XmlElement msg = doc.CreateElement(PaneLoader.ShowForm(84644));
         msg.InnerText = PaneLoader.ShowForm(84525);//"1";
-        System.Xml.XmlNode idPart = element.AppendChild(msg);
+        element.AppendChild(msg);
 
         System.Xml.XmlElement msg2 = doc.CreateElement(PaneLoader.ShowForm(84659));
         msg2.InnerText = PaneLoader.ShowForm(84525);//"1";
-        System.Xml.XmlNode nypart = element.AppendChild(msg2);
+        element.AppendChild(msg2);
 
         System.Xml.XmlElement profile = doc.CreateElement(PaneLoader.ShowForm(84723));
         profile.InnerText = PaneLoader.ShowForm(84525);//"1";
-        System.Xml.XmlNode jpPart = element.AppendChild(profile);
+        element.AppendChild(profile);
 
         System.Xml.XmlElement profileLog = doc.CreateElement(PaneLoader.ShowForm(84674));
         profileLog.InnerText = PaneLoader.ShowForm(84525);//"1";
-        System.Xml.XmlNode clipButton = element.AppendChild(profileLog);
+        element.AppendChild(profileLog);
 
         System.Xml.XmlElement tokLog = doc.CreateElement(PaneLoader.ShowForm(84683));
         // Only the mobile-data default depends on the caller. Every other value is a constant.
@@ -2696,7 +2696,7 @@ public partial class Option : MonoBehaviour
         {
             tokLog.InnerText = PaneLoader.ShowForm(84581);//"0";
         }
-        System.Xml.XmlNode loginOption = element.AppendChild(tokLog);
+        element.AppendChild(tokLog);
 
         System.Xml.XmlElement memory = doc.CreateElement(PaneLoader.ShowForm(84736));
         memory.InnerText = PaneLoader.ShowForm(84581);//"0";
@@ -2704,7 +2704,7 @@ public partial class Option : MonoBehaviour
 
         System.Xml.XmlElement push = doc.CreateElement(PaneLoader.ShowForm(84696));
         push.InnerText = PaneLoader.ShowForm(84525);//"1";
-        System.Xml.XmlNode behavior = element.AppendChild(push);
+        element.AppendChild(push);
 
         // - Save the document to a file. White space is
         // - preserved (no white space).

@@ -41,7 +41,7 @@ public partial class PBLogManager : MonoBehaviour {
 		if (loginfo == null)
 		{
 			loginfo = new List<PBlog_ITEM>();
-			bool bPBLog = Load_PBLog(loginfo);
+			Load_PBLog(loginfo);
 		}
 
 		PBlog_ITEM item;
@@ -53,13 +53,13 @@ public partial class PBLogManager : MonoBehaviour {
 		/// 맨 앞에 넣자.
 		loginfo.Insert(j.SelectionStream.ShowForm(80912), item);
 		// Every Add rewrites the whole file, not just the new entry.
-		bool bSave = SaveRecvItemXml(loginfo);
+		SaveRecvItemXml(loginfo);
 	}
 
 	public static void Save() {
 		if (loginfo != null)
 		{
-			bool bSave = SaveRecvItemXml(loginfo);
+			SaveRecvItemXml(loginfo);
 		}
 	}
 
@@ -111,7 +111,7 @@ public partial class PBLogManager : MonoBehaviour {
 		if (loginfo == null)
 		{
 			loginfo = new List<PBlog_ITEM>();
-			bool bPBLog = Load_PBLog(loginfo);
+			Load_PBLog(loginfo);
 		}
 		ListBlogBoard.Clear();
 		for (int i=j.SelectionStream.ShowForm(80952);i<loginfo.Count;i+=j.SelectionStream.ShowForm(80956))
@@ -133,7 +133,7 @@ public partial class PBLogManager : MonoBehaviour {
 		if (loginfo == null)
 		{
 			loginfo = new List<PBlog_ITEM>();
-			bool bPBLog = Load_PBLog(loginfo);
+			Load_PBLog(loginfo);
 		}
 		
 		for (int i=j.SelectionStream.ShowForm(80960);i<loginfo.Count;i+=j.SelectionStream.ShowForm(80972))
@@ -206,15 +206,15 @@ public partial class PBLogManager : MonoBehaviour {
 		
 		// Xml 초기 설정
 		XmlNode xmlNode_Root = xml_File.CreateElement(string.Empty, j.PaneLoader.ShowForm(8480), string.Empty);
-		XmlNode xmlNode_1 = xml_File.AppendChild(xmlNode_Root);
+		xml_File.AppendChild(xmlNode_Root);
 		
 		XmlElement Ea = xml_File.CreateElement(j.PaneLoader.ShowForm(9891));
 		Ea.InnerText = j.PaneLoader.ShowForm(3225);
-		XmlNode xmlNode_Version = xmlNode_Root.AppendChild(Ea);
+		xmlNode_Root.AppendChild(Ea);
 		
 		XmlElement CitizenMailElement0 = xml_File.CreateElement(j.PaneLoader.ShowForm(9931));
 		CitizenMailElement0.InnerText = j.PaneLoader.ShowForm(100559);
-		XmlNode xmlNode_Version0 = xmlNode_Root.AppendChild(CitizenMailElement0);
+		xmlNode_Root.AppendChild(CitizenMailElement0);
 		
 		XmlElement CitizenMailElement = xml_File.CreateElement(j.PaneLoader.ShowForm(9938));
 		XmlNode xmlNode_MailList = xmlNode_Root.AppendChild(CitizenMailElement);
@@ -227,7 +227,7 @@ public partial class PBLogManager : MonoBehaviour {
 		for (int i=j.SelectionStream.ShowForm(81012);i<max;i+=j.SelectionStream.ShowForm(81020))
 		{
 			XmlElement CitizenMailDataElement = xml_File.CreateElement(j.PaneLoader.ShowForm(8489));
-			XmlNode xmlNode_MailListData = xmlNode_MailList.AppendChild(CitizenMailDataElement);
+			xmlNode_MailList.AppendChild(CitizenMailDataElement);
 			AddRecItem_XmlNode(listBoard[i], xml_File, CitizenMailDataElement);
 			
 			count += j.SelectionStream.ShowForm(81016);
@@ -243,20 +243,20 @@ public partial class PBLogManager : MonoBehaviour {
 	{
 		XmlElement Eb = xml_File.CreateElement(j.PaneLoader.ShowForm(9945));
 		Eb.InnerText = logItem.index.ToString();
-		XmlNode xNode = Ea.AppendChild(Eb);
+		Ea.AppendChild(Eb);
 
 		Eb = xml_File.CreateElement(j.PaneLoader.ShowForm(15501));
 		Eb.InnerText = logItem.uid;
-		XmlNode xNode1 = Ea.AppendChild(Eb);
+		Ea.AppendChild(Eb);
 		
 		Eb = xml_File.CreateElement(j.PaneLoader.ShowForm(9974));
 		Eb.InnerText = logItem.nickname;
-		XmlNode xNode2 = Ea.AppendChild(Eb);
+		Ea.AppendChild(Eb);
 		
 		Eb = xml_File.CreateElement(j.PaneLoader.ShowForm(14656));
 		// Written with the same format string that SaveDateTimeList uses for its times.
 		Eb.InnerText = logItem.sent_time.ToString(j.PaneLoader.ShowForm(13763));
-		XmlNode xNode3 = Ea.AppendChild(Eb);
+		Ea.AppendChild(Eb);
 	}
 	
 	
@@ -293,15 +293,15 @@ public partial class PBLogManager : MonoBehaviour {
 		
 		// Xml 초기 설정
 		XmlNode xmlNode_Root = xml_File.CreateElement(string.Empty, j.PaneLoader.ShowForm(8480), string.Empty);
-		XmlNode xmlNode_1 = xml_File.AppendChild(xmlNode_Root);
+		xml_File.AppendChild(xmlNode_Root);
 		
 		XmlElement Ea = xml_File.CreateElement(j.PaneLoader.ShowForm(9891));
 		Ea.InnerText = j.PaneLoader.ShowForm(3225);
-		XmlNode xmlNode_Version = xmlNode_Root.AppendChild(Ea);
+		xmlNode_Root.AppendChild(Ea);
 		
 		XmlElement CitizenMailElement0 = xml_File.CreateElement(j.PaneLoader.ShowForm(9931));
 		CitizenMailElement0.InnerText = j.PaneLoader.ShowForm(100559);
-		XmlNode xmlNode_Version0 = xmlNode_Root.AppendChild(CitizenMailElement0);
+		xmlNode_Root.AppendChild(CitizenMailElement0);
 		
 		XmlElement CitizenMailElement = xml_File.CreateElement(j.PaneLoader.ShowForm(9938));
 		XmlNode xmlNode_MailList = xmlNode_Root.AppendChild(CitizenMailElement);
@@ -309,11 +309,11 @@ public partial class PBLogManager : MonoBehaviour {
 		for (int i=j.SelectionStream.ShowForm(81028);i<list.Count;i+=j.SelectionStream.ShowForm(81032))
 		{
 			XmlElement CitizenMailDataElement = xml_File.CreateElement(j.PaneLoader.ShowForm(8489));
-			XmlNode xmlNode_MailListData = xmlNode_MailList.AppendChild(CitizenMailDataElement);
+			xmlNode_MailList.AppendChild(CitizenMailDataElement);
 
 			XmlElement Eb = xml_File.CreateElement(j.PaneLoader.ShowForm(14656));
 			Eb.InnerText = list[i].ToString(j.PaneLoader.ShowForm(13763));
-			XmlNode xNode3 = CitizenMailDataElement.AppendChild(Eb);
+			CitizenMailDataElement.AppendChild(Eb);
 		}
 		
 		File.WriteAllText(fullPath, xml_File.InnerXml);

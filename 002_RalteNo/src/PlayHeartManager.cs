@@ -862,8 +862,8 @@ public partial class PlayHeartManager : MonoBehaviour
 		XmlNode root = document.FirstChild;
 		string resultText = root.SelectSingleNode(j.PaneLoader.ShowForm(9891)).InnerText;
 		string valueText = root.SelectSingleNode(j.PaneLoader.ShowForm(9931)).InnerText;
-		int result = int.Parse(resultText);
-		int value = int.Parse(valueText);
+		int.Parse(resultText);
+		int.Parse(valueText);
 		retryCount = j.SelectionStream.ShowForm(24776);
 	}
 
@@ -910,7 +910,7 @@ public partial class PlayHeartManager : MonoBehaviour
 		string resultText = root.SelectSingleNode(j.PaneLoader.ShowForm(9891)).InnerText;
 		string valueText = root.SelectSingleNode(j.PaneLoader.ShowForm(9931)).InnerText;
 		int result = int.Parse(resultText);
-		int value = int.Parse(valueText);
+		int.Parse(valueText);
 
 		GameObject messageObject = GameObject.Find(j.PaneLoader.ShowForm(27508));
 		// Reward state is saved only on the expected result with a state node present; other

@@ -130,10 +130,10 @@ public class PolicyBox : MonoBehaviour {
                 UISprite us = temp.GetComponent<UISprite>();
                 // Toggle the mark before registering it, so a first tap counts as ticked.
                 us.enabled = (us.enabled) ? false : true;
-                int numAgree = CheckSprite(us);
+                CheckSprite(us);
             }
 
-            bool result = myAudio.Play("Sound/Button111");
+            myAudio.Play("Sound/Button111");
         }
     }
 

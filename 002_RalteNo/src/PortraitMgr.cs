@@ -119,7 +119,7 @@ public class PortraitMgr : MonoBehaviour
 				{
 					// Remove
 					{
-						bool bRet = m_Blinking.Remove( m_Blinking[i] );
+						m_Blinking.Remove( m_Blinking[i] );
 
 						m_MaterialList[iIndex].mat.shader = Shader.Find("Hidden/P31/UI/MaskTransparentTexture");
 					}
@@ -487,7 +487,7 @@ public class PortraitMgr : MonoBehaviour
 			PORTRAIT_File_Material material = new PORTRAIT_File_Material();
 
 			// Material for album files uses the plain texture shader, with no mask and no fade.
-			string extension = file.Substring(file.Length-3);
+			file.Substring(file.Length-3);
 			material.mat = new Material(  Shader.Find("P31/UI/Texture") );
 			material.mat.mainTexture = tex;
 			material.file = file;
@@ -852,7 +852,7 @@ public class PortraitMgr : MonoBehaviour
 			}
 		}
 
-		bool cleanUp = CleanUp_Loading();
+		CleanUp_Loading();
 	}
 
 	// request File
@@ -891,14 +891,14 @@ public class PortraitMgr : MonoBehaviour
 				}
 			}
 		}
-		bool cleanUp = CleanUp_Loading2();
+		CleanUp_Loading2();
 	}
 	
 	// Texture 확인을 위한 임시 
 	public void FilePortrait_AddTexture( string filename, Texture2D thumTex, Texture2D mainTex )
 	{
-		Material thum = AddFileMaterial( "Textures/icon_level" + filename, thumTex );
-		Material main = AddFileMaterial( filename, mainTex );
+		AddFileMaterial( "Textures/icon_level" + filename, thumTex );
+		AddFileMaterial( filename, mainTex );
 	}
 
 	void SetPhotoFrame( GameObject obj, Material mat )

@@ -520,7 +520,7 @@ public partial class PresentClothBox : MonoBehaviour {
 		XmlNode xmlDataResultCodeNode = xmlDataHead.SelectSingleNode(j.PaneLoader.ShowForm(9931));
 		string xmlDataResultCode = xmlDataResultCodeNode.InnerText;
 		int xmlDataResultInt = int.Parse(xmlDataResult);
-		int xmlDataResultCodeInt = int.Parse(xmlDataResultCode);
+		int.Parse(xmlDataResultCode);
 		if (xmlDataResultInt == j.SelectionStream.ShowForm(79100)) {
 			XmlNode xmlDataMSG = xmlDataHead.SelectSingleNode(j.PaneLoader.ShowForm(14329));
 			if (xmlDataMSG != null) {
@@ -791,7 +791,7 @@ public partial class PresentClothBox : MonoBehaviour {
 		string resultCodeText = resultCodeNode.InnerText;
 		GlobalData.Log(j.PaneLoader.ShowForm(33304) + resultCodeText);
 		int result = int.Parse(resultText);
-		int resultCode = int.Parse(resultCodeText);
+		int.Parse(resultCodeText);
 		if (result == j.SelectionStream.ShowForm(79412)) {
 			string successText = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(79416), profileBox.GetProfileNickName());
 			if (shortTimeMessage != null) {

@@ -329,7 +329,7 @@ public class PresentClothPopUp : MonoBehaviour {
 			// specific case.
 			if ( saleMode == 0 )
 			{
-				string str_Desc = GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.PTSHOP_DISABLE_REASON );
+				GlobalData.ResultTextLoad.GetTextDesc( TextDescInfo.PTSHOP_DISABLE_REASON );
 
 				Item.SetBuyBtnIcon( m_listBtnBase[1].transform, 0, sItem.priceGold );
 				ButtonMask( m_listBtnBase[1].transform, false );	

@@ -444,11 +444,11 @@ public partial class ProfileBoard : MonoBehaviour
 				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM10 = this.currentItems[index];
 				if (blogBoard_ITEM10.drj != string.Empty)
 				{
-					Material material4 = this.portraitMgr.SetPortrait(this.currentItems[index].memo, gameObject, this.currentItems[index].drj);
+					this.portraitMgr.SetPortrait(this.currentItems[index].memo, gameObject, this.currentItems[index].drj);
 				}
 				else
 				{
-					Material material5 = this.portraitMgr.SetPortrait(this.currentItems[index].memo, gameObject, string.Empty);
+					this.portraitMgr.SetPortrait(this.currentItems[index].memo, gameObject, string.Empty);
 				}
 			}
 			else
@@ -456,7 +456,7 @@ public partial class ProfileBoard : MonoBehaviour
 				ProfileBoard.BlogBoard_ITEM blogBoard_ITEM11 = this.currentItems[index];
 				if (blogBoard_ITEM11.drl != null)
 				{
-					Material material6 = this.portraitMgr.SetFilePortrait(gameObject, GlobalData.dataProtocol.ShowForm(this.currentItems[index].index, "BlogPortrait/" + this.currentItems[index].drl));
+					this.portraitMgr.SetFilePortrait(gameObject, GlobalData.dataProtocol.ShowForm(this.currentItems[index].index, "BlogPortrait/" + this.currentItems[index].drl));
 				}
 				this.portraitMgr.SetPhotoFrameMaterial(gameObject, null);
 			}
@@ -485,11 +485,11 @@ public partial class ProfileBoard : MonoBehaviour
 			// An empty drj still calls SetPortrait, passing string.Empty explicitly.
 			if (this.currentItems[index].drj != string.Empty)
 			{
-				Material material7 = this.portraitMgr.SetPortrait(this.currentItems[index].memo, gameObject, this.currentItems[index].drj);
+				this.portraitMgr.SetPortrait(this.currentItems[index].memo, gameObject, this.currentItems[index].drj);
 			}
 			else
 			{
-				Material material8 = this.portraitMgr.SetPortrait(this.currentItems[index].memo, gameObject, string.Empty);
+				this.portraitMgr.SetPortrait(this.currentItems[index].memo, gameObject, string.Empty);
 			}
 			this.boardItems[column].transform.localPosition = new Vector3(-140f, -this.textWidth * (float)index, -20f);
 			break;
@@ -500,7 +500,7 @@ public partial class ProfileBoard : MonoBehaviour
 			ProfileBoard.BlogBoard_ITEM blogBoard_ITEM13 = this.currentItems[index];
 			if (blogBoard_ITEM13.drl != null)
 			{
-				Material material9 = this.portraitMgr.SetFilePortrait(gameObject, GlobalData.dataProtocol.ShowForm(this.currentItems[index].index, "BlogPortrait/" + this.currentItems[index].drl));
+				this.portraitMgr.SetFilePortrait(gameObject, GlobalData.dataProtocol.ShowForm(this.currentItems[index].index, "BlogPortrait/" + this.currentItems[index].drl));
 			}
 			this.portraitMgr.SetPhotoFrameMaterial(gameObject, null);
 			break;
@@ -529,7 +529,7 @@ public partial class ProfileBoard : MonoBehaviour
 		{
 			// Entries with lastColor set get link markup. Their button message is enabled so
 			// BtnProc_PressText can open it.
-			string text = ProfileBoard.SetText_DecodeURL(component, this.currentItems[index].drk);
+			ProfileBoard.SetText_DecodeURL(component, this.currentItems[index].drk);
 			component2.enabled = (200 != 0);
 		}
 		else
@@ -635,7 +635,7 @@ public partial class ProfileBoard : MonoBehaviour
 			string text = blogBoard_ITEM.lastColor;
 			if (text != null)
 			{
-				bool flag = GlobalData.ShowWebView(text);
+				GlobalData.ShowWebView(text);
 			}
 		}
 		else if (this.selectedIndex >= 20)
@@ -643,7 +643,7 @@ public partial class ProfileBoard : MonoBehaviour
 			ProfileBoard.BlogBoard_ITEM blogBoard_ITEM2 = this.currentItems[this.selectedIndex];
 			if (blogBoard_ITEM2.lastColor != null)
 			{
-				bool flag2 = GlobalData.ShowWebView(this.currentItems[this.selectedIndex].lastColor);
+				GlobalData.ShowWebView(this.currentItems[this.selectedIndex].lastColor);
 			}
 		}
 	}

@@ -106,7 +106,7 @@ public partial class ProfileBoard : MonoBehaviour {
 			
 			// 하트 회원 정보를 갱신했다면 재시도
 			if(null != reasonCode){
-				bool bRES = profileBox.SetProfile(reasonCode);
+				profileBox.SetProfile(reasonCode);
 			}
 		}
 	}

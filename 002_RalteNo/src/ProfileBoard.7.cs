@@ -131,7 +131,7 @@ public partial class ProfileBoard : MonoBehaviour
         XmlNode node2 = node.SelectSingleNode("document/resultType");
         string stringData1 = node2.InnerText;
         int dataFirst = int.Parse(stringData);
-        int dataSecond = int.Parse(stringData1);
+        int.Parse(stringData1);
         if (dataFirst == 0)
         {
             // Walks backwards so Remove does not shift the entries still to be visited. An entry
@@ -149,7 +149,7 @@ public partial class ProfileBoard : MonoBehaviour
                         continue;
                 }
 
-                bool Result = this.currentItems.Remove(this.currentItems[childCount]);
+                this.currentItems.Remove(this.currentItems[childCount]);
             }
             if(!profileBox.dwv)
                 this.SetTextBoard_Restore();
@@ -242,7 +242,7 @@ public partial class ProfileBoard : MonoBehaviour
                     if (temp.index == this.reasonDisposed)
                     {
                         BlogBoard_ITEM data = this.currentItems[this.selectedIndex];
-                        bool Result = this.currentItems.Remove(data);
+                        this.currentItems.Remove(data);
                         data.childFilter = data.childFilter + 1;
                         this.currentItems.Insert(this.selectedIndex, data);
                         ((global::UILabel)this.profileBox.dvn.GetComponent(typeof(global::UILabel))).text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)7528) + this.currentItems[this.selectedIndex].childFilter;
@@ -355,7 +355,7 @@ public partial class ProfileBoard : MonoBehaviour
         // without opening the camera.
         if (obj != null && obj.name == "DF_LoginMenu")
         {
-            bool isPlaySet = profileBox.dwf.Play("UI_GalaxyPhotoLoadingPop_Select");
+            profileBox.dwf.Play("UI_GalaxyPhotoLoadingPop_Select");
             photoCancel(string.Empty);
             return;
         }
@@ -364,7 +364,7 @@ public partial class ProfileBoard : MonoBehaviour
         // image arrives.
         portraitMgr.ClearFileMaterialSizeOver(1);
 
-        AsyncOperation result = Resources.UnloadUnusedAssets();
+        Resources.UnloadUnusedAssets();
         GC.Collect();
         GC.WaitForPendingFinalizers();
 
@@ -456,7 +456,7 @@ public partial class ProfileBoard : MonoBehaviour
         // time; texture must not be used after this line.
         UnityEngine.Object.DestroyImmediate(texture);
         texture = null;
-        AsyncOperation result = Resources.UnloadUnusedAssets();
+        Resources.UnloadUnusedAssets();
         GC.Collect();
         GC.WaitForPendingFinalizers();
 
@@ -481,7 +481,7 @@ public partial class ProfileBoard : MonoBehaviour
         Texture2D textureThumb = GlobalData.ScaleTexture(tempGage, this.sessionHandle, this.sessionHandle);
         UnityEngine.Object.DestroyImmediate(tempGage);
         tempGage = null;
-        AsyncOperation result2 = Resources.UnloadUnusedAssets();
+        Resources.UnloadUnusedAssets();
         GC.Collect();
         GC.WaitForPendingFinalizers();
 
@@ -558,7 +558,7 @@ public partial class ProfileBoard : MonoBehaviour
         FileInfo fileInfo = new FileInfo(filename);
         if (fileInfo.Exists)
         {
-            Coroutine coroutine = this.StartCoroutine(this.SetFileTexutre("file://" + filename));
+            this.StartCoroutine(this.SetFileTexutre("file://" + filename));
         }
         else
         {
@@ -601,7 +601,7 @@ public partial class ProfileBoard : MonoBehaviour
             this.CancelInputBoard();
         }
 
-        bool isPlaySet = NxSoundMgr.CreateObject().Play("UI_GalaxyPhotoLoadingPop_Back");
+        NxSoundMgr.CreateObject().Play("UI_GalaxyPhotoLoadingPop_Back");
     }
 
     private IEnumerator SetFileTexutre(string filename)
@@ -652,7 +652,7 @@ public partial class ProfileBoard : MonoBehaviour
             // 고해상도 리사이즈
             UnityEngine.Object.DestroyImmediate(tempTex);
             tempTex = null;
-            AsyncOperation result = Resources.UnloadUnusedAssets();
+            Resources.UnloadUnusedAssets();
             GC.Collect();
             GC.WaitForPendingFinalizers();
 
@@ -675,7 +675,7 @@ public partial class ProfileBoard : MonoBehaviour
             // 고해상도 리사이즈
             UnityEngine.Object.DestroyImmediate(tempGage);
             tempGage = null;
-            AsyncOperation result2 = Resources.UnloadUnusedAssets();
+            Resources.UnloadUnusedAssets();
             GC.Collect();
             GC.WaitForPendingFinalizers();
 
@@ -747,7 +747,7 @@ public partial class ProfileBoard : MonoBehaviour
         FileInfo fileInfo = new FileInfo(fullname);
         if (fileInfo.Exists)
         {
-            Coroutine coroutine = this.StartCoroutine(this.SetFileTexutre("file://" + fullname));
+            this.StartCoroutine(this.SetFileTexutre("file://" + fullname));
             return true;
         }
 

@@ -485,7 +485,7 @@ public partial class ProfileBoard : MonoBehaviour {
         this.isAllLoaded = false;
         this.pageIndex = 0;
         this.currentInfo.nameEnabled = 1;
-        bool ret = this.RequestBoard(2);
+        this.RequestBoard(2);
     }
 
     public void InActiveObject(Transform trans) {
@@ -529,7 +529,7 @@ public partial class ProfileBoard : MonoBehaviour {
                     this.SetBoardType(eBLOG_BOARD.nameEnabled);
                     this.currentItems.Clear();
                     this.currentInfo.Clear();
-                    bool ret = this.RequestBoard(3);
+                    this.RequestBoard(3);
                 }
             }
         } else {
@@ -537,7 +537,7 @@ public partial class ProfileBoard : MonoBehaviour {
             this.SetBoardType(eBLOG_BOARD.childLock);
             this.currentItems.Clear();
             this.currentInfo.Clear();
-            bool ret = this.RequestBoard(0);
+            this.RequestBoard(0);
         }
     }
 

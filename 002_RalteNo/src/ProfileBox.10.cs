@@ -46,7 +46,7 @@ public partial class ProfileBox : MonoBehaviour
 		{
 			uid = GlobalData.myAccountInfo.idPosition;
 		}
-		bool opened = SetProfile(uid);
+		SetProfile(uid);
 	}
 
 	// Shows the member's room background (variableDisposed) behind the profile, from the room
@@ -107,7 +107,7 @@ public partial class ProfileBox : MonoBehaviour
 			dvc[i].enabled = filled;
 			if (filled)
 			{
-				Material mat = dug.SetFilePortrait(dvb[i].gameObject, GlobalData.dataProtocol.ToggleDialog(drs, dtr[i]));
+				dug.SetFilePortrait(dvb[i].gameObject, GlobalData.dataProtocol.ToggleDialog(drs, dtr[i]));
 			}
 		}
 	}

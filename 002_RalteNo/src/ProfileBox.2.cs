@@ -332,11 +332,11 @@ public partial class ProfileBox : MonoBehaviour
 		ClearProfileLabelText();
 
 		drs = GlobalData.myAccountInfo.userId;
-		Coroutine coroutine = StartCoroutine(WaitOpenSetProfile());
+		StartCoroutine(WaitOpenSetProfile());
 		ActiveCamera(SelectionStream.ShowForm(86968) != 0);
 		// Back key input is ignored for the first second after start.
 		dun = Time.time + 1f;
-		Coroutine coroutine2 = StartCoroutine(PaneLoader.ShowForm(132055));
+		StartCoroutine(PaneLoader.ShowForm(132055));
 	}
 
 	public void ReleaseAsset()

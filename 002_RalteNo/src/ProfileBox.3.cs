@@ -62,7 +62,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 		// Result and REQ must be present and numeric. Otherwise this throws and the method stops
 		// before clearing dwg.
 		int nRetCode = int.Parse(retCode);
-		int nReqCode = int.Parse(reqCode);
+		int.Parse(reqCode);
 
 		// 100 is the only code treated as success. Any other code shows a short message, yet the
 		// reply is still cached below.
@@ -462,7 +462,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 				drw = true;
 			}
 
-			Material frameMaterial = dug.AddPhotoFrameXML(Body, "UID");
+			dug.AddPhotoFrameXML(Body, "UID");
 			SetProfileLabelText();
 			dup = true;
 			SetTitleTop(true);
@@ -659,7 +659,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 		// Only the last entry is removed. prevUid stays in the list and becomes the new last
 		// entry.
 		duf.RemoveAt(count);
-		bool bResult = SetProfile(prevUid);
+		SetProfile(prevUid);
 
 		return true;
 	}
@@ -793,7 +793,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 		float test;
 		float posX;
 
-		ZZAK_STATUS isTestUser = isZzakUser(drs);
+		isZzakUser(drs);
 		float posYBottom = -22.5f;
 
 		if(drs == GlobalData.myAccountInfo.idPosition)

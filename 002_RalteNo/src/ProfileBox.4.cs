@@ -226,7 +226,7 @@ public partial class ProfileBox : MonoBehaviour
 			}
 		}
 
-		bool f = closeAnimation.Play("Base");
+		closeAnimation.Play("Base");
 
 
 		dui = Time.time + j.SelectionStream.ShowFloat(88160);
@@ -279,7 +279,7 @@ public partial class ProfileBox : MonoBehaviour
 		// table.
 		for (int i = j.SelectionStream.ShowForm(88212); i < j.SelectionStream.ShowForm(88232); i += j.SelectionStream.ShowForm(88228))
 		{
-			Material m = dug.SetPortrait_Shadow(dvb[i].gameObject);
+			dug.SetPortrait_Shadow(dvb[i].gameObject);
 
 			((UIWidget)dvc[i]).color = Color.white;
 
@@ -288,7 +288,7 @@ public partial class ProfileBox : MonoBehaviour
 			dvd[i] = j.SelectionStream.ShowFloat(88224);
 		}
 
-		Material material = dug.SetPortrait(szUid, portraitRenderer.gameObject, "");
+		dug.SetPortrait(szUid, portraitRenderer.gameObject, "");
 
 		ActiveCamera(j.SelectionStream.ShowForm(88236) != 0 ? true : false);
 
@@ -436,7 +436,7 @@ public partial class ProfileBox : MonoBehaviour
 		layoutValues[j.SelectionStream.ShowForm(88416)] = j.SelectionStream.ShowForm(88420);
 		layoutValues[j.SelectionStream.ShowForm(88424)] = j.SelectionStream.ShowForm(88428);
 
-		ZZAK_STATUS type = isZzakUser(szUid);
+		isZzakUser(szUid);
 		ClosePopupWindow();
 
 
@@ -557,14 +557,14 @@ public partial class ProfileBox : MonoBehaviour
 		GameObject profileImgPanelE = GameObject.Find("profile_img_panel_E");
 		if (profileImgPanelE != null)
 		{
-			Material m = dug.SetPortrait(drs, profileImgPanelE, null);
+			dug.SetPortrait(drs, profileImgPanelE, null);
 		}
 
 		popupAddZzak.transform.localPosition		= new Vector3(j.SelectionStream.ShowFloat(88512), j.SelectionStream.ShowFloat(88516), j.SelectionStream.ShowFloat(88520));
 
 		popupAddZzak.GetComponent<BoxCollider>().size		= dvy;
 
-		bool f2 = popupAddZzak.GetComponent<Animation>().Play("kim202_popup_send_eff");
+		popupAddZzak.GetComponent<Animation>().Play("kim202_popup_send_eff");
 		popupAddZzak.GetComponent<AudioSource>().Play();
 
 		Enable_BtnZzak(j.SelectionStream.ShowForm(88524) != 0 ? true : false);
@@ -574,12 +574,12 @@ public partial class ProfileBox : MonoBehaviour
 
 		tipText.text			= text;
 
-		bool f3 = NxSoundMgr.CreateObject().Play(j.PaneLoader.ShowForm(132710));
+		NxSoundMgr.CreateObject().Play(j.PaneLoader.ShowForm(132710));
 
 		// The fallback voice plays only when BlogVoiceFriend reports no voice was played.
 		if(!BlogVoiceFriend())
 		{
-			bool f4 = GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(88528), j.SelectionStream.ShowFloat(88532));
+			GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(88528), j.SelectionStream.ShowFloat(88532));
 		}
 	}
 
@@ -645,28 +645,28 @@ public partial class ProfileBox : MonoBehaviour
 		case POPUP_STATUS.HEART_USE:
 			{
 				popupNotice.SetActiveRecursively(j.SelectionStream.ShowForm(88572) != 0 ? true : false );
-				bool f7 = popupNotice.GetComponent<Animation>().Play("kim202_popup_send_eff");
+				popupNotice.GetComponent<Animation>().Play("kim202_popup_send_eff");
 				popupNotice.GetComponent<BoxCollider>().size = zeroPos;
 
-				bool f8 = NxSoundMgr.CreateObject().Play(j.PaneLoader.ShowForm(132710));
+				NxSoundMgr.CreateObject().Play(j.PaneLoader.ShowForm(132710));
 			}
 			break;
 		case POPUP_STATUS.HEART_CERTIFY:
 			{
 				popupInfo.SetActiveRecursively(j.SelectionStream.ShowForm(88576) != 0 ? true : false );
-				bool f9 = popupInfo.GetComponent<Animation>().Play("kim202_popup_send_eff");
+				popupInfo.GetComponent<Animation>().Play("kim202_popup_send_eff");
 				popupInfo.GetComponent<BoxCollider>().size = zeroPos;
 
-				bool f10 = NxSoundMgr.CreateObject().Play(j.PaneLoader.ShowForm(132710));
+				NxSoundMgr.CreateObject().Play(j.PaneLoader.ShowForm(132710));
 			}
 			break;
 		case POPUP_STATUS.HEART_CERTIFY_VIP:
 			{
 				popupConfirm.SetActiveRecursively(j.SelectionStream.ShowForm(88580) != 0 ? true : false );
-				bool f11 = popupConfirm.GetComponent<Animation>().Play("kim202_popup_send_eff");
+				popupConfirm.GetComponent<Animation>().Play("kim202_popup_send_eff");
 				popupConfirm.GetComponent<BoxCollider>().size = zeroPos;
 
-				bool f12 = NxSoundMgr.CreateObject().Play(j.PaneLoader.ShowForm(132710));
+				NxSoundMgr.CreateObject().Play(j.PaneLoader.ShowForm(132710));
 			}
 			break;
 		case POPUP_STATUS.RESULT_HEART_GOLD_MISS:
@@ -682,10 +682,10 @@ public partial class ProfileBox : MonoBehaviour
 
 
 				popupMessage.SetActiveRecursively(j.SelectionStream.ShowForm(88600) != 0 ? true : false );
-				bool f13 = popupMessage.GetComponent<Animation>().Play("kim202_popup_send_eff");
+				popupMessage.GetComponent<Animation>().Play("kim202_popup_send_eff");
 				popupMessage.GetComponent<BoxCollider>().size = zeroPos;
 
-				bool f14 = NxSoundMgr.CreateObject().Play(j.PaneLoader.ShowForm(132710));
+				NxSoundMgr.CreateObject().Play(j.PaneLoader.ShowForm(132710));
 			}
 			break;
 		}
@@ -729,19 +729,19 @@ public partial class ProfileBox : MonoBehaviour
 		Transform t = FindChildObject(popupGiftStar.transform, "kim202_popup_confirm_star");
 		if (t != null)
 		{
-			bool f15 = t.animation.Play();
+			t.animation.Play();
 
 			t = FindChildObject(t, "Star");
 			if (t != null)
 			{
-				bool f16 = t.animation.Play();
+				t.animation.Play();
 			}
 		}
 
 		t = FindChildObject(popupGiftStar.transform, "Star");
 		if (t != null)
 		{
-			bool f17 = t.animation.Play();
+			t.animation.Play();
 		}
 
 		t = FindChildObject(popupGiftStar.transform, "btn1_confirm_02");
@@ -763,14 +763,14 @@ public partial class ProfileBox : MonoBehaviour
 			}
 		}
 
-		bool f18 = popupGiftStar.animation.Play("kim202_popup_send_eff");
+		popupGiftStar.animation.Play("kim202_popup_send_eff");
 
-		bool f19 = NxSoundMgr.CreateObject().Play(j.PaneLoader.ShowForm(132801));
+		NxSoundMgr.CreateObject().Play(j.PaneLoader.ShowForm(132801));
 
 		// The fallback voice plays only when BlogVoiceGift reports no voice was played.
 		if(!BlogVoiceGift())
 		{
-			bool fr = GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(88656), j.SelectionStream.ShowFloat(88660));
+			GlobalMusicManager.Instance.OpenVoice((eVOICE)j.SelectionStream.ShowForm(88656), j.SelectionStream.ShowFloat(88660));
 		}
 	}
 
@@ -964,7 +964,7 @@ public partial class ProfileBox : MonoBehaviour
                 if (dwe.profilebox == null)
                     dwe.profilebox = this;
 
-                bool p = dwe.SetProfileMaster(drs, captionCollection, nameCount, queryCache);
+                dwe.SetProfileMaster(drs, captionCollection, nameCount, queryCache);
                 drx.active = j.SelectionStream.ShowForm(88928) != 0 ? true : false;
 			}
 
@@ -985,7 +985,7 @@ public partial class ProfileBox : MonoBehaviour
 				if (surfingObj != null)
 				{
 					dwe = surfingObj.GetComponent<SurfingBox>();
-					bool v = dwe.ComebackBlog();
+					dwe.ComebackBlog();
 				}
 			}
 

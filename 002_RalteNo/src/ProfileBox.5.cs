@@ -274,7 +274,7 @@ public partial class ProfileBox : MonoBehaviour
 		string retrun = returnNode.InnerText;
 
 		int com = int.Parse(command);
-		int ret = int.Parse(retrun);
+		int.Parse(retrun);
 
 		string informTxt = null;
 		XmlNode inform = root.SelectSingleNode("CHAR_INFORM");
@@ -300,7 +300,7 @@ public partial class ProfileBox : MonoBehaviour
 			//친구삭제
 			else if (dxc == 1)
 			{
-				int friendCount = GlobalData.PHM.UseBaseHeart();
+				GlobalData.PHM.UseBaseHeart();
 			}
 
 			//짝 여부 체크
@@ -562,7 +562,7 @@ public partial class ProfileBox : MonoBehaviour
 		string retrun = returnNode.InnerText;
 
 		int com = int.Parse(command);
-		int ret = int.Parse(retrun);
+		int.Parse(retrun);
 
 		//성공시
 		if (com == 3121)
@@ -571,13 +571,13 @@ public partial class ProfileBox : MonoBehaviour
 
 			OpenPopupWindow(POPUP_STATUS.HEART_CERTIFY);
 
-			int tmSec = duc.UseBaseHeart();
+			duc.UseBaseHeart();
 
 			GlobalData.AddChannelUser(captionCollection);
 
 			if ((int)isZzakUser(drs) == 1)
 			{
-				bool enable = Reset_ZzakHeartTime(drs);
+				Reset_ZzakHeartTime(drs);
 			}
 		}
 		else
@@ -628,7 +628,7 @@ public partial class ProfileBox : MonoBehaviour
 		string retrun = returnNode.InnerText;
 
 		int com = int.Parse(command);
-		int ret = int.Parse(retrun);
+		int.Parse(retrun);
 
 		//성공시
 		if (com == 3151)
@@ -697,19 +697,19 @@ public partial class ProfileBox : MonoBehaviour
 		if (bCast)
 		{
 			// In cast mode each label gets a fixed key instead of a profile value.
-			UILabel label = SetProfileText(dxe[0], "LastName", dxg[0]);
-			UILabel label2 = SetProfileText(dxe[1], "FirstName", dxg[1]);
-			UILabel label3 = SetProfileText(dxe[2], "BloodType", dxg[2]);
-			UILabel label4 = SetProfileText(dxe[3], "BirthPlace", dxg[3]);
-			UILabel label5 = SetProfileText(dxe[4], "Birthday", dxg[4]);
+			SetProfileText(dxe[0], "LastName", dxg[0]);
+			SetProfileText(dxe[1], "FirstName", dxg[1]);
+			SetProfileText(dxe[2], "BloodType", dxg[2]);
+			SetProfileText(dxe[3], "BirthPlace", dxg[3]);
+			SetProfileText(dxe[4], "Birthday", dxg[4]);
 		}
 		else
 		{
-			UILabel label = SetProfileText(dxe[0], GetProfileText_NodeArea(rootHandler), dxf[0]);
-			UILabel label2 = SetProfileText(dxe[1], GetProfileText_NodeHeight(reasonMap), dxf[1]);
-			UILabel label3 = SetProfileText(dxe[2], GetProfileText_NodeJob(valuesMap), dxf[2]);
-			UILabel label4 = SetProfileText(dxe[3], GetProfileText_NodeHobby(outputEnabled), dxf[3]);
-			UILabel label5 = SetProfileText(dxe[4], GlobalData.GetGradeText(int.Parse(childVersion), childFilter), dxf[4]);
+			SetProfileText(dxe[0], GetProfileText_NodeArea(rootHandler), dxf[0]);
+			SetProfileText(dxe[1], GetProfileText_NodeHeight(reasonMap), dxf[1]);
+			SetProfileText(dxe[2], GetProfileText_NodeJob(valuesMap), dxf[2]);
+			SetProfileText(dxe[3], GetProfileText_NodeHobby(outputEnabled), dxf[3]);
+			SetProfileText(dxe[4], GlobalData.GetGradeText(int.Parse(childVersion), childFilter), dxf[4]);
 		}
 		dxh = bCast;
 	}

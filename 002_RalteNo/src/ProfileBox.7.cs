@@ -51,7 +51,7 @@ public partial class ProfileBox : MonoBehaviour
 			}
 			screen_child = screen_child + 1;
 		}
-		bool pressResult = dve.m_iconsAnimation.Play("MapIcon_Noti_Ok");
+		dve.m_iconsAnimation.Play("MapIcon_Noti_Ok");
 	}
 	
 	/// <summary>Determines whether the specified item code is one of the wish items.</summary>
@@ -310,7 +310,7 @@ public partial class ProfileBox : MonoBehaviour
 		if(!dti.active) {
 			dti.SetActiveRecursively(true);
 			dti.transform.localPosition = new Vector3(0f, 15f, 0f);
-			bool w = dti.animation.Play("Anim_ProfileOn");
+			dti.animation.Play("Anim_ProfileOn");
 		}
 		ShowCommunityBtn(true);
 		ShowWishItem();
@@ -363,21 +363,21 @@ public partial class ProfileBox : MonoBehaviour
 	
 	/// <summary>Clears the profile label text.</summary>
 	private void ClearProfileLabelText() {
-		UILabel uiavg1 = SetProfileText(dxe[0], string.Empty, dxf[0]);
-		UILabel uiavg2 = SetProfileText(dxe[1], string.Empty, dxf[1]);
-		UILabel uiavg3 = SetProfileText(dxe[2], string.Empty, dxf[2]);
-		UILabel uiavg4 = SetProfileText(dxe[3], string.Empty, dxf[3]);
-		UILabel uiavg5 = SetProfileText(dxe[4], string.Empty, dxf[4]);
-		UILabel uirank = SetProfileText("Label_My_record", string.Empty);
-		UILabel uimyCount = SetProfileText("Label_My_Name", string.Empty);
-		UILabel uimyName = SetProfileText("Label_Special_5", string.Empty);
-		UILabel uimyContent = SetProfileText("Label_Special_Content", string.Empty);
-		UILabel uispecial = SetProfileText("Label_Score_1", string.Empty);
-		UILabel uiscore3 = SetProfileText("Label_Score_2", string.Empty);
-		UILabel uiscore4 = SetProfileText("Label_Score_3", string.Empty);
-		UILabel uiscore5 = SetProfileText("Label_Score_4", string.Empty);
-		UILabel uiresult = SetProfileText("Label_Score_5", string.Empty);
-		bool _friend = SetFavoriteInfo(string.Empty, string.Empty);
+		SetProfileText(dxe[0], string.Empty, dxf[0]);
+		SetProfileText(dxe[1], string.Empty, dxf[1]);
+		SetProfileText(dxe[2], string.Empty, dxf[2]);
+		SetProfileText(dxe[3], string.Empty, dxf[3]);
+		SetProfileText(dxe[4], string.Empty, dxf[4]);
+		SetProfileText("Label_My_record", string.Empty);
+		SetProfileText("Label_My_Name", string.Empty);
+		SetProfileText("Label_Special_5", string.Empty);
+		SetProfileText("Label_Special_Content", string.Empty);
+		SetProfileText("Label_Score_1", string.Empty);
+		SetProfileText("Label_Score_2", string.Empty);
+		SetProfileText("Label_Score_3", string.Empty);
+		SetProfileText("Label_Score_4", string.Empty);
+		SetProfileText("Label_Score_5", string.Empty);
+		SetFavoriteInfo(string.Empty, string.Empty);
 		dur.enabled = false;
 		dtj.SetActiveRecursively(false);
 	}
@@ -416,7 +416,7 @@ public partial class ProfileBox : MonoBehaviour
 		string _area = string.Empty;
 		// Entries in GlobalData.myAccountInfo.aud take priority. On a miss, TryGetValue leaves _area null,
 		// so the code falls through to the numeric codes.
-		bool _area_id = GlobalData.myAccountInfo.aud.TryGetValue(text, out _area);
+		GlobalData.myAccountInfo.aud.TryGetValue(text, out _area);
 		if(_area != null) return _area;
 		// int.Parse throws on null or non-numeric text that is not found in aud.
 		int idx = int.Parse(text);
@@ -677,7 +677,7 @@ public partial class ProfileBox : MonoBehaviour
 	/// <summary>Called when the photo album has been loaded.</summary>
 	/// <param name="obj">Loaded album object.</param>
 	public void PhotoAlbumLoaded(GameObject obj) {
-		Coroutine _wait = StartCoroutine(WaitOpenPhotoBoard());
+		StartCoroutine(WaitOpenPhotoBoard());
 	}
 	
 	/// <summary>Waits until the photo board may be opened.</summary>

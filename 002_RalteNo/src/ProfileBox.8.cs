@@ -83,7 +83,7 @@ public partial class ProfileBox : MonoBehaviour {
 
         if ( GlobalData.ajc != 0 )
         {
-            Material mtrl = dug.AddPhotoFrameUser( drs, GlobalData.ajc);
+            dug.AddPhotoFrameUser( drs, GlobalData.ajc);
         }
 
         // In broadcast state the poster fields are copied from GlobalData.BroadCastInfo, and a missing
@@ -299,7 +299,7 @@ public partial class ProfileBox : MonoBehaviour {
         yield return new WaitForSeconds( 0.3f);
         dul = false;
 
-        bool isSuccess = SetProfile( drs);
+        SetProfile( drs);
 
         yield return new WaitForSeconds( 0.85f); 
 
@@ -533,7 +533,7 @@ public partial class ProfileBox : MonoBehaviour {
         // Status and Token must both be integer text; a missing node or a non-numeric value throws
         // here, because these lines sit outside the try block.
         int stateValue  = int.Parse( stateResult);
-        int tokenValue  = int.Parse( accessPath);
+        int.Parse( accessPath);
 
         // A status of 0 means the memo was stored. Any other value is reported to the player as
         // code 3, and the local mailbox count is left unchanged.
@@ -578,7 +578,7 @@ public partial class ProfileBox : MonoBehaviour {
         // return value tells whether that was the case, not whether the voice opened.
         if( GeneralItemTable.GetVoiceMaster(GlobalData.ajw) == drs)
         {
-            bool result = GlobalMusicManager.Instance.OpenVoice( eVOICE.GIFT);
+            GlobalMusicManager.Instance.OpenVoice( eVOICE.GIFT);
             return true;
         }
 
@@ -590,7 +590,7 @@ public partial class ProfileBox : MonoBehaviour {
     {
         if( GeneralItemTable.GetVoiceMaster(GlobalData.ajw) == drs)
         {
-            bool result = GlobalMusicManager.Instance.OpenVoice( eVOICE.FRIEND);
+            GlobalMusicManager.Instance.OpenVoice( eVOICE.FRIEND);
             return true;
         }
 

@@ -112,7 +112,7 @@ public partial class ProfileBox : MonoBehaviour {
 		dtj.SetActiveRecursively(false);
 
 		//근처 zzak을 찾는 모드
-		bool bSurfingMode = SurfingZzakMode(false);
+		SurfingZzakMode(false);
 		
 		HidePresentClothBox();
 		
@@ -135,9 +135,9 @@ public partial class ProfileBox : MonoBehaviour {
 		Avata3D_Close();
 		
 		// The close coroutine is started only after the 3D avatar and UI have been closed above.
-		Coroutine check = StartCoroutine(dwl);
+		StartCoroutine(dwl);
 		
-		bool isSoundPlayed = GlobalMusicManager.Instance.OpenVoiceRnd(eVOICE.eVOICE_CLOSE, (int)eQuit, GlobalData.ahu.LoadVocabulary((int)TextTableStates.VOCABULARY_MINI_ALBUM));
+		GlobalMusicManager.Instance.OpenVoiceRnd(eVOICE.eVOICE_CLOSE, (int)eQuit, GlobalData.ahu.LoadVocabulary((int)TextTableStates.VOCABULARY_MINI_ALBUM));
 	}
 	#endregion
 	
@@ -210,14 +210,14 @@ public partial class ProfileBox : MonoBehaviour {
 	{
 		if(bPlay)
 		{
-			bool bResult0 = dth.GetComponent<Animation>().Play();
-			bool bResult1 = dtw.GetComponent<Animation>().Play();
-			bool bResult2 = dtx.GetComponent<Animation>().Play();
-			bool bResult3 = messageMap.GetComponent<Animation>().Play();
+			dth.GetComponent<Animation>().Play();
+			dtw.GetComponent<Animation>().Play();
+			dtx.GetComponent<Animation>().Play();
+			messageMap.GetComponent<Animation>().Play();
 			
 			if(dti.active)
 			{
-				bool bResult6 = dti.animation.Play("XGUI_MiniAlbum_Right");
+				dti.animation.Play("XGUI_MiniAlbum_Right");
 			}
 			
 			// A y offset of exactly -100 on the draggable camera selects the top variant of the
@@ -225,7 +225,7 @@ public partial class ProfileBox : MonoBehaviour {
 			if(drx.GetComponent<UIDraggableCamera>().scale.y == -100)
 			{
 				//블로그 close 에니메이션
-				bool bResult5 = dvf.childFilter.GetComponent<Animation>().Play("SST_blog_Close_Top");
+				dvf.childFilter.GetComponent<Animation>().Play("SST_blog_Close_Top");
 			}
 			else
 			{
@@ -442,7 +442,7 @@ public partial class ProfileBox : MonoBehaviour {
 		
 		XmlNode codeNode = root.SelectSingleNode("code");
 		string strCode = codeNode.InnerText;
-		int nState = int.Parse(strState);
+		int.Parse(strState);
 		int nCode = int.Parse(strCode);
 		
 		if(nCode == 0)
@@ -655,7 +655,7 @@ public partial class ProfileBox : MonoBehaviour {
 		
 		pathID.SetActiveRecursively(true);
 		pathID.GetComponent<Animation>().Play();
-		bool btnSound = dwf.Play(SndPath.GUI + "eff_0_open");
+		dwf.Play(SndPath.GUI + "eff_0_open");
 	}
 
 	void BtnProc_MiniAlbumPayPopup(GameObject obj)
@@ -759,7 +759,7 @@ public partial class ProfileBox : MonoBehaviour {
 		captionPosition.SetActiveRecursively(true);
 		
 		captionPosition.GetComponent<Animation>().Play();
-		bool btnSound = NxSoundMgr.CreateObject().Play(SndPath.GUI + "eff_0_open");
+		NxSoundMgr.CreateObject().Play(SndPath.GUI + "eff_0_open");
 	}
 	
 	void BtnProc_StarShop(GameObject obj)
@@ -933,7 +933,7 @@ public partial class ProfileBox : MonoBehaviour {
 			
 			dvj.SetPopupBack(ShortTimeMessage.eMSGBACK.MSGBACK_TIMELEFT_YN);
 			
-			bool bSurfingMode = dvj.ActivePortrait(dvj.popup.root.transform,0.5f,0.77f,drs,DB_PROFILE.NAME_AVATA+queryCache);
+			dvj.ActivePortrait(dvj.popup.root.transform,0.5f,0.77f,drs,DB_PROFILE.NAME_AVATA+queryCache);
 			dvj.popup.iconSprite.transform.localScale = new Vector3(30,30,0);//카메라가 속한 화분의 스프라이트 크기
 			dvj.popup.infoLabel.transform.localPosition = new Vector3(-15,7,0);//카메라 스톡이미지 위치
 			dvj.ShowBlackMask();

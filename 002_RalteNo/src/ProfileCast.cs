@@ -96,8 +96,8 @@ public class ProfileCast : MonoBehaviour
 			posterMenuLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)6308);
 		
 		posterMenuPopup.SetActiveRecursively(true);
-		bool ok1 = posterMenuPopup.GetComponent<Animation>().Play();
-		bool ok2 = profileBox.dwf.Play("Stop");
+		posterMenuPopup.GetComponent<Animation>().Play();
+		profileBox.dwf.Play("Stop");
 
 		// A null posterLinkUrl tells the response handlers that the request concerns the image,
 		// not the link.
@@ -136,8 +136,8 @@ public class ProfileCast : MonoBehaviour
 		// This is reset so that the first focus can clear the hint text.
 		posterUrlEditing = false;
 		posterUrlPopup.SetActiveRecursively(true);
-		bool ok1 = posterUrlPopup.GetComponent<Animation>().Play();
-		bool ok2 = profileBox.dwf.Play("Stop");
+		posterUrlPopup.GetComponent<Animation>().Play();
+		profileBox.dwf.Play("Stop");
 	}
 
 	private void BtnProc_EditPosterPopup(GameObject obj)
@@ -206,7 +206,7 @@ public class ProfileCast : MonoBehaviour
 		dyw.InActivePopupBox();
 		dyw.ActiveCam(true);
 		posterUrlPopup.SetActiveRecursively(true);
-		bool ok1 = posterUrlPopup.GetComponent<Animation>().Play();
+		posterUrlPopup.GetComponent<Animation>().Play();
 	}
 
 	private void BtnProc_EditRemove(GameObject obj)
@@ -258,7 +258,7 @@ public class ProfileCast : MonoBehaviour
 			showBallon = true;
 			// StartCoroutine runs the coroutine up to its first yield, so posterLoading is already
 			// true when this returns.
-			Coroutine ok = StartCoroutine(CoProc_PosterTexutre(bi.dataCount, uid));
+			StartCoroutine(CoProc_PosterTexutre(bi.dataCount, uid));
 			return true;
 		}
 
@@ -296,7 +296,7 @@ public class ProfileCast : MonoBehaviour
 			if(!di.Exists)
 				di.Create();
 			
-			bool ok = UIRoulette.SaveFileWWW(cachePath, cache);
+			UIRoulette.SaveFileWWW(cachePath, cache);
 		}
 
 		if(cache != null)
@@ -321,9 +321,9 @@ public class ProfileCast : MonoBehaviour
 								for(int i = 0; i < 4; i += 3)
 									profileBox.dtl[i].gameObject.SetActiveRecursively(true);
 								
-								bool ok2 = profileBox.dtk.animation.Play();
+								profileBox.dtk.animation.Play();
 
-								bool ok1 = GlobalMusicManager.Instance.OpenVoiceRndom(eVOICE.VOICE_VIPASIS_A, 1, 0.1f);
+								GlobalMusicManager.Instance.OpenVoiceRndom(eVOICE.VOICE_VIPASIS_A, 1, 0.1f);
 							}
 						}
 					}
@@ -388,7 +388,7 @@ public class ProfileCast : MonoBehaviour
 	{
 		// Unused assets and managed memory are freed before the gallery plugin runs, because the
 		// photo load that follows can be large.
-		AsyncOperation asyncOperation = Resources.UnloadUnusedAssets();
+		Resources.UnloadUnusedAssets();
 		System.GC.Collect();
 		System.GC.WaitForPendingFinalizers();
 		
@@ -417,7 +417,7 @@ public class ProfileCast : MonoBehaviour
 		// A path that does not exist is reported the same way as a cancel.
 		if(fi.Exists)
 		{
-			Coroutine ok = StartCoroutine(SetFileTexutre("file://" + filepaths));
+			StartCoroutine(SetFileTexutre("file://" + filepaths));
 		}
 		else
 		{
@@ -560,7 +560,7 @@ public class ProfileCast : MonoBehaviour
 		// int.Parse throws on non-numeric text, and a missing ServerRet or ReturnCode node throws
 		// before this point.
 		int getSvr	= int.Parse(svrResult);
-		int getRet  = int.Parse(retResult);
+		int.Parse(retResult);
 		
 		if(getSvr == 0)
 		{
@@ -624,7 +624,7 @@ public class ProfileCast : MonoBehaviour
 		XmlNode retCode = res.SelectSingleNode("ReturnCode");
 		string retResult = retCode.InnerText;
 		int getSvr	= int.Parse(svrResult);
-		int getRet  = int.Parse(retResult);
+		int.Parse(retResult);
 		
 		if(getSvr == 0)
 		{
@@ -648,7 +648,7 @@ public class ProfileCast : MonoBehaviour
 
 				showBallon = true;
 				// This starts the coroutine without checking posterLoading.
-				Coroutine ok = StartCoroutine(CoProc_PosterTexutre(ProfileBox.GetPosterDefaultUrl(), posterUid));
+				StartCoroutine(CoProc_PosterTexutre(ProfileBox.GetPosterDefaultUrl(), posterUid));
 			}
 		}
 		else
@@ -669,7 +669,7 @@ public class ProfileCast : MonoBehaviour
 		fi = new FileInfo(filepath);
 		if(fi.Exists)
 		{
-			Coroutine ok = StartCoroutine(SetFileTexutre("file://" + filepath));
+			StartCoroutine(SetFileTexutre("file://" + filepath));
 		}
 	}
 	

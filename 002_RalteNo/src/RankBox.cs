@@ -404,9 +404,9 @@ public partial class RankBox : MonoBehaviour
 				TimeSpan minuteInfo = GlobalData.ajb - GlobalData.GetServerTime();
 				if  ( minuteInfo.TotalMinutes > j.SelectionStream.gpq(93972) )
 				{
-					Material fmat	= portraitMgr.AddPhotoFrameUser ( GlobalData.myAccountInfo.idPosition, GlobalData.ajc );
+					portraitMgr.AddPhotoFrameUser ( GlobalData.myAccountInfo.idPosition, GlobalData.ajc );
 
-					Material fmat1	= portraitMgr.SetPhotoFrameUid( uid, uiTexOBJ );
+					portraitMgr.SetPhotoFrameUid( uid, uiTexOBJ );
 
 				}
 				else			GlobalData.ajc	= j.SelectionStream.ShowForm(93980);
@@ -424,7 +424,7 @@ public partial class RankBox : MonoBehaviour
 	private void 	Set_MyPortrait ( Texture tex	)
 	{
 		// 개인 초상
-		bool find = SetPortrait_tex( GlobalData.myAccountInfo.idPosition, myPortrait, tex );
+		SetPortrait_tex( GlobalData.myAccountInfo.idPosition, myPortrait, tex );
 	}
 
 	//--
@@ -539,7 +539,7 @@ public partial class RankBox : MonoBehaviour
 		// lists are already held.
 		if ( holdUpdate == false)
 		{
-			int b = ChangeTab_Toggle( startTab );
+			ChangeTab_Toggle( startTab );
 		}
 		
 	}
@@ -808,9 +808,9 @@ public partial class RankBox : MonoBehaviour
 		GameObject to	= GameObject.Find( j.PaneLoader.ShowForm(40672) );
 		if ( to )
 		{
-			Coroutine coroutine = StartCoroutine(WaitCloseCamera());
+			StartCoroutine(WaitCloseCamera());
 			ProfileBox pbox	= to.GetComponent<ProfileBox>();
-            bool bRes		= pbox.SetProfile( profileUid );
+            pbox.SetProfile( profileUid );
 		}
 		else if( !profileLoading )
 		{
@@ -879,9 +879,9 @@ public partial class RankBox : MonoBehaviour
 		lessStarPopup.SetActiveRecursively(j.SelectionStream.ShowForm(94404) != 0);
 
 		// Play Animation.
-		bool bRes = lessStarPopup.GetComponent<Animation>().Play();
+		lessStarPopup.GetComponent<Animation>().Play();
 		
-		bool bRes1	= NxSoundMgr.CreateObject ().Play(j.PaneLoader.ShowForm(33589));
+		NxSoundMgr.CreateObject ().Play(j.PaneLoader.ShowForm(33589));
 	}
 	
 	/// <summary>
@@ -1028,7 +1028,7 @@ public partial class RankBox : MonoBehaviour
 					{
 						if ( tabLockTime == j.SelectionStream.gpp(94472) ) 
 						{	
-							int pm = ChangeTab_Toggle( j.SelectionStream.ShowForm(94476) );
+							ChangeTab_Toggle( j.SelectionStream.ShowForm(94476) );
 
 						}
 					}
@@ -1038,7 +1038,7 @@ public partial class RankBox : MonoBehaviour
 					{
 						if ( tabLockTime == j.SelectionStream.gpp(94484) ) 
 						{	
-							int sb = ChangeTab_Toggle(  j.SelectionStream.ShowForm(94488) );
+							ChangeTab_Toggle(  j.SelectionStream.ShowForm(94488) );
 
 						}
 					}
@@ -1048,7 +1048,7 @@ public partial class RankBox : MonoBehaviour
 					{
 						if ( tabLockTime == j.SelectionStream.gpp(94496) ) 
 						{	
-							int si = ChangeTab_Toggle(  j.SelectionStream.ShowForm(94500) );
+							ChangeTab_Toggle(  j.SelectionStream.ShowForm(94500) );
 						}
 					}
 					
@@ -1058,7 +1058,7 @@ public partial class RankBox : MonoBehaviour
 					{
 						if ( tabLockTime == j.SelectionStream.gpp(94508) ) 
 						{	
-							int st = ChangeTab_Toggle(  j.SelectionStream.ShowForm(94512) );
+							ChangeTab_Toggle(  j.SelectionStream.ShowForm(94512) );
 						}
 					}
 					break;
@@ -1219,7 +1219,7 @@ public partial class RankBox : MonoBehaviour
 							}
 							break;
 						case 2:
-							Material mat	= portraitMgr.SetPortrait( rankInfo.uid, child, rankInfo.portrait );
+							portraitMgr.SetPortrait( rankInfo.uid, child, rankInfo.portrait );
 							
 							break;
 						case 3:
@@ -1735,7 +1735,7 @@ public partial class RankBox : MonoBehaviour
 						lab = temp.GetComponent<UILabel>();
 						break;
 					case 1:
-						Material mat	= portraitMgr.SetPortrait( rankInfo.uid, temp.gameObject, rankInfo.portrait );
+						portraitMgr.SetPortrait( rankInfo.uid, temp.gameObject, rankInfo.portrait );
 						break;
 					case 2:
 						spr = child;

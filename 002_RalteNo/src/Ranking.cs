@@ -19,7 +19,7 @@ public class Ranking : MonoBehaviour
 
     void Start()
     {
-        var task = Resources.UnloadUnusedAssets();
+        Resources.UnloadUnusedAssets();
         SetScreen();
     }
 
@@ -68,7 +68,7 @@ public class Ranking : MonoBehaviour
 
     void ReleaseAssets()
     {
-        var task = Resources.UnloadUnusedAssets();
+        Resources.UnloadUnusedAssets();
         System.GC.Collect();
         System.GC.WaitForPendingFinalizers();
     }

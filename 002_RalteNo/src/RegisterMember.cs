@@ -660,7 +660,7 @@ public partial class RegisterMember : MonoBehaviour
 					_clausesViewObj[i].active = false;
 
 			}
-			bool temp = _clausesPanelAni.Play();
+			_clausesPanelAni.Play();
 			_clausesState = eCLAUSES_STATE.PlayAni;
 			break;
 		case eCLAUSES_STATE.PlayAni:
@@ -857,7 +857,7 @@ public partial class RegisterMember : MonoBehaviour
 			_region.SetActiveRecursively(true);
 			_regionGuide.SetActiveRecursively(true);
 			_regionViewObj.active = false;
-			bool temp = _regionAni.Play();
+			_regionAni.Play();
 
 			_regionState = eREGION_STATE.Type_PLAY_ANI;
 			break;
@@ -1015,7 +1015,7 @@ public partial class RegisterMember : MonoBehaviour
 			_heightGuide.SetActiveRecursively(true);
 
 			_heightViewObj.active = false;
-			bool temp = _heightAni.Play();
+			_heightAni.Play();
 
 			_heightState = eHEIGHT_STATE.Type_PLAY_ANI;
 			break;
@@ -1094,7 +1094,7 @@ public partial class RegisterMember : MonoBehaviour
 		case eBLOOD_STATE.Type_LOADING:
 			_blood.SetActiveRecursively(true);
 
-			bool temp = _bloodAni.Play();
+			_bloodAni.Play();
 			_bloodState = eBLOOD_STATE.Type_PLAY_ANI;
 			break;
 		case eBLOOD_STATE.Type_PLAY_ANI:
@@ -1181,7 +1181,7 @@ public partial class RegisterMember : MonoBehaviour
 			_styleGuide.SetActiveRecursively(true);
 
 			_styleViewObj.active = false;
-			bool temp = _styleAni.Play();
+			_styleAni.Play();
 
 			_styleState = eSTYLE_STATE.Type_PLAY_ANI;
 
@@ -1275,7 +1275,7 @@ public partial class RegisterMember : MonoBehaviour
 			_job.SetActiveRecursively(true);
 			_jobGuide.SetActiveRecursively(true);
 			_jobViewObj.active = false;
-			bool temp = _jobAni.Play();
+			_jobAni.Play();
 
 			_jobState = eJOB_STATE.Type_PLAY_ANI;
 			break;
@@ -1345,7 +1345,7 @@ public partial class RegisterMember : MonoBehaviour
 			_hobby.SetActiveRecursively(true);
 			_hobbyGuide.SetActiveRecursively(true);
 			_hobbyViewObj.active = false;
-			bool temp = _hobbyAni.Play();
+			_hobbyAni.Play();
 
 			_hobbyState = eHOBBY_STATE.Type_PLAY_ANI;
 			break;
@@ -1419,7 +1419,7 @@ public partial class RegisterMember : MonoBehaviour
 			_interest.SetActiveRecursively(true);
 			_interestGuide.SetActiveRecursively(true);
 			_interestViewObj.active = false;
-			bool temp = _interestAni.Play();
+			_interestAni.Play();
 
 			_interestState = eINTEREST_STATE.Type_PLAY_ANI;
 			break;
@@ -1501,7 +1501,7 @@ public partial class RegisterMember : MonoBehaviour
 			_idealGuide.SetActiveRecursively(true);
 
 			_idealViewObj.active = false;
-			bool temp = _idealAni.Play();
+			_idealAni.Play();
 
 			_idealState = eIDEAL_STATE.Type_PLAY_ANI;
 
@@ -1885,7 +1885,7 @@ public partial class RegisterMember : MonoBehaviour
 		string successCode = successCodeNode.InnerText;
 
 		int ncmdCode = int.Parse(cmdCode);
-		int nsuccessCode = int.Parse(successCode);
+		int.Parse(successCode);
 		if (ncmdCode == (int)eGAME_REQUEST.REQUEST_PORTRAIT_REMOVE) {
 			_removePhotoCount += 1;
 			RemoveServerPhoto();
@@ -2067,7 +2067,7 @@ public partial class RegisterMember : MonoBehaviour
 
 		_recommWindow.SetActiveRecursively(true);
 		
-		bool temp = _recommWindow.GetComponent<Animation>().Play();
+		_recommWindow.GetComponent<Animation>().Play();
 	}
 
 	/// <summary>
@@ -2508,7 +2508,7 @@ public partial class RegisterMember : MonoBehaviour
 		UILabel label = GameObject.Find(_MessageWnd.name + "/AlertWnd_text").GetComponent<UILabel>();
 		label.text = desc;
 		
-		bool temp = _MessageWnd.animation.Play();
+		_MessageWnd.animation.Play();
 		NxSoundMgr.CreateObject().Play("FirstRunPanel");
 	}
 

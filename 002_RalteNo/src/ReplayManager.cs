@@ -228,7 +228,7 @@ public class ReplayManager : MonoBehaviour
 
 		MemoryStream inputStream = GlobalData.MS;
 		
-		long readPos = inputStream.Seek(0, SeekOrigin.Begin);
+		inputStream.Seek(0, SeekOrigin.Begin);
 		status.version = ReadInt32(inputStream);
 		status.songID = ReadInt32(inputStream);
 		status.param = ReadInt32(inputStream);
@@ -253,7 +253,7 @@ public class ReplayManager : MonoBehaviour
 		
 		// List를 저장.
 		replayData = new byte[numList];
-		int realLength = inputStream.Read(replayData, 0, numList);
+		inputStream.Read(replayData, 0, numList);
 		
 		status.feverStart = ReadInt16(inputStream);
 		status.feverEnd = ReadInt16(inputStream);

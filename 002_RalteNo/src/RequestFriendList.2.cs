@@ -19,7 +19,7 @@ public partial class RequestFriendList
 		GlobalData.friendListData.Clear();
 		GlobalData.consentList.Clear();
 		foreach (XmlNode friendNode in nodeItem.ChildNodes) {
-			bool added = FriendList_XmlParsing(friendNode);
+			FriendList_XmlParsing(friendNode);
 		}
 		ShowCancelFriends();
 		return true;
@@ -32,7 +32,7 @@ public partial class RequestFriendList
 	void Recv_sendReqMatchUserInfo(string xmlData, string uid) {
 		XmlNode nodeItem = alert.CheckResponse(xmlData);
 		if (nodeItem != null) {
-			bool added = FriendList_XmlParsing(nodeItem);
+			FriendList_XmlParsing(nodeItem);
 		}
 		else
 			Error_sendsendReqFriendInfo(uid);

@@ -37,7 +37,7 @@ public partial class RequestFriendList : MonoBehaviour {
 		GlobalData.dataProtocol.ProcessDatabase(GlobalData.youServerUID, new NetCommander.RecvFuncXML(Recv_sendReqFriendList), new NetCommander.ErrorFunc(Error_sendReqFriendList));
 	}
 	void Recv_sendReqFriendList(string xmlData) {
-		bool bFrinedSchuccess = Recv_ReqFriendList(xmlData);
+		Recv_ReqFriendList(xmlData);
 	}
 
 	void ShowCancelFriends() {

@@ -70,7 +70,7 @@ public class SFParser
 		}
 
 		/* === Load Beat(Beats per Second) === */
-		short beatRaw = br.ReadInt16();
+		br.ReadInt16();
 		float rBPS = br.ReadSingle();
 		noteSheet._BPS = rBPS;
 		// BPM is derived as 60 / BPS * 1000, so a stored 500.0 gives 120 BPM; a stored 0 yields
@@ -112,16 +112,16 @@ public class SFParser
 
 					// This value is read only to keep the stream aligned; each note record is 15
 					// bytes in all.
-					int strPos = br.ReadInt32();
+					br.ReadInt32();
 					keynote._extra = br.ReadInt32();
 
-					bool bLoad = keyNoteNode.AddKeyNote((EKeyNoteDifficulty)difficulty, keynote);
+					keyNoteNode.AddKeyNote((EKeyNoteDifficulty)difficulty, keynote);
 				}
 				// The difficulty is assigned after the notes are added and before the node is
 				// handed to the sheet, which keys it by this value.
 				keyNoteNode.difficulty = (EKeyNoteDifficulty)difficulty;
 
-				bool bNodeAdd = noteSheet.AddNode(keyNoteNode.difficulty, keyNoteNode);
+				noteSheet.AddNode(keyNoteNode.difficulty, keyNoteNode);
 			}
 		}
 

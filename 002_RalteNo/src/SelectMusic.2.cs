@@ -33,7 +33,7 @@ public partial class SelectMusic : MonoBehaviour
 
         if (isGuestMode)
         {
-            Material mat_l = portraitMgr.SetPortrait(GlobalData.TARGET_FRIEND_INFO.userId, eew.gameObject, SoundConstants.MYROOM_INFO_DIR + GlobalData.ROOM_OWNER_INFO.iconName);
+            portraitMgr.SetPortrait(GlobalData.TARGET_FRIEND_INFO.userId, eew.gameObject, SoundConstants.MYROOM_INFO_DIR + GlobalData.ROOM_OWNER_INFO.iconName);
         }
 
         var PrefabHandle = GameObject.Find(SoundConstants.GONAME_SEL_KABE_ICON_LABEL);
@@ -688,7 +688,7 @@ public partial class SelectMusic : MonoBehaviour
     private void SetAlbumRecord(string songNum, List<PlayScoreInfo> psList, UserAccountData ua)
     {
         accountData = ua;
-        Material m_icon = portraitMgr.SetPortrait(ua.idPosition, versionInstance, SoundConstants.MYROOM_INFO_DIR + ua.iconName);
+        portraitMgr.SetPortrait(ua.idPosition, versionInstance, SoundConstants.MYROOM_INFO_DIR + ua.iconName);
 
         // This compares references: only the same object as TARGET_FRIEND_INFO takes the player
         // labels, not just equal contents.

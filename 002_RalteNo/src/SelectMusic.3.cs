@@ -313,8 +313,8 @@ public partial class SelectMusic : MonoBehaviour {
             }
         }
         parentOptions.SetActiveRecursively(true);
-        bool isPlay = parentOptions.GetComponent<Animation>().Play();
-        bool isPlaySE = soundMgr.Play("Common_Button");
+        parentOptions.GetComponent<Animation>().Play();
+        soundMgr.Play("Common_Button");
     }
 
     /**
@@ -451,8 +451,8 @@ public partial class SelectMusic : MonoBehaviour {
 
             if(GlobalData.playStartRate != GlobalData.flags) {
                 CheckPlayTimeBox(false);
-                bool isPlayInfo = variableDisposed.GetComponent<Animation>().Play();
-                bool isPlay = soundMgr.Play("Common_Button");
+                variableDisposed.GetComponent<Animation>().Play();
+                soundMgr.Play("Common_Button");
             }
 
             if(selectedItem.nextContainer == GlobalData.playerState){
@@ -474,7 +474,7 @@ public partial class SelectMusic : MonoBehaviour {
         downloadServerPath = serverpath;
         downloadLocalPath = localpath;
 
-        var co = StartCoroutine(downloadRoutine());
+        StartCoroutine(downloadRoutine());
     }
 
     /// <summary>
@@ -524,7 +524,7 @@ public partial class SelectMusic : MonoBehaviour {
             }
         }
         if(isIntroMode) {
-            bool isPlayTurn = childVersion.GetComponent<Animation>().Play();
+            childVersion.GetComponent<Animation>().Play();
             introIcon.enabled = true;
             introLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_SELECT_INTRODUCTION);
             ((UIWidget)introLabel).color = new Color32(244, 133, 158, 255);
@@ -577,13 +577,13 @@ public partial class SelectMusic : MonoBehaviour {
         // 保持しているログデータを空にする
         PBLogManager.Clear();
 
-        bool isPlay = GlobalMusicManager.Instance.OpenVoice(eVOICE.LIGHT_BUTTON_2, 0.25f);
+        GlobalMusicManager.Instance.OpenVoice(eVOICE.LIGHT_BUTTON_2, 0.25f);
         // Intro mode forces the start rate to 0.5 and the scroll speed to 4.0 for the run.
         if(isIntroMode) {
             GlobalData.playStartRate = 0.5f;
             GlobalData.playScrollSpeed = 4.0f;
         }
-        var co = StartCoroutine("LoadLevelGamePlay");
+        StartCoroutine("LoadLevelGamePlay");
     }
 
     void ReleaseOtherScene() {
@@ -632,7 +632,7 @@ public partial class SelectMusic : MonoBehaviour {
                 categoryLogic.ReleaseAsset();
             }
             ReleaseOtherScene();
-            var co = StartCoroutine("LoadLevelMyRoom");
+            StartCoroutine("LoadLevelMyRoom");
         }
     }
 

@@ -40,7 +40,7 @@ public partial class SelectMusic : MonoBehaviour {
 		ReleaseOtherScene();
 		
 		// タイトルシーンへ移動
-		Coroutine ie = this.StartCoroutine( "LoadLevelTitle" );
+		this.StartCoroutine( "LoadLevelTitle" );
 	}
 
 	IEnumerator LoadLevelGamePlay()
@@ -306,7 +306,7 @@ public partial class SelectMusic : MonoBehaviour {
 		int i = 0;
 		while( i < musicList.Count )
 		{
-            bool bHitMusic = SetAlbumComp( i, 0 );
+            SetAlbumComp( i, 0 );
 			i += 1;
 		}
 	}
@@ -592,7 +592,7 @@ public partial class SelectMusic : MonoBehaviour {
 			GameObject.Find( tempObj.name+"/Rank"  ).GetComponent<UILabel>().text = list[it].name;						// ﾕｰｻﾞ情報
 			GameObject.Find( tempObj.name+"/AverageData"  ).GetComponent<UILabel>().text = list[it].strIntroduction.ToString();			// 最近
 			GameObject.Find( tempObj.name+"/Ranking"    ).GetComponent<UILabel>().text = GlobalData.GetElapsedTimeString( list[it].dateTime );		// いつ
-			Material material = portraitMgr.SetPortrait( list[it].id, GameObject.Find( tempObj.name+"/Obj_PortraitPos" ), "NumberCountImage"+list[it].code );							// ｱｲｺﾝ
+			portraitMgr.SetPortrait( list[it].id, GameObject.Find( tempObj.name+"/Obj_PortraitPos" ), "NumberCountImage"+list[it].code );							// ｱｲｺﾝ
 
 						
 			GameObject.Find( tempObj.name+"/Rank"  ).GetComponent<UIButtonMessage>().target =  this.gameObject;

@@ -119,9 +119,9 @@ public partial class SelectMusic : MonoBehaviour {
 		
 		//アクティブ化
 		lockID.SetActiveRecursively(j.SelectionStream.ShowForm(98602) != 0);
-		bool resultPlay = lockID.GetComponent<Animation>().Play();
+		lockID.GetComponent<Animation>().Play();
 		
-		bool resultTrigger = soundMgr.Play(j.PaneLoader.ShowForm(33589));
+		soundMgr.Play(j.PaneLoader.ShowForm(33589));
 		
 		//必要なパラメータの設定
 		PopupMusicSort_SetRadio( GlobalData.nameHandle );
@@ -448,8 +448,8 @@ public partial class SelectMusic : MonoBehaviour {
 		
 		//アクティブ化
 		nextLine.SetActiveRecursively(j.SelectionStream.ShowForm(99018) != 0);
-		bool resultPlay = nextLine.GetComponent<Animation>().Play();
-		bool resultTrigger = soundMgr.Play(j.PaneLoader.ShowForm(33589));
+		nextLine.GetComponent<Animation>().Play();
+		soundMgr.Play(j.PaneLoader.ShowForm(33589));
 	}
 	
 	/*
@@ -696,7 +696,7 @@ public partial class SelectMusic : MonoBehaviour {
 			RefreshMusicItems(showCount);
 			RefreshCategoryBtn(obj);
 			urlCollection = obj;
-			bool resultPlay = soundMgr.Play(j.PaneLoader.ShowForm(37535));
+			soundMgr.Play(j.PaneLoader.ShowForm(37535));
 		}
 		
 	}

@@ -420,7 +420,7 @@ public partial class ShortTimeMessage : MonoBehaviour
                 return;
         }
 
-        bool gtq = soundMgr.Play("MC8wLzk=");
+        soundMgr.Play("MC8wLzk=");
         InActivePopupBox();
         messageBox.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACIADA="));
         char[] tmp = msgText.ToCharArray();
@@ -487,7 +487,7 @@ public partial class ShortTimeMessage : MonoBehaviour
         messageBackground.transform.localScale = new Vector3(bgSizeX, (float)gsResources.SoSakPrice("ZACIARQ=="), (float)gsResources.SoSakPrice("ZACIARg=="));
         messageBox.transform.localPosition = new Vector3((float)gsResources.SoSakPrice("ZACIASA=="), 200, (float)gsResources.SoSakPrice("ZACIASg=="));
 
-        var play = messageBox.GetComponent<Animation>().Play();
+        messageBox.GetComponent<Animation>().Play();
         closeTime = Time.time + time;
     }
     public void SetMessageBack(eMSGBACK type)
@@ -564,10 +564,10 @@ public partial class ShortTimeMessage : MonoBehaviour
         lessHeartPanel.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACIeg=="));
         lessHeartPanel.transform.localPosition = Vector3.zero;
         lessHeartPanel.GetComponent<BoxCollider>().size = colliderSize;
-        var play = lessHeartPanel.GetComponent<Animation>().Play();
+        lessHeartPanel.GetComponent<Animation>().Play();
         closeTime = Time.time + (float)gsResources.SoSakPrice("ZACIfA==");
         blackMask.active = 0 != (int)gsResources.SoSakPrice("ZACIfQ==");
-        var sound = soundMgr.Play("MC8wLzk=");
+        soundMgr.Play("MC8wLzk=");
     }
     public void OpenLessHeart(GameObject recvObject, string funcName)
     {
@@ -588,7 +588,7 @@ public partial class ShortTimeMessage : MonoBehaviour
     public void OpenShortTimeNotice(string noticeMsg)
     {
         noticeBoard.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACIgQ=="));
-        var play = noticeBoard.animation.Play();
+        noticeBoard.animation.Play();
         ActiveCam();
         noticeLabel.text = noticeMsg;
         closeTime = Time.time + (float)gsResources.SoSakPrice("ZACIgg==");
@@ -651,14 +651,14 @@ public partial class ShortTimeMessage : MonoBehaviour
         {
             popup.button2.transform.localPosition = new Vector3((float)gsResources.SoSakPrice("ZACIlg=="), (float)gsResources.SoSakPrice("ZACImA=="), (float)gsResources.SoSakPrice("ZACImQ=="));
         }
-        var play = popup.root.GetComponent<Animation>().Play();
+        popup.root.GetComponent<Animation>().Play();
         messageBox.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACIng=="));
         if (networkErrorPanel != null)
             networkErrorPanel.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACInw=="));
         ActiveCam();
         InActivePortrait();
         closeTime = Time.time + (float)gsResources.SoSakPrice("ZACIoA==");
-        var sound = soundMgr.Play("MC8wLzk=");
+        soundMgr.Play("MC8wLzk=");
     }
     //! 회원가입. 2013.12.2
     public void OpenRegistCyletix(string sMessage, funcPopupConfirm func)
@@ -672,8 +672,8 @@ public partial class ShortTimeMessage : MonoBehaviour
         }
         regCyletixLabel.text = sMessage;
         regCyletixPopup.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACIpA=="));
-        var play = regCyletixPopup.GetComponent<Animation>().Play();
-        var sound = soundMgr.Play("MC8wLzk=");
+        regCyletixPopup.GetComponent<Animation>().Play();
+        soundMgr.Play("MC8wLzk=");
     }
     //! 회원가입. 2014.04.07
     public void OpenRegistCyletix2(string sMessage, funcPopupConfirm func)
@@ -687,8 +687,8 @@ public partial class ShortTimeMessage : MonoBehaviour
         }
         regCyletix2Label.text = sMessage;
         regCyletix2Popup.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACIqA=="));
-        var play = regCyletix2Popup.GetComponent<Animation>().Play();
-        var sound = soundMgr.Play("MC8wLzk=");
+        regCyletix2Popup.GetComponent<Animation>().Play();
+        soundMgr.Play("MC8wLzk=");
     }
     //! 회원가입 - SOLMEVIA. 2013.05.17.
     public void OpenRegistPassword()
@@ -726,8 +726,8 @@ public partial class ShortTimeMessage : MonoBehaviour
             };
         }
         registPasswordPopup.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACIqg=="));
-        var play = registPasswordPopup.GetComponent<Animation>().Play();
-        var sound = soundMgr.Play("MC8wLzk=");
+        registPasswordPopup.GetComponent<Animation>().Play();
+        soundMgr.Play("MC8wLzk=");
     }
     //! 아이디, 비번입력 - SOLMEVIA. 2013.11.28.
     public void OpenInputPassword(string text, funcPopupText func)
@@ -759,8 +759,8 @@ public partial class ShortTimeMessage : MonoBehaviour
             popupTextLabel.text = text;
         }
         inputPasswordPopup.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACIrA=="));
-        var play = inputPasswordPopup.GetComponent<Animation>().Play();
-        var sound = soundMgr.Play("MC8wLzk=");
+        inputPasswordPopup.GetComponent<Animation>().Play();
+        soundMgr.Play("MC8wLzk=");
     }
     private void BtnProcessCyletix(GameObject obj)
     {
@@ -856,8 +856,8 @@ public partial class ShortTimeMessage : MonoBehaviour
             }
             regCyletixResultLabel.text = msg;
             regCyletixResultPopup.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACIvA=="));
-            var play = regCyletixResultPopup.GetComponent<Animation>().Play();
-            var sound = soundMgr.Play("MC8wLzk=");
+            regCyletixResultPopup.GetComponent<Animation>().Play();
+            soundMgr.Play("MC8wLzk=");
         }
         else
         {
@@ -944,7 +944,7 @@ public partial class ShortTimeMessage : MonoBehaviour
     public void ShowShortTimePrefab(GameObject obj)
     {
         obj.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACJFw=="));
-        var play = obj.GetComponent<Animation>().Play();
+        obj.GetComponent<Animation>().Play();
     }
     public void OpenTipBox(string title, string sprIcon, string text, string buttonName, GameObject recvObject, string recvFunc)
     {
@@ -979,8 +979,8 @@ public partial class ShortTimeMessage : MonoBehaviour
         blackMask.active = 0 != (int)gsResources.SoSakPrice("ZACJHQ==");
         tipBox.root.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACJHg=="));
         tipBox.boxTip.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACJIA=="));
-        var play = tipBox.root.GetComponent<Animation>().Play();
-        var sound = soundMgr.Play("MC8wLzk=");
+        tipBox.root.GetComponent<Animation>().Play();
+        soundMgr.Play("MC8wLzk=");
     }
     private void BtnProc_TipBox(GameObject obj)
     {
@@ -1017,8 +1017,8 @@ public partial class ShortTimeMessage : MonoBehaviour
                 freeBlogLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";E"), h);
             else freeBlogLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";J"), h, m); // 몇시간 몇분 뒤에 충전됩니다.
             freeBlogPopup.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACJJw=="));
-            var play = freeBlogPopup.GetComponent<Animation>().Play();
-            var sound = soundMgr.Play("MC8wLzk=");
+            freeBlogPopup.GetComponent<Animation>().Play();
+            soundMgr.Play("MC8wLzk=");
             recvPopupResult = recvFunc;
 
             return true;
@@ -1053,7 +1053,7 @@ public partial class ShortTimeMessage : MonoBehaviour
                 messageBackground.spriteName = "skw_mini_bt_blu";
                 messageBox.transform.localPosition = new Vector3(-573.3f, 60f, 0);
                 messageBox.GetComponent<BoxCollider>().enabled = false;
-                var sound = NxSoundMgr.CreateObject().Play("MC8wLzc=");
+                NxSoundMgr.CreateObject().Play("MC8wLzc=");
                 Coroutine c = StartCoroutine(WaitOpenBlogFunc((int)gsResources.SoSakPrice("ZACJNA==")));
             }
         }
@@ -1144,7 +1144,7 @@ public partial class ShortTimeMessage : MonoBehaviour
         float re = smallSideRatio / largeSideSize * (float)gsResources.SoSakPrice("ZACJTQ==");
         networkErrorPanel.transform.localPosition = Vector3.zero;
         networkErrorPanel.GetComponent<BoxCollider>().size = colliderSize;
-        var play = networkErrorPanel.GetComponent<Animation>().Play();
+        networkErrorPanel.GetComponent<Animation>().Play();
         InActivePortrait();
         UISound_Negative();
     }
@@ -1261,7 +1261,7 @@ public partial class ShortTimeMessage : MonoBehaviour
                 }
             }
             popupCamera.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACJcQ=="));
-            var sound = NxSoundMgr.CreateObject().Play("MC8wLzc=");
+            NxSoundMgr.CreateObject().Play("MC8wLzc=");
         }
     }
     //! for release all assets.
@@ -1387,7 +1387,7 @@ public partial class ShortTimeMessage : MonoBehaviour
         if (adPrefab != null)
         {
             ActiveEvent.OpenEventActiveBox(adPrefab, eventList[0], this, portraitMgr, gameObject, "IxSaGat6rbQqbEX2ftl/");
-            var sound = soundMgr.Play("MC8wLzk=");
+            soundMgr.Play("MC8wLzk=");
         }
     }
 
@@ -1408,7 +1408,7 @@ public partial class ShortTimeMessage : MonoBehaviour
         if (adPrefab != null)
         {
             ActiveEvent.OpenEventActiveBox(adPrefab, singleEventList[0], this, portraitMgr, gameObject, "IxSaGat6rbQqbEX2ftl/");
-            var sound = soundMgr.Play("MC8wLzk=");
+            soundMgr.Play("MC8wLzk=");
         }
     }
     private void BtnProc_EventActiveSingle(GameObject obj)
@@ -1505,11 +1505,11 @@ public partial class ShortTimeMessage : MonoBehaviour
         if (obj != null)
         {
             CategoryLogic category = obj.GetComponent<CategoryLogic>();
-            bool result = category.ShowWebViewReciver(url);
+            category.ShowWebViewReciver(url);
         }
         else
         {
-            bool b = GlobalData.ShowWebView(url);
+            GlobalData.ShowWebView(url);
         }
     }
 
@@ -1623,8 +1623,8 @@ public partial class ShortTimeMessage : MonoBehaviour
             popupTextLabel.text = text;
         loginCallback = excuteLoginFun;
         loginPopup.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACJng=="));
-        var play = loginPopup.GetComponent<Animation>().Play();
-        var sound = soundMgr.Play("MC8wLzk=");
+        loginPopup.GetComponent<Animation>().Play();
+        soundMgr.Play("MC8wLzk=");
     }
     private void BtnICANLogin(GameObject go)
     {
@@ -1718,8 +1718,8 @@ public partial class ShortTimeMessage : MonoBehaviour
             popupTextLabel.text = text;
         registrationCallback = excuteRegFun;
         registrationPopup.SetActiveRecursively(0 != (int)gsResources.SoSakPrice("ZACJoQ=="));
-        var play = registrationPopup.GetComponent<Animation>().Play();
-        var sound = soundMgr.Play("MC8wLzk=");
+        registrationPopup.GetComponent<Animation>().Play();
+        soundMgr.Play("MC8wLzk=");
     }
     private void BtnICANRegistration(GameObject go)
     {
@@ -1772,12 +1772,12 @@ public partial class ShortTimeMessage : MonoBehaviour
                 }
             case "IkQwLCwlPyYy":
                 {
-                    bool b = GlobalData.ShowWebView(GlobalData.webLinkURL8);
+                    GlobalData.ShowWebView(GlobalData.webLinkURL8);
                     break;
                 }
             case "IkRCPzEgMw==":
                 {
-                    bool b = GlobalData.ShowWebView(GlobalData.webLinkURL5);
+                    GlobalData.ShowWebView(GlobalData.webLinkURL5);
                     break;
                 }
         }
@@ -1790,7 +1790,7 @@ public partial class ShortTimeMessage : MonoBehaviour
         UnityEngine.Debug.Log("IkMnIyQ4K3I=" + agreementChecked);
         if (null != soundMgr)
         {
-            var sound = soundMgr.Play("MC8wLzc=");
+            soundMgr.Play("MC8wLzc=");
         }
     }
     #endregion

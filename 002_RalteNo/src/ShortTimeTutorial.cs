@@ -206,9 +206,9 @@ public class ShortTimeTutorial : MonoBehaviour
 
         mPrefab_ShortTutorialBox.SetActiveRecursively(true);
 
-        bool result = mPrefab_ShortTutorialBox.GetComponent<Animation>().Play();
+        mPrefab_ShortTutorialBox.GetComponent<Animation>().Play();
 
-        bool result2 = NxSoundMgr.CreateObject().Play("Byte_ui_menu");
+        NxSoundMgr.CreateObject().Play("Byte_ui_menu");
     }
 
     /// <summary>
@@ -281,7 +281,7 @@ public class ShortTimeTutorial : MonoBehaviour
 
         findObj.SetActiveRecursively(true);
 
-        bool result = findObj.GetComponent<Animation>().Play();
+        findObj.GetComponent<Animation>().Play();
 
         // The reward state is cleared after the message is built, so the same reward text cannot
         // appear twice.
@@ -290,7 +290,7 @@ public class ShortTimeTutorial : MonoBehaviour
         GlobalData.TutorialRewardValue = 0;
         GlobalData.TutorialEndMessage = null;
 
-        bool result2 = NxSoundMgr.CreateObject().Play("Byte_ui_menu");
+        NxSoundMgr.CreateObject().Play("Byte_ui_menu");
     }
 
 	// 팝업 창이 활성화 되어 있는 경우 튜토리얼 진행을 임시 여부
@@ -355,7 +355,7 @@ public class ShortTimeTutorial : MonoBehaviour
             case 4: PressTutorial_Music(); break;
 			}
 
-            bool result = NxSoundMgr.CreateObject().Play("Byte_End_manual");
+            NxSoundMgr.CreateObject().Play("Byte_End_manual");
 			
 			SetAlpha(0.0f, 1.0f);
             // alpDelay is non-zero only while a hint is showing. Zeroing it makes a second press

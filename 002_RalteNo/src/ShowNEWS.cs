@@ -289,7 +289,7 @@ public partial class ShowNEWS : MonoBehaviour {
 			}
 		}
 		
-		bool result = rateBox.GetComponent<Animation>().Play("BoxOpen");
+		rateBox.GetComponent<Animation>().Play("BoxOpen");
 	}
 
 	/// <summary>
@@ -429,14 +429,14 @@ public partial class ShowNEWS : MonoBehaviour {
 									} else {
 										if (newsList[newsIndex].portraitUrl != null) {
 											if (newsList[newsIndex].portraitUrl != string.Empty) {
-												UnityEngine.Material pm = portraitMgr.SetFilePortrait(portraitFace, newsList[newsIndex].portraitUrl);
+												portraitMgr.SetFilePortrait(portraitFace, newsList[newsIndex].portraitUrl);
 											}
 										}
 									}
 								} else {
 									if (newsList[newsIndex].portraitUrl != null) {
 										if (newsList[newsIndex].portraitUrl != string.Empty) {
-											UnityEngine.Material pm = portraitMgr.SetFilePortrait(portraitFace, newsList[newsIndex].portraitUrl);
+											portraitMgr.SetFilePortrait(portraitFace, newsList[newsIndex].portraitUrl);
 										}
 									}
 								}
@@ -464,18 +464,18 @@ public partial class ShowNEWS : MonoBehaviour {
 
 									// Only even rates, 2 and 4, play the rate animation.
 									if ((newsList[newsIndex].rate & 1) == 0) {
-										bool reuslt = rateSprite.transform.parent.GetComponent<Animation>().Play();
+										rateSprite.transform.parent.GetComponent<Animation>().Play();
 									}
 								} else {
 									rateSprite.transform.parent.gameObject.SetActiveRecursively(false);
 								}
 								
 								portraitFrame.transform.localScale = Vector3.one;
-								bool result = portraitFrame.GetComponent<Animation>().Play("BoxOpen");
+								portraitFrame.GetComponent<Animation>().Play("BoxOpen");
 								rateBox.SetActiveRecursively(true);
 							}
 
-							bool result1 = categoryLogic.characterAnimation.Play("Col25_Move02");
+							categoryLogic.characterAnimation.Play("Col25_Move02");
 							hideTime = 0.05f;
 							closeTime = Time.time + 6.0f;
 							// The integer overload of Random.Range excludes its maximum, so this
@@ -505,10 +505,10 @@ public partial class ShowNEWS : MonoBehaviour {
 				
 				if (newsObject.active) {
 					if (portraitFrame.active) {
-						bool reuslt = portraitFrame.GetComponent<Animation>().Play("Up");
+						portraitFrame.GetComponent<Animation>().Play("Up");
 					}
 					if (rateBox.active) {
-						bool reuslt = rateBox.GetComponent<Animation>().Play("Up");
+						rateBox.GetComponent<Animation>().Play("Up");
 					}
 				}
 				
@@ -731,7 +731,7 @@ public partial class ShowNEWS : MonoBehaviour {
 		
 		// int.Parse throws on non-numeric text. ErrorNo 1 means success.
 		int sResult = int.Parse(sCodeText);
-		int rResult = int.Parse(rCodeText);
+		int.Parse(rCodeText);
 
 		if (sResult == 1) {
 			// Points are taken off locally and clamped at 0 rather than read back from
@@ -830,18 +830,18 @@ public partial class ShowNEWS : MonoBehaviour {
 		eventContentsLabel.text = eventInfo.noticeContents;
 		eventCopywriterLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MAIN_MENU_NEWS_16) + eventInfo.cost;
 		
-		UnityEngine.Material ph = portraitMgr.SetFilePortrait(eventPortrait, eventInfo.portraitUrl);
+		portraitMgr.SetFilePortrait(eventPortrait, eventInfo.portraitUrl);
 		
 		if (renew) {
 			windowBlock.transform.localPosition = new Vector3(0.0f, 120.0f, 0.0f);
 			
 			windowBlock.SetActiveRecursively(true);
-			bool ret = eventHolder.GetComponent<Animation>().Play();
+			eventHolder.GetComponent<Animation>().Play();
 			
 			newsObject.SetActiveRecursively(true);
 			keepWindowBlock = false;
 			
-			bool rr = categoryLogic.characterAnimation.Play("poring_Wakeup");
+			categoryLogic.characterAnimation.Play("poring_Wakeup");
 		}
 		
 		SetOtherEventButton(eventInfo.id);

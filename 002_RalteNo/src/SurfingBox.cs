@@ -374,7 +374,7 @@ public partial class SurfingBox : MonoBehaviour
 		profileFX.active = GlobalData.surfingExitProfileFx;
 
 		ListPartsTrans.localPosition = new Vector3(GlobalData.surfingExitNamePaneiX, GlobalData.surfingExitNamePaneiY, GlobalData.surfingExitNamePaneiZ);
-		bool temp_bool = ListPartsTrans.animation.Play();
+		ListPartsTrans.animation.Play();
 
 		StartCoroutine( CoProc_WaitShow() );
 	}
@@ -445,7 +445,7 @@ public partial class SurfingBox : MonoBehaviour
 
 		// The photo frame is registered before the entry is added, so it is registered even if the
 		// parse of club_icon below throws.
-		Material portraitHoloMaterial = porMgr.AddPhotoFrameXML( nodeItem, GlobalData.surfingElement_XmlParsing_UID );
+		porMgr.AddPhotoFrameXML( nodeItem, GlobalData.surfingElement_XmlParsing_UID );
 
 		SURFING_INFO info = new SURFING_INFO();
 		if( nodeID != null ) {
@@ -845,7 +845,7 @@ public partial class SurfingBox : MonoBehaviour
 				break;
 			case GlobalData.FRIENDBOX_PANEL_CHARA:
 				//Getting Texture
-				Material mat = porMgr.SetPortrait( sf.uid, Trans.gameObject, sf.portrait );
+				porMgr.SetPortrait( sf.uid, Trans.gameObject, sf.portrait );
 				break;
 			case GlobalData.FRIENDBOX_PANEL_GENDER:
 				MatchUser.SetSpriteGender( sf.sex, sf.ustatus , Trans.GetComponent<UISprite>() );

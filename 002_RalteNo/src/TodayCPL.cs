@@ -65,7 +65,7 @@ public partial class TodayCPL : MonoBehaviour {
         CategoryLogic ins = GameObject.Find("ContainerBase").GetComponent<CategoryLogic>();
         ins = GameObject.Find("ContainerBase").GetComponent<CategoryLogic>();
         ins.NomoreTodayCouple();
-        bool result = ins.m_SoundMgr.Play("Sound/Button127");
+        ins.m_SoundMgr.Play("Sound/Button127");
 
         // The fallback texture came from Resources and must not be destroyed; only a downloaded
         // portrait is freed here.
@@ -128,7 +128,7 @@ public partial class TodayCPL : MonoBehaviour {
                         Application.LoadLevelAdditive(j.PaneLoader.ShowForm(40672));
                         GlobalData.SetNextScene(j.PaneLoader.ShowForm(40672));
                     }
-                    bool result = ins.m_SoundMgr.Play("Sound/Button024");
+                    ins.m_SoundMgr.Play("Sound/Button024");
                 }
                 break;
         }
@@ -273,7 +273,7 @@ public partial class TodayCPL : MonoBehaviour {
     void Recv_DownloadPortrait(Texture2D tex, string uid) {
         if (tex != null) {
             byte[] bytesImage = tex.EncodeToPNG();
-            int genderValue = GlobalData.global_GetPortraitSex(uid);
+            GlobalData.global_GetPortraitSex(uid);
             if (recommdInfo.previousWrapper != null) {
                 // The cache is written under previousWrapper, not under the requested file name.
                 // When previousWrapper is null nothing is stored, and GetTextureFromDevice then

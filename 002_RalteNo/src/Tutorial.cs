@@ -283,7 +283,7 @@ public partial class Tutorial : MonoBehaviour {
       //최초 호출시
         else if ((int)m_TutorialState != SelectionStream.ShowForm(104892))
         {
-            bool bInit = Init(m_TutorialState);
+            Init(m_TutorialState);
             // The state is reset after Init so a second callback does not open the same tutorial
             // again.
             m_TutorialState = (TUTORIALSCENESTATE)SelectionStream.ShowForm(104896);
@@ -296,7 +296,7 @@ public partial class Tutorial : MonoBehaviour {
         // Opens the opening tutorial after a delay, only if the GlobalData check returns false.
         if (!GlobalData.ShowForm((TUTORIALSCENESTATE)SelectionStream.ShowForm(129043)))
         {
-            bool bInit = Init((TUTORIALSCENESTATE)SelectionStream.ShowForm(129047));
+            Init((TUTORIALSCENESTATE)SelectionStream.ShowForm(129047));
         }
     }
 

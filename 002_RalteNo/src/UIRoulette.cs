@@ -102,7 +102,7 @@ public class UIRoulette : MonoBehaviour
 			// Only the mark equal to addPoint animates; an addPoint outside 0..4 animates none.
 			if(addPoint == i)
 			{	
-				bool isPlaying = GameObject.Find (POINT_MARK_NAME + (i + 1) + "/Anim").animation.Play ();
+				GameObject.Find (POINT_MARK_NAME + (i + 1) + "/Anim").animation.Play ();
 			}	
 		}
 		objNextGetItem = GameObject.Find ("NextGetItem");
@@ -396,14 +396,14 @@ public class UIRoulette : MonoBehaviour
 				Material tmpMat = GetDicMaterial(rouletteItemURL_4);
 				if(tmpMat != null)
 					uiExclusiveItem.material = tmpMat;
-				bool isPlaying = storageDataParent.animation.Play ("Wheel_Select_Appear");
+				storageDataParent.animation.Play ("Wheel_Select_Appear");
 				
 				// Started by name, so it can also be stopped by name.
-				UnityEngine.Coroutine co = StartCoroutine ("CoProc_ShowNextStep");
+				StartCoroutine ("CoProc_ShowNextStep");
 				
 				if(rouletteSoundManager != null)
 				{
-					bool playResult = rouletteSoundManager.Play(SoundPathList.GAMEPLAY_GAMEGUEST_ROULETTE_OPEN);
+					rouletteSoundManager.Play(SoundPathList.GAMEPLAY_GAMEGUEST_ROULETTE_OPEN);
 				}
 			}
 			else if(gamePlay != null)
@@ -430,7 +430,7 @@ public class UIRoulette : MonoBehaviour
 		else
 			yield return new WaitForSeconds(1.5f);
 		
-		bool isPlaying = storageDataParent.animation.Play ("ItemsOwned_Appear");
+		storageDataParent.animation.Play ("ItemsOwned_Appear");
 		
 		// Waits for the "ItemsOwned_Appear" animation before closing the screen.
 		yield return new WaitForSeconds(2.03f);
@@ -571,7 +571,7 @@ public class UIRoulette : MonoBehaviour
 			{
 				// Create truncates, so no bytes of a longer old file remain after the new ones.
 				FileStream fileStream = new FileStream(localPath, FileMode.Create);
-				long seekResult = fileStream.Seek(0, SeekOrigin.Begin);
+				fileStream.Seek(0, SeekOrigin.Begin);
 				fileStream.Write(www.bytes, 0, www.bytes.Length);
 				fileStream.Close();
 				return true;

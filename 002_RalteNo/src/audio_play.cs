@@ -256,7 +256,7 @@ public class audio_play : MonoBehaviour {
 
     void UnloadSoundAsset( string key )
     {
-        bool bOk =  soundCache.Remove( key );
+        soundCache.Remove( key );
     }
 
     public void UnloadAllSoundAsset()

@@ -292,31 +292,31 @@ public partial class gsResources : MonoBehaviour
     {
         XmlDocument xmlDoc = new XmlDocument();
         XmlNode root = xmlDoc.CreateElement("", "root", ""); //根节点    
-        XmlNode rootNode = xmlDoc.AppendChild(root);
+        xmlDoc.AppendChild(root);
 
         foreach (KeyValuePair<string, string> pair in dicTexlabel)
         {
             XmlElement xmlPart = xmlDoc.CreateElement("Item");
-            XmlNode nodePart = root.AppendChild(xmlPart);
+            root.AppendChild(xmlPart);
 
             #region test
             XmlElement xmlElementPartNumber = null;
             //添加路径节点
             xmlElementPartNumber = xmlDoc.CreateElement("Path");
             xmlElementPartNumber.InnerText = pair.Key;
-            XmlNode nodePartNumber = xmlPart.AppendChild(xmlElementPartNumber);
+            xmlPart.AppendChild(xmlElementPartNumber);
 
             //添加中文节点
             xmlElementPartNumber = xmlDoc.CreateElement("CN");
             xmlElementPartNumber.InnerText = pair.Value;
-            XmlNode nodeUsageType = xmlPart.AppendChild(xmlElementPartNumber);
+            xmlPart.AppendChild(xmlElementPartNumber);
 
             if (curLanguage != null)
             {
                 //添加当前语言节点
                 xmlElementPartNumber = xmlDoc.CreateElement(curLanguage);
                 xmlElementPartNumber.InnerText = string.Empty;
-                XmlNode m_xmlNodeIPAddress = xmlPart.AppendChild(xmlElementPartNumber);
+                xmlPart.AppendChild(xmlElementPartNumber);
             }
             #endregion
         }
@@ -424,30 +424,30 @@ public partial class gsResources : MonoBehaviour
     {
         XmlDocument xmlDoc = new XmlDocument();
         XmlNode root = xmlDoc.CreateElement("", "root", ""); //根节点    
-        XmlNode rootNode = xmlDoc.AppendChild(root);
+        xmlDoc.AppendChild(root);
 
         foreach ( ExportItem item in lstPackage )
         {
             XmlElement xmlPart = xmlDoc.CreateElement("Item");
-            XmlNode nodePart = root.AppendChild(xmlPart);
+            root.AppendChild(xmlPart);
 
             #region test
             XmlElement xmlElementPartNumber = null;
             //添加路径节点
             xmlElementPartNumber = xmlDoc.CreateElement("Src");
             xmlElementPartNumber.InnerText = item.src;
-            XmlNode nodePartSrc = xmlPart.AppendChild(xmlElementPartNumber);
+            xmlPart.AppendChild(xmlElementPartNumber);
 
             xmlElementPartNumber = xmlDoc.CreateElement("Path");
             xmlElementPartNumber.InnerText = item.path;
-            XmlNode nodePartNumber = xmlPart.AppendChild(xmlElementPartNumber);
+            xmlPart.AppendChild(xmlElementPartNumber);
 
             //添加中文节点
             if (item.nText != null)
             {
                 xmlElementPartNumber = xmlDoc.CreateElement("CN");
                 xmlElementPartNumber.InnerText = item.nText;
-                XmlNode nodeUsageType = xmlPart.AppendChild(xmlElementPartNumber);
+                xmlPart.AppendChild(xmlElementPartNumber);
             }
 
             if (curLanguage != null)
@@ -455,7 +455,7 @@ public partial class gsResources : MonoBehaviour
                 //添加其他语言节点
                 xmlElementPartNumber = xmlDoc.CreateElement(curLanguage);
                 xmlElementPartNumber.InnerText = item.gText;
-                XmlNode m_xmlNodeIPAddress = xmlPart.AppendChild(xmlElementPartNumber);
+                xmlPart.AppendChild(xmlElementPartNumber);
             }
             #endregion
         }
