@@ -679,7 +679,7 @@ public partial class CashShop : MonoBehaviour
 			involve.spriteName = "Char_Cash_Big";
 			involve.transform.localScale =
 				new Vector2(involve.sprite.inner.width, involve.sprite.inner.height);
-			((UIWidget)_unlockWnd.m_nxSpriteGoldBtn).
+			_unlockWnd.m_nxSpriteGoldBtn.
 				color = new Color32(63,60,42,255);
 			
 			_unlockWnd.m_nxSpriteRubyBtn.
@@ -790,7 +790,7 @@ public partial class CashShop : MonoBehaviour
 		involve.spriteName = getImagePath;
 		involve.transform.localScale =
 			new Vector2(involve.sprite.inner.width, involve.sprite.inner.height);
-		((UIWidget)_unlockWnd.m_nxSpriteGoldBtn).
+		_unlockWnd.m_nxSpriteGoldBtn.
 			color = new Color32(63,60,42,255);
 		
 		_unlockWnd.m_nxSpriteRubyBtn.

@@ -77,7 +77,7 @@ public class ClanManager : MonoBehaviour {
 		f_EndClanMemo = func;
 
 		m_GroupNoticeLabel.text = GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(80784));
-		((UIWidget)m_GroupNoticeLabel).color = new Color32((byte)j.SelectionStream.ShowForm(80788), (byte)j.SelectionStream.ShowForm(80792),
+		m_GroupNoticeLabel.color = new Color32((byte)j.SelectionStream.ShowForm(80788), (byte)j.SelectionStream.ShowForm(80792),
 		                                              (byte)j.SelectionStream.ShowForm(80796), (byte)j.SelectionStream.ShowForm(80800));
 		
 		// Reset on every opening so the first tap in the input clears the notice and any old text.
@@ -110,7 +110,7 @@ public class ClanManager : MonoBehaviour {
 	}
 	
 	private void BtnProc_GroupMemoInput() {
-		((UIWidget)m_GroupNoticeLabel).color = new Color32((byte)j.SelectionStream.ShowForm(80824), (byte)j.SelectionStream.ShowForm(80828), 
+		m_GroupNoticeLabel.color = new Color32((byte)j.SelectionStream.ShowForm(80824), (byte)j.SelectionStream.ShowForm(80828), 
 		                                              (byte)j.SelectionStream.ShowForm(80832), (byte)j.SelectionStream.ShowForm(80836));
 	}
 	
@@ -124,7 +124,7 @@ public class ClanManager : MonoBehaviour {
 			m_GroupNoticeLabel.text = string.Empty;
 		}
 		
-		((UIWidget)m_GroupNoticeLabel).color = new Color32((byte)j.SelectionStream.ShowForm(80844), (byte)j.SelectionStream.ShowForm(80848),
+		m_GroupNoticeLabel.color = new Color32((byte)j.SelectionStream.ShowForm(80844), (byte)j.SelectionStream.ShowForm(80848),
 		                                              (byte)j.SelectionStream.ShowForm(80852), (byte)j.SelectionStream.ShowForm(80856));
 	}
 	

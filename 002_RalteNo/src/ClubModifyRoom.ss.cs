@@ -346,7 +346,7 @@ public class ClubModifyRoom : MonoBehaviour
 		GlobalData.dataProtocol.ExtractAssistant(
 			_clubPlay.roomId,
 			null,
-			(int)-1,
+			-1,
 			musicCode,
 			null,
 			null,

@@ -1088,7 +1088,7 @@ public partial class ClubPlay : MonoBehaviour{
 		Material material = new Material(shader);
 		material.mainTextureScale = new Vector2(tt * 2.9f, 9.54f);
 		background.GetComponent<UITexture>().material = material;
-		background.GetComponent<UITexture>().color = new Color32((byte)0, (byte)0, (byte)0, (byte)150);
+		background.GetComponent<UITexture>().color = new Color32(0, 0, 0, 150);
 		background.transform.localScale = new Vector3(screenRatio, 1.0f, 1.0f);
 	}
 

@@ -263,7 +263,7 @@ public partial class GamePlay : MonoBehaviour
 			// with the frame rate.
 			note.aqe += j.SelectionStream.gpp(111960);
 			eqb = j.SelectionStream.gpp(111964);
-			((UIWidget)esj).color = new Color(j.SelectionStream.gpp(111968), j.SelectionStream.gpp(111972), j.SelectionStream.gpp(111976), eqb);
+			esj.color = new Color(j.SelectionStream.gpp(111968), j.SelectionStream.gpp(111972), j.SelectionStream.gpp(111976), eqb);
 			captionCollection.Set(nextOutput.x * j.SelectionStream.gpp(111980), nextOutput.y * j.SelectionStream.gpp(111984), nextOutput.z);
 			esl.localScale = captionCollection;
 			fdl = index;
@@ -316,7 +316,7 @@ public partial class GamePlay : MonoBehaviour
 				alpha = j.SelectionStream.gpp(112032);
 
 			float scale = Mathf.Sin(elapsed * j.SelectionStream.gpp(112036)) * j.SelectionStream.gpp(112040);
-			((UIWidget)fac).color = new Color(j.SelectionStream.gpp(112044), j.SelectionStream.gpp(112048), j.SelectionStream.gpp(112052), alpha);
+			fac.color = new Color(j.SelectionStream.gpp(112044), j.SelectionStream.gpp(112048), j.SelectionStream.gpp(112052), alpha);
 			fac.transform.localScale = new Vector3(scale, scale, j.SelectionStream.gpp(112056));
 		}
 		else
@@ -329,7 +329,7 @@ public partial class GamePlay : MonoBehaviour
 			}
 			else if (alpha <= j.SelectionStream.gpp(112084))
 			{
-				((UIWidget)fac).color = new Color(j.SelectionStream.gpp(112088), j.SelectionStream.gpp(112092), j.SelectionStream.gpp(112096), alpha);
+				fac.color = new Color(j.SelectionStream.gpp(112088), j.SelectionStream.gpp(112092), j.SelectionStream.gpp(112096), alpha);
 			}
 		}
 	}
@@ -394,7 +394,7 @@ public partial class GamePlay : MonoBehaviour
 
 		fac.text = iCombo.ToString();
 		fac.transform.localPosition = new Vector3(esb.localPosition.x - j.SelectionStream.gpp(112184), esb.localPosition.y + offsetY - j.SelectionStream.gpp(112188), j.SelectionStream.gpp(112192));
-		((UIWidget)fac).color = new Color(j.SelectionStream.gpp(112196), j.SelectionStream.gpp(112200), j.SelectionStream.gpp(112204), j.SelectionStream.gpp(112208));
+		fac.color = new Color(j.SelectionStream.gpp(112196), j.SelectionStream.gpp(112200), j.SelectionStream.gpp(112204), j.SelectionStream.gpp(112208));
 		fac.transform.localScale = new Vector3(j.SelectionStream.gpp(112212), j.SelectionStream.gpp(112216), j.SelectionStream.gpp(112220));
 		fac.enabled = j.SelectionStream.ShowForm(112224) != 0;
 		nextTimer = Time.time;

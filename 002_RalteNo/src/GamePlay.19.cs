@@ -143,7 +143,7 @@ public partial class GamePlay : MonoBehaviour
 					{
 						label.text = this.eze.ToString();
 					}
-					((UIWidget)label).color = startColor;
+					label.color = startColor;
 					label.GetComponent<UIColorChange>().SetChangeColor(endColor, 0.5f);
 				}
 			}

@@ -201,7 +201,7 @@ public partial class GamePlay : MonoBehaviour
 		
 		XmlNode root;
 		
-		root = ((XmlNode)document).FirstChild;
+		root = document.FirstChild;
 		
 		XmlNode errorNode;
 		string errorText;

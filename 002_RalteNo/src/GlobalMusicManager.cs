@@ -635,10 +635,10 @@ public class GlobalMusicManager : MonoBehaviour
         XmlDeclaration xmldecl;
         xmldecl = doc.CreateXmlDeclaration("1.0", "UTF-8", null);
         XmlElement root = doc.DocumentElement;
-        XmlNode docNode = (XmlNode)doc;
+        XmlNode docNode = doc;
         docNode.InsertBefore(xmldecl, root);
         XmlNode node = doc.CreateElement(string.Empty, "documentNode", string.Empty);//document를 따로 만들어준다
-        XmlNode docNode2 = (XmlNode)doc;
+        XmlNode docNode2 = doc;
         docNode2.AppendChild(node);
         // The counter is shared across every subfolder, so names stay unique within the tree. For
         // example, a pack "7" with three files gives 7_00, 7_01 and 7_02.
@@ -701,10 +701,10 @@ public class GlobalMusicManager : MonoBehaviour
         XmlDeclaration xmldecl;
         xmldecl = doc.CreateXmlDeclaration("1.0", "UTF-8", null);
         XmlElement root = doc.DocumentElement;
-        XmlNode docNode = (XmlNode)doc;
+        XmlNode docNode = doc;
         docNode.InsertBefore(xmldecl, root);
         XmlNode node = doc.CreateElement(string.Empty, "documentNode", string.Empty);//document를 따로 만들어준다
-        XmlNode docNode2 = (XmlNode)doc;
+        XmlNode docNode2 = doc;
         docNode2.AppendChild(node);
         int count = 0;
         DirectoryInfo di = new DirectoryInfo(folderName);

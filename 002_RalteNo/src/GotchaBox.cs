@@ -1922,8 +1922,8 @@ public partial class GotchaBox : MonoBehaviour
 				boardItem2.spriteName = PaneLoader.ShowForm(42601);
 				boardSnowY.spriteName = PaneLoader.ShowForm(52084);
 				boardSnowG.spriteName = PaneLoader.ShowForm(52145);
-				((UIWidget)boardSnowY5).color = new Color(SelectionStream.gpp(34064), SelectionStream.gpp(34068), SelectionStream.gpp(34072), SelectionStream.gpp(34076));
-				((UIWidget)boardSnowG5).color = new Color(SelectionStream.gpp(34080), SelectionStream.gpp(34084), SelectionStream.gpp(34088), SelectionStream.gpp(34092));
+				boardSnowY5.color = new Color(SelectionStream.gpp(34064), SelectionStream.gpp(34068), SelectionStream.gpp(34072), SelectionStream.gpp(34076));
+				boardSnowG5.color = new Color(SelectionStream.gpp(34080), SelectionStream.gpp(34084), SelectionStream.gpp(34088), SelectionStream.gpp(34092));
 				selectYiellow.spriteName = PaneLoader.ShowForm(52196);
 				selectYiellowText.spriteName = PaneLoader.ShowForm(52241);
 				selectYiellowText.GetComponent<SpriteScaleFix>().Rescale();
@@ -1938,8 +1938,8 @@ public partial class GotchaBox : MonoBehaviour
 				boardItem2.spriteName = PaneLoader.ShowForm(52309);
 				boardSnowY.spriteName = PaneLoader.ShowForm(52362);
 				boardSnowG.spriteName = PaneLoader.ShowForm(52425);
-				((UIWidget)boardSnowY5).color = new Color(SelectionStream.gpp(34112), SelectionStream.gpp(34116), SelectionStream.gpp(34120), SelectionStream.gpp(34124));
-				((UIWidget)boardSnowG5).color = new Color(SelectionStream.gpp(34128), SelectionStream.gpp(34132), SelectionStream.gpp(34136), SelectionStream.gpp(34140));
+				boardSnowY5.color = new Color(SelectionStream.gpp(34112), SelectionStream.gpp(34116), SelectionStream.gpp(34120), SelectionStream.gpp(34124));
+				boardSnowG5.color = new Color(SelectionStream.gpp(34128), SelectionStream.gpp(34132), SelectionStream.gpp(34136), SelectionStream.gpp(34140));
 				selectYiellow.spriteName = PaneLoader.ShowForm(52474);
 				selectYiellowText.spriteName = PaneLoader.ShowForm(52511);
 				selectYiellowText.GetComponent<SpriteScaleFix>().Rescale();

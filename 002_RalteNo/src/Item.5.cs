@@ -423,11 +423,11 @@ public partial class Item : MonoBehaviour
 			UISlicedSprite sprite = child.GetComponent<UISlicedSprite>();
 			UISprite sprite2 = child.GetComponent<UISprite>();
 			if (label != null)
-				((UIWidget)label).color = color;
+				label.color = color;
 			if (sprite2 != null)
-				((UIWidget)sprite2).color = color;
+				sprite2.color = color;
 			if (sprite != null)
-				((UIWidget)sprite).color = color;
+				sprite.color = color;
 		}
 	}
 
@@ -732,7 +732,7 @@ public partial class Item : MonoBehaviour
 		this.bwf.transform.localPosition = new Vector3(j.SelectionStream.gpp(43127), j.SelectionStream.gpp(43131), j.SelectionStream.gpp(43135));
 		bwg[j.SelectionStream.ShowForm(43139)].transform.parent.gameObject.SetActiveRecursively(j.SelectionStream.ShowForm(43143) != 0);
 		this.bwg[j.SelectionStream.ShowForm(43147)].color = Color.white;
-		((UIWidget)this.bwh[j.SelectionStream.ShowForm(43151)]).color = Color.white;
+		(this.bwh[j.SelectionStream.ShowForm(43151)]).color = Color.white;
 		this.bwg[j.SelectionStream.ShowForm(43155)].GetComponent<UIColorChange>().enabled = j.SelectionStream.ShowForm(43159) != 0;
 		this.bwh[j.SelectionStream.ShowForm(43163)].GetComponent<UIColorChange>().enabled = j.SelectionStream.ShowForm(43167) != 0;
 

@@ -395,7 +395,7 @@ public partial class Item : MonoBehaviour
 			{
 				this.bst.mSchedule.spriteName = "PlayMoneyForHeart";
 			}
-			((UIWidget)this.bst.mCoupon).color = new Color32(255, 248, 213, 255);
+			this.bst.mCoupon.color = new Color32(255, 248, 213, 255);
 			this.bst.mCoupon.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_GIFT_19_TITLE_Send_present);
 			this.bst.mRemainTime.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_10_ITEM_TEXT_INFO_ITEM_PRICE);
 			this.bst.mSetFilter_Result.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.UI_14_ITEM_TEXT_INFO_GIVE_CONFIRM_POPUP_BUTTON);
@@ -423,9 +423,9 @@ public partial class Item : MonoBehaviour
 			this.bwy.spriteName = arg;
 			this.bwy.transform.localScale = new Vector2((float)this.bwy.sprite.inner.width, (float)this.bwy.sprite.inner.height);
 			this.bwy.gameObject.active = true;
-			((UIWidget)this.bss.mLockResult).color = new Color32(102, 181, 28, 255);
+			this.bss.mLockResult.color = new Color32(102, 181, 28, 255);
 			this.bss.mLockResult.gameObject.active = true;
-			((UISprite)this.bss.mHireResult).spriteName = "IC_icon_tool01_3";
+			this.bss.mHireResult.spriteName = "IC_icon_tool01_3";
 			this.bwz = this.bss.mSetFilter;
 			this.bwz.gameObject.active = true;
 			this.bxa = this.bss.mResult;
@@ -470,8 +470,8 @@ public partial class Item : MonoBehaviour
 			this.bwy = this.bsr.m_nxSprite_GoldIcon_Big;
 			this.bwy.spriteName = arg;
 			this.bwy.transform.localScale = new Vector2((float)this.bwy.sprite.inner.width, (float)this.bwy.sprite.inner.height);
-			((UIWidget)this.bsr.m_nxSpriteGoldBtn).color = new Color32(102, 181, 28, 255);
-			((UISprite)this.bsr.m_nxSpriteRubyBtn).spriteName = "IC_icon_tool01_3";
+			this.bsr.m_nxSpriteGoldBtn.color = new Color32(102, 181, 28, 255);
+			this.bsr.m_nxSpriteRubyBtn.spriteName = "IC_icon_tool01_3";
 			this.bwz = this.bsr.m_nxLabel_RubyBuy_Flush;
 			this.bxa = this.bsr.m_nxLabel_Restart_Flush;
 		}

@@ -143,7 +143,7 @@ public class MessageItem : MonoBehaviour
 
         this.msgLabel.text = msg;
         this.timeLabel.text = GetString_DateTime(time);
-        ((UIWidget)this.timeLabel).color = (Color)new Color32(0x2c, 0x2e, 0x2e, 0xff);
+        this.timeLabel.color = (Color)new Color32(0x2c, 0x2e, 0x2e, 0xff);
         float num3 = 45f;
         // The printed width is in text units and is multiplied by the label's x scale to get
         // pixels, then cast down to an int.
@@ -186,12 +186,12 @@ public class MessageItem : MonoBehaviour
             // Half the bubble height is subtracted so the text starts at the bubble's top edge,
             // whatever the number of lines.
             this.msgLabel.transform.localPosition = new Vector3((float)(num13 - 5f), this.msgLabel.transform.localScale.y - (this.msgBox.localScale.y / 2f), 0f);
-            ((UIWidget)this.msgLabel).color = (Color)new Color32(0, 0, 0, 0xff);
+            this.msgLabel.color = (Color)new Color32(0, 0, 0, 0xff);
             this.msgBox.localPosition = new Vector3((num13), this.msgLabel.transform.localScale.y, 50f);
-            ((UISprite)this.msgBox.gameObject.GetComponent<UISlicedSprite>()).spriteName = "MsgBox";
-            ((UIWidget)this.msgBox.gameObject.GetComponent<UISlicedSprite>()).pivot = UIWidget.Pivot.Right;
+            (this.msgBox.gameObject.GetComponent<UISlicedSprite>()).spriteName = "MsgBox";
+            (this.msgBox.gameObject.GetComponent<UISlicedSprite>()).pivot = UIWidget.Pivot.Right;
             this.msgBox.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 0.0f));
-            ((UIWidget)timeLabel).pivot = UIWidget.Pivot.Right;
+            timeLabel.pivot = UIWidget.Pivot.Right;
             // The timestamp sits past the bubble's far edge. num11 is the bubble width without the
             // side margin.
             timeLabel.transform.localPosition = new Vector3((msgBox.localPosition.x + num11), 105f, 0f);
@@ -207,16 +207,16 @@ public class MessageItem : MonoBehaviour
             // With the bubble pivot on the left, the label is placed back by the full bubble width
             // so the text stays inside it.
             this.msgLabel.transform.localPosition = new Vector3((float)(-num13 - this.msgBox.localScale.x + 5f + num3), this.msgLabel.transform.localScale.y - (this.msgBox.localScale.y / 2f), 0f);
-            ((UIWidget)this.msgLabel).color = (Color)new Color32(0x13, 0x4a, 0x89, 0xff);
+            this.msgLabel.color = (Color)new Color32(0x13, 0x4a, 0x89, 0xff);
             this.msgBox.localPosition = new Vector3((-num13), this.msgLabel.transform.localScale.y, 50f);
-            ((UISprite)this.msgBox.gameObject.GetComponent<UISlicedSprite>()).spriteName = "MsgBox_Red";
-            ((UIWidget)this.msgBox.gameObject.GetComponent<UISlicedSprite>()).pivot = UIWidget.Pivot.Left;
+            (this.msgBox.gameObject.GetComponent<UISlicedSprite>()).spriteName = "MsgBox_Red";
+            (this.msgBox.gameObject.GetComponent<UISlicedSprite>()).pivot = UIWidget.Pivot.Left;
             this.msgBox.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 0.0f));
-            ((UIWidget)timeLabel).pivot = UIWidget.Pivot.Left;
+            timeLabel.pivot = UIWidget.Pivot.Left;
             timeLabel.transform.localPosition = new Vector3((msgBox.localPosition.x - num11), 105f, 0f);
         }
 
-        ((UIWidget)this.msgLabel).pivot = UIWidget.Pivot.Left;
+        this.msgLabel.pivot = UIWidget.Pivot.Left;
     }
 
     /// <summary>

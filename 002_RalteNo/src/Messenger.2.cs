@@ -32,7 +32,7 @@ public partial class Messenger
         {
             cameraWaitTime = 0f;
             preloadContainer.SetActiveRecursively(false);
-            ((Behaviour)mainCamera.camera).enabled = true;
+            mainCamera.camera.enabled = true;
         }
     }
 

@@ -458,7 +458,7 @@ public partial class Messenger : MonoBehaviour
         mainUserContainer.localPosition = tempVector;
 
         addFriendInput = GameObject.Find("ADD_FRIND_TEXT").GetComponent<UIInput>();
-        ((Component)mainUserContainer).gameObject.SetActiveRecursively(false);
+        mainUserContainer.gameObject.SetActiveRecursively(false);
 
         leftUserContainer = GameObject.Find("Main_User_Container_Left").GetComponent<UnityEngine.Transform>();
         tempVector.Set(leftEdgeX, 0f, -0.1f);
@@ -470,9 +470,9 @@ public partial class Messenger : MonoBehaviour
         onOffContainer = GameObject.Find("OnOff_Container").GetComponent<UnityEngine.Transform>();
         onOffContainer.localPosition = tempVector;
 
-        ((Component)leftUserContainer).gameObject.SetActiveRecursively(false);
-        ((Component)rightUserContainer).gameObject.SetActiveRecursively(false);
-        ((Component)onOffContainer).gameObject.SetActiveRecursively(false);
+        leftUserContainer.gameObject.SetActiveRecursively(false);
+        rightUserContainer.gameObject.SetActiveRecursively(false);
+        onOffContainer.gameObject.SetActiveRecursively(false);
 
         SetTitleView();
         SetScreen();
@@ -611,8 +611,8 @@ public partial class Messenger : MonoBehaviour
 
         if (widgetContainer.transform.childCount == 0)
         {
-            ((Behaviour)((Component)positionTracer).gameObject.GetComponent<UIDraggableCamera>()).enabled = true;
-            ((Behaviour)((Component)messageArea).gameObject.GetComponent<UIDragCamera>()).enabled = true;
+            (positionTracer.gameObject.GetComponent<UIDraggableCamera>()).enabled = true;
+            (messageArea.gameObject.GetComponent<UIDragCamera>()).enabled = true;
         }
         inputBox = GameObject.Find("OnOff_Size").GetComponent<Transform>();
         GameObject.Find("FadeOutBlackBlock").GetComponent<Transform>().localScale = new Vector3(widthRatio, 480f, 1f);
@@ -647,7 +647,7 @@ public partial class Messenger : MonoBehaviour
         backMaterial.mainTexture = Resources.Load("UI/GamePlay/BackGround/bg") as Texture2D;
         // The background tiles horizontally, 448 times the width-to-height ratio of the list.
         backMaterial.mainTextureScale = new Vector2(baseAspect * 448f, 1f);
-        ((Component)listTexture).GetComponent<UITexture>().material = backMaterial;
+        listTexture.GetComponent<UITexture>().material = backMaterial;
 
         soundMgr.Play(CommonSe.fadeIn);
     }
@@ -655,8 +655,8 @@ public partial class Messenger : MonoBehaviour
     //. 이동 제한 카메라 그룹
     private void FixedCamera(eFixedDragCam CamMode, int param)
     {
-        UIDraggableCamera dragCam = ((Component)mainCamera).GetComponent<UIDraggableCamera>();
-        UIDragCamera dragCamera = ((Component)listBackground).gameObject.GetComponent<UIDragCamera>();
+        UIDraggableCamera dragCam = mainCamera.GetComponent<UIDraggableCamera>();
+        UIDragCamera dragCamera = listBackground.gameObject.GetComponent<UIDragCamera>();
 
         switch(CamMode)
         {
@@ -680,8 +680,8 @@ public partial class Messenger : MonoBehaviour
                     dragCam.scale.y = 0f;
                     dragCam.dragEffect = UIDragObject.DragEffect.MomentumAndSpring;
 
-                    ((Behaviour)dragCam).enabled = true;
-                    ((Behaviour)dragCamera).enabled = true;
+                    dragCam.enabled = true;
+                    dragCamera.enabled = true;
                 }
                 else
                 {
@@ -689,8 +689,8 @@ public partial class Messenger : MonoBehaviour
                     dragCam.scale.y = 0f;
                     dragCam.dragEffect = UIDragObject.DragEffect.None;
 
-                    ((Behaviour)dragCam).enabled = false;
-                    ((Behaviour)dragCamera).enabled = false;
+                    dragCam.enabled = false;
+                    dragCamera.enabled = false;
                 }
                 break;
 
@@ -699,8 +699,8 @@ public partial class Messenger : MonoBehaviour
                 dragCam.scale.y = 0f;
                 dragCam.dragEffect = UIDragObject.DragEffect.None;
 
-                ((Behaviour)dragCam).enabled = false;
-                ((Behaviour)dragCamera).enabled = false;
+                dragCam.enabled = false;
+                dragCamera.enabled = false;
 
                 break;
 
@@ -709,8 +709,8 @@ public partial class Messenger : MonoBehaviour
                 dragCam.scale.y = 0f;
                 dragCam.dragEffect = UIDragObject.DragEffect.None;
 
-                ((Behaviour)dragCam).enabled = false;
-                ((Behaviour)dragCamera).enabled = false;
+                dragCam.enabled = false;
+                dragCamera.enabled = false;
 
                 break;
 
@@ -720,7 +720,7 @@ public partial class Messenger : MonoBehaviour
     //. 카메라 대기시간
     private void SetCameraOnTime(float ftime)
     {
-        ((Behaviour)((Component)mainCamera).camera).enabled = false;
+        mainCamera.camera.enabled = false;
 
         // cameraWaitTime stores an absolute time and stays nonzero until cleared. ControlMenu
         // treats any nonzero value as busy.
@@ -1050,8 +1050,8 @@ public partial class Messenger : MonoBehaviour
         }
 
         Reset_FirendListCamera();
-        ((Component)positionTracer).gameObject.GetComponent<UIDraggableCamera>().currentMomentum = Vector2.zero;
-        ((UISprite)((Component)listBackground).gameObject.GetComponent<UISlicedSprite>()).spriteName = "Green_Thin_Bottom_Check";
+        positionTracer.gameObject.GetComponent<UIDraggableCamera>().currentMomentum = Vector2.zero;
+        (listBackground.gameObject.GetComponent<UISlicedSprite>()).spriteName = "Green_Thin_Bottom_Check";
 
         if (sceneState == SCENE_STATE.Messenger)
         {
@@ -1070,11 +1070,11 @@ public partial class Messenger : MonoBehaviour
 
     private void Reset_FirendListCamera()
     {
-        ((Behaviour)((Component)mainCamera).camera).enabled = false;
-        SpringPosition component = ((Component)mainCamera).GetComponent<SpringPosition>();
-        if ((UnityEngine.Object)component != (UnityEngine.Object)null)
+        mainCamera.camera.enabled = false;
+        SpringPosition component = mainCamera.GetComponent<SpringPosition>();
+        if (component != null)
         {
-            ((Behaviour)component).enabled = false;
+            component.enabled = false;
             component.target = new Vector3(0.0f, 197f, -2f);
         }
         // The Request view uses the group camera position, and other states the default one. In
@@ -1088,7 +1088,7 @@ public partial class Messenger : MonoBehaviour
             mainCamera.localPosition = cameraDefaultPosition;
         }
 
-       ((Behaviour)((Component)mainCamera).camera).enabled = true;
+       mainCamera.camera.enabled = true;
     }
 
     private void SetDirectChatting(string uid)
@@ -1271,15 +1271,15 @@ public partial class Messenger : MonoBehaviour
             if (GlobalData.PHM.lastColor > 0)
             {
                 networkManager.FriendManager(addFriendTarget.userkey, "friend_request_use_heart", GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ToMessage_AddFriend_NotifyPackToTheMessanger), "packproduct");
-                ((Behaviour)((Component)positionTracer).gameObject.GetComponent<UIDraggableCamera>()).enabled = true;
-                ((Behaviour)((Component)messageArea).gameObject.GetComponent<UIDragCamera>()).enabled = true;
+                (positionTracer.gameObject.GetComponent<UIDraggableCamera>()).enabled = true;
+                (messageArea.gameObject.GetComponent<UIDragCamera>()).enabled = true;
             }
             else if (GlobalData.PHM.childFilter > 0)
             {
                 //. 등급제 - 제한
                 networkManager.FriendManager(addFriendTarget.userkey, "friend_request_use_heart", GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.Friend_MaxOver), "PromoteClass_Silver");
-                ((Behaviour)((Component)positionTracer).gameObject.GetComponent<UIDraggableCamera>()).enabled = true;
-                ((Behaviour)((Component)messageArea).gameObject.GetComponent<UIDragCamera>()).enabled = true;
+                (positionTracer.gameObject.GetComponent<UIDraggableCamera>()).enabled = true;
+                (messageArea.gameObject.GetComponent<UIDragCamera>()).enabled = true;
             }
             else
             {
@@ -1582,7 +1582,7 @@ public partial class Messenger : MonoBehaviour
             for(int x = 0; x < inviteBox.transform.GetChildCount(); ++x)
             {
                 Transform child = inviteBox.transform.GetChild(x);
-                UIButtonMessage buttonMessage = ((Component)child).GetComponent<UIButtonMessage>();
+                UIButtonMessage buttonMessage = child.GetComponent<UIButtonMessage>();
                 if (buttonMessage != null)
                 {
                     buttonMessage.target = gameObject;
@@ -1684,8 +1684,8 @@ public partial class Messenger : MonoBehaviour
         // The popup is moved to the hidden position and its collider shrunk, so it no longer takes
         // touches even before it is deactivated.
         leftUserContainer.localPosition = hiddenPopupPosition;
-        ((Component)leftUserContainer).gameObject.GetComponent<UnityEngine.BoxCollider>().size = Vector3.one;
-        ((Component)leftUserContainer).gameObject.SetActiveRecursively(false);
+        leftUserContainer.gameObject.GetComponent<UnityEngine.BoxCollider>().size = Vector3.one;
+        leftUserContainer.gameObject.SetActiveRecursively(false);
         soundMgr.Play(CommonSe.listCheck);
     }
 
@@ -1807,9 +1807,9 @@ public partial class Messenger : MonoBehaviour
 
                     tempVector.Set(leftEdgeX, 900f, -3f);
                     rightUserContainer.localPosition = hiddenPopupPosition;
-                    ((Component)rightUserContainer).gameObject.GetComponent<UnityEngine.BoxCollider>().size = Vector3.one;
+                    rightUserContainer.gameObject.GetComponent<UnityEngine.BoxCollider>().size = Vector3.one;
 
-                    ((Component)rightUserContainer).gameObject.SetActiveRecursively(false);
+                    rightUserContainer.gameObject.SetActiveRecursively(false);
                     complainInput.text = string.Empty;
                 }
                 else
@@ -1820,9 +1820,9 @@ public partial class Messenger : MonoBehaviour
             case "Quest_Complain_No":
                 tempVector.Set(leftEdgeX, 900f, -3f);
                 rightUserContainer.localPosition = hiddenPopupPosition;
-                ((Component)rightUserContainer).gameObject.GetComponent<UnityEngine.BoxCollider>().size = Vector3.one;
+                rightUserContainer.gameObject.GetComponent<UnityEngine.BoxCollider>().size = Vector3.one;
 
-                ((Component)rightUserContainer).gameObject.SetActiveRecursively(false);
+                rightUserContainer.gameObject.SetActiveRecursively(false);
                 complainInput.text = string.Empty;
                 break;
             default:
@@ -1833,13 +1833,13 @@ public partial class Messenger : MonoBehaviour
 
     public void PopupAccenpFriend()
     {
-        ((Component)onOffContainer).gameObject.SetActiveRecursively(true);
+        onOffContainer.gameObject.SetActiveRecursively(true);
         GameObject.Find("UItable_Container_Friend_Confirm").GetComponent<UILabel>().text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.MessageInfoTitle03);   
         
         tempVector.Set(leftEdgeX, mainCamera.localPosition.y, 0.1f);
         onOffContainer.localPosition = tempVector;
         tempVector.Set(screenWidth, 1f, -3f);
-        ((Component)onOffContainer).gameObject.GetComponent<UnityEngine.BoxCollider>().size = tempVector;
+        onOffContainer.gameObject.GetComponent<UnityEngine.BoxCollider>().size = tempVector;
 
         soundMgr.Play(CommonSe.accpetFriend);
         GlobalMusicManager.Instance.OpenVoice(eVOICE.VOICE_SHARESPEECHASSERT, 3f);
@@ -1852,8 +1852,8 @@ public partial class Messenger : MonoBehaviour
             case "Help_Confirm":
                 tempVector.Set(leftEdgeX, 900f, -3f);
                 onOffContainer.localPosition = tempVector;
-                ((Component)onOffContainer).gameObject.GetComponent<UnityEngine.BoxCollider>().size = Vector3.one;
-                ((Component)onOffContainer).gameObject.SetActiveRecursively(false);
+                onOffContainer.gameObject.GetComponent<UnityEngine.BoxCollider>().size = Vector3.one;
+                onOffContainer.gameObject.SetActiveRecursively(false);
                 if (networkManager.m_ResultMsg != null)
                 {
                     shortTimeMessage.OpenShortTimePopup(networkManager.m_ResultMsg,
@@ -1962,8 +1962,8 @@ public partial class Messenger : MonoBehaviour
     public void ActiveCamera(bool bActive)
     {
         if (messageAssembly) { messageAssembly.active = bActive; }
-        if (((Component)mainCamera).gameObject) { ((Component)mainCamera).gameObject.active = bActive; }
-        if (((Component)positionTracer).gameObject) { ((Component)positionTracer).gameObject.active = bActive; }
+        if (mainCamera.gameObject) { mainCamera.gameObject.active = bActive; }
+        if (positionTracer.gameObject) { positionTracer.gameObject.active = bActive; }
 
         // Coming back from a profile restores the cached background and refreshes the favourite
         // list.
@@ -2345,7 +2345,7 @@ public partial class Messenger : MonoBehaviour
             for(int x = 0; x < autoFriendPopup.transform.GetChildCount(); ++x)
             {
                 Transform child = autoFriendPopup.transform.GetChild(x);
-                label = ((Component)child).GetComponent<UILabel>();
+                label = child.GetComponent<UILabel>();
 
                 int stepLength;
                 switch (child.name)
@@ -2359,7 +2359,7 @@ public partial class Messenger : MonoBehaviour
                     case "BTN_APPLY": //.. 문구2..
                         for (stepLength = 0; stepLength < child.GetChildCount(); ++stepLength)
                         {
-                            label = ((Component)child.GetChild(stepLength)).GetComponent<UILabel>();
+                            label = (child.GetChild(stepLength)).GetComponent<UILabel>();
                             if (label != null)
                             {
                                 autoSubTextLabel = label;

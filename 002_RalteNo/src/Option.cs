@@ -411,12 +411,12 @@ public partial class Option : MonoBehaviour
                 else if (childName == PaneLoader.ShowForm(63871))//"Back":
                 {
                     UISlicedSprite bl = tr.GetComponent<UISlicedSprite>();
-                    ((UIWidget)bl).color = color;
+                    bl.color = color;
                 }
                 else if (childName == PaneLoader.ShowForm(103041))//"Text":
                 {
                     UISprite bl = tr.GetComponent<UISprite>();
-                    ((UIWidget)bl).color = textColor;
+                    bl.color = textColor;
                 }
             }
         }
@@ -495,24 +495,24 @@ public partial class Option : MonoBehaviour
                 }
                 else if (objName == PaneLoader.ShowForm(63935))//"box":
                 {
-                    ((UIWidget)obj.GetComponent<UILabel>()).color = new Color32((byte)SelectionStream.ShowForm(75820), (byte)SelectionStream.ShowForm(75824), (byte)SelectionStream.ShowForm(75828), (byte)SelectionStream.ShowForm(75832));
+                    (obj.GetComponent<UILabel>()).color = new Color32((byte)SelectionStream.ShowForm(75820), (byte)SelectionStream.ShowForm(75824), (byte)SelectionStream.ShowForm(75828), (byte)SelectionStream.ShowForm(75832));
                     obj.localScale = new Vector3(SelectionStream.gpp(75836), SelectionStream.gpp(75840), SelectionStream.gpp(75844));
                 }
                 else
                 {
                     obj.localScale = new Vector3(SelectionStream.gpp(75848), SelectionStream.gpp(75852), SelectionStream.gpp(75856));
-                    ((UISprite)obj.GetComponent<UISlicedSprite>()).spriteName = PaneLoader.ShowForm(111993);
+                    (obj.GetComponent<UISlicedSprite>()).spriteName = PaneLoader.ShowForm(111993);
                     obj.localPosition = new Vector3(SelectionStream.gpp(75860), SelectionStream.gpp(75864), SelectionStream.gpp(75868));
                     char[] lineName = line.name.ToCharArray();
                     // Alternate rows are coloured by testing a bit of one character in the row's
                     // name. Row names must therefore keep that character position.
                     if ((lineName[SelectionStream.ShowForm(75872)] & SelectionStream.ShowForm(75876)) == 0)
                     {
-                        ((UIWidget)obj.GetComponent<UISlicedSprite>()).color = new Color32((byte)SelectionStream.ShowForm(75880), (byte)SelectionStream.ShowForm(75884), (byte)SelectionStream.ShowForm(75888), (byte)SelectionStream.ShowForm(75892));
+                        (obj.GetComponent<UISlicedSprite>()).color = new Color32((byte)SelectionStream.ShowForm(75880), (byte)SelectionStream.ShowForm(75884), (byte)SelectionStream.ShowForm(75888), (byte)SelectionStream.ShowForm(75892));
                     }
                     else
                     {
-                        ((UIWidget)obj.GetComponent<UISlicedSprite>()).color = UnityEngine.Color.white;
+                        (obj.GetComponent<UISlicedSprite>()).color = UnityEngine.Color.white;
                     }
                 }
             }
@@ -537,24 +537,24 @@ public partial class Option : MonoBehaviour
                 }
                 else if (objName == PaneLoader.ShowForm(63935))//"box":
                 {
-                    ((UIWidget)obj.GetComponent<UILabel>()).color = new Color32((byte)SelectionStream.ShowForm(75952), (byte)SelectionStream.ShowForm(75956), (byte)SelectionStream.ShowForm(75960), (byte)SelectionStream.ShowForm(75964));
+                    (obj.GetComponent<UILabel>()).color = new Color32((byte)SelectionStream.ShowForm(75952), (byte)SelectionStream.ShowForm(75956), (byte)SelectionStream.ShowForm(75960), (byte)SelectionStream.ShowForm(75964));
                     obj.localScale = new Vector3(SelectionStream.gpp(75968), SelectionStream.gpp(75972), SelectionStream.gpp(75976));
                 }
                 else
                 {
                     obj.localScale = new Vector3(SelectionStream.gpp(75980), SelectionStream.gpp(75984), SelectionStream.gpp(75988));
-                    ((UISprite)obj.GetComponent<UISlicedSprite>()).spriteName = PaneLoader.ShowForm(111993);
+                    (obj.GetComponent<UISlicedSprite>()).spriteName = PaneLoader.ShowForm(111993);
                     obj.localPosition = new Vector3(SelectionStream.gpp(75992), SelectionStream.gpp(75996), SelectionStream.gpp(76000));
                     char[] lineName = line.name.ToCharArray();
                     // This list tests the opposite bit result to LayoutTutorialList, so its colour
                     // order is reversed.
                     if ((lineName[SelectionStream.ShowForm(76004)] & SelectionStream.ShowForm(76008)) != 0)
                     {
-                        ((UIWidget)obj.GetComponent<UISlicedSprite>()).color = new Color32((byte)SelectionStream.ShowForm(76012), (byte)SelectionStream.ShowForm(76016), (byte)SelectionStream.ShowForm(76020), (byte)SelectionStream.ShowForm(76024));
+                        (obj.GetComponent<UISlicedSprite>()).color = new Color32((byte)SelectionStream.ShowForm(76012), (byte)SelectionStream.ShowForm(76016), (byte)SelectionStream.ShowForm(76020), (byte)SelectionStream.ShowForm(76024));
                     }
                     else
                     {
-                        ((UIWidget)obj.GetComponent<UISlicedSprite>()).color = UnityEngine.Color.white;
+                        (obj.GetComponent<UISlicedSprite>()).color = UnityEngine.Color.white;
                     }
                 }
             }
@@ -1385,14 +1385,14 @@ public partial class Option : MonoBehaviour
             // Only background music reacts at once. The other toggles change the stored flag and
             // the button sprites only.
             GlobalMusicManager.InitAssetBGM();
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(76600);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(76604);
+            onGround.depth = SelectionStream.ShowForm(76600);
+            offGround.depth = SelectionStream.ShowForm(76604);
         }
         else
         {
             GlobalMusicManager.StopAssetBGM();
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(76608);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(76612);
+            onGround.depth = SelectionStream.ShowForm(76608);
+            offGround.depth = SelectionStream.ShowForm(76612);
         }
     }
 
@@ -1407,13 +1407,13 @@ public partial class Option : MonoBehaviour
 
         if (GlobalData.myAccountInfo.optionB == true)
         {
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(76620);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(76624);
+            onGround.depth = SelectionStream.ShowForm(76620);
+            offGround.depth = SelectionStream.ShowForm(76624);
         }
         else
         {
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(76628);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(76632);
+            onGround.depth = SelectionStream.ShowForm(76628);
+            offGround.depth = SelectionStream.ShowForm(76632);
         }
     }
 
@@ -1428,13 +1428,13 @@ public partial class Option : MonoBehaviour
 
         if (GlobalData.myAccountInfo.optionC == true)
         {
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(76640);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(76644);
+            onGround.depth = SelectionStream.ShowForm(76640);
+            offGround.depth = SelectionStream.ShowForm(76644);
         }
         else
         {
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(76648);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(76652);
+            onGround.depth = SelectionStream.ShowForm(76648);
+            offGround.depth = SelectionStream.ShowForm(76652);
         }
     }
 
@@ -1448,13 +1448,13 @@ public partial class Option : MonoBehaviour
 
         if (GlobalData.myAccountInfo.optionK == true)
         {
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(76660);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(76664);
+            onGround.depth = SelectionStream.ShowForm(76660);
+            offGround.depth = SelectionStream.ShowForm(76664);
         }
         else
         {
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(76668);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(76672);
+            onGround.depth = SelectionStream.ShowForm(76668);
+            offGround.depth = SelectionStream.ShowForm(76672);
         }
     }
 
@@ -1793,13 +1793,13 @@ public partial class Option : MonoBehaviour
 
         if (GlobalData.myAccountInfo.optionD == true)
         {
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(76964);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(76968);
+            onGround.depth = SelectionStream.ShowForm(76964);
+            offGround.depth = SelectionStream.ShowForm(76968);
         }
         else
         {
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(76972);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(76976);
+            onGround.depth = SelectionStream.ShowForm(76972);
+            offGround.depth = SelectionStream.ShowForm(76976);
         }
 
         AboutBlockPack();
@@ -1815,13 +1815,13 @@ public partial class Option : MonoBehaviour
 
         if (GlobalData.myAccountInfo.optionE == true)
         {
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(76984);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(76988);
+            onGround.depth = SelectionStream.ShowForm(76984);
+            offGround.depth = SelectionStream.ShowForm(76988);
         }
         else
         {
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(76992);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(76996);
+            onGround.depth = SelectionStream.ShowForm(76992);
+            offGround.depth = SelectionStream.ShowForm(76996);
         }
 
         AboutBlockPack();
@@ -1838,13 +1838,13 @@ public partial class Option : MonoBehaviour
 
         if (GlobalData.myAccountInfo.optionF == true)
         {
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77004);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77008);
+            onGround.depth = SelectionStream.ShowForm(77004);
+            offGround.depth = SelectionStream.ShowForm(77008);
         }
         else
         {
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77012);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77016);
+            onGround.depth = SelectionStream.ShowForm(77012);
+            offGround.depth = SelectionStream.ShowForm(77016);
         }
 
         AboutBlockPack();
@@ -1865,13 +1865,13 @@ public partial class Option : MonoBehaviour
 
         if (GlobalData.myAccountInfo.optionG == true)
         {
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77024);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77028);
+            onGround.depth = SelectionStream.ShowForm(77024);
+            offGround.depth = SelectionStream.ShowForm(77028);
         }
         else
         {
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77032);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77036);
+            onGround.depth = SelectionStream.ShowForm(77032);
+            offGround.depth = SelectionStream.ShowForm(77036);
         }
     }
 
@@ -1886,13 +1886,13 @@ public partial class Option : MonoBehaviour
 
         if (GlobalData.myAccountInfo.optionJ == true)
         {
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77044);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77048);
+            onGround.depth = SelectionStream.ShowForm(77044);
+            offGround.depth = SelectionStream.ShowForm(77048);
         }
         else
         {
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77052);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77056);
+            onGround.depth = SelectionStream.ShowForm(77052);
+            offGround.depth = SelectionStream.ShowForm(77056);
         }
     }
 
@@ -1906,8 +1906,8 @@ public partial class Option : MonoBehaviour
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(116482)).GetComponent<UISlicedSprite>();//"Option_AlertSetting_ScheduleBtn_Off");
         if (GlobalData.myAccountInfo.optionH == true)
         {
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77064);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77068);
+            onGround.depth = SelectionStream.ShowForm(77064);
+            offGround.depth = SelectionStream.ShowForm(77068);
 
             if ((int)Application.platform == SelectionStream.ShowForm(77072))
             {
@@ -1916,8 +1916,8 @@ public partial class Option : MonoBehaviour
         }
         else
         {
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77080);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77084);
+            onGround.depth = SelectionStream.ShowForm(77080);
+            offGround.depth = SelectionStream.ShowForm(77084);
 
             if ((int)Application.platform == SelectionStream.ShowForm(77088))
             {
@@ -1936,13 +1936,13 @@ public partial class Option : MonoBehaviour
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(116722)).GetComponent<UISlicedSprite>();//"Option_3GMemory_Off");
         if (GlobalData.myAccountInfo.optionI == true)
         {
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77100);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77104);
+            onGround.depth = SelectionStream.ShowForm(77100);
+            offGround.depth = SelectionStream.ShowForm(77104);
         }
         else
         {
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77108);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77112);
+            onGround.depth = SelectionStream.ShowForm(77108);
+            offGround.depth = SelectionStream.ShowForm(77112);
         }
     }
 
@@ -1956,13 +1956,13 @@ public partial class Option : MonoBehaviour
         UISlicedSprite offGround = GameObject.Find(PaneLoader.ShowForm(116962)).GetComponent<UISlicedSprite>();//"Option_Memory_off");
         if (GlobalData.ajx == true)
         {
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77120);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77124);
+            onGround.depth = SelectionStream.ShowForm(77120);
+            offGround.depth = SelectionStream.ShowForm(77124);
         }
         else
         {
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77128);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77132);
+            onGround.depth = SelectionStream.ShowForm(77128);
+            offGround.depth = SelectionStream.ShowForm(77132);
         }
     }
 
@@ -2154,16 +2154,16 @@ public partial class Option : MonoBehaviour
             onGround = GameObject.Find(PaneLoader.ShowForm(113456)).GetComponent<UISlicedSprite>();//"Option_BackSound_Button_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(113571)).GetComponent<UISlicedSprite>();//"Option_BackSound_Button_Off");
 
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77144);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77148);
+            onGround.depth = SelectionStream.ShowForm(77144);
+            offGround.depth = SelectionStream.ShowForm(77148);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(113456)).GetComponent<UISlicedSprite>();//"Option_BackSound_Button_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(113571)).GetComponent<UISlicedSprite>();//"Option_BackSound_Button_Off");
 
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77152);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77156);
+            onGround.depth = SelectionStream.ShowForm(77152);
+            offGround.depth = SelectionStream.ShowForm(77156);
         }
 
         if (GlobalData.myAccountInfo.optionB == true)
@@ -2171,16 +2171,16 @@ public partial class Option : MonoBehaviour
             onGround = GameObject.Find(PaneLoader.ShowForm(113688)).GetComponent<UISlicedSprite>();//"Option_EffectSound_Button_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(113809)).GetComponent<UISlicedSprite>();//"Option_EffectSound_Button_Off");
 
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77160);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77164);
+            onGround.depth = SelectionStream.ShowForm(77160);
+            offGround.depth = SelectionStream.ShowForm(77164);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(113688)).GetComponent<UISlicedSprite>();//"Option_EffectSound_Button_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(113809)).GetComponent<UISlicedSprite>();//"Option_EffectSound_Button_Off");
 
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77168);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77172);
+            onGround.depth = SelectionStream.ShowForm(77168);
+            offGround.depth = SelectionStream.ShowForm(77172);
         }
 
         if (GlobalData.myAccountInfo.optionC == true)
@@ -2188,16 +2188,16 @@ public partial class Option : MonoBehaviour
             onGround = GameObject.Find(PaneLoader.ShowForm(113932)).GetComponent<UISlicedSprite>();//"Option_Vib_Button_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(114047)).GetComponent<UISlicedSprite>();//"Option_Vib_Button_Off");
 
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77176);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77180);
+            onGround.depth = SelectionStream.ShowForm(77176);
+            offGround.depth = SelectionStream.ShowForm(77180);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(113932)).GetComponent<UISlicedSprite>();//"Option_Vib_Button_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(114047)).GetComponent<UISlicedSprite>();//"Option_Vib_Button_Off");
 
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77184);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77188);
+            onGround.depth = SelectionStream.ShowForm(77184);
+            offGround.depth = SelectionStream.ShowForm(77188);
         }
 
         if (GlobalData.myAccountInfo.optionD == true)
@@ -2205,16 +2205,16 @@ public partial class Option : MonoBehaviour
             onGround = GameObject.Find(PaneLoader.ShowForm(115097)).GetComponent<UISlicedSprite>();//"Option_Profile_HeartBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115231)).GetComponent<UISlicedSprite>();//"Option_Profile_HeartBtn_Off");
 
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77192);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77196);
+            onGround.depth = SelectionStream.ShowForm(77192);
+            offGround.depth = SelectionStream.ShowForm(77196);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(115097)).GetComponent<UISlicedSprite>();//"Option_Profile_HeartBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115231)).GetComponent<UISlicedSprite>();//"Option_Profile_HeartBtn_Off");
 
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77200);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77204);
+            onGround.depth = SelectionStream.ShowForm(77200);
+            offGround.depth = SelectionStream.ShowForm(77204);
         }
 
         if (GlobalData.myAccountInfo.optionE == true)
@@ -2222,16 +2222,16 @@ public partial class Option : MonoBehaviour
             onGround = GameObject.Find(PaneLoader.ShowForm(115367)).GetComponent<UISlicedSprite>();//"Option_Profile_StarBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115499)).GetComponent<UISlicedSprite>();//"Option_Profile_StarBtn_Off");
 
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77208);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77212);
+            onGround.depth = SelectionStream.ShowForm(77208);
+            offGround.depth = SelectionStream.ShowForm(77212);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(115367)).GetComponent<UISlicedSprite>();//"Option_Profile_StarBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115499)).GetComponent<UISlicedSprite>();//"Option_Profile_StarBtn_Off");
 
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77216);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77220);
+            onGround.depth = SelectionStream.ShowForm(77216);
+            offGround.depth = SelectionStream.ShowForm(77220);
         }
 
         if (GlobalData.myAccountInfo.optionF == true)
@@ -2239,16 +2239,16 @@ public partial class Option : MonoBehaviour
             onGround = GameObject.Find(PaneLoader.ShowForm(115633)).GetComponent<UISlicedSprite>();//"Option_Profile_CheerBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115748)).GetComponent<UISlicedSprite>();//"Option_Profile_CheerBtn_Off");
 
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77224);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77228);
+            onGround.depth = SelectionStream.ShowForm(77224);
+            offGround.depth = SelectionStream.ShowForm(77228);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(115633)).GetComponent<UISlicedSprite>();//"Option_Profile_CheerBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115748)).GetComponent<UISlicedSprite>();//"Option_Profile_CheerBtn_Off");
 
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77232);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77236);
+            onGround.depth = SelectionStream.ShowForm(77232);
+            offGround.depth = SelectionStream.ShowForm(77236);
         }
 
         if (GlobalData.myAccountInfo.optionG == true)
@@ -2256,16 +2256,16 @@ public partial class Option : MonoBehaviour
             onGround = GameObject.Find(PaneLoader.ShowForm(115865)).GetComponent<UISlicedSprite>();//"Option_Profile_Open_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115988)).GetComponent<UISlicedSprite>();//"Option_Profile_Open_Off");
 
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77240);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77244);
+            onGround.depth = SelectionStream.ShowForm(77240);
+            offGround.depth = SelectionStream.ShowForm(77244);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(115865)).GetComponent<UISlicedSprite>();//"Option_Profile_Open_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(115988)).GetComponent<UISlicedSprite>();//"Option_Profile_Open_Off");
 
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77248);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77252);
+            onGround.depth = SelectionStream.ShowForm(77248);
+            offGround.depth = SelectionStream.ShowForm(77252);
         }
 
         if (GlobalData.myAccountInfo.optionJ == true)
@@ -2273,16 +2273,16 @@ public partial class Option : MonoBehaviour
             onGround = GameObject.Find(PaneLoader.ShowForm(116113)).GetComponent<UISlicedSprite>();//"Option_TakiTalk_Push_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(116238)).GetComponent<UISlicedSprite>();//"Option_TakiTalk_Push_Off");
 
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77256);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77260);
+            onGround.depth = SelectionStream.ShowForm(77256);
+            offGround.depth = SelectionStream.ShowForm(77260);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(116113)).GetComponent<UISlicedSprite>();//"Option_TakiTalk_Push_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(116238)).GetComponent<UISlicedSprite>();//"Option_TakiTalk_Push_Off");
 
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77264);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77268);
+            onGround.depth = SelectionStream.ShowForm(77264);
+            offGround.depth = SelectionStream.ShowForm(77268);
         }
 
         if (GlobalData.myAccountInfo.optionH == true)
@@ -2290,16 +2290,16 @@ public partial class Option : MonoBehaviour
             onGround = GameObject.Find(PaneLoader.ShowForm(116365)).GetComponent<UISlicedSprite>();//"Option_AlertSetting_ScheduleBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(116482)).GetComponent<UISlicedSprite>();//"Option_AlertSetting_ScheduleBtn_Off");
 
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77272);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77276);
+            onGround.depth = SelectionStream.ShowForm(77272);
+            offGround.depth = SelectionStream.ShowForm(77276);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(116365)).GetComponent<UISlicedSprite>();//"Option_AlertSetting_ScheduleBtn_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(116482)).GetComponent<UISlicedSprite>();//"Option_AlertSetting_ScheduleBtn_Off");
 
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77280);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77284);
+            onGround.depth = SelectionStream.ShowForm(77280);
+            offGround.depth = SelectionStream.ShowForm(77284);
         }
 
         if (GlobalData.myAccountInfo.optionI == true)
@@ -2307,16 +2307,16 @@ public partial class Option : MonoBehaviour
             onGround = GameObject.Find(PaneLoader.ShowForm(116601)).GetComponent<UISlicedSprite>();//"Option_3GMemory_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(116722)).GetComponent<UISlicedSprite>();//"Option_3GMemory_Off");
 
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77288);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77292);
+            onGround.depth = SelectionStream.ShowForm(77288);
+            offGround.depth = SelectionStream.ShowForm(77292);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(116601)).GetComponent<UISlicedSprite>();//"Option_3GMemory_On");
             offGround = GameObject.Find(PaneLoader.ShowForm(116722)).GetComponent<UISlicedSprite>();//"Option_3GMemory_Off");
 
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77296);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77300);
+            onGround.depth = SelectionStream.ShowForm(77296);
+            offGround.depth = SelectionStream.ShowForm(77300);
         }
 
         if (GlobalData.ajx == true)
@@ -2324,16 +2324,16 @@ public partial class Option : MonoBehaviour
             onGround = GameObject.Find(PaneLoader.ShowForm(116845)).GetComponent<UISlicedSprite>();//"Option_Memory_on");
             offGround = GameObject.Find(PaneLoader.ShowForm(116962)).GetComponent<UISlicedSprite>();//"Option_Memory_off");
 
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77304);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77308);
+            onGround.depth = SelectionStream.ShowForm(77304);
+            offGround.depth = SelectionStream.ShowForm(77308);
         }
         else
         {
             onGround = GameObject.Find(PaneLoader.ShowForm(116845)).GetComponent<UISlicedSprite>();//"Option_Memory_on");
             offGround = GameObject.Find(PaneLoader.ShowForm(116962)).GetComponent<UISlicedSprite>();//"Option_Memory_off");
 
-            ((UIWidget)onGround).depth = SelectionStream.ShowForm(77312);
-            ((UIWidget)offGround).depth = SelectionStream.ShowForm(77316);
+            onGround.depth = SelectionStream.ShowForm(77312);
+            offGround.depth = SelectionStream.ShowForm(77316);
         }
     }
 
@@ -2406,12 +2406,12 @@ public partial class Option : MonoBehaviour
         this.alertParent.SetActiveRecursively(SelectionStream.ShowForm(77360) != 0);
         this.tutorialParent.SetActiveRecursively(SelectionStream.ShowForm(77364) != 0);
 
-        ((UISprite)this.setTabSprite).spriteName = this.tabOnSpriteName;
-        ((UIWidget)this.setTabLabel).color = this.tabOnColor;
-        ((UISprite)this.alarmTabSprite).spriteName = this.tabOffSpriteName;
-        ((UIWidget)this.alarmTabLabel).color = this.tabOffColor;
-        ((UISprite)this.tutorialTabSprite).spriteName = this.tabOffSpriteName;
-        ((UIWidget)this.tutorialTabLabel).color = this.tabOffColor;
+        this.setTabSprite.spriteName = this.tabOnSpriteName;
+        this.setTabLabel.color = this.tabOnColor;
+        this.alarmTabSprite.spriteName = this.tabOffSpriteName;
+        this.alarmTabLabel.color = this.tabOffColor;
+        this.tutorialTabSprite.spriteName = this.tabOffSpriteName;
+        this.tutorialTabLabel.color = this.tabOffColor;
     }
 
     private void PushAlertBtn()
@@ -2420,12 +2420,12 @@ public partial class Option : MonoBehaviour
         this.alertParent.SetActiveRecursively(SelectionStream.ShowForm(77372) != 0);
         this.tutorialParent.SetActiveRecursively(SelectionStream.ShowForm(77376) != 0);
 
-        ((UISprite)this.setTabSprite).spriteName = this.tabOffSpriteName;
-        ((UIWidget)this.setTabLabel).color = this.tabOffColor;
-        ((UISprite)this.alarmTabSprite).spriteName = this.tabOnSpriteName;
-        ((UIWidget)this.alarmTabLabel).color = this.tabOnColor;
-        ((UISprite)this.tutorialTabSprite).spriteName = this.tabOffSpriteName;
-        ((UIWidget)this.tutorialTabLabel).color = this.tabOffColor;
+        this.setTabSprite.spriteName = this.tabOffSpriteName;
+        this.setTabLabel.color = this.tabOffColor;
+        this.alarmTabSprite.spriteName = this.tabOnSpriteName;
+        this.alarmTabLabel.color = this.tabOnColor;
+        this.tutorialTabSprite.spriteName = this.tabOffSpriteName;
+        this.tutorialTabLabel.color = this.tabOffColor;
     }
     private void PushTutorialBtn()
     {
@@ -2433,12 +2433,12 @@ public partial class Option : MonoBehaviour
         this.alertParent.SetActiveRecursively(SelectionStream.ShowForm(77384) != 0);
         this.tutorialParent.SetActiveRecursively(SelectionStream.ShowForm(77388) != 0);
 
-        ((UISprite)this.setTabSprite).spriteName = this.tabOffSpriteName;
-        ((UIWidget)this.setTabLabel).color = this.tabOffColor;
-        ((UISprite)this.alarmTabSprite).spriteName = this.tabOffSpriteName;
-        ((UIWidget)this.alarmTabLabel).color = this.tabOffColor;
-        ((UISprite)this.tutorialTabSprite).spriteName = this.tabOnSpriteName;
-        ((UIWidget)this.tutorialTabLabel).color = this.tabOnColor;
+        this.setTabSprite.spriteName = this.tabOffSpriteName;
+        this.setTabLabel.color = this.tabOffColor;
+        this.alarmTabSprite.spriteName = this.tabOffSpriteName;
+        this.alarmTabLabel.color = this.tabOffColor;
+        this.tutorialTabSprite.spriteName = this.tabOnSpriteName;
+        this.tutorialTabLabel.color = this.tabOnColor;
     }
 
     private void BtnAlertList(string btnType)

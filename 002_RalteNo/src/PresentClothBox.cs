@@ -1075,13 +1075,13 @@ public partial class PresentClothBox : MonoBehaviour {
 				if (priceLabel != null) {
 					GlobalData.FitLabelWidth(j.SelectionStream.ShowForm(79656), sf.childLock.ToString(), priceLabel);
 					if (sf.dld == j.SelectionStream.ShowForm(79660)) {
-						((UIWidget)priceLabel).color = new Color32((byte)j.SelectionStream.ShowForm(79664), (byte)j.SelectionStream.ShowForm(79668), (byte)j.SelectionStream.ShowForm(79672), (byte)j.SelectionStream.ShowForm(79676));
+						priceLabel.color = new Color32((byte)j.SelectionStream.ShowForm(79664), (byte)j.SelectionStream.ShowForm(79668), (byte)j.SelectionStream.ShowForm(79672), (byte)j.SelectionStream.ShowForm(79676));
 					}
 					else if (sf.dld == 0) {
-						((UIWidget)priceLabel).color = new Color32((byte)j.SelectionStream.ShowForm(79680), (byte)j.SelectionStream.ShowForm(79684), (byte)j.SelectionStream.ShowForm(79688), (byte)j.SelectionStream.ShowForm(79692));
+						priceLabel.color = new Color32((byte)j.SelectionStream.ShowForm(79680), (byte)j.SelectionStream.ShowForm(79684), (byte)j.SelectionStream.ShowForm(79688), (byte)j.SelectionStream.ShowForm(79692));
 					}
 					else {
-						((UIWidget)priceLabel).color = new Color32((byte)j.SelectionStream.ShowForm(79696), (byte)j.SelectionStream.ShowForm(79700), (byte)j.SelectionStream.ShowForm(79704), (byte)j.SelectionStream.ShowForm(79708));
+						priceLabel.color = new Color32((byte)j.SelectionStream.ShowForm(79696), (byte)j.SelectionStream.ShowForm(79700), (byte)j.SelectionStream.ShowForm(79704), (byte)j.SelectionStream.ShowForm(79708));
 					}
 				}
 			}

@@ -58,16 +58,16 @@ public class PresentClothPopUp : MonoBehaviour {
 		//item name display
 		obj = GameObject.Find( strObjName + "_SpriItemName_Label" );
 		if( obj != null )
-			m_uiItemNamesTitle	= (UILabel)obj.GetComponent<UILabel>();
+			m_uiItemNamesTitle	= obj.GetComponent<UILabel>();
 		
 		obj = GameObject.Find( strObjName + "_SpriBtnLock" );
 		if( obj != null )
-			m_uiBtnLock = (UILabel)obj.GetComponent<UILabel>();
+			m_uiBtnLock = obj.GetComponent<UILabel>();
 
 		
 		obj = GameObject.Find( strObjName + "_SpriInputMsg_Name" );
 		if( obj != null )
-			m_uiBtnName = (UILabel)obj.GetComponent<UILabel>();
+			m_uiBtnName = obj.GetComponent<UILabel>();
 
 		//lock buttons actually.
 		m_objBtnLockBtn = GameObject.Find( strObjName + "_BtnLock" );
@@ -135,7 +135,7 @@ public class PresentClothPopUp : MonoBehaviour {
 		
 		// nickname guide
 		obj = GameObject.Find( strObjName + "_TextValue" );
-		if( obj != null ) m_uiBtnFilter = (UILabel)obj.GetComponent<UILabel>();
+		if( obj != null ) m_uiBtnFilter = obj.GetComponent<UILabel>();
 		
 		// period display
 		obj = GameObject.Find( strObjName + "_TextPeriod" );
@@ -425,9 +425,9 @@ public class PresentClothPopUp : MonoBehaviour {
 		{
 			Transform trans = transBtn.GetChild(i);
 			
-			UILabel		label	= (UILabel)trans.GetComponent<UILabel>();
+			UILabel		label	= trans.GetComponent<UILabel>();
 			UISlicedSprite	obj		= (UISlicedSprite)trans.GetComponent<UISlicedSprite>();
-			UISprite	sprite	= (UISprite)trans.GetComponent<UISprite>();
+			UISprite	sprite	= trans.GetComponent<UISprite>();
 			
 			if( label != null ) label.color = color;
 			if( sprite != null ) sprite.color = color;

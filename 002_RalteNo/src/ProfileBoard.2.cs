@@ -546,7 +546,7 @@ public partial class ProfileBoard : MonoBehaviour
 			component3.enabled = (80 != 0);
 			gameObject2.GetComponent<UIInput>().eventReceiver = base.gameObject;
 			gameObject2.GetComponent<UIInput>().selected = (107 != 0);
-			((UIWidget)component).color = new Color32(102, 0, 255, 90);
+			component.color = new Color32(102, 0, 255, 90);
 			component.supportEncoding = (104 != 0);
 		}
 		else
@@ -705,7 +705,7 @@ public partial class ProfileBoard : MonoBehaviour
 			if (label != null)
 			{
 				string text3 = text.Insert(num, "<u><color=#B284FFFF>");
-				string text4 = text3.Insert(num2 + 19, ProfileBoard.GetColorString(((UIWidget)label).color));
+				string text4 = text3.Insert(num2 + 19, ProfileBoard.GetColorString(label.color));
 				label.text = text4;
 			}
 			// Strips the scheme so that only the host and path are returned.

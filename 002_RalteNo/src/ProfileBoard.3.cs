@@ -231,7 +231,7 @@ public partial class ProfileBoard : MonoBehaviour
                         // A non-null drp darkens the bubble to 88/85/91; otherwise it stays white.
                         if (board.drp != null)
                         {
-                            board2.gameObject.GetComponent<UISlicedSprite>().color = new Color32((byte)88, (byte)85, (byte)91, (byte)255);
+                            board2.gameObject.GetComponent<UISlicedSprite>().color = new Color32(88, 85, 91, 255);
                         }
                         else
                         {
@@ -265,7 +265,7 @@ public partial class ProfileBoard : MonoBehaviour
                         if (bNextReply)
                         {
                             board2.gameObject.active = true;
-                            board2.gameObject.GetComponent<UILabel>().color = new Color32((byte)187, (byte)135, (byte)139, (byte)255);
+                            board2.gameObject.GetComponent<UILabel>().color = new Color32(187, 135, 139, 255);
                             board2.gameObject.GetComponent<UIButtonMessage>().target = this.gameObject;
                             board2.gameObject.GetComponent<UIButtonMessage>().functionName = "OnBlogReply";
                             board2.transform.localPosition = new Vector3(-175f, 210f, -150f);
@@ -287,7 +287,7 @@ public partial class ProfileBoard : MonoBehaviour
                     case "icon3":
                         board2.gameObject.active = true;
                         board2.localPosition = new Vector3(0.0f, -480f, -150f);
-                        board2.gameObject.GetComponent<UILabel>().color = new Color32((byte)190, (byte)190, (byte)170, (byte)255);
+                        board2.gameObject.GetComponent<UILabel>().color = new Color32(190, 190, 170, 255);
                         board2.gameObject.GetComponent<UILabel>().alignment = NGUIText.Alignment.Center;
                         break;
                     case "icon4":

@@ -23,8 +23,8 @@ public partial class ProfileBoard : MonoBehaviour
 					child.localPosition = new Vector3(-30f, 25f, -1f);
 					child.localScale = new Vector3(540, 250, 1);
 					child.localEulerAngles = Vector3.zero;
-					((UIWidget)child.gameObject.GetComponent<UISlicedSprite>()).color = 
-						new Color32((byte)0, (byte)0, (byte)0, (byte)100);
+					(child.gameObject.GetComponent<UISlicedSprite>()).color = 
+						new Color32(0, 0, 0, 100);
 					child.gameObject.GetComponent<UISlicedSprite>().spriteName = 
 						"slot_03";
 					break;
@@ -55,7 +55,7 @@ public partial class ProfileBoard : MonoBehaviour
 				case "bPhoto":
 					child.gameObject.active = false;
 					child.localPosition = new Vector3(-47, 57, 0);
-					((UIWidget)child.GetComponent<UILabel>()).color = new Color32((byte)100, (byte)0, (byte)0, (byte)255);
+					(child.GetComponent<UILabel>()).color = new Color32(100, 0, 0, 255);
 					child.GetComponent<UILabel>().text = "사진 : " + strNickName;
 					break;
 				case "New Data":
@@ -84,7 +84,7 @@ public partial class ProfileBoard : MonoBehaviour
 						{
 							childSprite.spriteName = "fone_02_2x2";
 							childSprite.transform.localScale = new Vector3(60, 40, 1);
-							((UIWidget)childSprite).color = new Color32((byte)30, (byte)30, (byte)30, (byte)255);
+							childSprite.color = new Color32(30, 30, 30, 255);
 						}
 					}
 					break;
@@ -310,8 +310,8 @@ public partial class ProfileBoard : MonoBehaviour
 
 	void PopupThemeBoard_SetRadio(int radioNum)
 	{
-		Color color_End = new Color32((byte)25, (byte)25, (byte)25, (byte)255);
-		Color color_Start = new Color32((byte)255, (byte)255, (byte)255, (byte)255);
+		Color color_End = new Color32(25, 25, 25, 255);
+		Color color_Start = new Color32(255, 255, 255, 255);
 
 		for (int i=0; i<textBoardParts.Length; i++)
 		{
@@ -324,14 +324,14 @@ public partial class ProfileBoard : MonoBehaviour
 				if (i == radioNum)
 				{
 					if (kLabel != null)
-						((UIWidget)kLabel).color = color_Start;
+						kLabel.color = color_Start;
 					if (sprite != null)
 						sprite.spriteName = "btn_92_1x4_radio_on";
 				}
 				else
 				{
 					if (kLabel != null)
-						((UIWidget)kLabel).color = color_End;
+						kLabel.color = color_End;
 					if (sprite != null)
 						sprite.spriteName = "btn_92_1x4_radio_off";
 				}

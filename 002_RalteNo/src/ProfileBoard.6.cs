@@ -90,9 +90,9 @@ public partial class ProfileBoard : MonoBehaviour {
 		}
 		
 		XmlNode xmlRoot = xmlDoc.FirstChild;		
-		XmlNode errorCode = (XmlNode)xmlRoot.SelectSingleNode("ErrorCode");
+		XmlNode errorCode = xmlRoot.SelectSingleNode("ErrorCode");
 		string ERROR_CODE = errorCode.InnerText;
-		XmlNode querySet = (XmlNode)xmlRoot.SelectSingleNode("MemberList");
+		XmlNode querySet = xmlRoot.SelectSingleNode("MemberList");
 		string MEMBER_LIST = querySet.InnerText;
 		
 		int errorID = int.Parse(ERROR_CODE);
@@ -690,16 +690,16 @@ public partial class ProfileBoard : MonoBehaviour {
 		}	
 
 		XmlNode xmlRoot = xmlDoc.FirstChild;		
-		XmlNode errorCode = (XmlNode)xmlRoot.SelectSingleNode("ErrorCode");
+		XmlNode errorCode = xmlRoot.SelectSingleNode("ErrorCode");
 		string ERROR_CODE = errorCode.InnerText;
-		XmlNode querySet = (XmlNode)xmlRoot.SelectSingleNode("MemberList");
+		XmlNode querySet = xmlRoot.SelectSingleNode("MemberList");
 		string MEMBER_LIST = querySet.InnerText;
 
 		int errorID = int.Parse(ERROR_CODE);
 		int memberListID = int.Parse(MEMBER_LIST);
 		if(1 == errorID){
-			XmlNode xmlCode= (XmlNode)xmlRoot.SelectSingleNode("secretcode");
-			XmlNode xmlPhoto=(XmlNode)xmlRoot.SelectSingleNode("fileportrait");
+			XmlNode xmlCode= xmlRoot.SelectSingleNode("secretcode");
+			XmlNode xmlPhoto=xmlRoot.SelectSingleNode("fileportrait");
 			
 			int lastWinIDX = childVersion;
 			// childVersion, when set, overrides lastWindow as the entry to update; it is reset to

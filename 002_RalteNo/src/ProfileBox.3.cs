@@ -946,7 +946,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 						} else {
 							sprite.enabled = true;
 							colorChange.enabled = true;
-							sprite.color = new Color32((byte)79, (byte)66, (byte)53, 255);
+							sprite.color = new Color32(79, 66, 53, 255);
 
 							colorChange.SetChangeColor(0.11f, 1, 0.13f, 1, 0.6f);
 							colorChange.delayTime = Time.time + fShowTime;

@@ -281,7 +281,7 @@ public partial class ProfileBox : MonoBehaviour
 		{
 			dug.SetPortrait_Shadow(dvb[i].gameObject);
 
-			((UIWidget)dvc[i]).color = Color.white;
+			(dvc[i]).color = Color.white;
 
 			dvb[i].enabled = (j.SelectionStream.ShowForm(88216) != 0) ? true : false;
 			dvc[i].enabled = (j.SelectionStream.ShowForm(88220) != 0) ? true : false;
@@ -754,12 +754,12 @@ public partial class ProfileBox : MonoBehaviour
 			if (nextQuery == "W")
 			{
 				sprt.spriteName = j.PaneLoader.ShowForm(33560);
-				((UIWidget)giftStarLabel).color = new Color32((byte)j.SelectionStream.ShowForm(88624), (byte)j.SelectionStream.ShowForm(88628), (byte)j.SelectionStream.ShowForm(88632), (byte)j.SelectionStream.ShowForm(88636));
+				giftStarLabel.color = new Color32((byte)j.SelectionStream.ShowForm(88624), (byte)j.SelectionStream.ShowForm(88628), (byte)j.SelectionStream.ShowForm(88632), (byte)j.SelectionStream.ShowForm(88636));
 			}
 			else
 			{
 				sprt.spriteName = j.PaneLoader.ShowForm(67137);
-				((UIWidget)giftStarLabel).color = new Color32((byte)j.SelectionStream.ShowForm(88640), (byte)j.SelectionStream.ShowForm(88644), (byte)j.SelectionStream.ShowForm(88648), (byte)j.SelectionStream.ShowForm(88652));
+				giftStarLabel.color = new Color32((byte)j.SelectionStream.ShowForm(88640), (byte)j.SelectionStream.ShowForm(88644), (byte)j.SelectionStream.ShowForm(88648), (byte)j.SelectionStream.ShowForm(88652));
 			}
 		}
 

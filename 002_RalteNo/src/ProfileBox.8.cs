@@ -172,69 +172,69 @@ public partial class ProfileBox : MonoBehaviour {
         if (bMine)
         {
             // Mine
-            ((UISprite)dxz[0]).spriteName = "dialog1_bg";
-            ((UISprite)dxz[1]).spriteName = "gm_blank01_dimmer3" ;
+            (dxz[0]).spriteName = "dialog1_bg";
+            (dxz[1]).spriteName = "gm_blank01_dimmer3" ;
             dya.spriteName = "barTop_bg";
             dyb.spriteName = "topBar_blur";
             dye.spriteName = "banner_01";
-            ((UISprite)dxz[2]).spriteName = "barBg_01";
-            ((UISprite)dxz[3]).spriteName = "barBg_02";
-            ((UISprite)dxz[4]).spriteName = "barBg_03";
-            ((UISprite)dxz[5]).spriteName = "layerBg_01";
-            ((UISprite)dxz[6]).spriteName = "oval_line";
-            ((UISprite)dxz[7]).spriteName = "State_BG";
-            ((UISprite)dxz[8]).spriteName = "img_sns_bg1";
-            ((UISprite)dxz[9]).spriteName = "img_sns_bg3";
+            (dxz[2]).spriteName = "barBg_01";
+            (dxz[3]).spriteName = "barBg_02";
+            (dxz[4]).spriteName = "barBg_03";
+            (dxz[5]).spriteName = "layerBg_01";
+            (dxz[6]).spriteName = "oval_line";
+            (dxz[7]).spriteName = "State_BG";
+            (dxz[8]).spriteName = "img_sns_bg1";
+            (dxz[9]).spriteName = "img_sns_bg3";
 
             dvf.fadedColor                      = new Color32(52, 177, 114, 255);
-            ((UIWidget)dyf).color        = new Color32(52, 177, 114, 255);
+            dyf.color        = new Color32(52, 177, 114, 255);
         }
         else
         {
-            ((UISprite)dxz[0]).spriteName = "dialog4_bg";
-            ((UISprite)dxz[1]).spriteName = "gm_blank01_dimmer4";
+            (dxz[0]).spriteName = "dialog4_bg";
+            (dxz[1]).spriteName = "gm_blank01_dimmer4";
             dya.spriteName = "wzr_02_popup_Layer_L_8";
             dyb.spriteName = "State_BG";
             dye.spriteName = "wzr_02_popup_img_m_4";
-            ((UISprite)dxz[2]).spriteName = "wzr_02_popup_img_M_7";
-            ((UISprite)dxz[3]).spriteName = "wzr_02_popup_img_m_7";
-            ((UISprite)dxz[4]).spriteName = "wzr_02_popup_img_m_8";
-            ((UISprite)dxz[5]).spriteName = "wzr_02_popup_img_M_10";
-            ((UISprite)dxz[6]).spriteName = "wzr_02_popup_img_m_12";
-            ((UISprite)dxz[7]).spriteName = "topBar_blur";
-            ((UISprite)dxz[8]).spriteName = "wzr_02_popup_img_m_5";
-            ((UISprite)dxz[9]).spriteName = "wzr_02_popup_img_m_9";
+            (dxz[2]).spriteName = "wzr_02_popup_img_M_7";
+            (dxz[3]).spriteName = "wzr_02_popup_img_m_7";
+            (dxz[4]).spriteName = "wzr_02_popup_img_m_8";
+            (dxz[5]).spriteName = "wzr_02_popup_img_M_10";
+            (dxz[6]).spriteName = "wzr_02_popup_img_m_12";
+            (dxz[7]).spriteName = "topBar_blur";
+            (dxz[8]).spriteName = "wzr_02_popup_img_m_5";
+            (dxz[9]).spriteName = "wzr_02_popup_img_m_9";
 
             dvf.fadedColor                      = new Color32(142, 224, 148, 255);
-            ((UIWidget)dyf).color        = new Color32(142, 224, 148, 255);
+            dyf.color        = new Color32(142, 224, 148, 255);
         }
 
         if( drw)
         {
             dya.spriteName     = "wzr_02_popup_Layer_L_13";
-            ((UISprite)dxz[4]).spriteName = "wzr_02_popup_img_m_14";
-            ((UIWidget)dxz[5]).color = new Color32(63,191,74, 255);
-            ((UISprite)dxz[1]).spriteName     = "gm_blank01_dimmer4";
-            ((UIWidget)dxz[1]).color  = new Color32(153, 51, 51,  111);
+            (dxz[4]).spriteName = "wzr_02_popup_img_m_14";
+            (dxz[5]).color = new Color32(63,191,74, 255);
+            (dxz[1]).spriteName     = "gm_blank01_dimmer4";
+            (dxz[1]).color  = new Color32(153, 51, 51,  111);
 
-            ((UISprite)dxz[8]).spriteName = "wzr_02_popup_img_m_14";
-            ((UIWidget)dxz[8]).color = new Color32(14,51,4,  255);
+            (dxz[8]).spriteName = "wzr_02_popup_img_m_14";
+            (dxz[8]).color = new Color32(14,51,4,  255);
 
             dyb.spriteName  = "State_BG";
-            ((UIWidget)dyb).color = new Color32(63, 50, 17, 255);
+            dyb.color = new Color32(63, 50, 17, 255);
 
             dyg = true;
         }
         else
         {
-            ((UIWidget)dxz[5]).color = Color.white;
-            ((UIWidget)dxz[6]).color = Color.white;
-            ((UIWidget)dxz[7]).color = Color.white;
-            ((UIWidget)dyb).color   = Color.white;
+            (dxz[5]).color = Color.white;
+            (dxz[6]).color = Color.white;
+            (dxz[7]).color = Color.white;
+            dyb.color   = Color.white;
             dyg = false;
         }
 
-        ((Behaviour)dya).enabled = true;
+        dya.enabled = true;
 
         // The channel and layer backgrounds copy the state background last, so they follow
         // whichever branch set it.

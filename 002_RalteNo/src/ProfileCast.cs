@@ -131,7 +131,7 @@ public class ProfileCast : MonoBehaviour
 			posterUrlInput.text = broadcastInfo.childLock;
 		}
 
-		((UIWidget)posterUrlLabel).color = new Color32(198, 194, 173, 255);
+		posterUrlLabel.color = new Color32(198, 194, 173, 255);
 		
 		// This is reset so that the first focus can clear the hint text.
 		posterUrlEditing = false;
@@ -228,7 +228,7 @@ public class ProfileCast : MonoBehaviour
 			posterUrlInput.text = "http://" + posterUrlInput.text;
 			posterUrlLabel.text = posterUrlInput.text;
 		}
-		((UIWidget)posterUrlLabel).color = new Color32(255, 255, 255, 255);
+		posterUrlLabel.color = new Color32(255, 255, 255, 255);
 	}
 
 	private void BtnProc_EditPosterUrlBeginInput(GameObject obj)
@@ -243,7 +243,7 @@ public class ProfileCast : MonoBehaviour
 				posterUrlInput.text = string.Empty;
 		}
 
-		((UIWidget)posterUrlLabel).color = new Color32(255, 255, 255, 255);
+		posterUrlLabel.color = new Color32(255, 255, 255, 255);
 	}
 	//################################################################
 

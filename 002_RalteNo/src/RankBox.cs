@@ -598,12 +598,12 @@ public partial class RankBox : MonoBehaviour
 		for ( int i = j.SelectionStream.ShowForm(94084); i < tabBackSprites.Count; i+= j.SelectionStream.ShowForm(94104))
 		{
 			if ( tabNum == i ){
-				((UIWidget)tabLabels[i]).color		= Color.white;
-				((UISprite)tabBackSprites[i]).spriteName	= j.PaneLoader.ShowForm(36120);
+				(tabLabels[i]).color		= Color.white;
+				(tabBackSprites[i]).spriteName	= j.PaneLoader.ShowForm(36120);
 			}
 			else{
-				((UIWidget)tabLabels[i]).color		= new Color32( (byte)j.SelectionStream.ShowForm(94088), (byte)j.SelectionStream.ShowForm(94092), (byte)j.SelectionStream.ShowForm(94096), (byte)j.SelectionStream.ShowForm(94100));
-				((UISprite)tabBackSprites[i]).spriteName	= j.PaneLoader.ShowForm(36179);
+				(tabLabels[i]).color		= new Color32( (byte)j.SelectionStream.ShowForm(94088), (byte)j.SelectionStream.ShowForm(94092), (byte)j.SelectionStream.ShowForm(94096), (byte)j.SelectionStream.ShowForm(94100));
+				(tabBackSprites[i]).spriteName	= j.PaneLoader.ShowForm(36179);
 			}
 		}
 		// tabNum must be less than the length of myRankTexts, or this index throws.

@@ -527,7 +527,7 @@ public partial class SelectMusic : MonoBehaviour {
             childVersion.GetComponent<Animation>().Play();
             introIcon.enabled = true;
             introLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_SELECT_INTRODUCTION);
-            ((UIWidget)introLabel).color = new Color32(244, 133, 158, 255);
+            introLabel.color = new Color32(244, 133, 158, 255);
             if(selectedItem != null) {
                 // Whole song length split into minutes and seconds, e.g. 125 seconds shows 2, the
                 // separator, then "05".
@@ -541,7 +541,7 @@ public partial class SelectMusic : MonoBehaviour {
         else {
             introIcon.enabled = false;
             introLabel.text = GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.KIND_SELECT_INTRODUCTION);
-            ((UIWidget)introLabel).color = Color.white;
+            introLabel.color = Color.white;
             if(selectedItem != null) {
                 // Outside intro mode the intro span is subtracted, e.g. 125 s with intro 10 to 40
                 // shows 95 s, i.e. 1 and "35".

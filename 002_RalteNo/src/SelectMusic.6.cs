@@ -411,14 +411,14 @@ public partial class SelectMusic : MonoBehaviour
 			UISprite sprite = child.GetComponent<UISprite>();
 			if (label != null)
 			{
-				Color color = ((UIWidget)label).color;
+				Color color = label.color;
 				if (enabled)
 				{
-					((UIWidget)label).color = new Color(color.r, color.g, color.b, 1f);
+					label.color = new Color(color.r, color.g, color.b, 1f);
 				}
 				else
 				{
-					((UIWidget)label).color = new Color(color.r, color.g, color.b, 0.6f);
+					label.color = new Color(color.r, color.g, color.b, 0.6f);
 				}
 			}
 			else if (slicedSprite != null)

@@ -175,12 +175,12 @@ public partial class ShortTimeMessage : MonoBehaviour
         {
             if (infoLabel != null)
             {
-                ((UIWidget)infoLabel).color = new Color32(255, 255, 255, 255);
+                infoLabel.color = new Color32(255, 255, 255, 255);
                 infoLabel.transform.localScale = new Vector3(17, 17, 0);
                 infoLabel.transform.localPosition = Vector3.zero;
                 infoLabel.text = "";
                 infoLabel.maxLineCount = 80;
-                ((UIWidget)infoLabel).pivot = UIWidget.Pivot.Left;
+                infoLabel.pivot = UIWidget.Pivot.Left;
             }
             if (titleLabel != null)
                 titleLabel.enabled = false;
@@ -196,12 +196,12 @@ public partial class ShortTimeMessage : MonoBehaviour
             if (button1Sprite != null)
             {
                 button1Sprite.transform.localScale = actionSkill;
-                ((UISprite)button1Sprite).spriteName = "skw_common_bt2_y";
+                button1Sprite.spriteName = "skw_common_bt2_y";
             }
             if (button2Sprite != null)
             {
                 button2Sprite.transform.localScale = actionSkill;
-                ((UISprite)button2Sprite).spriteName = "skw_common_bt2_p";
+                button2Sprite.spriteName = "skw_common_bt2_p";
             }
             if (iconSprite != null)
             {
@@ -210,15 +210,15 @@ public partial class ShortTimeMessage : MonoBehaviour
             }
             if (frameSprite != null)
             {
-                ((UISprite)frameSprite).spriteName = "skw_mini_bt_gry";
+                frameSprite.spriteName = "skw_mini_bt_gry";
                 frameSprite.transform.localScale = new Vector3(0.7f, 0.7f, 0);
                 frameSprite.transform.localPosition = new Vector3(0, -30f, 0);
             }
         }
         public void InvertButtonColor()
         {
-            ((UISprite)button1Sprite).spriteName = "skw_common_bt2_p";
-            ((UISprite)button2Sprite).spriteName = "skw_common_bt2_y";
+            button1Sprite.spriteName = "skw_common_bt2_p";
+            button2Sprite.spriteName = "skw_common_bt2_y";
         }
         public void SetActiveRecursively(bool enabled)
         {
@@ -496,19 +496,19 @@ public partial class ShortTimeMessage : MonoBehaviour
         {
             case eMSGBACK.Basic: // basic
                 messageBackground.spriteName = "skw_mini_bt_gry";
-                ((UIWidget)messageLabel).color = new Color32((byte)(int)gsResources.SoSakPrice("ZACITQ=="), (byte)(int)gsResources.SoSakPrice("ZACITg=="), (byte)(int)gsResources.SoSakPrice("ZACIUA=="), (byte)(int)gsResources.SoSakPrice("ZACIUQ=="));
+                messageLabel.color = new Color32((byte)(int)gsResources.SoSakPrice("ZACITQ=="), (byte)(int)gsResources.SoSakPrice("ZACITg=="), (byte)(int)gsResources.SoSakPrice("ZACIUA=="), (byte)(int)gsResources.SoSakPrice("ZACIUQ=="));
                 break;
             case eMSGBACK.Update: // update
                 messageBackground.spriteName = "skw_mini_bt_gry_up";
-                ((UIWidget)messageLabel).color = new Color32((byte)(int)gsResources.SoSakPrice("ZACIUg=="), (byte)(int)gsResources.SoSakPrice("ZACIVA=="), (byte)(int)gsResources.SoSakPrice("ZACIVQ=="), (byte)(int)gsResources.SoSakPrice("ZACIVg=="));
+                messageLabel.color = new Color32((byte)(int)gsResources.SoSakPrice("ZACIUg=="), (byte)(int)gsResources.SoSakPrice("ZACIVA=="), (byte)(int)gsResources.SoSakPrice("ZACIVQ=="), (byte)(int)gsResources.SoSakPrice("ZACIVg=="));
                 break;
             case eMSGBACK.HeartZero: // hart zero
                 messageBackground.spriteName = "skw_mini_bt_red";
-                ((UIWidget)messageLabel).color = new Color32((byte)(int)gsResources.SoSakPrice("ZACIWA=="), (byte)(int)gsResources.SoSakPrice("ZACIWQ=="), (byte)(int)gsResources.SoSakPrice("ZACIWg=="), (byte)(int)gsResources.SoSakPrice("ZACIXA=="));
+                messageLabel.color = new Color32((byte)(int)gsResources.SoSakPrice("ZACIWA=="), (byte)(int)gsResources.SoSakPrice("ZACIWQ=="), (byte)(int)gsResources.SoSakPrice("ZACIWg=="), (byte)(int)gsResources.SoSakPrice("ZACIXA=="));
                 break;
             case eMSGBACK.Board: // askq board
                 messageBackground.spriteName = "skw_mini_bt_blu";
-                ((UIWidget)messageLabel).color = new Color32((byte)(int)gsResources.SoSakPrice("ZACIXQ=="), (byte)(int)gsResources.SoSakPrice("ZACIXg=="), (byte)(int)gsResources.SoSakPrice("ZACIYA=="), (byte)(int)gsResources.SoSakPrice("ZACIYQ=="));
+                messageLabel.color = new Color32((byte)(int)gsResources.SoSakPrice("ZACIXQ=="), (byte)(int)gsResources.SoSakPrice("ZACIXg=="), (byte)(int)gsResources.SoSakPrice("ZACIYA=="), (byte)(int)gsResources.SoSakPrice("ZACIYQ=="));
                 break;
         }
     }
@@ -517,20 +517,20 @@ public partial class ShortTimeMessage : MonoBehaviour
         switch (type)
         {
             case eMSGBACK.Basic: // basic
-                ((UISprite)popup.frameSprite).spriteName = "skw_mini_bt_gry";
-                ((UIWidget)popup.infoLabel).color = new Color32((byte)(int)gsResources.SoSakPrice("ZACIYg=="), (byte)(int)gsResources.SoSakPrice("ZACIZA=="), (byte)(int)gsResources.SoSakPrice("ZACIZQ=="), (byte)(int)gsResources.SoSakPrice("ZACIZg=="));
+                popup.frameSprite.spriteName = "skw_mini_bt_gry";
+                popup.infoLabel.color = new Color32((byte)(int)gsResources.SoSakPrice("ZACIYg=="), (byte)(int)gsResources.SoSakPrice("ZACIZA=="), (byte)(int)gsResources.SoSakPrice("ZACIZQ=="), (byte)(int)gsResources.SoSakPrice("ZACIZg=="));
                 break;
             case eMSGBACK.Update: // update
-                ((UISprite)popup.frameSprite).spriteName = "skw_mini_bt_gry_up";
-                ((UIWidget)popup.infoLabel).color = new Color32((byte)(int)gsResources.SoSakPrice("ZACIaA=="), (byte)(int)gsResources.SoSakPrice("ZACIaQ=="), (byte)(int)gsResources.SoSakPrice("ZACIag=="), (byte)(int)gsResources.SoSakPrice("ZACIbA=="));
+                popup.frameSprite.spriteName = "skw_mini_bt_gry_up";
+                popup.infoLabel.color = new Color32((byte)(int)gsResources.SoSakPrice("ZACIaA=="), (byte)(int)gsResources.SoSakPrice("ZACIaQ=="), (byte)(int)gsResources.SoSakPrice("ZACIag=="), (byte)(int)gsResources.SoSakPrice("ZACIbA=="));
                 break;
             case eMSGBACK.HeartZero: // hart zero
-                ((UISprite)popup.frameSprite).spriteName = "skw_mini_bt_red";
-                ((UIWidget)popup.infoLabel).color = new Color32((byte)(int)gsResources.SoSakPrice("ZACIbQ=="), (byte)(int)gsResources.SoSakPrice("ZACIbg=="), (byte)(int)gsResources.SoSakPrice("ZACIcA=="), (byte)(int)gsResources.SoSakPrice("ZACIcQ=="));
+                popup.frameSprite.spriteName = "skw_mini_bt_red";
+                popup.infoLabel.color = new Color32((byte)(int)gsResources.SoSakPrice("ZACIbQ=="), (byte)(int)gsResources.SoSakPrice("ZACIbg=="), (byte)(int)gsResources.SoSakPrice("ZACIcA=="), (byte)(int)gsResources.SoSakPrice("ZACIcQ=="));
                 break;
             case eMSGBACK.Board: // askq board
-                ((UISprite)popup.frameSprite).spriteName = "skw_mini_bt_blu";
-                ((UIWidget)popup.infoLabel).color = new Color32((byte)(int)gsResources.SoSakPrice("ZACIcg=="), (byte)(int)gsResources.SoSakPrice("ZACIdA=="), (byte)(int)gsResources.SoSakPrice("ZACIdQ=="), (byte)(int)gsResources.SoSakPrice("ZACIdg=="));
+                popup.frameSprite.spriteName = "skw_mini_bt_blu";
+                popup.infoLabel.color = new Color32((byte)(int)gsResources.SoSakPrice("ZACIcg=="), (byte)(int)gsResources.SoSakPrice("ZACIdA=="), (byte)(int)gsResources.SoSakPrice("ZACIdQ=="), (byte)(int)gsResources.SoSakPrice("ZACIdg=="));
                 break;
         }
     }
@@ -874,7 +874,7 @@ public partial class ShortTimeMessage : MonoBehaviour
                  , Vector3.zero);
             popup.frameSprite.transform.localScale = new Vector3((float)gsResources.SoSakPrice("ZACJDQ=="), (float)gsResources.SoSakPrice("ZACJDg=="), (float)gsResources.SoSakPrice("ZACJEA=="));
             popup.button1Label.transform.localScale = new Vector3((float)gsResources.SoSakPrice("ZACJEQ=="), (float)gsResources.SoSakPrice("ZACJEg=="), (float)gsResources.SoSakPrice("ZACJFA=="));
-            ((UISprite)popup.frameSprite).spriteName = "skw_mini_bt_gry_up";
+            popup.frameSprite.spriteName = "skw_mini_bt_gry_up";
             blackMask.active = 0 != (int)gsResources.SoSakPrice("ZACJFQ==");
         }
     }
@@ -1048,7 +1048,7 @@ public partial class ShortTimeMessage : MonoBehaviour
                 else
                     SetMessage(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)(int)gsResources.SoSakPrice(";T"), h, m), 7.0f);
                 messageLabel.transform.localScale = new Vector3(0.34f, 0.38f, 0);
-                ((UIWidget)messageLabel).color = new Color32((byte)(int)gsResources.SoSakPrice("ZACJLg=="), (byte)(int)gsResources.SoSakPrice("ZACJMA=="), (byte)(int)gsResources.SoSakPrice("ZACJMQ=="), (byte)(int)gsResources.SoSakPrice("ZACJMg=="));
+                messageLabel.color = new Color32((byte)(int)gsResources.SoSakPrice("ZACJLg=="), (byte)(int)gsResources.SoSakPrice("ZACJMA=="), (byte)(int)gsResources.SoSakPrice("ZACJMQ=="), (byte)(int)gsResources.SoSakPrice("ZACJMg=="));
                 messageBackground.transform.localScale = new Vector3(45.3f, 26.6f, 0);
                 messageBackground.spriteName = "skw_mini_bt_blu";
                 messageBox.transform.localPosition = new Vector3(-573.3f, 60f, 0);
