@@ -62,9 +62,9 @@ public static class Scenes
         // my room hub: the tab buttons under the match box's menu camera, that MatchUser.Awake sorts by name
         foreach (string tab in new[] { "btn0", "btn1", "btn2", "btn3", "btn4", "latelyChrasu", "usechrase", "MatchUserBtn_Sub_USER", "MatchUserBtn_Sub_VISIT", "MatchUserBtn_Sub_VISITING", "MatchUserBtn_Sub_friend", "MyBlogBtn", "MatchUserBtn_Sub_FRIENDING", "OtherBlogBtn", "OtherListTogeBtn", "OtherBoardBtn", "OtherListBtnStarQuery", "OtherListBtnItemCount", "OtherListBtnRankingFull" })
             MyRoom("Camera_Menu_Sub/" + tab);
-        // sign-up: the clause texts sit under the table that ClausesInit scales (RegisterMember.cs:644)
+        // sign-up: the clause texts sit under the table that ClausesInit scales (RegisterMember.cs:645)
         Engine.RegisterScene("InputProfile", "Clause/Pop_service");
-        // the nickname field: the input that InputProc and CheckNickname name, its label under it (RegisterMember.cs:302/2434/2476)
+        // the nickname field: the input that InputProc and CheckNickname name, its label under it (RegisterMember.cs:303/2440/2482)
         Engine.RegisterScene("InputProfile", "Nickname/confirm_input", typeof(UIInput));
         Engine.RegisterScene("InputProfile", "Nickname/confirm_input/confirm_Text", typeof(UILabel));
         // Gacha, gift box, clothing gift. The gacha's objects that GotchaBox.Awake reaches through parents

@@ -23,7 +23,7 @@ public class ItemShopJobTests
             var list = (List<GeneralPrice>)typeof(Item).GetField("bwn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(item);
             Assert.Equal(new[] { 205, 310, 601, 1050000, 1020000 }, list.Select(p => p.idPosition));
 
-            // the buy box's sound is the one part Awake did not reach (Item.5.cs:383), so the box's setup ends there
+            // the buy box's sound is the one part Awake did not reach (Item.PeriodsAndSlots.cs:383), so the box's setup ends there
             Assert.ThrowsAny<System.Exception>(() => item.BuyGenItem(list[1]));
             item.Btn_BuyGenItem();
             EngineRun.Frames(10);
@@ -49,7 +49,7 @@ public class ItemShopJobTests
             Item item = GameObject.Find("LobbyScripts").GetComponent<Item>();
             item.SetGeneralShop();
             var list = (List<GeneralPrice>)typeof(Item).GetField("bwn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(item);
-            // the board opens (Item.7.cs:386); the buy box's label after it is one Awake did not set (Item.7.cs:492)
+            // the board opens (Item.GeneralShop.cs:386); the buy box's label after it is one Awake did not set (Item.GeneralShop.cs:492)
             Assert.ThrowsAny<System.Exception>(() => item.BuyGenItem(list.Single(p => p.idPosition == 1050000)));
             GameObject board = GameObject.Find("UnlockList_Spr_Billboard");
             Assert.True(board.activeInHierarchy);
@@ -102,7 +102,7 @@ public class ItemShopJobTests
         {
             Item item = GameObject.Find("LobbyScripts").GetComponent<Item>();
             item.bsw.Add(205);
-            // the costume panel is one that Awake did not reach (Item.5.cs:445); the cameras' switch-off and wait come first
+            // the costume panel is one that Awake did not reach (Item.PeriodsAndSlots.cs:445); the cameras' switch-off and wait come first
             Assert.ThrowsAny<System.Exception>(() => item.OpenItemShop());
             EngineRun.Frames(300);
             var f = BindingFlags.NonPublic | BindingFlags.Instance;
@@ -127,7 +127,7 @@ public class ItemShopJobTests
             GlobalData.loginSvrURI = "http://127.0.0.1:" + ((System.Net.IPEndPoint)down.LocalEndpoint).Port + "/";
             EngineRun.Frames(30);
             int before = tries;
-            // the first upload's failure (InActive_Item_UI stops on Item.5.cs:383 before it sends)
+            // the first upload's failure (InActive_Item_UI stops on Item.PeriodsAndSlots.cs:383 before it sends)
             item.Error_sendUpdateUserData();
             EngineRun.Frames(600);
             Assert.InRange(tries - before, 1, 10);

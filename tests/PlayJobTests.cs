@@ -6,9 +6,9 @@ using Xunit;
 // and the result leads on to the level-up and bonus wheel scenes, loaded beside the play scene.
 public class PlayJobTests
 {
-    // From my room into song select, then what song select hands over for song 1 (SelectMusic.2.cs:532, the song list's
-    // displayOrder; the profile's avatar, ProfileBox_SelectAvata.cs:16) and the load of "GamePlay" (SelectMusic.4.cs:50).
-    // Awake builds the play screen; Start stops at a table value (GamePlay.5.cs:340), so its next step, the play-item
+    // From my room into song select, then what song select hands over for song 1 (SelectMusic.SongPick.cs:532, the song list's
+    // displayOrder; the profile's avatar, ProfileBox_SelectAvata.cs:16) and the load of "GamePlay" (SelectMusic.Scores.cs:50).
+    // Awake builds the play screen; Start stops at a table value (GamePlay.ScreenLayout.cs:340), so its next step, the play-item
     // use, is sent as Start sends it: the log-in server's world spends a heart and the reply is taken without fault.
     [Fact]
     public void SongFromSongSelectOpensThePlayAndSpendsAHeartInTheWorld()
@@ -40,8 +40,8 @@ public class PlayJobTests
         }
     }
 
-    // The song select hand-over (SelectMusic.2.cs:532, SelectMusic.4.cs:46), then the level-up scene that the result
-    // adds (GamePlay.6.cs:774): it looks the play up under a table name (UILevelUp.cs:35) and attaches no second one.
+    // The song select hand-over (SelectMusic.SongPick.cs:532, SelectMusic.Scores.cs:46), then the level-up scene that the result
+    // adds (GamePlay.ResultSequence.cs:775): it looks the play up under a table name (UILevelUp.cs:35) and attaches no second one.
     [Fact]
     public void LevelUpAfterASongAttachesNoSecondPlay()
     {
@@ -58,7 +58,7 @@ public class PlayJobTests
         Assert.Single(Object.FindObjectsOfType<GamePlay>());
     }
 
-    // The shipped chart of song 1 stands where LoadKeynote (GamePlay.3.cs:239) reads it: a few seconds, a handful of
+    // The shipped chart of song 1 stands where LoadKeynote (GamePlay.ChartLoading.cs:239) reads it: a few seconds, a handful of
     // notes in every difficulty.
     [Fact]
     public void ShippedChartOfSongOneIsShortAndFilled()
@@ -79,7 +79,7 @@ public class PlayJobTests
         }
     }
 
-    // The replay of a played song (GamePlay.19.cs:346) goes up to the server stand-in, which keeps it; a reply of
+    // The replay of a played song (GamePlay.Coroutines.cs:346) goes up to the server stand-in, which keeps it; a reply of
     // success (error_code 0, new_instance 1) unlocks the result screen.
     [Fact]
     public void ReplayOfAPlayedSongIsUploaded()

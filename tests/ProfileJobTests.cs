@@ -1,5 +1,5 @@
 // profile job: a member's profile opened from my room, and friend surfing from it, against the server's
-// stand-in. The profile's Awake and Start stop on table values (ProfileBox.2.cs:62, :319), so its buttons act on what
+// stand-in. The profile's Awake and Start stop on table values (ProfileBox.Lifecycle.cs:62, :319), so its buttons act on what
 // they leave; the member's friend list comes from the world; a member with none gets the code's empty-list text.
 using System;
 using UnityEngine;

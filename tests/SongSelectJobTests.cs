@@ -2,7 +2,7 @@
 // and levels, my records come from the world's songs, the room owner that the hand-over names (another member) goes on
 // the wall and time ranking asks for that owner's replay; the ranking
 // reply's groups come from the world (the ranking scene loaded as my room's GoToRank loads it; ranking.txt plays that
-// from my room). Start stops early in both scenes on table values (SelectMusic.5.cs:480, RankBox.cs:1457), so the
+// from my room). Start stops early in both scenes on table values (SelectMusic.AlbumGrid.cs:480, RankBox.cs:1457), so the
 // ranking request is sent as the next step of its Start would send it.
 using System;
 using System.Collections;

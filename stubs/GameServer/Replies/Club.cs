@@ -2,7 +2,7 @@
 // the world's "clubRooms" (each room: id, name, host, song, max, locked, password, mode, start, players {uid, ready}
 // with the host first, chat {id, from, text}). The club's requests go to the chat server (the stand-in's root).
 //   - the room list (ClubList.UpdateList: DataProtocol.DeleteActivator / AttachSolution; its polling through
-//     DataProtocol.FreeControl, by page or by the shown room ids): read by ClubList.Recv_sendReqRoomList (ClubList.2.cs)
+//     DataProtocol.FreeControl, by page or by the shown room ids): read by ClubList.Recv_sendReqRoomList (ClubList.RoomReplies.cs)
 //     as RESULT, TOTAL and a ROOM {ROOMCODE, TITLE, PASSWORD, MODE, PLAYER} a room, the host's PLAYER marked ";M";
 //   - a created room (ClubCreate.CreateRoom -> DataProtocol.DeletePath): the player hosts it; ClubCreate reads Result
 //     (0 is success), State and EntryCode;

@@ -1,12 +1,12 @@
 // Stand-in for the game server's item shop replies (Item). The closet list (DataProtocol.CloseServer,
-// DataProtocol.cs:1559 -> Item.Recv_sendReqInventory, Item.10.cs:17, and PlayHeartManager.Recv_sendReqInventory) sends
+// DataProtocol.cs:1559 -> Item.Recv_sendReqInventory, Item.UnlockWindow.cs:17, and PlayHeartManager.Recv_sendReqInventory) sends
 // the same fields as the event list, so Events.List carries its rows (Closet below): the world's items as "item" rows
 // with their id in "code", and the balances. A buy (DataProtocol.AttachSolution, DataProtocol.cs:1607 ->
-// Item.Recv_sendUseInventory2, Item.8.cs:14, and CashShop.Recv_sendUseInventory, CashShop.cs:849) takes the price from
+// Item.Recv_sendUseInventory2, Item.SubMenuTabs.cs:14, and CashShop.Recv_sendUseInventory, CashShop.cs:849) takes the price from
 // the balance of its currency (1 stars, 2 rubies) and adds the item, or the hearts where it names a count; a price
 // above that balance is refused. The buy goes to the log-in server (DataProtocol.cs:1622), where BuyOnLogIn hands it to
 // the item-use answer (Gacha.UseItem). A pester (DataProtocol.FreeControl, DataProtocol.cs:1625, from Item.BtnProc_Pester,
-// Item.10.cs:295 -> Item.Recv_sendPesterGift) goes to the log-in server too: it is kept in the world's "pesters" (the
+// Item.UnlockWindow.cs:295 -> Item.Recv_sendPesterGift) goes to the log-in server too: it is kept in the world's "pesters" (the
 // friend, the item) and its stars come off the balance; Status 0 answers it.
 using System.Linq;
 using System.Text.Json.Nodes;

@@ -1,7 +1,7 @@
 // Stand-in for the game server's messenger and friend replies. Every reply carries the result pair that
 // NetworkAlertManager.CheckResponse reads (s9891 the success value, s9931 a number).
 //   - the friend list (DataProtocol.cs:602, RequestFriendList and MessageNetworkManager.GetFriendListFromServer, both
-//     read by RequestFriendList.Recv_ReqFriendList, RequestFriendList.2.cs:13): the world's friends, then its requests
+//     read by RequestFriendList.Recv_ReqFriendList, RequestFriendList.FriendReplies.cs:13): the world's friends, then its requests
 //     (a Request element), as the rows that RequestFriendList.FriendList_XmlParsing reads; my room and the messenger
 //     read the same rows;
 //   - a friend state change (DataProtocol.cs:1169, MessageNetworkManager.FriendManager and AddFriend.CallAddFriend):

@@ -1,7 +1,7 @@
 // Stand-in for the game server's my-room replies, from the world's gifts, friends, messages, profiles and its "myRoom"
 // section (recommended and favourite uids, today's couple with its portrait image, news rows, billboard messages):
 // - the gift list (NetworkMyroom.RequestStar, NetworkMyroom.cs:378, sent by DataProtocol.cs:1393): the player's gifts as
-//   the "item" rows that NetworkMyroom.Recv_sendReqPack (NetworkMyroom.2.cs:76) reads; each becomes an icon in the room;
+//   the "item" rows that NetworkMyroom.Recv_sendReqPack (NetworkMyroom.ListReplies.cs:76) reads; each becomes an icon in the room;
 // - the recommended users (NetworkMyroom.MatchUserRequestLast and TodayCPL.RecommandCPL send the same fields,
 //   DataProtocol.FormatNode(string, int) and SplitMemory; their retries DataProtocol.FreeControl): one reply carries the
 //   "npc" rows of NetworkMyroom.ParsingMatchUser and the couple's "UID" that TodayCPL.Recv_sendReqRecommended reads;

@@ -1,9 +1,9 @@
 // Stand-in for the game server's profile replies. A member's profile (the user data request,
 // DataProtocol.ShowForm(string, int, string, string, ...), DataProtocol.cs:687) is answered with the elements that
-// ProfileBox.Recv_sendReqUserData (ProfileBox.3.cs:12) reads, from the member's entry in the world's "profiles"
+// ProfileBox.Recv_sendReqUserData (ProfileBox.ReplyAndButtons.cs:12) reads, from the member's entry in the world's "profiles"
 // (the player's from its account). A friend request (GlobalData.RequestNotice -> DataProtocol.ToggleDialog,
 // DataProtocol.cs:1200) is kept in the member's "friendRequests" and answered with what
-// ProfileBox.Recv_sendUpFriendState (ProfileBox.5.cs:241) takes for success; a uid that no member has gets the
+// ProfileBox.Recv_sendUpFriendState (ProfileBox.FriendAndHearts.cs:241) takes for success; a uid that no member has gets the
 // server's text (CHAR_INFORM), which the handler shows as its message.
 using System.Linq;
 using System.Text.Json.Nodes;

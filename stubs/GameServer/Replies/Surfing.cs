@@ -1,6 +1,6 @@
 // Stand-in for the game server's friend list of a member (DataProtocol.ProcessDatabase(string, ...), DataProtocol.cs:602),
 // as friend surfing asks it (SurfingBox.SetProfileMaster, SurfingBox.cs:282): one element a friend with the names that
-// SurfingBox.Recv_sendReqFriend (SurfingBox.2.cs:9) and SurfingList_XmlParsing read. The player's friends are the world's
+// SurfingBox.Recv_sendReqFriend (SurfingBox.FriendLists.cs:9) and SurfingList_XmlParsing read. The player's friends are the world's
 // "friends"; another member's are the uids listed in its "profiles" entry. My room's friend list (RequestFriendList)
 // sends the same fields.
 using System.Linq;
