@@ -544,7 +544,7 @@ public class CharacterPartsManager : MonoBehaviour
 		assetBundleLoader           = loader;
 		yield return StartCoroutine(loader.Load(partsName + ClientConstString.AssetBundleExtension, SetLoadPartsObject));
 		
-		if (loader.idPosition == false)
+		if (loader.isLoaded == false)
 		{
 			loadPartsNames.Clear();
 			isLoading               = false;

@@ -31,9 +31,9 @@ public class GlobalMusicManager : MonoBehaviour
 
     AudioSource sound;
 
-    public static string dataCount = null;	//마지막으로 재생된 보이스 파일 이름
-    public static string childLock = "Voice00/";	//선택된 보이스 팩 폴더
-    public static string nextQuery = null; //보이스 팩 루트 경로
+    public static string lastVoiceFile = null;	//마지막으로 재생된 보이스 파일 이름
+    public static string voicePackFolder = "Voice00/";	//선택된 보이스 팩 폴더
+    public static string voiceRootPath = null; //보이스 팩 루트 경로
     static int queryPosition = -1;
     static float prevTime_ = 0.0f;
 
@@ -99,7 +99,7 @@ public class GlobalMusicManager : MonoBehaviour
         DirectoryInfo di = new DirectoryInfo(path);
         if (di.Exists)
         {
-            nextQuery = path;
+            voiceRootPath = path;
         }
 
         path = GlobalData.rootDataPath + voiceColor;
@@ -151,7 +151,7 @@ public class GlobalMusicManager : MonoBehaviour
     {
         // Index 1 holds the Random label rather than a folder, so it stands for the first entry.
         int pick = UnityEngine.Random.Range(1, voice_list.Length);
-        childLock = voice_list[pick == 1 ? 0 : pick];
+        voicePackFolder = voice_list[pick == 1 ? 0 : pick];
     }
 
     /// <summary>
@@ -196,23 +196,23 @@ public class GlobalMusicManager : MonoBehaviour
                     InitRandomVoice();
                     break;
                 case 2:
-                    childLock = voice_list[0];
+                    voicePackFolder = voice_list[0];
                     break;
                 case 3:
-                    childLock = voice_list[2];
+                    voicePackFolder = voice_list[2];
                     break;
                 case 4:
-                    childLock = voice_list[3];
+                    voicePackFolder = voice_list[3];
                     break;
                 case 5:
-                    childLock = voice_list[4];
+                    voicePackFolder = voice_list[4];
                     break;
                 default:
                     // Ids outside 1 to 5 set a numbered pack folder only when IsUsableItemCode passes;
-                    // otherwise childLock keeps its previous folder.
+                    // otherwise voicePackFolder keeps its previous folder.
                     if (PlayHeartManager.IsUsableItemCode(GlobalData.activeForm) == true)
                     {
-                        childLock = GlobalData.activeForm.ToString() + "/";
+                        voicePackFolder = GlobalData.activeForm.ToString() + "/";
                     }
                     break;
             }
@@ -223,9 +223,9 @@ public class GlobalMusicManager : MonoBehaviour
         if (GlobalData.activeForm == 0)
             return null;
 
-        // The path is built from nextQuery, so InitVoice must have found the voice folder first;
-        // OpenVoice refuses to run while nextQuery is null.
-        string part = nextQuery + childLock + folderName;
+        // The path is built from voiceRootPath, so InitVoice must have found the voice folder first;
+        // OpenVoice refuses to run while voiceRootPath is null.
+        string part = voiceRootPath + voicePackFolder + folderName;
         List<string> frequency = null;
 
         DirectoryInfo di = new DirectoryInfo(part);
@@ -238,7 +238,7 @@ public class GlobalMusicManager : MonoBehaviour
                 FileInfo temp = contents[i];
                 // The last voice played is skipped, so the same line is not heard twice in a row
                 // when the folder holds more than one file.
-                if (temp.Name != dataCount)	//마지막으로 출력된 보이스는 제외
+                if (temp.Name != lastVoiceFile)	//마지막으로 출력된 보이스는 제외
                 {
                     bool bFind = false;
                     for (int j = 0; j < excludeVoiceNames.Count; ++j)
@@ -264,10 +264,10 @@ public class GlobalMusicManager : MonoBehaviour
             if (frequency.Count > 0)
             {
                 // Returns null when the folder is missing or every file was filtered out, and
-                // dataCount then keeps its old value.
+                // lastVoiceFile then keeps its old value.
                 int rndPos = UnityEngine.Random.Range(0, frequency.Count);
-                dataCount = frequency[rndPos];	//무작위 선택
-                return @"file://" + part + "/" + dataCount;
+                lastVoiceFile = frequency[rndPos];	//무작위 선택
+                return @"file://" + part + "/" + lastVoiceFile;
             }
         }
         return null;
@@ -367,7 +367,7 @@ public class GlobalMusicManager : MonoBehaviour
     {
         // Only one voice coroutine runs at a time; bIsPlayingVoice is set before it starts and
         // cleared at its end.
-        if (nextQuery == null || bIsPlayingVoice == true)	//목소리 설정미지정 또는 재생 진행중일때 리턴
+        if (voiceRootPath == null || bIsPlayingVoice == true)	//목소리 설정미지정 또는 재생 진행중일때 리턴
         {
             return false;
         }

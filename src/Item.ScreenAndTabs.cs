@@ -210,7 +210,7 @@ public partial class Item : MonoBehaviour{
    /// </summary>
    public void Recv_sendUpdateUserData(string xmlData)
    {
-       bsd = j.SelectionStream.ShowForm(40683);
+       retryCount = j.SelectionStream.ShowForm(40683);
        bsc.Net_LoadingOFF();
        if(xmlData == null)
        {
@@ -254,11 +254,11 @@ public partial class Item : MonoBehaviour{
    {   
        // Retries reuse the payload cached in bsu and buj by InActive_Item_UI, so a retry resends
        // exactly the look captured on exit even if state changed since. Recv_sendUpdateUserData
-       // resets bsd, each retry raises it, and only while bsd stays below bse is another request
+       // resets retryCount, each retry raises it, and only while retryCount stays below maxRetryCount is another request
        // sent; otherwise the player gets a network error instead of an endless loop.
-       if(bsd < bse)
+       if(retryCount < maxRetryCount)
        {
-           bsd++;
+           retryCount++;
            GlobalData.dataProtocol.ProcessDatabase(string.Empty
                                                             , string.Empty
                                                             , string.Empty

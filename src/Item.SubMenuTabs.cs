@@ -16,7 +16,7 @@ public partial class Item : MonoBehaviour {
 		// as on success.
 		bsc.Net_LoadingOFF();
 		
-		bsd = j.SelectionStream.ShowForm(44939);
+		retryCount = j.SelectionStream.ShowForm(44939);
 		
 		if (xmlData == null)
 		{

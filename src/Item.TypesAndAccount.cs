@@ -404,7 +404,7 @@ public partial class Item : MonoBehaviour
 	{	
 		bsz.Close_Popup ();
 		
-		// Resets the retry counter so every logout request gets the full bse retries in
+		// Resets the retry counter so every logout request gets the full maxRetryCount retries in
 		// Error_sendLogOutDevice.
 		bxn = 0;
 		
@@ -482,9 +482,9 @@ public partial class Item : MonoBehaviour
 	
 	void Error_sendLogOutDevice()
 	{
-		// Retries up to bse times and keeps the loading text on between tries. Only the last
+		// Retries up to maxRetryCount times and keeps the loading text on between tries. Only the last
 		// failure turns it off and shows the error.
-		if(bxn < bse)
+		if(bxn < maxRetryCount)
 		{
 			bxn++;
 			// 재시도를 요청한다.

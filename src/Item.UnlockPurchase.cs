@@ -396,15 +396,15 @@ public partial class Item : MonoBehaviour
 
 
 	/// <summary>
-	/// Retries the purchase while bsd is below bse, adding one per attempt. The currency code is
+	/// Retries the purchase while retryCount is below maxRetryCount, adding one per attempt. The currency code is
 	/// remapped before resending. The loading overlay stays up during retries and is closed only
 	/// when the limit is reached.
 	/// </summary>
 	public void Error_sendUseInventory()
 	{
-		if (bsd < bse)
+		if (retryCount < maxRetryCount)
 		{
-			++bsd;
+			++retryCount;
 			
 			ItemBOX itemBox;
 			if (btw.TryGetValue(bsh, out itemBox) == true)
@@ -530,10 +530,10 @@ public partial class Item : MonoBehaviour
 	
 	public void Error_sendReqInventory()
 	{
-		if (bsd < bse)
+		if (retryCount < maxRetryCount)
 		{
-			// The same retry counter bsd and limit bse are shared with the purchase retries.
-			bsd += j.SelectionStream.ShowForm(41691);
+			// The same retry counter retryCount and limit maxRetryCount are shared with the purchase retries.
+			retryCount += j.SelectionStream.ShowForm(41691);
 			GlobalData.dataProtocol.CloseServer(this.Recv_sendReqInventory, this.Error_sendReqInventory);
 		} else
 		{

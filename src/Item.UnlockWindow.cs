@@ -18,7 +18,7 @@ public partial class Item : MonoBehaviour
 	{
 		bsc.Net_LoadingOFF();
 		bun = false;
-		bsd = 0;
+		retryCount = 0;
 		if (xmlData == null)
 		{
 			NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)j.SelectionStream.ShowForm(41699)));

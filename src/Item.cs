@@ -20,8 +20,8 @@ public partial class Item : MonoBehaviour{
     GameObject pathInstance;
     GameObject reasonMap;
     public NetLoadScript bsc;
-    int bsd;
-    int bse = 10;
+    int retryCount;
+    int maxRetryCount = 10;
     string bsf = string.Empty;
     int bsg;
     int bsh = 3;

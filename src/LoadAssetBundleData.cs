@@ -5,7 +5,7 @@ public class LoadAssetBundleData
 
 {
 	public delegate void m_function(WWW www);
-	public bool idPosition;
+	public bool isLoaded;
 	
 	public IEnumerator Load(string name,m_function func)//访问链接，加载资源
 	
@@ -17,7 +17,7 @@ public class LoadAssetBundleData
 		{
 			func(pageMap);
 			GlobalData.Log(j.PaneLoader.ShowForm(184209)+name);
-			idPosition=pageMap.isDone;
+			isLoaded=pageMap.isDone;
 		}
 		if(pageMap.error!=null)
 			GlobalData.Log(pageMap.error);

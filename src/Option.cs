@@ -1461,7 +1461,7 @@ public partial class Option : MonoBehaviour
     // - [목소리] On/Off
     private void VoiceOnOff()
     {
-        if (GlobalMusicManager.nextQuery != null)
+        if (GlobalMusicManager.voiceRootPath != null)
         {
             this.OpenVoiceBox();
         }
@@ -1564,7 +1564,7 @@ public partial class Option : MonoBehaviour
         }
 
         // - 플레이 상태가 아니면 토글상태를 그대로 출력
-        if (GlobalData.ajw == 0 || GlobalMusicManager.nextQuery == null)
+        if (GlobalData.ajw == 0 || GlobalMusicManager.voiceRootPath == null)
         {
             buttonOn.enabled = SelectionStream.ShowForm(76764) != 0;
             buttonOff.enabled = SelectionStream.ShowForm(76768) != 0;

@@ -223,11 +223,11 @@ public partial class ProfileBox : MonoBehaviour
 			dxr.localEulerAngles = new Vector3(0, 0, 0);
 			// The pending-show flag and the loaded flag are reset before loading starts, so a
 			// stale load result cannot show the avatar early.
-			dxv = false;
+			avatarShowPending = false;
 			// The load callback is registered before ShowYou so the parts-loaded notification
 			// cannot be missed.
 			GlobalData.CPM.dataCount = EventFunc_LoadAvataParts;
-			duz = false;
+			avatarPartsLoaded = false;
 			bool ul = dxs.ShowYou(variableDisposed, default_visible);
 			dxt.swipeZoomEnabled = false;
 			dxt.SetZoomFixed(2.59999990463257f);
@@ -243,10 +243,10 @@ public partial class ProfileBox : MonoBehaviour
 	
 	/// <summary>Called when the avatar parts have been loaded.</summary>
 	private void EventFunc_LoadAvataParts() { 
-		// duz gates the camera in Avata3D_Show. If a show request arrived during loading (dxv
+		// avatarPartsLoaded gates the camera in Avata3D_Show. If a show request arrived during loading (avatarShowPending
 		// true), it is carried out now.
-		duz = true;
-		if(dxv == true) Avata3D_Show();
+		avatarPartsLoaded = true;
+		if(avatarShowPending == true) Avata3D_Show();
 		if(versionInstance != null) {
 			if(dwk == null) {
 				GameObject uIDragObject = GameObject.Find("H264TrimToRect");
@@ -269,7 +269,7 @@ public partial class ProfileBox : MonoBehaviour
 			dxt.SetZoomFixed(1.29999995231628f);
 			dxq.camera.enabled = false;
 		}
-		dxv = false;
+		avatarShowPending = false;
 	}
 	
 	/// <summary>Hides the 3D avatar view and the profile overlays.</summary>
@@ -290,15 +290,15 @@ public partial class ProfileBox : MonoBehaviour
 		ShowCommunityBtn(false);
 		HideWishItem();
 		HidePartBalloon();
-		dxv = false;
+		avatarShowPending = false;
 	}
 	
 	/// <summary>Shows the 3D avatar view and the profile overlays.</summary>
 	public void Avata3D_Show() {
 		if(dwr == false) return;
 		// Without loaded parts, only the overlays are shown and the camera stays off.
-		// EventFunc_LoadAvataParts enables it later if dxv is set.
-		if(idAvailable != null && duz == true) {
+		// EventFunc_LoadAvataParts enables it later if avatarShowPending is set.
+		if(idAvailable != null && avatarPartsLoaded == true) {
 			dxq.camera.enabled = true;
 			dxr.localEulerAngles = new Vector3(0, 0, 0);
 		}
@@ -315,7 +315,7 @@ public partial class ProfileBox : MonoBehaviour
 		ShowCommunityBtn(true);
 		ShowWishItem();
 		ShowPartBalloon();
-		dxv = (idAvailable != null && duz == false);
+		avatarShowPending = (idAvailable != null && avatarPartsLoaded == false);
 	}
 	
 	/// <summary>Sets the level and ID label backgrounds for the given sex.</summary>

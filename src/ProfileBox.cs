@@ -154,7 +154,7 @@ public partial class ProfileBox : MonoBehaviour
     private GameObject rootLock;
     private bool dux;
     public bool duy;
-    private bool duz;
+    private bool avatarPartsLoaded;
     private UITexture dva;
     private UITexture[] dvb = new UITexture[j.SelectionStream.ShowForm(93080)];
     private string nextQuery;
@@ -270,7 +270,7 @@ public partial class ProfileBox : MonoBehaviour
     private AvataManager dxs;
     private AvataControl dxt;
     private bool dxu;
-    private bool dxv;
+    private bool avatarShowPending;
     /// <summary>
     /// The size key comes first, then one group of five keys for a single colour: slot, red, green,
     /// blue, alpha. Two colours use ten keys.

@@ -56,7 +56,7 @@ public class OptionsJobTests
             finally
             {
                 Environment.SetEnvironmentVariable("GAME_SERVER", null);
-                GlobalMusicManager.nextQuery = null;
+                GlobalMusicManager.voiceRootPath = null;
                 GlobalData.loginSvrURI = GlobalData.sessionKey = null;
             }
         }
@@ -77,7 +77,7 @@ public class OptionsJobTests
             GlobalMusicManager.InitVoice();
             Assert.Equal(new[] { "Voice00_00.ogg" }, Array.ConvertAll(Directory.GetFiles(pack), Path.GetFileName));
         }
-        finally { GlobalMusicManager.nextQuery = null; }
+        finally { GlobalMusicManager.voiceRootPath = null; }
     }
 
     [Fact]
