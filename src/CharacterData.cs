@@ -973,7 +973,7 @@ public partial class CharacterData : MonoBehaviour {
 
         // Beat position in the song from the music time. It is also divided by 60, so it is
         // matched against clip indices in PushAnimationClip.
-        int iFrame = (int)(GlobalMusicManager.sensor.flq.time * beatsPerSecond/60);
+        int iFrame = (int)(GlobalMusicManager.sensor.audioSource.time * beatsPerSecond/60);
 
         if (GlobalData.ahf != 0)
         {
@@ -1027,8 +1027,8 @@ public partial class CharacterData : MonoBehaviour {
         // one clip, either way, it jumps to the music position so the dance stays on tempo.
         clipIndex++;
 
-        int iFrame = (int)(GlobalMusicManager.sensor.flq.time * beatsPerSecond/60);
-        float clipTime = GlobalMusicManager.sensor.flq.time;
+        int iFrame = (int)(GlobalMusicManager.sensor.audioSource.time * beatsPerSecond/60);
+        float clipTime = GlobalMusicManager.sensor.audioSource.time;
 
         int gap = clipIndex - iFrame;
         if(gap < 0 || gap > 1)

@@ -112,10 +112,10 @@ public class DownProgress : MonoBehaviour
         prefa.name = "StrBox";
 
         // ボーカル.
-        GlobalMusicManager.sensor.flq.clip = Resources.Load("GameSounds/Vocal_Title_Logo", typeof(AudioClip)) as AudioClip;
-        GlobalMusicManager.sensor.flq.Play();
-        GlobalMusicManager.sensor.flq.loop = false;
-        GlobalMusicManager.sensor.flq.volume = 1;
+        GlobalMusicManager.sensor.audioSource.clip = Resources.Load("GameSounds/Vocal_Title_Logo", typeof(AudioClip)) as AudioClip;
+        GlobalMusicManager.sensor.audioSource.Play();
+        GlobalMusicManager.sensor.audioSource.loop = false;
+        GlobalMusicManager.sensor.audioSource.volume = 1;
 
 		stMessage = GameObject.Find("ShortTimeMessage").GetComponent<ShortTimeMessage>();
     }
@@ -177,7 +177,7 @@ public class DownProgress : MonoBehaviour
         if (nextMusicPlayTime < Time.time) {
             //--次の音楽を再生しなければならへんかったら再生するようにして--
             if (!GlobalMusicManager.sensor.isPlay()) {
-                GlobalMusicManager.sensor.flq.Play();
+                GlobalMusicManager.sensor.audioSource.Play();
             }
             // The music state is checked about once per second rather than every frame, and
             // playback starts again whenever it has stopped.

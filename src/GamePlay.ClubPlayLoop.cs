@@ -81,7 +81,7 @@ public partial class GamePlay : MonoBehaviour
 		ClubSendGameDataHigh(0);
 
 		// 다른 유저 대기 중. /////////////////////////////////////////////////////////////
-		while (!((GlobalMusicManager.sensor.flm) &&
+		while (!((GlobalMusicManager.sensor.clipReady) &&
 				 (epc) &&
 				 (fcf) &&
 				 (epd)))

@@ -176,17 +176,17 @@ public partial class GamePlay : MonoBehaviour {
 		// other value is a relative offset. A result below 0 starts at 0, and a result past the
 		// end ignores the jump.
 		if (SkipTime == -10.0f) {
-			startSec = fdu * GlobalMusicManager.sensor.flq.clip.length;
+			startSec = fdu * GlobalMusicManager.sensor.audioSource.clip.length;
 		} else {
-			startSec = GlobalMusicManager.sensor.flq.time + SkipTime;
+			startSec = GlobalMusicManager.sensor.audioSource.time + SkipTime;
 			if (startSec < 0.0f) {
 				startSec = 0.0f;
-			} else if (startSec >= GlobalMusicManager.sensor.flq.clip.length) {
+			} else if (startSec >= GlobalMusicManager.sensor.audioSource.clip.length) {
 				return;
 			}
 		}
 
-		GlobalMusicManager.sensor.flq.time = startSec;
+		GlobalMusicManager.sensor.audioSource.time = startSec;
 		if (feu) feu.enabled = false;
 
 		//////////////////////////// 배경 판정 /////////////////////////////////
@@ -255,7 +255,7 @@ public partial class GamePlay : MonoBehaviour {
 		if (fdt == 0.0f) {
 			if (GetTouchCount() == 0) {
 				if (Input.GetMouseButton(0) == false) {
-					esm.value = GlobalMusicManager.sensor.flq.time / GlobalMusicManager.sensor.flq.clip.length;
+					esm.value = GlobalMusicManager.sensor.audioSource.time / GlobalMusicManager.sensor.audioSource.clip.length;
 					fdv = esm.value;
 				}
 			}
@@ -286,11 +286,11 @@ public partial class GamePlay : MonoBehaviour {
 		}
 
 		// Clamped 0.6 s before the clip end so that playback can still start after the jump.
-		float limitTime = GlobalMusicManager.sensor.flq.clip.length - 0.6f;
+		float limitTime = GlobalMusicManager.sensor.audioSource.clip.length - 0.6f;
 		if (audioTime > limitTime) audioTime = limitTime;
 
-		GlobalMusicManager.sensor.flq.time = audioTime;
-		GlobalMusicManager.sensor.flq.Play();
+		GlobalMusicManager.sensor.audioSource.time = audioTime;
+		GlobalMusicManager.sensor.audioSource.Play();
 
 		if (feu) {
 			feu.enabled = false;

@@ -98,7 +98,7 @@ public partial class GamePlay : MonoBehaviour
 		// 1. Wait for gameplay ready (note loading)
 		if (autoPlay_during != 0f)
 		{
-			if (GlobalMusicManager.sensor.flm && play_playableTrack && play_playableAddress && isActive)
+			if (GlobalMusicManager.sensor.clipReady && play_playableTrack && play_playableAddress && isActive)
 			{
 				if ((autoPlay_during < Time.time) || (gameTell != null))
 				{
@@ -126,7 +126,7 @@ public partial class GamePlay : MonoBehaviour
 				if (gamePlay_during <= 0f)
 					return;
 
-				if (evn == GAMESTATE.INIT && GlobalMusicManager.sensor.flm && play_playableTrack && play_playableAddress && isActive)
+				if (evn == GAMESTATE.INIT && GlobalMusicManager.sensor.clipReady && play_playableTrack && play_playableAddress && isActive)
 				{
 					ChangeState(GAMESTATE.READY);
 				}
@@ -137,9 +137,9 @@ public partial class GamePlay : MonoBehaviour
 				{
 					MusicPlay(0f, bgmVolume);
 
-					if (eso.endTime > (GlobalMusicManager.sensor.flq.clip.length - 4f))
+					if (eso.endTime > (GlobalMusicManager.sensor.audioSource.clip.length - 4f))
 					{
-						eso.endTime = GlobalMusicManager.sensor.flq.clip.length - 4f;
+						eso.endTime = GlobalMusicManager.sensor.audioSource.clip.length - 4f;
 					}
 
 					data_initialized = releaseFlag ^ ReleaseGameBerry();
@@ -152,7 +152,7 @@ public partial class GamePlay : MonoBehaviour
 
 				if (isMusicPlay)
 				{
-					music_during = GlobalMusicManager.sensor.flq.time;
+					music_during = GlobalMusicManager.sensor.audioSource.time;
 				}
 
 				if (evn == GAMESTATE.PLAY)
@@ -499,7 +499,7 @@ public partial class GamePlay : MonoBehaviour
 			{
 				szType = "Note(" + calculationContrast + ")";
 			}
-			float BaseTime = GlobalMusicManager.sensor.flq.time;
+			float BaseTime = GlobalMusicManager.sensor.audioSource.time;
 
 			// cutScene : time when retreat music
 			if (cutScene != 0f)
@@ -509,7 +509,7 @@ public partial class GamePlay : MonoBehaviour
 					Edit_SkipPlayAudio(0f);
 					cutScene = 0f;
 				}
-				BaseTime = seekRatio * GlobalMusicManager.sensor.flq.clip.length;
+				BaseTime = seekRatio * GlobalMusicManager.sensor.audioSource.clip.length;
 			}
 
 			DebuggingBoard.text = "Time:" + (int)BaseTime + " Type:" + szType
@@ -575,7 +575,7 @@ public partial class GamePlay : MonoBehaviour
 	{
 		if (isGMode_Edit || (evn != GAMESTATE.PLAY))
 			return;
-		float remainTime = GlobalMusicManager.sensor.flq.time;
+		float remainTime = GlobalMusicManager.sensor.audioSource.time;
 		float timeError;
 		if (skipStartTime != 0f)
 		{
@@ -592,7 +592,7 @@ public partial class GamePlay : MonoBehaviour
 		int iCurTime = (int)(remainTime);
 		if (iLastMusicTimer == iCurTime) return;
 		iLastMusicTimer = iCurTime;
-		iMusicTotalTime = (int)(GlobalMusicManager.sensor.flq.clip.length - timeError);
+		iMusicTotalTime = (int)(GlobalMusicManager.sensor.audioSource.clip.length - timeError);
 		int min = iCurTime / 60;
 		int sec = iCurTime % 60;
 		string szSec = sec.ToString("00");
@@ -686,7 +686,7 @@ public partial class GamePlay : MonoBehaviour
 				bgmVolume -= Time.deltaTime * bgmVolumeSpeed;
 				if (bgmVolume < targetBgmVolume) { bgmVolume = targetBgmVolume; targetBgmVolume = -1f; }
 			}
-			GlobalMusicManager.sensor.flq.volume = bgmVolume;
+			GlobalMusicManager.sensor.audioSource.volume = bgmVolume;
 		}
 
 		if (targetEffectVolume >= 0f)

@@ -470,7 +470,7 @@
    private float GetNoteScaleBPM()
    {
     float beatsPerSecond = GlobalData.ahf / 60f;
-    float elapsed = GlobalMusicManager.sensor.flq.time - this.eso.offset;
+    float elapsed = GlobalMusicManager.sensor.audioSource.time - this.eso.offset;
     float phase = (elapsed * beatsPerSecond - 0.6f) % 0.8f;
     float pulse = (0.8f - phase) * 5.75f;
     if (pulse < 1f)

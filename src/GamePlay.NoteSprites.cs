@@ -589,11 +589,11 @@ public partial class GamePlay : MonoBehaviour {
 	{
 		// All playback state is set only when flm is set on the music manager; otherwise this call
 		// does nothing.
-		if (GlobalMusicManager.sensor.flm)
+		if (GlobalMusicManager.sensor.clipReady)
 	    {
 			eqf = variableDisposed;
 			GlobalMusicManager.sensor.timeSetAndPlay(startTime, vol);
-            GlobalMusicManager.sensor.flq.loop = true;
+            GlobalMusicManager.sensor.audioSource.loop = true;
             eqm = true;
             fbx = GlobalData.GetServerTime();
 		    SetCharacters_AnimationState(EAniState.E_ANI_PLAY);

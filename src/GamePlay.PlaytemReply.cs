@@ -7,7 +7,7 @@ public partial class GamePlay : MonoBehaviour
 	{
 		if(fcs != 18.85f)
 		{
-			if(GlobalMusicManager.sensor.flq.time > fcs)
+			if(GlobalMusicManager.sensor.audioSource.time > fcs)
 			{
 				if(ewr == "PLAY_OnePlayer" || ewr == "PLAY_MixAutoPlayer" || ewr == "PLAY_SyncPlayer")
 				{
@@ -21,15 +21,15 @@ public partial class GamePlay : MonoBehaviour
 		
 		if(fct != 31.41f)
 		{
-			if(GlobalMusicManager.sensor.flq.time > fct)
+			if(GlobalMusicManager.sensor.audioSource.time > fct)
 			{
 				// How far playback ran past the fct threshold is carried over, so the jump to fcu
 				// keeps that overshoot and no time is lost.
-				float overshoot = (GlobalMusicManager.sensor.flq.time - fct);
+				float overshoot = (GlobalMusicManager.sensor.audioSource.time - fct);
 				
 				fcv = (fcu + overshoot);
 				
-				GlobalMusicManager.sensor.flq.time = fcv;
+				GlobalMusicManager.sensor.audioSource.time = fcv;
 				
 				// Setting queryCache to Time.time minus eqg and then propStoreToken to Time.time
 				// minus queryCache leaves propStoreToken equal to eqg, that is fcu plus eso.aqk.
@@ -115,7 +115,7 @@ public partial class GamePlay : MonoBehaviour
 			{
 				// If playback is still before fcv, the seek did not take. It is retried once (fcx
 				// starts at 0), then a centre message is shown and the check stops.
-				if(GlobalMusicManager.sensor.flq.time < fcv)
+				if(GlobalMusicManager.sensor.audioSource.time < fcv)
 				{
 					if(fcx >= 1)
 					{
@@ -131,7 +131,7 @@ public partial class GamePlay : MonoBehaviour
 					{
 						fcx += 1;
 						
-						GlobalMusicManager.sensor.flq.time = fcv;
+						GlobalMusicManager.sensor.audioSource.time = fcv;
 						
 						// This adds Time.time to the old fcw instead of assigning it, so the next
 						// check lands far later than 0.024 seconds from now.

@@ -2734,9 +2734,9 @@ public partial class GlobalData : MonoBehaviour
     public static void PlaySound(string clipName)
     {
         AudioClip clip = Resources.Load(clipName, typeof(AudioClip)) as AudioClip;
-        if (clip != null && GlobalMusicManager.sensor != null && GlobalMusicManager.sensor.flq != null)
+        if (clip != null && GlobalMusicManager.sensor != null && GlobalMusicManager.sensor.audioSource != null)
         {
-            GlobalMusicManager.sensor.flq.PlayOneShot(clip);
+            GlobalMusicManager.sensor.audioSource.PlayOneShot(clip);
         }
     }
 

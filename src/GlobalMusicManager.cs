@@ -71,7 +71,7 @@ public class GlobalMusicManager : MonoBehaviour
         sound = GetComponent<AudioSource>();
 
         sensor = GetComponent<audio_play>();
-        sensor.flq = sound;
+        sensor.audioSource = sound;
 
 
         musicBack_ = transform.GetChild(0).GetComponent<AudioSource>();
@@ -800,7 +800,7 @@ public class GlobalMusicManager : MonoBehaviour
         }
      
         // Nothing starts while sensor.childLock is set.
-        if(sensor.childLock == true)
+        if(sensor.isLoadingBundle == true)
             return;
 
         if (GlobalData.musicList.Count > 0)
@@ -808,7 +808,7 @@ public class GlobalMusicManager : MonoBehaviour
                 int count = 0;
                 // A new track is picked only when no stream is active or the current one has
                 // stopped.
-                if (bNowPlaySoundStream == false || sensor.flq.isPlaying == false)
+                if (bNowPlaySoundStream == false || sensor.audioSource.isPlaying == false)
                 {
                     if (GlobalData.nowMusicIndex < 0)
                     {
@@ -816,7 +816,7 @@ public class GlobalMusicManager : MonoBehaviour
                         GlobalData.nowMusicIndex = 0;
                     }
 
-                    if (sensor.flq.isPlaying)
+                    if (sensor.audioSource.isPlaying)
                     {
                         sensor.Stop();
                     }
@@ -860,13 +860,13 @@ public class GlobalMusicManager : MonoBehaviour
             bNowPlaySoundStream = false;
             // With an empty playlist the default clip loops at notMusicLV, but only if nothing is
             // already playing.
-            if (sensor.flq.isPlaying == false)
+            if (sensor.audioSource.isPlaying == false)
             {
                 if (GlobalData.backgroundMusic_ != null)
                 {
-                    sensor.flq.clip = GlobalData.backgroundMusic_;
+                    sensor.audioSource.clip = GlobalData.backgroundMusic_;
                     sensor.timeSetAndPlay(0.0f, GlobalData.notMusicLV);
-                    sensor.flq.loop = true;
+                    sensor.audioSource.loop = true;
                 }
             }
         }
@@ -892,11 +892,11 @@ public class GlobalMusicManager : MonoBehaviour
                         bMusicLoading = true;
                         bNowPlaySoundStream = true;
 
-                        sensor.flq.loop = false;
+                        sensor.audioSource.loop = false;
                         // Playback is sought to the saved position so the track resumes where it
                         // was paused. Any failure falls through to a fresh start.
-                        sensor.flq.time = musicPlayTime;
-                        sensor.flq.Play();
+                        sensor.audioSource.time = musicPlayTime;
+                        sensor.audioSource.Play();
                         return;
                     }
                 }
@@ -912,7 +912,7 @@ public class GlobalMusicManager : MonoBehaviour
         bNowPlaySoundStream = false;
         sensor.Stop();
         sensor.UnloadAllSoundAsset();
-        sensor.flm = false;
+        sensor.clipReady = false;
     }
     /// <summary>
     /// Keeps loaded assets, unlike StopAssetBGM, so ContAssetBGM can resume the same track.
@@ -921,7 +921,7 @@ public class GlobalMusicManager : MonoBehaviour
     {
         bNowPlaySoundStream = false;
         sensor.Stop();
-        sensor.flm = false;
+        sensor.clipReady = false;
     }
 
     void UpdateSound()
@@ -933,8 +933,8 @@ public class GlobalMusicManager : MonoBehaviour
 
         // Streaming stops when the clip was lost or replaced by something else, such as the
         // default loop.
-        if ((bMusicLoading == false && sensor.flq.clip == null) ||
-            (attached != null && attached != sensor.flq.clip))
+        if ((bMusicLoading == false && sensor.audioSource.clip == null) ||
+            (attached != null && attached != sensor.audioSource.clip))
         {
             bNowPlaySoundStream = false;
             attached = null;
@@ -945,18 +945,18 @@ public class GlobalMusicManager : MonoBehaviour
         {
             // Volume, loop and the attached clip are set only after the asset reports flm,
             // because they apply to the newly loaded clip.
-            if (sensor.flm == true)
+            if (sensor.clipReady == true)
             {
-                sensor.flq.volume = GlobalData.notMusicLV;
+                sensor.audioSource.volume = GlobalData.notMusicLV;
                 bMusicLoading = false;
-                sensor.flq.loop = false;
-                attached = sensor.flq.clip;
+                sensor.audioSource.loop = false;
+                attached = sensor.audioSource.clip;
                 currentVolume = 1.0f;
             }
         }
         else if (Time.time > GlobalData.damageTime)
         {
-            if (sensor.flq.isPlaying == false)//재생이 끝나면 다음 곡 재생
+            if (sensor.audioSource.isPlaying == false)//재생이 끝나면 다음 곡 재생
             {
                 float songLength = sensor.length();
                 // Advances when the last known position was within 10 seconds of the end, or when
@@ -970,7 +970,7 @@ public class GlobalMusicManager : MonoBehaviour
             else
             {
                 // The position is recorded on every frame so that pausing can resume from it.
-                musicPlayTime = sensor.flq.time;	//플레이중인 음악이 플레이된 시간
+                musicPlayTime = sensor.audioSource.time;	//플레이중인 음악이 플레이된 시간
             }
         }
     }
@@ -1001,7 +1001,7 @@ public class GlobalMusicManager : MonoBehaviour
                     {
                         sensor.UnloadAllSoundAsset();
                     }
-                    sensor.flm = false;
+                    sensor.clipReady = false;
                     sensor.StartSoundAsset(path.Substring(path.LastIndexOf(@"/") + 1));
                 }
             }
@@ -1011,7 +1011,7 @@ public class GlobalMusicManager : MonoBehaviour
                 {
                     sensor.UnloadAllSoundAsset();
                 }
-                sensor.flm = false;
+                sensor.clipReady = false;
 
                 sensor.StartSoundAsset(path.Substring(path.LastIndexOf(@"/") + 1));
             }

@@ -2306,9 +2306,9 @@ public partial class GotchaBox : MonoBehaviour
         if (m_SoundDictionary.TryGetValue(PaneLoader.ShowForm(53915), out audioClip))
         {
             GlobalMusicManager.PasueAssetBGM();
-            GlobalMusicManager.sensor.flq.clip = audioClip;
+            GlobalMusicManager.sensor.audioSource.clip = audioClip;
             GlobalMusicManager.sensor.timeSetAndPlay(0.25f, 1f);
-            GlobalMusicManager.sensor.flq.loop = false;
+            GlobalMusicManager.sensor.audioSource.loop = false;
         }
         ShakeGotchaBox(true);
 
@@ -2775,7 +2775,7 @@ public partial class GotchaBox : MonoBehaviour
     /// </summary>
     IEnumerator CoProc_LoadLevelMyroom()
     {
-        while (GlobalMusicManager.sensor.childLock == true)
+        while (GlobalMusicManager.sensor.isLoadingBundle == true)
         {
             yield return new WaitForSeconds(0.01f);
         }

@@ -458,7 +458,7 @@ public partial class Item : MonoBehaviour
 				GlobalData.myAccountInfo.nameEnabled = string.Empty;
 				GlobalData.myAccountInfo.dataCount = string.Empty;
 				
-				GlobalMusicManager.sensor.flq.Stop();
+				GlobalMusicManager.sensor.audioSource.Stop();
 				
 				GlobalData.aic = 1;
 				GlobalData.ResetLoginData();

@@ -292,12 +292,12 @@ public partial class NetworkTitle : MonoBehaviour
 
 		// Starts the title BGM only if nothing is playing, so music carried over from a previous
 		// scene is not restarted.
-		if(!GlobalMusicManager.sensor.flq.isPlaying)
+		if(!GlobalMusicManager.sensor.audioSource.isPlaying)
 		{
-			GlobalMusicManager.sensor.flq.clip = Resources.Load("Sound/NPC/BGM/mainmainmain", typeof(AudioClip)) as AudioClip;
-			GlobalMusicManager.sensor.flq.Play();
-			GlobalMusicManager.sensor.flq.loop = true;
-			GlobalMusicManager.sensor.flq.volume = 1.0f;
+			GlobalMusicManager.sensor.audioSource.clip = Resources.Load("Sound/NPC/BGM/mainmainmain", typeof(AudioClip)) as AudioClip;
+			GlobalMusicManager.sensor.audioSource.Play();
+			GlobalMusicManager.sensor.audioSource.loop = true;
+			GlobalMusicManager.sensor.audioSource.volume = 1.0f;
 		}
 		
 		GlobalMusicManager.InitVoice();
@@ -542,7 +542,7 @@ public partial class NetworkTitle : MonoBehaviour
 		if (m_NextBgmCheckTime < Time.time)
 		{
 			if (!GlobalMusicManager.sensor.isPlay())
-				GlobalMusicManager.sensor.flq.Play();
+				GlobalMusicManager.sensor.audioSource.Play();
 
 			m_NextBgmCheckTime = Time.time + 1.0f;
 		}

@@ -126,9 +126,9 @@ public partial class Notice : MonoBehaviour
 		#region Music Setting
 		if (isCheckedToday)
 		{
-			if (GlobalMusicManager.sensor.flq.isPlaying)
+			if (GlobalMusicManager.sensor.audioSource.isPlaying)
 			{
-				GlobalMusicManager.sensor.flq.volume = j.SelectionStream.gpp(78036);
+				GlobalMusicManager.sensor.audioSource.volume = j.SelectionStream.gpp(78036);
 			}
 		}
 		#endregion
@@ -178,9 +178,9 @@ public partial class Notice : MonoBehaviour
 		ShowNoticeCamera();
 		alphaCutiong.GetComponent<Animation>().Play();
 		#region Music Setting
-		if (GlobalMusicManager.sensor.flq.isPlaying)
+		if (GlobalMusicManager.sensor.audioSource.isPlaying)
 		{
-			GlobalMusicManager.sensor.flq.volume = j.SelectionStream.gpp(127499);
+			GlobalMusicManager.sensor.audioSource.volume = j.SelectionStream.gpp(127499);
 		}
 		#endregion
 	}

@@ -1156,7 +1156,7 @@ public partial class Option : MonoBehaviour
             GlobalData.myAccountInfo.dataCount = string.Empty;
 
             this.MoveSceneTitle();
-            GlobalMusicManager.sensor.flq.Stop();
+            GlobalMusicManager.sensor.audioSource.Stop();
 
             GlobalData.aic = SelectionStream.ShowForm(76504);
         }

@@ -394,8 +394,8 @@ public partial class RegisterMember : MonoBehaviour
 
 	void Start()
 	{
-		if(GlobalMusicManager.sensor.flq.isPlaying) {
-			GlobalMusicManager.sensor.flq.volume = 0.7f;
+		if(GlobalMusicManager.sensor.audioSource.isPlaying) {
+			GlobalMusicManager.sensor.audioSource.volume = 0.7f;
 		}
 		GameObject full_Studio = GameObject.Find("Full_Studio");
 		full_Studio.SetActiveRecursively(true);
@@ -462,7 +462,7 @@ public partial class RegisterMember : MonoBehaviour
 	{
 		if(_BGMDelayClick < Time.time) {
 			if(!GlobalMusicManager.sensor.isPlay()) {
-				GlobalMusicManager.sensor.flq.Play();
+				GlobalMusicManager.sensor.audioSource.Play();
 			}
 			_BGMDelayClick = Time.time + 2.0f;
 		}

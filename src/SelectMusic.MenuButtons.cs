@@ -420,7 +420,7 @@ public partial class SelectMusic : MonoBehaviour {
                 string filePath = GlobalData.rootDataPath + valuesPriority + GlobalData.parentPropStore + PBLogManager.dataValue;
                 FileInfo existFile = new FileInfo(filePath);
                 if( existFile.Exists ) {
-                    GlobalMusicManager.sensor.flq.loop = true;
+                    GlobalMusicManager.sensor.audioSource.loop = true;
                     GlobalMusicManager.sensor.StartSound_JDH(filePath);
                     GlobalMusicManager.previewMusicCode = GlobalData.parentPropStore;
                     GlobalMusicManager.nameEnabled = selectedItem.musicIndex;
@@ -431,7 +431,7 @@ public partial class SelectMusic : MonoBehaviour {
                     string soundFile = GlobalData.downloadPath + selectedItem.musicIndex;
                     FileInfo SoundFile = new FileInfo(soundFile);
                     if(SoundFile.Exists) {
-                        GlobalMusicManager.sensor.flq.loop = true;
+                        GlobalMusicManager.sensor.audioSource.loop = true;
                         // The asset name is the part after the last slash, e.g. "a/b/song01" gives
                         // "song01"; with no slash the whole string is used.
                         GlobalMusicManager.sensor.StartSoundAsset(selectedItem.musicIndex.Substring(selectedItem.musicIndex.LastIndexOf('/')+1)); // アセット名を指定

@@ -638,7 +638,7 @@ public partial class SelectMusic : MonoBehaviour
 
 				// The preview waits until the music manager reports ready through flm. It is then
 				// played once and the pending flag is cleared.
-				if (playMusicPending == true && GlobalMusicManager.sensor.flm == true) {
+				if (playMusicPending == true && GlobalMusicManager.sensor.clipReady == true) {
 						GlobalMusicManager.sensor.timeSetAndPlay (j.SelectionStream.gpp (96338), GlobalData.ahr);
 						playMusicPending = (j.SelectionStream.ShowForm (96342) != 0);
 
@@ -699,12 +699,12 @@ public partial class SelectMusic : MonoBehaviour
 				// When auf is off, lobby music is stopped. When it is on, music only starts if
 				// nothing is playing and GlobalData.staticClip holds a clip.
 				if (GlobalData.myAccountInfo.auf) {
-						if (!GlobalMusicManager.sensor.flq.isPlaying) {
+						if (!GlobalMusicManager.sensor.audioSource.isPlaying) {
 								if (GlobalData.staticClip != null) {
-										GlobalMusicManager.sensor.flq.clip = GlobalData.staticClip;
+										GlobalMusicManager.sensor.audioSource.clip = GlobalData.staticClip;
 										GlobalMusicManager.sensor.timeSetAndPlay (j.SelectionStream.gpp (96394), GlobalData.ahr);
 										// Looping is set after playback has started.
-										GlobalMusicManager.sensor.flq.loop = j.SelectionStream.ShowForm (96398) != 0;
+										GlobalMusicManager.sensor.audioSource.loop = j.SelectionStream.ShowForm (96398) != 0;
 								}
 						}
 				} else {

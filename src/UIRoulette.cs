@@ -410,7 +410,7 @@ public class UIRoulette : MonoBehaviour
 			{
 				gamePlay.RemoveRouletteScene();
 				// Restores music volume when the screen is removed.
-				GlobalMusicManager.sensor.flq.volume = 1f;
+				GlobalMusicManager.sensor.audioSource.volume = 1f;
 			}
 			else
 			{
@@ -438,7 +438,7 @@ public class UIRoulette : MonoBehaviour
 		if(gamePlay != null)
 		{
 			gamePlay.RemoveRouletteScene();
-			GlobalMusicManager.sensor.flq.volume = 1f;
+			GlobalMusicManager.sensor.audioSource.volume = 1f;
 		}
 		else
 		{
@@ -673,9 +673,9 @@ public class UIRoulette : MonoBehaviour
 			// Pauses the current background music and starts the wheel track looping from the
 			// start.
 			GlobalMusicManager.PasueAssetBGM();
-			GlobalMusicManager.sensor.flq.clip = clip ;
+			GlobalMusicManager.sensor.audioSource.clip = clip ;
 			GlobalMusicManager.sensor.timeSetAndPlay(0.0f, 0.0f);
-			GlobalMusicManager.sensor.flq.loop = true;
+			GlobalMusicManager.sensor.audioSource.loop = true;
 		}
 		
 		

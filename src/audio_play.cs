@@ -12,17 +12,17 @@ public class audio_play : MonoBehaviour {
     private bool nomoreEndCheck ;
     private float basePlayTime = j.SelectionStream.gpp( 120870 );
     public string fll = string.Empty ;
-    public bool flm ;
+    public bool clipReady ;
     private string loadedSoundName = j.PaneLoader.ShowForm( 181570 ) ;
     private System.Collections.Generic.Dictionary< string, AudioClip> soundCache = new System.Collections.Generic.Dictionary<string, AudioClip>();
     private LoadAssetBundleData assetLoader ;
 
-    public AudioSource flq ;
+    public AudioSource audioSource ;
     private int loadingId = j.SelectionStream.ShowForm( 120874 );
     private NetLoadScript netLoader ;
     private string soundFileName = string.Empty;
-    public bool childLock;
-    public bool nextQuery;
+    public bool isLoadingBundle;
+    public bool playWhenLoaded;
 
     //sound
     private float[] spectrum = new float[ j.SelectionStream.ShowForm( 120886 )];
@@ -83,7 +83,7 @@ public class audio_play : MonoBehaviour {
         nameEnabled = 1
     }
     /// <summary>
-    /// Fades flq's volume between two levels chosen by fadeType, then stops the source once the
+    /// Fades audioSource's volume between two levels chosen by fadeType, then stops the source once the
     /// loop exits.
     /// </summary>
     IEnumerator FadeAudio( float timer , Fade fadeType )
@@ -99,7 +99,7 @@ public class audio_play : MonoBehaviour {
         while( progress <= j.SelectionStream.gpp( 130295 ) )
         {
             progress += step * Time.deltaTime;
-            flq.volume = Mathf.Lerp( startVolume , endVolume , progress );
+            audioSource.volume = Mathf.Lerp( startVolume , endVolume , progress );
             // The wait reuses the same tiny interval as the progress increment, so in practice the
             // loop resumes about once per frame.
             yield return new WaitForSeconds( step * Time.deltaTime );
@@ -109,7 +109,7 @@ public class audio_play : MonoBehaviour {
         // direction was faded.
         if( progress > j.SelectionStream.gpp( 130299 ) )
         {
-            flq.Stop();
+            audioSource.Stop();
         }
 
 
@@ -134,7 +134,7 @@ public class audio_play : MonoBehaviour {
     {
         // Once the source time reaches playLength the end flag is latched; it is set only once and
         // never cleared here.
-        if( flq.time >= playLength )
+        if( audioSource.time >= playLength )
         {
             if( !GetNomoreEndCheck() )
             {
@@ -158,9 +158,9 @@ public class audio_play : MonoBehaviour {
         if( soundCache.TryGetValue( soundName, out prefab ) )
         {
             AudioClip newSpawn =  prefab;
-            flq.clip = newSpawn;
-            flm = j.SelectionStream.ShowForm( 120810 ) != 0;
-            playLength = flq.clip.length;
+            audioSource.clip = newSpawn;
+            clipReady = j.SelectionStream.ShowForm( 120810 ) != 0;
+            playLength = audioSource.clip.length;
             loadedSoundName = soundName;
         }
         else
@@ -176,8 +176,8 @@ public class audio_play : MonoBehaviour {
             {
                 UnloadSoundAsset(loadedSoundName);
             }
-            // childLock is set while the bundle loads and reset in SoundAssetLoad.
-            childLock = j.SelectionStream.ShowForm( 120814 ) != 0;
+            // isLoadingBundle is set while the bundle loads and reset in SoundAssetLoad.
+            isLoadingBundle = j.SelectionStream.ShowForm( 120814 ) != 0;
             StartCoroutine(assetLoader.Load(filename, SoundAssetLoad));
         }
     }
@@ -185,16 +185,16 @@ public class audio_play : MonoBehaviour {
 
     /// <summary>
     /// Like StartSoundAsset, but waits fDelayTime, shows the waiting screen, clears the whole cache
-    /// and then loads; the clip plays as soon as it arrives because nextQuery is set.
+    /// and then loads; the clip plays as soon as it arrives because playWhenLoaded is set.
     /// </summary>
     public void StartSoundAsset2( string filename ,  float fDelayTime )
     {
         int endPos = filename.LastIndexOf((char)j.SelectionStream.ShowForm(120818));
         soundName  = filename.Substring( j.SelectionStream.ShowForm(120822), endPos );
 
-        childLock = j.SelectionStream.ShowForm( 120826 ) != 0;
-        nextQuery = j.SelectionStream.ShowForm( 120830 ) != 0;
-        flm = j.SelectionStream.ShowForm( 120834 ) != 0;
+        isLoadingBundle = j.SelectionStream.ShowForm( 120826 ) != 0;
+        playWhenLoaded = j.SelectionStream.ShowForm( 120830 ) != 0;
+        clipReady = j.SelectionStream.ShowForm( 120834 ) != 0;
         StartCoroutine( CoProc_StartSoundAsset( filename, LoadSoundAsset2 , fDelayTime ) );
     }
 
@@ -236,10 +236,10 @@ public class audio_play : MonoBehaviour {
         yield return new WaitForSeconds(j.SelectionStream.gpp(130331));
 
 
-        // Clearing the cache also detaches the current clip from flq, so nothing keeps playing a
+        // Clearing the cache also detaches the current clip from audioSource, so nothing keeps playing a
         // clip whose bundle is about to be replaced.
         UnloadAllSoundAsset();
-        flm = j.SelectionStream.ShowForm( 130339 ) != 0;
+        clipReady = j.SelectionStream.ShowForm( 130339 ) != 0;
         if( assetLoader == null )
         {
             assetLoader = new LoadAssetBundleData();
@@ -262,7 +262,7 @@ public class audio_play : MonoBehaviour {
     public void UnloadAllSoundAsset()
     {
         soundCache.Clear();
-        flq.clip = null;
+        audioSource.clip = null;
     }
 
     /// <summary>
@@ -285,10 +285,10 @@ public class audio_play : MonoBehaviour {
         if (www.assetBundle != null)
         {
             AudioClip prefab = www.assetBundle.Load(soundName, typeof(AudioClip)) as AudioClip;
-            flq.clip = prefab;
-            flq.time = j.SelectionStream.gpp(120838);
-            flm = j.SelectionStream.ShowForm( 120842 ) != 0;
-            playLength = flq.clip.length;
+            audioSource.clip = prefab;
+            audioSource.time = j.SelectionStream.gpp(120838);
+            clipReady = j.SelectionStream.ShowForm( 120842 ) != 0;
+            playLength = audioSource.clip.length;
             // Add throws if soundName is already cached; callers remove the previous entry before
             // loading, which avoids that in the usual path.
             soundCache.Add( soundName , prefab);
@@ -308,13 +308,13 @@ public class audio_play : MonoBehaviour {
 
         // Playback starts here only for requests that asked for it, and the request flag is then
         // consumed.
-        if (nextQuery)
+        if (playWhenLoaded)
         {
-            flq.Play();
-            nextQuery = j.SelectionStream.ShowForm( 120850 ) != 0;
+            audioSource.Play();
+            playWhenLoaded = j.SelectionStream.ShowForm( 120850 ) != 0;
         }
 
-        childLock = j.SelectionStream.ShowForm( 120854 ) != 0;
+        isLoadingBundle = j.SelectionStream.ShowForm( 120854 ) != 0;
     }
 
     // -----------------------------------------------------------------
@@ -347,11 +347,11 @@ public class audio_play : MonoBehaviour {
 
         yield return www;
 
-        flq.clip = www.audioClip;
-        flq.panLevel = j.SelectionStream.gpp( 130375 );
+        audioSource.clip = www.audioClip;
+        audioSource.panLevel = j.SelectionStream.gpp( 130375 );
 
-        flm = j.SelectionStream.ShowForm( 130379 ) != 0;
-        playLength = flq.clip.length;
+        clipReady = j.SelectionStream.ShowForm( 130379 ) != 0;
+        playLength = audioSource.clip.length;
     }
 
     IEnumerator soundLoadSHJ( string soundFile , float vol )
@@ -362,11 +362,11 @@ public class audio_play : MonoBehaviour {
 
         yield return www;
 
-        flq.clip = www.audioClip;
-        flq.panLevel = j.SelectionStream.gpp( 130407 );
+        audioSource.clip = www.audioClip;
+        audioSource.panLevel = j.SelectionStream.gpp( 130407 );
 
-        flm = j.SelectionStream.ShowForm( 130411 ) != 0;
-        playLength = flq.clip.length;
+        clipReady = j.SelectionStream.ShowForm( 130411 ) != 0;
+        playLength = audioSource.clip.length;
 
         // The clip plays from a fixed start time at the requested volume once the download is
         // done; soundLoadJDH only loads and never plays.
@@ -382,21 +382,21 @@ public class audio_play : MonoBehaviour {
         GlobalData.Log( j.PaneLoader.ShowForm( 185889 ) + soundFile );
         WWW www = new WWW(soundFile);
         yield return www;
-        flq.clip = www.audioClip;
+        audioSource.clip = www.audioClip;
         GlobalData.Log( j.PaneLoader.ShowForm( 185958 ) + www.audioClip.length );
         GlobalData.Log( j.PaneLoader.ShowForm( 186005 ) + soundFile + j.PaneLoader.ShowForm( 186072 ) );
-        GlobalData.Log(flq.clip.frequency);
-        flm = j.SelectionStream.ShowForm( 130443 ) != 0;
+        GlobalData.Log(audioSource.clip.frequency);
+        clipReady = j.SelectionStream.ShowForm( 130443 ) != 0;
     }
     // -----------------------------------------------------------------
 
     // 재생시간을 설정하고, 바로 플레이 - 시간이 지난 음악을 로딩할때
     public void timeSetAndPlay( float playtime,float vol )
     {
-        flq.time = playtime;
-        flq.Play();
-        flq.volume = vol;
-        flm = j.SelectionStream.ShowForm( 120858 ) != 0;
+        audioSource.time = playtime;
+        audioSource.Play();
+        audioSource.volume = vol;
+        clipReady = j.SelectionStream.ShowForm( 120858 ) != 0;
     }
     // -----------------------------------------------------------------
     public float audioSpectrum()
@@ -405,30 +405,30 @@ public class audio_play : MonoBehaviour {
     }
     public bool isPlay()
     {
-        return flq.isPlaying;
+        return audioSource.isPlaying;
     }
     public bool isLoad()
     {
-        return flm;
+        return clipReady;
     }
     public void Stop()
     {
         // The position is saved before stopping so stop_re_play can resume from the same point.
-        flx = flq.time;
-        flq.Stop();
+        flx = audioSource.time;
+        audioSource.Stop();
     }
     public void stop_re_play()
     {
-        flq.time = flx;
-        flq.Play();
+        audioSource.time = flx;
+        audioSource.Play();
     }
     public float length()
     {
-        return flq.clip.length;
+        return audioSource.clip.length;
     }
 
     public void PlayOneShot(AudioClip clip)
     {
-        flq.PlayOneShot( clip );
+        audioSource.PlayOneShot( clip );
     }
 }
