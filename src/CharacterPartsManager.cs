@@ -31,7 +31,7 @@ public class CharacterPartsManager : MonoBehaviour
 	/// One-shot callback: every finish or failure path clears it before invoking, so it fires once
 	/// per request.
 	/// </summary>
-	public ExcuteCall dataCount;
+	public ExcuteCall passEndCall;
 	
 	private Dictionary<string, AssetBundle> partsBundles;
 	private Dictionary<string, GameObject> partsObjects;
@@ -192,10 +192,10 @@ public class CharacterPartsManager : MonoBehaviour
 				loadAfterCall = null;
 			}
 			
-			if (dataCount != null)
+			if (passEndCall != null)
 			{
-				ExcuteCall tempCall     = dataCount;
-				dataCount               = null;
+				ExcuteCall tempCall     = passEndCall;
+				passEndCall               = null;
 				tempCall();
 			}
 		}
@@ -260,10 +260,10 @@ public class CharacterPartsManager : MonoBehaviour
 				loadAfterCall = null;
 			}
 			
-			if (dataCount != null)
+			if (passEndCall != null)
 			{
-				ExcuteCall tempCall     = dataCount;
-				dataCount               = null;
+				ExcuteCall tempCall     = passEndCall;
+				passEndCall               = null;
 				tempCall();
 			}
 			
@@ -339,7 +339,7 @@ public class CharacterPartsManager : MonoBehaviour
 
 	/// <summary>
 	/// Writes the bundle into the local cache and then moves on. A failed download or, on Android,
-	/// too little external storage drops the whole request and fires only dataCount, not
+	/// too little external storage drops the whole request and fires only passEndCall, not
 	/// loadAfterCall.
 	/// </summary>
 	private IEnumerator Do_DownloadParts(string parsName)
@@ -391,10 +391,10 @@ public class CharacterPartsManager : MonoBehaviour
 					downloadPartsNames.Clear();
 					isLoading         = false;
 					
-					if (dataCount != null)
+					if (passEndCall != null)
 					{
-						ExcuteCall tempEvent    = dataCount;
-						dataCount               = null;
+						ExcuteCall tempEvent    = passEndCall;
+						passEndCall               = null;
 						tempEvent();
 					}
 				}
@@ -405,10 +405,10 @@ public class CharacterPartsManager : MonoBehaviour
 				downloadPartsNames.Clear();
 				isLoading         = false;
 				
-				if (dataCount != null)
+				if (passEndCall != null)
 				{
-					ExcuteCall tempEvent    = dataCount;
-					dataCount               = null;
+					ExcuteCall tempEvent    = passEndCall;
+					passEndCall               = null;
 					tempEvent();
 				}
 			}
@@ -419,10 +419,10 @@ public class CharacterPartsManager : MonoBehaviour
 			downloadPartsNames.Clear();
 			isLoading         = false;
 			
-			if (dataCount != null)
+			if (passEndCall != null)
 			{
-				ExcuteCall tempEvent    = dataCount;
-				dataCount               = null;
+				ExcuteCall tempEvent    = passEndCall;
+				passEndCall               = null;
 				tempEvent();
 			}
 		}
@@ -473,10 +473,10 @@ public class CharacterPartsManager : MonoBehaviour
 				loadAfterCall = null;
 			}
 			
-			if (dataCount != null)
+			if (passEndCall != null)
 			{
-				ExcuteCall tempCall     = dataCount;
-				dataCount               = null;
+				ExcuteCall tempCall     = passEndCall;
+				passEndCall               = null;
 				tempCall();
 			}
 			
@@ -512,10 +512,10 @@ public class CharacterPartsManager : MonoBehaviour
 				loadPartsNames.Clear();
 				isLoading         = false;
 				
-				if (dataCount != null)
+				if (passEndCall != null)
 				{
-					ExcuteCall tempCall     = dataCount;
-					dataCount               = null;
+					ExcuteCall tempCall     = passEndCall;
+					passEndCall               = null;
 					tempCall();
 				}
 			}
@@ -525,10 +525,10 @@ public class CharacterPartsManager : MonoBehaviour
 			loadPartsNames.Clear();
 			isLoading         = false;
 			
-			if (dataCount != null)
+			if (passEndCall != null)
 			{
-				ExcuteCall tempCall     = dataCount;
-				dataCount               = null;
+				ExcuteCall tempCall     = passEndCall;
+				passEndCall               = null;
 				tempCall();
 			}
 		}
@@ -598,10 +598,10 @@ public class CharacterPartsManager : MonoBehaviour
 				loadAfterCall = null;
 			}
 			
-			if (dataCount != null)
+			if (passEndCall != null)
 			{
-				ExcuteCall tempCall     = dataCount;
-				dataCount               = null;
+				ExcuteCall tempCall     = passEndCall;
+				passEndCall               = null;
 				tempCall();
 			}
 			

@@ -946,7 +946,7 @@ public partial class ClubPlay : MonoBehaviour{
 			this.loadingAccount = ca;
 			this.bAvataLoading = true;
 			this.AddDebugChat("start avata char load success!" + ca.account.nameEnabled);
-			GlobalData.CPM.dataCount = new CharacterPartsManager.ExcuteCall(EventFunc_LoadAvataParts);
+			GlobalData.CPM.passEndCall = new CharacterPartsManager.ExcuteCall(EventFunc_LoadAvataParts);
 			ca.avata = this.avataMgr.OpenCharacter(ca.account);
 			if(ca.avata != null) {
 				int i = this.clubList.SvClubRoomInfo.GetPositionNum(ca.account.idPosition);
@@ -1181,7 +1181,7 @@ public partial class ClubPlay : MonoBehaviour{
 			return;
 		}
 
-		GlobalData.CPM.dataCount = null;
+		GlobalData.CPM.passEndCall = null;
 		GameObject avata = avataMgr.OpenCharacter(GlobalData.myAccountInfo);
 		if(avata != null) {
 			avata.transform.localPosition = avataPositions[0];

@@ -2546,7 +2546,7 @@ public partial class GotchaBox : MonoBehaviour
 
 		m_bPreEquipped = true;
 		m_CurGiftItem = gItem;
-		GlobalData.CPM.dataCount = new CharacterPartsManager.ExcuteCall(EventFunc_LoadAvataParts);
+		GlobalData.CPM.passEndCall = new CharacterPartsManager.ExcuteCall(EventFunc_LoadAvataParts);
 		avataMgr.ShowMe();
 		return true;
 	}
@@ -2565,7 +2565,7 @@ public partial class GotchaBox : MonoBehaviour
 
 		m_bPreEquipped = false;
 		m_CurGiftItem = null;
-		GlobalData.CPM.dataCount = new CharacterPartsManager.ExcuteCall(EventFunc_LoadAvataParts);
+		GlobalData.CPM.passEndCall = new CharacterPartsManager.ExcuteCall(EventFunc_LoadAvataParts);
 		avataMgr.ShowMe();
 	}
 #endregion // sound assetbundle download
@@ -2865,7 +2865,7 @@ public partial class GotchaBox : MonoBehaviour
 
 			// The parts-loaded callback is registered before the load is requested, so a load that
 			// finishes right away still reaches EventFunc_LoadAvataParts.
-			GlobalData.CPM.dataCount = new CharacterPartsManager.ExcuteCall(EventFunc_LoadAvataParts);
+			GlobalData.CPM.passEndCall = new CharacterPartsManager.ExcuteCall(EventFunc_LoadAvataParts);
 
             m_bIsCharLoadFinished = false;
 
@@ -2875,7 +2875,7 @@ public partial class GotchaBox : MonoBehaviour
 
 			avataControl.SetZoomFixed(SelectionStream.gpp(34700));
 
-			if (GlobalData.CPM.dataCount != null)
+			if (GlobalData.CPM.passEndCall != null)
 			{
 				avataCamera.enabled = true;
 			}

@@ -406,7 +406,7 @@ public partial class Item : MonoBehaviour
 		
 		// Resets the retry counter so every logout request gets the full maxRetryCount retries in
 		// Error_sendLogOutDevice.
-		bxn = 0;
+		logoutRetryCount = 0;
 		
 		/// 대기중 ... 화면으로 
 		bsc.Net_LoadingONText(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.PROGRESSING_LOGOUT));
@@ -484,9 +484,9 @@ public partial class Item : MonoBehaviour
 	{
 		// Retries up to maxRetryCount times and keeps the loading text on between tries. Only the last
 		// failure turns it off and shows the error.
-		if(bxn < maxRetryCount)
+		if(logoutRetryCount < maxRetryCount)
 		{
-			bxn++;
+			logoutRetryCount++;
 			// 재시도를 요청한다.
 			GlobalData.dataProtocol.ToggleDialog( new NetCommander.RecvFuncXML(Recv_sendLogOutDevice), new NetCommander.ErrorFunc(Error_sendLogOutDevice) );
 		}

@@ -198,7 +198,7 @@ public partial class Item : MonoBehaviour{
     UIInput bxk;
     string bxl;
     UILabel bxm;
-    int bxn;
+    int logoutRetryCount;
 
     static Dictionary<string, int> bxo;
     static Dictionary<string, int> bxp;

@@ -19,7 +19,7 @@ public class LoadingUI : MonoBehaviour {
 	/// <summary>
 	/// Time.time at which the fade-in started; 0 means no fade-in is running.
 	/// </summary>
-	float mApha = 0;
+	float mFadeInStart = 0;
 
 	/// <summary>
 	/// One-shot callback, run when the fade-in finishes and then cleared.
@@ -63,16 +63,16 @@ public class LoadingUI : MonoBehaviour {
 		if(mTimer != 0)
 		{
 			float time = mTimer - Time.time;
-			if(time <= 0 && mApha == 0)
+			if(time <= 0 && mFadeInStart == 0)
 			{
 				mLoadingGo.SetActiveRecursively(false);
 				mTimer = 0;
 			}
 			else
 			{
-				if(mApha != 0)
+				if(mFadeInStart != 0)
 				{
-					float blackTime = Time.time - mApha;
+					float blackTime = Time.time - mFadeInStart;
 					if(blackTime < mFadeTimer)
 					{
 						//  각각의 상태에 따라 연산 한 뒤 조정
@@ -88,7 +88,7 @@ public class LoadingUI : MonoBehaviour {
 					else
 					{
 						mBlack.color = new Color(0,0,0,0);
-						mApha = 0;
+						mFadeInStart = 0;
 						
 						if(m_FadeFunc != null)
 						{
@@ -143,8 +143,8 @@ public class LoadingUI : MonoBehaviour {
 			mLoadingGo.SetActiveRecursively(true);
 			mBlack.color = Color.white;
 			// Apha 
-			mApha = Time.time;
-			mTimer = mApha + timer;
+			mFadeInStart = Time.time;
+			mTimer = mFadeInStart + timer;
 			mCurTimer = 0;
 			mBlack.color = new Color(0,0,0,0);
 		}
@@ -162,7 +162,7 @@ public class LoadingUI : MonoBehaviour {
 		mLoadingGo.SetActiveRecursively(true);
 		mBlack.color = Color.white;
 		// Apha 
-		mApha = 0;
+		mFadeInStart = 0;
 		mTimer = Time.time + timer;
 		mCurTimer = 0;
 		mBlack.color = new Color(0,0,0,1f);
@@ -178,8 +178,8 @@ public class LoadingUI : MonoBehaviour {
 			mLoadingGo.SetActiveRecursively(true);
 			mBlack.color = Color.white;
 			// Apha 
-			mApha = Time.time;
-			mTimer = mApha + timer;
+			mFadeInStart = Time.time;
+			mTimer = mFadeInStart + timer;
 			mCurTimer = 0;
 			mBlack.color = new Color(0,0,0,0);
 		}
@@ -191,7 +191,7 @@ public class LoadingUI : MonoBehaviour {
 		mFadeTimer = fadeTime;
 		mFadeSpeed = 1f / mFadeTimer;
 		// Replaces any callback that has not run yet; with no fade-in running it runs at once.
-		if(mApha != 0)
+		if(mFadeInStart != 0)
 			m_FadeFunc = func;
 		else
 		{

@@ -226,14 +226,14 @@ public partial class ProfileBox : MonoBehaviour
 			avatarShowPending = false;
 			// The load callback is registered before ShowYou so the parts-loaded notification
 			// cannot be missed.
-			GlobalData.CPM.dataCount = EventFunc_LoadAvataParts;
+			GlobalData.CPM.passEndCall = EventFunc_LoadAvataParts;
 			avatarPartsLoaded = false;
 			bool ul = dxs.ShowYou(variableDisposed, default_visible);
 			dxt.swipeZoomEnabled = false;
 			dxt.SetZoomFixed(2.59999990463257f);
 			// While the callback is still registered, the camera stays off so a half-built avatar
 			// is not rendered.
-			if(GlobalData.CPM.dataCount != null) {
+			if(GlobalData.CPM.passEndCall != null) {
 				dxq.camera.enabled = false;
 			}
 		}
