@@ -668,6 +668,7 @@ public partial class NetworkTitle : MonoBehaviour
 			if (!GetNPAccount())
 			{
 				RegRule.spriteName = "Btn_NPLogin";
+				isBusy = false;
 				scriptMessage.SetMessage(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.E_OrtherDevice), 2.0f);
 				m_AskActiveDeviceObj.SetActiveRecursively(true);
 				if (isTestServer)
@@ -1123,13 +1124,12 @@ public partial class NetworkTitle : MonoBehaviour
 		if (null != tmp)
 		{
 			string ns = tmp.InnerText;
-			// The server sends the literal text "null" for a missing ns. In that case processing
-			// stops here.
-			if (ns.CompareTo("null") == 0)
+			// The server sends the literal text "null" for a missing ns. In that case the id is
+			// left as it is.
+			if (ns.CompareTo("null") != 0)
 			{
-				return;
+				GlobalData.myAccountInfo.idPosition = ns;
 			}
-			GlobalData.myAccountInfo.idPosition = ns;
 		}
 
 		tmp = root.SelectSingleNode("ui");

@@ -76,6 +76,43 @@ public class LoginTests
         });
     }
 
+    // The NEXON log-in off Android gives the log-in choices back, and the password log-in tapped next is sent.
+    [Fact]
+    public void NexonLogInOffAndroidLeavesThePasswordLogInWorking()
+    {
+        WithServer((server, log) =>
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
+            EngineRun.ToLogInScene();
+            EngineRun.Frames(200);
+            Tap("Btn_NexonLogin");
+            EngineRun.Frames(60);
+            Tap("Btn_PassLogin");
+            EngineRun.Frames(40);
+
+            Assert.Contains("-> 200 Login.LogIn", log.ToString());
+        });
+    }
+
+    // The guest's account data for a device that no account holds: the server's "null" id leaves the player without
+    // an account, so the profile input follows.
+    [Fact]
+    public void GuestWhoseDeviceHoldsNoAccountGoesToInputProfile()
+    {
+        WithServer((server, log) =>
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
+            EngineRun.ToLogInScene();
+            EngineRun.Frames(200);
+            GlobalData.myAccountInfo.idPosition = GlobalData.myAccountInfo.nameEnabled = string.Empty;
+            Send("GuestLogin", null);
+            EngineRun.Frames(30);
+
+            Assert.Contains("Login.AccountData", log.ToString());
+            Assert.Equal("InputProfile", EngineRun.Loaded.SkipWhile(s => s != "Main1").Skip(1).First());
+        });
+    }
+
     [Fact]
     public void SignInServiceThatSignsNobodyInLeavesTheLogInButtonsAndSendsNothing()
     {
