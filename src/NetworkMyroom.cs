@@ -427,9 +427,9 @@ public partial class NetworkMyroom : MonoBehaviour
 			  m_nLastPIcon = 0;
 		}
 
-		// When slots 0 and 1 are both empty, the first gift gets a random slot. Random.Range with
-		// int bounds excludes the upper bound, so this yields 0 to 28.
-		if( m_listPresentIcon[ 0].send_d == null && m_listPresentIcon[ 1].send_d == null) 
+		// A gift into an empty pool gets a random slot. Random.Range with int bounds excludes the
+		// upper bound, so this yields 0 to 28.
+		if( GetPresentIconCount() == 0) 
 		{   // 처음 추가 일때 배치 랜덤 결정 
 			nCreatedNum = UnityEngine.Random.Range(0, m_max_list_item_cnt-1);
 		}
@@ -1481,10 +1481,10 @@ public partial class NetworkMyroom : MonoBehaviour
 			}
 			else
 			{   // First page
-				// The first page is fetched again only when its slot is older than 60 s or marked
-				// 0.
+				// The first page is fetched again only when its slot holds no page, is older than
+				// 60 s or is marked 0.
 				int slot = m_scriptMatchUser.m_nBoardOwner % m_arrBoardCache.Length;
-				if( m_arrBoardCacheTime[ slot] < Time.time - 60.0f)
+				if( m_arrBoardCache[ slot] == null || m_arrBoardCacheTime[ slot] < Time.time - 60.0f)
 				{
 					GlobalData.dataProtocol.ExtractAssistant("resources/myroom_board", 0, m_nBoardPageSize, "board", m_scriptMatchUser.m_nBoardOwner, Recv_sendReqBoarder, Error_sendReqBoarder);
 					m_nMyroomUserPageNo = 0;

@@ -54,6 +54,38 @@ public class MyRoomJobTests
         }
     }
 
+    // The board's first page opened within the game's first minute is asked for, as its cache slot holds no page yet.
+    [Fact]
+    public void BoardsFirstPageIsAskedForInTheFirstMinute()
+    {
+        var server = CashShopJobTests.MyRoom();
+        var log = new System.IO.StringWriter();
+        server.Log = log;
+        try
+        {
+            Assert.True(Time.time < 60f);
+            GameObject.Find(j.PaneLoader.ShowForm(33735)).GetComponent<NetworkMyroom>().MatchPlayBoarderRequest(0);
+            EngineRun.Frames(5);
+
+            Assert.Contains("[s12879, s8494, s9945, s8489, s13725, s15232, s2383]", log.ToString());
+        }
+        finally { CashShopJobTests.Close(server); }
+    }
+
+    // Gifts arriving one by one into an empty room: the first takes a random slot, the later ones free slots, so none
+    // is written over another.
+    [Fact]
+    public void GiftsArrivingOneByOneEachKeepASlot()
+    {
+        EngineRun.Start();
+        EngineRun.Global();
+        NetworkMyroom room = new GameObject("room").AddComponent<NetworkMyroom>();
+        UnityEngine.Random.seed = 3;
+        for (int i = 0; i < 12; i++) room.m_PresentIcon_Add("u" + i, i, 1, 0, null, 0);
+
+        Assert.Equal(12, room.GetPresentIconCount());
+    }
+
     [Fact]
     public void FriendListReplyPutsRequestsApartAndSkipsNamelessRows()
     {
