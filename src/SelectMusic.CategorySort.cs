@@ -519,7 +519,7 @@ public partial class SelectMusic : MonoBehaviour
 	#region ordering methods
 
 	/// <summary>
-	/// Every comparer puts x first whenever x.idPosition is below 890, whatever y is. The
+	/// Every comparer puts entries below 890 first, in id order, before all others. The
 	/// GetSortList* scans skip those same entries, so boundary indexes count only entries at 890 or
 	/// above.
 	/// </summary>
@@ -527,6 +527,10 @@ public partial class SelectMusic : MonoBehaviour
 	{
 		public int Compare(MusicLoadManager.MusicInfo x, MusicLoadManager.MusicInfo y)
 		{
+			if (y.id < 890)
+			{
+				return x.id < 890 ? x.id.CompareTo(y.id) : 1;
+			}
 			if (x.id < 890)
 			{
 				return -1;
@@ -563,6 +567,10 @@ public partial class SelectMusic : MonoBehaviour
 
 		public int Compare(MusicLoadManager.MusicInfo x, MusicLoadManager.MusicInfo y)
 		{
+			if (y.id < 890)
+			{
+				return x.id < 890 ? x.id.CompareTo(y.id) : 1;
+			}
 			if (x.id < 890)
 			{
 				return -1;
@@ -614,6 +622,10 @@ public partial class SelectMusic : MonoBehaviour
 
 		public int Compare(MusicLoadManager.MusicInfo x, MusicLoadManager.MusicInfo y)
 		{
+			if (y.id < 890)
+			{
+				return x.id < 890 ? x.id.CompareTo(y.id) : 1;
+			}
 			if (x.id < 890)
 			{
 				return -1;
@@ -662,6 +674,10 @@ public partial class SelectMusic : MonoBehaviour
 
 		public int Compare(MusicLoadManager.MusicInfo x, MusicLoadManager.MusicInfo y)
 		{
+			if (y.id < 890)
+			{
+				return x.id < 890 ? x.id.CompareTo(y.id) : 1;
+			}
 			if (x.id < 890)
 			{
 				return -1;
@@ -708,6 +724,10 @@ public partial class SelectMusic : MonoBehaviour
 
 		public int Compare(MusicLoadManager.MusicInfo x, MusicLoadManager.MusicInfo y)
 		{
+			if (y.id < 890)
+			{
+				return x.id < 890 ? x.id.CompareTo(y.id) : 1;
+			}
 			if (x.id < 890)
 			{
 				return -1;
@@ -756,6 +776,10 @@ public partial class SelectMusic : MonoBehaviour
 
 		public int Compare(MusicLoadManager.MusicInfo x, MusicLoadManager.MusicInfo y)
 		{
+			if (y.id < 890)
+			{
+				return x.id < 890 ? x.id.CompareTo(y.id) : 1;
+			}
 			if (x.id < 890)
 			{
 				return -1;
@@ -786,6 +810,10 @@ public partial class SelectMusic : MonoBehaviour
 	{
 		public int Compare(MusicLoadManager.MusicInfo x, MusicLoadManager.MusicInfo y)
 		{
+			if (y.id < 890)
+			{
+				return x.id < 890 ? x.id.CompareTo(y.id) : 1;
+			}
 			if (x.id < 890)
 			{
 				return -1;
@@ -832,6 +860,10 @@ public partial class SelectMusic : MonoBehaviour
 
 		public int Compare(MusicLoadManager.MusicInfo x, MusicLoadManager.MusicInfo y)
 		{
+			if (y.id < 890)
+			{
+				return x.id < 890 ? x.id.CompareTo(y.id) : 1;
+			}
 			if (x.id < 890)
 			{
 				return -1;
@@ -869,6 +901,10 @@ public partial class SelectMusic : MonoBehaviour
 
 		public int Compare(MusicLoadManager.MusicInfo x, MusicLoadManager.MusicInfo y)
 		{
+			if (y.id < 890)
+			{
+				return x.id < 890 ? x.id.CompareTo(y.id) : 1;
+			}
 			if (x.id < 890)
 			{
 				return -1;
@@ -904,6 +940,10 @@ public partial class SelectMusic : MonoBehaviour
 
 		public int Compare(MusicLoadManager.MusicInfo x, MusicLoadManager.MusicInfo y)
 		{
+			if (y.id < 890)
+			{
+				return x.id < 890 ? x.id.CompareTo(y.id) : 1;
+			}
 			if (x.id < 890)
 			{
 				return -1;
@@ -939,6 +979,10 @@ public partial class SelectMusic : MonoBehaviour
 
 		public int Compare(MusicLoadManager.MusicInfo x, MusicLoadManager.MusicInfo y)
 		{
+			if (y.id < 890)
+			{
+				return x.id < 890 ? x.id.CompareTo(y.id) : 1;
+			}
 			if (x.id < 890)
 			{
 				return -1;
@@ -972,6 +1016,10 @@ public partial class SelectMusic : MonoBehaviour
 	{
 		public int Compare(MusicLoadManager.MusicInfo x, MusicLoadManager.MusicInfo y)
 		{
+			if (y.id < 890)
+			{
+				return x.id < 890 ? x.id.CompareTo(y.id) : 1;
+			}
 			if (x.id < 890)
 			{
 				return -1;

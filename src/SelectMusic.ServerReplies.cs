@@ -9,7 +9,8 @@ public partial class SelectMusic : MonoBehaviour
 {
 	private sealed partial class MusicSortEvent : IComparer<MusicLoadManager.MusicInfo> {
 		public int Compare(MusicLoadManager.MusicInfo x, MusicLoadManager.MusicInfo y) {
-			// Any x placed before the NORMAL set sorts after y, whatever y holds.
+			// Songs placed before the NORMAL set sort after all others, in id order.
+			if(y.id < (int)MusicLoadManager.eMUSIC_SET.NORMAL) return x.id < (int)MusicLoadManager.eMUSIC_SET.NORMAL ? x.id.CompareTo(y.id) : -1;
 			if(x.id < (int)MusicLoadManager.eMUSIC_SET.NORMAL) return 3;
 			int score_a = x.queryInstance;
 			int score_b = y.queryInstance;

@@ -1,5 +1,5 @@
 // Song selection: a song entry shows the generic level sprite of its play type, counted 1 to 4; the room owner's reply
-// sets the owner only when it passes the network check.
+// sets the owner only when it passes the network check; each category's order holds for songs before the normal set.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -52,5 +52,23 @@ public class SongSelectTests
         typeof(SelectMusicNetworkManager).GetMethod("Recv_sendReqMatchUserInfo", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
             .Invoke(manager, new object[] { "<r>" + check + "<Dialog>Rena</Dialog>" + numbers + texts + "</r>", "2002" });
         Assert.Equal(owner, GlobalData.ROOM_OWNER_INFO.nameEnabled);
+    }
+
+    // Every category's comparer orders songs placed before the normal set (id below 890) the same way whichever side
+    // they stand on, and a song against itself as equal, so the sort and the group boundaries after it hold.
+    [Fact]
+    public void CategoryOrdersHoldForSongsBeforeTheNormalSet()
+    {
+        var songs = new[] { 5, 7, 901, 902 }.Select(id => new MusicLoadManager.MusicInfo { id = id, levelNum = id % 3 }).ToArray();
+        var comparers = typeof(SelectMusic).GetNestedTypes(System.Reflection.BindingFlags.NonPublic)
+            .Where(t => typeof(System.Collections.Generic.IComparer<MusicLoadManager.MusicInfo>).IsAssignableFrom(t)).ToList();
+        Assert.Equal(13, comparers.Count);
+        foreach (var type in comparers)
+        {
+            var comparer = (System.Collections.Generic.IComparer<MusicLoadManager.MusicInfo>)System.Activator.CreateInstance(type);
+            foreach (var a in songs)
+                foreach (var b in songs)
+                    Assert.True(System.Math.Sign(comparer.Compare(a, b)) == -System.Math.Sign(comparer.Compare(b, a)), type.Name + " " + a.id + "/" + b.id);
+        }
     }
 }
