@@ -141,6 +141,7 @@ public class ReplayManager : MonoBehaviour
 		if (xmlData == null)
 		{
 			this.NetworkError("xmlData == null");
+			this.exportDone = true;
 			return;
 		}
 
@@ -154,6 +155,7 @@ public class ReplayManager : MonoBehaviour
 		catch (XmlException)
 		{
 			this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)181), xmlData);
+			this.exportDone = true;
 			return;
 		}
 

@@ -108,4 +108,21 @@ public class PlayJobTests
             }
         }
     }
+
+    // A reply that is no XML opens the network error and still ends the upload that the result screen waits for
+    // (GamePlay.Coroutines.cs:350).
+    [Fact]
+    public void ReplayUploadAnsweredWithNoXmlStillEnds()
+    {
+        EngineRun.Start();
+        Application.LoadLevel(Scenes.First);
+        EngineRun.Frames(5);
+        var replay = new GameObject("_GamePlay").AddComponent<ReplayManager>();
+        EngineRun.Frames(1);
+
+        replay.SendMessage("Recv_sendAddReplayData", "<unclosed");
+
+        Assert.True(replay.exportDone);
+        Assert.Equal(ReplayManager.INPUT_LOCK.INPUT_UNLOCK, replay.inputLock);
+    }
 }
