@@ -668,6 +668,10 @@ public partial class ProfileBoard : MonoBehaviour
 	{
 		if (!GlobalData.aku)
 		{
+			if (label != null)
+			{
+				label.text = text;
+			}
 			return null;
 		}
 		// The search is case-sensitive. Only the all-lowercase and all-uppercase forms are

@@ -1,4 +1,6 @@
-// Profile job: the birthday picker (BirthDate) gives the sign that the profile edit stores with the birthday.
+// Profile job: the birthday picker (BirthDate) gives the sign that the profile edit stores with the birthday; a board
+// entry's text reaches its label when links are off.
+using UnityEngine;
 using Xunit;
 
 public class ProfileTests
@@ -18,5 +20,17 @@ public class ProfileTests
     public void BirthSignFollowsThePickerRanges(int month, int day, int sign)
     {
         Assert.Equal(sign, BirthDate.GetBirthSign(month, day));
+    }
+
+    // With links off (GlobalData.aku) the label gets the entry's text as it is, so a recycled row drops its former text.
+    [Fact]
+    public void BoardTextWithLinksOffIsShownPlain()
+    {
+        EngineRun.Start();
+        var label = new GameObject("text").AddComponent<UILabel>();
+        label.text = "former entry";
+
+        Assert.Null(ProfileBoard.SetText_DecodeURL(label, "see <a href=\"http://x\">x</a>"));
+        Assert.Equal("see <a href=\"http://x\">x</a>", label.text);
     }
 }
