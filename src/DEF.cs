@@ -1,5 +1,5 @@
 /// <summary>
-/// The screen size that the shop windows were laid out for (UnlockWndScript), 9:16 as the cash
+/// The screen size that the shop windows were laid out for (UnlockWndScript, UnlockWndScript_Frame), 9:16 as the cash
 /// shop's own base ratio (CashShop.Start: 9.0f / 16.0f).
 /// </summary>
 public static class DEF

@@ -77,7 +77,7 @@ public class UnlockWndScript_Frame : MonoBehaviour {
 		mBanner1 = GameObject.Find("LockBanner").GetComponent<UITexture>();
 		mBanner2 = GameObject.Find("HireBanner").GetComponent<UITexture>();
 
-		float aspectWidth = 640f;
+		float aspectWidth = DEF.FLOAT_WIDTH_SIZE / DEF.FLOAT_HEIGHT_SIZE;
 		// Width over height, e.g. 1920x1080 gives 1.78.
 		float currentAspect = (float)Screen.width / (float)Screen.height;
 		float aspectGap = currentAspect - aspectWidth;

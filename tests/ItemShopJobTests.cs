@@ -22,6 +22,8 @@ public class ItemShopJobTests
             item.SetGeneralShop();
             var list = (List<GeneralPrice>)typeof(Item).GetField("bwn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(item);
             Assert.Equal(new[] { 205, 310, 601, 1050000, 1020000 }, list.Select(p => p.idPosition));
+            // the buy box laid out for the 16:9 screen against the shop windows' base ratio: its memo keeps its width
+            Assert.Equal(1f, GameObject.Find("2Memo").transform.localScale.x);
 
             // the buy box's sound is the one part Awake did not reach (Item.PeriodsAndSlots.cs:383), so the box's setup ends there
             Assert.ThrowsAny<System.Exception>(() => item.BuyGenItem(list[1]));
