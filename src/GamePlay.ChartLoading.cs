@@ -382,8 +382,8 @@ public partial class GamePlay : MonoBehaviour {
 				
 				t.Value.ExistCheck 		= j.SelectionStream.ShowForm(105880) != 0;
 				// Reached only for codes without a local wave file. Such a code is read from the
-				// downloaded sound bundle, so that bundle must be loaded by now.
-				AudioClip resource		= fch.Load(resName, typeof(AudioClip)) as AudioClip;
+				// downloaded sound bundle; without that bundle file it gets no clip.
+				AudioClip resource		= fch != null ? fch.Load(resName, typeof(AudioClip)) as AudioClip : null;
 				fcj.Add(t.Key, resource);
 			}
 			

@@ -35,7 +35,7 @@ public partial class GamePlay : MonoBehaviour
     private void SetGameRsult(int iPlayState)
 	{
 		bool	bPlayResult		= true;
-		int		iPlayState2		= -eui;
+		int		iPlayState2		= 0;
 		UILabel GameResultUI	= GameObject.Find( "ResultWindow/Info/GameResultUI" ).GetComponent<UILabel>();
 		resultNum0UI	= GameObject.Find( "ResultWindow/Info/Num0UI" ).GetComponent<UISprite>();
 		resultNum1UI	= GameObject.Find( "ResultWindow/Info/Num1UI" ).GetComponent<UISprite>();

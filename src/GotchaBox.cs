@@ -2460,7 +2460,7 @@ public partial class GotchaBox : MonoBehaviour
     /// </summary>
     private void ChangeGotchaBodyTexture(int paymentType)
     {
-        if ((null == presentObj) || (null == m_ItemBoxEggTex))
+        if ((null == presentObj) || (m_ItemBoxEggTex.Count < 2))
         {
             Debug.Log(PaneLoader.ShowForm(54468));
             return;

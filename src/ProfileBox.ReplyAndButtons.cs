@@ -633,7 +633,7 @@ public partial class ProfileBox : UnityEngine.MonoBehaviour
 	}
 
 	/// <summary>
-	/// Goes back to the previous profile in the visit history. With an empty history it quits the
+	/// Goes back to the previous profile in the visit history. With no previous entry it quits the
 	/// profile screen instead.
 	/// </summary>
 	public bool BeforeBlog()
