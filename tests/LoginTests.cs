@@ -14,14 +14,20 @@ public class LoginTests
 
     static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
-    /// <summary>From the logo through the download to the log-in scene, then the password log-in button: the first
-    /// request goes without a password, and the reply asks for one.</summary>
-    static void ToPasswordLogin(GameServer.Server server)
+    /// <summary>From the logo through the download to the log-in scene and its buttons.</summary>
+    static void ToLogInButtons(GameServer.Server server)
     {
         Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
         EngineRun.ToLogInScene();
         GlobalData.ResultTextLoad.dicLabelInfo[TextDescInfo.MSG_GateWaitShow] = "welcome " + j.PaneLoader.ShowForm(23145);
         EngineRun.Frames(200);
+    }
+
+    /// <summary>The log-in buttons, then the password log-in: the first request goes without a password, and the reply
+    /// asks for one.</summary>
+    static void ToPasswordLogin(GameServer.Server server)
+    {
+        ToLogInButtons(server);
         Tap("Btn_PassLogin");
         EngineRun.Frames(40);
     }
@@ -82,9 +88,7 @@ public class LoginTests
     {
         WithServer((server, log) =>
         {
-            Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
-            EngineRun.ToLogInScene();
-            EngineRun.Frames(200);
+            ToLogInButtons(server);
             Tap("Btn_NexonLogin");
             EngineRun.Frames(60);
             Tap("Btn_PassLogin");
@@ -101,9 +105,7 @@ public class LoginTests
     {
         WithServer((server, log) =>
         {
-            Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
-            EngineRun.ToLogInScene();
-            EngineRun.Frames(200);
+            ToLogInButtons(server);
             GlobalData.myAccountInfo.idPosition = GlobalData.myAccountInfo.nameEnabled = string.Empty;
             Send("GuestLogin", null);
             EngineRun.Frames(30);
