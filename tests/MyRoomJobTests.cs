@@ -1,7 +1,8 @@
 // myroom job: after the log-in, my room's parts ask the server stand-in for their lists and show the world's
 // news, billboard, gift icons, friends and their counts, today's couple and, once the money is asked, the rubies;
 // the friend list reply sorts friend requests apart and skips nameless rows; a money reply fills stars and rubies, and
-// the money request brings the world's hearts and rubies.
+// the money request brings the world's hearts and rubies; the board's first page is asked for in the first minute, and
+// gifts arriving one by one each keep a slot.
 using System;
 using System.Linq;
 using UnityEngine;
