@@ -761,16 +761,16 @@ public class DataProtocol : MonoBehaviour {
 		if( (object)temp != null )
 		{
 			string num = temp.InnerText;
-			// float.Parse uses the current culture. A device culture with a comma decimal
-			// separator can therefore fail on or misread a dot-formatted value.
-			GlobalData.myAccountInfo.asz = float.Parse(num);
+			// The value is dot-formatted, so it is read with the invariant culture whatever the
+			// device's decimal separator.
+			GlobalData.myAccountInfo.asz = float.Parse(num, System.Globalization.CultureInfo.InvariantCulture);
 		}
 		
 		temp = root.SelectSingleNode ( j.PaneLoader.ShowForm(13792) );
 		if( (object)temp != null )
 		{
 			string num = temp.InnerText;
-			GlobalData.myAccountInfo.ata = float.Parse(num);
+			GlobalData.myAccountInfo.ata = float.Parse(num, System.Globalization.CultureInfo.InvariantCulture);
 		}
 		
 		// The reply reuses the request field names from the long record request as node names.

@@ -350,7 +350,7 @@ public partial class GamePlay : MonoBehaviour {
 		if(fib)
 		{
 			// A flagged note takes the row opposite to note fec's.
-			if(err[fec].currentPosition.y < (posyFactor * 56.5f))
+			if(err[fec].currentPosition.y <= (posyFactor * 56.5f))
 			{
 				err[i].currentPosition.y = (posyFactor * 59.6f);
 			}

@@ -9,7 +9,7 @@ public partial class Item : MonoBehaviour
 	{
 		if (iconNum <= 0 || iconNum >= this.bwl.Length)
 		{
-			go.SetActiveRecursively(true);
+			go.SetActiveRecursively(false);
 		}
 		else
 		{

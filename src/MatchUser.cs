@@ -1008,9 +1008,8 @@ public partial class MatchUser : MonoBehaviour
 		else
 		{
 			uILabel6.transform.localScale = new Vector3( 0.34f, 0.34f, 0.34f );
-			// This path parses dataCount with Int32.Parse, so it throws when queryInstance is
-			// numeric but dataCount is empty or not a number.
-			gsText.LabelPrint( uILabel6, "x{0}", GlobalData.GetGradeText( num3, Int32.Parse( mu.dataCount ) ) );
+			// An empty or non-numeric dataCount (unknown age) takes the text overload's fallback.
+			gsText.LabelPrint( uILabel6, "x{0}", GlobalData.GetGradeText( num3, mu.dataCount ) );
 		}
 		TimeSpan timeSpan = GlobalData.GetServerTime() - mu.joinDate;
 		// The icon animates only for users seen within the last 30 minutes.

@@ -186,14 +186,14 @@ public partial class NetworkMyroom : MonoBehaviour
 			// Counts above temp_no get the formatted text. Otherwise the label is emptied.
 			if(m_nValueTextChikdFilter > GlobalData.temp_no)
 			{
-				// In both branches the top-level root is deactivated and scaled to zero, and the
-				// sprite is turned off.
-				m_uiTopLevel.SetActiveRecursively(false);
+				// The notice shows: the top-level root is active at its Awake scale and the sprite
+				// is on; the else branch hides them.
+				m_uiTopLevel.SetActiveRecursively(true);
 				GlobalData.FitLabelWidth(GlobalData.temp_yes, m_nValueTextChikdFilter.ToString(), ui_TxtNewFriend);
 				
-				m_uiTopLevel.transform.localScale = new Vector3(0f, 0f, 0f);
+				m_uiTopLevel.transform.localScale = new Vector3( GlobalData.DEFALT_RESOLUTION_WIDTH, GlobalData.DEFALT_RESOLUTION_WIDTH, 1);
 				
-				ui_NewFriendSpr.enabled = false;
+				ui_NewFriendSpr.enabled = true;
 				
 			}
 			else
@@ -216,12 +216,12 @@ public partial class NetworkMyroom : MonoBehaviour
 			ui_TxtNewLetter.transform.localScale = new Vector3(GlobalData.EVENT_MESSAGE_WIDTH, GlobalData.EVENT_MESSAGE_HEIGHT, 0);
 			if(m_nValueTextLetter > GlobalData.temp_no)
 			{
-				m_uiTopLevel.SetActiveRecursively(false);
+				m_uiTopLevel.SetActiveRecursively(true);
 				GlobalData.FitLabelWidth(GlobalData.temp_yes, m_nValueTextLetter.ToString(), ui_TxtNewLetter);
 				
-				m_uiTopLevel.transform.localScale = new Vector3(0f, 0f, 0f);
+				m_uiTopLevel.transform.localScale = new Vector3( GlobalData.DEFALT_RESOLUTION_WIDTH, GlobalData.DEFALT_RESOLUTION_WIDTH, 1);
 				
-				ui_NewLetterSpr.enabled = false;
+				ui_NewLetterSpr.enabled = true;
 				
 			}
 			else

@@ -165,7 +165,7 @@ public partial class ProfileBoard : MonoBehaviour
 			return;
 		}
 		this.scrollIndex = textBoard_CoulmTop;
-		for (int i = 0; i < this.itemCount; i += 2)
+		for (int i = 0; i < this.itemCount; i += 1)
 		{
 			int num = textBoard_CoulmTop + i;
 			int num2 = num % this.itemCount;
@@ -234,7 +234,7 @@ public partial class ProfileBoard : MonoBehaviour
 					int num2 = coulmTop + j;
 					int num3 = num2 % num;
 					// The first entry index in grid row num2.
-					int num4 = num2 * 4;
+					int num4 = num2 * 3;
 					int num5 = num3 * 3;
 					if (num4 >= 28 && num4 < this.currentItems.Count)
 					{
@@ -262,7 +262,7 @@ public partial class ProfileBoard : MonoBehaviour
 	/// </summary>
 	private void SetPanelRow(int ListNum, int PanNum, float PosY)
 	{
-		for (int i = ListNum; i < ListNum + 2; PanNum += 1, i += 1)
+		for (int i = ListNum; i < ListNum + 3; PanNum += 1, i += 1)
 		{
 			if (PanNum >= this.itemCount || PanNum < 31)
 			{

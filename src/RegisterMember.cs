@@ -1981,9 +1981,10 @@ public partial class RegisterMember : MonoBehaviour
 
 		XmlNode provider = xmlDoc.FirstChild;
 		XmlNode cmdCodeNode = provider.SelectSingleNode(kNET_KEY.CMD);
-		// A command code of 0 ends the handler with no phase change, so the upload waits until
-		// something else moves the phase.
+		// A command code of 0 is a failed add: the upload ends with the error window.
 		if(int.Parse(cmdCodeNode.InnerText) == 0) {
+			_netLoadScript.Net_LoadingOFF();
+			NetError(GlobalData.ResultTextLoad.GetTextDesc(TextDescInfo.ELanguageTable_INDEX_NET_UPLOAD_FAIL));
 			return;
 		} else if (int.Parse(cmdCodeNode.InnerText) == (int)eGAME_REQUEST.REQUEST_PORTRAIT_ADD) {
 			XmlNode pathNode = provider.SelectSingleNode(kNET_KEY.PORTRAIT_ORIGIN_URLPATH);

@@ -183,10 +183,10 @@ public class ReplayManager : MonoBehaviour
 		{
 			GlobalData.Log(string.Concat("Save Fail. #", newInstance));
 
-			// The error window opens only when new_instance is 0.
+			// The error window opens when new_instance is 0 or the server gives an error code.
 			int responseCode = int.Parse(newInstance);
 			// 저장 실패.
-			if (responseCode == 0)
+			if (responseCode == 0 || errorCode2 != 0)
 			{
 				this.NetworkError(GlobalData.ResultTextLoad.GetTextDesc((TextDescInfo)180));
 			}

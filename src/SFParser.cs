@@ -83,8 +83,8 @@ public class SFParser
 
 		/* === Total Beat === */
 		noteSheet._totalBeat = br.ReadInt32();
-		// Total time is total beats multiplied by BPM, e.g. 64 beats at 120 BPM gives 7680.
-		noteSheet.duration = noteSheet._totalBeat * noteSheet.bpm;
+		// Total time in seconds is total beats times seconds per beat, e.g. 64 beats at 120 BPM gives 32.
+		noteSheet.duration = noteSheet._totalBeat * (60.0f / noteSheet.bpm);
 
 		/* === Read Nodes === */
 		for ( int difficulty = 0; difficulty < (int)EKeyNoteDifficulty.Max; ++difficulty )

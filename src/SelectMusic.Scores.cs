@@ -402,12 +402,12 @@ public partial class SelectMusic : MonoBehaviour {
 	
 	private void SetWeelkyRank( List<Week_RANKER> list, bool bFullPlay )
 	{
-		// Random-play rankers start at index 2 and full-play rankers at index 0. Slots user_05
-		// down to user_02 take indices start+0 to start+3, so the list needs at least 6 entries to
+		// Random-play rankers start at index 4 and full-play rankers at index 0. Slots user_05
+		// down to user_02 take indices start+0 to start+3, so the list needs at least 8 entries to
 		// fill the random view.
 		int indexCount;
 		if( bFullPlay == false ){
-			indexCount = 2;
+			indexCount = 4;
 		}else{
 			indexCount = 0;
 		}

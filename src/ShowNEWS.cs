@@ -478,9 +478,9 @@ public partial class ShowNEWS : MonoBehaviour {
 							categoryLogic.characterAnimation.Play("Col25_Move02");
 							hideTime = 0.05f;
 							closeTime = Time.time + 6.0f;
-							// The integer overload of Random.Range excludes its maximum, so this
-							// is always 2 seconds. The panel itself closes after 6.
-							nextNewsTime = Time.time + UnityEngine.Random.Range(2, 3);
+							// The integer overload of Random.Range excludes its maximum, so the next
+							// item comes 2 seconds after the panel closes at 6.
+							nextNewsTime = closeTime + UnityEngine.Random.Range(2, 3);
 							
 							// shownIndex keeps the item on screen, because newsIndex has already
 							// moved past it by the time a button is pressed.

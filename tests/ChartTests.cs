@@ -41,7 +41,7 @@ public class ChartTests
 
         Assert.Equal(120f, sheet.bpm, 3);
         Assert.Equal(1.5f, sheet._screenSize, 3);
-        Assert.Equal(240f, sheet.duration, 3);
+        Assert.Equal(1f, sheet.duration, 3); // two beats of half a second
         foreach (EKeyNoteDifficulty d in new[] { EKeyNoteDifficulty.Easy, EKeyNoteDifficulty.Master })
         {
             var nodes = sheet.GetNodeArray(d);

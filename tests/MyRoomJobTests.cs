@@ -1,8 +1,8 @@
 // myroom job: after the log-in, my room's parts ask the server stand-in for their lists and show the world's
 // news, billboard, gift icons, friends and their counts, today's couple and, once the money is asked, the rubies;
 // the friend list reply sorts friend requests apart and skips nameless rows; a money reply fills stars and rubies, and
-// the money request brings the world's hearts and rubies; the board's first page is asked for in the first minute, and
-// gifts arriving one by one each keep a slot.
+// the money request brings the world's hearts and rubies; the board's first page is asked for in the first minute,
+// gifts arriving one by one each keep a slot, and news items follow one another after the panel closes.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -39,6 +39,9 @@ public class MyRoomJobTests
                 Assert.Equal(new[] { "Tobi", "Rena" }, GlobalData.friendListData.Where(f => f.name != null).Select(f => f.name));
                 Assert.Equal(new[] { "Kai", "Luz" }, GlobalData.consentList.Select(f => f.name));
                 Assert.Equal((1, 2), (RequestFriendList.dataCount, RequestFriendList.childLock));
+                Assert.True(GameObject.Find("05.TopLevel(UI_Root)").active);
+                Assert.Equal(("1", true, true), (Label("05.TopLevel(UI_Root)/04.txt_txt_newFriend"),
+                    GameObject.Find("05.TopLevel(UI_Root)/07.Bg_LetterNew").GetComponent<UISprite>().enabled, GameObject.Find("05.TopLevel(UI_Root)/08.Bg_FriendNew").GetComponent<UISprite>().enabled));
                 Assert.Equal(4, GameObject.Find("_RootPresentObj").transform.GetComponentsInChildren<Transform>(true).Count(t => t.parent != null && t.parent.parent != null && t.parent.parent.name == "_RootPresentObj"));
                 Assert.Equal(("Kai", "19\uc138"), (Label("Label"), Label("ageLabel")));
                 Assert.Contains("GET /" + j.PaneLoader.ShowForm(14115) + "2003.png -> 200", server.Log.ToString());
@@ -131,5 +134,43 @@ public class MyRoomJobTests
             Assert.Equal(((int)money["hearts"], (int)money["rubies"]), (GlobalData.PHM.baseHeart, GlobalData.PHM.cashCount));
         }
         finally { CashShopJobTests.Close(server); }
+    }
+
+    // Two news items: the first stays up until its panel closes at 6 seconds, and the second comes after that.
+    [Fact]
+    public void NewsItemsFollowOneAnotherAfterThePanelCloses()
+    {
+        using (var server = GameServer.Server.Start(0))
+        {
+            var news = server.World.Section("myRoom")["news"].AsArray();
+            var second = news[0].DeepClone().AsObject();
+            second["id"] = 2;
+            second["message"] = "Tobi joined a club.";
+            news.Add(second);
+            Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
+            try
+            {
+                EngineRun.Start();
+                Application.LoadLevel(Scenes.First);
+                EngineRun.Frames(1);
+                GlobalData.mainSvrURI = GlobalData.loginSvrURI = server.Address;
+                GlobalData.sessionKey = "k";
+                GlobalData.myAccountInfo.idPosition = "1001";
+                Application.LoadLevel("MyRoom");
+                for (int i = 0; i < 1200 && GameObject.Find("_NewsMessage")?.GetComponent<UILabel>().text is null or ""; i++) EngineRun.Frames(1);
+
+                EngineRun.Frames(240);
+                Assert.Equal("Rena cleared a new song.", Label("_NewsMessage"));
+                EngineRun.Frames(360);
+                Assert.Equal("Tobi joined a club.", Label("_NewsMessage"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_SERVER", null);
+                GlobalData.mainSvrURI = GlobalData.loginSvrURI = null;
+                GlobalData.sessionKey = null;
+                GlobalData.myAccountInfo.idPosition = null;
+            }
+        }
     }
 }

@@ -125,4 +125,20 @@ public class PlayJobTests
         Assert.True(replay.exportDone);
         Assert.Equal(ReplayManager.INPUT_LOCK.INPUT_UNLOCK, replay.inputLock);
     }
+
+    // A reply with the server's error code opens the error window and unlocks the result screen, whatever new_instance says.
+    [Fact]
+    public void ReplayUploadRefusedByTheServerShowsTheError()
+    {
+        EngineRun.Start();
+        Application.LoadLevel(Scenes.First);
+        EngineRun.Frames(5);
+        var replay = new GameObject("_GamePlay").AddComponent<ReplayManager>();
+        EngineRun.Frames(1);
+
+        replay.SendMessage("Recv_sendAddReplayData", "<r><error_code>5</error_code><new_instance>1</new_instance></r>");
+
+        Assert.True(replay.exportDone);
+        Assert.Equal(ReplayManager.INPUT_LOCK.INPUT_UNLOCK, replay.inputLock);
+    }
 }
