@@ -15,9 +15,10 @@ public class CashShopJobTests
         return UnityEngine.Object.FindObjectsOfType<UILabel>().Any(l => l.gameObject.activeInHierarchy && l.text == text);
     }
 
-    internal static GameServer.Server MyRoom()
+    internal static GameServer.Server MyRoom(Action<GameServer.World> world = null)
     {
         var server = GameServer.Server.Start(0);
+        world?.Invoke(server.World);
         server.Log = System.IO.TextWriter.Null;
         Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
         EngineRun.Start();

@@ -140,37 +140,23 @@ public class MyRoomJobTests
     [Fact]
     public void NewsItemsFollowOneAnotherAfterThePanelCloses()
     {
-        using (var server = GameServer.Server.Start(0))
+        var server = CashShopJobTests.MyRoom(world =>
         {
-            var news = server.World.Section("myRoom")["news"].AsArray();
+            var news = world.Section("myRoom")["news"].AsArray();
             var second = news[0].DeepClone().AsObject();
             second["id"] = 2;
             second["message"] = "Tobi joined a club.";
             news.Add(second);
-            Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
-            try
-            {
-                EngineRun.Start();
-                Application.LoadLevel(Scenes.First);
-                EngineRun.Frames(1);
-                GlobalData.mainSvrURI = GlobalData.loginSvrURI = server.Address;
-                GlobalData.sessionKey = "k";
-                GlobalData.myAccountInfo.idPosition = "1001";
-                Application.LoadLevel("MyRoom");
-                for (int i = 0; i < 1200 && GameObject.Find("_NewsMessage")?.GetComponent<UILabel>().text is null or ""; i++) EngineRun.Frames(1);
+        });
+        try
+        {
+            for (int i = 0; i < 1200 && Label("_NewsMessage") is null or ""; i++) EngineRun.Frames(1);
 
-                EngineRun.Frames(240);
-                Assert.Equal("Rena cleared a new song.", Label("_NewsMessage"));
-                EngineRun.Frames(360);
-                Assert.Equal("Tobi joined a club.", Label("_NewsMessage"));
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("GAME_SERVER", null);
-                GlobalData.mainSvrURI = GlobalData.loginSvrURI = null;
-                GlobalData.sessionKey = null;
-                GlobalData.myAccountInfo.idPosition = null;
-            }
+            EngineRun.Frames(240);
+            Assert.Equal("Rena cleared a new song.", Label("_NewsMessage"));
+            EngineRun.Frames(360);
+            Assert.Equal("Tobi joined a club.", Label("_NewsMessage"));
         }
+        finally { CashShopJobTests.Close(server); }
     }
 }

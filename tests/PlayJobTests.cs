@@ -109,10 +109,12 @@ public class PlayJobTests
         }
     }
 
-    // A reply that is no XML opens the network error and still ends the upload that the result screen waits for
-    // (GamePlay.Coroutines.cs:350).
-    [Fact]
-    public void ReplayUploadAnsweredWithNoXmlStillEnds()
+    // A reply that is no XML, or one with the server's error code whatever new_instance says, opens the network error and
+    // still ends the upload that the result screen waits for (GamePlay.Coroutines.cs:350), unlocking the screen.
+    [Theory]
+    [InlineData("<unclosed")]
+    [InlineData("<r><error_code>5</error_code><new_instance>1</new_instance></r>")]
+    public void ReplayUploadAnsweredWithNoXmlOrAnErrorStillEnds(string reply)
     {
         EngineRun.Start();
         Application.LoadLevel(Scenes.First);
@@ -120,23 +122,7 @@ public class PlayJobTests
         var replay = new GameObject("_GamePlay").AddComponent<ReplayManager>();
         EngineRun.Frames(1);
 
-        replay.SendMessage("Recv_sendAddReplayData", "<unclosed");
-
-        Assert.True(replay.exportDone);
-        Assert.Equal(ReplayManager.INPUT_LOCK.INPUT_UNLOCK, replay.inputLock);
-    }
-
-    // A reply with the server's error code opens the error window and unlocks the result screen, whatever new_instance says.
-    [Fact]
-    public void ReplayUploadRefusedByTheServerShowsTheError()
-    {
-        EngineRun.Start();
-        Application.LoadLevel(Scenes.First);
-        EngineRun.Frames(5);
-        var replay = new GameObject("_GamePlay").AddComponent<ReplayManager>();
-        EngineRun.Frames(1);
-
-        replay.SendMessage("Recv_sendAddReplayData", "<r><error_code>5</error_code><new_instance>1</new_instance></r>");
+        replay.SendMessage("Recv_sendAddReplayData", reply);
 
         Assert.True(replay.exportDone);
         Assert.Equal(ReplayManager.INPUT_LOCK.INPUT_UNLOCK, replay.inputLock);
